@@ -1,0 +1,18 @@
+namespace Quantification
+{
+    /// <summary>
+    /// available quantification tool types
+    /// </summary>
+    public enum EQuantifyQuantifyToolType
+    {
+        /// <summary>
+        /// Kinds of measuring tool that can be chosen for quantification.
+        /// </summary>
+        eLineProfile,
+        eStackProfile,
+        eHistogram,
+        ePSF,
+        eObject,
+        eVector
+    }
+}

@@ -1,0 +1,84 @@
+namespace VelmeTro.General
+{
+ using System;
+ using System.IO;
+ using System.Reflection;
+ using System.Drawing;
+ using System.Drawing.Text;
+ using System.Runtime.InteropServices;
+
+ // specifies the methods of text output for the brand design
+ public class FontHelper
+ {
+  // private members	
+  private static PrivateFontCollection	m_PFC = null;
+  /// <summary>
+  /// Name of a font expected to be installed; the embedded fonts are loaded separately.
+  /// </summary>
+  private static string m_FontName = "UniversCond";
+  private static Font m_DefaultFont = new Font(m_FontName, 8);
+
+  // shared properties
+  public static Font DefaultFont
+  {
+   get{return m_DefaultFont;}
+  }
+
+  public static string FontName
+  {
+   get{return m_FontName;}
+   set{m_FontName=value;}
+  }
+
+  // shared methods
+  // Returns a Font Univers 57
+  public static Font GetUnivers57Font(float size, FontStyle style)
+  {
+   // The embedded fonts are loaded once, on first request, and shared by every later call.
+   if (m_PFC == null)
+    GetFont();
+   // Family 0 is the first embedded file loaded and family 1 the second; this relies on the
+   // collection keeping load order.
+   Font f = new Font(m_PFC.Families[0], size, style);
+   return f;
+  }
+
+  // Returns a Font Univers B67
+  public static Font GetUniversB67Font(float size, FontStyle style)
+  {
+   if (m_PFC == null)
+    GetFont();
+   Font f = new Font(m_PFC.Families[1], size, style);
+   return f;
+  }
+
+  private static void GetFont()
+  {
+   m_PFC = new PrivateFontCollection();
+   // retreive the resource stream with the embedded font file
+   Stream fontStream = Assembly.GetExecutingAssembly().GetManifestResourceStream ("VelmeTro.Resources.Unic57.ttf");
+   
+   // read the resource stream into a byte array 
+   byte[] fontdata = new byte[fontStream.Length];
+   // Assumes one Read call fills the whole buffer.
+   fontStream.Read(fontdata, 0, (int)fontStream.Length);
+
+   // create a buffer to read in to
+   IntPtr fontstreamptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * fontdata.Length);
+   // copy the byte array into the unmanaged buffer
+   Marshal.Copy(fontdata, 0, fontstreamptr, fontdata.Length);
+   // add the font buffer to the collection
+   m_PFC.AddMemoryFont(fontstreamptr, fontdata.Length);   
+
+   // we cant free the buffer because the PrivateFontCollection object needs it
+
+
+   fontStream = Assembly.GetExecutingAssembly().GetManifestResourceStream ("VelmeTro.Resources.Unicb67.ttf");
+   fontdata = new byte[fontStream.Length];
+   fontStream.Read(fontdata, 0, (int)fontStream.Length);
+   fontstreamptr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(byte)) * fontdata.Length);
+   Marshal.Copy(fontdata, 0, fontstreamptr, fontdata.Length);
+   m_PFC.AddMemoryFont(fontstreamptr, fontdata.Length);   
+  }
+ }
+}

@@ -1,0 +1,41 @@
+using BRABETIX;
+using TaldeVel;
+using CommonDataStructures;
+using ResourcesLib;
+using CommonTools;
+using GUILibrary;
+using HWServerConnection;
+using SoftwarePatterns;
+
+namespace HWServerConnection
+{
+	/// <summary>
+	/// Holds one entry of its own and a dynamic set of Laser children whose count is decided by the
+	/// server.
+	/// </summary>
+	public class ServerStateNode_LaserList : ServerStateNode
+	{
+		public static string StaticNodeName
+		{
+			get { return "LaserList"; }
+		}
+		
+		public ITSubjectEntryReadOnly<bool> WaitingForReachOutputPowerDev;	
+		
+		public ServerStateNode_LaserList() : base(StaticNodeName)
+		{			
+			WaitingForReachOutputPowerDev = CreateConnectedEntry<bool>("WaitingForReachOutputPowerDev", false);
+			// Children named "Laser" are created on demand through CreateDynamicChildNode instead
+			// of being built in this constructor.
+			CreateDynamicChildrenConnection(ServerStateNode_Laser.StaticNodeName);
+		}
+		
+		/// <summary>
+		/// Must return a new instance on each call; every laser gets its own node.
+		/// </summary>
+		public override ServerStateNode CreateDynamicChildNode()
+		{
+			return new ServerStateNode_Laser();
+		}
+	}
+}

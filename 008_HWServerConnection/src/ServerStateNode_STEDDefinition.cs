@@ -1,0 +1,55 @@
+using SoftwarePatterns;
+
+namespace HWServerConnection
+{
+  /// <summary>
+  /// Summary description for ServerStateNode_STEDDefinition.
+  /// </summary>
+  public class ServerStateNode_STEDDefinition : ServerStateNode
+  {
+    public ITSubjectEntryReadOnly<bool> CanDoSTED = null;
+    public ITSubjectEntryReadOnly<bool> IsSTEDActive = null;
+    public ITSubjectEntryReadOnly<bool> CanDoTurnSTEDFilteWheels = null;
+    public ITSubjectEntryReadOnly<bool> CanDoTurnMFPFilterWheel = null;
+    public ITSubjectEntryReadOnly<double> ZoomLimit = null;
+    public ITSubjectEntry<int> MaxPixelSize = null;
+    public ITSubjectEntryReadOnly<string> MaxPixelSizeUnit = null;
+    public ITSubjectEntryReadOnly<double> MaxPinholeAiry = null;
+    public ITSubjectEntry<int> DelayLine = null;
+    public ITSubjectEntryReadOnly<int> DelayLineDefault = null;
+    public ITSubjectEntryReadOnly<int> MaxDelayLine = null;
+    public ITSubjectEntryReadOnly<int> MinDelayLine = null;
+    public ITSubjectEntryReadOnly<string> DelayLineUnit = null;
+    public ITSubjectEntryReadOnly<int> STEDOutputPower = null;
+    public ITSubjectEntry<int> BeamRoutingAlignment_Status = null;
+    public ITSubjectEntry<int> BeamRoutingAlignment_Data = null;
+
+    public static string StaticNodeName { get { return "STEDDefinition"; } }
+    public ServerStateNode_STEDDefinition() : 
+      base(StaticNodeName)
+    {
+      CanDoSTED = CreateConnectedEntry<bool>("CanDoSTED", false);
+      IsSTEDActive = CreateConnectedEntry<bool>("IsSTEDActive", false);
+      CanDoTurnSTEDFilteWheels = CreateConnectedEntry<bool>("CanDoTurnSTEDFilteWheels", false);
+      // This is the only capability flag that starts as true, so the MFP wheel counts as turnable
+      // until the server says otherwise.
+      CanDoTurnMFPFilterWheel = CreateConnectedEntry<bool>("CanDoTurnMFPFilterWheel", true);
+      MaxPixelSize = CreateConnectedEntry<int>("MaxPixelSize", 0);
+      // The unit defaults are nm and ps, so labels read sensibly before the server replies.
+      MaxPixelSizeUnit = CreateConnectedEntry<string>("MaxPixelSizeUnit", "nm");
+      ZoomLimit = CreateConnectedEntry<double>("ZoomLimit", 0);
+      MaxPinholeAiry = CreateConnectedEntry<double>("MaxPinholeAiry",0);
+      MaxDelayLine = CreateConnectedEntry<int>("MaxDelayLine",0);
+      MinDelayLine = CreateConnectedEntry<int>("MinDelayLine",0);
+      // Keep DelayLine between MinDelayLine and MaxDelayLine; all three start at zero until the
+      // server reports them.
+      DelayLine = CreateConnectedEntry<int>("DelayLine",0);
+      DelayLineDefault = CreateConnectedEntry<int>("DelayLineDefault", 0);
+      DelayLineUnit = CreateConnectedEntry<string>("DelayLineUnit", "ps");
+      // -1 marks power not reported yet, kept apart from a real reading of 0.
+      STEDOutputPower = CreateConnectedEntry<int>("STEDOutputPower", -1);
+      BeamRoutingAlignment_Status = CreateConnectedEntry<int>("BeamRoutingAlignment_Status", 0);
+      BeamRoutingAlignment_Data = CreateConnectedEntry<int>("BeamRoutingAlignment_Data", 0);
+    }
+ }
+}

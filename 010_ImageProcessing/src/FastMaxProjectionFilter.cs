@@ -1,0 +1,75 @@
+using TaldeVel;
+namespace ImageProcessing
+{
+	public class FastMaxProjectionFilter : ImageToImageFilter
+	{
+		public delegate void __Delegate_frameEvent();
+
+		private int m_subVolume;
+
+		public virtual int CurrentSubVolume
+		{
+			set
+			{
+				m_subVolume = value;
+			}
+		}
+
+		public override void GenerateOutputData()
+		{
+			m_pOutputImage = CreateOutputImage(GetType().ToString());
+			UpdateOutputData();
+		}
+
+		/// <summary>
+		/// Output drops dimension index 2, the projected axis, and keeps every other dimension and
+		/// channel.
+		/// </summary>
+		protected override DMImageDescription CreateOutputImageDescription()
+		{
+			DMImageDescription dMImageDescription = null;
+			IImage inputImage = m_pInputImage;
+			if (inputImage != null)
+			{
+				DMImageDescription dMImageDescription2 = inputImage.GetImageDescription() as DMImageDescription;
+				dMImageDescription = new DMImageDescription();
+				for (int i = 0; i < dMImageDescription2.NumberOfDimensions; i++)
+				{
+					if (i != 2)
+					{
+						TaldeVel.DMDimensionDescription pDimDescription = (TaldeVel.DMDimensionDescription)dMImageDescription2.GetDimDescription(i).Clone();
+						dMImageDescription.AddDimDescription(pDimDescription, true);
+					}
+				}
+				TaldeVel.DMDimensionDescription dMDimensionDescription = dMImageDescription.GetDimDescription(0);
+				TaldeVel.DMDimensionDescription dMDimensionDescription2 = dMImageDescription.GetDimDescription(1);
+				// Higher dimensions get a stride of one full multi-channel plane times the removed
+				// dimension's element count. For example, 2 channels, 512x512, 1 byte per pixel
+				// and 10 removed elements gives 2*512*512*10 bytes.
+				for (int j = 2; j < dMImageDescription.NumberOfDimensions; j++)
+				{
+					ulong numberOfElements = dMImageDescription2.GetDimDescription(j).NumberOfElements;
+					ulong bytesInc = dMDimensionDescription.MemoryIncrement.BytesInc;
+					ulong bytesInc2 = bytesInc * numberOfElements;
+					ulong bytesInc3 = (ulong)dMImageDescription2.NumberOfChannels * dMDimensionDescription2.NumberOfElements * dMDimensionDescription.NumberOfElements * bytesInc2;
+					dMImageDescription.GetDimDescription(j).MemoryIncrement.BytesInc = bytesInc3;
+				}
+				for (int k = 0; k < dMImageDescription2.NumberOfChannels; k++)
+				{
+					TaldeVel.DMChannelDescription pDescription = (TaldeVel.DMChannelDescription)dMImageDescription2.GetChannelDescription(k).Clone();
+					// Channels are stored plane after plane, so channel k starts k planes in.
+					pDescription.MemoryOffset.BytesInc = dMDimensionDescription.MemoryIncrement.BytesInc * dMDimensionDescription2.NumberOfElements * dMDimensionDescription.NumberOfElements * (ulong)k;
+					dMImageDescription.AddChannelDescription(pDescription, true);
+				}
+			}
+			return dMImageDescription;
+		}
+
+		public event __Delegate_frameEvent frameEvent;
+
+		protected void raise_frameEvent()
+		{
+			this.frameEvent?.Invoke();
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using System.Runtime;
+using System.Timers;
+using TaldeVel;
+namespace ImageProcessing
+{
+	public class FranksTiffExporter
+	{
+		public FranksTiffExporter()
+		{
+		}
+	}
+}

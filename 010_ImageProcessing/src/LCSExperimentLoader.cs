@@ -1,0 +1,9 @@
+namespace ImageProcessing
+{
+	public class LCSExperimentLoader : Filter
+	{
+		public LCSExperimentLoader()
+		{
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using System.Windows.Forms;
+using VelmeTro.GUI;
+
+namespace LASLife
+{
+}

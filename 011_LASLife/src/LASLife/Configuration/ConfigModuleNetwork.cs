@@ -1,0 +1,39 @@
+using System.Windows.Forms;
+
+using System.Security.Permissions;
+
+using SoftwarePatterns;
+using So = SoftwarePatterns;
+using VelmeTro.GUI;
+using VelmeTro.DataContainerWrapper;
+using VelmeTro.General;
+using VelmeTro.Resources;
+using LMHardware;
+using DriverInterface;
+using TCSBase;
+
+using TCSGraph;
+
+using MS;
+using MSPropertySets;
+using ImageFormats;
+using ResonanceLibrary;
+using System.Resources;
+
+using CommonDataStructures;
+using LASLife.Viewer;
+
+using ChartControl;
+
+namespace LASLife.Configuration
+{
+	/// <summary>
+	/// Network settings panel with no controls of its own.
+	/// </summary>
+	public class ConfigModuleNetwork : RALVONOControlPanel
+	{
+		public ConfigModuleNetwork()
+		{
+		}
+	}
+}

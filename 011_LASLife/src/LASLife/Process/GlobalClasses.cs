@@ -1,0 +1,7 @@
+namespace LASLife.Process
+{
+    /// <summary>
+    /// Parameterless callback with no return value.
+    /// </summary>
+    public delegate void ProcessingActionDelegate();
+}

@@ -1,0 +1,6 @@
+using System.Windows.Forms;
+using VelmeTro.ImageProcessing;
+using System.Drawing.Imaging;
+
+namespace LASLife.Viewer {
+}

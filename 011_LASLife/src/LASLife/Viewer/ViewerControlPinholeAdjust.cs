@@ -1,0 +1,5 @@
+using System.Windows.Forms;
+using ResLibrary;
+
+namespace LASLife.Viewer {
+}

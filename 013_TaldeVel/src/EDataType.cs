@@ -1,0 +1,11 @@
+namespace TaldeVel
+{
+	/// <summary>
+	/// Element type; the values are sequential, not flags.
+	/// </summary>
+	public enum EDataType
+	{
+		eInteger	=	0,
+		eFloat	=	1	
+	} ;
+}

@@ -1,0 +1,10 @@
+using System.Windows.Forms;
+
+namespace PeldaRa.FastFourierTransform
+{
+	public class Fourfs
+	{
+		public Fourfs() {}
+
+	} // Fourfs class
+}

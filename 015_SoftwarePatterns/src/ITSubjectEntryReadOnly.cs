@@ -1,0 +1,10 @@
+namespace SoftwarePatterns
+{
+    /// <summary>
+    /// Typed read-only view of an entry's value.
+    /// </summary>
+    public interface ITSubjectEntryReadOnly<Type> : ISubjectEntryReadOnly
+    {
+        Type Value { get; }
+    }
+}
