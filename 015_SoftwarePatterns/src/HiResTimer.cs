@@ -1,4 +1,4 @@
-using System.Runtime.InteropServices; 
+using System.Diagnostics;
 
 namespace SoftwarePatterns
 {
@@ -10,12 +10,20 @@ namespace SoftwarePatterns
 		long m_nStartTime; 
 		long m_nStopTime; 
 
-		[DllImport("Kernel32.dll")] 
-		public static extern int QueryPerformanceCounter(out long PerformanceCount); 
+		// Stopwatch reads the performance counter on Windows and the system clock under Mono,
+		// where Kernel32 does not exist.
+		public static int QueryPerformanceCounter(out long PerformanceCount)
+		{
+			PerformanceCount = Stopwatch.GetTimestamp();
+			return 1;
+		}
 		// performance count is up to 64-bit value
 
-		[DllImport("Kernel32.dll")] 
-		public static extern int QueryPerformanceFrequency(out long PerformanceCount); 
+		public static int QueryPerformanceFrequency(out long PerformanceCount)
+		{
+			PerformanceCount = Stopwatch.Frequency;
+			return 1;
+		}
 
 		/// <summary>
 		/// Timing starts at construction; Start restarts it.

@@ -89,10 +89,10 @@ namespace SoftwarePatterns
 
 		public bool PostMessage(int wParam, int lParam)
 		{
-			return PostMessage(this.m_DummyHandle,
-			                   WM_MyPostMessage,
-			                   wParam,
-			                   lParam);
+			// BeginInvoke queues the call on this window's thread as a posted message does; user32
+			// does not exist under Mono.
+			BeginInvoke(this.m_PostMessageCallback, (IntPtr)wParam, (IntPtr)lParam);
+			return true;
 		}
 
 		#endregion

@@ -237,7 +237,7 @@ namespace SoftwarePatterns
 
 		#region Validator
 
-		public void AddValidator(Validator TheValidator)
+		public void AddValidator(IValidator TheValidator)
 		{
 			if (TheValidator == null)
 				return;
@@ -250,7 +250,7 @@ namespace SoftwarePatterns
 			}
 		}
 
-		public void RemoveValidator(Validator TheValidator)
+		public void RemoveValidator(IValidator TheValidator)
 		{
 			if (TheValidator == null)
 				return;
