@@ -464,6 +464,80 @@ namespace BRABETIX
         [System.Runtime.InteropServices.TypeLibFuncAttribute(System.Runtime.InteropServices.TypeLibFuncFlags.FHidden)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         void CheckHWConfig([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string sConfigFileName, [System.Runtime.InteropServices.Out()] out int pResonant, [System.Runtime.InteropServices.Out()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] out object pMicArray);
+        
+        /// <summary>
+        /// Folder of the server program, ending in a path separator, so callers append relative
+        /// names such as "..\Calibration Data" directly. The members from here on follow
+        /// CheckHWConfig, so the slots above keep their places.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(133)]
+        string Path
+        {
+            [System.Runtime.InteropServices.DispIdAttribute(133)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        /// <summary>
+        /// Nonzero shows the server's own window, zero hides it.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(134)]
+        int Visible
+        {
+            [System.Runtime.InteropServices.DispIdAttribute(134)]
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+            [System.Runtime.InteropServices.DispIdAttribute(134)]
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [param: System.Runtime.InteropServices.In()]
+            set;
+        }
+        
+        /// <summary>
+        /// Text of the last error the server met; reading it also tells the caller that the server
+        /// still answers.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(135)]
+        string LastError
+        {
+            [System.Runtime.InteropServices.DispIdAttribute(135)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        /// <summary>
+        /// True when the server process was started on its own rather than by this client.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(136)]
+        bool RunsStandalone
+        {
+            [System.Runtime.InteropServices.DispIdAttribute(136)]
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        /// <summary>
+        /// The node tree of the server: GetNode, RegisterNode and ChangeNodes.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(137)]
+        ServerNodes ServerNodes
+        {
+            [System.Runtime.InteropServices.DispIdAttribute(137)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(138)]
+        Scanner Scanner
+        {
+            [System.Runtime.InteropServices.DispIdAttribute(138)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
     }
     
     /// <summary>

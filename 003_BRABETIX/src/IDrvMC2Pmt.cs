@@ -1,4 +1,4 @@
-namespace BRABETIX;
+namespace BRABETIX {
 using System;
 using System.Runtime.InteropServices;
 
@@ -130,4 +130,5 @@ public interface IDrvMC2Pmt : IDrvMC1Pmt {
 
   [DispId(416)]
   object LogicalChannel_Choices { get; }
+}
 }

@@ -19,19 +19,19 @@ namespace BRABETIX {
         /// slots line up; ids from 300 upward are specific to this controller.
         /// </summary>
         [DispId(1)]
-        [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         void Beep();
         
         [DispId(2)]
         string Name {
             [DispId(2)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(2)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [param: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
@@ -41,7 +41,7 @@ namespace BRABETIX {
         [DispId(3)]
         int ID {
             [DispId(3)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -51,7 +51,7 @@ namespace BRABETIX {
         /// should cast it to the interface it expects rather than assume a concrete type.
         /// </summary>
         [DispId(100)]
-        [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         object Add([In] [MarshalAs(UnmanagedType.BStr)] string sClass);
@@ -59,7 +59,7 @@ namespace BRABETIX {
         [DispId(101)]
         string Class {
             [DispId(101)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
@@ -68,7 +68,7 @@ namespace BRABETIX {
         [DispId(102)]
         int SubNodes {
             [DispId(102)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -76,7 +76,7 @@ namespace BRABETIX {
         [DispId(103)]
         int RefCount {
             [DispId(103)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -84,7 +84,7 @@ namespace BRABETIX {
         [DispId(104)]
         int State {
             [DispId(104)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -96,7 +96,7 @@ namespace BRABETIX {
         [DispId(105)]
         object State_Choices {
             [DispId(105)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
@@ -105,7 +105,7 @@ namespace BRABETIX {
         [DispId(106)]
         int Calibrateable {
             [DispId(106)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -126,7 +126,7 @@ namespace BRABETIX {
         [DispId(0)]
         object this[[In] [MarshalAs(UnmanagedType.Struct)] object vIndex] {
             [DispId(0)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
@@ -135,7 +135,7 @@ namespace BRABETIX {
         [DispId(108)]
         int TotalSubNodes {
             [DispId(108)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -147,12 +147,12 @@ namespace BRABETIX {
         [DispId(300)]
         object Controller {
             [DispId(300)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(300)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [param: MarshalAs(UnmanagedType.IDispatch)]
             [MethodImpl(MethodImplOptions.InternalCall)]
@@ -165,7 +165,7 @@ namespace BRABETIX {
         [DispId(301)]
         object Controller_Choices {
             [DispId(301)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
@@ -174,12 +174,12 @@ namespace BRABETIX {
         [DispId(302)]
         string SCSIVendor {
             [DispId(302)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(302)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [param: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
@@ -189,12 +189,12 @@ namespace BRABETIX {
         [DispId(303)]
         string SCSIProduct {
             [DispId(303)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(303)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [param: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
@@ -208,11 +208,11 @@ namespace BRABETIX {
         [DispId(304)]
         int PhaseDevMin {
             [DispId(304)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(304)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [MethodImpl(MethodImplOptions.InternalCall)]
             set;
@@ -221,11 +221,11 @@ namespace BRABETIX {
         [DispId(305)]
         int PhaseDevMax {
             [DispId(305)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(305)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [MethodImpl(MethodImplOptions.InternalCall)]
             set;
@@ -234,11 +234,11 @@ namespace BRABETIX {
         [DispId(306)]
         int SpeedDevMin {
             [DispId(306)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(306)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [MethodImpl(MethodImplOptions.InternalCall)]
             set;
@@ -247,11 +247,11 @@ namespace BRABETIX {
         [DispId(307)]
         int SpeedDevMax {
             [DispId(307)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(307)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [MethodImpl(MethodImplOptions.InternalCall)]
             set;
@@ -260,7 +260,7 @@ namespace BRABETIX {
         [DispId(308)]
         string Revision {
             [DispId(308)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
@@ -272,11 +272,11 @@ namespace BRABETIX {
         [DispId(309)]
         double InternalMagnification {
             [DispId(309)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(309)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [MethodImpl(MethodImplOptions.InternalCall)]
             set;
@@ -285,14 +285,14 @@ namespace BRABETIX {
         [DispId(310)]
         int SystemType {
             [DispId(310)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             // The setter is marked restricted in the type library, so scripting clients that
             // honour the flag will not see it, while early-bound callers can still assign through
             // this interface.
             [DispId(310)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable | TypeLibFuncFlags.FRestricted)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden | TypeLibFuncFlags.FRestricted)]
             [param: In]
             [MethodImpl(MethodImplOptions.InternalCall)]
             set;
@@ -304,7 +304,7 @@ namespace BRABETIX {
         [DispId(311)]
         object SystemType_Choices {
             [DispId(311)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;

@@ -18,19 +18,19 @@ namespace BRABETIX {
         /// only from the members listed in this interface, in order.
         /// </summary>
         [DispId(1)]
-        [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         void Beep();
         
         [DispId(2)]
         string Name {
             [DispId(2)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(2)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [param: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
@@ -40,7 +40,7 @@ namespace BRABETIX {
         [DispId(3)]
         int ID {
             [DispId(3)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -49,7 +49,7 @@ namespace BRABETIX {
         /// Returns the created node as IDispatch; cast it to the interface expected before use.
         /// </summary>
         [DispId(100)]
-        [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         object Add([In] [MarshalAs(UnmanagedType.BStr)] string sClass);
@@ -57,7 +57,7 @@ namespace BRABETIX {
         [DispId(101)]
         string Class {
             [DispId(101)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.BStr)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
@@ -66,7 +66,7 @@ namespace BRABETIX {
         [DispId(102)]
         int SubNodes {
             [DispId(102)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -74,7 +74,7 @@ namespace BRABETIX {
         [DispId(103)]
         int RefCount {
             [DispId(103)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -82,7 +82,7 @@ namespace BRABETIX {
         [DispId(104)]
         int State {
             [DispId(104)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -90,7 +90,7 @@ namespace BRABETIX {
         [DispId(105)]
         object State_Choices {
             [DispId(105)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
@@ -99,7 +99,7 @@ namespace BRABETIX {
         [DispId(106)]
         int Calibrateable {
             [DispId(106)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -118,7 +118,7 @@ namespace BRABETIX {
         [DispId(0)]
         object this[[In] [MarshalAs(UnmanagedType.Struct)] object vIndex] {
             [DispId(0)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
@@ -127,7 +127,7 @@ namespace BRABETIX {
         [DispId(108)]
         int TotalSubNodes {
             [DispId(108)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
         }
@@ -138,12 +138,12 @@ namespace BRABETIX {
         [DispId(300)]
         object Controller {
             [DispId(300)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;
             [DispId(300)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [param: In]
             [param: MarshalAs(UnmanagedType.IDispatch)]
             [MethodImpl(MethodImplOptions.InternalCall)]
@@ -156,7 +156,7 @@ namespace BRABETIX {
         [DispId(301)]
         object Controller_Choices {
             [DispId(301)]
-            [TypeLibFunc(TypeLibFuncFlags.FDispatchable)]
+            [TypeLibFunc(TypeLibFuncFlags.FHidden)]
             [return: MarshalAs(UnmanagedType.Struct)]
             [MethodImpl(MethodImplOptions.InternalCall)]
             get;

@@ -97,5 +97,90 @@ namespace BRABETIX {
         [System.Runtime.InteropServices.TypeLibFuncAttribute(System.Runtime.InteropServices.TypeLibFuncFlags.FHidden)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         public extern virtual void CheckHWConfig([System.Runtime.InteropServices.In()] [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string sConfigFileName, out int pResonant, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] out object pMicArray);
+        
+        [System.Runtime.InteropServices.DispIdAttribute(133)]
+        public extern virtual string Path {
+            [System.Runtime.InteropServices.DispIdAttribute(133)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(134)]
+        public extern virtual int Visible {
+            [System.Runtime.InteropServices.DispIdAttribute(134)]
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+            [System.Runtime.InteropServices.DispIdAttribute(134)]
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [param: System.Runtime.InteropServices.In()]
+            set;
+        }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(135)]
+        public extern virtual string LastError {
+            [System.Runtime.InteropServices.DispIdAttribute(135)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(136)]
+        public extern virtual bool RunsStandalone {
+            [System.Runtime.InteropServices.DispIdAttribute(136)]
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(137)]
+        public extern virtual BRABETIX.ServerNodes ServerNodes {
+            [System.Runtime.InteropServices.DispIdAttribute(137)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        [System.Runtime.InteropServices.DispIdAttribute(138)]
+        public extern virtual BRABETIX.Scanner Scanner {
+            [System.Runtime.InteropServices.DispIdAttribute(138)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            get;
+        }
+        
+        /// <summary>
+        /// The _ITCSEvents events; subscribing advises a sink on the server's connection point
+        /// through _ITCSEvents_EventProvider.
+        /// </summary>
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnPhaseEventHandler OnPhase;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnDetectorVoltageEventHandler OnDetectorVoltage;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnScanStateEventHandler OnScanState;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnPanelBoxEventHandler OnPanelBox;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnActorPosEventHandler OnActorPos;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnZDriveEventHandler OnZDrive;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnFrameReadyEventHandler OnFrameReady;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_On4PIShutterEventHandler On4PIShutter;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnGenericChangeMessageEventHandler OnGenericChangeMessage;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnServerNodes_ValueChangesEventHandler OnServerNodes_ValueChanges;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnRemoveNodesEventHandler OnRemoveNodes;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnNewNodesEventHandler OnNewNodes;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnSyncServerEventEventHandler OnSyncServerEvent;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnAsyncServerEventsEventHandler OnAsyncServerEvents;
+        [method: System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        public extern virtual event BRABETIX._ITCSEvents_OnCheckClientAliveEventHandler OnCheckClientAlive;
     }
 }

@@ -439,12 +439,12 @@ namespace BRABETIX
         }
 
         /// <summary>
-        /// Calls Finalize and then GC.SuppressFinalize, so the garbage collector does not also run
+        /// Calls Release and then GC.SuppressFinalize, so the garbage collector does not also run
         /// this object's finalizer later.
         /// </summary>
         public void Dispose()
         {
-            Finalize();
+            Release();
             GC.SuppressFinalize(this);
         }
 

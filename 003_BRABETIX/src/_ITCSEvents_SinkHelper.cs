@@ -51,11 +51,11 @@ public sealed class _ITCSEvents_SinkHelper : _ITCSEvents
         this.m_OnCheckClientAliveDelegate = null;
     }
 
-    public void OnPhase(ref double a)
+    public void OnPhase(out double a)
     {
-        // The server passes a by-ref double, but the handler takes it as out, so a registered
-        // handler must assign it and its value goes back to the caller; with no handler the value
-        // is left as received.
+        // The value is an out parameter, so a registered handler must assign it and its value
+        // goes back to the server; with no handler the server receives 0.0.
+        a = 0.0;
         if (this.m_OnPhaseDelegate != null)
         {
             this.m_OnPhaseDelegate(out a);
