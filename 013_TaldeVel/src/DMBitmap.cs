@@ -118,7 +118,7 @@ namespace TaldeVel
     {
       // Suppressed first, so the cleanup runs now and not a second time from the collector.
       GC.SuppressFinalize(this);
-      Finalize();
+      Dispose(false);
     }
     
 

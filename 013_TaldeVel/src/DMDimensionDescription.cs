@@ -80,7 +80,7 @@ namespace TaldeVel
     public string Unit
     {
       get { return m_Unit; }
-      private set { m_Unit = value; }
+      set { m_Unit = value; }
     }
 
     /// <summary>

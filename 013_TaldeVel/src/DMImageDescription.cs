@@ -114,6 +114,15 @@ namespace TaldeVel
     }
 
     /// <summary>
+    /// Deletes the DMDimensionDescription with the dimension ID dimID, if there is one.
+    /// </summary>
+    /// <param name="dimID">Identification of the dimension to remove.</param>
+    public void RemoveDimDescription( EDimIdentifier dimID )
+    {
+      RemoveDimDescription( GetIndexOfDimDescription( dimID ) );
+    }
+
+    /// <summary>
     /// Removes all DMDimensionDescription objects from the list.
     /// </summary>
     public void RemoveAllDimDescriptions()

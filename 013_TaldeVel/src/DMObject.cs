@@ -17,6 +17,8 @@ namespace TaldeVel
       eDMCTTAcceptAll = 1,
       eDMCTTPositiveList = 2,
       eDMCTTNegativeList = 3,
+      /// <summary> Children must be of the kinds listed (same as eDMCTTPositiveList). </summary>
+      KindOf = eDMCTTPositiveList,
     };
 
     /// <summary>
@@ -154,7 +156,7 @@ namespace TaldeVel
       // Finalization is suppressed before the finalizer is run directly, so the cleanup runs once
       // now and not again on the collector thread.
       GC.SuppressFinalize(this);
-      Finalize();
+      Dispose(false);
     }
 
   }

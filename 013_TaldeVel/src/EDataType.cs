@@ -6,6 +6,9 @@ namespace TaldeVel
 	public enum EDataType
 	{
 		eInteger	=	0,
-		eFloat	=	1	
+		eFloat	=	1,
+		// Other spellings of the types above.
+		INT = eInteger,
+		FLOAT = eFloat
 	} ;
 }

@@ -29,6 +29,8 @@ namespace TaldeVel
 		UInt64 GetMemorySize();
 		UInt64 GetMemoryOffset();
 
+		void CopyAttachmentsTo(DMObject Target);
+
 		System.Drawing.Rectangle FrameRectangle
 		{
 			get;

@@ -1,12 +1,13 @@
 using System;
 using System.Runtime.InteropServices;
+using RALVONODataContainer;
 
 namespace TaldeVel
 {
   /// <summary>
   /// Helper functions for converting strings between managed code and the data container.
   /// </summary>
-  public class WrapperTools
+  public partial class WrapperTools
   {
     public static unsafe bool StringToDCString( string ManagedString, RALVONODataContainer.CDCString* DCString )
     {
@@ -61,7 +62,7 @@ namespace TaldeVel
     public void Destroy()
     {
       GC.SuppressFinalize(this);
-      Finalize();
+      Free();
     }
 
     unsafe private char* m_pChars;

@@ -1,0 +1,132 @@
+using System;
+using System.Globalization;
+
+namespace TaldeVel
+{
+  /// <summary>
+  /// Describes what a ROI set holds: the ROI types, actions and transformations its ROIs may have,
+  /// and the kind of set.
+  /// </summary>
+  public class DMROISetDescription
+  {
+    /// <summary> ROI types the set's children may have. </summary>
+    public EROIType               PossibleChildROITypes;
+
+    /// <summary> Actions allowed on the set's ROIs. </summary>
+    public EROIAction             PossibleROIActions;
+
+    /// <summary> Transformations allowed on the set's ROIs. </summary>
+    public EROITransformationType PossibleROITransforms;
+
+    /// <summary> The kind of set. </summary>
+    public EROISetType            ROISetType;
+  }
+
+  /// <summary>
+  /// A set of ROIs; its children are single ROIs.
+  /// </summary>
+  public class DMROISet : DMObject
+  {
+    /// <summary> The XML tag name of ROI sets. </summary>
+    internal const string XMLTagName = "ROISet";
+
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    public DMROISet(CPPDCObjectRef pElementRef) : base(pElementRef)
+    {
+    }
+
+    /// <summary>
+    /// Creates a ROI set outside the tree.
+    /// </summary>
+    public static DMROISet CreateNewROISet(string Name, DMROISetDescription Description)
+    {
+      DMROISet Ret = new DMROISet(DMObjectFactory.CreateElement(XMLTagName, Name, "", 0,
+        EDMObjectChildTypeTest.eDMCTTPositiveList, DMROISingle.XMLTagName));
+      Ret.ROISetDescription = Description;
+      return Ret;
+    }
+
+    /// <summary>
+    /// The description of the set; a copy is returned, so changes are stored by assigning it.
+    /// </summary>
+    public DMROISetDescription ROISetDescription
+    {
+      get
+      {
+        DMROISetDescription Ret    = new DMROISetDescription();
+        Ret.PossibleChildROITypes  = (EROIType)GetInt("PossibleChildROITypes");
+        Ret.PossibleROIActions     = (EROIAction)GetInt("PossibleROIActions");
+        Ret.PossibleROITransforms  = (EROITransformationType)GetInt("PossibleROITransforms");
+        Ret.ROISetType             = (EROISetType)GetInt("ROISetType");
+        return Ret;
+      }
+      set
+      {
+        SetValue("PossibleChildROITypes", ((int)value.PossibleChildROITypes).ToString(CultureInfo.InvariantCulture));
+        SetValue("PossibleROIActions", ((int)value.PossibleROIActions).ToString(CultureInfo.InvariantCulture));
+        SetValue("PossibleROITransforms", ((int)value.PossibleROITransforms).ToString(CultureInfo.InvariantCulture));
+        SetValue("ROISetType", ((int)value.ROISetType).ToString(CultureInfo.InvariantCulture));
+      }
+    }
+
+    private int GetInt(string Key)
+    {
+      return int.Parse(GetValue(Key, "0"), CultureInfo.InvariantCulture);
+    }
+  }
+
+  /// <summary>
+  /// Describes a single ROI.
+  /// </summary>
+  public class DMROISingleDescription
+  {
+    /// <summary> The ROI's colour as ARGB. </summary>
+    public uint Color;
+  }
+
+  /// <summary>
+  /// A single ROI, child of a ROI set.
+  /// </summary>
+  public class DMROISingle : DMObject
+  {
+    /// <summary> The XML tag name of single ROIs. </summary>
+    internal const string XMLTagName = "ROISingle";
+
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    public DMROISingle(CPPDCObjectRef pElementRef) : base(pElementRef)
+    {
+    }
+
+    /// <summary>
+    /// Creates a single ROI outside the tree; AddChild puts it into its set.
+    /// </summary>
+    public static DMROISingle CreateNewROISingle(string Name, DMROISingleDescription Description)
+    {
+      DMROISingle Ret = new DMROISingle(DMObjectFactory.CreateElement(XMLTagName, Name, "", 0,
+        EDMObjectChildTypeTest.eDMCTTNoChildren, ""));
+      Ret.ROISingleDescription = Description;
+      return Ret;
+    }
+
+    /// <summary>
+    /// The description of the ROI; a copy is returned, so changes are stored by assigning it.
+    /// </summary>
+    public DMROISingleDescription ROISingleDescription
+    {
+      get
+      {
+        DMROISingleDescription Ret = new DMROISingleDescription();
+        Ret.Color = uint.Parse(GetValue("Color", "0"), CultureInfo.InvariantCulture);
+        return Ret;
+      }
+      set
+      {
+        SetValue("Color", value.Color.ToString(CultureInfo.InvariantCulture));
+      }
+    }
+  }
+}
