@@ -290,7 +290,7 @@ namespace Quantification {
             bool isRGB = imageDescr.IsRGBImage();
             int visibleChannels = isRGB ? imageDescr.NumberOfChannels : 1;
             Dictionary<EChannelTag, ResultObject> channelToResult = new Dictionary<EChannelTag, ResultObject>();
-            channelToResult.Add(EChannelTag.RGB, m_ResultObject);
+            channelToResult.Add(EChannelTag.RED, m_ResultObject);
             channelToResult.Add(EChannelTag.GREEN, m_ResultObjectGreen);
             channelToResult.Add(EChannelTag.BLUE, m_ResultObjectBlue);
             
