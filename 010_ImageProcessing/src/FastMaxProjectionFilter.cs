@@ -1,4 +1,6 @@
+using System;
 using TaldeVel;
+using LCSDataStructures;
 namespace ImageProcessing
 {
 	public class FastMaxProjectionFilter : ImageToImageFilter
@@ -63,6 +65,29 @@ namespace ImageProcessing
 				}
 			}
 			return dMImageDescription;
+		}
+
+		/// <summary>
+		/// Writes the maximum along dimension 2 of every channel and frame; frameEvent is raised after each frame.
+		/// </summary>
+		public override void UpdateOutputData()
+		{
+			UpdateBlocks(2, -1, delegate(CImageBlock src, CImageBlock dst, int channel)
+			{
+				for (int y = 0; y < src.SizeY; ++y)
+					for (int x = 0; x < src.SizeX; ++x)
+					{
+						double max = 0.0;
+						for (int z = 0; z < src.SizeZ; ++z)
+							max = Math.Max(max, src.Get(x, y, z));
+						dst.Set(x, y, 0, max);
+					}
+				raise_frameEvent();
+				unsafe
+				{
+					return m_pUnmanagedFilter->ReportProgress(1.0);
+				}
+			});
 		}
 
 		public event __Delegate_frameEvent frameEvent;

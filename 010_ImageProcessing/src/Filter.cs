@@ -222,6 +222,21 @@ public abstract class Filter
 	}
 
 	/// <summary>
+	/// Called from the .Net Filter object before unmanaged filtering starts to set up the unmanaged callback link.
+	/// Creates the native filter if there is none yet and clears the termination flag of an earlier run.
+	/// </summary>
+	protected unsafe void StartUnmanagedProgressMonitoring()
+	{
+		if (m_pUnmanagedFilter == null)
+			m_pUnmanagedFilter = UnmanagedImageProcessing.CUnmanagedFilter.Create();
+		StopExecution = false;
+		m_pUnmanagedFilter->SetProgressRange(0.0, 1.0);
+		m_pUnmanagedFilter->SetProgressCallback(s_pUnmanagedProgressCallback);
+		m_pUnmanagedProgressHandler = m_pProgressHandler;
+		m_pCurrentlyActiveFilter = this;
+	}
+
+	/// <summary>
 	/// Called from the .Net Filter object after unmanaged filtering is finished to shut down the unmanaged callback link.
 	/// </summary>
 	protected void StopUnmanagedProgressMonitoring()
@@ -236,6 +251,62 @@ public abstract class Filter
 		m_pCurrentlyActiveFilter = null;
 		m_pUnmanagedProgressHandler = null;
 	}
+
+	/// <summary>
+	/// Creates a copy of the filter with the same parameters, e.g. for a batch job.
+	/// </summary>
+	/// <returns>The copy; it shares input image, progress handler and native filter (with its settings) until they are set anew.</returns>
+	public virtual object Clone()
+	{
+		Filter pCopy = (Filter)MemberwiseClone();
+		pCopy.m_pMutex = new System.Threading.Mutex();
+		return pCopy;
+	}
+
+	/// <summary>
+	/// Short description of the filter as a job, e.g. for the batch list.
+	/// </summary>
+	public virtual string BatchJobDescription()
+	{
+		return GetType().Name;
+	}
+
+	/// <summary>
+	/// Describes the filter and its current parameters.
+	/// </summary>
+	public virtual string InfoString()
+	{
+		System.Text.StringBuilder info = new System.Text.StringBuilder(GetType().Name);
+		foreach (System.Reflection.PropertyInfo property in GetType().GetProperties())
+		{
+			if (property.Name == "Parameters" && property.CanRead)
+				info.Append(": ").Append(DescribeParameters(property.GetValue(this, null)));
+		}
+		return info.ToString();
+	}
+
+	/// <summary>
+	/// Lists the public fields of a parameter set as name = value.
+	/// </summary>
+	private static string DescribeParameters(object pParameters)
+	{
+		if (pParameters == null)
+			return "";
+		System.Text.StringBuilder text = new System.Text.StringBuilder();
+		foreach (System.Reflection.FieldInfo field in pParameters.GetType().GetFields())
+		{
+			if (text.Length > 0)
+				text.Append(", ");
+			object value = field.GetValue(pParameters);
+			text.Append(field.Name).Append(" = ").Append(value is Array ? "[" + ((Array)value).Length + "]" : Convert.ToString(value));
+		}
+		return text.ToString();
+	}
+
+	/// <summary>
+	/// Keeps the routine the native filter calls on progress alive.
+	/// </summary>
+	private static ProgressInformation.ProgressCallback s_pUnmanagedProgressCallback = new ProgressInformation.ProgressCallback(UnmanagedProgressCallback);
 
 	private	System.Threading.Mutex			m_pMutex;
 	private	ProgressHandler					m_pProgressHandler;

@@ -54,11 +54,11 @@ namespace ImageProcessing
 				ImageToImageFilter obj2 = m_pFilterChain[i - 1] as ImageToImageFilter;
 				obj = m_pFilterChain[i] as ImageToImageFilter;
 				obj2.GenerateOutputData();
-				obj.InputImage = obj2.m_pOutputImage;
+				obj.InputImage = obj2.OutputImage;
 			}
 			obj.GenerateOutputData();
 			// The chain exposes the last stage's image object rather than a copy of it.
-			m_pOutputImage = obj.m_pOutputImage;
+			m_pOutputImage = obj.OutputImage;
 		}
 
 		public override void UpdateOutputData()
@@ -69,10 +69,10 @@ namespace ImageProcessing
 				ImageToImageFilter obj2 = m_pFilterChain[i - 1] as ImageToImageFilter;
 				obj = m_pFilterChain[i] as ImageToImageFilter;
 				obj2.UpdateOutputData();
-				obj.InputImage = obj2.m_pOutputImage;
+				obj.InputImage = obj2.OutputImage;
 			}
 			obj.UpdateOutputData();
-			m_pOutputImage = obj.m_pOutputImage;
+			m_pOutputImage = obj.OutputImage;
 		}
 
 		public override void UpdateOutputDataRegion(Rectangle region)
@@ -83,10 +83,10 @@ namespace ImageProcessing
 				ImageToImageFilter obj2 = m_pFilterChain[i - 1] as ImageToImageFilter;
 				obj = m_pFilterChain[i] as ImageToImageFilter;
 				obj2.UpdateOutputDataRegion(region);
-				obj.InputImage = obj2.m_pOutputImage;
+				obj.InputImage = obj2.OutputImage;
 			}
 			obj.UpdateOutputDataRegion(region);
-			m_pOutputImage = obj.m_pOutputImage;
+			m_pOutputImage = obj.OutputImage;
 		}
 
 		/// <summary>
@@ -99,7 +99,7 @@ namespace ImageProcessing
 
 		private void OnParametersChanged(object sender)
 		{
-			raise_ParametersChanged(sender);
+			InvokeParametersChanged(sender);
 		}
 	}
 }

@@ -1,4 +1,6 @@
+using System;
 using TaldeVel;
+using LCSDataStructures;
 namespace ImageProcessing
 {
 	public class ManualDyeSeparationFilter : ImageToImageFilter
@@ -36,6 +38,107 @@ namespace ImageProcessing
 		public override void UpdateOutputData()
 		{
 			GenerateOutputData();
+		}
+
+		/// <summary>
+		/// Separates the dyes: each pixel's channel values are the sum of the dyes' rows of IntensityMatrix
+		/// weighted by the dye amounts, which are found by least squares and written as one channel per dye.
+		/// </summary>
+		public override void GenerateOutputData()
+		{
+			m_pOutputImage = null;
+			if (!VerifyParameters())
+				return;
+			m_pOutputImage = CreateOutputImage(GetType().ToString());
+			double[,] matrix = m_Parameters.IntensityMatrix;
+			bool bRescale = m_Parameters.RescaleIntensityPerChannel;
+			UpdatePlanes(-1, -1, delegate(CImageBlock[] src, CImageBlock[] dst)
+			{
+				return Unmix(matrix, src, dst, bRescale);
+			});
+		}
+
+		/// <summary>
+		/// One column of the intensity matrix per input channel.
+		/// </summary>
+		protected override bool VerifyParameters()
+		{
+			return m_pInputImage != null && m_Parameters.IntensityMatrix != null && m_Parameters.IntensityMatrix.GetLength(0) > 0
+				&& m_Parameters.IntensityMatrix.GetLength(1) == m_pInputImage.GetImageDescription().NumberOfChannels;
+		}
+
+		/// <summary>
+		/// The input's dimensions with one channel per dye.
+		/// </summary>
+		protected override DMImageDescription CreateOutputImageDescription()
+		{
+			if (m_pInputImage == null || m_Parameters.IntensityMatrix == null)
+				return null;
+			return CreateDyeDescription(m_pInputImage.GetImageDescription(), m_Parameters.IntensityMatrix.GetLength(0));
+		}
+
+		/// <summary>
+		/// The dimensions of pDesc with count channels like its first one.
+		/// </summary>
+		internal static DMImageDescription CreateDyeDescription(DMImageDescription pDesc, int count)
+		{
+			DMDimensionDescription[] pDims = new DMDimensionDescription[pDesc.NumberOfDimensions];
+			for (int i = 0; i < pDims.Length; ++i)
+				pDims[i] = pDesc.GetDimDescription(i);
+			DMChannelDescription[] pChannels = new DMChannelDescription[count];
+			for (int c = 0; c < count; ++c)
+			{
+				pChannels[c] = (DMChannelDescription)pDesc.GetChannelDescription(Math.Min(c, pDesc.NumberOfChannels - 1)).Clone();
+				pChannels[c].NameOfMeasuredQuantity = "Dye " + (c + 1);
+			}
+			return CreateCompactDescription(pDims, pChannels);
+		}
+
+		/// <summary>
+		/// Least squares dye amounts a of every pixel: (M M^T) a = M s for the channel values s; negative
+		/// amounts are 0. With bRescale every dye channel is stretched to the full range of its plane.
+		/// </summary>
+		/// <param name="matrix">Intensity of each dye (row) in each channel (column).</param>
+		internal static bool Unmix(double[,] matrix, CImageBlock[] src, CImageBlock[] dst, bool bRescale)
+		{
+			int dyes = matrix.GetLength(0), channels = matrix.GetLength(1);
+			double[,] normal = new double[dyes, dyes];
+			for (int i = 0; i < dyes; ++i)
+				for (int j = 0; j < dyes; ++j)
+					for (int k = 0; k < channels; ++k)
+						normal[i, j] += matrix[i, k] * matrix[j, k];
+			double[,] inverse = new SVDAlgorithm().InvertMatrix(normal);
+			int count = src[0].SizeX * src[0].SizeY;
+			double[,] amounts = new double[dyes, count];
+			double[] maxima = new double[dyes];
+			double[] projection = new double[dyes];
+			for (int y = 0; y < src[0].SizeY; ++y)
+				for (int x = 0; x < src[0].SizeX; ++x)
+				{
+					for (int i = 0; i < dyes; ++i)
+					{
+						projection[i] = 0.0;
+						for (int k = 0; k < channels; ++k)
+							projection[i] += matrix[i, k] * src[k].Get(x, y, 0);
+					}
+					for (int i = 0; i < dyes; ++i)
+					{
+						double amount = 0.0;
+						for (int j = 0; j < dyes; ++j)
+							amount += inverse[i, j] * projection[j];
+						amount = Math.Max(0.0, amount);
+						amounts[i, y * src[0].SizeX + x] = amount;
+						maxima[i] = Math.Max(maxima[i], amount);
+					}
+				}
+			for (int i = 0; i < Math.Min(dyes, dst.Length); ++i)
+			{
+				double scale = (bRescale && maxima[i] > 0.0) ? dst[i].MaxValue / maxima[i] : 1.0;
+				for (int y = 0; y < dst[i].SizeY; ++y)
+					for (int x = 0; x < dst[i].SizeX; ++x)
+						dst[i].Set(x, y, 0, amounts[i, y * dst[i].SizeX + x] * scale);
+			}
+			return true;
 		}
 	}
 

@@ -152,7 +152,7 @@ namespace ImageProcessing
 			Module1.sdata = (ushort*)Module1.malloc((uint)(num * num * 2));
 			for (int j = 0; j < pImageDesc.NumberOfChannels; j++)
 			{
-				uint num4 = (uint)pImageDesc.GetChannelDescription(j).MemoryOffset.BytesInc;
+				uint num4 = (uint)(pImageDesc.GetChannelDescription(j).MemoryOffset.BytesInc >> 1);
 				onePlane(i, framecount, num);
 				if (num2 > num)
 				{

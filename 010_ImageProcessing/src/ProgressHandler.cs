@@ -11,12 +11,12 @@ public partial class ProgressHandler : IDisposable
 	/// <summary>
 	/// Delegate for the Progress event.
 	/// </summary>
-	public delegate void __Delegate_Progress(double progress, string statusMsg);
+	public delegate void ProgressEventHandler(double progress, string statusMsg);
 
 	/// <summary>
 	/// Raised by the top-level progress handler whenever the progress changes.
 	/// </summary>
-	public event __Delegate_Progress Progress;
+	public event ProgressEventHandler Progress;
 
 	/// <summary>
 	/// Constructor for a sub progress handler.
@@ -78,7 +78,7 @@ public partial class ProgressHandler : IDisposable
 	/// </summary>
 	/// <param name="progress">Progress in the range 0...1.</param>
 	/// <param name="statusMsg">Status message.</param>
-	public void SetProgress(double progress, string statusMsg)
+	public void SetProgress(double progress, string statusMsg = "")
 	{
 		// The value is clamped below 1 so a single step never reports completion. Anything that
 		// would round to 100 % (progress of 0.995 or more) is stored as 0.99, which leaves

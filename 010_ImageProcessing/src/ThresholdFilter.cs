@@ -139,6 +139,21 @@ namespace ImageProcessing
 		UpdateOutputData();
 	} // public void GenerateOutputData()
 
+	/// <summary>
+	/// Thresholds every frame of the input into the output image made by GenerateOutputData.
+	/// </summary>
+	public override void UpdateOutputData()
+	{
+		unsafe
+		{
+			UpdateFrames(delegate(byte* pSrc, byte* pDest, long frame, long frameCount)
+			{
+				DMImageDescription pOutDesc = m_pOutputImage.GetImageDescription();
+				return ProcessFrame(pSrc, pDest, pOutDesc.GetChannelDescription(0).Resolution, pOutDesc, m_Parameters.ThresholdArray);
+			});
+		}
+	} // public override void UpdateOutputData()
+
 	// properties
 	public ThresholdFilter.ParameterSet Parameters
 	{

@@ -36,7 +36,12 @@ namespace ImageProcessing
         /// </summary>
         eInverseFilter, 
         eExpectationMax,        
-        eGolds
+        eGolds,
+        METHOD_WIENER_FILTERING,
+        METHOD_INVERSE_FILTERING = eInverseFilter,
+        eDCMethodInverse = eInverseFilter,
+        CMLE = eExpectationMax,
+        METHOD_CONV_IMD = eExpectationMax
     }
 }
 
@@ -46,7 +51,10 @@ namespace ImageProcessing
     {
         eBlur = 0, 
         eSharpen,
-        eHighPass
+        eHighPass,
+        BasisMatrix = eBlur,
+        Sharpen = eSharpen,
+        LaPlaceNormalized = eHighPass
     }
 }
 
@@ -60,7 +68,12 @@ namespace ImageProcessing
         eClose, 
         eTopHat, 
         eBottomHat, 
-        eMedian
+        eMedian,
+        Erode = eErosion,
+        Dilate = eDilation,
+        Open = eOpen,
+        Close = eClose,
+        EMorphMedian = eMedian
     }
 }
 
@@ -71,7 +84,15 @@ namespace ImageProcessing
         eMaximum = 0, 
         eAverage, 
         eTransparent, 
-        eHeightColorCoded
+        eHeightColorCoded,
+        eMaxProjection = eMaximum,
+        eAveProjection = eAverage,
+        eTransProjection = eTransparent,
+        eHCCProjection = eHeightColorCoded,
+        Transparent = eTransparent,
+        HColorCoded = eHeightColorCoded,
+        ProjectEMaximumTransparent = eTransparent,
+        ProjectEHeightColorCoded = eHeightColorCoded
     }
 }
 
@@ -80,7 +101,9 @@ namespace ImageProcessing
     public enum ETracingMethod           
     {
         eStrong, 
-        eWeak
+        eWeak,
+        absolute = eWeak,
+        relative = eStrong
     }
 }
 
@@ -93,7 +116,17 @@ namespace ImageProcessing
         /// </summary>
         eWouters = 0, 
         eJalink, 
-        eJapanese
+        eJapanese,
+        WOUTER = eWouters,
+        JALINK = eJalink,
+        JAPAN = eJapanese,
+        // The sensitized emission wizard names the same three formulas after what they normalise to.
+        Donor = eWouters,
+        Acceptor = eJalink,
+        Factors = eJapanese,
+        Method1_Ratiometric = eJapanese,
+        Method2_BriesCorrection = eJalink,
+        Method3_MixAbility_Slopes = eWouters
     }
 }
 
@@ -102,7 +135,9 @@ namespace ImageProcessing
     public enum RatioMethod               
     {
         eStandard, 
-        eGrynkiewiz
+        eGrynkiewiz,
+        Emission = eStandard,
+        GrynkiewizFuerGleichgewichte = eGrynkiewiz
     }
 }
 
@@ -116,7 +151,13 @@ namespace ImageProcessing
         eOff = 0, 
         eColocOnly, 
         eColocOnlyBlackWhite, 
-        eOverlay
+        eOverlay,
+        Off = eOff,
+        // The multiple viewer starts with this value: no colocalization shown.
+        eCross = eOff,
+        OnlyColoc = eColocOnly,
+        OnlyColocBW = eColocOnlyBlackWhite,
+        Overlay = eOverlay
     }
 }
 
@@ -130,7 +171,10 @@ namespace ImageProcessing
         /// </summary>
         eInterpolated, 
         eTrimmed, 
-        eOriginal
+        eOriginal,
+        INTERPOLATE = eInterpolated,
+        TRIM = eTrimmed,
+        ORIGINAL = eOriginal
     } 
 }
 
@@ -150,6 +194,36 @@ namespace ImageProcessing
     {
         eCube, 
         eCross, 
-        eSphere
+        eSphere,
+        Box_3,
+        Matrix,
+        User
+    }
+}
+
+namespace ImageProcessing
+{
+    public enum EDeconvolutionMethod2D
+    {
+        Nearest_Neighbor,
+        No_Neighbor
+    }
+}
+
+namespace ImageProcessing
+{
+    public enum EDeconvolutionSubvolumeCalc
+    {
+        eStatic,
+        eDynamic
+    }
+}
+
+namespace ImageProcessing
+{
+    public enum ESTEDPSFGenType
+    {
+        Lorentz,
+        Gauss
     }
 }
