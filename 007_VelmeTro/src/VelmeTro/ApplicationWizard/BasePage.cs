@@ -13,8 +13,8 @@ namespace VelmeTro.ApplicationWizard
 		protected System.Windows.Forms.Panel panel2;
 		protected System.Windows.Forms.Panel m_PanelBottom;
 		protected System.Windows.Forms.Panel m_PanelMain;
-		protected VelmeTro.GUI.RALVONOLabel m_Title;
-		protected VelmeTro.GUI.RALVONOLabel m_Description;
+		protected VelmeTro.GUI.LMSLabel m_Title;
+		protected VelmeTro.GUI.LMSLabel m_Description;
 
 		private System.ComponentModel.Container components = null;
 
@@ -83,8 +83,8 @@ namespace VelmeTro.ApplicationWizard
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.m_Title = new VelmeTro.GUI.RALVONOLabel();
-			this.m_Description = new VelmeTro.GUI.RALVONOLabel();
+			this.m_Title = new VelmeTro.GUI.LMSLabel();
+			this.m_Description = new VelmeTro.GUI.LMSLabel();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.m_PanelLeft = new System.Windows.Forms.Panel();
 			this.m_PanelBottom = new System.Windows.Forms.Panel();

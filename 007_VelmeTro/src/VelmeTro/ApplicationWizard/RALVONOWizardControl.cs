@@ -11,7 +11,7 @@ namespace VelmeTro.ApplicationWizard
 	/// RALVONOWizardControl provides a control for emulating a Wizard when the 
 	/// standard behavior of a wizard won't work.
 	/// </summary>
-	public class RALVONOWizardControl : VelmeTro.GUI.RALVONOControlPanel, IOverviewPageData
+	public class RALVONOWizardControl : VelmeTro.GUI.LMSControlPanel, IOverviewPageData
 	{
 		#region Variable declarations
 
@@ -55,7 +55,7 @@ namespace VelmeTro.ApplicationWizard
 		/// <summary>
 		/// The title of the wizard - goes above the items to show progress through the operation.
 		/// </summary>
-		protected VelmeTro.GUI.RALVONOLabel m_wizardTitle;
+		protected VelmeTro.GUI.LMSLabel m_wizardTitle;
 
 		/// <summary>
 		/// The onscreen space which will follow the steps of the user interaction.
@@ -303,7 +303,7 @@ namespace VelmeTro.ApplicationWizard
 		private void InitializeComponent()
 		{
 			m_stepIndicatorBar = new VelmeTro.ApplicationWizard.RALVONOWizardFlowBar();
-			m_wizardTitle = new VelmeTro.GUI.RALVONOLabel();
+			m_wizardTitle = new VelmeTro.GUI.LMSLabel();
 			m_stepPanel = new VelmeTro.GUI.RALVONOPanel();
 			this.SuspendLayout();
 			// 

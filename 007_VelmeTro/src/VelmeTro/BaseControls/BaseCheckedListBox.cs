@@ -21,11 +21,11 @@ namespace VelmeTro.BaseControls
 			this.ResizeRedraw = true;
 			this.DrawMode = DrawMode.OwnerDrawVariable;
 
-			this.BackColor = General.RALVONOColor.GrayWhite;
-			this.ForeColor = General.RALVONOColor.Black;
+			this.BackColor = General.LMSColor.GrayWhite;
+			this.ForeColor = General.LMSColor.Black;
 
-			SelectionColor = General.RALVONOColor.CoralRed;
-			SelectionTextColor = General.RALVONOColor.White;
+			SelectionColor = General.LMSColor.CoralRed;
+			SelectionTextColor = General.LMSColor.White;
 
 			this.BorderStyle = BorderStyle.None;
 			m_ItemHeight = 18;
@@ -82,7 +82,7 @@ namespace VelmeTro.BaseControls
 
 		protected void DrawListBoxItem(Graphics g, Rectangle bounds, int Index, bool selected, bool editSel) 
 		{
-			VelmeTro.General.RALVONOColor colors = new VelmeTro.General.RALVONOColor(this.Enabled);
+			VelmeTro.General.LMSColor colors = new VelmeTro.General.LMSColor(this.Enabled);
 
 			// Index is -1 when the list draws with no item, and then nothing is painted.
 			if (Index != -1) 
@@ -99,8 +99,8 @@ namespace VelmeTro.BaseControls
 					img				= General.ResourceObjects.Instance.GetBitmap("Check_Over");
 
 					g.FillRectangle(new SolidBrush(colors.GetCoralRed()), bounds);
-					g.DrawLine(new Pen(colors.GetColor(General.RALVONOColor.RedBrown)), bounds.X, bounds.Top, bounds.Right, bounds.Top);
-					g.DrawLine(new Pen(colors.GetColor(General.RALVONOColor.RedBrown)), bounds.X, bounds.Bottom, bounds.Right, bounds.Bottom);
+					g.DrawLine(new Pen(colors.GetColor(General.LMSColor.RedBrown)), bounds.X, bounds.Top, bounds.Right, bounds.Top);
+					g.DrawLine(new Pen(colors.GetColor(General.LMSColor.RedBrown)), bounds.X, bounds.Bottom, bounds.Right, bounds.Bottom);
 				}
 				else
 				{

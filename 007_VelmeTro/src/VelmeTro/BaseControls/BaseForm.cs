@@ -9,14 +9,14 @@ namespace VelmeTro.BaseControls
 	[ToolboxItem(false)]
 	public class BaseForm : Form
 	{
-		private VelmeTro.General.RALVONOColor ralvonoColor;
+		private VelmeTro.General.LMSColor ralvonoColor;
 
 		public BaseForm()
 		{
 			// Every derived window starts with the shared background colour unless it sets its
 			// own.
-			this.BackColor = General.RALVONOColor.GrayWhite;
-			ralvonoColor = new General.RALVONOColor(this.Enabled);
+			this.BackColor = General.LMSColor.GrayWhite;
+			ralvonoColor = new General.LMSColor(this.Enabled);
 		}
 	}
 }

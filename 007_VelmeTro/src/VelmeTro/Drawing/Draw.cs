@@ -636,7 +636,7 @@ namespace VelmeTro.Drawing
 		/// </summary>
 		public static GraphicsPath SpecialFillRoundedRect(Graphics g, Color color, Rectangle r, Size s, RoundedCorner type)
 		{
-			if(type == RoundedCorner.Round)
+			if(type == RoundedCorner.All)
 			{
 				return FillRoundedRectangle(g,color,r,s);
 			}
@@ -729,7 +729,7 @@ namespace VelmeTro.Drawing
 			} 
 			// Round is checked after the flag, so a rounded fill with smoothing goes to the fully
 			// rounded fill with the same flag.
-			if(type == RoundedCorner.Round)
+			if(type == RoundedCorner.All)
 			{
 				return FillRoundedRectangle(g,color,r,s, bOnlyArcAntiAliasing);
 			}
@@ -869,7 +869,7 @@ namespace VelmeTro.Drawing
 					path.AddLine(r.Right-s.Width/2,r.Bottom,r.Left,r.Bottom);
 					path.AddLine(r.Left, r.Bottom, r.Left,r.Top);
 					break;
-				case RoundedCorner.Round:
+				case RoundedCorner.All:
 					path.AddLine(r.Left + s.Width/2,r.Top,r.Right - s.Width/2,r.Top);
 					path.AddArc(r.Right-s.Width,r.Top,s.Width,s.Height,270,90);
 					path.AddLine(r.Right,r.Top + s.Height/2, r.Right,r.Bottom-s.Height/2);
@@ -880,7 +880,7 @@ namespace VelmeTro.Drawing
 					path.AddArc(r.Left, r.Top, s.Width, s.Height, 180,90);		
 					break;
 				// A plain rectangle ignores s.
-				case RoundedCorner.Rectangle:
+				case RoundedCorner.None:
 					path.AddRectangle(r);
 					break;
 			}
@@ -907,9 +907,9 @@ namespace VelmeTro.Drawing
 		/// </summary>
 		public static GraphicsPath OutlinedSpecialRoundedRect(Graphics g, Color colorBG, Color colorFG, Rectangle r, Size s, RoundedCorner type)
 		{
-			// Round is handled here because SpecialRoundedRect has no case for it and would draw
+			// All is handled here because SpecialRoundedRect has no case for it and would draw
 			// nothing.
-			if(type == RoundedCorner.Round)
+			if(type == RoundedCorner.All)
 			{
 				FillRoundedRectangle(g,colorBG,r,s);
 				return RoundedRectangle(g,colorFG,r,s);
@@ -925,7 +925,7 @@ namespace VelmeTro.Drawing
 		public static GraphicsPath OutlinedSpecialRoundedRect(Graphics g, Color colorBG, Color colorFG, float penWidth, Rectangle r, Size s, RoundedCorner type)
 		{
 			// Same as above, with the outline drawn at penWidth.
-			if(type == RoundedCorner.Round)
+			if(type == RoundedCorner.All)
 			{
 				FillRoundedRectangle(g,colorBG,r,s);
 				return RoundedRectangle(g,colorFG,penWidth,r,s);

@@ -110,7 +110,7 @@ namespace VelmeTro.Drawing
     return;
    }
 
-   RALVONOColor col = new RALVONOColor(Enabled);
+   LMSColor col = new LMSColor(Enabled);
    Render (g, col.GetSignalGray(), col.GetBlackGray());
   }
   
@@ -125,7 +125,7 @@ namespace VelmeTro.Drawing
     return;
    }
 
-   RALVONOColor col = new RALVONOColor(Enabled);
+   LMSColor col = new LMSColor(Enabled);
 
    // Anti-aliasing is turned on only for the fill, then the caller's smoothing mode is restored.
    SmoothingMode sm = g.SmoothingMode;

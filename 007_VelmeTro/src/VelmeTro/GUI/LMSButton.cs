@@ -683,9 +683,9 @@ namespace VelmeTro.GUI
         /// <value>The LMSContextMenu for the control. The default is a null reference (<c>Nothing</c> in Visual Basic).</value>
         [DefaultValue(""),
         Category("Behavior"),
-        Description("Gets or sets the LMSContextMenu associated with the control."),
+        Description("Gets or sets the RALVONOContextMenu associated with the control."),
         Browsable(false)]
-        public LMSContextMenu LMSContextMenu
+        public RALVONOContextMenu LMSContextMenu
         {
             get
             {
@@ -695,6 +695,17 @@ namespace VelmeTro.GUI
             {
                 m_ContextMenu = value;
             }
+        }
+
+        /// <summary>
+        /// The same menu as LMSContextMenu, under the library's second prefix.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public RALVONOContextMenu RALVONOContextMenu
+        {
+        	get { return LMSContextMenu; }
+        	set { LMSContextMenu = value; }
         }
 
 		#endregion
@@ -725,8 +736,8 @@ namespace VelmeTro.GUI
         private int m_nMiniWidth = 18;
         private int m_nMiniHeight = 16;
 
-		private RoundedCorner m_CornerType = RoundedCorner.Round;		
-		private LMSContextMenu m_ContextMenu;
+		private RoundedCorner m_CornerType = RoundedCorner.All;		
+		private RALVONOContextMenu m_ContextMenu;
 		
 		#endregion
 	}

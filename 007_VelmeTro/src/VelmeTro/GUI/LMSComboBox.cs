@@ -43,11 +43,11 @@ namespace VelmeTro.GUI {
 		private bool m_bMouseOver;
 		private bool m_bTextBoxChange;
 		private bool m_bReadOnly = true;
-		private LMSTextBox textbox;
+		private RALVONOTextBox textbox;
 		private Label label;
 		private ComboBoxPopUpForm m_ComboPopUp;
 		private PopupWindowHelper m_popupHelper;
-		private LMSContextMenu m_ContextMenu;
+		private RALVONOContextMenu m_ContextMenu;
 		/// <summary>
 		/// Static, so it is shared by every instance. While any combo's popup is open, OnMouseDown
 		/// ignores left clicks on all combos.
@@ -64,6 +64,13 @@ namespace VelmeTro.GUI {
 		[Browsable(true)]
 		[Category("Behavior")]
 		public event EventHandler DropDown;
+
+		/// <summary>
+		/// Occurs when the drop-down list has closed.
+		/// </summary>
+		public event EventHandler DropDownClose;
+
+		private bool m_bVisibleForce = true;
 		/// <summary>
 		/// Occurs when the SelectedIndex property has changed.
 		/// </summary>
@@ -164,7 +171,7 @@ namespace VelmeTro.GUI {
 
 		private void InitializeComponent() {
 			this.ListBox = new LMSListBox();
-			this.textbox = new LMSTextBox(); 
+			this.textbox = new RALVONOTextBox(); 
 			// 
 			// ListBox
 			// 
@@ -360,7 +367,7 @@ namespace VelmeTro.GUI {
 		private void textbox_SelectionChanged(object sender, EventArgs e) {
 			// This cast assumes the textbox always raises SelectionChanged with
 			// SelectionChangedArgs. Any other args would throw here.
-			LMSTextBox.SelectionChangedArgs args = (LMSTextBox.SelectionChangedArgs)e;
+			RALVONOTextBox.SelectionChangedArgs args = (RALVONOTextBox.SelectionChangedArgs)e;
 			this.m_bSelectAll = args.SelectedAll;
 			this.Invalidate();
 		}
@@ -517,6 +524,9 @@ namespace VelmeTro.GUI {
 			// SelectionChangeComitted is raised on every close, even when the selection did not
 			// change.
 			this.FireSelectionChangeComitted();
+
+			if (this.DropDownClose != null)
+				this.DropDownClose(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -1338,8 +1348,8 @@ namespace VelmeTro.GUI {
 		[Category("Behavior")]
 		[DefaultValue("")]
 		[Browsable(false)]
-		[Description("Gets or sets the LMSContextMenu associated with the control.")]
-		public LMSContextMenu LMSContextMenu {
+		[Description("Gets or sets the RALVONOContextMenu associated with the control.")]
+		public RALVONOContextMenu LMSContextMenu {
 			get {
 				return this.m_ContextMenu;
 			}
@@ -1348,6 +1358,51 @@ namespace VelmeTro.GUI {
 				// The same menu is passed to the textbox, so a right-click on the editable text
 				// shows it too.
 				this.textbox.LMSContextMenu = value;
+			}
+		}
+
+		/// <summary>
+		/// The same menu as LMSContextMenu, under the library's second prefix.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public RALVONOContextMenu RALVONOContextMenu {
+			get { return this.LMSContextMenu; }
+			set { this.LMSContextMenu = value; }
+		}
+
+		/// <summary>
+		/// Gets the selected entry as a ComboItem, or selects the entry whose ID equals the ID of
+		/// the given item; null or an ID not in the list clears the selection.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public ComboItem Selected {
+			get { return this.SelectedItem as ComboItem; }
+			set {
+				int nIndex = -1;
+				if (value != null) {
+					for (int i = 0; i < this.Items.Count; i++) {
+						ComboItem item = this.Items[i] as ComboItem;
+						if (item != null && object.Equals(item.ID, value.ID)) {
+							nIndex = i;
+							break;
+						}
+					}
+				}
+				this.SelectedIndex = nIndex;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the combo box's own visibility, whatever the visibility of its parents.
+		/// </summary>
+		[Browsable(false)]
+		public bool VisibleForce {
+			get { return m_bVisibleForce; }
+			set {
+				m_bVisibleForce = value;
+				this.Visible = value;
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// A new element starts out as if last sorted descending.
 		/// </summary>
-		private SortDirections m_LastSortDirection = VelmeTro.SubControls.SortDirections.SortDescending;
+		private SortDirections m_LastSortDirection = VelmeTro.SubControls.SortDirections.LMSSORT_DESCENDING;
 		private bool m_bUseTooltip;
 		private Rectangle m_rectText;
 		private StringFormat m_TextFormat;
@@ -334,8 +334,8 @@ namespace VelmeTro.GUI
 			
 			// TextFormat is shared and rewritten on every draw, so alignment and wrap flags set
 			// from outside are overwritten here.
-			TextFormat.Alignment = GLStringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(alignment);
-			TextFormat.LineAlignment = GLStringHelpers.ConvertContentAlignmentToVerticalStringAlignment(alignment);
+			TextFormat.Alignment = StringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(alignment);
+			TextFormat.LineAlignment = StringHelpers.ConvertContentAlignmentToVerticalStringAlignment(alignment);
 			if (bWordWrap)
 			{
 				//just word wrap
@@ -354,7 +354,7 @@ namespace VelmeTro.GUI
 				if (stringSize.Width > maxWidth)
 				{
 				
-					strCellText = GLStringHelpers.TruncateString(strCellText, maxWidth, graphicsCell, Font);
+					strCellText = StringHelpers.TruncateString(strCellText, maxWidth, graphicsCell, Font);
 				}
 			
 			}

@@ -65,9 +65,11 @@ namespace VelmeTro.GUI
 		protected StringAlignment m_CaptionTextLineAlignment;
 		/// Sets or gets the font of the caption text.
 		protected System.Drawing.Font FontCaptionText;
+		/// Sets or gets the pen that draws the border of the form.
+		private Pen BorderStyle;
 
 		/// Gets or sets the ContextMenu that will be displayed when the panel is right clicked.
-		private LMSContextMenu m_ContextMenu;
+		private RALVONOContextMenu m_ContextMenu;
 		/// Sets wether the LMSForm has a q-mark or not.
 		private Image m_HelpImage;
 		/// Sets wether if the user clicked on the q-mark of the LMSForm.
@@ -941,11 +943,11 @@ namespace VelmeTro.GUI
 		/// </remarks>
 		/// <example> 
 		/// </example>
-		[Description("Gets or sets the LMSContextMenu associated with the control."),
+		[Description("Gets or sets the RALVONOContextMenu associated with the control."),
 		Category("Behavior"),
 		DefaultValue(""),
 		Browsable(false)]
-		public LMSContextMenu LMSContextMenu
+		public RALVONOContextMenu LMSContextMenu
 		{
 			get
 			{

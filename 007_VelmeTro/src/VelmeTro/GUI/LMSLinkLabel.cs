@@ -21,7 +21,7 @@ namespace VelmeTro.GUI
 		#region [Members]
 		private bool m_bMouseOver;
 
-		private LMSContextMenu m_ContextMenu;
+		private RALVONOContextMenu m_ContextMenu;
 		private LinkLabel m_LinkLabel;
 		private RectangleF m_LinkRectangle = new Rectangle(0, 0, 0, 0);
 		#endregion

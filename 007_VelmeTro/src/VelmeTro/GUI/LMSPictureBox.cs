@@ -12,7 +12,7 @@ namespace VelmeTro.GUI
         /// <summary>
         /// Shown on right mouse-up in place of the standard ContextMenu.
         /// </summary>
-        private LMSContextMenu m_ContextMenu;
+        private RALVONOContextMenu m_ContextMenu;
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), EditorBrowsable(EditorBrowsableState.Never)] 
         new public ContextMenu ContextMenu
@@ -26,8 +26,8 @@ namespace VelmeTro.GUI
         /// <summary>
         /// Gets or sets the LMSContextMenu associated with the control.
         /// </summary>
-        [Browsable(false), Category("Behavior"), DefaultValue(""), Description("Gets or sets the LMSContextMenu associated with the control.")]
-        public LMSContextMenu LMSContextMenu
+        [Browsable(false), Category("Behavior"), DefaultValue(""), Description("Gets or sets the RALVONOContextMenu associated with the control.")]
+        public RALVONOContextMenu LMSContextMenu
         {
             get
             {

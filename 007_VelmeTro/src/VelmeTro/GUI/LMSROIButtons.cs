@@ -14,7 +14,7 @@ namespace VelmeTro.GUI
     /// so a new tool should use PushButton to keep that rule.
     /// </summary>
     [ToolboxItem(true)]
-	public class LMSROIButtons : RALVONOBufferedPanel
+	public class LMSROIButtons : LMSBufferedPanel
 	{
 
 		/// <summary>
@@ -35,7 +35,7 @@ namespace VelmeTro.GUI
 		public bool EnableAllButtons;
 		
 		// New Interface Items
-		protected RALVONOToolBar m_ToolBar;
+		protected LMSToolBar m_ToolBar;
 		protected ToolBarBtn BtnRoiEdit;
 		protected ToolBarBtn BtnRoiErase;
 		protected ToolBarBtn BtnRoiGroup;
@@ -96,7 +96,7 @@ namespace VelmeTro.GUI
 			BackColor = Color.Transparent;
 		
 			// Create toolbar for tools
-			m_ToolBar = new RALVONOToolBar();
+			m_ToolBar = new LMSToolBar();
 			Controls.Add(m_ToolBar); 
 			Width = 40;
             // The shared tooltip shows after 300 ms, stays for 5 s, and has ShowAlways set, so it

@@ -46,7 +46,7 @@ namespace VelmeTro.GUI
 
         private Rectangle rScale;
 
-        private LMSContextMenu m_ContextMenu;
+        private RALVONOContextMenu m_ContextMenu;
 
         /// <summary>
         /// Off-screen buffer rebuilt by setDimensions. OnPaint draws into gOffScreen, so
@@ -758,8 +758,8 @@ namespace VelmeTro.GUI
         [Browsable(false),
         Category("Behavior"),
         DefaultValue(""),
-        Description("Gets or sets the LMSContextMenu associated with the control.")]
-        public LMSContextMenu LMSContextMenu
+        Description("Gets or sets the RALVONOContextMenu associated with the control.")]
+        public RALVONOContextMenu LMSContextMenu
         {
             get
             {

@@ -47,7 +47,7 @@ namespace VelmeTro.GUI
 		private int m_nSelectedIndex = -1;
 
 		private bool m_bMouseOver = false;
-		LMSTextBox textbox;
+		RALVONOTextBox textbox;
 		Label label;
 
 		private TreeComboBoxPopUpForm m_ComboPopUp;
@@ -55,7 +55,7 @@ namespace VelmeTro.GUI
 		private bool m_bFocus = true;
 		private RoundedCorner m_CornerType = RoundedCorner.Top;
 
-		LMSContextMenu m_ContextMenu = null;
+		RALVONOContextMenu m_ContextMenu = null;
 
 		/// <summary> 
 		/// Event fired when selection changed
@@ -218,7 +218,7 @@ namespace VelmeTro.GUI
 	    private void InitializeComponent()
 	    {
 	      this.TreeView = new LMSTreeView();
-	      this.textbox = new LMSTextBox();
+	      this.textbox = new RALVONOTextBox();
 	      this.TreeView.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 	      this.TreeView.Location = new System.Drawing.Point(17, 17);
 	      this.TreeView.Name = "TreeView";
@@ -433,7 +433,7 @@ namespace VelmeTro.GUI
 		/// </summary>
 		private void textbox_SelectionChanged(object sender, EventArgs e)
 		{
-			LMSTextBox.SelectionChangedArgs selArgs = (LMSTextBox.SelectionChangedArgs) e;
+			RALVONOTextBox.SelectionChangedArgs selArgs = (RALVONOTextBox.SelectionChangedArgs) e;
 			m_bSelectAll = selArgs.SelectedAll;
 			Invalidate();
 		}
@@ -1210,9 +1210,9 @@ namespace VelmeTro.GUI
 
 		[Category("Behavior")]
 		[DefaultValue("")]
-		[Description("Gets or sets the LMSContextMenu associated with the control.")]
+		[Description("Gets or sets the RALVONOContextMenu associated with the control.")]
 		[Browsable(false)]
-		public LMSContextMenu LMSContextMenu
+		public RALVONOContextMenu LMSContextMenu
 		{
 			get
 			{
@@ -1261,7 +1261,7 @@ namespace VelmeTro.GUI
 
 
 		[TypeConverter(typeof(System.Windows.Forms.ImageIndexConverter))]
-		[Editor("System.Windows.Forms.Design.ImageIndexEditor", typeof(MyImageIndexEditor))]
+		[Editor("System.Windows.Forms.Design.ImageIndexEditor", typeof(System.Drawing.Design.UITypeEditor))]
 		[Description("Gets or sets the image list index value of the image that is displayed when a tree node is selected.")]		
 		[Browsable(true)]
 		[Category("Behavior")]

@@ -15,7 +15,7 @@ namespace VelmeTro.GUI
 	/// </summary>
     [ToolboxItem(true)]
     [Designer(typeof(ConfigItemControlDesigner))]
-    public class RALVONOConfigItemContainer : RALVONOControlPanel
+    public class RALVONOConfigItemContainer : LMSControlPanel
     {
         #region consts
         /// <summary>

@@ -56,7 +56,7 @@ namespace VelmeTro.GUI
 
 			// Visible is true only for the duration of the TrackPopup call.
 			isVisible = true;
-			this.m_PopupMenu.TrackPopup(control_pos,new System.Drawing.Point(0,0),m_MenuCommands,0,false,(RALVONOMainMenu)null,true,ref index);
+			this.m_PopupMenu.TrackPopup(control_pos,new System.Drawing.Point(0,0),m_MenuCommands,0,false,(LMSMainMenu)null,true,ref index);
 			isVisible = false;
 		}
 
@@ -72,7 +72,7 @@ namespace VelmeTro.GUI
 			int index = 0;
             
 			isVisible = true;
-			this.m_PopupMenu.TrackPopup(control_pos,new System.Drawing.Point(0,0),m_MenuCommands,0,false,(RALVONOMainMenu)null,true,ref index);
+			this.m_PopupMenu.TrackPopup(control_pos,new System.Drawing.Point(0,0),m_MenuCommands,0,false,(LMSMainMenu)null,true,ref index);
 			isVisible = false;
 		}
 

@@ -49,9 +49,9 @@ namespace VelmeTro.GUI
 	/// </summary>
 	private void RALVONOControlPanelContainer_ControlAdded (object sender, ControlEventArgs e)
 	{
-   if (e.Control is RALVONOControlPanel)
+   if (e.Control is LMSControlPanel)
    {
-    RALVONOControlPanel panel = (RALVONOControlPanel)e.Control;
+    LMSControlPanel panel = (LMSControlPanel)e.Control;
     panel.AnimationChanged += new EventHandler(this.panel_AnimationChanged);
     panel.ExtendedChanged += new EventHandler(this.panel_ExtendedChanged);
     panel.StartFloating += new EventHandler(this.panel_StartFloating);
@@ -69,9 +69,9 @@ namespace VelmeTro.GUI
 	/// </summary>
 	private void RALVONOControlPanelContainer_ControlRemoved (object sender, ControlEventArgs e)
 	{
-   if (e.Control is RALVONOControlPanel)
+   if (e.Control is LMSControlPanel)
    {
-    RALVONOControlPanel panel = (RALVONOControlPanel)e.Control;
+    LMSControlPanel panel = (LMSControlPanel)e.Control;
     panel.AnimationChanged -= new EventHandler(this.panel_AnimationChanged);
     panel.ExtendedChanged -= new EventHandler(this.panel_ExtendedChanged);
     panel.StartFloating -= new EventHandler(this.panel_StartFloating);
@@ -85,12 +85,12 @@ namespace VelmeTro.GUI
 
 	private void panel_ExtendedChanged (object sender, EventArgs e)
 	{
-   RALVONOControlPanel panel = (RALVONOControlPanel)sender;
+   LMSControlPanel panel = (LMSControlPanel)sender;
    // With animation the container already shifts controls step by step through AnimationChanged,
    // so the full height change is applied here only when animation is off.
-   if (!RALVONOControlPanel.AllowAnnimation || !panel.Animation)
+   if (!LMSControlPanel.AllowAnnimation || !panel.Animation)
    {
-    RALVONOControlPanel.ExtendedChangedArgs args = (RALVONOControlPanel.ExtendedChangedArgs) e;
+    LMSControlPanel.ExtendedChangedArgs args = (LMSControlPanel.ExtendedChangedArgs) e;
     int nHeight = 0;
     if (args.IsExtended)
     {
@@ -108,7 +108,7 @@ namespace VelmeTro.GUI
 
 	private void panel_AnimationChanged (object sender, EventArgs e)
 	{
-   RALVONOControlPanel.AnimationArgs args = (RALVONOControlPanel.AnimationArgs) e;
+   LMSControlPanel.AnimationArgs args = (LMSControlPanel.AnimationArgs) e;
    this.MoveControls ((Control)sender, args.DifferenceHeight);
 	}
 
@@ -119,7 +119,7 @@ namespace VelmeTro.GUI
 
 	private void panel_StartFloating (object sender, EventArgs e)
 	{
-   RALVONOControlPanel panel = (RALVONOControlPanel)sender;
+   LMSControlPanel panel = (LMSControlPanel)sender;
    //Save locations and sizes for controls
    System.Collections.ArrayList locations = new System.Collections.ArrayList();
    System.Collections.ArrayList sizes = new System.Collections.ArrayList();
@@ -180,7 +180,7 @@ namespace VelmeTro.GUI
    if (sender is FloatingPanelForm)
    {
     FloatingPanelForm form = (FloatingPanelForm)sender;
-    RALVONOControlPanel panel = form.ControlPanel;
+    LMSControlPanel panel = form.ControlPanel;
 
     form.Closing -= new System.ComponentModel.CancelEventHandler (this.form_Closing);
     form.Move -= new EventHandler (this.form_Move);
@@ -196,7 +196,7 @@ namespace VelmeTro.GUI
    if (sender is FloatingPanelForm)
    {
     FloatingPanelForm form = (FloatingPanelForm)sender;
-    RALVONOControlPanel panel = form.ControlPanel;
+    LMSControlPanel panel = form.ControlPanel;
     foreach (Control c in this.Controls)
     {
      if (c is PanelPlaceHolder)
@@ -208,12 +208,12 @@ namespace VelmeTro.GUI
       // corner lies within it.
       if ((ph.ID == panel.ID) && (ph.Bounds.Contains(rectFormClient.Location)))
       {
-       ph.BackColor = RALVONOColor.B08;
+       ph.BackColor = LMSColor.B08;
        ph.IsDockable = true;
       }
       else
       {
-       ph.BackColor = RALVONOColor.B04;
+       ph.BackColor = LMSColor.B04;
        ph.IsDockable = false;
       }
      }
@@ -226,7 +226,7 @@ namespace VelmeTro.GUI
    if (sender is FloatingPanelForm)
    {
     FloatingPanelForm form = (FloatingPanelForm)sender;
-    RALVONOControlPanel panel = form.ControlPanel;
+    LMSControlPanel panel = form.ControlPanel;
     foreach (Control c in this.Controls)
     {
      if (c is PanelPlaceHolder)
@@ -256,7 +256,7 @@ namespace VelmeTro.GUI
 
 	private void panel_DoubleClick (object sender, EventArgs e)
 	{
-   RALVONOControlPanel panel = (RALVONOControlPanel)sender;
+   LMSControlPanel panel = (LMSControlPanel)sender;
    if (m_ListOfFloatingPanels.ContainsKey (panel.ID))
    {
     FloatingPanelForm form = (FloatingPanelForm)m_ListOfFloatingPanels[panel.ID];
@@ -266,7 +266,7 @@ namespace VelmeTro.GUI
 
 	private void panel_TextChanged (object sender, EventArgs e)
 	{
-   RALVONOControlPanel panel = (RALVONOControlPanel)sender;
+   LMSControlPanel panel = (LMSControlPanel)sender;
    foreach (Control c in this.Controls)
    {
     if (c is PanelPlaceHolder)
@@ -321,9 +321,9 @@ namespace VelmeTro.GUI
    ArrayList panels = new ArrayList();
    foreach (Control c in this.Controls)
    {
-    if (c is RALVONOControlPanel && c != sender)
+    if (c is LMSControlPanel && c != sender)
     {
-     RALVONOControlPanel panel = (RALVONOControlPanel)c;
+     LMSControlPanel panel = (LMSControlPanel)c;
      if (panel.PanelStyle == ControlPanelStyle.Collapsible && panel.PanelState == ControlPanelState.Expanded && panel.Visible == true)
      {
        panels.Add(panel);
@@ -331,9 +331,9 @@ namespace VelmeTro.GUI
     }
    }
    
-   RALVONOControlPanel pLargest = null;
+   LMSControlPanel pLargest = null;
    int nLargestLower = 0;
-   foreach(RALVONOControlPanel panel in panels)
+   foreach(LMSControlPanel panel in panels)
    {
     if (panel.Bottom > nLargestLower)
     {
@@ -386,7 +386,7 @@ namespace VelmeTro.GUI
 	/// The placeholder copies the panel's state, bounds and text and takes its child index, so the
 	/// order of the controls is unchanged.
 	/// </summary>
-	protected void AddPlaceHolder (RALVONOControlPanel panel)
+	protected void AddPlaceHolder (LMSControlPanel panel)
 	{
    PanelPlaceHolder placeholder = new PanelPlaceHolder(panel.ID);
    placeholder.PanelStyle = panel.PanelStyle;
@@ -405,7 +405,7 @@ namespace VelmeTro.GUI
    this.Controls.SetChildIndex (placeholder, index);
 	}
 
-	private void DockFloatingPanel (RALVONOControlPanel panel)
+	private void DockFloatingPanel (LMSControlPanel panel)
 	{
    //Save locations and sizes for controls
    System.Collections.ArrayList locations = new System.Collections.ArrayList();

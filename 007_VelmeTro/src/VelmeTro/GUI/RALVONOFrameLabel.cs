@@ -35,7 +35,7 @@ namespace VelmeTro.GUI
 
    Color cPen = this.ForeColor;
    if (!this.Enabled) 
-     cPen = RALVONOColor.T_11;
+     cPen = LMSColor.T_11;
 
    Brush bBack	= new SolidBrush(this.BackColor);
    Brush bFont	= new SolidBrush(cPen);
@@ -141,6 +141,17 @@ namespace VelmeTro.GUI
 	{
 	 get{return m_ContextMenu;}
 	 set{m_ContextMenu=value;}
+	}
+
+	/// <summary>
+	/// The same menu as RALVONOContextMenu, under the library's second prefix.
+	/// </summary>
+	[Browsable(false)]
+	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+	public RALVONOContextMenu LMSContextMenu
+	{
+		get { return RALVONOContextMenu; }
+		set { RALVONOContextMenu = value; }
 	}
 	#endregion
 

@@ -35,7 +35,7 @@ namespace VelmeTro.GUI
 			_gr = CreateGraphics();
 			_BackBrush = new SolidBrush( BackColor );
 
-			RALVONOColor c 	 = new RALVONOColor(Enabled);
+			LMSColor c 	 = new LMSColor(Enabled);
 			_DisabledBackBrush	= new System.Drawing.SolidBrush(c.GetGrayWhite());
 		}
 

@@ -30,7 +30,7 @@ namespace VelmeTro.GUI
 		/// The one element currently selected. It stays null until an element raises its selected
 		/// event.
 		/// </summary>
-		private RALVONODataElement ItemSelected;
+		private LMSDataElement ItemSelected;
 		private EnumHeaderType eHeaderType;
         #endregion
 
@@ -88,7 +88,7 @@ namespace VelmeTro.GUI
 		{
 			eHeaderType		= type;
 			m_HeaderElementList = new ArrayList();
-            RALVONODataElement newItem = new RALVONODataElement();
+            LMSDataElement newItem = new LMSDataElement();
 		}
 		#endregion
 
@@ -100,7 +100,7 @@ namespace VelmeTro.GUI
 		/// Add a new element to the header.
 		/// </summary>
 		/// <param name="NewElement">Add the new RALVONODataElement to the header list ::background paint to the header control.</param>
-		internal void Add(RALVONODataElement NewElement)
+		internal void Add(LMSDataElement NewElement)
 		{			
 			/* atach event to the new element that are added (selected or deselected) */
 			NewElement.ItemSelectedEventHandler += new EventHandler(OnItemSelectedEventHandler);
@@ -126,12 +126,12 @@ namespace VelmeTro.GUI
 		/// Returns the removed element, or null when index is out of range. It detaches exactly the
 		/// handlers Add attached.
 		/// </summary>
-		internal RALVONODataElement RemoveAt(int index)
+		internal LMSDataElement RemoveAt(int index)
 		{
-			RALVONODataElement ret = null;
+			LMSDataElement ret = null;
 			if (index < this.ElementList.Count && index >=0)
 			{
-				RALVONODataElement remove = (RALVONODataElement)this.m_HeaderElementList[index];
+				LMSDataElement remove = (LMSDataElement)this.m_HeaderElementList[index];
 				// A new delegate instance can unsubscribe because delegates to the same method on
 				// the same instance compare equal.
 				remove.ItemSelectedEventHandler -= new EventHandler(OnItemSelectedEventHandler);
@@ -151,7 +151,7 @@ namespace VelmeTro.GUI
 					// Renumber the remaining elements so HeaderIndex still equals list position.
 					// For example, removing index 1 from four elements turns the old indices 2 and
 					// 3 into 1 and 2.
-					remove = (RALVONODataElement)this.m_HeaderElementList[i];
+					remove = (LMSDataElement)this.m_HeaderElementList[i];
 					remove.HeaderIndex = i;
 				}
 			}
@@ -172,7 +172,7 @@ namespace VelmeTro.GUI
                 {
                     for (int i = iStart; i < m_HeaderElementList.Count; i++)
                     {
-                        RALVONODataElement element = (RALVONODataElement)m_HeaderElementList[i];
+                        LMSDataElement element = (LMSDataElement)m_HeaderElementList[i];
                         element.Location = new Point(element.LocationSaved.X + offset, element.Location.Y);
                     }
                 }
@@ -180,7 +180,7 @@ namespace VelmeTro.GUI
                 {
                     for (int i = m_HeaderElementList.Count - 1; i >= iStart; i--)
                     {
-                        RALVONODataElement element = (RALVONODataElement)m_HeaderElementList[i];
+                        LMSDataElement element = (LMSDataElement)m_HeaderElementList[i];
                         element.Location = new Point(element.LocationSaved.X + offset, element.Location.Y);
                     }
                 }
@@ -191,7 +191,7 @@ namespace VelmeTro.GUI
                 {
                     for (int i = iStart; i < m_HeaderElementList.Count; i++)
                     {
-                        RALVONODataElement element = (RALVONODataElement)m_HeaderElementList[i];
+                        LMSDataElement element = (LMSDataElement)m_HeaderElementList[i];
                         element.Location = new Point(element.Location.X, element.LocationSaved.Y + offset);
                     }
                 }
@@ -199,7 +199,7 @@ namespace VelmeTro.GUI
                 {
                     for (int i = m_HeaderElementList.Count - 1; i >= iStart; i--)
                     {
-                        RALVONODataElement element = (RALVONODataElement)m_HeaderElementList[i];
+                        LMSDataElement element = (LMSDataElement)m_HeaderElementList[i];
                         element.Location = new Point(element.Location.X, element.LocationSaved.Y + offset);
                     }
                 }
@@ -212,7 +212,7 @@ namespace VelmeTro.GUI
 		public bool SetTextAt(int index, string text)
 		{
 			bool ret = true;
-			RALVONODataElement c = GetCellControl(index);
+			LMSDataElement c = GetCellControl(index);
 			if (c!= null)
 			{
 				c.Text = text;
@@ -231,7 +231,7 @@ namespace VelmeTro.GUI
         {
             bool ret = true;
 
-            RALVONODataElement c = GetCellControl(index);
+            LMSDataElement c = GetCellControl(index);
             if (c != null)
             {
                 text = c.Text;
@@ -245,14 +245,14 @@ namespace VelmeTro.GUI
         /// <summary>
         /// Returns null for a null list or an index outside 0..Count-1.
         /// </summary>
-        private RALVONODataElement GetCellControl(int index)
+        private LMSDataElement GetCellControl(int index)
         {
-            RALVONODataElement ret = null;
+            LMSDataElement ret = null;
             if (this.ElementList != null)
             {
                 if (index >= 0 && index < this.ElementList.Count)
                 {
-                    ret = (RALVONODataElement)this.ElementList[index];
+                    ret = (LMSDataElement)this.ElementList[index];
                 }
             }
             return ret;
@@ -268,7 +268,7 @@ namespace VelmeTro.GUI
 		private void OnItemSelectedEventHandler(object sender, EventArgs e)
 		{
 			HeaderEventArgs evt = new HeaderEventArgs();
-			RALVONODataElement elem = (RALVONODataElement)sender;
+			LMSDataElement elem = (LMSDataElement)sender;
 			
 			//unselect current selected
 			if (ItemSelected != null )
@@ -302,7 +302,7 @@ namespace VelmeTro.GUI
 		private void OnItemUnSelectedEventHandler(object sender, EventArgs e)
 		{
 			HeaderEventArgs evt = new HeaderEventArgs();
-			RALVONODataElement elem = (RALVONODataElement)sender;
+			LMSDataElement elem = (LMSDataElement)sender;
 			if (HeaderItemUnSelectedEventHandler != null)
 			{
 				evt.ItemIndex = elem.HeaderIndex;
@@ -323,7 +323,7 @@ namespace VelmeTro.GUI
 			HeaderEventArgs evt = new HeaderEventArgs();
 			if (HeaderTextChangedEventHandler != null)
 			{
-				RALVONODataElement elem = (RALVONODataElement)sender;
+				LMSDataElement elem = (LMSDataElement)sender;
 				evt.ItemIndex = elem.HeaderIndex;
 				evt.text = elem.Text;
 				evt.bSelected = elem.Selected;
@@ -340,7 +340,7 @@ namespace VelmeTro.GUI
 		private void OnChangingPositionEventHandler(object sender, EventArgs e)
 		{		
 			HeaderEventArgs evt = new HeaderEventArgs();
-			RALVONODataElement elem = (RALVONODataElement)sender;
+			LMSDataElement elem = (LMSDataElement)sender;
 			evt.ItemIndex = elem.HeaderIndex;
 			evt.text = elem.Text;
 			evt.bSelected = elem.Selected;
@@ -371,7 +371,7 @@ namespace VelmeTro.GUI
 			HeaderEventArgs evt = new HeaderEventArgs();
 			if (HeaderChangedItemPositionEventHandler != null)
 			{
-				RALVONODataElement elem = (RALVONODataElement)sender;
+				LMSDataElement elem = (LMSDataElement)sender;
 				evt.ItemIndex = elem.HeaderIndex;
 				evt.text = elem.Text;
 				evt.bSelected = elem.Selected;
@@ -396,7 +396,7 @@ namespace VelmeTro.GUI
 		private void OnItemSaveLocationEventHandler(object sender, EventArgs e)
 		{
             // Cast to ArgsType
-            RALVONODataElement.ItemSaveStateArgs evt = (RALVONODataElement.ItemSaveStateArgs)e;
+            LMSDataElement.ItemSaveStateArgs evt = (LMSDataElement.ItemSaveStateArgs)e;
             // Takes the snapshot that ResizeHeaderElements adds offsets to. It must arrive before
             // the changing events of a drag, or the offsets apply to an old baseline. A false
             // bSaveState is ignored.
@@ -404,7 +404,7 @@ namespace VelmeTro.GUI
 			{
 				for (int i = 0; i <ElementList.Count;i++)
 				{
-					RALVONODataElement elem = (RALVONODataElement)ElementList[i];
+					LMSDataElement elem = (LMSDataElement)ElementList[i];
 					elem.LocationSaved = elem.Location;
 				}
 			}				
@@ -418,7 +418,7 @@ namespace VelmeTro.GUI
 		private void OnItemDoubleClickedEventHandler(object sender, EventArgs e)
 		{
 			HeaderEventArgs evt = new HeaderEventArgs();
-			RALVONODataElement elem = (RALVONODataElement)sender;
+			LMSDataElement elem = (LMSDataElement)sender;
 			if (HeaderItemDoubleClickedEventHandler != null)
 			{
 				evt.ItemIndex = elem.HeaderIndex;
@@ -433,7 +433,7 @@ namespace VelmeTro.GUI
 
 		#region properties
 		[Browsable(false)]
-		public RALVONODataElement SelectedItem
+		public LMSDataElement SelectedItem
 		{
 			get { return ItemSelected; }
 		}

@@ -26,7 +26,7 @@ namespace VelmeTro.GUI {
 
 		protected bool m_bLiveModeOn;
 		protected bool m_bShowImageDescriptionText;
-        protected RALVONOBufferedPanel panelViewer;
+        protected LMSBufferedPanel panelViewer;
         protected System.Windows.Forms.Control ViewerControl;
 
 		/// <summary>
@@ -53,7 +53,7 @@ namespace VelmeTro.GUI {
             //
             // userDefined
             //
-            CloseButton.BackColor = RALVONOColor.DustyGray;
+            CloseButton.BackColor = LMSColor.DustyGray;
             panelViewer.BackColor = Color.Black;
 
             ToolBarRect = new Rectangle(ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width , 20);
@@ -164,7 +164,7 @@ namespace VelmeTro.GUI {
 		/// </summary>
         private void InitializeComponent() {
     		this.CloseButton = new System.Windows.Forms.Button();
-			this.panelViewer = new VelmeTro.Drawing.RALVONOBufferedPanel();
+			this.panelViewer = new VelmeTro.Drawing.LMSBufferedPanel();
 			this.SuspendLayout();
 			// 
 			// CloseButton
@@ -346,7 +346,7 @@ namespace VelmeTro.GUI {
 
         private void RALVONOImageWindow_Paint(object sender, System.Windows.Forms.PaintEventArgs e) {
 			Graphics    g = e.Graphics;
-			RALVONOColor c   = new RALVONOColor(Enabled);
+			LMSColor c   = new LMSColor(Enabled);
 		
 			Brush brush1CaptionBack = new SolidBrush(c.GetGrayWhite());
 			Brush brush2TabBack     = new SolidBrush(c.GetBlackBlue());
@@ -458,7 +458,7 @@ namespace VelmeTro.GUI {
 			const bool      bWrapText				= false;
 
 
-			RALVONOColor		colors					= new RALVONOColor(Enabled);
+			LMSColor		colors					= new LMSColor(Enabled);
 
 		    RectangleF tmpRect	    = m_CaptionRegion.GetBounds(g);
             Rectangle captionRect   = new Rectangle((int)tmpRect.X, (int)tmpRect.Y, (int)tmpRect.Width, (int)tmpRect.Height);

@@ -23,7 +23,7 @@ namespace VelmeTro.GUI
 		protected Rectangle ToolBarRectBottom;
 		protected Rectangle ViewerControlRect;
 		protected Rectangle RoiButtonRect;
-		protected RALVONOBufferedPanel panelViewer;
+		protected LMSBufferedPanel panelViewer;
 		protected Control ViewerControl;
 
 		private bool DragState = false;
@@ -55,9 +55,9 @@ namespace VelmeTro.GUI
 		/// </summary>
 		public RALVONOImageWindowPanel()
 		{			
-			BackColor = RALVONOColor.BlackBlue;
+			BackColor = LMSColor.BlackBlue;
 			
-			panelViewer = new RALVONOBufferedPanel();
+			panelViewer = new LMSBufferedPanel();
 			panelViewer.Anchor		= AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			panelViewer.BackColor	= Color.Black;
 			panelViewer.Location	= new Point(7, 28);
@@ -86,7 +86,7 @@ namespace VelmeTro.GUI
 			base.OnPaint(e);
 			Graphics g = e.Graphics;
 			
-			RALVONOColor ralvonoColor		= new RALVONOColor(Enabled);
+			LMSColor ralvonoColor		= new LMSColor(Enabled);
 			Brush GrayWhiteBrush	= new SolidBrush(ralvonoColor.GetGrayWhite());
 			Brush BlackBlueBrush	= new SolidBrush(ralvonoColor.GetBlackBlue());
 			Brush BlackBrush		= new SolidBrush(Color.Black);
@@ -159,7 +159,7 @@ namespace VelmeTro.GUI
 
 		private void PositionImageDescription(Graphics g)
 		{
-			RALVONOColor ralvonoColor			= new RALVONOColor(Enabled);
+			LMSColor ralvonoColor			= new LMSColor(Enabled);
 			bool bMultiLineText			= false;
 			int nLabelWidth				= 100;
 			int nLabelBorder			= 1;

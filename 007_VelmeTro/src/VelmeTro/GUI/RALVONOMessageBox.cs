@@ -14,7 +14,7 @@ namespace VelmeTro.GUI
 	/// <summary>
 	/// RALVONOMessageBox is a custom form box class that replaces the MFC message boxes.
 	/// </summary>
-	public class RALVONOMessageBox : RALVONOForm
+	public class RALVONOMessageBox : LMSForm
 	{
 		//
 		// private members
@@ -24,13 +24,13 @@ namespace VelmeTro.GUI
 		protected Color m_MyTransparentColor;
 
 		// Buttons
-		protected RALVONOButton Button_Abort;
-		protected RALVONOButton Button_Ignore;
-		protected RALVONOButton Button_Retry;
-		protected RALVONOButton Button_Cancel;
-		protected RALVONOButton Button_Ok;
-		protected RALVONOButton Button_No;
-		protected RALVONOButton Button_Yes;
+		protected LMSButton Button_Abort;
+		protected LMSButton Button_Ignore;
+		protected LMSButton Button_Retry;
+		protected LMSButton Button_Cancel;
+		protected LMSButton Button_Ok;
+		protected LMSButton Button_No;
+		protected LMSButton Button_Yes;
 		
 
 		// Property members
@@ -58,14 +58,14 @@ namespace VelmeTro.GUI
 		//
 
 		// Message: Label
-		protected RALVONOLabel MessageTextLabel; 
+		protected LMSLabel MessageTextLabel; 
 		// Picturebox for message typ icon
 		protected PictureBox MessagePicBox;	
 		// Message text
 		private string m_Message;
 		// Checkbox at the end of the dialog: optional
 		protected bool m_bOptional;
-		protected RALVONOCheckBox m_cbOptional;
+		protected LMSCheckBox m_cbOptional;
 
 		private System.Windows.Forms.Timer m_timer;
 
@@ -111,7 +111,7 @@ namespace VelmeTro.GUI
 			// Initialize layout
 			m_eMessageBoxButtons = MessageBoxButtons.OK;
 
-			BackColor = RALVONOColor.GrayWhite;
+			BackColor = LMSColor.GrayWhite;
 			m_MyTransparentColor = Color.Transparent;
 
 			// set the text
@@ -160,13 +160,13 @@ namespace VelmeTro.GUI
 			{
 				try
 				{
-					int hWnd = WindowsAPI.GetForegroundWindow();
+					int hWnd = WindowsAPI.GetForegroundWindow().ToInt32();
 					
 					// SetForegroundWindow is called only when another window holds the foreground.
 					if (m_WindowHandle != hWnd)
 					{	
 						// No one other windows is in foreground
-						WindowsAPI.SetForegroundWindow(m_WindowHandle);
+						WindowsAPI.SetForegroundWindow(new IntPtr(m_WindowHandle));
 						GUILibDebugTracer.Trace("SetForegroundWindow");
 						StopTimer();
 						
@@ -241,7 +241,7 @@ namespace VelmeTro.GUI
 			// caption region and the caption text in white.
 			base.OnPaint(e);
 			
-			RALVONOColor MyRALVONOColor = new RALVONOColor(this.Enabled);
+			LMSColor MyRALVONOColor = new LMSColor(this.Enabled);
 
 			Graphics g = e.Graphics;
 			
@@ -357,7 +357,7 @@ namespace VelmeTro.GUI
 
 			// Height is the top padding plus the content height plus one button height plus 30 px.
 			// A fresh RALVONOButton is created only to read its default height.
-			this.Height = m_TopBorderPadding + nMaxHeight + new RALVONOButton().Height + 30;
+			this.Height = m_TopBorderPadding + nMaxHeight + new LMSButton().Height + 30;
 				
 			// set position
 			PositionButtons();
@@ -1178,7 +1178,7 @@ namespace VelmeTro.GUI
 			// dynamic create controls only if not exists
 			if (MessageTextLabel == null)
 			{
-				MessageTextLabel = new RALVONOLabel();
+				MessageTextLabel = new LMSLabel();
 				// use label for message text output
 				// MyLabel Symbol Text Routines
 				MessageTextLabel.Font = FontHelper.GetUnivers57Font(10.0F, FontStyle.Regular);
@@ -1217,7 +1217,7 @@ namespace VelmeTro.GUI
 		{
 			if (m_cbOptional == null)
 			{
-				m_cbOptional = new RALVONOCheckBox();
+				m_cbOptional = new LMSCheckBox();
 				m_cbOptional.Text = ResourceObjects.Instance.GetString("MessageBox_OptionalText");
 				// Checked by default, so the optional flag comes back true unless the user clears
 				// it.
@@ -1255,11 +1255,11 @@ namespace VelmeTro.GUI
 				{
 					m_ButtonCount = 3;
 					CloseButton = false;
-					Button_Abort = new RALVONOButton();
+					Button_Abort = new LMSButton();
 					Button_Abort.Size = new Size(m_nButtonWidth, Button_Abort.Height);
-					Button_Retry = new RALVONOButton();
+					Button_Retry = new LMSButton();
 					Button_Retry.Size = new Size(m_nButtonWidth, Button_Retry.Height);
-					Button_Ignore = new RALVONOButton();
+					Button_Ignore = new LMSButton();
 					Button_Ignore.Size = new Size(m_nButtonWidth, Button_Ignore.Height);
 
 					switch (m_eMessageBoxDefaultButton)
@@ -1295,11 +1295,11 @@ namespace VelmeTro.GUI
 				{
 					m_ButtonCount = 3;
 					CloseButton = false;
-					Button_Yes = new RALVONOButton();
+					Button_Yes = new LMSButton();
 					Button_Yes.Size = new Size(m_nButtonWidth, Button_Yes.Height);
-					Button_No = new RALVONOButton();
+					Button_No = new LMSButton();
 					Button_No.Size = new Size(m_nButtonWidth, Button_No.Height);
-					Button_Cancel = new RALVONOButton();
+					Button_Cancel = new LMSButton();
 					Button_Cancel.Size = new Size(m_nButtonWidth, Button_Cancel.Height);
 
 					switch (m_eMessageBoxDefaultButton)
@@ -1336,7 +1336,7 @@ namespace VelmeTro.GUI
 				case MessageBoxButtons.OK:
 				{
 					m_ButtonCount = 1;
-					Button_Ok = new RALVONOButton();
+					Button_Ok = new LMSButton();
 					Button_Ok.Size = new Size(m_nButtonWidth, Button_Ok.Height);
 					Button_Ok.Parent = this;
 					Button_Ok.Text = ResourceObjects.Instance.GetString("OK");
@@ -1349,9 +1349,9 @@ namespace VelmeTro.GUI
 				{
 					m_ButtonCount = 2;
 					CloseButton = false;
-					Button_Ok = new RALVONOButton();
+					Button_Ok = new LMSButton();
 					Button_Ok.Size = new Size(m_nButtonWidth, Button_Ok.Height);
-					Button_Cancel = new RALVONOButton();
+					Button_Cancel = new LMSButton();
 					Button_Cancel.Size = new Size(m_nButtonWidth, Button_Cancel.Height);
 
 					switch (m_eMessageBoxDefaultButton)
@@ -1381,9 +1381,9 @@ namespace VelmeTro.GUI
 				{
 					m_ButtonCount = 2;
 					CloseButton = false;
-					Button_Retry = new RALVONOButton();
+					Button_Retry = new LMSButton();
 					Button_Retry.Size = new Size(m_nButtonWidth, Button_Retry.Height);
-					Button_Cancel = new RALVONOButton();
+					Button_Cancel = new LMSButton();
 					Button_Cancel.Size = new Size(m_nButtonWidth, Button_Cancel.Height);
 
 					switch (m_eMessageBoxDefaultButton)
@@ -1412,9 +1412,9 @@ namespace VelmeTro.GUI
 				{
 					m_ButtonCount = 2;
 					CloseButton = false;
-					Button_Yes = new RALVONOButton();
+					Button_Yes = new LMSButton();
 					Button_Yes.Size = new Size(m_nButtonWidth, Button_Yes.Height);
-					Button_No = new RALVONOButton();
+					Button_No = new LMSButton();
 					Button_No.Size = new Size(m_nButtonWidth, Button_No.Height);
 
 					switch (m_eMessageBoxDefaultButton)
@@ -1574,7 +1574,7 @@ namespace VelmeTro.GUI
 		protected void SetMessageBoxSystemIcons()
 		{
 
-			RALVONOColor MyRALVONOColor = new RALVONOColor(this.Enabled);
+			LMSColor MyRALVONOColor = new LMSColor(this.Enabled);
 
 			if (MessagePicBox != null)
 			{

@@ -66,7 +66,7 @@ namespace VelmeTro.GUI
 		/// <summary>
 		/// Panel between the left and right marker.
 		/// </summary>
-		protected VelmeTro.Drawing.RALVONOBufferedPanel m_BetweenLeftRightMarkPanel = new VelmeTro.Drawing.RALVONOBufferedPanel();
+		protected VelmeTro.Drawing.LMSBufferedPanel m_BetweenLeftRightMarkPanel = new VelmeTro.Drawing.LMSBufferedPanel();
 
 		/// <summary>
 		/// Is the left marker hit?
@@ -365,15 +365,15 @@ namespace VelmeTro.GUI
 		{
 			try
 			{
-				VelmeTro.General.RALVONOColor RALVONODrawingColor = new VelmeTro.General.RALVONOColor(this.Enabled);
+				VelmeTro.General.LMSColor RALVONODrawingColor = new VelmeTro.General.LMSColor(this.Enabled);
 				Graphics g = e.Graphics;				
 				Rectangle cr = this.ClientRectangle;
 				cAgateGray	  = RALVONODrawingColor.GetAgateGray();					        				
 				cWhite		  = RALVONODrawingColor.GetWhite();
 				cBlackBlue	  = RALVONODrawingColor.GetBlackBlue();
 				cDustyGray	  = RALVONODrawingColor.GetDustyGray();
-				cCoralRed	  = VelmeTro.General.RALVONOColor.CoralRed;
-				cRedBrown	  = VelmeTro.General.RALVONOColor.RedBrown;
+				cCoralRed	  = VelmeTro.General.LMSColor.CoralRed;
+				cRedBrown	  = VelmeTro.General.LMSColor.RedBrown;
 							
 				brush		= new SolidBrush(this.BackColor);
 				brushDark   = new SolidBrush(cBlackBlue);
@@ -1402,7 +1402,7 @@ namespace VelmeTro.GUI
 		/// Returns the middle range panel between left and right marker.
 		/// </summary>
 		[Browsable(false)]
-		public VelmeTro.Drawing.RALVONOBufferedPanel MiddelRangePanel
+		public VelmeTro.Drawing.LMSBufferedPanel MiddelRangePanel
 		{
 			get
 			{

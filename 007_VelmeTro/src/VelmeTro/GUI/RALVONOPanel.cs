@@ -13,7 +13,7 @@ namespace VelmeTro.GUI
 		ToolboxBitmap(typeof(RALVONOPanel), "RALVONOPanel.bmp")
     ]
 
-    public class RALVONOPanel : RALVONOBufferedPanel
+    public class RALVONOPanel : LMSBufferedPanel
     {
         #region "Attributes"
         private RALVONOContextMenu m_ContextMenu = null;
@@ -97,6 +97,17 @@ namespace VelmeTro.GUI
             {
                 m_ContextMenu = value;
             }
+        }
+
+        /// <summary>
+        /// The same menu as RALVONOContextMenu, under the library's second prefix.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public RALVONOContextMenu LMSContextMenu
+        {
+        	get { return RALVONOContextMenu; }
+        	set { RALVONOContextMenu = value; }
         }
 
         [Browsable(false)]

@@ -11,7 +11,7 @@ namespace VelmeTro.GUI
     /// <summary>
     /// The RALVONOPlayerWithTrackbar that encapsulates all player buttons and the trackbar that update a caption.
     /// </summary>
-    public class RALVONOPlayerWithTrackbar : RALVONOBufferedUserControl
+    public class RALVONOPlayerWithTrackbar : LMSBufferedUserControl
     {
         /// <summary>
         /// Instance of RALVONOViewerTrackbarWithTextbox
@@ -21,7 +21,7 @@ namespace VelmeTro.GUI
         /// <summary>
         /// Instance of RALVONOPlayerButtons
         /// </summary>
-        protected RALVONOPlayerButtons ralvonoPlayerButtons;
+        protected LMSPlayerButtons ralvonoPlayerButtons;
 
         /// <summary>
         /// Appearance of the custom control; determines whether the appearance will be set to vertical;
@@ -32,7 +32,7 @@ namespace VelmeTro.GUI
         /// <summary>
         /// Shows the current speed of the player buttons.
         /// </summary>
-        protected RALVONOLabel mSpeedLabel = new RALVONOLabel();
+        protected LMSLabel mSpeedLabel = new LMSLabel();
 
         #region Events
         /// <summary>
@@ -75,7 +75,7 @@ namespace VelmeTro.GUI
             SetStyle(ControlStyles.SupportsTransparentBackColor, true);
 
             // Needs be called to create the necessary controls
-            ralvonoPlayerButtons = new RALVONOPlayerButtons(appearance);
+            ralvonoPlayerButtons = new LMSPlayerButtons(appearance);
             ralvonoViewerTrackbarWithTextbox = new RALVONOViewerTrackbarWithTextbox();
 
             Name = "RALVONOPlayerWithTrackbar";
@@ -434,7 +434,7 @@ namespace VelmeTro.GUI
             // mode. The sender is cast to the button strip, so this handler must only be attached
             // to it.
             Graphics g = e.Graphics;
-            RALVONOPlayerButtons button = (RALVONOPlayerButtons)sender;
+            LMSPlayerButtons button = (LMSPlayerButtons)sender;
             if (Appearance == EnumAppearance.Horizontal)
             {
                 // A new SolidBrush is created on every paint and never disposed.

@@ -34,7 +34,7 @@ namespace VelmeTro.GUI
 		private int m_Value;
 		private int m_Step;
 		private bool m_bCancelButton;
-		private RALVONOButton m_CancelButton;
+		private LMSButton m_CancelButton;
 		private Color cAgateGray, cWhite, cBlackBlue, cDustyGray, cCoralRed, cRedBrown;
 
 		Pen penWhite, penGrey, penBlack, penGray, penCoralRed; 
@@ -62,7 +62,7 @@ namespace VelmeTro.GUI
 			m_TextLabel.Font = Font;
 			m_TextLabel.TextAlign = ContentAlignment.MiddleCenter;
 			
-			m_CancelButton = new RALVONOButton();
+			m_CancelButton = new LMSButton();
 			m_CancelButton.Parent = this;
 			m_CancelButton.BackColor = Color.Transparent;
 			m_CancelButton.Text = "Cancel";
@@ -219,6 +219,17 @@ namespace VelmeTro.GUI
 		}
 
 		/// <summary>
+		/// The same menu as RALVONOContextMenu, under the library's second prefix.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public RALVONOContextMenu LMSContextMenu
+		{
+			get { return RALVONOContextMenu; }
+			set { RALVONOContextMenu = value; }
+		}
+
+		/// <summary>
 		/// Gets the shortcut menu associated with the control; always null.
 		/// </summary>
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), EditorBrowsable(EditorBrowsableState.Never)]
@@ -249,15 +260,15 @@ namespace VelmeTro.GUI
 			
 			Rectangle rectangeBar = new Rectangle(0, 0, 0, 0);
 
-			RALVONOColor color = new RALVONOColor(Enabled);
+			LMSColor color = new LMSColor(Enabled);
 
 			cAgateGray = color.GetAgateGray();
 			cWhite = color.GetWhite();
 
 			cBlackBlue = color.GetBlackBlue();
 			cDustyGray = color.GetDustyGray();
-			cCoralRed = color.GetColor(RALVONOColor.CoralRed);
-			cRedBrown = color.GetColor(RALVONOColor.RedBrown);
+			cCoralRed = color.GetColor(LMSColor.CoralRed);
+			cRedBrown = color.GetColor(LMSColor.RedBrown);
 
 			// New pens and brushes are made on every paint, so colors follow the current Enabled
 			// state.

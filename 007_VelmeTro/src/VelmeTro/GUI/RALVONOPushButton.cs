@@ -36,7 +36,7 @@ namespace VelmeTro.GUI
 		private int m_nMiniWidth = 18;
 		private int m_nMiniHeight = 16;
 
-		private RoundedCorner m_CornerType =  RoundedCorner.Round;
+		private RoundedCorner m_CornerType =  RoundedCorner.All;
 		#endregion
 
 
@@ -52,8 +52,8 @@ namespace VelmeTro.GUI
 			InitializeComponent();
 
 			// set default colors
-			this.BackColor = RALVONOColor.Black;
-			this.ForeColor = RALVONOColor.White;
+			this.BackColor = LMSColor.Black;
+			this.ForeColor = LMSColor.White;
 
 			FixButtonSize = ButtonSize.Standard;
 			m_bMouseButtonDown = false;
@@ -123,7 +123,7 @@ namespace VelmeTro.GUI
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			RALVONOColor RALVONOColor = new RALVONOColor(this.Enabled);			// color management for disabled states
+			LMSColor LMSColor = new LMSColor(this.Enabled);			// color management for disabled states
 
 			Graphics g = e.Graphics;
 
@@ -159,51 +159,51 @@ namespace VelmeTro.GUI
 				// body. The body is drawn over it afterwards, leaving a 2 px ring that still fits
 				// inside the control.
 				focusRect.Inflate(2,2);
-				Draw.SpecialFillRoundedRect(g, RALVONOColor.CoralRed, focusRect, new Size(m_nButtonRadius+2, m_nButtonRadius+2), m_CornerType);
+				Draw.SpecialFillRoundedRect(g, LMSColor.CoralRed, focusRect, new Size(m_nButtonRadius+2, m_nButtonRadius+2), m_CornerType);
 			}
 
 			// Set colors/border
 
 			// Colors if unchecked and not mouse over and not pressed
-			Color RALVONOClientColor = RALVONOColor.B05;
-			Color RALVONOBorderColor = RALVONOColor.L_02;	
-			Color RALVONOTextColor = RALVONOColor.T_02;	
+			Color RALVONOClientColor = LMSColor.B05;
+			Color RALVONOBorderColor = LMSColor.L_02;	
+			Color RALVONOTextColor = LMSColor.T_02;	
 			if (!this.Enabled)
 			{
-				RALVONOClientColor = RALVONOColor.B13;
-				RALVONOBorderColor = RALVONOColor.L_13;
-				RALVONOTextColor = RALVONOColor.T_12;	
+				RALVONOClientColor = LMSColor.B13;
+				RALVONOBorderColor = LMSColor.L_13;
+				RALVONOTextColor = LMSColor.T_12;	
 			}
 			float RALVONOBorderSize = 1;
 
 			if(m_bValid && this.Enabled)
 			{
-				RALVONOClientColor = RALVONOColor.B15;
+				RALVONOClientColor = LMSColor.B15;
 			}
 
 			// Colors if checked
 			if (this.CheckState == CheckState.Checked)
 			{
-				RALVONOClientColor = RALVONOColor.GetCoralRed();
+				RALVONOClientColor = LMSColor.GetCoralRed();
 			}
 
 			// Colors if mouse over but not pressed
 			if(m_bMouseOver)
 			{
-				RALVONOClientColor = RALVONOColor.B06;
+				RALVONOClientColor = LMSColor.B06;
 				if (this.CheckState == CheckState.Checked)
 				{	
-					RALVONOClientColor = RALVONOColor.B07; 
+					RALVONOClientColor = LMSColor.B07; 
 				}
 			}
 
 			// Colors if mouse down
 			if(m_bMouseButtonDown)
 			{
-				RALVONOClientColor = RALVONOColor.B06;
+				RALVONOClientColor = LMSColor.B06;
 				if (this.CheckState == CheckState.Checked)
 				{	
-					RALVONOClientColor = RALVONOColor.B07; 
+					RALVONOClientColor = LMSColor.B07; 
 				}
 				// Mouse down uses the same colours as mouse over and differs only by the thicker
 				// border.
@@ -750,6 +750,17 @@ namespace VelmeTro.GUI
 			{
 				m_ContextMenu = value;
 			}
+		}
+
+		/// <summary>
+		/// The same menu as RALVONOContextMenu, under the library's second prefix.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public RALVONOContextMenu LMSContextMenu
+		{
+			get { return RALVONOContextMenu; }
+			set { RALVONOContextMenu = value; }
 		}
 		#endregion
 	}

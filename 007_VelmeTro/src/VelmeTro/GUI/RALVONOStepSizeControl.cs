@@ -277,7 +277,7 @@ namespace VelmeTro.GUI
 		{
 			base.OnPaint (e);
 
-			RALVONOColor ralvonoColor				= new RALVONOColor(Enabled);
+			LMSColor ralvonoColor				= new LMSColor(Enabled);
 			// draw all elements
 			Graphics g = e.Graphics;
 			Brush bb = new SolidBrush(BackColor);
@@ -315,7 +315,7 @@ namespace VelmeTro.GUI
 			}
 
 			Brush bd = new System.Drawing.SolidBrush(Color.FromArgb(150, Color.Red));
-			Pen pld	= new Pen(RALVONOColor.Black);
+			Pen pld	= new Pen(LMSColor.Black);
 			if(m_bIsLeft && m_bIsRight)
 			{
 				// The plane with the smaller Y is the one higher on screen. It is filled as the
@@ -364,7 +364,7 @@ namespace VelmeTro.GUI
 			GraphicsPath gpAct			= new GraphicsPath();
 			gpAct.AddPolygon(ptsMid);
 			m_RegionActuator			= new Region(gpAct);
-			Color actuatorColor			= RALVONOColor.SandYellow;
+			Color actuatorColor			= LMSColor.SandYellow;
 
 			// The outline turns bright yellow when the actuator lies between the two plane
 			// heights. The test is written in both directions because either plane may be the
@@ -373,7 +373,7 @@ namespace VelmeTro.GUI
 			{
 				actuatorColor			= Color.Yellow;
 			}
-			Brush bmid					= new SolidBrush(Color.FromArgb(200, RALVONOColor.SandYellow));
+			Brush bmid					= new SolidBrush(Color.FromArgb(200, LMSColor.SandYellow));
 			g.FillPolygon(bmid, ptsMid);
 			Pen plmid					= new Pen(actuatorColor);
 			g.DrawPolygon(plmid, ptsMid);
@@ -609,8 +609,8 @@ namespace VelmeTro.GUI
 			Controls.Add(m_TextBoxRight);
 
 			m_TextBoxDelta					= new RALVONOTextBox();
-			m_TextBoxDelta.BorderColorTop	= RALVONOColor.DustyGray;
-			m_TextBoxDelta.BorderColorBottom= RALVONOColor.DustyGray;
+			m_TextBoxDelta.BorderColorTop	= LMSColor.DustyGray;
+			m_TextBoxDelta.BorderColorBottom= LMSColor.DustyGray;
 			m_TextBoxDelta.Anchor			= AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Bottom;
 			m_TextBoxDelta.Location			= new Point(0, 0);
 			m_TextBoxDelta.Size				= new Size(80, 20);
@@ -618,12 +618,12 @@ namespace VelmeTro.GUI
 			m_TextBoxDelta.Enabled			= false;
 			m_TextBoxDelta.ReadOnly			= true;
 			m_TextBoxDelta.ForeColor		= Color.White;
-			m_TextBoxDelta.BackColor		= RALVONOColor.DustyGray;
+			m_TextBoxDelta.BackColor		= LMSColor.DustyGray;
 			Controls.Add(m_TextBoxDelta);
 
 			m_TextBoxActuatorPos			= new RALVONOTextBox();
-			m_TextBoxActuatorPos.BorderColorTop= RALVONOColor.SandYellow;
-			m_TextBoxActuatorPos.BorderColorBottom= RALVONOColor.SandYellow;
+			m_TextBoxActuatorPos.BorderColorTop= LMSColor.SandYellow;
+			m_TextBoxActuatorPos.BorderColorBottom= LMSColor.SandYellow;
 			m_TextBoxActuatorPos.Anchor		= AnchorStyles.Right | AnchorStyles.Bottom;
 			m_TextBoxActuatorPos.Location	= new Point(0, 0);
 			m_TextBoxActuatorPos.Size		= new Size(80, 20);
@@ -645,7 +645,7 @@ namespace VelmeTro.GUI
 		private void DrawCuboid(Graphics g)
 		{
 			Pen pl						= new Pen(Color.Black);
-			Pen pld						= new Pen(RALVONOColor.DustyGray);
+			Pen pld						= new Pen(LMSColor.DustyGray);
 			pld.DashStyle				= System.Drawing.Drawing2D.DashStyle.Dash;
 			// The cuboid leaves 90 px on each side for the arrow buttons and edge text boxes.
 			// middleWidth is the horizontal depth offset, and the slanted edges rise a quarter of
@@ -700,7 +700,7 @@ namespace VelmeTro.GUI
 		/// <param name="g"></param>
 		private void DrawLeftButton(Graphics g)
 		{
-			RALVONOColor ralvonoColor					= new RALVONOColor(Enabled);
+			LMSColor ralvonoColor					= new LMSColor(Enabled);
 			// calculate the pointy position
 			int y								= 0;
 			// When the edge is unset, the button points at the actuator plane, because the unset
@@ -749,7 +749,7 @@ namespace VelmeTro.GUI
 		/// <param name="g"></param>
 		private void DrawRightButton(Graphics g)
 		{
-			RALVONOColor ralvonoColor					= new RALVONOColor(Enabled);
+			LMSColor ralvonoColor					= new LMSColor(Enabled);
 			// calculate the pointy position
 			int y								= 0;
 			if(m_bIsRight)
@@ -1175,9 +1175,9 @@ namespace VelmeTro.GUI
 						LeftPosition			= ActuatorPosition;
 						if(m_bIsRight)
 						{
-							m_TextBoxDelta.BackColor	=  RALVONOColor.CoralRed;
-							m_TextBoxDelta.BorderColorTop = RALVONOColor.CoralRed;
-							m_TextBoxDelta.BorderColorBottom = RALVONOColor.CoralRed;
+							m_TextBoxDelta.BackColor	=  LMSColor.CoralRed;
+							m_TextBoxDelta.BorderColorTop = LMSColor.CoralRed;
+							m_TextBoxDelta.BorderColorBottom = LMSColor.CoralRed;
 						}
 					}
 					else
@@ -1186,9 +1186,9 @@ namespace VelmeTro.GUI
 						// Clearing an edge snaps its position back to the actuator, so it keeps
 						// tracking as described above.
 						LeftPosition			= ActuatorPosition;
-						m_TextBoxDelta.BackColor = RALVONOColor.DustyGray;
-						m_TextBoxDelta.BorderColorTop = RALVONOColor.DustyGray;
-						m_TextBoxDelta.BorderColorBottom = RALVONOColor.DustyGray;
+						m_TextBoxDelta.BackColor = LMSColor.DustyGray;
+						m_TextBoxDelta.BorderColorTop = LMSColor.DustyGray;
+						m_TextBoxDelta.BorderColorBottom = LMSColor.DustyGray;
 					}
 					this.Invalidate();
 					this.Update();
@@ -1227,18 +1227,18 @@ namespace VelmeTro.GUI
 						RightPosition			= ActuatorPosition;
 						if(m_bIsLeft)
 						{
-							m_TextBoxDelta.BackColor	= RALVONOColor.CoralRed;
-							m_TextBoxDelta.BorderColorTop = RALVONOColor.CoralRed;
-							m_TextBoxDelta.BorderColorBottom = RALVONOColor.CoralRed;
+							m_TextBoxDelta.BackColor	= LMSColor.CoralRed;
+							m_TextBoxDelta.BorderColorTop = LMSColor.CoralRed;
+							m_TextBoxDelta.BorderColorBottom = LMSColor.CoralRed;
 						}
 					}
 					else
 					{
 						m_TextBoxRight.Enabled	= false;
 						RightPosition			= ActuatorPosition;
-						m_TextBoxDelta.BackColor = RALVONOColor.DustyGray;
-						m_TextBoxDelta.BorderColorTop = RALVONOColor.DustyGray;
-						m_TextBoxDelta.BorderColorBottom = RALVONOColor.DustyGray;
+						m_TextBoxDelta.BackColor = LMSColor.DustyGray;
+						m_TextBoxDelta.BorderColorTop = LMSColor.DustyGray;
+						m_TextBoxDelta.BorderColorBottom = LMSColor.DustyGray;
 					}
 					this.Invalidate();
 					this.Update();

@@ -34,6 +34,30 @@ namespace VelmeTro.GUI
         [Category("Behavior")]
         [Description("Event fired before the selected index changed event was raised.")]
         public event System.EventHandler BeforeSelectedIndexChanged;
+
+		/// <summary>
+		/// Raised before another tab is selected, with a CancelEventArgs; setting Cancel keeps the
+		/// current tab.
+		/// </summary>
+		public event EventHandler SelectedIndexChanging;
+
+		private int m_nClickedTab = -1;
+
+		protected override void OnSelecting(TabControlCancelEventArgs e)
+		{
+			if (SelectedIndexChanging != null)
+				SelectedIndexChanging(this, e);
+			base.OnSelecting(e);
+		}
+
+		/// <summary>
+		/// The tab last pressed with the left mouse button, or null.
+		/// </summary>
+		[Browsable(false)]
+		public TabPage ClickedTab
+		{
+			get { return m_nClickedTab >= 0 && m_nClickedTab < TabCount ? TabPages[m_nClickedTab] : null; }
+		}
 		
 		public RALVONOTabControl()
 		{
@@ -86,7 +110,7 @@ namespace VelmeTro.GUI
         {
             base.OnPaint(e);
 
-			General.RALVONOColor	LC		= new VelmeTro.General.RALVONOColor(Enabled);
+			General.LMSColor	LC		= new VelmeTro.General.LMSColor(Enabled);
 
 			CalculateTabs();
 			Graphics g = e.Graphics;
@@ -146,7 +170,7 @@ namespace VelmeTro.GUI
 				}
 				if(!m_bEnableAdditionalButton)
 				{
-					ForeGr=General.RALVONOColor.T_10;
+					ForeGr=General.LMSColor.T_10;
 				}
 				Draw.CenterString(g, "+", ForeGr, FontHelper.GetUnivers57Font(12, FontStyle.Bold), m_rAdditionalButton);
 			}
@@ -241,6 +265,7 @@ namespace VelmeTro.GUI
                     if (GetTabRect(n).Contains(e.X, e.Y))
                     {
                         m_nMouseOver = n;
+                        m_nClickedTab = n;
                         bMouseOverSomething = true;
                         // The event fires before base.OnMouseDown, where the native tab control
                         // changes the selection, so handlers still see the old SelectedIndex. It
@@ -277,7 +302,7 @@ namespace VelmeTro.GUI
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
 			base.OnControlAdded(e);
-			RALVONOColor	LC		= new RALVONOColor(Enabled);
+			LMSColor	LC		= new LMSColor(Enabled);
 
 			for (int n=0;n<TabCount;n++) 
 			{
@@ -304,7 +329,7 @@ namespace VelmeTro.GUI
 		protected override void OnHandleCreated(EventArgs e)
 		{
 			base.OnHandleCreated(e);
-			RALVONOColor	LC		= new RALVONOColor(Enabled);
+			LMSColor	LC		= new LMSColor(Enabled);
 
 			for (int n=0;n<TabCount;n++) 
 			{
@@ -321,7 +346,7 @@ namespace VelmeTro.GUI
 		/// </summary>
 		protected override void OnEnabledChanged(EventArgs e)
 		{
-			RALVONOColor	LC		= new RALVONOColor(Enabled);
+			LMSColor	LC		= new LMSColor(Enabled);
 
 			if(SelectedTab!=null)
 				SelectedTab.BackColor=LC.GetAgateGray();
@@ -487,6 +512,17 @@ namespace VelmeTro.GUI
                 m_ContextMenu = value;
             }
         }
+
+        /// <summary>
+        /// The same menu as RALVONOContextMenu, under the library's second prefix.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public RALVONOContextMenu LMSContextMenu
+        {
+        	get { return RALVONOContextMenu; }
+        	set { RALVONOContextMenu = value; }
+        }
 				
 		/// <summary>
 		/// Divides the client width evenly among the tabs. With the "+" button, 33 pixels are kept
@@ -529,7 +565,7 @@ namespace VelmeTro.GUI
 		private void DrawNormalTab(Graphics g, Rectangle r, int nIndex)
 		{
 
-			VelmeTro.General.RALVONOColor	LC		= new VelmeTro.General.RALVONOColor(Enabled);
+			VelmeTro.General.LMSColor	LC		= new VelmeTro.General.LMSColor(Enabled);
 			Brush		BackBrush			= new SolidBrush(m_BackColor);
 			Brush		NormalBrush			= new SolidBrush(LC.GetAgateGray());
 			Pen			DustyGrayPen		= new Pen(LC.GetDustyGray());
@@ -575,7 +611,7 @@ namespace VelmeTro.GUI
 
 				if(m_bAdditionalButtonMouseDown)
 				{
-					Draw.SpecialFillRoundedRect(g, RALVONOColor.CoralRed, rBlack, new Size(25,25), RoundedCorner.TopRight, true);
+					Draw.SpecialFillRoundedRect(g, LMSColor.CoralRed, rBlack, new Size(25,25), RoundedCorner.TopRight, true);
 				}
 				else
 				{
@@ -610,7 +646,7 @@ namespace VelmeTro.GUI
 
 		private void DrawActiveTab(Graphics g, Rectangle r, int nIndex)
 		{
-			VelmeTro.General.RALVONOColor	LC		= new VelmeTro.General.RALVONOColor(Enabled);
+			VelmeTro.General.LMSColor	LC		= new VelmeTro.General.LMSColor(Enabled);
 			Brush		BackBrush			= new SolidBrush(m_BackColor);
 			Brush		NormalBrush			= new SolidBrush(LC.GetAgateGray());
 			Pen			DustyGrayPen		= new Pen(LC.GetDustyGray());
@@ -645,7 +681,7 @@ namespace VelmeTro.GUI
 
 				if(m_nMouseOver == nIndex)
 				{
-					colTab					= General.RALVONOColor.Vermillion;
+					colTab					= General.LMSColor.Vermillion;
 				}
 					
 				Draw.SpecialFillRoundedRect(g, colTab, rBlack, new Size(4,4), RoundedCorner.Top, true);
@@ -662,7 +698,7 @@ namespace VelmeTro.GUI
 
 				if(m_nMouseOver == nIndex)
 				{
-					colTab					= General.RALVONOColor.Vermillion;
+					colTab					= General.LMSColor.Vermillion;
 				}
 					
 				Draw.SpecialFillRoundedRect(g, colTab, rBlack, new Size(4,4), RoundedCorner.Top, true);
@@ -678,7 +714,7 @@ namespace VelmeTro.GUI
 
 				if(m_nMouseOver == nIndex)
 				{
-					colTab					= General.RALVONOColor.Vermillion;
+					colTab					= General.LMSColor.Vermillion;
 				}
 					
 				Draw.SpecialFillRoundedRect(g, colTab, rAgateBack, new Size(4,4), RoundedCorner.Top, true);

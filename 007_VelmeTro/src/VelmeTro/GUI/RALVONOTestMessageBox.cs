@@ -74,11 +74,11 @@ namespace VelmeTro.GUI
         #endregion
 
         #region Buttons
-        protected RALVONOButton Button_Abort, Button_Ignore, Button_Retry;
-        protected RALVONOButton Button_Cancel;
-        protected RALVONOButton Button_Ok;
-        protected RALVONOButton Button_No;
-        protected RALVONOButton Button_Yes;
+        protected LMSButton Button_Abort, Button_Ignore, Button_Retry;
+        protected LMSButton Button_Cancel;
+        protected LMSButton Button_Ok;
+        protected LMSButton Button_No;
+        protected LMSButton Button_Yes;
         #endregion
 
         #region constants
@@ -100,14 +100,14 @@ namespace VelmeTro.GUI
 
         #region other Control
 
-        protected RALVONOLabel MessageTextLabel;
+        protected LMSLabel MessageTextLabel;
 
         protected PictureBox MessagePicBox;
 
         public string m_Message;
 
         protected bool m_bOptional = false;
-        protected RALVONOCheckBox m_cbOptional;
+        protected LMSCheckBox m_cbOptional;
         #endregion
 
      
@@ -156,7 +156,7 @@ namespace VelmeTro.GUI
             this.m_eMessageBoxButtons = MessageBoxButtons.OK;
 
             //Style
-            this.BackColor = RALVONOColor.GrayWhite;
+            this.BackColor = LMSColor.GrayWhite;
             m_MyTransparentColor = Color.Transparent;
 
             // set resource
@@ -190,7 +190,7 @@ namespace VelmeTro.GUI
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            RALVONOColor colors = new RALVONOColor(this.Enabled);
+            LMSColor colors = new LMSColor(this.Enabled);
             Graphics g = e.Graphics;
 
             if (IsAlertBox)
@@ -341,7 +341,7 @@ namespace VelmeTro.GUI
 
             // Height = 65 top padding + content height + one button's default height + 20. A
             // throwaway button is created only to read that default height.
-            this.Height = m_TopBorderPadding + dyMax + (new RALVONOButton()).Height + 20;
+            this.Height = m_TopBorderPadding + dyMax + (new LMSButton()).Height + 20;
 
             // Called after Width is final, because the horizontal centring depends on it.
             this.PositionButtons();
@@ -936,7 +936,7 @@ namespace VelmeTro.GUI
         {
             if (MessageTextLabel == null)
             {
-                MessageTextLabel = new RALVONOLabel();
+                MessageTextLabel = new LMSLabel();
                 // The message uses its own 10 pt font, larger than the form's 8 pt font.
                 // MeasureString uses this font, so changing it changes the dialog size.
                 MessageTextLabel.Font = FontHelper.GetUnivers57Font(10f, FontStyle.Regular);
@@ -988,7 +988,7 @@ namespace VelmeTro.GUI
         {
             if (m_cbOptional == null)
             {
-                m_cbOptional = new RALVONOCheckBox();
+                m_cbOptional = new LMSCheckBox();
                 m_cbOptional.Text = ResourceObjects.Instance.GetString(@"MessageBox_OptionalText");
                 // Starts checked, so closing the dialog without touching it reports true.
                 m_cbOptional.Checked = true;
@@ -1027,13 +1027,13 @@ namespace VelmeTro.GUI
                     // CalcWidthOfAllButtons and the centring depend on it.
                     m_ButtonCount = 3;
                     // do abort button
-                    Button_Abort = new RALVONOButton();
+                    Button_Abort = new LMSButton();
                     Button_Abort.Size = new Size(m_nButtonWidth, Button_Abort.Height);
                     // do retry button
-                    Button_Retry = new RALVONOButton();
+                    Button_Retry = new LMSButton();
                     Button_Retry.Size = new Size(m_nButtonWidth, Button_Retry.Height);
                     // do ignore button
-                    Button_Ignore = new RALVONOButton();
+                    Button_Ignore = new LMSButton();
                     Button_Ignore.Size = new Size(m_nButtonWidth, Button_Ignore.Height);
 
                     // get the default button
@@ -1076,13 +1076,13 @@ namespace VelmeTro.GUI
                 case MessageBoxButtons.YesNoCancel:
                     m_ButtonCount = 3;
                     // do yes button
-                    Button_Yes = new RALVONOButton();
+                    Button_Yes = new LMSButton();
                     Button_Yes.Size = new Size(m_nButtonWidth, Button_Yes.Height);
                     // do no button
-                    Button_No = new RALVONOButton();
+                    Button_No = new LMSButton();
                     Button_No.Size = new Size(m_nButtonWidth, Button_No.Height);
                     // do cancel button
-                    Button_Cancel = new RALVONOButton();
+                    Button_Cancel = new LMSButton();
                     Button_Cancel.Size = new Size(m_nButtonWidth, Button_Cancel.Height);
 
                     // get the default button
@@ -1123,7 +1123,7 @@ namespace VelmeTro.GUI
                 case MessageBoxButtons.OK:
                     m_ButtonCount = 1;
                     // do ok button
-                    Button_Ok = new RALVONOButton();
+                    Button_Ok = new LMSButton();
                     Button_Ok.Size = new Size(m_nButtonWidth, Button_Ok.Height);
                     Button_Ok.Parent = this;
                     Button_Ok.Text = ResourceObjects.Instance.GetString(@"OK");
@@ -1134,10 +1134,10 @@ namespace VelmeTro.GUI
                 case MessageBoxButtons.OKCancel:
                     m_ButtonCount = 2;
                     // do ok button
-                    Button_Ok = new RALVONOButton();
+                    Button_Ok = new LMSButton();
                     Button_Ok.Size = new Size(m_nButtonWidth, Button_Ok.Height);
                     // do cancel button
-                    Button_Cancel = new RALVONOButton();
+                    Button_Cancel = new LMSButton();
                     Button_Cancel.Size = new Size(m_nButtonWidth, Button_Cancel.Height);
 
                     // get the default button
@@ -1168,10 +1168,10 @@ namespace VelmeTro.GUI
                 case MessageBoxButtons.RetryCancel:
                     m_ButtonCount = 2;
                     // do retry button
-                    Button_Retry = new RALVONOButton();
+                    Button_Retry = new LMSButton();
                     Button_Retry.Size = new Size(m_nButtonWidth, Button_Retry.Height);
                     // do cancel button
-                    Button_Cancel = new RALVONOButton();
+                    Button_Cancel = new LMSButton();
                     Button_Cancel.Size = new Size(m_nButtonWidth, Button_Cancel.Height);
 
                     // get the default button
@@ -1199,10 +1199,10 @@ namespace VelmeTro.GUI
                     m_ButtonCount = 2;
                     // beliegeung der Buttons ja und nein
                     // do yes button
-                    Button_Yes = new RALVONOButton();
+                    Button_Yes = new LMSButton();
                     Button_Yes.Size = new Size(m_nButtonWidth, Button_Yes.Height);
                     // do no button
-                    Button_No = new RALVONOButton();
+                    Button_No = new LMSButton();
                     Button_No.Size = new Size(m_nButtonWidth, Button_No.Height);
 
                     // get the default button
@@ -1348,7 +1348,7 @@ namespace VelmeTro.GUI
         /// </summary>
         public void SetMessageBoxSystemIcons()
         {
-            RALVONOColor c = new RALVONOColor(this.Enabled);
+            LMSColor c = new LMSColor(this.Enabled);
             if (MessagePicBox != null)
             {
                 // Information, Warning and Error/Stop share values with Asterisk, Exclamation and

@@ -39,9 +39,11 @@ namespace VelmeTro.GUI {
         private Color m_bBackColor;
         private Timer m_TimerSignal;
         private RALVONOContextMenu m_ContextMenu;
+        private bool m_bIsIntDigit = false;
+        private bool m_bIsDoubleDigit = false;
         private bool m_bBorder = true;
         private bool m_bDoColorSignal = true;
-        private Color m_cSignalColor = RALVONOColor.CoralRed;
+        private Color m_cSignalColor = LMSColor.CoralRed;
         private bool m_SubmitTextOnLostFocus = true;
 
         [Description("Event fired when the text selction was changed.")]
@@ -69,8 +71,8 @@ namespace VelmeTro.GUI {
             // Colour used for the outer border ring so it blends into the parent. It is replaced
             // once a parent is set.
             m_cTransparent = this.BackColor;
-            m_BorderColTop = RALVONOColor.BlackBlue;
-            m_BorderColBottom = RALVONOColor.DustyGray;
+            m_BorderColTop = LMSColor.BlackBlue;
+            m_BorderColBottom = LMSColor.DustyGray;
             m_Bitmap = null;
             m_Timer = new Timer();
             // Interval is in milliseconds: typing must pause for 2 s before a submit. AutoSubmit
@@ -122,7 +124,7 @@ namespace VelmeTro.GUI {
             if (this.Enabled) {
                 this.BackColor = m_bBackColor;
             } else {
-                this.BackColor = RALVONOColor.B14;
+                this.BackColor = LMSColor.B14;
             }
             // Refresh repaints at once, so the flash ends even while other messages wait.
             this.Refresh();
@@ -150,7 +152,7 @@ namespace VelmeTro.GUI {
             base.OnGotFocus(e);
             if (m_bSelectAll) {
                 m_OldBackColor = this.BackColor;
-                this.BackColor = RALVONOColor.SandYellow;
+                this.BackColor = LMSColor.SandYellow;
             }
             UpdateSelectionImage();
         }
@@ -192,11 +194,11 @@ namespace VelmeTro.GUI {
             // state.
             if (!this.ReadOnly) {
                 if (this.Enabled) {
-                    this.BackColor = RALVONOColor.B01;
-                    this.ForeColor = RALVONOColor.T_01;
+                    this.BackColor = LMSColor.B01;
+                    this.ForeColor = LMSColor.T_01;
                 } else {
-                    this.BackColor = RALVONOColor.B14;
-                    this.ForeColor = RALVONOColor.T_11;
+                    this.BackColor = LMSColor.B14;
+                    this.ForeColor = LMSColor.T_11;
                 }
                 this.Invalidate();
                 this.Update();
@@ -218,9 +220,9 @@ namespace VelmeTro.GUI {
         protected override void OnReadOnlyChanged(EventArgs e) {
             base.OnReadOnlyChanged(e);
             if (this.ReadOnly) {
-                this.BackColor = RALVONOColor.B14;
+                this.BackColor = LMSColor.B14;
             } else {
-                this.BackColor = RALVONOColor.B01;
+                this.BackColor = LMSColor.B01;
             }
             // Saved as the colour that focus loss, clicks and keys restore, so select-all does not
             // bring back an old read-only colour.
@@ -301,7 +303,7 @@ namespace VelmeTro.GUI {
         /// It is drawn off-screen first and copied in one step.
         /// </summary>
         private void DrawRALVONOTextBox() {
-            RALVONOColor colors = new RALVONOColor(this.Enabled);
+            LMSColor colors = new LMSColor(this.Enabled);
             IntPtr hdc = WindowsAPI.GetWindowDC(this.Handle);
             Graphics windowGraphics = Graphics.FromHdc(hdc);
             VelmeTro.Drawing.DoubleBuffer buffer = new VelmeTro.Drawing.DoubleBuffer();
@@ -317,7 +319,7 @@ namespace VelmeTro.GUI {
                 // in.
                 inner.Inflate(-1, -1);
                 if (this.Focused) {
-                    Pen focusPen = new Pen(RALVONOColor.CoralRed);
+                    Pen focusPen = new Pen(LMSColor.CoralRed);
                     // Two rectangles, one pixel apart on each axis, make a two-pixel focus frame
                     // with the corner pixels left out. For a 100x20 box: vertical spans
                     // (0,1)-(99,18) and horizontal spans (1,0)-(98,19).
@@ -463,13 +465,13 @@ namespace VelmeTro.GUI {
                         if (pixel.ToArgb() == highlight.ToArgb()) {
                             inSelection = true;
                             lastHighlightX = x;
-                            pixel = RALVONOColor.SandYellow;
+                            pixel = LMSColor.SandYellow;
                         } else if (inSelection && x <= lastHighlightX) {
                             if (pixel.ToArgb() == highlightText.ToArgb()) {
                                 pixel = this.ForeColor;
                             } else {
                                 double factor = ColorDist(highlight, pixel) * scale;
-                                pixel = CalcColor(RALVONOColor.SandYellow, this.ForeColor, factor);
+                                pixel = CalcColor(LMSColor.SandYellow, this.ForeColor, factor);
                             }
                         }
                         m_Bitmap.SetPixel(x, y, pixel);
@@ -491,7 +493,7 @@ namespace VelmeTro.GUI {
             // handling selects the word, then the overlay refreshes.
             case WM_LBUTTONDBLCLK:
                 m_OldBackColor = this.BackColor;
-                this.BackColor = RALVONOColor.SandYellow;
+                this.BackColor = LMSColor.SandYellow;
                 m_bSelectAll = true;
                 base.WndProc(ref m);
                 UpdateSelectionImage();
@@ -632,6 +634,52 @@ namespace VelmeTro.GUI {
         public RALVONOContextMenu RALVONOContextMenu {
             get { return m_ContextMenu; }
             set { m_ContextMenu = value; }
+        }
+
+        /// <summary>
+        /// The same menu as RALVONOContextMenu, under the library's second prefix.
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public RALVONOContextMenu LMSContextMenu {
+            get { return m_ContextMenu; }
+            set { m_ContextMenu = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets whether only an integer can be typed: digits and a leading sign.
+        /// </summary>
+        [Category("Behavior")]
+        [DefaultValue(false)]
+        public bool IsIntDigit {
+            get { return m_bIsIntDigit; }
+            set { m_bIsIntDigit = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets whether only a decimal number can be typed: digits, a leading sign and the
+        /// decimal separator of the current culture.
+        /// </summary>
+        [Category("Behavior")]
+        [DefaultValue(false)]
+        public bool IsDoubleDigit {
+            get { return m_bIsDoubleDigit; }
+            set { m_bIsDoubleDigit = value; }
+        }
+
+        /// <summary>
+        /// Refuses the characters a number field does not take; control keys always pass.
+        /// </summary>
+        protected override void OnKeyPress(KeyPressEventArgs e) {
+            if ((m_bIsIntDigit || m_bIsDoubleDigit) && !char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar)) {
+                string strSeparator = System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+                bool bSign = e.KeyChar == '-' && this.SelectionStart == 0;
+                bool bSeparator = m_bIsDoubleDigit && strSeparator.IndexOf(e.KeyChar) >= 0 && this.Text.IndexOf(strSeparator) < 0;
+                if (!bSign && !bSeparator) {
+                    e.Handled = true;
+                }
+            }
+            base.OnKeyPress(e);
         }
 
         public class SelectionChangedArgs : EventArgs {

@@ -153,7 +153,7 @@ namespace VelmeTro.GUI
             // set all standard user settings
             SizeType            = ThumbnailSize.Large;
             FixedBorder         = false;
-            RALVONOColor ralvonoColor   = new RALVONOColor(this.Enabled);
+            LMSColor ralvonoColor   = new LMSColor(this.Enabled);
             this.BackColor      = (Color)ralvonoColor.GetGrayWhite();
             Index               = 0;
             IsVisible           = true;
@@ -184,7 +184,7 @@ namespace VelmeTro.GUI
         /// </summary>
         private void DrawSelection(System.Drawing.Rectangle rBorderPicture, 
                                     Graphics g,
-                                    RALVONOColor col,
+                                    LMSColor col,
                                     EnumAppearance eAppearance)
 		{
 			int width_off = 6, height_off =6;
@@ -228,8 +228,8 @@ namespace VelmeTro.GUI
 			{                
                 this.OldLocation = Location;
             
-                RALVONOColor        RALVONOColor    = new RALVONOColor(this.Enabled);
-				Pen				p1          = new Pen(RALVONOColor.GetWhite());
+                LMSColor        LMSColor    = new LMSColor(this.Enabled);
+				Pen				p1          = new Pen(LMSColor.GetWhite());
 				StringFormat	sf          = new StringFormat();
 
 				sf.LineAlignment    = StringAlignment.Center;
@@ -238,7 +238,7 @@ namespace VelmeTro.GUI
 				sf.FormatFlags      = StringFormatFlags.LineLimit;
 
                 if( this.m_bHasBorder == true )
-                    graphContext.DrawRectangle(new Pen(RALVONOColor.GetSignalGray()), ClientRectangle.X, ClientRectangle.Y,
+                    graphContext.DrawRectangle(new Pen(LMSColor.GetSignalGray()), ClientRectangle.X, ClientRectangle.Y,
                                             ClientRectangle.Width-1, ClientRectangle.Height-1);
 
                 // --- draw the image background ---
@@ -268,14 +268,14 @@ namespace VelmeTro.GUI
                 gp.AddRectangle(rectImg);
                 Shadow shadow = new Shadow(gp, Shadow.ShadowStyle.BottomRight);
                 shadow.Enabled = this.Enabled;
-                shadow.Render(graphContext, RALVONOColor.GetColor(Color.FromArgb(45,49,52)), RALVONOColor.GetColor(Color.FromArgb(12,14,13)));
+                shadow.Render(graphContext, LMSColor.GetColor(Color.FromArgb(45,49,52)), LMSColor.GetColor(Color.FromArgb(12,14,13)));
 
                 // draw the selection around the image
                 if( this.Selected == true )
-                    this.DrawSelection(rectImg, graphContext, RALVONOColor, EnumAppearance.Horizontal);
+                    this.DrawSelection(rectImg, graphContext, LMSColor, EnumAppearance.Horizontal);
 
 
-                graphContext.FillRectangle(new SolidBrush(RALVONOColor.GetBlack()), rectImg);
+                graphContext.FillRectangle(new SolidBrush(LMSColor.GetBlack()), rectImg);
 
 
                 // --- draw the image names ---				
@@ -309,19 +309,19 @@ namespace VelmeTro.GUI
                 {
                     if(this.IsActive == true)
                     {
-                        graphContext.DrawString(this.FormatName, Font, new SolidBrush(RALVONOColor.GetCoralRed()), textRect2, sf);
-                        graphContext.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetCoralRed()), textRect, sf);
+                        graphContext.DrawString(this.FormatName, Font, new SolidBrush(LMSColor.GetCoralRed()), textRect2, sf);
+                        graphContext.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetCoralRed()), textRect, sf);
                     }
                     else
                     {
-                        graphContext.DrawString(this.FormatName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRect2, sf);
-                        graphContext.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRect, sf);                    
+                        graphContext.DrawString(this.FormatName, Font, new SolidBrush(LMSColor.GetBlack()), textRect2, sf);
+                        graphContext.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetBlack()), textRect, sf);                    
                     }                        
                 }
                 else
                 {
-                    graphContext.DrawString(this.FormatName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRect2, sf);
-                    graphContext.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRect, sf);
+                    graphContext.DrawString(this.FormatName, Font, new SolidBrush(LMSColor.GetBlack()), textRect2, sf);
+                    graphContext.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetBlack()), textRect, sf);
                 }                    
 
 
@@ -362,11 +362,11 @@ namespace VelmeTro.GUI
                     if (Enabled)
                         graphContext.DrawImage(this.m_Bitmap, (float)xPos, (float)yPos);
                     else
-                        ControlPaint.DrawImageDisabled(graphContext, this.m_Bitmap, (int)xPos, (int)yPos, RALVONOColor.GetBlack());           
+                        ControlPaint.DrawImageDisabled(graphContext, this.m_Bitmap, (int)xPos, (int)yPos, LMSColor.GetBlack());           
                 }
                 else
                 {                
-                    graphContext.FillRectangle(new SolidBrush(RALVONOColor.GetBlack()), rectImg);
+                    graphContext.FillRectangle(new SolidBrush(LMSColor.GetBlack()), rectImg);
                 }
 
                 rectImg.Size        = new Size(rectImg.Width,rectImg.Height);
@@ -480,8 +480,8 @@ namespace VelmeTro.GUI
 			{                
                 this.OldLocation = Location;
             
-                RALVONOColor        RALVONOColor    = new RALVONOColor(this.Enabled);
-				Pen				p1          = new Pen(RALVONOColor.GetWhite());
+                LMSColor        LMSColor    = new LMSColor(this.Enabled);
+				Pen				p1          = new Pen(LMSColor.GetWhite());
 				StringFormat	sf          = new StringFormat();
 
 				sf.LineAlignment    = StringAlignment.Center;
@@ -490,7 +490,7 @@ namespace VelmeTro.GUI
 				sf.FormatFlags      = StringFormatFlags.LineLimit;
 
                 if( this.m_bHasBorder == true )
-                    g.DrawRectangle(new Pen(RALVONOColor.GetSignalGray()), ClientRectangle.X, ClientRectangle.Y,
+                    g.DrawRectangle(new Pen(LMSColor.GetSignalGray()), ClientRectangle.X, ClientRectangle.Y,
                         ClientRectangle.Width-1, ClientRectangle.Height-1);
 
                 // --- draw the image background ---
@@ -529,13 +529,13 @@ namespace VelmeTro.GUI
                 gp.AddRectangle(rectImg);
                 Shadow shadow = new Shadow(gp, Shadow.ShadowStyle.BottomRight);
                 shadow.Enabled = this.Enabled;
-                shadow.Render(g, RALVONOColor.GetColor(Color.FromArgb(45,49,52)), RALVONOColor.GetColor(Color.FromArgb(12,14,13)));
+                shadow.Render(g, LMSColor.GetColor(Color.FromArgb(45,49,52)), LMSColor.GetColor(Color.FromArgb(12,14,13)));
 
                 // draw the selection around the image
                 if( this.Selected == true )
-                    this.DrawSelection(rectImg, g, RALVONOColor, eAppearance);
+                    this.DrawSelection(rectImg, g, LMSColor, eAppearance);
 
-                g.FillRectangle(new SolidBrush(RALVONOColor.GetBlack()), rectImg);
+                g.FillRectangle(new SolidBrush(LMSColor.GetBlack()), rectImg);
 
 
                 // --- draw the image names ---				
@@ -567,19 +567,19 @@ namespace VelmeTro.GUI
                 {
                     if(this.IsActive == true)
                     {
-                        g.DrawString(this.FormatName, Font, new SolidBrush(RALVONOColor.GetCoralRed()), textRect2, sf);
-                        g.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetCoralRed()), textRect, sf);
+                        g.DrawString(this.FormatName, Font, new SolidBrush(LMSColor.GetCoralRed()), textRect2, sf);
+                        g.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetCoralRed()), textRect, sf);
                     }
                     else
                     {
-                        g.DrawString(this.FormatName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRect2, sf);
-                        g.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRect, sf);                  
+                        g.DrawString(this.FormatName, Font, new SolidBrush(LMSColor.GetBlack()), textRect2, sf);
+                        g.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetBlack()), textRect, sf);                  
                     }                        
                 }
                 else
                 {
-                    g.DrawString(this.FormatName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRect2, sf);
-                    g.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRect, sf);
+                    g.DrawString(this.FormatName, Font, new SolidBrush(LMSColor.GetBlack()), textRect2, sf);
+                    g.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetBlack()), textRect, sf);
                 }                    
 
 
@@ -613,11 +613,11 @@ namespace VelmeTro.GUI
                     if (Enabled)
                         g.DrawImage(this.m_Bitmap, (float)xPos, (float)yPos);
                     else
-                        ControlPaint.DrawImageDisabled(g, this.m_Bitmap, (int)xPos, (int)yPos, RALVONOColor.GetBlack());
+                        ControlPaint.DrawImageDisabled(g, this.m_Bitmap, (int)xPos, (int)yPos, LMSColor.GetBlack());
                 }
                 else
                 {                
-                    g.FillRectangle(new SolidBrush(RALVONOColor.GetBlack()), rectImg);
+                    g.FillRectangle(new SolidBrush(LMSColor.GetBlack()), rectImg);
                 }
 
                 rectImg.Size        = new Size(rectImg.Width,rectImg.Height);
@@ -637,8 +637,8 @@ namespace VelmeTro.GUI
                 return;
 
 
-            RALVONOColor        RALVONOColor    = new RALVONOColor(this.Enabled);
-            Pen				p1          = new Pen(RALVONOColor.GetWhite());
+            LMSColor        LMSColor    = new LMSColor(this.Enabled);
+            Pen				p1          = new Pen(LMSColor.GetWhite());
             StringFormat	sf          = new StringFormat();
 
             sf.LineAlignment    = StringAlignment.Center;
@@ -647,7 +647,7 @@ namespace VelmeTro.GUI
             sf.FormatFlags      = StringFormatFlags.LineLimit;
 
             if( this.m_bHasBorder == true )
-                g.DrawRectangle(new Pen(RALVONOColor.GetSignalGray()), ClientRectangle.X, ClientRectangle.Y,
+                g.DrawRectangle(new Pen(LMSColor.GetSignalGray()), ClientRectangle.X, ClientRectangle.Y,
                     ClientRectangle.Width-1, ClientRectangle.Height-1);
 
             // --- draw the image background ---
@@ -671,14 +671,14 @@ namespace VelmeTro.GUI
             gp.AddRectangle(rectImg);
             Shadow shadow = new Shadow(gp, Shadow.ShadowStyle.BottomRight);
             shadow.Enabled = this.Enabled;
-            shadow.Render(g, RALVONOColor.GetColor(Color.FromArgb(45,49,52)), RALVONOColor.GetColor(Color.FromArgb(12,14,13)));
+            shadow.Render(g, LMSColor.GetColor(Color.FromArgb(45,49,52)), LMSColor.GetColor(Color.FromArgb(12,14,13)));
 
             // draw the selection around the image
             if( this.Selected == true )
-                this.DrawSelection(rectImg, g, RALVONOColor, eAppearance);
+                this.DrawSelection(rectImg, g, LMSColor, eAppearance);
 
 
-            g.FillRectangle(new SolidBrush(RALVONOColor.GetBlack()), rectImg);
+            g.FillRectangle(new SolidBrush(LMSColor.GetBlack()), rectImg);
 
 
             // --- draw the image names ---				
@@ -694,16 +694,16 @@ namespace VelmeTro.GUI
             {
                 if(this.IsActive == true)
                 {
-                    g.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetCoralRed()), textRectImgName, sf);
+                    g.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetCoralRed()), textRectImgName, sf);
                 }
                 else
                 {
-                    g.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRectImgName, sf);                    
+                    g.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetBlack()), textRectImgName, sf);                    
                 }                        
             }
             else
             {
-                g.DrawString(this.ImageName, Font, new SolidBrush(RALVONOColor.GetBlack()), textRectImgName, sf);
+                g.DrawString(this.ImageName, Font, new SolidBrush(LMSColor.GetBlack()), textRectImgName, sf);
             }                    
 
 
@@ -737,11 +737,11 @@ namespace VelmeTro.GUI
                 if (Enabled)
                     g.DrawImage(this.m_Bitmap, (float)xPos, (float)yPos);
                 else
-                    ControlPaint.DrawImageDisabled(g, this.m_Bitmap, (int)xPos, (int)yPos, RALVONOColor.GetBlack());           
+                    ControlPaint.DrawImageDisabled(g, this.m_Bitmap, (int)xPos, (int)yPos, LMSColor.GetBlack());           
             }
             else
             {                
-                g.FillRectangle(new SolidBrush(RALVONOColor.GetBlack()), rectImg);
+                g.FillRectangle(new SolidBrush(LMSColor.GetBlack()), rectImg);
             }
 
             rectImg.Size        = new Size(rectImg.Width,rectImg.Height);
@@ -851,15 +851,15 @@ namespace VelmeTro.GUI
 			get {return m_bActive;}
 			set
 			{	
-				RALVONOColor RALVONOColor = new RALVONOColor(this.Enabled);		
+				LMSColor LMSColor = new LMSColor(this.Enabled);		
                 this.m_bActive = value;
 				if(value == true)
 				{
-					this.BackColor = RALVONOColor.GetGrayWhite();					
+					this.BackColor = LMSColor.GetGrayWhite();					
 				}
 				else
 				{
-					this.BackColor = RALVONOColor.GetGrayWhite();
+					this.BackColor = LMSColor.GetGrayWhite();
 				}
 			}
 		}

@@ -11,7 +11,7 @@ using System.Drawing.Drawing2D;
 using VelmeTro.Pattern;
 using VelmeTro.Drawing;
 using VelmeTro.General;
-using VelmeTro.General.DataTypes;
+using static VelmeTro.General.DataTypes;
 #endregion
 namespace VelmeTro.GUI
 {
@@ -84,6 +84,7 @@ namespace VelmeTro.GUI
 		private EventHandler dl;
 		// Timer for event sending
 		protected Timer m_ScrollTimer;
+		private int m_nUpdateFrequency = 1000;
 		protected bool m_bStartScroll;
 
 		// RALVONO Options
@@ -456,6 +457,17 @@ namespace VelmeTro.GUI
 			}
 		}
 
+		/// <summary>
+		/// The same menu as RALVONOContextMenu, under the library's second prefix.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public RALVONOContextMenu LMSContextMenu
+		{
+			get { return RALVONOContextMenu; }
+			set { RALVONOContextMenu = value; }
+		}
+
 		
 		[Description(" Sets the Minimum value of range.")]
 		[Category("Behavior")]
@@ -593,6 +605,18 @@ namespace VelmeTro.GUI
 
 		#region Public Methodes
 
+		/// <summary>
+		/// Milliseconds between the checks for the end of a scroll gesture once the first second
+		/// has passed.
+		/// </summary>
+		[Category("RALVONO Options")]
+		[DefaultValue(1000)]
+		public int UpdateFrequency
+		{
+			get { return m_nUpdateFrequency; }
+			set { m_nUpdateFrequency = Math.Max(1, value); }
+		}
+
 		/// <summary>Stores the information about the observed object.</summary>
 		/// <param name="id">Defines the subject of interest.</param>
 		/// <remarks>The valueChanged event will be triggered with the stored unique identification and updated within the controls time slice.</remarks>
@@ -631,13 +655,13 @@ namespace VelmeTro.GUI
 		/// </summary>
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			RALVONOColor color = new RALVONOColor(Enabled);
+			LMSColor color = new LMSColor(Enabled);
 			cAgateGray = color.GetAgateGray();
 			cWhite = color.GetWhite();
 			cBlackBlue = color.GetBlackBlue();
 			cDustyGray = color.GetDustyGray();
-			cCoralRed = RALVONOColor.CoralRed;
-			cRedBrown = RALVONOColor.RedBrown;
+			cCoralRed = LMSColor.CoralRed;
+			cRedBrown = LMSColor.RedBrown;
 
 			brush = new SolidBrush(BackColor);
 			brushDark = new SolidBrush(cBlackBlue);
@@ -1111,7 +1135,7 @@ namespace VelmeTro.GUI
 				Point p3 = new Point(m_RectRange.Left-1, y-3);
 
 				Point[] pts = {p1, p2, p3};
-				g.FillPolygon(new SolidBrush(RALVONOColor.BlackBlue), pts);
+				g.FillPolygon(new SolidBrush(LMSColor.BlackBlue), pts);
 
 				y = m_RectRange.Top;
 				Point p4 = new Point(m_RectRange.Left-1, y);
@@ -1119,7 +1143,7 @@ namespace VelmeTro.GUI
 				Point p6 = new Point(m_RectRange.Left-1, y+5);
 
 				Point[] pts1 = {p4, p5, p6};
-				g.FillPolygon(new SolidBrush(RALVONOColor.BlackBlue), pts1);
+				g.FillPolygon(new SolidBrush(LMSColor.BlackBlue), pts1);
 			}
 		}
 
@@ -1266,7 +1290,7 @@ namespace VelmeTro.GUI
 				return;
 			}
 
-			Pen black = new Pen(RALVONOColor.BlackBlue, 1);
+			Pen black = new Pen(LMSColor.BlackBlue, 1);
 			double stepSize = m_fStep * TickFrequency;
 			double stepCount = m_RectRange.Height / stepSize;
 			stepCount = Math.Round(stepCount, 1);
@@ -1609,6 +1633,8 @@ namespace VelmeTro.GUI
 		/// </summary>
 		private void m_ScrollTimer_Tick(object sender, System.EventArgs e)
 		{
+			// After the first second the end of the gesture is checked every UpdateFrequency ms.
+			m_ScrollTimer.Interval = m_nUpdateFrequency;
 			if (!m_bMouseDown)
 			{
 				m_ScrollTimer.Stop();

@@ -81,7 +81,7 @@ namespace VelmeTro.GUI
 			m_Items.Removing +=new Collections.CollectionWithEvents.CollectionChange(this.OnRemovingItem);
 			m_Items.Cleared +=new Collections.CollectionWithEvents.CollectionClear(this.OnClearedItems);
 			
-			this.BackColor = General.RALVONOColor.GrayWhite;
+			this.BackColor = General.LMSColor.GrayWhite;
 			this.Font = General.FontHelper.GetUnivers57Font(10,FontStyle.Regular);
 			
 			m_ItemHeight = 32;
@@ -704,7 +704,7 @@ namespace VelmeTro.GUI
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			General.RALVONOColor color = new General.RALVONOColor(this.Enabled);
+			General.LMSColor color = new General.LMSColor(this.Enabled);
 
 			Graphics graph			= e.Graphics;
 			Rectangle ClientRect	= this.ClientRectangle;
@@ -715,7 +715,7 @@ namespace VelmeTro.GUI
 			Brush bDustyGray		= new SolidBrush(color.GetDustyGray());
 			Brush bWhite			= new SolidBrush(color.GetWhite());
 			Brush bRed				= new SolidBrush(color.GetCoralRed());
-			Brush bVermillion		= new SolidBrush(General.RALVONOColor.Vermillion);
+			Brush bVermillion		= new SolidBrush(General.LMSColor.Vermillion);
 			
 			graph.FillRectangle(bGrayWhite,ClientRect);
 			Rectangle TopRect		= this.ClientRectangle;

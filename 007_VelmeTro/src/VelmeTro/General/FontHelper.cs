@@ -12,6 +12,7 @@ namespace VelmeTro.General
  {
   // private members	
   private static PrivateFontCollection	m_PFC = null;
+  private static readonly bool s_bMono = Type.GetType("Mono.Runtime") != null;
   /// <summary>
   /// Name of a font expected to be installed; the embedded fonts are loaded separately.
   /// </summary>
@@ -39,6 +40,10 @@ namespace VelmeTro.General
     GetFont();
    // Family 0 is the first embedded file loaded and family 1 the second; this relies on the
    // collection keeping load order.
+   // Mono's GDI+ cannot measure or draw with a font held in memory; there the font is made by
+   // its family's name.
+   if (s_bMono)
+    return new Font(m_PFC.Families[0].Name, size, style);
    Font f = new Font(m_PFC.Families[0], size, style);
    return f;
   }
@@ -48,6 +53,8 @@ namespace VelmeTro.General
   {
    if (m_PFC == null)
     GetFont();
+   if (s_bMono)
+    return new Font(m_PFC.Families[1].Name, size, style);
    Font f = new Font(m_PFC.Families[1], size, style);
    return f;
   }

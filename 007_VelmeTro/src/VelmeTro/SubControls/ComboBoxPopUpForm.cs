@@ -30,7 +30,7 @@ namespace VelmeTro.SubControls
 		/// The item list, data binding and display settings are copied from the given list box; the
 		/// form width stays fixed at dropDownWidth.
 		/// </summary>
-		public ComboBoxPopUpForm(Control parent, int visibleItems, string selectedText, int dropDownWidth, RALVONOListBox listbox, int nRadius)
+		public ComboBoxPopUpForm(Control parent, int visibleItems, string selectedText, int dropDownWidth, LMSListBox listbox, int nRadius)
 		{	
 			this.parent = parent;
 			m_DropDownWidth = dropDownWidth;

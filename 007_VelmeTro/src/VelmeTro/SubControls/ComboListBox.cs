@@ -15,7 +15,7 @@ namespace VelmeTro.SubControls
 	/// right-hand shadow and places the inner list box inside that outline.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class ComboListBox : VelmeTro.GUI.RALVONOListBox
+	public class ComboListBox : VelmeTro.GUI.LMSListBox
 	{
 		/// <summary>
 		/// Corner radius in pixels, used for both the outline and the last-item highlight; the
@@ -30,7 +30,7 @@ namespace VelmeTro.SubControls
 
 		public ComboListBox()
 		{
-			RALVONOColor EnabledColor = new RALVONOColor(this.Enabled);
+			LMSColor EnabledColor = new LMSColor(this.Enabled);
 
 			m_ListBox.BackColor = EnabledColor.GetBlackBlue();
 			m_ListBox.ForeColor = EnabledColor.GetWhite();
@@ -59,7 +59,7 @@ namespace VelmeTro.SubControls
 
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			RALVONOColor EnabledColor = new RALVONOColor(this.Enabled);
+			LMSColor EnabledColor = new LMSColor(this.Enabled);
 
 			Graphics g = e.Graphics;
 
@@ -166,7 +166,7 @@ namespace VelmeTro.SubControls
 
 		protected override void DrawListBoxItem(Graphics g, Rectangle bounds, int Index, bool selected, bool editSel)
 		{
-			RALVONOColor EnableColor = new RALVONOColor(this.Enabled);
+			LMSColor EnableColor = new LMSColor(this.Enabled);
 
 			if(!m_bScrollButtons)
 			{

@@ -7,7 +7,6 @@ using System.Windows.Forms.Design;
 
 using VelmeTro.General;
 using VelmeTro.GUI;
-using VelmeTro.Calc;
 
 
 namespace VelmeTro.SubControls

@@ -22,8 +22,8 @@ namespace VelmeTro.SubControls
 		{
 			get
 			{
-				if (base.Control is RALVONOMainMenu)
-					return ((RALVONOMainMenu)base.Control).MenuCommands;
+				if (base.Control is LMSMainMenu)
+					return ((LMSMainMenu)base.Control).MenuCommands;
 				return base.AssociatedComponents;
 			}
 		}

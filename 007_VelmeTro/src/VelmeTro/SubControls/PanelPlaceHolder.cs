@@ -11,7 +11,7 @@ namespace VelmeTro.SubControls
 	/// Description of PanelPlaceHolder.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class PanelPlaceHolder : RALVONOControlPanel
+	public class PanelPlaceHolder : LMSControlPanel
 	{
 		
 		private bool m_bIsDockable;
@@ -31,7 +31,7 @@ namespace VelmeTro.SubControls
 			// Needed so the area outside the rounded corners can show the parent through the
 			// transparent fill.
 			this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-			this.BackColor = RALVONOColor.B04;
+			this.BackColor = LMSColor.B04;
 
 			
 			m_TransparentColor = Color.Transparent;
@@ -51,7 +51,7 @@ namespace VelmeTro.SubControls
 			m_nSteps = 3;
 
 			this.CaptionLine = true;
-			CornerType = RoundedCorner.Round;
+			CornerType = RoundedCorner.All;
 			m_bFloating = false;
 			m_bIsFloating = false;
 			Font = FontHelper.GetUnivers57Font(8,FontStyle.Regular);
@@ -64,7 +64,7 @@ namespace VelmeTro.SubControls
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e) 
 		{
 
-			RALVONOColor ralvonoColor = new RALVONOColor(Enabled);			
+			LMSColor ralvonoColor = new LMSColor(Enabled);			
 			
 			Graphics g = e.Graphics;
 			Rectangle r = ClientRectangle;
@@ -77,8 +77,8 @@ namespace VelmeTro.SubControls
 			Brush TransparentBrush = new SolidBrush(m_TransparentColor );
 			g.FillRectangle(TransparentBrush,r);
 			Color BackBrushColor = BackColor;
-			Color CaptionLineColor = RALVONOColor.L_07;
-			Color TextColor = RALVONOColor.T_09;
+			Color CaptionLineColor = LMSColor.L_07;
+			Color TextColor = LMSColor.T_09;
 
 			g.SmoothingMode = SmoothingMode.AntiAlias;
 
@@ -105,13 +105,13 @@ namespace VelmeTro.SubControls
 			// the special rounded fill.
 			if (m_PanelStyle == ControlPanelStyle.NonCollapsible)
 			{
-				if (this.CornerType == RoundedCorner.Round)
+				if (this.CornerType == RoundedCorner.All)
 				{
 					Drawing.Draw.FillRoundedRectangle(g,BackBrushColor,new Rectangle(r.X,r.Y,r.Width-1,r.Height-1),new Size(m_nRadius,m_nRadius));
 				}
 				else
 				{
-					if (this.CornerType == RoundedCorner.Rectangle)
+					if (this.CornerType == RoundedCorner.None)
 					{
 						Brush br = new SolidBrush(BackBrushColor);
 						g.FillRectangle(br,new Rectangle(r.X,r.Y,r.Width-1,r.Height-1));

@@ -199,7 +199,7 @@ namespace VelmeTro.SubControls
 		private Image m_Icon;
 		private string m_Text;
 		private bool m_bState = false;
-		internal RALVONORotarySwitch m_Control = null;
+		internal LMSRotarySwitch m_Control = null;
 		#endregion Declarations
 	}
 }

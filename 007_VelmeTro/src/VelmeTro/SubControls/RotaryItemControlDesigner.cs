@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 
-using VelmeTro.DebugOutput;
 using VelmeTro.General;
 using VelmeTro.GUI;
 
@@ -15,7 +14,6 @@ using VelmeTro.GUI;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-using VelmeTro.General.Validation;
 using VelmeTro.SubControls;
 
 
@@ -29,12 +27,12 @@ namespace VelmeTro.SubControls
     /// </summary>
     public class RotaryItemControlDesigner : ControlDesigner
     {
-        private RALVONORotarySwitch MyControl;
+        private LMSRotarySwitch MyControl;
 
         public override void Initialize(IComponent component)
         {
             base.Initialize(component);
-            MyControl = (RALVONORotarySwitch) component;
+            MyControl = (LMSRotarySwitch) component;
 
             // We use this to notify the designer that our control has changed, we want the VS.NET designer to take care of tracking undo operations, etc..
             IComponentChangeService CCS = (IComponentChangeService)GetService(typeof(IComponentChangeService));

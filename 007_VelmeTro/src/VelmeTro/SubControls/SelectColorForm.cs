@@ -2,9 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using VelmeTro.General.DialogResizers;
 using VelmeTro.GUI;
-using VelmeTro.DebugOutput;
 using VelmeTro.Delegates;
 
 namespace VelmeTro.SubControls
@@ -12,34 +10,34 @@ namespace VelmeTro.SubControls
 	/// <summary>
 	/// Zusammenfassung für SelectColorForm.
 	/// </summary>
-	public class SelectColorForm : RALVONOForm
+	public class SelectColorForm : LMSForm
 	{
 		/// <summary>
 		/// Dialog that keeps one color in four linked forms: the color wheel, the RGB inputs, the
 		/// HSV inputs and the preview box. Editing any one of them must update the other three
 		/// without feeding back into the handler that started the change.
 		/// </summary>
-		private RALVONOButton m_OKButton;
-		private RALVONOButton m_CancelButton;
+		private LMSButton m_OKButton;
+		private LMSButton m_CancelButton;
 		private ColorWheel m_ColorWheel;
 		private RALVONOFrameLabel m_BasicFrameLabel;
 		private ColorPickerTablet m_BasicTablet;
 		private RALVONOFrameLabel m_CustomFrameLabel;
 		private ColorPickerTablet m_CustomTablet;
 		private RALVONOFrameLabel m_CurrentFrameLabel;
-		private RALVONOLabel m_LabelRed;
-		private RALVONOLabel m_LabelGreen;
-		private RALVONOLabel m_LabelBlue;
-		private RALVONOLabel m_LabelHue;
-		private RALVONOLabel m_LabelSat;
-		private RALVONOLabel m_LabelBright;
-		private RALVONONumericUpDown m_NumRed;
-		private RALVONONumericUpDown m_NumGreen;
-		private RALVONONumericUpDown m_NumBlue;
-		private RALVONONumericUpDown m_NumHue;
-		private RALVONONumericUpDown m_NumSat;
-		private RALVONONumericUpDown m_NumBright;
-		private RALVONOButton m_ButtonAddCustom;
+		private LMSLabel m_LabelRed;
+		private LMSLabel m_LabelGreen;
+		private LMSLabel m_LabelBlue;
+		private LMSLabel m_LabelHue;
+		private LMSLabel m_LabelSat;
+		private LMSLabel m_LabelBright;
+		private LMSNumericUpDown m_NumRed;
+		private LMSNumericUpDown m_NumGreen;
+		private LMSNumericUpDown m_NumBlue;
+		private LMSNumericUpDown m_NumHue;
+		private LMSNumericUpDown m_NumSat;
+		private LMSNumericUpDown m_NumBright;
+		private LMSButton m_ButtonAddCustom;
 		private PictureBox m_PBCurColor;
 
 		/// <summary>
@@ -272,12 +270,12 @@ namespace VelmeTro.SubControls
 			this.Size = new System.Drawing.Size(420, 378);
 			this.Text = "Select Color";
 
-			m_OKButton = new RALVONOButton();
+			m_OKButton = new LMSButton();
 			m_OKButton.DialogResult = DialogResult.OK;
 			m_OKButton.FixButtonSize = ButtonSize.Standard;
 			m_OKButton.Width = 100;
 			m_OKButton.Text = General.ResourceObjects.Instance.GetString("OK");
-			m_CancelButton = new RALVONOButton();
+			m_CancelButton = new LMSButton();
 			m_CancelButton.DialogResult = DialogResult.Cancel;
 			m_CancelButton.FixButtonSize = ButtonSize.Standard;			
 			m_CancelButton.Width = 100;
@@ -417,19 +415,19 @@ namespace VelmeTro.SubControls
 		protected virtual void InitCurrentColorControls()
 		{
 			m_CurrentFrameLabel = new RALVONOFrameLabel();
-			m_LabelRed = new RALVONOLabel();
-			m_LabelGreen = new RALVONOLabel();
-			m_LabelBlue = new RALVONOLabel();
-			m_LabelHue = new RALVONOLabel();
-			m_LabelSat = new RALVONOLabel();
-			m_LabelBright = new RALVONOLabel();
-			m_NumRed = new RALVONONumericUpDown();
-			m_NumGreen = new RALVONONumericUpDown();
-			m_NumBlue = new RALVONONumericUpDown();
-			m_NumHue = new RALVONONumericUpDown();
-			m_NumSat = new RALVONONumericUpDown();
-			m_NumBright = new RALVONONumericUpDown();
-			m_ButtonAddCustom = new RALVONOButton();
+			m_LabelRed = new LMSLabel();
+			m_LabelGreen = new LMSLabel();
+			m_LabelBlue = new LMSLabel();
+			m_LabelHue = new LMSLabel();
+			m_LabelSat = new LMSLabel();
+			m_LabelBright = new LMSLabel();
+			m_NumRed = new LMSNumericUpDown();
+			m_NumGreen = new LMSNumericUpDown();
+			m_NumBlue = new LMSNumericUpDown();
+			m_NumHue = new LMSNumericUpDown();
+			m_NumSat = new LMSNumericUpDown();
+			m_NumBright = new LMSNumericUpDown();
+			m_ButtonAddCustom = new LMSButton();
 			m_PBCurColor = new PictureBox();
 
 			// Main Frame
@@ -571,7 +569,7 @@ namespace VelmeTro.SubControls
 		/// </summary>
 		/// <param name="num">The RALVONONumericUpDown to which to update</param>
 		/// <param name="value">The new value</param>
-		private void RefreshValue(RALVONONumericUpDown num, int value)
+		private void RefreshValue(LMSNumericUpDown num, int value)
 		{
 			// Only changed values are written. This avoids needless ValueChanged events and
 			// repaints when the value already matches.

@@ -104,6 +104,11 @@ namespace VelmeTro.SubControls
 	}
 
 	/// <summary>
+	/// Handles ToolBarBtn.PreContext.
+	/// </summary>
+	public delegate void PreContextEventHandler(object sender);
+
+	/// <summary>
 	/// Summary description for ToolBarBtn.
 	/// </summary>
 	[DesignTimeVisible(false), ToolboxItem(false)]
@@ -130,7 +135,14 @@ namespace VelmeTro.SubControls
 		private Color			  m_cBtnFace;
 		private Image			  m_DisabledImage;
 		private bool			  m_bUserColor;
-		private LMSContextMenu    m_ContextMenu;
+		private RALVONOContextMenu    m_ContextMenu;
+		private bool                  m_bLeftMouseContext = false;
+		private Image                 m_CheckedImage = null;
+
+		/// <summary>
+		/// Raised just before the context menu opens, so its entries can be set up.
+		/// </summary>
+		public event PreContextEventHandler PreContext;
 		private System.Windows.Forms.Timer m_Timer;
 		private bool              m_bPermanentClick;
 
@@ -220,8 +232,8 @@ namespace VelmeTro.SubControls
 
 				if (this.Enabled == true)
 				{
-					// paint image
-					g.DrawImage(this.Image, rImage);
+					// paint image; a checked button shows its CheckedImage if it has one
+					g.DrawImage(CheckState && m_CheckedImage != null ? m_CheckedImage : this.Image, rImage);
 				}
 
 				if (DisabledImage != null)
@@ -309,9 +321,13 @@ namespace VelmeTro.SubControls
 			}
 
 			// The right-click menu opens at the cursor position. Returning before the base call
-			// means no MouseUp is passed on for this release.
-			if (e.Button == MouseButtons.Right && m_ContextMenu != null)
+			// means no MouseUp is passed on for this release. With LeftMouseContext the left
+			// button opens it too, after PreContext.
+			if ((e.Button == MouseButtons.Right || (e.Button == MouseButtons.Left && m_bLeftMouseContext)) && m_ContextMenu != null)
 			{
+				m_bMouseButtonDown = false;
+				if (PreContext != null)
+					PreContext(this);
 				m_ContextMenu.Show(this, new Point(e.X, e.Y));
 				return;
 			}
@@ -1030,13 +1046,44 @@ namespace VelmeTro.SubControls
 		[
 		Browsable(false),
 		DefaultValue(""),
-		Description("Gets or sets the LMSContextMenu associated with the control."),
+		Description("Gets or sets the RALVONOContextMenu associated with the control."),
 		Category("Behavior")
 		]
-		public LMSContextMenu LMSContextMenu
+		public RALVONOContextMenu LMSContextMenu
 		{
 			get{ return m_ContextMenu;}
 			set{ m_ContextMenu = value;}
+		}
+
+		/// <summary>
+		/// The same menu as LMSContextMenu, under the library's second prefix.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public RALVONOContextMenu RALVONOContextMenu
+		{
+			get{ return m_ContextMenu;}
+			set{ m_ContextMenu = value;}
+		}
+
+		/// <summary>
+		/// Gets or sets whether the left button opens the context menu instead of clicking.
+		/// </summary>
+		[Category("Behavior"), DefaultValue(false)]
+		public bool LeftMouseContext
+		{
+			get { return m_bLeftMouseContext; }
+			set { m_bLeftMouseContext = value; }
+		}
+
+		/// <summary>
+		/// Gets or sets the picture shown instead of Image while the button is checked.
+		/// </summary>
+		[Category("Appearance"), DefaultValue(null)]
+		public Image CheckedImage
+		{
+			get { return m_CheckedImage; }
+			set { m_CheckedImage = value; this.Invalidate(); }
 		}
 
 		#endregion

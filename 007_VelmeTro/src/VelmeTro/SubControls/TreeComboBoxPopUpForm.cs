@@ -34,7 +34,7 @@ namespace VelmeTro.SubControls
         /// source tree. nSelectedIndex counts nodes in depth-first order, collapsed children
         /// included.
         /// </summary>
-        public TreeComboBoxPopUpForm(Control parent, int visibleItems, string selectedText, int dropDownWidth, RALVONOTreeView treeview, int nSelectedIndex, int nRadius)
+        public TreeComboBoxPopUpForm(Control parent, int visibleItems, string selectedText, int dropDownWidth, LMSTreeView treeview, int nSelectedIndex, int nRadius)
         {
             this.parent = parent;
             m_DropDownWidth = dropDownWidth;
@@ -65,7 +65,7 @@ namespace VelmeTro.SubControls
             // Height fits exactly visibleItems rows, for example 18 * 8 = 144 pixels.
             this.Height = m_TreeView.ItemHeight * m_VisibleItems;
             SetCornerType(RoundedCorner.Bottom);
-            BackColor = RALVONOColor.SignalGray;
+            BackColor = LMSColor.SignalGray;
         }
 
 		void m_CloseTimer_Tick(object sender, EventArgs e)

@@ -37,6 +37,10 @@ namespace VelmeTro.Win32
 			const int DT_SINGLELINE = 0x0020;
 			const int DT_CALCRECT = 0x0400;
 
+			// Without Win32 there is no GDI DrawText; the font measures the line itself.
+			if (!WindowsAPI.IsWin32)
+				return TextRenderer.MeasureText(graphics, text, font, Size.Empty, TextFormatFlags.SingleLine);
+
 			// The GDI font is selected into the device context for DrawText and must be deselected
 			// before DeleteObject, and the HDC released before the Graphics is used again.
 			IntPtr hdc = graphics.GetHdc();
@@ -72,6 +76,13 @@ namespace VelmeTro.Win32
             const int SM_CYFRAME = 33;
             const uint SRCCOPY = 0x00CC0020;
             const uint CAPTUREBLT = 0x40000000;
+
+            // Without Win32 the screen cannot be copied; the form draws itself into the bitmap.
+            if (!WindowsAPI.IsWin32)
+            {
+                form.DrawToBitmap(bitmap, new Rectangle(0, 0, Math.Min(form.Width, bitmap.Width), Math.Min(form.Height, bitmap.Height)));
+                return true;
+            }
 
             // Both device contexts are held only for the copy and are released before their
             // Graphics objects are disposed.
@@ -138,6 +149,13 @@ namespace VelmeTro.Win32
         {
             const int WM_PRINT = 0x0317;
 
+            // Without Win32 there is no WM_PRINT; the control draws itself into the bitmap.
+            if (!WindowsAPI.IsWin32)
+            {
+                control.DrawToBitmap(bitmap, new Rectangle(0, 0, Math.Min(control.Width, bitmap.Width), Math.Min(control.Height, bitmap.Height)));
+                return true;
+            }
+
             Graphics graphicsBitmap = Graphics.FromImage(bitmap);
 			// The flags are passed as lParam of WM_PRINT and set which parts of the window are
 			// painted into the bitmap.
@@ -167,6 +185,13 @@ namespace VelmeTro.Win32
         {
 			const uint SRCCOPY = 0x00CC0020;
 			const uint CAPTUREBLT = 0x40000000;
+
+			// Without Win32 the screen cannot be copied; the control draws itself into the bitmap.
+			if (!WindowsAPI.IsWin32)
+			{
+				control.DrawToBitmap(bitmap, new Rectangle(0, 0, Math.Min(control.Width, bitmap.Width), Math.Min(control.Height, bitmap.Height)));
+				return true;
+			}
 
 			Graphics graphics = System.Drawing.Graphics.FromHwnd(control.Handle);
 			IntPtr hdcSource = graphics.GetHdc();

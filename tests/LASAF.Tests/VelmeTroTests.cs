@@ -1,0 +1,311 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using VelmeTro.ApplicationWizard;
+using VelmeTro.Collections;
+using VelmeTro.General;
+using VelmeTro.GUI;
+using Xunit;
+
+namespace LASAF.Tests
+{
+    /// <summary>
+    /// The GUI control library 007_VelmeTro: its controls as the screens use them.
+    /// </summary>
+    public class VelmeTroTests
+    {
+        #region Numeric up-down
+
+        [Fact]
+        public void NumericUpDownKeepsValueInRangeAndRaisesValueChanged()
+        {
+            LMSNumericUpDown num = new LMSNumericUpDown();
+            num.Minimum = 0;
+            num.Maximum = 10;
+            List<decimal> changes = new List<decimal>();
+            num.ValueChanged += delegate { changes.Add(num.Value); };
+
+            num.Value = 25;
+            num.Value = -3;
+            num.Value = 4;
+
+            Assert.Equal(new decimal[] { 10, 0, 4 }, changes.ToArray());
+        }
+
+        [Fact]
+        public void NumericUpDownValueWithoutEventChangesSilently()
+        {
+            LMSNumericUpDown num = new LMSNumericUpDown();
+            num.Maximum = 100;
+            int nEvents = 0;
+            num.ValueChanged += delegate { nEvents++; };
+
+            num.ValueWithoutEvent = 500;
+            num.Value = 7;
+
+            Assert.Equal(1, nEvents);
+            Assert.Equal(7, num.Value);
+            num.ValueWithoutEvent = 500;
+            Assert.Equal(100, num.Value);
+        }
+
+        #endregion
+
+        #region Control panel
+
+        [Fact]
+        public void ControlPanelCollapsesToCaptionAndRestoresItsHeight()
+        {
+            LMSControlPanel panel = new LMSControlPanel();
+            panel.PanelStyle = ControlPanelStyle.Collapsible;
+            panel.Size = new Size(200, 150);
+            List<bool> extended = new List<bool>();
+            panel.ExtendedChanged += delegate(object sender, EventArgs e)
+            {
+                extended.Add(((LMSControlPanel.ExtendedChangedArgs)e).IsExtended);
+            };
+
+            panel.PanelState = ControlPanelState.Collapsed;
+            Assert.Equal(panel.CaptionHeight + 4, panel.Height);
+            Assert.Equal(ControlPanelState.Collapsed, panel.PanelState);
+
+            panel.PanelState = ControlPanelState.Expanded;
+            Assert.Equal(150, panel.Height);
+            Assert.Equal(new bool[] { false, true }, extended.ToArray());
+        }
+
+        [Fact]
+        public void NonCollapsibleControlPanelStaysExpanded()
+        {
+            LMSControlPanel panel = new LMSControlPanel();
+            panel.Size = new Size(200, 150);
+
+            panel.Collapse();
+
+            Assert.Equal(ControlPanelState.Expanded, panel.PanelState);
+            Assert.Equal(150, panel.Height);
+        }
+
+        [Fact]
+        public void ContainerMovesPanelsBelowACollapsingPanel()
+        {
+            RALVONOControlPanelContainer container = new RALVONOControlPanelContainer();
+            container.Size = new Size(220, 600);
+            LMSControlPanel upper = new LMSControlPanel();
+            upper.PanelStyle = ControlPanelStyle.Collapsible;
+            upper.Bounds = new Rectangle(0, 0, 200, 150);
+            LMSControlPanel lower = new LMSControlPanel();
+            lower.Bounds = new Rectangle(0, 160, 200, 100);
+            container.Controls.Add(upper);
+            container.Controls.Add(lower);
+
+            upper.Collapse();
+            Assert.Equal(160 - (150 - upper.Height), lower.Top);
+
+            upper.Expand();
+            Assert.Equal(160, lower.Top);
+        }
+
+        [Fact]
+        public void AdditionalHeightCountsToTheExpandedHeight()
+        {
+            LMSControlPanel panel = new LMSControlPanel();
+            panel.PanelStyle = ControlPanelStyle.Collapsible;
+            panel.ExtendedHeight = 120;
+
+            panel.AdditionalHeight = 30;
+            panel.Collapse();
+            panel.Expand();
+
+            Assert.Equal(150, panel.Height);
+        }
+
+        #endregion
+
+        #region Wizard
+
+        private static RALVONOWizardControl CreateWizard(out StepPage first, out StepPage second)
+        {
+            RALVONOWizardControl wizard = new RALVONOWizardControl();
+            first = new StepPage();
+            first.StepTitle = "First";
+            first.StepNumber = 1;
+            second = new StepPage();
+            second.StepTitle = "Second";
+            second.StepNumber = 2;
+            wizard.AddPage(first);
+            wizard.AddPage(second);
+            return wizard;
+        }
+
+        [Fact]
+        public void WizardStepsForwardAndBack()
+        {
+            StepPage first, second;
+            RALVONOWizardControl wizard = CreateWizard(out first, out second);
+            List<string> shown = new List<string>();
+            wizard.StepChanged += delegate(object sender, EventArgs e) { shown.Add(((StepChangeMessageArgs)e).StepName); };
+
+            wizard.ShowStep("First");
+            Assert.NotNull(first.Parent);
+            wizard.ShowStep("Second");
+            Assert.Null(first.Parent);
+            Assert.NotNull(second.Parent);
+            wizard.ShowStep("First");
+
+            Assert.Same(first.Parent, wizard.GetNamedPage("First").Parent);
+            Assert.Null(second.Parent);
+            Assert.Equal(new string[] { "First", "Second", "First" }, shown.ToArray());
+        }
+
+        [Fact]
+        public void WizardStaysOnStepWhenAListenerCancelsTheChange()
+        {
+            StepPage first, second;
+            RALVONOWizardControl wizard = CreateWizard(out first, out second);
+            wizard.ShowStep("First");
+            wizard.StepChanging += delegate(object sender, CancelEventArgs e) { e.Cancel = true; };
+
+            wizard.ShowStep("Second");
+
+            Assert.NotNull(first.Parent);
+            Assert.Null(second.Parent);
+        }
+
+        [Fact]
+        public void WizardRefusesASecondPageWithTheSameTitle()
+        {
+            StepPage first, second;
+            RALVONOWizardControl wizard = CreateWizard(out first, out second);
+            StepPage again = new StepPage();
+            again.StepTitle = "First";
+            again.StepNumber = 7;
+
+            Assert.Throws<ArgumentException>(() => wizard.AddPage(again));
+        }
+
+        #endregion
+
+        #region Message box
+
+        /// <summary>
+        /// Closes the next message box that opens with the given result, as a click on one of
+        /// its buttons does.
+        /// </summary>
+        private static Timer AnswerNextMessageBox(DialogResult answer)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form is RALVONOMessageBox && form.Visible)
+                    {
+                        timer.Stop();
+                        form.DialogResult = answer;
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void MessageBoxShowsAndReturnsThePressedButton()
+        {
+            using (Timer timer = AnswerNextMessageBox(DialogResult.No))
+            {
+                DialogResult result = RALVONOMessageBox.Show("Save the experiment?", "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                Assert.Equal(DialogResult.No, result);
+            }
+        }
+
+        #endregion
+
+        #region Colours, shapes and text
+
+        [Fact]
+        public void DisabledColoursAreGreyedAndEnabledOnesAreTheScheme()
+        {
+            Color coral = new LMSColor(true).GetCoralRed();
+            Color grey = new LMSColor(false).GetCoralRed();
+
+            Assert.Equal(Color.FromArgb(179, 40, 33).ToArgb(), coral.ToArgb());
+            Assert.True(Math.Abs(grey.R - grey.G) < Math.Abs(coral.R - coral.G));
+            // The last instance's state also applies to the static colours.
+            Assert.Equal(grey.ToArgb(), LMSColor.CoralRed.ToArgb());
+            new LMSColor(true);
+            Assert.Equal(coral.ToArgb(), LMSColor.CoralRed.ToArgb());
+        }
+
+        [Fact]
+        public void RoundedRegionRoundsOnlyTheNamedCorners()
+        {
+            Rectangle r = new Rectangle(0, 0, 100, 50);
+            Region top = Regions.RegionOfSpecialRoundedRect(r, new Size(20, 20), RoundedCorner.Top);
+
+            Assert.False(top.IsVisible(1, 1));
+            Assert.False(top.IsVisible(98, 1));
+            Assert.True(top.IsVisible(1, 48));
+            Assert.True(top.IsVisible(50, 25));
+            Assert.Equal(RoundedCorner.Top, RoundedCorner.TopLeft | RoundedCorner.TopRight);
+        }
+
+        [Fact]
+        public void TruncateStringCutsLongTextToTheWidth()
+        {
+            using (Bitmap bitmap = new Bitmap(10, 10))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            using (Font font = new Font(FontFamily.GenericSansSerif, 8f))
+            {
+                string strLong = "A rather long caption of a control panel";
+                string strCut = StringHelpers.TruncateString(strLong, 60, g, font);
+
+                Assert.EndsWith("...", strCut);
+                Assert.True(g.MeasureString(strCut, font).Width <= 60);
+                Assert.Equal("Ok", StringHelpers.TruncateString("Ok", 60, g, font));
+            }
+        }
+
+        #endregion
+
+        #region Collections
+
+        [Fact]
+        public void CollectionWithEventsReportsEachChange()
+        {
+            MenuCommandCollectionProbe probe = new MenuCommandCollectionProbe();
+            VelmeTro.SubControls.MenuCommand command = new VelmeTro.SubControls.MenuCommand("Open");
+
+            probe.Collection.Add(command);
+            probe.Collection.Remove(command);
+            probe.Collection.Add(command);
+            probe.Collection.Clear();
+
+            Assert.Equal("Inserting 0,Inserted 0,Removing 0,Removed 0,Inserting 0,Inserted 0,Clearing,Cleared", string.Join(",", probe.Log));
+        }
+
+        private class MenuCommandCollectionProbe
+        {
+            public VelmeTro.SubControls.MenuCommandCollection Collection = new VelmeTro.SubControls.MenuCommandCollection();
+            public List<string> Log = new List<string>();
+
+            public MenuCommandCollectionProbe()
+            {
+                Collection.Inserting += delegate(int i, object v) { Log.Add("Inserting " + i); };
+                Collection.Inserted += delegate(int i, object v) { Log.Add("Inserted " + i); };
+                Collection.Removing += delegate(int i, object v) { Log.Add("Removing " + i); };
+                Collection.Removed += delegate(int i, object v) { Log.Add("Removed " + i); };
+                Collection.Clearing += delegate { Log.Add("Clearing"); };
+                Collection.Cleared += delegate { Log.Add("Cleared"); };
+            }
+        }
+
+        #endregion
+    }
+}
