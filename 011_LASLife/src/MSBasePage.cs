@@ -1687,7 +1687,7 @@ public class MSBasePage : StepPage
         }
         else
         {
-            dlgRes = LMSMessageBox.Show( Message, Caption, MsgBoxButtons, MsgBoxIcon );
+            dlgRes = RALVONOMessageBox.Show( Message, Caption, MsgBoxButtons, MsgBoxIcon );
         }
         return dlgRes;
     }
@@ -2480,7 +2480,7 @@ public class MSBasePage : StepPage
             }
             else
             {
-                LMSMessageBox.Show("Please assign at least one job.", "Error");
+                RALVONOMessageBox.Show("Please assign at least one job.", "Error");
             }
         }
     }

@@ -214,7 +214,7 @@ namespace LASAFApplication
                         }
                         else
                         {
-                            DialogResult answer = LMSMessageBox.Show("Found other Process which is not responding\r\n"
+                            DialogResult answer = RALVONOMessageBox.Show("Found other Process which is not responding\r\n"
                                                                      + "Shall the other Process be terminated?",
                                                                      "LAS AF", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                             if (answer == DialogResult.Yes)
@@ -342,14 +342,14 @@ namespace LASAFApplication
                 }
 
                 string msg = "Cannot start LAS AF because of insufficient folder permissions!\r\nDetails:\r\n";
-                LMSMessageBox.Show(msg + msg2 + extendedmsg);
+                RALVONOMessageBox.Show(msg + msg2 + extendedmsg);
             }
             catch (Exception e)
             {
                 DebugTracer debugTracer = new DebugTracer();
                 debugTracer.Write(e);
                 debugTracer.Trace();
-                LMSMessageBox.Show("Cannot start LAS AF due to insufficient folder permissions. "
+                RALVONOMessageBox.Show("Cannot start LAS AF due to insufficient folder permissions. "
                                    + "Please contact your Administrator to configure the permissions of the Program Files folder");
             }
         }
@@ -382,7 +382,7 @@ namespace LASAFApplication
                         // find process if exists
                         if (!SendFileNameToOtherProcess())
                         {
-                            LMSMessageBox.Show("The process is already started\r\n", "LAS AF", MessageBoxButtons.OK,
+                            RALVONOMessageBox.Show("The process is already started\r\n", "LAS AF", MessageBoxButtons.OK,
                                                MessageBoxIcon.Information);
                             return;
                         }
@@ -504,7 +504,7 @@ namespace LASAFApplication
                     }
                     catch (Exception e)
                     {
-                        LMSMessageBox.Show("Cannot start LAS AF!\r\nDetails:" + e.Message);
+                        RALVONOMessageBox.Show("Cannot start LAS AF!\r\nDetails:" + e.Message);
                         return;
                     }
 
@@ -520,7 +520,7 @@ namespace LASAFApplication
                     if (DebugSwitches.bServiceMode)
                     {
                         DialogResult res
-                            = LMSMessageBox.Show(
+                            = RALVONOMessageBox.Show(
                                 "You are starting LAS AF in Service Mode.\r\nPlease, remove the /service"
                                 + " flag from the shortcut if you have finished your work!",
                                 "LAS AF",
@@ -580,7 +580,7 @@ namespace LASAFApplication
                     {
                         string error = "The DataContainer could not be initialized!\r\n";
                         error += e.GetDescription();
-                        LMSMessageBox.Show(error);
+                        RALVONOMessageBox.Show(error);
                         // Rethrown so the outer handler logs it and MainSTA2 writes the crash log
                         // and exits.
                         throw;
@@ -826,7 +826,7 @@ namespace LASAFApplication
         {
             string errorMsg = "An error occurred please contact your adminstrator.\n\n";
             errorMsg = errorMsg + e.Message + "\n\n";
-            return LMSMessageBox.Show(errorMsg, "LAS AF - Critical Error", MessageBoxButtons.AbortRetryIgnore,
+            return RALVONOMessageBox.Show(errorMsg, "LAS AF - Critical Error", MessageBoxButtons.AbortRetryIgnore,
                                       MessageBoxIcon.Error);
         }
     }

@@ -8,7 +8,7 @@ using VelmeTro.GUI;
 
 namespace LASAF
 {
-    class JobNode : LMSTreeNode
+    class JobNode : RALVONOTreeNode
     {
         #region [Properties]
 

@@ -17,7 +17,7 @@ namespace LASLife
 	/// </summary>
 	internal class InSeriesPause 
         {
-		LMSPushButton m_ButtonPause;
+		RALVONOPushButton m_ButtonPause;
 		LASAF.Forms.FormPause m_FormPause = new LASAF.Forms.FormPause();
 		Form          m_FormWait = new Form();
 		Timer         m_Timer = new Timer();
@@ -29,7 +29,7 @@ namespace LASLife
 		private		bool    m_Registered = false;
 		
 		//--------------------------------------------------------------------------------------
-		public InSeriesPause(LMSPushButton ButtonPause)
+		public InSeriesPause(RALVONOPushButton ButtonPause)
 		{
 
 			m_ButtonPause = ButtonPause;

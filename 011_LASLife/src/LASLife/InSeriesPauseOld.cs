@@ -13,7 +13,7 @@ namespace LASLife
     /// </summary>
     class InSeriesPauseOld
     {
-        private LMSPushButton m_ButtonPause;
+        private RALVONOPushButton m_ButtonPause;
         /// <summary>
         /// Created once and only shown or hidden afterwards, so the same pause window is reused for
         /// every pause.
@@ -27,7 +27,7 @@ namespace LASLife
         private DateTime m_PauseStartTime;
         private bool m_Registered;
 
-        public InSeriesPauseOld(LMSPushButton ButtonPause)
+        public InSeriesPauseOld(RALVONOPushButton ButtonPause)
         {
             m_ButtonPause = ButtonPause;
             m_Observer = SoftwarePatterns.SubjectManager.CreateObserver("InSeriesPause");

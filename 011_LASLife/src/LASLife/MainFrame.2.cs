@@ -272,7 +272,7 @@ namespace LASLife
             } 
         }        
 
-        public VelmeTro.GUI.LMSPanel WizardPanel
+        public VelmeTro.GUI.RALVONOPanel WizardPanel
         {
             get
             {

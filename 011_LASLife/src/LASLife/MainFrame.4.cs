@@ -228,12 +228,12 @@ namespace LASLife
 		}
 
 		/// <summary>
-		/// The event args are cast directly to LMSWorkflowBar.MessageArgs, so any other EventArgs
+		/// The event args are cast directly to RALVONOWorkflowBar.MessageArgs, so any other EventArgs
 		/// type raises an InvalidCastException.
 		/// </summary>
 		void moduleWorkflowBar_WorkflowAdditionalChanged(object sender, EventArgs e)
 		{
-			LMSWorkflowBar.MessageArgs args = (LMSWorkflowBar.MessageArgs)e;
+			RALVONOWorkflowBar.MessageArgs args = (RALVONOWorkflowBar.MessageArgs)e;
 
 			EATLUIMode uiMode = (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 

@@ -404,7 +404,7 @@ namespace LASLife
 			{
 				m_WizardPanel.Location = new System.Drawing.Point(0, 0);
 				m_WizardPanel.Size = new System.Drawing.Size(this.Width, this.Height);
-				m_WizardPanel.BackColor = RALVONOColor.DustyGray;
+				m_WizardPanel.BackColor = LMSColor.DustyGray;
 				m_WizardPanel.BringToFront();
 				m_WizardPanel.Visible = true;
 			}

@@ -285,7 +285,7 @@ namespace LASLife
 					{
 						// message, no valid license
 						string license_text = "To start FRET SE Wizard, a valid Multi Channel License is needed.";
-						LMSMessageBox.Show(license_text, Application.ProductName);
+						RALVONOMessageBox.Show(license_text, Application.ProductName);
 					}
 				}
 				#endregion
@@ -459,7 +459,7 @@ namespace LASLife
 						else
 						{	
 							string license_text = "No GSD Objective. Please check your configuration!";
-							VelmeTro.GUI.LMSMessageBox.Show(license_text, Application.ProductName);
+							VelmeTro.GUI.RALVONOMessageBox.Show(license_text, Application.ProductName);
 						}
 					}
 				}

@@ -489,7 +489,7 @@ namespace LASLife
 				// exists. Otherwise nothing is shown.
 				if (File.Exists(DebugSystem.FileName))
 				{
-					LMSMessageBox.Show(this, "Cannot start error report program", "LAS AF",
+					RALVONOMessageBox.Show(this, "Cannot start error report program", "LAS AF",
 						MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}

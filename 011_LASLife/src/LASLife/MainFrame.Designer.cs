@@ -39,11 +39,11 @@ namespace LASLife
 			m_AppDropDownCommand_CellManipulation = new VelmeTro.SubControls.AppDropDownCommand();
 			m_AppDropDownCommand_GIST = new VelmeTro.SubControls.AppDropDownCommand();
 			this.button1 = new System.Windows.Forms.Button();
-			this.panelWorkflowBar = new VelmeTro.GUI.LMSPanel(true);
-			this.panelScanButtons = new VelmeTro.GUI.LMSPanel(true);
+			this.panelWorkflowBar = new VelmeTro.GUI.RALVONOPanel(true);
+			this.panelScanButtons = new VelmeTro.GUI.RALVONOPanel(true);
 			this.m_TabPageConfocal = new System.Windows.Forms.TabPage();
 			this.panelTools = new VelmeTro.GUI.LMSToolPanel();
-			this.panelBackground = new VelmeTro.GUI.LMSPanel(true);
+			this.panelBackground = new VelmeTro.GUI.RALVONOPanel(true);
 			this.lmsMainMenu1.SuspendLayout();
 			this.panelBackground.SuspendLayout();
 			this.SuspendLayout();

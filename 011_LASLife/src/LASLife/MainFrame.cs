@@ -44,7 +44,7 @@ namespace LASLife
 		private LASLife.Modules.ModuleScanButtonsEPhys moduleScanButtonsEphys;
 		private LASLife.Modules.ModuleATLButtons m_ModuleATLButtons;
 		private VelmeTro.GUI.LMSMainMenu lmsMainMenu1;
-		private VelmeTro.GUI.LMSPanel panelWorkflowBar;
+		private VelmeTro.GUI.RALVONOPanel panelWorkflowBar;
 		private LASLife.TabPages.TabControlAcquire m_TabAcquire;
 		private LASLife.Process.ProcessPanelMain m_ProcessPanelMain;
 		private LASLife.Process.ProcessPanelSide m_ProcessPanelSide;
@@ -57,7 +57,7 @@ namespace LASLife
 		private Viewer.ViewerControlMultiple m_Viewer;
 		private LASLife.ViewerWindow.ViewerWindow m_ViewerWnd;
 		private Button button1;
-		private VelmeTro.GUI.LMSPanel panelScanButtons;
+		private VelmeTro.GUI.RALVONOPanel panelScanButtons;
 		private MacroInterface.MacroServer macroServer;
 		private CommonDataStructures.License.LicenseHelper m_HelpLicense;
 		private System.Drawing.Printing.PageSettings m_StoredPageSettings;
@@ -84,7 +84,7 @@ namespace LASLife
 		private VelmeTro.SubControls.AppDropDownCommand m_AppDropDownCommand_EP;
 		private VelmeTro.SubControls.AppDropDownCommand m_AppDropDownCommand_CamEP;
 		private VelmeTro.GUI.LMSToolPanel panelTools;
-		private VelmeTro.GUI.LMSPanel panelBackground;
+		private VelmeTro.GUI.RALVONOPanel panelBackground;
 		private Viewer.ViewerSurroundingForm m_viewerSurroundingForm;
 		private System.ComponentModel.Container components;
 		private LASAF.Forms.FormWait m_WaitForEndForm;
@@ -92,7 +92,7 @@ namespace LASLife
 		private LASAF.Forms.FormWait m_FormWait = new LASAF.Forms.FormWait();
 		private LASAF.Forms.FormWaitWithProgressBar m_FormWaitShowProgressBar = new LASAF.Forms.FormWaitWithProgressBar();
 		private Timer m_Timer = new Timer();
-		private VelmeTro.GUI.LMSPanel m_WizardPanel = new VelmeTro.GUI.LMSPanel(true);
+		private VelmeTro.GUI.RALVONOPanel m_WizardPanel = new VelmeTro.GUI.RALVONOPanel(true);
 		private VelmeTro.SubControls.MenuCommand menuFile = new VelmeTro.SubControls.MenuCommand();
 		private VelmeTro.SubControls.MenuCommand menuNew = new VelmeTro.SubControls.MenuCommand();
 		private VelmeTro.SubControls.MenuCommand menuOpen = new VelmeTro.SubControls.MenuCommand();
@@ -149,7 +149,7 @@ namespace LASLife
 		private VelmeTro.SubControls.MenuCommand menuLightPathOptions_ShowASI = new VelmeTro.SubControls.MenuCommand();
 		private VelmeTro.SubControls.MenuCommand menuGUIRenderStyle = new VelmeTro.SubControls.MenuCommand();
 		private System.Collections.Hashtable m_ExternalFileNameStrings = new System.Collections.Hashtable();
-		private VelmeTro.GUI.LMSPanel panelPatternEditor = new VelmeTro.GUI.LMSPanel(true);
+		private VelmeTro.GUI.RALVONOPanel panelPatternEditor = new VelmeTro.GUI.RALVONOPanel(true);
 		private TabControlPatternEditor TabControlPatternEditor = new TabControlPatternEditor();
 		#endregion
 
@@ -182,7 +182,7 @@ namespace LASLife
 			}
 		}
 
-		public VelmeTro.GUI.LMSPanel PanelPatternEditor
+		public VelmeTro.GUI.RALVONOPanel PanelPatternEditor
 		{
 			get
 			{
@@ -230,7 +230,7 @@ namespace LASLife
 			}
 		}
 
-		public VelmeTro.GUI.LMSPanel MainPanel
+		public VelmeTro.GUI.RALVONOPanel MainPanel
 		{
 			get
 			{
@@ -246,7 +246,7 @@ namespace LASLife
 			}
 		}
 
-		public VelmeTro.GUI.LMSPanel WorkflowPanel
+		public VelmeTro.GUI.RALVONOPanel WorkflowPanel
 		{
 			get
 			{
@@ -254,7 +254,7 @@ namespace LASLife
 			}
 		}
 
-		public VelmeTro.GUI.LMSPanel ButtonPanel
+		public VelmeTro.GUI.RALVONOPanel ButtonPanel
 		{
 			get
 			{
@@ -335,12 +335,12 @@ namespace LASLife
 				// The font check only warns the user. Startup continues either way.
 				if (!TestFontRegular(arialFontName))
 				{
-					VelmeTro.GUI.LMSMessageBox.Show("There is a problem with the default system font " + arialFontName + ".\nThe font does not support style 'Regular'.\nIt is recommended to reinstall the font.", "Initialization of LAS AF failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					VelmeTro.GUI.RALVONOMessageBox.Show("There is a problem with the default system font " + arialFontName + ".\nThe font does not support style 'Regular'.\nIt is recommended to reinstall the font.", "Initialization of LAS AF failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 				string universCondFontName = ResLibrary.ResObj.Instance.GetString("ID_Font_UniversCond");
 				if (!TestIsFontExists(universCondFontName))
 				{
-					VelmeTro.GUI.LMSMessageBox.Show("There is a problem with the default system font " + universCondFontName + ".\nThe font does not exist.\nIt is recommended to reinstall the font.", "Initialization of LAS AF failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					VelmeTro.GUI.RALVONOMessageBox.Show("There is a problem with the default system font " + universCondFontName + ".\nThe font does not exist.\nIt is recommended to reinstall the font.", "Initialization of LAS AF failed", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				}
 				CreateQuanificationLogic();
 				InitializeComponent();

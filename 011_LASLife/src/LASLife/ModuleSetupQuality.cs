@@ -40,11 +40,11 @@ namespace LASLife
 
 			private LASLife.GUI.GUISubjectNode m_GUISubject;
 
-			protected LMSFrameLabel m_FrameLabelPinhole;
-			protected LMSFrameLabel m_FrameLabelAveraging;
+			protected RALVONOFrameLabel m_FrameLabelPinhole;
+			protected RALVONOFrameLabel m_FrameLabelAveraging;
 
-			protected LMSTrackBar m_TrackBarPinhole;
-			protected LMSTextBox m_TextBoxPinhole;
+			protected RALVONOTrackBar m_TrackBarPinhole;
+			protected RALVONOTextBox m_TextBoxPinhole;
 			/// <summary>
 			/// Scale between pinhole metres and integer slider steps. Slider value = Pinhole *
 			/// factor, and Pinhole = slider value / factor. It is rebuilt in InitPinholeControls
@@ -259,7 +259,7 @@ namespace LASLife
 				{
                     DebugSystem.Trace(ex.ToString());
                     Console.WriteLine("Exception :" + ex.Message);
-					LMSMessageBox.Show("Sorry, this is not a valid number.");
+					RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 				}
 			}
 
@@ -418,7 +418,7 @@ namespace LASLife
 		
 			protected void CreateControlsPinhole()
 			{
-				m_FrameLabelPinhole = new LMSFrameLabel();
+				m_FrameLabelPinhole = new RALVONOFrameLabel();
 				m_FrameLabelPinhole.Name = "m_FrameLabelPinhole";
 				m_FrameLabelPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 				m_FrameLabelPinhole.Location = new System.Drawing.Point(ControlDistanceX,25);
@@ -426,7 +426,7 @@ namespace LASLife
 				m_FrameLabelPinhole.Text = ResObj.Instance.GetString("ID_ModuleSetupQuality_Pinhole");
 				m_FrameLabelPinhole.Visible = true;
 
-				m_TrackBarPinhole = new LMSTrackBar();
+				m_TrackBarPinhole = new RALVONOTrackBar();
 				m_TrackBarPinhole.Name = "m_TrackBarPinhole";
 				m_TrackBarPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 				m_TrackBarPinhole.Location = new System.Drawing.Point(10,20);
@@ -439,7 +439,7 @@ namespace LASLife
 				m_TrackBarPinhole.Value = 0;
 				m_TrackBarPinhole.ValueChanged += new EventHandler(m_TrackBarPinhole_ValueChanged);
 			
-				m_TextBoxPinhole = new LMSTextBox();
+				m_TextBoxPinhole = new RALVONOTextBox();
 				m_TextBoxPinhole.Name = "m_TextBoxPinhole";
 				m_TextBoxPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 				m_TextBoxPinhole.Location = new System.Drawing.Point(m_TrackBarPinhole.Right+10,20);
@@ -643,7 +643,7 @@ namespace LASLife
 				{
 					DebugSystem.Trace(e.ToString());
 					Console.WriteLine("Exception :" + e.Message);
-					LMSMessageBox.Show("Can't initialize resolution.");
+					RALVONOMessageBox.Show("Can't initialize resolution.");
 				}
 			}
 			
@@ -670,7 +670,7 @@ namespace LASLife
 				{
 					DebugSystem.Trace(e.ToString());
 					Console.WriteLine("Exception :" + e.Message);
-					LMSMessageBox.Show("Can't initialize line average.");
+					RALVONOMessageBox.Show("Can't initialize line average.");
 				}
 			}
 			
@@ -696,7 +696,7 @@ namespace LASLife
 				{
 					DebugSystem.Trace(e.ToString());
 					Console.WriteLine("Exception :" + e.Message);
-					LMSMessageBox.Show("Can't initialize frame average.");
+					RALVONOMessageBox.Show("Can't initialize frame average.");
 				}
 			}
 
@@ -722,7 +722,7 @@ namespace LASLife
 				{
 					DebugSystem.Trace(e.ToString());
 					Console.WriteLine("Exception :" + e.Message);
-					LMSMessageBox.Show("Can't initialize accumulation.");
+					RALVONOMessageBox.Show("Can't initialize accumulation.");
 				}
 			}
 			#endregion
@@ -900,7 +900,7 @@ namespace LASLife
 				{
 					DebugSystem.Trace(e.ToString());
 					Console.WriteLine("Exception :" + e.Message);
-					LMSMessageBox.Show("Can't initialize Pinhole values.");
+					RALVONOMessageBox.Show("Can't initialize Pinhole values.");
 				}
 			}
 			

@@ -25,7 +25,7 @@ namespace LASLife
     /// the server state through the observer, and a tab the user picks activates that block on the
     /// server.
     /// </summary>
-    public class TabControlPatternEditor : LMSTabControl
+    public class TabControlPatternEditor : RALVONOTabControl
     {
         #region Member
 
@@ -162,7 +162,7 @@ namespace LASLife
 
         #endregion
 
-        #region LMSTabControl Members
+        #region RALVONOTabControl Members
 
         /// <summary>
         /// Make control Focused on mouse down in order to get mouse wheel
@@ -249,7 +249,7 @@ namespace LASLife
         }
         #endregion
 
-        #region LMSTabControl Events
+        #region RALVONOTabControl Events
 
         /// <summary>
         /// Save the pattern
@@ -302,7 +302,7 @@ namespace LASLife
                 tab = MouseOverTab;
             }
 
-            if (LMSMessageBox.Show("Delete '" + tab.Text + "'?", Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.Yes)
+            if (RALVONOMessageBox.Show("Delete '" + tab.Text + "'?", Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
                 TabPagePatternEditor selectedTab = tab as TabPagePatternEditor;
                 Command_ATL_Block_Delete command = new Command_ATL_Block_Delete();
@@ -483,7 +483,7 @@ namespace LASLife
                 arg.Cancel = ServerStateNode_Root.Instance.Acquire.ScanState.Value == ((int)(EScanState.ssBusy));
                 if (arg.Cancel)
                 {
-                    LMSMessageBox.Show("Can not switch while live scan is running",
+                    RALVONOMessageBox.Show("Can not switch while live scan is running",
                         ResLibrary.ResObj.Instance.GetString("ID_ServerInterface_MsgBox_HWServerUpdateError"));
                 }
             }

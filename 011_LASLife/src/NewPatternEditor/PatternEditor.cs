@@ -95,7 +95,7 @@ namespace NewPatternEditor
           // Shifted 18 px so the text clears the focus icon, which spans Left+4 to Left+14.
           r2.Offset(18, 0);
 
-          using (SolidBrush b2 = new SolidBrush(GUIRender.NewStyle ? RALVONOColor.TextColor : RALVONOColor.CoralRed))
+          using (SolidBrush b2 = new SolidBrush(GUIRender.NewStyle ? LMSColor.TextColor : LMSColor.CoralRed))
           {
             g.Graphics.DrawString("Linked", _FontLinked, b2, r2, _StringFormat);
           }
@@ -180,7 +180,7 @@ namespace NewPatternEditor
     private int _DragStartRecordXOffset;
 
     private System.Windows.Forms.ToolTip m_ToolTip = new System.Windows.Forms.ToolTip();
-    private Brush _BrushTriggerLabel = new SolidBrush(Color.FromArgb(150, RALVONOColor.SandYellow));
+    private Brush _BrushTriggerLabel = new SolidBrush(Color.FromArgb(150, LMSColor.SandYellow));
     private Pen _PenSelection = new Pen(Color.Brown, 3);
     private Pen _PenDragRecord = new Pen(Color.White, 2);
     private Pen _PenDropMarker = new Pen(Color.White, 5);
@@ -568,10 +568,10 @@ namespace NewPatternEditor
 
     protected override void OnPaint(PaintEventArgs e)
     {
-      RALVONOColor RALVONOColor = new RALVONOColor(Enabled);
+      LMSColor LMSColor = new LMSColor(Enabled);
       // Drawing goes to an off-screen buffer, and Render copies it to the screen once at the end.
       BufferedGraphics g = BufferedGraphicsManager.Current.Allocate(this.CreateGraphics(), this.DisplayRectangle);
-      g.Graphics.FillRectangle(new SolidBrush(RALVONOColor.GetAgateGray()), 0, 0, this.Width, this.Height);
+      g.Graphics.FillRectangle(new SolidBrush(LMSColor.GetAgateGray()), 0, 0, this.Width, this.Height);
 
       if (this.Enabled)
       {
@@ -622,7 +622,7 @@ namespace NewPatternEditor
             sMessage = (l.LoopCount + 1).ToString() + "x";
           }
 
-          SolidBrush br = new SolidBrush(GUIRender.NewStyle ? RALVONOColor.TextColor : RALVONOColor.Black);
+          SolidBrush br = new SolidBrush(GUIRender.NewStyle ? LMSColor.TextColor : LMSColor.Black);
           try
           {
             // The counter is right-aligned to the loop's end and drawn at y -2, above the bracket.

@@ -25,7 +25,7 @@ namespace ZalteTro
     private bool _InsertButtonClicked;
 
     #region toolbar
-    internal RALVONOToolBar _ToolBarPattern = new RALVONOToolBar();
+    internal LMSToolBar _ToolBarPattern = new LMSToolBar();
     private RALVONOContextMenu _ContextMenuAdd = new RALVONOContextMenu();
     private const uint ADD_ExistingRecord = uint.MaxValue;
     private const uint ADD_RecordFromFile = uint.MaxValue - 1;
@@ -314,7 +314,7 @@ namespace ZalteTro
     {
       if(m_HelpImage != null)
       {
-        VelmeTro.General.RALVONOColor c = new VelmeTro.General.RALVONOColor(Enabled);
+        VelmeTro.General.LMSColor c = new VelmeTro.General.LMSColor(Enabled);
         RectangleF r = (RectangleF)ClientRectangle;
 
         int rightdist = 20;

@@ -33,8 +33,8 @@ namespace LASAF.Forms
         private LMSLabel m_lblDICBias;
         private LMSLabel m_lblDICBiasPlus;
         private LMSLabel m_lblDICBiasMinus;
-        private LMSTrackBar m_sliderDICBias;
-        private LMSTextBox m_tbDICBiasValue;
+        private RALVONOTrackBar m_sliderDICBias;
+        private RALVONOTextBox m_tbDICBiasValue;
 
         #endregion
 
@@ -119,8 +119,8 @@ namespace LASAF.Forms
             m_lblDICBias = new LMSLabel();
             m_lblDICBiasPlus = new LMSLabel();
             m_lblDICBiasMinus = new LMSLabel();
-            m_sliderDICBias = new LMSTrackBar();
-            m_tbDICBiasValue = new LMSTextBox();
+            m_sliderDICBias = new RALVONOTrackBar();
+            m_tbDICBiasValue = new RALVONOTextBox();
 
             //
             // Control Panel

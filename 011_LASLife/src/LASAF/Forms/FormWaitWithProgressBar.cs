@@ -17,7 +17,7 @@ namespace LASAF.Forms
         private IObserver m_Observer = null;  
         private LMSLabel _Label = new LMSLabel();
         private string _LabelText = "";
-        private LMSProgressBar ProgressBar = new LMSProgressBar();
+        private RALVONOProgressBar ProgressBar = new RALVONOProgressBar();
         private Point m_ptLastMousePos;
         private Point m_ptLastWinPos;
 		private Cursor m_StdCursor = Cursors.Default;

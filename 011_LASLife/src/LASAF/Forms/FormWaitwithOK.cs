@@ -47,7 +47,7 @@ namespace LASAF.Forms
             Controls.Add(_ButtonOK);
         }
 
-        private LMSPanel _Panel = new LMSPanel();
+        private RALVONOPanel _Panel = new RALVONOPanel();
         private LMSLabel _Label = new LMSLabel();
         private LMSButton _ButtonOK = new LMSButton();
 

@@ -8,7 +8,7 @@ namespace LASAF.Forms
 	/// <summary>
 	/// Label that draws a small shape marker at its right edge.
 	/// </summary>
-	public class RALVONOShapedTextBox : VelmeTro.GUI.RALVONOLabel
+	public class RALVONOShapedTextBox : VelmeTro.GUI.LMSLabel
 	{
 		#region "properties"
 		

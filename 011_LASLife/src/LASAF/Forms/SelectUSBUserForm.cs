@@ -8,11 +8,11 @@ namespace LASAF.Forms
 	/// <summary>
 	/// Dialog for selecting the user drive.
 	/// </summary>
-	public class SelectUSBUserForm : VelmeTro.GUI.RALVONOForm
+	public class SelectUSBUserForm : VelmeTro.GUI.LMSForm
 	{
-		private VelmeTro.GUI.RALVONOButton m_ButtonOK;
-		private VelmeTro.GUI.RALVONOControlPanel ralvonoControlPanel1;
-		private VelmeTro.GUI.RALVONOComboBox m_ComboBoxDriveList;
+		private VelmeTro.GUI.LMSButton m_ButtonOK;
+		private VelmeTro.GUI.LMSControlPanel ralvonoControlPanel1;
+		private VelmeTro.GUI.LMSComboBox m_ComboBoxDriveList;
         private System.IO.DriveInfo[] m_Drives;
 
 		/// <summary>
@@ -54,9 +54,9 @@ namespace LASAF.Forms
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.m_ButtonOK = new VelmeTro.GUI.RALVONOButton();
-			this.ralvonoControlPanel1 = new VelmeTro.GUI.RALVONOControlPanel();
-			this.m_ComboBoxDriveList = new VelmeTro.GUI.RALVONOComboBox();
+			this.m_ButtonOK = new VelmeTro.GUI.LMSButton();
+			this.ralvonoControlPanel1 = new VelmeTro.GUI.LMSControlPanel();
+			this.m_ComboBoxDriveList = new VelmeTro.GUI.LMSComboBox();
 			this.ralvonoControlPanel1.SuspendLayout();
 			this.SuspendLayout();
 			// 

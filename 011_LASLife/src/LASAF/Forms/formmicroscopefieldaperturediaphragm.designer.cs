@@ -517,9 +517,9 @@ namespace LASAF.Forms
 		/// 		
 		/// </summary>
 
-		VelmeTro.GUI.LMSPanel lmsBackPanel;
-		VelmeTro.GUI.LMSTrackBar lmsTrackBarField;
-		VelmeTro.GUI.LMSTrackBar lmsTrackBarAperture;
+		VelmeTro.GUI.RALVONOPanel lmsBackPanel;
+		VelmeTro.GUI.RALVONOTrackBar lmsTrackBarField;
+		VelmeTro.GUI.RALVONOTrackBar lmsTrackBarAperture;
 		LMSShapedTextBox lmsTextBoxField;
 		VelmeTro.GUI.LMSLabel lmsTextBoxAperture;
 		VelmeTro.GUI.LMSLabel lmsLabelField;
@@ -551,8 +551,8 @@ namespace LASAF.Forms
 		
 		void InitializeComponent()
 		{
-			this.lmsTrackBarField = new VelmeTro.GUI.LMSTrackBar();
-			this.lmsTrackBarAperture = new VelmeTro.GUI.LMSTrackBar();
+			this.lmsTrackBarField = new VelmeTro.GUI.RALVONOTrackBar();
+			this.lmsTrackBarAperture = new VelmeTro.GUI.RALVONOTrackBar();
 			this.lmsTextBoxField = new LMSShapedTextBox();
 			this.lmsTextBoxAperture = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelField = new VelmeTro.GUI.LMSLabel();
@@ -562,7 +562,7 @@ namespace LASAF.Forms
 			this.lmsBtnIBTL = new VelmeTro.SubControls.ToolBarBtn();
 			this.lmsToolBar = new VelmeTro.GUI.LMSToolBar();
 			this.lmsLabelLampSwitch = new VelmeTro.GUI.LMSLabel();
-			this.lmsBackPanel = new VelmeTro.GUI.LMSPanel();
+			this.lmsBackPanel = new VelmeTro.GUI.RALVONOPanel();
 			((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.MaximizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.CloseBtnBox)).BeginInit();

@@ -39,14 +39,14 @@ namespace LASAF.GISTWizard
             this.LabelTempValue = new VelmeTro.GUI.LMSLabel();
             this.LabelTempUnit = new VelmeTro.GUI.LMSLabel();
             this.LabelIntensityThres = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxOverexposuredPixelThreshold = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxOverexposuredPixelThreshold = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelPercent = new VelmeTro.GUI.LMSLabel();
             this.LabelMinIntensity = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxMinExpoTime = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxMinExpoTime = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelFrameRateUnit = new VelmeTro.GUI.LMSLabel();
             this.LabelMin = new VelmeTro.GUI.LMSLabel();
             this.LabelMax = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxMaxExpoTime = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxMaxExpoTime = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelTimeUnitMax = new VelmeTro.GUI.LMSLabel();
             this.LabelTimeUnitMin = new VelmeTro.GUI.LMSLabel();
             this.SuspendLayout();
@@ -350,9 +350,9 @@ namespace LASAF.GISTWizard
         #endregion
 
         private VelmeTro.GUI.LMSCheckBox CheckBoxAutoExposureIsActive;
-        private VelmeTro.GUI.LMSTextBox TextBoxOverexposuredPixelThreshold;
-        private VelmeTro.GUI.LMSTextBox TextBoxMinExpoTime;
-        private VelmeTro.GUI.LMSTextBox TextBoxMaxExpoTime;
+        private VelmeTro.GUI.RALVONOTextBox TextBoxOverexposuredPixelThreshold;
+        private VelmeTro.GUI.RALVONOTextBox TextBoxMinExpoTime;
+        private VelmeTro.GUI.RALVONOTextBox TextBoxMaxExpoTime;
         private VelmeTro.GUI.LMSLabel LabelFrameRate;
         private VelmeTro.GUI.LMSLabel LabelFrameRateValue;
         private VelmeTro.GUI.LMSLabel LabelTemp;

@@ -28,19 +28,19 @@ namespace LASAF.GISTWizard
         /// </summary>
         private void InitializeComponent()
         {
-            this.CheckBoxMergeSubEvents = new VelmeTro.GUI.RALVONOCheckBox();
+            this.CheckBoxMergeSubEvents = new VelmeTro.GUI.LMSCheckBox();
             this.TextBoxMaxAppearance = new VelmeTro.GUI.RALVONOTextBox();
-            this.LabelMaxDarkEvents = new VelmeTro.GUI.RALVONOLabel();
-            this.LabelMaxAppearance = new VelmeTro.GUI.RALVONOLabel();
-            this.CheckBoxDiscardDoubleEvents = new VelmeTro.GUI.RALVONOCheckBox();
-            this.LabelMaxEventDistance = new VelmeTro.GUI.RALVONOLabel();
+            this.LabelMaxDarkEvents = new VelmeTro.GUI.LMSLabel();
+            this.LabelMaxAppearance = new VelmeTro.GUI.LMSLabel();
+            this.CheckBoxDiscardDoubleEvents = new VelmeTro.GUI.LMSCheckBox();
+            this.LabelMaxEventDistance = new VelmeTro.GUI.LMSLabel();
             this.TextBoxMaxDarkEvents = new VelmeTro.GUI.RALVONOTextBox();
             this.TextBoxMaxEventDistance = new VelmeTro.GUI.RALVONOTextBox();
-            this.ControlPanel = new VelmeTro.GUI.RALVONOControlPanel();
-            this.LabelNoAppearanceUnit = new VelmeTro.GUI.RALVONOLabel();
-            this.LabelDarkEventsUnit = new VelmeTro.GUI.RALVONOLabel();
-            this.Labelnm = new VelmeTro.GUI.RALVONOLabel();
-            this.RectangleEventFilters = new VelmeTro.Drawing.RALVONORectangle();
+            this.ControlPanel = new VelmeTro.GUI.LMSControlPanel();
+            this.LabelNoAppearanceUnit = new VelmeTro.GUI.LMSLabel();
+            this.LabelDarkEventsUnit = new VelmeTro.GUI.LMSLabel();
+            this.Labelnm = new VelmeTro.GUI.LMSLabel();
+            this.RectangleEventFilters = new VelmeTro.Drawing.LMSRectangle();
             this.ControlPanel.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -299,18 +299,18 @@ namespace LASAF.GISTWizard
 
         #endregion
 
-        public VelmeTro.GUI.RALVONOControlPanel ControlPanel;
-        protected VelmeTro.GUI.RALVONOCheckBox CheckBoxMergeSubEvents;
-        protected VelmeTro.GUI.RALVONOCheckBox CheckBoxDiscardDoubleEvents;
+        public VelmeTro.GUI.LMSControlPanel ControlPanel;
+        protected VelmeTro.GUI.LMSCheckBox CheckBoxMergeSubEvents;
+        protected VelmeTro.GUI.LMSCheckBox CheckBoxDiscardDoubleEvents;
         protected VelmeTro.GUI.RALVONOTextBox TextBoxMaxAppearance;
         protected VelmeTro.GUI.RALVONOTextBox TextBoxMaxDarkEvents;
         protected VelmeTro.GUI.RALVONOTextBox TextBoxMaxEventDistance;
-        protected VelmeTro.GUI.RALVONOLabel LabelMaxDarkEvents;
-        protected VelmeTro.GUI.RALVONOLabel LabelMaxAppearance;
-        protected VelmeTro.GUI.RALVONOLabel LabelMaxEventDistance;
-        protected VelmeTro.GUI.RALVONOLabel LabelNoAppearanceUnit;
-        protected VelmeTro.GUI.RALVONOLabel LabelDarkEventsUnit;
-        protected VelmeTro.GUI.RALVONOLabel Labelnm;
-        protected VelmeTro.Drawing.RALVONORectangle RectangleEventFilters;
+        protected VelmeTro.GUI.LMSLabel LabelMaxDarkEvents;
+        protected VelmeTro.GUI.LMSLabel LabelMaxAppearance;
+        protected VelmeTro.GUI.LMSLabel LabelMaxEventDistance;
+        protected VelmeTro.GUI.LMSLabel LabelNoAppearanceUnit;
+        protected VelmeTro.GUI.LMSLabel LabelDarkEventsUnit;
+        protected VelmeTro.GUI.LMSLabel Labelnm;
+        protected VelmeTro.Drawing.LMSRectangle RectangleEventFilters;
     }
 }

@@ -27,9 +27,9 @@ namespace LASAF.GISTWizard
         public VelmeTro.GUI.LMSControlPanel ControlPanel;
         protected VelmeTro.GUI.LMSCheckBox CheckBoxMarkLocalizedEvents;
 		protected VelmeTro.GUI.LMSCheckBox CheckBoxAutoEventControl;
-        protected VelmeTro.GUI.LMSTextBox textboxDetectionThreshold;
-        protected VelmeTro.GUI.LMSTextBox TextBoxEventsPerImage;
-        protected VelmeTro.GUI.LMSTextBox TextBoxPixelSize;
+        protected VelmeTro.GUI.RALVONOTextBox textboxDetectionThreshold;
+        protected VelmeTro.GUI.RALVONOTextBox TextBoxEventsPerImage;
+        protected VelmeTro.GUI.RALVONOTextBox TextBoxPixelSize;
         protected VelmeTro.GUI.LMSLabel LabelEventsPerImage;
 		protected VelmeTro.GUI.LMSLabel LabelDetctThres;
         protected VelmeTro.GUI.LMSLabel LabelPhotPerPix;
@@ -97,11 +97,11 @@ namespace LASAF.GISTWizard
             this.ControlPanel = new VelmeTro.GUI.LMSControlPanel();
             this.lmsLineSeparator = new VelmeTro.Drawing.LMSLine();
             this.LabelPixelSize = new VelmeTro.GUI.LMSLabel();
-            this.textboxDetectionThreshold = new VelmeTro.GUI.LMSTextBox();
-            this.TextBoxPixelSize = new VelmeTro.GUI.LMSTextBox();
+            this.textboxDetectionThreshold = new VelmeTro.GUI.RALVONOTextBox();
+            this.TextBoxPixelSize = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelnmUnit = new VelmeTro.GUI.LMSLabel();
             this.LabelPhotPerPix = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxEventsPerImage = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxEventsPerImage = new VelmeTro.GUI.RALVONOTextBox();
             this.RangeEventsPerFrame = new VelmeTro.GUI.LMSRangeValidator();
             this.LabelDetctThres = new VelmeTro.GUI.LMSLabel();
             this.RangeFrameCorrelation = new VelmeTro.GUI.LMSRangeValidator();

@@ -22,32 +22,32 @@ namespace LASAF.GISTWizard {
         #endregion
 
         #region Component Designer generated code
-        public RALVONOControlPanel ControlPanelDisplay;
-        protected RALVONOComboBox ComboBoxHistogramMode;
+        public LMSControlPanel ControlPanelDisplay;
+        protected LMSComboBox ComboBoxHistogramMode;
         protected RALVONOTextBox TextBoxPixelSize;
-        protected RALVONOButton ButtonUpdate;
-        protected RALVONOLabel LabelNoOfEvents;
-        protected RALVONOLabel LabelEventlistName;
-        protected RALVONOLabel LabelEventCounter;
-        protected RALVONOLabel LabelPixelSize;
-        protected RALVONOLabel Labelnm;
-        protected RALVONOLabel LabelEventlist;
+        protected LMSButton ButtonUpdate;
+        protected LMSLabel LabelNoOfEvents;
+        protected LMSLabel LabelEventlistName;
+        protected LMSLabel LabelEventCounter;
+        protected LMSLabel LabelPixelSize;
+        protected LMSLabel Labelnm;
+        protected LMSLabel LabelEventlist;
       
         /// <summary> 
         /// Required method for Designer support - do not modify 
         /// the contents of this method with the code editor.
         /// </summary>
         private void InitializeComponent() {
-            this.ControlPanelDisplay = new RALVONOControlPanel();
-            this.ComboBoxHistogramMode = new RALVONOComboBox();
-            this.Labelnm = new RALVONOLabel();
-            this.LabelEventlistName = new RALVONOLabel();
-            this.LabelPixelSize = new RALVONOLabel();
-            this.LabelEventCounter = new RALVONOLabel();
-            this.LabelEventlist = new RALVONOLabel();
-            this.ButtonUpdate = new RALVONOButton();
+            this.ControlPanelDisplay = new LMSControlPanel();
+            this.ComboBoxHistogramMode = new LMSComboBox();
+            this.Labelnm = new LMSLabel();
+            this.LabelEventlistName = new LMSLabel();
+            this.LabelPixelSize = new LMSLabel();
+            this.LabelEventCounter = new LMSLabel();
+            this.LabelEventlist = new LMSLabel();
+            this.ButtonUpdate = new LMSButton();
             this.TextBoxPixelSize = new RALVONOTextBox();
-            this.LabelNoOfEvents = new RALVONOLabel();
+            this.LabelNoOfEvents = new LMSLabel();
             this.ControlPanelDisplay.SuspendLayout();
             this.SuspendLayout();
             // 

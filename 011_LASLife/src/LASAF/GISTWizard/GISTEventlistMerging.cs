@@ -38,10 +38,10 @@ namespace  LASAF.GISTWizard
     public class  GISTEventlistMerging : System.Windows.Forms.UserControl
     {
         private IContainer components;
-        public RALVONOControlPanel PanelEventlistMerging;
+        public LMSControlPanel PanelEventlistMerging;
         protected RALVONOListView ListViewEventlist;
-        protected RALVONOLabel LabelEventlistName;
-        protected RALVONOButton ButtonMerging;
+        protected LMSLabel LabelEventlistName;
+        protected LMSButton ButtonMerging;
         protected RALVONOTextBox TextBoxEventlistName;
 
 
@@ -61,11 +61,11 @@ namespace  LASAF.GISTWizard
         private void  InitializeComponent()
         {
             VelmeTro.Collections.GLColumn glColumn1 = new VelmeTro.Collections.GLColumn();
-            this.PanelEventlistMerging = new VelmeTro.GUI.RALVONOControlPanel();
+            this.PanelEventlistMerging = new VelmeTro.GUI.LMSControlPanel();
             this.ListViewEventlist = new VelmeTro.GUI.RALVONOListView();
             this.TextBoxEventlistName = new VelmeTro.GUI.RALVONOTextBox();
-            this.LabelEventlistName = new VelmeTro.GUI.RALVONOLabel();
-            this.ButtonMerging = new VelmeTro.GUI.RALVONOButton();
+            this.LabelEventlistName = new VelmeTro.GUI.LMSLabel();
+            this.ButtonMerging = new VelmeTro.GUI.LMSButton();
             this.PanelEventlistMerging.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -37,7 +37,7 @@ namespace LASAF.GISTWizard
 
         private IContainer components;
         public VelmeTro.GUI.LMSControlPanel ControlPanel;
-        protected VelmeTro.GUI.LMSTextBox TextBoxFrameAverage;
+        protected VelmeTro.GUI.RALVONOTextBox TextBoxFrameAverage;
         protected VelmeTro.GUI.LMSLabel LabelEventlistName;
         protected VelmeTro.GUI.LMSLabel LabelAverage;
         protected VelmeTro.GUI.LMSLabel LabelFrame;
@@ -53,7 +53,7 @@ namespace LASAF.GISTWizard
             this.ControlPanel = new VelmeTro.GUI.LMSControlPanel();
             this.LabelEventlistName = new VelmeTro.GUI.LMSLabel();
             this.PlatzhalterRectangle = new global::VelmeTro.Drawing.LMSRectangle();
-            this.TextBoxFrameAverage = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxFrameAverage = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelAverage = new VelmeTro.GUI.LMSLabel();
             this.LabelFrame = new VelmeTro.GUI.LMSLabel();
             this.ControlPanel.SuspendLayout();

@@ -23,10 +23,10 @@ namespace LASAF.GISTWizard
 		/// </summary>
 		protected ModuleGISTFrameRange moduleGISTFrameRange1;
 		protected LMSMultipleRangeBar MultipleImageRangeBar;
-		protected LMSTrackBar TrackBarFrames;
-		protected LMSTextBox TextBoxDetectionThreshold;
-		protected LMSTextBox TextBoxActualFrameValue;
-		protected LMSTextBox TextBoxPixelSize;
+		protected RALVONOTrackBar TrackBarFrames;
+		protected RALVONOTextBox TextBoxDetectionThreshold;
+		protected RALVONOTextBox TextBoxActualFrameValue;
+		protected RALVONOTextBox TextBoxPixelSize;
 		protected LMSCheckBox CheckBoxCreateHighResImage;
 		protected LMSButton ButtonAddRange;
 		protected LMSButton ButtonRemoveRange;
@@ -45,7 +45,7 @@ namespace LASAF.GISTWizard
 		protected LMSLabel LabelCameraGain;
 		protected LMSLabel LabelCameraGainValue;
 		protected LMSLinkLabel LinkLabelCameraGain;
-		protected LMSTextBox TextBoxCameraGainValue;
+		protected RALVONOTextBox TextBoxCameraGainValue;
         static GISTOfflineDetectionSettings _Instance = null;
 
         #endregion
@@ -81,12 +81,12 @@ namespace LASAF.GISTWizard
 			this.lmsMultipleTrapezoid1 = new VelmeTro.Drawing.LMSMultipleTrapezoid();
 			this.LabelDetectionThresholdPercent = new VelmeTro.GUI.LMSLabel();
 			this.ButtonCancel = new VelmeTro.GUI.LMSButton();
-			this.TextBoxPixelSize = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxPixelSize = new VelmeTro.GUI.RALVONOTextBox();
 			this.Labelnm = new VelmeTro.GUI.LMSLabel();
 			this.CheckBoxCreateHighResImage = new VelmeTro.GUI.LMSCheckBox();
-			this.TrackBarFrames = new VelmeTro.GUI.LMSTrackBar();
+			this.TrackBarFrames = new VelmeTro.GUI.RALVONOTrackBar();
 			this.LabelRangeSelection = new VelmeTro.GUI.LMSLabel();
-			this.TextBoxActualFrameValue = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxActualFrameValue = new VelmeTro.GUI.RALVONOTextBox();
 			this.LabelFrameMaxValue = new VelmeTro.GUI.LMSLabel();
 			this.ButtonRemoveRange = new VelmeTro.GUI.LMSButton();
 			this.MultipleImageRangeBar = new VelmeTro.GUI.LMSMultipleRangeBar();
@@ -97,8 +97,8 @@ namespace LASAF.GISTWizard
 			this.LabelFrameMinValue = new VelmeTro.GUI.LMSLabel();
 			this.LabelDetectionThreshold = new VelmeTro.GUI.LMSLabel();
 			this.ButtonEvaluate = new VelmeTro.GUI.LMSButton();
-			this.TextBoxDetectionThreshold = new VelmeTro.GUI.LMSTextBox();
-			this.TextBoxCameraGainValue = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxDetectionThreshold = new VelmeTro.GUI.RALVONOTextBox();
+			this.TextBoxCameraGainValue = new VelmeTro.GUI.RALVONOTextBox();
 			this.moduleGISTFrameRange2 = new LASAF.GISTWizard.ModuleGISTFrameRange();
 			this.moduleGISTFrameRange3 = new LASAF.GISTWizard.ModuleGISTFrameRange();
 			this.moduleGISTFrameRange1 = new LASAF.GISTWizard.ModuleGISTFrameRange();

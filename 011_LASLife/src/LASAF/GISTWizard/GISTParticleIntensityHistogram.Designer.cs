@@ -7,7 +7,7 @@ namespace LASAF.GISTWizard
         /// </summary>
         private System.ComponentModel.IContainer components = null;
         public VelmeTro.GUI.LMSControlPanel ControlPanel;
-        protected VelmeTro.GUI.LMSTextBox TextBoxBinSize;
+        protected VelmeTro.GUI.RALVONOTextBox TextBoxBinSize;
         protected VelmeTro.GUI.LMSLabel LabelBinSize;
         protected VelmeTro.GUI.LMSLabel LabelRangePhotonCount;
         protected VelmeTro.GUI.LMSLabel LabelEventsInRange;
@@ -67,7 +67,7 @@ namespace LASAF.GISTWizard
         {
             this.ControlPanel = new VelmeTro.GUI.LMSControlPanel();
             this.PlatzhalterRectangle = new VelmeTro.Drawing.LMSRectangle();
-            this.TextBoxBinSize = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxBinSize = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelRangePhotonCount = new VelmeTro.GUI.LMSLabel();
             this.LabelTotalPhotonCountValue = new VelmeTro.GUI.LMSLabel();
             this.LabelRangePhotonCountValue = new VelmeTro.GUI.LMSLabel();

@@ -23,7 +23,7 @@ namespace LASAF.GISTWizard
 		private VelmeTro.GUI.LMSLabel LabelWFSettingsDescription;
 		private VelmeTro.GUI.LMSLabel LabelGaussianUnit;
 		protected LMSComboBox ComboBoxFilterSettings;
-		protected VelmeTro.GUI.LMSTextBox TextBoxGaussianWidth;
+		protected VelmeTro.GUI.RALVONOTextBox TextBoxGaussianWidth;
 
 		public GISTWidefieldReconstruction()
 		{
@@ -58,7 +58,7 @@ namespace LASAF.GISTWizard
 			this.PanelWidefieldReconstruction = new VelmeTro.GUI.LMSControlPanel();
 			this.LabelWFSettingsDescription = new VelmeTro.GUI.LMSLabel();
 			this.ComboBoxFilterSettings = new VelmeTro.GUI.LMSComboBox();
-			this.TextBoxGaussianWidth = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxGaussianWidth = new VelmeTro.GUI.RALVONOTextBox();
 			this.ButtonEvaluation = new VelmeTro.GUI.LMSButton();
 			this.LabelGaussianWidth = new VelmeTro.GUI.LMSLabel();
 			this.LabelGaussianUnit = new VelmeTro.GUI.LMSLabel();

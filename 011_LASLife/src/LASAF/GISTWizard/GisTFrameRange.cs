@@ -29,8 +29,8 @@ namespace LASAF.GISTWizard
         public VelmeTro.GUI.LMSLabel LabelRangeEnd;
         public VelmeTro.GUI.LMSLabel LabelRangeStart;
         public VelmeTro.GUI.LMSControlPanel ControlPanelFrameRange;
-        public VelmeTro.GUI.LMSTextBox TextBoxRangeEnd;
-        public VelmeTro.GUI.LMSTextBox TextBoxRangeStart;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxRangeEnd;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxRangeStart;
         #endregion
 
         /// <summary>
@@ -74,8 +74,8 @@ namespace LASAF.GISTWizard
             this.ControlPanelFrameRange=new VelmeTro.GUI.LMSControlPanel();
             this.LabelRangeStart=new VelmeTro.GUI.LMSLabel();
             this.LabelRangeEnd=new VelmeTro.GUI.LMSLabel();
-            this.TextBoxRangeStart=new VelmeTro.GUI.LMSTextBox();
-            this.TextBoxRangeEnd=new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxRangeStart=new VelmeTro.GUI.RALVONOTextBox();
+            this.TextBoxRangeEnd=new VelmeTro.GUI.RALVONOTextBox();
             this.ControlPanelFrameRange.SuspendLayout();
             this.SuspendLayout();
             //

@@ -188,7 +188,7 @@ namespace LASAF.GISTWizard
 				}
 				SoftwarePatterns.DebugSystem.Trace(e1.ToString());
 				System.Console.WriteLine("Exception :" + e1.Message);
-				LMSMessageBox.Show(e1.Message, ResObj.Instance.GetString("ID_GIST_GSD") + " " + ResObj.Instance.GetString("ID_GIST_EventlistMerging"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+				RALVONOMessageBox.Show(e1.Message, ResObj.Instance.GetString("ID_GIST_GSD") + " " + ResObj.Instance.GetString("ID_GIST_EventlistMerging"), MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			finally
 			{

@@ -31,7 +31,7 @@ namespace LASAF.GISTWizard
         /// <summary>
         /// Accesses the panel of the module
         /// </summary>
-        public VelmeTro.GUI.RALVONOControlPanel Panel
+        public VelmeTro.GUI.LMSControlPanel Panel
         {
             get { return ControlPanel; }
         }

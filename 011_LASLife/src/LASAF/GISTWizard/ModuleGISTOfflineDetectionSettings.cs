@@ -314,7 +314,7 @@ namespace LASAF.GISTWizard
 				// and stop arrays below are sized 3 and index 2 is the frame axis.
 				if ((desc.NumberOfDimensions != 3) || (desc.GetDimDescription(2).DimID != EDimIdentifier.EDimZ))
 				{
-					LMSMessageBox.Show("Invalid input.");
+					RALVONOMessageBox.Show("Invalid input.");
 					return;
 				}
 
@@ -417,7 +417,7 @@ namespace LASAF.GISTWizard
 			// GetCameraGainFactorFromImageID returns -1 when the image has no attachment.
 			if (0.0 >= this.m_dCameraGain)
 			{
-				if (DialogResult.Yes != LMSMessageBox.Show(
+				if (DialogResult.Yes != RALVONOMessageBox.Show(
 					"No valid camera gain factor is set. \nThis could be caused by the following factors:" +
 					"\n    1. The image contains no camera gain factor value." +
 					"\n    2. The camera gain calibration was never run successful." +
@@ -535,7 +535,7 @@ namespace LASAF.GISTWizard
 			{
 				DebugSystem.Trace(err.ToString());
 				Console.WriteLine("Exception :" + err.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -559,7 +559,7 @@ namespace LASAF.GISTWizard
 			{
 				DebugSystem.Trace(err.ToString());
 				Console.WriteLine("Exception :" + err.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -586,7 +586,7 @@ namespace LASAF.GISTWizard
 			{
 				DebugSystem.Trace(err.ToString());
 				Console.WriteLine("Exception :" + err.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -598,7 +598,7 @@ namespace LASAF.GISTWizard
 		{
 			try
 			{
-				LMSTextBox box = sender as LMSTextBox;
+				RALVONOTextBox box = sender as RALVONOTextBox;
 				if (box != null)
 				{
 					int newValue = Convert.ToInt32(box.Text);
@@ -627,7 +627,7 @@ namespace LASAF.GISTWizard
 			{
 				DebugSystem.Trace(err.ToString());
 				Console.WriteLine("Exception :" + err.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -639,7 +639,7 @@ namespace LASAF.GISTWizard
 		{
 			try
 			{
-				LMSTextBox box = sender as LMSTextBox;
+				RALVONOTextBox box = sender as RALVONOTextBox;
 				if (box != null)
 				{
 					int newValue = Convert.ToInt32(box.Text);
@@ -665,7 +665,7 @@ namespace LASAF.GISTWizard
 			{
 				DebugSystem.Trace(err.ToString());
 				Console.WriteLine("Exception :" + err.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -696,7 +696,7 @@ namespace LASAF.GISTWizard
 			{
 				DebugSystem.Trace(err.ToString());
 				Console.WriteLine("Exception :" + err.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -727,7 +727,7 @@ namespace LASAF.GISTWizard
 			{
 				DebugSystem.Trace(err.ToString());
 				Console.WriteLine("Exception :" + err.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 

@@ -11,7 +11,7 @@ namespace LASAF.GISTWizard
 	/// Wizard panel whose five buttons mirror the shared scan-button subject nodes. A click is
 	/// forwarded to its node, and any node change re-reads the state of all five buttons.
 	/// </summary>
-	public class ModuleGISTScanButtons:LMSPanel 
+	public class ModuleGISTScanButtons:RALVONOPanel 
 	{
 
 		protected IObserver m_Observer = null;
@@ -21,7 +21,7 @@ namespace LASAF.GISTWizard
         protected LMSStateInfoControl ButtonScanROI;
         protected LMSStateInfoControl ButtonLive;
         protected ModuleProgressBar m_ModuleProgressBar;
-        protected LMSPanel m_scanButtons;
+        protected RALVONOPanel m_scanButtons;
 
         private bool m_bButtonChecking = false;
 
@@ -139,7 +139,7 @@ namespace LASAF.GISTWizard
         /// </summary>
         private void CreateScanButtonsPanel()
         {
-                m_scanButtons = new VelmeTro.GUI.LMSPanel();
+                m_scanButtons = new VelmeTro.GUI.RALVONOPanel();
                 this.Controls.Add(m_scanButtons);
             m_scanButtons.Dock = DockStyle.Fill;
             m_scanButtons.Size = new System.Drawing.Size(799, 90);

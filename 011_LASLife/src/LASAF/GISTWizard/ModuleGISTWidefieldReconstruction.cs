@@ -58,10 +58,10 @@ namespace LASAF.GISTWizard
         ////////////////////////////////////////////////////////////////////////////////
 
         /// <summary>
-        /// Returns a RALVONOControlPanel-instance (in fact an ExtraControlPage)
+        /// Returns a LMSControlPanel-instance (in fact an ExtraControlPage)
         /// needed to display the "RALVONOGroupBox" in the tabbed panel!
         /// </summary>
-        public RALVONOControlPanel Panel
+        public LMSControlPanel Panel
         {
             get
             {

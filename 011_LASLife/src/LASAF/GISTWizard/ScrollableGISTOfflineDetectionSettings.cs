@@ -56,7 +56,7 @@ namespace LASAF.GISTWizard
             // caller or designer gives it.
             get
             {
-                return VelmeTro.General.RALVONOColor.AgateGray;
+                return VelmeTro.General.LMSColor.AgateGray;
             }
         }
 

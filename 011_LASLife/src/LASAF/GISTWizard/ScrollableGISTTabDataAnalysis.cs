@@ -21,7 +21,7 @@ namespace LASAF.GISTWizard
 	/// Scroll panel hosting the data analysis tab at its natural size, so content larger than the
 	/// view can be scrolled.
 	/// </summary>
-	public class ScrollableGISTTabDataAnalysis : LMSScrollPanel
+	public class ScrollableGISTTabDataAnalysis : RALVONOScrollPanel
 	{
 		GISTProcessingTabDataAnalysis	m_TabDataAnalysis	= null;
 		

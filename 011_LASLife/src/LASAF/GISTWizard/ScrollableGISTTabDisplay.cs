@@ -21,7 +21,7 @@ namespace LASAF.GISTWizard
     /// <summary>
     /// Docu provides a scrollable Panel for GISTMethodTab controls.
     /// </summary>
-    public class ScrollableGISTTabDisplay : LMSScrollPanel
+    public class ScrollableGISTTabDisplay : RALVONOScrollPanel
     {
         //the displayed tab control
         GISTProcessingTabDisplay m_TabDisplay;

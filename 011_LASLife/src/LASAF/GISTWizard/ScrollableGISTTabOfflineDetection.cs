@@ -49,7 +49,7 @@ namespace LASAF.GISTWizard
             {
                 // The getter always returns this fixed color, so assigning BackColor has no effect
                 // on the value read back.
-                return VelmeTro.General.RALVONOColor.AgateGray;
+                return VelmeTro.General.LMSColor.AgateGray;
             }
         }
 

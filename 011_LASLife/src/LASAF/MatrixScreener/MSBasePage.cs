@@ -1670,7 +1670,7 @@ namespace LASAF.MatrixScreener
 			}
 			else
 			{
-				dlgResult = LMSMessageBox.Show(message, caption, msgBoxButtons, msgBoxIcon);
+				dlgResult = RALVONOMessageBox.Show(message, caption, msgBoxButtons, msgBoxIcon);
 			}
 
 			return dlgResult;
@@ -2427,7 +2427,7 @@ namespace LASAF.MatrixScreener
 			}
 			else
 			{
-				LMSMessageBox.Show("Please assign at least one job.", "Error");
+				RALVONOMessageBox.Show("Please assign at least one job.", "Error");
 			}
 		}
 

@@ -60,7 +60,7 @@ namespace LASAF.Modules
           l.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
           l.Text = sep.WaveLength.Value.ToString();
           tlpEpsLasers.Controls.Add(l);
-          VelmeTro.GUI.LMSTextBox tb = new VelmeTro.GUI.LMSTextBox();
+          VelmeTro.GUI.RALVONOTextBox tb = new VelmeTro.GUI.RALVONOTextBox();
           // The box keeps its laser line in Tag so SaveEpsLaserValues can map each entry back to
           // its line without relying on row order.
           tb.Tag = sep;
@@ -83,7 +83,7 @@ namespace LASAF.Modules
       foreach (Control c in tlpEpsLasers.Controls)
       {
         // Labels carry no Tag, so only the entry boxes pass this check.
-        if (c is VelmeTro.GUI.LMSTextBox && c.Tag is ServerStateNode_AOTFLaserLine)
+        if (c is VelmeTro.GUI.RALVONOTextBox && c.Tag is ServerStateNode_AOTFLaserLine)
         {
           ServerStateNode_AOTFLaserLine sep = (ServerStateNode_AOTFLaserLine)c.Tag;
           String value = c.Text;

@@ -238,12 +238,12 @@ namespace LASAF.Modules
         /// </summary>
         private void InitializeComponent(int nType)
         {
-            this.ralvonoControlPanel1 = new RALVONOControlPanel();
+            this.ralvonoControlPanel1 = new LMSControlPanel();
             this.SuspendLayout();
             // 
             // 		ralvonoControlPanel1 m_LampPanel
             // 
-            this.ralvonoControlPanel1 = new RALVONOControlPanel();
+            this.ralvonoControlPanel1 = new LMSControlPanel();
             this.ralvonoControlPanel1.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             if (nType == 1)
             {
@@ -277,7 +277,7 @@ namespace LASAF.Modules
             // 
             // 		LabelLED1
             // 
-            this.LabelLED1 = new RALVONOLabel();
+            this.LabelLED1 = new LMSLabel();
             this.LabelLED1.Size = new System.Drawing.Size(40, 14);
             this.LabelLED1.Location = new System.Drawing.Point(this.LED1.Left, 6 + this.LED1.Height);
             this.LabelLED1.Font = new System.Drawing.Font("UniversCond", 9);
@@ -285,7 +285,7 @@ namespace LASAF.Modules
             // 
             // 		LabelLED2
             // 
-            this.LabelLED2 = new RALVONOLabel();
+            this.LabelLED2 = new LMSLabel();
             this.LabelLED2.Size = new System.Drawing.Size(30, 14);
             this.LabelLED2.Location = new System.Drawing.Point(this.LED2.Left, 6 + this.LED2.Height);
             this.LabelLED2.Font = new System.Drawing.Font("UniversCond", 9);
@@ -309,11 +309,11 @@ namespace LASAF.Modules
         private System.ComponentModel.IContainer components;
 
             // Create Properties
-        public RALVONOControlPanel ralvonoControlPanel1;
+        public LMSControlPanel ralvonoControlPanel1;
         public RoundColorStatusLEDControl LED1;
 		public RoundColorStatusLEDControl LED2;
-		public RALVONOLabel LabelLED1;
-		public RALVONOLabel LabelLED2;
+		public LMSLabel LabelLED1;
+		public LMSLabel LabelLED2;
 
 
     }

@@ -312,7 +312,7 @@ namespace LASAF.Modules
 				newErrDlg.Write(ex);
 				newErrDlg.Trace();
 
-				VelmeTro.GUI.LMSMessageBox.Show("Error on reset!.\r\nDetails: " + ex.Message);
+				VelmeTro.GUI.RALVONOMessageBox.Show("Error on reset!.\r\nDetails: " + ex.Message);
 			}
 			UpdateEvent();
 		}

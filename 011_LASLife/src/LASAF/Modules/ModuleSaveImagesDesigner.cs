@@ -62,7 +62,7 @@ namespace LASAF.Modules
             this.labelSaveImages = new VelmeTro.GUI.LMSLabel();
             this.flpExperiments = new System.Windows.Forms.FlowLayoutPanel();
             this.buttonCancel = new VelmeTro.GUI.LMSButton();
-            this.progressBarExperimentState = new VelmeTro.GUI.LMSProgressBar();
+            this.progressBarExperimentState = new VelmeTro.GUI.RALVONOProgressBar();
             ((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.MaximizeBtnBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.CloseBtnBox)).BeginInit();
@@ -126,7 +126,7 @@ namespace LASAF.Modules
             // 
             // progressBarExperimentState
             // 
-            this.progressBarExperimentState.Align = VelmeTro.GUI.LMSProgressBar.Alignment.MiddleAlign;
+            this.progressBarExperimentState.Align = VelmeTro.GUI.RALVONOProgressBar.Alignment.MiddleAlign;
             this.progressBarExperimentState.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.progressBarExperimentState.CancelButton = false;
@@ -174,6 +174,6 @@ namespace LASAF.Modules
 		private VelmeTro.GUI.LMSLabel labelSaveImages;
 		private VelmeTro.GUI.LMSButton buttonCancel;
 		private FlowLayoutPanel flpExperiments;
-		private VelmeTro.GUI.LMSProgressBar progressBarExperimentState;
+		private VelmeTro.GUI.RALVONOProgressBar progressBarExperimentState;
     }
 }

@@ -22,7 +22,7 @@ using Microscope.Modules.Illumination;
 
 namespace LASAF.Modules
 {
-	internal class ModuleShadingCorrectionSetup : RALVONOForm
+	internal class ModuleShadingCorrectionSetup : LMSForm
 	{
 		#region Fields
 		protected IObserver	m_Observer;
@@ -35,7 +35,7 @@ namespace LASAF.Modules
 		private WorkflowItem workflowItem3;
 		private WorkflowItem workflowItem4;
 		
-		private RALVONOButton ralvonoButton1;
+		private LMSButton ralvonoButton1;
 		private RALVONOPanel ralvonoPanelBack;
 		
 		private ShadingCorrectionSetupPage1 m_ShadingCorrectionSetupPage1;
@@ -107,7 +107,7 @@ namespace LASAF.Modules
 			this.workflowItem2 = new VelmeTro.SubControls.WorkflowItem();
 			this.workflowItem3 = new VelmeTro.SubControls.WorkflowItem();
 			this.workflowItem4 = new VelmeTro.SubControls.WorkflowItem();
-			this.ralvonoButton1 = new VelmeTro.GUI.RALVONOButton();
+			this.ralvonoButton1 = new VelmeTro.GUI.LMSButton();
 			this.ralvonoPanelBack = new VelmeTro.GUI.RALVONOPanel();
 			this.panel1 = new System.Windows.Forms.Panel();
 			((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();

@@ -21,7 +21,7 @@ namespace LASLife.ASIFilter
 
 		protected ITSubjectEntry<int> m_CurrentFilterPos;
 
-		private LMSWizardControl m_Wizard;
+		private RALVONOWizardControl m_Wizard;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -132,7 +132,7 @@ namespace LASLife.ASIFilter
 		private void InitializeComponent()
 		{
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ASIFilterWizardForm));
-			this.m_Wizard = new VelmeTro.ApplicationWizard.LMSWizardControl();
+			this.m_Wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControl();
 			this.SuspendLayout();
 			// 
 			// MinimizeBtnBox

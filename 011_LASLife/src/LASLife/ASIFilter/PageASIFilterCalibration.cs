@@ -22,7 +22,7 @@ namespace LASLife.ASIFilter
 	{
 		protected SoftwarePatterns.ITSubjectEntry<int> m_CurrentFilterPos;
 
-		private VelmeTro.GUI.LMSTabControl m_TabControlFilter;
+		private VelmeTro.GUI.RALVONOTabControl m_TabControlFilter;
 		private LASLife.Modules.ModuleFilterWheel m_ModuleFilterWheel;
 						
         public PageASIFilterCalibration(SoftwarePatterns.ITSubjectEntry<int> CurrentFilterPos)
@@ -86,7 +86,7 @@ namespace LASLife.ASIFilter
 		protected void CreateTabControlFilter()
 		{
 			
-			m_TabControlFilter = new LMSTabControl();
+			m_TabControlFilter = new RALVONOTabControl();
 
 			System.Windows.Forms.TabPage m_TabPageFilter = new System.Windows.Forms.TabPage();
 

@@ -80,7 +80,7 @@ namespace LASLife.Commands
 				{
 				// Yes closes all experiments first, No keeps them open and continues, and Cancel
 				// aborts the switch.
-				result = LMSMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_CloseExperiments"), 
+				result = RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_CloseExperiments"), 
 					ResObj.Instance.GetString("ID_ComandsUserPath_Head_ChangeUser"), 
 					MessageBoxButtons.YesNoCancel);
 
@@ -106,7 +106,7 @@ namespace LASLife.Commands
 				result = DialogResult.Yes;
 				if (!AppEnvironment.IsCurrentPathDefaultPath())
 				{
-					result = LMSMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_SavePersonalData"), 
+					result = RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_SavePersonalData"), 
 						ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogoffUSBUser"), 
 						MessageBoxButtons.YesNoCancel);
 				}
@@ -126,11 +126,11 @@ namespace LASLife.Commands
 				bool bDefaultPath = AppEnvironment.IsCurrentPathDefaultPath();
 				if (bDefaultPath == true)
 				{
-					LMSMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_PlugInUSBStick"), ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogonUSBUser"),	MessageBoxButtons.OK);
+					RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_PlugInUSBStick"), ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogonUSBUser"),	MessageBoxButtons.OK);
 				}
 				else
 				{
-					LMSMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_RemoveUSBStick"), ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogoffUSBUser"),  MessageBoxButtons.OK);
+					RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_RemoveUSBStick"), ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogoffUSBUser"),  MessageBoxButtons.OK);
 				}
 
 				bool bTryingToConnectAgain = false;
@@ -145,11 +145,11 @@ namespace LASLife.Commands
 					if (!AppEnvironment.IsCurrentPathDefaultPath())
 					{
 						string sName = string.Format("\r\nUser Name: {0}", AppEnvironment.GetUserName());
-						LMSMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_UsbStickFound") + sName, ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogonUSBUser"), MessageBoxButtons.OK);
+						RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_UsbStickFound") + sName, ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogonUSBUser"), MessageBoxButtons.OK);
 					}
 					else if (bDefaultPath)
 					{
-						result = LMSMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_NoUsbStickFound"), ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogonUSBUser"), MessageBoxButtons.YesNo);
+						result = RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ComandsUserPath_NoUsbStickFound"), ResObj.Instance.GetString("ID_ComandsUserPath_Head_LogonUSBUser"), MessageBoxButtons.YesNo);
 						if (result == DialogResult.Yes)
 						{
 							CreateUserForm createUserDialog = new CreateUserForm();

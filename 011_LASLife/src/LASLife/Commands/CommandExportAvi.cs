@@ -59,7 +59,7 @@ namespace LASLife.Commands
 					// the dialog opens; this path returns false and skips the Dispose at the end.
 					if (node.MemorySize > 1000000000UL)
 					{
-						LMSMessageBox.Show(ResObj.Instance.GetString("ID_Export_File_Too_Large"),
+						RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_Export_File_Too_Large"),
 							ResObj.Instance.GetString("ID_Export_File_Error_Title"), MessageBoxButtons.OK);
 						return false;
 					}
@@ -98,7 +98,7 @@ namespace LASLife.Commands
 								dt.Trace();
 								// A failing Save is reported as an open error rather than
 								// propagated.
-								LMSMessageBox.Show(ResObj.Instance.GetString( "ID_Export_File_Open_Error" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Error);
+								RALVONOMessageBox.Show(ResObj.Instance.GetString( "ID_Export_File_Open_Error" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Error);
 							}
                             finally
                             {
@@ -110,7 +110,7 @@ namespace LASLife.Commands
 				}
 				else
 				{
-					LMSMessageBox.Show(ResObj.Instance.GetString( "ID_Export_File_Open_Error" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Error);
+					RALVONOMessageBox.Show(ResObj.Instance.GetString( "ID_Export_File_Open_Error" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				// The element fetched from the factory is disposed here once the export has
 				// finished or failed.
@@ -121,7 +121,7 @@ namespace LASLife.Commands
 			}
 			else
 			{
-				LMSMessageBox.Show(ResObj.Instance.GetString( "ID_Export_Image_Info" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				RALVONOMessageBox.Show(ResObj.Instance.GetString( "ID_Export_Image_Info" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 
 			return true;

@@ -85,7 +85,7 @@ namespace LASLife.Commands
 				}
 				else
 				{
-					LMSMessageBox.Show( ResObj.Instance.GetString( "ID_Export_Source_Information" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
+					RALVONOMessageBox.Show( ResObj.Instance.GetString( "ID_Export_Source_Information" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
 				}
 			}
 			catch( Exception OriginalException )

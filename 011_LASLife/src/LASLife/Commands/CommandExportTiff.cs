@@ -100,7 +100,7 @@ namespace LASLife.Commands
 				}
 				else
 				{
-					LMSMessageBox.Show( ResObj.Instance.GetString( "ID_Export_Source_Information" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
+					RALVONOMessageBox.Show( ResObj.Instance.GetString( "ID_Export_Source_Information" ), ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
 				}
 			}
 			catch( Exception OriginalException )
@@ -109,7 +109,7 @@ namespace LASLife.Commands
 				Tracer.Write( OriginalException );
 				Tracer.Trace();
 
-				LMSMessageBox.Show( ResObj.Instance.GetString( "ID_Export_File_Error" ) + "\r\nDetails: " + OriginalException.Message, ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
+				RALVONOMessageBox.Show( ResObj.Instance.GetString( "ID_Export_File_Error" ) + "\r\nDetails: " + OriginalException.Message, ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
 			}
 
 			return true;

@@ -574,7 +574,7 @@ namespace LASLife.Commands
 						// An existing XML file is refused rather than overwritten.
 						if(File.Exists(fileName))
 						{
-							DialogResult dr = LMSMessageBox.Show("A report with the same name exists already please choose another name",ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+							DialogResult dr = RALVONOMessageBox.Show("A report with the same name exists already please choose another name",ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
 							if(dr !=DialogResult.OK)
 							{
 								return true;
@@ -591,7 +591,7 @@ namespace LASLife.Commands
 							m_Path=m_Path+"\\"+file;
 							if(Directory.Exists(m_Path))
 							{
-								DialogResult dr = LMSMessageBox.Show("A folder with the same name exists already please choose another name",ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+								DialogResult dr = RALVONOMessageBox.Show("A folder with the same name exists already please choose another name",ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
 								if(dr !=DialogResult.OK)
 								{
 									return true;
@@ -613,7 +613,7 @@ namespace LASLife.Commands
 									dt.Write(ex);
 									dt.Trace();
 									bContinue=false;
-									DialogResult dr = LMSMessageBox.Show("Cannot create folder please choose another folder\r\nDetails: "+ex.Message,ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+									DialogResult dr = RALVONOMessageBox.Show("Cannot create folder please choose another folder\r\nDetails: "+ex.Message,ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
 									if(dr !=DialogResult.OK)
 									{
 										return true;
@@ -735,7 +735,7 @@ namespace LASLife.Commands
 				DebugTracer dt = new DebugTracer();
 				dt.Write(ex);
 				dt.Trace();
-				DialogResult dr = LMSMessageBox.Show("Cannot create report\r\nDetails: "+ex.Message,ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				DialogResult dr = RALVONOMessageBox.Show("Cannot create report\r\nDetails: "+ex.Message,ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
 			}
 			// The command reports success even when report creation failed, after the user has

@@ -34,7 +34,7 @@ namespace LASLife.Commands
                 // if there has been a change the user should be asked for save
                 if(obj.GetChangeFlagRecursive() && (obj.NumberOfChildren>0))
                 {
-                    DialogResult dr = VelmeTro.GUI.LMSMessageBox.Show(
+                    DialogResult dr = VelmeTro.GUI.RALVONOMessageBox.Show(
                         ResObj.Instance.GetString("ID_ConfirmSaveOnClose") + " \"" + obj.Name + "\"?", 
                         ResObj.Instance.GetString("ID_CloseTitle"), 
                         MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
@@ -62,7 +62,7 @@ namespace LASLife.Commands
                 }
                 catch(DMException)
                 {
-                    VelmeTro.GUI.LMSMessageBox.Show(
+                    VelmeTro.GUI.RALVONOMessageBox.Show(
                         ResObj.Instance.GetString("ID_CannotClose"), 
                         ResObj.Instance.GetString("ID_CloseTitle"), 
                         MessageBoxButtons.OK, MessageBoxIcon.Error);

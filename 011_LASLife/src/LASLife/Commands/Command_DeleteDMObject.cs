@@ -55,7 +55,7 @@ namespace LASLife.Commands
                             MessageString= ResObj.Instance.GetString("ID_MultipleDeleteConfirm");
                         }
 
-                        DialogResult res = VelmeTro.GUI.LMSMessageBox.Show(
+                        DialogResult res = VelmeTro.GUI.RALVONOMessageBox.Show(
                             MessageString, ResObj.Instance.GetString("ID_Delete_Title"), 
                             MessageBoxButtons.YesNo, 
                             MessageBoxIcon.Question);
@@ -118,7 +118,7 @@ namespace LASLife.Commands
 
                             if (alreadyInList && isLifFile) 
                             {
-                                deleteExpResult = VelmeTro.GUI.LMSMessageBox.Show(
+                                deleteExpResult = VelmeTro.GUI.RALVONOMessageBox.Show(
                                     "Shall the experiment be deleted permanently from Hard Disk?", 
                                     ResObj.Instance.GetString("ID_Delete_Title"), 
                                     MessageBoxButtons.YesNoCancel, 
@@ -172,7 +172,7 @@ namespace LASLife.Commands
                 dt.Write(e);
                 dt.Trace();
                 // if during delete an unknown error occured exit cleanly
-                VelmeTro.GUI.LMSMessageBox.Show(
+                VelmeTro.GUI.RALVONOMessageBox.Show(
                     ResObj.Instance.GetString("ID_UnableToDeleteImage"), 
                     ResObj.Instance.GetString("ID_Delete_Title"), 
                     MessageBoxButtons.OK, 

@@ -108,7 +108,7 @@ namespace LASLife.Commands
                     // casing is reported as already open.
                     if(DataManager.Instance.IsExperimentOpen(cstrfilename.ToLower()))
                     {
-                        VelmeTro.GUI.LMSMessageBox.Show(
+                        VelmeTro.GUI.RALVONOMessageBox.Show(
                             ResObj.Instance.GetString("ID_OpenUnnecessary")+"\r\n"+cstrfilename, 
                             ResObj.Instance.GetString("ID_Open_Title"), 
                             MessageBoxButtons.OK, 
@@ -136,7 +136,7 @@ namespace LASLife.Commands
                     }
                     catch(Exception)
                     {
-                        VelmeTro.GUI.LMSMessageBox.Show(
+                        VelmeTro.GUI.RALVONOMessageBox.Show(
                             ResObj.Instance.GetString("ID_CannotOpen")+cstrfilename, 
                             ResObj.Instance.GetString("ID_Open_Title"), 
                             MessageBoxButtons.OK, 
@@ -155,7 +155,7 @@ namespace LASLife.Commands
                 
                 if(!isLifFile)
                 {
-                    VelmeTro.GUI.LMSMessageBox.Show(
+                    VelmeTro.GUI.RALVONOMessageBox.Show(
                         ResObj.Instance.GetString("ID_UnknownFileExtension")+cstrfilename, 
                         ResObj.Instance.GetString("ID_Open_Title"), 
                         MessageBoxButtons.OK, 
@@ -216,7 +216,7 @@ namespace LASLife.Commands
                     }
                     catch(DMException e)
                     {
-                        VelmeTro.GUI.LMSMessageBox.Show(
+                        VelmeTro.GUI.RALVONOMessageBox.Show(
                             e.GetDescription(), "Load Error", 
                             MessageBoxButtons.OK, 
                             MessageBoxIcon.Error);
@@ -232,7 +232,7 @@ namespace LASLife.Commands
                     // partially read data, reported as corrupt but still activated below.
                     if(loaded==0)
                     {
-                        VelmeTro.GUI.LMSMessageBox.Show(
+                        VelmeTro.GUI.RALVONOMessageBox.Show(
                             ResObj.Instance.GetString("ID_CannotOpen")+cstrfilename, 
                             ResObj.Instance.GetString("ID_Open_Title"), 
                             MessageBoxButtons.OK, 
@@ -246,7 +246,7 @@ namespace LASLife.Commands
                     }
                     else
                     {
-                        VelmeTro.GUI.LMSMessageBox.Show(
+                        VelmeTro.GUI.RALVONOMessageBox.Show(
                             ResObj.Instance.GetString("ID_CannotOpen_CorruptData")+cstrfilename, 
                             ResObj.Instance.GetString("ID_Open_Title"), 
                             MessageBoxButtons.OK, 

@@ -43,7 +43,7 @@ namespace LASLife.Commands
                             ResLibrary.ResObj.Instance.GetString("ID_Experiment_Rename_Error1"),
                             Name,
                             ResLibrary.ResObj.Instance.GetString("ID_Experiment_Rename_Error2"));
-                        VelmeTro.GUI.LMSMessageBox.Show(
+                        VelmeTro.GUI.RALVONOMessageBox.Show(
                             test,
                             ResLibrary.ResObj.Instance.GetString("ID_Experiment_Rename_Title"),
                             System.Windows.Forms.MessageBoxButtons.OK,
@@ -91,7 +91,7 @@ namespace LASLife.Commands
 			ok &= newName.IndexOf("&") < 0;
 			if (!ok)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show(
+				VelmeTro.GUI.RALVONOMessageBox.Show(
 					"File name is not valid!\r\nDo not use: /, ?, *, (, ), [, ], \\, :, |, \" or &",
 					"Error",
 					System.Windows.Forms.MessageBoxButtons.OK,
@@ -139,7 +139,7 @@ namespace LASLife.Commands
 				{
 					ok = false;
 					exp.Name = oldName;
-					VelmeTro.GUI.LMSMessageBox.Show(
+					VelmeTro.GUI.RALVONOMessageBox.Show(
 						"Cannot rename Experiment - file already exists.\r\n" + newPath,
 						"Error",
 						System.Windows.Forms.MessageBoxButtons.OK,
@@ -149,7 +149,7 @@ namespace LASLife.Commands
 			catch (Exception)
 			{
 				exp.Name = oldName;
-				VelmeTro.GUI.LMSMessageBox.Show(
+				VelmeTro.GUI.RALVONOMessageBox.Show(
 					"File name is not valid!",
 					"Error",
 					System.Windows.Forms.MessageBoxButtons.OK,
@@ -181,27 +181,27 @@ namespace LASLife.Commands
 				catch (System.IO.FileNotFoundException e)
 				{
 					// A missing source file keeps the new name. Every other failure reverts it.
-					VelmeTro.GUI.LMSMessageBox.Show(e.Message);
+					VelmeTro.GUI.RALVONOMessageBox.Show(e.Message);
 				}
 				catch (System.IO.DirectoryNotFoundException e)
 				{
 					exp.Name = oldName;
-					VelmeTro.GUI.LMSMessageBox.Show(e.Message);
+					VelmeTro.GUI.RALVONOMessageBox.Show(e.Message);
 				}
 				catch (System.IO.PathTooLongException e)
 				{
 					exp.Name = oldName;
-					VelmeTro.GUI.LMSMessageBox.Show(e.Message);
+					VelmeTro.GUI.RALVONOMessageBox.Show(e.Message);
 				}
 				catch (System.IO.IOException e)
 				{
 					exp.Name = oldName;
-					VelmeTro.GUI.LMSMessageBox.Show(e.Message);
+					VelmeTro.GUI.RALVONOMessageBox.Show(e.Message);
 				}
 				catch (System.UnauthorizedAccessException e)
 				{
 					exp.Name = oldName;
-					VelmeTro.GUI.LMSMessageBox.Show(e.Message);
+					VelmeTro.GUI.RALVONOMessageBox.Show(e.Message);
                 }
             }
             if (!bChangedFlag)

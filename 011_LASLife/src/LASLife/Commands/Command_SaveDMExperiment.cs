@@ -51,7 +51,7 @@ namespace LASLife.Commands
                 // Plain Save of an unchanged experiment only shows a note and succeeds.
                 if(!obj.GetChangeFlagRecursive() && !bSaveAs)
                 {
-                    VelmeTro.GUI.LMSMessageBox.Show(
+                    VelmeTro.GUI.RALVONOMessageBox.Show(
                         ResObj.Instance.GetString("ID_SaveUnnecessary"), 
                         ResObj.Instance.GetString("ID_Save_Title"), 
                         MessageBoxButtons.OK, 
@@ -178,7 +178,7 @@ namespace LASLife.Commands
                             string str = "An error occurred please contact your adminstrator.\n\n";
                             str += m_ErrorMsgOnProgessUpdate + "\n\n";
 
-                            DialogResult ret = VelmeTro.GUI.LMSMessageBox.Show(
+                            DialogResult ret = VelmeTro.GUI.RALVONOMessageBox.Show(
                                 str, "LAS AF - Critical Error", 
                                 MessageBoxButtons.AbortRetryIgnore, 
                                 MessageBoxIcon.Error);
@@ -208,7 +208,7 @@ namespace LASLife.Commands
             }
             if(!somethingWentWrong)
             {
-                VelmeTro.GUI.LMSMessageBox.Show(
+                VelmeTro.GUI.RALVONOMessageBox.Show(
                     ResObj.Instance.GetString("ID_UnableToSave"), 
                     ResObj.Instance.GetString("ID_Save_Title"), 
                     MessageBoxButtons.OK, 

@@ -7,15 +7,15 @@ using SoftwarePatterns;
 
 namespace LASLife.Configuration
 {
-	public sealed class ChannelSettings : LMSPanel
+	public sealed class ChannelSettings : RALVONOPanel
 	{
 		private	IObserver							m_Observer	= null;
 		private	ServerStateNode_DAQChannel			m_Channel	= null;
-		private	LMSColorDialog						m_ColorDialog;
+		private	RALVONOColorDialog						m_ColorDialog;
 		private	LMSCheckBox							CheckBoxChannel;
-		private	LMSTextBox							TextBoxMinVoltage;
-		private	LMSTextBox							TextBoxMaxVoltage;
-		private	LMSTextBox							TextBoxUserDefName;
+		private	RALVONOTextBox							TextBoxMinVoltage;
+		private	RALVONOTextBox							TextBoxMaxVoltage;
+		private	RALVONOTextBox							TextBoxUserDefName;
 		private	LMSLabel							LabelMin;
 		private	LMSLabel							LabelMax;
 		private	LMSLabel							LabelName;
@@ -57,7 +57,7 @@ namespace LASLife.Configuration
 			LabelMin.TextAlign = ContentAlignment.MiddleLeft;
 			LabelMin.TabIndex = 1;
 			
-			TextBoxMinVoltage = new LMSTextBox();
+			TextBoxMinVoltage = new RALVONOTextBox();
 			TextBoxMinVoltage.Name = "TextBoxMinVoltage";
 			TextBoxMinVoltage.Location = new Point(LabelMin.Right+3, CheckBoxChannel.Top);
 			TextBoxMinVoltage.Width  = 50;
@@ -76,7 +76,7 @@ namespace LASLife.Configuration
 			LabelMax.TextAlign = ContentAlignment.MiddleLeft;
 			LabelMax.TabIndex = 3;
 			
-			TextBoxMaxVoltage = new LMSTextBox();
+			TextBoxMaxVoltage = new RALVONOTextBox();
 			TextBoxMaxVoltage.Name = "TextBoxMaxVoltage";
 			TextBoxMaxVoltage.Location = new Point(LabelMax.Right+3, TextBoxMaxVoltage.Top);
 			TextBoxMaxVoltage.Width  = 50;
@@ -95,7 +95,7 @@ namespace LASLife.Configuration
 			LabelName.TextAlign = ContentAlignment.MiddleLeft;
 			LabelName.TabIndex = 5;
 			
-			TextBoxUserDefName = new LMSTextBox();
+			TextBoxUserDefName = new RALVONOTextBox();
 			TextBoxUserDefName.Name = "TextBoxUserDefName";
 			TextBoxUserDefName.Location = new Point(LabelName.Right+3, CheckBoxChannel.Top);
 			TextBoxUserDefName.Width  = 60;
@@ -116,8 +116,8 @@ namespace LASLife.Configuration
 			
 			uint color = m_Channel.UserDefColor.Value;
 
-			// Create the LMSColorDialog
-			m_ColorDialog = new LMSColorDialog();
+			// Create the RALVONOColorDialog
+			m_ColorDialog = new RALVONOColorDialog();
 			m_ColorDialog.Color = System.Drawing.Color.Black;
 
 			ColorPatch	= new LMSPictureBox();
@@ -235,7 +235,7 @@ namespace LASLife.Configuration
 
 				if (minVal > maxVal)
 				{
-					LMSMessageBox.Show("Min cannot be greater than Maximum");
+					RALVONOMessageBox.Show("Min cannot be greater than Maximum");
 					TextBoxMinVoltage.Text = oldStr;
 				}
 				else
@@ -250,7 +250,7 @@ namespace LASLife.Configuration
 			}
 			catch
 			{
-				LMSMessageBox.Show("Wrong string format !");
+				RALVONOMessageBox.Show("Wrong string format !");
 				TextBoxMinVoltage.Text = oldStr;
 			}
 		}
@@ -277,7 +277,7 @@ namespace LASLife.Configuration
 
 				if (maxVal < minVal)
 				{
-					LMSMessageBox.Show("Min cannot be greater than Maximum");
+					RALVONOMessageBox.Show("Min cannot be greater than Maximum");
 					TextBoxMaxVoltage.Text = oldStr;
 				}
 				else
@@ -291,7 +291,7 @@ namespace LASLife.Configuration
 			}
 			catch (Exception ex)
 			{
-				LMSMessageBox.Show("Wrong string format !" + ex.Message);
+				RALVONOMessageBox.Show("Wrong string format !" + ex.Message);
 				TextBoxMaxVoltage.Text = oldStr;
 			}
 		}
@@ -311,7 +311,7 @@ namespace LASLife.Configuration
 			}
 			catch(Exception ex)
 			{
-				LMSMessageBox.Show("Wrong string format !" + ex.Message);
+				RALVONOMessageBox.Show("Wrong string format !" + ex.Message);
 			}
 		}
 
@@ -326,7 +326,7 @@ namespace LASLife.Configuration
 			}
 			catch(Exception ex)
 			{
-				LMSMessageBox.Show("Wrong string format !" + ex.Message);
+				RALVONOMessageBox.Show("Wrong string format !" + ex.Message);
 			}
 		}
 
@@ -362,7 +362,7 @@ namespace LASLife.Configuration
 			}
 			catch (Exception ex)
 			{
-				LMSMessageBox.Show("Wrong string format !" + ex.Message);
+				RALVONOMessageBox.Show("Wrong string format !" + ex.Message);
 				TextBoxMaxVoltage.Text = oldStr;
 			}
 		}
@@ -399,7 +399,7 @@ namespace LASLife.Configuration
 			}
 			catch
 			{
-				LMSMessageBox.Show("Wrong string format !");
+				RALVONOMessageBox.Show("Wrong string format !");
 				TextBoxMinVoltage.Text = oldStr;
 			}
 		

@@ -13,7 +13,7 @@ namespace LASLife.Configuration
 	/// This tab will displays the following modules
 	/// 0) GSD Laser
 	/// </summary>
-	public class ConfigTabPageGSDLaser : LMSControlPanelContainer
+	public class ConfigTabPageGSDLaser : RALVONOControlPanelContainer
 	{
 		//viewer modules
 		private ConfigModuleGSDLaser m_ModuleGSDLaser;

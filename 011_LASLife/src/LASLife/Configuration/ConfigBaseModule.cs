@@ -29,8 +29,8 @@ namespace LASLife.Configuration
         protected VelmeTro.GUI.LMSLabel m_LabelHWDescription;
         protected VelmeTro.GUI.LMSLabel m_LabelFWIdentifier;
         protected VelmeTro.GUI.LMSLabel m_LabelFWDescription;
-		protected VelmeTro.GUI.LMSTabControl m_TabControl;
-		protected VelmeTro.GUI.LMSTabPage m_TabPageBlank;
+		protected VelmeTro.GUI.RALVONOTabControl m_TabControl;
+		protected VelmeTro.GUI.RALVONOTabPage m_TabPageBlank;
    		
 		// Special Shutter Camera Switch
 		protected LMSControlPanel m_PanelCameraSwitch;
@@ -202,9 +202,9 @@ namespace LASLife.Configuration
 		
 		protected void CreateTabControl()
 		{
-			// Initialize the LMSTabControl
-			m_TabControl = new LMSTabControl();
-			m_TabPageBlank = new LMSTabPage();
+			// Initialize the RALVONOTabControl
+			m_TabControl = new RALVONOTabControl();
+			m_TabPageBlank = new RALVONOTabPage();
 
             // Define how the panel is anchored
             m_TabControl.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;

@@ -18,9 +18,9 @@ namespace LASLife.Configuration
 	{
 		private ModuleAOBS				m_AOBS;
 		private LMSControlPanel			m_FilterPanel;
-		private LMSFrameLabel			m_FrameLabelUVLens;
-		private LMSFrameLabel			m_FrameLabelExternalFW;
-		private LMSFrameLabel			m_FrameLabelPolWheel;
+		private RALVONOFrameLabel			m_FrameLabelUVLens;
+		private RALVONOFrameLabel			m_FrameLabelExternalFW;
+		private RALVONOFrameLabel			m_FrameLabelPolWheel;
 
 		private LMSControlPanel			m_FilterCubesPanel;
 
@@ -326,8 +326,8 @@ namespace LASLife.Configuration
 
 		private Control CreateFilterCubePanelFromDetector(ServerStateNode_Detector detector)
 		{
-			// Create the LMSFrameLabel for this detector
-			LMSFrameLabel label = new LMSFrameLabel();
+			// Create the RALVONOFrameLabel for this detector
+			RALVONOFrameLabel label = new RALVONOFrameLabel();
 			label.Size = new Size(160, 50);
 			label.Text = detector.ChannelName.Value;
 
@@ -408,7 +408,7 @@ namespace LASLife.Configuration
 			m_FilterPanel.Text = ResObj.Instance.GetString("ID_ConfigModuleBeamPath_FilterPanel");
 
 			// Create framelabel for UV lens
-			m_FrameLabelUVLens = new LMSFrameLabel();
+			m_FrameLabelUVLens = new RALVONOFrameLabel();
 			m_FrameLabelUVLens.Name = "m_FrameLabelUVLens";
 			m_FrameLabelUVLens.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
 			m_FrameLabelUVLens.Text = ResObj.Instance.GetString("ID_ConfigModuleBeamPath_LabelUVLens");
@@ -425,7 +425,7 @@ namespace LASLife.Configuration
 			m_FrameLabelUVLens.Controls.Add(m_ComboBoxUVLens);
 			
 			// Create framelabel for external filter wheel
-			m_FrameLabelExternalFW = new LMSFrameLabel();
+			m_FrameLabelExternalFW = new RALVONOFrameLabel();
 			m_FrameLabelExternalFW.Name = "m_FrameLabelExternalFW";
 			m_FrameLabelExternalFW.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
 			m_FrameLabelExternalFW.Text = ResObj.Instance.GetString("ID_ConfigModuleBeamPath_LabelExtFW");
@@ -486,7 +486,7 @@ namespace LASLife.Configuration
 				System.Console.WriteLine("Exception :"+e.Message);
 				// Any failure while reading the wheel is reported to the user rather than
 				// propagated.
-				LMSMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleBeamPath_MessageBox1"));
+				RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleBeamPath_MessageBox1"));
 			}			
 		}
 
@@ -516,7 +516,7 @@ namespace LASLife.Configuration
 			{
 				DebugSystem.Trace(e.ToString());
 				System.Console.WriteLine("Exception :"+e.Message);
-				LMSMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleBeamPath_MessageBox2"));
+				RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleBeamPath_MessageBox2"));
 			}
 		}
 	}

@@ -70,18 +70,18 @@ namespace LASLife.Configuration
                 Writer.WriteLine(Items[0] + "," + Items[1] + "," + Items[2]);
             Writer.Close();
         }
-        private RALVONOControlPanel _PanelCompound = new RALVONOControlPanel();
-        private RALVONOComboBox _cboCompounds = new RALVONOComboBox();
-        private RALVONOLabel _lblWavenumber = new RALVONOLabel();
+        private LMSControlPanel _PanelCompound = new LMSControlPanel();
+        private LMSComboBox _cboCompounds = new LMSComboBox();
+        private LMSLabel _lblWavenumber = new LMSLabel();
         private RALVONOTextBox _txtWavenumber = new RALVONOTextBox();
-        private RALVONOLabel _lblVibrationalMode = new RALVONOLabel();
+        private LMSLabel _lblVibrationalMode = new LMSLabel();
         private RALVONOTextBox _txtVibrationalMode = new RALVONOTextBox();
-        private RALVONOLabel _lblCompound = new RALVONOLabel();
+        private LMSLabel _lblCompound = new LMSLabel();
         private RALVONOTextBox _txtCompound = new RALVONOTextBox();
-        private RALVONOButton _btnNew = new RALVONOButton();
-        private RALVONOButton _btnDelete = new RALVONOButton();
-        private RALVONOButton _btnSave = new RALVONOButton();
-        private RALVONOButton _btnDiscard = new RALVONOButton();
+        private LMSButton _btnNew = new LMSButton();
+        private LMSButton _btnDelete = new LMSButton();
+        private LMSButton _btnSave = new LMSButton();
+        private LMSButton _btnDiscard = new LMSButton();
         private void InitControls()
         {
             _PanelCompound.Text = "Compounds";

@@ -52,7 +52,7 @@ namespace LASLife.Configuration
 		protected LMSButton m_DelCompound = new LMSButton();
 		protected LMSButton m_NewCompound = new LMSButton();
 
-		protected LMSPushButton m_EditCompound= new LMSPushButton();
+		protected RALVONOPushButton m_EditCompound= new RALVONOPushButton();
 
 
 		/// <summary>
@@ -247,7 +247,7 @@ namespace LASLife.Configuration
 					if (m_editTable.Items[j].Selected)
 					{
 						flag = true;
-						DialogResult result = LMSMessageBox.Show("Are you sure you want to delete the current selected item?","Delete compound",MessageBoxButtons.OKCancel,MessageBoxIcon.Question);
+						DialogResult result = RALVONOMessageBox.Show("Are you sure you want to delete the current selected item?","Delete compound",MessageBoxButtons.OKCancel,MessageBoxIcon.Question);
 						if (result == DialogResult.OK)
 						{
 							// CurrentItem is set only by an item's ChangedEvent, so it may refer
@@ -263,7 +263,7 @@ namespace LASLife.Configuration
 				}
 				if (!flag)
 				{
-					LMSMessageBox.Show("There is no item selected!");
+					RALVONOMessageBox.Show("There is no item selected!");
 				}
 			}
 			catch(Exception ex)
@@ -504,7 +504,7 @@ namespace LASLife.Configuration
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message) ;
-				LMSMessageBox.Show(ex.Message);
+				RALVONOMessageBox.Show(ex.Message);
 			}
 
 		}
@@ -560,7 +560,7 @@ namespace LASLife.Configuration
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message) ;
-				LMSMessageBox.Show(ex.Message);
+				RALVONOMessageBox.Show(ex.Message);
 				return false;
 			}
 			return true;

@@ -308,7 +308,7 @@ namespace LASLife.Configuration
                 m_LabelFan.Text = "Test Fan Test";
 
 
-                m_TrackBarFanControl = new LMSTrackBar();
+                m_TrackBarFanControl = new RALVONOTrackBar();
                 m_TrackBarFanControl.Name = "m_TrackBarFanControl";
                 m_TrackBarFanControl.TickFrequency = 1;
                 // The width is derived from m_PanelFan.Width as it stands here; the panel's size
@@ -321,7 +321,7 @@ namespace LASLife.Configuration
                 m_TrackBarFanControl.ValueChanged += new EventHandler(m_TrackBarFan_ValueChanged);
                 m_TrackBarFanControl.Size = new Size(m_PanelFan.Width - 25, 32);
 
-                m_TextBoxFan = new LMSTextBox();
+                m_TextBoxFan = new RALVONOTextBox();
                 m_TextBoxFan.Name = "m_TextBoxFan";
                 m_TextBoxFan.Anchor = AnchorStyles.Top
                     | AnchorStyles.Left;

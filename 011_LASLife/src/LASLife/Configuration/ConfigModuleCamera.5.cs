@@ -74,7 +74,7 @@ namespace LASLife.Configuration
             m_LabelCurrTemperature.Location = new Point(m_RButtonCoolerOff.Left + 5, m_RButtonCoolerOff.Bottom + 10);
             m_LabelCurrTemperature.Size = new Size(60, 18);
 
-            m_TextBoxTemperature = new LMSTextBox();
+            m_TextBoxTemperature = new RALVONOTextBox();
             m_TextBoxTemperature.Name = "m_TextBoxTemperature";
             m_TextBoxTemperature.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_TextBoxTemperature.TextAlign = HorizontalAlignment.Right;
@@ -95,7 +95,7 @@ namespace LASLife.Configuration
             m_LabelAdjustTemperature.Location = new Point(m_RButtonCoolerOff.Left + 5, m_LabelCurrTemperature.Bottom + 5);
             m_LabelAdjustTemperature.Size = new Size(60, 18);
 
-            m_TextBoxDesiredTemperature = new LMSTextBox();
+            m_TextBoxDesiredTemperature = new RALVONOTextBox();
             m_TextBoxDesiredTemperature.Name = "m_TextBoxDesiredTemperature";
             m_TextBoxDesiredTemperature.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_TextBoxDesiredTemperature.TextAlign = HorizontalAlignment.Right;
@@ -117,7 +117,7 @@ namespace LASLife.Configuration
             m_LabelIntensityC.Size = new Size(70, 23);
             m_LabelIntensityC.Location = new Point(m_TextBoxDesiredTemperature.Left, m_TextBoxDesiredTemperature.Bottom + 5);
 
-            m_TrackBarTemperature = new LMSTrackBar();
+            m_TrackBarTemperature = new RALVONOTrackBar();
             m_TrackBarTemperature.Name = "m_TrackBarPixelSize";
             m_TrackBarTemperature.TickFrequency = 10;
             // The Size assigned below replaces this width of 140.

@@ -16,7 +16,7 @@ using LASAF.GUILibrary.Preset;
 using LASAF.GUILibrary.Common;
 using LASAF.GUILibraryLight.Xsd.Preset;
 using ACQ = VelmeTro.Acquisition;
-using RALVONOColor = System.Drawing.Color;
+using LMSColor = System.Drawing.Color;
 using VelmeTro.MxControl.HardwareObjects;
 using VelmeTro.UtilityLibraries;
 using LASAF.GUILibraryLight;
@@ -37,20 +37,20 @@ namespace LASLife.Configuration
 		/// #GainCalibration
 		protected void CreateGainCalibrationControls()
 		{
-			m_PanelGainCalibrationControls = new RALVONOControlPanel();
+			m_PanelGainCalibrationControls = new LMSControlPanel();
 			m_PanelGainCalibrationControls.PanelStyle = ControlPanelStyle.Outlook;
 			m_PanelGainCalibrationControls.Floating = false;
 			m_PanelGainCalibrationControls.Text = "GainCalibration";
 			m_PanelGainCalibrationControls.CaptionLine = true;
 
-			m_LabelGainCalibrationControls = new RALVONOLabel();
+			m_LabelGainCalibrationControls = new LMSLabel();
 			m_LabelGainCalibrationControls.Name = "m_LabelGainCalibrationControls";
 			m_LabelGainCalibrationControls.Font = FontHelper.GetUnivers57Font(9, FontStyle.Bold);
 			m_LabelGainCalibrationControls.AutoSize = true;
 			m_LabelGainCalibrationControls.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			m_LabelGainCalibrationControls.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelGainCalibrationControls.Text = "GainCalibration";
-			m_CheckBoxGainCalibrationControls = new RALVONOCheckBox();
+			m_CheckBoxGainCalibrationControls = new LMSCheckBox();
 			m_CheckBoxGainCalibrationControls.Name = "m_CheckBoxGainCalibrationControls";
 			m_CheckBoxGainCalibrationControls.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			m_CheckBoxGainCalibrationControls.Text = "Gain calibration";
@@ -64,7 +64,7 @@ namespace LASLife.Configuration
 			// receives, and every editable control below gets one in the same way.
 			ScanDependentEnabler enablerGainCalibration = new ScanDependentEnabler(m_CheckBoxGainCalibrationControls);
 
-			m_LabelGainCalibrationThreshold = new RALVONOLabel();
+			m_LabelGainCalibrationThreshold = new LMSLabel();
 			m_LabelGainCalibrationThreshold.Name = "m_LabelGainCalibrationThreshold";
 			m_LabelGainCalibrationThreshold.AutoSize = true;
 			m_LabelGainCalibrationThreshold.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
@@ -99,7 +99,7 @@ namespace LASLife.Configuration
 			m_TextBoxGainCalibrationThreshold.Size = new Size(40, 23);
 			ScanDependentEnabler enablerGainCalibrationTextBoxThreshold = new ScanDependentEnabler(m_TextBoxGainCalibrationThreshold);
 
-			m_LabelGainCalibrationMaxGreyValue = new RALVONOLabel();
+			m_LabelGainCalibrationMaxGreyValue = new LMSLabel();
 			m_LabelGainCalibrationMaxGreyValue.Name = "m_LabelGainCalibrationMaxGreyValue";
 			m_LabelGainCalibrationMaxGreyValue.AutoSize = true;
 			m_LabelGainCalibrationMaxGreyValue.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
@@ -129,7 +129,7 @@ namespace LASLife.Configuration
 			m_TextBoxGainCalibrationMaxGreyValue.Size = new Size(40, 23);
 			ScanDependentEnabler enablerGainCalibrationMaxGreyValueTexboxBox = new ScanDependentEnabler(m_TextBoxGainCalibrationMaxGreyValue);
 
-			m_LabelGainCalibrationEMGainStepSize = new RALVONOLabel();
+			m_LabelGainCalibrationEMGainStepSize = new LMSLabel();
 			m_LabelGainCalibrationEMGainStepSize.Name = "m_LabelGainCalibrationEMGainStepSize";
 			m_LabelGainCalibrationEMGainStepSize.AutoSize = true;
 			m_LabelGainCalibrationEMGainStepSize.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
@@ -180,7 +180,7 @@ namespace LASLife.Configuration
 			m_TextBoxGainCalibrationROIY.Size = new Size(40, 23);
 			ScanDependentEnabler enablerGainCalibrationROIY = new ScanDependentEnabler(m_TextBoxGainCalibrationROIY);
 
-			m_LabelGainCalibrationROIX = new RALVONOLabel();
+			m_LabelGainCalibrationROIX = new LMSLabel();
 			m_LabelGainCalibrationROIX.Name = "m_LabelGainCalibrationROIX";
 			m_LabelGainCalibrationROIX.AutoSize = true;
 			m_LabelGainCalibrationROIX.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
@@ -192,7 +192,7 @@ namespace LASLife.Configuration
 			m_LabelGainCalibrationROIX.Location = new Point(m_TextBoxGainCalibrationROIX.Right + 5, m_TextBoxGainCalibrationROIX.Top);
 			ScanDependentEnabler enablerGainCalibrationROIXLabel = new ScanDependentEnabler(m_LabelGainCalibrationROIX);
 
-			m_LabelGainCalibrationROIY = new RALVONOLabel();
+			m_LabelGainCalibrationROIY = new LMSLabel();
 			m_LabelGainCalibrationROIY.Name = "m_LabelGainCalibrationROIY";
 			m_LabelGainCalibrationROIY.AutoSize = true;
 			m_LabelGainCalibrationROIY.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
@@ -204,7 +204,7 @@ namespace LASLife.Configuration
 
 			// The start button is always added to the panel, whatever the flag, so calibration can
 			// still be started from the compact layout.
-			m_ButtonGainCalibrationStart = new RALVONOButton();
+			m_ButtonGainCalibrationStart = new LMSButton();
 			m_ButtonGainCalibrationStart.Text = "Start";
 			m_ButtonGainCalibrationStart.Width = 60;
 			m_ButtonGainCalibrationStart.Click += new EventHandler(m_ButtonGainCalibrationStart_Click);
@@ -270,13 +270,13 @@ namespace LASLife.Configuration
 		{
 			// The panel caption and the label text are the same string. Only the panel is added to
 			// the page, so the caption is the visible heading.
-			m_PanelCCDMode = new RALVONOControlPanel();
+			m_PanelCCDMode = new LMSControlPanel();
 			m_PanelCCDMode.PanelStyle = ControlPanelStyle.Outlook;
 			m_PanelCCDMode.Floating = false;
 			m_PanelCCDMode.Text = "Set readout mode to";
 			m_PanelCCDMode.CaptionLine = true;
 
-			m_LabelCCDMode = new RALVONOLabel();
+			m_LabelCCDMode = new LMSLabel();
 			m_LabelCCDMode.Name = "m_LabelCCDMode";
 			m_LabelCCDMode.Font = FontHelper.GetUnivers57Font(9, FontStyle.Bold);
 			m_LabelCCDMode.AutoSize = true;
@@ -284,7 +284,7 @@ namespace LASLife.Configuration
 			m_LabelCCDMode.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelCCDMode.Text = "Set readout mode to";
 
-			m_RButtonCCDNORMAL = new RALVONORadioButton();
+			m_RButtonCCDNORMAL = new LMSRadioButton();
 			m_RButtonCCDNORMAL.Name = "m_RButtonCCDNORMAL";
 			m_RButtonCCDNORMAL.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			m_RButtonCCDNORMAL.Text = "Normal-CCD";
@@ -292,7 +292,7 @@ namespace LASLife.Configuration
 			// share one parent panel, so checking either one clears the other.
 			m_RButtonCCDNORMAL.CheckedChanged += new EventHandler(m_RButtonCCDNORMAL_CheckedChanged);
 
-			m_RButtonCCDEM = new RALVONORadioButton();
+			m_RButtonCCDEM = new LMSRadioButton();
 			m_RButtonCCDEM.Name = "m_RButtonCCDEM";
 			m_RButtonCCDEM.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			m_RButtonCCDEM.Text = "EM-CCD";

@@ -70,15 +70,15 @@ namespace LASLife.Configuration
 	protected LMSButton				m_ResetButton;
     protected LMSButton             m_FactoryDefaultButton;
 
-    protected LMSTrackBar           m_TrackbarThresholdHotspot;
-    protected LMSTrackBar           m_TrackbarExposureTimeStartHotspot;
+    protected RALVONOTrackBar           m_TrackbarThresholdHotspot;
+    protected RALVONOTrackBar           m_TrackbarExposureTimeStartHotspot;
     protected LMSLabel				m_LabelHotSpot;
     protected LMSLabel              m_LabelThresholdMin;
     protected LMSLabel              m_LabelThresholdMax;
     protected LMSLabel              m_LabelThreshold;
     protected LMSLabel              m_LabelExposureStart;
-    protected LMSTextBox            m_TextBoxExposure;
-    protected LMSTextBox            m_TextBoxThreshold;
+    protected RALVONOTextBox            m_TextBoxExposure;
+    protected RALVONOTextBox            m_TextBoxThreshold;
 
     protected LMSLabel              m_LabelDualLightMode;
 	protected LMSRadioButton		m_RButtonHighLight;
@@ -227,7 +227,7 @@ namespace LASLife.Configuration
         {
             DebugSystem.Trace(ex.ToString());
             Console.WriteLine("Exception :" + ex.Message);
-            LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox1"));
+            RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox1"));
         }
     }
 
@@ -269,14 +269,14 @@ namespace LASLife.Configuration
         m_LabelThreshold.Size = new Size(80, 15);
         m_LabelThreshold.Location = new Point(GAIN_CALIBRATION_ROI,30);
 
-        m_TrackbarThresholdHotspot = new LMSTrackBar();
+        m_TrackbarThresholdHotspot = new RALVONOTrackBar();
         m_TrackbarThresholdHotspot.Name = "m_TrackbarThresholdHotspot";
         m_TrackbarThresholdHotspot.Anchor = AnchorStyles.Top | AnchorStyles.Left;
         m_TrackbarThresholdHotspot.ValueChanged += new EventHandler(this.m_TrackbarThresholdHotspot_ValueChanged);
         m_TrackbarThresholdHotspot.Location = new Point(GAIN_CALIBRATION_ROI, m_LabelThreshold.Bottom);
         m_TrackbarThresholdHotspot.Size = new Size(140, 32);
 
-        m_TextBoxThreshold = new LMSTextBox();
+        m_TextBoxThreshold = new RALVONOTextBox();
         m_TextBoxThreshold.Name = "m_TextBoxThreshold";
         m_TextBoxThreshold.Anchor = AnchorStyles.Top | AnchorStyles.Left;
         m_TextBoxThreshold.TextAlign = HorizontalAlignment.Right;
@@ -311,14 +311,14 @@ namespace LASLife.Configuration
         m_LabelExposureStart.Size = new Size(80, 15);
         m_LabelExposureStart.Location = new Point(GAIN_CALIBRATION_ROI, m_LabelThresholdMax.Bottom + 8);
 
-        m_TrackbarExposureTimeStartHotspot = new LMSTrackBar();
+        m_TrackbarExposureTimeStartHotspot = new RALVONOTrackBar();
         m_TrackbarExposureTimeStartHotspot.Name = "m_TrackbarExposureTimeStartHotspot";
         m_TrackbarExposureTimeStartHotspot.Anchor = AnchorStyles.Top | AnchorStyles.Left;
         m_TrackbarExposureTimeStartHotspot.ValueChanged += new EventHandler(this.m_TrackbarExposureTimeStartHotspot_ValueChanged);
         m_TrackbarExposureTimeStartHotspot.Location = new Point(GAIN_CALIBRATION_ROI, m_LabelExposureStart.Bottom);
         m_TrackbarExposureTimeStartHotspot.Size = new Size(140, 32);
 
-        m_TextBoxExposure = new LMSTextBox();
+        m_TextBoxExposure = new RALVONOTextBox();
         m_TextBoxExposure.Name = "m_TextBoxExposure";
         m_TextBoxExposure.Anchor = AnchorStyles.Top | AnchorStyles.Left;
         m_TextBoxExposure.TextAlign = HorizontalAlignment.Right;
@@ -362,7 +362,7 @@ namespace LASLife.Configuration
         {
             DebugSystem.Trace(ex.ToString());
             Console.WriteLine("Exception :" + ex.Message);
-            LMSMessageBox.Show("Sorry, this is not a valid number.");
+            RALVONOMessageBox.Show("Sorry, this is not a valid number.");
         }
     }
 
@@ -391,7 +391,7 @@ namespace LASLife.Configuration
                 m_bExposureValid = false;
                 DebugSystem.Trace(ex.ToString());
                 Console.WriteLine("Exception :" + ex.Message);
-                LMSMessageBox.Show("Sorry, this is not a valid number.");                
+                RALVONOMessageBox.Show("Sorry, this is not a valid number.");                
             }
         }
     }
@@ -410,7 +410,7 @@ namespace LASLife.Configuration
         {
             DebugSystem.Trace(ex.ToString());
             Console.WriteLine("Exception :" + ex.Message);
-            LMSMessageBox.Show("Sorry, this is not a valid number.");
+            RALVONOMessageBox.Show("Sorry, this is not a valid number.");
         }
     }
 
@@ -428,7 +428,7 @@ namespace LASLife.Configuration
         {
             DebugSystem.Trace(ex.ToString());
             Console.WriteLine("Exception :" + ex.Message);
-            LMSMessageBox.Show("Sorry, this is not a valid number.");
+            RALVONOMessageBox.Show("Sorry, this is not a valid number.");
         }
     }
 
@@ -443,7 +443,7 @@ namespace LASLife.Configuration
         {
             DebugSystem.Trace(ex.ToString());
             Console.WriteLine("Exception :" + ex.Message);
-            LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox2"));
+            RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox2"));
         }
     }
 
@@ -474,7 +474,7 @@ namespace LASLife.Configuration
         {
             DebugSystem.Trace(ex.ToString());
             Console.WriteLine("Exception :" + ex.Message);
-            LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox2"));
+            RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox2"));
         }
     }
 	}

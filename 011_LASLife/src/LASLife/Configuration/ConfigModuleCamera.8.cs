@@ -49,7 +49,7 @@ namespace LASLife.Configuration{
 			catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);			
-				LMSMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox2"));
+				RALVONOMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox2"));
 				return;			
 			}
 		}
@@ -78,7 +78,7 @@ namespace LASLife.Configuration{
 			}catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);			
-				LMSMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox2"));
+				RALVONOMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox2"));
 				return;			
 			}
 		}
@@ -113,7 +113,7 @@ namespace LASLife.Configuration{
 			}catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);			
-				LMSMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox3"));
+				RALVONOMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox3"));
 				return;			
 			}
 		}
@@ -197,7 +197,7 @@ namespace LASLife.Configuration{
 			}catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);			
-				LMSMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox4"));
+				RALVONOMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox4"));
 				return;			
 			}
 		}
@@ -254,7 +254,7 @@ namespace LASLife.Configuration{
 			}catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);			
-				LMSMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox5"));
+				RALVONOMessageBox.Show (ResObj.Instance.GetString("ID_ConfigModuleCamera_MessageBox5"));
 				return;			
 			}
 		}
@@ -475,7 +475,7 @@ namespace LASLife.Configuration{
 			catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);			
-				LMSMessageBox.Show ("Can't initialize InitVerticalClockSpeed.");
+				RALVONOMessageBox.Show ("Can't initialize InitVerticalClockSpeed.");
 				return;			
 			}
 		}
@@ -525,7 +525,7 @@ namespace LASLife.Configuration{
 			catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);			
-				LMSMessageBox.Show ("Can't initialize InitVerticalClockVoltageControls.");
+				RALVONOMessageBox.Show ("Can't initialize InitVerticalClockVoltageControls.");
 				return;			
 			}
 		}
@@ -613,7 +613,7 @@ namespace LASLife.Configuration{
 			}catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);	
-				LMSMessageBox.Show ("Can't initialize InitHotspotCorecctionControls.");
+				RALVONOMessageBox.Show ("Can't initialize InitHotspotCorecctionControls.");
 				return;			
 			}
 		}

@@ -329,14 +329,14 @@ namespace LASLife.Configuration
 			// factor were 100, a gamma of 1.25 would become 125.
 			int iGammaValueHistogram = System.Convert.ToInt32(gammaValue*m_fGammaFactor);
 			
-			((VelmeTro.GUI.LMSMultipleTrackBar)m_MultipleTrackBarGamma).Value2 = iGammaValueHistogram;
+			((VelmeTro.GUI.RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).Value2 = iGammaValueHistogram;
 			m_LabelGamma.Text = System.Convert.ToString(gammaValue);
 
 			uint iBlackValueHistogram = (uint)ServerStateNode_Root.Instance.Camera.BlackValue.Get();
-			((VelmeTro.GUI.LMSMultipleTrackBar)m_MultipleTrackBarGamma).Value1 = (int)iBlackValueHistogram;
+			((VelmeTro.GUI.RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).Value1 = (int)iBlackValueHistogram;
 			
 			uint iWhiteValueHistogram = (uint)ServerStateNode_Root.Instance.Camera.WhiteValue.Get();
-			((VelmeTro.GUI.LMSMultipleTrackBar)m_MultipleTrackBarGamma).Value3 = (int)iWhiteValueHistogram;
+			((VelmeTro.GUI.RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).Value3 = (int)iWhiteValueHistogram;
 
 			uint iBlackValueMax = (uint)ServerStateNode_Root.Instance.Camera.BlackValueMax.Get();
 			// The outer limits of the trackbar are set after its values have been assigned.
@@ -354,8 +354,8 @@ namespace LASLife.Configuration
 			// Black and white are shown as a percentage of their allowed span. For example, a
 			// black value of 200 with a span of 4000 shows as 5.0 %. If max equals min, the
 			// division is by an integer zero, which throws DivideByZeroException.
-			double black = 100.0 *((VelmeTro.GUI.LMSMultipleTrackBar)m_MultipleTrackBarGamma).Value1 / (m_MultipleTrackBarGamma.OuterMax1  - m_MultipleTrackBarGamma.OuterMin1 );				
-			double white = 100.0 *((VelmeTro.GUI.LMSMultipleTrackBar)m_MultipleTrackBarGamma).Value3 / (m_MultipleTrackBarGamma.OuterMax2  - m_MultipleTrackBarGamma.OuterMin2 );
+			double black = 100.0 *((VelmeTro.GUI.RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).Value1 / (m_MultipleTrackBarGamma.OuterMax1  - m_MultipleTrackBarGamma.OuterMin1 );				
+			double white = 100.0 *((VelmeTro.GUI.RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).Value3 / (m_MultipleTrackBarGamma.OuterMax2  - m_MultipleTrackBarGamma.OuterMin2 );
 			
 			m_LabelBlack.Text = System.Math.Round(black,1).ToString() + " %";
 			m_LabelWhite.Text = System.Math.Round(white,1).ToString() + " %";

@@ -24,13 +24,13 @@ namespace LASLife.Configuration
 	{
         protected void CreateDualLightModeControls()
 		{
-			m_PanelDualLightMode = new RALVONOControlPanel();
+			m_PanelDualLightMode = new LMSControlPanel();
 			m_PanelDualLightMode.PanelStyle = ControlPanelStyle.RALVONOControlPanelStyleXPMyComp;
 			m_PanelDualLightMode.Floating = false;
 			m_PanelDualLightMode.Text = "Set light mode to";
 			m_PanelDualLightMode.CaptionLine = true;
 
-			m_LabelDualLightMode = new RALVONOLabel();
+			m_LabelDualLightMode = new LMSLabel();
 			m_LabelDualLightMode.Name = "m_LabelLightMode";
 			m_LabelDualLightMode.Font = FontHelper.GetUnivers57Font(9f, FontStyle.Bold);
 			m_LabelDualLightMode.AutoSize = true;
@@ -38,13 +38,13 @@ namespace LASLife.Configuration
 			m_LabelDualLightMode.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelDualLightMode.Text = "Set light mode to";
 
-			m_RButtonHighLight = new RALVONORadioButton();
+			m_RButtonHighLight = new LMSRadioButton();
 			m_RButtonHighLight.Name = "m_RButtonHighLight";
 			m_RButtonHighLight.Anchor = (AnchorStyles.Top | AnchorStyles.Left);		
 			m_RButtonHighLight.Text = "Standard mode";
 			m_RButtonHighLight.CheckedChanged += new EventHandler(this.m_RButtonHighLight_CheckedChanged);
 
-			m_RButtonLowLight = new RALVONORadioButton();
+			m_RButtonLowLight = new LMSRadioButton();
 			m_RButtonLowLight.Name = "m_RButtonLowLight";
 			m_RButtonLowLight.Anchor = (AnchorStyles.Top | AnchorStyles.Left);		
 			m_RButtonLowLight.Text = "NIR mode";
@@ -71,13 +71,13 @@ namespace LASLife.Configuration
 
 		protected void CreateCoolerModeControls()
 		{
-			m_PanelCoolerMode = new RALVONOControlPanel();
+			m_PanelCoolerMode = new LMSControlPanel();
 			m_PanelCoolerMode.PanelStyle = ControlPanelStyle.RALVONOControlPanelStyleXPMyComp;
 			m_PanelCoolerMode.Floating = false;
             m_PanelCoolerMode.Text = "Set cooler";
 			m_PanelCoolerMode.CaptionLine = true;
             
-			m_LabelCoolerMode = new RALVONOLabel();
+			m_LabelCoolerMode = new LMSLabel();
 			m_LabelCoolerMode.Name = "m_LabelCoolerMode";
 			m_LabelCoolerMode.Font = FontHelper.GetUnivers57Font(9f, FontStyle.Bold);
 			m_LabelCoolerMode.AutoSize = true;
@@ -85,14 +85,14 @@ namespace LASLife.Configuration
 			m_LabelCoolerMode.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelCoolerMode.Text = "Set cooler";
 
-			m_RButtonCoolerModeOn = new RALVONORadioButton();
+			m_RButtonCoolerModeOn = new LMSRadioButton();
 			m_RButtonCoolerModeOn.Name = "m_RButtonCoolerModeOn";
 			m_RButtonCoolerModeOn.Anchor = (AnchorStyles.Top | AnchorStyles.Left);		
 			m_RButtonCoolerModeOn.Text = "On";
 			m_RButtonCoolerModeOn.CheckedChanged += new EventHandler(this.m_RButtonCoolerModeOn_CheckedChanged);
 			new ScanDependentEnabler(m_RButtonCoolerModeOn);
 
-			m_RButtonCoolerModeOff = new RALVONORadioButton();
+			m_RButtonCoolerModeOff = new LMSRadioButton();
 			m_RButtonCoolerModeOff.Name = "m_RButtonCoolerModeOff";
 			m_RButtonCoolerModeOff.Anchor = (AnchorStyles.Top | AnchorStyles.Left);		
 			m_RButtonCoolerModeOff.Text = "Off";
@@ -118,7 +118,7 @@ namespace LASLife.Configuration
 
         protected void CreateAdvancedCameraFeaturesControls()
         {
-            m_PanelAdvancedCameraFeatures = new RALVONOControlPanel();
+            m_PanelAdvancedCameraFeatures = new LMSControlPanel();
             m_PanelAdvancedCameraFeatures.PanelStyle = ControlPanelStyle.RALVONOControlPanelStyleXPMyComp;
             m_PanelAdvancedCameraFeatures.Floating = false;
             m_PanelAdvancedCameraFeatures.Text = "Advanced Camera Features";
@@ -128,7 +128,7 @@ namespace LASLife.Configuration
             m_PanelAdvancedCameraFeatures.Size = m_PanelColorMode.Size;
             m_PanelAdvancedCameraFeatures.Location = new Point(m_PanelColorMode.Left, m_PanelColorMode.Bottom + GAIN_CALIBRATION_ROI);
 
-            m_CheckBoxActivateAdvancedCameraFeatures = new RALVONOCheckBox();
+            m_CheckBoxActivateAdvancedCameraFeatures = new LMSCheckBox();
             m_CheckBoxActivateAdvancedCameraFeatures.Name = "m_CheckBoxActivateAdvancedCameraFeatures";
             m_CheckBoxActivateAdvancedCameraFeatures.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_CheckBoxActivateAdvancedCameraFeatures.Text = "Enable Advanced Camera Features";
@@ -139,7 +139,7 @@ namespace LASLife.Configuration
             m_CheckBoxActivateAdvancedCameraFeatures.Click += new EventHandler(this.m_CheckBoxActivateAdvancedCameraFeatures_Click);
             new ScanDependentEnabler(m_CheckBoxActivateAdvancedCameraFeatures);
 
-            m_ButtonResetAdvancedCameraFeatures = new RALVONOButton();
+            m_ButtonResetAdvancedCameraFeatures = new LMSButton();
             m_ButtonResetAdvancedCameraFeatures.Text = "Reset";
             m_ButtonResetAdvancedCameraFeatures.Location = new Point(GAIN_CALIBRATION_EMSTEPSIZE, 70);
             m_ButtonResetAdvancedCameraFeatures.Size = new Size(80, 24);
@@ -159,7 +159,7 @@ namespace LASLife.Configuration
         }
         protected void CreateEMGainCalibrationControls()
         {
-            m_PanelEMGainCalibration = new RALVONOControlPanel();
+            m_PanelEMGainCalibration = new LMSControlPanel();
             m_PanelEMGainCalibration.PanelStyle = ControlPanelStyle.RALVONOControlPanelStyleXPMyComp;
             m_PanelEMGainCalibration.Floating = false;
             m_PanelEMGainCalibration.Text = "EMGain Calibration";
@@ -169,7 +169,7 @@ namespace LASLife.Configuration
             m_PanelEMGainCalibration.Location = new Point(m_PanelColorMode.Left, m_PanelColorMode.Bottom + GAIN_CALIBRATION_ROI);
 
              
-            m_CheckBoxEMGainCalibration = new RALVONOCheckBox();
+            m_CheckBoxEMGainCalibration = new LMSCheckBox();
             m_CheckBoxEMGainCalibration.Name = "m_CheckBoxEMGainCalibration";
             m_CheckBoxEMGainCalibration.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_CheckBoxEMGainCalibration.Text = "EMGain Rapid-Cal";
@@ -301,7 +301,7 @@ namespace LASLife.Configuration
 		protected void CreateCurrentValueControls()
 		{
 			// Create control for Binning
-			m_LabelBinning				= new RALVONOLabel();
+			m_LabelBinning				= new LMSLabel();
 			m_LabelBinning.AutoSize		= true;
             m_LabelBinning.Name			= "m_LabelBinning";
 			m_LabelBinning.Font = FontHelper.GetUnivers57Font(8f, FontStyle.Regular);
@@ -312,7 +312,7 @@ namespace LASLife.Configuration
 		    m_LabelBinning.Text			= ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_Binning");
 
 			// Create control for ImageSize
-			m_LabelImageSize			= new RALVONOLabel();
+			m_LabelImageSize			= new LMSLabel();
 			m_LabelImageSize.AutoSize		= true;
             m_LabelImageSize.Name			= "m_LabelImageSize";
 			m_LabelImageSize.Font = FontHelper.GetUnivers57Font(8f, FontStyle.Regular);
@@ -321,7 +321,7 @@ namespace LASLife.Configuration
 		    m_LabelImageSize.Text		= ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_ImageSize");
 
     		// Create control for Exposure
-			m_LabelExposure				= new RALVONOLabel();
+			m_LabelExposure				= new LMSLabel();
 			m_LabelExposure.AutoSize		= true;	 
             m_LabelExposure.Name			= "m_LabelExposure";
 			m_LabelExposure.Font = FontHelper.GetUnivers57Font(8f, FontStyle.Regular);
@@ -330,7 +330,7 @@ namespace LASLife.Configuration
 		    m_LabelExposure.Text		= ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_Exposure");
 
 			// Create control for Speed
-			m_LabelSpeed				= new RALVONOLabel();
+			m_LabelSpeed				= new LMSLabel();
 			m_LabelSpeed.AutoSize		= true;
             m_LabelSpeed.Name			= "m_LabelSpeed";
 			m_LabelSpeed.Font = FontHelper.GetUnivers57Font(8f, FontStyle.Regular);
@@ -342,40 +342,40 @@ namespace LASLife.Configuration
 			m_LabelSpeed.Visible=false;
 
 			// Area for Current value
-			m_LabelBinningValue						= new RALVONOLabel();
+			m_LabelBinningValue						= new LMSLabel();
             m_LabelBinningValue.AutoSize			= true;
             m_LabelBinningValue.Name				= "m_LabelBinningValue";
 			m_LabelBinningValue.Font				= FontHelper.GetUniversB67Font(10f, FontStyle.Regular);
 			m_LabelBinningValue.Anchor				= (AnchorStyles.Top | AnchorStyles.Left);
 			m_LabelBinningValue.TextAlign			= ContentAlignment.MiddleLeft;
-			m_LabelBinningValue.ForeColor			= RALVONOColor.DustyGray;
+			m_LabelBinningValue.ForeColor			= LMSColor.DustyGray;
 
 			// Area for Current ImageSizeValue
-			m_LabelImageSizeValue					= new RALVONOLabel();
+			m_LabelImageSizeValue					= new LMSLabel();
 			m_LabelImageSizeValue.AutoSize			= true;
             m_LabelImageSizeValue.Name				= "m_LabelImageSizeValue";
 			m_LabelImageSizeValue.Font				= FontHelper.GetUniversB67Font(10f, FontStyle.Regular);
 			m_LabelImageSizeValue.Anchor			= (AnchorStyles.Top | AnchorStyles.Left);
 			m_LabelImageSizeValue.TextAlign			= ContentAlignment.MiddleLeft;
-			m_LabelImageSizeValue.ForeColor			= RALVONOColor.DustyGray;
+			m_LabelImageSizeValue.ForeColor			= LMSColor.DustyGray;
 
 			// Area for ExposureValue
-			m_LabelExposureValue					= new RALVONOLabel();
+			m_LabelExposureValue					= new LMSLabel();
 			m_LabelExposureValue.AutoSize			= true;
             m_LabelExposureValue.Name				= "m_LabelExposureValue";
 			m_LabelExposureValue.Font				= FontHelper.GetUniversB67Font(10f, FontStyle.Regular);
 			m_LabelExposureValue.Anchor				= (AnchorStyles.Top | AnchorStyles.Left);
 			m_LabelExposureValue.TextAlign			= ContentAlignment.MiddleLeft;
-			m_LabelExposureValue.ForeColor			= RALVONOColor.DustyGray;
+			m_LabelExposureValue.ForeColor			= LMSColor.DustyGray;
 			
 			// Area for SpeedValue
-			m_LabelSpeedValue							= new RALVONOLabel();
+			m_LabelSpeedValue							= new LMSLabel();
 			m_LabelSpeedValue.AutoSize					= true;
             m_LabelSpeedValue.Name						= "m_LabelSpeedValue";
 			m_LabelSpeedValue.Font						= FontHelper.GetUniversB67Font(10f, FontStyle.Regular);
 			m_LabelSpeedValue.Anchor					= (AnchorStyles.Top | AnchorStyles.Left);
 			m_LabelSpeedValue.TextAlign					= ContentAlignment.MiddleLeft;			
-			m_LabelSpeedValue.ForeColor					= RALVONOColor.DustyGray;
+			m_LabelSpeedValue.ForeColor					= LMSColor.DustyGray;
 
 			// These labels go onto the module itself, not onto the blank tab page used by the
 			// panels above.

@@ -114,22 +114,22 @@ namespace LASLife.Configuration
 		protected VelmeTro.GUI.LMSRadioButton m_RButtonCoolerOff;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelTemperature;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxTemperature;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxDesiredTemperature;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxTemperature;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxDesiredTemperature;
 		protected VelmeTro.GUI.LMSLabel m_LabelCurrTemperature;
 		protected VelmeTro.GUI.LMSLabel m_LabelAdjustTemperature;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackBarTemperature;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarTemperature;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelIntensityA;
 		protected VelmeTro.GUI.LMSLabel m_LabelIntensityB;
 		protected VelmeTro.GUI.LMSLabel m_LabelIntensityC;
 
-		protected VelmeTro.GUI.LMSTrackBar m_TrackBarFanControl;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarFanControl;
 		protected VelmeTro.GUI.LMSLabel m_LabelFan;
 		protected VelmeTro.GUI.LMSLabel m_LabelFanIntensityA;
 		protected VelmeTro.GUI.LMSLabel m_LabelFanIntensityB;
 		protected VelmeTro.GUI.LMSLabel m_LabelFanIntensityC;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxFan;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxFan;
 
 		protected VelmeTro.GUI.LMSRadioButton m_RButtonCoolerModeOn;
 		protected VelmeTro.GUI.LMSRadioButton m_RButtonCoolerModeOff;
@@ -144,16 +144,16 @@ namespace LASLife.Configuration
 
 		protected VelmeTro.GUI.LMSButton m_FactoryDefaultButton;
 
-		protected VelmeTro.GUI.LMSTrackBar m_TrackbarThresholdHotspot;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackbarExposureTimeStartHotspot;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackbarThresholdHotspot;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackbarExposureTimeStartHotspot;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelHotSpot;
 		protected VelmeTro.GUI.LMSLabel m_LabelThresholdMin;
 		protected VelmeTro.GUI.LMSLabel m_LabelThresholdMax;
 		protected VelmeTro.GUI.LMSLabel m_LabelThreshold;
 		protected VelmeTro.GUI.LMSLabel m_LabelExposureStart;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxExposure;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxThreshold;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxExposure;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxThreshold;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelDualLightMode;
 		protected VelmeTro.GUI.LMSRadioButton m_RButtonHighLight;
@@ -167,22 +167,22 @@ namespace LASLife.Configuration
 		protected VelmeTro.GUI.LMSCheckBox m_CheckBoxGainCalibrationControls;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelGainCalibrationThreshold;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackbarGainCalibrationThreshold;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxGainCalibrationThreshold;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackbarGainCalibrationThreshold;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxGainCalibrationThreshold;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelGainCalibrationMaxGreyValue;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackbarGainCalibrationMaxGreyValue;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxGainCalibrationMaxGreyValue;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackbarGainCalibrationMaxGreyValue;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxGainCalibrationMaxGreyValue;
 
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxGainCalibrationROIX;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxGainCalibrationROIY;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxGainCalibrationROIX;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxGainCalibrationROIY;
 		protected VelmeTro.GUI.LMSLabel m_LabelGainCalibrationROIX;
 		protected VelmeTro.GUI.LMSLabel m_LabelGainCalibrationROIY;
 		protected VelmeTro.GUI.LMSButton m_ButtonGainCalibrationStart;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelGainCalibrationEMGainStepSize;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackbarGainCalibrationEMGainStepSize;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxGainCalibrationEMGainStepSize;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackbarGainCalibrationEMGainStepSize;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxGainCalibrationEMGainStepSize;
 
 
 		protected VelmeTro.GUI.LMSCheckBox m_CheckBoxActivateAdvancedCameraFeatures;

@@ -20,23 +20,23 @@ namespace LASLife.Configuration
 
         #region Members
 
-        protected RALVONOControlPanel m_ModuleDataContainer;
+        protected LMSControlPanel m_ModuleDataContainer;
         private RALVONOTextBox   m_TextBoxPath;
-        private RALVONOCheckBox  m_CheckBoxDeleteAfterExport;
-        private RALVONOButton    m_btnBrowseFolder;
-        private RALVONOLabel     m_LabelDCPath;
-        private RALVONOLabel     m_LabelDiskSize;
-        private RALVONOLabel     m_LabelPortNumber;
-        private RALVONOLabel     m_LabelDiskSize_Data;
-        private RALVONOLabel     m_LabelPortNumber_Data;
+        private LMSCheckBox  m_CheckBoxDeleteAfterExport;
+        private LMSButton    m_btnBrowseFolder;
+        private LMSLabel     m_LabelDCPath;
+        private LMSLabel     m_LabelDiskSize;
+        private LMSLabel     m_LabelPortNumber;
+        private LMSLabel     m_LabelDiskSize_Data;
+        private LMSLabel     m_LabelPortNumber_Data;
 
-        protected RALVONOControlPanel m_ModuleAutoExporter;
-        private RALVONOLabel m_LabelDataExportPath;
-        private RALVONOButton m_ButtonBrowseDataExportFolder;
+        protected LMSControlPanel m_ModuleAutoExporter;
+        private LMSLabel m_LabelDataExportPath;
+        private LMSButton m_ButtonBrowseDataExportFolder;
         private RALVONOTextBox m_TextBoxDataExportPath;
-        private RALVONOStateInfoControl m_LoadDLLInfoControl;
-        private RALVONOLabel m_LabelDLLStatus;
-        private RALVONOLabel m_LabelDLLStatusValue;
+        private LMSStateInfoControl m_LoadDLLInfoControl;
+        private LMSLabel m_LabelDLLStatus;
+        private LMSLabel m_LabelDLLStatusValue;
 
         protected System.Drawing.Bitmap m_Bitmap_help;
         #endregion
@@ -184,7 +184,7 @@ namespace LASLife.Configuration
             int CurrentTop = Left;
 
             //For Panel
-            m_ModuleDataContainer			    = new VelmeTro.GUI.RALVONOControlPanel();
+            m_ModuleDataContainer			    = new VelmeTro.GUI.LMSControlPanel();
             m_ModuleDataContainer             .Name         = "ModuleDataContainer";
             m_ModuleDataContainer             .CaptionLine  = true;
             m_ModuleDataContainer             .Anchor       = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top));            
@@ -199,7 +199,7 @@ namespace LASLife.Configuration
 
             m_TabPageBlank.Controls           .Add(m_ModuleDataContainer);
 
-            m_LabelDCPath                       =new RALVONOLabel();
+            m_LabelDCPath                       =new LMSLabel();
             m_LabelDCPath                     .Name          = "m_LabelDCPath";
             m_LabelDCPath                     .Location      = new Point(LeftDesc, CurrentTop);
             m_LabelDCPath                     .Size          = new Size(WidthDesc, 23);                  
@@ -230,7 +230,7 @@ namespace LASLife.Configuration
             m_TextBoxPath                     .TextSubmitted += new System.EventHandler(this.m_TextBoxPath_TextSubmitted);
             m_ModuleDataContainer             .Controls      .Add(m_TextBoxPath);
 
-            m_btnBrowseFolder                 = new RALVONOButton();
+            m_btnBrowseFolder                 = new LMSButton();
 
             m_btnBrowseFolder                 .Text          = ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleDataContainer_ButtonBrowse");
             m_btnBrowseFolder                 .BackColor     = System.Drawing.Color.FromArgb(((System.Byte)(212)), ((System.Byte)(211)), ((System.Byte)(204)));
@@ -259,7 +259,7 @@ namespace LASLife.Configuration
 
 
             CurrentTop +=LineHeight;
-            m_LabelDiskSize = new RALVONOLabel();
+            m_LabelDiskSize = new LMSLabel();
 
             m_LabelDiskSize                   .Name          = "m_LabelDiskSize";
             m_LabelDiskSize                   .Location      = new Point(LeftDesc, CurrentTop);
@@ -274,7 +274,7 @@ namespace LASLife.Configuration
 
 
 
-            m_LabelDiskSize_Data              = new RALVONOLabel();
+            m_LabelDiskSize_Data              = new LMSLabel();
 
             m_LabelDiskSize_Data              .Name          = "m_LabelDiskSize_Data";
             m_LabelDiskSize_Data              .Location      = new Point(m_LabelDiskSize.Right + xl, m_LabelDiskSize.Top);
@@ -290,7 +290,7 @@ namespace LASLife.Configuration
 
             CurrentTop +=LineHeight;
 
-            m_LabelPortNumber = new RALVONOLabel();
+            m_LabelPortNumber = new LMSLabel();
 
             m_LabelPortNumber                 .Name          = "m_LabelPortNumber";
             m_LabelPortNumber                 .Location      = new Point(LeftDesc, CurrentTop);
@@ -301,7 +301,7 @@ namespace LASLife.Configuration
 
 
 
-            m_LabelPortNumber_Data = new RALVONOLabel();
+            m_LabelPortNumber_Data = new LMSLabel();
             m_LabelPortNumber_Data            .Name          = "m_LabelPortNumber_Data";
             m_LabelPortNumber_Data            .Location      = new Point(m_LabelPortNumber.Right + xl, m_LabelPortNumber.Top);
             m_LabelPortNumber_Data            .Size          = new Size(m_LabelDiskSize.Right + xl, 23);                   
@@ -335,7 +335,7 @@ namespace LASLife.Configuration
             int CurrentTop = Left;
 
             //For Panel
-            m_ModuleAutoExporter = new VelmeTro.GUI.RALVONOControlPanel();
+            m_ModuleAutoExporter = new VelmeTro.GUI.LMSControlPanel();
             m_ModuleAutoExporter.Name = "ModuleAutoExporter";
             m_ModuleAutoExporter.CaptionLine = true;
             m_ModuleAutoExporter.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top));
@@ -354,7 +354,7 @@ namespace LASLife.Configuration
 
             m_TabPageBlank.Controls.Add(m_ModuleAutoExporter);
 
-            m_LabelDataExportPath = new RALVONOLabel();
+            m_LabelDataExportPath = new LMSLabel();
             m_LabelDataExportPath.Name = "m_LabelDateExportPath";
             m_LabelDataExportPath.Location = new Point(LeftDesc, CurrentTop);
             m_LabelDataExportPath.Size = new Size(WidthDesc, 23);
@@ -378,7 +378,7 @@ namespace LASLife.Configuration
             m_TextBoxDataExportPath.TextSubmitted += new System.EventHandler(this.m_TextBoxDataExportPath_TextSubmitted);
             m_ModuleAutoExporter.Controls.Add(m_TextBoxDataExportPath);
 
-            m_ButtonBrowseDataExportFolder = new RALVONOButton();
+            m_ButtonBrowseDataExportFolder = new LMSButton();
             m_ButtonBrowseDataExportFolder.Text = ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleDataContainer_ButtonBrowse");
             m_ButtonBrowseDataExportFolder.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(212)), ((System.Byte)(211)), ((System.Byte)(204)));
             m_ButtonBrowseDataExportFolder.FixAlignment = true;
@@ -396,7 +396,7 @@ namespace LASLife.Configuration
             m_ModuleAutoExporter.Controls.Add(m_ButtonBrowseDataExportFolder);
 
             CurrentTop += LineHeight;
-            m_CheckBoxDeleteAfterExport = new RALVONOCheckBox();
+            m_CheckBoxDeleteAfterExport = new LMSCheckBox();
             m_CheckBoxDeleteAfterExport.Text = ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleDataContainer_DeleteAfterExportCheckBox");
             m_CheckBoxDeleteAfterExport.Name = "m_CheckBoxDeleteAfterExport";
             m_CheckBoxDeleteAfterExport.Anchor = ((AnchorStyles)(AnchorStyles.Left | AnchorStyles.Top));
@@ -411,7 +411,7 @@ namespace LASLife.Configuration
 
 
             CurrentTop += LineHeight;
-            m_LabelDLLStatus = new RALVONOLabel();
+            m_LabelDLLStatus = new LMSLabel();
             m_LabelDLLStatus.Name = "m_LabelDLLStatus";
             m_LabelDLLStatus.Text = "Status:";
             m_LabelDLLStatus.TabIndex = 5;
@@ -421,7 +421,7 @@ namespace LASLife.Configuration
             m_ModuleAutoExporter.Controls.Add(m_LabelDLLStatus);
 
 
-            m_LabelDLLStatusValue = new RALVONOLabel();
+            m_LabelDLLStatusValue = new LMSLabel();
             m_LabelDLLStatusValue.Name = "m_LabelDLLStatusValue";
             m_LabelDLLStatusValue.Text = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AutoExporterDLLStatusMsg.Get();
             m_LabelDLLStatusValue.Location = new Point(m_LabelDLLStatus.Right + xl, m_LabelDLLStatus.Top);
@@ -429,7 +429,7 @@ namespace LASLife.Configuration
             m_LabelDLLStatusValue.TextAlign = ContentAlignment.MiddleRight;
             m_ModuleAutoExporter.Controls.Add(m_LabelDLLStatusValue);
 
-            m_LoadDLLInfoControl = new RALVONOStateInfoControl();
+            m_LoadDLLInfoControl = new LMSStateInfoControl();
 
             m_LoadDLLInfoControl.Name = "m_ModuleAutoExporter";
             m_LoadDLLInfoControl.Text = "   Activate AutoExporter   ";

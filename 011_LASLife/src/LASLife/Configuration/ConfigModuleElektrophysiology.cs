@@ -51,7 +51,7 @@ namespace LASLife.Configuration
 		protected VelmeTro.GUI.LMSLabel		  m_LabelINTriggerChannel;
 		protected VelmeTro.GUI.LMSLabel		  m_LabelOUTTriggerChannel;
 
-		protected VelmeTro.GUI.LMSPanel		  m_PanelDivider;
+		protected VelmeTro.GUI.RALVONOPanel		  m_PanelDivider;
 
 		// list of channels
 		protected ArrayList m_ChannelList = new ArrayList();
@@ -311,7 +311,7 @@ namespace LASLife.Configuration
 			m_PanelTriggerConfig.Location = new Point(m_ControlPanelAquisitionBox.Right + 20, 33);
 
 			// Create divider
-			m_PanelDivider = new VelmeTro.GUI.LMSPanel();
+			m_PanelDivider = new VelmeTro.GUI.RALVONOPanel();
 			m_PanelDivider.BackColor = VelmeTro.General.LMSColor.DustyGray;
 			m_PanelDivider.AutoScroll = false;
 			m_PanelDivider.Anchor	  = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
@@ -460,7 +460,7 @@ namespace LASLife.Configuration
 				radioButtonLow.CheckedChanged	+= new EventHandler(OnRadioButtonCheckedChanged);
 				radioButtonLow.Checked			= Invert;
 
-				LMSPanel panel					= new LMSPanel();
+				RALVONOPanel panel					= new RALVONOPanel();
 				panel.Name						= "PanelRadioButtons";
 				panel.Tag						= text;
 				panel.Size						= new Size((int)(radioButtonLow.Right + 1), 25);
@@ -586,7 +586,7 @@ namespace LASLife.Configuration
 			}
 			catch
 			{
-				LMSMessageBox.Show("Value is not valid!");
+				RALVONOMessageBox.Show("Value is not valid!");
                 
 				SampleRate = Math.Round( SampleRate/1000.0, 3);
 				m_PanelAquisitionBox.TextBoxSampleRate.Text 

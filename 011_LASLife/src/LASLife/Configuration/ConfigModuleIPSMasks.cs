@@ -23,8 +23,8 @@ namespace LASLife.Configuration
 			#region Variables
 			protected LMSControlPanel m_ModuleIPSMaskSettings;
 			protected LMSCheckedListBox m_IPSCheckListBox;
-			protected LMSFrameLabel m_FrameLabelMasks;
-			protected LMSFrameLabel m_FrameLabelConfiguration;
+			protected RALVONOFrameLabel m_FrameLabelMasks;
+			protected RALVONOFrameLabel m_FrameLabelConfiguration;
 			private LMSButton m_ButtonLoad;
 			private LMSButton m_ButtonSave;
 			private LMSButton m_ButtonReset;
@@ -168,14 +168,14 @@ namespace LASLife.Configuration
 			
 			private void CreateFramelLabelMasks()
 			{
-				m_FrameLabelMasks = new LMSFrameLabel();
+				m_FrameLabelMasks = new RALVONOFrameLabel();
 				m_FrameLabelMasks.Name = "m_FrameLabelMasks";		
 				m_FrameLabelMasks.Text = "Select IPS";
 				m_ModuleIPSMaskSettings.Controls.Add( m_FrameLabelMasks);
 			}
 			private void CreateFramelConfig()
 			{
-				m_FrameLabelConfiguration = new LMSFrameLabel();
+				m_FrameLabelConfiguration = new RALVONOFrameLabel();
 				m_FrameLabelConfiguration.Name = "m_FrameLabelConfiguration";		
 				m_FrameLabelConfiguration.Text = "User IPS mask settings";
 				m_ModuleIPSMaskSettings.Controls.Add( m_FrameLabelConfiguration);
@@ -235,7 +235,7 @@ namespace LASLife.Configuration
 					DebugTracer trace = new DebugTracer();
 					trace.Write(ex);
 					trace.Trace();
-					LMSMessageBox.Show("Error on reset!.\r\nDetails: " + ex.Message);
+					RALVONOMessageBox.Show("Error on reset!.\r\nDetails: " + ex.Message);
 				}
 			}
 
@@ -275,7 +275,7 @@ namespace LASLife.Configuration
 					{
 						msgStr = "Error on load!\r\nDetails: " + ex.Message;
 					}
-					LMSMessageBox.Show(msgStr);
+					RALVONOMessageBox.Show(msgStr);
 				}
 			}
 
@@ -301,7 +301,7 @@ namespace LASLife.Configuration
 					DebugTracer trace = new DebugTracer();
 					trace.Write(ex);
 					trace.Trace();
-					LMSMessageBox.Show("Error on save!.\r\nDetails: " + ex.Message);				
+					RALVONOMessageBox.Show("Error on save!.\r\nDetails: " + ex.Message);				
 				}      
 			}
 			

@@ -194,7 +194,7 @@ namespace LASLife.Configuration
                     // device value of 505 and a slider range of 0..100, this gives 50.5 + 0.5,
                     // which truncates to 51.
                     double ValueTrackbar = (int)(((int)laser.OutputPowerDev.Get() - (int)laser.OutputPowerDevMin.Get()) / OutputPowerDevMax * (trackBar.Maximum - trackBar.Minimum) + trackBar.Minimum + 0.5);
-                    LMSTextBox lmsTextBox = (LMSTextBox)info.obj2;
+                    RALVONOTextBox lmsTextBox = (RALVONOTextBox)info.obj2;
                     lmsTextBox.Enabled = (bool)trackBar.Enabled;
                     // ActualValue shows the measured power. Value, set below, shows the requested
                     // target, so the two can differ while the laser settles.
@@ -575,7 +575,7 @@ namespace LASLife.Configuration
       Info info = new Info();
       
       LaserTrackBar SliderControl = new LaserTrackBar();
-      LMSTextBox lmsTextBox = new LMSTextBox();
+      RALVONOTextBox lmsTextBox = new RALVONOTextBox();
       lmsTextBox.IsIntDigit = true;
       LMSLabel lmsLabel_StandBy = new LMSLabel();
       LMSLabel lmsLabel_Max = new LMSLabel();
@@ -804,7 +804,7 @@ namespace LASLife.Configuration
       LaserTrackBar SliderControl = (LaserTrackBar)sender;
       Info info = (Info)SliderControl.Tag;
       HWServerConnection.ServerStateNode_Laser LaserNode = (HWServerConnection.ServerStateNode_Laser)info.obj1;
-      LMSTextBox PowerBox = (LMSTextBox)info.obj2;
+      RALVONOTextBox PowerBox = (RALVONOTextBox)info.obj2;
       double SliderVal = 0;
 
       if (LaserNode != null)
@@ -831,7 +831,7 @@ namespace LASLife.Configuration
 
     private void OnLaserPowerTextSubmitted(object sender, EventArgs e)
     {
-      LMSTextBox PowerBox = (LMSTextBox)sender;
+      RALVONOTextBox PowerBox = (RALVONOTextBox)sender;
       double dblPowerValue;
       try
       {
@@ -845,7 +845,7 @@ namespace LASLife.Configuration
             LaserTrackBar trackBar = ctrl as LaserTrackBar;
             Info info = (Info)trackBar.Tag;
             HWServerConnection.ServerStateNode_Laser LaserNode = (HWServerConnection.ServerStateNode_Laser)info.obj1;
-            LMSTextBox lmsTrackBoxValue = (LMSTextBox)info.obj2;
+            RALVONOTextBox lmsTrackBoxValue = (RALVONOTextBox)info.obj2;
             if (lmsTrackBoxValue.Equals(PowerBox))
             {
               // Setting Value fires Slider_ValueChanged, which sends the typed percentage to the

@@ -31,17 +31,17 @@ namespace LASLife.Configuration
 		/// </summary>
 		// *********************************************************************
 		// Controls and Labels for microscope name
-		protected RALVONOControlPanel		m_PanelLAS;
-		protected RALVONOControlPanel		m_PanelCameraPort;
-		protected RALVONOControlPanel		m_PanelSpinningDisk;
-		protected RALVONOCheckBox			m_CheckBoxSpinningDisk;
+		protected LMSControlPanel		m_PanelLAS;
+		protected LMSControlPanel		m_PanelCameraPort;
+		protected LMSControlPanel		m_PanelSpinningDisk;
+		protected LMSCheckBox			m_CheckBoxSpinningDisk;
         protected Panel                 m_PanelDivider;
-		protected RALVONOLabel				m_LabelLAS;
-		protected RALVONOLabel				m_LabelCameraPort;
-		protected RALVONOLabel				m_LabelDefaultCameraPort;
-		protected RALVONOComboBox			m_ComboCameraPort;
-		protected RALVONOButton				m_ButtonDefaultCameraPort;
-        protected RALVONOLabel              m_LabelMic;
+		protected LMSLabel				m_LabelLAS;
+		protected LMSLabel				m_LabelCameraPort;
+		protected LMSLabel				m_LabelDefaultCameraPort;
+		protected LMSComboBox			m_ComboCameraPort;
+		protected LMSButton				m_ButtonDefaultCameraPort;
+        protected LMSLabel              m_LabelMic;
 		// *********************************************************************
 		
 		public ConfigModuleMicroscope() : base()
@@ -114,7 +114,7 @@ namespace LASLife.Configuration
 		/// </summary>
 		private void m_ComboCameraPort_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			RALVONOComboBox comboBox = (RALVONOComboBox)sender;
+			LMSComboBox comboBox = (LMSComboBox)sender;
 			// SelectedIndex is -1 when nothing is selected, and that value is sent unchanged.
 			ServerStateNode_Root.Instance.Microscope.CameraPortExitIndex.Set(comboBox.SelectedIndex);
             m_Observer.Update();
@@ -243,14 +243,14 @@ namespace LASLife.Configuration
 
         protected void CreateMicStandControl()
 		{
-            m_LabelMic = new RALVONOLabel();
+            m_LabelMic = new LMSLabel();
 			// Placed over the hidden hardware description label, which InitDescriptionControls
 			// hides, so the stand name takes its place.
 			m_LabelMic.Location = new Point( m_LabelHWDescription.Left,m_LabelHWDescription.Top + 2 );
 			m_LabelMic.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelMic.TextAlign = ContentAlignment.TopRight;
 			m_LabelMic.Font = FontHelper.GetUniversB67Font( 12, FontStyle.Bold );
-			m_LabelMic.ForeColor = RALVONOColor.DustyGray;
+			m_LabelMic.ForeColor = LMSColor.DustyGray;
 			m_LabelMic.AutoSize = true;
 
 			Controls.Add( m_LabelMic );
@@ -259,13 +259,13 @@ namespace LASLife.Configuration
 
         protected void CreateLASControls()
         {
-            m_PanelLAS = new RALVONOControlPanel();
+            m_PanelLAS = new LMSControlPanel();
             m_PanelLAS.PanelStyle = ControlPanelStyle.Panel;
             m_PanelLAS.Floating = false;
             m_PanelLAS.Text = ResObj.Instance.GetString("ID_ConfigModuleMicroscope_StartLASLabel");
             m_PanelLAS.CaptionLine = true;
 
-            m_LabelLAS = new RALVONOLabel();
+            m_LabelLAS = new LMSLabel();
 			m_LabelLAS.Name = "m_LabelLAS";
 			m_LabelLAS.Anchor = AnchorStyles.Left | AnchorStyles.Top;
 			m_LabelLAS.TextAlign = ContentAlignment.MiddleLeft;
@@ -294,7 +294,7 @@ namespace LASLife.Configuration
 
 		protected void CreateCameraPortControls()
 		{
-            m_PanelCameraPort = new RALVONOControlPanel();
+            m_PanelCameraPort = new LMSControlPanel();
             m_PanelCameraPort.PanelStyle = ControlPanelStyle.Panel;
             m_PanelCameraPort.Floating = false;
             m_PanelCameraPort.Text = ResObj.Instance.GetString("ID_ConfigModuleMicroscope_CameraPort");
@@ -302,11 +302,11 @@ namespace LASLife.Configuration
             m_PanelCameraPort.Visible = false;
 
             m_PanelDivider = new Panel();
-            m_PanelDivider.BackColor = RALVONOColor.GrayWhite;
+            m_PanelDivider.BackColor = LMSColor.GrayWhite;
             m_PanelDivider.AutoScroll = false;
             m_PanelDivider.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left ;
 
-			m_ComboCameraPort = new RALVONOComboBox();
+			m_ComboCameraPort = new LMSComboBox();
 			m_ComboCameraPort.Name = "m_ComboCameraPort";
 			m_ComboCameraPort.ReadOnly = true;
 			m_ComboCameraPort.SelectedIndexChanged += new EventHandler( m_ComboCameraPort_SelectedIndexChanged );
@@ -314,14 +314,14 @@ namespace LASLife.Configuration
             // to the combo.
             new ScanDependentEnabler(m_ComboCameraPort);
 
-            m_LabelDefaultCameraPort = new RALVONOLabel();
+            m_LabelDefaultCameraPort = new LMSLabel();
             m_LabelDefaultCameraPort.Name = "m_LabelDefaultCameraPort";
             m_LabelDefaultCameraPort.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_LabelDefaultCameraPort.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelDefaultCameraPort.AutoSize = true;
             m_LabelDefaultCameraPort.Text = "";
 
-            m_ButtonDefaultCameraPort = new RALVONOButton();
+            m_ButtonDefaultCameraPort = new LMSButton();
 			m_ButtonDefaultCameraPort.Name = "m_ButtonDefaultCameraPort";
 			m_ButtonDefaultCameraPort.Anchor = AnchorStyles.Left | AnchorStyles.Top;
 			m_ButtonDefaultCameraPort.FixButtonSize = ButtonSize.Medium125;
@@ -356,7 +356,7 @@ namespace LASLife.Configuration
 
 		protected void CreateSpinningDiskControls()
 		{
-			m_PanelSpinningDisk = new RALVONOControlPanel();
+			m_PanelSpinningDisk = new LMSControlPanel();
 			m_PanelSpinningDisk.Name = "m_PanelSpinningDisk";
 			m_PanelSpinningDisk.PanelStyle = ControlPanelStyle.Panel;
 			m_PanelSpinningDisk.Floating = false;
@@ -367,7 +367,7 @@ namespace LASLife.Configuration
 			m_PanelSpinningDisk.Location = new Point(20, m_PanelLAS.Bottom + 10 );
 			m_PanelSpinningDisk.Size = m_PanelLAS.Size;
 
-			m_CheckBoxSpinningDisk = new RALVONOCheckBox();
+			m_CheckBoxSpinningDisk = new LMSCheckBox();
 			m_CheckBoxSpinningDisk.Name = "m_CheckBoxSpinningDisk";
 			// Uses the checkbox's default height, because its size is not set yet.
 			m_CheckBoxSpinningDisk.Location = new Point( 5, (m_PanelSpinningDisk.Height - m_CheckBoxSpinningDisk.Height) / 2 );

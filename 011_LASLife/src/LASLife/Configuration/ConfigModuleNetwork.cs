@@ -30,7 +30,7 @@ namespace LASLife.Configuration
 	/// <summary>
 	/// Network settings panel with no controls of its own.
 	/// </summary>
-	public class ConfigModuleNetwork : RALVONOControlPanel
+	public class ConfigModuleNetwork : LMSControlPanel
 	{
 		public ConfigModuleNetwork()
 		{

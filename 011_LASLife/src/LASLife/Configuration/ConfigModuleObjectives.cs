@@ -322,7 +322,7 @@ namespace LASLife.Configuration
 				DebugSystem.Trace(exception.ToString());
 
 				Console.WriteLine("Exception :" + exception.Message);
-				LMSMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleObjectives_MessageBox1"));
+				RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleObjectives_MessageBox1"));
 			}
 		}
 		
@@ -349,7 +349,7 @@ namespace LASLife.Configuration
 			{
 				DebugSystem.Trace(exception.ToString());
 
-				LMSMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleObjectives_MessageBox2"));	
+				RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleObjectives_MessageBox2"));	
 			}
 		}
 
@@ -419,7 +419,7 @@ namespace LASLife.Configuration
 				{
 					DebugSystem.Trace(exception.ToString());
 
-					LMSMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleObjectives_MessageBox2"));
+					RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleObjectives_MessageBox2"));
 				}
 			}
 

@@ -25,8 +25,8 @@ namespace LASLife.Configuration
 	/// </summary>
 	public class ConfigModulePanelBox : ConfigBaseModule
 	{
-		private LMSFrameLabel m_FrameIllumination;
-		private LMSFrameLabel m_FrameAssignment;
+		private RALVONOFrameLabel m_FrameIllumination;
+		private RALVONOFrameLabel m_FrameAssignment;
 		private PanelBoxControl m_PanelBoxControl;
 		private LMSListBox m_ValueListBox;
 		private LMSListBox m_SensitivityListBox;		
@@ -371,7 +371,7 @@ namespace LASLife.Configuration
         {
             if ((bool)ServerStateNode_Root.Instance.Confocal.PanelBox.IsPanelboxUSB.Get())
             {
-                m_FrameIllumination = new LMSFrameLabel();
+                m_FrameIllumination = new RALVONOFrameLabel();
                 m_FrameIllumination.Name = "m_FrameIllumination";
                 m_FrameIllumination.Anchor = ((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right);
                 m_FrameIllumination.Text = ResLibrary.ResObj.Instance.GetString("ID_ConfigModulePanelBox_FrameIllumination");
@@ -432,7 +432,7 @@ namespace LASLife.Configuration
 		/// </summary>
 		protected void CreateAssignmentControls()
 		{
-			m_FrameAssignment = new LMSFrameLabel();
+			m_FrameAssignment = new RALVONOFrameLabel();
             m_FrameAssignment.Name = "m_FrameAssignment";
             m_FrameAssignment.Anchor = ((AnchorStyles.Top | AnchorStyles.Left) | AnchorStyles.Right);
 			m_FrameAssignment.Text = ResLibrary.ResObj.Instance.GetString("ID_ConfigModulePanelBox_FrameAssignment");
@@ -527,7 +527,7 @@ namespace LASLife.Configuration
 			{
                 DebugSystem.Trace(ex.ToString());
                 System.Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModulePanelBox_MessageBox"));
+				RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModulePanelBox_MessageBox"));
 			}
 		}
 		
@@ -573,7 +573,7 @@ namespace LASLife.Configuration
 			{
                 DebugSystem.Trace(ex.ToString());
                 System.Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModulePanelBox_MessageBox"));
+				RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModulePanelBox_MessageBox"));
 			}
 		}
 		
@@ -603,7 +603,7 @@ namespace LASLife.Configuration
 			{
                 DebugSystem.Trace(ex.ToString());
                 System.Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModulePanelBox_MessageBox"));
+				RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_ConfigModulePanelBox_MessageBox"));
 			}
 		}
 		#endregion

@@ -13,25 +13,25 @@ namespace LASLife.Configuration
 	{
 
 		LMSLabel m_LabelValue1 = new LMSLabel();
-		LMSTextBox m_TextBoxValue1 = new LMSTextBox();
+		RALVONOTextBox m_TextBoxValue1 = new RALVONOTextBox();
 
 		LMSLabel m_LabelValue2 = new LMSLabel();
-		LMSTextBox m_TextBoxValue2 = new LMSTextBox();
+		RALVONOTextBox m_TextBoxValue2 = new RALVONOTextBox();
 
 		LMSLabel m_LabelTrackBar1 = new LMSLabel();
-		LMSTrackBar m_TrackBar1 = new LMSTrackBar();
+		RALVONOTrackBar m_TrackBar1 = new RALVONOTrackBar();
 		LMSLabel m_LabelTrackBar1Range = new LMSLabel();
-		LMSTextBox m_TextBoxTrackBar1Value = new LMSTextBox();
+		RALVONOTextBox m_TextBoxTrackBar1Value = new RALVONOTextBox();
 
 		LMSLabel m_LabelTrackBar2 = new LMSLabel();
-		LMSTrackBar m_TrackBar2 = new LMSTrackBar();
+		RALVONOTrackBar m_TrackBar2 = new RALVONOTrackBar();
 		LMSLabel m_LabelTrackBar2Range = new LMSLabel();
-		LMSTextBox m_TextBoxTrackBar2Value = new LMSTextBox();
+		RALVONOTextBox m_TextBoxTrackBar2Value = new RALVONOTextBox();
 
-		LMSTextBox m_TextBoxParam1 = new LMSTextBox();
+		RALVONOTextBox m_TextBoxParam1 = new RALVONOTextBox();
 		LMSButton m_Button1 = new LMSButton();
 
-		LMSTextBox m_TextBoxParam2 = new LMSTextBox();
+		RALVONOTextBox m_TextBoxParam2 = new RALVONOTextBox();
 		LMSButton m_Button2 = new LMSButton();
 
 		/// <summary>

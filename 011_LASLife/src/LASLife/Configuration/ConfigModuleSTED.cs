@@ -19,39 +19,39 @@ namespace LASLife.Configuration
     /// </summary>
     public class ConfigModuleSTED : ConfigBaseModule
     {
-        protected VelmeTro.GUI.RALVONOControlPanel m_PanelDelayTime;
-        protected VelmeTro.GUI.RALVONOLabel m_LabelDescDelayTime;
-        protected VelmeTro.GUI.RALVONOLabel m_LabelDelayTimeUnit;
+        protected VelmeTro.GUI.LMSControlPanel m_PanelDelayTime;
+        protected VelmeTro.GUI.LMSLabel m_LabelDescDelayTime;
+        protected VelmeTro.GUI.LMSLabel m_LabelDelayTimeUnit;
         protected VelmeTro.GUI.RALVONOTextBox m_TBDelayTime;
         protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarDelayTime;
-        protected VelmeTro.GUI.RALVONOButton m_ButtonResetDelayTime;
+        protected VelmeTro.GUI.LMSButton m_ButtonResetDelayTime;
 
-        protected VelmeTro.GUI.RALVONOControlPanel m_PanelDelayTime2;
-        protected VelmeTro.GUI.RALVONOLabel m_LabelDescDelayTime2;
-        protected VelmeTro.GUI.RALVONOLabel m_LabelDelayTime2Unit;
+        protected VelmeTro.GUI.LMSControlPanel m_PanelDelayTime2;
+        protected VelmeTro.GUI.LMSLabel m_LabelDescDelayTime2;
+        protected VelmeTro.GUI.LMSLabel m_LabelDelayTime2Unit;
         protected VelmeTro.GUI.RALVONOTextBox m_TBDelayTime2;
         protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarDelayTime2;
-        protected VelmeTro.GUI.RALVONOButton m_ButtonResetDelayTime2;
+        protected VelmeTro.GUI.LMSButton m_ButtonResetDelayTime2;
 
-        protected VelmeTro.GUI.RALVONOControlPanel m_PanelAlignment;
-        protected VelmeTro.GUI.RALVONOButton m_ButtonBeamAlignment;
-        protected VelmeTro.GUI.RALVONOButton m_ButtonBeamRoutingAlignment;
+        protected VelmeTro.GUI.LMSControlPanel m_PanelAlignment;
+        protected VelmeTro.GUI.LMSButton m_ButtonBeamAlignment;
+        protected VelmeTro.GUI.LMSButton m_ButtonBeamRoutingAlignment;
 
-        protected VelmeTro.GUI.RALVONOControlPanel m_PanelFilters;
-        protected VelmeTro.GUI.RALVONOComboBox m_ComboBoxIncouplingFilters;
+        protected VelmeTro.GUI.LMSControlPanel m_PanelFilters;
+        protected VelmeTro.GUI.LMSComboBox m_ComboBoxIncouplingFilters;
         /// <summary>
         /// Enables the incoupling filter combo box only while its scan-dependent state allows it.
         /// It also applies the extra condition taken from CanDoTurnSTEDFilteWheels in
         /// OnUpdateObserver.
         /// </summary>
         ScanDependentEnabler MFPScamDepEnabler;
-        protected VelmeTro.GUI.RALVONOLabel m_LabelFilter;
+        protected VelmeTro.GUI.LMSLabel m_LabelFilter;
 
-        protected VelmeTro.GUI.RALVONOControlPanel m_PanelPixelSize;
+        protected VelmeTro.GUI.LMSControlPanel m_PanelPixelSize;
         protected VelmeTro.GUI.RALVONOTextBox m_TBPixelSize;
         protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarPixelSize;
-        protected VelmeTro.GUI.RALVONOLabel m_LabelDescPixelSize;
-        protected VelmeTro.GUI.RALVONOLabel m_LabelDescPixelSizeUnit;
+        protected VelmeTro.GUI.LMSLabel m_LabelDescPixelSize;
+        protected VelmeTro.GUI.LMSLabel m_LabelDescPixelSizeUnit;
                 
         protected Panel m_PanelDivider;
 
@@ -265,14 +265,14 @@ namespace LASLife.Configuration
             // size.
             int nGroupboxWidth = 300;
 
-            m_PanelDelayTime = new RALVONOControlPanel();
+            m_PanelDelayTime = new LMSControlPanel();
             m_PanelDelayTime.PanelStyle = ControlPanelStyle.Group;
             m_PanelDelayTime.Floating = false;
             m_PanelDelayTime.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_DelayTime_Caption");
             m_PanelDelayTime.CaptionLine = true;
 
             // ----------------------------------------------------
-            m_LabelDescDelayTime = new RALVONOLabel();
+            m_LabelDescDelayTime = new LMSLabel();
             m_LabelDescDelayTime.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_DelayTime_Label");
             m_LabelDescDelayTime.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelDescDelayTime.Size = new Size(40, 23);
@@ -295,14 +295,14 @@ namespace LASLife.Configuration
             m_TBDelayTime.TextSubmitted += new EventHandler(m_TBDelayTime_TextSubmitted);
 
             // ----------------------------------------------------
-            m_LabelDelayTimeUnit = new RALVONOLabel();
+            m_LabelDelayTimeUnit = new LMSLabel();
             m_LabelDelayTimeUnit.Text = "";
             m_LabelDelayTimeUnit.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelDelayTimeUnit.Size = new Size(30, 23);
             m_LabelDelayTimeUnit.Location = new Point(m_TBDelayTime.Right + 5, 35);
 
             // ----------------------------------------------------
-            m_ButtonResetDelayTime = new RALVONOButton();
+            m_ButtonResetDelayTime = new LMSButton();
             m_ButtonResetDelayTime.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_DelayTime_ButtonText");
             // The reset button is placed against the right edge of the group box, below the track
             // bar.
@@ -330,14 +330,14 @@ namespace LASLife.Configuration
         {
             int nGroupboxWidth = 300;
 
-            m_PanelDelayTime2 = new RALVONOControlPanel();
+            m_PanelDelayTime2 = new LMSControlPanel();
             m_PanelDelayTime2.PanelStyle = ControlPanelStyle.Group;
             m_PanelDelayTime2.Floating = false;
             m_PanelDelayTime2.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_DelayTime_Caption");
             m_PanelDelayTime2.CaptionLine = true;
 
             // ----------------------------------------------------
-            m_LabelDescDelayTime2 = new RALVONOLabel();
+            m_LabelDescDelayTime2 = new LMSLabel();
             m_LabelDescDelayTime2.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_DelayTime_Label");
             m_LabelDescDelayTime2.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelDescDelayTime2.Size = new Size(40, 23);
@@ -358,14 +358,14 @@ namespace LASLife.Configuration
             m_TBDelayTime2.TextSubmitted += new EventHandler(m_TBDelayTime2_TextSubmitted);
 
             // ----------------------------------------------------
-            m_LabelDelayTime2Unit = new RALVONOLabel();
+            m_LabelDelayTime2Unit = new LMSLabel();
             m_LabelDelayTime2Unit.Text = "";
             m_LabelDelayTime2Unit.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelDelayTime2Unit.Size = new Size(30, 23);
             m_LabelDelayTime2Unit.Location = new Point(m_TBDelayTime2.Right + 5, 35);
 
             // ----------------------------------------------------
-            m_ButtonResetDelayTime2 = new RALVONOButton();
+            m_ButtonResetDelayTime2 = new LMSButton();
             m_ButtonResetDelayTime2.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_DelayTime_ButtonText");
             m_ButtonResetDelayTime2.Location = new Point(nGroupboxWidth - m_ButtonResetDelayTime2.Width - 5, m_TrackBarDelayTime2.Bottom + 10);
             m_ButtonResetDelayTime2.Width = 120;
@@ -391,26 +391,26 @@ namespace LASLife.Configuration
         /// </summary> 
         protected void CreateFilterControls()
         {
-            m_PanelFilters = new RALVONOControlPanel();
+            m_PanelFilters = new LMSControlPanel();
             m_PanelFilters.PanelStyle = ControlPanelStyle.Group;
             m_PanelFilters.Floating = false;
             m_PanelFilters.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_IncouplingFilter_Caption");
             m_PanelFilters.CaptionLine = true;
 
             m_PanelDivider = new Panel();
-            m_PanelDivider.BackColor = RALVONOColor.GrayWhite;
+            m_PanelDivider.BackColor = LMSColor.GrayWhite;
             m_PanelDivider.AutoScroll = false;
             m_PanelDivider.Anchor = (AnchorStyles)(AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left);
 
             // ---
-            m_LabelFilter = new RALVONOLabel();
+            m_LabelFilter = new LMSLabel();
             m_LabelFilter.Name = "m_LabelFilter";
             m_LabelFilter.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelFilter.Text = "Select Filter:";
             m_LabelFilter.Size = new Size(60, 23);
             m_LabelFilter.Location = new Point(5, 35);
 
-            m_ComboBoxIncouplingFilters = new RALVONOComboBox();
+            m_ComboBoxIncouplingFilters = new LMSComboBox();
             m_ComboBoxIncouplingFilters.Name = "m_ComboBoxIncouplingFilters";
             m_ComboBoxIncouplingFilters.ReadOnly = true;
             m_ComboBoxIncouplingFilters.SelectedIndexChanged += new EventHandler(m_ComboBoxIncouplingFilters_SelectedIndexChanged);
@@ -440,20 +440,20 @@ namespace LASLife.Configuration
         /// </summary>   
         protected void CreateAlignmentControls()
         {
-            m_PanelAlignment = new RALVONOControlPanel();
+            m_PanelAlignment = new LMSControlPanel();
             m_PanelAlignment.PanelStyle = ControlPanelStyle.Group;
             m_PanelAlignment.Floating = false;
             m_PanelAlignment.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_Alignment_Caption");
             m_PanelAlignment.CaptionLine = true;
 
             // ---
-            m_ButtonBeamAlignment = new RALVONOButton();
+            m_ButtonBeamAlignment = new LMSButton();
             m_ButtonBeamAlignment.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_Alignment_ButtonText");
             m_ButtonBeamAlignment.Width = 120;
             m_ButtonBeamAlignment.Location = new Point(10, 35);
             m_ButtonBeamAlignment.Click += new EventHandler(m_ButtonBeamAlignment_Click);
 
-            m_ButtonBeamRoutingAlignment = new RALVONOButton();
+            m_ButtonBeamRoutingAlignment = new LMSButton();
             m_ButtonBeamRoutingAlignment.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_BeamAlignment_ButtonText");
             m_ButtonBeamRoutingAlignment.Width = 120;
             // The beam routing button's visibility is read once, at creation, and is not refreshed
@@ -472,14 +472,14 @@ namespace LASLife.Configuration
 
         protected void CreatePixelSizeControls()
         {
-            m_PanelPixelSize = new RALVONOControlPanel();
+            m_PanelPixelSize = new LMSControlPanel();
             m_PanelPixelSize.PanelStyle = ControlPanelStyle.Group;
             m_PanelPixelSize.Floating = false;
             m_PanelPixelSize.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_PixelSize_Caption");
             m_PanelPixelSize.CaptionLine = true;
 
             // ----------------------------------------------------
-            m_LabelDescPixelSize = new RALVONOLabel();
+            m_LabelDescPixelSize = new LMSLabel();
             m_LabelDescPixelSize.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_PixelSize_LabelDesc");
             m_LabelDescPixelSize.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelDescPixelSize.Size = new Size(40, 23);
@@ -505,7 +505,7 @@ namespace LASLife.Configuration
             m_TBPixelSize.TextSubmitted += new EventHandler(m_TBPixelSize_TextSubmitted);
 
             // ----------------------------------------------------
-            m_LabelDescPixelSizeUnit = new RALVONOLabel();
+            m_LabelDescPixelSizeUnit = new LMSLabel();
             m_LabelDescPixelSizeUnit.Text = ResObj.Instance.GetString("ID_ConfigModuleSTED_PixelSize_LabelUnit");
             m_LabelDescPixelSizeUnit.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelDescPixelSizeUnit.Size = new Size(30, 23);
@@ -796,7 +796,7 @@ namespace LASLife.Configuration
         #region ComboBoxFilters
         private void m_ComboBoxIncouplingFilters_SelectedIndexChanged(object sender, EventArgs e)
         {
-            RALVONOComboBox combobox = (RALVONOComboBox)sender;
+            LMSComboBox combobox = (LMSComboBox)sender;
 
             // SelectedIndex can be -1 when nothing is selected. The clamp below turns that into
             // the wheel's lowest slot.

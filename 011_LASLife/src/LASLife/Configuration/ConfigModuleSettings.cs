@@ -34,42 +34,42 @@ namespace LASLife.Configuration
 	{
 		#region Member vars Controls
 
-		protected RALVONOControlPanel m_PanelLineAverage = null;
-		protected RALVONOControlPanel m_PanelNoiseReduction = null;
-		protected RALVONOControlPanel m_PanelPanning = null;
-		protected RALVONOControlPanel m_PanelResolution = null;
-		protected RALVONOControlPanel m_PanelOnlineMaxProjection = null;
-		protected RALVONOControlPanel m_PanelConstantIntegration = null;
+		protected LMSControlPanel m_PanelLineAverage = null;
+		protected LMSControlPanel m_PanelNoiseReduction = null;
+		protected LMSControlPanel m_PanelPanning = null;
+		protected LMSControlPanel m_PanelResolution = null;
+		protected LMSControlPanel m_PanelOnlineMaxProjection = null;
+		protected LMSControlPanel m_PanelConstantIntegration = null;
 		protected Panel m_PanelDivider = null;
 
-		protected RALVONOLabel m_LabelLineAverage = null;
-		protected RALVONOLabel m_LabelNoiseReduction = null;
-		protected RALVONOLabel m_LabelPanningPercent = null;
-		protected RALVONOLabel m_LabelResolution = null;
-		protected RALVONOCheckBox m_CheckBoxLineAverage = null;
-		protected RALVONORadioButton m_RadioNoise_BestSNR = null;
-		protected RALVONORadioButton m_RadioNoise_GainDependent = null;
-		protected RALVONORadioButton m_Radio_Quantify = null;
-		protected RALVONOLabel m_LabelPanning = null;
+		protected LMSLabel m_LabelLineAverage = null;
+		protected LMSLabel m_LabelNoiseReduction = null;
+		protected LMSLabel m_LabelPanningPercent = null;
+		protected LMSLabel m_LabelResolution = null;
+		protected LMSCheckBox m_CheckBoxLineAverage = null;
+		protected LMSRadioButton m_RadioNoise_BestSNR = null;
+		protected LMSRadioButton m_RadioNoise_GainDependent = null;
+		protected LMSRadioButton m_Radio_Quantify = null;
+		protected LMSLabel m_LabelPanning = null;
 
 		protected RALVONOTextBox m_TextBoxPanning = null;
-		protected RALVONOComboBox m_ComboBoxResolution = null;
-		protected RALVONOLabel m_LabelOnlineMaxProjection = null;
-		protected RALVONOCheckBox m_CheckBoxOnlineMaxProjection = null;
-		protected RALVONOCheckBox m_CheckBoxMaximumIntegrationTime = null;
-		protected RALVONOLabel m_LabelMaximumIntegrationTime = null;
+		protected LMSComboBox m_ComboBoxResolution = null;
+		protected LMSLabel m_LabelOnlineMaxProjection = null;
+		protected LMSCheckBox m_CheckBoxOnlineMaxProjection = null;
+		protected LMSCheckBox m_CheckBoxMaximumIntegrationTime = null;
+		protected LMSLabel m_LabelMaximumIntegrationTime = null;
 		private System.Array m_ResolutionList = null;
-        private RALVONOControlPanel m_PaneZMovement = null;
-        private RALVONOCheckBox m_CheckBoxZMovementLimitation;
-        private RALVONOCheckBox m_CheckBoxBidirectional;
-        private RALVONOControlPanel m_PanelImageOrientation = null;
-        private RALVONOCheckBox m_CheckBoxFlipX;
-		private RALVONOControlPanel m_PanelSPEBeamSplitter = null;
-		private RALVONOCheckBox m_CheckBoxSPEBeamSplitter;
-		private RALVONOControlPanel m_PanelMicManual = null;
-		private RALVONOCheckBox m_CheckBoxMicManual;
-        private RALVONOControlPanel m_PanelEOMBehavior = null;
-        private RALVONOCheckBox m_CheckBoxEOMOffsetOptimum;
+        private LMSControlPanel m_PaneZMovement = null;
+        private LMSCheckBox m_CheckBoxZMovementLimitation;
+        private LMSCheckBox m_CheckBoxBidirectional;
+        private LMSControlPanel m_PanelImageOrientation = null;
+        private LMSCheckBox m_CheckBoxFlipX;
+		private LMSControlPanel m_PanelSPEBeamSplitter = null;
+		private LMSCheckBox m_CheckBoxSPEBeamSplitter;
+		private LMSControlPanel m_PanelMicManual = null;
+		private LMSCheckBox m_CheckBoxMicManual;
+        private LMSControlPanel m_PanelEOMBehavior = null;
+        private LMSCheckBox m_CheckBoxEOMOffsetOptimum;
         private ServerStateNode_AOTF MP1AOTF;
         private ServerStateNode_AOTF MP2AOTF;
 
@@ -467,19 +467,19 @@ namespace LASLife.Configuration
         /// </summary>
         private void CreateZMovementControls()
 		{
-            m_PaneZMovement = new RALVONOControlPanel();
+            m_PaneZMovement = new LMSControlPanel();
             m_PaneZMovement.Location = new Point(m_PanelDivider.Location.X + 40, 20);
             m_PaneZMovement.Height = 90;
             m_PaneZMovement.Text = "z-Movement";
             m_TabPageBlank.Controls.Add(m_PaneZMovement);
 
-            m_CheckBoxZMovementLimitation = new RALVONOCheckBox();
+            m_CheckBoxZMovementLimitation = new LMSCheckBox();
             m_CheckBoxZMovementLimitation.Location = new Point(10, 30);
             m_CheckBoxZMovementLimitation.Size = new Size(m_PaneZMovement.Width - 20, 20);
             m_CheckBoxZMovementLimitation.Text = "Activate z-Movement Limitation";
             m_CheckBoxZMovementLimitation.CheckedChanged += new EventHandler(CheckBoxZMovementLimitation_CheckedChanged);
 
-            m_CheckBoxBidirectional = new RALVONOCheckBox();
+            m_CheckBoxBidirectional = new LMSCheckBox();
             m_CheckBoxBidirectional.Location = new Point(10, m_CheckBoxZMovementLimitation.Bottom+8);
             m_CheckBoxBidirectional.Size = new Size(m_PaneZMovement.Width - 20, 20);
             m_CheckBoxBidirectional.Text = "Bidirectional XYZT Acquisition";
@@ -498,7 +498,7 @@ namespace LASLife.Configuration
         {
             bool isQuasar = (bool)GUISubjectNode.Instance.IsQuasar.Get();
 
-            m_PanelImageOrientation = new RALVONOControlPanel();
+            m_PanelImageOrientation = new LMSControlPanel();
             m_PanelImageOrientation.Text = "Image Orientation";
             m_PanelImageOrientation.Location = new Point(m_PanelDivider.Location.X + 40, m_PaneZMovement.Bottom + 20);
             m_PanelImageOrientation.Height = 60;
@@ -510,7 +510,7 @@ namespace LASLife.Configuration
             EATLUIMode ATLMode = (EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
             bool XMode = (ATLMode == EATLUIMode.eATLNone );
 
-            m_CheckBoxFlipX = new RALVONOCheckBox();
+            m_CheckBoxFlipX = new LMSCheckBox();
             m_CheckBoxFlipX.Text = "Flip X";
             m_CheckBoxFlipX.CheckedChanged += new EventHandler(CheckBoxFlipX_CheckedChanged);
             m_CheckBoxFlipX.Location = new Point(10, 30);
@@ -525,14 +525,14 @@ namespace LASLife.Configuration
 
 		private void CreateMicroscopeManualControls()
 		{
-            m_PanelMicManual = new RALVONOControlPanel();
+            m_PanelMicManual = new LMSControlPanel();
             m_PanelMicManual.Location = new Point(m_PanelDivider.Location.X+40, m_PanelImageOrientation.Bottom + 20);
             m_PanelMicManual.Height = 60;
 			m_PanelMicManual.Width   = m_PanelPanning.Width;
             m_PanelMicManual.Text = "Manual Microscope Control";
             m_TabPageBlank.Controls.Add(m_PanelMicManual);
 
-            m_CheckBoxMicManual = new RALVONOCheckBox();
+            m_CheckBoxMicManual = new LMSCheckBox();
             m_CheckBoxMicManual.Location = new Point(10, 30);
             m_CheckBoxMicManual.Size = new Size(m_PanelMicManual.Width - 20, 20);
             m_CheckBoxMicManual.Text = "Enable During Acquisition of Series";
@@ -546,7 +546,7 @@ namespace LASLife.Configuration
 		{
 			bool isQuasar = (bool)GUISubjectNode.Instance.IsQuasar.Get();
 
-            m_PanelSPEBeamSplitter = new RALVONOControlPanel();
+            m_PanelSPEBeamSplitter = new LMSControlPanel();
             m_PanelSPEBeamSplitter.Location = new Point(m_PanelDivider.Location.X+40, m_PanelMicManual.Bottom + 20);
             m_PanelSPEBeamSplitter.Height = 60;
 			m_PanelSPEBeamSplitter.Width   = m_PanelPanning.Width;
@@ -557,7 +557,7 @@ namespace LASLife.Configuration
 			
             m_TabPageBlank.Controls.Add(m_PanelSPEBeamSplitter);
 
-            m_CheckBoxSPEBeamSplitter = new RALVONOCheckBox();
+            m_CheckBoxSPEBeamSplitter = new LMSCheckBox();
             m_CheckBoxSPEBeamSplitter.Location = new Point(10, 30);
             m_CheckBoxSPEBeamSplitter.Size = new Size(m_PanelSPEBeamSplitter.Width - 20, 20);
             m_CheckBoxSPEBeamSplitter.Text = "Automatic Beam Splitter Selection";
@@ -570,7 +570,7 @@ namespace LASLife.Configuration
         {
 			bool isQuasar = (bool)GUISubjectNode.Instance.IsQuasar.Get();
 
-			m_PanelEOMBehavior = new RALVONOControlPanel();
+			m_PanelEOMBehavior = new LMSControlPanel();
             m_PanelEOMBehavior.Location = new Point(m_PanelDivider.Location.X+40, m_PanelSPEBeamSplitter.Bottom + 20);
             m_PanelEOMBehavior.Height = 60;
 			m_PanelEOMBehavior.Width   = m_PanelPanning.Width;
@@ -578,7 +578,7 @@ namespace LASLife.Configuration
             
 			m_TabPageBlank.Controls.Add(m_PanelEOMBehavior);
 
-			m_CheckBoxEOMOffsetOptimum = new RALVONOCheckBox();
+			m_CheckBoxEOMOffsetOptimum = new LMSCheckBox();
 			m_CheckBoxEOMOffsetOptimum.Location = new Point(10, 30);
 			m_CheckBoxEOMOffsetOptimum.Size = new Size(m_PanelEOMBehavior.Width - 20, 20);
 			m_CheckBoxEOMOffsetOptimum.Text = "Set Maximum of Gain-Slider to optimum";
@@ -622,7 +622,7 @@ namespace LASLife.Configuration
 
 		protected void CreatePanningControls()
 		{
-			m_PanelPanning = new RALVONOControlPanel();
+			m_PanelPanning = new LMSControlPanel();
 			// Panning
 			m_PanelPanning.PanelStyle = ControlPanelStyle.CaptionBar;
 			m_PanelPanning.Floating = false;
@@ -631,12 +631,12 @@ namespace LASLife.Configuration
 
 			// Divider
 			m_PanelDivider = new Panel();
-			m_PanelDivider.BackColor = RALVONOColor.GrayWhite;
+			m_PanelDivider.BackColor = LMSColor.GrayWhite;
 			m_PanelDivider.AutoScroll= false;
 			m_PanelDivider.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
               
 			// Panning
-			m_LabelPanning = new RALVONOLabel();
+			m_LabelPanning = new LMSLabel();
 			m_LabelPanning.Name     = "m_LabelPanning";
 			m_LabelPanning.Anchor   = AnchorStyles.Top | AnchorStyles.Left;	
 			m_LabelPanning.TextAlign= ContentAlignment.MiddleLeft;
@@ -652,7 +652,7 @@ namespace LASLife.Configuration
 			m_TextBoxPanning.IsIntDigit = true;
 
 			// Read only label
-			m_LabelPanningPercent = new RALVONOLabel();
+			m_LabelPanningPercent = new LMSLabel();
 			m_LabelPanningPercent.Name     = "m_LabelPanningPercent";
 			m_LabelPanningPercent.Anchor   = AnchorStyles.Top | AnchorStyles.Left;	
 			m_LabelPanningPercent.TextAlign= ContentAlignment.MiddleLeft;
@@ -681,7 +681,7 @@ namespace LASLife.Configuration
 		{
 			bool isQuasar = (bool)GUISubjectNode.Instance.IsQuasar.Get();
 
-			m_PanelNoiseReduction = new RALVONOControlPanel();
+			m_PanelNoiseReduction = new LMSControlPanel();
 
 			// NoiseReactionPanel
 			m_PanelNoiseReduction.PanelStyle = ControlPanelStyle.CaptionBar;
@@ -691,7 +691,7 @@ namespace LASLife.Configuration
 			m_PanelNoiseReduction.Visible     = !isQuasar;
 
 			// Noise reduction RadioButtons
-			m_RadioNoise_BestSNR = new RALVONORadioButton();
+			m_RadioNoise_BestSNR = new LMSRadioButton();
 			m_RadioNoise_BestSNR.Name     = "m_RadioNoise_BestSNR";
 			m_RadioNoise_BestSNR.Anchor   = AnchorStyles.Top | AnchorStyles.Left;	
             m_RadioNoise_BestSNR.Location = new Point(10, 30);
@@ -706,7 +706,7 @@ namespace LASLife.Configuration
 			// and each call yields the same mode.
 			m_RadioNoise_BestSNR.Visible = !isQuasar;
 
-            m_RadioNoise_GainDependent = new RALVONORadioButton();
+            m_RadioNoise_GainDependent = new LMSRadioButton();
 			m_RadioNoise_GainDependent.Name     = "m_RadioNoise_GainDependent";
 			m_RadioNoise_GainDependent.Anchor   = AnchorStyles.Top | AnchorStyles.Left;	
 			m_RadioNoise_GainDependent.Location = new Point(m_RadioNoise_BestSNR.Left, m_RadioNoise_BestSNR.Bottom+8);
@@ -716,21 +716,21 @@ namespace LASLife.Configuration
 			m_RadioNoise_GainDependent.CheckedChanged += new EventHandler(OnRadioNoiseCheckedChanged);
 			m_RadioNoise_GainDependent.Visible = !isQuasar;
 
-			m_Radio_Quantify = new RALVONORadioButton();
+			m_Radio_Quantify = new LMSRadioButton();
 			m_Radio_Quantify.Location = new Point(m_RadioNoise_GainDependent.Left, m_RadioNoise_GainDependent.Bottom+8);
 			m_Radio_Quantify.Size     = new Size(150, 25);
 			m_Radio_Quantify.Text	    = "Direct overflow";
 			m_Radio_Quantify.CheckedChanged += new EventHandler(OnRadioNoiseCheckedChanged);
 			m_Radio_Quantify.Visible = !isQuasar;
 
-            m_CheckBoxMaximumIntegrationTime = new RALVONOCheckBox();
+            m_CheckBoxMaximumIntegrationTime = new LMSCheckBox();
 			m_CheckBoxMaximumIntegrationTime.Location = new Point(m_Radio_Quantify.Left, m_Radio_Quantify.Bottom+8);
 			m_CheckBoxMaximumIntegrationTime.Size     = new Size(150, 25);
 			m_CheckBoxMaximumIntegrationTime.Text	  = ResObj.Instance.GetString("ID_ConfigModuleSettings_ConstantIntegrationMode");
 			m_CheckBoxMaximumIntegrationTime.CheckedChanged += new EventHandler(OnCheckBoxConstantIntegrationChanged);
 			m_CheckBoxMaximumIntegrationTime.Visible = !isQuasar;
 
-			m_LabelMaximumIntegrationTime = new RALVONOLabel();
+			m_LabelMaximumIntegrationTime = new LMSLabel();
             m_LabelMaximumIntegrationTime.Name     = "m_LabelMaximumIntegrationTime";
             m_LabelMaximumIntegrationTime.Anchor   = AnchorStyles.Top | AnchorStyles.Left;	
 			// The hint label sits under the checkbox, indented 30 pixels to line up with the
@@ -756,7 +756,7 @@ namespace LASLife.Configuration
 		{
 			bool isQuasar = (bool)GUISubjectNode.Instance.IsQuasar.Get();
 
-            m_PanelLineAverage = new RALVONOControlPanel();
+            m_PanelLineAverage = new LMSControlPanel();
             
             // Line averaging
             m_PanelLineAverage.PanelStyle = ControlPanelStyle.CaptionBar;
@@ -765,7 +765,7 @@ namespace LASLife.Configuration
 			m_PanelLineAverage.CaptionLine = true;
 			m_PanelLineAverage.Visible     = !isQuasar;
 
-			m_CheckBoxLineAverage = new RALVONOCheckBox();
+			m_CheckBoxLineAverage = new LMSCheckBox();
 			m_CheckBoxLineAverage.Name     = "m_CheckBoxLineAverage";
 			m_CheckBoxLineAverage.Anchor   = AnchorStyles.Top | AnchorStyles.Left;	
 			m_CheckBoxLineAverage.Text	   = ResObj.Instance.GetString("ID_ConfigModuleSettings_LabelLineAverage");
@@ -785,7 +785,7 @@ namespace LASLife.Configuration
 
 		protected void CreateResolutionControls()
 		{
-			m_PanelResolution = new RALVONOControlPanel();
+			m_PanelResolution = new LMSControlPanel();
 			
 			// Resolution
 			m_PanelResolution.PanelStyle = ControlPanelStyle.CaptionBar;
@@ -793,7 +793,7 @@ namespace LASLife.Configuration
 			m_PanelResolution.Text     = ResObj.Instance.GetString("ID_ConfigModuleSettings_CaptionResolution");
 			m_PanelResolution.CaptionLine = true;
 
-			m_LabelResolution = new RALVONOLabel();
+			m_LabelResolution = new LMSLabel();
 			m_LabelResolution.Name     = "m_LabelResolution";
 			m_LabelResolution.Anchor   = AnchorStyles.Top | AnchorStyles.Left;	
 			m_LabelResolution.Location = new Point(10,30);
@@ -801,7 +801,7 @@ namespace LASLife.Configuration
 			m_LabelResolution.TextAlign= ContentAlignment.MiddleLeft;
 			m_LabelResolution.Text	   = ResObj.Instance.GetString("ID_ConfigModuleSettings_LabelBitDepth");
 
-			m_ComboBoxResolution = new RALVONOComboBox();
+			m_ComboBoxResolution = new LMSComboBox();
 			m_ComboBoxResolution.Name     = "m_ComboBoxResolution";
 			m_ComboBoxResolution.ReadOnly = true;			
 			m_ComboBoxResolution.Location = new Point(m_LabelResolution.Right+5, m_LabelResolution.Top-3);
@@ -819,7 +819,7 @@ namespace LASLife.Configuration
 
 		protected void CreateOnlineMaxProjectionControls()
 		{
-			m_PanelOnlineMaxProjection = new RALVONOControlPanel();
+			m_PanelOnlineMaxProjection = new LMSControlPanel();
 			
 			// Online maximum projection
 			m_PanelOnlineMaxProjection.PanelStyle = ControlPanelStyle.CaptionBar;
@@ -827,7 +827,7 @@ namespace LASLife.Configuration
 			m_PanelOnlineMaxProjection.Text     = ResObj.Instance.GetString("ID_ConfigModuleSettings_OnlineMaxProjection");
 			m_PanelOnlineMaxProjection.CaptionLine = true;
 			
-			m_CheckBoxOnlineMaxProjection = new RALVONOCheckBox();
+			m_CheckBoxOnlineMaxProjection = new LMSCheckBox();
 			m_CheckBoxOnlineMaxProjection.Name     = "m_CheckBoxOnlineMaxProjection";
 			m_CheckBoxOnlineMaxProjection.Anchor   = AnchorStyles.Top | AnchorStyles.Left;	
 			m_CheckBoxOnlineMaxProjection.Text	   = ResObj.Instance.GetString("ID_ConfigModuleSettings_LabelOnlineMaxProjection");

@@ -16,60 +16,60 @@ namespace LASLife.Configuration {
 	public class ConfigModuleStage : ConfigBaseModule {
 		#region fields
 		protected StageSubjectNode m_STAGESubject;
-		protected RALVONOControlPanel m_PanelDelay;
-		protected RALVONOLabel m_LabelStageDelayMouse;
+		protected LMSControlPanel m_PanelDelay;
+		protected LMSLabel m_LabelStageDelayMouse;
 		protected RALVONOTextBox m_TBXDelay;
-		protected RALVONOLabel m_LabelStageDelayMouseUnit;
+		protected LMSLabel m_LabelStageDelayMouseUnit;
 		protected RALVONOTrackBar m_SliderDelay;
 		protected Panel m_PanelDivider;
-		protected RALVONOControlPanel m_PanelTileScanOverlap;
-		protected RALVONOLabel m_LabelOverlap;
-		protected RALVONONumericUpDown m_NumUpDownOverlapX;
-		protected RALVONONumericUpDown m_NumUpDownOverlapY;
-		protected RALVONOLabel m_LabelStageOverlapXUnit;
-		protected RALVONOLabel m_LabelStageOverlapYUnit;
-		protected RALVONOLabel m_LabelStageOverlapX;
-		protected RALVONOLabel m_LabelStageOverlapY;
-		protected RALVONOLabel m_LabelOverlapAuto;
-		protected RALVONONumericUpDown m_NumUpDownOverlapPercX;
-		protected RALVONONumericUpDown m_NumUpDownOverlapPercY;
-		protected RALVONOLabel m_LabelStageOverlapPercXUnit;
-		protected RALVONOLabel m_LabelStageOverlapPercYUnit;
-		protected RALVONOLabel m_LabelStageOverlapPercX;
-		protected RALVONOLabel m_LabelStageOverlapPercY;
+		protected LMSControlPanel m_PanelTileScanOverlap;
+		protected LMSLabel m_LabelOverlap;
+		protected LMSNumericUpDown m_NumUpDownOverlapX;
+		protected LMSNumericUpDown m_NumUpDownOverlapY;
+		protected LMSLabel m_LabelStageOverlapXUnit;
+		protected LMSLabel m_LabelStageOverlapYUnit;
+		protected LMSLabel m_LabelStageOverlapX;
+		protected LMSLabel m_LabelStageOverlapY;
+		protected LMSLabel m_LabelOverlapAuto;
+		protected LMSNumericUpDown m_NumUpDownOverlapPercX;
+		protected LMSNumericUpDown m_NumUpDownOverlapPercY;
+		protected LMSLabel m_LabelStageOverlapPercXUnit;
+		protected LMSLabel m_LabelStageOverlapPercYUnit;
+		protected LMSLabel m_LabelStageOverlapPercX;
+		protected LMSLabel m_LabelStageOverlapPercY;
 
-		protected RALVONOControlPanel m_PanelTileScanAxes;
+		protected LMSControlPanel m_PanelTileScanAxes;
 		protected Panel m_PanelDivider2;
 		protected RALVONOTextBox m_TBAxesX;
 		protected RALVONOTextBox m_TBAxesY;
-		protected RALVONOLabel m_LabelAxes;
-		protected RALVONOLabel m_LabelStageAxesXUnit;
-		protected RALVONOLabel m_LabelStageAxesYUnit;
-		protected RALVONOLabel m_LabelStageAxesX;
-		protected RALVONOLabel m_LabelStageAxesY;
+		protected LMSLabel m_LabelAxes;
+		protected LMSLabel m_LabelStageAxesXUnit;
+		protected LMSLabel m_LabelStageAxesYUnit;
+		protected LMSLabel m_LabelStageAxesX;
+		protected LMSLabel m_LabelStageAxesY;
 
-		protected RALVONOControlPanel m_PanelTileScanMapOrder;
-		protected RALVONOLabel m_LabelTileScanMapOrder;
-		protected RALVONORadioButton m_RButtonUniDirectional;
-		protected RALVONORadioButton m_RButtonBiDirectional;
+		protected LMSControlPanel m_PanelTileScanMapOrder;
+		protected LMSLabel m_LabelTileScanMapOrder;
+		protected LMSRadioButton m_RButtonUniDirectional;
+		protected LMSRadioButton m_RButtonBiDirectional;
 
-		protected RALVONOControlPanel m_PanelFlipXY;
-		protected RALVONOLabel m_LabelFlipXY;
-		protected RALVONOCheckBox m_CheckBoxFlipX;
-		protected RALVONOCheckBox m_CheckBoxFlipY;
+		protected LMSControlPanel m_PanelFlipXY;
+		protected LMSLabel m_LabelFlipXY;
+		protected LMSCheckBox m_CheckBoxFlipX;
+		protected LMSCheckBox m_CheckBoxFlipY;
 
-		protected RALVONOControlPanel m_PanelMergeSettings;
-		protected RALVONOLabel m_LabelFactoryMode;
-		protected RALVONORadioButton m_RButtonFactory;
-		protected RALVONORadioButton m_RButtonCustom;
-		protected RALVONOCheckBox m_CheckBoxMirrorX;
-		protected RALVONOCheckBox m_CheckBoxMirrorY;
-		protected RALVONOCheckBox m_CheckBoxMirrorXY;
+		protected LMSControlPanel m_PanelMergeSettings;
+		protected LMSLabel m_LabelFactoryMode;
+		protected LMSRadioButton m_RButtonFactory;
+		protected LMSRadioButton m_RButtonCustom;
+		protected LMSCheckBox m_CheckBoxMirrorX;
+		protected LMSCheckBox m_CheckBoxMirrorY;
+		protected LMSCheckBox m_CheckBoxMirrorXY;
 
-		protected RALVONOControlPanel m_PanelRestoreZWide;
-		protected RALVONOCheckBox m_CheckRestoreZWide;
-		protected RALVONORadioButton m_RadioStackDefBeginEndAsReferencePoint;
-		protected RALVONORadioButton m_RadioStackDefFocusAsReferencePoint;
+		protected LMSControlPanel m_PanelRestoreZWide;
+		protected LMSCheckBox m_CheckRestoreZWide;
+		protected LMSRadioButton m_RadioStackDefBeginEndAsReferencePoint;
+		protected LMSRadioButton m_RadioStackDefFocusAsReferencePoint;
 		
 		// local storage
 		protected System.Drawing.Bitmap m_Bitmap_help;
@@ -316,7 +316,7 @@ namespace LASLife.Configuration {
 		}
 
 		private void RadioStackDefinitionClick(object sender, System.EventArgs e) {
-			RALVONORadioButton relRadioButton = sender as RALVONORadioButton;
+			LMSRadioButton relRadioButton = sender as LMSRadioButton;
 
 			if (relRadioButton != null) {
 				// The Tag holds the stack-definition enum, set when the radio buttons are created,
@@ -353,13 +353,13 @@ namespace LASLife.Configuration {
 
 		protected void CreateStageDelayControls() {
 			// inherited panel
-			m_PanelDelay = new RALVONOControlPanel();
+			m_PanelDelay = new LMSControlPanel();
 			m_PanelDelay.PanelStyle = ControlPanelStyle.Caption;
 			m_PanelDelay.Floating = false;
 			m_PanelDelay.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelDelay");
 			m_PanelDelay.CaptionLine = true;
 
-			m_LabelStageDelayMouse = new RALVONOLabel();
+			m_LabelStageDelayMouse = new LMSLabel();
 			m_LabelStageDelayMouse.Name = "m_LabelStageDelayMouse";
 			m_LabelStageDelayMouse.Font = FontHelper.GetUnivers57Font(9, FontStyle.Bold);
 			m_LabelStageDelayMouse.AutoSize = true;
@@ -386,7 +386,7 @@ namespace LASLife.Configuration {
 			m_TBXDelay.TextSubmitted += new EventHandler( this.m_TBXDelay_TextSubmitted );
 			new LASLife.Modules.ScanDependentEnabler(m_TBXDelay);
 
-			m_LabelStageDelayMouseUnit = new RALVONOLabel();
+			m_LabelStageDelayMouseUnit = new LMSLabel();
 			m_LabelStageDelayMouseUnit.Name = "m_LabelStageDelayMouseUnit";
 			m_LabelStageDelayMouseUnit.Font = FontHelper.GetUnivers57Font(9, FontStyle.Bold);
 			m_LabelStageDelayMouseUnit.AutoSize = true;
@@ -417,18 +417,18 @@ namespace LASLife.Configuration {
 
 
 		protected void CreateStageTileScanMapRunMethod() {
-			m_PanelTileScanMapOrder = new RALVONOControlPanel();
+			m_PanelTileScanMapOrder = new LMSControlPanel();
 			m_PanelTileScanMapOrder.PanelStyle = ControlPanelStyle.Caption;
 			m_PanelTileScanMapOrder.Floating = false;
 			m_PanelTileScanMapOrder.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelTileScanMapOrder");
 			m_PanelTileScanMapOrder.CaptionLine = true;
 
 			m_PanelDivider2 = new Panel();
-			m_PanelDivider2.BackColor = RALVONOColor.GrayWhite;
+			m_PanelDivider2.BackColor = LMSColor.GrayWhite;
 			m_PanelDivider2.AutoScroll = false;
 			m_PanelDivider2.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left));
 
-			m_LabelTileScanMapOrder = new RALVONOLabel();
+			m_LabelTileScanMapOrder = new LMSLabel();
 			m_LabelTileScanMapOrder.Name = "m_LabelTileScanMapOrder";
 			m_LabelTileScanMapOrder.Font = FontHelper.GetUnivers57Font(9, FontStyle.Bold);
 			m_LabelTileScanMapOrder.AutoSize = true;
@@ -436,14 +436,14 @@ namespace LASLife.Configuration {
 			m_LabelTileScanMapOrder.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelTileScanMapOrder.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelTileScanMapOrder");			
 
-			m_RButtonUniDirectional = new RALVONORadioButton();
+			m_RButtonUniDirectional = new LMSRadioButton();
 			m_RButtonUniDirectional.Name = "m_RButtonUniDirectional";
 			m_RButtonUniDirectional.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_RButtonUniDirectional.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_RadioButtonUniDir");
 			m_RButtonUniDirectional.Checked = false;
 			new LASLife.Modules.ScanDependentEnabler(m_RButtonUniDirectional);
 
-			m_RButtonBiDirectional = new RALVONORadioButton();
+			m_RButtonBiDirectional = new LMSRadioButton();
 			m_RButtonBiDirectional.Name = "m_RButtonBiDirectional";
 			m_RButtonBiDirectional.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_RButtonBiDirectional.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_RadioButtonBiDir");
@@ -464,7 +464,7 @@ namespace LASLife.Configuration {
 		}
 	
 		protected void CreateStageTileScanOverlap() {
-			m_PanelTileScanOverlap = new RALVONOControlPanel();
+			m_PanelTileScanOverlap = new LMSControlPanel();
 			m_PanelTileScanOverlap.PanelStyle = ControlPanelStyle.Caption;
 			m_PanelTileScanOverlap.Floating = false;
 			m_PanelTileScanOverlap.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelTileScanOverlap");
@@ -472,32 +472,32 @@ namespace LASLife.Configuration {
 
 
 			m_PanelDivider = new Panel();
-			m_PanelDivider.BackColor = RALVONOColor.GrayWhite;
+			m_PanelDivider.BackColor = LMSColor.GrayWhite;
 			m_PanelDivider.AutoScroll = false;
 			m_PanelDivider.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left));
 
-			m_LabelOverlap = new RALVONOLabel();
+			m_LabelOverlap = new LMSLabel();
 			m_LabelOverlap.Name = "m_LabelOverlapX";
 			m_LabelOverlap.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelOverlap.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelOverlap.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelOverlap.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelOverlap");
 
-			m_LabelStageOverlapX = new RALVONOLabel();
+			m_LabelStageOverlapX = new LMSLabel();
 			m_LabelStageOverlapX.Name = "m_LabelStageOverlapX";
 			m_LabelStageOverlapX.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelStageOverlapX.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelStageOverlapX.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageOverlapX.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapX");
 
-			m_LabelStageOverlapY = new RALVONOLabel();
+			m_LabelStageOverlapY = new LMSLabel();
 			m_LabelStageOverlapY.Name = "m_LabelStageOverlapY";
 			m_LabelStageOverlapY.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelStageOverlapY.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelStageOverlapY.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageOverlapY.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapY");
 
-			m_NumUpDownOverlapX = new RALVONONumericUpDown();
+			m_NumUpDownOverlapX = new LMSNumericUpDown();
 			m_NumUpDownOverlapX.Name = "m_NumUpDownOverlapX";
 			m_NumUpDownOverlapX.Hexadecimal = false;
 			// The decimal is built from its bit parts: 1 with a scale of 1 (bits 16–23 of the last
@@ -517,7 +517,7 @@ namespace LASLife.Configuration {
 			m_NumUpDownOverlapX.ValueChanged += new EventHandler( this.m_NumUpDownOverlapX_ValueChanged );
 			new LASLife.Modules.ScanDependentEnabler(m_NumUpDownOverlapX);
 
-			m_NumUpDownOverlapY = new RALVONONumericUpDown();
+			m_NumUpDownOverlapY = new LMSNumericUpDown();
 			m_NumUpDownOverlapY.Name = "m_NumUpDownOverlapY";
 			m_NumUpDownOverlapY.Hexadecimal = false;
 			m_NumUpDownOverlapY.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
@@ -530,14 +530,14 @@ namespace LASLife.Configuration {
 			m_NumUpDownOverlapY.ValueChanged += new EventHandler( this.m_NumUpDownOverlapY_ValueChanged );
 			new LASLife.Modules.ScanDependentEnabler(m_NumUpDownOverlapY);
 
-			m_LabelStageOverlapXUnit = new RALVONOLabel();
+			m_LabelStageOverlapXUnit = new LMSLabel();
 			m_LabelStageOverlapXUnit.Name = "m_LabelStageOverlapXUnit";
 			m_LabelStageOverlapXUnit.AutoSize = true;
 			m_LabelStageOverlapXUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelStageOverlapXUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageOverlapXUnit.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapUnit");
 
-			m_LabelStageOverlapYUnit = new RALVONOLabel();
+			m_LabelStageOverlapYUnit = new LMSLabel();
 			m_LabelStageOverlapYUnit.Name = "m_LabelStageOverlapYUnit";
 			m_LabelStageOverlapYUnit.AutoSize = true;
 			m_LabelStageOverlapYUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
@@ -545,28 +545,28 @@ namespace LASLife.Configuration {
 			m_LabelStageOverlapYUnit.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapUnit");
 
 			//DigitalZoom
-			m_LabelOverlapAuto = new RALVONOLabel();
+			m_LabelOverlapAuto = new LMSLabel();
 			m_LabelOverlapAuto.Name = "m_LabelOverlapAuto";
 			m_LabelOverlapAuto.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelOverlapAuto.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelOverlapAuto.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelOverlapAuto.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelOverlapAuto");
 	
-			m_LabelStageOverlapPercX = new RALVONOLabel();
+			m_LabelStageOverlapPercX = new LMSLabel();
 			m_LabelStageOverlapPercX.Name = "m_LabelStageOverlapPercX";
 			m_LabelStageOverlapPercX.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelStageOverlapPercX.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelStageOverlapPercX.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageOverlapPercX.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapX");
 
-			m_LabelStageOverlapPercY = new RALVONOLabel();
+			m_LabelStageOverlapPercY = new LMSLabel();
 			m_LabelStageOverlapPercY.Name = "m_LabelStageOverlapPercY";
 			m_LabelStageOverlapPercY.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelStageOverlapPercY.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelStageOverlapPercY.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageOverlapPercY.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapY");
 			
-			m_NumUpDownOverlapPercX = new RALVONONumericUpDown();
+			m_NumUpDownOverlapPercX = new LMSNumericUpDown();
 			m_NumUpDownOverlapPercX.Name = "m_NumUpDownOverlapPercX";
 			m_NumUpDownOverlapPercX.Hexadecimal = false;
 			m_NumUpDownOverlapPercX.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
@@ -582,7 +582,7 @@ namespace LASLife.Configuration {
 			m_NumUpDownOverlapPercX.ValueChanged += new EventHandler( this.m_NumUpDownOverlapPercX_ValueChanged );
 			new LASLife.Modules.ScanDependentEnabler(m_NumUpDownOverlapPercX);
 
-			m_NumUpDownOverlapPercY = new RALVONONumericUpDown();
+			m_NumUpDownOverlapPercY = new LMSNumericUpDown();
 			m_NumUpDownOverlapPercY.Name = "m_NumUpDownOverlapPercY";
 			m_NumUpDownOverlapPercY.Hexadecimal = false;
 			m_NumUpDownOverlapPercY.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
@@ -594,14 +594,14 @@ namespace LASLife.Configuration {
 			m_NumUpDownOverlapPercY.ValueChanged += new EventHandler( this.m_NumUpDownOverlapPercY_ValueChanged );
 			new LASLife.Modules.ScanDependentEnabler(m_NumUpDownOverlapPercY);
 
-			m_LabelStageOverlapPercXUnit = new RALVONOLabel();
+			m_LabelStageOverlapPercXUnit = new LMSLabel();
 			m_LabelStageOverlapPercXUnit.Name = "m_LabelStageOverlapXUnit";
 			m_LabelStageOverlapPercXUnit.AutoSize = true;
 			m_LabelStageOverlapPercXUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelStageOverlapPercXUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageOverlapPercXUnit.Text = "%";
 
-			m_LabelStageOverlapPercYUnit = new RALVONOLabel();
+			m_LabelStageOverlapPercYUnit = new LMSLabel();
 			m_LabelStageOverlapPercYUnit.Name = "m_LabelStageOverlapYUnit";
 			m_LabelStageOverlapPercYUnit.AutoSize = true;
 			m_LabelStageOverlapPercYUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
@@ -676,13 +676,13 @@ namespace LASLife.Configuration {
 
 		protected void CreateRestoreZWidePanel()
 		{
-			m_PanelRestoreZWide = new RALVONOControlPanel();
+			m_PanelRestoreZWide = new LMSControlPanel();
 			m_PanelRestoreZWide.PanelStyle = ControlPanelStyle.Caption;
 			m_PanelRestoreZWide.Floating = false;
 			m_PanelRestoreZWide.Text = "Mark & Find:";
 			m_PanelRestoreZWide.CaptionLine = true;
 
-			m_CheckRestoreZWide = new RALVONOCheckBox();
+			m_CheckRestoreZWide = new LMSCheckBox();
 			m_CheckRestoreZWide.Name = "m_CheckRestoreZWide";
 			m_CheckRestoreZWide.Anchor = AnchorStyles.Left | AnchorStyles.Top;
 			m_CheckRestoreZWide.Text = "Restore Z-Wide Position";
@@ -694,7 +694,7 @@ namespace LASLife.Configuration {
 			//
 			//--- radio button asymmetric
 			//
-			this.m_RadioStackDefBeginEndAsReferencePoint = new RALVONORadioButton();
+			this.m_RadioStackDefBeginEndAsReferencePoint = new LMSRadioButton();
 			this.m_RadioStackDefBeginEndAsReferencePoint.Name = "m_RButtonColor";
 			this.m_RadioStackDefBeginEndAsReferencePoint.Anchor = AnchorStyles.Left | AnchorStyles.Top;
 			this.m_RadioStackDefBeginEndAsReferencePoint.Text = "Asymmetric";
@@ -707,7 +707,7 @@ namespace LASLife.Configuration {
 			//
 			//--- radio button from focus
 			//
-			this.m_RadioStackDefFocusAsReferencePoint = new RALVONORadioButton();
+			this.m_RadioStackDefFocusAsReferencePoint = new LMSRadioButton();
 			this.m_RadioStackDefFocusAsReferencePoint.Name = "m_RButtonColor";
 			this.m_RadioStackDefFocusAsReferencePoint.Anchor = AnchorStyles.Left | AnchorStyles.Top;
 			this.m_RadioStackDefFocusAsReferencePoint.Text = "Symmetric";
@@ -751,7 +751,7 @@ namespace LASLife.Configuration {
 		}
 
 		protected void CreateStageTileScanAxesCorrection() {
-			m_PanelTileScanAxes = new RALVONOControlPanel();
+			m_PanelTileScanAxes = new LMSControlPanel();
 			m_PanelTileScanAxes.PanelStyle = ControlPanelStyle.Caption;
 			m_PanelTileScanAxes.Floating = false;
 			m_PanelTileScanAxes.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_PanelTileScanAxes");
@@ -759,11 +759,11 @@ namespace LASLife.Configuration {
 
 
 			m_PanelDivider2 = new Panel();
-			m_PanelDivider2.BackColor = RALVONOColor.GrayWhite;
+			m_PanelDivider2.BackColor = LMSColor.GrayWhite;
 			m_PanelDivider2.AutoScroll = false;
 			m_PanelDivider2.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left));
 
-			m_LabelAxes = new RALVONOLabel();
+			m_LabelAxes = new LMSLabel();
 			m_LabelAxes.Name = "m_LabelOverlapX";
 			m_LabelAxes.Font = FontHelper.GetUnivers57Font(9, FontStyle.Bold);
 			m_LabelAxes.AutoSize = true;
@@ -785,7 +785,7 @@ namespace LASLife.Configuration {
 			m_TBAxesY.TextSubmitted += new EventHandler( this.m_TBAxesY_TextSubmitted );
 			new LASLife.Modules.ScanDependentEnabler(m_TBAxesY);
 
-			m_LabelStageAxesX = new RALVONOLabel();
+			m_LabelStageAxesX = new LMSLabel();
 			m_LabelStageAxesX.Name = "m_LabelStageAxesX";
 			m_LabelStageAxesX.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelStageAxesX.AutoSize = true;
@@ -793,7 +793,7 @@ namespace LASLife.Configuration {
 			m_LabelStageAxesX.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageAxesX.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapX");
 
-			m_LabelStageAxesY = new RALVONOLabel();
+			m_LabelStageAxesY = new LMSLabel();
 			m_LabelStageAxesY.Name = "m_LabelStageAxesY";
 			m_LabelStageAxesY.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelStageAxesY.AutoSize = true;
@@ -801,7 +801,7 @@ namespace LASLife.Configuration {
 			m_LabelStageAxesY.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageAxesY.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapY");
 
-			m_LabelStageAxesXUnit = new RALVONOLabel();
+			m_LabelStageAxesXUnit = new LMSLabel();
 			m_LabelStageAxesXUnit.Name = "m_LabelStageOverlapXUnit";
 			m_LabelStageAxesXUnit.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelStageAxesXUnit.AutoSize = true;
@@ -809,7 +809,7 @@ namespace LASLife.Configuration {
 			m_LabelStageAxesXUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelStageAxesXUnit.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapUnit");
 
-			m_LabelStageAxesYUnit = new RALVONOLabel();
+			m_LabelStageAxesYUnit = new LMSLabel();
 			m_LabelStageAxesYUnit.Name = "m_LabelStageAxesYUnit";
 			m_LabelStageAxesYUnit.Font = FontHelper.GetUnivers57Font(9, FontStyle.Regular);
 			m_LabelStageAxesYUnit.AutoSize = true;
@@ -848,14 +848,14 @@ namespace LASLife.Configuration {
 
 		protected void CreateFlipAxes() {
 			// inherited panel
-			m_PanelFlipXY = new RALVONOControlPanel();
+			m_PanelFlipXY = new LMSControlPanel();
 			m_PanelFlipXY.PanelStyle = ControlPanelStyle.Caption;
 			m_PanelFlipXY.Floating = false;
 			m_PanelFlipXY.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelFlipAxes");
 			m_PanelFlipXY.CaptionLine = true;
 			m_PanelFlipXY.Enabled = true;
 
-			m_LabelFlipXY = new RALVONOLabel();
+			m_LabelFlipXY = new LMSLabel();
 			m_LabelFlipXY.Name = "m_LabelColorMode";
 			m_LabelFlipXY.Font = FontHelper.GetUnivers57Font(9, FontStyle.Bold);
 			
@@ -865,7 +865,7 @@ namespace LASLife.Configuration {
 			m_LabelFlipXY.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelFlipAxes");
 			m_LabelFlipXY.Enabled = true;
 
-			m_CheckBoxFlipX = new RALVONOCheckBox();
+			m_CheckBoxFlipX = new LMSCheckBox();
 			m_CheckBoxFlipX.Name = "m_CheckBoxFlipX";
 			m_CheckBoxFlipX.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_CheckBoxFlipX.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapX");
@@ -875,7 +875,7 @@ namespace LASLife.Configuration {
 			m_CheckBoxFlipX.CheckedChanged += new EventHandler( this.m_CheckBoxFlipX_CheckedChanged );
 			new LASLife.Modules.ScanDependentEnabler(m_CheckBoxFlipX);
 
-			m_CheckBoxFlipY = new RALVONOCheckBox();
+			m_CheckBoxFlipY = new LMSCheckBox();
 			m_CheckBoxFlipY.Name = "m_CheckBoxFlipY";
 			m_CheckBoxFlipY.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_CheckBoxFlipY.Text = ResObj.Instance.GetString("ID_ConfigModuleStage_LabelStageOverlapY");
@@ -905,14 +905,14 @@ namespace LASLife.Configuration {
 	
 		protected void CreateMergeControls()
 		{
-			m_PanelMergeSettings = new RALVONOControlPanel();
+			m_PanelMergeSettings = new LMSControlPanel();
 			m_PanelMergeSettings.PanelStyle = ControlPanelStyle.Caption;
 			m_PanelMergeSettings.Floating = false;
 			m_PanelMergeSettings.Text = "Tile Scan: Set merge settings to";
 			m_PanelMergeSettings.CaptionLine = true;
 			m_PanelMergeSettings.Enabled = true;
 			
-			m_LabelFactoryMode = new RALVONOLabel();
+			m_LabelFactoryMode = new LMSLabel();
 			m_LabelFactoryMode.Name = "m_LabelFactoryMode";
 			m_LabelFactoryMode.Font = FontHelper.GetUnivers57Font(9, FontStyle.Bold);
 			
@@ -921,7 +921,7 @@ namespace LASLife.Configuration {
 			m_LabelFactoryMode.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelFactoryMode.Text = "Tile Scan: Set merge settings to";
 
-			m_RButtonFactory = new RALVONORadioButton();
+			m_RButtonFactory = new LMSRadioButton();
 			m_RButtonFactory.Name = "m_RButtonColor";
 			m_RButtonFactory.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_RButtonFactory.Text = "Factory";
@@ -929,7 +929,7 @@ namespace LASLife.Configuration {
 			m_RButtonFactory.CheckedChanged += new EventHandler( this.m_RButtonFactory_CheckedChanged );
 			new LASLife.Modules.ScanDependentEnabler(m_RButtonFactory);
 
-			m_RButtonCustom = new RALVONORadioButton();
+			m_RButtonCustom = new LMSRadioButton();
 			m_RButtonCustom.Name = "m_RButtonCustom";
 			m_RButtonCustom.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_RButtonCustom.Text = "Custom";
@@ -942,7 +942,7 @@ namespace LASLife.Configuration {
 			m_RButtonCustom.Location = new System.Drawing.Point(m_LabelFactoryMode.Left + 25, m_RButtonFactory.Bottom + 10);
 			m_RButtonCustom.Size = new System.Drawing.Size(180,25);
 
-			m_CheckBoxMirrorX = new RALVONOCheckBox();
+			m_CheckBoxMirrorX = new LMSCheckBox();
 			m_CheckBoxMirrorX.Name = "m_CheckBoxMirrorX";
 			m_CheckBoxMirrorX.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_CheckBoxMirrorX.Text = "Flip X";
@@ -952,7 +952,7 @@ namespace LASLife.Configuration {
 			m_CheckBoxMirrorX.CheckedChanged += new EventHandler( this.m_CheckBoxMirrorX_CheckedChanged );
 			new LASLife.Modules.ScanDependentEnabler(m_CheckBoxMirrorX);
 
-			m_CheckBoxMirrorY = new RALVONOCheckBox();
+			m_CheckBoxMirrorY = new LMSCheckBox();
 			m_CheckBoxMirrorY.Name = "m_CheckBoxMirrorY";
 			m_CheckBoxMirrorY.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_CheckBoxMirrorY.Text = "Flip Y";
@@ -962,7 +962,7 @@ namespace LASLife.Configuration {
 			m_CheckBoxMirrorY.CheckedChanged += new EventHandler( this.m_CheckBoxMirrorY_CheckedChanged );
 			new LASLife.Modules.ScanDependentEnabler(m_CheckBoxMirrorY);
 
-			m_CheckBoxMirrorXY = new RALVONOCheckBox();
+			m_CheckBoxMirrorXY = new LMSCheckBox();
 			m_CheckBoxMirrorXY.Name = "m_CheckBoxMirrorY";
 			m_CheckBoxMirrorXY.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_CheckBoxMirrorXY.Text = "Swap XY";

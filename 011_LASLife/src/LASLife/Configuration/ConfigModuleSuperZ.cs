@@ -145,7 +145,7 @@ namespace LASLife.Configuration
                         // The warning appears only when switching to the whole range.
                         if( bWholeRange )
                         {
-                            LMSMessageBox.Show( ResObj.Instance.GetString( "ID_ConfigModuleSuperZ_MessageBox1" ), ResObj.Instance.GetString( "ID_STRING_Warning" ), MessageBoxButtons.OK, MessageBoxIcon.Warning );
+                            RALVONOMessageBox.Show( ResObj.Instance.GetString( "ID_ConfigModuleSuperZ_MessageBox1" ), ResObj.Instance.GetString( "ID_STRING_Warning" ), MessageBoxButtons.OK, MessageBoxIcon.Warning );
                         }
                     }
                 }

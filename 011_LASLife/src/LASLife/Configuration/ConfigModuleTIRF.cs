@@ -175,7 +175,7 @@ namespace LASLife.Configuration
         {
             bool bSupported = ServerStateNode_Root.Instance.Microscope.IsGISTSupported.Value;
             //Panel Description
-            m_PanelDescription = new RALVONOControlPanel();
+            m_PanelDescription = new LMSControlPanel();
 
             m_PanelDescription.PanelStyle = ControlPanelStyle.PanelCaptionStyle200x50;
             m_PanelDescription.Floating = false;
@@ -184,7 +184,7 @@ namespace LASLife.Configuration
             m_PanelDescription.Location = new Point(20, 20);
 
             //Label Description
-            m_LabelDescription = new RALVONOLabel();
+            m_LabelDescription = new LMSLabel();
             m_LabelDescription.Location = new Point(10, 30);
             m_LabelDescription.Size = new Size(280, 85);
             m_LabelDescription.Enabled = true;
@@ -214,7 +214,7 @@ namespace LASLife.Configuration
         protected void CreateCollimatorControls()
         {
             //Panel Collimator
-            m_PanelCollimator = new RALVONOControlPanel();
+            m_PanelCollimator = new LMSControlPanel();
 
             m_PanelCollimator.PanelStyle = ControlPanelStyle.PanelCaptionStyle200x50;
             m_PanelCollimator.Floating = false;
@@ -223,26 +223,26 @@ namespace LASLife.Configuration
 
             //Divider
             m_PanelDivider = new Panel();
-            m_PanelDivider.BackColor = RALVONOColor.GrayWhite;
+            m_PanelDivider.BackColor = LMSColor.GrayWhite;
             m_PanelDivider.AutoScroll = false;
             m_PanelDivider.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 
             //Button EnableCollimator
-            m_BtnEnableCollimator = new RALVONOButton();
+            m_BtnEnableCollimator = new LMSButton();
             m_BtnEnableCollimator.Width = 120;
             m_BtnEnableCollimator.Location = new Point(10, 25);
             m_BtnEnableCollimator.Text = ResObj.Instance.GetString("ID_ConfigModuleTIRF_ButtonEnableCollimator");
             m_BtnEnableCollimator.Click += new EventHandler(OnColimmatorEnable);
 
             //Button Alignment
-            m_BtnAutoAlignment = new RALVONOButton();
+            m_BtnAutoAlignment = new LMSButton();
             m_BtnAutoAlignment.Width = 120;
             m_BtnAutoAlignment.Location = new Point(10, m_BtnEnableCollimator.Bottom + 5);
             m_BtnAutoAlignment.Text = ResObj.Instance.GetString("ID_ConfigModuleTIRF_ButtonAlignment");
             m_BtnAutoAlignment.Click += new EventHandler(OnAutoAlignment);
 
             //Label Description 1
-            m_LabelDescription1 = new RALVONOLabel();
+            m_LabelDescription1 = new LMSLabel();
             m_LabelDescription1.Location = new Point(15, m_BtnAutoAlignment.Bottom + 5);
             m_LabelDescription1.Size = new Size(290, 85);
             m_LabelDescription1.Enabled = true;
@@ -269,12 +269,12 @@ namespace LASLife.Configuration
             m_PanelCollimator.Controls.Add(m_LabelDescription1);
 
             //Label working
-            m_LabelWorking = new RALVONOLabel();
+            m_LabelWorking = new LMSLabel();
             m_LabelWorking.Name = "m_LabelHWIdentifier";
             m_LabelWorking.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_LabelWorking.TextAlign = ContentAlignment.MiddleCenter;
             m_LabelWorking.Font = FontHelper.GetUniversB67Font(12, FontStyle.Bold);
-            m_LabelWorking.ForeColor = RALVONOColor.GrayWhite;
+            m_LabelWorking.ForeColor = LMSColor.GrayWhite;
             m_LabelWorking.Location = new Point(5, 35);
             m_LabelWorking.AutoSize = false;
             m_LabelWorking.Text = ResObj.Instance.GetString("ID_ConfigModuleTIRF_LabelWorking1");
@@ -319,16 +319,16 @@ namespace LASLife.Configuration
         }
 
         #region Variables
-        protected RALVONOControlPanel m_PanelCollimator;
-        protected RALVONOControlPanel m_PanelDescription;
+        protected LMSControlPanel m_PanelCollimator;
+        protected LMSControlPanel m_PanelDescription;
         protected Panel m_PanelDivider;
-        protected RALVONOLabel m_LabelDescription;
-        protected RALVONOLabel m_LabelDescription1;
-        protected RALVONOLabel m_LabelWorking;
+        protected LMSLabel m_LabelDescription;
+        protected LMSLabel m_LabelDescription1;
+        protected LMSLabel m_LabelWorking;
         protected RALVONOTrackBar m_RangeControlCollimator;
         protected RALVONOTextBox m_TBCollimator;
-        protected RALVONOButton m_BtnAutoAlignment;
-        protected RALVONOButton m_BtnEnableCollimator;
+        protected LMSButton m_BtnAutoAlignment;
+        protected LMSButton m_BtnEnableCollimator;
 
         protected int m_CollimatorDevMin;
         protected int m_CollimatorDevMax;

@@ -214,7 +214,7 @@ namespace LASLife.Configuration
 					// show message box
 					if ( showMessageBox )
 					{
-                        LMSMessageBox.Show( ResObj.Instance.GetString("ID_ConfigModuleUser_MessageBox1"), ResObj.Instance.GetString("ID_STRING_Information") );
+                        RALVONOMessageBox.Show( ResObj.Instance.GetString("ID_ConfigModuleUser_MessageBox1"), ResObj.Instance.GetString("ID_STRING_Information") );
 					}
 				}
 			}
@@ -815,7 +815,7 @@ namespace LASLife.Configuration
 			{
 				DebugSystem.Trace(exc.ToString());
 				Console.WriteLine("Exception :" + exc.Message);
-				LMSMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleUser_MessageBox2"));
+				RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ConfigModuleUser_MessageBox2"));
 			}
 		}
 
@@ -877,7 +877,7 @@ namespace LASLife.Configuration
 				dbgTracer = new DebugTracer();
 				dbgTracer.Write(exp);
 				dbgTracer.Trace();
-                LMSMessageBox.Show( ResObj.Instance.GetString("ID_ConfigModuleUser_MessageBox3") + " " + exp.Message, ResObj.Instance.GetString("ID_STRING_Information"));
+                RALVONOMessageBox.Show( ResObj.Instance.GetString("ID_ConfigModuleUser_MessageBox3") + " " + exp.Message, ResObj.Instance.GetString("ID_STRING_Information"));
 			}
 
 			return ret;
@@ -898,7 +898,7 @@ namespace LASLife.Configuration
             {
 				if ( SetFreeUserPath() )
 				{
-					LMSMessageBox.Show( ResObj.Instance.GetString("ID_ConfigModuleUser_MessageBox1"), ResObj.Instance.GetString("ID_STRING_Information") );
+					RALVONOMessageBox.Show( ResObj.Instance.GetString("ID_ConfigModuleUser_MessageBox1"), ResObj.Instance.GetString("ID_STRING_Information") );
 				}
 			}
 		}
@@ -940,7 +940,7 @@ namespace LASLife.Configuration
 				dbgTracer.Write(exp);
 				dbgTracer.Trace();
 
-				LMSMessageBox.Show( ResObj.Instance.GetString ( "ID_ConfigModuleUser_MessageBox4" ) + " " + exp.Message);
+				RALVONOMessageBox.Show( ResObj.Instance.GetString ( "ID_ConfigModuleUser_MessageBox4" ) + " " + exp.Message);
 			}
 		}
 

@@ -13,7 +13,7 @@ namespace LASLife.Configuration
 	/// This tab will displays the following modules
 	/// 0) CARS
 	/// </summary>
-	public class ConfigTabPageCARS : LMSControlPanelContainer
+	public class ConfigTabPageCARS : RALVONOControlPanelContainer
 	{
 		//viewer modules
 		private ConfigModuleCARS m_ModuleCARS = new ConfigModuleCARS();

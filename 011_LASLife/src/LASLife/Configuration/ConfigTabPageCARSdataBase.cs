@@ -19,7 +19,7 @@ using Alrinor.ServiceNotification;
 namespace LASLife.Configuration
 {
   // Tab page container hosting the CARS data base settings.
-  public class ConfigTabPageCARSdataBase : LMSControlPanelContainer
+  public class ConfigTabPageCARSdataBase : RALVONOControlPanelContainer
   {
     // Local container for the CARS data base settings.
     private ConfigModuleCARSdataBase m_ModuleCARSdataBase = new ConfigModuleCARSdataBase();

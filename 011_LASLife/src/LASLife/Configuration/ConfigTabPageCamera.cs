@@ -6,7 +6,7 @@ using VelmeTro.GUI;
 
 namespace LASLife.Configuration
 {
-	public class ConfigTabPageCamera : LMSControlPanelContainer
+	public class ConfigTabPageCamera : RALVONOControlPanelContainer
 	{
 		private ConfigModuleCamera m_ModuleCamera = null;
 

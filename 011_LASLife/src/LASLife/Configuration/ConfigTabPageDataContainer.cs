@@ -26,7 +26,7 @@ namespace LASLife.Configuration
 			this.CreateModules();
 		}
 
-		#region implemented abstract members of base class RALVONOControlPanel
+		#region implemented abstract members of base class LMSControlPanel
 		/// <summary>
 		/// Disposes the container and any managed resource.
 		/// </summary>

@@ -14,7 +14,7 @@ namespace LASLife.Configuration
 	/// <summary>
 	/// Page hosting a single electrophysiology panel inset 8 pixels from the left.
 	/// </summary>
-	public class ConfigTabPageElektrophysiology : LMSControlPanelContainer
+	public class ConfigTabPageElektrophysiology : RALVONOControlPanelContainer
 	{
 		private ConfigModuleElektrophysiology m_ModuleElektrophysiology;
 				

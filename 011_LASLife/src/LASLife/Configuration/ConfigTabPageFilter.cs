@@ -9,7 +9,7 @@ namespace LASLife.Configuration
     /// <summary>
     /// Background panel for filter configuration method.
     /// </summary>
-    public class ConfigTabPageFilter : LMSControlPanelContainer
+    public class ConfigTabPageFilter : RALVONOControlPanelContainer
     {
         private ConfigModuleFilter m_ModuleFilter;
         /// <summary>

@@ -14,7 +14,7 @@ namespace LASLife.Configuration
     /// <summary>
     /// Page hosting a single IPS masks panel inset 8 pixels from the left.
     /// </summary>
-    internal class ConfigTabPageIPSMasks : LMSControlPanelContainer
+    internal class ConfigTabPageIPSMasks : RALVONOControlPanelContainer
 	{
 		private ConfigModuleIPSMasks m_ModuleIPSMasks;
 

@@ -13,7 +13,7 @@ namespace LASLife.Configuration
 	/// This tab will displays the following modules
 	/// 0) Laser
 	/// </summary>
-	public class ConfigTabPageLaser : LMSControlPanelContainer
+	public class ConfigTabPageLaser : RALVONOControlPanelContainer
 	{
 		//viewer modules
 		private ConfigModuleLaser m_ModuleLaser;

@@ -8,7 +8,7 @@ using SoftwarePatterns;
 
 namespace LASLife.Configuration
 {
-	public class ConfigTabPagePanelBox : LMSControlPanelContainer
+	public class ConfigTabPagePanelBox : RALVONOControlPanelContainer
 	{
 		private ConfigModulePanelBox m_ModulePanelBox = null;
 

@@ -15,7 +15,7 @@ namespace LASLife.Configuration
 	/// <summary>
 	/// class which provides the content of the General tab page
 	/// </summary>
-	public class ConfigTabPageSelectionGeneral : LMSControlPanelContainer
+	public class ConfigTabPageSelectionGeneral : RALVONOControlPanelContainer
 	{
         //General definitions and variables
         ConfigModuleHardwareSelection   m_ModuleHardware;

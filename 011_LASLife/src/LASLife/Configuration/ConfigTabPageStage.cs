@@ -11,10 +11,10 @@ using ResLibrary;
 namespace LASLife.Configuration
 {
     /// <summary>
-    /// LMSControlPanelContainer as a configuration tab page
+    /// RALVONOControlPanelContainer as a configuration tab page
     /// shows the configuration modules
     /// </summary>
-    public class ConfigTabPageStage : LMSControlPanelContainer
+    public class ConfigTabPageStage : RALVONOControlPanelContainer
     {
         /// <summary>
         /// Single stage module; its width follows the page width in OnResize.

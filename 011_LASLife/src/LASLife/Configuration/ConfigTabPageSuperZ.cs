@@ -8,7 +8,7 @@ namespace LASLife.Configuration
     /// <summary>
     /// Background panel for SuperZ configuration method.
     /// </summary>
-    public class ConfigTabPageSuperZ : LMSControlPanelContainer
+    public class ConfigTabPageSuperZ : RALVONOControlPanelContainer
     {
         private ConfigModuleSuperZ m_ModuleSuperZ;
 

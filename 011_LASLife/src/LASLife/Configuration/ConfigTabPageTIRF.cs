@@ -13,7 +13,7 @@ namespace LASLife.Configuration
 	/// This tab will displays the following modules
 	/// 0) TIRF
 	/// </summary>
-	public class ConfigTabPageTIRF : LMSControlPanelContainer
+	public class ConfigTabPageTIRF : RALVONOControlPanelContainer
 	{
 		private ConfigModuleTIRF m_ConfigModuleTIRF;
 

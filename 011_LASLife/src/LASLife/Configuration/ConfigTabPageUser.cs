@@ -13,7 +13,7 @@ namespace LASLife.Configuration
 	/// This tab will displays the following modules
 	/// 0) HW configuration user
 	/// </summary>
-	public class ConfigTabPageUser : LMSControlPanelContainer
+	public class ConfigTabPageUser : RALVONOControlPanelContainer
 	{
 		//viewer modules
 		private ConfigModuleUser m_ModuleUser;

@@ -24,7 +24,7 @@ namespace LASLife.Configuration
         private LMSLabel lblMinimum;
         private LMSLabel lblMaximum;
         private LMSLabel lblSensitivity;
-        private LMSTextBox txtSensitivity;
+        private RALVONOTextBox txtSensitivity;
         private LMSLabel lblUnit;
         private LMSButton btnOK;
         private LMSButton btnCancel;
@@ -81,7 +81,7 @@ namespace LASLife.Configuration
             this.lblMinimum = new VelmeTro.GUI.LMSLabel();
             this.lblMaximum = new VelmeTro.GUI.LMSLabel();
             this.lblSensitivity = new VelmeTro.GUI.LMSLabel();
-            this.txtSensitivity = new VelmeTro.GUI.LMSTextBox();
+            this.txtSensitivity = new VelmeTro.GUI.RALVONOTextBox();
             this.lblUnit = new VelmeTro.GUI.LMSLabel();
             this.btnOK = new VelmeTro.GUI.LMSButton();
             this.btnCancel = new VelmeTro.GUI.LMSButton();

@@ -8,7 +8,7 @@ namespace LASLife.Configuration
 	/// <summary>
 	/// Config tab page that hosts the playground module.
 	/// </summary>
-	public class ConfigTabPagePlayground : LMSControlPanelContainer
+	public class ConfigTabPagePlayground : RALVONOControlPanelContainer
 	{
 		private ConfigModulePlayground m_ModulePlayground;
 		

@@ -73,7 +73,7 @@ namespace LASLife.Controls
 		{
 			get
 			{
-				return VelmeTro.General.RALVONOColor.TextColor;
+				return VelmeTro.General.LMSColor.TextColor;
 			}
 		}
 
@@ -164,7 +164,7 @@ namespace LASLife.Controls
 			shadow.Enabled = this.Enabled;
 			shadow.Render(g);
 			{					
-				Brush b = new SolidBrush(VelmeTro.General.RALVONOColor.GrayWhite);
+				Brush b = new SolidBrush(VelmeTro.General.LMSColor.GrayWhite);
 				g.FillPath(b, path);
 				g.DrawPath(new Pen(Color.White, 2), path);
 			}

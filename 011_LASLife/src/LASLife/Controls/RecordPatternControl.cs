@@ -35,7 +35,7 @@ namespace LASLife.Controls
 		
 		private RecordItemCollection m_RecordItemList = null; 
 
-		private LMSProgressBar  m_ProgressBar = null;
+		private RALVONOProgressBar  m_ProgressBar = null;
 		private bool			m_bItemAutoSize = false;
 		private bool			m_bAutoControlSize = false;
 
@@ -94,14 +94,14 @@ namespace LASLife.Controls
 
 
 		private void CreateProgressBar() {
-			m_ProgressBar = new LMSProgressBar();
+			m_ProgressBar = new RALVONOProgressBar();
 
 			m_ProgressBar.HeightBar = 6;
 			m_ProgressBar.Label = false;
 			m_ProgressBar.Height = 10;
 			m_ProgressBar.Width = 0;
 			m_ProgressBar.Location = new Point(0,0);
-			m_ProgressBar.Align = LMSProgressBar.Alignment.Right;
+			m_ProgressBar.Align = RALVONOProgressBar.Alignment.Right;
 			
 			m_ProgressBar.Minimum = 0;
 			m_ProgressBar.Maximum = 100;

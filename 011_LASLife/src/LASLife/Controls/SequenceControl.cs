@@ -247,17 +247,17 @@ namespace LASLife.Controls
 
 					if (item.SequenceType == ESequenceType.eBreak)
 					{
-						itemColor = RALVONOColor.SandYellow;
+						itemColor = LMSColor.SandYellow;
 						sItemText = "II";
 					}
 					if (item.Active)
 					{
-						itemColor = RALVONOColor.CoralRed;
+						itemColor = LMSColor.CoralRed;
 						itemBrush = Brushes.White;
 					}
 					if (item.ID == m_CurrentScanElementID)
 					{
-						itemColor = RALVONOColor.RedBrown;
+						itemColor = LMSColor.RedBrown;
 						itemBrush = Brushes.White;
 					}
 
@@ -377,7 +377,7 @@ namespace LASLife.Controls
 			{					
 				if (item.LoopToNextID != 0 && item.Region != null)
 				{
-					Pen loopPen			= new Pen(RALVONOColor.CoralRed,2f);
+					Pen loopPen			= new Pen(LMSColor.CoralRed,2f);
 					RectangleF bounds	= (RectangleF)item.Region.GetBounds(g);
 					Rectangle itemRect  = Rectangle.Truncate(bounds);
 					// Returns an empty rectangle at 0,0 when the target ID is not found, so the
@@ -387,7 +387,7 @@ namespace LASLife.Controls
 					g.DrawLine(loopPen, itemRect.Right-14, rBar.Top, itemRect.Right-14, rBar.Top - yStart);
 					g.DrawLine(loopPen, itemRect.Right-14, rBar.Top - yStart, nextRect.Left+4, rBar.Top - yStart);
 					g.DrawLine(loopPen, nextRect.Left+4, rBar.Top - yStart, nextRect.Left+4, rBar.Top);
-                    DrawArrow(g, RALVONOColor.CoralRed, new Point(nextRect.Left + 4, rBar.Top - 2), false);
+                    DrawArrow(g, LMSColor.CoralRed, new Point(nextRect.Left + 4, rBar.Top - 2), false);
 
 					string sNumber = item.LoopCount.ToString();
 					if (item.LoopRunning)
@@ -401,7 +401,7 @@ namespace LASLife.Controls
                     g.TextContrast = 0;
                     StringFormat sf = new StringFormat();
                     sf.Alignment	= StringAlignment.Far;
-                    g.DrawString(sNumber, this.Font, new SolidBrush(RALVONOColor.CoralRed), numberBounds, sf);
+                    g.DrawString(sNumber, this.Font, new SolidBrush(LMSColor.CoralRed), numberBounds, sf);
 
 					yStart += 5;
 				}

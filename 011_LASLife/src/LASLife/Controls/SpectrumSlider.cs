@@ -20,10 +20,10 @@ namespace LASLife.Controls
         private int m_Wavelength;
 
         private WhiteLaserTracker m_HTracker;
-        private RALVONOLabel m_LabelIntensity;
-        private RALVONOLabel m_LabelIndex;
-        private RALVONOLabel m_LabelWavelength;
-        private RALVONOCheckBox m_CheckSlider;
+        private LMSLabel m_LabelIntensity;
+        private LMSLabel m_LabelIndex;
+        private LMSLabel m_LabelWavelength;
+        private LMSCheckBox m_CheckSlider;
 
         private int m_Index = -1;
         public int m_nMinimum = 400;
@@ -139,9 +139,9 @@ namespace LASLife.Controls
             m_HTracker.Parent = this.Parent;
         }
 
-        public RALVONOLabel CreateIntensityLabel()
+        public LMSLabel CreateIntensityLabel()
         {
-            m_LabelIntensity = new RALVONOLabel();
+            m_LabelIntensity = new LMSLabel();
             m_LabelIntensity.TextAlign = ContentAlignment.TopLeft;
             m_LabelIntensity.AutoSize = false;
             m_LabelIntensity.Width = 32;
@@ -151,18 +151,18 @@ namespace LASLife.Controls
             return m_LabelIntensity;
         }
 
-        public RALVONOLabel CreateWaveLengthLabel()
+        public LMSLabel CreateWaveLengthLabel()
         {
-            m_LabelWavelength = new RALVONOLabel();
+            m_LabelWavelength = new LMSLabel();
             m_LabelWavelength.Width = 20;
             m_LabelWavelength.Height = 12;
             m_LabelWavelength.TextAlign = ContentAlignment.TopCenter;
             return m_LabelWavelength;
         }
 
-        public RALVONOLabel CreateIndexLabel()
+        public LMSLabel CreateIndexLabel()
         {
-            m_LabelIndex = new RALVONOLabel();
+            m_LabelIndex = new LMSLabel();
             m_LabelIndex.AutoSize = false;
             m_LabelIndex.Width = 30;
             m_LabelIndex.Height = 12;
@@ -171,9 +171,9 @@ namespace LASLife.Controls
             return m_LabelIndex;
         }
 
-        public RALVONOCheckBox CreateCheckBox()
+        public LMSCheckBox CreateCheckBox()
         {
-            m_CheckSlider = new RALVONOCheckBox();
+            m_CheckSlider = new LMSCheckBox();
             m_CheckSlider.AutoSize = false;
             m_CheckSlider.Width = 24;
             m_CheckSlider.Text = "";
@@ -205,7 +205,7 @@ namespace LASLife.Controls
             }
         }
 
-        public RALVONOLabel LabelIntensity
+        public LMSLabel LabelIntensity
         {
             get
             {
@@ -213,7 +213,7 @@ namespace LASLife.Controls
             }
         }
 
-        public RALVONOLabel LabelWaveLength
+        public LMSLabel LabelWaveLength
         {
             get
             {
@@ -221,7 +221,7 @@ namespace LASLife.Controls
             }
         }
 
-        public RALVONOLabel LabelIndex
+        public LMSLabel LabelIndex
         {
             get
             {
@@ -339,7 +339,7 @@ namespace LASLife.Controls
                         // and only the part up to DrawingArea.Right is coloured.
                         if (nCurrentValue >= m_Transform.m_xmax)
                         {
-                            g.FillRectangle(new SolidBrush(RALVONOColor.GrayWhite), ClientRectangle);
+                            g.FillRectangle(new SolidBrush(LMSColor.GrayWhite), ClientRectangle);
                             m_nMaximum = (int)m_Transform.m_xmax;
                             // Cuts off the pixels that stick out beyond the drawing area. Example:
                             // width 40 with Right 15 px past the area leaves xw = 25.
@@ -356,7 +356,7 @@ namespace LASLife.Controls
                         if (nCurrentValue <= m_Transform.m_xmin)
                         {
                             bOutOfRange = true;
-                            g.FillRectangle(new SolidBrush(RALVONOColor.GrayWhite), ClientRectangle);
+                            g.FillRectangle(new SolidBrush(LMSColor.GrayWhite), ClientRectangle);
                             m_nMinimum = (int)m_Transform.m_xmin;
                             xw = this.Right - (int)m_Transform.DrawingArea.Left;
                             pixelToWavelength = ((float)xw / (float)(m_nMaximum - m_nMinimum));

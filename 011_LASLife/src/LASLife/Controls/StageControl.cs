@@ -589,7 +589,7 @@ namespace LASLife.Controls
 			{
 				if(m_PositionList.Count > 0)
 				{
-					Pen aPen = new Pen(VelmeTro.General.RALVONOColor.BlackBlue, 1);
+					Pen aPen = new Pen(VelmeTro.General.LMSColor.BlackBlue, 1);
 					
 					foreach(PointF pt in m_PositionList)
 					{
@@ -635,7 +635,7 @@ namespace LASLife.Controls
 
                 RectangleF rect = new RectangleF(ptCenterofRectangle, textSize);
                 
-                Color colout = VelmeTro.General.RALVONOColor.BlackBlue;
+                Color colout = VelmeTro.General.LMSColor.BlackBlue;
 
                 // IndexOf uses the first equal point, so duplicate positions all show the first
                 // name. PositionNameList must have at least as many entries as PositionList, or
@@ -703,7 +703,7 @@ namespace LASLife.Controls
 					int nMirrorY = m_IsMirrorY ? -1 : 1;
 
 
-					Pen aPen = new Pen(VelmeTro.General.RALVONOColor.SandYellow, 1);
+					Pen aPen = new Pen(VelmeTro.General.LMSColor.SandYellow, 1);
 					PointF ptAbs = (PointF)m_PositionMapList[0];
 								        
 					Point ptRel = ConvertCoorToWindow(ptAbs);
@@ -782,11 +782,11 @@ namespace LASLife.Controls
 		{
 			try
 			{
-				Color clPen = VelmeTro.General.RALVONOColor.BlackBlue;
-				Color clMapPen = VelmeTro.General.RALVONOColor.CoralRed;
+				Color clPen = VelmeTro.General.LMSColor.BlackBlue;
+				Color clMapPen = VelmeTro.General.LMSColor.CoralRed;
 				if(m_bPosActive)
 				{
-					clPen = VelmeTro.General.RALVONOColor.CoralRed;
+					clPen = VelmeTro.General.LMSColor.CoralRed;
 				}
 
 				// After a right click on a tile, that tile is filled and the field is snapped to
@@ -794,7 +794,7 @@ namespace LASLife.Controls
 				// DrawMapPositions.
 				if (m_bMouseRight)
 				{
-                    Brush MouseBrush = new SolidBrush(VelmeTro.General.RALVONOColor.CoralRed);
+                    Brush MouseBrush = new SolidBrush(VelmeTro.General.LMSColor.CoralRed);
 					if(m_nMapListIndex >= 0 && m_nMapListIndex <m_PositionMapListPoint.Count)
 					{
 						Point ptMap = new Point();
@@ -806,7 +806,7 @@ namespace LASLife.Controls
 
 					if (m_bShowAll && m_IndexSelectedPos >= 0 && m_IndexSelectedPos <m_PositionList.Count)
 					{
-						MouseBrush = new SolidBrush(VelmeTro.General.RALVONOColor.SignalGray);
+						MouseBrush = new SolidBrush(VelmeTro.General.LMSColor.SignalGray);
 
 						PointF ptMapAbs = new PointF();
 						ptMapAbs = (PointF)m_PositionList[m_IndexSelectedPos];
@@ -862,9 +862,9 @@ namespace LASLife.Controls
 			{
 
 				// Pens	
-				Pen	aPen			= new Pen(VelmeTro.General.RALVONOColor.Black);
-				Pen xAxisPen		= new Pen(VelmeTro.General.RALVONOColor.SandYellow,2);
-				Pen aDashPen		= new Pen(VelmeTro.General.RALVONOColor.Black);
+				Pen	aPen			= new Pen(VelmeTro.General.LMSColor.Black);
+				Pen xAxisPen		= new Pen(VelmeTro.General.LMSColor.SandYellow,2);
+				Pen aDashPen		= new Pen(VelmeTro.General.LMSColor.Black);
 				aDashPen.DashStyle	= System.Drawing.Drawing2D.DashStyle.Dash;
 
 
@@ -1078,10 +1078,10 @@ namespace LASLife.Controls
 			base.OnPaint(e);
 			Graphics g = e.Graphics;
 
-			Brush bWhite = new SolidBrush(VelmeTro.General.RALVONOColor.GrayWhite);
-			Brush bGray  = new SolidBrush(VelmeTro.General.RALVONOColor.AgateGray);
+			Brush bWhite = new SolidBrush(VelmeTro.General.LMSColor.GrayWhite);
+			Brush bGray  = new SolidBrush(VelmeTro.General.LMSColor.AgateGray);
 			Pen pBorder  = new Pen(Color.Black, 1);
-			Pen pDashed  = new Pen(VelmeTro.General.RALVONOColor.DustyGray, 1);
+			Pen pDashed  = new Pen(VelmeTro.General.LMSColor.DustyGray, 1);
 
 			// Painting order matters: background and axis first, then the crosshair, then grid
 			// tiles. Saved positions are drawn last so they appear on top.

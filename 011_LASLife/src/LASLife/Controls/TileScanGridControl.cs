@@ -116,7 +116,7 @@ namespace LASLife.Controls
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			RALVONOColor ralvonoColor = new RALVONOColor(this.Enabled);
+			LMSColor ralvonoColor = new LMSColor(this.Enabled);
             Graphics g = e.Graphics;
 			//set smoothing mode
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
@@ -135,11 +135,11 @@ namespace LASLife.Controls
                 s.Enabled =this.Enabled;
                 s.Render(g);
 
-                Brush br = new SolidBrush(RALVONOColor.GrayWhite);
+                Brush br = new SolidBrush(LMSColor.GrayWhite);
 				g.FillPath(br, gp);
 				g.DrawPath(new Pen(Color.White, 2), gp);				
 				//draw grid rectangle
-                Draw.FillRoundedRectangle(g, RALVONOColor.AgateGray, m_rGrid, new Size(8, 8));                
+                Draw.FillRoundedRectangle(g, LMSColor.AgateGray, m_rGrid, new Size(8, 8));                
 				//draw grid items
 				Color c;
 				foreach(TSGridItem gi in m_lGridItems)
@@ -153,15 +153,15 @@ namespace LASLife.Controls
 					{
 						// Hover overrides the flag colour: semi-transparent for unflagged cells, a
 						// separate solid colour for flagged ones.
-						c = Color.FromArgb(100, RALVONOColor.B06);
+						c = Color.FromArgb(100, LMSColor.B06);
 						if(gi.Flag)
-							c = RALVONOColor.B08;
+							c = LMSColor.B08;
 					}
 
                     Draw.SpecialFillRoundedRect(g, c, gi.Region, new Size(8, 8), gi.CornerType);
 				}				
 				//draw lines
-				Draw.RoundedRectangle(g, RALVONOColor.SandYellow, 2, m_rGrid, new Size(8, 8));
+				Draw.RoundedRectangle(g, LMSColor.SandYellow, 2, m_rGrid, new Size(8, 8));
                 
 				// Divider positions use the same float cell size as UpdateGridItems so lines sit
 				// on the cell region edges; a zero Rows or Columns value gives an infinite size.
@@ -169,7 +169,7 @@ namespace LASLife.Controls
 				float fCellHeight = (float)m_rGrid.Height / (float)m_nRows;
 				float fX = m_rGrid.X;
 				float fY = m_rGrid.Y;
-				Pen pen = new Pen(RALVONOColor.SandYellow, 2);
+				Pen pen = new Pen(LMSColor.SandYellow, 2);
                 // Starts at 1 so only inner dividers are drawn; the outer border comes from the
                 // rounded rectangle above.
                 for (int i = 1; i < m_nColumns; i++)
@@ -181,8 +181,8 @@ namespace LASLife.Controls
 				//draw offset-dots
 				if(m_eGridOffset != ETileScanGridOffset.None)
 				{
-					Brush brushOffset = new SolidBrush(RALVONOColor.DustyGray);
-					Pen penOffset = new Pen(RALVONOColor.DustyGray, 2);
+					Brush brushOffset = new SolidBrush(LMSColor.DustyGray);
+					Pen penOffset = new Pen(LMSColor.DustyGray, 2);
 					// Source dot sits at the inset-10 corner, the point the grid would start at
 					// without an offset; the line runs from there to the shifted grid origin.
 					r = this.ClientRectangle;
@@ -193,11 +193,11 @@ namespace LASLife.Controls
 					g.FillEllipse(brushOffset, pCorner.X - 3, pCorner.Y - 3, 6, 6);
 					//target arrow
 					if(m_eGridOffset == ETileScanGridOffset.Bottom)
-						DrawArrow(g, RALVONOColor.DustyGray, new Point(pGrid.X, pGrid.Y - 3), 0);
+						DrawArrow(g, LMSColor.DustyGray, new Point(pGrid.X, pGrid.Y - 3), 0);
 					else if(m_eGridOffset == ETileScanGridOffset.Right)
-						DrawArrow(g, RALVONOColor.DustyGray, new Point(pGrid.X - 3, pGrid.Y - 1), 270);
+						DrawArrow(g, LMSColor.DustyGray, new Point(pGrid.X - 3, pGrid.Y - 1), 270);
 					else if(m_eGridOffset == ETileScanGridOffset.BottomRight)
-						DrawArrow(g, RALVONOColor.DustyGray, new Point(pGrid.X - 1, pGrid.Y - 2), -45);					
+						DrawArrow(g, LMSColor.DustyGray, new Point(pGrid.X - 1, pGrid.Y - 2), -45);					
 					//line
 					g.DrawLine(penOffset, pCorner, pGrid);
 				}								

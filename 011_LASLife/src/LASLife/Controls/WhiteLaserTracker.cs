@@ -180,12 +180,12 @@ namespace LASLife.Controls
         /// </summary>
         protected virtual void DrawHTracker(Graphics g, int pos, int ypos)
             {
-            RALVONOColor Color = new RALVONOColor(Enabled);
+            LMSColor Color = new LMSColor(Enabled);
             Pen PenBodyOutline = new Pen(Color.GetWhite());
             Pen PenThumbInside = new Pen(Color.GetAgateGray());
             SolidBrush BrushBody = new SolidBrush(Color.GetBlackBlue());
-            SolidBrush BrushPushed = new SolidBrush(RALVONOColor.RedBrown);
-            SolidBrush BrushPointedTo = new SolidBrush(RALVONOColor.CoralRed);
+            SolidBrush BrushPushed = new SolidBrush(LMSColor.RedBrown);
+            SolidBrush BrushPointedTo = new SolidBrush(LMSColor.CoralRed);
 
 
             int x = pos - m_WidthTracker / 2;

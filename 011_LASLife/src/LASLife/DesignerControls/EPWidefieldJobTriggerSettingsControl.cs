@@ -8,13 +8,13 @@ namespace LASLife.DesignerControls {
     /// outputs side by side at top right, per-frame output below them, and the close button at
     /// bottom right.
     /// </summary>
-    public class EPWidefieldJobTriggerSettingsControl : VelmeTro.GUI.LMSPanel {
+    public class EPWidefieldJobTriggerSettingsControl : VelmeTro.GUI.RALVONOPanel {
         
         /// <summary>
         /// Fields are public so the owning code can fill the combo boxes and read the check boxes
         /// and description texts directly.
         /// </summary>
-        public VelmeTro.GUI.LMSFrameLabel FrameLabelTrigOutStart;
+        public VelmeTro.GUI.RALVONOFrameLabel FrameLabelTrigOutStart;
         
         public VelmeTro.GUI.LMSComboBox ComboBoxTriggerOutOnStart;
         
@@ -28,7 +28,7 @@ namespace LASLife.DesignerControls {
         
         public VelmeTro.GUI.LMSCheckBox CheckBoxRecEventTrigOutEnd;
         
-        public VelmeTro.GUI.LMSFrameLabel FrameLabelTrigInFrames;
+        public VelmeTro.GUI.RALVONOFrameLabel FrameLabelTrigInFrames;
         
         public VelmeTro.GUI.LMSLabel LabelTrigInMode;
         
@@ -36,7 +36,7 @@ namespace LASLife.DesignerControls {
         
         public VelmeTro.GUI.LMSComboBox ComboBoxTriggerInMode;
         
-        public VelmeTro.GUI.LMSFrameLabel FrameLabelTrigOutOnFrames;
+        public VelmeTro.GUI.RALVONOFrameLabel FrameLabelTrigOutOnFrames;
         
         public VelmeTro.GUI.LMSComboBox ComboBoxTriggerOutMode;
         
@@ -58,19 +58,19 @@ namespace LASLife.DesignerControls {
         
         public VelmeTro.GUI.LMSLabel lmsLabel2;
         
-        public VelmeTro.GUI.LMSTextBox TextBoxDescriptionTrigOutOnStart;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxDescriptionTrigOutOnStart;
         
         public VelmeTro.GUI.LMSLabel lmsLabel3;
         
-        public VelmeTro.GUI.LMSTextBox TextBoxDescriptionTrigOutOnEnd;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxDescriptionTrigOutOnEnd;
         
         public VelmeTro.GUI.LMSLabel lmsLabel4;
         
-        public VelmeTro.GUI.LMSTextBox TextBoxDescriptionTrigIn;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxDescriptionTrigIn;
         
         public VelmeTro.GUI.LMSLabel lmsLabel5;
         
-        public VelmeTro.GUI.LMSTextBox TextBoxDescriptionTrigOut;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxDescriptionTrigOut;
         
         public VelmeTro.GUI.LMSButton ButtonClose;
         
@@ -78,7 +78,7 @@ namespace LASLife.DesignerControls {
         
         public VelmeTro.GUI.LMSComboBox ComboBoxTriggerOut;
         
-        public VelmeTro.GUI.LMSFrameLabel FrameLabelTrigOutEnd;
+        public VelmeTro.GUI.RALVONOFrameLabel FrameLabelTrigOutEnd;
         
         public EPWidefieldJobTriggerSettingsControl() {
             // Every control field stays null until this call, so nothing may touch them earlier.
@@ -94,33 +94,33 @@ namespace LASLife.DesignerControls {
         /// automatically.
         /// </summary>
         private void InitializeComponent() {
-            this.FrameLabelTrigOutStart = new VelmeTro.GUI.LMSFrameLabel();
+            this.FrameLabelTrigOutStart = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsLabel2 = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxDescriptionTrigOutOnStart = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxDescriptionTrigOutOnStart = new VelmeTro.GUI.RALVONOTextBox();
             this.ComboBoxTriggerOutOnStart = new VelmeTro.GUI.LMSComboBox();
             this.LabelTriggerOutOnStart = new VelmeTro.GUI.LMSLabel();
             this.CheckBoxShowGraphTrigOutStart = new VelmeTro.GUI.LMSCheckBox();
             this.CheckBoxRecEventTrigOutStart = new VelmeTro.GUI.LMSCheckBox();
-            this.FrameLabelTrigOutEnd = new VelmeTro.GUI.LMSFrameLabel();
+            this.FrameLabelTrigOutEnd = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsLabel3 = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxDescriptionTrigOutOnEnd = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxDescriptionTrigOutOnEnd = new VelmeTro.GUI.RALVONOTextBox();
             this.ComboBoxTriggerOutOnEnd = new VelmeTro.GUI.LMSComboBox();
             this.CheckBoxShowGraphTrigOutEnd = new VelmeTro.GUI.LMSCheckBox();
             this.CheckBoxRecEventTrigOutEnd = new VelmeTro.GUI.LMSCheckBox();
             this.LabelTriggerOutOnEnd = new VelmeTro.GUI.LMSLabel();
-            this.FrameLabelTrigInFrames = new VelmeTro.GUI.LMSFrameLabel();
+            this.FrameLabelTrigInFrames = new VelmeTro.GUI.RALVONOFrameLabel();
             this.ComboBoxTriggerIn = new VelmeTro.GUI.LMSComboBox();
             this.lmsLabel4 = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxDescriptionTrigIn = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxDescriptionTrigIn = new VelmeTro.GUI.RALVONOTextBox();
             this.CheckBoxShowGraphTrigIn = new VelmeTro.GUI.LMSCheckBox();
             this.CheckBoxRecEventTrigIn = new VelmeTro.GUI.LMSCheckBox();
             this.LabelTrigInMode = new VelmeTro.GUI.LMSLabel();
             this.LabelTriggerIn = new VelmeTro.GUI.LMSLabel();
             this.ComboBoxTriggerInMode = new VelmeTro.GUI.LMSComboBox();
-            this.FrameLabelTrigOutOnFrames = new VelmeTro.GUI.LMSFrameLabel();
+            this.FrameLabelTrigOutOnFrames = new VelmeTro.GUI.RALVONOFrameLabel();
             this.ComboBoxTriggerOut = new VelmeTro.GUI.LMSComboBox();
             this.lmsLabel5 = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxDescriptionTrigOut = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxDescriptionTrigOut = new VelmeTro.GUI.RALVONOTextBox();
             this.CheckBoxShowGraphTrigOut = new VelmeTro.GUI.LMSCheckBox();
             this.CheckBoxRecEventTrigOut = new VelmeTro.GUI.LMSCheckBox();
             this.LabelTrigOutMode = new VelmeTro.GUI.LMSLabel();

@@ -20,7 +20,7 @@ namespace LASLife.EFICWizard
 	public class EFICWizardForm : LMSForm
 	{
 		#region Fields
-		private LMSWizardControl m_Wizard;
+		private RALVONOWizardControl m_Wizard;
 
         private System.ComponentModel.Container components = null;
 		#endregion
@@ -69,7 +69,7 @@ namespace LASLife.EFICWizard
         /// </summary>
         private void InitializeComponent()
         {
-            this.m_Wizard = new VelmeTro.ApplicationWizard.LMSWizardControl();
+            this.m_Wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControl();
             this.SuspendLayout();
             // 
             // MinimizeBtnBox

@@ -288,10 +288,10 @@ public class BeamParkCalibrationDialog : LMSForm
     private System.Windows.Forms.Label labelMilliSeconds;
     private LMSStateInfoControl lmsStateInfoControlCalibrate;
     private LMSButton lmsButtonSetCalib;
-    private LMSTextBox lmsTextBoxHours;
-    private LMSTextBox lmsTextBoxMinutes;
-    private LMSTextBox lmsTextBoxSeconds;
-    private LMSTextBox lmsTextBoxMilliSeconds;
+    private RALVONOTextBox lmsTextBoxHours;
+    private RALVONOTextBox lmsTextBoxMinutes;
+    private RALVONOTextBox lmsTextBoxSeconds;
+    private RALVONOTextBox lmsTextBoxMilliSeconds;
     private System.ComponentModel.IContainer components;
     #endregion
        
@@ -307,9 +307,9 @@ public class BeamParkCalibrationDialog : LMSForm
     CommonDataStructures.ScaleTransform m_TheTransform = new CommonDataStructures.ScaleTransform();
     double m_OffsetX = 0;
     double m_OffsetY = 0;
-    private LMSFrameLabel lmsFrameLabel1;
-    private LMSTextBox lmsTextBoxXoffset;
-    private LMSTextBox lmsTextBoxYoffset;
+    private RALVONOFrameLabel lmsFrameLabel1;
+    private RALVONOTextBox lmsTextBoxXoffset;
+    private RALVONOTextBox lmsTextBoxYoffset;
     private LMSLabel lmsLabelXOffset;
     private LMSLabel lmsLabelYOffset;
     uint m_nTimeBleachMs = 0;
@@ -398,7 +398,7 @@ public class BeamParkCalibrationDialog : LMSForm
         {
             DebugSystem.Trace(exp.ToString());
             Console.WriteLine("Exception :" + exp.Message);
-            LMSMessageBox.Show("Sorry, this is not a valid number.");
+            RALVONOMessageBox.Show("Sorry, this is not a valid number.");
         }
     }
 
@@ -781,15 +781,15 @@ public class BeamParkCalibrationDialog : LMSForm
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
 			this.lmsStateInfoControlCalibrate = new VelmeTro.GUI.LMSStateInfoControl();
 			this.lmsButtonSetCalib = new VelmeTro.GUI.LMSButton();
-			this.lmsTextBoxHours = new VelmeTro.GUI.LMSTextBox();
-			this.lmsTextBoxMinutes = new VelmeTro.GUI.LMSTextBox();
-			this.lmsTextBoxSeconds = new VelmeTro.GUI.LMSTextBox();
-			this.lmsTextBoxMilliSeconds = new VelmeTro.GUI.LMSTextBox();
-			this.lmsFrameLabel1 = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsTextBoxHours = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsTextBoxMinutes = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsTextBoxSeconds = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsTextBoxMilliSeconds = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.lmsLabelYOffset = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelXOffset = new VelmeTro.GUI.LMSLabel();
-			this.lmsTextBoxYoffset = new VelmeTro.GUI.LMSTextBox();
-			this.lmsTextBoxXoffset = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBoxYoffset = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsTextBoxXoffset = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsFrameLabel1.SuspendLayout();
 			this.SuspendLayout();
 			// 

@@ -38,7 +38,7 @@ namespace LASLife.FCSWizard
         FCSLogic            m_FCS_Logic;
 
 
-        private VelmeTro.ApplicationWizard.LMSWizardControl m_Wizard;
+        private VelmeTro.ApplicationWizard.RALVONOWizardControl m_Wizard;
 
         private MultipleViewerSubjectNode m_ViewerSubject;
 
@@ -209,7 +209,7 @@ namespace LASLife.FCSWizard
         private void InitializeComponent()
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FCSWizardPanel));
-            this.m_Wizard = new VelmeTro.ApplicationWizard.LMSWizardControl();
+            this.m_Wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControl();
             this.SuspendLayout();
             // 
             // m_Wizard

@@ -324,7 +324,7 @@ namespace LASLife.FCSWizard
                         objCmd.Do();
                     }
                     else
-                        LMSMessageBox.Show("Set ROI attachment failed!", "Information");                       
+                        RALVONOMessageBox.Show("Set ROI attachment failed!", "Information");                       
                 }
             }
         }        

@@ -37,10 +37,10 @@ namespace LASLife.FCSWizard
     private RALVONOTabControl m_TabControlROI;
     private RALVONOTabControl m_TabControlMultiPoints;
 
-    private RALVONOStateInfoControl m_ModuleRunButton;
-    private RALVONOStateInfoControl m_ModuleScanButtonSingle;
-    private RALVONOStateInfoControl m_ModuleScanButtonSerie;
-    private RALVONOStateInfoControl m_ModuleScanButtonCont;
+    private LMSStateInfoControl m_ModuleRunButton;
+    private LMSStateInfoControl m_ModuleScanButtonSingle;
+    private LMSStateInfoControl m_ModuleScanButtonSerie;
+    private LMSStateInfoControl m_ModuleScanButtonCont;
     protected ModuleProgressBar m_ModuleProgressBar;
     private ModuleAOTF m_ModuleAOTF;
     private ModuleWhiteLaser m_ModuleWhiteLaser;
@@ -60,11 +60,11 @@ namespace LASLife.FCSWizard
 
     private RALVONOTabPage tabPage1;
     private RALVONOControlPanelContainer ContainerWorkflow;
-    private RALVONOLabel Label4;
-    private RALVONOLabel Label3;
-    private RALVONOLabel Label2;
-    private RALVONOLabel Label1;
-    private RALVONOControlPanel controlPanelWorkflow;
+    private LMSLabel Label4;
+    private LMSLabel Label3;
+    private LMSLabel Label2;
+    private LMSLabel Label1;
+    private LMSControlPanel controlPanelWorkflow;
 
     private ArrayList m_ZPositionROIs;
 
@@ -374,7 +374,7 @@ namespace LASLife.FCSWizard
 
     protected void CreateModuleScanButtons()
     {
-      m_ModuleRunButton = new RALVONOStateInfoControl();
+      m_ModuleRunButton = new LMSStateInfoControl();
       m_ModuleRunButton.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
       m_ModuleRunButton.FixSize = StateInfoSize.Fix135x35;
       m_ModuleRunButton.Location = new Point( 646, 8 );
@@ -383,7 +383,7 @@ namespace LASLife.FCSWizard
       m_ModuleRunButton.Enabled = true;
       m_ModuleRunButton.Click += new EventHandler( m_ModuleRunButton_Click );
 
-      m_ModuleScanButtonSerie = new RALVONOStateInfoControl();
+      m_ModuleScanButtonSerie = new LMSStateInfoControl();
       m_ModuleScanButtonSerie.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
       m_ModuleScanButtonSerie.FixSize = StateInfoSize.Fix135x35;
       m_ModuleScanButtonSerie.Location = new Point( 486, 8 );
@@ -392,7 +392,7 @@ namespace LASLife.FCSWizard
       m_ModuleScanButtonSerie.Enabled = true;
       m_ModuleScanButtonSerie.Click += new EventHandler( m_ModuleScanButtonSerie_Click );
 
-      m_ModuleScanButtonSingle = new RALVONOStateInfoControl();
+      m_ModuleScanButtonSingle = new LMSStateInfoControl();
       m_ModuleScanButtonSingle.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
       m_ModuleScanButtonSingle.FixSize = StateInfoSize.Fix135x35;
       m_ModuleScanButtonSingle.Location = new Point( 326, 8 );
@@ -401,7 +401,7 @@ namespace LASLife.FCSWizard
       m_ModuleScanButtonSingle.Enabled = true;
       m_ModuleScanButtonSingle.Click += new EventHandler( m_ModuleScanButtonSingle_Click );
 
-      m_ModuleScanButtonCont = new RALVONOStateInfoControl();
+      m_ModuleScanButtonCont = new LMSStateInfoControl();
       m_ModuleScanButtonCont.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
       m_ModuleScanButtonCont.FixSize = StateInfoSize.Fix135x35;
       m_ModuleScanButtonCont.Location = new Point( 192, 8 );
@@ -560,12 +560,12 @@ namespace LASLife.FCSWizard
       this.ContainerTreeView = new RALVONOControlPanelContainer();
       this.tabPage1 = new RALVONOTabPage();
       this.ContainerWorkflow = new RALVONOControlPanelContainer();
-      this.controlPanelWorkflow = new RALVONOControlPanel();
+      this.controlPanelWorkflow = new LMSControlPanel();
       this.controlPanelWorkflow.LinkHelp( "DLG_fcs_measurement_workflow.html" );
-      this.Label1 = new RALVONOLabel();
-      this.Label2 = new RALVONOLabel();
-      this.Label3 = new RALVONOLabel();
-      this.Label4 = new RALVONOLabel();
+      this.Label1 = new LMSLabel();
+      this.Label2 = new LMSLabel();
+      this.Label3 = new LMSLabel();
+      this.Label4 = new LMSLabel();
 
       // ralvonoTabControl2
       this.m_PanelMain.Controls.Add( this.ralvonoTabControl2 );

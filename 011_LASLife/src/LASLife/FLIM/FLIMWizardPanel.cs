@@ -16,7 +16,7 @@ namespace LASLife.FLIM
 	internal class FLIMWizardPanel : System.Windows.Forms.Panel
 	{
 		private SoftwarePatterns.IObserver _Observer;
-		VelmeTro.ApplicationWizard.LMSWizardControl _Wizard = new VelmeTro.ApplicationWizard.LMSWizardControl();
+		VelmeTro.ApplicationWizard.RALVONOWizardControl _Wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControl();
 		
 		GUILogic.Wizard.FLIMWizard.FLIMLogic m_FLIM_Logic    = new GUILogic.Wizard.FLIMWizard.FLIMLogic();
 

@@ -181,7 +181,7 @@ namespace LASLife.FLIM
 					}
 					else
 					{
-						LMSMessageBox.Show("Set ROI attachment failed!", "Information");	
+						RALVONOMessageBox.Show("Set ROI attachment failed!", "Information");	
 					}
 				}
 			}

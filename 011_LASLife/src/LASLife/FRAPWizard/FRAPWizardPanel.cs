@@ -36,7 +36,7 @@ namespace LASLife.FRAPWizard
         private bool m_bIsCellManipulation; //!< task flag
         private bool m_bIsSmallVersion;
 
-        private VelmeTro.ApplicationWizard.LMSWizardControl m_Wizard;
+        private VelmeTro.ApplicationWizard.RALVONOWizardControl m_Wizard;
 
         private Container components;
 
@@ -229,7 +229,7 @@ namespace LASLife.FRAPWizard
         private void InitializeComponent()
         {
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FRAPWizardPanel));
-            this.m_Wizard = new VelmeTro.ApplicationWizard.LMSWizardControl();
+            this.m_Wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControl();
             this.SuspendLayout();
             // 
             // m_Wizard

@@ -29,7 +29,7 @@ namespace LASLife.FRAPWizard
         /// Owned by this panel and disposed only when Dispose runs with disposing true.
         /// </summary>
         private FRAPXTLogic m_FRAPXTLogic = null;
-        private VelmeTro.ApplicationWizard.LMSWizardControl m_Wizard;
+        private VelmeTro.ApplicationWizard.RALVONOWizardControl m_Wizard;
         #region Windows-Designervariable
         /// <summary>
         /// Erforderliche Designervariable.
@@ -202,7 +202,7 @@ namespace LASLife.FRAPWizard
         private void InitializeComponent()
         {
             ResourceManager resources = new ResourceManager(typeof (FRAPWizardPanelXT)); 
-            this.m_Wizard = new VelmeTro.ApplicationWizard.LMSWizardControl(); 
+            this.m_Wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControl(); 
             this.SuspendLayout();
             // 
             // m_Wizard

@@ -11,7 +11,7 @@ namespace LASLife.FRAPWizard
 	/// <summary>
 	/// Wizard step describing how to define the bleach ROIs and the bleaching method.
 	/// </summary>
-	public class FRAPWorkflowROIBleach : LMSPanel
+	public class FRAPWorkflowROIBleach : RALVONOPanel
 	{
 		private System.ComponentModel.IContainer components;
 		private LMSLabel lmsLabel1;

@@ -26,7 +26,7 @@ namespace LASLife.FRAPWizard
     /// Step panel for the bleach-point wizard page: numbered instruction labels joined by downward
     /// arrows. ChangeTexts switches between the bleach text set and the cell-manipulation text set.
     /// </summary>
-    public class FRAPWorkflowSPOTBleach : VelmeTro.GUI.LMSPanel
+    public class FRAPWorkflowSPOTBleach : VelmeTro.GUI.RALVONOPanel
     {
         private System.ComponentModel.IContainer components;
 

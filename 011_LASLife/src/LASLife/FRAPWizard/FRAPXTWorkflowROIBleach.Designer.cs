@@ -28,16 +28,16 @@ namespace LASLife.FRAPWizard
         /// </summary>
         private void InitializeComponent()
         {
-            this.ralvonoLabel3 = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabel8 = new VelmeTro.GUI.RALVONOLabel();
+            this.ralvonoLabel3 = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabel8 = new VelmeTro.GUI.LMSLabel();
             this.arrowControl2 = new LASLife.Controls.ArrowControl();
             this.arrowControl1 = new LASLife.Controls.ArrowControl();
             this.arrowControl4 = new LASLife.Controls.ArrowControl();
-            this.ralvonoLabelMethod = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabel2 = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabel1 = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabel5 = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabel4 = new VelmeTro.GUI.RALVONOLabel();
+            this.ralvonoLabelMethod = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabel2 = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabel1 = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabel5 = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabel4 = new VelmeTro.GUI.LMSLabel();
             this.SuspendLayout();
             // 
             // ralvonoLabel3
@@ -186,15 +186,15 @@ namespace LASLife.FRAPWizard
 
         #endregion
 
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabel3;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabel8;
+        private VelmeTro.GUI.LMSLabel ralvonoLabel3;
+        private VelmeTro.GUI.LMSLabel ralvonoLabel8;
         private Controls.ArrowControl arrowControl2;
         private Controls.ArrowControl arrowControl1;
         private Controls.ArrowControl arrowControl4;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelMethod;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabel2;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabel1;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabel5;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabel4;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelMethod;
+        private VelmeTro.GUI.LMSLabel ralvonoLabel2;
+        private VelmeTro.GUI.LMSLabel ralvonoLabel1;
+        private VelmeTro.GUI.LMSLabel ralvonoLabel5;
+        private VelmeTro.GUI.LMSLabel ralvonoLabel4;
     }
 }

@@ -18,7 +18,7 @@ namespace LASLife.FRAPWizard
 	/// Guide panel for a line-scan photobleaching experiment. It mirrors the scanner's active mode
 	/// into a toggle button, switching between "xt" and "xyz".
 	/// </summary>
-	public class ModuleFRAPXTWorkflow : LMSPanel
+	public class ModuleFRAPXTWorkflow : RALVONOPanel
 	{
 
 		private IObserver m_Observer = null;
@@ -29,12 +29,12 @@ namespace LASLife.FRAPWizard
 		private LMSLabel labelImageConditions;
 		private LASLife.Controls.ArrowControl arrowControl1;
 		private LMSControlPanel m_ControlPanelConfocal;
-		private LMSPanel panelDivider2;
+		private RALVONOPanel panelDivider2;
 		private LASLife.Controls.ArrowControl arrowControl2;
 		private LMSLabel labelSpecimemAdjust;
 		private LMSLabel labelYposition;
 		private string m_ScanMode = "";
-		private LMSPushButton lmsPushButtonYLine;
+		private RALVONOPushButton lmsPushButtonYLine;
 		private System.Windows.Forms.PictureBox pictureBoxPanning;
 		private LASLife.Controls.ArrowControl arrowControl3;
 	
@@ -193,9 +193,9 @@ namespace LASLife.FRAPWizard
 			this.arrowControl2 = new LASLife.Controls.ArrowControl();
 			this.labelImageConditions = new VelmeTro.GUI.LMSLabel();
 			this.labelPanning = new VelmeTro.GUI.LMSLabel();
-			this.panelDivider2 = new VelmeTro.GUI.LMSPanel();
+			this.panelDivider2 = new VelmeTro.GUI.RALVONOPanel();
 			this.arrowControl1 = new LASLife.Controls.ArrowControl();
-			this.lmsPushButtonYLine = new VelmeTro.GUI.LMSPushButton();
+			this.lmsPushButtonYLine = new VelmeTro.GUI.RALVONOPushButton();
 			this.pictureBoxPanning = new System.Windows.Forms.PictureBox();
 			this.m_ControlPanelConfocal.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBoxPanning)).BeginInit();

@@ -26,10 +26,10 @@ namespace LASLife.FRAPWizard
         private bool m_bCreated = false;
         private IObserver m_Observer = null;
 
-        private LMSTabControl            m_TabControlAOTF = null;
-        private LMSTabControl            m_TabControlROI = null;
+        private RALVONOTabControl            m_TabControlAOTF = null;
+        private RALVONOTabControl            m_TabControlROI = null;
         
-        private LMSTabControl            m_TabControlWorkFlow = null;
+        private RALVONOTabControl            m_TabControlWorkFlow = null;
 
         private LMSControlPanel          m_ControlPanelWorkflow = null;
         
@@ -368,7 +368,7 @@ namespace LASLife.FRAPWizard
         protected void CreateTabControlAOTF()
         {
             m_ModuleAOTF = new ModuleAOTF();
-            m_TabControlAOTF = new LMSTabControl();
+            m_TabControlAOTF = new RALVONOTabControl();
             m_TabPageNormalAOTF = new TabPage();
 
             // A single white laser entry in the AOTF list is enough to create the module. Later
@@ -418,7 +418,7 @@ namespace LASLife.FRAPWizard
         {
             m_ModuleBleachROIMethods = new ModuleFRAPBleachROIs();
             m_ModuleBleachPointMethods = new ModuleBleach();
-            m_TabControlROI = new LMSTabControl();
+            m_TabControlROI = new RALVONOTabControl();
 
             m_TabPageBleachROI = new TabPage();
             m_TabPageBleachPoint = new TabPage();
@@ -553,7 +553,7 @@ namespace LASLife.FRAPWizard
             this.m_ControlPanelWorkflow.Text = "Workflow";
             this.m_ControlPanelWorkflow.TopMost = false;
 
-            m_TabControlWorkFlow = new LMSTabControl();
+            m_TabControlWorkFlow = new RALVONOTabControl();
             m_TabPageWorkflow = new TabPage();
             m_WorkflowRoiBleach = new FRAPWorkflowROIBleach();
             m_WorkflowSpotBleach = new FRAPWorkflowSPOTBleach();

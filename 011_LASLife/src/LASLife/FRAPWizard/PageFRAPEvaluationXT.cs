@@ -19,7 +19,7 @@ namespace LASLife.FRAPWizard
 
 		private TabControlQuantifyTools m_TabControlTools;
 
-		private VelmeTro.GUI.RALVONOCollapsibleSplitter ralvonoCollapsibleSplitter1;
+		private VelmeTro.GUI.LMSCollapsibleSplitter ralvonoCollapsibleSplitter1;
 		public PageFRAPEvaluationXT()
 		{
 			// This call is required by the Windows.Forms Designer.
@@ -50,7 +50,7 @@ namespace LASLife.FRAPWizard
 
 		private void InitializeComponent()
 		{
-			this.ralvonoCollapsibleSplitter1 = new VelmeTro.GUI.RALVONOCollapsibleSplitter();
+			this.ralvonoCollapsibleSplitter1 = new VelmeTro.GUI.LMSCollapsibleSplitter();
 			this.panel1.SuspendLayout();
 			this.panel2.SuspendLayout();
 			this.SuspendLayout();

@@ -17,8 +17,8 @@ namespace LASLife.FRAPWizard
     public class PageFRAPTimelapse : StepPage
     {
         private IObserver m_Observer;
-        private LMSTabControl lmsTabControl1;
-        private LMSTabPage tabPage1;
+        private RALVONOTabControl lmsTabControl1;
+        private RALVONOTabPage tabPage1;
         private LMSLabel lmsLabel2;
         private LMSLabel lmsLabel3;
         private ModuleScanButtons m_ModuleScanButtons;
@@ -59,8 +59,8 @@ namespace LASLife.FRAPWizard
             {
                 this.panel1.Controls.Remove(this.m_PanelLeft);
             }
-            this.lmsTabControl1 = new LMSTabControl();
-            this.tabPage1 = new LMSTabPage();
+            this.lmsTabControl1 = new RALVONOTabControl();
+            this.tabPage1 = new RALVONOTabPage();
             this.lmsTabControl1.SuspendLayout();
             base.SuspendLayout();
             this.Name = "PageFRAPTimelapse";
@@ -76,8 +76,8 @@ namespace LASLife.FRAPWizard
         {
             this.lmsLabel3 = new LMSLabel();
             this.lmsLabel2 = new LMSLabel();
-            this.lmsTabControl1 = new LMSTabControl();
-            this.tabPage1 = new LMSTabPage();
+            this.lmsTabControl1 = new RALVONOTabControl();
+            this.tabPage1 = new RALVONOTabPage();
             this.panel1.SuspendLayout();
             this.panel2.SuspendLayout();
             this.m_PanelMain.SuspendLayout();

@@ -55,7 +55,7 @@ namespace LASLife.FRAPWizard
 
 		private void InitializeComponent()
 		{
-			lmsTabControl1 = new VelmeTro.GUI.LMSTabControl();
+			lmsTabControl1 = new VelmeTro.GUI.RALVONOTabControl();
 			tabPage1 = new TabPage();
 			panel1.SuspendLayout();
 			panel2.SuspendLayout();
@@ -190,7 +190,7 @@ namespace LASLife.FRAPWizard
 
 		private IObserver m_Observer;
 
-		private VelmeTro.GUI.LMSTabControl lmsTabControl1;
+		private VelmeTro.GUI.RALVONOTabControl lmsTabControl1;
 
 		private TabPage tabPage1;
 

@@ -412,7 +412,7 @@ namespace LASLife.FRETWizard
                 DebugTracer trace = new DebugTracer();
                 trace.Write(MyException);
                 trace.Trace();
-                VelmeTro.GUI.LMSMessageBox.Show("Cannot create shading image matrix!" + "\r\n" + "\r\n" + "Details: " + MyException.Message);
+                VelmeTro.GUI.RALVONOMessageBox.Show("Cannot create shading image matrix!" + "\r\n" + "\r\n" + "Details: " + MyException.Message);
             }
 
             // The filter is always given the current matrix, even null when creation failed or no

@@ -169,9 +169,9 @@ namespace LASLife.FRETWizard
 			this.label5 = new VelmeTro.GUI.LMSLabel();
 			this.label6 = new VelmeTro.GUI.LMSLabel();
 			this.arrowControl4 = new LASLife.Controls.ArrowControl();
-			this.m_ButtonAcceptor = new VelmeTro.GUI.LMSPushButton();
-			this.m_ButtonDonor = new VelmeTro.GUI.LMSPushButton();
-			this.panelDivider2 = new VelmeTro.GUI.LMSPanel();
+			this.m_ButtonAcceptor = new VelmeTro.GUI.RALVONOPushButton();
+			this.m_ButtonDonor = new VelmeTro.GUI.RALVONOPushButton();
+			this.panelDivider2 = new VelmeTro.GUI.RALVONOPanel();
 			this.m_CheckBoxIsSequentialActive = new VelmeTro.GUI.LMSCheckBox();
 			this.m_ControlPanelConfocal.SuspendLayout();
 			this.SuspendLayout();
@@ -476,8 +476,8 @@ namespace LASLife.FRETWizard
 		private VelmeTro.GUI.LMSLabel label5;
 		private VelmeTro.GUI.LMSLabel label6;
 		private LASLife.Controls.ArrowControl arrowControl4;
-		private VelmeTro.GUI.LMSPushButton m_ButtonAcceptor;
-		private VelmeTro.GUI.LMSPushButton m_ButtonDonor;
+		private VelmeTro.GUI.RALVONOPushButton m_ButtonAcceptor;
+		private VelmeTro.GUI.RALVONOPushButton m_ButtonDonor;
 		private VelmeTro.GUI.LMSLabel label4;
 		#endregion
 
@@ -485,7 +485,7 @@ namespace LASLife.FRETWizard
 		private SoftwarePatterns.IObserver	m_Observer = null;
 		private VelmeTro.GUI.LMSControlPanel m_ControlPanelConfocal;
 		private VelmeTro.GUI.LMSCheckBox m_CheckBoxIsSequentialActive;
-		private VelmeTro.GUI.LMSPanel panelDivider2;
+		private VelmeTro.GUI.RALVONOPanel panelDivider2;
 		private VelmeTro.GUI.LMSButton lmsButtonSave;
 		private VelmeTro.GUI.LMSButton lmsButtonLoad;
 		private LASLife.Modules.ScanDependentEnabler enabler1;

@@ -40,21 +40,21 @@ namespace LASLife.FRETWizard
 	{
         private IObserver m_Observer;
 
-		private VelmeTro.GUI.LMSTabControl m_TabControlAOTF;
-		private VelmeTro.GUI.LMSTabControl	m_TabControlROI;
+		private VelmeTro.GUI.RALVONOTabControl m_TabControlAOTF;
+		private VelmeTro.GUI.RALVONOTabControl	m_TabControlROI;
 		private ModuleWizardScanButtons m_ModuleScanButtons;
 		private ModuleAOTF m_ModuleAOTF;
 		private ModuleWhiteLaser m_ModuleWhiteLaser;
 		private ModuleFRETABBleach m_ModuleBleach;
         private FRETAB_Workflow_Bleach m_WorkflowUI;
 
-		private VelmeTro.GUI.LMSTabControl m_TabControlExperiments;
+		private VelmeTro.GUI.RALVONOTabControl m_TabControlExperiments;
 		private System.Windows.Forms.TabPage m_TabPageExperiments;
 		private System.Windows.Forms.TabPage m_TabPageWorkflow;
 		private System.Windows.Forms.TabPage m_TabPageNormalAOTF;
         private System.Windows.Forms.TabPage m_TabPageBleach;
 
-		private VelmeTro.GUI.LMSControlPanelContainer ContainerTreeView;
+		private VelmeTro.GUI.RALVONOControlPanelContainer ContainerTreeView;
 		private ModuleExperimentTree ModuleExperimentTree;
 		private VelmeTro.GUI.LMSControlPanel controlPanelWorkflow;
 
@@ -223,7 +223,7 @@ namespace LASLife.FRETWizard
 
 		protected void CreateTabControlAOTF()
 		{
-			m_TabControlAOTF = new LMSTabControl ();
+			m_TabControlAOTF = new RALVONOTabControl ();
 			m_TabPageNormalAOTF = new TabPage();
             m_ModuleAOTF = new ModuleAOTF();
             foreach (ServerStateNode_AOTF aotfNode in ServerStateNode_Root.Instance.Confocal.AOTFList)
@@ -263,7 +263,7 @@ namespace LASLife.FRETWizard
 
 		protected void CreateTabControlROI()
 		{
-			m_TabControlROI = new LMSTabControl();
+			m_TabControlROI = new RALVONOTabControl();
 			m_ModuleBleach = new ModuleFRETABBleach();
 			m_TabPageBleach = new TabPage();
 
@@ -302,11 +302,11 @@ namespace LASLife.FRETWizard
 			//
 			// components initialisieren
 			//
-			m_TabControlExperiments	= new LMSTabControl();
+			m_TabControlExperiments	= new RALVONOTabControl();
 			m_TabPageExperiments	= new System.Windows.Forms.TabPage();
 			m_TabPageWorkflow		= new System.Windows.Forms.TabPage();
 
-			ContainerTreeView		= new LMSControlPanelContainer();
+			ContainerTreeView		= new RALVONOControlPanelContainer();
 			controlPanelWorkflow	= new LMSControlPanel();
 			// This instance is replaced further down, before it is added to any container, so only
 			// the second FRETAB_Workflow_Bleach is ever shown.

@@ -33,18 +33,18 @@ namespace LASLife.FRETWizard
 		private ModuleExperimentTree ModuleExperimentTree;
 		private RALVONOTabPage tabPage1;
 		private RALVONOControlPanelContainer ContainerWorkflow;
-		private RALVONOLabel label1;
+		private LMSLabel label1;
 		private RALVONOFrameLabel ralvonoFrameLabel1;
-		private RALVONOControlPanel m_ControlPanelWorkflow;
-		private RALVONOLabel label3;
-		private RALVONOLabel label4;
-		private RALVONOLabel label5;
-		private RALVONOLabel label6;
-		private RALVONOLabel ralvonoLabel1;
-		private RALVONOLabel ralvonoLabel7;
-		private RALVONOLabel ralvonoLabel8;
-		private RALVONOLabel ralvonoLabel9;
-		private RALVONOLabel ralvonoLabel10;
+		private LMSControlPanel m_ControlPanelWorkflow;
+		private LMSLabel label3;
+		private LMSLabel label4;
+		private LMSLabel label5;
+		private LMSLabel label6;
+		private LMSLabel ralvonoLabel1;
+		private LMSLabel ralvonoLabel7;
+		private LMSLabel ralvonoLabel8;
+		private LMSLabel ralvonoLabel9;
+		private LMSLabel ralvonoLabel10;
 		private ArrowControl arrowControl1;
 		private ArrowControl arrowControl2;
 		private ArrowControl arrowControl3;
@@ -53,42 +53,42 @@ namespace LASLife.FRETWizard
 		private RALVONOTextBox m_TBGamma;
 		private RALVONOTextBox m_TBBeta;
 		private RALVONOTextBox m_TBAlpha;
-		private RALVONORadioButton m_RBAcceptorBackground;
-		private RALVONORadioButton m_RBAcceptorSignal;
-		private RALVONORadioButton m_RBDonorBackground;
-		private RALVONORadioButton m_RBDonorSignal;
+		private LMSRadioButton m_RBAcceptorBackground;
+		private LMSRadioButton m_RBAcceptorSignal;
+		private LMSRadioButton m_RBDonorBackground;
+		private LMSRadioButton m_RBDonorSignal;
 		private RALVONOTabControl ralvonoTabControl1;
 		private RALVONOTabPage tabPage2;
-		private RALVONOControlPanel ralvonoControlPanel1;
-		private RALVONOLabel ralvonoLabel13;
+		private LMSControlPanel ralvonoControlPanel1;
+		private LMSLabel ralvonoLabel13;
 		private RALVONOTextBox m_TBIntensityChannel3;
 		private RALVONOTextBox m_TBIntensityChannel2;
 		private RALVONOTextBox m_TBIntensityChannel1;
-		private RALVONOLabel ralvonoLabel14;
-		private RALVONOButton m_ButtonAccept;
-		private RALVONOLabel ralvonoLabel15;
-		private RALVONOLabel m_LabelShadingImage;
-		private RALVONOLabel m_LabelShadingImageName;
-		private RALVONOButton m_ButtonSetShadingImage;
-		private RALVONOButton m_ButtonResetShadingImage;
-		private RALVONOControlPanel ralvonoControlPanel2;
-		private RALVONOLabel ralvonoLabel16;
-		private RALVONOLabel ralvonoLabel11;
-		private RALVONOLabel ralvonoLabel12;
+		private LMSLabel ralvonoLabel14;
+		private LMSButton m_ButtonAccept;
+		private LMSLabel ralvonoLabel15;
+		private LMSLabel m_LabelShadingImage;
+		private LMSLabel m_LabelShadingImageName;
+		private LMSButton m_ButtonSetShadingImage;
+		private LMSButton m_ButtonResetShadingImage;
+		private LMSControlPanel ralvonoControlPanel2;
+		private LMSLabel ralvonoLabel16;
+		private LMSLabel ralvonoLabel11;
+		private LMSLabel ralvonoLabel12;
 		private RALVONOPanel panelDivider1;
 		private RALVONOPanel panelDivider2;
 		private RALVONOPanel panelDivider3;
 		private RALVONOPanel panelDivider4;
 		private RALVONOTabControl ralvonoTabControl3;
 		private System.Windows.Forms.TabPage tabPage3;
-		private RALVONOControlPanel ralvonoControlPanel3;
-		private RALVONOLabel m_LabelROIIntensityCh1;
-		private RALVONOLabel m_LabelROIIntensityCh2;
-		private RALVONOLabel m_LabelROIIntensityCh3;
-		private RALVONOButton m_ButtonCalculate;
-		private RALVONOButton m_ButtonLoad;
-		private RALVONOButton m_ButtonSave;
-		private RALVONOCheckBox m_CheckBoxFromFile;
+		private LMSControlPanel ralvonoControlPanel3;
+		private LMSLabel m_LabelROIIntensityCh1;
+		private LMSLabel m_LabelROIIntensityCh2;
+		private LMSLabel m_LabelROIIntensityCh3;
+		private LMSButton m_ButtonCalculate;
+		private LMSButton m_ButtonLoad;
+		private LMSButton m_ButtonSave;
+		private LMSCheckBox m_CheckBoxFromFile;
 		private ModuleScanButtons m_ModuleScanButtons;
 
 		/// <summary>
@@ -310,62 +310,62 @@ namespace LASLife.FRETWizard
 			this.ContainerTreeView = new RALVONOControlPanelContainer();
 			this.tabPage1 = new RALVONOTabPage();
 			this.ContainerWorkflow = new RALVONOControlPanelContainer();
-			this.m_ControlPanelWorkflow = new RALVONOControlPanel();
+			this.m_ControlPanelWorkflow = new LMSControlPanel();
 			this.arrowControl1 = new ArrowControl();
 			this.arrowControl2 = new ArrowControl();
 			this.arrowControl3 = new ArrowControl();
 			this.arrowControl6 = new ArrowControl();
-			this.label4 = new RALVONOLabel();
-			this.label3 = new RALVONOLabel();
-			this.label1 = new RALVONOLabel();
-			this.label6 = new RALVONOLabel();
+			this.label4 = new LMSLabel();
+			this.label3 = new LMSLabel();
+			this.label1 = new LMSLabel();
+			this.label6 = new LMSLabel();
 			this.ralvonoFrameLabel1 = new RALVONOFrameLabel();
-			this.ralvonoLabel10 = new RALVONOLabel();
+			this.ralvonoLabel10 = new LMSLabel();
 			this.m_TBDelta = new RALVONOTextBox();
-			this.ralvonoLabel9 = new RALVONOLabel();
+			this.ralvonoLabel9 = new LMSLabel();
 			this.m_TBGamma = new RALVONOTextBox();
-			this.ralvonoLabel8 = new RALVONOLabel();
+			this.ralvonoLabel8 = new LMSLabel();
 			this.m_TBBeta = new RALVONOTextBox();
-			this.ralvonoLabel7 = new RALVONOLabel();
+			this.ralvonoLabel7 = new LMSLabel();
 			this.m_TBAlpha = new RALVONOTextBox();
-			this.ralvonoLabel1 = new RALVONOLabel();
-			this.m_RBAcceptorBackground = new RALVONORadioButton();
-			this.m_RBAcceptorSignal = new RALVONORadioButton();
-			this.m_RBDonorBackground = new RALVONORadioButton();
-			this.m_RBDonorSignal = new RALVONORadioButton();
-			this.label5 = new RALVONOLabel();
+			this.ralvonoLabel1 = new LMSLabel();
+			this.m_RBAcceptorBackground = new LMSRadioButton();
+			this.m_RBAcceptorSignal = new LMSRadioButton();
+			this.m_RBDonorBackground = new LMSRadioButton();
+			this.m_RBDonorSignal = new LMSRadioButton();
+			this.label5 = new LMSLabel();
 			this.ralvonoTabControl1 = new RALVONOTabControl();
 			this.tabPage2 = new RALVONOTabPage();
-			this.ralvonoControlPanel1 = new RALVONOControlPanel();
-			this.ralvonoLabel13 = new RALVONOLabel();
+			this.ralvonoControlPanel1 = new LMSControlPanel();
+			this.ralvonoLabel13 = new LMSLabel();
 			this.m_TBIntensityChannel3 = new RALVONOTextBox();
 			this.m_TBIntensityChannel2 = new RALVONOTextBox();
 			this.m_TBIntensityChannel1 = new RALVONOTextBox();
-			this.ralvonoLabel14 = new RALVONOLabel();
-			this.m_ButtonAccept = new RALVONOButton();
-			this.m_ButtonSetShadingImage = new RALVONOButton();
-			this.m_ButtonResetShadingImage = new RALVONOButton();
-			this.ralvonoLabel15 = new RALVONOLabel();
-			this.m_LabelShadingImage = new RALVONOLabel();
-			this.m_LabelShadingImageName = new RALVONOLabel();
-			this.ralvonoControlPanel2 = new RALVONOControlPanel();
-			this.ralvonoLabel16 = new RALVONOLabel();
-			this.ralvonoLabel11 = new RALVONOLabel();
-			this.ralvonoLabel12 = new RALVONOLabel();
+			this.ralvonoLabel14 = new LMSLabel();
+			this.m_ButtonAccept = new LMSButton();
+			this.m_ButtonSetShadingImage = new LMSButton();
+			this.m_ButtonResetShadingImage = new LMSButton();
+			this.ralvonoLabel15 = new LMSLabel();
+			this.m_LabelShadingImage = new LMSLabel();
+			this.m_LabelShadingImageName = new LMSLabel();
+			this.ralvonoControlPanel2 = new LMSControlPanel();
+			this.ralvonoLabel16 = new LMSLabel();
+			this.ralvonoLabel11 = new LMSLabel();
+			this.ralvonoLabel12 = new LMSLabel();
 			this.panelDivider1 = new RALVONOPanel();
-			this.m_LabelROIIntensityCh1 = new RALVONOLabel();
-			this.m_LabelROIIntensityCh2 = new RALVONOLabel();
-			this.m_LabelROIIntensityCh3 = new RALVONOLabel();
+			this.m_LabelROIIntensityCh1 = new LMSLabel();
+			this.m_LabelROIIntensityCh2 = new LMSLabel();
+			this.m_LabelROIIntensityCh3 = new LMSLabel();
 			this.panelDivider2 = new RALVONOPanel();
 			this.panelDivider3 = new RALVONOPanel();
 			this.panelDivider4 = new RALVONOPanel();
 			this.ralvonoTabControl3 = new RALVONOTabControl();
 			this.tabPage3 = new RALVONOTabPage();
-			this.ralvonoControlPanel3 = new RALVONOControlPanel();
-			this.m_ButtonCalculate = new RALVONOButton();
-			this.m_ButtonLoad = new RALVONOButton();
-			this.m_ButtonSave = new RALVONOButton();
-			this.m_CheckBoxFromFile = new RALVONOCheckBox();
+			this.ralvonoControlPanel3 = new LMSControlPanel();
+			this.m_ButtonCalculate = new LMSButton();
+			this.m_ButtonLoad = new LMSButton();
+			this.m_ButtonSave = new LMSButton();
+			this.m_CheckBoxFromFile = new LMSCheckBox();
 
 			// ralvonoTabControl2
 			// 
@@ -1355,7 +1355,7 @@ namespace LASLife.FRETWizard
 		}
 		// -------------------Window Designer generated code-------------------
 
-		private void CheckRadioButton(RALVONORadioButton Btn)
+		private void CheckRadioButton(LMSRadioButton Btn)
 		{
 			// if the tag of the radio button is of type enum EFRETSECorrectionMode
 			if(Btn.Tag is EFRETSECorrectionMode)
@@ -1451,7 +1451,7 @@ namespace LASLife.FRETWizard
 		// a radio button has been checked
 		private void OnCorrectionModeChanged(object sender, EventArgs e)
 		{
-			RALVONORadioButton Btn = sender as RALVONORadioButton;
+			LMSRadioButton Btn = sender as LMSRadioButton;
 			if( Btn == null )
 				return;
 

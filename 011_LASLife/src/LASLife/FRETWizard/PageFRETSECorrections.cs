@@ -24,17 +24,17 @@ namespace LASLife.FRETWizard
 		private IObserver                     m_Observer;
 			
 		// used tabs, panels and controls
-		private LMSTabControl lmsTabControl2;
-		private LMSTabControl m_TabControlExperiments;
-		private LMSTabPage m_TabPageExperiments;
+		private RALVONOTabControl lmsTabControl2;
+		private RALVONOTabControl m_TabControlExperiments;
+		private RALVONOTabPage m_TabPageExperiments;
 
-		private LMSTabPage m_TabPageSearchSpecimen;
-		private LMSControlPanelContainer ContainerTreeView;
-		private LMSControlPanelContainer m_ContainerSearchSpecimen;
-		private LMSControlPanelContainer m_ContainerShadingImage;
+		private RALVONOTabPage m_TabPageSearchSpecimen;
+		private RALVONOControlPanelContainer ContainerTreeView;
+		private RALVONOControlPanelContainer m_ContainerSearchSpecimen;
+		private RALVONOControlPanelContainer m_ContainerShadingImage;
 		private ModuleExperimentTree ModuleExperimentTree;
-		private VelmeTro.GUI.LMSTabPage tabPage1;
-		private LMSControlPanelContainer ContainerWorkflow;
+		private VelmeTro.GUI.RALVONOTabPage tabPage1;
+		private RALVONOControlPanelContainer ContainerWorkflow;
 		private LMSControlPanel m_ControlPanelWorkflow;
 		private VelmeTro.GUI.LMSLabel label1;
 		private LASLife.Controls.ArrowControl arrowControl1;
@@ -43,11 +43,11 @@ namespace LASLife.FRETWizard
 		private LASLife.Controls.ArrowControl arrowControl3;
 		private VelmeTro.GUI.LMSLabel label3;
 		private VelmeTro.GUI.LMSLabel label4;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabel1;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel1;
 		private LMSRadioButton m_lmsRadioAcceptorOnly;
 		private LMSRadioButton m_lmsRadioDonorOnly;
 		private LMSRadioButton m_lmsRadioFRET;
-		private VelmeTro.GUI.LMSPushButton m_ButtonSearchSpecimen;
+		private VelmeTro.GUI.RALVONOPushButton m_ButtonSearchSpecimen;
 
 		// used decoration
 		private ModuleScanButtons m_ModuleScanButtons = null;
@@ -267,15 +267,15 @@ namespace LASLife.FRETWizard
 
 		private void InitComponents()
 		{
-			this.lmsTabControl2 = new VelmeTro.GUI.LMSTabControl();
-			this.m_TabControlExperiments = new VelmeTro.GUI.LMSTabControl();
-			this.m_TabPageExperiments = new VelmeTro.GUI.LMSTabPage();
-			this.m_TabPageSearchSpecimen = new VelmeTro.GUI.LMSTabPage();
-			this.ContainerTreeView = new VelmeTro.GUI.LMSControlPanelContainer();
-			this.m_ContainerSearchSpecimen = new VelmeTro.GUI.LMSControlPanelContainer();
-			this.m_ContainerShadingImage = new VelmeTro.GUI.LMSControlPanelContainer();
-			this.tabPage1 = new VelmeTro.GUI.LMSTabPage();
-			this.ContainerWorkflow = new VelmeTro.GUI.LMSControlPanelContainer();
+			this.lmsTabControl2 = new VelmeTro.GUI.RALVONOTabControl();
+			this.m_TabControlExperiments = new VelmeTro.GUI.RALVONOTabControl();
+			this.m_TabPageExperiments = new VelmeTro.GUI.RALVONOTabPage();
+			this.m_TabPageSearchSpecimen = new VelmeTro.GUI.RALVONOTabPage();
+			this.ContainerTreeView = new VelmeTro.GUI.RALVONOControlPanelContainer();
+			this.m_ContainerSearchSpecimen = new VelmeTro.GUI.RALVONOControlPanelContainer();
+			this.m_ContainerShadingImage = new VelmeTro.GUI.RALVONOControlPanelContainer();
+			this.tabPage1 = new VelmeTro.GUI.RALVONOTabPage();
+			this.ContainerWorkflow = new VelmeTro.GUI.RALVONOControlPanelContainer();
 			this.m_ControlPanelWorkflow = new VelmeTro.GUI.LMSControlPanel();
 			this.label3 = new VelmeTro.GUI.LMSLabel();
 			this.label4 = new VelmeTro.GUI.LMSLabel();
@@ -284,11 +284,11 @@ namespace LASLife.FRETWizard
 			this.label2 = new VelmeTro.GUI.LMSLabel();
 			this.arrowControl1 = new LASLife.Controls.ArrowControl();
 			this.label1 = new VelmeTro.GUI.LMSLabel();
-			this.lmsFrameLabel1 = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.m_lmsRadioAcceptorOnly = new VelmeTro.GUI.LMSRadioButton();
 			this.m_lmsRadioDonorOnly = new VelmeTro.GUI.LMSRadioButton();
 			this.m_lmsRadioFRET = new VelmeTro.GUI.LMSRadioButton();
-			this.m_ButtonSearchSpecimen = new LMSPushButton();
+			this.m_ButtonSearchSpecimen = new RALVONOPushButton();
 			//
 			// m_PanelMain
 			//

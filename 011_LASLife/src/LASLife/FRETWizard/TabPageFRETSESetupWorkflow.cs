@@ -22,8 +22,8 @@ namespace LASLife.FRETWizard
 	  private LASLife.Controls.ArrowControl arrowControl2;
 	  private VelmeTro.GUI.LMSLabel label1;
 	  private LASLife.Controls.ArrowControl arrowControl1;
-	  private VelmeTro.GUI.LMSPushButton m_ButtonAcceptor;
-	  private VelmeTro.GUI.LMSPushButton m_ButtonDonor;
+	  private VelmeTro.GUI.RALVONOPushButton m_ButtonAcceptor;
+	  private VelmeTro.GUI.RALVONOPushButton m_ButtonDonor;
 	  private VelmeTro.GUI.LMSLabel label4;
 	  private VelmeTro.GUI.LMSLabel label5;
 	  private VelmeTro.GUI.LMSLabel label6;
@@ -33,7 +33,7 @@ namespace LASLife.FRETWizard
 	  private VelmeTro.GUI.LMSLabel label9;
 	  private VelmeTro.GUI.LMSLabel label10;
 	  private LASLife.Controls.ArrowControl arrowControl5;
-	  private VelmeTro.GUI.LMSPushButton m_ButtonFRET;
+	  private VelmeTro.GUI.RALVONOPushButton m_ButtonFRET;
 	  private VelmeTro.GUI.LMSLabel label12;
 	  private VelmeTro.GUI.LMSLabel label13;
 	  private VelmeTro.GUI.LMSLabel label15;
@@ -41,8 +41,8 @@ namespace LASLife.FRETWizard
 	  private VelmeTro.GUI.LMSLabel label17;
 	  private VelmeTro.GUI.LMSLabel label18;
 	  private LASLife.Controls.ArrowControl arrowControl6;
-	  private VelmeTro.GUI.LMSPushButton m_ButtonAcceptorConfocal;
-	  private VelmeTro.GUI.LMSPushButton m_ButtonDonorFRET;
+	  private VelmeTro.GUI.RALVONOPushButton m_ButtonAcceptorConfocal;
+	  private VelmeTro.GUI.RALVONOPushButton m_ButtonDonorFRET;
 	  private VelmeTro.GUI.LMSControlPanel m_ControlPanelWidefield;
 	  private VelmeTro.GUI.LMSControlPanel m_ControlPanelConfocal;
 	  private VelmeTro.GUI.LMSButton lmsButtonSave;
@@ -54,7 +54,7 @@ namespace LASLife.FRETWizard
 	  private VelmeTro.GUI.LMSLabel labelFilterCube;
 	  private LASLife.Controls.ArrowControl arrow2;
 	  private VelmeTro.GUI.LMSCheckBox m_CheckBoxIsWholeSequenceInSetup;
-	  private VelmeTro.GUI.LMSPanel panelDivider2;
+	  private VelmeTro.GUI.RALVONOPanel panelDivider2;
       private ScanDependentEnabler enabler1;
       private ScanDependentEnabler enabler2;
       private ScanDependentEnabler enabler3;
@@ -287,7 +287,7 @@ namespace LASLife.FRETWizard
 		   this.label10 = new VelmeTro.GUI.LMSLabel();
 		   this.arrowControl5 = new LASLife.Controls.ArrowControl();
 		   this.labelFRETSet = new VelmeTro.GUI.LMSLabel();
-		   this.m_ButtonFRET = new VelmeTro.GUI.LMSPushButton();
+		   this.m_ButtonFRET = new VelmeTro.GUI.RALVONOPushButton();
 		   this.label8 = new VelmeTro.GUI.LMSLabel();
 		   this.label7 = new VelmeTro.GUI.LMSLabel();
 		   this.labelStepCorrection = new VelmeTro.GUI.LMSLabel();
@@ -295,8 +295,8 @@ namespace LASLife.FRETWizard
 		   this.labelAcceptorSet = new VelmeTro.GUI.LMSLabel();
 		   this.label1 = new VelmeTro.GUI.LMSLabel();
 		   this.arrowControl1 = new LASLife.Controls.ArrowControl();
-		   this.m_ButtonAcceptor = new VelmeTro.GUI.LMSPushButton();
-		   this.m_ButtonDonor = new VelmeTro.GUI.LMSPushButton();
+		   this.m_ButtonAcceptor = new VelmeTro.GUI.RALVONOPushButton();
+		   this.m_ButtonDonor = new VelmeTro.GUI.RALVONOPushButton();
 		   this.m_ControlPanelConfocal = new VelmeTro.GUI.LMSControlPanel();
 		   this.lmsButtonLoad = new VelmeTro.GUI.LMSButton();
 		   this.lmsButtonSave = new VelmeTro.GUI.LMSButton();
@@ -305,10 +305,10 @@ namespace LASLife.FRETWizard
 		   this.label5 = new VelmeTro.GUI.LMSLabel();
 		   this.label6 = new VelmeTro.GUI.LMSLabel();
 		   this.arrowControl4 = new LASLife.Controls.ArrowControl();
-		   this.m_ButtonAcceptorConfocal = new VelmeTro.GUI.LMSPushButton();
-		   this.m_ButtonDonorFRET = new VelmeTro.GUI.LMSPushButton();
+		   this.m_ButtonAcceptorConfocal = new VelmeTro.GUI.RALVONOPushButton();
+		   this.m_ButtonDonorFRET = new VelmeTro.GUI.RALVONOPushButton();
 		   this.m_CheckBoxIsWholeSequenceInSetup = new VelmeTro.GUI.LMSCheckBox();
-		   this.panelDivider2 = new VelmeTro.GUI.LMSPanel();
+		   this.panelDivider2 = new VelmeTro.GUI.RALVONOPanel();
 		   this.m_ControlPanelWidefield.SuspendLayout();
 		   this.m_ControlPanelConfocal.SuspendLayout();
 		   this.SuspendLayout();

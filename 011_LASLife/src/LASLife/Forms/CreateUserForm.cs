@@ -19,7 +19,7 @@ namespace LASLife.Forms
         private VelmeTro.GUI.LMSControlPanel lmsControlPanel1;
         private VelmeTro.GUI.LMSControlPanel lmsControlPanel2;
 
-        private VelmeTro.GUI.LMSTextBox		m_UserName;
+        private VelmeTro.GUI.RALVONOTextBox		m_UserName;
         private VelmeTro.GUI.LMSButton			lmsButton1;
         private VelmeTro.GUI.LMSButton			lmsButton2;
         private VelmeTro.GUI.LMSComboBox		m_ComboBoxDriveList;
@@ -75,7 +75,7 @@ namespace LASLife.Forms
             this.m_ComboBoxDriveList = new VelmeTro.GUI.LMSComboBox();
             this.lmsButton1 = new VelmeTro.GUI.LMSButton();
             this.lmsControlPanel2 = new VelmeTro.GUI.LMSControlPanel();
-            this.m_UserName = new VelmeTro.GUI.LMSTextBox();
+            this.m_UserName = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsButton2 = new VelmeTro.GUI.LMSButton();
             ((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.MaximizeBtnBox)).BeginInit();
@@ -321,7 +321,7 @@ namespace LASLife.Forms
             if( System.IO.File.Exists( path + "\\LASAFUser.xml" ) )
             {
                 // Any answer other than Yes leaves the existing user file untouched.
-                if( LMSMessageBox.Show ( "Overwrite existing user name?", "Create USB Drive User", MessageBoxButtons.YesNo) != DialogResult.Yes )
+                if( RALVONOMessageBox.Show ( "Overwrite existing user name?", "Create USB Drive User", MessageBoxButtons.YesNo) != DialogResult.Yes )
                 {
                     return;
                 }
@@ -335,7 +335,7 @@ namespace LASLife.Forms
 
             if ( retVal == false )
             {
-                LMSMessageBox.Show( "Cannot create user"  );
+                RALVONOMessageBox.Show( "Cannot create user"  );
                 return;
             }
 

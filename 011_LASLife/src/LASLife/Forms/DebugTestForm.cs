@@ -537,7 +537,7 @@ namespace LASLife.Forms
       }
       catch(Exception E)
       {
-        LMSMessageBox.Show(E.Message);
+        RALVONOMessageBox.Show(E.Message);
       }
       // The form refreshes even after an error, which overwrites the rejected text with the server
       // values.

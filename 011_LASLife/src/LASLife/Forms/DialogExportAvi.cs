@@ -19,7 +19,7 @@ namespace LASLife.Forms
 	/// <summary>
 	/// Summary description for DialogExport.
 	/// </summary>
-	public class DialogExportAvi : VelmeTro.GUI.RALVONOForm
+	public class DialogExportAvi : VelmeTro.GUI.LMSForm
 	{
         /// <summary>
         /// Both limits are inclusive and are also put into the error message.
@@ -27,10 +27,10 @@ namespace LASLife.Forms
         private const double m_minFramRate = 0.1;
         private const double m_maxFrameRate = 100.0;
 
-		private VelmeTro.GUI.RALVONOButton btnCancel;
-		private VelmeTro.GUI.RALVONOButton btnOk;
-		private VelmeTro.GUI.RALVONOCheckBox btnCompressionUsed;
-		private VelmeTro.GUI.RALVONOLabel lblFrameRate;
+		private VelmeTro.GUI.LMSButton btnCancel;
+		private VelmeTro.GUI.LMSButton btnOk;
+		private VelmeTro.GUI.LMSCheckBox btnCompressionUsed;
+		private VelmeTro.GUI.LMSLabel lblFrameRate;
 		private VelmeTro.GUI.RALVONOTextBox txtFrameRate;
 		private ArrayList m_annotations = new ArrayList();
 		private bool m_bHideOverlays = false;
@@ -45,20 +45,20 @@ namespace LASLife.Forms
 		private bool m_bInitComplete = false;
 		private bool m_bAnotationsAllowed = true;
 
-		private VelmeTro.GUI.RALVONOCheckBox btnChannelsOverlayed;
-		private VelmeTro.GUI.RALVONOButton btnBrowseFolder;
-		private VelmeTro.GUI.RALVONOLabel lblFolderLocation;
+		private VelmeTro.GUI.LMSCheckBox btnChannelsOverlayed;
+		private VelmeTro.GUI.LMSButton btnBrowseFolder;
+		private VelmeTro.GUI.LMSLabel lblFolderLocation;
 		private VelmeTro.GUI.RALVONOTextBox m_fileName;
 		private string m_frameRateErrorMessage;
-		private VelmeTro.GUI.RALVONOCheckBox btnAddMicronMarker;
-		private VelmeTro.GUI.RALVONOCheckBox btnAddRelativeTimeStamp;
-		private VelmeTro.GUI.RALVONOCheckBox btnAddTimeStamp;
-		private VelmeTro.GUI.RALVONOCheckBox btnAddDimensionInfo;
-		private VelmeTro.GUI.RALVONOCheckBox btnUseSavedAnnotations;
+		private VelmeTro.GUI.LMSCheckBox btnAddMicronMarker;
+		private VelmeTro.GUI.LMSCheckBox btnAddRelativeTimeStamp;
+		private VelmeTro.GUI.LMSCheckBox btnAddTimeStamp;
+		private VelmeTro.GUI.LMSCheckBox btnAddDimensionInfo;
+		private VelmeTro.GUI.LMSCheckBox btnUseSavedAnnotations;
 		private VelmeTro.GUI.RALVONOFrameLabel frameQuickAnnotations;
 		private string m_frameRateErrorTitle;
-		private VelmeTro.GUI.RALVONOCheckBox btnExportViews;
-		private VelmeTro.GUI.RALVONOCheckBox btnExportROIs;
+		private VelmeTro.GUI.LMSCheckBox btnExportViews;
+		private VelmeTro.GUI.LMSCheckBox btnExportROIs;
 
 		/// <summary>
 		/// Setting this re-runs CheckAnotations, which enables or disables the quick annotation
@@ -430,23 +430,23 @@ namespace LASLife.Forms
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DialogExportAvi));
-			this.btnCancel = new VelmeTro.GUI.RALVONOButton();
-			this.btnOk = new VelmeTro.GUI.RALVONOButton();
-			this.btnCompressionUsed = new VelmeTro.GUI.RALVONOCheckBox();
+			this.btnCancel = new VelmeTro.GUI.LMSButton();
+			this.btnOk = new VelmeTro.GUI.LMSButton();
+			this.btnCompressionUsed = new VelmeTro.GUI.LMSCheckBox();
 			this.txtFrameRate = new VelmeTro.GUI.RALVONOTextBox();
-			this.lblFrameRate = new VelmeTro.GUI.RALVONOLabel();
-			this.btnChannelsOverlayed = new VelmeTro.GUI.RALVONOCheckBox();
-			this.btnBrowseFolder = new VelmeTro.GUI.RALVONOButton();
+			this.lblFrameRate = new VelmeTro.GUI.LMSLabel();
+			this.btnChannelsOverlayed = new VelmeTro.GUI.LMSCheckBox();
+			this.btnBrowseFolder = new VelmeTro.GUI.LMSButton();
 			this.m_fileName = new VelmeTro.GUI.RALVONOTextBox();
-			this.lblFolderLocation = new VelmeTro.GUI.RALVONOLabel();
+			this.lblFolderLocation = new VelmeTro.GUI.LMSLabel();
 			this.frameQuickAnnotations = new VelmeTro.GUI.RALVONOFrameLabel();
-			this.btnAddDimensionInfo = new VelmeTro.GUI.RALVONOCheckBox();
-			this.btnAddMicronMarker = new VelmeTro.GUI.RALVONOCheckBox();
-			this.btnAddRelativeTimeStamp = new VelmeTro.GUI.RALVONOCheckBox();
-			this.btnAddTimeStamp = new VelmeTro.GUI.RALVONOCheckBox();
-			this.btnUseSavedAnnotations = new VelmeTro.GUI.RALVONOCheckBox();
-			this.btnExportViews = new VelmeTro.GUI.RALVONOCheckBox();
-			this.btnExportROIs = new VelmeTro.GUI.RALVONOCheckBox();
+			this.btnAddDimensionInfo = new VelmeTro.GUI.LMSCheckBox();
+			this.btnAddMicronMarker = new VelmeTro.GUI.LMSCheckBox();
+			this.btnAddRelativeTimeStamp = new VelmeTro.GUI.LMSCheckBox();
+			this.btnAddTimeStamp = new VelmeTro.GUI.LMSCheckBox();
+			this.btnUseSavedAnnotations = new VelmeTro.GUI.LMSCheckBox();
+			this.btnExportViews = new VelmeTro.GUI.LMSCheckBox();
+			this.btnExportROIs = new VelmeTro.GUI.LMSCheckBox();
 			((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.MaximizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.CloseBtnBox)).BeginInit();
@@ -875,7 +875,7 @@ namespace LASLife.Forms
 		{
 			if (!this.m_bInitComplete) return;
 
-			VelmeTro.GUI.RALVONOCheckBox chk = sender as VelmeTro.GUI.RALVONOCheckBox;
+			VelmeTro.GUI.LMSCheckBox chk = sender as VelmeTro.GUI.LMSCheckBox;
 
 			if (chk != null)
 			{
@@ -930,7 +930,7 @@ namespace LASLife.Forms
 		{
 			if (!this.m_bInitComplete) return;
 
-			VelmeTro.GUI.RALVONOCheckBox chk = sender as VelmeTro.GUI.RALVONOCheckBox;
+			VelmeTro.GUI.LMSCheckBox chk = sender as VelmeTro.GUI.LMSCheckBox;
 
 			if (chk != null)
 			{
@@ -975,7 +975,7 @@ namespace LASLife.Forms
 		{
 			if (!this.m_bInitComplete) return;
 
-			VelmeTro.GUI.RALVONOCheckBox chk = sender as VelmeTro.GUI.RALVONOCheckBox;
+			VelmeTro.GUI.LMSCheckBox chk = sender as VelmeTro.GUI.LMSCheckBox;
 
 			if (chk != null)
 			{
@@ -1019,7 +1019,7 @@ namespace LASLife.Forms
 		{
 			if (!m_bInitComplete) return;
 
-			VelmeTro.GUI.RALVONOCheckBox chk = sender as VelmeTro.GUI.RALVONOCheckBox;
+			VelmeTro.GUI.LMSCheckBox chk = sender as VelmeTro.GUI.LMSCheckBox;
 
 			if (chk != null)
 			{

@@ -41,7 +41,7 @@ namespace LASLife.Forms
 		private VelmeTro.GUI.LMSButton btnOk;
         private VelmeTro.GUI.LMSCheckBox btnCompressionUsed;
         private VelmeTro.GUI.LMSLabel lblFrameRate;
-        private VelmeTro.GUI.LMSTextBox txtFrameRate;
+        private VelmeTro.GUI.RALVONOTextBox txtFrameRate;
 
 		System.Windows.Forms.SaveFileDialog m_fileDialog = new System.Windows.Forms.SaveFileDialog();
 		
@@ -59,14 +59,14 @@ namespace LASLife.Forms
         private LMSCheckBox btnChannelsOverlayed;
         private LMSButton btnBrowseFolder;
         private LMSLabel lblFolderLocation;
-        private LMSTextBox m_fileName;
+        private RALVONOTextBox m_fileName;
         private string m_frameRateErrorMessage;
         private LMSCheckBox btnAddMicronMarker;
         private LMSCheckBox btnAddRelativeTimeStamp;
         private LMSCheckBox btnAddTimeStamp;
         private LMSCheckBox btnAddDimensionInfo;
         private LMSCheckBox btnUseSavedAnnotations;
-        private LMSFrameLabel frameQuickAnnotations;
+        private RALVONOFrameLabel frameQuickAnnotations;
         private string m_frameRateErrorTitle;
         private LMSCheckBox btnExportViews;
         private LMSCheckBox btnExportROIs;
@@ -418,13 +418,13 @@ namespace LASLife.Forms
 			this.btnCancel = new VelmeTro.GUI.LMSButton();
 			this.btnOk = new VelmeTro.GUI.LMSButton();
 			this.btnCompressionUsed = new VelmeTro.GUI.LMSCheckBox();
-			this.txtFrameRate = new VelmeTro.GUI.LMSTextBox();
+			this.txtFrameRate = new VelmeTro.GUI.RALVONOTextBox();
 			this.lblFrameRate = new VelmeTro.GUI.LMSLabel();
 			this.btnChannelsOverlayed = new VelmeTro.GUI.LMSCheckBox();
 			this.btnBrowseFolder = new VelmeTro.GUI.LMSButton();
-			this.m_fileName = new VelmeTro.GUI.LMSTextBox();
+			this.m_fileName = new VelmeTro.GUI.RALVONOTextBox();
 			this.lblFolderLocation = new VelmeTro.GUI.LMSLabel();
-			this.frameQuickAnnotations = new VelmeTro.GUI.LMSFrameLabel();
+			this.frameQuickAnnotations = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.btnAddDimensionInfo = new VelmeTro.GUI.LMSCheckBox();
 			this.btnAddMicronMarker = new VelmeTro.GUI.LMSCheckBox();
 			this.btnAddRelativeTimeStamp = new VelmeTro.GUI.LMSCheckBox();
@@ -781,7 +781,7 @@ namespace LASLife.Forms
                 if (frameRateValue < m_minFramRate || frameRateValue > m_maxFrameRate)
                 {                  
                     e.Cancel = true;
-                    LMSMessageBox.Show(m_frameRateErrorMessage, m_frameRateErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    RALVONOMessageBox.Show(m_frameRateErrorMessage, m_frameRateErrorTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 }
                 else
                 {

@@ -20,7 +20,7 @@ namespace LASLife.Forms
 	//	Purpose:	Dialog to debug the FRAP ATL wizard
 
 	//-----------------------------------------------------------------------
-	public class FormATLDebugFrapDialog : RALVONOForm
+	public class FormATLDebugFrapDialog : LMSForm
 	{							   
 		/// <summary>
 		/// Static, so it tracks whether any instance is open; a second instance would share and
@@ -47,7 +47,7 @@ namespace LASLife.Forms
 		private System.Windows.Forms.ToolTip toolTip1;
 		private System.Windows.Forms.HelpProvider helpProvider1;
 		private System.ComponentModel.IContainer components;
-		private VelmeTro.GUI.RALVONOCheckBox ralvonoCheckBoxFrap;
+		private VelmeTro.GUI.LMSCheckBox ralvonoCheckBoxFrap;
 
 
 		public FormATLDebugFrapDialog()
@@ -99,7 +99,7 @@ namespace LASLife.Forms
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.ralvonoCheckBoxFrap = new VelmeTro.GUI.RALVONOCheckBox();
+			this.ralvonoCheckBoxFrap = new VelmeTro.GUI.LMSCheckBox();
 			this.comboBox1 = new System.Windows.Forms.ComboBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);

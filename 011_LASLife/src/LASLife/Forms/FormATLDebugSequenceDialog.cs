@@ -30,11 +30,11 @@ namespace LASLife.Forms
         private LMSComboBox lmsComboBox3;
         private LMSLabel lmsLabel2;
         private LMSLabel lmsLabel3;
-        private LMSFrameLabel lmsFrameLabel1;
+        private RALVONOFrameLabel lmsFrameLabel1;
         private LMSButton lmsLoopButton;
         private System.Windows.Forms.PrintDialog printDialog1;
         protected ArrayList BlockIDList;
-        private LMSFrameLabel lmsFrameLabel2;
+        private RALVONOFrameLabel lmsFrameLabel2;
         private LMSListBox lmsListBox1;
         private LMSButton lmsButton1;
         static bool m_IsOpen;
@@ -140,9 +140,9 @@ namespace LASLife.Forms
             this.lmsLabel2 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabel3 = new VelmeTro.GUI.LMSLabel();
             this.lmsLoopButton = new VelmeTro.GUI.LMSButton();
-            this.lmsFrameLabel1 = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
             this.printDialog1 = new System.Windows.Forms.PrintDialog();
-            this.lmsFrameLabel2 = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabel2 = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsListBox1 = new VelmeTro.GUI.LMSListBox();
             this.lmsButton1 = new VelmeTro.GUI.LMSButton();
             this.lmsFrameLabel1.SuspendLayout();
@@ -565,7 +565,7 @@ namespace LASLife.Forms
                 catch (Exception ex)
                 {
                     // A failed command is shown to the user and does not close the dialog.
-                    LMSMessageBox.Show(ex.ToString());
+                    RALVONOMessageBox.Show(ex.ToString());
                 }
             }
 

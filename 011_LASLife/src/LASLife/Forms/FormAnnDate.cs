@@ -49,11 +49,11 @@ namespace LASLife.Forms
 		private bool m_Millisecs = true;
 		private System.Windows.Forms.FontDialog fontDialog1;
 		private System.Windows.Forms.ColorDialog colorDialog1;
-		private VelmeTro.GUI.LMSTabControl lmsTabControl1;
-		private VelmeTro.GUI.LMSTextBox lmsTextBoxValue;
+		private VelmeTro.GUI.RALVONOTabControl lmsTabControl1;
+		private VelmeTro.GUI.RALVONOTextBox lmsTextBoxValue;
 		private System.Windows.Forms.TabPage tabPage1;
 		private System.Windows.Forms.TabPage tabPage2;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabelFormat;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabelFormat;
 		private VelmeTro.GUI.LMSButton lmsButtonFont;
 		private VelmeTro.GUI.LMSButton lmsButtonColour;
 		private VelmeTro.GUI.LMSComboBox cboTimeFormat;
@@ -65,14 +65,14 @@ namespace LASLife.Forms
 		private VelmeTro.GUI.LMSLabel lmsLabelDateFormat;
 		private VelmeTro.GUI.LMSLabel lmsLabelDate;
 		private VelmeTro.GUI.LMSLabel lmsLabelTime;
-		private VelmeTro.GUI.LMSTextBox lmsTextBoxTime;
+		private VelmeTro.GUI.RALVONOTextBox lmsTextBoxTime;
 		private VelmeTro.GUI.LMSRadioButton lmsRadioButtonOther;
 		private VelmeTro.GUI.LMSRadioButton lmsRadioButtonNow;
 		private VelmeTro.GUI.LMSRadioButton lmsRadioButtonIm;
 		private VelmeTro.GUI.LMSRadioButton lmsRadioButtonText;
 		private VelmeTro.GUI.LMSRadioButton lmsRadioButtonDT;
 		private System.Windows.Forms.DateTimePicker dtPicker;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabelDateTime;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabelDateTime;
 		/// <summary>
 		/// Font and colour are returned to the caller. They are only applied to the value box when
 		/// a dialog choice is confirmed.
@@ -204,20 +204,20 @@ namespace LASLife.Forms
 			this.lmsButtonOK = new VelmeTro.GUI.LMSButton();
 			this.colorDialog1 = new System.Windows.Forms.ColorDialog();
 			this.fontDialog1 = new System.Windows.Forms.FontDialog();
-			this.lmsTabControl1 = new VelmeTro.GUI.LMSTabControl();
+			this.lmsTabControl1 = new VelmeTro.GUI.RALVONOTabControl();
 			this.tabPage1 = new System.Windows.Forms.TabPage();
 			this.lmsRadioButtonDT = new VelmeTro.GUI.LMSRadioButton();
 			this.lmsRadioButtonText = new VelmeTro.GUI.LMSRadioButton();
-			this.lmsFrameLabelDateTime = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsFrameLabelDateTime = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.dtPicker = new System.Windows.Forms.DateTimePicker();
 			this.lmsLabelDate = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelTime = new VelmeTro.GUI.LMSLabel();
-			this.lmsTextBoxTime = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBoxTime = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsRadioButtonOther = new VelmeTro.GUI.LMSRadioButton();
 			this.lmsRadioButtonNow = new VelmeTro.GUI.LMSRadioButton();
 			this.lmsRadioButtonIm = new VelmeTro.GUI.LMSRadioButton();
 			this.tabPage2 = new System.Windows.Forms.TabPage();
-			this.lmsFrameLabelFormat = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsFrameLabelFormat = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.lmsLabelDateFormat = new VelmeTro.GUI.LMSLabel();
 			this.cboTimeFormat = new VelmeTro.GUI.LMSComboBox();
 			this.lmsLabelTimeFormat = new VelmeTro.GUI.LMSLabel();
@@ -227,7 +227,7 @@ namespace LASLife.Forms
 			this.lmsRadioButtonDate = new VelmeTro.GUI.LMSRadioButton();
 			this.lmsButtonColour = new VelmeTro.GUI.LMSButton();
 			this.lmsButtonFont = new VelmeTro.GUI.LMSButton();
-			this.lmsTextBoxValue = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBoxValue = new VelmeTro.GUI.RALVONOTextBox();
 			((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.MaximizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.CloseBtnBox)).BeginInit();
@@ -791,9 +791,9 @@ namespace LASLife.Forms
 			catch 
 			{
 				if (!bDate)
-					LMSMessageBox.Show(m_ErrMsgTime);
+					RALVONOMessageBox.Show(m_ErrMsgTime);
 				else
-					LMSMessageBox.Show(m_ErrMsgDate);
+					RALVONOMessageBox.Show(m_ErrMsgDate);
 			}
 			return bRet;
 		}

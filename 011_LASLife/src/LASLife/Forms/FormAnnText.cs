@@ -9,7 +9,7 @@ namespace LASLife.Forms
 	/// <summary>
 	/// Form for the user to input texts
 	/// </summary>
-	public class FormAnnText : RALVONOForm
+	public class FormAnnText : LMSForm
 	{
 		private RALVONOTextBox TextBoxValue;
 		private System.ComponentModel.Container components = null;
@@ -19,15 +19,15 @@ namespace LASLife.Forms
 
 		private System.Drawing.Font m_TextFont = new System.Drawing.Font("Arial", 10);
 
-		private RALVONOButton ralvonoButtonFont;
-		private RALVONOButton ralvonoButtonColour;
+		private LMSButton ralvonoButtonFont;
+		private LMSButton ralvonoButtonColour;
 		private System.Windows.Forms.FontDialog fontDialog1;
 		private System.Windows.Forms.ColorDialog colorDialog1;
 		private int m_MinTextBoxHeight = 20;
-		private RALVONOButton ralvonoButtonOK;
-		private RALVONOButton ralvonoButtonCancel;
+		private LMSButton ralvonoButtonOK;
+		private LMSButton ralvonoButtonCancel;
 		private bool m_CounterMode = false;
-		private RALVONOLabel ralvonoLabelValue;
+		private LMSLabel ralvonoLabelValue;
 
 		/// <summary>
 		/// Default constructor
@@ -81,13 +81,13 @@ namespace LASLife.Forms
 		private void InitializeComponent()
 		{
 			TextBoxValue = new RALVONOTextBox();
-			ralvonoButtonFont = new RALVONOButton();
-			ralvonoButtonColour = new RALVONOButton();
+			ralvonoButtonFont = new LMSButton();
+			ralvonoButtonColour = new LMSButton();
 			this.fontDialog1 = new System.Windows.Forms.FontDialog();
 			this.colorDialog1 = new System.Windows.Forms.ColorDialog();
-			ralvonoButtonOK = new RALVONOButton();
-			ralvonoButtonCancel = new RALVONOButton();
-			ralvonoLabelValue = new RALVONOLabel();
+			ralvonoButtonOK = new LMSButton();
+			ralvonoButtonCancel = new LMSButton();
+			ralvonoLabelValue = new LMSLabel();
 			this.SuspendLayout();
 			// 
 			// MinimizeBtnBox

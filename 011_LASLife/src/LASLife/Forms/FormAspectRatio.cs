@@ -28,7 +28,7 @@ namespace LASLife.Forms
 		// ---  Forms Controls  ---
 		private VelmeTro.GUI.LMSButton lmsButtonOK;
 		private VelmeTro.GUI.LMSButton lmsButtonCancel;
-		private VelmeTro.GUI.LMSTextBox lmsTextBoxRatio;
+		private VelmeTro.GUI.RALVONOTextBox lmsTextBoxRatio;
 		private VelmeTro.GUI.LMSLabel lmsLabelRatio;
 
 		// ---  Form creation  ---
@@ -85,7 +85,7 @@ namespace LASLife.Forms
 		// </summary>
 		private void InitializeComponent()
 		{
-			this.lmsTextBoxRatio = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBoxRatio = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsButtonOK = new VelmeTro.GUI.LMSButton();
 			this.lmsButtonCancel = new VelmeTro.GUI.LMSButton();
 			this.lmsLabelRatio = new VelmeTro.GUI.LMSLabel();

@@ -18,13 +18,13 @@ namespace LASLife.Forms
 	/// </summary>
 	public class FormCameraCalibrationDialog : LMSForm
 	{
-		private LMSTextBox lmsTextBoxCalFactor;
-		private LMSTextBox lmsTextBoxBinning;
-		private LMSTextBox lmsTextBoxMagObjective;
-		private LMSTextBox lmsTextBoxMagChanger;
-		private LMSTextBox lmsTextBoxPortMagChanger;
-		private LMSTextBox lmsTextBoxMagCMount;
-		private LMSTextBox lmsTextBoxMagZoom;
+		private RALVONOTextBox lmsTextBoxCalFactor;
+		private RALVONOTextBox lmsTextBoxBinning;
+		private RALVONOTextBox lmsTextBoxMagObjective;
+		private RALVONOTextBox lmsTextBoxMagChanger;
+		private RALVONOTextBox lmsTextBoxPortMagChanger;
+		private RALVONOTextBox lmsTextBoxMagCMount;
+		private RALVONOTextBox lmsTextBoxMagZoom;
 		private LMSLabel lmsLabel1;
 		private LMSLabel lmsLabel2;
 		private LMSLabel lmsLabel3;
@@ -91,19 +91,19 @@ namespace LASLife.Forms
 		{
 			get{ return m_IsOpen; }
 		}
-		private VelmeTro.GUI.LMSTextBox lmsTextBoxObjectiveName;
+		private VelmeTro.GUI.RALVONOTextBox lmsTextBoxObjectiveName;
 		private LMSLabel lmsLabel5;
 		private LMSLabel lmsLabel7;
-		private LMSTextBox lmsTextBoxImagePixelSize;
+		private RALVONOTextBox lmsTextBoxImagePixelSize;
 		private LMSButton lmsCancelButton;
-		private LMSFrameLabel lmsFrameLabel1;
-		private LMSFrameLabel lmsFrameLabel2;
-		private LMSTextBox lmsTextBoxTheoreticalPixelSize;
+		private RALVONOFrameLabel lmsFrameLabel1;
+		private RALVONOFrameLabel lmsFrameLabel2;
+		private RALVONOTextBox lmsTextBoxTheoreticalPixelSize;
 		private LMSLabel lmsLabel8;
-		private LMSTextBox lmsTextBoxCameraPixelSize;
-		private LMSTextBox lmsTextBoxPhysicalROILength;
+		private RALVONOTextBox lmsTextBoxCameraPixelSize;
+		private RALVONOTextBox lmsTextBoxPhysicalROILength;
 		private LMSLabel lmsLabel9;
-		private LMSTextBox lmsTextBoxStoredCalibrationFactor;
+		private RALVONOTextBox lmsTextBoxStoredCalibrationFactor;
 		private LMSLabel lmsLabel10;
 		private ValidatorCalibrationCalculation m_CalibrationValidator;
 
@@ -494,14 +494,14 @@ namespace LASLife.Forms
 		/// </summary>
 		private void InitializeComponent() 
 		{
-			this.lmsTextBoxTheoreticalPixelSize = new LMSTextBox ();
-			this.lmsTextBoxCalFactor = new LMSTextBox ();
-			this.lmsTextBoxBinning = new LMSTextBox ();
-			this.lmsTextBoxMagObjective = new LMSTextBox ();
-			this.lmsTextBoxMagChanger = new LMSTextBox ();
-			this.lmsTextBoxPortMagChanger = new LMSTextBox ();
-			this.lmsTextBoxMagCMount = new LMSTextBox ();
-			this.lmsTextBoxMagZoom = new LMSTextBox ();
+			this.lmsTextBoxTheoreticalPixelSize = new RALVONOTextBox ();
+			this.lmsTextBoxCalFactor = new RALVONOTextBox ();
+			this.lmsTextBoxBinning = new RALVONOTextBox ();
+			this.lmsTextBoxMagObjective = new RALVONOTextBox ();
+			this.lmsTextBoxMagChanger = new RALVONOTextBox ();
+			this.lmsTextBoxPortMagChanger = new RALVONOTextBox ();
+			this.lmsTextBoxMagCMount = new RALVONOTextBox ();
+			this.lmsTextBoxMagZoom = new RALVONOTextBox ();
 			this.lmsLabel1 = new LMSLabel ();
 			this.lmsLabel2 = new LMSLabel ();
 			this.lmsLabel3 = new LMSLabel ();
@@ -509,22 +509,22 @@ namespace LASLife.Forms
 			this.lmsAccepButton = new LMSButton ();
 			this.lmsLabelPixelSize = new LMSLabel ();
 			this.lmsLabel6 = new LMSLabel ();
-			this.lmsTextBoxObjectiveName = new LMSTextBox ();
-			this.lmsTextBoxImagePixelSize = new LMSTextBox ();
+			this.lmsTextBoxObjectiveName = new RALVONOTextBox ();
+			this.lmsTextBoxImagePixelSize = new RALVONOTextBox ();
 			this.lmsLabel5 = new LMSLabel ();
 			this.lmsLabel7 = new LMSLabel ();
 			this.lmsCancelButton = new LMSButton ();
-			this.lmsFrameLabel1 = new LMSFrameLabel ();
-			this.lmsTextBoxCameraPixelSize = new LMSTextBox ();
+			this.lmsFrameLabel1 = new RALVONOFrameLabel ();
+			this.lmsTextBoxCameraPixelSize = new RALVONOTextBox ();
 			this.lmsLabel8 = new LMSLabel ();
-			this.lmsFrameLabel2 = new LMSFrameLabel ();
+			this.lmsFrameLabel2 = new RALVONOFrameLabel ();
 			this.lmsLabel10 = new LMSLabel ();
 			this.lmsLabel11 = new LMSLabel ();
             this.lmsLabel4 = new LMSLabel();
             this.lmsLabelPortMagChanger = new LMSLabel();
-            this.lmsTextBoxStoredCalibrationFactor = new LMSTextBox();
+            this.lmsTextBoxStoredCalibrationFactor = new RALVONOTextBox();
             this.lmsLabel9 = new LMSLabel();
-            this.lmsTextBoxPhysicalROILength = new LMSTextBox();
+            this.lmsTextBoxPhysicalROILength = new RALVONOTextBox();
 			this.lmsFrameLabel1.SuspendLayout ();
 			this.lmsFrameLabel2.SuspendLayout ();
 			this.SuspendLayout ();
@@ -1104,7 +1104,7 @@ namespace LASLife.Forms
 			// so the user can measure again.
 			if (newCalFactor == 0)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show("The calibration factor is not valid");
+				VelmeTro.GUI.RALVONOMessageBox.Show("The calibration factor is not valid");
 				return;
 			}
 

@@ -14,9 +14,9 @@ namespace LASLife.Forms
         private LMSPictureBox ColourPatch;
         private System.ComponentModel.Container components;
         private LMSButton btnChooseColour;
-        private LMSColorDialog m_ColorDialog;
-        private LMSColorDialog m_BackColorDialog;
-        private LMSFrameLabel lmsFrameLabel1;
+        private RALVONOColorDialog m_ColorDialog;
+        private RALVONOColorDialog m_BackColorDialog;
+        private RALVONOFrameLabel lmsFrameLabel1;
         private LMSRadioButton BottomRightPos;
         private LMSRadioButton BotomMiddlePos;
         private LMSRadioButton BottomLeftPos;
@@ -180,12 +180,12 @@ namespace LASLife.Forms
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormConfigureMarkerEntry));
-            this.m_ColorDialog = new VelmeTro.GUI.LMSColorDialog();
-            this.m_BackColorDialog = new VelmeTro.GUI.LMSColorDialog();
+            this.m_ColorDialog = new VelmeTro.GUI.RALVONOColorDialog();
+            this.m_BackColorDialog = new VelmeTro.GUI.RALVONOColorDialog();
             this.lmsButton2 = new VelmeTro.GUI.LMSButton();
             this.btnChooseColour = new VelmeTro.GUI.LMSButton();
             this.ColourPatch = new VelmeTro.GUI.LMSPictureBox();
-            this.lmsFrameLabel1 = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
             this.BottomRightPos = new VelmeTro.GUI.LMSRadioButton();
             this.BotomMiddlePos = new VelmeTro.GUI.LMSRadioButton();
             this.BottomLeftPos = new VelmeTro.GUI.LMSRadioButton();

@@ -81,7 +81,7 @@ namespace LASLife.Forms
 		{
 			if(lmsCheckBox1.Checked == false)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show("Warning: Deactivation of XY subvolumes can cause deconvolution errors when applied to big image stacks!");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Warning: Deactivation of XY subvolumes can cause deconvolution errors when applied to big image stacks!");
 			}
 		}
 
@@ -120,24 +120,24 @@ namespace LASLife.Forms
 				if(check < -15)
 				{
 					lmsTextAberrationFactor.Text = "-15";
-					VelmeTro.GUI.LMSMessageBox.Show("Invalid Spherical Aberration parameter \"" + valll + "\" corrected to \"-15\".");
+					VelmeTro.GUI.RALVONOMessageBox.Show("Invalid Spherical Aberration parameter \"" + valll + "\" corrected to \"-15\".");
 				}
 				if(check > 15)
 				{
 					lmsTextAberrationFactor.Text = "15";
-					VelmeTro.GUI.LMSMessageBox.Show("Invalid Spherical Aberration parameter \"" + valll + "\" corrected to \"15\".");
+					VelmeTro.GUI.RALVONOMessageBox.Show("Invalid Spherical Aberration parameter \"" + valll + "\" corrected to \"15\".");
 				}
 			}
 			catch(Exception)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show("Invalid parameters!");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid parameters!");
 			}
 		}
 
 		/// <summary>
 		/// Key filter for the noise box: digits, backspace and a single culture decimal separator
 		/// are accepted. Unlike the other filters there is no minus sign and no range check, and a
-		/// separator typed into a control that is not an LMSTextBox is rejected.
+		/// separator typed into a control that is not an RALVONOTextBox is rejected.
 		/// </summary>
 		private void OnRefIndKeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
@@ -162,9 +162,9 @@ namespace LASLife.Forms
 				if (allow && e.KeyChar == chDecimalSeparator)
 				{
 					//only one _ . and _ , allowed
-					if(sender is VelmeTro.GUI.LMSTextBox)
+					if(sender is VelmeTro.GUI.RALVONOTextBox)
 					{
-						VelmeTro.GUI.LMSTextBox lmsTextOrig1 = (VelmeTro.GUI.LMSTextBox) sender;
+						VelmeTro.GUI.RALVONOTextBox lmsTextOrig1 = (VelmeTro.GUI.RALVONOTextBox) sender;
 						string myString = lmsTextOrig1.Text;
 						if(myString.Length > 0)
 						{
@@ -211,7 +211,7 @@ namespace LASLife.Forms
 					// the last digit leaves an empty string, which makes decimal.Parse throw.
 					if ( e.KeyChar == 8 ) //8 = backspace
 					{
-						VelmeTro.GUI.LMSTextBox lmsTextOrig1 = (VelmeTro.GUI.LMSTextBox) sender;
+						VelmeTro.GUI.RALVONOTextBox lmsTextOrig1 = (VelmeTro.GUI.RALVONOTextBox) sender;
 						string lmsTxt = lmsTextOrig1.Text;
 
 						if(lmsTextOrig1.SelectionLength > 0)
@@ -262,9 +262,9 @@ namespace LASLife.Forms
 				if (allow && e.KeyChar == chDecimalSeparator)
 				{
 					//only one _ . and _ , allowed
-					if(sender is VelmeTro.GUI.LMSTextBox)
+					if(sender is VelmeTro.GUI.RALVONOTextBox)
 					{
-						VelmeTro.GUI.LMSTextBox lmsTextOrig1 = (VelmeTro.GUI.LMSTextBox) sender;
+						VelmeTro.GUI.RALVONOTextBox lmsTextOrig1 = (VelmeTro.GUI.RALVONOTextBox) sender;
 						string myString = lmsTextOrig1.Text;
 						if(myString.Length > 0)
 						{
@@ -292,9 +292,9 @@ namespace LASLife.Forms
 					// still goes through.
 					if(e.KeyChar == chNegativeDelta)
 					{
-						if(sender is VelmeTro.GUI.LMSTextBox)
+						if(sender is VelmeTro.GUI.RALVONOTextBox)
 						{
-							VelmeTro.GUI.LMSTextBox lmsRangeCheck = (VelmeTro.GUI.LMSTextBox) sender;
+							VelmeTro.GUI.RALVONOTextBox lmsRangeCheck = (VelmeTro.GUI.RALVONOTextBox) sender;
 							string myString = lmsRangeCheck.Text.Trim();
 
 							//doesn't exists yet -> only add
@@ -329,7 +329,7 @@ namespace LASLife.Forms
 				//valid values
 				if(allow)
 				{
-					VelmeTro.GUI.LMSTextBox lmsTextOrig1 = (VelmeTro.GUI.LMSTextBox) sender;
+					VelmeTro.GUI.RALVONOTextBox lmsTextOrig1 = (VelmeTro.GUI.RALVONOTextBox) sender;
 					System.String myString = lmsTextOrig1.Text;
 
 					//Insert the characters in the text box
@@ -357,7 +357,7 @@ namespace LASLife.Forms
 			}
 			catch(Exception)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show("Invalid parameters!");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid parameters!");
 			}
 		}
 		
@@ -382,17 +382,17 @@ namespace LASLife.Forms
 				if(check < 1)
 				{
 					lmsTextBoxMaxMemUsage.Text = "1";
-					VelmeTro.GUI.LMSMessageBox.Show("Max Memory Usage parameter \"" + valll + "\" corrected to \"1.0\".");
+					VelmeTro.GUI.RALVONOMessageBox.Show("Max Memory Usage parameter \"" + valll + "\" corrected to \"1.0\".");
 				}
 				if(check > 100)
 				{
 					lmsTextBoxMaxMemUsage.Text = "100";
-					VelmeTro.GUI.LMSMessageBox.Show("Max Memory Usage parameter \"" + valll + "\" corrected to \"100.0\".");
+					VelmeTro.GUI.RALVONOMessageBox.Show("Max Memory Usage parameter \"" + valll + "\" corrected to \"100.0\".");
 				}
 			}
 			catch(Exception)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show("Invalid parameters!");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid parameters!");
 			}
 		}	
 		
@@ -418,7 +418,7 @@ namespace LASLife.Forms
 				{
 					if ( e.KeyChar == 8 ) //8 = backspace
 					{
-						VelmeTro.GUI.LMSTextBox lmsTextOrig1 = (VelmeTro.GUI.LMSTextBox) sender;
+						VelmeTro.GUI.RALVONOTextBox lmsTextOrig1 = (VelmeTro.GUI.RALVONOTextBox) sender;
 						string lmsTxt = lmsTextOrig1.Text;
 
 						if(lmsTextOrig1.SelectionLength > 0)
@@ -469,9 +469,9 @@ namespace LASLife.Forms
 				if (allow && e.KeyChar == chDecimalSeparator)
 				{
 					//only one _ . and _ , allowed
-					if(sender is VelmeTro.GUI.LMSTextBox)
+					if(sender is VelmeTro.GUI.RALVONOTextBox)
 					{
-						VelmeTro.GUI.LMSTextBox lmsTextOrig1 = (VelmeTro.GUI.LMSTextBox) sender;
+						VelmeTro.GUI.RALVONOTextBox lmsTextOrig1 = (VelmeTro.GUI.RALVONOTextBox) sender;
 						string myString = lmsTextOrig1.Text;
 						if(myString.Length > 0)
 						{
@@ -495,9 +495,9 @@ namespace LASLife.Forms
 				{
 					if(e.KeyChar == chNegativeDelta)
 					{
-						if(sender is VelmeTro.GUI.LMSTextBox)
+						if(sender is VelmeTro.GUI.RALVONOTextBox)
 						{
-							VelmeTro.GUI.LMSTextBox lmsRangeCheck = (VelmeTro.GUI.LMSTextBox) sender;
+							VelmeTro.GUI.RALVONOTextBox lmsRangeCheck = (VelmeTro.GUI.RALVONOTextBox) sender;
 							string myString = lmsRangeCheck.Text.Trim();
 
 							//doesn't exists yet -> only add
@@ -532,7 +532,7 @@ namespace LASLife.Forms
 				//valid values
 				if(allow)
 				{
-					VelmeTro.GUI.LMSTextBox lmsTextOrig1 = (VelmeTro.GUI.LMSTextBox) sender;
+					VelmeTro.GUI.RALVONOTextBox lmsTextOrig1 = (VelmeTro.GUI.RALVONOTextBox) sender;
 					System.String myString = lmsTextOrig1.Text;
 
 					//Insert the characters in the text box
@@ -560,7 +560,7 @@ namespace LASLife.Forms
 			}
 			catch(Exception)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show("Invalid parameters!");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid parameters!");
 			}
 		}
 		
@@ -648,7 +648,7 @@ namespace LASLife.Forms
 			}
 			catch(Exception)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show("Invalid parameters!");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid parameters!");
 			}
 		}
 

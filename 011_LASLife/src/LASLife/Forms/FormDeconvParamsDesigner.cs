@@ -11,29 +11,29 @@ namespace LASLife.Forms
 	/// </summary>
 	public class FormDeconvParamsDesigner : VelmeTro.GUI.LMSForm
 	{
-		protected VelmeTro.GUI.LMSTextBox lmsTextBox;
+		protected VelmeTro.GUI.RALVONOTextBox lmsTextBox;
 		protected VelmeTro.GUI.LMSLabel lmsLabel;
 		protected VelmeTro.GUI.LMSButton ButtonCancel;
 		protected VelmeTro.GUI.LMSButton ButtonOK;
 		protected VelmeTro.GUI.LMSLabel lmsLabel1;
-		protected VelmeTro.GUI.LMSTextBox lmsTextBox1;
+		protected VelmeTro.GUI.RALVONOTextBox lmsTextBox1;
 		protected VelmeTro.GUI.LMSLabel lmsLabel2;
-		protected VelmeTro.GUI.LMSTextBox lmsTextBox2;
+		protected VelmeTro.GUI.RALVONOTextBox lmsTextBox2;
 		protected VelmeTro.GUI.LMSComboBox lmsComboSubvolumeCalc;
 		protected VelmeTro.GUI.LMSLabel lmsLabel3;
 		protected VelmeTro.GUI.LMSCheckBox lmsCheckBox2;
 		protected VelmeTro.GUI.LMSCheckBox lmsCheckBox1;
 		protected VelmeTro.GUI.LMSLabel lmsLabelNoise;
-		protected VelmeTro.GUI.LMSTextBox lmsTextNoise;
+		protected VelmeTro.GUI.RALVONOTextBox lmsTextNoise;
 		protected VelmeTro.GUI.LMSLabel lmsLabelAberrationFactor;
-		protected VelmeTro.GUI.LMSTextBox lmsTextAberrationFactor;
+		protected VelmeTro.GUI.RALVONOTextBox lmsTextAberrationFactor;
 		protected VelmeTro.GUI.LMSComboBox lmsComboImgGuessMeths;
 		protected VelmeTro.GUI.LMSLabel lmsLabelImgGuessMeths;
 
 		protected System.ComponentModel.Container components;
 		protected VelmeTro.GUI.LMSCheckBox lmsCheckBoxEnableClassicConfocalAlgorithm;
 		protected VelmeTro.GUI.LMSLabel lmsLabelMaxMemUsage;
-		protected VelmeTro.GUI.LMSTextBox lmsTextBoxMaxMemUsage;
+		protected VelmeTro.GUI.RALVONOTextBox lmsTextBoxMaxMemUsage;
 
 		protected override void Dispose(bool disposing)
 		{
@@ -44,27 +44,27 @@ namespace LASLife.Forms
 		}
 		protected void InitializeComponent()
 		{
-			lmsTextBox = new VelmeTro.GUI.LMSTextBox();
+			lmsTextBox = new VelmeTro.GUI.RALVONOTextBox();
 			lmsLabel = new VelmeTro.GUI.LMSLabel();
 			ButtonCancel = new VelmeTro.GUI.LMSButton();
 			ButtonOK = new VelmeTro.GUI.LMSButton();
 			lmsLabel1 = new VelmeTro.GUI.LMSLabel();
-			lmsTextBox1 = new VelmeTro.GUI.LMSTextBox();
+			lmsTextBox1 = new VelmeTro.GUI.RALVONOTextBox();
 			lmsLabel2 = new VelmeTro.GUI.LMSLabel();
-			lmsTextBox2 = new VelmeTro.GUI.LMSTextBox();
+			lmsTextBox2 = new VelmeTro.GUI.RALVONOTextBox();
 			lmsComboSubvolumeCalc = new VelmeTro.GUI.LMSComboBox();
 			lmsLabel3 = new VelmeTro.GUI.LMSLabel();
 			lmsCheckBox2 = new VelmeTro.GUI.LMSCheckBox();
 			lmsCheckBox1 = new VelmeTro.GUI.LMSCheckBox();
-			lmsTextAberrationFactor = new VelmeTro.GUI.LMSTextBox();
+			lmsTextAberrationFactor = new VelmeTro.GUI.RALVONOTextBox();
 			lmsLabelAberrationFactor = new VelmeTro.GUI.LMSLabel();
-			lmsTextNoise = new VelmeTro.GUI.LMSTextBox();
+			lmsTextNoise = new VelmeTro.GUI.RALVONOTextBox();
 			lmsLabelNoise = new VelmeTro.GUI.LMSLabel();
 			lmsComboImgGuessMeths = new VelmeTro.GUI.LMSComboBox();
 			lmsLabelImgGuessMeths = new VelmeTro.GUI.LMSLabel();
 			this.lmsCheckBoxEnableClassicConfocalAlgorithm = new VelmeTro.GUI.LMSCheckBox();
 			this.lmsLabelMaxMemUsage = new VelmeTro.GUI.LMSLabel();
-			this.lmsTextBoxMaxMemUsage = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBoxMaxMemUsage = new VelmeTro.GUI.RALVONOTextBox();
 			((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.MaximizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.CloseBtnBox)).BeginInit();

@@ -15,7 +15,7 @@ namespace LASLife.Forms
 
 		private int m_nChannels;
 
-		private VelmeTro.GUI.LMSTextBox [] lmsTextBox;
+		private VelmeTro.GUI.RALVONOTextBox [] lmsTextBox;
 		private VelmeTro.GUI.LMSButton		ButtonCancel;
 		private VelmeTro.GUI.LMSButton		ButtonOK;
 		private VelmeTro.GUI.LMSLabel [] lmsLabel;
@@ -75,13 +75,13 @@ namespace LASLife.Forms
 			this.CloseBtnBox.Location = new System.Drawing.Point(249, 5);
 
 			//  Load or acquisition parameters
-			this.lmsTextBox = new VelmeTro.GUI.LMSTextBox [nChannels];
+			this.lmsTextBox = new VelmeTro.GUI.RALVONOTextBox [nChannels];
 			this.lmsLabel = new VelmeTro.GUI.LMSLabel [nChannels];
 			this.lmsLabel1 = new VelmeTro.GUI.LMSLabel [nChannels];
 
 			for(int i = 0; i <nChannels; i++)
 			{
-				this.lmsTextBox[i] = new VelmeTro.GUI.LMSTextBox();
+				this.lmsTextBox[i] = new VelmeTro.GUI.RALVONOTextBox();
 				this.lmsLabel[i] = new VelmeTro.GUI.LMSLabel();
 				this.lmsLabel1[i] = new VelmeTro.GUI.LMSLabel();
 
@@ -259,7 +259,7 @@ namespace LASLife.Forms
 			}
 			catch (Exception)
 			{
-				VelmeTro.GUI.LMSMessageBox.Show ("Invalid parameters!");
+				VelmeTro.GUI.RALVONOMessageBox.Show ("Invalid parameters!");
 			}
 		} 
 

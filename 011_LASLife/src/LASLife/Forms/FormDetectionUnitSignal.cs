@@ -20,21 +20,21 @@ namespace LASLife.Forms
     {
         #region Attributes of the class
 
-        protected LMSFrameLabel m_FrameLabelPinhole;
-        protected LMSTrackBar m_TrackBarPinhole;
-        protected LMSTextBox m_TextBoxPinhole;
+        protected RALVONOFrameLabel m_FrameLabelPinhole;
+        protected RALVONOTrackBar m_TrackBarPinhole;
+        protected RALVONOTextBox m_TextBoxPinhole;
         private LMSLabel m_LabelPinholeUnit;
         private LMSLabel m_LabelUnit;
         protected LMSComboBox m_ComboBoxPinholeUnit;
         protected LMSButton m_ButtonAiry;
 
-        LMSTrackBar m_TrackBarGain;
-        LMSTrackBar m_TrackBarOffset;
+        RALVONOTrackBar m_TrackBarGain;
+        RALVONOTrackBar m_TrackBarOffset;
         LMSLabel m_LabelGain;
         LMSLabel m_LabelOffset;
         LMSLabel lmsLabel3;
-        LMSTextBox m_TextBoxGain;
-        LMSTextBox m_TextBoxOffset;
+        RALVONOTextBox m_TextBoxGain;
+        RALVONOTextBox m_TextBoxOffset;
         Timer m_TimerStart;
         Timer m_TimerOpacity;
         LMSCheckBox m_CheckboxEnableHPD;
@@ -137,13 +137,13 @@ namespace LASLife.Forms
         private void InitializeComponent()
         {
 			this.components = new System.ComponentModel.Container();
-			this.m_TrackBarGain = new VelmeTro.GUI.LMSTrackBar();
-			this.m_TrackBarOffset = new VelmeTro.GUI.LMSTrackBar();
+			this.m_TrackBarGain = new VelmeTro.GUI.RALVONOTrackBar();
+			this.m_TrackBarOffset = new VelmeTro.GUI.RALVONOTrackBar();
 			this.m_LabelGain = new VelmeTro.GUI.LMSLabel();
 			this.m_LabelOffset = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabel3 = new VelmeTro.GUI.LMSLabel();
-			this.m_TextBoxGain = new VelmeTro.GUI.LMSTextBox();
-			this.m_TextBoxOffset = new VelmeTro.GUI.LMSTextBox();
+			this.m_TextBoxGain = new VelmeTro.GUI.RALVONOTextBox();
+			this.m_TextBoxOffset = new VelmeTro.GUI.RALVONOTextBox();
 			this.m_TimerStart = new System.Windows.Forms.Timer(this.components);
 			this.m_TimerOpacity = new System.Windows.Forms.Timer(this.components);
 
@@ -199,7 +199,7 @@ namespace LASLife.Forms
             // m_TrackBarPinhole
             // 
 
-            this.m_TrackBarPinhole = new LMSTrackBar();     
+            this.m_TrackBarPinhole = new RALVONOTrackBar();     
             this.m_TrackBarPinhole.Name = "m_TrackBarPinhole";
             this.m_TrackBarPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.m_TrackBarPinhole.Location = new Point(72, 92);
@@ -272,7 +272,7 @@ namespace LASLife.Forms
             // 
             // m_TextBoxPinhole
             // 
-            this.m_TextBoxPinhole = new LMSTextBox();
+            this.m_TextBoxPinhole = new RALVONOTextBox();
             this.m_TextBoxPinhole.Name = "m_TextBoxPinhole";
             this.m_TextBoxPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.m_TextBoxPinhole.Location = new System.Drawing.Point(200, 94);
@@ -383,7 +383,7 @@ namespace LASLife.Forms
 
         protected void CreateControlsPinhole()
         {
-            this.m_FrameLabelPinhole = new LMSFrameLabel();
+            this.m_FrameLabelPinhole = new RALVONOFrameLabel();
             this.m_FrameLabelPinhole.Name = "m_FrameLabelPinhole";
             this.m_FrameLabelPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             this.m_FrameLabelPinhole.Location = new Point(10, m_TrackBarOffset.Bottom + 5);
@@ -703,7 +703,7 @@ namespace LASLife.Forms
             {
                 DebugSystem.Trace(ex.ToString());
                 Console.WriteLine("Exception :" + ex.Message);
-                LMSMessageBox.Show("Can't initialize Pinhole values.");
+                RALVONOMessageBox.Show("Can't initialize Pinhole values.");
             }
         }
 
@@ -968,7 +968,7 @@ namespace LASLife.Forms
                 DebugSystem.Trace(ex.ToString());
                 Console.WriteLine("Exception :" + ex.Message);
 
-                LMSMessageBox.Show("Sorry, this is not a valid number.");
+                RALVONOMessageBox.Show("Sorry, this is not a valid number.");
             }
         }
 

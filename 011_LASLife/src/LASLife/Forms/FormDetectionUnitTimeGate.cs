@@ -12,9 +12,9 @@ using System.ComponentModel;
 namespace LASLife.Forms
 {
     /// <summary>
-    /// RALVONOControlPanel that draw the Time Gate settings.
+    /// LMSControlPanel that draw the Time Gate settings.
     /// </summary>
-    public class FormDetectionUnitTimeGate : RALVONOControlPanel
+    public class FormDetectionUnitTimeGate : LMSControlPanel
     {
         #region Type declarations
 
@@ -31,52 +31,52 @@ namespace LASLife.Forms
         /// <summary>
         /// CheckboxGatingActive
         /// </summary>
-        private RALVONOCheckBox m_CheckboxGatingActive;
+        private LMSCheckBox m_CheckboxGatingActive;
 
         /// <summary>
         /// LabelLaserLine
         /// </summary>
-        private RALVONOLabel m_LabelWavelength;
+        private LMSLabel m_LabelWavelength;
 
         /// <summary>
         /// LabelLaserLineUnit
         /// </summary>
-        private RALVONOLabel m_LabelWavelengthUnit;
+        private LMSLabel m_LabelWavelengthUnit;
 
         /// <summary>
         /// LabelStart
         /// </summary>
-        private RALVONOLabel m_LabelStart;
+        private LMSLabel m_LabelStart;
 
         /// <summary>
         /// LabelStartUnit
         /// </summary>
-        private RALVONOLabel m_LabelStartUnit;
+        private LMSLabel m_LabelStartUnit;
 
         /// <summary>
         /// LabelEnd
         /// </summary>
-        private RALVONOLabel m_LabelEnd;
+        private LMSLabel m_LabelEnd;
 
         /// <summary>
         /// LabelEndUnit
         /// </summary>
-        private RALVONOLabel m_LabelEndUnit;
+        private LMSLabel m_LabelEndUnit;
 
         /// <summary>
         /// NumUpDownLaserLine
         /// </summary>
-        private RALVONONumericUpDown m_NumUpDownWavelength;
+        private LMSNumericUpDown m_NumUpDownWavelength;
 
         /// <summary>
         /// NumUpDownGateStart
         /// </summary>
-        private RALVONONumericUpDown m_NumUpDownStart;
+        private LMSNumericUpDown m_NumUpDownStart;
 
         /// <summary>
         /// NumUpDownGateEnd
         /// </summary>
-        private RALVONONumericUpDown m_NumUpDownEnd;
+        private LMSNumericUpDown m_NumUpDownEnd;
 
         /// <summary>
         /// TrackBarLaserLine
@@ -182,16 +182,16 @@ namespace LASLife.Forms
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            m_CheckboxGatingActive = new RALVONOCheckBox();
-            m_LabelWavelength = new RALVONOLabel();
-            m_LabelWavelengthUnit = new RALVONOLabel();
-            m_LabelStart = new RALVONOLabel();
-            m_LabelStartUnit = new RALVONOLabel();
-            m_LabelEnd = new RALVONOLabel();
-            m_LabelEndUnit = new RALVONOLabel();
-            m_NumUpDownWavelength = new RALVONONumericUpDown();
-            m_NumUpDownStart = new RALVONONumericUpDown();
-            m_NumUpDownEnd = new RALVONONumericUpDown();
+            m_CheckboxGatingActive = new LMSCheckBox();
+            m_LabelWavelength = new LMSLabel();
+            m_LabelWavelengthUnit = new LMSLabel();
+            m_LabelStart = new LMSLabel();
+            m_LabelStartUnit = new LMSLabel();
+            m_LabelEnd = new LMSLabel();
+            m_LabelEndUnit = new LMSLabel();
+            m_NumUpDownWavelength = new LMSNumericUpDown();
+            m_NumUpDownStart = new LMSNumericUpDown();
+            m_NumUpDownEnd = new LMSNumericUpDown();
             m_TrackBarWavelength = new RALVONOTrackBar();
             MultipleRangeBarGate = new RALVONOMultipleRangeBar();
 

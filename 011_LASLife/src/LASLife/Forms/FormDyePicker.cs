@@ -7,18 +7,18 @@ using SoftwarePatterns;
 
 namespace LASLife.Forms
 {
-	public class FormDyePicker : VelmeTro.GUI.RALVONOForm
+	public class FormDyePicker : VelmeTro.GUI.LMSForm
 	{
 		private const string MORE = "More ... ";
 		private const string NONE = "None";
-		private VelmeTro.GUI.RALVONOButton btnOK;
+		private VelmeTro.GUI.LMSButton btnOK;
 		private System.ComponentModel.Container components = null;
 		private DyeSpectrumSubjectNode m_dyeSubject;
 		
 		private IObserver m_Observer;
 		private string m_SelectedName="None";
-		private VelmeTro.GUI.RALVONOButton btnCancel;
-		private VelmeTro.GUI.RALVONOListBox dyeList;
+		private VelmeTro.GUI.LMSButton btnCancel;
+		private VelmeTro.GUI.LMSListBox dyeList;
 
 		public FormDyePicker()
 		{
@@ -92,9 +92,9 @@ namespace LASLife.Forms
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.btnOK = new VelmeTro.GUI.RALVONOButton();
-			this.btnCancel = new VelmeTro.GUI.RALVONOButton();
-			this.dyeList = new VelmeTro.GUI.RALVONOListBox();
+			this.btnOK = new VelmeTro.GUI.LMSButton();
+			this.btnCancel = new VelmeTro.GUI.LMSButton();
+			this.dyeList = new VelmeTro.GUI.LMSListBox();
 			this.SuspendLayout();
 
             MinimizeBtnBox.Location = new Point(145,5);

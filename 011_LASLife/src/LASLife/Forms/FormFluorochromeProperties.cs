@@ -41,7 +41,7 @@ namespace LASLife.Forms
 		/// Required designer variable.
 		/// </summary>
 		private System.ComponentModel.IContainer components;
-		private LMSControlPanelContainer lmsControlPanelContainer1;
+		private RALVONOControlPanelContainer lmsControlPanelContainer1;
 		private LMSChartControl m_Spectra;
 		private System.Collections.ArrayList m_SpectraGraphs = new ArrayList();
 		private LMSListView editTable;
@@ -50,11 +50,11 @@ namespace LASLife.Forms
 		private LMSButton reloadDyes;
 		private LMSButton defaultDyes;
 		private System.Windows.Forms.ToolTip toolTip1;
-		private LMSTextBox inName;
-		private LMSTextBox inEmission;
-		private LMSTextBox inExcitation;
-		private LMSTextBox inFullName;
-		private LMSTextBox inComment;
+		private RALVONOTextBox inName;
+		private RALVONOTextBox inEmission;
+		private RALVONOTextBox inExcitation;
+		private RALVONOTextBox inFullName;
+		private RALVONOTextBox inComment;
 		private System.Windows.Forms.Label lName;
 		private System.Windows.Forms.Label lFullName;
 		private System.Windows.Forms.Label lComment;
@@ -62,7 +62,7 @@ namespace LASLife.Forms
 		private System.Windows.Forms.Label lEmission;
 		private System.Windows.Forms.Label lExcitation;
 		private LMSButton inAccept;
-		private LMSTextBox inCube;
+		private RALVONOTextBox inCube;
 		private LMSButton getData;
 		private System.Data.DataSet ds = new System.Data.DataSet();
 		private System.Data.DataView dv = new System.Data.DataView();
@@ -73,7 +73,7 @@ namespace LASLife.Forms
 		private LMSControlPanel lmsControlPanel1;
 		private LMSControlPanel lmsControlPanel2;
 		private System.Windows.Forms.Label lblDate;
-		private LMSTextBox inDate;
+		private RALVONOTextBox inDate;
 		private LMSCheckedListBox graphList;
 		public string SelectedName = "";
 		private Dye dCreated;
@@ -394,7 +394,7 @@ namespace LASLife.Forms
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormFluorochromeProperties));
             this.btnApply = new VelmeTro.GUI.LMSButton();
             this.btnClose = new VelmeTro.GUI.LMSButton();
-            this.lmsControlPanelContainer1 = new VelmeTro.GUI.LMSControlPanelContainer();
+            this.lmsControlPanelContainer1 = new VelmeTro.GUI.RALVONOControlPanelContainer();
             this.editTable = new VelmeTro.GUI.LMSListView();
             this.btnReset = new VelmeTro.GUI.LMSButton();
             this.saveDyes = new VelmeTro.GUI.LMSButton();
@@ -404,21 +404,21 @@ namespace LASLife.Forms
             this.inAccept = new VelmeTro.GUI.LMSButton();
             this.lExcitation = new System.Windows.Forms.Label();
             this.lEmission = new System.Windows.Forms.Label();
-            this.inCube = new VelmeTro.GUI.LMSTextBox();
+            this.inCube = new VelmeTro.GUI.RALVONOTextBox();
             this.lCube = new System.Windows.Forms.Label();
             this.lComment = new System.Windows.Forms.Label();
             this.lFullName = new System.Windows.Forms.Label();
             this.lName = new System.Windows.Forms.Label();
-            this.inComment = new VelmeTro.GUI.LMSTextBox();
-            this.inFullName = new VelmeTro.GUI.LMSTextBox();
-            this.inExcitation = new VelmeTro.GUI.LMSTextBox();
-            this.inEmission = new VelmeTro.GUI.LMSTextBox();
-            this.inName = new VelmeTro.GUI.LMSTextBox();
+            this.inComment = new VelmeTro.GUI.RALVONOTextBox();
+            this.inFullName = new VelmeTro.GUI.RALVONOTextBox();
+            this.inExcitation = new VelmeTro.GUI.RALVONOTextBox();
+            this.inEmission = new VelmeTro.GUI.RALVONOTextBox();
+            this.inName = new VelmeTro.GUI.RALVONOTextBox();
             this.getData = new VelmeTro.GUI.LMSButton();
             this.StainsTreeView = new VelmeTro.GUI.LMSTreeView();
             this.lmsControlPanel1 = new VelmeTro.GUI.LMSControlPanel();
             this.lmsControlPanel2 = new VelmeTro.GUI.LMSControlPanel();
-            this.inDate = new VelmeTro.GUI.LMSTextBox();
+            this.inDate = new VelmeTro.GUI.RALVONOTextBox();
             this.lblDate = new System.Windows.Forms.Label();
             this.graphList = new VelmeTro.GUI.LMSCheckedListBox();
             this.lmsControlPanel1.SuspendLayout();
@@ -1112,7 +1112,7 @@ namespace LASLife.Forms
             if (!File.Exists(fullpath)) doit = true;
             else
             {
-                if (LMSMessageBox.Show("Do you really want to overwrite the existing fluorochrome database ?",
+                if (RALVONOMessageBox.Show("Do you really want to overwrite the existing fluorochrome database ?",
                     "Question",MessageBoxButtons.YesNo,MessageBoxIcon.Question,
                     MessageBoxDefaultButton.Button2 ) == DialogResult.Yes)
                 {
@@ -1149,12 +1149,12 @@ namespace LASLife.Forms
 				}
                 else
                 {
-                    LMSMessageBox.Show("There is a problem reloading the stain database\n\n(database was not reloaded)", "Stain Editor", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    RALVONOMessageBox.Show("There is a problem reloading the stain database\n\n(database was not reloaded)", "Stain Editor", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
             else
             {
-                LMSMessageBox.Show("There is no stain database to reload", "Stain Editor", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                RALVONOMessageBox.Show("There is no stain database to reload", "Stain Editor", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
 
         }
@@ -1180,7 +1180,7 @@ namespace LASLife.Forms
 
         private void defaultDyes_Click(object sender, EventArgs e)
         {
-            if (LMSMessageBox.Show("Do you really want to reset the  fluorochrome database to original defaults?",
+            if (RALVONOMessageBox.Show("Do you really want to reset the  fluorochrome database to original defaults?",
                 "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question,
                 MessageBoxDefaultButton.Button2) == DialogResult.Yes)
             {
@@ -1257,7 +1257,7 @@ namespace LASLife.Forms
                 // unchanged. Only a new name adds the clone as a user dye with Predefined 0.
                 if (DyeRepository.Instance.Exists(dCreated.Name))
                 {
-                    if (LMSMessageBox.Show("Do you really want to overwrite the existing fluorochrome " + dCreated.Name + "?", "Overwrite", MessageBoxButtons.YesNo, MessageBoxIcon.Question,
+                    if (RALVONOMessageBox.Show("Do you really want to overwrite the existing fluorochrome " + dCreated.Name + "?", "Overwrite", MessageBoxButtons.YesNo, MessageBoxIcon.Question,
                         MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                     {
                         Dye testDye = DyeRepository.Instance.GetDye(dCreated.Name);

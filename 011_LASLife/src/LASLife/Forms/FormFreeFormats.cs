@@ -17,14 +17,14 @@ namespace LASLife.Forms
 	{
 
    
-        private LMSTrackBar TrackBarFormatX;
-        private LMSTrackBar TrackBarFormatY;
+        private RALVONOTrackBar TrackBarFormatX;
+        private RALVONOTrackBar TrackBarFormatY;
         private LMSLabel LabelX;
         private LMSLabel LabelY;
         private LMSButton lmsButton2;
         private LMSButton lmsButton1;
-        private LMSTextBox TextBoxFormatX;
-        private LMSTextBox TextBoxFormatY;
+        private RALVONOTextBox TextBoxFormatX;
+        private RALVONOTextBox TextBoxFormatY;
 
         //**********************************************************************
 		//   					PRIVATE VARIABLES 
@@ -81,12 +81,12 @@ namespace LASLife.Forms
 		private void InitializeComponent()
 		{
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormFreeFormats));
-			this.TrackBarFormatX = new VelmeTro.GUI.LMSTrackBar();
+			this.TrackBarFormatX = new VelmeTro.GUI.RALVONOTrackBar();
 			this.LabelX = new VelmeTro.GUI.LMSLabel();
-			this.TextBoxFormatX = new VelmeTro.GUI.LMSTextBox();
-			this.TextBoxFormatY = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxFormatX = new VelmeTro.GUI.RALVONOTextBox();
+			this.TextBoxFormatY = new VelmeTro.GUI.RALVONOTextBox();
 			this.LabelY = new VelmeTro.GUI.LMSLabel();
-			this.TrackBarFormatY = new VelmeTro.GUI.LMSTrackBar();
+			this.TrackBarFormatY = new VelmeTro.GUI.RALVONOTrackBar();
 			this.lmsButton2 = new VelmeTro.GUI.LMSButton();
 			this.lmsButton1 = new VelmeTro.GUI.LMSButton();
 			((System.ComponentModel.ISupportInitialize)(this.TrackBarFormatX)).BeginInit();

@@ -24,13 +24,13 @@ using LASLife.GUI;
 
 namespace LASLife.Forms
 {
-	public class FormFreeSpeeds : RALVONOForm
+	public class FormFreeSpeeds : LMSForm
 	{
 		private VelmeTro.GUI.RALVONOTrackBar m_TrackBarSpeed;
-		private VelmeTro.GUI.RALVONOButton ralvonoButton1;
-		private VelmeTro.GUI.RALVONOButton ralvonoButton2;
+		private VelmeTro.GUI.LMSButton ralvonoButton1;
+		private VelmeTro.GUI.LMSButton ralvonoButton2;
 		private VelmeTro.GUI.RALVONOTextBox m_TextBoxSpeed;
-		private VelmeTro.GUI.RALVONOLabel m_LabelSpeedUnit;
+		private VelmeTro.GUI.LMSLabel m_LabelSpeedUnit;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -70,9 +70,9 @@ namespace LASLife.Forms
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormFreeSpeeds));
 			this.m_TrackBarSpeed = new VelmeTro.GUI.RALVONOTrackBar();
 			this.m_TextBoxSpeed = new VelmeTro.GUI.RALVONOTextBox();
-			this.ralvonoButton1 = new VelmeTro.GUI.RALVONOButton();
-			this.ralvonoButton2 = new VelmeTro.GUI.RALVONOButton();
-			this.m_LabelSpeedUnit = new VelmeTro.GUI.RALVONOLabel();
+			this.ralvonoButton1 = new VelmeTro.GUI.LMSButton();
+			this.ralvonoButton2 = new VelmeTro.GUI.LMSButton();
+			this.m_LabelSpeedUnit = new VelmeTro.GUI.LMSLabel();
 
 			((System.ComponentModel.ISupportInitialize)(this.m_TrackBarSpeed)).BeginInit();
 			this.SuspendLayout();

@@ -19,12 +19,12 @@ namespace LASLife.Forms
 	/// <summary>
 	/// RALVONO form showing the properties of an event list and its user comment.
 	/// </summary>
-	public class FormGISTEventListProperties : VelmeTro.GUI.RALVONOForm
+	public class FormGISTEventListProperties : VelmeTro.GUI.LMSForm
 	{
 		public AxSHDocVw.AxWebBrowser m_infoBrowser;
-		private VelmeTro.GUI.RALVONOButton btnPrint;
-		private VelmeTro.GUI.RALVONOButton btnClose;
-		private VelmeTro.GUI.RALVONOButton btnApply;
+		private VelmeTro.GUI.LMSButton btnPrint;
+		private VelmeTro.GUI.LMSButton btnClose;
+		private VelmeTro.GUI.LMSButton btnApply;
 		private Label lblDescription;
     private SaveFileDialog saveFileDialog;
     private System.ComponentModel.Container components = null;
@@ -77,8 +77,8 @@ namespace LASLife.Forms
 				m_displayedXslName = value;
 			}
 		}
-		private VelmeTro.GUI.RALVONOButton btnSaveAs;
-    private VelmeTro.GUI.RALVONOButton BtnInsertText;
+		private VelmeTro.GUI.LMSButton btnSaveAs;
+    private VelmeTro.GUI.LMSButton BtnInsertText;
 		private uint m_DCGISTEventListID;
 		private TaldeVel.DMGISTEventList m_GEL;
 		private TextBox txtComment;
@@ -192,14 +192,14 @@ namespace LASLife.Forms
 		{
       System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormGISTEventListProperties));
       this.m_infoBrowser = new AxSHDocVw.AxWebBrowser();
-      this.btnApply = new VelmeTro.GUI.RALVONOButton();
-      this.btnPrint = new VelmeTro.GUI.RALVONOButton();
-      this.btnSaveAs = new VelmeTro.GUI.RALVONOButton();
-      this.btnClose = new VelmeTro.GUI.RALVONOButton();
+      this.btnApply = new VelmeTro.GUI.LMSButton();
+      this.btnPrint = new VelmeTro.GUI.LMSButton();
+      this.btnSaveAs = new VelmeTro.GUI.LMSButton();
+      this.btnClose = new VelmeTro.GUI.LMSButton();
       this.txtComment = new System.Windows.Forms.TextBox();
       this.lblDescription = new System.Windows.Forms.Label();
       this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
-      this.BtnInsertText = new VelmeTro.GUI.RALVONOButton();
+      this.BtnInsertText = new VelmeTro.GUI.LMSButton();
       ((System.ComponentModel.ISupportInitialize)(this.m_infoBrowser)).BeginInit();
       this.SuspendLayout();
       // 

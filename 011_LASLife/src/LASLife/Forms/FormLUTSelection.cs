@@ -260,13 +260,13 @@ namespace LASLife.Forms {
             // duplicate thumbnails.
             lmsGallery.Thumbnails.Clear();
 
-            LMSThumbnail thumbnail;
+            RALVONOThumbnail thumbnail;
             // Thumbnails are drawn at the gallery image size, 200 x 15, so they fill the cells
             // exactly.
             Size Dimensions = new Size(lmsGallery.ImageWidth, lmsGallery.ImageHeight);
             int iVerticalPadding = 5;
             foreach (LUT lut in luts) {
-                thumbnail = new LMSThumbnail();
+                thumbnail = new RALVONOThumbnail();
                 thumbnail.ImageName = lut.Name;
                 thumbnail.Image = lut.GetBitmap(Dimensions, false);
                 thumbnail.PaddingVertical = iVerticalPadding;
@@ -288,7 +288,7 @@ namespace LASLife.Forms {
 
 
         private void m_ButtonCustomLUT_Click(object sender, EventArgs e) {
-            LMSColorDialog CDlg = new LMSColorDialog();
+            RALVONOColorDialog CDlg = new RALVONOColorDialog();
             CDlg.Color = Color.Green;
             if (CDlg.ShowDialog(GUISubjectNode.Instance.HelpURL) == System.Windows.Forms.DialogResult.OK) {
                 RGBColor rgb = RGBColor.FromColor(CDlg.Color);
@@ -309,7 +309,7 @@ namespace LASLife.Forms {
                         LUTRepository.Instance.AddCustomLUT(lut);
                         Size Dimensions = new Size(lmsGallery.ImageWidth, lmsGallery.ImageHeight);
                         int iVerticalPadding = 5;
-                        LMSThumbnail thumbnail = new LMSThumbnail();
+                        RALVONOThumbnail thumbnail = new RALVONOThumbnail();
                         thumbnail.ImageName = lut.Name;
                         thumbnail.Image = lut.GetBitmap(Dimensions, false);
                         thumbnail.PaddingVertical = iVerticalPadding;
@@ -341,7 +341,7 @@ namespace LASLife.Forms {
                 // Falls back to the first thumbnail when no thumbnail has a matching name. In that
                 // case m_LastSelection keeps its previous value.
                 lmsGallery.SelectedIndex = 0;
-				foreach (LMSThumbnail thumbnail in lmsGallery.Thumbnails) {
+				foreach (RALVONOThumbnail thumbnail in lmsGallery.Thumbnails) {
 					string imageName = thumbnail.ImageName;
                     if (imageName == value) {
                         lmsGallery.SelectedIndex = thumbnail.Index;

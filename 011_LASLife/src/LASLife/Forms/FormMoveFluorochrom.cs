@@ -15,10 +15,10 @@ namespace LASLife.Forms
 	public class FormMoveFluorochrom : VelmeTro.GUI.LMSForm
 	{
 		private VelmeTro.GUI.LMSLabel LabelCurPos;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabel1;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel1;
 		private VelmeTro.GUI.LMSButton lmsButton2;
 		private VelmeTro.GUI.LMSButton lmsButton1;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabel2;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel2;
 		private VelmeTro.GUI.LMSNumericUpDown NumUpDownNewPos;
 		/// <summary>
 		/// Required designer variable.
@@ -48,11 +48,11 @@ namespace LASLife.Forms
 		private void InitializeComponent()
 		{
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormMoveFluorochrom));
-			this.lmsFrameLabel1 = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
             this.LabelCurPos = new VelmeTro.GUI.LMSLabel();
             this.lmsButton2 = new VelmeTro.GUI.LMSButton();
             this.lmsButton1 = new VelmeTro.GUI.LMSButton();
-            this.lmsFrameLabel2 = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabel2 = new VelmeTro.GUI.RALVONOFrameLabel();
             this.NumUpDownNewPos = new VelmeTro.GUI.LMSNumericUpDown();
             this.lmsFrameLabel1.SuspendLayout();
             this.lmsFrameLabel2.SuspendLayout();

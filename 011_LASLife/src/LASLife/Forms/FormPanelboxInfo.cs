@@ -12,7 +12,7 @@ using HWServerConnection;
 
 namespace LASLife.Forms
 {
-	public class FormPanelboxInfo : VelmeTro.GUI.RALVONOForm
+	public class FormPanelboxInfo : VelmeTro.GUI.LMSForm
 	{
 		private System.Windows.Forms.PictureBox pictureBox1;
 		private System.Windows.Forms.Label m_Label;

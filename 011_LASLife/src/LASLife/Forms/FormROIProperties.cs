@@ -16,7 +16,7 @@ namespace LASLife.Forms
 	/// <summary>
 	/// Dialog for editing the properties of a ROI.
 	/// </summary>
-	public class FormROIProperties : RALVONOForm
+	public class FormROIProperties : LMSForm
 	{
 
         private System.ComponentModel.Container components;
@@ -27,19 +27,19 @@ namespace LASLife.Forms
 
         private System.Windows.Forms.FontDialog m_FontDialog;
         private RALVONOColorDialog m_ColorDialog;
-        private RALVONOButton ralvonoButtonOK;
-        private RALVONOButton ralvonoButtonCancel;
-        private RALVONOButton ralvonoButtonFont;
+        private LMSButton ralvonoButtonOK;
+        private LMSButton ralvonoButtonCancel;
+        private LMSButton ralvonoButtonFont;
         private RALVONOTextBox ralvonoTextBoxName;
-        private RALVONOButton ralvonoButtonColor;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelUnit;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelName;
+        private LMSButton ralvonoButtonColor;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelUnit;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelName;
         private RALVONOTextBox ralvonoTextBoxHight;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelHightUnit;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelLengthWidthUnit;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelLengthWidthName;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelHightUnit;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelLengthWidthUnit;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelLengthWidthName;
         private RALVONOTextBox ralvonoTextBoxLengthWidth;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelHightName;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelHightName;
 
         private string m_WidthLengthInitString = "";
         private string m_HeightInitString = "";
@@ -161,19 +161,19 @@ namespace LASLife.Forms
         private void InitializeComponent()
         {
             this.ralvonoTextBoxName = new VelmeTro.GUI.RALVONOTextBox();
-            this.ralvonoButtonFont = new VelmeTro.GUI.RALVONOButton();
-            this.ralvonoButtonColor = new VelmeTro.GUI.RALVONOButton();
+            this.ralvonoButtonFont = new VelmeTro.GUI.LMSButton();
+            this.ralvonoButtonColor = new VelmeTro.GUI.LMSButton();
             this.m_FontDialog = new System.Windows.Forms.FontDialog();
             this.m_ColorDialog = new VelmeTro.GUI.RALVONOColorDialog();
-            this.ralvonoButtonOK = new VelmeTro.GUI.RALVONOButton();
-            this.ralvonoButtonCancel = new VelmeTro.GUI.RALVONOButton();
-            this.ralvonoLabelName = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelUnit = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelLengthWidthUnit = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelLengthWidthName = new VelmeTro.GUI.RALVONOLabel();
+            this.ralvonoButtonOK = new VelmeTro.GUI.LMSButton();
+            this.ralvonoButtonCancel = new VelmeTro.GUI.LMSButton();
+            this.ralvonoLabelName = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelUnit = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelLengthWidthUnit = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelLengthWidthName = new VelmeTro.GUI.LMSLabel();
             this.ralvonoTextBoxLengthWidth = new VelmeTro.GUI.RALVONOTextBox();
-            this.ralvonoLabelHightUnit = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelHightName = new VelmeTro.GUI.RALVONOLabel();
+            this.ralvonoLabelHightUnit = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelHightName = new VelmeTro.GUI.LMSLabel();
             this.ralvonoTextBoxHight = new VelmeTro.GUI.RALVONOTextBox();
             this.SuspendLayout();
             // 

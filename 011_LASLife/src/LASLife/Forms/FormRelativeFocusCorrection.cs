@@ -371,7 +371,7 @@ namespace LASLife.Forms
         // pushing the change means the next load failure is seen as a new change.
         if (isActive && !isOK)
         {
-          LMSMessageBox.Show("There are problems while loading the RFC setting. Possible reasons are:\n\n1.) The z position differs from the original position, so at least one of the channels is out of range\n2.) The current channel setting has more channels than the loaded RFC setting\n\nPlease adjust your z position and reload the setting, or store new z positions for the channels with a red circle.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
+          RALVONOMessageBox.Show("There are problems while loading the RFC setting. Possible reasons are:\n\n1.) The z position differs from the original position, so at least one of the channels is out of range\n2.) The current channel setting has more channels than the loaded RFC setting\n\nPlease adjust your z position and reload the setting, or store new z positions for the channels with a red circle.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
           ServerStateNode_Root.Instance.Camera.ChannelList.IsLoadingRFCOK.Set(true);
           SubjectManager.Update();
         }

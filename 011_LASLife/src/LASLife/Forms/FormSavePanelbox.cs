@@ -15,7 +15,7 @@ namespace LASLife.Forms
             #region Designer Code
             private VelmeTro.GUI.LMSButton lmsButton1;
             private VelmeTro.GUI.LMSButton lmsButton2;
-            private VelmeTro.GUI.LMSTextBox TextBoxName;
+            private VelmeTro.GUI.RALVONOTextBox TextBoxName;
             private VelmeTro.GUI.LMSLabel Label;
 
             /// <summary>
@@ -50,7 +50,7 @@ namespace LASLife.Forms
                 System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormSavePanelbox));
                 this.lmsButton1 = new VelmeTro.GUI.LMSButton();
                 this.lmsButton2 = new VelmeTro.GUI.LMSButton();
-                this.TextBoxName = new VelmeTro.GUI.LMSTextBox();
+                this.TextBoxName = new VelmeTro.GUI.RALVONOTextBox();
                 this.Label = new VelmeTro.GUI.LMSLabel();
                 this.SuspendLayout();
                 // 

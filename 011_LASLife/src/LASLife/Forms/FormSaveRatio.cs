@@ -22,7 +22,7 @@ namespace LASLife.Forms
 		/// Its DialogResult is Cancel, so clicking it closes the dialog with Cancel.
 		/// </summary>
 		private LMSButton lmsButton2;
-		private LMSTextBox TextBoxName;
+		private RALVONOTextBox TextBoxName;
 		private LMSLabel Label;
 		/// <summary>
 		/// Required designer variable.
@@ -61,7 +61,7 @@ namespace LASLife.Forms
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormSaveIPS));
 			this.lmsButton1 = new VelmeTro.GUI.LMSButton();
 			this.lmsButton2 = new VelmeTro.GUI.LMSButton();
-			this.TextBoxName = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxName = new VelmeTro.GUI.RALVONOTextBox();
 			this.Label = new VelmeTro.GUI.LMSLabel();
 			this.SuspendLayout();
 			// 

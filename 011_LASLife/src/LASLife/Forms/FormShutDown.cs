@@ -14,13 +14,13 @@ namespace LASLife.Forms
     /// <summary>
     /// Summary description for FormShutDown.
     /// </summary>
-    public class FormShutDown : RALVONOForm
+    public class FormShutDown : LMSForm
     {
-        private RALVONOLabel ralvonoLabelCopyright;
-        private RALVONOLabel ralvonoLabelShutDownMsg;
+        private LMSLabel ralvonoLabelCopyright;
+        private LMSLabel ralvonoLabelShutDownMsg;
         private System.Windows.Forms.PictureBox pictureBoxAlrinor;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelProductName;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelProductVersion;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelProductName;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelProductVersion;
 
         private System.Collections.ArrayList m_StringList;
         private Rectangle m_rTextOut;
@@ -90,8 +90,8 @@ namespace LASLife.Forms
             get
             {
                 if (GUIRender.NewStyle)
-                    return RALVONOColor.GrayWhite;
-                return RALVONOColor.White;
+                    return LMSColor.GrayWhite;
+                return LMSColor.White;
 
 
             }
@@ -190,11 +190,11 @@ namespace LASLife.Forms
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FormShutDown));
-            this.ralvonoLabelCopyright = new RALVONOLabel();
+            this.ralvonoLabelCopyright = new LMSLabel();
             this.pictureBoxAlrinor = new System.Windows.Forms.PictureBox();
-            this.ralvonoLabelShutDownMsg = new RALVONOLabel();
-            this.ralvonoLabelProductName = new RALVONOLabel();
-            this.ralvonoLabelProductVersion = new RALVONOLabel();
+            this.ralvonoLabelShutDownMsg = new LMSLabel();
+            this.ralvonoLabelProductName = new LMSLabel();
+            this.ralvonoLabelProductVersion = new LMSLabel();
             ((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.MaximizeBtnBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.CloseBtnBox)).BeginInit();
@@ -465,7 +465,7 @@ namespace LASLife.Forms
                         GetStrings(out strText1, out strText2, out strText3);
 
                         Font univers57 = FontHelper.GetUnivers57Font(8.0F, FontStyle.Regular);
-                        using (SolidBrush brushTextColor = new SolidBrush(RALVONOColor.TextColor))
+                        using (SolidBrush brushTextColor = new SolidBrush(LMSColor.TextColor))
                         {
                             g.DrawString(strText1, univers57, brushTextColor, m_rTextOut.Left + 2f, m_rTextOut.Top);
                             g.DrawString(strText2, univers57, brushTextColor, m_rTextOut.Left + 2f, m_rTextOut.Top + 15f);

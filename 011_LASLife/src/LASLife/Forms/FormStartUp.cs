@@ -474,7 +474,7 @@ namespace LASLife.Forms
                             if( localByName.Length > 0 ){
                                 ServerRunning = true;
 
-                                DialogResult uRes = LMSMessageBox.Show("Cannot connect to running hardware server (LCS.exe).\r\n" +
+                                DialogResult uRes = RALVONOMessageBox.Show("Cannot connect to running hardware server (LCS.exe).\r\n" +
                                     "We strongly recommend restarting the whole system (PC and Hardware).",
                                     "LAS AF",
                                     MessageBoxButtons.AbortRetryIgnore,
@@ -515,7 +515,7 @@ namespace LASLife.Forms
                         // all.
                         if (ServerRunning) break;
 
-                        LMSMessageBox.Show("Cannot start the hardware server please restart the system!",
+                        RALVONOMessageBox.Show("Cannot start the hardware server please restart the system!",
                             "Hardware Config",
                             MessageBoxButtons.YesNo,
                             MessageBoxIcon.Question);
@@ -622,7 +622,7 @@ namespace LASLife.Forms
                         if (NeedRestart) {
                             uResRs = DialogResult.No;
                         } else {
-                            uResRs = LMSMessageBox
+                            uResRs = RALVONOMessageBox
                                 .Show("Found running Microscope-Control Software (LCS.exe)\r\n"
                                 + "Terminate the process and initialize again (Recommended)?",
                                 "Hardware Config", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
@@ -634,7 +634,7 @@ namespace LASLife.Forms
                             if (NeedRestart) {
                                 uResRs = DialogResult.Yes;
                             } else {
-                                uResRs = LMSMessageBox
+                                uResRs = RALVONOMessageBox
                                 .Show("Warning! The running Microscope-Control Software may not be stable. Are you sure to use it without restart?",
                                 "Hardware Config", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                             }    
@@ -652,7 +652,7 @@ namespace LASLife.Forms
                                 return;
                             }
                         } else {
-                            LMSMessageBox.Show("We recommend to restart the microscope and electronic",
+                            RALVONOMessageBox.Show("We recommend to restart the microscope and electronic",
                                 "Hardware Config",
                                 MessageBoxButtons.OK,
                                 MessageBoxIcon.Asterisk);
@@ -780,14 +780,14 @@ namespace LASLife.Forms
                     // the name of the configuration is not the filename
                     string CfgFile = ConfigName;
                     if (!m_ConfigIndex.Contains(CfgFile)) {
-                        LMSMessageBox.Show("No Configuration selected");
+                        RALVONOMessageBox.Show("No Configuration selected");
                         PrepareFormForInit(false);
                         return false;
                     }
                     // A stand must be chosen; CheckHWConfig clears m_CurrentMicroscope and only
                     // sets it when the server reports an active stand.
                     if (m_CurrentMicroscope.Length == 0) {
-                        LMSMessageBox.Show("No microscope stand selected");
+                        RALVONOMessageBox.Show("No microscope stand selected");
                         PrepareFormForInit(false);
                         return false;
                     }
@@ -819,7 +819,7 @@ namespace LASLife.Forms
                             m_CurrentMicroscope);
                         SoftwarePatterns.DebugSystem.Trace("Load HW Config - success");
                     } catch (Exception exp) {
-                        LMSMessageBox.Show(m_ServerInterface.EvaluateAndTraceCOMException(exp),
+                        RALVONOMessageBox.Show(m_ServerInterface.EvaluateAndTraceCOMException(exp),
                             "Error On Loading Hardware Configuration");
 
                         // arbitrary hardware configuration may crash too
@@ -1013,7 +1013,7 @@ namespace LASLife.Forms
                 dTrace.Write(error);
                 dTrace.Trace();
 
-                VelmeTro.GUI.LMSMessageBox.Show("Cannot start LAS AF", "LAS AF");
+                VelmeTro.GUI.RALVONOMessageBox.Show("Cannot start LAS AF", "LAS AF");
                 SoftwarePatterns.DebugSystem.Flush();
                 // A licence failure ends the process outright rather than closing the dialog,
                 // after the trace is flushed so the error is kept.
@@ -1233,7 +1233,7 @@ namespace LASLife.Forms
                 lmsCheckBox_STED_MP.Visible = false;
                 lmsCheckBox_Resonant.Visible = false;
                 lmsCheckBox_Hawkeye.Visible = false;
-                LMSMessageBox.Show(m_ServerInterface.EvaluateAndTraceCOMException(exp),
+                RALVONOMessageBox.Show(m_ServerInterface.EvaluateAndTraceCOMException(exp),
                     "Error On Loading Hardware Configuration");
 
                 // Hardware configuration is definetly wrong

@@ -19,7 +19,7 @@ namespace LASLife.Forms
 		private IObserver m_Observer = null;
 		private LASLife.GUI.GUISubjectNode m_GUISubject = null;
 		private string m_folder="";
-		private VelmeTro.GUI.LMSTextBox textArea;
+		private VelmeTro.GUI.RALVONOTextBox textArea;
 		private VelmeTro.GUI.LMSButton cancelButton;
 		private VelmeTro.GUI.LMSButton acceptButton;
 		private VelmeTro.GUI.LMSComboBox browseCombo;
@@ -101,7 +101,7 @@ namespace LASLife.Forms
 
 		private void InitializeComponent()
 		{
-			this.textArea = new VelmeTro.GUI.LMSTextBox();
+			this.textArea = new VelmeTro.GUI.RALVONOTextBox();
 			this.cancelButton = new VelmeTro.GUI.LMSButton();
 			this.acceptButton = new VelmeTro.GUI.LMSButton();
 			this.browseCombo = new VelmeTro.GUI.LMSComboBox();

@@ -27,7 +27,7 @@ namespace LASLife.Forms
 {
 	public class FormUniformRandomSampling : LMSForm
 	{
-		private LMSFrameLabel lmsFrameLabelIntervall;
+		private RALVONOFrameLabel lmsFrameLabelIntervall;
 		private LMSNumericUpDown lmsNumericUpDownColumn;
 		private LMSNumericUpDown lmsNumericUpDownRow;
 		private TileScanGridControl m_tileScanGridControl1;
@@ -236,7 +236,7 @@ namespace LASLife.Forms
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.lmsFrameLabelIntervall = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsFrameLabelIntervall = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.lmsLabelColumns = new VelmeTro.GUI.LMSLabel();
 			this.labelRows = new VelmeTro.GUI.LMSLabel();
 			this.lmsNumericUpDownColumn = new VelmeTro.GUI.LMSNumericUpDown();

@@ -13,7 +13,7 @@ namespace LASLife.Forms
 	/// </summary>
 	public class FormValueInput : VelmeTro.GUI.LMSForm
 	{
-		private VelmeTro.GUI.LMSTextBox TextBoxValue;
+		private VelmeTro.GUI.RALVONOTextBox TextBoxValue;
 		private VelmeTro.GUI.LMSLabel LabelUnit;
 		private VelmeTro.GUI.LMSButton ButtonCancel;
 		private VelmeTro.GUI.LMSButton ButtonOK;
@@ -68,7 +68,7 @@ namespace LASLife.Forms
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormValueInput));
-			this.TextBoxValue = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxValue = new VelmeTro.GUI.RALVONOTextBox();
 			this.LabelUnit = new VelmeTro.GUI.LMSLabel();
 			this.ButtonCancel = new VelmeTro.GUI.LMSButton();
 			this.ButtonOK = new VelmeTro.GUI.LMSButton();

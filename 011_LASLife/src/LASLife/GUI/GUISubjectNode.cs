@@ -5,7 +5,7 @@ using CommonDataStructures;
 using System.Drawing;
 using VelmeTro.GUI;
 using WindowsFormsApplication;
-using LMSMessageBox = VelmeTro.GUI.LMSMessageBox;
+using RALVONOMessageBox = VelmeTro.GUI.RALVONOMessageBox;
 
 namespace LASLife.GUI
 {

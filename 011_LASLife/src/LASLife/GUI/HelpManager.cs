@@ -102,7 +102,7 @@ namespace LASLife.GUI
 			}
 			catch(Exception)
 			{
-				LMSMessageBox.Show("ParseXMLDocument", "Help.xml not found!");
+				RALVONOMessageBox.Show("ParseXMLDocument", "Help.xml not found!");
 			}
 		}
 	}

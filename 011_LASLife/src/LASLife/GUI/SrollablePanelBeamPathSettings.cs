@@ -9,7 +9,7 @@ using LASLife.Modules;
 
 namespace LASLife.GUI
 {
-    public class SrollablePanelBeamPathSettings : LMSScrollPanel
+    public class SrollablePanelBeamPathSettings : RALVONOScrollPanel
     {
 
         #region members

@@ -17,8 +17,8 @@ namespace LASLife.Modules
         private VelmeTro.GUI.LMSLabel m_lblDICBias;
         private VelmeTro.GUI.LMSLabel m_lblDICBiasPlus;
         private VelmeTro.GUI.LMSLabel m_lblDICBiasMinus;
-        private VelmeTro.GUI.LMSTrackBar m_sliderDICBias;
-        private VelmeTro.GUI.LMSTextBox m_tbDICBiasValue;
+        private VelmeTro.GUI.RALVONOTrackBar m_sliderDICBias;
+        private VelmeTro.GUI.RALVONOTextBox m_tbDICBiasValue;
 
         /// <summary>
         /// These defaults stay in effect when the microscope cannot do DIC bias.
@@ -46,8 +46,8 @@ namespace LASLife.Modules
             m_lblDICBias = new LMSLabel();
             m_lblDICBiasPlus = new LMSLabel();
             m_lblDICBiasMinus = new LMSLabel();
-            m_sliderDICBias = new LMSTrackBar();
-            m_tbDICBiasValue = new LMSTextBox();
+            m_sliderDICBias = new RALVONOTrackBar();
+            m_tbDICBiasValue = new RALVONOTextBox();
 
             theInternalControlPanel.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             theInternalControlPanel.CaptionLine = false;

@@ -19,7 +19,7 @@ namespace LASLife.Modules
 	/// Tree node mirroring one DCNode. It keeps itself in the shared table keyed by ElementID and
 	/// rebuilds its children when the observed node state changes.
 	/// </summary>
-	internal class ExpTreeNode : LMSTreeNode
+	internal class ExpTreeNode : RALVONOTreeNode
 	{
 		DCNode m_dcNode;
 

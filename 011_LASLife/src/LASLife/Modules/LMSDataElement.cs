@@ -349,8 +349,8 @@ namespace LASLife.Modules
 
 			// Alignment is written into the shared TextFormat, so any later measuring through
 			// TextFormat uses the alignment of the last painted text.
-			this.TextFormat.Alignment = GLStringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(alignment);
-			this.TextFormat.LineAlignment = GLStringHelpers.ConvertContentAlignmentToVerticalStringAlignment(alignment);
+			this.TextFormat.Alignment = StringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(alignment);
+			this.TextFormat.LineAlignment = StringHelpers.ConvertContentAlignmentToVerticalStringAlignment(alignment);
 
 			//for word wrap
 			if (bWordWrap)
@@ -373,7 +373,7 @@ namespace LASLife.Modules
 				if (sizeText.Width > width)
 				{
 					// Need to truncate the string
-					strCellText = GLStringHelpers.TruncateString(strCellText,
+					strCellText = StringHelpers.TruncateString(strCellText,
 						width, graphicsCell, this.Font);
 				}
 			}

@@ -17,7 +17,7 @@ namespace LASLife.Modules
 	using VelmeTro.LMSDataContainer;
 
 
-	public class LaserWLTrackBar : LMSTrackBar
+	public class LaserWLTrackBar : RALVONOTrackBar
 	{
 		private Brush m_brBarLowerRange = new SolidBrush(Color.FromArgb(200, 80, 80));
 		private Brush m_brBarWorkingRange = new SolidBrush(Color.FromArgb(127, 168, 128));

@@ -25,10 +25,10 @@ namespace LASLife.Modules
 	{
 		#region Private members
 
-		private LMSFrameLabel lmsFrameLabel1;
-		private LMSFrameLabel lmsFrameLabel2;
-		private LMSFrameLabel lmsFrameLabel3;
-		private LMSFrameLabel lmsFrameLabel4;
+		private RALVONOFrameLabel lmsFrameLabel1;
+		private RALVONOFrameLabel lmsFrameLabel2;
+		private RALVONOFrameLabel lmsFrameLabel3;
+		private RALVONOFrameLabel lmsFrameLabel4;
 		private LMSLabel lmsLabel1;
 		private LMSNumericUpDown numViewingAngleX;
 		private LMSLabel lmsLabel2;
@@ -244,7 +244,7 @@ namespace LASLife.Modules
 			//
 			// Viewing Angles Group box
 			//
-			this.lmsFrameLabel1 = new LMSFrameLabel();
+			this.lmsFrameLabel1 = new RALVONOFrameLabel();
 			this.lmsLabel3 = new LMSLabel();
 			this.numViewingAngleY = new LMSNumericUpDown();
 			this.lmsLabel2 = new LMSLabel();
@@ -433,7 +433,7 @@ namespace LASLife.Modules
 			//
 			// End Rotation Group Box
 			//
-			this.lmsFrameLabel2 = new LMSFrameLabel();
+			this.lmsFrameLabel2 = new RALVONOFrameLabel();
 			this.lmsLabel5 = new LMSLabel();
 			this.numEndRotationY = new LMSNumericUpDown();
 			this.lmsLabel6 = new LMSLabel();
@@ -617,7 +617,7 @@ namespace LASLife.Modules
 			//
 			//Options Group Box
 			//
-			this.lmsFrameLabel3 = new LMSFrameLabel();
+			this.lmsFrameLabel3 = new RALVONOFrameLabel();
 			this.lblNumFrames = new LMSLabel();
 			this.lmsLabel8 = new LMSLabel();
 			this.cboMethod = new LMSComboBox();
@@ -645,7 +645,7 @@ namespace LASLife.Modules
 			//Stereo Group Box
 			//
 
-			this.lmsFrameLabel4 = new LMSFrameLabel();
+			this.lmsFrameLabel4 = new RALVONOFrameLabel();
 			this.lblStereoChannel = new LMSLabel();
 			this.numStereoChannel = new LMSNumericUpDown();
 			this.lblStereoAngle = new LMSLabel();

@@ -32,9 +32,9 @@ namespace LASLife.Modules
 	/// </summary>
 	public class Module3DTopo : LMSControlPanel
 	{
-		private LMSFrameLabel lmsFrameLabel1;
-		private LMSFrameLabel lmsFrameLabel2;
-		private LMSFrameLabel lmsFrameLabel3;
+		private RALVONOFrameLabel lmsFrameLabel1;
+		private RALVONOFrameLabel lmsFrameLabel2;
+		private RALVONOFrameLabel lmsFrameLabel3;
 		private LMSLabel lmsLabel1;
 		private LMSNumericUpDown numViewingAngleX;
 		private LMSLabel lmsLabel2;
@@ -230,21 +230,21 @@ namespace LASLife.Modules
 
             m_Bitmap_Chain = ResLibrary.ResObj.Instance.GetBitmap("ID_Bitmap_Chain");
 
-			lmsFrameLabel1 = new LMSFrameLabel();
+			lmsFrameLabel1 = new RALVONOFrameLabel();
 			lmsLabel3 = new LMSLabel();
 			numViewingAngleY = new LMSNumericUpDown();
 			lmsLabel2 = new LMSLabel();
 			numViewingAngleZ = new LMSNumericUpDown();
 			lmsLabel1 = new LMSLabel();
 			numViewingAngleX = new LMSNumericUpDown();
-			lmsFrameLabel2 = new LMSFrameLabel();
+			lmsFrameLabel2 = new RALVONOFrameLabel();
 			lmsLabel5 = new LMSLabel();
 			numEndRotationX = new LMSNumericUpDown();
 			lmsLabel6 = new LMSLabel();
 			numEndRotationY = new LMSNumericUpDown();
 			lmsLabel4 = new LMSLabel();
 			numEndRotationZ = new LMSNumericUpDown();
-			lmsFrameLabel3 = new LMSFrameLabel();
+			lmsFrameLabel3 = new RALVONOFrameLabel();
 			lblNumFrames = new LMSLabel();
 			lmsLabel8 = new LMSLabel();
 			cboMethod = new LMSComboBox();

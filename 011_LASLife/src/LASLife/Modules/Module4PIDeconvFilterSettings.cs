@@ -98,7 +98,7 @@ namespace LASLife.Modules
 		private VelmeTro.GUI.LMSNumericUpDown m_numericUpDownRatioToMain;
 		private VelmeTro.GUI.LMSNumericUpDown m_numericUpDownDistanceToMain;
 		private VelmeTro.GUI.LMSLabel m_labelDistanceToMain;
-		private VelmeTro.GUI.LMSFrameLabel m_groupBox_Order;
+		private VelmeTro.GUI.RALVONOFrameLabel m_groupBox_Order;
 		private VelmeTro.GUI.LMSLabel m_labelRatioProcent;
 		private VelmeTro.GUI.LMSLabel m_labelDistanceUnit;
 
@@ -117,7 +117,7 @@ namespace LASLife.Modules
 			m_numericUpDownRatioToMain = new VelmeTro.GUI.LMSNumericUpDown();
 			m_numericUpDownDistanceToMain = new VelmeTro.GUI.LMSNumericUpDown();
 			m_labelDistanceToMain = new VelmeTro.GUI.LMSLabel();
-			m_groupBox_Order = new VelmeTro.GUI.LMSFrameLabel();
+			m_groupBox_Order = new VelmeTro.GUI.RALVONOFrameLabel();
 			m_labelRatioProcent = new VelmeTro.GUI.LMSLabel();
 			m_labelDistanceUnit = new VelmeTro.GUI.LMSLabel();
 			m_groupBox_Order.SuspendLayout();

@@ -177,7 +177,7 @@ namespace LASLife.Modules
         /// </summary>
         private void panel_Paint(object sender, PaintEventArgs e)
         {
-            LMSPanel panel = (LMSPanel)sender;
+            RALVONOPanel panel = (RALVONOPanel)sender;
             Graphics g = e.Graphics;
             Pen penSeparators = new Pen( LMSColor.AgateGray );
 
@@ -276,7 +276,7 @@ namespace LASLife.Modules
                 int iLine = (int)AOBSLine.LaserLine.Get();
                 bool bIsUsed = (bool)AOBSLine.IsUsed.Get();
 
-				LMSPanel Panel = new LMSPanel();
+				RALVONOPanel Panel = new RALVONOPanel();
 				Panel.BackColor = LMSColor.GrayWhite;
 				Panel.Location = new Point( iXPos, 25 );
 				Panel.Size = new Size( 50, 120 );

@@ -17,7 +17,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Panel that hosts the laser slider modules of the available light sources.
 	/// </summary>
-	public class ModuleAOTF : LMSPanel 
+	public class ModuleAOTF : RALVONOPanel 
 	{
 		//----------------------------------------------------------
 		#region Member

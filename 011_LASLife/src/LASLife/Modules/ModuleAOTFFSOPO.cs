@@ -138,7 +138,7 @@ namespace LASLife.Modules
               mod_aotf = new ModuleAOTFSlider();
               mod_aotf.Size = new Size(42, m_nHeightOfSliderModule);
               mod_aotf.WavelengthMP = "Gain";
-              mod_aotf.LaserColor = RALVONOColor.CoralRed;
+              mod_aotf.LaserColor = LMSColor.CoralRed;
               mod_aotf.Qualifier = m_eAOTFQualifier;
               mod_aotf.AOTFIndex = m_AOTFIndex;
               mod_aotf.Location = new Point(m_NextPos, 40);
@@ -156,7 +156,7 @@ namespace LASLife.Modules
               mod_aotf = new ModuleAOTFSlider();
               mod_aotf.Size = new Size(42, m_nHeightOfSliderModule);
               mod_aotf.WavelengthMP = "Offset";
-              mod_aotf.LaserColor = RALVONOColor.CoralRed;
+              mod_aotf.LaserColor = LMSColor.CoralRed;
               mod_aotf.Qualifier = m_eAOTFQualifier;
               mod_aotf.AOTFIndex = m_AOTFIndex;
               mod_aotf.Location = new Point(m_NextPos, 40);
@@ -195,7 +195,7 @@ namespace LASLife.Modules
                 // These assignments override the wavelength caption and the wavelength colour set
                 // above, so every visible line appears as an "OPO" slider in coral red.
                 mod_aotf.WavelengthMP = "OPO";
-                mod_aotf.LaserColor = VelmeTro.General.RALVONOColor.CoralRed;
+                mod_aotf.LaserColor = VelmeTro.General.LMSColor.CoralRed;
                 mod_aotf.NoBackgroundIntensity = true;
 
 
@@ -242,7 +242,7 @@ namespace LASLife.Modules
 
     protected  void CreateActiveStateInfoControls()
     {
-      this.m_StateInfo_Shutter = new RALVONOStateInfoControl();
+      this.m_StateInfo_Shutter = new LMSStateInfoControl();
       m_StateInfo_Shutter.Checked = (bool)ShutterHelper.GetShutterActive(LightSourceQualifier).Get();
       m_StateInfo_Shutter.Enabled = (bool)ShutterHelper.GetShutterCanDo(LightSourceQualifier).Get();
       m_StateInfo_Shutter.Anchor = ((System.Windows.Forms.AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left);
@@ -258,7 +258,7 @@ namespace LASLife.Modules
       // laser label
       if (m_LLabelLaser == null)
       {
-        this.m_LLabelLaser = new RALVONOLinkLabel();
+        this.m_LLabelLaser = new LMSLinkLabel();
         this.m_LLabelLaser.Name = "m_LLabelLaser";
         this.m_LLabelLaser.Anchor = (AnchorStyles.Top | AnchorStyles.Left); 
         this.m_LLabelLaser.TextAlign = ContentAlignment.MiddleLeft;
@@ -337,7 +337,7 @@ namespace LASLife.Modules
       }
       foreach (Control sliderModule in Controls)
       {
-        if (sliderModule is RALVONOStateInfoControl)
+        if (sliderModule is LMSStateInfoControl)
         {
           if (iMaxSliderModuleRight < sliderModule.Right)
           {

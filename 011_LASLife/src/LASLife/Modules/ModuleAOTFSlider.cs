@@ -23,7 +23,7 @@ namespace LASLife.Modules
 		protected ServerStateNode_AOTFLaserLineValue m_LaserLineValueNode;
 		protected ServerStateNode_AOTFLaserLine      m_LaserLineNode;
 
-		protected LMSTrackBar			m_SliderAOTF;
+		protected RALVONOTrackBar			m_SliderAOTF;
 		protected LMSLabel				m_LabelWavelength;
 		protected LMSLabel				m_LabelIntensity;
 		protected Color					m_Color;
@@ -234,7 +234,7 @@ namespace LASLife.Modules
 				{
 					DebugSystem.Trace(ex.ToString());
 					Console.WriteLine( "Exception :"+ ex.Message );
-					LMSMessageBox.Show("Sorry, this is not a valid number.");
+					RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 				}
 			}
 		}
@@ -255,7 +255,7 @@ namespace LASLife.Modules
 
 		protected virtual void CreateControls()
 		{
-			m_SliderAOTF						= new LMSTrackBar();
+			m_SliderAOTF						= new RALVONOTrackBar();
 			m_LabelWavelength					= new LMSLabel();
 			m_LabelIntensity					= new LMSLabel();
 			

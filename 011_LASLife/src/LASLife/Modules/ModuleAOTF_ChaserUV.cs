@@ -48,7 +48,7 @@ namespace LASLife.Modules
 		/// </summary>
 		protected LMSComboBox m_ComboBoxFrequency;
 
-		protected LMSPushButton m_ButtonPIE;
+		protected RALVONOPushButton m_ButtonPIE;
 
 		protected LMSLabel m_labelPIE;
 
@@ -150,7 +150,7 @@ namespace LASLife.Modules
 		protected void CreatePIEControl()
 		{
 			ToolTip toolTip1 = new ToolTip();
-			m_ButtonPIE = new LMSPushButton();
+			m_ButtonPIE = new RALVONOPushButton();
 
 			m_ButtonPIE.Text = "2-laser-PIE";
 			m_ButtonPIE.Width = Width - 10;

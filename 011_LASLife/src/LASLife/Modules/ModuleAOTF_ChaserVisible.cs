@@ -22,7 +22,7 @@ namespace LASLife.Modules
 		/// selected index maps straight back to a frequency in MHz.
 		/// </summary>
 		protected LMSComboBox m_ComboBoxFrequency;
-        protected LMSPushButton m_ButtonPIE;
+        protected RALVONOPushButton m_ButtonPIE;
         private System.Windows.Forms.ToolTip m_ToolTip = new System.Windows.Forms.ToolTip();
 		private bool m_bUV405PulsedLaser;
 		private bool bCanDoPIE;
@@ -87,7 +87,7 @@ namespace LASLife.Modules
 		}
         protected void CreatePIEControl()
         {
-            m_ButtonPIE = new LMSPushButton();
+            m_ButtonPIE = new RALVONOPushButton();
             m_ButtonPIE.Text = "2-laser-PIE";
             m_ButtonPIE.Width = base.Width - 10;
             m_ButtonPIE.Location = new Point(5, 80);

@@ -204,7 +204,7 @@ namespace LASLife.Modules
 		{
 
 			// GUI StateInfo Controls of the hw components
-			m_StateInfo_Shutter = new RALVONOStateInfoControl();			
+			m_StateInfo_Shutter = new LMSStateInfoControl();			
 
 			m_StateInfo_Shutter.Checked = (bool)ShutterHelper.GetShutterActive(LightSourceQualifier).Get();
 			m_StateInfo_Shutter.Enabled = (bool)ShutterHelper.GetShutterCanDo(LightSourceQualifier).Get();
@@ -248,7 +248,7 @@ namespace LASLife.Modules
 			if (m_LLabelLaser == null)
 			{
 				// laser label
-				m_LLabelLaser = new RALVONOLinkLabel();
+				m_LLabelLaser = new LMSLinkLabel();
 				m_LLabelLaser.Name = "Label_UV";
 				m_LLabelLaser.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 				m_LLabelLaser .TextAlign = System.Drawing.ContentAlignment.MiddleLeft;

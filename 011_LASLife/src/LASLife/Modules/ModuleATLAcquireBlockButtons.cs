@@ -19,7 +19,7 @@ namespace LASLife.Modules
 		private SoftwarePatterns.IObserver			m_Observer=null;
 		private VelmeTro.GUI.LMSButton		m_ButtonMinus;
 		private VelmeTro.GUI.LMSStateInfoControl	m_ContinuousScan;
-		private VelmeTro.GUI.LMSPushButton	m_ButtonPrepare;
+		private VelmeTro.GUI.RALVONOPushButton	m_ButtonPrepare;
 		private VelmeTro.GUI.LMSButton		m_ButtonApply;		
 		private bool m_bButtonChecking=false;
 		#endregion
@@ -260,7 +260,7 @@ namespace LASLife.Modules
 			m_ContinuousScan.Click += new EventHandler(this.m_ContinuousScan_Click);
 
 			// Prepare
-			m_ButtonPrepare = new VelmeTro.GUI.LMSPushButton();
+			m_ButtonPrepare = new VelmeTro.GUI.RALVONOPushButton();
 			m_ButtonPrepare.Name = "m_ButtonPrepare";
 			m_ButtonPrepare.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_ButtonPrepare.FixButtonSize = VelmeTro.GUI.ButtonSize.Big1Button;

@@ -26,13 +26,13 @@ using RootInstance = HWServerConnection;
 //***************************************************************************
 namespace LASLife.Modules
 {
-    public class ModuleATLButtons : LMSPanel
+    public class ModuleATLButtons : RALVONOPanel
     {
         private IObserver m_Observer;
         private Panel m_ButtonPanel;
         private Panel m_ScrollPanel = new Panel();
-        private LMSPushButton m_ButtonInSeriesPause;
-        private LMSPushButton m_ButtonPause;
+        private RALVONOPushButton m_ButtonInSeriesPause;
+        private RALVONOPushButton m_ButtonPause;
         private SubjectEntryListHelper m_ListEntryObserver;
         protected ArrayList m_ListOfButtons;
 
@@ -516,7 +516,7 @@ namespace LASLife.Modules
         //#---------------------------------------------------------------------------
         protected void CreatePauseButtons()
         {
-            m_ButtonInSeriesPause = new LMSPushButton();
+            m_ButtonInSeriesPause = new RALVONOPushButton();
             m_ButtonInSeriesPause.Text = "Pause & Relocate";
             m_ButtonInSeriesPause.Click += new EventHandler(ButtonInSeriesPause_Click);
             m_ButtonInSeriesPause.Location = new Point(5, 8);
@@ -527,7 +527,7 @@ namespace LASLife.Modules
             m_ButtonInSeriesPause.Enabled = RootInstance.ServerStateNode_Root.Instance.Acquire.CanDoActivateInSeriesPause.Value;
             m_ButtonPanel.Controls.Add(m_ButtonInSeriesPause);
 
-            m_ButtonPause = new LMSPushButton();
+            m_ButtonPause = new RALVONOPushButton();
             m_ButtonPause.Name = "m_ButtonPause";
             m_ButtonPause.Text = "Stop";
             m_ButtonPause.Anchor = ((AnchorStyles)(AnchorStyles.Top | AnchorStyles.Left));

@@ -35,7 +35,7 @@ namespace LASLife.Modules
 		private IObserver m_Observer;
 
 		private LMSListView m_ListView;
-		private LMSTextBox m_TextBoxItemDesc;
+		private RALVONOTextBox m_TextBoxItemDesc;
 
 		private ServerStateNode_Root m_serverState;
 	
@@ -115,7 +115,7 @@ namespace LASLife.Modules
 			this.m_LabelName.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleQuantifyEventMonitor_LabelAnnotation")+":";
 			this.m_LabelName.TextAlign = ContentAlignment.BottomLeft;
 
-			m_TextBoxItemDesc = new LMSTextBox();
+			m_TextBoxItemDesc = new RALVONOTextBox();
 			m_TextBoxItemDesc.Multiline = true;
 			m_TextBoxItemDesc.Location = new Point(8, m_LabelName.Bottom+3);
 			// The description box fills the rest of the height down to a 20 pixel bottom margin.

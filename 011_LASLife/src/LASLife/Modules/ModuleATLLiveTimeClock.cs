@@ -172,7 +172,7 @@ namespace LASLife.Modules
 				SFormat.LineAlignment = StringAlignment.Near;
 				SFormat.Alignment = StringAlignment.Center;
 
-				using (SolidBrush aBrush = new SolidBrush(VelmeTro.GUI.GUIRender.NewStyle?VelmeTro.General.RALVONOColor.TextColor:VelmeTro.General.RALVONOColor.BlackBlue))
+				using (SolidBrush aBrush = new SolidBrush(VelmeTro.GUI.GUIRender.NewStyle?VelmeTro.General.LMSColor.TextColor:VelmeTro.General.LMSColor.BlackBlue))
 				{
 					// The time is drawn at the top of the panel and the frame count in the
 					// vertical centre, both horizontally centred in the same rectangle.

@@ -932,7 +932,7 @@ namespace LASLife.Modules
 			if ((dCalFactorRnd == 0) || (dCalFactorRnd == 1))
 			{
 				bIsCalibrationQualityGood = false;
-				LMSMessageBox.Show("It is necessary to adjust the calibration prior to the initial use of the system\nor if the quality is not good before you can apply the Tile Scan.\n\nTo perform the calibration change to the Light Path Settings dialog window.\nNext to the camera symbol click the Calibration button.\nFor more information search the Help for the topic 'camera calibration'.", "Information");
+				RALVONOMessageBox.Show("It is necessary to adjust the calibration prior to the initial use of the system\nor if the quality is not good before you can apply the Tile Scan.\n\nTo perform the calibration change to the Light Path Settings dialog window.\nNext to the camera symbol click the Calibration button.\nFor more information search the Help for the topic 'camera calibration'.", "Information");
 			}
 
 			return bIsCalibrationQualityGood;

@@ -24,7 +24,7 @@ namespace LASLife.Modules
     /// <summary>
     /// Summary description for Module_Adjust_Colors.
     /// </summary>
-    public class ModuleAdjustColorsFilterSettings : RALVONOControlPanel
+    public class ModuleAdjustColorsFilterSettings : LMSControlPanel
     {
         #region constants
 
@@ -40,12 +40,12 @@ namespace LASLife.Modules
         /// <summary>
         /// combo box to choose the channel
         /// </summary>
-        private RALVONOComboBox m_ComboChannel;
+        private LMSComboBox m_ComboChannel;
 
         /// <summary>
         /// label for the combo box to choose the channel
         /// </summary>
-        private RALVONOLabel m_LabelChannel;
+        private LMSLabel m_LabelChannel;
 
         /// <summary>
         /// trackbar for the contrast
@@ -55,22 +55,22 @@ namespace LASLife.Modules
         /// <summary>
         /// box for entering the contrast value
         /// </summary>
-        private RALVONONumericUpDown m_NumUpDownContrast;
+        private LMSNumericUpDown m_NumUpDownContrast;
         
         /// <summary>
         /// label for the contrast box
         /// </summary>
-        private RALVONOLabel m_LabelContrast;
+        private LMSLabel m_LabelContrast;
 
         /// <summary>
         /// label for the brightness box
         /// </summary>
-        private RALVONOLabel m_LabelBrightness;
+        private LMSLabel m_LabelBrightness;
 
         /// <summary>
         /// box for entering the brightness value
         /// </summary>
-        private RALVONONumericUpDown m_NumUpDownBrightness;
+        private LMSNumericUpDown m_NumUpDownBrightness;
 
         /// <summary>
         /// trackbar for the brightness
@@ -80,12 +80,12 @@ namespace LASLife.Modules
         /// <summary>
         /// label for the gamma trackbar
         /// </summary>
-        private RALVONOLabel m_LabelGamma;
+        private LMSLabel m_LabelGamma;
 
         /// <summary>
         /// box for entering the gamma value
         /// </summary>
-        private RALVONONumericUpDown m_NumUpDownGamma;
+        private LMSNumericUpDown m_NumUpDownGamma;
 
         /// <summary>
         /// trackbar for the gamma value
@@ -95,12 +95,12 @@ namespace LASLife.Modules
         /// <summary>
         /// button for auto contrast calculation
         /// </summary>
-        private RALVONOButton m_AutoContrastButton;
+        private LMSButton m_AutoContrastButton;
 
         /// <summary>
         /// check box for inverting the intensity
         /// </summary>
-        private RALVONOCheckBox m_CheckBoxInvert;
+        private LMSCheckBox m_CheckBoxInvert;
 
         /// <summary>
         /// observes adjust color parameters
@@ -235,12 +235,12 @@ namespace LASLife.Modules
             // 
             // m_ComboChannel
             // 
-            this.m_ComboChannel = new VelmeTro.GUI.RALVONOComboBox();
+            this.m_ComboChannel = new VelmeTro.GUI.LMSComboBox();
 
             // 
             // m_LabelChannel
             // 
-            this.m_LabelChannel = new VelmeTro.GUI.RALVONOLabel();
+            this.m_LabelChannel = new VelmeTro.GUI.LMSLabel();
 
             // 
             // m_TrackbarContrast
@@ -250,22 +250,22 @@ namespace LASLife.Modules
             // 
             // m_NumUpDownContrast
             // 
-            this.m_NumUpDownContrast = new VelmeTro.GUI.RALVONONumericUpDown();
+            this.m_NumUpDownContrast = new VelmeTro.GUI.LMSNumericUpDown();
 
             // 
             // m_LabelContrast
             // 
-            this.m_LabelContrast = new VelmeTro.GUI.RALVONOLabel();
+            this.m_LabelContrast = new VelmeTro.GUI.LMSLabel();
 
             // 
             // m_LabelBrightness
             // 
-            this.m_LabelBrightness = new VelmeTro.GUI.RALVONOLabel();
+            this.m_LabelBrightness = new VelmeTro.GUI.LMSLabel();
 
             // 
             // m_NumUpDownBrightness
             // 
-            this.m_NumUpDownBrightness = new VelmeTro.GUI.RALVONONumericUpDown();
+            this.m_NumUpDownBrightness = new VelmeTro.GUI.LMSNumericUpDown();
 
             // 
             // m_TrackbarBrightness
@@ -275,12 +275,12 @@ namespace LASLife.Modules
             // 
             // m_LabelGamma
             // 
-            this.m_LabelGamma = new VelmeTro.GUI.RALVONOLabel();
+            this.m_LabelGamma = new VelmeTro.GUI.LMSLabel();
             
             // 
             // m_NumUpDownGamma
             // 
-            this.m_NumUpDownGamma = new VelmeTro.GUI.RALVONONumericUpDown();
+            this.m_NumUpDownGamma = new VelmeTro.GUI.LMSNumericUpDown();
 
             // 
             // m_TrackbarGamma
@@ -290,12 +290,12 @@ namespace LASLife.Modules
             // 
             // m_AutoContrastButton
             // 
-            this.m_AutoContrastButton = new VelmeTro.GUI.RALVONOButton();
+            this.m_AutoContrastButton = new VelmeTro.GUI.LMSButton();
 
             // 
             // m_CheckBoxInvert
             // 
-            this.m_CheckBoxInvert = new VelmeTro.GUI.RALVONOCheckBox();
+            this.m_CheckBoxInvert = new VelmeTro.GUI.LMSCheckBox();
 
             this.SuspendLayout();
 

@@ -51,28 +51,28 @@ namespace LASLife.Modules
 		private	LMSComboBox				m_ComboSequence;
 		private LMSComboBox				m_ComboAnalyzeType;
 		private LMSLabel				m_LabelAnalyseType;
-		private LMSTextBox				m_txtBoxTimes;
+		private RALVONOTextBox				m_txtBoxTimes;
 		private LMSLabel				m_labelEstimatedInterval;
-		private LMSTextBox				m_txtBoxPositions;
-		private LMSPanel				m_PanelDivTop;
+		private RALVONOTextBox				m_txtBoxPositions;
+		private RALVONOPanel				m_PanelDivTop;
 		private ToolTip					m_ConfigToolbarTooltip;
 		private	ToolTip					m_RangeLocalTooltip;	
 		private	ToolTip					m_RangeGlobalTooltip;
 
-    private LMSPanel    m_panBestFocusSettings;
-    private LMSPanel    m_panWFTimelapseSettings;
-    private LMSPanel    m_panWFXYSettings;
-    private LMSPanel    m_panFocusStabilizerSettings;
-		private LMSTextBox      m_TextBoxCaptureRange;
-		private	LMSTextBox				m_TextBoxNumberOfSteps;
-		private	LMSFrameLabel			m_FrameLabelPrecision;
+    private RALVONOPanel    m_panBestFocusSettings;
+    private RALVONOPanel    m_panWFTimelapseSettings;
+    private RALVONOPanel    m_panWFXYSettings;
+    private RALVONOPanel    m_panFocusStabilizerSettings;
+		private RALVONOTextBox      m_TextBoxCaptureRange;
+		private	RALVONOTextBox				m_TextBoxNumberOfSteps;
+		private	RALVONOFrameLabel			m_FrameLabelPrecision;
 		private	LMSLabel				m_LabelCaptureRange;
 		private	LMSLabel				m_LabelPrecisionSpeed;	
 		private	LMSLabel				m_LabelPrecisionAccuracy;
 		private	LMSLabel				m_LabelNumberOfSteps;
 		private	LMSRadioButton			m_RadioPrecision1;
 		private	LMSRadioButton			m_RadioPrecision2;
-		private LMSTrackBar				m_TrackBarPrecision;
+		private RALVONOTrackBar				m_TrackBarPrecision;
 		private	LMSLabel				m_LabelFocusDrive;
 		private	LMSRadioButton			rbtn22;
 		private	LMSRadioButton			rbtn23;
@@ -83,7 +83,7 @@ namespace LASLife.Modules
 		private	LMSLabel				m_lblObjective;
 		private	LMSLabel				m_lblObjective2;
 		private	LMSCheckBox				m_chboxFSActivate;
-		private	LMSFrameLabel			m_FrameLabelOperationMode;
+		private	RALVONOFrameLabel			m_FrameLabelOperationMode;
 		private FocusStabilizerZPositionDisplayControl	m_FSZPositionDisplayControl;
     private LMSRadioButton      m_RadioFSActivateHold;
     private LMSRadioButton      m_RadioFSUseInExperiment;
@@ -108,7 +108,7 @@ namespace LASLife.Modules
     private	double			m_dblFSStoredOffset = -2;
 
     private ModuleFocusStabilizerStatusDisplay m_ModuleLEDAFStatusDisplay;
-    private LMSPanel m_PanelDivTopOptional;
+    private RALVONOPanel m_PanelDivTopOptional;
 
     private ArrayList m_alDisplayedSubsystems = null; // AF Systems depends on the AFC Hardeware; depending on this the combox list must differ
 
@@ -546,7 +546,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize z position mode.");
+				RALVONOMessageBox.Show("Can't initialize z position mode.");
 			}
 		}
 
@@ -597,7 +597,7 @@ namespace LASLife.Modules
 			{
 				int nMaxHeight = 0;
 
-				foreach (LMSPanel p in m_alPanels)
+				foreach (RALVONOPanel p in m_alPanels)
 				{
 					p.Width = Width - 10;
 
@@ -1011,7 +1011,7 @@ namespace LASLife.Modules
                     bool bResult = oCommand.GetResult();
                     if (!bResult)
                     {
-                        LMSMessageBox.Show("Can't recall AFC Position!");
+                        RALVONOMessageBox.Show("Can't recall AFC Position!");
                     }
                     else
                     {	
@@ -1117,7 +1117,7 @@ namespace LASLife.Modules
             this.m_cbAutoFocusSubsystem.SelectedIndexChanged += new System.EventHandler(this.m_cFocusSubsystem_SelectedIndexChanged);
             this.m_cbAutoFocusSubsystem.Visible = m_bIsFocusStabilizerSupported;
 
-            m_PanelDivTopOptional = new LMSPanel();
+            m_PanelDivTopOptional = new RALVONOPanel();
             this.m_PanelDivTopOptional.Size = new Size(Width - 10, 1);
 			this.m_PanelDivTopOptional.Visible = m_bIsFocusStabilizerSupported;
             this.m_PanelDivTopOptional.Location = new System.Drawing.Point(5, this.m_cbAutoFocusSubsystem.Bottom + 7);
@@ -1178,7 +1178,7 @@ namespace LASLife.Modules
             this.ToolBarButtonWorkflowXY.Enabled        = true;
             this.m_ConfigToolbarTooltip.SetToolTip(this.ToolBarButtonWorkflowXY, "Workflow - Mark&Find");
 
-			m_PanelDivTop = new LMSPanel();
+			m_PanelDivTop = new RALVONOPanel();
 			m_PanelDivTop.Size = new Size(Width-10, 1);
 
 			// create
@@ -1204,7 +1204,7 @@ namespace LASLife.Modules
 		protected	void CreatePages ()
 		{
             int nMaxHeight = 0;
-			m_panBestFocusSettings = new LMSPanel();
+			m_panBestFocusSettings = new RALVONOPanel();
 			m_panBestFocusSettings.Size = new Size(240, 285);
 			m_panBestFocusSettings.Visible = false;
             m_panBestFocusSettings.BackColor = Color.Transparent;
@@ -1302,7 +1302,7 @@ namespace LASLife.Modules
 			m_LabelCaptureRange.Size = new Size(120, 20);
 			m_LabelCaptureRange.Location = new Point(10, m_ComboAnalyzeType.Bottom + 12); ;
 
-			m_TextBoxCaptureRange = new LMSTextBox ();
+			m_TextBoxCaptureRange = new RALVONOTextBox ();
 			m_TextBoxCaptureRange.Size = new Size(40 , 32);
 			m_TextBoxCaptureRange.Location = new Point(222,m_LabelCaptureRange.Top);
 			m_TextBoxCaptureRange.Text = HWServerConnection.ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.FocusRange.Get().ToString(); 
@@ -1330,12 +1330,12 @@ namespace LASLife.Modules
 			m_RangeGlobalTooltip = new System.Windows.Forms.ToolTip();
 
 			
-			m_panWFTimelapseSettings = new LMSPanel();
+			m_panWFTimelapseSettings = new RALVONOPanel();
 			m_panWFTimelapseSettings.Size = new Size(240, 225);
 			m_panWFTimelapseSettings.Visible = false;
             m_panWFTimelapseSettings.BackColor = Color.Transparent;
 
-			LMSFrameLabel FrameLabelTime = new LMSFrameLabel ();
+			RALVONOFrameLabel FrameLabelTime = new RALVONOFrameLabel ();
 			FrameLabelTime.Size = new System.Drawing.Size(220, 175);
 			FrameLabelTime.Text = "Execution of Focus in Timelapse";
 			FrameLabelTime.Location = new System.Drawing.Point (10, 5);
@@ -1362,7 +1362,7 @@ namespace LASLife.Modules
 			rbtn24.Size = new System.Drawing.Size(95, 20);
 			rbtn24.Click += new System.EventHandler(this.OnSubPage2_rbtn24_Click);
 
-			m_txtBoxTimes                = new LMSTextBox();
+			m_txtBoxTimes                = new RALVONOTextBox();
 			m_txtBoxTimes.Size           = new Size(60, 20);
 			m_txtBoxTimes.Location       = new Point(rbtn24.Right+5, rbtn23.Top+(35));
 			m_txtBoxTimes.Text           = "2";
@@ -1394,12 +1394,12 @@ namespace LASLife.Modules
 
 			if(m_panWFTimelapseSettings.Height > nMaxHeight) nMaxHeight = m_panWFTimelapseSettings.Height;
 			
-			m_panWFXYSettings = new LMSPanel();
+			m_panWFXYSettings = new RALVONOPanel();
 			m_panWFXYSettings.Size = new Size(240, 225);
 			m_panWFXYSettings.Visible = false;
             m_panWFXYSettings.BackColor = Color.Transparent;
 
-			LMSFrameLabel FrameLabelXY = new LMSFrameLabel ();
+			RALVONOFrameLabel FrameLabelXY = new RALVONOFrameLabel ();
 			FrameLabelXY.Size = new System.Drawing.Size(220, 175);
 			FrameLabelXY.Text = "Execution of Focus in Mark&Find";
 			FrameLabelXY.Location = new System.Drawing.Point (10, 5);
@@ -1426,7 +1426,7 @@ namespace LASLife.Modules
 			rbtn44.Size = new System.Drawing.Size(95, 20);
 			rbtn44.Click += new System.EventHandler(this.OnSubPage4_rbtn44_Click);
 
-			m_txtBoxPositions                = new LMSTextBox();
+			m_txtBoxPositions                = new RALVONOTextBox();
 			m_txtBoxPositions.Size           = new Size(60, 20);
 			m_txtBoxPositions.Location       = new Point(rbtn44.Right+5, rbtn43.Top+(35));
 			m_txtBoxPositions.Text           = "2";
@@ -1452,7 +1452,7 @@ namespace LASLife.Modules
 			if(m_panWFXYSettings.Height > nMaxHeight) nMaxHeight = m_panWFXYSettings.Height;
 
             bool bIsMirrorLocked = HWServerConnection.ServerStateNode_Root.Instance.Microscope.AFC.IsMirrorLocked.Value;
-            m_panFocusStabilizerSettings = new LMSPanel();
+            m_panFocusStabilizerSettings = new RALVONOPanel();
             m_panFocusStabilizerSettings.Size = new Size(240, 315);
             m_panFocusStabilizerSettings.Visible = false; // must be false at first startup
             m_panFocusStabilizerSettings.BackColor = Color.Transparent;
@@ -1477,7 +1477,7 @@ namespace LASLife.Modules
             this.m_RadioFSUseInExperiment.Location = new System.Drawing.Point(10, this.m_RadioFSActivateHold.Bottom + 5);
             this.m_RadioFSUseInExperiment.Click += new System.EventHandler(this.m_RadioFSUseInExperiment_Click);
 
-            this.m_FrameLabelOperationMode = new VelmeTro.GUI.LMSFrameLabel();
+            this.m_FrameLabelOperationMode = new VelmeTro.GUI.RALVONOFrameLabel();
             this.m_FrameLabelOperationMode.Font = new System.Drawing.Font("UniversCond", 8F);
             this.m_FrameLabelOperationMode.LMSContextMenu = null;
             this.m_FrameLabelOperationMode.Location = new System.Drawing.Point(10, this.m_chboxFSActivate.Bottom + 10);
@@ -1576,7 +1576,7 @@ namespace LASLife.Modules
 
 		protected	void CreatePrecisionControls()
 		{
-			m_FrameLabelPrecision = new LMSFrameLabel ();
+			m_FrameLabelPrecision = new RALVONOFrameLabel ();
 			m_FrameLabelPrecision.Size = new System.Drawing.Size(220, 85);
 			m_FrameLabelPrecision.Text = "Precision";
 			m_FrameLabelPrecision.Anchor = AnchorStyles.Left | AnchorStyles.Right;
@@ -1599,7 +1599,7 @@ namespace LASLife.Modules
 			m_LabelPrecisionAccuracy.Text = "Accuracy";
 			m_LabelPrecisionAccuracy.Size = new System.Drawing.Size(55, 20);
 
-			m_TrackBarPrecision = new LMSTrackBar ();
+			m_TrackBarPrecision = new RALVONOTrackBar ();
 			m_TrackBarPrecision.Size = new System.Drawing.Size(120, 12);
 			m_TrackBarPrecision.AutoSize = false;
 			m_TrackBarPrecision.Minimum = (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.PrecisionMin.Get();
@@ -1620,7 +1620,7 @@ namespace LASLife.Modules
 			m_LabelNumberOfSteps.Text = "No. of Steps:";
 			m_LabelNumberOfSteps.Size = new System.Drawing.Size(75, 20);
 
-			m_TextBoxNumberOfSteps = new LMSTextBox();
+			m_TextBoxNumberOfSteps = new RALVONOTextBox();
 			m_TextBoxNumberOfSteps.Size = new Size(40 , 32);
 			m_TextBoxNumberOfSteps.Text = HWServerConnection.ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.FixSliceCount.Value.ToString(); 
 			m_TextBoxNumberOfSteps.TextAlign = HorizontalAlignment.Right;
@@ -1720,12 +1720,12 @@ namespace LASLife.Modules
 			// is hidden, because none has been tracked yet.
 			if (m_nSelectedSubPageID != -1)
 			{
-				LMSPanel panel = (LMSPanel)m_alPanels[m_nSelectedSubPageID];
+				RALVONOPanel panel = (RALVONOPanel)m_alPanels[m_nSelectedSubPageID];
 				panel.Visible = false;
 			}
 			else
 			{
-				foreach (LMSPanel panel in m_alPanels)
+				foreach (RALVONOPanel panel in m_alPanels)
 				{
 					panel.Visible = false;
 				}
@@ -1742,7 +1742,7 @@ namespace LASLife.Modules
 			// and m_nSelectedSubPageID keeps its old value.
 			if (nSelectedIndex >= 0 && nSelectedIndex < m_alPanels.Count)
 			{
-				LMSPanel panel = (LMSPanel)m_alPanels[nSelectedIndex];
+				RALVONOPanel panel = (RALVONOPanel)m_alPanels[nSelectedIndex];
 				panel.Visible  = true;
 				panel.Location = GetSubPageLocation();
 				m_nSelectedSubPageID = nSelectedIndex;
@@ -1803,7 +1803,7 @@ namespace LASLife.Modules
 
 				if (bRunning)
 				{
-					LMSPanel panel = (LMSPanel)m_alPanels[nSelectedIndex];
+					RALVONOPanel panel = (RALVONOPanel)m_alPanels[nSelectedIndex];
 
 					panel.Enabled = bState;
 				}
@@ -2020,7 +2020,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't update z position mode combobox in AF.");
+				RALVONOMessageBox.Show("Can't update z position mode combobox in AF.");
 			}
 		}
 

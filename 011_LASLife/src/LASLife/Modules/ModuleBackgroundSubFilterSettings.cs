@@ -15,7 +15,7 @@ namespace LASLife.Modules
 		#region Control Variables
 		LMSComboBox       m_ComboChannel;
 		LMSLabel          m_LabelChannel;
-		LMSTrackBar       m_TrackbarBackground;
+		RALVONOTrackBar       m_TrackbarBackground;
 		LMSNumericUpDown  m_NumUpDownBackground;
 		LMSLabel          m_LabelBackground;
 		#endregion Control Variables
@@ -82,7 +82,7 @@ namespace LASLife.Modules
 			BackgroundSubFilter.ParameterSet backgroundSubFilterParams = m_EntryBackgroundSubFilterParams.Get();
 			m_ComboChannel = new LMSComboBox();
 			m_LabelChannel = new LMSLabel();
-			m_TrackbarBackground = new LMSTrackBar();
+			m_TrackbarBackground = new RALVONOTrackBar();
 			m_NumUpDownBackground = new LMSNumericUpDown();
 			m_LabelBackground = new LMSLabel();
 			this.SuspendLayout();

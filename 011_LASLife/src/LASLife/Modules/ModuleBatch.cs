@@ -28,7 +28,7 @@ namespace LASLife.Modules
 
         // Some local controls elements
         private LMSListView m_ListView;
-        private LMSTextBox m_TextBoxItemDesc;
+        private RALVONOTextBox m_TextBoxItemDesc;
         protected LMSLabel m_LabelName;
 
         // Buttons
@@ -203,7 +203,7 @@ namespace LASLife.Modules
             m_LabelName.Text = "Job Description: -";
             m_LabelName.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 
-            m_TextBoxItemDesc = new LMSTextBox ();
+            m_TextBoxItemDesc = new RALVONOTextBox ();
             m_TextBoxItemDesc.Multiline = true;
             m_TextBoxItemDesc.Anchor = System.Windows.Forms.AnchorStyles.Top
                 | System.Windows.Forms.AnchorStyles.Bottom

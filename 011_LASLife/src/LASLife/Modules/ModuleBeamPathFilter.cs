@@ -198,7 +198,7 @@ namespace LASLife.Modules
 				// A failure is logged and reported, leaving the menu as far as it was built.
 				DebugSystem.Trace (ex.ToString());
 				Console.WriteLine	("Exception :" +	 ex.Message);
-				LMSMessageBox.Show ("Can't initialize filterwheel.");
+				RALVONOMessageBox.Show ("Can't initialize filterwheel.");
 			}
 		}
 

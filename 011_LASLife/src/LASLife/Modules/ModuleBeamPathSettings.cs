@@ -54,7 +54,7 @@ namespace LASLife.Modules
 		private LMSLinkLabel m_LLabelBeamSlider;
 		private LMSLinkLabel m_LLPanelBox;
 		private LMSLinkLabel m_LLabelSimpleBeamExpander; 
-		private LMSPanel		m_AdvancedPanel;
+		private RALVONOPanel		m_AdvancedPanel;
 		private System.Collections.ArrayList		ListOfDetectionUnits; 
 		private int				m_AdvancedPanelWidth = 855; 
 		private Size			m_AdvancedPanelSize;
@@ -66,7 +66,7 @@ namespace LASLife.Modules
 		private int				m_IndexX1PortMirror; 
 		private bool			m_bIsFocusStabilizerSupported; 
 
-		private LMSTrackBar lmsTrackBar11;
+		private RALVONOTrackBar lmsTrackBar11;
 		private LMSLabel LabelSpecimen;
 		private LMSLabel lmsLabel21;
 
@@ -896,7 +896,7 @@ namespace LASLife.Modules
 						// the text and ID resync at the end still run.
 						if (bDoTurnManual)
 						{
-							LMSMessageBox.Show("Please turn turret manually to selected objective.");
+							RALVONOMessageBox.Show("Please turn turret manually to selected objective.");
 						}
 						else
 						{
@@ -907,7 +907,7 @@ namespace LASLife.Modules
 								bool bReasonable = ReasonableTurnCheck(nSlot, nActiveSlot, ref psReason); 
 								if (bReasonable == false)
 								{
-									DialogResult res = LMSMessageBox.Show(psReason + "\n\nDo you want to turn turret automatically ?", "Objectives", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+									DialogResult res = RALVONOMessageBox.Show(psReason + "\n\nDo you want to turn turret automatically ?", "Objectives", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 									if (res == DialogResult.Yes)
 									{
 										bDoit = true; 
@@ -961,8 +961,8 @@ namespace LASLife.Modules
 				}
 				catch (System.Exception ex)
 				{
-					LMSMessageBox.IsAlertBox = true;
-					LMSMessageBox.Show(ex.Message);
+					RALVONOMessageBox.IsAlertBox = true;
+					RALVONOMessageBox.Show(ex.Message);
 				}
 			}
 		}
@@ -1001,8 +1001,8 @@ namespace LASLife.Modules
 			}
 			catch (System.Exception ex)
 			{
-				LMSMessageBox.IsAlertBox = true;
-				LMSMessageBox.Show(ex.Message);
+				RALVONOMessageBox.IsAlertBox = true;
+				RALVONOMessageBox.Show(ex.Message);
 			}
 		}
 
@@ -1043,8 +1043,8 @@ namespace LASLife.Modules
 			}
 			catch (System.Exception ex)
 			{
-				LMSMessageBox.IsAlertBox = true;
-				LMSMessageBox.Show(ex.Message);
+				RALVONOMessageBox.IsAlertBox = true;
+				RALVONOMessageBox.Show(ex.Message);
 			}
 		}
 
@@ -1078,8 +1078,8 @@ namespace LASLife.Modules
             }
             catch (System.Exception ex)
             {
-                LMSMessageBox.IsAlertBox = true;
-                LMSMessageBox.Show(ex.Message);
+                RALVONOMessageBox.IsAlertBox = true;
+                RALVONOMessageBox.Show(ex.Message);
             }
         }
 
@@ -1194,7 +1194,7 @@ namespace LASLife.Modules
 		private void InitializeComponent()
 		{
 			this.lmsLabel21 = new VelmeTro.GUI.LMSLabel();
-			this.lmsTrackBar11 = new VelmeTro.GUI.LMSTrackBar();
+			this.lmsTrackBar11 = new VelmeTro.GUI.RALVONOTrackBar();
 			this.LabelSpecimen = new VelmeTro.GUI.LMSLabel();
 			((System.ComponentModel.ISupportInitialize)(this.lmsTrackBar11)).BeginInit();
 			this.SuspendLayout();
@@ -2005,7 +2005,7 @@ namespace LASLife.Modules
 		// ----------------------------------------------------------------------------------------
 		protected void CreateAdvancedPanel()
 		{
-			m_AdvancedPanel = new LMSPanel();
+			m_AdvancedPanel = new RALVONOPanel();
 			m_AdvancedPanel.Location = new Point(m_ModuleSpectrophotometer.Right - m_AdvancedPanelWidth, m_ModuleSpectrophotometer.Bottom + 150); 
 			m_AdvancedPanel.Name = "m_AdvancedPanel";
 			m_AdvancedPanel.Size = new Size(0, 0);
@@ -2506,7 +2506,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize excitation beam splitter filterwheel.");
+				RALVONOMessageBox.Show("Can't initialize excitation beam splitter filterwheel.");
 			}
 		}
 
@@ -2569,7 +2569,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize objectives.");
+				RALVONOMessageBox.Show("Can't initialize objectives.");
 			}
 		}
         
@@ -2605,7 +2605,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize multi function port.");
+				RALVONOMessageBox.Show("Can't initialize multi function port.");
 			}
 		}
 
@@ -2642,7 +2642,7 @@ namespace LASLife.Modules
             {
                 DebugSystem.Trace(ex.ToString());
                 Console.WriteLine("Exception :" + ex.Message);
-                LMSMessageBox.Show("Can't initialize Fcs filter wheel.");
+                RALVONOMessageBox.Show("Can't initialize Fcs filter wheel.");
             }
         }
 
@@ -2680,7 +2680,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize Fcs filter wheel.");
+				RALVONOMessageBox.Show("Can't initialize Fcs filter wheel.");
 			}
 		}
 
@@ -2725,7 +2725,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize external detection filter wheel.");
+				RALVONOMessageBox.Show("Can't initialize external detection filter wheel.");
 			}
 		}
 
@@ -3264,7 +3264,7 @@ namespace LASLife.Modules
 
 			if (s != string.Empty)
 			{
-				LMSMessageBox.Show(s, "Setting Errors ", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				RALVONOMessageBox.Show(s, "Setting Errors ", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 		}
 		

@@ -29,7 +29,7 @@ using HWServerConnection;
 
 namespace LASLife.Modules
 {
-	public class ModuleBeamPathSettingsQuasar :  LMSControlPanelContainer
+	public class ModuleBeamPathSettingsQuasar :  RALVONOControlPanelContainer
 	{
 
 		#region Constants
@@ -50,21 +50,21 @@ namespace LASLife.Modules
 		private ModuleIPSFileHandling m_ModuleIPSFileHandling;
 		
 		private ModuleLoadSaveSwitcher m_ModuleSwitcher;
-		private LMSPanel m_PanelLine;
-		private LMSPanel m_PanelDetUnitLine;
+		private RALVONOPanel m_PanelLine;
+		private RALVONOPanel m_PanelDetUnitLine;
 
 		private LMSLinkLabel m_LLabelObjective;
 		private LMSLinkLabel m_LLabelAOBS;
 		private LMSLinkLabel m_LLabelBeamFW;
 		private LMSLinkLabel m_LLabelAdvanced;
 		private LMSLabel lmsLabel1;
-		private LMSPanel m_AdvancedPanel;
+		private RALVONOPanel m_AdvancedPanel;
 
 		private Size m_AdvancedPanelSize;
 
 		private bool m_bAdvancedChannels;
 
-		private LMSPushButton m_ButtonStackByStack;
+		private RALVONOPushButton m_ButtonStackByStack;
 
 		private FormDetectionUnitSignal m_DetUnitSignal;
 
@@ -409,7 +409,7 @@ namespace LASLife.Modules
 							// On a manual turret the user moves the hardware, and the message box
 							// blocks until acknowledged. The slot is then written only if the
 							// microscope reports manual or stereo.
-							LMSMessageBox.Show( "Please turn turret manually to selected objective.");
+							RALVONOMessageBox.Show( "Please turn turret manually to selected objective.");
 							turretOk = (bool) ServerStateNode_Root.Instance.Microscope.IsManual.Get();
 							if( !turretOk )
 							{
@@ -426,7 +426,7 @@ namespace LASLife.Modules
 								bool bTurretAllowed = ReasonableTurnCheck( newSlotPosition, currSlotPosition, ref sReason);
 								if( !bTurretAllowed )
 								{
-									DialogResult eAnswer = LMSMessageBox.Show( sReason + "\n\nDo you want to turn turret automatically ?", "Objectives", MessageBoxButtons.YesNo, MessageBoxIcon.Question );
+									DialogResult eAnswer = RALVONOMessageBox.Show( sReason + "\n\nDo you want to turn turret automatically ?", "Objectives", MessageBoxButtons.YesNo, MessageBoxIcon.Question );
 									if (eAnswer == DialogResult.Yes )
 									{
 										turretOk = true;
@@ -474,8 +474,8 @@ namespace LASLife.Modules
 				}
 				catch( Exception ex )
 				{
-					LMSMessageBox.IsAlertBox = true;
-					LMSMessageBox.Show(ex.Message);
+					RALVONOMessageBox.IsAlertBox = true;
+					RALVONOMessageBox.Show(ex.Message);
 				}
 			}
 		}
@@ -593,7 +593,7 @@ namespace LASLife.Modules
 					}
 					else
 					{
-						LMSMessageBox.Show( "Sequential between lines is only possible with max. " + limit  + " sequences!" );
+						RALVONOMessageBox.Show( "Sequential between lines is only possible with max. " + limit  + " sequences!" );
 					}
 				}
 				else
@@ -893,7 +893,7 @@ namespace LASLife.Modules
 
 		private void CreateButtonStackByStack()
 		{
-			m_ButtonStackByStack = new LMSPushButton();
+			m_ButtonStackByStack = new RALVONOPushButton();
 			m_ButtonStackByStack.Text = "Stack by Stack";
 			m_ButtonStackByStack.Size = new Size(78, 35);
 			m_ButtonStackByStack.Click += new EventHandler(m_ButtonStackByStack_Click);
@@ -979,7 +979,7 @@ namespace LASLife.Modules
 			m_ModuleSwitcher = new ModuleLoadSaveSwitcher();
 			m_ModuleSwitcher.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_ModuleSwitcher.Location = new Point( 240, 24 );
-			m_PanelLine = new LMSPanel();
+			m_PanelLine = new RALVONOPanel();
 			m_PanelLine.BackColor = Color.Black;
 			m_PanelLine.Width = 1;
 			BRABETIX.EATLUIMode eMode = (BRABETIX.EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
@@ -1045,7 +1045,7 @@ namespace LASLife.Modules
 
 		protected void CreateAdvancedPanel()
 		{
-			m_AdvancedPanel = new LMSPanel();
+			m_AdvancedPanel = new RALVONOPanel();
 			m_AdvancedPanel.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			m_AdvancedPanel.Location = new Point(2, m_ModuleSpectrophotometer.Bottom + 100);
 			m_AdvancedPanel.Name = "m_AdvancedPanel";
@@ -1060,7 +1060,7 @@ namespace LASLife.Modules
 			m_DetUnitSignal = new FormDetectionUnitSignal( false );
 			m_DetUnitSignal.Anchor = ( AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right );
 			m_DetUnitSignal.Location = new Point( 8, m_ModuleSpectrophotometer.Bottom + 100 );
-			m_PanelDetUnitLine = new LMSPanel();
+			m_PanelDetUnitLine = new RALVONOPanel();
 			m_PanelDetUnitLine.BackColor = Color.Black;
 			m_PanelDetUnitLine.Width = 2;
 
@@ -1249,7 +1249,7 @@ namespace LASLife.Modules
 			{
 				SoftwarePatterns.DebugSystem.Trace( ex.ToString() );
 				System.Console.WriteLine("Exception :"+ex.Message);
-				LMSMessageBox.Show( "Can't initialize objectives." );
+				RALVONOMessageBox.Show( "Can't initialize objectives." );
 			}
 
 		}
@@ -1363,7 +1363,7 @@ namespace LASLife.Modules
 			{
 				SoftwarePatterns.DebugSystem.Trace( ex.ToString() );
 				System.Console.WriteLine("Exception :"+ex.Message);
-				LMSMessageBox.Show( "Can't initialize excitation beam splitter filterwheel." );
+				RALVONOMessageBox.Show( "Can't initialize excitation beam splitter filterwheel." );
 			}
 		}
 

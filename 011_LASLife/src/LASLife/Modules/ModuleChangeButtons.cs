@@ -13,7 +13,7 @@ using GUISubject;
 namespace LASLife.Modules
 {
 
-	public class ModuleChangeButtons : LMSPanel
+	public class ModuleChangeButtons : RALVONOPanel
 	{
 		private bool m_bPreviewInProgress;
 		private bool m_bApplyInProgress;
@@ -414,7 +414,7 @@ namespace LASLife.Modules
 				dtf.Write(ex);
 				dtf.Trace();
 
-				LMSMessageBox.Show(
+				RALVONOMessageBox.Show(
 					"Cannot create preview!\r\nDetails:" + ex.Message,
 					"LAS AF",
 					MessageBoxButtons.OK,
@@ -438,7 +438,7 @@ namespace LASLife.Modules
 				dtf.Write(ex);
 				dtf.Trace();
 
-				LMSMessageBox.Show(
+				RALVONOMessageBox.Show(
 					"Cannot create preview!\r\nDetails:" + ex.Message,
 					"LAS AF",
 					MessageBoxButtons.OK,

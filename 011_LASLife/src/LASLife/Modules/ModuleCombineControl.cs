@@ -17,7 +17,7 @@ namespace LASLife.Modules
     /// </summary>
     public class ModuleCombineControl : LMSControlPanel
     {
-        private LMSFrameLabel OperationFrame;
+        private RALVONOFrameLabel OperationFrame;
         private LMSRadioButton SelectSum;
         private LMSRadioButton selectDifference;
         private LMSRadioButton SelectMean;
@@ -28,13 +28,13 @@ namespace LASLife.Modules
         private LMSCheckBox AbsValueCheckBox;
         private LMSCheckBox Output12BitCheckBox;
         private LMSCheckBox RescaleCheckBox;
-        private LMSFrameLabel OutputOptionsFrame;
-        private LMSFrameLabel SourceImagesFrame;
-        private LMSTextBox FirstImageName;
-        private LMSTextBox SecondImageName;
+        private RALVONOFrameLabel OutputOptionsFrame;
+        private RALVONOFrameLabel SourceImagesFrame;
+        private RALVONOTextBox FirstImageName;
+        private RALVONOTextBox SecondImageName;
         private LMSButton SetFirstImageButton;
         private LMSButton SetSecondImageButton;
-        private LMSFrameLabel UseConstFrame;
+        private RALVONOFrameLabel UseConstFrame;
         private LMSCheckBox ConstCheckBox;
         private LMSNumericUpDown ConstantUDC;
         
@@ -78,10 +78,10 @@ namespace LASLife.Modules
 
         private void InitComponents()
         {
-            this.OutputOptionsFrame = new VelmeTro.GUI.LMSFrameLabel();
+            this.OutputOptionsFrame = new VelmeTro.GUI.RALVONOFrameLabel();
             this.Output12BitCheckBox = new VelmeTro.GUI.LMSCheckBox();
             this.RescaleCheckBox = new VelmeTro.GUI.LMSCheckBox();
-            this.OperationFrame = new VelmeTro.GUI.LMSFrameLabel();
+            this.OperationFrame = new VelmeTro.GUI.RALVONOFrameLabel();
             this.AbsValueCheckBox = new VelmeTro.GUI.LMSCheckBox();
             this.SelectMaximum = new VelmeTro.GUI.LMSRadioButton();
             this.SelectRatio = new VelmeTro.GUI.LMSRadioButton();
@@ -90,12 +90,12 @@ namespace LASLife.Modules
             this.SelectMean = new VelmeTro.GUI.LMSRadioButton();
             this.selectDifference = new VelmeTro.GUI.LMSRadioButton();
             this.SelectSum = new VelmeTro.GUI.LMSRadioButton();
-            this.SourceImagesFrame = new VelmeTro.GUI.LMSFrameLabel();
-            this.FirstImageName = new VelmeTro.GUI.LMSTextBox();
-            this.SecondImageName = new VelmeTro.GUI.LMSTextBox();
+            this.SourceImagesFrame = new VelmeTro.GUI.RALVONOFrameLabel();
+            this.FirstImageName = new VelmeTro.GUI.RALVONOTextBox();
+            this.SecondImageName = new VelmeTro.GUI.RALVONOTextBox();
             this.SetFirstImageButton = new VelmeTro.GUI.LMSButton();
             this.SetSecondImageButton = new VelmeTro.GUI.LMSButton();
-            this.UseConstFrame = new VelmeTro.GUI.LMSFrameLabel();
+            this.UseConstFrame = new VelmeTro.GUI.RALVONOFrameLabel();
             this.ConstCheckBox = new VelmeTro.GUI.LMSCheckBox();
             this.ConstantUDC = new VelmeTro.GUI.LMSNumericUpDown();
             // 
@@ -465,7 +465,7 @@ namespace LASLife.Modules
         /// Copies the image currently selected in the experiment tree into the given source text
         /// box, then republishes the parameters.
         /// </summary>
-        private void setControlToCurrentImage (LMSTextBox control)
+        private void setControlToCurrentImage (RALVONOTextBox control)
         {
             // get the Selected Image, if it is one;
             DMObject element = null;
@@ -728,7 +728,7 @@ namespace LASLife.Modules
             }
             if (!warn)
             {
-                LMSMessageBox.Show("Images may not be of compatible size", "Combine");
+                RALVONOMessageBox.Show("Images may not be of compatible size", "Combine");
             }
 
         }//EOF warnWhenIncompatible

@@ -10,7 +10,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Control panel showing the correlation filter settings.
 	/// </summary>
-	public class ModuleCorrelationFilterSettings : VelmeTro.GUI.RALVONOControlPanel
+	public class ModuleCorrelationFilterSettings : VelmeTro.GUI.LMSControlPanel
 	{
         private const int MAX_CHANNELS = 10;
 
@@ -22,7 +22,7 @@ namespace LASLife.Modules
         private SoftwarePatterns.ITSubjectEntry<LASLife.Process.ImageDefinition> m_EntryImageDefn;
         private SoftwarePatterns.ITSubjectEntry<System.UInt32> m_EntryActiveChannels;
 
-        protected VelmeTro.GUI.RALVONOLabel m_LabelShift;
+        protected VelmeTro.GUI.LMSLabel m_LabelShift;
         private LASLife.Process.ImageDefinition m_ImageDefn;
         private ImageProcessing.CorrelationFilter.ParameterSet m_ColorFilterParams;
 
@@ -78,7 +78,7 @@ namespace LASLife.Modules
             ImageProcessing.CorrelationFilter.ParameterSet colorFilterParams = (ImageProcessing.CorrelationFilter.ParameterSet)(m_EntryCorrelationFilterParams as ISubjectEntryReadOnly).Get();
 
             // Label
-            m_LabelShift = new VelmeTro.GUI.RALVONOLabel();
+            m_LabelShift = new VelmeTro.GUI.LMSLabel();
             // Layout is suspended while size and label properties are set and resumed without
             // forcing an immediate layout pass.
             this.SuspendLayout();

@@ -38,7 +38,7 @@ namespace LASLife.Modules
         /// </summary>
         private ModuleCropControll[] m_Control;
         private LMSRadioButton[] m_SelectButton;
-        private LMSFrameLabel lmsFrameLabelDim4;
+        private RALVONOFrameLabel lmsFrameLabelDim4;
         private LMSLabel lmsLabelResultSize;
         private LMSLabel lmsLabelResultSizeValue;
         private LMSLabel lmsLabelEveryY;
@@ -205,7 +205,7 @@ namespace LASLife.Modules
 
             lmsLabelResultSize = new LMSLabel();
             lmsLabelResultSizeValue = new LMSLabel();
-            lmsFrameLabelDim4 = new LMSFrameLabel();
+            lmsFrameLabelDim4 = new RALVONOFrameLabel();
             lmsLabelEveryY = new LMSLabel();
             lmsNumericUpDownEveryY = new LMSNumericUpDown();
             lmsLabelEveryY2 = new LMSLabel();

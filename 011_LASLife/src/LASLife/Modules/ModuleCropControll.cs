@@ -9,10 +9,10 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Summary description for ModuleCropControll.
 	/// </summary>
-	public class ModuleCropControll : VelmeTro.GUI.LMSPanel
+	public class ModuleCropControll : VelmeTro.GUI.RALVONOPanel
 	{
 		private System.ComponentModel.Container components;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabelDim;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabelDim;
 		private VelmeTro.GUI.LMSLabel lmsLabelEvery2;
 		private VelmeTro.GUI.LMSNumericUpDown lmsNumericUpDownEvery;
 		private VelmeTro.GUI.LMSLabel lmsLabelEvery;
@@ -51,7 +51,7 @@ namespace LASLife.Modules
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.lmsFrameLabelDim = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsFrameLabelDim = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.lmsLabelEvery2 = new VelmeTro.GUI.LMSLabel();
 			this.lmsNumericUpDownEvery = new VelmeTro.GUI.LMSNumericUpDown();
 			this.lmsLabelEvery = new VelmeTro.GUI.LMSLabel();

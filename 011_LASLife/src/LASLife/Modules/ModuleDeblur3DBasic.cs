@@ -62,7 +62,7 @@ namespace LASLife.Modules
     /// </summary>
     public class ModuleDeblur3DBasic : LMSControlPanel
     {
-        private LMSTextBox lmsTextRefInd;
+        private RALVONOTextBox lmsTextRefInd;
         private LMSLabel lmsLabelRefInd;
         private LMSNumericUpDown lmsNumUpDownIterations;
         private LMSLabel lmsLabelIterations;
@@ -114,7 +114,7 @@ namespace LASLife.Modules
             this.Size = new System.Drawing.Size(510, 200);
             this.Text = "Deconvolution settings";
 
-            lmsTextRefInd = new LMSTextBox();
+            lmsTextRefInd = new RALVONOTextBox();
             lmsLabelRefInd = new LMSLabel();
             lmsNumUpDownIterations = new LMSNumericUpDown();
             lmsLabelIterations = new LMSLabel();

@@ -17,7 +17,7 @@ namespace LASLife.Modules
 	/// Settings panel for deconvolution: two source image IDs and a parameter set are held in
 	/// shared entries and kept in step with the controls in both directions.
 	/// </summary>
-	public class ModuleDeconvControl : VelmeTro.GUI.RALVONOControlPanel
+	public class ModuleDeconvControl : VelmeTro.GUI.LMSControlPanel
 	{
 		#region Instance variables
 
@@ -26,14 +26,14 @@ namespace LASLife.Modules
         private VelmeTro.GUI.RALVONOFrameLabel ralvonoLabel_Parameters;
         private VelmeTro.GUI.RALVONOFrameLabel ralvonoFrameLabel_Images;
 
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabel_DeconvMethod;
-        private VelmeTro.GUI.RALVONOComboBox ralvonoComboBox_DeconvMethod;
+        private VelmeTro.GUI.LMSLabel ralvonoLabel_DeconvMethod;
+        private VelmeTro.GUI.LMSComboBox ralvonoComboBox_DeconvMethod;
         private VelmeTro.GUI.RALVONOTextBox ralvonoTextBox_Parameter;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabel_Parameter;
+        private VelmeTro.GUI.LMSLabel ralvonoLabel_Parameter;
         private VelmeTro.GUI.RALVONOTextBox ralvonoTextBox_FirstImage;
         private VelmeTro.GUI.RALVONOTextBox ralvonoTextBox_SecondImage;
-        private VelmeTro.GUI.RALVONOButton ralvonoButton_FirstImage;
-        private VelmeTro.GUI.RALVONOButton ralvonoButton_SecondImage;
+        private VelmeTro.GUI.LMSButton ralvonoButton_FirstImage;
+        private VelmeTro.GUI.LMSButton ralvonoButton_SecondImage;
 
         /// <summary> 
         /// Erforderliche Designervariable.
@@ -139,16 +139,16 @@ namespace LASLife.Modules
             this.Visible = true;
 
             ralvonoLabel_Parameters = new VelmeTro.GUI.RALVONOFrameLabel();
-            ralvonoComboBox_DeconvMethod = new VelmeTro.GUI.RALVONOComboBox();
+            ralvonoComboBox_DeconvMethod = new VelmeTro.GUI.LMSComboBox();
             ralvonoFrameLabel_Images = new VelmeTro.GUI.RALVONOFrameLabel();
             ralvonoTextBox_FirstImage = new VelmeTro.GUI.RALVONOTextBox();
             ralvonoTextBox_SecondImage = new VelmeTro.GUI.RALVONOTextBox();
-            ralvonoButton_FirstImage = new VelmeTro.GUI.RALVONOButton();
-            ralvonoButton_SecondImage = new VelmeTro.GUI.RALVONOButton();      
+            ralvonoButton_FirstImage = new VelmeTro.GUI.LMSButton();
+            ralvonoButton_SecondImage = new VelmeTro.GUI.LMSButton();      
             
-            ralvonoLabel_DeconvMethod = new VelmeTro.GUI.RALVONOLabel();
+            ralvonoLabel_DeconvMethod = new VelmeTro.GUI.LMSLabel();
             ralvonoTextBox_Parameter = new VelmeTro.GUI.RALVONOTextBox();
-            ralvonoLabel_Parameter = new VelmeTro.GUI.RALVONOLabel();
+            ralvonoLabel_Parameter = new VelmeTro.GUI.LMSLabel();
 
             // Layout is suspended on both frames and the panel while controls are added and
             // placed, and resumed in reverse order at the end.

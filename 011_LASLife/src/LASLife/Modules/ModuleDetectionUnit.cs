@@ -30,7 +30,7 @@ namespace LASLife.Modules
     IObserver m_Observer = null;
 
     private ServerStateNode_Detector m_DetectorNode = null;    
-    private LMSPanel PanelScanDependent = null;
+    private RALVONOPanel PanelScanDependent = null;
     private LMSComboBox m_ComboBoxDyes = null;
     private LMSCheckBox m_CheckBoxActive = null;
     private LMSLabel m_LabelActive = null;
@@ -394,7 +394,7 @@ namespace LASLife.Modules
       {
         DebugSystem.Trace(exc.ToString());
         Console.WriteLine("Exception :" + exc.Message);
-        LMSMessageBox.Show("Resize in ModuleDetectionUnit failed (Ask kt).");
+        RALVONOMessageBox.Show("Resize in ModuleDetectionUnit failed (Ask kt).");
       }
     }
 
@@ -630,7 +630,7 @@ namespace LASLife.Modules
 
     private void CreateScanDependentPanel()
     {
-      PanelScanDependent = new LMSPanel();
+      PanelScanDependent = new RALVONOPanel();
       PanelScanDependent.Dock = DockStyle.Fill;
       this.Controls.Add(PanelScanDependent);
       // The scan-dependent panel is docked to fill, so it is sent to the back to keep the panel's
@@ -885,7 +885,7 @@ namespace LASLife.Modules
       {
         DebugSystem.Trace(exc.ToString());
         Console.WriteLine("Exception :" + exc.Message);
-        LMSMessageBox.Show("Can't initialize CS Methods.");
+        RALVONOMessageBox.Show("Can't initialize CS Methods.");
       }
     }
 

@@ -19,7 +19,7 @@ namespace LASLife.Modules
 	{
 		const int DEFAULT_DYES = 2;				// default number of dyes
 
-		private LMSFrameLabel lmsFrameLabelMethod;
+		private RALVONOFrameLabel lmsFrameLabelMethod;
 		private LMSRadioButton lmsRadioButtonStrong;
 		private LMSRadioButton lmsRadioButtonWeak;
 		private LMSRadioButton lmsRadioButtonManual;
@@ -130,7 +130,7 @@ namespace LASLife.Modules
 		/// </summary>
 		protected void InitControl()
 		{
-			this.lmsFrameLabelMethod		= new LMSFrameLabel();
+			this.lmsFrameLabelMethod		= new RALVONOFrameLabel();
 			this.lmsRadioButtonManual		= new LMSRadioButton();
 			this.lmsRadioButtonWeak			= new LMSRadioButton();
 			this.lmsRadioButtonStrong		= new LMSRadioButton();

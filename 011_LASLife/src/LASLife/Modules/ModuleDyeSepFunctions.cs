@@ -14,7 +14,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// This is a spectral editing and controlling elements module for LAS AF.
 	/// </summary>
-	public class ModuleDyeSepFunctions : LMSPanel
+	public class ModuleDyeSepFunctions : RALVONOPanel
 	{
 		#region Event Handling
 		/// <summary>
@@ -34,13 +34,13 @@ namespace LASLife.Modules
 		#endregion
 
 		#region Controls
-		private LMSFrameLabel lmsFrameLabelRescale;
+		private RALVONOFrameLabel lmsFrameLabelRescale;
 		private LMSRadioButton lmsRadioAllChannels;
 		private LMSRadioButton lmsRadioPerChannel;
 
 		private LMSButton lmsButtonEdit;
 
-		private LMSFrameLabel lmsFrameLabel1;
+		private RALVONOFrameLabel lmsFrameLabel1;
 		#endregion
 
 		#region properties
@@ -143,8 +143,8 @@ namespace LASLife.Modules
 		private void InitComponent()
 		{
 			//Panels
-			this.lmsFrameLabelRescale = new LMSFrameLabel();
-			this.lmsFrameLabel1 = new LMSFrameLabel();
+			this.lmsFrameLabelRescale = new RALVONOFrameLabel();
+			this.lmsFrameLabel1 = new RALVONOFrameLabel();
 			this.lmsFrameLabelRescale.SuspendLayout();
 			this.lmsFrameLabel1.SuspendLayout();
 			this.SuspendLayout();

@@ -26,7 +26,7 @@ namespace LASLife.Modules
 
 		protected System.Drawing.Bitmap m_Bitmap_Chain;
 
-		private LMSFrameLabel lmsfraMatrix;
+		private RALVONOFrameLabel lmsfraMatrix;
 		private LMSButton lmscmdSave;
 		private LMSButton lmscmdLoad;
 		private LMSButton lmscmdResetMatrix;
@@ -77,7 +77,7 @@ namespace LASLife.Modules
 		/// the contents of this method with the code editor.
 		/// </summary>
 		protected void InitializeComponent() {
-			this.lmsfraMatrix = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsfraMatrix = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.lmsgrdedtMatrix = new VelmeTro.GUI.LMSGridEdit();
 			this.lmscmdSave = new VelmeTro.GUI.LMSButton();
 			this.lmscmdLoad = new VelmeTro.GUI.LMSButton();
@@ -405,7 +405,7 @@ namespace LASLife.Modules
 				} // end try
 				catch (XmlException ex)
 				{
-					LMSMessageBox.Show(ex.Message, ResObj.Instance.GetString("ID_Form_DialogDyesepMatrix_ErrorCaption"));
+					RALVONOMessageBox.Show(ex.Message, ResObj.Instance.GetString("ID_Form_DialogDyesepMatrix_ErrorCaption"));
 				
 				} // end catch
 				
@@ -460,7 +460,7 @@ namespace LASLife.Modules
 				} // end try
 				catch (Exception ex)
 				{
-					LMSMessageBox.Show(ex.Message, "Error");
+					RALVONOMessageBox.Show(ex.Message, "Error");
 
 				} // end catch
 				

@@ -58,10 +58,10 @@ namespace LASLife.Modules
         private LMSLabel lmsLabelArea;
         private LMSNumericUpDown lmsNumericUpDownVoxel;
         private LMSLabel lmsLabelVoxels;
-        private LMSFrameLabel lmsFrameLabelSpectrum;
+        private RALVONOFrameLabel lmsFrameLabelSpectrum;
         private LMSButton lmsButtonAdd;
         private LMSButton lmsButtonSave;
-        private LMSScrollPanel lmsPanel;
+        private RALVONOScrollPanel lmsPanel;
 
         private ModuleDyeSepFunctions m_FunctionControl;        
         private UserControl m_Ctl;
@@ -198,7 +198,7 @@ namespace LASLife.Modules
             this.lmsLabelArea = new VelmeTro.GUI.LMSLabel();
             this.lmsNumericUpDownVoxel = new VelmeTro.GUI.LMSNumericUpDown();
             this.lmsLabelVoxels = new VelmeTro.GUI.LMSLabel();
-            this.lmsFrameLabelSpectrum = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabelSpectrum = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsButtonRemove = new VelmeTro.GUI.LMSButton();
             this.lmsButtonAdd = new VelmeTro.GUI.LMSButton();
             this.lmsButtonSave = new VelmeTro.GUI.LMSButton();
@@ -339,7 +339,7 @@ namespace LASLife.Modules
             this.lmsLabelArea = new VelmeTro.GUI.LMSLabel();
             this.lmsNumericUpDownVoxel = new VelmeTro.GUI.LMSNumericUpDown();
             this.lmsLabelVoxels = new VelmeTro.GUI.LMSLabel();
-            this.lmsFrameLabelSpectrum = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabelSpectrum = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsButtonRemove = new VelmeTro.GUI.LMSButton();
             this.lmsButtonAdd = new VelmeTro.GUI.LMSButton();
             this.lmsButtonSave = new VelmeTro.GUI.LMSButton();
@@ -474,7 +474,7 @@ namespace LASLife.Modules
             Text = "Spectral Dye Separation";
 
 
-            this.lmsPanel = new LMSScrollPanel();            
+            this.lmsPanel = new RALVONOScrollPanel();            
             this.lmsPanel.AutoScroll = true;
             this.lmsFrameLabelSpectrum.SuspendLayout();
             this.lmsPanel.Height = 140;

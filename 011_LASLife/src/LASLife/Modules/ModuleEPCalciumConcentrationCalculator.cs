@@ -135,7 +135,7 @@ namespace LASLife.Modules
             // ROI/channel configuration.
             if (!string.IsNullOrEmpty(strMsg))
             {
-                LMSMessageBox.Show(strMsg, ResObj.Instance.GetString("ID_QuantificationCalculator_ErrLoadingParameterSet"));
+                RALVONOMessageBox.Show(strMsg, ResObj.Instance.GetString("ID_QuantificationCalculator_ErrLoadingParameterSet"));
             }
             // If the stored selection is not found, selectedIndex stays 0, which is the "Null"
             // factor.
@@ -411,7 +411,7 @@ namespace LASLife.Modules
                         {
                             // The file vanished since the list was built, so the list is rebuilt
                             // from disk.
-                            VelmeTro.GUI.LMSMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MissingParameterSet"));
+                            VelmeTro.GUI.RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MissingParameterSet"));
                             GetExistingCalculations();
                         }
                     }
@@ -455,7 +455,7 @@ namespace LASLife.Modules
                     {
                         // The file is deleted only after the user confirms. Any IO error is
                         // swallowed and the list is left unchanged.
-                        if (DialogResult.Yes == LMSMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MsgDeleteParams"),
+                        if (DialogResult.Yes == RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MsgDeleteParams"),
                                                             ResObj.Instance.GetString("ID_STRING_Warning"), MessageBoxButtons.YesNo))
                         {
                             fi.Delete();
@@ -494,7 +494,7 @@ namespace LASLife.Modules
             FileInfo fi = new FileInfo(filename);
             if (fi.Exists)
             {
-                DialogResult result = LMSMessageBox.Show(ResObj.Instance.GetString("ID_Message_FileExists") + "\n" + ResObj.Instance.GetString("ID_Question_Overwrite"),
+                DialogResult result = RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_Message_FileExists") + "\n" + ResObj.Instance.GetString("ID_Question_Overwrite"),
                     ResObj.Instance.GetString("ID_STRING_Question"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
                 if (DialogResult.Yes == result)
                 {
@@ -606,14 +606,14 @@ namespace LASLife.Modules
                 DebugTracer tracer = new DebugTracer();
                 tracer.Write(exception.Message);
                 tracer.Trace();
-                VelmeTro.GUI.LMSMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_InvalidParams"),
+                VelmeTro.GUI.RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_InvalidParams"),
                             ResObj.Instance.GetString("ID_QuantificationCalculator_RelFluo"), MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
         //-------------------------------------------------------------------------
         private void TextBoxConstant_TextSubmitted(object sender, System.EventArgs e)
         {
-            LMSTextBox textBox = (LMSTextBox)sender;
+            RALVONOTextBox textBox = (RALVONOTextBox)sender;
             // The previous value is kept so invalid input can be reverted in the box.
             string strValue = ParameterSet.Const_V.ToString();
             try
@@ -628,7 +628,7 @@ namespace LASLife.Modules
         //-------------------------------------------------------------------------
         private void TextBoxF0_Nenner_TextSubmitted(object sender, System.EventArgs e)
         {
-            LMSTextBox textBox = (LMSTextBox)sender;
+            RALVONOTextBox textBox = (RALVONOTextBox)sender;
             // An invalid entry restores the last accepted value and leaves Const_NA unchanged.
             string strValue = ParameterSet.Const_NA.ToString();
             try
@@ -643,7 +643,7 @@ namespace LASLife.Modules
         //-------------------------------------------------------------------------
         private void TextBoxF0_Zaehler_TextSubmitted(object sender, System.EventArgs e)
         {
-            LMSTextBox textBox = (LMSTextBox)sender;
+            RALVONOTextBox textBox = (RALVONOTextBox)sender;
             // Same revert rule as the other constants, here for Const_ZB.
             string strValue = ParameterSet.Const_ZB.ToString();
             try
@@ -762,7 +762,7 @@ namespace LASLife.Modules
         //-------------------------------------------------------------------------
         private void OnTextSubmitted_Background(Object sender, System.EventArgs e)
         {
-            LMSTextBox textBox = (LMSTextBox)sender;
+            RALVONOTextBox textBox = (RALVONOTextBox)sender;
             // Same revert rule, here for the background Const_NB.
             string strValue = ParameterSet.Const_NB.ToString();
             try

@@ -27,7 +27,7 @@ namespace LASLife.Modules
 		/// <summary>
 		/// Constant factor of the calcium calculation.
 		/// </summary>
-		public VelmeTro.GUI.LMSTextBox TextBoxConstant;
+		public VelmeTro.GUI.RALVONOTextBox TextBoxConstant;
 
 		/// <summary>
 		/// ComboBox for Ft calculation type.
@@ -47,12 +47,12 @@ namespace LASLife.Modules
 		/// <summary>
 		/// TextBox for f0_calc formula
 		/// </summary>
-		public VelmeTro.GUI.LMSTextBox TextBoxF0_Zaehler;
+		public VelmeTro.GUI.RALVONOTextBox TextBoxF0_Zaehler;
 
 		/// <summary>
 		/// Intensity of background.
 		/// </summary>
-		public VelmeTro.GUI.LMSTextBox TextBoxBackground;
+		public VelmeTro.GUI.RALVONOTextBox TextBoxBackground;
 
 		/// <summary>
 		/// Equals sign of the formula.
@@ -98,7 +98,7 @@ namespace LASLife.Modules
 		/// <summary>
 		/// TextBox for f0 formula
 		/// </summary>
-		public VelmeTro.GUI.LMSTextBox TextBoxF0_Nenner;
+		public VelmeTro.GUI.RALVONOTextBox TextBoxF0_Nenner;
 
 		/// <summary>
 		/// Label for K0.
@@ -138,7 +138,7 @@ namespace LASLife.Modules
 		/// <summary>
 		/// TextBox for setting F0 model parameter
 		/// </summary>
-		public LMSTextBox TextBox_F0;
+		public RALVONOTextBox TextBox_F0;
 
 		/// <summary>
 		/// Label for TextBox_F0
@@ -239,20 +239,20 @@ namespace LASLife.Modules
 
 			this.lmsLabel10 = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabel9 = new VelmeTro.GUI.LMSLabel();
-			this.TextBoxF0_Nenner = new VelmeTro.GUI.LMSTextBox();
-			this.TextBoxBackground = new VelmeTro.GUI.LMSTextBox();
-			this.TextBoxF0_Zaehler = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxF0_Nenner = new VelmeTro.GUI.RALVONOTextBox();
+			this.TextBoxBackground = new VelmeTro.GUI.RALVONOTextBox();
+			this.TextBoxF0_Zaehler = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsLabel4 = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabel3 = new VelmeTro.GUI.LMSLabel();
 			this.ComboBoxFt = new VelmeTro.GUI.LMSComboBox();
-			this.TextBoxConstant = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxConstant = new VelmeTro.GUI.RALVONOTextBox();
 			this.panelSeparator = new System.Windows.Forms.Panel();
 			this.lmsLabelGraph = new VelmeTro.GUI.LMSLabel();
 			this.CheckBoxBackground = new VelmeTro.GUI.LMSCheckBox();
 
 			this.lmsControlPanelSettings = new VelmeTro.GUI.LMSControlPanel();
 			this.ButtonApplyParameterDefinitions = new VelmeTro.GUI.LMSButton();
-			this.TextBox_F0 = new VelmeTro.GUI.LMSTextBox();
+			this.TextBox_F0 = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsLabelFo = new VelmeTro.GUI.LMSLabel();
 			this.ComboBoxROISelection_F0 = new VelmeTro.GUI.LMSComboBox();
 			this.lmsLabelRoiSelect = new VelmeTro.GUI.LMSLabel();

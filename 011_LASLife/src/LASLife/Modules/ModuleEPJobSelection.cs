@@ -283,7 +283,7 @@ namespace LASLife.Modules
 				}
 				else
 				{
-					LMSMessageBox.Show("Sorry, first you must create a sequence!");
+					RALVONOMessageBox.Show("Sorry, first you must create a sequence!");
 				}
 			}
 		}
@@ -319,7 +319,7 @@ namespace LASLife.Modules
 			}
 			else
 			{
-				LMSMessageBox.Show("Please select a job in the current sequence !");
+				RALVONOMessageBox.Show("Please select a job in the current sequence !");
 			}
 		}
 

@@ -733,7 +733,7 @@ namespace LASLife.Modules
 			{
 				SoftwarePatterns.DebugSystem.Trace(exp.ToString());
 				Console.WriteLine("Exception :" + exp.Message);
-				LMSMessageBox.Show("Can't initialize trigger controls.");
+				RALVONOMessageBox.Show("Can't initialize trigger controls.");
 			}
 		}
 
@@ -1039,7 +1039,7 @@ namespace LASLife.Modules
 		/// <param name="Description">new trigger description</param>
 		/// <param name="ShowInGraph">boolean - show this value in chart</param>
 		/// <param name="RecordEvent">boolean - record this value in eventlist</param>
-		private void SendTriggerValues(Command_ATL_Sequence_Trigger cmd, LMSComboBox Trigger, LMSTextBox Description, CheckBox ShowInGraph, CheckBox RecordEvent)
+		private void SendTriggerValues(Command_ATL_Sequence_Trigger cmd, LMSComboBox Trigger, RALVONOTextBox Description, CheckBox ShowInGraph, CheckBox RecordEvent)
 		{
 			Command_ATL_Sequence_Trigger cmdTrigger = cmd;
 			// The command targets the block by both sequence block ID and element ID. The
@@ -1058,7 +1058,7 @@ namespace LASLife.Modules
 			}
 			catch (Exception exp)
 			{
-				LMSMessageBox.Show(exp.ToString());
+				RALVONOMessageBox.Show(exp.ToString());
 			}
 		}
 

@@ -485,7 +485,7 @@ namespace LASLife.Modules
 				// whatever items were added.
 				DebugSystem.Trace(e.ToString());
 				Console.WriteLine("Exception :" + e.Message);
-				LMSMessageBox.Show("Can't initialize trigger controls.");
+				RALVONOMessageBox.Show("Can't initialize trigger controls.");
 			}
 		}
 		/// <summary>
@@ -763,7 +763,7 @@ namespace LASLife.Modules
 		}
 
 		private void SendTriggerValues( Command_ATL_Sequence_Trigger cmd, LMSComboBox Trigger, 
-										LMSTextBox Description, CheckBox ShowInGraph, CheckBox RecordEvent)
+										RALVONOTextBox Description, CheckBox ShowInGraph, CheckBox RecordEvent)
 		{
 			// The block is addressed by the sequence's current block ID plus this block's element
 			// ID, both read fresh for each command.
@@ -782,7 +782,7 @@ namespace LASLife.Modules
 			}
 			catch( System.Exception e)
 			{
-				LMSMessageBox.Show(e.ToString());
+				RALVONOMessageBox.Show(e.ToString());
 			}
 		}
 	}

@@ -449,7 +449,7 @@ namespace LASLife.Modules
                     {
                         // A failed command is only reported. The controls keep the user's choice,
                         // and the server value stays unchanged until the next refresh.
-                        VelmeTro.GUI.LMSMessageBox.Show(ex.ToString());
+                        VelmeTro.GUI.RALVONOMessageBox.Show(ex.ToString());
                     }
                 }
             }
@@ -490,7 +490,7 @@ namespace LASLife.Modules
                     }
                     catch (System.Exception ex)
                     {
-                        VelmeTro.GUI.LMSMessageBox.Show(ex.ToString());
+                        VelmeTro.GUI.RALVONOMessageBox.Show(ex.ToString());
                     }
                 }
             }
@@ -529,7 +529,7 @@ namespace LASLife.Modules
                     }
                     catch (System.Exception ex)
                     {
-                        VelmeTro.GUI.LMSMessageBox.Show(ex.ToString());
+                        VelmeTro.GUI.RALVONOMessageBox.Show(ex.ToString());
                     }
 
                 }
@@ -576,7 +576,7 @@ namespace LASLife.Modules
                     }
                     catch (System.Exception ex)
                     {
-                        VelmeTro.GUI.LMSMessageBox.Show(ex.ToString());
+                        VelmeTro.GUI.RALVONOMessageBox.Show(ex.ToString());
                     }
                 }
             }

@@ -12,10 +12,10 @@ namespace LASLife.Modules
     /// This panel lists the external detection filter wheel slots and mirrors the current slot both
     /// ways.
     /// </summary>
-    public class ModuleExtPort : RALVONOControlPanel
+    public class ModuleExtPort : LMSControlPanel
     {
         private IObserver m_Observer;
-        private RALVONOComboBox m_ComboBoxExternalFW;
+        private LMSComboBox m_ComboBoxExternalFW;
         private int m_IndexMirror;
         protected Bitmap m_Bitmap_Chain;
 
@@ -94,7 +94,7 @@ namespace LASLife.Modules
 
         protected void CreateExtPortControl()
         {
-            m_ComboBoxExternalFW = new RALVONOComboBox();
+            m_ComboBoxExternalFW = new LMSComboBox();
             m_ComboBoxExternalFW.ReadOnly = true;
             m_ComboBoxExternalFW.Location = new Point(10, 30);
             m_ComboBoxExternalFW.Size = new Size(150, 23);

@@ -95,7 +95,7 @@ namespace LASLife.Modules
 
                 // This runs on every failed refresh, not only at start, so repeated failures show
                 // repeated message boxes.
-                LMSMessageBox.Show("Initialization of FCS \"Count Rate Monitor\" failed");
+                RALVONOMessageBox.Show("Initialization of FCS \"Count Rate Monitor\" failed");
             }
 
         }

@@ -20,24 +20,24 @@ namespace LASLife.Modules
         private LMSLabel LabelDuration;
         private LMSLabel LabelPointRep;
         private LMSLabel LabelIntervalRep;
-        private LMSTextBox TextBoxPreBleachCount;
-        private LMSTextBox TextBoxDuration;
-        private LMSTextBox TextBoxPointRepitition;
-        private LMSTextBox TextBoxIntervalRepitition;
+        private RALVONOTextBox TextBoxPreBleachCount;
+        private RALVONOTextBox TextBoxDuration;
+        private RALVONOTextBox TextBoxPointRepitition;
+        private RALVONOTextBox TextBoxIntervalRepitition;
         private LMSLabel LabelUnitDuration;
         private LMSLabel lmsLabel6;
         private LMSLabel LabelUnitInterval;
         private LMSLabel LabelUnitPreBleach;
         private LMSCheckBox lmsCheckBox1;
         private LMSLabel LabelPointCount;
-        private LMSTextBox TextBoxDefinedPointCount;
+        private RALVONOTextBox TextBoxDefinedPointCount;
         private LMSLabel LabelName;
-        private LMSTextBox TextBoxBaseName;
+        private RALVONOTextBox TextBoxBaseName;
         private LMSLabel LabelRun;
-        private LMSTextBox TextBoxRun;
+        private RALVONOTextBox TextBoxRun;
         private SoftwarePatterns.IObserver m_Observer;
         private LMSLabel LabelComment;
-        private LMSTextBox TextBoxComment;
+        private RALVONOTextBox TextBoxComment;
 
         private ROISet m_bleachROISet;
 
@@ -142,23 +142,23 @@ namespace LASLife.Modules
             this.LabelDuration = new VelmeTro.GUI.LMSLabel();
             this.LabelPointRep = new VelmeTro.GUI.LMSLabel();
             this.LabelIntervalRep = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxPreBleachCount = new VelmeTro.GUI.LMSTextBox();
-            this.TextBoxDuration = new VelmeTro.GUI.LMSTextBox();
-            this.TextBoxPointRepitition = new VelmeTro.GUI.LMSTextBox();
-            this.TextBoxIntervalRepitition = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxPreBleachCount = new VelmeTro.GUI.RALVONOTextBox();
+            this.TextBoxDuration = new VelmeTro.GUI.RALVONOTextBox();
+            this.TextBoxPointRepitition = new VelmeTro.GUI.RALVONOTextBox();
+            this.TextBoxIntervalRepitition = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelUnitDuration = new VelmeTro.GUI.LMSLabel();
             this.lmsLabel6 = new VelmeTro.GUI.LMSLabel();
             this.LabelUnitInterval = new VelmeTro.GUI.LMSLabel();
             this.LabelUnitPreBleach = new VelmeTro.GUI.LMSLabel();
             this.lmsCheckBox1 = new VelmeTro.GUI.LMSCheckBox();
             this.LabelPointCount = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxDefinedPointCount = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxDefinedPointCount = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelName = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxBaseName = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxBaseName = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelRun = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxRun = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxRun = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelComment = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxComment = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxComment = new VelmeTro.GUI.RALVONOTextBox();
             
             
             ((System.ComponentModel.ISupportInitialize)(this.CloseBtnBox)).BeginInit();
@@ -667,7 +667,7 @@ namespace LASLife.Modules
                 Console.WriteLine("Exception :" + excep.Message);
                 //If a value was entered that coudn't be converted,
                 //restore the previous value and display a warning
-                LMSMessageBox.Show("Sorry, this is not a valid number.");
+                RALVONOMessageBox.Show("Sorry, this is not a valid number.");
                 TextBoxIntervalRepitition.Text = Convert.ToString(oldValue, System.Globalization.CultureInfo.CurrentCulture);
             }
         }

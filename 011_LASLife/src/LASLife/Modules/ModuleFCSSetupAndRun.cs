@@ -27,35 +27,35 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Implements the modules FCS setup and run.
 	/// </summary>
-	public class ModuleFCSSetupAndRun : VelmeTro.GUI.RALVONOControlPanel
+	public class ModuleFCSSetupAndRun : VelmeTro.GUI.LMSControlPanel
 	{
 		#region Private Members
 		
 		private IObserver m_Observer;
 
 		// Labels and Arrows
-		private RALVONOLabel m_Label1;
-		private RALVONOLabel m_Label2;
-		private RALVONOLabel m_Label3;
+		private LMSLabel m_Label1;
+		private LMSLabel m_Label2;
+		private LMSLabel m_Label3;
 		private LASLife.Controls.ArrowControl m_arrowControl1;
 		private LASLife.Controls.ArrowControl m_arrowControl2;
 		private LASLife.Controls.ArrowControl m_arrowControl3;
 
 		protected RALVONOPanel m_PanelPinhole;
-		private RALVONOLabel m_PinholeDescription;
+		private LMSLabel m_PinholeDescription;
 		protected RALVONOTrackBar m_TrackBarPinhole;
 		protected RALVONOTextBox m_TextBoxPinhole;
-		private RALVONOLabel m_LabelPinholeUnit;
-		private RALVONOLabel m_LabelUnit;
-		protected RALVONOComboBox m_ComboBoxPinholeUnit;
+		private LMSLabel m_LabelPinholeUnit;
+		private LMSLabel m_LabelUnit;
+		protected LMSComboBox m_ComboBoxPinholeUnit;
 
-		protected RALVONOButton m_ButtonAiry;
+		protected LMSButton m_ButtonAiry;
 
-		protected RALVONOButton m_ButtonAddPoint;
-		protected RALVONOButton m_ButtonRemovePoint;
-		protected RALVONOButton m_ButtonRemoveAll;
+		protected LMSButton m_ButtonAddPoint;
+		protected LMSButton m_ButtonRemovePoint;
+		protected LMSButton m_ButtonRemoveAll;
 
-		private RALVONOStateInfoControl m_StateInfoRun;
+		private LMSStateInfoControl m_StateInfoRun;
 
 		private MultipleViewerSubjectNode m_ViewerSubject				= null;
 
@@ -185,7 +185,7 @@ namespace LASLife.Modules
 			m_PanelPinhole.Visible = true;
 			
 			//Label: Pinhole description
-			m_PinholeDescription = new RALVONOLabel();
+			m_PinholeDescription = new LMSLabel();
 
 			m_PinholeDescription.Name = "m_PinholeDescription";
 			m_PinholeDescription.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -221,7 +221,7 @@ namespace LASLife.Modules
 			m_TextBoxPinhole.TextSubmitted += new EventHandler(m_TextBoxPinhole_TextSubmitted);
 
 			//Label: Pinhole unit
-			m_LabelPinholeUnit = new RALVONOLabel();
+			m_LabelPinholeUnit = new LMSLabel();
 
 			m_LabelPinholeUnit.Name = "m_LabelPinholeUnit";
 			m_LabelPinholeUnit.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -231,7 +231,7 @@ namespace LASLife.Modules
 			m_LabelPinholeUnit.Text = "P AU";
 
 			//Lable: Unit
-			m_LabelUnit = new RALVONOLabel();
+			m_LabelUnit = new LMSLabel();
 
 			m_LabelUnit.Name = "m_LabelUnit";
 			m_LabelUnit.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -241,7 +241,7 @@ namespace LASLife.Modules
 			m_LabelUnit.Text = ResObj.Instance.GetString("ID_ModuleSetupQuality_PinholeUnit");
 
 			//Combobox: Unit
-			m_ComboBoxPinholeUnit = new RALVONOComboBox();
+			m_ComboBoxPinholeUnit = new LMSComboBox();
 
 			m_ComboBoxPinholeUnit.Name = "m_ComboBoxPinholeUnit";
 			m_ComboBoxPinholeUnit.ReadOnly = true;
@@ -254,7 +254,7 @@ namespace LASLife.Modules
 			m_ComboBoxPinholeUnit.SelectedIndex = 0;
 			m_ComboBoxPinholeUnit.SelectedIndexChanged += new EventHandler(m_ComboBoxPinholeUnit_SelectedIndexChanged);
 
-			m_ButtonAiry = new RALVONOButton();
+			m_ButtonAiry = new LMSButton();
 
 			m_ButtonAiry.Name = "m_ButtonAiry";
 			m_ButtonAiry.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -286,7 +286,7 @@ namespace LASLife.Modules
 		{
 			//Button Run
 			//=====================Run Control=======================
-			m_StateInfoRun = new RALVONOStateInfoControl();
+			m_StateInfoRun = new LMSStateInfoControl();
 
 			m_StateInfoRun.FixSize = StateInfoSize.middle;
 			m_StateInfoRun.Location = new Point(8, m_PanelPinhole.Bottom + 10);
@@ -297,7 +297,7 @@ namespace LASLife.Modules
 			m_StateInfoRun.Click += new EventHandler(m_StateInfoRun_Click);
 
 			// Create the Buttons
-			m_ButtonAddPoint = new RALVONOButton();
+			m_ButtonAddPoint = new LMSButton();
 
 			m_ButtonAddPoint.Name = "m_ButtonAddPoint";
 			m_ButtonAddPoint.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -308,7 +308,7 @@ namespace LASLife.Modules
 			m_ButtonAddPoint.Enabled = true;
 			m_ButtonAddPoint.Click += new EventHandler(m_ButtonAddPoint_Click);
 
-			m_ButtonRemovePoint = new RALVONOButton();
+			m_ButtonRemovePoint = new LMSButton();
 
 			m_ButtonRemovePoint.Name = "m_ButtonRemovePoint";
 			m_ButtonRemovePoint.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -319,7 +319,7 @@ namespace LASLife.Modules
 			m_ButtonRemovePoint.Enabled = true;
 			m_ButtonRemovePoint.Click += new EventHandler(m_ButtonRemovePoint_Click);
 
-			m_ButtonRemoveAll = new RALVONOButton();
+			m_ButtonRemoveAll = new LMSButton();
 
 			m_ButtonRemoveAll.Name = "m_ButtonRemoveAll";
 			m_ButtonRemoveAll.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -347,7 +347,7 @@ namespace LASLife.Modules
 			m_arrowControl2 = new LASLife.Controls.ArrowControl();
 			m_arrowControl3 = new LASLife.Controls.ArrowControl();
 
-			m_Label1 = new RALVONOLabel();
+			m_Label1 = new LMSLabel();
 
 			m_Label1.Location = new Point(8, 30);
 			m_Label1.Size = new Size(this.Width - 16, 40);
@@ -356,7 +356,7 @@ namespace LASLife.Modules
 			m_Label1.Text = "Define parameters for FCS Measurement in the beam path window";
 			m_Label1.Font = VelmeTro.General.FontHelper.GetUniversB67Font(8, FontStyle.Bold);
 
-			m_Label2 = new RALVONOLabel();
+			m_Label2 = new LMSLabel();
 
 			m_Label2.Location = new Point(8, 30);
 			m_Label2.Size = new Size(this.Width - 16, 40);
@@ -365,7 +365,7 @@ namespace LASLife.Modules
 			m_Label2.Text = "Start FCS \"Test Measurement\"";
 			m_Label2.Font = VelmeTro.General.FontHelper.GetUniversB67Font(8, FontStyle.Bold);
 
-			m_Label3 = new RALVONOLabel();
+			m_Label3 = new LMSLabel();
 
 			m_Label3.Location = new Point(8, 30);
 			m_Label3.Size = new Size(this.Width - 16, 40);
@@ -876,7 +876,7 @@ namespace LASLife.Modules
 			Graphics g = e.Graphics;
 
 			// Strichlinie
-			Pen p1 = new Pen(RALVONOColor.DustyGray);
+			Pen p1 = new Pen(LMSColor.DustyGray);
 
 			g.DrawLine(p1, this.ClientRectangle.Left + 8, m_Label1.Bottom + 5, this.ClientRectangle.Right - 16, m_Label1.Bottom + 5);
 		}

@@ -18,10 +18,10 @@ namespace LASLife.Modules
 		private LMSLabel LabelInterval;
 		private LMSLabel LabelTotalMeasurement;
 
-		private LMSTextBox TextBoxCycleCount;
-		private LMSTextBox TextBoxCycleInterval;
-		private LMSTextBox TextBoxCycleImageSpan;
-		private LMSTextBox TextBoxTotalMeasurmentCount;
+		private RALVONOTextBox TextBoxCycleCount;
+		private RALVONOTextBox TextBoxCycleInterval;
+		private RALVONOTextBox TextBoxCycleImageSpan;
+		private RALVONOTextBox TextBoxTotalMeasurmentCount;
 
 		private LMSLabel lmsLabel6;
 		private LMSCheckBox CheckBoxMinimize;
@@ -161,10 +161,10 @@ namespace LASLife.Modules
 			LabelCycleCount = new VelmeTro.GUI.LMSLabel() ;
 			LabelInterval = new VelmeTro.GUI.LMSLabel() ;
 			LabelTotalMeasurement = new VelmeTro.GUI.LMSLabel() ;
-			TextBoxCycleCount = new VelmeTro.GUI.LMSTextBox() ;
-			TextBoxCycleInterval=new LMSTextBox() ;
-			TextBoxCycleImageSpan=new LMSTextBox() ;
-			TextBoxTotalMeasurmentCount=new LMSTextBox() ;
+			TextBoxCycleCount = new VelmeTro.GUI.RALVONOTextBox() ;
+			TextBoxCycleInterval=new RALVONOTextBox() ;
+			TextBoxCycleImageSpan=new RALVONOTextBox() ;
+			TextBoxTotalMeasurmentCount=new RALVONOTextBox() ;
 			lmsLabel6=new LMSLabel() ;
 			CheckBoxMinimize=new LMSCheckBox() ;
 			CheckBoxCycles=new LMSCheckBox() ;

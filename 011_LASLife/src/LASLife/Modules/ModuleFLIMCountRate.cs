@@ -122,7 +122,7 @@ namespace LASLife.Modules
 				tr.WriteLine(e.Message);
 				tr.Trace();
                 
-				LMSMessageBox.Show("Initialization of FLIM \"Count Rate Monitor\" failed");
+				RALVONOMessageBox.Show("Initialization of FLIM \"Count Rate Monitor\" failed");
 			}
 
 			// Forces an immediate repaint so the counts refresh even while the UI thread is busy.

@@ -13,11 +13,11 @@ namespace LASLife.Modules
 	{
 		#region controls
 		private VelmeTro.GUI.LMSLabel lmsLabel1;
-		public VelmeTro.GUI.LMSTextBox TextBoxBaseName;
+		public VelmeTro.GUI.RALVONOTextBox TextBoxBaseName;
 		private VelmeTro.GUI.LMSLabel lmsLabel2;
-		public VelmeTro.GUI.LMSTextBox TextBoxRun;
+		public VelmeTro.GUI.RALVONOTextBox TextBoxRun;
 		private VelmeTro.GUI.LMSLabel lmsLabel3;
-		public VelmeTro.GUI.LMSTextBox TextBoxComment;
+		public VelmeTro.GUI.RALVONOTextBox TextBoxComment;
 		#endregion
 
 		#region declarations
@@ -29,11 +29,11 @@ namespace LASLife.Modules
 		private void InitializeComponent()
 		{
 			this.lmsLabel1 = new VelmeTro.GUI.LMSLabel();
-			this.TextBoxBaseName = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxBaseName = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsLabel2 = new VelmeTro.GUI.LMSLabel();
-			this.TextBoxRun = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxRun = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsLabel3 = new VelmeTro.GUI.LMSLabel();
-			this.TextBoxComment = new VelmeTro.GUI.LMSTextBox();
+			this.TextBoxComment = new VelmeTro.GUI.RALVONOTextBox();
 			this.SuspendLayout();
 			// 
 			// lmsLabel1

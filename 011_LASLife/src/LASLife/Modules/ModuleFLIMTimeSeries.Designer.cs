@@ -22,7 +22,7 @@ namespace LASLife.Modules
         #region public members
         protected TimeInfo m_DurationTime;
 
-        public VelmeTro.GUI.LMSPanel panelDurationImage;
+        public VelmeTro.GUI.RALVONOPanel panelDurationImage;
 
         private VelmeTro.GUI.LMSLabel lmsLabelMinutes;
         private VelmeTro.GUI.LMSLabel lmsLabelSeconds;
@@ -31,17 +31,17 @@ namespace LASLife.Modules
 
         private VelmeTro.GUI.LMSLabel lmsLabelAquire;
 
-        public VelmeTro.GUI.LMSTextBox TextBoxDurationMilliSeconds;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxDurationMilliSeconds;
 
-        public VelmeTro.GUI.LMSTextBox TextBoxDurationSeconds;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxDurationSeconds;
 
-        public VelmeTro.GUI.LMSTextBox TextBoxDurationMinutes;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxDurationMinutes;
 
-        public VelmeTro.GUI.LMSTextBox TextBoxDurationHours;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxDurationHours;
 
-        public VelmeTro.GUI.LMSTextBox TextBoxRepititions;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxRepititions;
 
-        public VelmeTro.GUI.LMSTextBox TextBoxMaxPhotons;
+        public VelmeTro.GUI.RALVONOTextBox TextBoxMaxPhotons;
 
         public VelmeTro.GUI.LMSRadioButton RadioAquireMaxPhotons;
 
@@ -248,7 +248,7 @@ namespace LASLife.Modules
                 d.Write(ex.Message);
                 d.Trace();
 
-                LMSMessageBox.Show("Invalid number");
+                RALVONOMessageBox.Show("Invalid number");
             }
         }
         protected override void OnResize(EventArgs e)
@@ -268,18 +268,18 @@ namespace LASLife.Modules
         /// </summary>
         private void InitializeComponent()
         {
-            this.panelDurationImage = new VelmeTro.GUI.LMSPanel();
-            this.TextBoxDurationSeconds = new VelmeTro.GUI.LMSTextBox();
+            this.panelDurationImage = new VelmeTro.GUI.RALVONOPanel();
+            this.TextBoxDurationSeconds = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelMinutes = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxDurationHours = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxDurationHours = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelSeconds = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxDurationMinutes = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxDurationMinutes = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelMilliSeconds = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxDurationMilliSeconds = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxDurationMilliSeconds = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelHours = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelAquire = new VelmeTro.GUI.LMSLabel();
-            this.TextBoxRepititions = new VelmeTro.GUI.LMSTextBox();
-            this.TextBoxMaxPhotons = new VelmeTro.GUI.LMSTextBox();
+            this.TextBoxRepititions = new VelmeTro.GUI.RALVONOTextBox();
+            this.TextBoxMaxPhotons = new VelmeTro.GUI.RALVONOTextBox();
             this.RadioAquireMaxPhotons = new VelmeTro.GUI.LMSRadioButton();
             this.RadioFrameRepititions = new VelmeTro.GUI.LMSRadioButton();
             this.RadioImageDuration = new VelmeTro.GUI.LMSRadioButton();

@@ -7,15 +7,15 @@ using LASLife;
 
 namespace LASLife.Modules
 {
-    public class ModuleFRAPBleachROIs : RALVONOControlPanel
+    public class ModuleFRAPBleachROIs : LMSControlPanel
     {
         private IObserver m_Observer;
 
-        private RALVONOCheckBox m_CheckBoxFlyMode;
-        private RALVONOCheckBox m_CheckBoxZoomIn;
-        private RALVONOCheckBox m_CheckBoxBleachFormat;
-        private RALVONOCheckBox m_CheckBoxBackgroundToZero;
-        private RALVONOLinkLabel m_LLabelROIConfig;
+        private LMSCheckBox m_CheckBoxFlyMode;
+        private LMSCheckBox m_CheckBoxZoomIn;
+        private LMSCheckBox m_CheckBoxBleachFormat;
+        private LMSCheckBox m_CheckBoxBackgroundToZero;
+        private LMSLinkLabel m_LLabelROIConfig;
 
         public ModuleFRAPBleachROIs()
         {
@@ -149,7 +149,7 @@ namespace LASLife.Modules
         {
             bool isCellManipulation = (bool)ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();
 
-            m_CheckBoxFlyMode = new RALVONOCheckBox();
+            m_CheckBoxFlyMode = new LMSCheckBox();
             m_CheckBoxFlyMode.Name = "m_CheckBoxFlyMode";
             m_CheckBoxFlyMode.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_CheckBoxFlyMode.Text = "Fly mode";
@@ -162,7 +162,7 @@ namespace LASLife.Modules
             m_CheckBoxFlyMode.CheckedChanged += new System.EventHandler(this.m_CheckBoxFlyMode_CheckedChanged);
 
             bool canDoZoomIn = (bool)ServerStateNode_Root.Instance.Acquire.FRAP.CanDoZoomIn.Get();
-            m_CheckBoxZoomIn = new RALVONOCheckBox();
+            m_CheckBoxZoomIn = new LMSCheckBox();
             m_CheckBoxZoomIn.Name = "m_CheckBoxZoomIn";
             m_CheckBoxZoomIn.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_CheckBoxZoomIn.Text = "Zoom In";
@@ -177,7 +177,7 @@ namespace LASLife.Modules
             m_CheckBoxZoomIn.Visible = canDoZoomIn;
             m_CheckBoxZoomIn.CheckedChanged += new System.EventHandler(this.m_CheckBoxZoomIn_CheckedChanged);
 
-            m_CheckBoxBleachFormat = new RALVONOCheckBox();
+            m_CheckBoxBleachFormat = new LMSCheckBox();
             m_CheckBoxBleachFormat.Name = "m_CheckBoxBleachFormat";
             m_CheckBoxBleachFormat.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             if (isCellManipulation)
@@ -193,7 +193,7 @@ namespace LASLife.Modules
             m_CheckBoxBleachFormat.Visible = true;
             m_CheckBoxBleachFormat.CheckedChanged += new System.EventHandler(this.m_CheckBoxBleachFormat_CheckedChanged);
 
-            m_CheckBoxBackgroundToZero = new RALVONOCheckBox();
+            m_CheckBoxBackgroundToZero = new LMSCheckBox();
             m_CheckBoxBackgroundToZero.Name = "m_CheckBoxBackgroundToZero";
             m_CheckBoxBackgroundToZero.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_CheckBoxBackgroundToZero.Text = "Set background to zero";
@@ -203,7 +203,7 @@ namespace LASLife.Modules
             m_CheckBoxBackgroundToZero.Visible = true;
             m_CheckBoxBackgroundToZero.CheckedChanged += new System.EventHandler(this.m_CheckBoxBackgroundToZero_CheckedChanged);
 
-            m_LLabelROIConfig = new RALVONOLinkLabel();
+            m_LLabelROIConfig = new LMSLinkLabel();
             m_LLabelROIConfig.Name = "m_LLabelROIConfig";
             m_LLabelROIConfig.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_LLabelROIConfig.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;

@@ -10,15 +10,15 @@ using TaldeVel;
 
 namespace LASLife.Modules
 {
-	public class ModuleFRAPXTBleachTimeStep : RALVONOControlPanel
+	public class ModuleFRAPXTBleachTimeStep : LMSControlPanel
 	{
 		private IObserver m_Observer;
 		private ServerStateNode_DefinitionStepXT m_DefinitionStep;
 
-		private RALVONONumericUpDown m_NumericLines;
+		private LMSNumericUpDown m_NumericLines;
 		private RALVONOTextBox m_TextBoxTime;
-		private RALVONOCheckBox m_CheckBoxMinimize;
-		private RALVONOButton m_ButtonDelete;
+		private LMSCheckBox m_CheckBoxMinimize;
+		private LMSButton m_ButtonDelete;
 
 		private bool m_bPointBleachMode = false;
 
@@ -134,7 +134,7 @@ namespace LASLife.Modules
 
 		protected void CreateControls()
 		{
-			m_NumericLines = new RALVONONumericUpDown();
+			m_NumericLines = new LMSNumericUpDown();
 			m_NumericLines.Name = "m_NumericLines";
 			m_NumericLines.DecimalPlaces = 0;
 			m_NumericLines.Hexadecimal = false;
@@ -165,7 +165,7 @@ namespace LASLife.Modules
 			m_TextBoxTime.ReadOnly = m_bPointBleachMode;
 
 			// Checkbox MINIMIZE
-			m_CheckBoxMinimize = new RALVONOCheckBox();
+			m_CheckBoxMinimize = new LMSCheckBox();
 			m_CheckBoxMinimize.Name = "m_CheckBoxMinimize";
 			m_CheckBoxMinimize.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_CheckBoxMinimize.Text = "minimize";
@@ -179,7 +179,7 @@ namespace LASLife.Modules
 			m_CheckBoxMinimize.CheckedChanged +=new EventHandler(m_CheckBoxMinimize_CheckedChanged);
 
 			// Button DELETE
-			m_ButtonDelete = new RALVONOButton();
+			m_ButtonDelete = new LMSButton();
 			m_ButtonDelete.Name="m_ButtonDelete";
 			m_ButtonDelete.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_ButtonDelete.Location = new Point(10, m_CheckBoxMinimize.Bottom + 15);

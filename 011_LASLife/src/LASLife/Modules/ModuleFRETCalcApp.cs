@@ -18,27 +18,27 @@ namespace LASLife.Modules
 	public class ModuleFRETCalcApp : LMSControlPanel
 	{
     // Controls - data
-    private LMSFrameLabel lmsFrameLabelInts;
+    private RALVONOFrameLabel lmsFrameLabelInts;
     private LMSLabel lmsLabelCh1;
     private LMSLabel lmsLabelCh2;
     private LMSLabel lmsLabelCh3;
-    private LMSTextBox lmsTextCh1;
-    private LMSTextBox lmsTextCh2;
-    private LMSTextBox lmsTextCh3;
+    private RALVONOTextBox lmsTextCh1;
+    private RALVONOTextBox lmsTextCh2;
+    private RALVONOTextBox lmsTextCh3;
 
     // Controls - FRET Coefficients
-    private LMSFrameLabel lmsFrameLabelCoeff;
+    private RALVONOFrameLabel lmsFrameLabelCoeff;
     private LMSLabel lmsLabelAlpha;
     private LMSLabel lmsLabelBeta;
     private LMSLabel lmsLabelGamma;
     private LMSLabel lmsLabelDelta;
-    private LMSTextBox lmsTextBoxCoeff1;
-    private LMSTextBox lmsTextBoxCoeff2;
-    private LMSTextBox lmsTextBoxCoeff3;
-    private LMSTextBox lmsTextBoxCoeff4;
+    private RALVONOTextBox lmsTextBoxCoeff1;
+    private RALVONOTextBox lmsTextBoxCoeff2;
+    private RALVONOTextBox lmsTextBoxCoeff3;
+    private RALVONOTextBox lmsTextBoxCoeff4;
 
     // Controls - FRET Method
-    private LMSFrameLabel lmsFrameLabelMethod;
+    private RALVONOFrameLabel lmsFrameLabelMethod;
     private LMSLabel lmsLabelMethod;
     private LMSComboBox lmsComboMethod;
     private LMSButton lmsButtonAccept;
@@ -90,7 +90,7 @@ namespace LASLife.Modules
 		/// <param name="cKeyChar"></param>
 		/// <param name="txtControl"></param>
 		/// <returns></returns>
-		public static bool ValidateNumericKeyPress (char cKeyChar, LMSTextBox txtControl)
+		public static bool ValidateNumericKeyPress (char cKeyChar, RALVONOTextBox txtControl)
 		{
 			bool bValidatePassed = true;
 			NumberFormatInfo numFormat = CultureInfo.CurrentCulture.NumberFormat;
@@ -125,22 +125,22 @@ namespace LASLife.Modules
     protected void InitControl()
     {
       // Setup controls
-      this.lmsFrameLabelInts = new LMSFrameLabel();
+      this.lmsFrameLabelInts = new RALVONOFrameLabel();
 
-      this.lmsTextCh3 = new LMSTextBox();
-      this.lmsTextCh2 = new LMSTextBox();
-      this.lmsTextCh1 = new LMSTextBox();
+      this.lmsTextCh3 = new RALVONOTextBox();
+      this.lmsTextCh2 = new RALVONOTextBox();
+      this.lmsTextCh1 = new RALVONOTextBox();
 
       this.lmsLabelCh3 = new LMSLabel();
       this.lmsLabelCh2 = new LMSLabel();
       this.lmsLabelCh1 = new LMSLabel();
 
-      this.lmsFrameLabelCoeff = new LMSFrameLabel();
+      this.lmsFrameLabelCoeff = new RALVONOFrameLabel();
 
-      this.lmsTextBoxCoeff1 = new LMSTextBox();
-      this.lmsTextBoxCoeff2 = new LMSTextBox();
-      this.lmsTextBoxCoeff3 = new LMSTextBox();
-      this.lmsTextBoxCoeff4 = new LMSTextBox();
+      this.lmsTextBoxCoeff1 = new RALVONOTextBox();
+      this.lmsTextBoxCoeff2 = new RALVONOTextBox();
+      this.lmsTextBoxCoeff3 = new RALVONOTextBox();
+      this.lmsTextBoxCoeff4 = new RALVONOTextBox();
 
       this.lmsLabelDelta = new LMSLabel();
       this.lmsLabelGamma = new LMSLabel();
@@ -150,7 +150,7 @@ namespace LASLife.Modules
       this.lmsFrameLabelInts.SuspendLayout();
       this.lmsFrameLabelCoeff.SuspendLayout();
 
-      this.lmsFrameLabelMethod = new LMSFrameLabel();
+      this.lmsFrameLabelMethod = new RALVONOFrameLabel();
       this.lmsLabelMethod = new LMSLabel();
       this.lmsComboMethod = new LMSComboBox();
 
@@ -629,7 +629,7 @@ namespace LASLife.Modules
 		{
       // Pass to verify that keyed character is a numeric character or
       // a backspace.
-      if (!ValidateNumericKeyPress(e.KeyChar, (LMSTextBox)sender))
+      if (!ValidateNumericKeyPress(e.KeyChar, (RALVONOTextBox)sender))
         e.Handled = true;
 		}
 
@@ -660,7 +660,7 @@ namespace LASLife.Modules
     /// </summary>
     private void lmsTextBoxCoeff1_TextSubmitted(object sender, System.EventArgs e)
     {
-      LMSTextBox theControl = (LMSTextBox)sender;
+      RALVONOTextBox theControl = (RALVONOTextBox)sender;
       
       try
       {
@@ -690,7 +690,7 @@ namespace LASLife.Modules
     /// </summary>
     private void lmsTextBoxCoeff2_TextSubmitted(object sender, System.EventArgs e)
     {
-      LMSTextBox theControl = (LMSTextBox)sender;
+      RALVONOTextBox theControl = (RALVONOTextBox)sender;
       
       try
       {
@@ -719,7 +719,7 @@ namespace LASLife.Modules
     /// </summary>
     private void lmsTextBoxCoeff3_TextSubmitted(object sender, System.EventArgs e)
     {
-      LMSTextBox theControl = (LMSTextBox)sender;
+      RALVONOTextBox theControl = (RALVONOTextBox)sender;
       
       try
       {
@@ -748,7 +748,7 @@ namespace LASLife.Modules
     /// </summary>
     private void lmsTextBoxCoeff4_TextSubmitted(object sender, System.EventArgs e)
     {
-      LMSTextBox theControl = (LMSTextBox)sender;
+      RALVONOTextBox theControl = (RALVONOTextBox)sender;
       
       try
       {

@@ -21,19 +21,19 @@ namespace LASLife.Modules {
         const int BACKSPACE = 8;
         const string NUMERIC_FORMAT_STRING = "0.00";
 
-        private VelmeTro.GUI.LMSFrameLabel lmsFrameLabelCal;
+        private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabelCal;
         private VelmeTro.GUI.LMSRadioButton lmsRadioDonorBackground;
         private VelmeTro.GUI.LMSRadioButton lmsRadioDonorSignal;
         private VelmeTro.GUI.LMSRadioButton lmsRadioAcceptorSignal;
         private VelmeTro.GUI.LMSRadioButton lmsRadioAcceptorBackground;
-        private VelmeTro.GUI.LMSFrameLabel lmsFrameLabelInts;
+        private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabelInts;
         private VelmeTro.GUI.LMSLabel lmsLabelCh1;
         private VelmeTro.GUI.LMSLabel lmsLabelCh2;
         private VelmeTro.GUI.LMSLabel lmsLabelCh3;
-        private VelmeTro.GUI.LMSTextBox lmsTextCh1;
-        private VelmeTro.GUI.LMSTextBox lmsTextCh2;
-        private VelmeTro.GUI.LMSTextBox lmsTextCh3;
-        private VelmeTro.GUI.LMSFrameLabel lmsFrameLabelCoeff;
+        private VelmeTro.GUI.RALVONOTextBox lmsTextCh1;
+        private VelmeTro.GUI.RALVONOTextBox lmsTextCh2;
+        private VelmeTro.GUI.RALVONOTextBox lmsTextCh3;
+        private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabelCoeff;
         private VelmeTro.GUI.LMSLabel lmsLabelAlpha;
         private VelmeTro.GUI.LMSLabel lmsLabelBeta;
         private VelmeTro.GUI.LMSLabel lmsLabelGamma;
@@ -42,7 +42,7 @@ namespace LASLife.Modules {
         private VelmeTro.GUI.LMSLabel lmsLabelCoeff2;
         private VelmeTro.GUI.LMSLabel lmsLabelCoeff3;
         private VelmeTro.GUI.LMSLabel lmsLabelCoeff4;
-        private VelmeTro.GUI.LMSFrameLabel lmsFrameLabelPxlShft;
+        private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabelPxlShft;
         private VelmeTro.GUI.LMSLabel lmsLabelShift1;
         private VelmeTro.GUI.LMSLabel lmsLabelShift2;
         private VelmeTro.GUI.LMSLabel lmsLabelX1;
@@ -102,7 +102,7 @@ namespace LASLife.Modules {
         /// </summary>
         /// <returns>boolean value in as to whether or not the value is valid</returns>
         /// 
-        public static bool ValidateNumericKeyPress(char cKeyChar, LMSTextBox txtControl)
+        public static bool ValidateNumericKeyPress(char cKeyChar, RALVONOTextBox txtControl)
         {
             bool bRet = true;
             // get numeric format info from current culture
@@ -150,20 +150,20 @@ namespace LASLife.Modules {
         /// </summary>
         protected void InitControl()
         {
-            this.lmsFrameLabelCal = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabelCal = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsRadioAcceptorBackground = new VelmeTro.GUI.LMSRadioButton();
             this.lmsRadioAcceptorSignal = new VelmeTro.GUI.LMSRadioButton();
             this.lmsRadioDonorSignal = new VelmeTro.GUI.LMSRadioButton();
             this.lmsRadioDonorBackground = new VelmeTro.GUI.LMSRadioButton();
-            this.lmsFrameLabelInts = new VelmeTro.GUI.LMSFrameLabel();
-            this.lmsTextCh3 = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTextCh2 = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTextCh1 = new VelmeTro.GUI.LMSTextBox();
+            this.lmsFrameLabelInts = new VelmeTro.GUI.RALVONOFrameLabel();
+            this.lmsTextCh3 = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTextCh2 = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTextCh1 = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelCh3 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelCh2 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelCh1 = new VelmeTro.GUI.LMSLabel();
             this.lmsButtonAccept = new VelmeTro.GUI.LMSButton();
-            this.lmsFrameLabelCoeff = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabelCoeff = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsLabelCoeff4 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelCoeff3 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelCoeff2 = new VelmeTro.GUI.LMSLabel();
@@ -172,7 +172,7 @@ namespace LASLife.Modules {
             this.lmsLabelGamma = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelBeta = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelAlpha = new VelmeTro.GUI.LMSLabel();
-            this.lmsFrameLabelPxlShft = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabelPxlShft = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsNumUpDownX1 = new VelmeTro.GUI.LMSNumericUpDown();
             this.lmsNumUpDownY1 = new VelmeTro.GUI.LMSNumericUpDown();
             this.lmsNumUpDownX2 = new VelmeTro.GUI.LMSNumericUpDown();
@@ -892,11 +892,11 @@ namespace LASLife.Modules {
 
         /// <summary>
         /// When ValidateNumericKeyPress rejects a key, setting Handled drops it before it reaches
-        /// the box. The sender must be an LMSTextBox, or the cast throws.
+        /// the box. The sender must be an RALVONOTextBox, or the cast throws.
         /// </summary>
         private void OnNumericKeyPress(object sender, KeyPressEventArgs e)
         {
-            if(!ValidateNumericKeyPress(e.KeyChar, (LMSTextBox)sender))
+            if(!ValidateNumericKeyPress(e.KeyChar, (RALVONOTextBox)sender))
                 e.Handled = true;
         }
 

@@ -17,7 +17,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Main configuration module for the FSOPO Laser
 	/// </summary>
-    public class ModuleFSOPOLaser : RALVONOForm
+    public class ModuleFSOPOLaser : LMSForm
     {
         private IObserver _Observer;
         
@@ -380,7 +380,7 @@ namespace LASLife.Modules
         private void InitializeAddendumComponent()
         {   
             ResourceManager resources = new ResourceManager(typeof(ModuleFSOPOLaser)); 
-            this.ralvonoLinkLabel_MP = new VelmeTro.GUI.RALVONOLinkLabel();
+            this.ralvonoLinkLabel_MP = new VelmeTro.GUI.LMSLinkLabel();
 
             this.ralvonoLinkLabel_MP.AutoSize = true;
             this.ralvonoLinkLabel_MP.BorderColor = System.Drawing.Color.FromArgb(((System.Byte)(127)), ((System.Byte)(128)), ((System.Byte)(128)));
@@ -449,36 +449,36 @@ namespace LASLife.Modules
 		// Note: all UI variable name will start with ralvono  to remember they are part of RALVONO Style.
 	
 		private RALVONOFrameLabel ralvonoFrameLabelCurrLaser;
-		private RALVONOButton ralvonoBtnApplyWL = new VelmeTro.GUI.RALVONOButton();
-		private RALVONOCheckBox ralvonoCheckBoxExtSync;
-		private RALVONOLabel ralvonoLabelTuningState;
-		private RALVONOLabel ralvonoLabelPowerStateValue;
-		private RALVONOLabel ralvonoLabelFilterSelection;
+		private LMSButton ralvonoBtnApplyWL = new VelmeTro.GUI.LMSButton();
+		private LMSCheckBox ralvonoCheckBoxExtSync;
+		private LMSLabel ralvonoLabelTuningState;
+		private LMSLabel ralvonoLabelPowerStateValue;
+		private LMSLabel ralvonoLabelFilterSelection;
 
-		private RALVONOLabel ralvonoLabelWaveLengthMax;
-		private RALVONOLabel ralvonoLabelWaveLengthMin;
-		private RALVONONumericUpDown ralvonoNumericUpDownWaveLength;
+		private LMSLabel ralvonoLabelWaveLengthMax;
+		private LMSLabel ralvonoLabelWaveLengthMin;
+		private LMSNumericUpDown ralvonoNumericUpDownWaveLength;
 		private LaserWLTrackBar ralvonoTrackBarWavelength;  
 
 		private RALVONOFrameLabel ralvonoFrameLabelAdjust;
-		private RALVONOStateInfoControl ralvonoButtonOPOCondition;
-		private RALVONOStateInfoControl ralvonoButtonMPCondition;
+		private LMSStateInfoControl ralvonoButtonOPOCondition;
+		private LMSStateInfoControl ralvonoButtonMPCondition;
 		private RALVONOFrameLabel ralvonoFrameLabelCurrValue;
-		private RALVONOLabel ralvonoLabelPower;
-		private RALVONOLabel ralvonoLabelOPOWave;
-		private RALVONOLabel ralvonoLabelOPOWaveValue;
-		private RALVONOLabel ralvonoLabelPumpWave;
-		private RALVONOLabel ralvonoLabelPumpWaveValue;
-		private RALVONOLabel ralvonoLabelPumpWaveUnit;
-		private RALVONOLabel ralvonoLabelPowerState;
-		private RALVONOLabel ralvonoLabelMode;
+		private LMSLabel ralvonoLabelPower;
+		private LMSLabel ralvonoLabelOPOWave;
+		private LMSLabel ralvonoLabelOPOWaveValue;
+		private LMSLabel ralvonoLabelPumpWave;
+		private LMSLabel ralvonoLabelPumpWaveValue;
+		private LMSLabel ralvonoLabelPumpWaveUnit;
+		private LMSLabel ralvonoLabelPowerState;
+		private LMSLabel ralvonoLabelMode;
 
-		private RALVONOLabel ralvonoLabelBypass;
-		private RALVONOLabel ralvonoLabelBypassValue;
-		private RALVONOLabel ralvonoLabelPowerCurrentValue;
-		private RALVONOLabel ralvonoLabelPowerUnit;
-		private RALVONOLabel ralvonoLabelOPOWaveUnit;
-		private RALVONOLinkLabel ralvonoLinkLabel_MP;
+		private LMSLabel ralvonoLabelBypass;
+		private LMSLabel ralvonoLabelBypassValue;
+		private LMSLabel ralvonoLabelPowerCurrentValue;
+		private LMSLabel ralvonoLabelPowerUnit;
+		private LMSLabel ralvonoLabelOPOWaveUnit;
+		private LMSLinkLabel ralvonoLinkLabel_MP;
 		#endregion
 		#endregion
 		/// <summary>
@@ -496,32 +496,32 @@ namespace LASLife.Modules
             int iTempValue = -1;
             bool bVisible = true;
 			this.ralvonoFrameLabelCurrLaser = new VelmeTro.GUI.RALVONOFrameLabel();
-			this.ralvonoLabelBypassValue = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelBypass = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelMode = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelPowerState = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelPowerStateValue = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelFilterSelection = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelTuningState = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoCheckBoxExtSync = new VelmeTro.GUI.RALVONOCheckBox();
-			this.ralvonoLabelWaveLengthMax = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelWaveLengthMin = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoNumericUpDownWaveLength = new VelmeTro.GUI.RALVONONumericUpDown();
+			this.ralvonoLabelBypassValue = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelBypass = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelMode = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelPowerState = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelPowerStateValue = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelFilterSelection = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelTuningState = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoCheckBoxExtSync = new VelmeTro.GUI.LMSCheckBox();
+			this.ralvonoLabelWaveLengthMax = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelWaveLengthMin = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoNumericUpDownWaveLength = new VelmeTro.GUI.LMSNumericUpDown();
 			this.ralvonoTrackBarWavelength = new LaserWLTrackBar();
-			this.ralvonoBtnApplyWL = new VelmeTro.GUI.RALVONOButton();
+			this.ralvonoBtnApplyWL = new VelmeTro.GUI.LMSButton();
 			this.ralvonoFrameLabelAdjust = new VelmeTro.GUI.RALVONOFrameLabel();
-			this.ralvonoButtonOPOCondition = new VelmeTro.GUI.RALVONOStateInfoControl();
-			this.ralvonoButtonMPCondition = new VelmeTro.GUI.RALVONOStateInfoControl();
+			this.ralvonoButtonOPOCondition = new VelmeTro.GUI.LMSStateInfoControl();
+			this.ralvonoButtonMPCondition = new VelmeTro.GUI.LMSStateInfoControl();
 			this.ralvonoFrameLabelCurrValue = new VelmeTro.GUI.RALVONOFrameLabel();
-			this.ralvonoLabelOPOWaveUnit = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelOPOWave = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelOPOWaveValue = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelPowerUnit = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelPowerCurrentValue = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelPower = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelPumpWave = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelPumpWaveValue = new VelmeTro.GUI.RALVONOLabel();
-			this.ralvonoLabelPumpWaveUnit = new VelmeTro.GUI.RALVONOLabel();
+			this.ralvonoLabelOPOWaveUnit = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelOPOWave = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelOPOWaveValue = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelPowerUnit = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelPowerCurrentValue = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelPower = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelPumpWave = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelPumpWaveValue = new VelmeTro.GUI.LMSLabel();
+			this.ralvonoLabelPumpWaveUnit = new VelmeTro.GUI.LMSLabel();
 			this.ralvonoFrameLabelCurrLaser.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.ralvonoTrackBarWavelength)).BeginInit();
 			this.ralvonoFrameLabelAdjust.SuspendLayout();
@@ -645,7 +645,7 @@ namespace LASLife.Modules
 			this.ralvonoLabelFilterSelection.Name = "ralvonoLabelFilterSelection";
 			this.ralvonoLabelFilterSelection.Size = new System.Drawing.Size(200, 16);
 			this.ralvonoLabelFilterSelection.TabIndex = 11;
-			this.ralvonoLabelFilterSelection.ForeColor = RALVONOColor.Red;
+			this.ralvonoLabelFilterSelection.ForeColor = LMSColor.Red;
 			this.ralvonoLabelFilterSelection.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// ralvonoLabelTuningState

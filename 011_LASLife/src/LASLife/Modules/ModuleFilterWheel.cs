@@ -17,7 +17,7 @@ using CommonDataStructures.Attachments;
 using TaldeVel;
 namespace LASLife.Modules
 {
-  public class ModuleFilterWheel : RALVONOControlPanel
+  public class ModuleFilterWheel : LMSControlPanel
   {
     #region Control Elements
     IObserver m_Observer;
@@ -26,16 +26,16 @@ namespace LASLife.Modules
     protected RALVONOFrameLabel	m_FrameLabelFiltersList;
     protected RALVONOFrameLabel m_FrameLabelFilterSettings;
     protected FilterWheelControl m_FilterWheel;
-    protected RALVONOLabel m_LabelPosition;
-    protected RALVONOLabel m_LabelName;
-    protected RALVONOLabel m_LabelXPixelShift;
-    protected RALVONOLabel m_LabelYPixelShift;
+    protected LMSLabel m_LabelPosition;
+    protected LMSLabel m_LabelName;
+    protected LMSLabel m_LabelXPixelShift;
+    protected LMSLabel m_LabelYPixelShift;
     protected RALVONOTextBox m_TB_Pos;
     protected RALVONOTextBox m_TB_XShift;
     protected RALVONOTextBox m_TB_YShift;
     protected RALVONOTextBox m_TB_FilterName;
-    protected RALVONOButton m_BtnOk;
-    protected RALVONOButton m_BtnAccept;
+    protected LMSButton m_BtnOk;
+    protected LMSButton m_BtnAccept;
     protected GridControl m_Grid;
     protected ToolBarBtn m_BtnShiftLeft;
     protected ToolBarBtn m_BtnShiftRight;
@@ -217,10 +217,10 @@ namespace LASLife.Modules
       m_FilterWheel.FilterCount = 7;
       this.Controls.Add(m_FilterWheel);
       #region GroupBox
-      m_LabelPosition = new RALVONOLabel();
-      m_LabelName = new RALVONOLabel();
-      m_LabelXPixelShift = new RALVONOLabel();
-      m_LabelYPixelShift = new RALVONOLabel();
+      m_LabelPosition = new LMSLabel();
+      m_LabelName = new LMSLabel();
+      m_LabelXPixelShift = new LMSLabel();
+      m_LabelYPixelShift = new LMSLabel();
       m_TB_XShift = new RALVONOTextBox();
       m_TB_YShift = new RALVONOTextBox();
       m_TB_FilterName = new RALVONOTextBox();
@@ -354,7 +354,7 @@ namespace LASLife.Modules
       //
       //ok button
       //
-      m_BtnOk = new RALVONOButton();
+      m_BtnOk = new LMSButton();
       m_BtnOk.Text = "Calibration Wizard";
       m_BtnOk.Width = 120;
       m_BtnOk.Click+=new EventHandler(OnOkBtnClick);
@@ -362,7 +362,7 @@ namespace LASLife.Modules
       //
       //accept button
       //
-      m_BtnAccept = new RALVONOButton();
+      m_BtnAccept = new LMSButton();
       m_BtnAccept.Text = "Accept Values";
       m_BtnAccept.Width = 120;
       m_BtnAccept.Click+=new EventHandler(OnOkBtnClick);
@@ -469,7 +469,7 @@ namespace LASLife.Modules
 
     void OnOkBtnClick(object sender, EventArgs e)
     {
-      RALVONOButton btn = (RALVONOButton)sender;
+      LMSButton btn = (LMSButton)sender;
 
       // Both buttons share this handler and are told apart by reference; each property setter
       // below hides the other button when one is shown.

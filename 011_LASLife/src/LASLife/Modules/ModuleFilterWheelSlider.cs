@@ -29,8 +29,8 @@ namespace LASLife.Modules
 
 		private IObserver m_Observer;
 		private VelmeTro.GUI.RALVONOTrackBar m_Slider_FW;
-		private VelmeTro.GUI.RALVONOLabel    m_LabelWavelength;
-		private VelmeTro.GUI.RALVONOLabel    m_LabelIntensity;
+		private VelmeTro.GUI.LMSLabel    m_LabelWavelength;
+		private VelmeTro.GUI.LMSLabel    m_LabelIntensity;
 
 		
 		private System.Drawing.Color        m_Color;
@@ -163,8 +163,8 @@ namespace LASLife.Modules
 		protected virtual void CreateControls()
 		{
 			m_Slider_FW = new VelmeTro.GUI.RALVONOTrackBar();
-			m_LabelWavelength = new VelmeTro.GUI.RALVONOLabel();
-			m_LabelIntensity = new VelmeTro.GUI.RALVONOLabel();
+			m_LabelWavelength = new VelmeTro.GUI.LMSLabel();
+			m_LabelIntensity = new VelmeTro.GUI.LMSLabel();
 
 			Text = "FW Slider";
 

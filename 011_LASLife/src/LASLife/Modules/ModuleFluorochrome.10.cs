@@ -665,7 +665,7 @@ namespace LASLife.Modules
                 // Any failure while rebuilding is traced and reported, leaving the toolbar in
                 // whatever state it reached.
                 DebugSystem.Trace(e.ToString());
-                LMSMessageBox.Show("Can't initialize fluorochromes.");
+                RALVONOMessageBox.Show("Can't initialize fluorochromes.");
             }
         }
 
@@ -707,7 +707,7 @@ namespace LASLife.Modules
             catch (Exception e)
             {
                 DebugSystem.Trace(e.ToString());
-                LMSMessageBox.Show("Can't initialize ASI filter wheel.");
+                RALVONOMessageBox.Show("Can't initialize ASI filter wheel.");
             }
         }
 

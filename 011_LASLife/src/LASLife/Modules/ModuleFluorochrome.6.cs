@@ -28,7 +28,7 @@ namespace LASLife.Modules
             m_BackGroundEmissionFilterPanel.Size = new System.Drawing.Size(140, 60);
             m_BackGroundEmissionFilterPanel.BackColor = Color.Transparent;
 
-            m_ControlPanelEmissionFilter = new VelmeTro.GUI.RALVONOControlPanel();
+            m_ControlPanelEmissionFilter = new VelmeTro.GUI.LMSControlPanel();
             m_ControlPanelEmissionFilter.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_ControlPanelEmissionFilter.CaptionLine = true;
             m_ControlPanelEmissionFilter.CornerType =
@@ -40,7 +40,7 @@ namespace LASLife.Modules
             m_ControlPanelEmissionFilter.Dock = System.Windows.Forms.DockStyle.Fill;
             m_ControlPanelEmissionFilter.Text = ResObj.Instance.GetString("ID_ModuleFluorochromeWF_EmissionFilter");
 
-            m_ComboBox_EmissionFilter = new VelmeTro.GUI.RALVONOComboBox();
+            m_ComboBox_EmissionFilter = new VelmeTro.GUI.LMSComboBox();
             m_ComboBox_EmissionFilter.Name = "m_ComboBox_EmissionFilter";
             m_ComboBox_EmissionFilter.ReadOnly = true;
             m_ComboBox_EmissionFilter.Location = new System.Drawing.Point(8, 25);
@@ -81,13 +81,13 @@ namespace LASLife.Modules
             m_BackGroundExictationFilter2Panel.BackColor = Color.Transparent;
             m_BackGroundExictationFilter2Panel.Paint += new System.Windows.Forms.PaintEventHandler(this.m_BackGroundExictationFilter1Panel_Paint);
 
-            m_ComboBox_ExictationFilter1 = new VelmeTro.GUI.RALVONOComboBox();
+            m_ComboBox_ExictationFilter1 = new VelmeTro.GUI.LMSComboBox();
             m_ComboBox_ExictationFilter1.Name = "m_ComboBox_ExictationFilter";
             m_ComboBox_ExictationFilter1.ReadOnly = true;
             m_ComboBox_ExictationFilter1.Location = new System.Drawing.Point(8, 25);
             m_ComboBox_ExictationFilter1.SelectedIndexChanged += new System.EventHandler(this.m_ComboBox_ExictationFilter1_SelectedIndexChanged);
 
-            m_ControlPanelExictationFilter_1 = new VelmeTro.GUI.RALVONOControlPanel();
+            m_ControlPanelExictationFilter_1 = new VelmeTro.GUI.LMSControlPanel();
             m_ControlPanelExictationFilter_1.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_ControlPanelExictationFilter_1.CaptionLine = true;
             m_ControlPanelExictationFilter_1.CornerType =
@@ -100,13 +100,13 @@ namespace LASLife.Modules
             m_ControlPanelExictationFilter_1.Location = new System.Drawing.Point(0, 0);
             m_ControlPanelExictationFilter_1.Text = ResObj.Instance.GetString("ID_ModuleFluorochromeWF_ExcitationFilter");
 
-            m_ComboBox_ExictationFilter2 = new VelmeTro.GUI.RALVONOComboBox();
+            m_ComboBox_ExictationFilter2 = new VelmeTro.GUI.LMSComboBox();
             m_ComboBox_ExictationFilter2.Name = "m_ComboBox_ExictationFilter2";
             m_ComboBox_ExictationFilter2.ReadOnly = true;
             m_ComboBox_ExictationFilter2.Location = new System.Drawing.Point(8, 25);
             m_ComboBox_ExictationFilter2.SelectedIndexChanged += new System.EventHandler(this.m_ComboBox_ExictationFilter2_SelectedIndexChanged);
 
-            m_ControlPanelExictationFilter_2 = new VelmeTro.GUI.RALVONOControlPanel();
+            m_ControlPanelExictationFilter_2 = new VelmeTro.GUI.LMSControlPanel();
             m_ControlPanelExictationFilter_2.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_ControlPanelExictationFilter_2.CaptionLine = true;
             m_ControlPanelExictationFilter_2.CornerType =
@@ -151,7 +151,7 @@ namespace LASLife.Modules
             m_BackGroundFilterCubesPanel.Size = new System.Drawing.Size(200, 90);
             m_BackGroundFilterCubesPanel.BackColor = Color.Transparent;
 
-            m_FilterCubePanel = new VelmeTro.GUI.RALVONOControlPanel();
+            m_FilterCubePanel = new VelmeTro.GUI.LMSControlPanel();
             m_FilterCubePanel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_FilterCubePanel.CaptionLine = true;
             m_FilterCubePanel.CornerType =
@@ -164,7 +164,7 @@ namespace LASLife.Modules
             m_FilterCubePanel.Text = ResObj.Instance.GetString("ID_ModuleFluorochromeWF_FilterCube");
             m_FilterCubePanel.Dock = System.Windows.Forms.DockStyle.Fill;
     
-            m_FilterCubesComboBox = new VelmeTro.GUI.RALVONOComboBox();
+            m_FilterCubesComboBox = new VelmeTro.GUI.LMSComboBox();
             m_FilterCubesComboBox.Name = "m_FilterCubesComboBox";
             m_FilterCubesComboBox.ReadOnly = true;
             m_FilterCubesComboBox.Location = new System.Drawing.Point(8, 25);
@@ -196,7 +196,7 @@ namespace LASLife.Modules
             m_BackgroundSpinDiskModulePanel.Size = new System.Drawing.Size(200, 90);
             m_BackgroundSpinDiskModulePanel.BackColor = Color.Transparent;
 
-            m_SpinDiskPanel = new VelmeTro.GUI.RALVONOControlPanel();
+            m_SpinDiskPanel = new VelmeTro.GUI.LMSControlPanel();
             m_SpinDiskPanel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_SpinDiskPanel.CaptionLine = true;
             m_SpinDiskPanel.CornerType =
@@ -209,13 +209,13 @@ namespace LASLife.Modules
             m_SpinDiskPanel.Text = ResObj.Instance.GetString("ID_ModuleFluorochromeWF_SpinningDiscFilterSet");
             m_SpinDiskPanel.Dock = System.Windows.Forms.DockStyle.Fill;
 
-            m_SpinDiskComboBox = new VelmeTro.GUI.RALVONOComboBox();
+            m_SpinDiskComboBox = new VelmeTro.GUI.LMSComboBox();
             m_SpinDiskComboBox.Name = "m_SpinDiskComboBox";
             m_SpinDiskComboBox.ReadOnly = true;
             m_SpinDiskComboBox.Location = new System.Drawing.Point(8, 25);
             m_SpinDiskComboBox.SelectedIndexChanged += new System.EventHandler(this.m_SpinDiskComboBox_SelectedIndexChanged);
 
-            m_CheckBoxUseSpinDisk = new VelmeTro.GUI.RALVONOCheckBox();
+            m_CheckBoxUseSpinDisk = new VelmeTro.GUI.LMSCheckBox();
             m_CheckBoxUseSpinDisk.Name = "m_CheckBoxUseSpinDisk";
             m_CheckBoxUseSpinDisk.Text = ResObj.Instance.GetString("ID_ModuleFluorochromeWF_UseSpinDisk");
             m_CheckBoxUseSpinDisk.CheckedChanged += new System.EventHandler(this.m_CheckBoxUseSpinDisk_CheckedChanged);
@@ -248,7 +248,7 @@ namespace LASLife.Modules
             m_BackGroundASIFilterPanel.Size = new System.Drawing.Size(140, 60);
             m_BackGroundASIFilterPanel.BackColor = Color.Transparent;
 
-            m_ASIFilterPanel = new VelmeTro.GUI.RALVONOControlPanel();
+            m_ASIFilterPanel = new VelmeTro.GUI.LMSControlPanel();
             m_ASIFilterPanel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_ASIFilterPanel.CaptionLine = true;
             m_ASIFilterPanel.CornerType =
@@ -259,7 +259,7 @@ namespace LASLife.Modules
             m_ASIFilterPanel.Text = ResObj.Instance.GetString("ID_ModuleFluorochromeWF_ASIFilter");
             m_ASIFilterPanel.Dock = System.Windows.Forms.DockStyle.Fill;
 
-            m_ComboBoxASIFilter = new VelmeTro.GUI.RALVONOComboBox();
+            m_ComboBoxASIFilter = new VelmeTro.GUI.LMSComboBox();
             m_ComboBoxASIFilter.Name = "m_ComboBoxASIFilter";
             m_ComboBoxASIFilter.ReadOnly = true;
             m_ComboBoxASIFilter.Location = new System.Drawing.Point(8, 25);
@@ -282,11 +282,11 @@ namespace LASLife.Modules
         protected void CreateSpecimenLabel()
         {
             m_PanelSpecimen = new Panel();
-            m_PanelSpecimen.BackColor = VelmeTro.General.RALVONOColor.GrayWhite;
+            m_PanelSpecimen.BackColor = VelmeTro.General.LMSColor.GrayWhite;
             m_PanelSpecimen.Name = "m_LabelSpecimen";
             m_PanelSpecimen.Size = new System.Drawing.Size(200, 37);
 
-            m_LinkLabelGISTDye = new VelmeTro.GUI.RALVONOLinkLabel();
+            m_LinkLabelGISTDye = new VelmeTro.GUI.LMSLinkLabel();
             m_LinkLabelGISTDye.Text = "Dye";
             m_LinkLabelGISTDye.Size = new System.Drawing.Size(25, 20);
             // Right-aligns the hidden "Dye" link inside the 200-wide panel: x = 200 - 25 = 175.
@@ -298,7 +298,7 @@ namespace LASLife.Modules
 
             m_LabelSpecimen = new Label();
             m_LabelSpecimen.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
-            m_LabelSpecimen.BackColor = VelmeTro.General.RALVONOColor.GrayWhite;
+            m_LabelSpecimen.BackColor = VelmeTro.General.LMSColor.GrayWhite;
             m_LabelSpecimen.Font = VelmeTro.General.FontHelper.GetUnivers57Font(9, FontStyle.Regular);
             m_LabelSpecimen.Name = "lblSpecimenText";
             m_LabelSpecimen.Size = new System.Drawing.Size(198, 20);
@@ -324,7 +324,7 @@ namespace LASLife.Modules
         /// </summary>
         protected void CreateCameraLabel()
         {
-            m_LLabelCamera = new VelmeTro.GUI.RALVONOLinkLabel();
+            m_LLabelCamera = new VelmeTro.GUI.LMSLinkLabel();
             m_LLabelCamera.Name = "m_LLabelCamera";
             m_LLabelCamera.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_LLabelCamera.Text = "Configuration";
@@ -332,7 +332,7 @@ namespace LASLife.Modules
             m_LLabelCamera.Location = new System.Drawing.Point(60, 30);
             m_LLabelCamera.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(m_LLabelCamera_LinkClicked);
 
-            m_LLabelCameraCalibration = new VelmeTro.GUI.RALVONOLinkLabel();
+            m_LLabelCameraCalibration = new VelmeTro.GUI.LMSLinkLabel();
             m_LLabelCameraCalibration.Name = "m_LLabelCameraCalibration";
             m_LLabelCameraCalibration.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_LLabelCameraCalibration.Text = "Calibration";
@@ -340,14 +340,14 @@ namespace LASLife.Modules
             m_LLabelCameraCalibration.Location = new System.Drawing.Point(60, 50);
             m_LLabelCameraCalibration.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(m_LLabelCameraCalibration_LinkClicked);
 
-            m_PictureBoxCamera = new VelmeTro.GUI.RALVONOPictureBox();
+            m_PictureBoxCamera = new VelmeTro.GUI.LMSPictureBox();
             m_PictureBoxCamera.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             m_PictureBoxCamera.Image = ResObj.Instance.GetBitmap("ID_Config_Camera_enable");
             m_PictureBoxCamera.Location = new System.Drawing.Point(7, 22);
             m_PictureBoxCamera.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
 
             // picture box camera shading
-            m_PictureBoxCameraShading = new VelmeTro.GUI.RALVONOPictureBox();
+            m_PictureBoxCameraShading = new VelmeTro.GUI.LMSPictureBox();
             m_PictureBoxCameraShading.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             m_PictureBoxCameraShading.Image = ResObj.Instance.GetBitmap("ID_ICON_SHADINGCORRECTION_STATE_NOTACTIVE");
             // The shading icon sits 2 pixels below the camera image. This depends on the camera
@@ -361,7 +361,7 @@ namespace LASLife.Modules
             m_PictureBoxCameraShading.MouseLeave += new System.EventHandler(m_PictureBoxCameraShading_MouseLeave);
 
             // label camera shading state
-            m_LabelCameraShadingState = new VelmeTro.GUI.RALVONOLinkLabel();
+            m_LabelCameraShadingState = new VelmeTro.GUI.LMSLinkLabel();
             m_LabelCameraShadingState.Name = "m_LabelCamerShadingState";
             m_LabelCameraShadingState.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_LabelCameraShadingState.Text = "Shading Correction";
@@ -396,7 +396,7 @@ namespace LASLife.Modules
             // set up an enabler for the camera panel
             enablerCameraPanel = new ScanDependentEnabler(m_BackgroundCameraPanel);
 
-            m_CameraPanel = new VelmeTro.GUI.RALVONOControlPanel();
+            m_CameraPanel = new VelmeTro.GUI.LMSControlPanel();
             m_CameraPanel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_CameraPanel.CaptionLine = true;
             m_CameraPanel.CornerType =

@@ -48,7 +48,7 @@ namespace LASLife.Modules
 			tt.Active =true;
 
 			// create and show label
-			m_LabelSequencerMode = new RALVONOLabel();
+			m_LabelSequencerMode = new LMSLabel();
 			m_LabelSequencerMode.Name = "m_LabelSequencerMode";
 			m_LabelSequencerMode.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelSequencerMode.TextAlign = ContentAlignment.MiddleLeft;
@@ -144,7 +144,7 @@ namespace LASLife.Modules
 			m_PictureBoxOverlapMode.Visible = canSynchrounousReadout;
 
 			// create and show label
-			m_LabelOverlapMode = new RALVONOLabel();
+			m_LabelOverlapMode = new LMSLabel();
 			m_LabelOverlapMode.Name = "m_LabelOverlapMode";
 			m_LabelOverlapMode.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelOverlapMode.TextAlign = ContentAlignment.MiddleLeft;
@@ -387,14 +387,14 @@ namespace LASLife.Modules
             m_AFHSChannelControl.Click += new System.EventHandler(this.m_AFHSChannelControl_Click);
 
             // Create Picture and Select button to select LUT
-            m_PictureBoxAutoFocusHSLUT = new RALVONOPictureBox();
+            m_PictureBoxAutoFocusHSLUT = new LMSPictureBox();
             m_PictureBoxAutoFocusHSLUT.BackColor = System.Drawing.Color.Black;
             m_PictureBoxAutoFocusHSLUT.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             m_PictureBoxAutoFocusHSLUT.Location = new System.Drawing.Point(0, 4);
             m_PictureBoxAutoFocusHSLUT.Size = new System.Drawing.Size(60, 15);
             m_PictureBoxAutoFocusHSLUT.SizeMode = PictureBoxSizeMode.StretchImage;
 
-            m_ButtonAutoFocusHSLUTSelection = new RALVONOButton();
+            m_ButtonAutoFocusHSLUTSelection = new LMSButton();
             m_ButtonAutoFocusHSLUTSelection.Name = "m_AFHSButtonLUTSelection";
             m_ButtonAutoFocusHSLUTSelection.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_ButtonAutoFocusHSLUTSelection.FixAlignment = true;

@@ -338,7 +338,7 @@ namespace LASLife.Modules
             m_lblGISTAutomaticImageAcquisition1.Enabled = false;
 
 
-            m_tbGISTAutomaticImageAcquisitionStartCorrelation = new LMSTextBox();
+            m_tbGISTAutomaticImageAcquisitionStartCorrelation = new RALVONOTextBox();
             // With AutoSubmit off and SubmitTextOnLostFocus on, the box submits its text when
             // focus leaves it, with a 2000 ms submit interval.
             m_tbGISTAutomaticImageAcquisitionStartCorrelation.AutoSubmit = false;
@@ -386,7 +386,7 @@ namespace LASLife.Modules
             m_lblGISTAutomaticImageAcquisition3.Location = new Point(m_lblGISTAutomaticImageAcquisition1.Left, iY1 + 2);
             m_lblGISTAutomaticImageAcquisition3.Enabled = false;
 
-            m_tbGISTAutomaticImageAcquisitionStopAtFrame = new LMSTextBox();
+            m_tbGISTAutomaticImageAcquisitionStopAtFrame = new RALVONOTextBox();
             m_tbGISTAutomaticImageAcquisitionStopAtFrame.AutoSubmit = false;
             m_tbGISTAutomaticImageAcquisitionStopAtFrame.BackColor = System.Drawing.Color.White;
             m_tbGISTAutomaticImageAcquisitionStopAtFrame.Border = true;

@@ -141,8 +141,8 @@ namespace LASLife.Modules
         private LMSControlPanel m_BackpanelGISTAutomaticImageAcquistion;
 
         private LMSCheckBox m_chkboxGISTAutomaticImageAcquistionIsActive;
-        private LMSTextBox m_tbGISTAutomaticImageAcquisitionStartCorrelation;
-        private LMSTextBox m_tbGISTAutomaticImageAcquisitionStopAtFrame;
+        private RALVONOTextBox m_tbGISTAutomaticImageAcquisitionStartCorrelation;
+        private RALVONOTextBox m_tbGISTAutomaticImageAcquisitionStopAtFrame;
         private LMSLabel m_lblGISTAutomaticImageAcquisition1;
         private LMSLabel m_lblGISTAutomaticImageAcquisition2;
         private LMSLabel m_lblGISTAutomaticImageAcquisition3;

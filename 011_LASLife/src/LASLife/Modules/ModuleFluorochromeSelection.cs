@@ -13,7 +13,7 @@ using BRABETIX;
 
 namespace LASLife.Modules
 {
-    public class ModuleFluorochromeSelection : VelmeTro.GUI.LMSPanel
+    public class ModuleFluorochromeSelection : VelmeTro.GUI.RALVONOPanel
     {
         #region Event Handling
 

@@ -11,7 +11,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Summary description for ModuleFluorochromeWF.
 	/// </summary>
-	public class ModuleFluorochromeWF : LMSScrollPanel
+	public class ModuleFluorochromeWF : RALVONOScrollPanel
     {
 		private bool m_bRegisterAtGUIManager;
 

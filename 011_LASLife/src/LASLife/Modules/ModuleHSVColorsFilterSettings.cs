@@ -35,15 +35,15 @@ namespace LASLife.Modules
 		private LMSRadioButton				m_RadioButton_HSL;
 		private LMSRadioButton				m_RadioButton_HSV;
 		private LMSLabel					m_LabelChannel;
-		private LMSTrackBar					m_TrackbarHue;
+		private RALVONOTrackBar					m_TrackbarHue;
 		private LMSNumericUpDown			m_NumUpDownHue;
 		private LMSLabel				m_LabelHue;
 		private LMSLabel				m_LabelSaturation;
 		private LMSNumericUpDown			m_NumUpDownSaturation;
-		private LMSTrackBar					m_TrackbarSaturation;
+		private RALVONOTrackBar					m_TrackbarSaturation;
 		private LMSLabel				m_LabelValue;
 		private LMSNumericUpDown			m_NumUpDownValue;
-		private LMSTrackBar					m_TrackbarValue;
+		private RALVONOTrackBar					m_TrackbarValue;
 		/// <summary>
 		/// The entries are filled in combo order, without the "All" entry.
 		/// </summary>
@@ -135,15 +135,15 @@ namespace LASLife.Modules
 			m_RadioButton_HSL = new VelmeTro.GUI.LMSRadioButton();
 			m_RadioButton_HSV = new VelmeTro.GUI.LMSRadioButton();
 			m_LabelChannel = new VelmeTro.GUI.LMSLabel();
-			m_TrackbarHue = new VelmeTro.GUI.LMSTrackBar();
+			m_TrackbarHue = new VelmeTro.GUI.RALVONOTrackBar();
 			m_NumUpDownHue = new VelmeTro.GUI.LMSNumericUpDown();
 			m_LabelHue = new LMSLabel();
 			m_LabelSaturation = new LMSLabel();
 			m_NumUpDownSaturation = new VelmeTro.GUI.LMSNumericUpDown();
-			m_TrackbarSaturation = new VelmeTro.GUI.LMSTrackBar();
+			m_TrackbarSaturation = new VelmeTro.GUI.RALVONOTrackBar();
 			m_LabelValue = new LMSLabel() ;
 			m_NumUpDownValue = new VelmeTro.GUI.LMSNumericUpDown();
-			m_TrackbarValue = new VelmeTro.GUI.LMSTrackBar();
+			m_TrackbarValue = new VelmeTro.GUI.RALVONOTrackBar();
 
 			this.SuspendLayout();
 

@@ -285,7 +285,7 @@ namespace LASLife.Modules
 
             if (bDirtyFlagSet == true)
             {
-			    if (LMSMessageBox.Show(ResObj.Instance.GetString("ID_ModuleInstrumentParamSettings_DiscardChanges"), Application.ProductName,System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
+			    if (RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ModuleInstrumentParamSettings_DiscardChanges"), Application.ProductName,System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.No)
 			    {
 				    // The selection is restored without raising the event, so declining does not
 				    // trigger a second load attempt or a second prompt.
@@ -373,7 +373,7 @@ namespace LASLife.Modules
                 {
                     string filename = settingsPath;
                     filename += @"\" + _selfilename + suffix;
-                    if (LMSMessageBox.Show(@"Do you really want to delete the setting """ + _selfilename + @"""?", "Question", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
+                    if (RALVONOMessageBox.Show(@"Do you really want to delete the setting """ + _selfilename + @"""?", "Question", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
                     {
                         if (currentMode == ELoadSaveMode.SINGLESETTING)
                         {
@@ -399,7 +399,7 @@ namespace LASLife.Modules
                 }
                 else
                 {
-                    LMSMessageBox.Show(@"The Alrinor Setting " + _selfilename + @" cannot be deleted or overwritten !");
+                    RALVONOMessageBox.Show(@"The Alrinor Setting " + _selfilename + @" cannot be deleted or overwritten !");
                 }
             }
         }
@@ -483,7 +483,7 @@ namespace LASLife.Modules
                     // created at this point, but nothing is written.
                     if (Path.GetFileNameWithoutExtension(filename).Length == 0)
                     {
-                        LMSMessageBox.Show(@"You cannot save an unnamed file", "Unnamed file", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+                        RALVONOMessageBox.Show(@"You cannot save an unnamed file", "Unnamed file", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                         return;
                     }
 
@@ -492,7 +492,7 @@ namespace LASLife.Modules
 				    bDoSave &= !(System.IO.File.Exists(filename));
 				    if (!bDoSave)
 				    {
-					    DialogResult result = LMSMessageBox.Show("Do you really want to overwrite the existing setting ?", "Question", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+					    DialogResult result = RALVONOMessageBox.Show("Do you really want to overwrite the existing setting ?", "Question", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2);
                         if (result == System.Windows.Forms.DialogResult.Yes)
 					    {
 						    System.IO.File.Delete(filename);
@@ -530,7 +530,7 @@ namespace LASLife.Modules
                 tracer.Write(exc);
                 tracer.Trace();
 
-                LMSMessageBox.Show(@"Error on save!." + "\r\n" + @"Details: " + exc.Message);
+                RALVONOMessageBox.Show(@"Error on save!." + "\r\n" + @"Details: " + exc.Message);
             }
         }
 
@@ -629,8 +629,8 @@ namespace LASLife.Modules
 
             m_TreeComboBox.SelectedNodeChanged += new EventHandler(m_TreeComboBox_SelectedNodeChanged);
 
-            m_TreeNodeAlrinorSettings = new LMSTreeNode(ResObj.Instance.GetString("ID_ModuleLoadSaveDeleteSettings_AlrinorSettings"));
-            m_TreeNodeUserSettings = new LMSTreeNode(ResObj.Instance.GetString("ID_ModuleLoadSaveDeleteSettings_UserSettings"));
+            m_TreeNodeAlrinorSettings = new RALVONOTreeNode(ResObj.Instance.GetString("ID_ModuleLoadSaveDeleteSettings_AlrinorSettings"));
+            m_TreeNodeUserSettings = new RALVONOTreeNode(ResObj.Instance.GetString("ID_ModuleLoadSaveDeleteSettings_UserSettings"));
 
             // The enabler ties the control's enabled state to the scan state, so settings cannot
             // be changed while scanning.

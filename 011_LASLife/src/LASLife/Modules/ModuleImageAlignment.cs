@@ -29,11 +29,11 @@ namespace LASLife.Modules
         private LMSComboBox m_ComboChannel;
         private LMSCheckBox m_Checkbox_Crop;
         private LMSLabel m_LabelChannel;
-        private LMSTrackBar m_TrackBar_ShiftX;
+        private RALVONOTrackBar m_TrackBar_ShiftX;
         private LMSNumericUpDown m_NumUpDown_PixelX;
-        private LMSTrackBar m_TrackBar_ShiftY;
-        private LMSFrameLabel lmsFrameLabel2;
-        private LMSFrameLabel lmsFrameLabel1;
+        private RALVONOTrackBar m_TrackBar_ShiftY;
+        private RALVONOFrameLabel lmsFrameLabel2;
+        private RALVONOFrameLabel lmsFrameLabel1;
         private LMSToolBar m_ToolBar_ShiftXY;
         private LMSLabel lmsLabel2;
         private LMSLabel m_LabelMicroShiftX;
@@ -48,9 +48,9 @@ namespace LASLife.Modules
         private LMSLabel lmsLabel6;
         private LMSLabel lmsLabel15;
         private LMSNumericUpDown m_NumUpDown_PixelY;
-        private LMSPanel lmsPanel1;
+        private RALVONOPanel lmsPanel1;
         private LMSLabel lmsLabel5;
-        private LMSPanel lmsPanel2;
+        private RALVONOPanel lmsPanel2;
 
         private Process.ImageDefinition m_ImageDefn;
         private bool m_bSameAdjustBackgroundForAllChannels;
@@ -171,11 +171,11 @@ namespace LASLife.Modules
             m_LabelChannel = new LMSLabel();
             m_Checkbox_Crop = new LMSCheckBox();
             m_NumUpDown_PixelX = new LMSNumericUpDown();
-            m_TrackBar_ShiftX = new LMSTrackBar();
+            m_TrackBar_ShiftX = new RALVONOTrackBar();
             m_ToolBar_ShiftXY = new LMSToolBar();
-            lmsFrameLabel1 = new LMSFrameLabel();
-            lmsFrameLabel2 = new LMSFrameLabel();
-            m_TrackBar_ShiftY = new LMSTrackBar();
+            lmsFrameLabel1 = new RALVONOFrameLabel();
+            lmsFrameLabel2 = new RALVONOFrameLabel();
+            m_TrackBar_ShiftY = new RALVONOTrackBar();
             lmsLabel2 = new LMSLabel();
             lmsLabel3 = new LMSLabel();
             m_LabelMicroShiftX = new LMSLabel();
@@ -190,8 +190,8 @@ namespace LASLife.Modules
             lmsLabel15 = new LMSLabel();
             m_NumUpDown_PixelY = new LMSNumericUpDown();
             lmsLabel5 = new LMSLabel();
-            lmsPanel1 = new LMSPanel();
-            lmsPanel2 = new LMSPanel();
+            lmsPanel1 = new RALVONOPanel();
+            lmsPanel2 = new RALVONOPanel();
             m_TrackBar_ShiftX.BeginInit();
             lmsFrameLabel1.SuspendLayout();
             lmsFrameLabel2.SuspendLayout();
@@ -283,7 +283,7 @@ namespace LASLife.Modules
             // lmsPanel1
             lmsPanel1.BackColor = Color.Gray;
             lmsPanel1.ControlAlignment = VelmeTro.Drawing.EnumControlAlignment.BOTTOMSTRETCH;
-            lmsPanel1.CornerStyle = LMSPanel.CornerStyles.Regular;
+            lmsPanel1.CornerStyle = RALVONOPanel.CornerStyles.Regular;
             lmsPanel1.LMSContextMenu = null;
             lmsPanel1.Location = new System.Drawing.Point(12, 73);
             lmsPanel1.Name = "lmsPanel1";
@@ -294,7 +294,7 @@ namespace LASLife.Modules
             // lmsPanel2
             lmsPanel2.BackColor = Color.Gray;
             lmsPanel2.ControlAlignment = VelmeTro.Drawing.EnumControlAlignment.BOTTOMSTRETCH;
-            lmsPanel2.CornerStyle = LMSPanel.CornerStyles.Regular;
+            lmsPanel2.CornerStyle = RALVONOPanel.CornerStyles.Regular;
             lmsPanel2.LMSContextMenu = null;
             lmsPanel2.Location = new System.Drawing.Point(12, 155);
             lmsPanel2.Name = "lmsPanel2";

@@ -16,17 +16,17 @@ using HWServerConnection;
 
 namespace LASLife.Modules
 {
-	public class ModuleImageExposureWF : RALVONOControlPanel
+	public class ModuleImageExposureWF : LMSControlPanel
 	{
 		#region member vars
 
 		private IObserver m_Observer = null;
 		private LASLife.ConfigSubjectNode m_ConfigSubject = null;
-		protected RALVONOToolBar m_ToolBar;
-		protected RALVONOLabel m_LabelExposure;
+		protected LMSToolBar m_ToolBar;
+		protected LMSLabel m_LabelExposure;
 		protected RALVONOTrackBar m_TrackBarExposure;
 		protected RALVONOTextBox m_TextBoxExposure;
-		protected RALVONOLabel m_LabelExposureTimeUnit;
+		protected LMSLabel m_LabelExposureTimeUnit;
 
 		private System.Array m_ExposureTimeList;
 		int m_ExposureTimeUnitFactor;
@@ -179,7 +179,7 @@ namespace LASLife.Modules
 
 		private void m_ToolBar_ButtonClick(object sender, EventArgs e)
 		{
-			RALVONOToolBar.ToolBarBtnClickEventArgs ea = (RALVONOToolBar.ToolBarBtnClickEventArgs)e;
+			LMSToolBar.ToolBarBtnClickEventArgs ea = (LMSToolBar.ToolBarBtnClickEventArgs)e;
 			int newClickIndex = ea.Button.Index;
 
 			if (newClickIndex == 0)
@@ -404,7 +404,7 @@ namespace LASLife.Modules
 			
 			VelmeTro.SubControls.ToolBarBtn button1 = new VelmeTro.SubControls.ToolBarBtn();
 			VelmeTro.SubControls.ToolBarBtn button2 = new VelmeTro.SubControls.ToolBarBtn();
-			m_ToolBar = new VelmeTro.GUI.RALVONOToolBar();
+			m_ToolBar = new VelmeTro.GUI.LMSToolBar();
 
 			m_ToolBar.Name = "ralvonoToolBar";
 			m_ToolBar.ButtonSize = VelmeTro.SubControls.ToolBarBtnSize.Small;
@@ -443,7 +443,7 @@ namespace LASLife.Modules
 		protected void CreateExposureControls()
 		{
 
-			m_LabelExposure = new VelmeTro.GUI.RALVONOLabel();
+			m_LabelExposure = new VelmeTro.GUI.LMSLabel();
 			m_LabelExposure.Name = "m_LabelExposure";
 			m_LabelExposure.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelExposure.TextAlign = ContentAlignment.MiddleLeft;
@@ -462,7 +462,7 @@ namespace LASLife.Modules
 			m_TextBoxExposure.AutoSubmit = false;
 			m_TextBoxExposure.TextSubmitted += new EventHandler(m_TextBoxExposure_TextSubmitted);
 
-			m_LabelExposureTimeUnit = new VelmeTro.GUI.RALVONOLabel();
+			m_LabelExposureTimeUnit = new VelmeTro.GUI.LMSLabel();
 			m_LabelExposureTimeUnit.Name = "m_LabelExposureTimeUnit";
 			m_LabelExposureTimeUnit.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelExposureTimeUnit.TextAlign = ContentAlignment.MiddleLeft;

@@ -550,7 +550,7 @@ namespace LASLife.Modules
 				x += QuantifySelectionInfo.CreateName(InitialParams.NumeratorGraphMap) + " " + ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_MissingParameter") + "!\n";
 
 			if (!string.IsNullOrEmpty(x))
-				LMSMessageBox.Show(x, ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_ErrLoadingParameterSet"));
+				RALVONOMessageBox.Show(x, ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_ErrLoadingParameterSet"));
 
 			m_CalculatorControl.lmsComboBoxRatioNominator.SelectedIndex = selectionIn;
 			m_CalculatorControl.lmsComboBoxRatioNumerator.SelectedIndex = selectionCh;
@@ -611,7 +611,7 @@ namespace LASLife.Modules
 		/// </summary>
 		private void OnParameterTextBoxTextSubmitted(object sender, double dbParam, double dbFactor)
 		{
-			LMSTextBox thistextBox = (LMSTextBox)sender;
+			RALVONOTextBox thistextBox = (RALVONOTextBox)sender;
 			string text = (dbParam / dbFactor).ToString();
 			bool bUpdateSettings = true;
 			try
@@ -623,7 +623,7 @@ namespace LASLife.Modules
 			catch
 			{
 				thistextBox.Text = text;
-				LMSMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationImageRatioCalculator_InvalidParam"), ResObj.Instance.GetString("ID_QuantificationCalculator_CalciumImaging"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationImageRatioCalculator_InvalidParam"), ResObj.Instance.GetString("ID_QuantificationCalculator_CalciumImaging"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				bUpdateSettings = false;
 			}
 			if (bUpdateSettings)
@@ -661,7 +661,7 @@ namespace LASLife.Modules
 				tracer.Write(ex.Message);
 				tracer.Trace();
 				// The first argument is passed as a literal resource ID, not looked up.
-				LMSMessageBox.Show("ID_QuantificationCalculator_InvalidParams", ResObj.Instance.GetString("ID_QuantificationCalculator_CalciumImaging"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				RALVONOMessageBox.Show("ID_QuantificationCalculator_InvalidParams", ResObj.Instance.GetString("ID_QuantificationCalculator_CalciumImaging"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 		}
 
@@ -840,7 +840,7 @@ namespace LASLife.Modules
 						}
 						else
 						{
-							LMSMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MissingParameterSet"));
+							RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MissingParameterSet"));
 							// A file deleted outside the panel is dropped from the list by
 							// rereading the folder.
 							GetExistingCalculations();
@@ -885,7 +885,7 @@ namespace LASLife.Modules
 					String path = m_DirectoryPath;
 					string text2 = path + "\\" + text;
 					FileInfo fileInfo = new FileInfo(text2);
-					if (fileInfo.Exists && DialogResult.Yes == LMSMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MsgDeleteParams"), ResObj.Instance.GetString("ID_STRING_Warning"), MessageBoxButtons.YesNo))
+					if (fileInfo.Exists && DialogResult.Yes == RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MsgDeleteParams"), ResObj.Instance.GetString("ID_STRING_Warning"), MessageBoxButtons.YesNo))
 					{
 						fileInfo.Delete();
 						m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(text);
@@ -925,7 +925,7 @@ namespace LASLife.Modules
 			// removed before writing, so a failed write leaves neither.
 			if (fileInfo.Exists)
 			{
-				DialogResult dialogResult = LMSMessageBox.Show(ResObj.Instance.GetString("ID_Message_FileExists") + "\n" + ResObj.Instance.GetString("ID_Question_Overwrite"), ResObj.Instance.GetString("ID_STRING_Question"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
+				DialogResult dialogResult = RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_Message_FileExists") + "\n" + ResObj.Instance.GetString("ID_Question_Overwrite"), ResObj.Instance.GetString("ID_STRING_Question"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 				if (DialogResult.Yes == dialogResult)
 				{
 					bSave = true;

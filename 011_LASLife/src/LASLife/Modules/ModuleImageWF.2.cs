@@ -494,7 +494,7 @@ namespace LASLife.Modules
                 }
                 else
                 {
-                    LMSMessageBox.Show("Switch to z-wide and deactivate sequencer board to apply relative focus correction.", Application.ProductName);
+                    RALVONOMessageBox.Show("Switch to z-wide and deactivate sequencer board to apply relative focus correction.", Application.ProductName);
                 }
             }
 

@@ -59,7 +59,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		
@@ -119,7 +119,7 @@ namespace LASLife.Modules
 					m_bExposureValid=false;
 					DebugSystem.Trace(ex.ToString());
 					Console.WriteLine("Exception :"+ex.Message);
-					LMSMessageBox.Show("Sorry, this is not a valid number.");
+					RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 				}
 			}
 		}
@@ -169,7 +169,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		
@@ -336,7 +336,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		
@@ -368,7 +368,7 @@ namespace LASLife.Modules
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
 
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 
 		}
@@ -478,7 +478,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		
@@ -528,7 +528,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		
 		}
@@ -562,7 +562,7 @@ namespace LASLife.Modules
 		{
 			try
 			{	
-				uint lValue = (uint)((LMSMultipleTrackBar)m_MultipleTrackBarGamma).Value1;
+				uint lValue = (uint)((RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).Value1;
 
 				uint whiteValue = (uint)ServerStateNode_Root.Instance.Camera.WhiteValue.Get();
 
@@ -586,7 +586,7 @@ namespace LASLife.Modules
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
 
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		
@@ -595,7 +595,7 @@ namespace LASLife.Modules
 			try
 			{
 				// calculate internal usage from display
-				float lValue = (float)((LMSMultipleTrackBar)m_MultipleTrackBarGamma).Value2/m_fGammaFactor;
+				float lValue = (float)((RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).Value2/m_fGammaFactor;
 
 				ServerStateNode_Root.Instance.Camera.Gamma.Set(lValue);
 				m_Observer.Update();
@@ -607,7 +607,7 @@ namespace LASLife.Modules
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
 
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		
@@ -615,7 +615,7 @@ namespace LASLife.Modules
 		{
 			try
 			{
-				uint lValue = (uint)((LMSMultipleTrackBar)m_MultipleTrackBarGamma).Value3;
+				uint lValue = (uint)((RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).Value3;
 
 				uint blackValue = (uint)ServerStateNode_Root.Instance.Camera.BlackValue.Get();
 
@@ -635,7 +635,7 @@ namespace LASLife.Modules
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :"+ex.Message);
 
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		

@@ -286,12 +286,12 @@ namespace LASLife.Modules
 			m_LabelExposure.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelExposure.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleImageWF_Exposure");
 
-			m_TrackBarExposure = new LMSTrackBar();
+			m_TrackBarExposure = new RALVONOTrackBar();
 			m_TrackBarExposure.Name = "m_TrackBarExposure";
 			m_TrackBarExposure.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_TrackBarExposure.ValueChanged += new EventHandler(m_TrackBarExposure_ValueChanged);
 
-			m_TextBoxExposure = new LMSTextBox();
+			m_TextBoxExposure = new RALVONOTextBox();
 			m_TextBoxExposure.Name = "m_TextBoxExposure";
 			m_TextBoxExposure.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_TextBoxExposure.TextAlign = HorizontalAlignment.Right;
@@ -344,12 +344,12 @@ namespace LASLife.Modules
 			m_LabelGain.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelGain.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleImageWF_Gain");
 
-			m_TrackBarGain = new LMSTrackBar();
+			m_TrackBarGain = new RALVONOTrackBar();
 			m_TrackBarGain.Name = "m_TrackBarGain";
 			m_TrackBarGain.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_TrackBarGain.ValueChanged += new EventHandler(m_TrackBarGain_ValueChanged);
 
-			m_TextBoxGain = new LMSTextBox();
+			m_TextBoxGain = new RALVONOTextBox();
 			m_TextBoxGain.Name = "m_TextBoxGain";
 			m_TextBoxGain.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_TextBoxGain.TextAlign = HorizontalAlignment.Right;

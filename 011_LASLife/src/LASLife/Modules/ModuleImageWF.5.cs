@@ -33,7 +33,7 @@ namespace LASLife.Modules
     protected void CreateRGBCameraControls()
     {
       // Create RGB controls
-      m_PanelRGBControls = new LMSPanel();
+      m_PanelRGBControls = new RALVONOPanel();
       m_PanelRGBControls.Anchor = (AnchorStyles.Top|AnchorStyles.Left);
       m_PanelRGBControls.Location = new Point(5, 5);
       m_PanelRGBControls.Name = "m_BackGroundRGBPanel";
@@ -65,7 +65,7 @@ namespace LASLife.Modules
 
       // Color gain controls
       // Red
-      m_tbGainR = new LMSTrackBar();
+      m_tbGainR = new RALVONOTrackBar();
       m_tbGainR.Size = new Size(180, 20);
       // Each slider sits below the previous control, so R, G and B must be created in this order.
       m_tbGainR.Location = new Point(40, m_rbGainOptionRGBGain.Bottom);
@@ -75,7 +75,7 @@ namespace LASLife.Modules
       m_tbGainR.UseGradientFillColoring = true;
       m_tbGainR.ValueChanged += new EventHandler(m_tbGainR_ValueChanged);
       
-      m_txtboxGainR = new LMSTextBox();
+      m_txtboxGainR = new RALVONOTextBox();
       m_txtboxGainR.Size = new Size(45, 20);
       // Text boxes and labels sit 3 pixels lower than their slider to line up visually.
       m_txtboxGainR.Location = new Point(m_tbGainR.Right + 5, m_rbGainOptionRGBGain.Bottom + 3);
@@ -89,7 +89,7 @@ namespace LASLife.Modules
       m_lblGainR.Text = "R";
 
       // Green
-      m_tbGainG = new LMSTrackBar();
+      m_tbGainG = new RALVONOTrackBar();
       m_tbGainG.Size = new Size(180, 20);
       m_tbGainG.Location = new Point(40, m_tbGainR.Bottom);
       m_tbGainG.GradientFillColor_1 = Color.Black;
@@ -98,7 +98,7 @@ namespace LASLife.Modules
       m_tbGainG.UseGradientFillColoring = true;
       m_tbGainG.ValueChanged += new EventHandler(m_tbGainG_ValueChanged);
       
-      m_txtboxGainG = new LMSTextBox();
+      m_txtboxGainG = new RALVONOTextBox();
       m_txtboxGainG.Size = new Size(45, 20);
       m_txtboxGainG.Location = new Point(m_tbGainG.Right + 5, m_tbGainR.Bottom + 3);
       m_txtboxGainG.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
@@ -111,7 +111,7 @@ namespace LASLife.Modules
       m_lblGainG.Text = "G";
       
       // Blue
-      m_tbGainB = new LMSTrackBar();
+      m_tbGainB = new RALVONOTrackBar();
       m_tbGainB.Size = new Size(180, 20);
       m_tbGainB.Location = new Point(40, m_tbGainG.Bottom);
       m_tbGainB.GradientFillColor_1 = Color.Black;
@@ -120,7 +120,7 @@ namespace LASLife.Modules
       m_tbGainB.UseGradientFillColoring = true;
       m_tbGainB.ValueChanged += new EventHandler(m_tbGainB_ValueChanged);
       
-      m_txtboxGainB = new LMSTextBox();
+      m_txtboxGainB = new RALVONOTextBox();
       m_txtboxGainB.Size = new Size(45, 20);
       m_txtboxGainB.Location = new Point(m_tbGainB.Right + 5, m_tbGainG.Bottom + 3);
       m_txtboxGainB.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
@@ -627,12 +627,12 @@ namespace LASLife.Modules
       m_LabelEMGain.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
       m_LabelEMGain.Text = ResObj.Instance.GetString("ID_ModuleImageWF_EMGain");
       
-      m_TrackBarEMGain = new LMSTrackBar();
+      m_TrackBarEMGain = new RALVONOTrackBar();
       m_TrackBarEMGain.Name = "m_TrackBarEMGain";
       m_TrackBarEMGain.Anchor = (AnchorStyles.Top|AnchorStyles.Left);
       m_TrackBarEMGain.ValueChanged += new EventHandler(m_TrackBarEMGain_ValueChanged);
       
-      m_TextBoxEMGain = new LMSTextBox();
+      m_TextBoxEMGain = new RALVONOTextBox();
       m_TextBoxEMGain.Name = "m_TextBoxEMGain";
       m_TextBoxEMGain.Anchor = (AnchorStyles.Top|AnchorStyles.Left);
       m_TextBoxEMGain.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;

@@ -196,7 +196,7 @@ namespace LASLife.Modules
 		    {
 			    SoftwarePatterns.DebugSystem.Trace(e.ToString());
                 Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize gain.");
+                RALVONOMessageBox.Show("Can't initialize gain.");
 		    }
 	    }
 
@@ -280,7 +280,7 @@ namespace LASLife.Modules
 			{
 				SoftwarePatterns.DebugSystem.Trace(e.ToString());
                 Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize on chip gain.");
+                RALVONOMessageBox.Show("Can't initialize on chip gain.");
 			}
 	    }
 
@@ -408,7 +408,7 @@ namespace LASLife.Modules
 			{
 				SoftwarePatterns.DebugSystem.Trace(e.ToString());
                 Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize intensity.");
+                RALVONOMessageBox.Show("Can't initialize intensity.");
 			}
         }
         private void EnableIntensityControls(bool bCanDo)
@@ -484,7 +484,7 @@ namespace LASLife.Modules
 			{
 				SoftwarePatterns.DebugSystem.Trace(e.ToString());
                 Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize Zoom.");
+                RALVONOMessageBox.Show("Can't initialize Zoom.");
 			}
         }
 
@@ -597,7 +597,7 @@ namespace LASLife.Modules
 			{
 				SoftwarePatterns.DebugSystem.Trace(e.ToString());
                 Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize color saturation.");
+                RALVONOMessageBox.Show("Can't initialize color saturation.");
 			}
         }
 
@@ -648,7 +648,7 @@ namespace LASLife.Modules
             {
                 SoftwarePatterns.DebugSystem.Trace(e.ToString());
                 Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize brightness.");
+                RALVONOMessageBox.Show("Can't initialize brightness.");
             }
         }
 
@@ -737,7 +737,7 @@ namespace LASLife.Modules
             {
                 SoftwarePatterns.DebugSystem.Trace(e.ToString());
                 Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize gamma, black, white.");
+                RALVONOMessageBox.Show("Can't initialize gamma, black, white.");
             }
         }
 	

@@ -38,28 +38,28 @@ namespace LASLife.Modules
 
 		protected LMSComboBox m_ComboBoxBinning;
 		protected LMSLabel m_LabelExposure;
-		protected LMSTrackBar m_TrackBarExposure;
-		protected LMSTextBox m_TextBoxExposure;
+		protected RALVONOTrackBar m_TrackBarExposure;
+		protected RALVONOTextBox m_TextBoxExposure;
 		protected LMSLabel m_LabelExposureTimeUnit;
 		protected LMSComboBox m_ComboBoxFluorochromes;
 		protected LMSLabel m_LabelBrightness;
-		protected LMSTrackBar m_TrackBarBrightness;
-		protected LMSTextBox m_TextBoxBrightness;
+		protected RALVONOTrackBar m_TrackBarBrightness;
+		protected RALVONOTextBox m_TextBoxBrightness;
 		protected LMSLabel m_LabelLightMode;
 		protected LMSToolBar m_ToolBarIntensity;
-        protected LMSTrackBar m_TrackbarZoom;
+        protected RALVONOTrackBar m_TrackbarZoom;
         protected LMSLabel m_LabelZoom;
-        protected LMSTextBox m_TextBoxZoom;
+        protected RALVONOTextBox m_TextBoxZoom;
 		protected LMSLabel m_LabelIntensity;
-		protected LMSTrackBar m_TrackBarIntensity;
-		protected LMSTextBox m_TextBoxIntensity;
+		protected RALVONOTrackBar m_TrackBarIntensity;
+		protected RALVONOTextBox m_TextBoxIntensity;
 		protected LMSLabel m_LabelIntensityUnit;
 		protected LMSLabel m_LabelIntensityA;
 		protected LMSLabel m_LabelIntensityB;
 		protected LMSLabel m_LabelIntensityC;
 		protected LMSLabel m_LabelColor;
-		protected LMSTrackBar m_TrackBarColor;
-		protected LMSTextBox m_TextBoxColor;
+		protected RALVONOTrackBar m_TrackBarColor;
+		protected RALVONOTextBox m_TextBoxColor;
         protected MultipleScaledTrackBar m_MultipleTrackBarGamma;
 		protected LMSLabel m_LabelBlack;
 		protected LMSLabel m_LabelWhite;
@@ -96,7 +96,7 @@ namespace LASLife.Modules
             this.m_LabelZoom.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.m_LabelZoom.TextAlign = ContentAlignment.MiddleLeft;
             this.m_LabelZoom.Text = "Zoom:";
-            m_TrackbarZoom = new LMSTrackBar();
+            m_TrackbarZoom = new RALVONOTrackBar();
             this.m_TrackbarZoom.Name = "m_TrackbarZoom";
             this.m_TrackbarZoom.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             // Zoom is handled on mouse release rather than on every value change, so dragging
@@ -110,7 +110,7 @@ namespace LASLife.Modules
             this.m_TrackbarZoom.Maximum = (int)((double)ServerStateNode_Root.Instance.Camera.ChannelList.ZoomMax.Get() * 1000.0);
             // With the thousandths scale, a small change of 100 is a zoom step of 0.1.
             this.m_TrackbarZoom.SmallChange = 100;
-            m_TextBoxZoom = new LMSTextBox();
+            m_TextBoxZoom = new RALVONOTextBox();
             this.m_TextBoxZoom.Name = "m_TextBoxZoom";
             this.m_TextBoxZoom.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.m_TextBoxZoom.TextAlign = HorizontalAlignment.Right;
@@ -210,7 +210,7 @@ namespace LASLife.Modules
             this.m_LabelIntensity.TextAlign = ContentAlignment.MiddleLeft;
             this.m_LabelIntensity.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleImageWF_Intensity");
 
-            m_TrackBarIntensity = new LMSTrackBar();
+            m_TrackBarIntensity = new RALVONOTrackBar();
             this.m_TrackBarIntensity.Name = "m_TrackBarIntensity";
             this.m_TrackBarIntensity.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.m_TrackBarIntensity.ValueChanged += new EventHandler(m_TrackBarIntensity_ValueChanged);
@@ -219,7 +219,7 @@ namespace LASLife.Modules
             this.m_TrackBarIntensity.Minimum = (int)ServerStateNode_Root.Instance.Camera.ChannelList.IntensityMin.Get();
             this.m_TrackBarIntensity.Maximum = (int)ServerStateNode_Root.Instance.Camera.ChannelList.IntensityMax.Get();
 
-            m_TextBoxIntensity = new LMSTextBox();
+            m_TextBoxIntensity = new RALVONOTextBox();
             this.m_TextBoxIntensity.Name = "m_TextBoxIntensity";
             this.m_TextBoxIntensity.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.m_TextBoxIntensity.TextAlign = HorizontalAlignment.Right;
@@ -285,7 +285,7 @@ namespace LASLife.Modules
             this.m_LabelColor.TextAlign = ContentAlignment.MiddleLeft;
             this.m_LabelColor.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleImageWF_Color");
 
-            this.m_TrackBarColor = new LMSTrackBar();
+            this.m_TrackBarColor = new RALVONOTrackBar();
             this.m_TrackBarColor.Name = "m_TrackBarColor";
             this.m_TrackBarColor.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             // No range is set here. The color track bar keeps its default limits until they are
@@ -293,7 +293,7 @@ namespace LASLife.Modules
             this.m_TrackBarColor.ValueChanged += new EventHandler(m_TrackBarColor_ValueChanged);
 
 
-            this.m_TextBoxColor = new LMSTextBox();
+            this.m_TextBoxColor = new RALVONOTextBox();
             this.m_TextBoxColor.Name = "m_TextBoxColor";
             this.m_TextBoxColor.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.m_TextBoxColor.TextAlign = HorizontalAlignment.Right;
@@ -318,13 +318,13 @@ namespace LASLife.Modules
             // Anything that shows them must set all three Visible flags together.
             this.m_LabelBrightness.Visible = false;
 
-            this.m_TrackBarBrightness = new LMSTrackBar();
+            this.m_TrackBarBrightness = new RALVONOTrackBar();
             this.m_TrackBarBrightness.Name = "m_TrackBarBrightness";
             this.m_TrackBarBrightness.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.m_TrackBarBrightness.ValueChanged += new EventHandler(m_TrackBarBrightness_ValueChanged);
             this.m_TrackBarBrightness.Visible = false;
 
-            this.m_TextBoxBrightness = new LMSTextBox();
+            this.m_TextBoxBrightness = new RALVONOTextBox();
             this.m_TextBoxBrightness.Name = "m_TextBoxBrightness";
             this.m_TextBoxBrightness.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             this.m_TextBoxBrightness.TextAlign = HorizontalAlignment.Right;
@@ -344,15 +344,15 @@ namespace LASLife.Modules
             this.m_MultipleTrackBarGamma = new MultipleScaledTrackBar();
             this.m_MultipleTrackBarGamma.Name = "m_MultipleTrackBarGamma";
             this.m_MultipleTrackBarGamma.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-            ((LMSTrackBar)this.m_MultipleTrackBarGamma).ColorFiller = true;
-            ((LMSTrackBar)this.m_MultipleTrackBarGamma).GradientFillColor_1 = Color.Black;
-            ((LMSTrackBar)this.m_MultipleTrackBarGamma).GradientFillColor_2 = Color.White;
-            ((LMSTrackBar)this.m_MultipleTrackBarGamma).UseGradientFillColoring = true;
-            ((LMSMultipleTrackBar)m_MultipleTrackBarGamma).EventValue1Changed += new System.EventHandler(m_MultipleTrackBarGamma_EventValue1Changed);
-            ((LMSMultipleTrackBar)m_MultipleTrackBarGamma).EventValue2Changed += new System.EventHandler(m_MultipleTrackBarGamma_EventValue2Changed);
-            ((LMSMultipleTrackBar)m_MultipleTrackBarGamma).EventValue3Changed += new System.EventHandler(m_MultipleTrackBarGamma_EventValue3Changed);
-            ((LMSTrackBar)this.m_MultipleTrackBarGamma).StartScroll += new System.EventHandler(m_MultipleTrackBarGamma_StartScroll);
-            ((LMSTrackBar)this.m_MultipleTrackBarGamma).EndScroll += new System.EventHandler(m_MultipleTrackBarGamma_EndScroll);
+            ((RALVONOTrackBar)this.m_MultipleTrackBarGamma).ColorFiller = true;
+            ((RALVONOTrackBar)this.m_MultipleTrackBarGamma).GradientFillColor_1 = Color.Black;
+            ((RALVONOTrackBar)this.m_MultipleTrackBarGamma).GradientFillColor_2 = Color.White;
+            ((RALVONOTrackBar)this.m_MultipleTrackBarGamma).UseGradientFillColoring = true;
+            ((RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).EventValue1Changed += new System.EventHandler(m_MultipleTrackBarGamma_EventValue1Changed);
+            ((RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).EventValue2Changed += new System.EventHandler(m_MultipleTrackBarGamma_EventValue2Changed);
+            ((RALVONOMultipleTrackBar)m_MultipleTrackBarGamma).EventValue3Changed += new System.EventHandler(m_MultipleTrackBarGamma_EventValue3Changed);
+            ((RALVONOTrackBar)this.m_MultipleTrackBarGamma).StartScroll += new System.EventHandler(m_MultipleTrackBarGamma_StartScroll);
+            ((RALVONOTrackBar)this.m_MultipleTrackBarGamma).EndScroll += new System.EventHandler(m_MultipleTrackBarGamma_EndScroll);
 
             // These labels are created but not added to Controls in this method, so the caller
             // must add them for them to appear.
@@ -445,7 +445,7 @@ namespace LASLife.Modules
                 System.Console.WriteLine("Exception :" + e.Message);
 				// Any failure while reading the server state leaves the combo box partly filled
 				// and shows one message.
-				LMSMessageBox.Show("Can't initialize binning.");
+				RALVONOMessageBox.Show("Can't initialize binning.");
             }
         }
 
@@ -554,7 +554,7 @@ namespace LASLife.Modules
             {
 				DebugSystem.Trace(e.ToString());
                 System.Console.WriteLine("Exception :" + e.Message);
-				LMSMessageBox.Show("Can't initialize exposure time.");
+				RALVONOMessageBox.Show("Can't initialize exposure time.");
             }
         }
 

@@ -31,43 +31,43 @@ namespace LASLife.Modules
 
 		protected LMSToolBar				m_ToolBar;
 		protected LMSLabel					m_LabelExposure;
-		protected LMSTrackBar				m_TrackBarExposure;
-		protected LMSTextBox				m_TextBoxExposure;
+		protected RALVONOTrackBar				m_TrackBarExposure;
+		protected RALVONOTextBox				m_TextBoxExposure;
 		protected LMSLabel					m_LabelExposureTimeUnit;
 
 		protected LMSLabel					m_LabelFluorochromes;
 		protected LMSComboBox				m_ComboBoxFluorochromes;
 
 		protected LMSLabel					m_LabelBrightness;
-		protected LMSTrackBar				m_TrackBarBrightness;
-		protected LMSTextBox				m_TextBoxBrightness;
+		protected RALVONOTrackBar				m_TrackBarBrightness;
+		protected RALVONOTextBox				m_TextBoxBrightness;
 
 		protected LMSLabel					m_LabelGain;
-		protected LMSTrackBar				m_TrackBarGain;
-		protected LMSTextBox				m_TextBoxGain;
+		protected RALVONOTrackBar				m_TrackBarGain;
+		protected RALVONOTextBox				m_TextBoxGain;
 
 		protected LMSLabel					m_LabelEMGain;
-		protected LMSTrackBar				m_TrackBarEMGain;
-		protected LMSTextBox				m_TextBoxEMGain ;
+		protected RALVONOTrackBar				m_TrackBarEMGain;
+		protected RALVONOTextBox				m_TextBoxEMGain ;
 
 		protected LMSLabel					m_LabelLightMode;
 		protected LMSToolBar				m_ToolBarIntensity;
 
-		protected LMSTrackBar				m_TrackbarZoom;
+		protected RALVONOTrackBar				m_TrackbarZoom;
 		protected LMSLabel					m_LabelZoom;
-		protected LMSTextBox				m_TextBoxZoom;
+		protected RALVONOTextBox				m_TextBoxZoom;
 
 		protected LMSLabel					m_LabelIntensity;
-		protected LMSTrackBar				m_TrackBarIntensity;
-		protected LMSTextBox				m_TextBoxIntensity;
+		protected RALVONOTrackBar				m_TrackBarIntensity;
+		protected RALVONOTextBox				m_TextBoxIntensity;
 		protected LMSLabel					m_LabelIntensityUnit;
 		protected LMSLabel					m_LabelIntensityA;
 		protected LMSLabel					m_LabelIntensityB;
 		protected LMSLabel					m_LabelIntensityC;
 
 		protected LMSLabel					m_LabelColor;
-		protected LMSTrackBar				m_TrackBarColor;
-		protected LMSTextBox				m_TextBoxColor;
+		protected RALVONOTrackBar				m_TrackBarColor;
+		protected RALVONOTextBox				m_TextBoxColor;
 
 		protected MultipleScaledTrackBar	m_MultipleTrackBarGamma;
 		protected LMSLabel					m_LabelBlack;
@@ -83,14 +83,14 @@ namespace LASLife.Modules
 
 		protected ToolBarBtn				btnHistogram;
 
-		protected LMSPanel					m_PanelRGBControls;
+		protected RALVONOPanel					m_PanelRGBControls;
 
 		protected LMSButton					m_btnWBExecute;
 		protected LMSButton					m_btnColorGainReset;
 
-		protected LMSTrackBar				m_tbGainR;
-		protected LMSTrackBar				m_tbGainG;
-		protected LMSTrackBar				m_tbGainB;
+		protected RALVONOTrackBar				m_tbGainR;
+		protected RALVONOTrackBar				m_tbGainG;
+		protected RALVONOTrackBar				m_tbGainB;
 
 		protected LMSRadioButton			m_rbGainOptionNone;
 		protected LMSRadioButton			m_rbGainOptionWB;
@@ -99,9 +99,9 @@ namespace LASLife.Modules
 		protected LMSComboBox				m_cbColorCaptureMode;
 		protected LMSLabel					m_lblColorCaptureMode;
 
-		protected LMSTextBox				m_txtboxGainR;
-		protected LMSTextBox				m_txtboxGainG;
-		protected LMSTextBox				m_txtboxGainB;
+		protected RALVONOTextBox				m_txtboxGainR;
+		protected RALVONOTextBox				m_txtboxGainG;
+		protected RALVONOTextBox				m_txtboxGainB;
 
 		protected LMSLabel					m_lblGainR;
 		protected LMSLabel					m_lblGainG;

@@ -257,7 +257,7 @@ namespace LASLife.Modules
 			}
 			else // error message
 			{
-				LMSMessageBox.Show("Sorry, first you must create a sequence!");
+				RALVONOMessageBox.Show("Sorry, first you must create a sequence!");
 			}
 		}
 
@@ -331,7 +331,7 @@ namespace LASLife.Modules
 			else
 			{
 				// Tell the user that he must select a job from the current sequence
-				LMSMessageBox.Show("Please select a job in the current sequence !");
+				RALVONOMessageBox.Show("Please select a job in the current sequence !");
 			}
 		}
 
@@ -339,7 +339,7 @@ namespace LASLife.Modules
 		{
 			// Deletion happens only after the user confirms, and then every selected block is
 			// deleted one command at a time.
-			if (LMSMessageBox.Show("Delete selected Item(s) ?", Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.Yes)
+			if (RALVONOMessageBox.Show("Delete selected Item(s) ?", Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.Yes)
 			{
 				foreach (JobNode jobnode in m_TreeViewBlocks.Selections) 
 				{

@@ -12,7 +12,7 @@ namespace LASLife.Modules
     /// Read-only display of the illumination mode: one radio button checked and enabled for the
     /// current mode, or a warning when the mode is undefined.
     /// </summary>
-    public class ModuleLEDCodedSlider : LMSPanel
+    public class ModuleLEDCodedSlider : RALVONOPanel
     {
         protected LMSRadioButton m_ModeLEDRadioButton;
         protected LMSRadioButton m_ModeMixedRadioButton;

@@ -26,11 +26,11 @@ namespace LASLife.Modules
 		private LMSCheckBox m_CheckBoxUseAdvancedSettings = null;
 
 		private LMSLabel m_LabelExcitationBegin;
-		private LMSTextBox m_TextBoxExcitationBegin;
+		private RALVONOTextBox m_TextBoxExcitationBegin;
 		private LMSLabel m_LabelExcitationBeginUnit;
 
 		private LMSLabel m_LabelExcitationEnd;
-		private LMSTextBox m_TextBoxExcitationEnd;
+		private RALVONOTextBox m_TextBoxExcitationEnd;
 		private LMSLabel m_LabelExcitationEndUnit;
 
 		private LMSLabel m_LabelExcitationTotalRange;
@@ -38,18 +38,18 @@ namespace LASLife.Modules
 		private LMSLabel m_LabelExcitationTotalRangeUnit;
 
 		private LMSLabel m_LabelExcitationSteps;
-		private LMSTextBox m_TextBoxExcitationSteps;
+		private RALVONOTextBox m_TextBoxExcitationSteps;
 
 		private LMSLabel m_LabelExcitationLambdaSteps;
-		private LMSTextBox m_TextBoxExcitationLambdaStepSize;
+		private RALVONOTextBox m_TextBoxExcitationLambdaStepSize;
 		private LMSLabel m_LabelExcitationLambdaStepsUnit;
 
 		private LMSLabel m_LabelDetectionBegin;
-		private LMSTextBox m_TextBoxDetectionBegin;
+		private RALVONOTextBox m_TextBoxDetectionBegin;
 		private LMSLabel m_LabelDetectionBeginUnit;
 
 		private LMSLabel m_LabelDetectionEnd;
-		private LMSTextBox m_TextBoxDetectionEnd;
+		private RALVONOTextBox m_TextBoxDetectionEnd;
 		private LMSLabel m_LabelDetectionEndUnit;
 
 		private LMSLabel m_LabelDetectionTotalRange;
@@ -57,14 +57,14 @@ namespace LASLife.Modules
 		private LMSLabel m_LabelDetectionTotalRangeUnit;
 
 		private LMSLabel m_LabelDetectionBandwidth;
-		private LMSTextBox m_TextBoxDetectionBandwidth;
+		private RALVONOTextBox m_TextBoxDetectionBandwidth;
 		private LMSLabel m_LabelDetectionBandwidthUnit;
 
 		private LMSLabel m_LabelDetectionSteps;
-		private LMSTextBox m_TextBoxDetectionSteps;
+		private RALVONOTextBox m_TextBoxDetectionSteps;
 
 		private LMSLabel m_LabelDetectionLambdaSteps;
-		private LMSTextBox m_TextBoxDetectionLambdaStepSize;
+		private RALVONOTextBox m_TextBoxDetectionLambdaStepSize;
 		private LMSLabel m_LabelDetectionLambdaStepsUnit;
 
 		private LMSLabel m_LabelScanGeometry;
@@ -76,10 +76,10 @@ namespace LASLife.Modules
         private LMSTwinTriangle m_TwinTriangleSquare;
 
 		private LMSLabel m_LabelMinGapText;
-		private LMSTextBox m_TextBoxMinGap;
+		private RALVONOTextBox m_TextBoxMinGap;
 		private LMSLabel m_LabelMinGapUnit;
 		private LMSCheckBox m_CheckBoxMaxGap;
-		private LMSTextBox m_TextBoxMaxGap;
+		private RALVONOTextBox m_TextBoxMaxGap;
 		private LMSLabel m_LabelMaxGapUnit;
 
 		private LMSLabel m_LabelPMTSelection = null;
@@ -304,7 +304,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		private void m_TextBoxDetectionBegin_TextSubmitted(object sender, EventArgs e)
@@ -347,7 +347,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		private void m_TextBoxExcitationEnd_TextSubmitted(object sender, EventArgs e)
@@ -836,7 +836,7 @@ namespace LASLife.Modules
 			m_LabelExcitationBegin.Size = new Size(0,0);
 			m_LabelExcitationBegin.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelExcitationBegin.Text = ResObj.Instance.GetString("ID_ModuleLambdaScanLarge_Begin");
-			m_TextBoxExcitationBegin = new LMSTextBox();
+			m_TextBoxExcitationBegin = new RALVONOTextBox();
 			m_TextBoxExcitationBegin.Name = "m_TextBoxExcitationBegin";
 			m_TextBoxExcitationBegin.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxExcitationBegin.Location = new Point(0, 0);
@@ -860,7 +860,7 @@ namespace LASLife.Modules
 			m_LabelExcitationEnd.Size = new Size(0,0);
 			m_LabelExcitationEnd.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelExcitationEnd.Text = ResObj.Instance.GetString("ID_ModuleLambdaScanLarge_End");
-			m_TextBoxExcitationEnd = new LMSTextBox();
+			m_TextBoxExcitationEnd = new RALVONOTextBox();
 			m_TextBoxExcitationEnd.Name = "m_TextBoxExcitationEnd";
 			m_TextBoxExcitationEnd.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxExcitationEnd.Location = new Point(0, 0);
@@ -906,7 +906,7 @@ namespace LASLife.Modules
 			m_LabelExcitationSteps.Size = new Size(0,0);
 			m_LabelExcitationSteps.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelExcitationSteps.Text = ResObj.Instance.GetString("ID_ModuleLambdaScanLarge_Steps");
-			m_TextBoxExcitationSteps = new LMSTextBox();
+			m_TextBoxExcitationSteps = new RALVONOTextBox();
 			m_TextBoxExcitationSteps.Name = "m_TextBoxExcitationSteps";
 			m_TextBoxExcitationSteps.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxExcitationSteps.Location = new Point(0, 0);
@@ -922,7 +922,7 @@ namespace LASLife.Modules
 			m_LabelExcitationLambdaSteps.Size = new Size(0,0);
 			m_LabelExcitationLambdaSteps.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelExcitationLambdaSteps.Text = ResObj.Instance.GetString("ID_ModuleLambdaScanLarge_Stepsize");
-			m_TextBoxExcitationLambdaStepSize = new LMSTextBox();
+			m_TextBoxExcitationLambdaStepSize = new RALVONOTextBox();
 			m_TextBoxExcitationLambdaStepSize.Name = "m_TextBoxExcitationLambdaStepSize";
 			m_TextBoxExcitationLambdaStepSize.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxExcitationLambdaStepSize.Location = new Point(0, 0);
@@ -965,7 +965,7 @@ namespace LASLife.Modules
 			m_LabelDetectionBegin.Size = new Size(0,0);
 			m_LabelDetectionBegin.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelDetectionBegin.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_Begin");
-			m_TextBoxDetectionBegin = new LMSTextBox();
+			m_TextBoxDetectionBegin = new RALVONOTextBox();
 			m_TextBoxDetectionBegin.Name = "m_TextBoxDetectionBegin";
 			m_TextBoxDetectionBegin.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxDetectionBegin.Location = new Point(0, 0);
@@ -988,7 +988,7 @@ namespace LASLife.Modules
 			m_LabelDetectionEnd.Size = new Size(0,0);
 			m_LabelDetectionEnd.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelDetectionEnd.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_End");
-			m_TextBoxDetectionEnd = new LMSTextBox();
+			m_TextBoxDetectionEnd = new RALVONOTextBox();
 			m_TextBoxDetectionEnd.Name = "m_TextBoxDetectionEnd";
 			m_TextBoxDetectionEnd.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxDetectionEnd.Location = new Point(0, 0);
@@ -1033,7 +1033,7 @@ namespace LASLife.Modules
 			m_LabelDetectionBandwidth.Size = new Size(0,0);
 			m_LabelDetectionBandwidth.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelDetectionBandwidth.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_PMTRange");
-			m_TextBoxDetectionBandwidth = new LMSTextBox();
+			m_TextBoxDetectionBandwidth = new RALVONOTextBox();
 			m_TextBoxDetectionBandwidth.Name = "m_TextBoxDetectionBandwidth";
 			m_TextBoxDetectionBandwidth.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxDetectionBandwidth.Location = new Point(0, 0);
@@ -1056,7 +1056,7 @@ namespace LASLife.Modules
 			m_LabelDetectionSteps.Size = new Size(0,0);
 			m_LabelDetectionSteps.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelDetectionSteps.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_Steps");
-			m_TextBoxDetectionSteps = new LMSTextBox();
+			m_TextBoxDetectionSteps = new RALVONOTextBox();
 			m_TextBoxDetectionSteps.Name = "m_TextBoxDetectionSteps";
 			m_TextBoxDetectionSteps.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxDetectionSteps.Location = new Point(0, 0);
@@ -1073,7 +1073,7 @@ namespace LASLife.Modules
 			m_LabelDetectionLambdaSteps.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelDetectionLambdaSteps.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_Stepsize");
             m_LabelDetectionLambdaSteps.Visible = true;
-			m_TextBoxDetectionLambdaStepSize = new LMSTextBox();
+			m_TextBoxDetectionLambdaStepSize = new RALVONOTextBox();
 			m_TextBoxDetectionLambdaStepSize.Name = "m_TextBoxDetectionLambdaStepSize";
 			m_TextBoxDetectionLambdaStepSize.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxDetectionLambdaStepSize.Location = new Point(0, 0);
@@ -1190,7 +1190,7 @@ namespace LASLife.Modules
 			m_LabelMinGapText.Text = "   " + ResObj.Instance.GetString("ID_ModuleLambdaLambdaScan_MinGap");
 			m_ToolTip.SetToolTip(m_LabelMinGapText,    ResObj.Instance.GetString("ID_ModuleLambdaLambdaScan_TooltipMinGap"));
 
-			m_TextBoxMinGap = new LMSTextBox();
+			m_TextBoxMinGap = new RALVONOTextBox();
 			m_TextBoxMinGap.Name = "m_TextBoxMinGap";
 			m_TextBoxMinGap.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxMinGap.Location = new Point(0, 0);
@@ -1215,7 +1215,7 @@ namespace LASLife.Modules
 			l.Add(m_CheckBoxMaxGap);
 			m_ToolTip.SetToolTip(m_CheckBoxMaxGap,    ResObj.Instance.GetString("ID_ModuleLambdaLambdaScan_TooltipMaxGap"));
 			
-            m_TextBoxMaxGap = new LMSTextBox();
+            m_TextBoxMaxGap = new RALVONOTextBox();
 			m_TextBoxMaxGap.Name = "m_TextBoxMaxGap";
 			m_TextBoxMaxGap.Anchor = (AnchorStyles.Left |AnchorStyles.Top);
 			m_TextBoxMaxGap.Location = new Point(0, 0);
@@ -1336,7 +1336,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize toolbar for lambda PMT selection.");
+				RALVONOMessageBox.Show("Can't initialize toolbar for lambda PMT selection.");
 			}
 		}
 		
@@ -1359,7 +1359,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize lambda scan range properties.");
+				RALVONOMessageBox.Show("Can't initialize lambda scan range properties.");
 			}
 		}
 		
@@ -1384,7 +1384,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize lambda scan range properties.");
+				RALVONOMessageBox.Show("Can't initialize lambda scan range properties.");
 			}
 		}
 		private void UpdateExcitationLambdaStepSize()
@@ -1398,7 +1398,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize excitation lambda step size.");
+				RALVONOMessageBox.Show("Can't initialize excitation lambda step size.");
 			}
 		}
 		private void UpdateDetectionLambdaStepSize()
@@ -1414,7 +1414,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize detection lambda step size.");
+				RALVONOMessageBox.Show("Can't initialize detection lambda step size.");
 			}
 		}
 
@@ -1429,7 +1429,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize lambda-excitation lambda-emission scan properties.");
+				RALVONOMessageBox.Show("Can't initialize lambda-excitation lambda-emission scan properties.");
 			}
 		}
 

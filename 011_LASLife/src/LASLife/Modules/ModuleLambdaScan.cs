@@ -41,13 +41,13 @@ namespace LASLife.Modules
 		private VelmeTro.GUI.LMSLabel m_LabelLambdaSteps;
 		private VelmeTro.GUI.LMSLabel m_LabelLambdaStepsUnit;
 
-		private VelmeTro.GUI.LMSTextBox m_TextBoxBegin;
-		private VelmeTro.GUI.LMSTextBox m_TextBoxEnd;
-		private VelmeTro.GUI.LMSTextBox m_TextBoxSteps;
-        private VelmeTro.GUI.LMSTextBox m_TextBoxPMTRange;
+		private VelmeTro.GUI.RALVONOTextBox m_TextBoxBegin;
+		private VelmeTro.GUI.RALVONOTextBox m_TextBoxEnd;
+		private VelmeTro.GUI.RALVONOTextBox m_TextBoxSteps;
+        private VelmeTro.GUI.RALVONOTextBox m_TextBoxPMTRange;
 		private VelmeTro.GUI.LMSLabel m_LabelPMTRangeUnit;
-		private VelmeTro.GUI.LMSTextBox m_TextBoxIncrement;
-		private VelmeTro.GUI.LMSTextBox m_TextBoxLambdaSteps;
+		private VelmeTro.GUI.RALVONOTextBox m_TextBoxIncrement;
+		private VelmeTro.GUI.RALVONOTextBox m_TextBoxLambdaSteps;
 		
 		private VelmeTro.GUI.LMSLabel m_LabelPMTSelection;
 		protected VelmeTro.GUI.LMSToolBar m_ToolBarPMTSelection;
@@ -212,7 +212,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :"+ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 
 			}
 		}
@@ -489,7 +489,7 @@ namespace LASLife.Modules
 			m_LabelBeginUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelBeginUnit.Text = ((string)(ServerStateNode_Root.Instance.Confocal.Lambda.LambdaUnit.Value));
 
-			m_TextBoxBegin = new VelmeTro.GUI.LMSTextBox();
+			m_TextBoxBegin = new VelmeTro.GUI.RALVONOTextBox();
 			m_TextBoxBegin.Name = "m_TextBoxBegin";
 			m_TextBoxBegin.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left))));
 			m_TextBoxBegin.Location = new System.Drawing.Point(0, 0);
@@ -513,7 +513,7 @@ namespace LASLife.Modules
 			m_LabelEndUnit.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelEndUnit.Text = ((string)(ServerStateNode_Root.Instance.Confocal.Lambda.LambdaUnit.Value));
 
-			m_TextBoxEnd = new VelmeTro.GUI.LMSTextBox();
+			m_TextBoxEnd = new VelmeTro.GUI.RALVONOTextBox();
 			m_TextBoxEnd.Name = "m_TextBoxEnd";
 			m_TextBoxEnd.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left))));
 			m_TextBoxEnd.Location = new System.Drawing.Point(0, 0);
@@ -553,7 +553,7 @@ namespace LASLife.Modules
 			m_LabelSteps.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelSteps.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_Steps");
 
-			m_TextBoxSteps = new VelmeTro.GUI.LMSTextBox();
+			m_TextBoxSteps = new VelmeTro.GUI.RALVONOTextBox();
 			m_TextBoxSteps.Name = "m_TextBoxSteps";
 			m_TextBoxSteps.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left))));
 			m_TextBoxSteps.Location = new System.Drawing.Point(0, 0);
@@ -577,7 +577,7 @@ namespace LASLife.Modules
 			m_LabelPMTRange.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelPMTRange.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_PMTRange");
 
-            m_TextBoxPMTRange = new VelmeTro.GUI.LMSTextBox();
+            m_TextBoxPMTRange = new VelmeTro.GUI.RALVONOTextBox();
 			m_TextBoxPMTRange.Name = "m_TextBoxPMTRange";
 			m_TextBoxPMTRange.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left))));
 			m_TextBoxPMTRange.Location = new System.Drawing.Point(0, 0);
@@ -602,7 +602,7 @@ namespace LASLife.Modules
 			m_LabelLambdaSteps.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_Stepsize");
 			m_LabelLambdaSteps.Visible = true;
 			
-			m_TextBoxLambdaSteps = new VelmeTro.GUI.LMSTextBox();
+			m_TextBoxLambdaSteps = new VelmeTro.GUI.RALVONOTextBox();
 			m_TextBoxLambdaSteps.Name = "m_TextBoxPMTRange";
 			m_TextBoxLambdaSteps.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left))));
 			m_TextBoxLambdaSteps.Location = new System.Drawing.Point(0, 0);
@@ -618,7 +618,7 @@ namespace LASLife.Modules
 			m_LabelIncrement.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
 			m_LabelIncrement.Text = ResObj.Instance.GetString("ID_ModuleLambdaScan_Increment");
 			
-			m_TextBoxIncrement = new VelmeTro.GUI.LMSTextBox();
+			m_TextBoxIncrement = new VelmeTro.GUI.RALVONOTextBox();
 			m_TextBoxIncrement.Name = "m_TextBoxIncrement";
 			m_TextBoxIncrement.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left))));
 			m_TextBoxIncrement.Location = new System.Drawing.Point(0, 0);
@@ -719,7 +719,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :"+ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize lambda bandwidth mode controls.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize lambda bandwidth mode controls.");
 			}
         }
 
@@ -766,7 +766,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :"+ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize toolbar for lambda PMT selection.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize toolbar for lambda PMT selection.");
 			}
         }
 
@@ -795,7 +795,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :"+ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize lambda scan range properties.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize lambda scan range properties.");
 			}
        }
 
@@ -813,7 +813,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :"+ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize lambda step size.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize lambda step size.");
 			}
 		}
 

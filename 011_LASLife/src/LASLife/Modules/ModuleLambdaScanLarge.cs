@@ -14,29 +14,29 @@ using System.Text;
 
 namespace LASLife.Modules
 {
-	public class ModuleLambdaScanLarge : VelmeTro.GUI.RALVONOControlPanel
+	public class ModuleLambdaScanLarge : VelmeTro.GUI.LMSControlPanel
 	{
 		IObserver				m_Observer				= null;
 
-		RALVONOLabel				m_LabelBandWidthLightSource= null;
-		RALVONOComboBox				m_ComboBoxLightSource	= null;
+		LMSLabel				m_LabelBandWidthLightSource= null;
+		LMSComboBox				m_ComboBoxLightSource	= null;
 
-		RALVONOLabel				m_LabelBegin			= null;
-		RALVONOLabel				m_LabelBeginUnit		= null;
-		RALVONOLabel				m_LabelEnd				= null;
-		RALVONOLabel				m_LabelEndUnit			= null;
-		RALVONOLabel				m_LabelTotalRange		= null;
-		RALVONOLabel				m_LabelTotalRangeUnit	= null;
-		RALVONOLabel				m_LabelSteps			= null;
-		RALVONOLabel				m_LabelStepsUnit		= null;
-		RALVONOLabel				m_LabelGapSP		= null;
-		RALVONOLabel				m_LabelGapSPUnit	= null;
-		RALVONOLabel				m_LabelMaxLambda		= null;
-		RALVONOLabel				m_LabelMaxLambdaUnit	= null;
-		RALVONOLabel				m_LabelTotalRangeValue	= null;
-		RALVONOLabel				m_LabelIncrement		= null;
-		RALVONOLabel				m_LabelLambdaSteps		= null;
-		RALVONOLabel				m_LabelLambdaStepsUnit	= null;
+		LMSLabel				m_LabelBegin			= null;
+		LMSLabel				m_LabelBeginUnit		= null;
+		LMSLabel				m_LabelEnd				= null;
+		LMSLabel				m_LabelEndUnit			= null;
+		LMSLabel				m_LabelTotalRange		= null;
+		LMSLabel				m_LabelTotalRangeUnit	= null;
+		LMSLabel				m_LabelSteps			= null;
+		LMSLabel				m_LabelStepsUnit		= null;
+		LMSLabel				m_LabelGapSP		= null;
+		LMSLabel				m_LabelGapSPUnit	= null;
+		LMSLabel				m_LabelMaxLambda		= null;
+		LMSLabel				m_LabelMaxLambdaUnit	= null;
+		LMSLabel				m_LabelTotalRangeValue	= null;
+		LMSLabel				m_LabelIncrement		= null;
+		LMSLabel				m_LabelLambdaSteps		= null;
+		LMSLabel				m_LabelLambdaStepsUnit	= null;
 
 		RALVONOTextBox				m_TextBoxBegin			= null;
 		RALVONOTextBox				m_TextBoxEnd			= null;
@@ -46,12 +46,12 @@ namespace LASLife.Modules
 		RALVONOTextBox				m_TextBoxIncrement		= null;
 		RALVONOTextBox				m_TextBoxLambdaStepSize	= null;
 
-		RALVONOLabel				m_LabelPMTSelection		= null;
-		RALVONOCheckBox				m_CheckBoxSPAutomatic	= null;
-		protected RALVONOToolBar	m_ToolBarPMTSelection	= null;
-		RALVONOLabel				m_LabelLambdaBandWidthMode	= null;
-		RALVONOComboBox				m_ComboBoxLambdaBandWidthMode	= null;
-		RALVONOLabel				m_LabelLambdaBandWidthSize	= null;
+		LMSLabel				m_LabelPMTSelection		= null;
+		LMSCheckBox				m_CheckBoxSPAutomatic	= null;
+		protected LMSToolBar	m_ToolBarPMTSelection	= null;
+		LMSLabel				m_LabelLambdaBandWidthMode	= null;
+		LMSComboBox				m_ComboBoxLambdaBandWidthMode	= null;
+		LMSLabel				m_LabelLambdaBandWidthSize	= null;
 		RALVONOTextBox				m_TextBoxLambdaBandWidthSize	= null;
 
 		ScanDependentEnabler	m_EnablerCheckBoxSPAutomatic	= null;
@@ -385,7 +385,7 @@ namespace LASLife.Modules
 		{
 			try
 			{
-				RALVONOToolBar.ToolBarBtnClickEventArgs tbbe = (RALVONOToolBar.ToolBarBtnClickEventArgs) e;
+				LMSToolBar.ToolBarBtnClickEventArgs tbbe = (LMSToolBar.ToolBarBtnClickEventArgs) e;
 				// Only a button that has become checked writes the channel. Clicks that leave a
 				// button unchecked are ignored.
 				if(tbbe.Button.CheckState)
@@ -424,7 +424,7 @@ namespace LASLife.Modules
 			// nBWStatus is read here but nothing in this method uses it.
 			int nBWStatus = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.Lambda.BandWidthMode.Get();
 
-			Pen pen = new Pen(VelmeTro.General.RALVONOColor.DustyGray);
+			Pen pen = new Pen(VelmeTro.General.LMSColor.DustyGray);
 			g.DrawLine(pen, this.ClientRectangle.Left + 10, m_ComboBoxLightSource.Bottom+8, this.ClientRectangle.Right - 10, m_ComboBoxLightSource.Bottom + 8);
 			g.DrawLine(pen, this.ClientRectangle.Left + 10, m_TextBoxLambdaStepSize.Bottom+5, this.ClientRectangle.Right - 10, m_TextBoxLambdaStepSize.Bottom + 5);
 			g.DrawLine(pen, this.ClientRectangle.Left + 10, m_ToolBarPMTSelection.Top - 5, this.ClientRectangle.Right - 10, m_ToolBarPMTSelection.Top - 5);
@@ -481,7 +481,7 @@ namespace LASLife.Modules
 
 		protected void CreateModeControls()
 		{
-			m_LabelBandWidthLightSource = new RALVONOLabel();
+			m_LabelBandWidthLightSource = new LMSLabel();
 			m_LabelBandWidthLightSource.Name = "m_LabelBandWidthLightSource";
 			m_LabelBandWidthLightSource.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelBandWidthLightSource.Location = new System.Drawing.Point(0, 0);
@@ -489,7 +489,7 @@ namespace LASLife.Modules
 			m_LabelBandWidthLightSource.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelBandWidthLightSource.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleLambdaScan_BandWidthLightSource");
 
-			m_ComboBoxLightSource = new RALVONOComboBox();
+			m_ComboBoxLightSource = new LMSComboBox();
 			m_ComboBoxLightSource.Name = "m_ComboBoxLightSource";
 			m_ComboBoxLightSource.ReadOnly = true;
 			m_ComboBoxLightSource.Location = new System.Drawing.Point(8, 25);
@@ -506,7 +506,7 @@ namespace LASLife.Modules
 		{
             ArrayList arControls = new ArrayList();
 
-            m_LabelBegin = new RALVONOLabel();
+            m_LabelBegin = new LMSLabel();
 			m_LabelBegin.Name = "m_LabelBegin";
 			m_LabelBegin.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelBegin.Location = new System.Drawing.Point(0, 0);
@@ -523,7 +523,7 @@ namespace LASLife.Modules
 			m_TextBoxBegin.TextSubmitted += new System.EventHandler(m_TextBoxBegin_TextSubmitted);
             arControls.Add(m_TextBoxBegin);
 
-			m_LabelBeginUnit = new RALVONOLabel();
+			m_LabelBeginUnit = new LMSLabel();
 			m_LabelBeginUnit.Name = "m_LabelBeginUnit";
 			m_LabelBeginUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelBeginUnit.Location = new System.Drawing.Point(0, 0);
@@ -531,7 +531,7 @@ namespace LASLife.Modules
 			m_LabelBeginUnit.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelBeginUnit.Text = "nm";
 
-			m_LabelEnd = new RALVONOLabel();
+			m_LabelEnd = new LMSLabel();
 			m_LabelEnd.Name = "m_LabelEnd";
 			m_LabelEnd.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelEnd.Location = new System.Drawing.Point(0, 0);
@@ -548,7 +548,7 @@ namespace LASLife.Modules
 			m_TextBoxEnd.TextSubmitted += new System.EventHandler(m_TextBoxEnd_TextSubmitted);
             arControls.Add(m_TextBoxEnd);
 
-			m_LabelEndUnit = new RALVONOLabel();
+			m_LabelEndUnit = new LMSLabel();
 			m_LabelEndUnit.Name = "m_LabelEndUnit";
 			m_LabelEndUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelEndUnit.Location = new System.Drawing.Point(0, 0);
@@ -556,7 +556,7 @@ namespace LASLife.Modules
 			m_LabelEndUnit.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelEndUnit.Text = "nm";
 
-			m_LabelTotalRange = new RALVONOLabel();
+			m_LabelTotalRange = new LMSLabel();
 			m_LabelTotalRange.Name = "m_LabelTotalRange";
 			m_LabelTotalRange.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelTotalRange.Location = new System.Drawing.Point(0, 0);
@@ -564,7 +564,7 @@ namespace LASLife.Modules
 			m_LabelTotalRange.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelTotalRange.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleLambdaScanLarge_TotalRange");
 
-			m_LabelTotalRangeValue = new RALVONOLabel();
+			m_LabelTotalRangeValue = new LMSLabel();
 			m_LabelTotalRangeValue.Name = "m_LabelTotalRangeValue";
 			m_LabelTotalRangeValue.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelTotalRangeValue.Location = new System.Drawing.Point(0, 0);
@@ -572,7 +572,7 @@ namespace LASLife.Modules
 			m_LabelTotalRangeValue.TextAlign = ContentAlignment.MiddleRight;
 			m_LabelTotalRangeValue.Text = "";
 
-			m_LabelTotalRangeUnit = new RALVONOLabel();
+			m_LabelTotalRangeUnit = new LMSLabel();
 			m_LabelTotalRangeUnit.Name = "m_LabelTotalRangeUnit";
 			m_LabelTotalRangeUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelTotalRangeUnit.Location = new System.Drawing.Point(0, 0);
@@ -580,7 +580,7 @@ namespace LASLife.Modules
 			m_LabelTotalRangeUnit.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelTotalRangeUnit.Text = "nm";
 
-			m_LabelSteps = new RALVONOLabel();
+			m_LabelSteps = new LMSLabel();
 			m_LabelSteps.Name = "m_LabelSteps";
 			m_LabelSteps.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelSteps.Location = new System.Drawing.Point(0, 0);
@@ -597,7 +597,7 @@ namespace LASLife.Modules
 			m_TextBoxSteps.TextSubmitted += new System.EventHandler(m_TextBoxSteps_TextSubmitted);
             arControls.Add(m_TextBoxSteps);
 
-			m_LabelStepsUnit = new RALVONOLabel();
+			m_LabelStepsUnit = new LMSLabel();
 			m_LabelStepsUnit.Name = "m_LabelStepsUnit";
 			m_LabelStepsUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelStepsUnit.Location = new System.Drawing.Point(0, 0);
@@ -605,7 +605,7 @@ namespace LASLife.Modules
 			m_LabelStepsUnit.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelStepsUnit.Text = "";
 
-			m_LabelGapSP = new RALVONOLabel();
+			m_LabelGapSP = new LMSLabel();
 			m_LabelGapSP.Name = "m_LabelGapSP";
 			m_LabelGapSP.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelGapSP.Location = new System.Drawing.Point(0, 0);
@@ -613,7 +613,7 @@ namespace LASLife.Modules
 			m_LabelGapSP.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelGapSP.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleLambdaScanLarge_GapSPUnit");
 
-			m_LabelGapSPUnit = new RALVONOLabel();
+			m_LabelGapSPUnit = new LMSLabel();
 			m_LabelGapSPUnit.Name = "m_LabelGapSPUnit";
 			m_LabelGapSPUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelGapSPUnit.Location = new System.Drawing.Point(0, 0);
@@ -630,7 +630,7 @@ namespace LASLife.Modules
 			m_TextBoxGapSPUnit.TextSubmitted += new System.EventHandler(m_TextBoxGapSPUnit_TextSubmitted);
             arControls.Add(m_TextBoxGapSPUnit);
 
-			m_LabelMaxLambda = new RALVONOLabel();
+			m_LabelMaxLambda = new LMSLabel();
 			m_LabelMaxLambda.Name = "m_LabelMaxLambda";
 			m_LabelMaxLambda.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelMaxLambda.Location = new System.Drawing.Point(0, 0);
@@ -647,7 +647,7 @@ namespace LASLife.Modules
 			m_TextBoxSPUnitMaxLambda.TextSubmitted += new System.EventHandler(m_TextBoxSPUnitMaxLambda_TextSubmitted);
             arControls.Add(m_TextBoxSPUnitMaxLambda);
 
-			m_LabelMaxLambdaUnit = new RALVONOLabel();
+			m_LabelMaxLambdaUnit = new LMSLabel();
 			m_LabelMaxLambdaUnit.Name = "m_LabelMaxLambdaUnit";
 			m_LabelMaxLambdaUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelMaxLambdaUnit.Location = new System.Drawing.Point(0, 0);
@@ -655,7 +655,7 @@ namespace LASLife.Modules
 			m_LabelMaxLambdaUnit.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelMaxLambdaUnit.Text = "nm";
 
-			m_LabelLambdaSteps = new RALVONOLabel();
+			m_LabelLambdaSteps = new LMSLabel();
 			m_LabelLambdaSteps.Name = "m_LabelLambdaSteps";
 			m_LabelLambdaSteps.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelLambdaSteps.Location = new System.Drawing.Point(0, 0);
@@ -673,7 +673,7 @@ namespace LASLife.Modules
 			m_TextBoxLambdaStepSize.TextSubmitted += new System.EventHandler(m_TextBoxLambdaStepSize_TextSubmitted);
             arControls.Add(m_TextBoxLambdaStepSize);
 
-			m_LabelLambdaStepsUnit = new RALVONOLabel();
+			m_LabelLambdaStepsUnit = new LMSLabel();
 			m_LabelLambdaStepsUnit.Name = "m_LabelStepsUnit";
 			m_LabelLambdaStepsUnit.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelLambdaStepsUnit.Location = new System.Drawing.Point(0, 0);
@@ -681,7 +681,7 @@ namespace LASLife.Modules
 			m_LabelLambdaStepsUnit.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelLambdaStepsUnit.Text = "nm";
 
-			m_LabelIncrement = new RALVONOLabel();
+			m_LabelIncrement = new LMSLabel();
 			m_LabelIncrement.Name = "m_LabelIncrement";
 			m_LabelIncrement.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelIncrement.Location = new System.Drawing.Point(0, 0);
@@ -698,7 +698,7 @@ namespace LASLife.Modules
 			m_TextBoxIncrement.TextSubmitted += new System.EventHandler(m_TextBoxIncrement_TextSubmitted);
             arControls.Add(m_TextBoxIncrement);
 
-			m_CheckBoxSPAutomatic = new RALVONOCheckBox();
+			m_CheckBoxSPAutomatic = new LMSCheckBox();
 			m_CheckBoxSPAutomatic.Name = "m_CheckBoxSPAutomatic";
 			m_CheckBoxSPAutomatic.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_CheckBoxSPAutomatic.Location = new System.Drawing.Point(0, 0);
@@ -711,7 +711,7 @@ namespace LASLife.Modules
 			// on scan state.
 			m_EnablerListControls = new ScanDependentEnabler(arControls);
 
-			m_LabelLambdaBandWidthMode = new RALVONOLabel();
+			m_LabelLambdaBandWidthMode = new LMSLabel();
 			m_LabelLambdaBandWidthMode.Name = "m_LabelBandWidthMode";
 			m_LabelLambdaBandWidthMode.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			// This position is computed while the referenced controls are still at 0,0.
@@ -721,7 +721,7 @@ namespace LASLife.Modules
 			m_LabelLambdaBandWidthMode.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelLambdaBandWidthMode.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleLambdaScan_BandWidthMode");
 
-			m_ComboBoxLambdaBandWidthMode = new RALVONOComboBox();
+			m_ComboBoxLambdaBandWidthMode = new LMSComboBox();
 			m_ComboBoxLambdaBandWidthMode.Name = "m_ComboBoxBandWidthMode";
 			m_ComboBoxLambdaBandWidthMode.ReadOnly = true;
 			m_ComboBoxLambdaBandWidthMode.Location = new System.Drawing.Point(m_TextBoxIncrement.Left, m_LabelLambdaBandWidthMode.Top);
@@ -730,7 +730,7 @@ namespace LASLife.Modules
 
 			m_EnablerBandWidthMode = new ScanDependentEnabler(m_ComboBoxLambdaBandWidthMode);
 
-			m_LabelLambdaBandWidthSize = new RALVONOLabel();
+			m_LabelLambdaBandWidthSize = new LMSLabel();
 			m_LabelLambdaBandWidthSize.Name = "m_LabelLambdaBandWidthSize";
 			m_LabelLambdaBandWidthSize.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelLambdaBandWidthSize.Location = new System.Drawing.Point(0, 0);
@@ -780,7 +780,7 @@ namespace LASLife.Modules
 
 		protected void CreateChannelToolBar()
 		{
-			m_LabelPMTSelection = new RALVONOLabel();
+			m_LabelPMTSelection = new LMSLabel();
 			m_LabelPMTSelection.Name = "m_LabelPMTSelection";
 			m_LabelPMTSelection.Anchor = ((AnchorStyles.Top | AnchorStyles.Left));
 			m_LabelPMTSelection.Location = new System.Drawing.Point(0, 0);
@@ -788,7 +788,7 @@ namespace LASLife.Modules
 			m_LabelPMTSelection.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelPMTSelection.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleLambdaScan_PMTSelection");
 
-			m_ToolBarPMTSelection = new RALVONOToolBar();
+			m_ToolBarPMTSelection = new LMSToolBar();
 			m_ToolBarPMTSelection.Name = "m_ToolBarPMTSelection";
 			m_ToolBarPMTSelection.ButtonSize = ToolBarBtnSize.Large;
 			m_ToolBarPMTSelection.Font = VelmeTro.General.FontHelper.GetUnivers57Font(9, FontStyle.Bold);

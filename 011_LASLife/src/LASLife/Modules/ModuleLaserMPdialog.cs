@@ -11,24 +11,24 @@ using GUISubject;
 
 namespace LASLife.Modules
 {
-	public class ModuleLaserMPdialog : VelmeTro.GUI.RALVONOForm
+	public class ModuleLaserMPdialog : VelmeTro.GUI.LMSForm
 	{
 		private SoftwarePatterns.IObserver m_Observer = null;
 
         private VelmeTro.GUI.RALVONOFrameLabel ralvonoFrameLabelCurrLaser;
-		private VelmeTro.GUI.RALVONOCheckBox ralvonoCheckBoxExtSync;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelPulsing;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelPowerStatus;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelWaveLengthMax;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelWaveLengthMin;
-		private VelmeTro.GUI.RALVONONumericUpDown ralvonoNumericUpDownWaveLength;
+		private VelmeTro.GUI.LMSCheckBox ralvonoCheckBoxExtSync;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelPulsing;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelPowerStatus;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelWaveLengthMax;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelWaveLengthMin;
+		private VelmeTro.GUI.LMSNumericUpDown ralvonoNumericUpDownWaveLength;
 		private VelmeTro.GUI.RALVONOTrackBar ralvonoTrackBarWavelength;
 		private VelmeTro.GUI.RALVONOFrameLabel ralvonoFrameLabelAdjust;
-		private VelmeTro.GUI.RALVONOButton ralvonoBtnApplyWL;
+		private VelmeTro.GUI.LMSButton ralvonoBtnApplyWL;
 		private System.Windows.Forms.PictureBox pictureBox1;
 		private System.Windows.Forms.PictureBox pictureBox2;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelEmission;
-		private VelmeTro.GUI.RALVONOStateInfoControl m_ButtonShutter;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelEmission;
+		private VelmeTro.GUI.LMSStateInfoControl m_ButtonShutter;
 		private int m_nLaserType = 0;
 		private static bool m_IsOpen = false;
 		private int TargetWavelength;
@@ -40,24 +40,24 @@ namespace LASLife.Modules
 		private HWServerConnection.ServerStateNode_Laser m_LaserNode;
         private SoftwarePatterns.HiResTimer m_Timer;
         private VelmeTro.GUI.RALVONOFrameLabel ralvonoFrameLabelCurrValue;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelWave;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabel3;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelWaveValue;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelPower;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelMode;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelShutter;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelShutterValue;
-        private VelmeTro.GUI.RALVONOLabel ralvonoLabelPowerCurrentValue;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelPowerUnit;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelWaveUnit;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelComPort;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelWave;
+		private VelmeTro.GUI.LMSLabel ralvonoLabel3;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelWaveValue;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelPower;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelMode;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelShutter;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelShutterValue;
+        private VelmeTro.GUI.LMSLabel ralvonoLabelPowerCurrentValue;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelPowerUnit;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelWaveUnit;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelComPort;
 		private System.Windows.Forms.Timer tRequestServerInterface;
 		private VelmeTro.GUI.RALVONOFrameLabel ralvonoFrameLabelGDD;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelGDDCurve;
-		private VelmeTro.GUI.RALVONOComboBox ralvonoGDDCurveComboBox;
-		private VelmeTro.GUI.RALVONOToolBar ralvonoToolBarGDDFineTuning;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelGDDFineTuning;
-		private VelmeTro.GUI.RALVONOLabel ralvonoLabelGDDFineTuningStatus;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelGDDCurve;
+		private VelmeTro.GUI.LMSComboBox ralvonoGDDCurveComboBox;
+		private VelmeTro.GUI.LMSToolBar ralvonoToolBarGDDFineTuning;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelGDDFineTuning;
+		private VelmeTro.GUI.LMSLabel ralvonoLabelGDDFineTuningStatus;
 
 		
 
@@ -267,37 +267,37 @@ namespace LASLife.Modules
 		{
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(ModuleLaserMPdialog));
             this.ralvonoFrameLabelCurrLaser = new VelmeTro.GUI.RALVONOFrameLabel();
-            this.ralvonoLabelShutterValue = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelShutter = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelMode = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelPower = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelEmission = new VelmeTro.GUI.RALVONOLabel();
+            this.ralvonoLabelShutterValue = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelShutter = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelMode = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelPower = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelEmission = new VelmeTro.GUI.LMSLabel();
             this.pictureBox2 = new System.Windows.Forms.PictureBox();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
-            this.ralvonoLabelPowerStatus = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelPulsing = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoCheckBoxExtSync = new VelmeTro.GUI.RALVONOCheckBox();
-            this.ralvonoLabelWaveLengthMax = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelWaveLengthMin = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoNumericUpDownWaveLength = new VelmeTro.GUI.RALVONONumericUpDown();
+            this.ralvonoLabelPowerStatus = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelPulsing = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoCheckBoxExtSync = new VelmeTro.GUI.LMSCheckBox();
+            this.ralvonoLabelWaveLengthMax = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelWaveLengthMin = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoNumericUpDownWaveLength = new VelmeTro.GUI.LMSNumericUpDown();
             this.ralvonoTrackBarWavelength = new VelmeTro.GUI.RALVONOTrackBar();
             this.ralvonoFrameLabelAdjust = new VelmeTro.GUI.RALVONOFrameLabel();
-            this.ralvonoBtnApplyWL = new VelmeTro.GUI.RALVONOButton();
-            this.m_ButtonShutter = new VelmeTro.GUI.RALVONOStateInfoControl();
+            this.ralvonoBtnApplyWL = new VelmeTro.GUI.LMSButton();
+            this.m_ButtonShutter = new VelmeTro.GUI.LMSStateInfoControl();
             this.ralvonoFrameLabelCurrValue = new VelmeTro.GUI.RALVONOFrameLabel();
             this.ralvonoFrameLabelGDD = new VelmeTro.GUI.RALVONOFrameLabel();
-            this.ralvonoLabelWaveUnit = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelWaveValue = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelPowerUnit = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelPowerCurrentValue = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoGDDCurveComboBox = new VelmeTro.GUI.RALVONOComboBox();
-            this.ralvonoLabelGDDCurve = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoToolBarGDDFineTuning = new VelmeTro.GUI.RALVONOToolBar();
-            this.ralvonoLabelGDDFineTuning = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelGDDFineTuningStatus = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabel3 = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelWave = new VelmeTro.GUI.RALVONOLabel();
-            this.ralvonoLabelComPort = new VelmeTro.GUI.RALVONOLabel();
+            this.ralvonoLabelWaveUnit = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelWaveValue = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelPowerUnit = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelPowerCurrentValue = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoGDDCurveComboBox = new VelmeTro.GUI.LMSComboBox();
+            this.ralvonoLabelGDDCurve = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoToolBarGDDFineTuning = new VelmeTro.GUI.LMSToolBar();
+            this.ralvonoLabelGDDFineTuning = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelGDDFineTuningStatus = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabel3 = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelWave = new VelmeTro.GUI.LMSLabel();
+            this.ralvonoLabelComPort = new VelmeTro.GUI.LMSLabel();
             this.ralvonoFrameLabelCurrLaser.SuspendLayout();
             this.ralvonoTrackBarWavelength.BeginInit();
             this.ralvonoFrameLabelAdjust.SuspendLayout();
@@ -857,7 +857,7 @@ namespace LASLife.Modules
 			{
 				ralvonoLabelGDDFineTuningStatus.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleMPLaser_GDDWorking");
 
-				RALVONOToolBar.ToolBarBtnClickEventArgs eButtonClick = (RALVONOToolBar.ToolBarBtnClickEventArgs)e;
+				LMSToolBar.ToolBarBtnClickEventArgs eButtonClick = (LMSToolBar.ToolBarBtnClickEventArgs)e;
 				int tag = (int)eButtonClick.Button.Tag;
 				CommandScanner_GDDFineTuning cmdFineTuning = new CommandScanner_GDDFineTuning();
 				cmdFineTuning.Increment = tag;

@@ -34,7 +34,7 @@ namespace LASLife.Modules
             private LMSLabel StandbyLabel = new LMSLabel();
             private LaserTrackBar PowerTrackBar = new LaserTrackBar();
             private LMSLabel MaxLabel = new LMSLabel();
-            private LMSTextBox PowerTextBox = new LMSTextBox();
+            private RALVONOTextBox PowerTextBox = new RALVONOTextBox();
             private LMSLabel PercentLabel = new LMSLabel();
 
             public PowerControl(Control.ControlCollection Controls, string sLaserName, int nTop)

@@ -18,8 +18,8 @@ namespace LASLife.Modules
         /// permission flags and the current ATL block ID; disposed in Dispose.
         /// </summary>
         private SoftwarePatterns.IObserver m_Observer = null;
-        private VelmeTro.GUI.LMSPushButton m_ButtonSwitch1 = null;
-        private VelmeTro.GUI.LMSPushButton m_ButtonSwitch2 = null;
+        private VelmeTro.GUI.RALVONOPushButton m_ButtonSwitch1 = null;
+        private VelmeTro.GUI.RALVONOPushButton m_ButtonSwitch2 = null;
         private ScanDependentEnabler m_Enabler = null;
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace LASLife.Modules
             System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
             // PushButton
             // 
-            m_ButtonSwitch1 = new VelmeTro.GUI.LMSPushButton();
+            m_ButtonSwitch1 = new VelmeTro.GUI.RALVONOPushButton();
             this.m_ButtonSwitch1.Name = "m_ButtonSwitch1";
             this.m_ButtonSwitch1.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             this.m_ButtonSwitch1.FixButtonSize = VelmeTro.GUI.ButtonSize.Wide;
@@ -267,7 +267,7 @@ namespace LASLife.Modules
 
             // PushButton
             // 
-            m_ButtonSwitch2 = new VelmeTro.GUI.LMSPushButton();
+            m_ButtonSwitch2 = new VelmeTro.GUI.RALVONOPushButton();
             this.m_ButtonSwitch2.Name = "m_ButtonSwitch2";
             this.m_ButtonSwitch2.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left;
             this.m_ButtonSwitch2.FixButtonSize = VelmeTro.GUI.ButtonSize.Wide;

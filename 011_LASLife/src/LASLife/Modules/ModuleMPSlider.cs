@@ -13,7 +13,7 @@ namespace LASLife.Modules
 	public class ModuleMPSlider : Control
 	{
 		private SoftwarePatterns.IObserver m_Observer;
-		private VelmeTro.GUI.LMSTrackBar m_SliderMP_FW;
+		private VelmeTro.GUI.RALVONOTrackBar m_SliderMP_FW;
 		private VelmeTro.GUI.LMSLabel m_LabelWavelength;
 		private VelmeTro.GUI.LMSLabel m_LabelIntensity;
 
@@ -87,7 +87,7 @@ namespace LASLife.Modules
 
 		protected virtual void CreateControls()
 		{
-			m_SliderMP_FW = new VelmeTro.GUI.LMSTrackBar();
+			m_SliderMP_FW = new VelmeTro.GUI.RALVONOTrackBar();
 			m_LabelWavelength = new VelmeTro.GUI.LMSLabel();
 			m_LabelIntensity = new VelmeTro.GUI.LMSLabel();
 

@@ -31,13 +31,13 @@ namespace LASLife.Modules
 
 		#region LMS controls
 
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabel_Parameters;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabel_Images;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel_Parameters;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel_Images;
 		private VelmeTro.GUI.LMSLabel lmsLabel_MergeDims;
 		private VelmeTro.GUI.LMSComboBox lmsComboBox_MergeDim;
 		private VelmeTro.GUI.LMSCheckBox lmsCheckBox_RealWorldPositions;
-		private VelmeTro.GUI.LMSTextBox lmsTextBox_FirstImage;
-		private VelmeTro.GUI.LMSTextBox lmsTextBox_SecondImage;
+		private VelmeTro.GUI.RALVONOTextBox lmsTextBox_FirstImage;
+		private VelmeTro.GUI.RALVONOTextBox lmsTextBox_SecondImage;
 		private VelmeTro.GUI.LMSButton lmsButton_FirstImage;
 		private VelmeTro.GUI.LMSButton lmsButton_SecondImage;
 
@@ -105,12 +105,12 @@ namespace LASLife.Modules
 			PanelStyle = VelmeTro.GUI.ControlPanelStyle.Full;
 			Visible = true;
 
-			lmsFrameLabel_Parameters = new VelmeTro.GUI.LMSFrameLabel();
+			lmsFrameLabel_Parameters = new VelmeTro.GUI.RALVONOFrameLabel();
 			lmsCheckBox_RealWorldPositions = new VelmeTro.GUI.LMSCheckBox();
 			lmsComboBox_MergeDim = new VelmeTro.GUI.LMSComboBox();
-			lmsFrameLabel_Images = new VelmeTro.GUI.LMSFrameLabel();
-			lmsTextBox_FirstImage = new VelmeTro.GUI.LMSTextBox();
-			lmsTextBox_SecondImage = new VelmeTro.GUI.LMSTextBox();
+			lmsFrameLabel_Images = new VelmeTro.GUI.RALVONOFrameLabel();
+			lmsTextBox_FirstImage = new VelmeTro.GUI.RALVONOTextBox();
+			lmsTextBox_SecondImage = new VelmeTro.GUI.RALVONOTextBox();
 			lmsButton_FirstImage = new VelmeTro.GUI.LMSButton();
 			lmsButton_SecondImage = new VelmeTro.GUI.LMSButton();
 			lmsLabel_MergeDims = new VelmeTro.GUI.LMSLabel();

@@ -15,8 +15,8 @@ namespace LASLife.Modules
 	{
 		private	IObserver m_Observer;
 		private	LMSLabel m_LabelWavelength;
-		private LMSTextBox m_TextBoxWavelength;
-		private LMSTrackBar m_TrackBarWavelength;
+		private RALVONOTextBox m_TextBoxWavelength;
+		private RALVONOTrackBar m_TrackBarWavelength;
 		private SpectrumControl	m_SpectrumControl;
 		private	ArrayList m_Wavelength = new ArrayList();
 	
@@ -83,7 +83,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -164,7 +164,7 @@ namespace LASLife.Modules
 			m_LabelWavelength.TextAlign				= ContentAlignment.MiddleLeft;
 			m_LabelWavelength.Text					= ResLibrary.ResObj.Instance.GetString("ID_ModuleMonochromator_Wavelength");
 
-			m_TextBoxWavelength						= new LMSTextBox();
+			m_TextBoxWavelength						= new RALVONOTextBox();
 			m_TextBoxWavelength.Name				= "m_TextBoxWavelength";
 			m_TextBoxWavelength.Anchor				= AnchorStyles.Left | AnchorStyles.Top;	
 			m_TextBoxWavelength.TextAlign			= HorizontalAlignment.Right;
@@ -173,7 +173,7 @@ namespace LASLife.Modules
 			m_TextBoxWavelength.AutoSubmit			= false;
 			m_TextBoxWavelength.TextSubmitted	    += new EventHandler(m_TextBoxWavelength_TextSubmitted);
 			
-			m_TrackBarWavelength					= new LMSTrackBar();
+			m_TrackBarWavelength					= new RALVONOTrackBar();
 			m_TrackBarWavelength.Name				= "m_TrackBarWavelength";
 			m_TrackBarWavelength.Anchor				= AnchorStyles.Left | AnchorStyles.Top;	
 			m_TrackBarWavelength.ValueChanged		+= new EventHandler(m_TrackBarWavelength_ValueChanged);
@@ -253,7 +253,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize monochromator wavelength.");
+				RALVONOMessageBox.Show("Can't initialize monochromator wavelength.");
 			}
 		}
 		protected void UpdateWavelengthControls()

@@ -18,8 +18,8 @@ namespace LASLife.Modules
 
         private LMSLabel m_LabelZoom;
         private LMSLabel m_LabelUnit;
-        private LMSTrackBar m_TrackBarZoom;
-        private LMSTextBox m_TextBoxZoom;
+        private RALVONOTrackBar m_TrackBarZoom;
+        private RALVONOTextBox m_TextBoxZoom;
         private bool IsOnUpdateObserverIsRunning;
 
         public ModuleObjectiveZoom()
@@ -123,7 +123,7 @@ namespace LASLife.Modules
             this.m_LabelZoom.Location = new Point(5, 35);
 
             // Create Zoom scollbar
-            this.m_TrackBarZoom = new LMSTrackBar();
+            this.m_TrackBarZoom = new RALVONOTrackBar();
             this.m_TrackBarZoom.Name = "m_TrackBarZoom";
             this.m_TrackBarZoom.Width = 150;
             this.m_TrackBarZoom.TabIndex = 1;
@@ -132,7 +132,7 @@ namespace LASLife.Modules
             this.m_TrackBarZoom.MouseUp += new MouseEventHandler(m_TrackBarZoom_ValueChanged);
 
             // Create Zoom Text box
-            this.m_TextBoxZoom = new LMSTextBox();
+            this.m_TextBoxZoom = new RALVONOTextBox();
             this.m_TextBoxZoom.Name = "m_TextBoxZoom";
             this.m_TextBoxZoom.Width = 40;
             this.m_TextBoxZoom.Location = new Point(this.m_TrackBarZoom.Right + 5, this.m_TrackBarZoom.Top);

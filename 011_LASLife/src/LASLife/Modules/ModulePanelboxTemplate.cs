@@ -134,7 +134,7 @@ namespace LASLife.Modules
 
 				if( sSelectedItem.Length == 0 )
 				{
-					LMSMessageBox.Show(	// At present no settings marked! 
+					RALVONOMessageBox.Show(	// At present no settings marked! 
 						ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_DeleteUnnamedFile" ), 
 						ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_UnnamedFile" ),  
 						MessageBoxButtons.OK, MessageBoxIcon.Hand );
@@ -143,7 +143,7 @@ namespace LASLife.Modules
 				{
 					if( !Directory.Exists( sStorePath ) )
 					{
-						LMSMessageBox.Show(	// Template path is not set or directory does not exist!
+						RALVONOMessageBox.Show(	// Template path is not set or directory does not exist!
 							ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_TemplateDirNotExists" ), 
 							ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_UnknownDir" ),  
 							MessageBoxButtons.OK, MessageBoxIcon.Hand );
@@ -155,7 +155,7 @@ namespace LASLife.Modules
 
 						// The file is deleted only if it exists and the user answers Yes; the
 						// default button is No.
-						if ( File.Exists(sStorePath) && LMSMessageBox.Show(	// <currentSetting> exists.\n\nDo you want to delete system settings?
+						if ( File.Exists(sStorePath) && RALVONOMessageBox.Show(	// <currentSetting> exists.\n\nDo you want to delete system settings?
 							ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_DelExistingSetting" ), 
 							ResLibrary.ResObj.Instance.GetString( "ID_STRING_Question" ), 
 							MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2 ) == DialogResult.Yes)
@@ -176,7 +176,7 @@ namespace LASLife.Modules
 				dt.Write(exc);			
 				dt.Trace();
 				///Error while deleting panel box settings:\n
-				LMSMessageBox.Show( ResLibrary.ResObj.Instance.GetString( "ID_ErrorWhileDeleting" ) + exc.Message );
+				RALVONOMessageBox.Show( ResLibrary.ResObj.Instance.GetString( "ID_ErrorWhileDeleting" ) + exc.Message );
 			}
 		}
 
@@ -206,7 +206,7 @@ namespace LASLife.Modules
 
 					if( fsm.PanelName.Length == 0 )
 					{
-						LMSMessageBox.Show(	// At present no settings marked! 
+						RALVONOMessageBox.Show(	// At present no settings marked! 
 							ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_SaveUnnamedFile" ), 
 							ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_UnnamedFile" ),  
 							MessageBoxButtons.OK, MessageBoxIcon.Hand );
@@ -215,7 +215,7 @@ namespace LASLife.Modules
 					{
 						if( !Directory.Exists( sStorePath ) )
 						{
-							LMSMessageBox.Show(	// Template path is not set or directory does not exist!
+							RALVONOMessageBox.Show(	// Template path is not set or directory does not exist!
 								ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_TemplateDirNotExists" ), 
 								ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_UnknownDir" ),  
 								MessageBoxButtons.OK, MessageBoxIcon.Hand );
@@ -232,7 +232,7 @@ namespace LASLife.Modules
 							{//just save: file not available
 								bSave = true;
 							}
-							else if ( LMSMessageBox.Show(	// <currentSetting> exists.\n\nDo you want to overwrite it?
+							else if ( RALVONOMessageBox.Show(	// <currentSetting> exists.\n\nDo you want to overwrite it?
 								ResLibrary.ResObj.Instance.GetString( "ID_ModuleLoadSaveDeleteSettings_SaveExistingSetting" ), 
 								ResLibrary.ResObj.Instance.GetString( "ID_STRING_Question" ), 
 								MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2 ) == DialogResult.Yes)
@@ -260,7 +260,7 @@ namespace LASLife.Modules
 				dt.Write(exc);			
 				dt.Trace();
 				///Error while saving panel box settings:\n
-				LMSMessageBox.Show( ResLibrary.ResObj.Instance.GetString( "ID_ErrorWhileSaving" ) + exc.Message );
+				RALVONOMessageBox.Show( ResLibrary.ResObj.Instance.GetString( "ID_ErrorWhileSaving" ) + exc.Message );
 			}
 
 		}

@@ -23,12 +23,12 @@ namespace LASLife.Modules
 
         private LMSNumericUpDown lmsNumericUpDownDisplacement;
         private LMSButton lmsButtonAuto;
-        private LMSFrameLabel lmsFrameLabelPixelDisplacement;
-        private LMSFrameLabel lmsFrameLabelBorderStyle;
+        private RALVONOFrameLabel lmsFrameLabelPixelDisplacement;
+        private RALVONOFrameLabel lmsFrameLabelBorderStyle;
         private LMSRadioButton lmsRadioButtonInterpolate;
         private LMSRadioButton lmsRadioButtonTrim;
         private LMSRadioButton lmsRadioButtonOriginal;
-        private LMSTrackBar lmsTrackBarPixelDisplacement;
+        private RALVONOTrackBar lmsTrackBarPixelDisplacement;
        
         private IObserver m_Observer;
         private ITSubjectEntry<PhaseCorrectionFilter.ParameterSet> m_EntryPhaseCorrectionFilterParams;
@@ -71,11 +71,11 @@ namespace LASLife.Modules
             // The displacement range is a quarter of the image width on each side, e.g. width 1024
             // gives -256..256. Integer division means widths below 4 give a range of 0..0.
             int displacement = imageWidth / 4;
-            lmsTrackBarPixelDisplacement = new LMSTrackBar();
+            lmsTrackBarPixelDisplacement = new RALVONOTrackBar();
             lmsNumericUpDownDisplacement = new LMSNumericUpDown();
             lmsButtonAuto = new LMSButton();
-            lmsFrameLabelPixelDisplacement = new LMSFrameLabel();
-            lmsFrameLabelBorderStyle = new LMSFrameLabel();
+            lmsFrameLabelPixelDisplacement = new RALVONOFrameLabel();
+            lmsFrameLabelBorderStyle = new RALVONOFrameLabel();
             lmsRadioButtonInterpolate = new LMSRadioButton();
             lmsRadioButtonTrim = new LMSRadioButton();
             lmsRadioButtonOriginal = new LMSRadioButton();

@@ -13,9 +13,9 @@ namespace LASLife.Modules
     public class ModulePolFilterDesigner : UserControl
     {
         private System.ComponentModel.IContainer components;
-        protected VelmeTro.GUI.LMSFrameLabel m_FrameLabelPolWheel;
-        protected VelmeTro.GUI.LMSTrackBar m_TrackBarPolWheelSpec;
-        protected VelmeTro.GUI.LMSTextBox m_TextBoxPolWheelSpec;
+        protected VelmeTro.GUI.RALVONOFrameLabel m_FrameLabelPolWheel;
+        protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarPolWheelSpec;
+        protected VelmeTro.GUI.RALVONOTextBox m_TextBoxPolWheelSpec;
         protected VelmeTro.GUI.LMSLabel m_LabelPolWheelSpecUnit;
         protected VelmeTro.GUI.LMSLabel m_LabelPolarizer;
         protected VelmeTro.GUI.LMSRadioButton m_RadioButtonPolSlots;
@@ -55,15 +55,15 @@ namespace LASLife.Modules
             VelmeTro.GUI.LMSContextMenu lmsContextMenu2 = null;
             VelmeTro.GUI.LMSContextMenu lmsContextMenu10 = null;
             this.lmsControlPanel1 = new VelmeTro.GUI.LMSControlPanel();
-            this.m_FrameLabelPolWheel = new VelmeTro.GUI.LMSFrameLabel();
+            this.m_FrameLabelPolWheel = new VelmeTro.GUI.RALVONOFrameLabel();
             this.m_CheckBoxAutoSelect = new VelmeTro.GUI.LMSCheckBox();
             this.m_ListBoxPolWheelRight = new VelmeTro.GUI.LMSListBox();
             this.m_ListBoxPolWheelLeft = new VelmeTro.GUI.LMSListBox();
             this.m_RadioButtonPolSlots = new VelmeTro.GUI.LMSRadioButton();
             this.m_RadioButtonPolSpectrum = new VelmeTro.GUI.LMSRadioButton();
             this.m_LabelPolarizer = new VelmeTro.GUI.LMSLabel();
-            this.m_TrackBarPolWheelSpec = new VelmeTro.GUI.LMSTrackBar();
-            this.m_TextBoxPolWheelSpec = new VelmeTro.GUI.LMSTextBox();
+            this.m_TrackBarPolWheelSpec = new VelmeTro.GUI.RALVONOTrackBar();
+            this.m_TextBoxPolWheelSpec = new VelmeTro.GUI.RALVONOTextBox();
             this.m_LabelPolWheelSpecUnit = new VelmeTro.GUI.LMSLabel();
             this.lmsControlPanel1.SuspendLayout();
             this.m_FrameLabelPolWheel.SuspendLayout();
@@ -115,7 +115,7 @@ namespace LASLife.Modules
             this.m_FrameLabelPolWheel.Controls.Add(this.m_TrackBarPolWheelSpec);
             this.m_FrameLabelPolWheel.Controls.Add(this.m_TextBoxPolWheelSpec);
             this.m_FrameLabelPolWheel.Controls.Add(this.m_LabelPolWheelSpecUnit);
-            this.m_FrameLabelPolWheel.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.None;
+            this.m_FrameLabelPolWheel.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.None;
             this.m_FrameLabelPolWheel.Font = new System.Drawing.Font("UniversCond", 8F);
             this.m_FrameLabelPolWheel.LMSContextMenu = lmsContextMenu10;
             this.m_FrameLabelPolWheel.Location = new System.Drawing.Point(13, 34);
@@ -322,7 +322,7 @@ namespace LASLife.Modules
             set { this.lmsControlPanel1 = value; }
         }
 
-        public VelmeTro.GUI.LMSFrameLabel FrameLabelPolWheel
+        public VelmeTro.GUI.RALVONOFrameLabel FrameLabelPolWheel
         {
             get { return m_FrameLabelPolWheel; }
         }

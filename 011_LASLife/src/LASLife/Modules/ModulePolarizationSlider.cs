@@ -18,7 +18,7 @@ namespace LASLife.Modules
   {
     IObserver m_Observer;
 
-    LMSTrackBar m_TrackbarAttenuation;
+    RALVONOTrackBar m_TrackbarAttenuation;
     LMSLabel m_LabelWavelength;
     LMSLabel m_LabelIntensity;
 
@@ -137,7 +137,7 @@ namespace LASLife.Modules
         {
           DebugSystem.Trace(err.ToString());
           System.Console.WriteLine("Exception :" + err.Message);
-          LMSMessageBox.Show("Sorry, this is not a valid number.");
+          RALVONOMessageBox.Show("Sorry, this is not a valid number.");
         }
       }
     }
@@ -208,7 +208,7 @@ namespace LASLife.Modules
 
     protected virtual void CreateControls()
     {
-      this.m_TrackbarAttenuation = new LMSTrackBar();
+      this.m_TrackbarAttenuation = new RALVONOTrackBar();
       this.m_LabelWavelength = new LMSLabel();
       this.m_LabelIntensity = new LMSLabel();
 

@@ -16,7 +16,7 @@ namespace LASLife.Modules
 		ITSubjectEntry<string> m_StatusMsgEntry;
 		IObserver m_Observer;
 
-		LMSProgressBar m_ProgressBar;
+		RALVONOProgressBar m_ProgressBar;
 		LMSLabel m_StatusMsgLabel;
 
 		public ModuleProgressBar(ITSubjectEntry<double> progressEntry):this(progressEntry, null)
@@ -42,7 +42,7 @@ namespace LASLife.Modules
 			Text = ResObj.Instance.GetString("ID_ModuleProgressBar_Caption");
 			Name = "ModuleProgressBar";
 			
-			m_ProgressBar = new LMSProgressBar();
+			m_ProgressBar = new RALVONOProgressBar();
 			m_ProgressBar.CancelButton = false;
 			// This first layout uses the panel's size at construction; OnResize sets the final
 			// positions.

@@ -21,11 +21,11 @@ namespace LASLife.Modules
 {
     #region Class Documentation
     /// <summary>
-    /// A <see cref="RALVONOControlPanel"/> which allows the user to adjust 
+    /// A <see cref="LMSControlPanel"/> which allows the user to adjust 
     /// parameters concerning scatterplot processing / co-localization.
     /// </summary>
     #endregion
-    public class ModuleQuantifyScatterplotParams : RALVONOControlPanel
+    public class ModuleQuantifyScatterplotParams : LMSControlPanel
     {
 
         #region Constructors
@@ -49,36 +49,36 @@ namespace LASLife.Modules
         private SoftwarePatterns.IObserver m_Observer;
 
         // Threshhold GUI Elemnts for Channel 1
-        private VelmeTro.GUI.RALVONOLabel m_LabelThresholdChannel1;
+        private VelmeTro.GUI.LMSLabel m_LabelThresholdChannel1;
         private VelmeTro.GUI.RALVONOTrackBar m_TrackBarThresholdChannel1;
         private VelmeTro.GUI.RALVONOTextBox m_TextBoxThresholdChannel1;
-        private VelmeTro.GUI.RALVONOLabel m_LabelThresholdChannel1Unit;
+        private VelmeTro.GUI.LMSLabel m_LabelThresholdChannel1Unit;
 
         // Threshhold GUI Elemnts for Channel 0
-        private VelmeTro.GUI.RALVONOLabel m_LabelThresholdChannel0;
+        private VelmeTro.GUI.LMSLabel m_LabelThresholdChannel0;
         private VelmeTro.GUI.RALVONOTrackBar m_TrackBarThresholdChannel0;
         private VelmeTro.GUI.RALVONOTextBox m_TextBoxThresholdChannel0;
-        private VelmeTro.GUI.RALVONOLabel m_LabelThresholdChannel0Unit;
+        private VelmeTro.GUI.LMSLabel m_LabelThresholdChannel0Unit;
 
         // Background GUI Elemnts for Channel 1
-        private VelmeTro.GUI.RALVONOLabel m_LabelBackgroundChannel1;
+        private VelmeTro.GUI.LMSLabel m_LabelBackgroundChannel1;
         private VelmeTro.GUI.RALVONOTrackBar m_TrackBarBackgroundChannel1;
         private VelmeTro.GUI.RALVONOTextBox m_TextBoxBackgroundChannel1;
-        private VelmeTro.GUI.RALVONOLabel m_LabelBackgroundChannel1Unit;
+        private VelmeTro.GUI.LMSLabel m_LabelBackgroundChannel1Unit;
 
         // Background GUI Elemnts for Channel 0
-        private VelmeTro.GUI.RALVONOLabel m_LabelBackgroundChannel0;
+        private VelmeTro.GUI.LMSLabel m_LabelBackgroundChannel0;
         private VelmeTro.GUI.RALVONOTrackBar m_TrackBarBackgroundChannel0;
         private VelmeTro.GUI.RALVONOTextBox m_TextBoxBackgroundChannel0;
-        private VelmeTro.GUI.RALVONOLabel m_LabelBackgroundChannel0Unit;
+        private VelmeTro.GUI.LMSLabel m_LabelBackgroundChannel0Unit;
 
         // background threshold and frame for colocalization visualisation
         private RALVONOFrameLabel m_FrameLabelVisualization;
-        private VelmeTro.GUI.RALVONORadioButton m_RadioButtonOverlay;
-        private VelmeTro.GUI.RALVONORadioButton m_RadioButtonColocOnlyBW;
-        private VelmeTro.GUI.RALVONORadioButton m_RadioButtonColocOnly;
-        private VelmeTro.GUI.RALVONORadioButton m_RadioButtonOff;
-        private RALVONOCheckBox m_CheckboxLinkBackgroundSliders;
+        private VelmeTro.GUI.LMSRadioButton m_RadioButtonOverlay;
+        private VelmeTro.GUI.LMSRadioButton m_RadioButtonColocOnlyBW;
+        private VelmeTro.GUI.LMSRadioButton m_RadioButtonColocOnly;
+        private VelmeTro.GUI.LMSRadioButton m_RadioButtonOff;
+        private LMSCheckBox m_CheckboxLinkBackgroundSliders;
 
         // ScatterplotFilter to get scatterplot and colocroi 
         static ScatterplotFilter m_ScatterplotFilter = new ScatterplotFilter();
@@ -174,7 +174,7 @@ namespace LASLife.Modules
 
             // threshold slider for channel 1
             // label
-            m_LabelThresholdChannel1 = new RALVONOLabel();
+            m_LabelThresholdChannel1 = new LMSLabel();
             m_LabelThresholdChannel1.Name = "m_LabelThresholdChannel1";
             m_LabelThresholdChannel1.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelThresholdChannel1.TextAlign = ContentAlignment.MiddleLeft;
@@ -200,7 +200,7 @@ namespace LASLife.Modules
             m_TrackBarThresholdChannel1.Value = (0);
             m_TrackBarThresholdChannel1.ValueChanged += m_TrackBarThresholdChannel1_ValueChanged;
             // %
-            m_LabelThresholdChannel1Unit = new RALVONOLabel();
+            m_LabelThresholdChannel1Unit = new LMSLabel();
             m_LabelThresholdChannel1Unit.Name = "m_LabelThresholdChannel1Unit";
             m_LabelThresholdChannel1Unit.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelThresholdChannel1Unit.TextAlign = ContentAlignment.MiddleLeft;
@@ -213,7 +213,7 @@ namespace LASLife.Modules
 
             // Threshold slider for channel 0
             // label
-            m_LabelThresholdChannel0 = new RALVONOLabel();
+            m_LabelThresholdChannel0 = new LMSLabel();
             m_LabelThresholdChannel0.Name = "m_LabelThresholdChannel0";
             m_LabelThresholdChannel0.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelThresholdChannel0.TextAlign = ContentAlignment.MiddleLeft;
@@ -236,7 +236,7 @@ namespace LASLife.Modules
             m_TrackBarThresholdChannel0.Value = (0);
             m_TrackBarThresholdChannel0.ValueChanged += m_TrackBarThresholdChannel0_ValueChanged;
             // %
-            m_LabelThresholdChannel0Unit = new RALVONOLabel();
+            m_LabelThresholdChannel0Unit = new LMSLabel();
             m_LabelThresholdChannel0Unit.Name = "m_LabelThresholdChannel0Unit";
             m_LabelThresholdChannel0Unit.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelThresholdChannel0Unit.TextAlign = ContentAlignment.MiddleLeft;
@@ -249,7 +249,7 @@ namespace LASLife.Modules
 
             // background slider for channel 1
             // label
-            m_LabelBackgroundChannel1 = new RALVONOLabel();
+            m_LabelBackgroundChannel1 = new LMSLabel();
             m_LabelBackgroundChannel1.Name = "m_LabelBackgroundChannel1";
             m_LabelBackgroundChannel1.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelBackgroundChannel1.TextAlign = ContentAlignment.MiddleLeft;
@@ -272,7 +272,7 @@ namespace LASLife.Modules
             m_TrackBarBackgroundChannel1.Value = (0);
             m_TrackBarBackgroundChannel1.ValueChanged += m_TrackBarBackgroundChannel1_ValueChanged;
             // %
-            m_LabelBackgroundChannel1Unit = new RALVONOLabel();
+            m_LabelBackgroundChannel1Unit = new LMSLabel();
             m_LabelBackgroundChannel1Unit.Name = "m_LabelBackgroundChannel1Unit";
             m_LabelBackgroundChannel1Unit.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelBackgroundChannel1Unit.TextAlign = ContentAlignment.MiddleLeft;
@@ -286,7 +286,7 @@ namespace LASLife.Modules
 
             // background slider for channel 0
             // label
-            m_LabelBackgroundChannel0 = new RALVONOLabel();
+            m_LabelBackgroundChannel0 = new LMSLabel();
             m_LabelBackgroundChannel0.Name = "m_LabelBackgroundChannel0";
             m_LabelBackgroundChannel0.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelBackgroundChannel0.TextAlign = ContentAlignment.MiddleLeft;
@@ -309,7 +309,7 @@ namespace LASLife.Modules
             m_TrackBarBackgroundChannel0.Value = (0);
             m_TrackBarBackgroundChannel0.ValueChanged += m_TrackBarBackgroundChannel0_ValueChanged;
             // %
-            m_LabelBackgroundChannel0Unit = new RALVONOLabel();
+            m_LabelBackgroundChannel0Unit = new LMSLabel();
             m_LabelBackgroundChannel0Unit.Name = "m_LabelBackgroundChannel0Unit";
             m_LabelBackgroundChannel0Unit.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_LabelBackgroundChannel0Unit.TextAlign = ContentAlignment.MiddleLeft;
@@ -320,7 +320,7 @@ namespace LASLife.Modules
             Controls.Add(m_TextBoxBackgroundChannel0);
             Controls.Add(m_LabelBackgroundChannel0Unit);
 
-            m_CheckboxLinkBackgroundSliders = new RALVONOCheckBox();
+            m_CheckboxLinkBackgroundSliders = new LMSCheckBox();
             m_CheckboxLinkBackgroundSliders.BackColor = System.Drawing.SystemColors.Control;
             m_CheckboxLinkBackgroundSliders.Font = new System.Drawing.Font("UniversCond", 8F);
             m_CheckboxLinkBackgroundSliders.ForeColor = System.Drawing.Color.Black;
@@ -335,7 +335,7 @@ namespace LASLife.Modules
             // frame label containing the visualization radiobuttons
             //
             // radiobutton "Overlay"
-            m_RadioButtonOverlay = new RALVONORadioButton();
+            m_RadioButtonOverlay = new LMSRadioButton();
             m_RadioButtonOverlay.Font = new System.Drawing.Font("UniversCond", 8F);
             m_RadioButtonOverlay.ForeColor = System.Drawing.Color.Black;
             m_RadioButtonOverlay.RALVONOContextMenu = null;
@@ -347,7 +347,7 @@ namespace LASLife.Modules
             m_RadioButtonOverlay.CheckedChanged += RadioButtonsVisualization_CheckedChanged;
             //
             // radiobutton "ColocOnlyBW"
-            m_RadioButtonColocOnlyBW = new RALVONORadioButton();
+            m_RadioButtonColocOnlyBW = new LMSRadioButton();
             m_RadioButtonColocOnlyBW.Font = new System.Drawing.Font("UniversCond", 8F);
             m_RadioButtonColocOnlyBW.ForeColor = System.Drawing.Color.Black;
             m_RadioButtonColocOnlyBW.RALVONOContextMenu = null;
@@ -359,7 +359,7 @@ namespace LASLife.Modules
             m_RadioButtonColocOnlyBW.CheckedChanged += RadioButtonsVisualization_CheckedChanged;
             //
             // radiobutton "ColocOnly"
-            m_RadioButtonColocOnly = new RALVONORadioButton();
+            m_RadioButtonColocOnly = new LMSRadioButton();
             m_RadioButtonColocOnly.Font = FontHelper.DefaultFont;
             m_RadioButtonColocOnly.ForeColor = System.Drawing.Color.Black;
             m_RadioButtonColocOnly.RALVONOContextMenu = null;
@@ -371,7 +371,7 @@ namespace LASLife.Modules
             m_RadioButtonColocOnly.CheckedChanged += RadioButtonsVisualization_CheckedChanged;
             //
             // radiobutton "Off"
-            m_RadioButtonOff = new RALVONORadioButton();
+            m_RadioButtonOff = new LMSRadioButton();
             m_RadioButtonOff.Font = FontHelper.DefaultFont;
             m_RadioButtonOff.ForeColor = System.Drawing.Color.Black;
             m_RadioButtonOff.RALVONOContextMenu = null;

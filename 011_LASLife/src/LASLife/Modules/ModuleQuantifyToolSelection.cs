@@ -21,7 +21,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Implements a quantification tool selection module to set the current intensity tool
 	/// </summary>
-	public class ModuleQuantifyToolSelection : RALVONOControlPanel
+	public class ModuleQuantifyToolSelection : LMSControlPanel
 	{
 		/// <summary>
 		/// Initializes a new instance of the <see cref="ModuleQuantifyToolSelection"/> class.
@@ -233,8 +233,8 @@ namespace LASLife.Modules
 		{
 			// The toolbar passes its own argument type through the EventArgs parameter. Any other
 			// type makes this cast throw.
-			RALVONOToolBar.ToolBarBtnClickEventArgs arg2 = 
-				(RALVONOToolBar.ToolBarBtnClickEventArgs)e;
+			LMSToolBar.ToolBarBtnClickEventArgs arg2 = 
+				(LMSToolBar.ToolBarBtnClickEventArgs)e;
 			ToolBarBtn btn = arg2.Button;
 
 			// Each intensity button carries its EQuantifyIntensityToolType in Tag, set in
@@ -257,8 +257,8 @@ namespace LASLife.Modules
 		/// </summary>
 		private void m_ToolBarQuantifyMotionTools_ButtonClick( object sender, EventArgs e )
 		{
-			RALVONOToolBar.ToolBarBtnClickEventArgs arg2 = 
-				(RALVONOToolBar.ToolBarBtnClickEventArgs)e;
+			LMSToolBar.ToolBarBtnClickEventArgs arg2 = 
+				(LMSToolBar.ToolBarBtnClickEventArgs)e;
 			ToolBarBtn btn = arg2.Button;
 
 			// Each motion button carries its EQuantifyMotionToolType in Tag, set in
@@ -285,7 +285,7 @@ namespace LASLife.Modules
 
 			#region [Quantify tool selection]
 
-			m_ComboBoxQuantifyToolSelection = new RALVONOComboBox();
+			m_ComboBoxQuantifyToolSelection = new LMSComboBox();
 			m_ComboBoxQuantifyToolSelection.Name = "QuantificationToolSelection";
 			m_ComboBoxQuantifyToolSelection.ReadOnly = true;
 			// The Y value 25 matches nCurrentPosY, so the panels below are placed relative to it.
@@ -332,7 +332,7 @@ namespace LASLife.Modules
 			#endregion
 
 			#region [ButtonReport]
-			m_ButtonReport = new RALVONOButton();
+			m_ButtonReport = new LMSButton();
 			m_ButtonReport.Name = "m_ButtonReport";
 			m_ButtonReport.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_ButtonReport.FixButtonSize  = ButtonSize.Large;
@@ -408,7 +408,7 @@ namespace LASLife.Modules
 			btnPSF.Tag = EQuantifyIntensityToolType.FWHMProfile;
 			m_ToolTip.SetToolTip( btnPSF, "Determine FWHM" );
 
-			m_ToolBarQuantifyIntensityTool = new RALVONOToolBar();
+			m_ToolBarQuantifyIntensityTool = new LMSToolBar();
 			m_ToolBarQuantifyIntensityTool.DarkShadow = true;
 			m_ToolBarQuantifyIntensityTool.Name = "m_ToolBarQuantifyIntensityTool";
 			// The buttons are added both as toolbar buttons and as child controls, so they are
@@ -433,7 +433,7 @@ namespace LASLife.Modules
 			// report button's X, even though the two have different parents.
 			Point calcPoint = this.PointToScreen( m_ButtonReport.Location );
 
-			m_ComboBoxDimSelection = new RALVONOComboBox();
+			m_ComboBoxDimSelection = new LMSComboBox();
 			m_ComboBoxDimSelection.Name = "m_ComboBoxDimSelection";
 			m_ComboBoxDimSelection.ReadOnly = true;
 			m_ComboBoxDimSelection.Size = new Size( 80, 23 );
@@ -446,7 +446,7 @@ namespace LASLife.Modules
 			#endregion //[Dimension selection for stack intensity profile]
 
 			#region [Dimension selection label]
-			m_LabelDimSelect = new RALVONOLabel();
+			m_LabelDimSelect = new LMSLabel();
 			m_LabelDimSelect.Name = "m_LabelDimSelect";
 			m_LabelDimSelect.Size = new Size(
 				m_ComboBoxDimSelection.Width,
@@ -460,7 +460,7 @@ namespace LASLife.Modules
 
 			#region [Oversampling selection]
 
-			m_ComboBoxOversamplingSel = new RALVONOComboBox();
+			m_ComboBoxOversamplingSel = new LMSComboBox();
 			m_ComboBoxOversamplingSel.Name = "m_ComboBoxOversamplingSel";
 			m_ComboBoxOversamplingSel.ReadOnly = true;
 			// The oversampling box and label copy the dimension box geometry and share its place.
@@ -474,7 +474,7 @@ namespace LASLife.Modules
 
 			#region [Oversampling label]
 
-			m_LabelOversamplingSel = new RALVONOLabel();
+			m_LabelOversamplingSel = new LMSLabel();
 			m_LabelOversamplingSel.Name = "m_LabelOversamplingSel";
 			m_LabelOversamplingSel.Size = m_LabelDimSelect.Size;
 			m_LabelOversamplingSel.Location = m_LabelDimSelect.Location;
@@ -498,7 +498,7 @@ namespace LASLife.Modules
 			ToolBarBtn btnMotionObject = new ToolBarBtn();
 			ToolBarBtn btnMotionVector = new ToolBarBtn();
 
-			m_ToolBarQuantifyMotionTool = new RALVONOToolBar();
+			m_ToolBarQuantifyMotionTool = new LMSToolBar();
 			m_ToolBarQuantifyMotionTool.DarkShadow = true;
 			m_ToolBarQuantifyMotionTool.Name = "m_ToolBarQuantifyMotionTools";
 			m_ToolBarQuantifyMotionTool.Buttons.AddRange
@@ -861,37 +861,37 @@ namespace LASLife.Modules
 		/// <summary>
 		/// The combobox control to set the working stack dimension
 		/// </summary>
-		private RALVONOComboBox m_ComboBoxDimSelection = null;
+		private LMSComboBox m_ComboBoxDimSelection = null;
 
 		/// <summary>
 		/// The combobox control to set the oversampling
 		/// </summary>
-		private RALVONOComboBox m_ComboBoxOversamplingSel = null;
+		private LMSComboBox m_ComboBoxOversamplingSel = null;
 
 		/// <summary>
 		/// The combobox control to set the quantification tool type: intensity, motion or colocalization
 		/// </summary>
-		private RALVONOComboBox m_ComboBoxQuantifyToolSelection = null;
+		private LMSComboBox m_ComboBoxQuantifyToolSelection = null;
 
 		/// <summary>
 		/// The label of the dimension selection combobox
 		/// </summary>
-		private RALVONOLabel m_LabelDimSelect = null;
+		private LMSLabel m_LabelDimSelect = null;
 
 		/// <summary>
 		/// The label to show oversampling combobox
 		/// </summary>
-		private RALVONOLabel m_LabelOversamplingSel = null;
+		private LMSLabel m_LabelOversamplingSel = null;
 
 		/// <summary>
 		/// The toolbar to set the intensity tool
 		/// </summary>
-		private RALVONOToolBar m_ToolBarQuantifyIntensityTool = null;
+		private LMSToolBar m_ToolBarQuantifyIntensityTool = null;
 
 		/// <summary>
 		/// The toolbar to set the motion tool
 		/// </summary>
-		private RALVONOToolBar m_ToolBarQuantifyMotionTool = null;
+		private LMSToolBar m_ToolBarQuantifyMotionTool = null;
 
 		/// <summary>
 		/// The panel control to show the intensity tool controls
@@ -909,7 +909,7 @@ namespace LASLife.Modules
 		private RALVONOPanel m_ColocalizationToolPanel = null;
 
 		private ToolTip m_ToolTip = null;
-		private RALVONOButton m_ButtonReport;
+		private LMSButton m_ButtonReport;
 
 		private EStackProfileDimIdentifier[] m_CurrentDimensions;
 	}

@@ -203,7 +203,7 @@ namespace LASLife.Modules
             // whatever counter value the lookup left them.
             if ( !String.IsNullOrEmpty( errMessage ) )
             {
-                VelmeTro.GUI.LMSMessageBox.Show( errMessage, ResLibrary.ResObj.Instance.GetString( "ID_QuantificationCalculator_ErrLoadingParameterSet" ) );
+                VelmeTro.GUI.RALVONOMessageBox.Show( errMessage, ResLibrary.ResObj.Instance.GetString( "ID_QuantificationCalculator_ErrLoadingParameterSet" ) );
             }
 
             // On a standard ComboBox, setting SelectedIndex raises SelectedIndexChanged when the
@@ -486,7 +486,7 @@ namespace LASLife.Modules
                         {
                             // The file vanished after the list was built. The list is rebuilt,
                             // which selects "none" again.
-                            VelmeTro.GUI.LMSMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_MissingParameterSet") );
+                            VelmeTro.GUI.RALVONOMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_MissingParameterSet") );
                             GetExistingCalculations();
                         }
                     }
@@ -542,7 +542,7 @@ namespace LASLife.Modules
                     FileInfo fi = new FileInfo( CompleteFilePath );
                     // The confirmation dialog is only shown when the file exists. Nothing is
                     // deleted without a Yes answer.
-                    if ( fi.Exists && DialogResult.Yes == VelmeTro.GUI.LMSMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_MsgDeleteParams"), ResLibrary.ResObj.Instance.GetString("ID_STRING_Warning"), MessageBoxButtons.YesNo ) )
+                    if ( fi.Exists && DialogResult.Yes == VelmeTro.GUI.RALVONOMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_MsgDeleteParams"), ResLibrary.ResObj.Instance.GetString("ID_STRING_Warning"), MessageBoxButtons.YesNo ) )
                     {
                         fi.Delete();
                         m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(FileName);
@@ -600,7 +600,7 @@ namespace LASLife.Modules
             {
                 // The default button is No, so pressing Enter does not overwrite an existing
                 // profile.
-                if ( DialogResult.Yes == VelmeTro.GUI.LMSMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_Message_FileExists") + "\n" + ResLibrary.ResObj.Instance.GetString("ID_Question_Overwrite"), ResLibrary.ResObj.Instance.GetString("ID_STRING_Question"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2 ) )
+                if ( DialogResult.Yes == VelmeTro.GUI.RALVONOMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_Message_FileExists") + "\n" + ResLibrary.ResObj.Instance.GetString("ID_Question_Overwrite"), ResLibrary.ResObj.Instance.GetString("ID_STRING_Question"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2 ) )
                 {
                     performSave = true;
                     // The old file and its list entry are removed before writing, so the entry is
@@ -805,7 +805,7 @@ namespace LASLife.Modules
                 dt.Write( ex.Message );
                 dt.Trace();
 
-                VelmeTro.GUI.LMSMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_InvalidParams"), ResLibrary.ResObj.Instance.GetString("ID_QuantificationRoiChannelCalculator_Header"), MessageBoxButtons.OK, MessageBoxIcon.Error );
+                VelmeTro.GUI.RALVONOMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_QuantificationCalculator_InvalidParams"), ResLibrary.ResObj.Instance.GetString("ID_QuantificationRoiChannelCalculator_Header"), MessageBoxButtons.OK, MessageBoxIcon.Error );
             }
         }
 
@@ -815,7 +815,7 @@ namespace LASLife.Modules
         /// </summary>
         private void OnParameterTextBoxTextSubmitted( object sender, double dbParam )
         {
-            VelmeTro.GUI.LMSTextBox tbx = (VelmeTro.GUI.LMSTextBox)sender;
+            VelmeTro.GUI.RALVONOTextBox tbx = (VelmeTro.GUI.RALVONOTextBox)sender;
             string sParam = dbParam.ToString();
             bool bhasParamChanged = true;
             // try to convert to double, do not throw exceptions
@@ -828,7 +828,7 @@ namespace LASLife.Modules
             catch
             {
                 tbx.Text = sParam;
-                VelmeTro.GUI.LMSMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_QuantificationImageRatioCalculator_InvalidParam"), ResLibrary.ResObj.Instance.GetString("ID_QuantificationRoiChannelCalculator_Header"), MessageBoxButtons.OK, MessageBoxIcon.Error );
+                VelmeTro.GUI.RALVONOMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_QuantificationImageRatioCalculator_InvalidParam"), ResLibrary.ResObj.Instance.GetString("ID_QuantificationRoiChannelCalculator_Header"), MessageBoxButtons.OK, MessageBoxIcon.Error );
                 bhasParamChanged = false;
             }
             if ( bhasParamChanged )

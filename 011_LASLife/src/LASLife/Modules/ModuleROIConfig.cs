@@ -177,7 +177,7 @@ namespace LASLife.Modules
 		}
 	}
 
-	public class ROIConfigLinePanel : LMSPanel
+	public class ROIConfigLinePanel : RALVONOPanel
 	{
 		private DMObject m_ROI = null;
 		private AOTFAttachment m_AOTFAttachment = new AOTFAttachment();

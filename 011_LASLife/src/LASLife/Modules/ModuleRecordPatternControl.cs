@@ -533,7 +533,7 @@ namespace LASLife.Modules {
                                 DebugTracer tracer = new DebugTracer();
                                 tracer.Write(ex);
                                 tracer.Trace();
-                                LMSMessageBox.Show("Cannot set the Wait Time. Please check input format.\r\nDetails: " + ex.Message);
+                                RALVONOMessageBox.Show("Cannot set the Wait Time. Please check input format.\r\nDetails: " + ex.Message);
                             }
                             // The displayed text is updated even when the command failed, so it
                             // can show a value the server did not accept until the next rebuild.
@@ -941,7 +941,7 @@ namespace LASLife.Modules {
 						cmd.Do();
 					}
 					else {
-						LMSMessageBox.Show( "Can't save, no lapse is selected.");
+						RALVONOMessageBox.Show( "Can't save, no lapse is selected.");
 					}
 				}
 			}
@@ -1007,7 +1007,7 @@ namespace LASLife.Modules {
 						}
 					}
 					else {
-						LMSMessageBox.Show( "Please select a lapse or a pause in the current sequence !");
+						RALVONOMessageBox.Show( "Please select a lapse or a pause in the current sequence !");
 					}
 				}
 			}
@@ -1132,7 +1132,7 @@ namespace LASLife.Modules {
 					cmd.Do();
 				}
 				else {
-					LMSMessageBox.Show( "Last item of sequence cannot be deleted." , Application.ProductName);
+					RALVONOMessageBox.Show( "Last item of sequence cannot be deleted." , Application.ProductName);
 				}
 
 			}
@@ -1163,7 +1163,7 @@ namespace LASLife.Modules {
 					}
 				}
 				else {
-					LMSMessageBox.Show( "Please select a lapse in the current sequence !");
+					RALVONOMessageBox.Show( "Please select a lapse in the current sequence !");
 				}
 			}
 			else {
@@ -1201,7 +1201,7 @@ namespace LASLife.Modules {
 			}
 			// Nothing selected by the user
 			else {
-				LMSMessageBox.Show( "Please select a job in the current sequence !");
+				RALVONOMessageBox.Show( "Please select a job in the current sequence !");
 			}
 		}
 

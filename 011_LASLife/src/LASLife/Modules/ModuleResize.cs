@@ -13,35 +13,35 @@ namespace LASLife.Modules {
 	/// through the aspect ratio of the size loaded at initialisation, and the chosen output bit
 	/// depth is written to the same set.
 	/// </summary>
-	public class ModuleResize : RALVONOControlPanel {
+	public class ModuleResize : LMSControlPanel {
 		private const int MAX_IM_SIZE = 32000;
 		protected Bitmap m_Bitmap_Chain;
 		private RALVONOFrameLabel ralvonoFrameLabelCurrentSize;
-		private RALVONOLabel ralvonoLabelImWidth;
-		private RALVONOLabel ralvonoLabelBitDepth;
-		private RALVONOLabel ralvonoLabelImBitDepth;
-		private RALVONOLabel ralvonoLabelWidth;
-		private RALVONOLabel ralvonoLabelHeight;
-		private RALVONOLabel ralvonoLabelImHeight;
+		private LMSLabel ralvonoLabelImWidth;
+		private LMSLabel ralvonoLabelBitDepth;
+		private LMSLabel ralvonoLabelImBitDepth;
+		private LMSLabel ralvonoLabelWidth;
+		private LMSLabel ralvonoLabelHeight;
+		private LMSLabel ralvonoLabelImHeight;
 		private RALVONOFrameLabel ralvonoFrameLabelRequiredSize;
 		private RALVONOFrameLabel ralvonoFrameLabelRequBitDepth;
-		private RALVONORadioButton ralvonoRadioButton16Bit;
-		private RALVONOLabel ralvonoLabelRequWidth;
+		private LMSRadioButton ralvonoRadioButton16Bit;
+		private LMSLabel ralvonoLabelRequWidth;
 		private RALVONOIntegerBox ralvonoTextBoxWidth;
 		private RALVONOIntegerBox ralvonoTextBoxHeight;
-		private RALVONOLabel ralvonoLabelNewSize;
+		private LMSLabel ralvonoLabelNewSize;
 
 		private int m_ImageWidth = 256;
 		private int m_ImageHeight = 256;
 		private int m_LastWidth = 256;
 		private int m_LastHeight = 256;
-		private RALVONONumericUpDown ralvonoNumericUpDownPercent;
-		private RALVONOLabel ralvonoLabelPercent;
-		private RALVONORadioButton ralvonoRadioButton14Bit;
-		private RALVONORadioButton ralvonoRadioButton12Bit;
-		private RALVONORadioButton ralvonoRadioButton8Bit;
-		private RALVONOLabel ralvonoLabelRequHeight;
-		private RALVONOCheckBox ralvonoCheckBoxBitDepth;
+		private LMSNumericUpDown ralvonoNumericUpDownPercent;
+		private LMSLabel ralvonoLabelPercent;
+		private LMSRadioButton ralvonoRadioButton14Bit;
+		private LMSRadioButton ralvonoRadioButton12Bit;
+		private LMSRadioButton ralvonoRadioButton8Bit;
+		private LMSLabel ralvonoLabelRequHeight;
+		private LMSCheckBox ralvonoCheckBoxBitDepth;
 		private ITSubjectEntry<ImageConversion.ResizeTool.ParameterSet> m_EntryResizeParams;
 		protected IObserver m_Observer;
 		private ImageConversion.ResizeTool.ParameterSet m_ParameterSet;
@@ -164,29 +164,29 @@ namespace LASLife.Modules {
 			/*		 * Instantiate the controls for the module
 			 */
 			ralvonoFrameLabelCurrentSize = new VelmeTro.GUI.RALVONOFrameLabel();
-			ralvonoLabelImWidth = new VelmeTro.GUI.RALVONOLabel();
-			ralvonoLabelBitDepth = new VelmeTro.GUI.RALVONOLabel();
-			ralvonoLabelImBitDepth = new VelmeTro.GUI.RALVONOLabel();
-			ralvonoLabelWidth = new VelmeTro.GUI.RALVONOLabel();
-			ralvonoLabelHeight = new VelmeTro.GUI.RALVONOLabel();
-			ralvonoLabelImHeight = new VelmeTro.GUI.RALVONOLabel();
+			ralvonoLabelImWidth = new VelmeTro.GUI.LMSLabel();
+			ralvonoLabelBitDepth = new VelmeTro.GUI.LMSLabel();
+			ralvonoLabelImBitDepth = new VelmeTro.GUI.LMSLabel();
+			ralvonoLabelWidth = new VelmeTro.GUI.LMSLabel();
+			ralvonoLabelHeight = new VelmeTro.GUI.LMSLabel();
+			ralvonoLabelImHeight = new VelmeTro.GUI.LMSLabel();
 			ralvonoFrameLabelRequiredSize = new VelmeTro.GUI.RALVONOFrameLabel();
 			ralvonoFrameLabelRequBitDepth = new VelmeTro.GUI.RALVONOFrameLabel();
-			ralvonoRadioButton16Bit = new VelmeTro.GUI.RALVONORadioButton();
-			ralvonoRadioButton14Bit = new VelmeTro.GUI.RALVONORadioButton();
-			ralvonoRadioButton12Bit = new VelmeTro.GUI.RALVONORadioButton();
-			ralvonoRadioButton8Bit = new VelmeTro.GUI.RALVONORadioButton();
-			ralvonoLabelRequWidth = new VelmeTro.GUI.RALVONOLabel();
-			ralvonoLabelRequHeight = new VelmeTro.GUI.RALVONOLabel();
+			ralvonoRadioButton16Bit = new VelmeTro.GUI.LMSRadioButton();
+			ralvonoRadioButton14Bit = new VelmeTro.GUI.LMSRadioButton();
+			ralvonoRadioButton12Bit = new VelmeTro.GUI.LMSRadioButton();
+			ralvonoRadioButton8Bit = new VelmeTro.GUI.LMSRadioButton();
+			ralvonoLabelRequWidth = new VelmeTro.GUI.LMSLabel();
+			ralvonoLabelRequHeight = new VelmeTro.GUI.LMSLabel();
 			ralvonoTextBoxWidth = new VelmeTro.GUI.RALVONOIntegerBox();
 			ralvonoTextBoxHeight = new VelmeTro.GUI.RALVONOIntegerBox();
-			ralvonoLabelNewSize = new VelmeTro.GUI.RALVONOLabel();
-			ralvonoNumericUpDownPercent = new VelmeTro.GUI.RALVONONumericUpDown();
-			ralvonoLabelPercent = new VelmeTro.GUI.RALVONOLabel();
+			ralvonoLabelNewSize = new VelmeTro.GUI.LMSLabel();
+			ralvonoNumericUpDownPercent = new VelmeTro.GUI.LMSNumericUpDown();
+			ralvonoLabelPercent = new VelmeTro.GUI.LMSLabel();
 			this.ralvonoFrameLabelCurrentSize.SuspendLayout();
 			this.ralvonoFrameLabelRequiredSize.SuspendLayout();
 			this.ralvonoFrameLabelRequBitDepth.SuspendLayout();
-			ralvonoCheckBoxBitDepth = new VelmeTro.GUI.RALVONOCheckBox();
+			ralvonoCheckBoxBitDepth = new VelmeTro.GUI.LMSCheckBox();
 			this.SuspendLayout();
 			// 
 			// ralvonoFrameLabelCurrentSize

@@ -27,7 +27,7 @@ namespace LASLife.Modules
 		private const int WM_VSCROLL = 0x115;
 		private const int SB_BOTTOM = 7;
 		#endregion
-		private LMS.GUI.LMSTextBox ProgressTextBox;
+		private LMS.GUI.RALVONOTextBox ProgressTextBox;
 
 		private LMS.GUI.LMSButton AlignmentEndButton;
 
@@ -279,7 +279,7 @@ namespace LASLife.Modules
             if (SoftwarePatterns.DebugSwitches.bServiceMode)
                 myHeight = 300;
 			this.components = new System.ComponentModel.Container();
-			this.ProgressTextBox = new VelmeTro.GUI.LMSTextBox();
+			this.ProgressTextBox = new VelmeTro.GUI.RALVONOTextBox();
 			this.AlignmentEndButton = new VelmeTro.GUI.LMSButton();
 			this.UpdateTimer = new System.Windows.Forms.Timer(this.components);
 			this.WorkingLabel = new VelmeTro.GUI.LMSLabel();

@@ -51,7 +51,7 @@ namespace LASLife.Modules
 		private LMSLabel lmsLabel3;
 		private LMSChartControl FineYChart;
 		private LMSLabel lmsLabel4;
-		private LMSTextBox SummaryTextBox;
+		private RALVONOTextBox SummaryTextBox;
 		private LMSButton DoneButton;
 		private System.Windows.Forms.Timer m_UITimer;
 		private int	m_State;
@@ -70,7 +70,7 @@ namespace LASLife.Modules
     private LMSLabel SamplingCoarseIntensityLabel;
     private LMSLabel SampleFineXIntensityLabel;
     private LMSLabel SampleFineYIntensityLabel;
-    private LMSPanel lmsPanelServiceInformation;
+    private RALVONOPanel lmsPanelServiceInformation;
 		private ArrayList m_FineYGraphArray;
 
 		public ModuleSTEDBeamRoutingAlignment()
@@ -121,12 +121,12 @@ namespace LASLife.Modules
 			this.lmsLabel3 = new VelmeTro.GUI.LMSLabel();
 			this.FineYChart = new ChartControl.LMSChartControl();
 			this.lmsLabel4 = new VelmeTro.GUI.LMSLabel();
-			this.SummaryTextBox = new VelmeTro.GUI.LMSTextBox();
+			this.SummaryTextBox = new VelmeTro.GUI.RALVONOTextBox();
 			this.DoneButton = new VelmeTro.GUI.LMSButton();
 			this.SamplingCoarseIntensityLabel = new VelmeTro.GUI.LMSLabel();
 			this.SampleFineXIntensityLabel = new VelmeTro.GUI.LMSLabel();
 			this.SampleFineYIntensityLabel = new VelmeTro.GUI.LMSLabel();
-			this.lmsPanelServiceInformation = new VelmeTro.GUI.LMSPanel();
+			this.lmsPanelServiceInformation = new VelmeTro.GUI.RALVONOPanel();
 			((System.ComponentModel.ISupportInitialize)(this.MinimizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.MaximizeBtnBox)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this.CloseBtnBox)).BeginInit();
@@ -414,7 +414,7 @@ namespace LASLife.Modules
 			this.lmsPanelServiceInformation.Controls.Add(this.lmsLabel1);
 			this.lmsPanelServiceInformation.Controls.Add(this.IntensityDistributionPicBox);
 			this.lmsPanelServiceInformation.Controls.Add(this.FineXChart);
-			this.lmsPanelServiceInformation.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.NONE;
+			this.lmsPanelServiceInformation.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.NONE;
 			this.lmsPanelServiceInformation.LMSContextMenu = null;
 			this.lmsPanelServiceInformation.Location = new System.Drawing.Point(22, 35);
 			this.lmsPanelServiceInformation.Name = "lmsPanelServiceInformation";
@@ -597,7 +597,7 @@ namespace LASLife.Modules
 					return;
 				// Stop any scanning operations before 
 				StopScanning();
-				DialogResult dlgResult = LMSMessageBox.Show("Are you sure the system has been on for at least 1 hour?","System Uptime", 
+				DialogResult dlgResult = RALVONOMessageBox.Show("Are you sure the system has been on for at least 1 hour?","System Uptime", 
 					MessageBoxButtons.OKCancel,MessageBoxIcon.Exclamation);
 				if(dlgResult == DialogResult.OK)
 				{

@@ -29,7 +29,7 @@ namespace LASLife.Modules
         private void InitializeComponent()
         {
             this.lmsControlPanel1 = new VelmeTro.GUI.LMSControlPanel();
-            this.m_FrameLabelBeamSliderWheel = new VelmeTro.GUI.LMSFrameLabel();
+            this.m_FrameLabelBeamSliderWheel = new VelmeTro.GUI.RALVONOFrameLabel();
             this.m_CheckBoxAutoSelect = new VelmeTro.GUI.LMSCheckBox();
             this.m_ListBoxBeamSliderWheelLeft = new VelmeTro.GUI.LMSListBox();
             this.m_LabelBeamSliderWheelSpecUnit = new VelmeTro.GUI.LMSLabel();
@@ -78,7 +78,7 @@ namespace LASLife.Modules
             this.m_FrameLabelBeamSliderWheel.Controls.Add(this.m_CheckBoxAutoSelect);
             this.m_FrameLabelBeamSliderWheel.Controls.Add(this.m_ListBoxBeamSliderWheelLeft);
             this.m_FrameLabelBeamSliderWheel.Controls.Add(this.m_LabelBeamSliderWheelSpecUnit);
-            this.m_FrameLabelBeamSliderWheel.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.Square;
+            this.m_FrameLabelBeamSliderWheel.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.Square;
             this.m_FrameLabelBeamSliderWheel.Font = new System.Drawing.Font("UniversCond", 8F);
             this.m_FrameLabelBeamSliderWheel.LMSContextMenu = null;
             this.m_FrameLabelBeamSliderWheel.Location = new System.Drawing.Point(13, 34);
@@ -158,7 +158,7 @@ namespace LASLife.Modules
 
         #endregion
 
-        protected VelmeTro.GUI.LMSFrameLabel m_FrameLabelBeamSliderWheel;
+        protected VelmeTro.GUI.RALVONOFrameLabel m_FrameLabelBeamSliderWheel;
         protected VelmeTro.GUI.LMSLabel m_LabelBeamSliderWheelSpecUnit;
         protected VelmeTro.GUI.LMSControlPanel lmsControlPanel1;
         protected VelmeTro.GUI.LMSListBox m_ListBoxBeamSliderWheelLeft;
@@ -169,7 +169,7 @@ namespace LASLife.Modules
             get { return this.lmsControlPanel1; }
             set { this.lmsControlPanel1 = value; }
         }
-        public VelmeTro.GUI.LMSFrameLabel FrameLabelBeamSliderWheel
+        public VelmeTro.GUI.RALVONOFrameLabel FrameLabelBeamSliderWheel
         {
             get { return this.m_FrameLabelBeamSliderWheel; }
         }

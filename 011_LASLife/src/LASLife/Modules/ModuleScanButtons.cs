@@ -15,7 +15,7 @@ using LASLife.GUI;
 
 namespace LASLife.Modules
 {
-    public class ModuleScanButtons : LMSPanel
+    public class ModuleScanButtons : RALVONOPanel
     {
         private bool m_bRegisterAtGUIManager = false;
         protected IObserver m_Observer = null;
@@ -24,7 +24,7 @@ namespace LASLife.Modules
         protected LMSButton m_BestFocus = null;
         protected LMSStateInfoControl m_SingleScan = null;
 
-        protected LMSPushButton m_ButtonPause = null;
+        protected RALVONOPushButton m_ButtonPause = null;
 
         protected LMSStateInfoControl m_SeriesScan = null;
 
@@ -33,7 +33,7 @@ namespace LASLife.Modules
            
         protected ModuleProgressBar m_ModuleProgressBar = null;
         private ModuleATLLiveTimeClock m_ModuleLiveTimeClock = null;
-        protected LMSPanel m_scanButtons = null;
+        protected RALVONOPanel m_scanButtons = null;
         protected System.Drawing.Point m_ContinousBtnLocation = new System.Drawing.Point();
 
        
@@ -373,7 +373,7 @@ namespace LASLife.Modules
 
         private void CreateScanButtonsPanel()
 		{			
-			m_scanButtons = new LMSPanel();
+			m_scanButtons = new RALVONOPanel();
 			this.Controls.Add(m_scanButtons);
 			m_scanButtons.Dock = DockStyle.Fill;
 			m_scanButtons.Size = new Size(799, 90);
@@ -399,7 +399,7 @@ namespace LASLife.Modules
             m_SingleScan = new LMSStateInfoControl();
             m_SeriesScan = new LMSStateInfoControl();
             m_SingleImageCapture = new LMSStateInfoControl();
-            m_ButtonPause = new LMSPushButton();
+            m_ButtonPause = new RALVONOPushButton();
             
 			m_scanButtons.Controls.Add(m_BestFocus);
             m_scanButtons.Controls.Add(m_ContinuousScan);

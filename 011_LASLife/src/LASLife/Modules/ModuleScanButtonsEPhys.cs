@@ -20,7 +20,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Zusammenfassung für ModuleScanButtons.
 	/// </summary>
-	public class ModuleScanButtonsEPhys : VelmeTro.GUI.LMSPanel
+	public class ModuleScanButtonsEPhys : VelmeTro.GUI.RALVONOPanel
 	{
 		#region Variables
 		public int CurrentDCObjectID = 0;
@@ -35,7 +35,7 @@ namespace LASLife.Modules
 												m_BestFocus = null;
 
 		#region EPHys
-		protected VelmeTro.GUI.LMSPushButton
+		protected VelmeTro.GUI.RALVONOPushButton
 												m_ButtonPause;
 
 		#endregion
@@ -45,14 +45,14 @@ namespace LASLife.Modules
 
 		protected ModuleProgressBar				m_ModuleProgressBar = null;
 		private ModuleATLLiveTimeClock			m_ModuleLiveTimeClock = null;
-		protected VelmeTro.GUI.LMSPanel
+		protected VelmeTro.GUI.RALVONOPanel
 												m_scanButtons = null;
 		private bool							m_bButtonChecking = false;
 		private VelmeTro.GUI.LMSButton	m_StartActiveJob = null;
 		private VelmeTro.GUI.LMSButton	m_StartActiveRecordPattern = null;
 		private VelmeTro.GUI.LMSButton	m_ButtonStop = null;
 		private System.Windows.Forms.ToolTip	m_ToolTip = null;
-		private VelmeTro.GUI.LMSPushButton
+		private VelmeTro.GUI.RALVONOPushButton
 												m_ButtonPrepare = null;
 		private VelmeTro.GUI.LMSButton	m_ButtonApply = null;
 		protected Point							m_ContinousBtnLocation = new Point();
@@ -495,7 +495,7 @@ namespace LASLife.Modules
 		private void CreateScanButtonsPanel()
 		{
 			
-			m_scanButtons = new LMSPanel();
+			m_scanButtons = new RALVONOPanel();
 			this.Controls.Add( m_scanButtons);
 			// Fills whatever the left-docked live clock leaves. The size set here applies until
 			// docking takes effect.
@@ -569,7 +569,7 @@ namespace LASLife.Modules
 
 
 			//-- Prepare / Apply
-			m_ButtonPrepare = new LMSPushButton();
+			m_ButtonPrepare = new RALVONOPushButton();
 			m_ButtonPrepare.Name="m_ButtonPrepare";
 			m_ButtonPrepare.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_ButtonPrepare.FixButtonSize = ButtonSize.Normal;
@@ -601,7 +601,7 @@ namespace LASLife.Modules
 
 
 			//-- Pause
-			m_ButtonPause = new LMSPushButton();
+			m_ButtonPause = new RALVONOPushButton();
 			m_ButtonPause.Name="m_ButtonPause";
 			m_ButtonPause.Text = "Stop";
 			m_ButtonPause.Anchor = AnchorStyles.Top | AnchorStyles.Left;

@@ -285,7 +285,7 @@ namespace LASLife.Modules
 				// sequential setting. The default answer is No.
 				if (!button.CheckState)
 				{
-					if (LMSMessageBox.Show("Do you want to save the current sequential setting ?", "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+					if (RALVONOMessageBox.Show("Do you want to save the current sequential setting ?", "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 					{
 						SaveSequentialSetting();
 					}

@@ -24,12 +24,12 @@ namespace LASLife.Modules
         /// <summary>
         /// The frame label seeding point.
         /// </summary>
-        private LMSFrameLabel m_FrameLabelSeedingPoint;
+        private RALVONOFrameLabel m_FrameLabelSeedingPoint;
 
         /// <summary>
         /// The frame label option.
         /// </summary>
-        private LMSFrameLabel m_FrameLabelOptions;
+        private RALVONOFrameLabel m_FrameLabelOptions;
 
         /// <summary>
         /// The label x.
@@ -74,7 +74,7 @@ namespace LASLife.Modules
         /// <summary>
         /// Trackbar to set the lower threshold.
         /// </summary>
-        private LMSTrackBar m_TrackbarLower;
+        private RALVONOTrackBar m_TrackbarLower;
 
         /// <summary>
         /// NumUpDown to set the lower threshold.
@@ -99,7 +99,7 @@ namespace LASLife.Modules
         /// <summary>
         /// Trackbar to set the upper threshold.
         /// </summary>
-        private LMSTrackBar m_TrackbarUpper;
+        private RALVONOTrackBar m_TrackbarUpper;
 
         /// <summary>
         /// The check box binary output.
@@ -171,14 +171,14 @@ namespace LASLife.Modules
         {
             this.m_ComboChannel = new LMSComboBox();
             this.m_LabelChannel = new LMSLabel();
-            this.m_TrackbarLower = new LMSTrackBar();            
-            this.m_TrackbarUpper = new LMSTrackBar();
+            this.m_TrackbarLower = new RALVONOTrackBar();            
+            this.m_TrackbarUpper = new RALVONOTrackBar();
             this.m_NumUpDownLower = new LMSNumericUpDown();
             this.m_NumUpDownUpper = new LMSNumericUpDown();
             this.m_LabelLower = new LMSLabel();
             this.m_LabelUpper = new LMSLabel();
-            this.m_FrameLabelSeedingPoint = new LMSFrameLabel();
-            this.m_FrameLabelOptions = new LMSFrameLabel();
+            this.m_FrameLabelSeedingPoint = new RALVONOFrameLabel();
+            this.m_FrameLabelOptions = new RALVONOFrameLabel();
             this.m_LabelX = new LMSLabel();
             this.m_LabelY = new LMSLabel();
             this.m_LabelZ = new LMSLabel();

@@ -31,7 +31,7 @@ namespace LASLife.Modules {
 		/// </summary>
 		private const string NUMERIC_FORMAT_STRING = "0.00";
 
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabel1;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel1;
 
 		private VelmeTro.GUI.LMSLabel lmslblLambdaPSFVal;
 		private VelmeTro.GUI.LMSLabel lmslblLambdaPSF;
@@ -178,7 +178,7 @@ namespace LASLife.Modules {
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.lmsFrameLabel1 = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.lmsLabelNoPSFs = new VelmeTro.GUI.LMSLabel();
 			this.lmslblLambdaPSFVal = new VelmeTro.GUI.LMSLabel();
 			this.lmslblLambdaPSF = new VelmeTro.GUI.LMSLabel();

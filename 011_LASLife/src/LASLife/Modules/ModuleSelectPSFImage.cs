@@ -25,11 +25,11 @@ namespace LASLife.Modules
 		/// </summary>
 		private const string NUMERIC_FORMAT_STRING = "0.00";
 		private VelmeTro.GUI.RALVONOFrameLabel ralvonoFrameLabel1;
-		private VelmeTro.GUI.RALVONOLabel lmslblVoxelSizeVal;
-		private VelmeTro.GUI.RALVONOLabel lmslblVoxelSize;
-		private VelmeTro.GUI.RALVONOLabel lmslblRefIndexVal;
-		private VelmeTro.GUI.RALVONOLabel lmslblRefIndex;
-		private VelmeTro.GUI.RALVONOLabel lmslblImageName;
+		private VelmeTro.GUI.LMSLabel lmslblVoxelSizeVal;
+		private VelmeTro.GUI.LMSLabel lmslblVoxelSize;
+		private VelmeTro.GUI.LMSLabel lmslblRefIndexVal;
+		private VelmeTro.GUI.LMSLabel lmslblRefIndex;
+		private VelmeTro.GUI.LMSLabel lmslblImageName;
 
 		#region Image
 		public string Image
@@ -173,11 +173,11 @@ namespace LASLife.Modules
 		private void InitializeComponent()
 		{
 			this.ralvonoFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
-			this.lmslblVoxelSizeVal = new VelmeTro.GUI.RALVONOLabel();
-			this.lmslblVoxelSize = new VelmeTro.GUI.RALVONOLabel();
-			this.lmslblRefIndexVal = new VelmeTro.GUI.RALVONOLabel();
-			this.lmslblRefIndex = new VelmeTro.GUI.RALVONOLabel();
-			this.lmslblImageName = new VelmeTro.GUI.RALVONOLabel();
+			this.lmslblVoxelSizeVal = new VelmeTro.GUI.LMSLabel();
+			this.lmslblVoxelSize = new VelmeTro.GUI.LMSLabel();
+			this.lmslblRefIndexVal = new VelmeTro.GUI.LMSLabel();
+			this.lmslblRefIndex = new VelmeTro.GUI.LMSLabel();
+			this.lmslblImageName = new VelmeTro.GUI.LMSLabel();
 			this.ralvonoFrameLabel1.SuspendLayout();
 			this.SuspendLayout();
 			// 

@@ -264,7 +264,7 @@ namespace LASLife.Modules
 				}
 				else
 				{						
-					LMSMessageBox.Show(String.Format("Sequential {0} is only possible with max. {1} sequences!",
+					RALVONOMessageBox.Show(String.Format("Sequential {0} is only possible with max. {1} sequences!",
 						GetSequentialModeString(eMode),iMaxSeqCount.ToString()));
 				}
 				// Re-enabling here overrides whatever SetEnableStateOfToolBarButtons decided, so

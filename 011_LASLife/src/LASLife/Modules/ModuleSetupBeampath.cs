@@ -128,7 +128,7 @@ namespace LASLife.Modules
 					// slot is set.
 					if(bDoManualTurn)
 					{
-						VelmeTro.GUI.LMSMessageBox.Show("Please turn turret manually to selected objective.");
+						VelmeTro.GUI.RALVONOMessageBox.Show("Please turn turret manually to selected objective.");
 					}
 					else
 					{
@@ -141,7 +141,7 @@ namespace LASLife.Modules
 							bool bAllowTurn = this.ReasonableTurnCheck(nSlot, nActiveSlot, ref strMsg);
 							if(!bAllowTurn)
 							{						
-								DialogResult key=VelmeTro.GUI.LMSMessageBox.Show(strMsg + "\n\n" + 
+								DialogResult key=VelmeTro.GUI.RALVONOMessageBox.Show(strMsg + "\n\n" + 
 									"Do you want to turn turret automatically ?", 
 									"Objectives", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 								if(key == DialogResult.Yes)
@@ -177,8 +177,8 @@ namespace LASLife.Modules
 			catch( Exception ex)
 			{
 				// Display a message in an alert dialog box
-				VelmeTro.GUI.LMSMessageBox.IsAlertBox = true;
-				VelmeTro.GUI.LMSMessageBox.Show(ex.Message);
+				VelmeTro.GUI.RALVONOMessageBox.IsAlertBox = true;
+				VelmeTro.GUI.RALVONOMessageBox.Show(ex.Message);
 			}
 		}
 
@@ -361,7 +361,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :"+ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize objectives.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize objectives.");
 			}
 		}
 		#region Update/Check Helper for ObjectivChange
@@ -455,7 +455,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				System.Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize multi function port.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize multi function port.");
 			}
 		}
 

@@ -39,7 +39,7 @@ namespace LASLife.Modules
         protected LMSRadioButton m_RadioButtonNoShutterControl;
         protected LMSRadioButton m_RadioButtonAfterEachSequence;
         protected LMSRadioButton m_RadioButtonAfterEachImage;
-        protected LMSFrameLabel m_FrameLabelShutter;
+        protected RALVONOFrameLabel m_FrameLabelShutter;
         protected LMSCheckBox m_CheckBoxSameIntensity;
         protected LMSCheckBox m_CheckBoxSameZoom;
         protected LMSCheckBox m_CheckBoxFretMode;
@@ -50,12 +50,12 @@ namespace LASLife.Modules
         protected LMSCheckBox m_CheckBoxSingleImageCapture;		
         protected LMSCheckBox m_CheckBoxMicManual;
         protected LMSCheckBox m_CheckBoxLamp;
-        protected LMSFrameLabel m_FrameLabelSequence;
+        protected RALVONOFrameLabel m_FrameLabelSequence;
         protected LMSRadioButton m_RadioButtonLambdaZ;
         protected LMSRadioButton m_RadioButtonZLambda;
         protected PictureBox m_PictureBoxSequence;
         protected LMSCheckBox m_CheckBoxActivateRFC;
-        protected LMSFrameLabel m_FrameLabelTIRFConfig;
+        protected RALVONOFrameLabel m_FrameLabelTIRFConfig;
         protected LMSRadioButton m_RadioButtonTIRFConfigAuto;
         protected LMSRadioButton m_RadioButtonTIRFConfigExpert;
         
@@ -641,7 +641,7 @@ namespace LASLife.Modules
 
         protected void CreateTIRFControls()
         {
-            m_FrameLabelTIRFConfig = new LMSFrameLabel();
+            m_FrameLabelTIRFConfig = new RALVONOFrameLabel();
             m_FrameLabelTIRFConfig.Name = "m_FrameLabelTIRFConfig";
             m_FrameLabelTIRFConfig.Anchor = ( System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left|System.Windows.Forms.AnchorStyles.Right);
             m_FrameLabelTIRFConfig.Location = new Point( 8, this.m_CheckBoxSameIntensity.Bottom + 10);
@@ -680,7 +680,7 @@ namespace LASLife.Modules
 
         protected void CreateSequenceControls()
         {
-            m_FrameLabelSequence = new LMSFrameLabel();
+            m_FrameLabelSequence = new RALVONOFrameLabel();
             m_FrameLabelSequence.Name = "m_FrameLabelSequence";
             m_FrameLabelSequence.Anchor = ( System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left|System.Windows.Forms.AnchorStyles.Right);
             m_FrameLabelSequence.Location = new Point( 8, this.m_CheckBoxSameIntensity.Bottom + 10);
@@ -732,7 +732,7 @@ namespace LASLife.Modules
 
         protected void CreateShutterControls()
         {
-            m_FrameLabelShutter = new LMSFrameLabel();
+            m_FrameLabelShutter = new RALVONOFrameLabel();
             m_FrameLabelShutter.Name = "m_FrameLabelShutter";
             m_FrameLabelShutter.Anchor = ( System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left|System.Windows.Forms.AnchorStyles.Right);
             // Positioned below the sequence frame, so CreateSequenceControls must run before this

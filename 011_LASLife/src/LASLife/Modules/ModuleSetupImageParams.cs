@@ -32,9 +32,9 @@ namespace LASLife.Modules
 		// direction of scanning
 		protected LMSCheckBox m_CheckBoxBiDirX;
 		// phase correction
-		protected LMSFrameLabel m_FrameLabelPhaseX;
-		protected LMSTrackBar m_TrackBarPhaseX;
-		protected LMSTextBox m_TextBoxPhaseX;
+		protected RALVONOFrameLabel m_FrameLabelPhaseX;
+		protected RALVONOTrackBar m_TrackBarPhaseX;
+		protected RALVONOTextBox m_TextBoxPhaseX;
 		// Factor used for changing between integers and double
 		private	double m_dPhaseFactor = 1.0;
 		
@@ -166,7 +166,7 @@ namespace LASLife.Modules
 				
 				// This message about an invalid number is shown for any failure here, including a
 				// failed server set.
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace LASLife.Modules
 			new ScanDependentEnabler(m_CheckBoxBiDirX);
 
 			//	Picture control
-			m_FrameLabelPhaseX = new LMSFrameLabel();
+			m_FrameLabelPhaseX = new RALVONOFrameLabel();
 			m_FrameLabelPhaseX.Name = "m_FrameLabelPhaseX";
 			m_FrameLabelPhaseX.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			m_FrameLabelPhaseX.Location = new Point(8, m_CheckBoxBiDirX.Bottom+ 4);
@@ -269,7 +269,7 @@ namespace LASLife.Modules
 			m_FrameLabelPhaseX.Visible = false;
 
 			//	PhaseX Trackbar
-			m_TrackBarPhaseX = new LMSTrackBar();
+			m_TrackBarPhaseX = new RALVONOTrackBar();
 			m_TrackBarPhaseX.Name = "m_TrackBarPhaseX";
 			m_TrackBarPhaseX.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_TrackBarPhaseX.Location = new Point(10, 10);
@@ -281,7 +281,7 @@ namespace LASLife.Modules
 			m_TrackBarPhaseX.ValueChanged += new EventHandler(m_TrackBarPhaseX_ValueChanged);
 
 			// PhaseX TextBox
-			m_TextBoxPhaseX = new LMSTextBox();
+			m_TextBoxPhaseX = new RALVONOTextBox();
 			m_TextBoxPhaseX.Name = "m_TextBoxPhaseX";
 			m_TextBoxPhaseX.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_TextBoxPhaseX.Location = new Point(m_TrackBarPhaseX.Right + 10, 10);
@@ -389,7 +389,7 @@ namespace LASLife.Modules
 				DebugSystem.Trace(err.ToString());
 				System.Console.WriteLine("Exception :" + err.Message);
 				
-				LMSMessageBox.Show("Can't initialize PhaseX values.");
+				RALVONOMessageBox.Show("Can't initialize PhaseX values.");
 			}
 		}
 		

@@ -147,7 +147,7 @@ namespace LASLife.Modules
 					// The message is only a prompt. The position is still written afterwards.
 					if (current_manual == true)
 					{
-						LMSMessageBox.Show("Please turn turret manually to selected position !","Magnification Changer");
+						RALVONOMessageBox.Show("Please turn turret manually to selected position !","Magnification Changer");
 					}
 
 					// This runs for every index change, so a programmatic SelectedIndex would also
@@ -418,7 +418,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize objectives.");
+				RALVONOMessageBox.Show("Can't initialize objectives.");
 			}
 		}
 
@@ -457,7 +457,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize magnification.");
+				RALVONOMessageBox.Show("Can't initialize magnification.");
 			}
 		}
 
@@ -491,7 +491,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Can't initialize port magnification.");
+				RALVONOMessageBox.Show("Can't initialize port magnification.");
 			}
 		}
 
@@ -604,7 +604,7 @@ namespace LASLife.Modules
 				bool doTurnManual = (bool) ServerStateNode_Root.Instance.Microscope.DoTurnManual.Get();
 				if (doTurnManual == true)
 				{
-					LMSMessageBox.Show("Please turn turret manually to selected objective.");
+					RALVONOMessageBox.Show("Please turn turret manually to selected objective.");
 					bSlideTurret = true ;
 				}
 				else
@@ -617,7 +617,7 @@ namespace LASLife.Modules
 						bool ok = ReasonableTurnCheck(nNewSlot, nActiveSlot, ref strReason);
 						if (ok == false)
 						{
-							DialogResult _msgBoxResult = LMSMessageBox.Show(strReason + "\n\nDo you want to turn turret automatically ?", "Objectives"
+							DialogResult _msgBoxResult = RALVONOMessageBox.Show(strReason + "\n\nDo you want to turn turret automatically ?", "Objectives"
 								, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 							if (_msgBoxResult == DialogResult.Yes)
 							{
@@ -661,7 +661,7 @@ namespace LASLife.Modules
 						// each OK. Cancel restores the active slot and leaves the turret unmoved.
 						while ((bool)ServerStateNode_Root.Instance.Microscope.IsGISTSliderPosIn.Value)
 						{
-							result2 = LMSMessageBox.Show("Please remove the GSD-Objective manually", Application.ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+							result2 = RALVONOMessageBox.Show("Please remove the GSD-Objective manually", Application.ProductName, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
 							if (result2 == DialogResult.Cancel)
 							{
 								m_ComboObjectives.SelectedIndex = (int)ServerStateNode_Root.Instance.Microscope.SlotPosition.Value;
@@ -677,7 +677,7 @@ namespace LASLife.Modules
 						ServerStateNode_ObjectiveInfo obji = ServerStateNode_Root.Instance.Microscope.ObjectiveList[(int)nNewSlot] as ServerStateNode_ObjectiveInfo;
 						if (obji.GISTApplicable.Value)
 						{
-							LMSMessageBox.Show("Please wait until the turret has stopped turning, then move in the GSD-Objective manually\nBe aware, that only manual Z-Movement is possible with this objective", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+							RALVONOMessageBox.Show("Please wait until the turret has stopped turning, then move in the GSD-Objective manually\nBe aware, that only manual Z-Movement is possible with this objective", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 						}
 						m_Observer.Update();
 					}

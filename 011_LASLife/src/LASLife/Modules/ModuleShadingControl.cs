@@ -10,9 +10,9 @@ using TaldeVel;
 namespace LASLife.Modules{
 	public class ModuleShadingControl : LMSControlPanel
 	{
-		private LMSFrameLabel SourceImagesFrame;
-		private LMSTextBox FirstImageName;
-		private LMSTextBox SecondImageName;
+		private RALVONOFrameLabel SourceImagesFrame;
+		private RALVONOTextBox FirstImageName;
+		private RALVONOTextBox SecondImageName;
 		private LMSButton SetFirstImageButton;
 		private LMSButton SetSecondImageButton;
 		private System.ComponentModel.Container _components = null;
@@ -53,9 +53,9 @@ namespace LASLife.Modules{
 		#region Initializations
 		void InitComponents() 
 		{
-			this.SourceImagesFrame = new VelmeTro.GUI.LMSFrameLabel();
-			this.FirstImageName = new VelmeTro.GUI.LMSTextBox();
-			this.SecondImageName = new VelmeTro.GUI.LMSTextBox();
+			this.SourceImagesFrame = new VelmeTro.GUI.RALVONOFrameLabel();
+			this.FirstImageName = new VelmeTro.GUI.RALVONOTextBox();
+			this.SecondImageName = new VelmeTro.GUI.RALVONOTextBox();
 			this.SetFirstImageButton = new VelmeTro.GUI.LMSButton();
 			this.SetSecondImageButton = new VelmeTro.GUI.LMSButton();
 			this.SourceImagesFrame.SuspendLayout();
@@ -188,7 +188,7 @@ namespace LASLife.Modules{
 		/// This copies the current tree selection into the given text box, showing its name and
 		/// keeping its ID in Tag, then pushes both panel values to the subjects.
 		/// </summary>
-		private void setControlToCurrentImage(LMSTextBox control) 
+		private void setControlToCurrentImage(RALVONOTextBox control) 
 		{
 			//Get the selected element ID (current selection)
 			DMObject element = null;
@@ -372,7 +372,7 @@ namespace LASLife.Modules{
 				compatible=false;
 
 			if(!compatible)
-				LMSMessageBox.Show("Images may not be of compatible size", "Shading");
+				RALVONOMessageBox.Show("Images may not be of compatible size", "Shading");
 		}
 
 		/// <summary>

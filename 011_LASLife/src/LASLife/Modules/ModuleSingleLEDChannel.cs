@@ -18,9 +18,9 @@ namespace LASLife.Modules
     /// Panel for one light channel: a wavelength caption, an intensity percentage caption, a
     /// vertical 0..100 slider and a colored on/off button stacked top to bottom.
     /// </summary>
-    public class ModuleSingleLEDChannel : LMSPanel
+    public class ModuleSingleLEDChannel : RALVONOPanel
     {
-        protected LMSTrackBar m_SliderLED;
+        protected RALVONOTrackBar m_SliderLED;
 
         protected LMSLabel m_LabelWavelength;
         protected LMSLabel m_LabelIntensity;
@@ -79,7 +79,7 @@ namespace LASLife.Modules
 
         protected virtual void CreateControls()
         {
-            m_SliderLED = new LMSTrackBar();
+            m_SliderLED = new RALVONOTrackBar();
             m_LabelWavelength = new LMSLabel();
             m_LabelIntensity = new LMSLabel();
             m_CheckboxActive = new LMSColoredCheckButton();

@@ -22,8 +22,8 @@ namespace LASLife.Modules
 		private IObserver	m_Observer;
 		private VelmeTro.GUI.LMSButton BtnOk;
 		private VelmeTro.GUI.LMSButton BtnCancel;
-		private VelmeTro.GUI.LMSTextBox TBMin;
-		private VelmeTro.GUI.LMSTextBox TBMax;
+		private VelmeTro.GUI.RALVONOTextBox TBMin;
+		private VelmeTro.GUI.RALVONOTextBox TBMax;
 		private VelmeTro.GUI.LMSLabel lmsLabel1;
 		private VelmeTro.GUI.LMSLabel lmsLabel2;
 		private VelmeTro.GUI.LMSLabel lmsLabelMin;
@@ -81,8 +81,8 @@ namespace LASLife.Modules
 		{
 			this.BtnOk = new VelmeTro.GUI.LMSButton();
 			this.BtnCancel = new VelmeTro.GUI.LMSButton();
-			this.TBMin = new VelmeTro.GUI.LMSTextBox();
-			this.TBMax = new VelmeTro.GUI.LMSTextBox();
+			this.TBMin = new VelmeTro.GUI.RALVONOTextBox();
+			this.TBMax = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsLabel1 = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabel2 = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelMin = new VelmeTro.GUI.LMSLabel();
@@ -266,19 +266,19 @@ namespace LASLife.Modules
 			// the 5 nm error.
 			if(this.Min ==  this.Max)
 			{
-				LMSMessageBox.Show(this,"Min and Max cannot be equal ! ");
+				RALVONOMessageBox.Show(this,"Min and Max cannot be equal ! ");
 				return;
 			}
 			if(this.Min >  this.Max)
 			{
-				LMSMessageBox.Show(this,"Min cannot be greater than Max ! ");
+				RALVONOMessageBox.Show(this,"Min cannot be greater than Max ! ");
 				return;
 			}
 			// The span is measured on the clamped, unscaled limits, so 400 and 404 are rejected
 			// while 400 and 405 pass.
 			if((this.Max-this.Min)<5)
 			{
-				LMSMessageBox.Show(this,"The resolution between Min and Max is too small !\n Difference has to be at least 5nm !");
+				RALVONOMessageBox.Show(this,"The resolution between Min and Max is too small !\n Difference has to be at least 5nm !");
 				return;
 			}
 			// Only this path returns OK; each failed check returns and leaves the dialog open so
@@ -365,7 +365,7 @@ namespace LASLife.Modules
 				Console.WriteLine("Exception :"+ex.Message);
 				DebugSystem.Trace( ex.ToString());
 			
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 				// Restoring from m_Min keeps the box in step with the stored value after a
 				// rejected entry.
 				this.TBMin.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,m_Min);
@@ -383,7 +383,7 @@ namespace LASLife.Modules
 				Console.WriteLine("Exception :"+ex.Message);
 				DebugSystem.Trace( ex.ToString());
 
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 				// Restoring from m_Max keeps the box in step with the stored value after a
 				// rejected entry.
 				this.TBMax.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,m_Max);

@@ -25,10 +25,10 @@ namespace LASLife.Modules {
         protected VelmeTro.GUI.LMSLabel m_LabelYPos;
         protected VelmeTro.GUI.LMSLabel m_LabelZPos;
         protected VelmeTro.GUI.LMSLabel m_LabelPSDOffset;
-        protected VelmeTro.GUI.LMSTextBox m_TBXPos;
-        protected VelmeTro.GUI.LMSTextBox m_TBYPos;
-        protected VelmeTro.GUI.LMSTextBox m_TBZPos;
-        protected VelmeTro.GUI.LMSTextBox m_TBPSDOffset;
+        protected VelmeTro.GUI.RALVONOTextBox m_TBXPos;
+        protected VelmeTro.GUI.RALVONOTextBox m_TBYPos;
+        protected VelmeTro.GUI.RALVONOTextBox m_TBZPos;
+        protected VelmeTro.GUI.RALVONOTextBox m_TBPSDOffset;
         protected VelmeTro.GUI.LMSLabel m_LabelXPosUnit;
         protected VelmeTro.GUI.LMSLabel m_LabelYPosUnit;
         protected VelmeTro.GUI.LMSLabel m_LabelZPosUnit;
@@ -602,7 +602,7 @@ namespace LASLife.Modules {
             m_LabelXPos.Text = "X:";
             m_LabelXPos.Location = new Point(m_ToolBarMF2.Right + 6, m_ToolBarMF2.Bottom - 32);
             m_LabelXPos.Size = new Size(16, 24);
-            m_TBXPos = new LMSTextBox();
+            m_TBXPos = new RALVONOTextBox();
             m_TBXPos.Name = "m_TBXPos";
             m_TBXPos.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_TBXPos.Location = new Point( m_LabelXPos.Right+1, m_LabelXPos.Top);
@@ -626,7 +626,7 @@ namespace LASLife.Modules {
             m_LabelYPos.Text = "Y:";
             m_LabelYPos.Location = new Point( m_TBXPos.Right+5, m_LabelXPos.Top);
             m_LabelYPos.Size = new Size(16, 24);
-            m_TBYPos = new LMSTextBox();
+            m_TBYPos = new RALVONOTextBox();
             m_TBYPos.Name = "m_TBYPos";
             m_TBYPos.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_TBYPos.Location = new Point( m_LabelYPos.Right+1, m_LabelYPos.Top);
@@ -653,7 +653,7 @@ namespace LASLife.Modules {
             // The z label is right-aligned against the Y field, so its X depends on its width.
             // UpdatePositionControls repositions it when the text changes length.
             m_LabelZPos.Location = new Point( m_TBYPos.Left-m_LabelZPos.Size.Width, m_LabelYPos.Bottom); 
-            m_TBZPos = new LMSTextBox();
+            m_TBZPos = new RALVONOTextBox();
             m_TBZPos.Name = "m_TBZPos";
             m_TBZPos.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_TBZPos.Location = new Point( m_TBYPos.Left, m_TBYPos.Bottom+1);
@@ -680,7 +680,7 @@ namespace LASLife.Modules {
             m_LabelPSDOffset.Size = new Size(100, 20);
             m_LabelPSDOffset.Location = new Point( m_TBYPos.Left-m_LabelPSDOffset.Size.Width -5, m_LabelZPos.Bottom); 
             m_LabelPSDOffset.Visible = m_bFocusStabilizerSupported;
-            m_TBPSDOffset = new LMSTextBox();
+            m_TBPSDOffset = new RALVONOTextBox();
             m_TBPSDOffset.Name = "m_TBPSDOffset";
             m_TBPSDOffset.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_TBPSDOffset.Location = new Point( m_TBYPos.Left, m_TBZPos.Bottom+1);
@@ -775,7 +775,7 @@ namespace LASLife.Modules {
             bBegin &= (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ZStackInfo.IsEndSet.Get();
             if(!bBegin)
             {
-                LMSMessageBox.Show("Begin/End are not set completely!","Z-Stack settings");
+                RALVONOMessageBox.Show("Begin/End are not set completely!","Z-Stack settings");
             }
             else if(m_ComboPositions.SelectedIndex>=0)
             {
@@ -1406,7 +1406,7 @@ namespace LASLife.Modules {
                 {
                     if( m_ComboPositions.Items.Count > 0)
                     {
-                        DialogResult dlgResult = LMSMessageBox.Show("Are you sure you want to clear all marked positions?", "Clear all positions", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+                        DialogResult dlgResult = RALVONOMessageBox.Show("Are you sure you want to clear all marked positions?", "Clear all positions", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                         if( dlgResult == DialogResult.OK)
                         {
                             ClearAllPoints();
@@ -1731,7 +1731,7 @@ namespace LASLife.Modules {
                     {
                         if( s.CompareTo( m_ComboPositions.Text) == 0)
                         {
-                            LMSMessageBox.Show( "The name '" + m_ComboPositions.Text + "' exists already!\r\n Please choose another name.");
+                            RALVONOMessageBox.Show( "The name '" + m_ComboPositions.Text + "' exists already!\r\n Please choose another name.");
                             return;
                         }
                     }

@@ -25,59 +25,59 @@ using HWServerConnection.Commands;
 
 namespace LASLife.Modules
 {
-    public class ModuleTIRF : RALVONOControlPanel
+    public class ModuleTIRF : LMSControlPanel
     {
         #region Variables
 
         protected IObserver m_Observer;
 
         protected RALVONOFrameLabel m_FrameLabelShutter;
-        protected RALVONOCheckBox m_CheckBoxShutter;
+        protected LMSCheckBox m_CheckBoxShutter;
 
         protected RALVONOFrameLabel m_FrameLabelInit;
 
         protected RALVONOTrackBar m_RangeControlCollimator;
         protected RALVONOTextBox m_TBCollimator;
-        protected RALVONOButton m_BtnAutoAlignment;
-        protected RALVONOButton m_BtnEnableCollimator;
-        protected RALVONOButton m_BtnTirfConfig;
+        protected LMSButton m_BtnAutoAlignment;
+        protected LMSButton m_BtnEnableCollimator;
+        protected LMSButton m_BtnTirfConfig;
 
 
         protected RALVONOFrameLabel m_FrameLabelTIRFControl;
 
-        protected RALVONOToolBar m_ToolBarAzimuth;
+        protected LMSToolBar m_ToolBarAzimuth;
         protected RALVONOPushButton m_BtnShiftLeft;
         protected RALVONOPushButton m_BtnShiftRight;
         protected RALVONOPushButton m_BtnShiftUp;
         protected RALVONOPushButton m_BtnShiftDown;
 
         protected RALVONOTrackBar m_RangeControl;
-        protected RALVONOLabel labelSouth;
-        protected RALVONOLabel labelNorth;
-        protected RALVONOLabel labelWest;
-        protected RALVONOLabel labelEast;
-        protected RALVONOLabel lmslabelAzimuthValue;
+        protected LMSLabel labelSouth;
+        protected LMSLabel labelNorth;
+        protected LMSLabel labelWest;
+        protected LMSLabel labelEast;
+        protected LMSLabel lmslabelAzimuthValue;
 
-        protected RALVONOLabel m_labelPenetrationDepth;
-        protected RALVONOLabel m_LabelPenetrationValue;
-        protected RALVONOLabel m_labelAutoCorrectionState;
-        protected RALVONOCheckBox m_cbUsePDForAll;
-        protected RALVONOCheckBox m_cbFastMode;
+        protected LMSLabel m_labelPenetrationDepth;
+        protected LMSLabel m_LabelPenetrationValue;
+        protected LMSLabel m_labelAutoCorrectionState;
+        protected LMSCheckBox m_cbUsePDForAll;
+        protected LMSCheckBox m_cbFastMode;
           
         protected RALVONOTextBox m_TBLaser;
 
         protected System.Windows.Forms.Panel m_BackgroundPanelPenetration;
 
-        protected RALVONOLabel labelLaser;
+        protected LMSLabel labelLaser;
 
-        protected RALVONOToolBar m_ToolBarPenetrationDepth;
+        protected LMSToolBar m_ToolBarPenetrationDepth;
 
         private TIRFTrackBar m_TrackBarPenetrationDepth;
 
-        protected RALVONOLabel m_labelTIRFMessage;
+        protected LMSLabel m_labelTIRFMessage;
 
         private RALVONOGauge m_GaugeSensor;
-        private RALVONOLabel m_GaugeSensorLabel;
+        private LMSLabel m_GaugeSensorLabel;
 
         protected int m_AzimuthDev;
         protected int m_ApertureDev;
@@ -351,7 +351,7 @@ namespace LASLife.Modules
 
         private void CreateSensorControls()
         {
-            m_GaugeSensorLabel = new RALVONOLabel();
+            m_GaugeSensorLabel = new LMSLabel();
             m_GaugeSensorLabel.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_GaugeSensorLabel.Text = "Sensor";
             m_GaugeSensorLabel.TextAlign = ContentAlignment.MiddleLeft;
@@ -377,7 +377,7 @@ namespace LASLife.Modules
             int nPosY = 30;
 
 
-            m_BtnTirfConfig = new RALVONOButton();
+            m_BtnTirfConfig = new LMSButton();
             m_BtnTirfConfig.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_BtnTirfConfig.Location = new Point(10, nPosY);
             m_BtnTirfConfig.Width = 80;
@@ -386,7 +386,7 @@ namespace LASLife.Modules
 
             this.Controls.Add(m_BtnTirfConfig);
 
-            m_labelTIRFMessage = new RALVONOLabel();
+            m_labelTIRFMessage = new LMSLabel();
             m_labelTIRFMessage.BorderStyle = BorderStyle.None;
             m_labelTIRFMessage.Text = "No valid Auto-Alignment;\nPlease start Autoalignment process first.";
             m_labelTIRFMessage.Size = new Size(190, 30);
@@ -397,14 +397,14 @@ namespace LASLife.Modules
 
         private void CreatePenetrationDepthControls()
         {
-            m_labelPenetrationDepth = new RALVONOLabel();
+            m_labelPenetrationDepth = new LMSLabel();
             m_labelPenetrationDepth.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_labelPenetrationDepth.Text = "Penetration Depth:";
             m_labelPenetrationDepth.TextAlign = ContentAlignment.MiddleLeft;
             m_labelPenetrationDepth.Location = new Point(10, m_labelTIRFMessage.Bottom + 18);
             m_labelPenetrationDepth.AutoSize = true;
 
-            m_LabelPenetrationValue = new RALVONOLabel();
+            m_LabelPenetrationValue = new LMSLabel();
             m_LabelPenetrationValue.AutoSize = true;
             m_LabelPenetrationValue.TextAlign = ContentAlignment.MiddleLeft;
             m_LabelPenetrationValue.Location = new Point(m_labelPenetrationDepth.Right + 5, m_labelPenetrationDepth.Top);
@@ -419,7 +419,7 @@ namespace LASLife.Modules
             m_BackgroundPanelPenetration.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
 
             // Toolbar with different penetration modes
-            m_ToolBarPenetrationDepth = new RALVONOToolBar();
+            m_ToolBarPenetrationDepth = new LMSToolBar();
             m_ToolBarPenetrationDepth.Name = "m_ToolBarPenetrationDepth";
             m_ToolBarPenetrationDepth.ButtonSize = ToolBarBtnSize.Larger;
             m_ToolBarPenetrationDepth.Font = FontHelper.GetUnivers57Font(8, FontStyle.Bold);
@@ -435,7 +435,7 @@ namespace LASLife.Modules
             m_TrackBarPenetrationDepth.ShowTicks = false;
 
             // fast mode etc.
-            m_labelAutoCorrectionState = new RALVONOLabel();
+            m_labelAutoCorrectionState = new LMSLabel();
             m_labelAutoCorrectionState.Name = "m_labelAutoCorrectionState";
             m_labelAutoCorrectionState.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
             m_labelAutoCorrectionState.Text = "";
@@ -443,13 +443,13 @@ namespace LASLife.Modules
             m_labelAutoCorrectionState.Location = new Point(10, m_ToolBarPenetrationDepth.Bottom + 10);
             m_labelAutoCorrectionState.AutoSize = false;
 
-            m_cbUsePDForAll = new RALVONOCheckBox();
+            m_cbUsePDForAll = new LMSCheckBox();
             m_cbUsePDForAll.Name = "m_cbUsePDForAll";
             m_cbUsePDForAll.Location = new Point(10, m_labelAutoCorrectionState.Bottom + 10);
             m_cbUsePDForAll.Text = ResObj.Instance.GetString("ID_ModuleTIRF_UsePDForAll");
             m_cbUsePDForAll.CheckedChanged += new EventHandler(m_cbUsePDForAll_CheckedChanged);
 
-            m_cbFastMode = new RALVONOCheckBox();
+            m_cbFastMode = new LMSCheckBox();
             m_cbFastMode.Name = "m_cbFastMode";
             m_cbFastMode.Location = new Point(10, m_cbUsePDForAll.Bottom + 10);
             m_cbFastMode.Text = ResObj.Instance.GetString("ID_ModuleTIRF_FastMode");
@@ -501,7 +501,7 @@ namespace LASLife.Modules
             m_BtnShiftDown.Tag = EShiftDirection.eDown;
             m_BtnShiftDown.Image = ResObj.Instance.GetBitmap("ID_ICON_ARROWDOWN_24x24");
 
-            lmslabelAzimuthValue = new RALVONOLabel();
+            lmslabelAzimuthValue = new LMSLabel();
             lmslabelAzimuthValue.Text = "Value: 0";
             lmslabelAzimuthValue.TextAlign = ContentAlignment.MiddleLeft;
             lmslabelAzimuthValue.Location = new Point(10, m_BtnShiftDown.Bottom + 15);
@@ -1270,7 +1270,7 @@ namespace LASLife.Modules
             System.Drawing.Graphics g = e.Graphics;
             // The separator lines track the visible groups: one below the alignment message, and
             // one below either the mode checkboxes or the depth panel.
-            Pen p = new Pen(RALVONOColor.DustyGray);
+            Pen p = new Pen(LMSColor.DustyGray);
 
             if (m_bShowAutoAlignment)
             {
@@ -1598,7 +1598,7 @@ namespace LASLife.Modules
 
         private void OnToolBarPenetrationDepthClicked(object sender, System.EventArgs e)
         {
-            RALVONOToolBar.ToolBarBtnClickEventArgs Txe = e as RALVONOToolBar.ToolBarBtnClickEventArgs;
+            LMSToolBar.ToolBarBtnClickEventArgs Txe = e as LMSToolBar.ToolBarBtnClickEventArgs;
 
             int iActiveIndex = (int)(uint)ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
             ServerStateNode_CameraChannel channel = GetChannelFromIndex(iActiveIndex);

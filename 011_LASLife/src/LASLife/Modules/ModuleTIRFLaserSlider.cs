@@ -203,7 +203,7 @@ namespace LASLife.Modules
 				{
 					DebugSystem.Trace(ex.ToString());
 					System.Console.WriteLine("Exception :" + ex.Message);			
-					LMSMessageBox.Show("Sorry, this is not a valid number.");						
+					RALVONOMessageBox.Show("Sorry, this is not a valid number.");						
 				}
 
 			}

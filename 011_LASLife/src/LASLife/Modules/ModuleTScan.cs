@@ -45,22 +45,22 @@ namespace LASLife.Modules
 		/// <summary>
 		/// The text displaying the duration interval hour.
 		/// </summary>
-		protected LMSTextBox m_TBIntervalH;
+		protected RALVONOTextBox m_TBIntervalH;
 
 		/// <summary>
 		/// The text displaying the duration interval minute.
 		/// </summary>
-		protected LMSTextBox m_TBIntervalMin;
+		protected RALVONOTextBox m_TBIntervalMin;
 
 		/// <summary>
 		/// The text displaying the duration interval second.
 		/// </summary>
-		protected LMSTextBox m_TBIntervalSec;
+		protected RALVONOTextBox m_TBIntervalSec;
 
         /// <summary>
         /// The text displaying the duration interval Millisecond
         /// </summary>
-        protected LMSTextBox m_TBIntervalMSec;
+        protected RALVONOTextBox m_TBIntervalMSec;
 
 		/// <summary>
 		/// The LMSRadioButton that toggle the duration mode.
@@ -70,42 +70,42 @@ namespace LASLife.Modules
 		/// <summary>
 		/// The text displaying the duation day.
 		/// </summary>
-		protected LMSTextBox m_TBDurationDay;
+		protected RALVONOTextBox m_TBDurationDay;
 
 		/// <summary>
 		/// The text displaying the duation hour.
 		/// </summary>
-		protected LMSTextBox m_TBDurationH;
+		protected RALVONOTextBox m_TBDurationH;
 
 		/// <summary>
 		/// The text displaying the duation minute.
 		/// </summary>
-		protected LMSTextBox m_TBDurationMin;
+		protected RALVONOTextBox m_TBDurationMin;
 
 		/// <summary>
 		/// The text displaying the duation second.
 		/// </summary>
-		protected LMSTextBox m_TBDurationSec;
+		protected RALVONOTextBox m_TBDurationSec;
 
         /// <summary>
         /// The text displaying the duration Millisecond.
         /// </summary>
-        protected LMSTextBox m_TBDurationMSec;
+        protected RALVONOTextBox m_TBDurationMSec;
 
         /// <summary>
         /// The text displaying the line time in s.
         /// </summary>
-        protected LMSTextBox m_TBLineTimeSec;
+        protected RALVONOTextBox m_TBLineTimeSec;
 
         /// <summary>
         /// The text displaying the line time in ms.
         /// </summary>
-        protected LMSTextBox m_TBLineTimeMSec;
+        protected RALVONOTextBox m_TBLineTimeMSec;
 
         /// <summary>
         /// The text displaying the number of Pages.
         /// </summary>
-        protected LMSTextBox m_TBPages;
+        protected RALVONOTextBox m_TBPages;
 
         /// <summary>
         /// LMSNumericUpDown that holds Number of LinesPerPage
@@ -891,7 +891,7 @@ namespace LASLife.Modules
             m_LabelLineTime.Visible = m_bIsXTMode;
             
             //textbox for line time s
-            m_TBLineTimeSec = new LMSTextBox();
+            m_TBLineTimeSec = new RALVONOTextBox();
             m_TBLineTimeSec.Name = "m_TBLineTimeSec";
             m_TBLineTimeSec.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBLineTimeSec.Location = new Point(m_LabelLineTime.Right + 5, y);
@@ -911,7 +911,7 @@ namespace LASLife.Modules
             m_LabelLineTimeSec.Visible = m_bIsXTMode;
 
             // textbox for line time ms
-            m_TBLineTimeMSec = new LMSTextBox();
+            m_TBLineTimeMSec = new RALVONOTextBox();
             m_TBLineTimeMSec.Name = "m_TBLineTimeMSec";
             m_TBLineTimeMSec.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBLineTimeMSec.Location = new Point(m_TBLineTimeSec.Right + 12, y);
@@ -953,7 +953,7 @@ namespace LASLife.Modules
 
             //Start Intervale Time Values
             //Text box for Hour / Page Time
-            m_TBIntervalH = new LMSTextBox();
+            m_TBIntervalH = new RALVONOTextBox();
             m_TBIntervalH.Name = "m_TBIntervalH";
             m_TBIntervalH.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBIntervalH.Location = new Point(m_LabelInterval.Right + 5, y);
@@ -972,7 +972,7 @@ namespace LASLife.Modules
             m_LabelHourInterval.Text = "h";
 
             // Text box for min
-            m_TBIntervalMin = new LMSTextBox();
+            m_TBIntervalMin = new RALVONOTextBox();
             m_TBIntervalMin.Name = "m_TBIntervalMin";
             m_TBIntervalMin.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBIntervalMin.Location = new Point(m_TBIntervalH.Right + 12, y);
@@ -991,7 +991,7 @@ namespace LASLife.Modules
             m_LabelMinInterval.Text = "m";
 
             // Text box for sec
-            m_TBIntervalSec = new LMSTextBox();
+            m_TBIntervalSec = new RALVONOTextBox();
             m_TBIntervalSec.Name = "m_TBIntervalSec";
             m_TBIntervalSec.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBIntervalSec.Location = new Point(m_TBIntervalMin.Right + 12, y);
@@ -1010,7 +1010,7 @@ namespace LASLife.Modules
             m_LabelSecInterval.Text = "s";
 
             // Text box for ms
-            m_TBIntervalMSec = new LMSTextBox();
+            m_TBIntervalMSec = new RALVONOTextBox();
             m_TBIntervalMSec.Name = "m_TBIntervalMSec";
             m_TBIntervalMSec.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBIntervalMSec.Location = new Point(m_TBIntervalSec.Right + 12, y);
@@ -1138,7 +1138,7 @@ namespace LASLife.Modules
 			radioButtonDurationScanDependentEnabler = new ScanDependentEnabler(m_RadioDuration);
 
 			// Text box for day
-			m_TBDurationDay = new LMSTextBox();
+			m_TBDurationDay = new RALVONOTextBox();
 			m_TBDurationDay.Name = "m_TBDurationDay";
 			m_TBDurationDay.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBDurationDay.Location = new Point(m_RadioDuration.Right, m_RadioNonStop.Bottom + 7);
@@ -1158,7 +1158,7 @@ namespace LASLife.Modules
 			m_LabelDayDuration.Text = "d";
 
 			// Text box for hour
-			m_TBDurationH = new LMSTextBox();
+			m_TBDurationH = new RALVONOTextBox();
 			m_TBDurationH.Name = "m_TBDurationH";
 			m_TBDurationH.Anchor = AnchorStyles.Left | AnchorStyles.Top;
 			m_TBDurationH.Location = new Point(m_TBDurationDay.Right + 12, m_RadioNonStop.Bottom + 7);
@@ -1178,7 +1178,7 @@ namespace LASLife.Modules
 			m_LabelHourDuration.Text = "h";
 
 			// Text box for min
-			m_TBDurationMin = new LMSTextBox();
+			m_TBDurationMin = new RALVONOTextBox();
 			m_TBDurationMin.Name = "m_TBDurationMin";
 			m_TBDurationMin.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBDurationMin.Location = new Point(m_TBDurationH.Right + 12, m_RadioNonStop.Bottom + 7);
@@ -1198,7 +1198,7 @@ namespace LASLife.Modules
 			m_LabelMinDuration.Text = "m";
 
 			// Text box for sec
-			m_TBDurationSec = new LMSTextBox();
+			m_TBDurationSec = new RALVONOTextBox();
 			m_TBDurationSec.Name = "m_TBDurationSec";
 			m_TBDurationSec.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBDurationSec.Location = new Point(m_TBDurationMin.Right + 12, m_RadioNonStop.Bottom + 7);
@@ -1218,7 +1218,7 @@ namespace LASLife.Modules
 			m_LabelSecDuration.Text = "s";
 
 			// Text box for ms
-			m_TBDurationMSec = new LMSTextBox();
+			m_TBDurationMSec = new RALVONOTextBox();
 			m_TBDurationMSec.Name = "m_TBDurationMSec";
 			m_TBDurationMSec.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             m_TBDurationMSec.Location = new Point(m_TBDurationSec.Right + 12, m_RadioNonStop.Bottom + 7);
@@ -1339,7 +1339,7 @@ namespace LASLife.Modules
             enablerLabelPages = new ScanDependentEnabler(m_LabelPages);
 
             // Text Box for Pages
-            m_TBPages = new LMSTextBox();
+            m_TBPages = new RALVONOTextBox();
             m_TBPages.Name = "m_TBPages";
             m_TBPages.Location = new Point(m_UpDownLinesPerPage.Left, m_UpDownLinesPerPage.Bottom + 5);
             m_TBPages.Size = new Size(75, 25);
@@ -1793,7 +1793,7 @@ namespace LASLife.Modules
 				SoftwarePatterns.DebugSystem.Trace(ex.ToString());
 
 				System.Console.WriteLine("Exception :" + ex.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 
 		}
@@ -1819,7 +1819,7 @@ namespace LASLife.Modules
                 SoftwarePatterns.DebugSystem.Trace(ex.ToString());
 
                 System.Console.WriteLine("Exception :" + ex.Message);
-                LMSMessageBox.Show("Sorry, this is not a valid number.");
+                RALVONOMessageBox.Show("Sorry, this is not a valid number.");
             }
         }
 

@@ -21,14 +21,14 @@ namespace LASLife.Modules
 
 		private LMSComboBox m_ComboChannel;
 		private LMSLabel	m_LabelChannel;
-		private LMSTrackBar m_TrackbarLower;
+		private RALVONOTrackBar m_TrackbarLower;
 		private LMSNumericUpDown m_NumUpDownLower;
 		private LMSLabel	m_LabelLower;
 		private LMSLabel	m_LabelUpper;
 		private LMSLabel	m_LabelBin;
 
 		private LMSNumericUpDown m_NumUpDownUpper;
-		private LMSTrackBar m_TrackbarUpper;
+		private RALVONOTrackBar m_TrackbarUpper;
         private LMSCheckBox m_BinaryCheckBox;
 
 		private IObserver m_Observer;
@@ -79,13 +79,13 @@ namespace LASLife.Modules
 		{
 			this.m_ComboChannel = new LMSComboBox();
 			this.m_LabelChannel = new LMSLabel();
-			this.m_TrackbarLower = new LMSTrackBar();
+			this.m_TrackbarLower = new RALVONOTrackBar();
 			this.m_NumUpDownLower = new LMSNumericUpDown();
 			this.m_LabelLower = new LMSLabel();
 			this.m_LabelUpper = new LMSLabel();
 			this.m_LabelBin = new LMSLabel();
 			this.m_NumUpDownUpper = new LMSNumericUpDown();
-			this.m_TrackbarUpper = new LMSTrackBar();
+			this.m_TrackbarUpper = new RALVONOTrackBar();
 			this.m_BinaryCheckBox = new LMSCheckBox();
 
 			this.SuspendLayout();

@@ -21,7 +21,7 @@ namespace LASLife.Modules
 
 		//---------------------------------------------------------------
 		private LMSLabel	  lmsLabel_Threshold;
-		private LMSTextBox    lmsTextBox_Threshold;
+		private RALVONOTextBox    lmsTextBox_Threshold;
 		private LMSLabel	  lmsLabel_method;
 		private LMSComboBox   lmsComboBox_method;
 		LMSCheckBox lmsCheckBox_rescale;
@@ -83,7 +83,7 @@ namespace LASLife.Modules
 
 			//---------------------------------------------------------------
 			lmsLabel_Threshold               = new LMSLabel();
-			lmsTextBox_Threshold             = new LMSTextBox();
+			lmsTextBox_Threshold             = new RALVONOTextBox();
 			lmsLabel_method				= new LMSLabel();
 			lmsComboBox_method			= new LMSComboBox();
 			lmsCheckBox_invert			= new LMSCheckBox();

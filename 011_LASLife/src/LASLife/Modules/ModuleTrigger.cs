@@ -243,7 +243,7 @@ namespace LASLife.Modules
             {                        
                 SoftwarePatterns.DebugSystem.Trace(e.ToString());
                 System.Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize trigger controls.");
+                RALVONOMessageBox.Show("Can't initialize trigger controls.");
             }
         }
 

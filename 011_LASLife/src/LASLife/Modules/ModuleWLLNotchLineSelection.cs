@@ -237,7 +237,7 @@ namespace LASLife.Modules
             {
                 DebugSystem.Trace(e.ToString());
                 System.Console.WriteLine("Exception :" + e.Message);
-                LMSMessageBox.Show("Can't initialize toolbar for Notch line selection.");
+                RALVONOMessageBox.Show("Can't initialize toolbar for Notch line selection.");
 
                 return;
             }

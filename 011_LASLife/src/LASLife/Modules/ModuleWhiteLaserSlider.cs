@@ -394,7 +394,7 @@ namespace LASLife.Modules
 				{
                     DebugSystem.Trace(exc.ToString());
 					Console.WriteLine("Exception :"+exc.Message);
-					LMSMessageBox.Show("Sorry, this is not a valid number.");
+					RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 				}            
             }
         }
@@ -434,7 +434,7 @@ namespace LASLife.Modules
                 {
                     DebugSystem.Trace(exc.ToString());
                     Console.WriteLine("Exception :" + exc.Message);
-                    LMSMessageBox.Show("Sorry, this is not a valid number.");
+                    RALVONOMessageBox.Show("Sorry, this is not a valid number.");
                 }
             }
         }

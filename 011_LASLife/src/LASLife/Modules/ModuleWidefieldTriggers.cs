@@ -179,7 +179,7 @@ namespace LASLife.Modules {
                     // A failed command only shows the exception text. The combo keeps the new
                     // selection, so the panel can differ from the server until UpdateTrigger runs
                     // again.
-                    try { cmd.Do(); } catch (Exception ex) { LMSMessageBox.Show(ex.ToString()); }
+                    try { cmd.Do(); } catch (Exception ex) { RALVONOMessageBox.Show(ex.ToString()); }
                 }
             }
         }
@@ -202,7 +202,7 @@ namespace LASLife.Modules {
                     cmd.ElementID = _uiBlockID;
                     cmd.Trigger = (int)eQualifier;
                     cmd.TriggerMode = (int)GetTriggerModeQualifier((String)m_PanelControls.ComboBoxOutMode.Items[m_PanelControls.ComboBoxOutMode.SelectedIndex]);
-                    try { cmd.Do(); } catch (Exception ex) { LMSMessageBox.Show(ex.ToString()); }
+                    try { cmd.Do(); } catch (Exception ex) { RALVONOMessageBox.Show(ex.ToString()); }
                 }
             }
         }
@@ -232,7 +232,7 @@ namespace LASLife.Modules {
                         //If you are in mode device trigger you cannot really select a trigger qualifier because that depends on the device.
                         m_PanelControls.ComboBoxTrigIn.Enabled = (_eQualifier != EWFTriggerMode.eNone);
                         cmd.Do();
-                    } catch (Exception ex) { LMSMessageBox.Show(ex.ToString()); }
+                    } catch (Exception ex) { RALVONOMessageBox.Show(ex.ToString()); }
                 }
             }
         }
@@ -261,7 +261,7 @@ namespace LASLife.Modules {
                         //If you are in mode device trigger you cannot really select a trigger qualifier because that depends on the device.
                         m_PanelControls.ComboBoxTrigOut.Enabled = (_eQualifier != EWFTriggerMode.eNone);
                         cmd.Do();
-                    } catch (Exception ex) { LMSMessageBox.Show(ex.ToString()); }
+                    } catch (Exception ex) { RALVONOMessageBox.Show(ex.ToString()); }
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Implements a workflow bar for the marcoScope. Build like a state machine.
 	/// </summary>
-	public class ModuleWorkflowBar : LMSWorkflowBar
+	public class ModuleWorkflowBar : RALVONOWorkflowBar
 	{
 		/// <summary>
 		/// For receiving update messages.

@@ -14,26 +14,26 @@ namespace LASLife.Modules
 	public partial class ModuleXYScan : VelmeTro.GUI.LMSControlPanel
 	{
 		private IObserver m_Observer;
-		protected LMSPanel m_PanelPinhole;
+		protected RALVONOPanel m_PanelPinhole;
 		private LMSLinkLabel m_LinkLabelSectionThickness;
 		protected LMSLabel m_LabelScanFormat;
 		protected LMSComboBox m_ComboBoxScanFormat;
 		protected LMSLabel m_LabelSpeed;
 		protected LMSComboBox m_ComboBoxSpeed;
 		protected LMSNumericUpDown m_UpDownRotation;
-		protected LMSTrackBar m_TrackBarRotation;
+		protected RALVONOTrackBar m_TrackBarRotation;
 		protected LMSCheckBox m_CheckBoxBiDirX;
 		protected LMSCheckBox m_CheckActivatorPinnhole;
 		protected LMSComboBox m_ComboBoxFrameAvg;
 		protected LMSButton m_ButtonAutoGain;
 		protected LMSLabel m_LabelPhaseX;
-		protected LMSTrackBar m_TrackBarPhaseX;
-		protected LMSTextBox m_TextBoxPhaseX;
+		protected RALVONOTrackBar m_TrackBarPhaseX;
+		protected RALVONOTextBox m_TextBoxPhaseX;
 		protected LMSLabel m_LabelPhaseSMD;
-		protected LMSTrackBar m_TrackBarPhaseSMD;
-		protected LMSTextBox m_TextBoxPhaseSMD;
+		protected RALVONOTrackBar m_TrackBarPhaseSMD;
+		protected RALVONOTextBox m_TextBoxPhaseSMD;
 		protected LMSLabel m_LabelMotCorrRing;
-		protected LMSPushButton m_ButtonMotCorrSet;
+		protected RALVONOPushButton m_ButtonMotCorrSet;
 		protected Bitmap m_Bitmap_MaxResolution;
 		protected Bitmap m_Bitmap_Chain;
 		private ArrayList m_FormatList;
@@ -343,7 +343,7 @@ namespace LASLife.Modules
 			//
 			// m_TextBoxPhaseX
 			//
-			this.m_TextBoxPhaseX = new LMSTextBox();
+			this.m_TextBoxPhaseX = new RALVONOTextBox();
 			this.m_TextBoxPhaseX.Name = "m_TextBoxPhaseX";
 			this.m_TextBoxPhaseX.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			// The X position is overwritten at layout time; with this value the box starts at the
@@ -357,7 +357,7 @@ namespace LASLife.Modules
 			//
 			// m_TrackBarPhaseX
 			//
-			this.m_TrackBarPhaseX = new LMSTrackBar();
+			this.m_TrackBarPhaseX = new RALVONOTrackBar();
 			this.m_TrackBarPhaseX.Name = "m_TrackBarPhaseX";
 			this.m_TrackBarPhaseX.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			this.m_TrackBarPhaseX.Location = new Point(this.m_LabelPhaseX.Right + 5, this.m_CheckBoxBiDirX.Bottom + 4);
@@ -400,7 +400,7 @@ namespace LASLife.Modules
 			//
 			// m_TextBoxPhaseSMD
 			//
-			this.m_TextBoxPhaseSMD = new LMSTextBox();
+			this.m_TextBoxPhaseSMD = new RALVONOTextBox();
 			this.m_TextBoxPhaseSMD.Name = "m_TextBoxPhaseSMD";
 			this.m_TextBoxPhaseSMD.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			this.m_TextBoxPhaseSMD.Location = new Point(this.ClientRectangle.Right - 10, this.m_LabelPhaseSMD.Bottom + 4);
@@ -411,7 +411,7 @@ namespace LASLife.Modules
 			//
 			// m_TrackBarPhaseSMD
 			//
-			this.m_TrackBarPhaseSMD = new LMSTrackBar();
+			this.m_TrackBarPhaseSMD = new RALVONOTrackBar();
 			this.m_TrackBarPhaseSMD.Name = "m_TrackBarPhaseSMD";
 			this.m_TrackBarPhaseSMD.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
 			this.m_TrackBarPhaseSMD.Location = new Point(this.m_LabelPhaseSMD.Right + 5, this.m_LabelPhaseSMD.Bottom + 4);
@@ -481,7 +481,7 @@ namespace LASLife.Modules
 				Console.WriteLine("Exception :" + exc.Message);
 				// A failure here, whether from the server or from the division, is reported as an
 				// invalid number.
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
     }

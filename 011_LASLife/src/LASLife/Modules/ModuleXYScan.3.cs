@@ -84,7 +84,7 @@ namespace LASLife.Modules
 			//
 			// Text field  [0]
 			//
-			m_TextBoxMotCorrRing = new LMSTextBox();
+			m_TextBoxMotCorrRing = new RALVONOTextBox();
 			m_TextBoxMotCorrRing.Name = "m_TextBoxMotCorrRing";
 			m_TextBoxMotCorrRing.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left);
 			m_TextBoxMotCorrRing.Location = new System.Drawing.Point(this.ClientRectangle.Right - 10, m_LabelMotCorrRing.Bottom + 4);
@@ -96,7 +96,7 @@ namespace LASLife.Modules
 			//
 			// Track bar  t / T- // t / T+
 			//
-			m_TrackBarMotCorrRing = new LMSTrackBar();
+			m_TrackBarMotCorrRing = new RALVONOTrackBar();
 			m_TrackBarMotCorrRing.Name = "m_TrackBarMotCorrRing";
 			m_TrackBarMotCorrRing.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left);
 			m_TrackBarMotCorrRing.Location = new System.Drawing.Point(m_LabelMotCorrRing.Right + 5, m_LabelMotCorrRing.Bottom + 4);
@@ -111,7 +111,7 @@ namespace LASLife.Modules
 			//
 			// Pushbutton "Set"
 			//
-			m_ButtonMotCorrSet = new LMSPushButton();
+			m_ButtonMotCorrSet = new RALVONOPushButton();
 			m_ButtonMotCorrSet.Name = "m_ButtonMotCorrSet";
 			m_ButtonMotCorrSet.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left);
 			m_ButtonMotCorrSet.FixButtonSize = ButtonSize.Small;
@@ -222,7 +222,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(te.ToString());
 				Console.WriteLine("Exception :" + te.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -252,7 +252,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(te.ToString());
 				Console.WriteLine("Exception :" + te.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -326,7 +326,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(te.ToString());
 				Console.WriteLine("Exception :" + te.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -366,7 +366,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(te.ToString());
 				Console.WriteLine("Exception :" + te.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 		#endregion MOTORIZED CORRECTION RING
@@ -512,7 +512,7 @@ namespace LASLife.Modules
 			//
 			// Scaleable track bar
 			//
-			m_TrackBarZoom = new LMSTrackBar();
+			m_TrackBarZoom = new RALVONOTrackBar();
 			m_TrackBarZoom.Name = "m_TrackBarZoom";
 			m_TrackBarZoom.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left);
 			m_TrackBarZoom.Location = new System.Drawing.Point(10, 85);
@@ -525,7 +525,7 @@ namespace LASLife.Modules
 			//
 			// Edit box
 			//
-			m_TextBoxZoomFactor = new LMSTextBox();
+			m_TextBoxZoomFactor = new RALVONOTextBox();
 			m_TextBoxZoomFactor.Name = "m_TextBoxZoomFactor";
 			m_TextBoxZoomFactor.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left);
 			// The edit box is placed from the trackbar's right edge, so the trackbar must be sized

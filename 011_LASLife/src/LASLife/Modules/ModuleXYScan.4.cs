@@ -114,7 +114,7 @@ namespace LASLife.Modules
             
             m_LabelRotation.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleXYScan_ScanFieldRotation");
             
-            m_TrackBarRotation = new LMSTrackBar();
+            m_TrackBarRotation = new RALVONOTrackBar();
             m_TrackBarRotation.Name = "m_TrackBarRotation";
             m_TrackBarRotation.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_TrackBarRotation.Location = new Point(10, 150);
@@ -306,7 +306,7 @@ namespace LASLife.Modules
         #region Pinhole
         protected void CreateControlsPinhole ()
         {
-            m_PanelPinhole = new LMSPanel();
+            m_PanelPinhole = new RALVONOPanel();
             m_PanelPinhole.Name = "m_PanelPinhole";
             m_PanelPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             m_PanelPinhole.Location = new Point(0, 0);
@@ -322,7 +322,7 @@ namespace LASLife.Modules
             m_PinholeDescription.TextAlign = ContentAlignment.MiddleLeft;
             m_PinholeDescription.Text = "Pinhole:";
 
-            m_TrackBarPinhole = new LMSTrackBar();
+            m_TrackBarPinhole = new RALVONOTrackBar();
             m_TrackBarPinhole.Name = "m_TrackBarPinhole";
             m_TrackBarPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_TrackBarPinhole.Location = new Point(m_PinholeDescription.Right+8, 5);
@@ -333,7 +333,7 @@ namespace LASLife.Modules
             m_TrackBarPinhole.ValueWithoutEvent = 0;
             m_TrackBarPinhole.ValueChanged += new EventHandler(m_TrackBarPinhole_ValueChanged);
 
-            m_TextBoxPinhole = new LMSTextBox();
+            m_TextBoxPinhole = new RALVONOTextBox();
             m_TextBoxPinhole.Name = "m_TextBoxPinhole";
             m_TextBoxPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left;
             m_TextBoxPinhole.Location = new Point(m_TrackBarPinhole.Right+8, 5);

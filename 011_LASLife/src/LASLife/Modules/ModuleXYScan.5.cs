@@ -102,7 +102,7 @@ namespace LASLife.Modules
 			catch ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize scan format.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize scan format.");
 			}
 		}
 
@@ -158,7 +158,7 @@ namespace LASLife.Modules
 			catch ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize scan speed.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize scan speed.");
 			}
 		}
 
@@ -245,7 +245,7 @@ namespace LASLife.Modules
 			catch  ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize zoom factor.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize zoom factor.");
 			}
 		}
 
@@ -319,7 +319,7 @@ namespace LASLife.Modules
 			catch  ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize PhaseX values.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize PhaseX values.");
 			}
 		}
 
@@ -388,7 +388,7 @@ namespace LASLife.Modules
 			catch  ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize Phase FLIM values.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize Phase FLIM values.");
 			}
 		}
 
@@ -423,7 +423,7 @@ namespace LASLife.Modules
 			catch ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize line average.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize line average.");
 			}
 		}
 
@@ -450,7 +450,7 @@ namespace LASLife.Modules
 			catch ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize frame average.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize frame average.");
 			}
 		}
 
@@ -481,7 +481,7 @@ namespace LASLife.Modules
 			catch ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize accumulation.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize accumulation.");
 			}
 		}
 
@@ -509,7 +509,7 @@ namespace LASLife.Modules
 			catch ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize line accumulation.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize line accumulation.");
 			}
 		}
 
@@ -691,7 +691,7 @@ namespace LASLife.Modules
 			catch ( Exception ex ) {
 				DebugSystem.Trace(ex.ToString() );
 				Console.WriteLine("Exception :" + ex.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Can't initialize Pinhole values.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Can't initialize Pinhole values.");
 			}
 
 		}

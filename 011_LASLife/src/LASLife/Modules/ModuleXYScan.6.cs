@@ -452,7 +452,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(exc.ToString());
 				System.Console.WriteLine("Exception :" + exc.Message);
-				LMSMessageBox.Show("Sorry, this is not a valid number.");
+				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 
@@ -514,7 +514,7 @@ namespace LASLife.Modules
 			{
 				DebugSystem.Trace(exc.ToString());
 				System.Console.WriteLine("Exception :" + exc.Message);
-                LMSMessageBox.Show("Sorry, this is not a valid number.");
+                RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 		}
 

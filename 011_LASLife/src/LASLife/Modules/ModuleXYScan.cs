@@ -63,10 +63,10 @@ namespace LASLife.Modules
 		/// </summary>
 		private double							m_dMotCorrRefPos = -1.0;
 
-		protected VelmeTro.GUI.LMSPanel m_PanelPinhole;
+		protected VelmeTro.GUI.RALVONOPanel m_PanelPinhole;
 		private VelmeTro.GUI.LMSLabel m_PinholeDescription;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackBarPinhole;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxPinhole;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarPinhole;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxPinhole;
 		private VelmeTro.GUI.LMSLabel m_LabelPinholeUnit;
 		private VelmeTro.GUI.LMSLabel m_LabelUnit;
 		protected VelmeTro.GUI.LMSComboBox m_ComboBoxPinholeUnit;
@@ -79,7 +79,7 @@ namespace LASLife.Modules
 		protected VelmeTro.GUI.LMSLabel m_LabelSpeed;
 		protected VelmeTro.GUI.LMSComboBox m_ComboBoxSpeed;
 
-		protected VelmeTro.GUI.LMSTrackBar m_TrackBarZoom;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarZoom;
 		protected VelmeTro.GUI.LMSToolBar m_ToolBarPanning;
 		protected VelmeTro.GUI.LMSCheckBox m_CheckBoxZoomIn;
 		protected VelmeTro.GUI.LMSLabel m_LabelMaxResolution;
@@ -88,13 +88,13 @@ namespace LASLife.Modules
 		protected VelmeTro.GUI.LMSLabel m_LabelImageDimValue;
 		protected VelmeTro.GUI.LMSLabel m_LabelPixelSize;
 		protected VelmeTro.GUI.LMSLabel m_LabelPixelSizeValue;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxZoomFactor;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxImageDimensions;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxPixelSize;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxZoomFactor;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxImageDimensions;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxPixelSize;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelRotation;
 		protected VelmeTro.GUI.LMSNumericUpDown m_UpDownRotation;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackBarRotation;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarRotation;
 
 		protected VelmeTro.GUI.LMSCheckBox m_CheckBoxBiDirX;
 		protected VelmeTro.GUI.LMSCheckBox m_CheckActivatorPinnhole;
@@ -112,19 +112,19 @@ namespace LASLife.Modules
 		protected VelmeTro.GUI.LMSButton m_ButtonAutoGain;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelPhaseX;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackBarPhaseX;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxPhaseX;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarPhaseX;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxPhaseX;
 		protected VelmeTro.GUI.LMSLabel m_LabelPhaseSMD;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackBarPhaseSMD;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxPhaseSMD;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarPhaseSMD;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxPhaseSMD;
 
 		protected VelmeTro.GUI.LMSLabel m_LabelMotCorrMin;
 		protected VelmeTro.GUI.LMSLabel m_LabelMotCorrMax;
 		protected VelmeTro.GUI.LMSLabel m_LabelMotCorrRing;
-		protected VelmeTro.GUI.LMSTrackBar m_TrackBarMotCorrRing;
-		protected VelmeTro.GUI.LMSTextBox m_TextBoxMotCorrRing;
+		protected VelmeTro.GUI.RALVONOTrackBar m_TrackBarMotCorrRing;
+		protected VelmeTro.GUI.RALVONOTextBox m_TextBoxMotCorrRing;
 		protected VelmeTro.GUI.LMSNumericUpDown m_NumUpDownMotCorrRing;
-		protected VelmeTro.GUI.LMSPushButton m_ButtonMotCorrSet;
+		protected VelmeTro.GUI.RALVONOPushButton m_ButtonMotCorrSet;
 		protected VelmeTro.GUI.LMSButton m_ButtonMotCorrGoTo;
 		protected VelmeTro.GUI.LMSLabel m_LabelMotCorrSavedPos;
 

@@ -599,7 +599,7 @@ namespace LASLife.Modules
 			{
                 SoftwarePatterns.DebugSystem.Trace(t.ToString());
 				System.Console.WriteLine("Exception :" + t.Message);
-				VelmeTro.GUI.LMSMessageBox.Show("Sorry, this is not a valid number.");
+				VelmeTro.GUI.RALVONOMessageBox.Show("Sorry, this is not a valid number.");
 			}
 			UpdateValues();
 		}

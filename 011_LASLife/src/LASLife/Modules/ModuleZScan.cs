@@ -20,7 +20,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Module 'Z-Scan'.
 	/// </summary>
-	public class ModuleZScan : RALVONOControlPanel
+	public class ModuleZScan : LMSControlPanel
 	{
 		// enums ====================================
 		public enum EStepMode { eConstantNrSteps, eOptimized, eConstantStepSize };
@@ -29,28 +29,28 @@ namespace LASLife.Modules
 		private SoftwarePatterns.IObserver m_Observer;
 
 		// controls
-		private RALVONOComboBox m_ComboBoxZMovement;
+		private LMSComboBox m_ComboBoxZMovement;
 		private RALVONOPushButton m_ButtonFocus;
-		private RALVONOButton m_ButtonGoTo;
+		private LMSButton m_ButtonGoTo;
 
 		// series Acquisition
 		private ZStackControl m_ZStackControl;
-		private RALVONORadioButton m_RButtonSteps;
-		private RALVONORadioButton m_RButtonOptimized;
-		private RALVONORadioButton m_RButtonStepSizeConstant;
-		private RALVONOLabel m_LabelNoOfSteps;
-		private RALVONOLabel m_LabelZStep;
-		private RALVONOLabel m_LabelOptimized;
+		private LMSRadioButton m_RButtonSteps;
+		private LMSRadioButton m_RButtonOptimized;
+		private LMSRadioButton m_RButtonStepSizeConstant;
+		private LMSLabel m_LabelNoOfSteps;
+		private LMSLabel m_LabelZStep;
+		private LMSLabel m_LabelOptimized;
 		private RALVONOTextBox m_TextBoxNoOfSteps;
 		private RALVONOTextBox m_TextBoxZStep;
-		private RALVONOLabel m_LabelStepSizeUnit;
-		private RALVONOLabel m_LabelZVolume;
-		private RALVONOLabel m_LabelZVolumeValue;
-		private RALVONOLabel m_LabelZVolumeUnit;
-		private RALVONOLabel m_LabelTravelRange;
-		private RALVONOLabel m_LabelTravelRangeUnit;
-		private RALVONOLabel m_LabelTravelRangeValue;
-		private RALVONOLinkLabel m_LinkLabelCompensation;
+		private LMSLabel m_LabelStepSizeUnit;
+		private LMSLabel m_LabelZVolume;
+		private LMSLabel m_LabelZVolumeValue;
+		private LMSLabel m_LabelZVolumeUnit;
+		private LMSLabel m_LabelTravelRange;
+		private LMSLabel m_LabelTravelRangeUnit;
+		private LMSLabel m_LabelTravelRangeValue;
+		private LMSLinkLabel m_LinkLabelCompensation;
 
         private System.Windows.Forms.ToolTip m_ToolTip;
 		
@@ -259,7 +259,7 @@ namespace LASLife.Modules
 
 		private void OnSectionsChanged(object sender, EventArgs e)
 		{
-			RALVONORadioButton radioButton = sender as RALVONORadioButton;
+			LMSRadioButton radioButton = sender as LMSRadioButton;
 			if (radioButton != null)
 			{
 				if (radioButton.Checked)
@@ -683,7 +683,7 @@ namespace LASLife.Modules
 			int nXPos, nYPos;
 			Graphics graphics = e.Graphics;
 			
-			Pen pLines = new Pen(RALVONOColor.DustyGray);
+			Pen pLines = new Pen(LMSColor.DustyGray);
 			
 			// draw separator lines
 			graphics.DrawLine(pLines, ClientRectangle.Left + 10, 55, ClientRectangle.Right - 10, 55);
@@ -868,7 +868,7 @@ namespace LASLife.Modules
 		/// </summary>
 		protected void CreateComboZPositionMode()
 		{
-			m_ComboBoxZMovement = new RALVONOComboBox();
+			m_ComboBoxZMovement = new LMSComboBox();
 			m_ComboBoxZMovement.Name = "m_ComboBoxZMovement";
 			m_ComboBoxZMovement.ReadOnly = true;
 			m_ComboBoxZMovement.Location = new System.Drawing.Point(8, 25);
@@ -895,7 +895,7 @@ namespace LASLife.Modules
 
 
 
-			m_ButtonGoTo = new RALVONOButton();
+			m_ButtonGoTo = new LMSButton();
 			m_ButtonGoTo.Name = "m_ButtonGoTo";
 			m_ButtonGoTo.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_ButtonGoTo.FixButtonSize = ButtonSize.eSmall;
@@ -934,7 +934,7 @@ namespace LASLife.Modules
 		protected void CreateStateAndInputControls()
 		{
 			// SeriesSteps
-			m_LabelNoOfSteps = new RALVONOLabel();
+			m_LabelNoOfSteps = new LMSLabel();
 			m_LabelNoOfSteps.Name = "m_LabelNoOfSteps";
 			m_LabelNoOfSteps.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelNoOfSteps.Location = new System.Drawing.Point(0, 0);
@@ -952,7 +952,7 @@ namespace LASLife.Modules
 			m_TextBoxNoOfSteps.IsIntDigit = true;
 			m_EnablerNoOfSteps = new ScanDependentEnabler(m_TextBoxNoOfSteps);
 
-			m_LabelZStep = new RALVONOLabel();
+			m_LabelZStep = new LMSLabel();
 			m_LabelZStep.Name = "m_LabelZStep";
 			m_LabelZStep.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelZStep.Location = new System.Drawing.Point(0, 0);
@@ -969,7 +969,7 @@ namespace LASLife.Modules
 			m_TextBoxZStep.IsDoubleDigit = true;
 			m_EnablerZStep = new ScanDependentEnabler(m_TextBoxZStep);
 
-			m_LabelStepSizeUnit = new RALVONOLabel();
+			m_LabelStepSizeUnit = new LMSLabel();
 			m_LabelStepSizeUnit.Name = "m_LabelStepSizeUnit";
 			m_LabelStepSizeUnit.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelStepSizeUnit.Location = new System.Drawing.Point(0, 0);
@@ -977,14 +977,14 @@ namespace LASLife.Modules
 			m_LabelStepSizeUnit.TextAlign = ContentAlignment.MiddleLeft;
 			
 			// Z-Volume
-			m_LabelZVolume = new RALVONOLabel();
+			m_LabelZVolume = new LMSLabel();
 			m_LabelZVolume.Name = "m_LabelZVolume";
 			m_LabelZVolume.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelZVolume.Location = new System.Drawing.Point(0, 0);
 			m_LabelZVolume.Size = new System.Drawing.Size(0, 0);
 			m_LabelZVolume.TextAlign = ContentAlignment.MiddleLeft;
 
-			m_LabelZVolumeValue = new RALVONOLabel();
+			m_LabelZVolumeValue = new LMSLabel();
 			m_LabelZVolumeValue.Name = "m_LabelZVolumeValue";
 			m_LabelZVolumeValue.Font = new Font( "Arial", 8.0f, FontStyle.Regular );
 			m_LabelZVolumeValue.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -992,7 +992,7 @@ namespace LASLife.Modules
 			m_LabelZVolumeValue.Size = new System.Drawing.Size(0, 0);
 			m_LabelZVolumeValue.TextAlign = ContentAlignment.MiddleRight;
 
-			m_LabelZVolumeUnit = new RALVONOLabel();
+			m_LabelZVolumeUnit = new LMSLabel();
 			m_LabelZVolumeUnit.Name = "m_LabelZVolumeUnit";
 			m_LabelZVolumeUnit.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelZVolumeUnit.Location = new System.Drawing.Point(0, 0);
@@ -1000,7 +1000,7 @@ namespace LASLife.Modules
 			m_LabelZVolumeUnit.TextAlign = ContentAlignment.MiddleLeft;
 
 			//Travel Range
-			m_LabelTravelRange = new RALVONOLabel();
+			m_LabelTravelRange = new LMSLabel();
 			m_LabelTravelRange.Name = "m_LabelTravelRange";
 			m_LabelTravelRange.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelTravelRange.Location = new System.Drawing.Point(0, 0);
@@ -1008,7 +1008,7 @@ namespace LASLife.Modules
 			m_LabelTravelRange.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelTravelRange.Text = ResLibrary.ResObj.Instance.GetString( "ID_ModuleZScan_TravelRange" );
 
-			m_LabelTravelRangeValue = new RALVONOLabel();
+			m_LabelTravelRangeValue = new LMSLabel();
 			m_LabelTravelRangeValue.Name = "m_LabelTravelRangeValue";
 			m_LabelTravelRangeValue.Font = new Font( "Arial", 8.0f, FontStyle.Regular );
 			m_LabelTravelRangeValue.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -1016,7 +1016,7 @@ namespace LASLife.Modules
 			m_LabelTravelRangeValue.Size = new System.Drawing.Size(0, 0);
 			m_LabelTravelRangeValue.TextAlign = ContentAlignment.MiddleRight;
 
-			m_LabelTravelRangeUnit = new RALVONOLabel();
+			m_LabelTravelRangeUnit = new LMSLabel();
 			m_LabelTravelRangeUnit.Name = "m_LabelTravelRangeUnit";
 			m_LabelTravelRangeUnit.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelTravelRangeUnit.Location = new System.Drawing.Point(0, 0);
@@ -1024,7 +1024,7 @@ namespace LASLife.Modules
 			m_LabelTravelRangeUnit.TextAlign = ContentAlignment.MiddleLeft;
 
 			// RadioButton Series by Steps
-			m_RButtonSteps = new RALVONORadioButton();
+			m_RButtonSteps = new LMSRadioButton();
 			m_RButtonSteps.Name = "m_RButtonSteps";
 			m_RButtonSteps.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_RButtonSteps.Location = new System.Drawing.Point(10, m_ZStackControl.Bottom + 10);
@@ -1034,7 +1034,7 @@ namespace LASLife.Modules
 			m_RButtonSteps.Click +=new EventHandler(OnSectionsChanged);
 			m_EnablerSteps = new ScanDependentEnabler(m_RButtonSteps);
 
-			m_RButtonOptimized = new RALVONORadioButton();
+			m_RButtonOptimized = new LMSRadioButton();
 			m_RButtonOptimized.Name = "m_RButtonOptimized";
 			m_RButtonOptimized.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_RButtonOptimized.Location = new System.Drawing.Point(10, m_TextBoxZStep.Bottom + 10);
@@ -1045,7 +1045,7 @@ namespace LASLife.Modules
 			m_EnablerOptimized = new ScanDependentEnabler(m_RButtonOptimized);
 
 			// RadioButton Series by step Size
-			m_RButtonStepSizeConstant = new RALVONORadioButton();
+			m_RButtonStepSizeConstant = new LMSRadioButton();
 			m_RButtonStepSizeConstant.Name = "m_RButtonStepModeConstant";
 			m_RButtonStepSizeConstant.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_RButtonStepSizeConstant.Location = new System.Drawing.Point(10, m_ZStackControl.Bottom + 25);
@@ -1055,7 +1055,7 @@ namespace LASLife.Modules
 			m_RButtonStepSizeConstant.Click +=new EventHandler(OnSectionsChanged);
 			m_EnablerStepSizeConstant = new ScanDependentEnabler(m_RButtonStepSizeConstant);
 
-			m_LabelOptimized = new RALVONOLabel();
+			m_LabelOptimized = new LMSLabel();
 			m_LabelOptimized.Name = "m_LabelOptimized";
 			m_LabelOptimized.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LabelOptimized.Location = new System.Drawing.Point(0, 0);
@@ -1063,7 +1063,7 @@ namespace LASLife.Modules
 			m_LabelOptimized.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelOptimized.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleZScan_Optimized");
 
-			m_LinkLabelCompensation = new RALVONOLinkLabel();
+			m_LinkLabelCompensation = new LMSLinkLabel();
 			m_LinkLabelCompensation.Name = "m_LinkLabelCompensation";
 			m_LinkLabelCompensation.Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			m_LinkLabelCompensation.Location = new System.Drawing.Point(0, 0);
@@ -1630,7 +1630,7 @@ namespace LASLife.Modules
 
 				// color of text
 				m_LabelZVolumeValue.BackColor = (dZVolume > 0.0) ? 
-					Color.FromArgb(150, Color.Red) : Color.FromArgb(150, RALVONOColor.DustyGray);
+					Color.FromArgb(150, Color.Red) : Color.FromArgb(150, LMSColor.DustyGray);
 
 				dZVolume = Math.Round(GetZVolume(), 3);
 				m_LabelZVolumeValue.Text = dZVolume.ToString();

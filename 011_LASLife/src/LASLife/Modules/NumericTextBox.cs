@@ -12,7 +12,7 @@ namespace LASLife.Modules
 	/// culture's decimal separator and minus sign, so "1,5" is accepted where the comma is the
 	/// separator.
 	/// </summary>
-	public class NumericTextBox : LMSTextBox
+	public class NumericTextBox : RALVONOTextBox
 	{
 		/// <summary>
 		/// Control character codes for Backspace, Ctrl+C and Ctrl+V, which are always let through

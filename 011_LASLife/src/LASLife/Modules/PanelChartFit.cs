@@ -16,7 +16,7 @@ namespace LASLife.Modules
 	/// <summary>
 	/// Panel for Chart fittings.
 	/// </summary>
-	internal class PanelChartFit : LMSPanel
+	internal class PanelChartFit : RALVONOPanel
 	{
 		#region Construction
 
@@ -37,11 +37,11 @@ namespace LASLife.Modules
 		public LMSLabel lmsLabelTau1;
 		public LMSLabel lmsLabelAmplitude2;
 		public LMSLabel lmsLabelOffset;
-		public LMSTextBox lmsTextBoxAmplitude1;
-		public LMSTextBox lmsTextBoxTau1;
-		public LMSTextBox lmsTextBoxAmplitude2;
-		public LMSTextBox lmsTextBoxTau2;
-		public LMSTextBox lmsTextBoxOffset;
+		public RALVONOTextBox lmsTextBoxAmplitude1;
+		public RALVONOTextBox lmsTextBoxTau1;
+		public RALVONOTextBox lmsTextBoxAmplitude2;
+		public RALVONOTextBox lmsTextBoxTau2;
+		public RALVONOTextBox lmsTextBoxOffset;
 		public LMSCheckBox lmsCheckBoxFixAmplitude1;
 		public LMSCheckBox lmsCheckBoxFixTau1;
 		public LMSCheckBox lmsCheckBoxFixAmplitude2;
@@ -56,8 +56,8 @@ namespace LASLife.Modules
 		public LMSLabel lmsLabelUnitTau1;
 		public LMSLabel lmsLabelUnitTau2;
 		public LMSLabel lmsLabelImobileFraction;
-		public LMSTextBox lmsTextBoxImobileAmplitude;
-		public LMSTextBox lmsTextBoxImmobileFraction;
+		public RALVONOTextBox lmsTextBoxImobileAmplitude;
+		public RALVONOTextBox lmsTextBoxImmobileFraction;
 		public LMSLabel lmsLabelImobileAmplitude;
 		public LMSLabel lmsLabel1;
 
@@ -74,11 +74,11 @@ namespace LASLife.Modules
 			this.lmsLabelAmplitude2 = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelTau2 = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelOffset = new VelmeTro.GUI.LMSLabel();
-			this.lmsTextBoxAmplitude1 = new VelmeTro.GUI.LMSTextBox();
-			this.lmsTextBoxTau1 = new VelmeTro.GUI.LMSTextBox();
-			this.lmsTextBoxAmplitude2 = new VelmeTro.GUI.LMSTextBox();
-			this.lmsTextBoxTau2 = new VelmeTro.GUI.LMSTextBox();
-			this.lmsTextBoxOffset = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBoxAmplitude1 = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsTextBoxTau1 = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsTextBoxAmplitude2 = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsTextBoxTau2 = new VelmeTro.GUI.RALVONOTextBox();
+			this.lmsTextBoxOffset = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsCheckBoxFixAmplitude1 = new VelmeTro.GUI.LMSCheckBox();
 			this.lmsCheckBoxFixTau1 = new VelmeTro.GUI.LMSCheckBox();
 			this.lmsCheckBoxFixAmplitude2 = new VelmeTro.GUI.LMSCheckBox();
@@ -92,10 +92,10 @@ namespace LASLife.Modules
 			this.lmsButtonApply = new VelmeTro.GUI.LMSButton();
 			this.lmsLabelUnitTau1 = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelUnitTau2 = new VelmeTro.GUI.LMSLabel();
-			this.lmsTextBoxImmobileFraction = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBoxImmobileFraction = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsLabelImobileFraction = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelImobileAmplitude = new VelmeTro.GUI.LMSLabel();
-			this.lmsTextBoxImobileAmplitude = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBoxImobileAmplitude = new VelmeTro.GUI.RALVONOTextBox();
 			this.SuspendLayout();
 			// 
 			// lmsLabelAmplitude1

@@ -45,7 +45,7 @@ namespace LASLife.Modules
 	/// Ratio image settings panel. Every input group and the Calculate button follow the ratio
 	/// image license, which is read once, at construction.
 	/// </summary>
-	public class PanelImageRatioCalculator : VelmeTro.GUI.LMSPanel
+	public class PanelImageRatioCalculator : VelmeTro.GUI.RALVONOPanel
 	{
 		// Standard Member
 		public VelmeTro.GUI.LMSButton lmsButtonCalculate;
@@ -53,44 +53,44 @@ namespace LASLife.Modules
 		public VelmeTro.GUI.LMSComboBox ComboBoxCalculationProfiles;
 		public VelmeTro.GUI.LMSButton lmsButtonSave;
 		public VelmeTro.GUI.LMSButton lmsButtonDelete;
-		public VelmeTro.GUI.LMSFrameLabel lmsFrameLabel1;
+		public VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel1;
 		public VelmeTro.GUI.LMSLabel lmsLabelRoiSelect;
 		public VelmeTro.GUI.LMSComboBox lmsComboBoxROISelect;
 		public VelmeTro.GUI.LMSButton lmsButtonApplyRmin;
 		public VelmeTro.GUI.LMSButton lmsButtonApplyRmax;
-		public VelmeTro.GUI.LMSFrameLabel lmsFrameLabel2;
+		public VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel2;
 		public VelmeTro.GUI.LMSLabel lmsLabelImageScalingMin;
 		public VelmeTro.GUI.LMSLabel lmsLabelImageScalingMax;
 		/// <summary>
 		/// Display scaling starts at 0 to 1. These boxes have AutoSubmit off, so edits are not
 		/// pushed on a timer.
 		/// </summary>
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxScaleMin;
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxScaleMax;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxScaleMin;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxScaleMax;
 		public VelmeTro.GUI.LMSButton lmsButtonAutoScaling;
 		private VelmeTro.GUI.LMSControlPanel ControlPanelSettings;
 		private VelmeTro.GUI.LMSControlPanel ControlPanelFormula;
 		public VelmeTro.GUI.LMSCheckBox lmsCheckBoxBackground;
-		public VelmeTro.GUI.LMSPanel panel1;
+		public VelmeTro.GUI.RALVONOPanel panel1;
 		public VelmeTro.GUI.LMSLabel lmsLabel10;
 		public VelmeTro.GUI.LMSLabel lmsLabel9;
 		/// <summary>
 		/// Starts disabled. The license check only ANDs into Enabled, so it can keep this panel
 		/// disabled but never enables it.
 		/// </summary>
-		public VelmeTro.GUI.LMSPanel panelGrynkiewizFormula;
-		public VelmeTro.GUI.LMSPanel panel2;
+		public VelmeTro.GUI.RALVONOPanel panelGrynkiewizFormula;
+		public VelmeTro.GUI.RALVONOPanel panel2;
 		public VelmeTro.GUI.LMSLabel lmsLabel2;
 		public VelmeTro.GUI.LMSLabel lmsLabel3;
 		/// <summary>
 		/// The Kd, Rmin, Rmax, Fo and Fs boxes start at 0, 0, 1, 0 and 1. With Fo=0 every result is
 		/// 0, and R equal to Rmax divides by zero.
 		/// </summary>
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxKD;
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxRmin;
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxFo;
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxRmax;
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxFs;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxKD;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxRmin;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxFo;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxRmax;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxFs;
 		public VelmeTro.GUI.LMSLabel lmsLabelRatioZ;
 		public VelmeTro.GUI.LMSLabel lmsLabelRatioN;
 		public VelmeTro.GUI.LMSLabel lmsLabelRmax;
@@ -101,12 +101,12 @@ namespace LASLife.Modules
 		public VelmeTro.GUI.LMSLabel lmsLabel4;
 		public VelmeTro.GUI.LMSLabel lmsLabel7;
 		public VelmeTro.GUI.LMSLabel lmsLabel8;
-		public VelmeTro.GUI.LMSPanel panel3;
+		public VelmeTro.GUI.RALVONOPanel panel3;
 		/// <summary>
 		/// Background values for the two channels start at 0.
 		/// </summary>
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxBGNominator;
-		public VelmeTro.GUI.LMSTextBox lmsTextBoxBGNumerator;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxBGNominator;
+		public VelmeTro.GUI.RALVONOTextBox lmsTextBoxBGNumerator;
 		public VelmeTro.GUI.LMSLabel lmsLabelBGNom;
 		public VelmeTro.GUI.LMSLabel lmsLabelBGNum;
 		/// <summary>
@@ -137,15 +137,15 @@ namespace LASLife.Modules
             this.ComboBoxCalculationProfiles = new VelmeTro.GUI.LMSComboBox();
             this.lmsButtonSave = new VelmeTro.GUI.LMSButton();
             this.lmsButtonDelete = new VelmeTro.GUI.LMSButton();
-            this.lmsFrameLabel1 = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsButtonApplyRmax = new VelmeTro.GUI.LMSButton();
             this.lmsButtonApplyRmin = new VelmeTro.GUI.LMSButton();
             this.lmsComboBoxROISelect = new VelmeTro.GUI.LMSComboBox();
             this.lmsLabelRoiSelect = new VelmeTro.GUI.LMSLabel();
-            this.lmsFrameLabel2 = new VelmeTro.GUI.LMSFrameLabel();
+            this.lmsFrameLabel2 = new VelmeTro.GUI.RALVONOFrameLabel();
             this.lmsButtonAutoScaling = new VelmeTro.GUI.LMSButton();
-            this.lmsTextBoxScaleMax = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTextBoxScaleMin = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTextBoxScaleMax = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTextBoxScaleMin = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelImageScalingMax = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelImageScalingMin = new VelmeTro.GUI.LMSLabel();
             this.ControlPanelSettings = new VelmeTro.GUI.LMSControlPanel();
@@ -153,15 +153,15 @@ namespace LASLife.Modules
             this.ControlPanelFormula = new VelmeTro.GUI.LMSControlPanel();
             this.lmsComboBoxRatioNominator = new VelmeTro.GUI.LMSComboBox();
             this.lmsCheckBoxBackground = new VelmeTro.GUI.LMSCheckBox();
-            this.panelGrynkiewizFormula = new VelmeTro.GUI.LMSPanel();
-            this.panel2 = new VelmeTro.GUI.LMSPanel();
+            this.panelGrynkiewizFormula = new VelmeTro.GUI.RALVONOPanel();
+            this.panel2 = new VelmeTro.GUI.RALVONOPanel();
             this.lmsLabel2 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabel3 = new VelmeTro.GUI.LMSLabel();
-            this.lmsTextBoxKD = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTextBoxRmin = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTextBoxFo = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTextBoxRmax = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTextBoxFs = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTextBoxKD = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTextBoxRmin = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTextBoxFo = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTextBoxRmax = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTextBoxFs = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelRatioZ = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelRatioN = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelRmax = new VelmeTro.GUI.LMSLabel();
@@ -172,12 +172,12 @@ namespace LASLife.Modules
             this.lmsLabel4 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabel7 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabel8 = new VelmeTro.GUI.LMSLabel();
-            this.panel3 = new VelmeTro.GUI.LMSPanel();
-            this.panel1 = new VelmeTro.GUI.LMSPanel();
+            this.panel3 = new VelmeTro.GUI.RALVONOPanel();
+            this.panel1 = new VelmeTro.GUI.RALVONOPanel();
             this.lmsLabel10 = new VelmeTro.GUI.LMSLabel();
             this.lmsLabel9 = new VelmeTro.GUI.LMSLabel();
-            this.lmsTextBoxBGNominator = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTextBoxBGNumerator = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTextBoxBGNominator = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTextBoxBGNumerator = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelBGNom = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelBGNum = new VelmeTro.GUI.LMSLabel();
             this.lmsComboBoxRatioNumerator = new VelmeTro.GUI.LMSComboBox();

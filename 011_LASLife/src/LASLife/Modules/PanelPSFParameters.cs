@@ -16,19 +16,19 @@ namespace LASLife.Modules
   class PanelPSFParameters : RALVONOPanel
   {
     RALVONOFrameLabel m_FrameLabelProjection;
-      RALVONORadioButton m_RadioButton_Horzontal;
-      RALVONORadioButton m_RadioButton_Vertical;
+      LMSRadioButton m_RadioButton_Horzontal;
+      LMSRadioButton m_RadioButton_Vertical;
       RALVONOFrameLabel m_FrameLabel_PeakFinder;
-        RALVONOLabel m_Label_Threshold;
+        LMSLabel m_Label_Threshold;
     RALVONOFrameLabel m_FrameLabel_GraphOptions;
-      RALVONOCheckBox m_CheckBox_ShowThreshold;
-      RALVONOCheckBox m_CheckBox_ShowHalfMaxima;
-      RALVONOCheckBox m_CheckBox_ShowWeight;
-        RALVONOLabel m_Label_Width;
+      LMSCheckBox m_CheckBox_ShowThreshold;
+      LMSCheckBox m_CheckBox_ShowHalfMaxima;
+      LMSCheckBox m_CheckBox_ShowWeight;
+        LMSLabel m_Label_Width;
 
   RALVONOTextBox m_TextBox_Width;
   RALVONOTextBox m_TextBox_Threshold;
-        RALVONOButton m_ButtonOpenDeconvolution;
+        LMSButton m_ButtonOpenDeconvolution;
 
     QuantifyPSFSubjectNode m_Params;
 
@@ -112,17 +112,17 @@ namespace LASLife.Modules
     void InitializeComponent()
     {
       m_FrameLabelProjection = new RALVONOFrameLabel();
-        m_RadioButton_Vertical = new RALVONORadioButton();
-        m_RadioButton_Horzontal = new RALVONORadioButton();
+        m_RadioButton_Vertical = new LMSRadioButton();
+        m_RadioButton_Horzontal = new LMSRadioButton();
       m_FrameLabel_PeakFinder = new RALVONOFrameLabel();
         m_TextBox_Width = new RALVONOTextBox();
-        m_Label_Width = new RALVONOLabel();
+        m_Label_Width = new LMSLabel();
         m_TextBox_Threshold = new RALVONOTextBox();
-        m_Label_Threshold = new RALVONOLabel();
+        m_Label_Threshold = new LMSLabel();
       m_FrameLabel_GraphOptions = new RALVONOFrameLabel();
-        m_CheckBox_ShowWeight = new RALVONOCheckBox();
-        m_CheckBox_ShowHalfMaxima = new RALVONOCheckBox();
-        m_CheckBox_ShowThreshold = new RALVONOCheckBox();
+        m_CheckBox_ShowWeight = new LMSCheckBox();
+        m_CheckBox_ShowHalfMaxima = new LMSCheckBox();
+        m_CheckBox_ShowThreshold = new LMSCheckBox();
 
       m_FrameLabelProjection.SuspendLayout();
       m_FrameLabel_PeakFinder.SuspendLayout();
@@ -289,7 +289,7 @@ namespace LASLife.Modules
             m_CheckBox_ShowThreshold.CheckedChanged += new EventHandler(m_CheckBox_ShowThreshold_CheckedChanged);
             
             // m_ButtonOpenDeconvolution
-            m_ButtonOpenDeconvolution = new RALVONOButton();
+            m_ButtonOpenDeconvolution = new LMSButton();
             m_ButtonOpenDeconvolution.Name = "m_ButtonOpenDeconvolution";
 	          m_ButtonOpenDeconvolution.Anchor = (AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | AnchorStyles.Left);
         	    m_ButtonOpenDeconvolution.FixButtonSize = ButtonSize.Large;
@@ -325,7 +325,7 @@ namespace LASLife.Modules
 
       // The mode comes from the sender's Tag, so every radio button wired to this handler needs an
       // EPSFAverageProjectionMode Tag.
-      RALVONORadioButton radiobutton = (RALVONORadioButton)sender;
+      LMSRadioButton radiobutton = (LMSRadioButton)sender;
       
       m_Params.AverProjectionMode.Set((EPSFAverageProjectionMode)radiobutton.Tag);
       // Re-syncs both buttons to the stored mode, with change events suppressed.

@@ -9,17 +9,17 @@ namespace LASLife.Modules
     /// Holds the fields of the formula in lmsLabel_Formula but computes nothing itself; other code
     /// reads and writes the public controls.
     /// </summary>
-    public class ZStackSectionThicknessControl : LMSPanel
+    public class ZStackSectionThicknessControl : RALVONOPanel
     {
-        public LMSTextBox lmsTextBoxWavelength;
-        public LMSTextBox lmsTextBoxRefractIndex;
+        public RALVONOTextBox lmsTextBoxWavelength;
+        public RALVONOTextBox lmsTextBoxRefractIndex;
         public LMSLabel lmsLabelRefractIndex;
-        public LMSTextBox lmsTextBoxNA;
+        public RALVONOTextBox lmsTextBoxNA;
         public LMSLabel lmsLabelNA;
-        public LMSTextBox lmsTextBoxPH;
+        public RALVONOTextBox lmsTextBoxPH;
         public LMSLabel lmsLabelPH;
         public LMSLabel lmsLabel_dzPH;
-        public LMSTextBox lmsTextBox_dZPH;
+        public RALVONOTextBox lmsTextBox_dZPH;
         public LMSLabel lmsLabel_Formula;
         public LMSCheckBox m_CheckBox_Refractive;
         public LMSCheckBox m_CheckBoxMultiphotonExcitation;
@@ -41,15 +41,15 @@ namespace LASLife.Modules
             this.m_CheckBox_Refractive = new VelmeTro.GUI.LMSCheckBox();
             this.m_CheckBoxMultiphotonExcitation = new VelmeTro.GUI.LMSCheckBox();
             this.lmsLabel_Formula = new VelmeTro.GUI.LMSLabel();
-            this.lmsTextBox_dZPH = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTextBox_dZPH = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabel_dzPH = new VelmeTro.GUI.LMSLabel();
-            this.lmsTextBoxPH = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTextBoxPH = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelPH = new VelmeTro.GUI.LMSLabel();
-            this.lmsTextBoxNA = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTextBoxNA = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelNA = new VelmeTro.GUI.LMSLabel();
-            this.lmsTextBoxRefractIndex = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTextBoxRefractIndex = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelRefractIndex = new VelmeTro.GUI.LMSLabel();
-            this.lmsTextBoxWavelength = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTextBoxWavelength = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelBGNum = new VelmeTro.GUI.LMSLabel();
             this.SuspendLayout();
             // 

@@ -63,7 +63,7 @@ namespace LASLife.NewFCSWizard
             m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep);
 			m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning);
 			m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState);
-			this.BackColor = VelmeTro.General.RALVONOColor.GrayWhite;
+			this.BackColor = VelmeTro.General.LMSColor.GrayWhite;
 
 			InitializeComponent();
 
@@ -365,7 +365,7 @@ namespace LASLife.NewFCSWizard
 			m_TabAcquire.ShowExperimentPage = true;
 			m_TabAcquire.SelectedIndex      = 1;
 
-			m_TabAcquire.BackColor		    = VelmeTro.General.RALVONOColor.GrayWhite;
+			m_TabAcquire.BackColor		    = VelmeTro.General.LMSColor.GrayWhite;
 
 			if (m_ModuleWorkflow == null)
 			{
@@ -392,7 +392,7 @@ namespace LASLife.NewFCSWizard
 			m_TabBeamPath.TabLocation = new System.Drawing.Point( 2, 0 );
 			m_TabBeamPath.XOffset = 2;
 			m_TabBeamPath.YOffset = 2;
-			m_TabBeamPath.BackColor		  = VelmeTro.General.RALVONOColor.GrayWhite;
+			m_TabBeamPath.BackColor		  = VelmeTro.General.LMSColor.GrayWhite;
 		}
 
 		protected void CreateTabControlSetup()
@@ -409,7 +409,7 @@ namespace LASLife.NewFCSWizard
 			m_TabControlSetupFCS.YOffset = 2;
 			m_TabControlSetupFCS.ShowExperimentPage = true;
 			m_TabControlSetupFCS.SelectedIndex = 1;
-			m_TabControlSetupFCS.BackColor = VelmeTro.General.RALVONOColor.GrayWhite;
+			m_TabControlSetupFCS.BackColor = VelmeTro.General.LMSColor.GrayWhite;
 		}
 
 

@@ -33,10 +33,10 @@ namespace LASLife.NewFCSWizard
         private RALVONOTabControl m_TabControlMultiPoints = null;
         private TabPage m_MultiPointTab = null;
 
-        private RALVONOStateInfoControl m_ModuleRunButton = null;
-        private RALVONOStateInfoControl m_ModuleScanButtonSingle = null;
-        private RALVONOStateInfoControl m_ModuleScanButtonSerie = null;
-        private RALVONOStateInfoControl m_ModuleScanButtonCont = null;
+        private LMSStateInfoControl m_ModuleRunButton = null;
+        private LMSStateInfoControl m_ModuleScanButtonSingle = null;
+        private LMSStateInfoControl m_ModuleScanButtonSerie = null;
+        private LMSStateInfoControl m_ModuleScanButtonCont = null;
         protected ModuleProgressBar m_ModuleProgressBar = null;
         private ModuleAOTF m_ModuleAOTF = null;
         private ModuleWhiteLaser m_ModuleWhiteLaser = null;
@@ -46,11 +46,11 @@ namespace LASLife.NewFCSWizard
         private RALVONOTabControl ralvonoTabControl2;
         private TabPage tabPage1;
         private RALVONOControlPanelContainer ContainerWorkflow;
-        private RALVONOLabel Label5;
-        private RALVONOLabel Label4;
-        private RALVONOLabel Label2;
-        private RALVONOLabel Label1;
-        private RALVONOControlPanel controlPanelWorkflow;
+        private LMSLabel Label5;
+        private LMSLabel Label4;
+        private LMSLabel Label2;
+        private LMSLabel Label1;
+        private LMSControlPanel controlPanelWorkflow;
 
         private ArrayList m_ZPositionROIs;
         private CommonDataStructures.ROIs.ROISet m_bleachROISet;
@@ -469,7 +469,7 @@ namespace LASLife.NewFCSWizard
 
         protected void CreateModuleScanButtons()
         {
-            m_ModuleRunButton = new RALVONOStateInfoControl();
+            m_ModuleRunButton = new LMSStateInfoControl();
             m_ModuleRunButton.Anchor = (AnchorStyles.Top | AnchorStyles.Right) | AnchorStyles.Bottom;
             m_ModuleRunButton.FixSize = StateInfoSize.Fix;
             m_ModuleRunButton.Location = new Point(646, 8);
@@ -478,7 +478,7 @@ namespace LASLife.NewFCSWizard
             m_ModuleRunButton.Enabled = true;
             m_ModuleRunButton.Click += new EventHandler(m_ModuleRunButton_Click);
 
-            m_ModuleScanButtonSerie = new RALVONOStateInfoControl();
+            m_ModuleScanButtonSerie = new LMSStateInfoControl();
             m_ModuleScanButtonSerie.Anchor = (AnchorStyles.Top | AnchorStyles.Right) | AnchorStyles.Bottom;
             m_ModuleScanButtonSerie.FixSize = StateInfoSize.Fix;
             m_ModuleScanButtonSerie.Location = new Point(486, 8);
@@ -488,7 +488,7 @@ namespace LASLife.NewFCSWizard
             m_ModuleScanButtonSerie.Click += new EventHandler(m_ModuleScanButtonSerie_Click);
             m_ModuleScanButtonSerie.Visible = false;
 
-            m_ModuleScanButtonSingle = new RALVONOStateInfoControl();
+            m_ModuleScanButtonSingle = new LMSStateInfoControl();
             m_ModuleScanButtonSingle.Anchor = (AnchorStyles.Top | AnchorStyles.Right) | AnchorStyles.Bottom;
             m_ModuleScanButtonSingle.FixSize = StateInfoSize.Fix;
             m_ModuleScanButtonSingle.Location = new Point(326, 8);
@@ -497,7 +497,7 @@ namespace LASLife.NewFCSWizard
             m_ModuleScanButtonSingle.Enabled = true;
             m_ModuleScanButtonSingle.Click += new EventHandler(m_ModuleScanButtonSingle_Click);
 
-            m_ModuleScanButtonCont = new RALVONOStateInfoControl();
+            m_ModuleScanButtonCont = new LMSStateInfoControl();
             m_ModuleScanButtonCont.Anchor = (AnchorStyles.Top | AnchorStyles.Right) | AnchorStyles.Bottom;
             m_ModuleScanButtonCont.FixSize = StateInfoSize.Fix;
             m_ModuleScanButtonCont.Location = new Point(192, 8);
@@ -663,12 +663,12 @@ namespace LASLife.NewFCSWizard
             this.ralvonoTabControl2 = new VelmeTro.GUI.RALVONOTabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
             this.ContainerWorkflow = new VelmeTro.GUI.RALVONOControlPanelContainer();
-            this.controlPanelWorkflow = new VelmeTro.GUI.RALVONOControlPanel();
+            this.controlPanelWorkflow = new VelmeTro.GUI.LMSControlPanel();
             this.controlPanelWorkflow.LinkHelp("DLG_smd_fcs_measurement_workflow.html");
-            this.Label1 = new VelmeTro.GUI.RALVONOLabel();
-            this.Label2 = new VelmeTro.GUI.RALVONOLabel();
-            this.Label4 = new VelmeTro.GUI.RALVONOLabel();
-            this.Label5 = new VelmeTro.GUI.RALVONOLabel();
+            this.Label1 = new VelmeTro.GUI.LMSLabel();
+            this.Label2 = new VelmeTro.GUI.LMSLabel();
+            this.Label4 = new VelmeTro.GUI.LMSLabel();
+            this.Label5 = new VelmeTro.GUI.LMSLabel();
             this.m_PanelMain.Controls.Add(this.ralvonoTabControl2);
             // 
             // ralvonoTabControl2

@@ -225,7 +225,7 @@ namespace LASLife.Process
                         s = "Could not save FRET Parameters";
                     if (sHeader == null || sHeader.Length == 0)
                         sHeader = "Error saving FRET parameters";
-                    VelmeTro.GUI.LMSMessageBox.Show(s + sFile + ": \n" + e.Message, sHeader, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    VelmeTro.GUI.RALVONOMessageBox.Show(s + sFile + ": \n" + e.Message, sHeader, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             return bOk;
@@ -266,7 +266,7 @@ namespace LASLife.Process
                             s = "Could not load FRET Parameters";
                         if (sHeader == null || sHeader.Length == 0)
                             sHeader = "Error loading FRET parameters";
-                        VelmeTro.GUI.LMSMessageBox.Show(s + " " + sFile + ": \n" + e.Message, sHeader, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        VelmeTro.GUI.RALVONOMessageBox.Show(s + " " + sFile + ": \n" + e.Message, sHeader, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                 }
             }

@@ -393,7 +393,7 @@ namespace LASLife.Process
 				// traced, and the method then returns null.
 				if (ex.ErrorCode == 1012)
 				{
-					LMSMessageBox.Show("Large image stacks are not yet supported. Please use crop tool to reduce size.");
+					RALVONOMessageBox.Show("Large image stacks are not yet supported. Please use crop tool to reduce size.");
 				}
 
 				DebugTracer tracer = new DebugTracer();
@@ -406,7 +406,7 @@ namespace LASLife.Process
 				tracer.Write(ex);
 				tracer.Trace();
 				
-				LMSMessageBox.Show("Image processing failed.\r\nDetails: " + ex.Message);
+				RALVONOMessageBox.Show("Image processing failed.\r\nDetails: " + ex.Message);
 			}
 
 			// The result is null when no image is selected or when projection failed.
@@ -546,7 +546,7 @@ namespace LASLife.Process
 				tracer.Write(ex);
 				tracer.Trace();
 
-				LMSMessageBox.Show("No License for 3D!\r\nDetails: " + ex.Message);
+				RALVONOMessageBox.Show("No License for 3D!\r\nDetails: " + ex.Message);
 				return;
 			}
 			#endregion

@@ -189,7 +189,7 @@ namespace LASLife.Process
 				DebugTracer dbg = new DebugTracer();
 				dbg.Write(e);
 				dbg.Trace();		
-				LMSMessageBox.Show( "Image processing failed.\r\nDetails: " + e.Message );
+				RALVONOMessageBox.Show( "Image processing failed.\r\nDetails: " + e.Message );
 			}
 
 			// return result

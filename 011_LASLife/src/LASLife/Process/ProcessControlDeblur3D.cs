@@ -6,7 +6,7 @@ using ImageConversion;
 using SoftwarePatterns;
 using CommonDataStructures.License;
 using LMSFilePath = VelmeTro.FileUtil.LMSFilePath;
-using LMSMessageBox = VelmeTro.GUI.LMSMessageBox;
+using RALVONOMessageBox = VelmeTro.GUI.RALVONOMessageBox;
 using LASLife.Modules;
 using CommonDataStructures;
 using System.ComponentModel;
@@ -443,7 +443,7 @@ namespace LASLife.Process
                 tracer.Trace();
                 // Apply repeats the license check itself and tells the user why nothing happens,
                 // instead of only returning.
-                LMSMessageBox.Show("No License for Deconvolution!" + "\r\n" + "Details: " + elic.Message);
+                RALVONOMessageBox.Show("No License for Deconvolution!" + "\r\n" + "Details: " + elic.Message);
                 return;
             }
 			// The license is checked before the RI/NA prompt, so an unlicensed user is never asked
@@ -478,7 +478,7 @@ namespace LASLife.Process
                 // If the resource is missing or empty, a built-in English text is shown instead.
                 if (null == msg || 0 == msg.Length)
                     msg = "Please supply a PSF for each channel of the image";
-                LMSMessageBox.Show(msg, "ID_Error_Title", MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                RALVONOMessageBox.Show(msg, "ID_Error_Title", MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }
            
         }
@@ -605,7 +605,7 @@ namespace LASLife.Process
                         // order, so any localized resource string must keep the same order.
                         String sMessage = String.Format(msg, NA, nAp, RI, rIn);
 
-                        if (DialogResult.Yes == LMSMessageBox.Show(sMessage, ResLibrary.ResObj.Instance.GetString("ID_Error_Title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                        if (DialogResult.Yes == RALVONOMessageBox.Show(sMessage, ResLibrary.ResObj.Instance.GetString("ID_Error_Title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                         {
                             applyParam.CorrectRIandNA = true;
                             applyParam.CorrectedNumericAperture = nAp;

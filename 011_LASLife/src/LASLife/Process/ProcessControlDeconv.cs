@@ -187,7 +187,7 @@ namespace LASLife.Process
                 DebugTracer t = new DebugTracer();
                 t.Write(e);
                 t.Trace();
-                LMSMessageBox.Show("Image processing failed.\r\nDetails: " + e.Message);
+                RALVONOMessageBox.Show("Image processing failed.\r\nDetails: " + e.Message);
             }
 
             return TempResultImage;

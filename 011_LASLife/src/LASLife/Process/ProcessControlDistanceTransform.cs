@@ -164,7 +164,7 @@ namespace LASLife.Process
                 tracer.Write(ex);
                 tracer.Trace();
 
-                LMSMessageBox.Show("Image processing failed." + Environment.NewLine + "Details: " + ex.Message);
+                RALVONOMessageBox.Show("Image processing failed." + Environment.NewLine + "Details: " + ex.Message);
             }
 
             return tempResultImage;

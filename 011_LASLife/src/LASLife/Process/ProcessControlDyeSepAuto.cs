@@ -231,7 +231,7 @@ namespace LASLife.Process
                     string s = ResObj.Instance.GetString("ID_Process_DyeSepAuto_InvalidSeries");
                     if (s != null)
                     {
-                        LMSMessageBox.Show(s, ResObj.Instance.GetString("ID_Error_Title")); 
+                        RALVONOMessageBox.Show(s, ResObj.Instance.GetString("ID_Error_Title")); 
                     }
                 }
             }
@@ -378,7 +378,7 @@ namespace LASLife.Process
                             // Fallback text used when the resource lookup returns null.
                             message = "Matrix values cannot be all zero";
                         }
-                        LMSMessageBox.Show(message);
+                        RALVONOMessageBox.Show(message);
                     }
                 }
                 else
@@ -479,7 +479,7 @@ namespace LASLife.Process
                 dt.Write(ex);
                 dt.Trace();
 
-                LMSMessageBox.Show("No License for Dye Seperation!\r\nDetails: " + ex.Message);
+                RALVONOMessageBox.Show("No License for Dye Seperation!\r\nDetails: " + ex.Message);
                 return;
             }
 

@@ -680,7 +680,7 @@ namespace LASLife.Process
                     DebugTracer dt = new DebugTracer();
                     dt.Write(e);
                     dt.Trace();
-                    VelmeTro.GUI.LMSMessageBox.Show("No License for Dye Seperation!" + "\r\nDetails: " + e.Message);
+                    VelmeTro.GUI.RALVONOMessageBox.Show("No License for Dye Seperation!" + "\r\nDetails: " + e.Message);
                     return;
                 }
                 // Saving runs only with at least two stored reference profiles, because a mixing

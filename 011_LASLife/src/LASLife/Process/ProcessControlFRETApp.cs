@@ -357,7 +357,7 @@ namespace LASLife.Process
 				}
 				catch(System.Exception ex)
 				{
-					VelmeTro.GUI.LMSMessageBox.Show(
+					VelmeTro.GUI.RALVONOMessageBox.Show(
 						"Could not create pixel shift attachment:\n" + ex.Message
 						, "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
 				}

@@ -356,7 +356,7 @@ namespace LASLife.Process
 			// keeps the current frame only.
 			if(m_ImageDefn.NumDimensions > 2)
 			{
-				DialogResult result = LMSMessageBox.Show("Do you wish to apply to the entire Z stack or time series ?", "Image Alignment question", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+				DialogResult result = RALVONOMessageBox.Show("Do you wish to apply to the entire Z stack or time series ?", "Image Alignment question", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 				if(result == DialogResult.Cancel)
 				{
 					m_Viewer.RightDisplay.ExternalFilter = m_ImageAlignmentFilter;

@@ -157,7 +157,7 @@ namespace LASLife.Process
         DebugTracer Tracer = new DebugTracer();
         Tracer.Write(E);
         Tracer.Trace();
-        LMSMessageBox.Show("Image processing failed.\r\nDetails: " + E.Message);
+        RALVONOMessageBox.Show("Image processing failed.\r\nDetails: " + E.Message);
       }
 
       return resultImage;

@@ -480,7 +480,7 @@ namespace LASLife.Process
                 //Show message about error during estimate new image size.
                 String message = exp.Message;
                 message = ResObj.Instance.GetString( "ID_ProcessResize_SizeCheckFailed" );
-                VelmeTro.GUI.LMSMessageBox.Show( message );
+                VelmeTro.GUI.RALVONOMessageBox.Show( message );
             }
 
             return resultOk;

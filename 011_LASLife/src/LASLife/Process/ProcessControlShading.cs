@@ -179,7 +179,7 @@ namespace LASLife.Process
                 DebugTracer trace = new DebugTracer();
                 trace.Write( e );
                 trace.Trace();
-                LMSMessageBox.Show( "Cannot create shading image matrix!" + "\r\n\r\nDetails: " + e.Message );
+                RALVONOMessageBox.Show( "Cannot create shading image matrix!" + "\r\n\r\nDetails: " + e.Message );
             }
         }
 
@@ -263,7 +263,7 @@ namespace LASLife.Process
                 DebugTracer trace = new DebugTracer();
                 trace.Write(ex);
                 trace.Trace();
-                LMSMessageBox.Show("Image processing failed." + "\r\nDetails: " + ex.Message);
+                RALVONOMessageBox.Show("Image processing failed." + "\r\nDetails: " + ex.Message);
             }
 			return Result;
         }
@@ -378,7 +378,7 @@ namespace LASLife.Process
             }
             if (error.Length > 0)
             {
-                LMSMessageBox.Show("Following Images not processed:\n " + error);
+                RALVONOMessageBox.Show("Following Images not processed:\n " + error);
             }
 			
 			ProcessControl.m_ProcessControlSubject.Progress.Value = 1.0;

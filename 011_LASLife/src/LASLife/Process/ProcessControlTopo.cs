@@ -98,7 +98,7 @@ namespace LASLife.Process
                 DebugTracer tracer = new DebugTracer();
                 tracer.Write(ex);
                 tracer.Trace();
-                LMSMessageBox.Show("Image processing failed." + "\r\n" +  "Details: " + ex.Message);
+                RALVONOMessageBox.Show("Image processing failed." + "\r\n" +  "Details: " + ex.Message);
             }
 
             return outputImage;

@@ -457,7 +457,7 @@ namespace LASLife.Process
                 tracer.Write(tue);
                 tracer.Trace();
 
-                LMSMessageBox.Show("No License for 3D!" + Environment.NewLine + "Details: " + tue.Message);
+                RALVONOMessageBox.Show("No License for 3D!" + Environment.NewLine + "Details: " + tue.Message);
                 return;
             }
 

@@ -21,8 +21,8 @@ namespace LASLife.Process
     public class ProcessPanelMain : TabControlSequenceDependent 
     {
         private const string m_tabPage1DefaultString = "Image Processing";
-        private LMSTabControl lmsTabControl1;
-        private LMSTabPage tabPage1;
+        private RALVONOTabControl lmsTabControl1;
+        private RALVONOTabPage tabPage1;
 
         private ProcessSubjectNode m_ProcessSubject;
 
@@ -33,8 +33,8 @@ namespace LASLife.Process
         #region Designer Code
         private void InitializeComponent()
         {
-            this.lmsTabControl1 = new VelmeTro.GUI.LMSTabControl();
-            this.tabPage1 = new VelmeTro.GUI.LMSTabPage();
+            this.lmsTabControl1 = new VelmeTro.GUI.RALVONOTabControl();
+            this.tabPage1 = new VelmeTro.GUI.RALVONOTabPage();
             this.lmsTabControl1.SuspendLayout();
             this.tabPage1.SuspendLayout();
             this.SuspendLayout();

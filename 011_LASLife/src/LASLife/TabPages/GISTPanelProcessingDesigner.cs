@@ -48,10 +48,10 @@ namespace LASLife.TabPages
         /// </summary>
         private void InitializeComponent()
         {
-            this.TabControlGISTProcessing = new VelmeTro.GUI.LMSTabControl();
-            this.tabPageProcessing = new VelmeTro.GUI.LMSTabPage();
-            this.tabPageDataAnalysis = new VelmeTro.GUI.LMSTabPage();
-            this.tabPageDisplay = new VelmeTro.GUI.LMSTabPage();
+            this.TabControlGISTProcessing = new VelmeTro.GUI.RALVONOTabControl();
+            this.tabPageProcessing = new VelmeTro.GUI.RALVONOTabPage();
+            this.tabPageDataAnalysis = new VelmeTro.GUI.RALVONOTabPage();
+            this.tabPageDisplay = new VelmeTro.GUI.RALVONOTabPage();
             this.scrollableGISTTabOfflineDetection1 = new LASAF.GISTWizard.ScrollableGISTTabOfflineDetection();
             this.scrollableGISTTabDataAnalysis1 = new LASAF.GISTWizard.ScrollableGISTTabDataAnalysis();
             this.scrollableGISTTabDisplay1 = new LASAF.GISTWizard.ScrollableGISTTabDisplay();
@@ -114,7 +114,7 @@ namespace LASLife.TabPages
             // scrollableGISTTabOfflineDetection1
             // 
             this.scrollableGISTTabOfflineDetection1.ControlAlignment = VelmeTro.Drawing.EnumControlAlignment.Full;
-            this.scrollableGISTTabOfflineDetection1.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.Regular;
+            this.scrollableGISTTabOfflineDetection1.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.Regular;
             this.scrollableGISTTabOfflineDetection1.LMSContextMenu = null;
             this.scrollableGISTTabOfflineDetection1.Location = new System.Drawing.Point(3, 3);
             this.scrollableGISTTabOfflineDetection1.Name = "scrollableGISTTabOfflineDetection1";
@@ -128,7 +128,7 @@ namespace LASLife.TabPages
             // scrollableGISTTabDataAnalysis1
             // 
             this.scrollableGISTTabDataAnalysis1.ControlAlignment = VelmeTro.Drawing.EnumControlAlignment.Full;
-            this.scrollableGISTTabDataAnalysis1.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.Regular;
+            this.scrollableGISTTabDataAnalysis1.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.Regular;
             this.scrollableGISTTabDataAnalysis1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.scrollableGISTTabDataAnalysis1.LMSContextMenu = null;
             this.scrollableGISTTabDataAnalysis1.Location = new System.Drawing.Point(3, 3);
@@ -144,7 +144,7 @@ namespace LASLife.TabPages
             // scrollableGISTTabDisplay1
             // 
             this.scrollableGISTTabDisplay1.ControlAlignment = VelmeTro.Drawing.EnumControlAlignment.Full;
-            this.scrollableGISTTabDisplay1.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.Regular;
+            this.scrollableGISTTabDisplay1.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.Regular;
             this.scrollableGISTTabDisplay1.LMSContextMenu = null;
             this.scrollableGISTTabDisplay1.Location = new System.Drawing.Point(6, 6);
             this.scrollableGISTTabDisplay1.Name = "scrollableGISTTabDisplay1";
@@ -171,12 +171,12 @@ namespace LASLife.TabPages
         }
         #endregion Windows Form Designer generated code
         #region Designer Components
-        /// <summary> LMSTabControl-Control für 3. Reiter </summary>
-        protected LMSTabControl TabControlGISTProcessing;
+        /// <summary> RALVONOTabControl-Control für 3. Reiter </summary>
+        protected RALVONOTabControl TabControlGISTProcessing;
 
-        protected LMSTabPage tabPageProcessing;
-        protected LMSTabPage tabPageDataAnalysis;
-        protected LMSTabPage tabPageDisplay;
+        protected RALVONOTabPage tabPageProcessing;
+        protected RALVONOTabPage tabPageDataAnalysis;
+        protected RALVONOTabPage tabPageDisplay;
 
         /// <summary>
         /// Only this page is docked to fill its tab; the other two keep fixed sizes when the panel

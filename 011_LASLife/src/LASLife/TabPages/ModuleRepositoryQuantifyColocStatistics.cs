@@ -22,7 +22,7 @@ namespace LASLife.TabPages
     /// Quantification panel with the colocalization statistics display and a help legend of the
     /// formulas below it.
     /// </summary>
-    public class ModuleRepositoryQuantifyColocStatistics : VelmeTro.GUI.LMSControlPanelContainer 
+    public class ModuleRepositoryQuantifyColocStatistics : VelmeTro.GUI.RALVONOControlPanelContainer 
     {
         private IObserver m_Observer;
 

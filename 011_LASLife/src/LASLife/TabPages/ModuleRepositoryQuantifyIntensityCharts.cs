@@ -18,7 +18,7 @@ namespace LASLife.TabPages
 	/// <summary>
 	/// Summary description for ModuleRepositoryQuantifyIntensityCharts.
 	/// </summary>
-	public class ModuleRepositoryQuantifyIntensityCharts : LMSControlPanelContainer
+	public class ModuleRepositoryQuantifyIntensityCharts : RALVONOControlPanelContainer
 	{
 		//module variables
 		private IObserver					m_Observer;
@@ -30,12 +30,12 @@ namespace LASLife.TabPages
 		private bool						m_bRegisterGUIManager;
 
 		//modules
-		private LMSPanel					m_DisplayPanel		 = new LMSPanel();
+		private RALVONOPanel					m_DisplayPanel		 = new RALVONOPanel();
 		/// <summary>
 		/// Docked right and hidden at start; the splitter below collapses and expands this panel.
 		/// </summary>
-		private LMSPanel					m_EventMonitorPanel	 = new LMSPanel();
-		private LMSPanel					m_ChartPanel		 = new LMSPanel();
+		private RALVONOPanel					m_EventMonitorPanel	 = new RALVONOPanel();
+		private RALVONOPanel					m_ChartPanel		 = new RALVONOPanel();
 		private LMSCollapsibleSplitter		lmsCollapsibleSplitter1;
 
 		private ModuleATLEventMonitor		m_ModuleEventMonitor;

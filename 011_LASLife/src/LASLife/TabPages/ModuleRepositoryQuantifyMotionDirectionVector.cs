@@ -14,7 +14,7 @@ namespace LASLife.TabPages
 /// <summary>
 /// Panel hosting the motion-direction chart, filling its parent and resizing the chart with it.
 /// </summary>
-public class ModuleRepositoryQuantifyMotionDirectionVector : LMSControlPanelContainer
+public class ModuleRepositoryQuantifyMotionDirectionVector : RALVONOControlPanelContainer
     {
 #region Private members
 		private SoftwarePatterns.IObserver	m_Observer;

@@ -67,7 +67,7 @@ namespace LASLife.TabPages
 		}
 		#endregion
 		
-		#region implemented abstract members of base class RALVONOControlPanel
+		#region implemented abstract members of base class LMSControlPanel
 		/// <summary>
 		/// Disposes the container and any managed resource.
 		/// </summary>

@@ -19,7 +19,7 @@ namespace LASLife.TabPages
     /// <summary>
     /// This control panel displays the quantification statistics module
     /// </summary>
-    public class ModuleRepositoryQuantifyStatistics : LMSControlPanelContainer
+    public class ModuleRepositoryQuantifyStatistics : RALVONOControlPanelContainer
 	{
 		private IObserver m_Observer;
 

@@ -34,7 +34,7 @@ namespace LASLife.TabPages
 		GUISubjectNode				m_GUISubject;
 
 		IObserver					m_Observer;
-		LMSTabControl				m_TabControl;
+		RALVONOTabControl				m_TabControl;
 
 		TabPage						m_TabPageExperiment;
 		TabPage						m_TabPageChartDisplay = new TabPage(); 
@@ -165,7 +165,7 @@ namespace LASLife.TabPages
 			}
 		}
 
-		#region LMSTabControl events
+		#region RALVONOTabControl events
 
 		/// <summary>
 		/// This runs before the selection moves. Clicking another tab asks the server to activate
@@ -405,7 +405,7 @@ namespace LASLife.TabPages
 					}
 					else	
 					{
-						LMSMessageBox.Show("Can't save, no lapse is selected.");
+						RALVONOMessageBox.Show("Can't save, no lapse is selected.");
 					}
 				}
 			}
@@ -469,7 +469,7 @@ namespace LASLife.TabPages
 
 		protected void CreateTabControl()
 		{
-			m_TabControl= new LMSTabControl();
+			m_TabControl= new RALVONOTabControl();
 			m_TabPageExperiment = new TabPage();
 
 			m_TabControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;

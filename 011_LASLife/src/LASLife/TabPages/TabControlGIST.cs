@@ -12,7 +12,7 @@ using SoftwarePatterns;
 
 namespace LASLife.TabPages
 {
-	public class TabControlGIST: LMSPanel
+	public class TabControlGIST: RALVONOPanel
 	{
 		/// <summary>
 		/// Lazily created shared instance; not thread safe, so first access must come from the UI
@@ -76,14 +76,14 @@ namespace LASLife.TabPages
 
 		#region "Class Builder"
 
-		private LMSTabControl m_LMSTabControl;
+		private RALVONOTabControl m_LMSTabControl;
 		private TabPage TabPageExperiments;
 		private TabPage TabPageAquire;
 		private TabPage TabPageSetup;
     
 		private void InitializeComponent()
 		{
-			this.m_LMSTabControl = new LMSTabControl();
+			this.m_LMSTabControl = new RALVONOTabControl();
 			this.TabPageExperiments = new TabPage();
 			this.TabPageAquire = new TabPage();
 			this.TabPageSetup = new TabPage();

@@ -158,7 +158,7 @@ namespace LASLife.TabPages
 			this.m_ModuleRecordPattern = new ModuleRecordPatternControl();
 			this.m_ModuleRecordPattern.Name = "m_ModuleRecordPattern";
 			this.m_ModuleRecordPattern.Dock = DockStyle.Fill;
-			this.m_ModuleRecordPattern.BackColor = VelmeTro.General.RALVONOColor.AgateGray;
+			this.m_ModuleRecordPattern.BackColor = VelmeTro.General.LMSColor.AgateGray;
 			this.m_ModuleRecordPattern.Visible = true;
 			this.m_ModuleRecordPattern.ParentChanged += new System.EventHandler(this.m_ModuleRecordPattern_ParentChanged);
 		}

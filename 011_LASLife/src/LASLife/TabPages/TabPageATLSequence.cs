@@ -14,7 +14,7 @@ namespace LASLife.TabPages
 	/// <summary>
 	/// Tab page that shows the sequence module on top and a bar of acquire buttons docked below it.
 	/// </summary>
-	public class TabPageATLSequence : LMSControlPanelContainer
+	public class TabPageATLSequence : RALVONOControlPanelContainer
 	{
 		private System.Windows.Forms.Panel panelButtons;
 		private System.Windows.Forms.Panel panelMain;

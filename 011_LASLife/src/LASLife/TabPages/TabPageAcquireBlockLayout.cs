@@ -10,7 +10,7 @@ namespace LASLife.TabPages
 	/// <summary>
 	/// Tab page layout for block acquisition.
 	/// </summary>
-	public class TabPageAcquireBlockLayout : VelmeTro.GUI.LMSControlPanelContainer
+	public class TabPageAcquireBlockLayout : VelmeTro.GUI.RALVONOControlPanelContainer
 	{
 		#region variable members
 		private Panel panelButtons;

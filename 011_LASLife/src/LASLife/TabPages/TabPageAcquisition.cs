@@ -142,9 +142,9 @@ namespace LASLife.TabPages
 
 			// Automatically expanding the panel again (and accepting the 
 				//eventually changed height)
-			if (sender is RALVONOControlPanel)
+			if (sender is LMSControlPanel)
 			{
-				RALVONOControlPanel panel = (RALVONOControlPanel)sender;
+				LMSControlPanel panel = (LMSControlPanel)sender;
 				panel.Expand();// Will force a call of UpdateAutoCollapsing()
 				// but may not reupdate the height because our resize
 				//operations seem to be finished...
@@ -556,7 +556,7 @@ namespace LASLife.TabPages
 				IsScanModeAvailable(ref checked_controls);
 
 				int Y = 0;
-				RALVONOControlPanel active_panel = null;
+				LMSControlPanel active_panel = null;
 
 				// Stacks the checked modules top to bottom with an 8-pixel gap, each one starting
 				// below the previous Bottom. For example, with a scan-mode panel 70 high, the next
@@ -569,9 +569,9 @@ namespace LASLife.TabPages
 					{
 						ctrl.Location = new Point(8,Y+8);
 						
-						if(ctrl is RALVONOControlPanel)
+						if(ctrl is LMSControlPanel)
 						{
-							RALVONOControlPanel panel = (RALVONOControlPanel)ctrl;
+							LMSControlPanel panel = (LMSControlPanel)ctrl;
 
 							if(panel.PanelStyle == ControlPanelStyle.RALVONOPanelStyleModule)
 							{

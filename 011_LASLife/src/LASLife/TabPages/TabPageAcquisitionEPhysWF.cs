@@ -16,7 +16,7 @@ namespace LASLife.TabPages
 	/// <summary>
 	/// Summary description for TabPageAcquisitionEPhysWF.
 	/// </summary>
-	public class TabPageAcquisitionEPhysWF : LMSControlPanelContainer
+	public class TabPageAcquisitionEPhysWF : RALVONOControlPanelContainer
 	{
 		#region Members
 

@@ -10,7 +10,7 @@ using BRABETIX;
 
 using LASLife.Modules;
 using LASLife.GUI;
-using IBaseControlPanel = VelmeTro.GUI.RALVONOControlPanel;
+using IBaseControlPanel = VelmeTro.GUI.LMSControlPanel;
 using IBaseControlPanelContainer = VelmeTro.GUI.RALVONOControlPanelContainer;
 using HWServerConnection;
 using GUISubject;
@@ -55,7 +55,7 @@ namespace LASLife.TabPages
         /// External panels kept apart from the built-in modules, so UpdateModules can put them
         /// after the image module.
         /// </summary>
-        protected System.Collections.Generic.List<RALVONOControlPanel> InjectedPanels = new System.Collections.Generic.List<RALVONOControlPanel>();
+        protected System.Collections.Generic.List<LMSControlPanel> InjectedPanels = new System.Collections.Generic.List<LMSControlPanel>();
 
 
         //#################################################################################################################################################
@@ -349,7 +349,7 @@ namespace LASLife.TabPages
         /// is now present when adding, or gone when removing. Adding a panel twice does not
         /// duplicate it.
         /// </summary>
-        public bool InjectPanel( RALVONOControlPanel panel, bool Add )
+        public bool InjectPanel( LMSControlPanel panel, bool Add )
         {
             if ( Add )
             {

@@ -17,9 +17,9 @@ namespace LASLife.TabPages
 	/// Hosts the experiment tree module inside a container that fills this page, inset by an 8
 	/// pixel margin on every side.
 	/// </summary>
-	public class TabPageExperimentTree : VelmeTro.GUI.LMSPanel
+	public class TabPageExperimentTree : VelmeTro.GUI.RALVONOPanel
 	{
-		private LMSControlPanelContainer	m_ContainerTreeView;
+		private RALVONOControlPanelContainer	m_ContainerTreeView;
 		private ModuleExperimentTree		m_ModuleExperimentTree;
 		private System.ComponentModel.IContainer components;
 
@@ -34,7 +34,7 @@ namespace LASLife.TabPages
 		private void CreateModuleTreeView()
 		{
 			// Create and configure Container for TreeView Module
-			m_ContainerTreeView						= new LMSControlPanelContainer();
+			m_ContainerTreeView						= new RALVONOControlPanelContainer();
 			// Left off so the nested module keeps its full size when the container resizes.
 			m_ContainerTreeView.AutomaticCollapsing	= false;				// Important for nested auto resize functionality
 			m_ContainerTreeView.Dock				= DockStyle.Fill;

@@ -21,7 +21,7 @@ namespace LASLife.TabPages
 	/// <summary>
 	/// Summary description for TabPageQuantifyMotionSpy.
 	/// </summary>
-	public class TabPageQuantifyMotionSpy : LMSControlPanelContainer
+	public class TabPageQuantifyMotionSpy : RALVONOControlPanelContainer
 	{
 		private IObserver m_Observer;
 

@@ -23,7 +23,7 @@ namespace LASLife.TabPages
 	/// <summary>
 	/// Summary description for TabPageQuantifyTools.
 	/// </summary>
-	public class TabPageQuantifyTools : LMSControlPanelContainer
+	public class TabPageQuantifyTools : RALVONOControlPanelContainer
 	{
 
 		#region Declares

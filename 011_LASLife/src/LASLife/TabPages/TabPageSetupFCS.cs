@@ -14,7 +14,7 @@ namespace LASLife.TabPages
   /// <summary>
   /// Summary description for TabPageSetupFCS.
   /// </summary>
-  public class TabPageSetupFCS : LMSControlPanelContainer
+  public class TabPageSetupFCS : RALVONOControlPanelContainer
   {
     private IObserver m_Observer;
 

@@ -9,7 +9,7 @@ namespace LASLife.TabPages
 	/// <summary>
 	/// Summary description for TabPageSetUpFLIM.
 	/// </summary>
-	public class TabPageSetupFLIM : VelmeTro.GUI.LMSControlPanelContainer
+	public class TabPageSetupFLIM : VelmeTro.GUI.RALVONOControlPanelContainer
 	{
 		/// <summary>
 		/// Watches the current FLIM step so the page can show the matching module.

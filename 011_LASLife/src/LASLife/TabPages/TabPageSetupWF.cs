@@ -12,7 +12,7 @@ namespace LASLife.TabPages
 	/// <summary>
 	/// Tab container for setup camera.
 	/// </summary>
-	public class TabPageSetupWF : LMSControlPanelContainer
+	public class TabPageSetupWF : RALVONOControlPanelContainer
 	{
 		private ModuleSetupMicSettingsWF m_ModuleSetupMicSettingsWF;
 		private ModuleSetupExpSettingsWF m_ModuleSetupExpSettingsWF;

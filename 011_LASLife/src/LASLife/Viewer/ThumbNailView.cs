@@ -15,7 +15,7 @@ namespace LASLife.Viewer
 	/// <summary>
 	/// Summary description for ThumbNailView.
 	/// </summary>
-	internal class ThumbNailView : LMSPanel
+	internal class ThumbNailView : RALVONOPanel
 	{
         
 		/// <summary>

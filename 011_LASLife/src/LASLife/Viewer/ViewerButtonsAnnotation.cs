@@ -11,9 +11,9 @@ namespace LASLife.Viewer
 	/// <summary>
 	/// Toolbar panel with a toggle button that switches the viewer to the annotation ROI set.
 	/// </summary>
-	public class ViewerButtonsAnnotation : VelmeTro.Drawing.RALVONOBufferedPanel
+	public class ViewerButtonsAnnotation : VelmeTro.Drawing.LMSBufferedPanel
 	{
-		protected VelmeTro.GUI.RALVONOToolBar m_ToolBar;		/// Toolbar
+		protected VelmeTro.GUI.LMSToolBar m_ToolBar;		/// Toolbar
 		protected VelmeTro.SubControls.ToolBarBtn BtnAnn;	/// Toolbarbutton
 		
         #region state and observer variables
@@ -30,7 +30,7 @@ namespace LASLife.Viewer
 			
 			m_AnnSubject = subjectNode;
 
-            m_ToolBar = new VelmeTro.GUI.RALVONOToolBar();
+            m_ToolBar = new VelmeTro.GUI.LMSToolBar();
 			// OnToolBarClicked is hooked both to the toolbar's ButtonClick and to the button's
 			// Click. A single press may therefore run it twice, which the saved-set check at
 			// switch-on keeps harmless.

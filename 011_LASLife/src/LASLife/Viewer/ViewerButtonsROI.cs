@@ -580,7 +580,7 @@ namespace LASLife.Viewer
                         }
                         catch (Exception ex)
                         {
-                            LMSMessageBox.Show("Could not create annotation attachment:\n" + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                            RALVONOMessageBox.Show("Could not create annotation attachment:\n" + ex.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
                         
                     }

@@ -14,7 +14,7 @@ namespace LASLife.Viewer
 	/// <summary>
 	/// Vertical toolbar with zoom in, zoom out and a 1:1 toggle that edits the shared zoom subject.
 	/// </summary>
-	public class ViewerButtonsZoom : RALVONOBufferedPanel
+	public class ViewerButtonsZoom : LMSBufferedPanel
 	{
 		/// <summary>
 		/// Shared zoom state: the 1:1 flag, a relative factor over fit-to-window and a normalized
@@ -41,7 +41,7 @@ namespace LASLife.Viewer
 		}
 
 		// Members
-		protected RALVONOToolBar m_ToolBar = null;
+		protected LMSToolBar m_ToolBar = null;
 		protected VelmeTro.SubControls.ToolBarBtn BtnZoomIn = null;
 		protected VelmeTro.SubControls.ToolBarBtn BtnZoomOut = null;
 		protected VelmeTro.SubControls.ToolBarBtn BtnZoomOneToOne = null;
@@ -57,7 +57,7 @@ namespace LASLife.Viewer
 			m_ZoomSubject = subjectNode;
 
 			// Tool Bar.
-			m_ToolBar = new VelmeTro.GUI.RALVONOToolBar();
+			m_ToolBar = new VelmeTro.GUI.LMSToolBar();
 			m_ToolBar.ButtonClick += new EventHandler(OnToolBarClicked);
 
 			// Add Tool-bar controls to panel.
@@ -155,7 +155,7 @@ namespace LASLife.Viewer
 		//Button events
 		private void OnToolBarClicked(object sender, EventArgs e)
 		{
-			RALVONOToolBar.ToolBarBtnClickEventArgs buttonArgs = (RALVONOToolBar.ToolBarBtnClickEventArgs) e;
+			LMSToolBar.ToolBarBtnClickEventArgs buttonArgs = (LMSToolBar.ToolBarBtnClickEventArgs) e;
 			VelmeTro.SubControls.ToolBarBtn button = buttonArgs.Button;
 			// Every button's Tag must hold an EZoomType, or this cast throws.
 			EZoomType eZoomType = (EZoomType)button.Tag;

@@ -28,7 +28,7 @@ namespace LASLife.Viewer
 	/// vertical grid. Only the visible frames have thumbnail controls, and those controls are
 	/// recycled while scrolling.
 	/// </summary>
-	public class ViewerGallery : LMSPanel, IGalleryThumbnailCollection
+	public class ViewerGallery : RALVONOPanel, IGalleryThumbnailCollection
 	{
 		private const int m_defaultImageWidth = 150;
 		private const int m_defaultImageHeight = 150;

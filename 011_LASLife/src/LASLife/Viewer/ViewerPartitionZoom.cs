@@ -22,7 +22,7 @@ namespace LASLife.Viewer{
 		private double m_VScrollFactor = 1.0;
 		private VelmeTro.GUI.LMSHScrollBar m_HScrollbar;
 		private VelmeTro.GUI.LMSVScrollBar m_VScrollbar;
-		private VelmeTro.Drawing.RALVONOBufferedPanel m_DisplayCarrierPanel;
+		private VelmeTro.Drawing.LMSBufferedPanel m_DisplayCarrierPanel;
 
 		/// <summary>
 		/// The zoom subject is shared with the zoom buttons, so changes made there reach this panel
@@ -62,7 +62,7 @@ namespace LASLife.Viewer{
 			m_VScrollbar.Hide();
 
 			// Create a BufferedPanel to avoid flicker when repositioning the image and resizing the parent control.
-			m_DisplayCarrierPanel = new VelmeTro.Drawing.RALVONOBufferedPanel();
+			m_DisplayCarrierPanel = new VelmeTro.Drawing.LMSBufferedPanel();
 
 			// Scrollbars share the carrier panel with the display so both are positioned in
 			// carrier-panel coordinates.

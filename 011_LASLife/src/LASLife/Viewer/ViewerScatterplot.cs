@@ -29,7 +29,7 @@ namespace LASLife.Viewer
 	/// Summary description for ViewerScatterplot.
 	/// </summary>
 
-    public class ViewerScatterplot : RALVONOBufferedUserControl, IViewerPositionable, IViewerDecoratable, IViewerSnapshootable
+    public class ViewerScatterplot : LMSBufferedUserControl, IViewerPositionable, IViewerDecoratable, IViewerSnapshootable
     {
 
 
@@ -62,8 +62,8 @@ namespace LASLife.Viewer
         private TaldeVel.DMChannelDescription m_ChannelDesc1;
 
         // Picture boxes to show the LUTs
-        private RALVONOPictureBox m_PictureBoxLUTChannel0;
-        private RALVONOPictureBox m_PictureBoxLUTChannel1;
+        private LMSPictureBox m_PictureBoxLUTChannel0;
+        private LMSPictureBox m_PictureBoxLUTChannel1;
 
         // Initial rectangle shown in the display
         private CommonDataStructures.ROIs.ROISet m_ROISetColoc;
@@ -159,11 +159,11 @@ namespace LASLife.Viewer
             m_LUTScaleChannel1 = new ChartControl.YAxis();
         
             // Initialize LUT box
-            m_PictureBoxLUTChannel0 = new RALVONOPictureBox();
+            m_PictureBoxLUTChannel0 = new LMSPictureBox();
             m_PictureBoxLUTChannel0.BackColor = System.Drawing.Color.Transparent;
             m_PictureBoxLUTChannel0.SizeMode = PictureBoxSizeMode.Normal;
         
-            m_PictureBoxLUTChannel1 = new RALVONOPictureBox();
+            m_PictureBoxLUTChannel1 = new LMSPictureBox();
             m_PictureBoxLUTChannel1.BackColor = System.Drawing.Color.Transparent;
             m_PictureBoxLUTChannel1.SizeMode = PictureBoxSizeMode.Normal;
 

@@ -142,7 +142,7 @@ namespace LASLife.Viewer
 		{
 			e.Cancel = true;
 
-			if(LMSMessageBox.Show("Do you want to close LAS AF?", "LAS AF", MessageBoxButtons.YesNo) == DialogResult.Yes)
+			if(RALVONOMessageBox.Show("Do you want to close LAS AF?", "LAS AF", MessageBoxButtons.YesNo) == DialogResult.Yes)
 			{
 				MainFrame.Instance.Close();
 			}

@@ -86,7 +86,7 @@ namespace LASLife.Viewer {
 						// Error code 1012 is reported to the user; any other DMException is
 						// swallowed without a message.
 						if(de.ErrorCode == 1012) {
-							VelmeTro.GUI.LMSMessageBox.Show("Large image stacks are not yet supported. Please use crop tool to reduce size.");
+							VelmeTro.GUI.RALVONOMessageBox.Show("Large image stacks are not yet supported. Please use crop tool to reduce size.");
 						}
 					}
 					catch(Exception e)  {

@@ -809,7 +809,7 @@ namespace LASLife.Viewer
           }
           catch( Exception exc )
           {
-            LMSMessageBox.Show( ResObj.Instance.GetString("ID_ViewerWindow_AttachFailed") + "\n" + exc.Message,
+            RALVONOMessageBox.Show( ResObj.Instance.GetString("ID_ViewerWindow_AttachFailed") + "\n" + exc.Message,
               "", 
               MessageBoxButtons.OK, MessageBoxIcon.Asterisk );
           }

@@ -30,7 +30,7 @@ namespace LASLife.WPSWizard
 		LMSCheckBox CheckFlipY = new LMSCheckBox();
 		LMSCheckBox CheckSwapAxis = new LMSCheckBox();
 
-		LMSProgressBar ProgressBar = new LMSProgressBar();
+		RALVONOProgressBar ProgressBar = new RALVONOProgressBar();
 		#endregion
 		public ITSubjectEntry<int> CurrentPreviewImageID
 		{
@@ -227,7 +227,7 @@ namespace LASLife.WPSWizard
 				dbg.Write(eNext);
 				dbg.Trace();
 
-				LMSMessageBox.Show(eNext.Message);
+				RALVONOMessageBox.Show(eNext.Message);
 			}
 		}
 

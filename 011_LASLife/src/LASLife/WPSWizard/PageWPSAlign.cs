@@ -30,14 +30,14 @@ namespace LASLife.WPSWizard
 		private bool m_PositionZChanged;
 		private bool m_PositionZWideChanged;
 
-		private LMSTabControl m_TabControlTools = new LMSTabControl();
+		private RALVONOTabControl m_TabControlTools = new RALVONOTabControl();
 		private TabPage m_TabPageAlign = new TabPage();
 		private LMSControlPanel m_ControlPanelAlign = new LMSControlPanel();
 		private LMSButton m_ButtonReadPos = new LMSButton();
 		private LMSButton m_ButtonReset = new LMSButton();
 		private TabPage m_TabPageAcquisition = new TabPage();
-		private LMSControlPanelContainer m_TabPageAcquisitionContainer = new LMSControlPanelContainer();
-		private LMSTabControl m_TabControlSlideEditor = new LMSTabControl();
+		private RALVONOControlPanelContainer m_TabPageAcquisitionContainer = new RALVONOControlPanelContainer();
+		private RALVONOTabControl m_TabControlSlideEditor = new RALVONOTabControl();
 		private TabPage m_TabPageSlideEditor = new TabPage();
 		private LMSControlPanel m_ControlPanelSlideEditor = new LMSControlPanel();
 		private Panel m_PanelBeamPath = new System.Windows.Forms.Panel();
@@ -309,7 +309,7 @@ namespace LASLife.WPSWizard
 			}
 			if (m_PositionZChanged && m_PositionZWideChanged)
 			{
-				LMSMessageBox.Show("Using both z-drives is not allowed while measuring the alignment of the slide. Please repeat the measurement starting with the first element.", "Well Plate Acquisition");
+				RALVONOMessageBox.Show("Using both z-drives is not allowed while measuring the alignment of the slide. Please repeat the measurement starting with the first element.", "Well Plate Acquisition");
 				Reset();
 				return false;
 			}
@@ -334,7 +334,7 @@ namespace LASLife.WPSWizard
 					{
 						if (ir != ep.Row || ic != ep.Col)
 						{
-							LMSMessageBox.Show("The corners for the alignment must enclose all active elements.", "Well Plate Acquisition");
+							RALVONOMessageBox.Show("The corners for the alignment must enclose all active elements.", "Well Plate Acquisition");
 							return true;
 						}
 					}
@@ -388,7 +388,7 @@ namespace LASLife.WPSWizard
 					// first marked well.
 					if (!HorizontalLineDefined())
 					{
-						LMSMessageBox.Show("The second element to be measured must be in the same row as the first measured element.", "Well Plate Acquisition");
+						RALVONOMessageBox.Show("The second element to be measured must be in the same row as the first measured element.", "Well Plate Acquisition");
 						return;
 					}
 					else 
@@ -431,7 +431,7 @@ namespace LASLife.WPSWizard
 						if (ValidZDrivesUse())
 						{
 							SelectedMatrixElementReadPosition();
-							LMSMessageBox.Show("Alignment completed", "Well Plate Acquisition");
+							RALVONOMessageBox.Show("Alignment completed", "Well Plate Acquisition");
 							// All four corners are read, so no further reads are accepted until
 							// Reset.
 							m_ButtonReadPos.Enabled = false;

@@ -23,22 +23,22 @@ namespace LASLife.WPSWizard
 		private int m_nFieldsToBeMeasuredCount;
 		private VelmeTro.GUI.RALVONOTabControl m_TabControlTools = new VelmeTro.GUI.RALVONOTabControl();
 		private TabPage m_TabPageTools = new TabPage();
-		private VelmeTro.GUI.RALVONOControlPanel m_ControlPanelTools = new VelmeTro.GUI.RALVONOControlPanel();
-		private VelmeTro.GUI.RALVONOLabel m_LabelFMIncrementX = new VelmeTro.GUI.RALVONOLabel();
-		private VelmeTro.GUI.RALVONOLabel m_LabelFMIncrementY = new VelmeTro.GUI.RALVONOLabel();
+		private VelmeTro.GUI.LMSControlPanel m_ControlPanelTools = new VelmeTro.GUI.LMSControlPanel();
+		private VelmeTro.GUI.LMSLabel m_LabelFMIncrementX = new VelmeTro.GUI.LMSLabel();
+		private VelmeTro.GUI.LMSLabel m_LabelFMIncrementY = new VelmeTro.GUI.LMSLabel();
 		private VelmeTro.GUI.RALVONOTextBox m_TextBoxFMIncrementX = new VelmeTro.GUI.RALVONOTextBox();
-		private VelmeTro.GUI.RALVONOLabel m_LabelFMPositionsX = new VelmeTro.GUI.RALVONOLabel();
+		private VelmeTro.GUI.LMSLabel m_LabelFMPositionsX = new VelmeTro.GUI.LMSLabel();
 		private VelmeTro.GUI.RALVONOTextBox m_TextBoxFMIncrementY = new VelmeTro.GUI.RALVONOTextBox();
-		private VelmeTro.GUI.RALVONOLabel m_LabelFMPositionsY = new VelmeTro.GUI.RALVONOLabel();
-		private VelmeTro.GUI.RALVONOLabel m_LabelFMMaxAutofocusRange = new VelmeTro.GUI.RALVONOLabel();
+		private VelmeTro.GUI.LMSLabel m_LabelFMPositionsY = new VelmeTro.GUI.LMSLabel();
+		private VelmeTro.GUI.LMSLabel m_LabelFMMaxAutofocusRange = new VelmeTro.GUI.LMSLabel();
 		private VelmeTro.GUI.RALVONOTextBox m_TextBoxFMMaxAutofocusRange = new VelmeTro.GUI.RALVONOTextBox();
-		private VelmeTro.GUI.RALVONOLabel m_LabelFMAutofocusStackSectionCount = new VelmeTro.GUI.RALVONOLabel();
+		private VelmeTro.GUI.LMSLabel m_LabelFMAutofocusStackSectionCount = new VelmeTro.GUI.LMSLabel();
 		private VelmeTro.GUI.RALVONOTextBox m_TextBoxFMAutofocsuStackSectionCount = new VelmeTro.GUI.RALVONOTextBox();
-		private VelmeTro.GUI.RALVONOButton m_ButtonFMRecord = new VelmeTro.GUI.RALVONOButton();
+		private VelmeTro.GUI.LMSButton m_ButtonFMRecord = new VelmeTro.GUI.LMSButton();
 		private VelmeTro.GUI.RALVONOTabControl m_TabControlSlideEditor = new VelmeTro.GUI.RALVONOTabControl();
 		private TabPage m_TabPageSlideEditor = new TabPage();
-		private VelmeTro.GUI.RALVONOControlPanel m_ControlPanelSlideEditor = new VelmeTro.GUI.RALVONOControlPanel();
-		private VelmeTro.GUI.RALVONOButton m_ButtonReadZLevel = new VelmeTro.GUI.RALVONOButton();
+		private VelmeTro.GUI.LMSControlPanel m_ControlPanelSlideEditor = new VelmeTro.GUI.LMSControlPanel();
+		private VelmeTro.GUI.LMSButton m_ButtonReadZLevel = new VelmeTro.GUI.LMSButton();
 		internal PageWPSFocusMap(WPSData WPSData)
 		{
 			this.m_WPS = WPSData;

@@ -32,8 +32,8 @@ namespace LASLife.WPSWizard
         private Panel panel2;
         private Panel panelBeamPath;
         private Panel panelAcquire;
-        LMSTabControl m_TabControlViewer;
-        LMSTabControl m_TabControlExperiments;
+        RALVONOTabControl m_TabControlViewer;
+        RALVONOTabControl m_TabControlExperiments;
         TabPage m_TabPageExperiments;
         private TabPage m_TabPageProcess;
         private Panel panelScanButtons;
@@ -41,7 +41,7 @@ namespace LASLife.WPSWizard
         private ProcessControlMosaicMerge m_ProcessViewer;
         
         // Panels for the Experiment Tree
-        private LMSControlPanelContainer ContainerTreeView;
+        private RALVONOControlPanelContainer ContainerTreeView;
         private ModuleExperimentTree ModuleExperimentTree;
 
 		#endregion Members
@@ -144,12 +144,12 @@ namespace LASLife.WPSWizard
             this.panel1 = new System.Windows.Forms.Panel();
             this.panel2 = new System.Windows.Forms.Panel();
             this.panelBeamPath = new System.Windows.Forms.Panel();
-            this.m_TabControlViewer = new VelmeTro.GUI.LMSTabControl();
+            this.m_TabControlViewer = new VelmeTro.GUI.RALVONOTabControl();
             this.m_TabPageProcess = new System.Windows.Forms.TabPage();
             this.panelAcquire = new System.Windows.Forms.Panel();
-            this.m_TabControlExperiments = new VelmeTro.GUI.LMSTabControl();
+            this.m_TabControlExperiments = new VelmeTro.GUI.RALVONOTabControl();
             this.m_TabPageExperiments = new System.Windows.Forms.TabPage();
-            this.ContainerTreeView = new VelmeTro.GUI.LMSControlPanelContainer();
+            this.ContainerTreeView = new VelmeTro.GUI.RALVONOControlPanelContainer();
             this.panelScanButtons = new System.Windows.Forms.Panel();
             // The merge viewer is created here with the other controls so it exists before it is
             // added to m_TabPageProcess.

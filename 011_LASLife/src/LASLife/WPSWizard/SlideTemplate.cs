@@ -84,7 +84,7 @@ namespace LASLife.WPSWizard
 			// false.
 			if (System.IO.File.Exists(sFileName))
 			{
-				if (LMSMessageBox.Show("Template '" + sFileName + "' already exists.\r\nReplace file?",
+				if (RALVONOMessageBox.Show("Template '" + sFileName + "' already exists.\r\nReplace file?",
 					"Well Plate Acquisition", System.Windows.Forms.MessageBoxButtons.YesNo) ==
 					System.Windows.Forms.DialogResult.No)
 				{
@@ -130,7 +130,7 @@ namespace LASLife.WPSWizard
 			}
 			catch (Exception exception)
 			{
-				LMSMessageBox.Show(exception.Message, "Well Plate Acquisition");
+				RALVONOMessageBox.Show(exception.Message, "Well Plate Acquisition");
 				return false;
 			}
 		}

@@ -19,9 +19,9 @@ namespace VelmeTro.EficWizard
 	/// </summary>
 	public class PageCutting : VelmeTro.ApplicationWizard.StepPage
 	{
-		private VelmeTro.GUI.LMSPanel SlicingPanel;
-		private VelmeTro.GUI.LMSPanel ProgressPanel;
-		private VelmeTro.GUI.LMSProgressBar OperationProgress;
+		private VelmeTro.GUI.RALVONOPanel SlicingPanel;
+		private VelmeTro.GUI.RALVONOPanel ProgressPanel;
+		private VelmeTro.GUI.RALVONOProgressBar OperationProgress;
 		private VelmeTro.GUI.LMSControlPanel CuttingPanel;
 		private VelmeTro.GUI.LMSLabel lmsLabel8;
 		private VelmeTro.GUI.LMSLabel CuttingSpeedLabel;
@@ -56,7 +56,7 @@ namespace VelmeTro.EficWizard
 		private VelmeTro.GUI.LMSLabel lmsLabel14;
 		private VelmeTro.GUI.LMSLabel RemainingHours;
 		private VelmeTro.GUI.LMSLabel ProgressLabel;
-		private VelmeTro.GUI.LMSProgressBar m_OperationProgress;
+		private VelmeTro.GUI.RALVONOProgressBar m_OperationProgress;
 		private VelmeTro.GUI.LMSLabel RemainingMinutes;
 		private System.ComponentModel.IContainer components;
 
@@ -95,7 +95,7 @@ namespace VelmeTro.EficWizard
 		{
 			InitializeComponent();
 
-            SlicingPanel.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.AllEdgesRounded;
+            SlicingPanel.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.AllEdgesRounded;
             InitialiseViewer();
 		}
 
@@ -129,7 +129,7 @@ namespace VelmeTro.EficWizard
 
 		private void InitializeComponent()
 		{
-            this.SlicingPanel = new VelmeTro.GUI.LMSPanel();
+            this.SlicingPanel = new VelmeTro.GUI.RALVONOPanel();
             this.CuttingPanel = new VelmeTro.GUI.LMSControlPanel();
             this.lmsLabel8 = new VelmeTro.GUI.LMSLabel();
             this.CuttingSpeedLabel = new VelmeTro.GUI.LMSLabel();
@@ -164,10 +164,10 @@ namespace VelmeTro.EficWizard
             this.lmsLabel1 = new VelmeTro.GUI.LMSLabel();
             this.DurationHours = new VelmeTro.GUI.LMSLabel();
             this.ProgressLabel = new VelmeTro.GUI.LMSLabel();
-            this.m_OperationProgress = new VelmeTro.GUI.LMSProgressBar();
-            this.ProgressPanel = new VelmeTro.GUI.LMSPanel();
+            this.m_OperationProgress = new VelmeTro.GUI.RALVONOProgressBar();
+            this.ProgressPanel = new VelmeTro.GUI.RALVONOPanel();
             this.StartLabel = new VelmeTro.GUI.LMSLabel();
-            this.OperationProgress = new VelmeTro.GUI.LMSProgressBar();
+            this.OperationProgress = new VelmeTro.GUI.RALVONOProgressBar();
             this.SlicingPanel.SuspendLayout();
             this.CuttingPanel.SuspendLayout();
             this.KnifePanel.SuspendLayout();
@@ -196,7 +196,7 @@ namespace VelmeTro.EficWizard
             this.SlicingPanel.Controls.Add(this.ConditionsPanel);
             this.SlicingPanel.Controls.Add(this.ProgressLabel);
             this.SlicingPanel.Controls.Add(this.m_OperationProgress);
-            this.SlicingPanel.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.NoRoundedCorners;
+            this.SlicingPanel.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.NoRoundedCorners;
             this.SlicingPanel.LMSContextMenu = null;
             this.SlicingPanel.Location = new System.Drawing.Point(8, 64);
             this.SlicingPanel.Name = "SlicingPanel";
@@ -693,7 +693,7 @@ namespace VelmeTro.EficWizard
             this.ProgressPanel.ControlAlignment = VelmeTro.Drawing.EnumControlAlignment.TopLeft;
             this.ProgressPanel.Controls.Add(this.StartLabel);
             this.ProgressPanel.Controls.Add(this.OperationProgress);
-            this.ProgressPanel.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.NoRoundedCorners;
+            this.ProgressPanel.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.NoRoundedCorners;
             this.ProgressPanel.LMSContextMenu = null;
             this.ProgressPanel.Location = new System.Drawing.Point(5, 395);
             this.ProgressPanel.Name = "ProgressPanel";
@@ -950,7 +950,7 @@ namespace VelmeTro.EficWizard
             // is removed before the page is left.
             if (unExpectedChange)
             {
-                LMSMessageBox.Show("A Microtome parameter has changed in an unexpected way.  Please stop the microtome and restart the cutting and the Wizard to continue image acquisition.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                RALVONOMessageBox.Show("A Microtome parameter has changed in an unexpected way.  Please stop the microtome and restart the cutting and the Wizard to continue image acquisition.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 OnClosing();
                 return;
             }
@@ -987,7 +987,7 @@ namespace VelmeTro.EficWizard
                 if (ExperimentCompleted && scanState == EScanState.eScanStateStopped)
                 {
                     string message = "The experiment has completed.";
-                    LMSMessageBox.Show(message, "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    RALVONOMessageBox.Show(message, "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
         }
@@ -1001,7 +1001,7 @@ namespace VelmeTro.EficWizard
             if (CurrentExperimentID != 0)
             {
                 string message = string.Format("{0}\n{1} {2} {3}\n\n{4}", "Make sure the triggering time is set to maximum (25 secs)", "and the dwelling time is set to", DwellTime.ToString("0.0"), "secs at the microtome control box.", "Please check RETRACT state for correct knife start position in the next experiment");
-                LMSMessageBox.Show(message, "Please Check Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                RALVONOMessageBox.Show(message, "Please Check Setup", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
                 // The magnification passed on is zoom times objective, for example 0.71 * 0.63 ≈
                 // 0.447 with the defaults.
@@ -1009,7 +1009,7 @@ namespace VelmeTro.EficWizard
             }
             else
             {
-                LMSMessageBox.Show("An internal error has occurred.  Please restart the Application", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                RALVONOMessageBox.Show("An internal error has occurred.  Please restart the Application", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 OnClosing();
             }
         }
@@ -1028,7 +1028,7 @@ namespace VelmeTro.EficWizard
             if (!this.ExperimentCompleted)
             {
                 string message = "The experiment is not yet complete.  Are you sure that you want to stop?";
-                e.Cancel = (DialogResult.Cancel == LMSMessageBox.Show(message, "Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1));
+                e.Cancel = (DialogResult.Cancel == RALVONOMessageBox.Show(message, "Warning", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1));
             }
         }
 

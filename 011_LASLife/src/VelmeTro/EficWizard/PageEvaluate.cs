@@ -152,7 +152,7 @@ namespace VelmeTro.EficWizard
 		{
 			if(!m_resultsStackClear)
 			{
-				DialogResult res = LMSMessageBox.Show("Do you want to save the image stack?", "Saving Image Stack", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+				DialogResult res = RALVONOMessageBox.Show("Do you want to save the image stack?", "Saving Image Stack", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 				if(res==DialogResult.Yes)
 				{
 					PromptToSaveStack();
@@ -182,7 +182,7 @@ namespace VelmeTro.EficWizard
 
 		private void DiscardButton_Click(object sender, System.EventArgs e)
 		{
-			DialogResult res = LMSMessageBox.Show("Are you sure you want to discard the image stack and lose all the data?", "Discarding Image Stack", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+			DialogResult res = RALVONOMessageBox.Show("Are you sure you want to discard the image stack and lose all the data?", "Discarding Image Stack", MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
 			if(res==DialogResult.OK)
 			{
 				ClearResults();

@@ -26,8 +26,8 @@ namespace VelmeTro.EficWizard
 
 
 		private LMSControlPanel MicroscopePanel;
-		private LMSPanel SetupPanel;
-		private LMSPanel SlicingPanel;
+		private RALVONOPanel SetupPanel;
+		private RALVONOPanel SlicingPanel;
 		private LMSControlPanel CuttingPanel;
 		private LMSControlPanel KnifePanel;
 		private LMSControlPanel ConditionsPanel;
@@ -67,7 +67,7 @@ namespace VelmeTro.EficWizard
 		bool m_isRegistered;
 		bool m_isConnected;
 		private LMSLabel lmsLabel11;
-		private LMSTextBox m_ZoomMagnification;
+		private RALVONOTextBox m_ZoomMagnification;
 		private LMSLabel lmsLabel12;
 		private LMSListBox m_ObjectivesList;
 		private LMSLabel lmsLabel13;
@@ -86,8 +86,8 @@ namespace VelmeTro.EficWizard
             // The initial zoom field shows the default factor of 1.
             m_ZoomMagnification.Text = m_zoomValue.ToString();
 
-			SlicingPanel.CornerStyle = LMSPanel.CornerStyles.Rounded;
-            SetupPanel.CornerStyle = LMSPanel.CornerStyles.Rounded;
+			SlicingPanel.CornerStyle = RALVONOPanel.CornerStyles.Rounded;
+            SetupPanel.CornerStyle = RALVONOPanel.CornerStyles.Rounded;
 			UpdateControlData();
 
 		}
@@ -113,13 +113,13 @@ namespace VelmeTro.EficWizard
 		/// </summary>
 		private void InitializeComponent()
         {
-            this.SetupPanel = new VelmeTro.GUI.LMSPanel();
+            this.SetupPanel = new VelmeTro.GUI.RALVONOPanel();
             this.MicroscopePanel = new VelmeTro.GUI.LMSControlPanel();
             this.m_ObjectivesList = new VelmeTro.GUI.LMSListBox();
             this.lmsLabel12 = new VelmeTro.GUI.LMSLabel();
-            this.m_ZoomMagnification = new VelmeTro.GUI.LMSTextBox();
+            this.m_ZoomMagnification = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabel11 = new VelmeTro.GUI.LMSLabel();
-            this.SlicingPanel = new VelmeTro.GUI.LMSPanel();
+            this.SlicingPanel = new VelmeTro.GUI.RALVONOPanel();
             this.lmsLabel10 = new VelmeTro.GUI.LMSLabel();
             this.CuttingPanel = new VelmeTro.GUI.LMSControlPanel();
             this.lmsLabel8 = new VelmeTro.GUI.LMSLabel();
@@ -173,7 +173,7 @@ namespace VelmeTro.EficWizard
             this.SetupPanel.BackColor = System.Drawing.SystemColors.ControlDark;
             this.SetupPanel.ControlAlignment = ((VelmeTro.Drawing.EnumControlAlignment)(5));
             this.SetupPanel.Controls.Add(this.MicroscopePanel);
-            this.SetupPanel.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.Square;
+            this.SetupPanel.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.Square;
             this.SetupPanel.LMSContextMenu = null;
             this.SetupPanel.Location = new System.Drawing.Point(8, 72);
             this.SetupPanel.Name = "SetupPanel";
@@ -287,7 +287,7 @@ namespace VelmeTro.EficWizard
             this.SlicingPanel.Controls.Add(this.CuttingPanel);
             this.SlicingPanel.Controls.Add(this.KnifePanel);
             this.SlicingPanel.Controls.Add(this.ConditionsPanel);
-            this.SlicingPanel.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.Square;
+            this.SlicingPanel.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.Square;
             this.SlicingPanel.LMSContextMenu = null;
             this.SlicingPanel.Location = new System.Drawing.Point(296, 72);
             this.SlicingPanel.Name = "SlicingPanel";
@@ -742,7 +742,7 @@ namespace VelmeTro.EficWizard
 
 		private void ShowCommsError()
 		{
-			LMSMessageBox.Show("Could not communicate with the microtome.  Check that it is turned on and connected.", "Communications Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			RALVONOMessageBox.Show("Could not communicate with the microtome.  Check that it is turned on and connected.", "Communications Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 
 		string TotalFeedString
@@ -874,7 +874,7 @@ namespace VelmeTro.EficWizard
 			bool ok = m_totalCuts > m_actualCuts;
 			if (!ok)
 			{
-				LMSMessageBox.Show("Bad settings on the Microtome:\r\nActual cuts counter must be less then the experiment cuts counter", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				RALVONOMessageBox.Show("Bad settings on the Microtome:\r\nActual cuts counter must be less then the experiment cuts counter", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			return ok;
 		}
@@ -1003,7 +1003,7 @@ namespace VelmeTro.EficWizard
 
 			if (errors)
 			{
-				LMSMessageBox.Show("You must enter a value for the zoom magnification between 0.71 and 11.5", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				RALVONOMessageBox.Show("You must enter a value for the zoom magnification between 0.71 and 11.5", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			else
 			{
@@ -1036,7 +1036,7 @@ namespace VelmeTro.EficWizard
 
 			if (errors)
 			{
-				LMSMessageBox.Show("You must select a value for the main objective from the list", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				RALVONOMessageBox.Show("You must select a value for the main objective from the list", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			else
 			{

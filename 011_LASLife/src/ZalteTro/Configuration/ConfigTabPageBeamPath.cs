@@ -8,7 +8,7 @@ namespace ZalteTro.Configuration
 	/// <summary>
 	/// Configuration tab page holding the beam path module panel.
 	/// </summary>
-	public class ConfigTabPageBeamPath : LMSControlPanelContainer {
+	public class ConfigTabPageBeamPath : RALVONOControlPanelContainer {
 		private ConfigModuleBeamPath m_ModuleBeamPath = null;
 
 		public ConfigTabPageBeamPath() : base() {

@@ -8,7 +8,7 @@ namespace ZalteTro.Configuration
 	/// <summary>
 	/// Configuration tab page holding the depletion-laser module panel.
 	/// </summary>
-	public class ConfigTabPageSTED : LMSControlPanelContainer {
+	public class ConfigTabPageSTED : RALVONOControlPanelContainer {
 		private ConfigModuleSTED m_ConfigModuleSTED = null;
 
 		public ConfigTabPageSTED() : base() {

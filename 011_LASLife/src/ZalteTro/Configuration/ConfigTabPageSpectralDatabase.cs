@@ -8,7 +8,7 @@ namespace ZalteTro.Configuration
 	/// <summary>
 	/// Configuration tab page holding the spectral database module panel.
 	/// </summary>
-	public class ConfigTabPageSpectralDatabase : LMSControlPanelContainer {
+	public class ConfigTabPageSpectralDatabase : RALVONOControlPanelContainer {
 		private ConfigModuleSpectralDatabase m_ModuleSpectralDatabase = null;
 
 		public ConfigTabPageSpectralDatabase() : base() {

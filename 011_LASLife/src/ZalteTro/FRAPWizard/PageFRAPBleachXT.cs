@@ -21,9 +21,9 @@ namespace ZalteTro.FRAPWizard
         private bool m_bCreated = false;
         private IObserver m_Observer;
 
-        private LMSTabControl m_TabControlAOTF;
-        private LMSTabControl m_TabControlROI;
-        private LMSTabControl m_TabControlWorkFlow;
+        private RALVONOTabControl m_TabControlAOTF;
+        private RALVONOTabControl m_TabControlROI;
+        private RALVONOTabControl m_TabControlWorkFlow;
         private LMSControlPanel m_ControlPanelWorkflow;
 
         private TabPage m_TabPageNormalAOTF;
@@ -243,7 +243,7 @@ namespace ZalteTro.FRAPWizard
         {
 
             m_ModuleAOTF = new ZalteTro.Modules.ModuleAOTF();
-            m_TabControlAOTF = new VelmeTro.GUI.LMSTabControl();
+            m_TabControlAOTF = new VelmeTro.GUI.RALVONOTabControl();
             m_TabPageNormalAOTF = new TabPage();
 
             // Only the first AOTF of type 90 creates the white-light module; break stops after
@@ -282,7 +282,7 @@ namespace ZalteTro.FRAPWizard
         {
             m_ModuleBleachROIMethods = new ModuleFRAPXTBleachROIs();
 			m_ModuleBleach = new ModuleBleach();
-			m_TabControlROI = new VelmeTro.GUI.LMSTabControl();
+			m_TabControlROI = new VelmeTro.GUI.RALVONOTabControl();
 			m_TabPageBleachMethod = new TabPage();
 			m_TabPageBleach = new TabPage();
 
@@ -358,7 +358,7 @@ namespace ZalteTro.FRAPWizard
             this.m_ControlPanelWorkflow.Text = "Workflow";
             this.m_ControlPanelWorkflow.TopMost = false;
             
-            m_TabControlWorkFlow = new VelmeTro.GUI.LMSTabControl();
+            m_TabControlWorkFlow = new VelmeTro.GUI.RALVONOTabControl();
 
 			m_TabPageWorkflow = new System.Windows.Forms.TabPage();
 

@@ -31,11 +31,11 @@ namespace ZalteTro.Forms
 			}
 		}
 
-		private LMSTextBox _txtHours = new LMSTextBox();
+		private RALVONOTextBox _txtHours = new RALVONOTextBox();
 		private LMSLabel _lblHours = new LMSLabel();
-		private LMSTextBox _txtMinutes = new LMSTextBox();
+		private RALVONOTextBox _txtMinutes = new RALVONOTextBox();
 		private LMSLabel _lblMinutes = new LMSLabel();
-		private LMSTextBox _txtSeconds = new LMSTextBox();
+		private RALVONOTextBox _txtSeconds = new RALVONOTextBox();
 		private LMSLabel _lblSeconds = new LMSLabel();
 		private LMSButton _btnOK = new LMSButton();
 		private LMSButton _btnCancel = new LMSButton();
@@ -106,7 +106,7 @@ namespace ZalteTro.Forms
 					this._Seconds = 3600 * nTemp;
 				}
 				else {
-                    LMSMessageBox.Show("Invalid hours", Application.ProductName);
+                    RALVONOMessageBox.Show("Invalid hours", Application.ProductName);
 					_txtHours.Focus();
 					// Cancelling keeps the dialog open with the faulty field focused; a partial
 					// total may already be in the backing field.
@@ -119,7 +119,7 @@ namespace ZalteTro.Forms
                     this._Seconds += 60 * nTemp;
 				}
 				else {
-                    LMSMessageBox.Show("Invalid minutes", Application.ProductName);
+                    RALVONOMessageBox.Show("Invalid minutes", Application.ProductName);
 					_txtMinutes.Focus();
 					e.Cancel = true;
 					return;
@@ -129,7 +129,7 @@ namespace ZalteTro.Forms
                     // Returning here skips the invalid-seconds message below.
                     return;
 				}
-                LMSMessageBox.Show("Invalid seconds", Application.ProductName);
+                RALVONOMessageBox.Show("Invalid seconds", Application.ProductName);
                 _txtSeconds.Focus();
                 e.Cancel = true;
 			}

@@ -15,7 +15,7 @@ namespace ZalteTro.Modules
 	/// Summary description for ModuleATLAcquisition
 	/// </summary>
 	[Serializable]
-	public class ModuleATLAcquisition : RALVONOControlPanel
+	public class ModuleATLAcquisition : LMSControlPanel
 	{
 		//#####################################################################################
 		#region Init/Deinit

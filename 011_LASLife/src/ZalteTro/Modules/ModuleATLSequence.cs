@@ -39,9 +39,9 @@ namespace ZalteTro.Modules
         private LMSButton m_ButtonAddSequence;
         private LMSButton m_ButtonInsertSequence;
         private LMSButton m_ButtonRemoveSequence;
-        private LMSFrameLabel m_FrameLabelTrigger;
-        private LMSFrameLabel m_FrameLabelLoopPause;
-        private LMSFrameLabel m_FrameLabelLoadSave;
+        private RALVONOFrameLabel m_FrameLabelTrigger;
+        private RALVONOFrameLabel m_FrameLabelLoopPause;
+        private RALVONOFrameLabel m_FrameLabelLoadSave;
         private LMSToolBar m_ToolBarTriggerIn;
         private LMSToolBar m_ToolBarLoopPause;
         private SequenceControl m_SequenceControl;
@@ -246,7 +246,7 @@ namespace ZalteTro.Modules
                         DebugTracer tracer = new DebugTracer();
                         tracer.Write(ex);
                         tracer.Trace();
-                        LMSMessageBox.Show("Cannot set the Wait Time. Please check input format.\r\n" + "Details: " + ex.Message); 
+                        RALVONOMessageBox.Show("Cannot set the Wait Time. Please check input format.\r\n" + "Details: " + ex.Message); 
                     }
                     // The strip is updated with the typed text plus " s", for example "3" gives "3
                     // s". The server value comes back through the observer refresh.
@@ -274,7 +274,7 @@ namespace ZalteTro.Modules
                 }
                 else
                 {
-                    LMSMessageBox.Show("Sorry, first you must create a sequence!");
+                    RALVONOMessageBox.Show("Sorry, first you must create a sequence!");
                 }
             }
         }
@@ -301,7 +301,7 @@ namespace ZalteTro.Modules
             }
             else
             {
-                LMSMessageBox.Show("Please select a job in the current sequence !");
+                RALVONOMessageBox.Show("Please select a job in the current sequence !");
             }
         }        
 
@@ -325,7 +325,7 @@ namespace ZalteTro.Modules
             }
             else
             {
-                LMSMessageBox.Show("Please select a job in the current sequence !");
+                RALVONOMessageBox.Show("Please select a job in the current sequence !");
             }
         }
 
@@ -350,7 +350,7 @@ namespace ZalteTro.Modules
             }
             else
             {
-                LMSMessageBox.Show("Please select a job in the current sequence !");
+                RALVONOMessageBox.Show("Please select a job in the current sequence !");
             }
         }
         private void btnLoop_Click(object sender, EventArgs e)
@@ -399,7 +399,7 @@ namespace ZalteTro.Modules
             }
             else
             {
-                LMSMessageBox.Show("Please select a lapse or a pause in the current sequence !");
+                RALVONOMessageBox.Show("Please select a lapse or a pause in the current sequence !");
             }
 
         }
@@ -461,7 +461,7 @@ namespace ZalteTro.Modules
                     }
                     else
                     {
-                        LMSMessageBox.Show("Can't save, no lapse is selected.");
+                        RALVONOMessageBox.Show("Can't save, no lapse is selected.");
                     }
                 }
             }
@@ -608,7 +608,7 @@ namespace ZalteTro.Modules
         }
         protected void CreateTriggerInControls()
         {
-            m_FrameLabelTrigger = new LMSFrameLabel();
+            m_FrameLabelTrigger = new RALVONOFrameLabel();
             m_FrameLabelTrigger.Name = "m_FrameLabelTrigger";
             m_FrameLabelTrigger.Text = "Trigger Settings";
             m_FrameLabelTrigger.Size = new Size(140,100);
@@ -683,7 +683,7 @@ namespace ZalteTro.Modules
         }
         protected void CreateLoopPauseControls()
         {
-            m_FrameLabelLoopPause = new LMSFrameLabel();
+            m_FrameLabelLoopPause = new RALVONOFrameLabel();
             m_FrameLabelLoopPause.Name = "m_FrameLabelLoopPause";
             m_FrameLabelLoopPause.Text = "Loop / Pause";
             m_FrameLabelLoopPause.Size = new Size(103,100);

@@ -23,12 +23,12 @@ namespace ZalteTro.Modules
         private SoftwarePatterns.IObserver _Observer;													
 
 		private   SoftwarePatterns.HiResTimer m_Timer;
-		private LMSFrameLabel lmsFrameLabelCurrLaser;
+		private RALVONOFrameLabel lmsFrameLabelCurrLaser;
 		private LMSLabel lmsLabelTuningState;
 		private LMSLabel lmsLabelTemperatureValue;
 		private LMSLabel lmsLabelFilterSelection;
 		private LMSStateInfoControl m_ButtonShutter;
-		private LMSFrameLabel lmsFrameLabelCurrValue;
+		private RALVONOFrameLabel lmsFrameLabelCurrValue;
 		private LMSLabel lmsLabelPumpInfo;
 		private LMSLabel lmsLabelStokesInfo;
 		private LMSLabel lmsLabelWavelengthInfo;
@@ -43,15 +43,15 @@ namespace ZalteTro.Modules
 		private LMSLabel lmsLabelPumpPowerValue;
 		private LMSLabel lmsLabelHumidity;
 		private LMSLabel lmsLabelHumidityValue;
-		private LMSFrameLabel lmsFrameLabelCalculator;
+		private RALVONOFrameLabel lmsFrameLabelCalculator;
 		private LMSLabel lmsLabelPump;
-		private LMSTextBox lmsTextBoxPump;
+		private RALVONOTextBox lmsTextBoxPump;
 		private LMSLabel lmsLabelStokes;
-		private LMSTextBox lmsTextBoxStokes;
+		private RALVONOTextBox lmsTextBoxStokes;
 		private LMSLabel lmsLabelRaman;
-		private LMSTextBox lmsTextBoxRaman;
+		private RALVONOTextBox lmsTextBoxRaman;
 		private LMSLabel lmsLabelCARS;
-		private LMSTextBox lmsTextBoxCARS;
+		private RALVONOTextBox lmsTextBoxCARS;
 		private LMSLabel lmsLabelCalculationMethod;
 		private LMSComboBox lmsComboBoxCalculationMethod;
 		private LMSButton lmsButtonApply;
@@ -501,7 +501,7 @@ namespace ZalteTro.Modules
 
 		private void InitializeComponent()
 		{
-            lmsFrameLabelCurrLaser = new VelmeTro.GUI.LMSFrameLabel();
+            lmsFrameLabelCurrLaser = new VelmeTro.GUI.RALVONOFrameLabel();
             lmsLabelShutterValue = new VelmeTro.GUI.LMSLabel();
             lmsLabelShutter = new VelmeTro.GUI.LMSLabel();
             lmsLabelMode = new VelmeTro.GUI.LMSLabel();
@@ -513,7 +513,7 @@ namespace ZalteTro.Modules
             lmsLabelFilterSelection = new VelmeTro.GUI.LMSLabel();
             lmsLabelTuningState = new VelmeTro.GUI.LMSLabel();
             m_ButtonShutter = new VelmeTro.GUI.LMSStateInfoControl();
-            lmsFrameLabelCurrValue = new VelmeTro.GUI.LMSFrameLabel();
+            lmsFrameLabelCurrValue = new VelmeTro.GUI.RALVONOFrameLabel();
             lmsLabelPumpPowerValue = new VelmeTro.GUI.LMSLabel();
             lmsLabelPumpWaveValue = new VelmeTro.GUI.LMSLabel();
             lmsLabelStokesPowerValue = new VelmeTro.GUI.LMSLabel();
@@ -526,15 +526,15 @@ namespace ZalteTro.Modules
             lmsButtonApply = new VelmeTro.GUI.LMSButton();
             lmsComboBoxCalculationMethod = new VelmeTro.GUI.LMSComboBox();
             lmsLabelCalculationMethod = new VelmeTro.GUI.LMSLabel();
-            lmsTextBoxCARS = new VelmeTro.GUI.LMSTextBox();
+            lmsTextBoxCARS = new VelmeTro.GUI.RALVONOTextBox();
             lmsLabelCARS = new VelmeTro.GUI.LMSLabel();
-            lmsTextBoxRaman = new VelmeTro.GUI.LMSTextBox();
+            lmsTextBoxRaman = new VelmeTro.GUI.RALVONOTextBox();
             lmsLabelRaman = new VelmeTro.GUI.LMSLabel();
-            lmsTextBoxStokes = new VelmeTro.GUI.LMSTextBox();
+            lmsTextBoxStokes = new VelmeTro.GUI.RALVONOTextBox();
             lmsLabelStokes = new VelmeTro.GUI.LMSLabel();
-            lmsTextBoxPump = new VelmeTro.GUI.LMSTextBox();
+            lmsTextBoxPump = new VelmeTro.GUI.RALVONOTextBox();
             lmsLabelPump = new VelmeTro.GUI.LMSLabel();
-            lmsFrameLabelCalculator = new VelmeTro.GUI.LMSFrameLabel();
+            lmsFrameLabelCalculator = new VelmeTro.GUI.RALVONOFrameLabel();
             lmsFrameLabelCurrLaser.SuspendLayout();
             lmsFrameLabelCurrValue.SuspendLayout();
             this.SuspendLayout();

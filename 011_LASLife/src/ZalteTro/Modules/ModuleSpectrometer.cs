@@ -57,7 +57,7 @@ namespace ZalteTro.Modules
         private ModelSpecNode m_SpecNode = new ModelSpecNode();
         private QuantificationResultsCollection m_ResultsCollection = new QuantificationResultsCollection();
         private LMSLabel m_LabelTime = new LMSLabel();
-        private LMSTrackBar m_TrackBarTime = new LMSTrackBar();
+        private RALVONOTrackBar m_TrackBarTime = new RALVONOTrackBar();
         private int m_MinChartHeight = 200;
         private bool m_bFirstUpdate = true;
 

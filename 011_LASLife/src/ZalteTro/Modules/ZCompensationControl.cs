@@ -15,14 +15,14 @@ namespace ZalteTro.Modules
 
 		public VelmeTro.GUI.RALVONOFrameLabel ralvonoFrameLabelMethod;
 		public VelmeTro.GUI.RALVONOFrameLabel ralvonoFrameLabelInterpolationPoints;
-		public VelmeTro.GUI.RALVONOCheckedListBox ralvonoCheckedListBoxPoints;
-		public VelmeTro.GUI.RALVONOButton ralvonoButtonAdd;
-		public VelmeTro.GUI.RALVONOButton ralvonoButtonRemove;
-		public VelmeTro.GUI.RALVONOButton ralvonoButtonRemoveAll;
-		public VelmeTro.GUI.RALVONOButton ralvonoButtonMoveTo;
-		public VelmeTro.GUI.RALVONOButton ralvonoButtonRestore;
+		public VelmeTro.GUI.LMSCheckedListBox ralvonoCheckedListBoxPoints;
+		public VelmeTro.GUI.LMSButton ralvonoButtonAdd;
+		public VelmeTro.GUI.LMSButton ralvonoButtonRemove;
+		public VelmeTro.GUI.LMSButton ralvonoButtonRemoveAll;
+		public VelmeTro.GUI.LMSButton ralvonoButtonMoveTo;
+		public VelmeTro.GUI.LMSButton ralvonoButtonRestore;
 	
-		public VelmeTro.GUI.RALVONOComboBox ralvonoComboBox1;
+		public VelmeTro.GUI.LMSComboBox ralvonoComboBox1;
 
 		public ZCompensationControl()
 		{
@@ -36,14 +36,14 @@ namespace ZalteTro.Modules
 		private void InitializeComponent()
 		{
 			this.ralvonoFrameLabelMethod = new VelmeTro.GUI.RALVONOFrameLabel();
-			this.ralvonoComboBox1 = new VelmeTro.GUI.RALVONOComboBox();
+			this.ralvonoComboBox1 = new VelmeTro.GUI.LMSComboBox();
 			this.ralvonoFrameLabelInterpolationPoints = new VelmeTro.GUI.RALVONOFrameLabel();
-			this.ralvonoCheckedListBoxPoints = new VelmeTro.GUI.RALVONOCheckedListBox();
-			this.ralvonoButtonAdd = new VelmeTro.GUI.RALVONOButton();
-			this.ralvonoButtonRemove = new VelmeTro.GUI.RALVONOButton();
-			this.ralvonoButtonRemoveAll = new VelmeTro.GUI.RALVONOButton();
-			this.ralvonoButtonMoveTo = new VelmeTro.GUI.RALVONOButton();
-			this.ralvonoButtonRestore = new VelmeTro.GUI.RALVONOButton();
+			this.ralvonoCheckedListBoxPoints = new VelmeTro.GUI.LMSCheckedListBox();
+			this.ralvonoButtonAdd = new VelmeTro.GUI.LMSButton();
+			this.ralvonoButtonRemove = new VelmeTro.GUI.LMSButton();
+			this.ralvonoButtonRemoveAll = new VelmeTro.GUI.LMSButton();
+			this.ralvonoButtonMoveTo = new VelmeTro.GUI.LMSButton();
+			this.ralvonoButtonRestore = new VelmeTro.GUI.LMSButton();
 			this.ralvonoFrameLabelMethod.SuspendLayout();
 			this.ralvonoFrameLabelInterpolationPoints.SuspendLayout();
 			this.SuspendLayout();

@@ -58,12 +58,12 @@ namespace ZalteTro.Viewer
     #region Member Variables
     private ViewerToolBarRight                     m_ToolBarRight;
     private ViewerToolBarBottom                    m_ToolBarBottom;
-    private RALVONOBufferedPanel                       m_ToolBarLeft;
+    private LMSBufferedPanel                       m_ToolBarLeft;
     private ViewerButtonsROI                       m_ROIButtons;
     private ViewerButtonsZoom                      m_ZoomButtons;
     private EViewerControlSingleFlags              m_ViewerFlags;  
-    private RALVONOLabel                               m_DisplayLabel;
-    protected RALVONOBufferedPanel                     m_DisplayAreaPanel; 
+    private LMSLabel                               m_DisplayLabel;
+    protected LMSBufferedPanel                     m_DisplayAreaPanel; 
     int                                            m_nRadius = 18;
     int                                            m_LeftSpace      = 50;
     int                                            m_TopSpace       = 32;
@@ -107,13 +107,13 @@ namespace ZalteTro.Viewer
     {
       // Colours depend on the Enabled state. OnEnabledChanged recomputes them whenever that state
       // changes.
-      RALVONOColor color = new RALVONOColor(Enabled);
-      m_DisplayLabel = new RALVONOLabel();
+      LMSColor color = new LMSColor(Enabled);
+      m_DisplayLabel = new LMSLabel();
       m_DisplayLabel.Text = ResObj.Instance.GetString("ImageToolViewer_Original");
       m_DisplayLabel.TextAlign = ContentAlignment.MiddleCenter; 
       m_DisplayLabel.Font = FontHelper.GetUnivers57Font(12,FontStyle.Regular);
 
-      m_ToolBarLeft = new RALVONOBufferedPanel();
+      m_ToolBarLeft = new LMSBufferedPanel();
       m_ToolBarLeft.BackColor = color.GetBlackBlue();
       m_ToolBarRight = new ViewerToolBarRight();
       m_ToolBarRight.BackColor = color.GetBlackBlue();
@@ -162,7 +162,7 @@ namespace ZalteTro.Viewer
     /// </summary>
     public void  InitializeDisplayArea()
     {
-      m_DisplayAreaPanel = new RALVONOBufferedPanel();
+      m_DisplayAreaPanel = new LMSBufferedPanel();
 
       m_DisplayAreaPanel.Name   = "m_DisplayAreaPanel";
       m_DisplayAreaPanel.TabIndex = 0;
@@ -445,7 +445,7 @@ namespace ZalteTro.Viewer
     {
       base.OnCreateControl ();
 
-      RALVONOColor baseColor = new RALVONOColor(Enabled);
+      LMSColor baseColor = new LMSColor(Enabled);
 
       m_DisplayAreaPanel.BackColor = baseColor.GetBlackBlue();
       m_DisplayLabel.BackColor     = baseColor.GetBlackBlue();
@@ -456,7 +456,7 @@ namespace ZalteTro.Viewer
     {
       base.OnEnabledChanged (e);
 
-      RALVONOColor baseColor = new RALVONOColor(Enabled);
+      LMSColor baseColor = new LMSColor(Enabled);
 
       m_DisplayAreaPanel.BackColor = baseColor.GetBlackBlue();
       m_DisplayLabel.BackColor     = baseColor.GetBlackBlue();
@@ -524,7 +524,7 @@ namespace ZalteTro.Viewer
     {
       base.OnPaint (e);
 
-      RALVONOColor color = new RALVONOColor(Enabled);
+      LMSColor color = new LMSColor(Enabled);
       Graphics g = e.Graphics;
 
       g.SmoothingMode = SmoothingMode.AntiAlias;   
@@ -592,7 +592,7 @@ namespace ZalteTro.Viewer
     /// </summary>
     private void OnPaintDisplayAreaPanel(object sender,PaintEventArgs e)
     {
-      RALVONOColor color = new RALVONOColor(Enabled);
+      LMSColor color = new LMSColor(Enabled);
       Graphics g = e.Graphics;
       g.DrawRectangle(new Pen(color.GetWhite()),Rectangle.Inflate(m_DisplayAreaPanel.ClientRectangle,-1,-1)); 
     }

@@ -17,8 +17,8 @@ namespace IXTALIN.Controls.AdvancedCameraFeatureControls
 
         private void InitializeComponent()
         {
-            this.lmsTextBox1 = new VelmeTro.GUI.LMSTextBox();
-            this.lmsTrackBar1 = new VelmeTro.GUI.LMSTrackBar();
+            this.lmsTextBox1 = new VelmeTro.GUI.RALVONOTextBox();
+            this.lmsTrackBar1 = new VelmeTro.GUI.RALVONOTrackBar();
             this.lmsCheckBox1 = new VelmeTro.GUI.LMSCheckBox();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.lmsTrackBar1)).BeginInit();
@@ -123,8 +123,8 @@ namespace IXTALIN.Controls.AdvancedCameraFeatureControls
         #endregion
 
         public VelmeTro.GUI.LMSCheckBox lmsCheckBox1;
-        private VelmeTro.GUI.LMSTrackBar lmsTrackBar1;
-        private VelmeTro.GUI.LMSTextBox lmsTextBox1;
+        private VelmeTro.GUI.RALVONOTrackBar lmsTrackBar1;
+        private VelmeTro.GUI.RALVONOTextBox lmsTextBox1;
         private System.Windows.Forms.PictureBox pictureBox1;
     }
 }

@@ -23,7 +23,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 		private LASLife.Modules.ScanDependentEnabler m_ScanDependentEnabler;
 		private System.ComponentModel.IContainer components;
 		public VelmeTro.GUI.LMSCheckBox lmsCheckBox1;
-		private VelmeTro.GUI.LMSTextBox lmsTextBox1;
+		private VelmeTro.GUI.RALVONOTextBox lmsTextBox1;
 		private System.Windows.Forms.PictureBox pictureBox1;
 		protected const int BACKSPACE = 8;		
 		
@@ -444,7 +444,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 		private void InitializeComponent()
 		{
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
-			this.lmsTextBox1 = new VelmeTro.GUI.LMSTextBox();
+			this.lmsTextBox1 = new VelmeTro.GUI.RALVONOTextBox();
 			this.lmsCheckBox1 = new VelmeTro.GUI.LMSCheckBox();
 			((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
 			this.SuspendLayout();

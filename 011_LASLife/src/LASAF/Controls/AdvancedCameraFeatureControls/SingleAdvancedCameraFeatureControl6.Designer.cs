@@ -7,8 +7,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
     /// </summary>
     private System.ComponentModel.IContainer components = null;
 
-    private VelmeTro.GUI.LMSTextBox lmsTextBox1;
-    private VelmeTro.GUI.LMSTrackBar lmsTrackBar1;
+    private VelmeTro.GUI.RALVONOTextBox lmsTextBox1;
+    private VelmeTro.GUI.RALVONOTrackBar lmsTrackBar1;
     public VelmeTro.GUI.LMSCheckBox lmsCheckBox1;
     private VelmeTro.GUI.LMSButton lmsButton1;
     private System.Windows.Forms.PictureBox pictureBox1;
@@ -21,8 +21,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
     /// </summary>
     private void InitializeComponent()
     {
-      this.lmsTextBox1 = new VelmeTro.GUI.LMSTextBox();
-      this.lmsTrackBar1 = new VelmeTro.GUI.LMSTrackBar();
+      this.lmsTextBox1 = new VelmeTro.GUI.RALVONOTextBox();
+      this.lmsTrackBar1 = new VelmeTro.GUI.RALVONOTrackBar();
       this.lmsCheckBox1 = new VelmeTro.GUI.LMSCheckBox();
       this.lmsButton1 = new VelmeTro.GUI.LMSButton();
       this.pictureBox1 = new System.Windows.Forms.PictureBox();

@@ -9,8 +9,8 @@ namespace LASAF.Controls.IlluminationWFControls
         private void InitializeComponent()
         {
             this.lmsLabel1 = new VelmeTro.GUI.LMSLabel();
-            this.lmsTrackBar1 = new VelmeTro.GUI.LMSTrackBar();
-            this.lmsTextBox1 = new VelmeTro.GUI.LMSTextBox();
+            this.lmsTrackBar1 = new VelmeTro.GUI.RALVONOTrackBar();
+            this.lmsTextBox1 = new VelmeTro.GUI.RALVONOTextBox();
             this.lmsLabelMin = new VelmeTro.GUI.LMSLabel();
             this.lmsLabelMax = new VelmeTro.GUI.LMSLabel();
             ((System.ComponentModel.ISupportInitialize)(this.lmsTrackBar1)).BeginInit();
@@ -133,8 +133,8 @@ namespace LASAF.Controls.IlluminationWFControls
         #endregion
 
         private VelmeTro.GUI.LMSLabel lmsLabel1;
-        private VelmeTro.GUI.LMSTrackBar lmsTrackBar1;
-        private VelmeTro.GUI.LMSTextBox lmsTextBox1;
+        private VelmeTro.GUI.RALVONOTrackBar lmsTrackBar1;
+        private VelmeTro.GUI.RALVONOTextBox lmsTextBox1;
         private VelmeTro.GUI.LMSLabel lmsLabelMin;
         private VelmeTro.GUI.LMSLabel lmsLabelMax;
     }

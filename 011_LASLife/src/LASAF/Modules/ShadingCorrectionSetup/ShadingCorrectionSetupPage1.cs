@@ -15,10 +15,10 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 	/// </summary>
 	public class ShadingCorrectionSetupPage1 : UserControl, IShadingCorrectionSetupPageMethods
 	{
-		private RALVONOLabel ralvonoLabel1;
-		private RALVONOCheckBox ralvonoCheckBox1;
-		private RALVONOCheckBox ralvonoCheckBox2;
-		private RALVONOLabel ralvonoLabel2;
+		private LMSLabel ralvonoLabel1;
+		private LMSCheckBox ralvonoCheckBox1;
+		private LMSCheckBox ralvonoCheckBox2;
+		private LMSLabel ralvonoLabel2;
 		private IObserver m_Observer;
 		private ScanDependentEnabler m_ScanDependentEnabler;
 		private System.ComponentModel.IContainer components;
@@ -174,10 +174,10 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.ralvonoLabel2 = new RALVONOLabel();
-			this.ralvonoCheckBox2 = new RALVONOCheckBox();
-			this.ralvonoCheckBox1 = new RALVONOCheckBox();
-			this.ralvonoLabel1 = new RALVONOLabel();
+			this.ralvonoLabel2 = new LMSLabel();
+			this.ralvonoCheckBox2 = new LMSCheckBox();
+			this.ralvonoCheckBox1 = new LMSCheckBox();
+			this.ralvonoLabel1 = new LMSLabel();
 			this.SuspendLayout();
 			// 
 			// ralvonoLabel2

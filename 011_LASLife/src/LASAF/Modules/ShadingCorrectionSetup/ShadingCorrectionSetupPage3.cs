@@ -43,8 +43,8 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 		private VelmeTro.GUI.LMSButton lmsButtonAllChannelsStartAcquisition;
 		private VelmeTro.GUI.LMSButton lmsButtonAllChannelsDeleteReferences;
 		private VelmeTro.GUI.LMSCheckBox lmsCheckBoxChannelExcludeFromProcessing;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabel1;
-		private VelmeTro.GUI.LMSFrameLabel lmsFrameLabel2;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel1;
+		private VelmeTro.GUI.RALVONOFrameLabel lmsFrameLabel2;
 		private VelmeTro.GUI.LMSButton lmsButtonSelectedChannelStartAcquisition;
 		private VelmeTro.GUI.LMSButton lmsButtonSelectedChannelDeleteReference;
 		private VelmeTro.GUI.LMSCheckBox lmsCheckBox3;
@@ -108,8 +108,8 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 			this.lmsListView1 = new VelmeTro.GUI.LMSListView();
 			this.lmsLabel1 = new VelmeTro.GUI.LMSLabel();
 			this.lmsCheckBoxChannelExcludeFromProcessing = new VelmeTro.GUI.LMSCheckBox();
-			this.lmsFrameLabel1 = new VelmeTro.GUI.LMSFrameLabel();
-			this.lmsFrameLabel2 = new VelmeTro.GUI.LMSFrameLabel();
+			this.lmsFrameLabel1 = new VelmeTro.GUI.RALVONOFrameLabel();
+			this.lmsFrameLabel2 = new VelmeTro.GUI.RALVONOFrameLabel();
 			this.lmsButtonSelectedChannelStartAcquisition = new VelmeTro.GUI.LMSButton();
 			this.lmsButtonSelectedChannelDeleteReference = new VelmeTro.GUI.LMSButton();
 			this.lmsCheckBox3 = new VelmeTro.GUI.LMSCheckBox();
@@ -250,7 +250,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 			this.lmsFrameLabel1.ControlAlignment = VelmeTro.Drawing.EnumControlAlignment.TOP_RIGHT;
 			this.lmsFrameLabel1.Controls.Add(this.lmsButtonAllChannelsStartAcquisition);
 			this.lmsFrameLabel1.Controls.Add(this.lmsButtonAllChannelsDeleteReferences);
-			this.lmsFrameLabel1.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.All;
+			this.lmsFrameLabel1.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.All;
 			this.lmsFrameLabel1.Font = new System.Drawing.Font("UniversCond", 8F);
 			this.lmsFrameLabel1.LMSContextMenu = null;
 			this.lmsFrameLabel1.Location = new System.Drawing.Point(475, 44);
@@ -265,7 +265,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 			this.lmsFrameLabel2.ControlAlignment = VelmeTro.Drawing.EnumControlAlignment.TOP_RIGHT;
 			this.lmsFrameLabel2.Controls.Add(this.lmsButtonSelectedChannelStartAcquisition);
 			this.lmsFrameLabel2.Controls.Add(this.lmsButtonSelectedChannelDeleteReference);
-			this.lmsFrameLabel2.CornerStyle = VelmeTro.GUI.LMSPanel.CornerStyles.All;
+			this.lmsFrameLabel2.CornerStyle = VelmeTro.GUI.RALVONOPanel.CornerStyles.All;
 			this.lmsFrameLabel2.Font = new System.Drawing.Font("UniversCond", 8F);
 			this.lmsFrameLabel2.LMSContextMenu = null;
 			this.lmsFrameLabel2.Location = new System.Drawing.Point(475, 134);

@@ -1383,7 +1383,7 @@ namespace LASLife.Viewer.Decorator
 
         if (!loadable)
         {
-          LMSMessageBox.Show("Cannot load ROIs file \"" + fileName + "\". The ROI Set is not compatible",
+          RALVONOMessageBox.Show("Cannot load ROIs file \"" + fileName + "\". The ROI Set is not compatible",
                           "Load ROIs",
                           MessageBoxButtons.OK,
                           MessageBoxIcon.Asterisk);
@@ -1419,7 +1419,7 @@ namespace LASLife.Viewer.Decorator
         }
         if (toDeleteList.Count != 0)
         {
-          LMSMessageBox.Show("Warning: some ROIs are not compatible and could not be loaded.",
+          RALVONOMessageBox.Show("Warning: some ROIs are not compatible and could not be loaded.",
                   "Load ROIs",
                   MessageBoxButtons.OK,
                   MessageBoxIcon.Asterisk);
@@ -1953,7 +1953,7 @@ namespace LASLife.Viewer.Decorator
         // The name must end in ".rri", ignoring case. Otherwise nothing is written.
         if (fileName.ToLower().IndexOf(".rri") != (fileName.Length - 4))
         {
-          LMSMessageBox.Show("File name is not valid", "Save Reference ROI", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+          RALVONOMessageBox.Show("File name is not valid", "Save Reference ROI", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
           return;
         }
@@ -1977,7 +1977,7 @@ namespace LASLife.Viewer.Decorator
         DebugTracer tracer = new DebugTracer();
         tracer.Write(ex);
         tracer.Trace();
-        LMSMessageBox.Show("Cannot save reference ROI.\r\nDetails: " + ex.Message, "Save Reference ROI", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        RALVONOMessageBox.Show("Cannot save reference ROI.\r\nDetails: " + ex.Message, "Save Reference ROI", MessageBoxButtons.OK, MessageBoxIcon.Hand);
       }
     }
 
@@ -2045,7 +2045,7 @@ namespace LASLife.Viewer.Decorator
 
         if (!loadable)
         {
-          LMSMessageBox.Show("Cannot load ROIs file \"" + fileName + "\". The ROI Set is not compatible",
+          RALVONOMessageBox.Show("Cannot load ROIs file \"" + fileName + "\". The ROI Set is not compatible",
                           "Load ROIs",
                           MessageBoxButtons.OK,
                           MessageBoxIcon.Asterisk);
