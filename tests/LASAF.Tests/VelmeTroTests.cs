@@ -274,6 +274,127 @@ namespace LASAF.Tests
 
         #endregion
 
+        #region List view, sliders, range bar
+
+        /// <summary>Clicks the list view like the user does.</summary>
+        private class ClickableListView : LMSListView
+        {
+            public void ClickAt(int x, int y)
+            {
+                OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            }
+        }
+
+        private static string[] FirstColumn(LMSListView list)
+        {
+            List<string> texts = new List<string>();
+            foreach (GLItem item in list.Items)
+                texts.Add(item.Text);
+            return texts.ToArray();
+        }
+
+        [Fact]
+        public void ListViewSortsItsRowsByTheClickedColumn()
+        {
+            ClickableListView list = new ClickableListView();
+            list.Size = new Size(300, 200);
+            list.SortType = SortTypes.SortOnIndex1;
+            list.Columns.Add(new GLColumn("Compound"));
+            GLColumn wavenumber = new GLColumn("Wavenumber");
+            wavenumber.NumericSort = true;
+            list.Columns.Add(wavenumber);
+            foreach (string[] row in new string[][] { new[] { "thiols", "2575" }, new[] { "amines", "495" }, new[] { "benzenes", "3050" } })
+            {
+                GLItem item = new GLItem(list);
+                item.Text = row[0];
+                GLSubItem sub = new GLSubItem();
+                sub.Text = row[1];
+                item.SubItems.Add(sub);
+                list.Items.Add(item);
+            }
+
+            list.ClickAt(150, 5);   // header of the numeric column: 495 < 2575 < 3050, not by text
+            Assert.Equal(new[] { "amines", "thiols", "benzenes" }, FirstColumn(list));
+            list.ClickAt(150, 5);   // the same header again reverses the order
+            Assert.Equal(new[] { "benzenes", "thiols", "amines" }, FirstColumn(list));
+            list.ClickAt(50, 5);    // another column sorts ascending first, by text
+            Assert.Equal(new[] { "amines", "benzenes", "thiols" }, FirstColumn(list));
+
+            list.SortType = SortTypes.None;
+            list.ClickAt(150, 5);
+            Assert.Equal(new[] { "amines", "benzenes", "thiols" }, FirstColumn(list));
+        }
+
+        [Fact]
+        public void SliderKeepsItsValuesInLimitsAndInOrderAndRaisesTheirEvents()
+        {
+            VelmeTro.Drawing.RALVONOVerticalSlider slider = new VelmeTro.Drawing.RALVONOVerticalSlider();
+            slider.LimitLower = 470;
+            slider.LimitUpper = 670;
+            List<string> events = new List<string>();
+            slider.ValueChangedBottom += delegate(object s, EventArgs e) { events.Add("bottom " + ((VelmeTro.Drawing.LMSSlider.SliderEventArgs)e).Value); };
+            slider.ValueChangedTop += delegate(object s, EventArgs e) { events.Add("top " + ((VelmeTro.Drawing.LMSSlider.SliderEventArgs)e).Value); };
+
+            slider.ValueTop = 900;      // above the limit: kept at 670
+            slider.ValueBottom = 655;
+            slider.ValueTop = 600;      // below the bottom value: pushes it down along
+            slider.ValueBottom = 100;   // below the limit: kept at 470
+
+            Assert.Equal(470, slider.ValueBottom);
+            Assert.Equal(600, slider.ValueTop);
+            Assert.Equal(new[] { "top 670", "bottom 655", "bottom 600", "top 600", "bottom 470" }, events.ToArray());
+        }
+
+        [Fact]
+        public void RangeBarKeepsItsRangesInOrderAndAtLeastTheMinimumWidth()
+        {
+            LMSMultipleRangeBar bar = new LMSMultipleRangeBar();
+            bar.Size = new Size(400, 20);
+            bar.Minimum = 400;
+            bar.Maximum = 800;
+            bar.MinimumWorldRange = 10;
+            bar.AddControl(450, 500);
+            bar.AddControl(600, 650);
+            bar.UpdateRangeBarMinMax(0);
+            bar.UpdateRangeBarMinMax(1);
+            List<double> changed = new List<double>();
+            bar.EventDataChanged += delegate(object s, EventArgs e) { changed.Add(((LMSMultipleRangeBar.RangeDataArgs)e).X2); };
+
+            double dMin = 620, dMax = 700;   // into the second range's room: cut at its left end
+            bar.GetValidRange(0, ref dMin, ref dMax);
+            Assert.Equal(590, dMin);
+            Assert.Equal(600, dMax);
+
+            bar.SetWorldXDataRange(0, 300, 305, true);   // left of the scale, narrower than 10
+            double dLeft = 0, dRight = 0;
+            bar.GetXWorldDataRange(0, ref dLeft, ref dRight);
+            Assert.Equal(400, dLeft);
+            Assert.Equal(410, dRight);
+            Assert.Equal(new double[] { 410 }, changed.ToArray());
+
+            bar.SetWorldXDataRangeWithoutEvent(1, 500, 700);   // the first range now ends at 410
+            bar.GetXWorldDataRange(1, ref dLeft, ref dRight);
+            Assert.Equal(500, dLeft);
+            Assert.Equal(700, dRight);
+            Assert.Single(changed);
+        }
+
+        [Fact]
+        public void IntegerBoxReadsItsNumberInTheRangeOfTheType()
+        {
+            RALVONOIntegerBox box = new RALVONOIntegerBox();
+            box.Int64Value = 70000;
+
+            Assert.Equal(70000, box.Int32Value);
+            Assert.Equal(short.MaxValue, box.Int16Value);
+            box.Text = "-99999999999";
+            Assert.Equal(int.MinValue, box.Int32Value);
+            box.Text = "12a";
+            Assert.Equal(0, box.Int32Value);
+        }
+
+        #endregion
+
         #region Collections
 
         [Fact]

@@ -29,7 +29,7 @@ namespace LASLife
     {
         #region Member
 
-        private readonly LMSContextMenu _ContextMenuPattern = new LMSContextMenu();
+        private readonly RALVONOContextMenu _ContextMenuPattern = new RALVONOContextMenu();
 
         private readonly IObserver _Observer;
 

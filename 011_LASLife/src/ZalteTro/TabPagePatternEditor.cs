@@ -64,7 +64,7 @@ namespace ZalteTro
 
     // Help
     private Image m_HelpImage;
-    private RALVONOHelp m_Help;
+    private LMSHelp m_Help;
     private Rectangle m_HelpRect;
 
     public TabPagePatternEditor(HWServerConnection.ServerStateNode_ATL_BlockInfo pat)
@@ -91,7 +91,7 @@ namespace ZalteTro
       _pe.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top;
 
       m_HelpImage = VelmeTro.General.ResourceObjects.Instance.GetBitmap("Help");
-      m_Help = new RALVONOHelp();
+      m_Help = new LMSHelp();
       m_Help.Link("DLG_ldm_acquire_pattern.html");
 
       Controls.Add(_pe);

@@ -26,6 +26,25 @@ namespace VelmeTro.Drawing
   Center,
   /// <summary>-> No fixed alignment (anchor may control alignment) </summary>
   /// <remarks>documented</remarks>
-  None
+  None,
+  // Other spellings: a name of two sides means the side it names first.
+  AlignTop = Top,
+  TopLeft = Top,
+  TopCenter = Top,
+  TopRight = Top,
+  TOP_RIGHT = Top,
+  CENTERED_TOP = Top,
+  eLeft = Left,
+  LeftTop = Left,
+  LeftCenter = Left,
+  CenterLeft = Left,
+  BottomCenter = Bottom,
+  BOTTOMSTRETCH = Bottom,
+  eRight = Right,
+  RightTop = Right,
+  RightBottom = Right,
+  CenterRight = Right,
+  CenterCenter = Center,
+  Full = None
  }
 }

@@ -109,6 +109,15 @@ namespace VelmeTro.Drawing
 			m_Two = new Triangle(this);
 		}
 
+		/// <summary>
+		/// Twin triangles filled with the two colours, left then right.
+		/// </summary>
+		public LMSTwinTriangle(Color colorOne, Color colorTwo) : this()
+		{
+			m_One.FillColor = colorOne;
+			m_Two.FillColor = colorTwo;
+		}
+
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);

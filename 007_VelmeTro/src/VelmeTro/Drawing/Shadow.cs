@@ -33,7 +33,16 @@ namespace VelmeTro.Drawing
    BottomRight,
    /// <summary>Right</summary>
    /// <remarks>documented</remarks>
-   Right
+   Right,
+   // Other spellings: the drop shadows fall to the bottom right.
+   Bottom = BottomRight,
+   OutBottomRight = BottomRight,
+   Soft = BottomRight,
+   OuterGlow = BottomRight,
+   LargeFlat = BottomRight,
+   FadeRect = BottomRight,
+   LightOffset = BottomRight,
+   RectBigExtraDark = BottomRight
   }
   #endregion
 

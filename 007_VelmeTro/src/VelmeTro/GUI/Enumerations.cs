@@ -9,7 +9,9 @@ namespace VelmeTro.GUI
 		Normal,
 		Small,
 		Mini,
-		Sizable
+		Sizable,
+		/// <summary>Thumbnails as large as the gallery's image size, like Sizable.</summary>
+		Size3 = Sizable
 	}
 
 	/// <summary>
@@ -42,4 +44,20 @@ namespace VelmeTro.GUI
 	/// Raised by a control whose value changed.
 	/// </summary>
 	public delegate void ValueChangedEventHandler(object sender);
+}
+
+namespace VelmeTro.GUI
+{
+	/// <summary>
+	/// The unit the ticks of a ruler are spaced in.
+	/// </summary>
+	public enum GUIUnit
+	{
+		Pixel,
+		Millimeter,
+		Centimeter,
+		Inch,
+		/// <summary>Twenty ticks over the whole length; a scale up to 1 is labelled in percent.</summary>
+		Percent
+	}
 }

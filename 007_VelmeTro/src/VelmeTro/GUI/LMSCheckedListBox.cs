@@ -24,6 +24,22 @@ namespace VelmeTro.GUI
 		}
 
 		/// <summary>
+		/// Shows the text as the tip of the list through the tool tip.
+		/// </summary>
+		public void SetToolTip(ToolTip toolTip, string strText)
+		{
+			toolTip.SetToolTip(this, strText);
+		}
+
+		/// <summary>
+		/// The tip the tool tip shows for the list.
+		/// </summary>
+		public string GetToolTip(ToolTip toolTip)
+		{
+			return toolTip.GetToolTip(this);
+		}
+
+		/// <summary>
 		/// Sets the height to VisibleItems rows.
 		/// </summary>
 		public void UpdateAutoSize()

@@ -13,7 +13,12 @@ namespace VelmeTro.GUI
 	public enum SplitterState
 	{
 		Collapsed,
-		Expanded
+		Expanded,
+		// Other spellings: pushed to the left it hides the control; to the right, or locked,
+		// the control stays shown.
+		Left = Collapsed,
+		Right = Expanded,
+		Locked = Expanded
 	}
 
 	/// <summary>
@@ -75,6 +80,15 @@ namespace VelmeTro.GUI
 					? new Rectangle(0, (this.Height - m_nGripLength) / 2, this.Width, m_nGripLength)
 					: new Rectangle((this.Width - m_nGripLength) / 2, 0, m_nGripLength, this.Height);
 			}
+		}
+
+		/// <summary>
+		/// Whether the mouse is over the grip, where a click collapses or expands.
+		/// </summary>
+		[Browsable(false)]
+		public bool IsInCollapseRegion
+		{
+			get { return GripRectangle.Contains(this.PointToClient(Control.MousePosition)); }
 		}
 
 		/// <summary>

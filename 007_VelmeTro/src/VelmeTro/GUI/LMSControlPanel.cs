@@ -57,6 +57,17 @@ namespace VelmeTro.GUI
 		}
 		#endregion
 
+		#region Layout of derived panels
+		/// <summary>Left margin of the controls a derived panel places.</summary>
+		protected const int ControlDistanceX = 10;
+		/// <summary>Vertical gap between two lines of controls.</summary>
+		protected const int ControlDistanceLine = 5;
+		/// <summary>Width of a small control (a label or a box beside it).</summary>
+		protected const int ControlWidthS = 80;
+		/// <summary>Height of a line of controls.</summary>
+		protected const int ControlHeightL = 20;
+		#endregion
+
 		#region Static
 		/// <summary>
 		/// Whether panels may animate at all; when false every panel changes its height in one
@@ -84,6 +95,8 @@ namespace VelmeTro.GUI
 		protected Color					m_TransparentColor = Color.Transparent;
 		protected bool					m_bFloating = false;
 		protected bool					m_bIsFloating = false;
+		/// <summary>True while the panel changes its height; derived panels skip their layout then.</summary>
+		protected bool					m_bDoAnimation = false;
 		#endregion
 
 		#region Private attributes
@@ -108,7 +121,10 @@ namespace VelmeTro.GUI
 		private RALVONOContextMenu		m_ContextMenu = null;
 		private Point					m_DragStart = Point.Empty;
 		private bool					m_bDragging = false;
-		private bool					m_bChangingHeight = false;
+		private bool					m_bCanBeClosed = true;
+		private bool					m_bShowLinkToolTip = false;
+		private string					m_LinkToolTipText = string.Empty;
+		private ToolTip					m_LinkToolTip = null;
 		#endregion
 
 		#region Events
@@ -124,6 +140,12 @@ namespace VelmeTro.GUI
 		public event EventHandler HelpClicked;
 		/// <summary>Raised when the height of the panel has changed.</summary>
 		public event EventHandler HeightChanged;
+		/// <summary>Raised when the panel starts or stops floating in a window of its own.</summary>
+		public event EventHandler FloatingStateChanged;
+		/// <summary>Raised when the caption is clicked while it is shown as a link.</summary>
+		public event LinkLabelLinkClickedEventHandler LinkClicked;
+		/// <summary>Raised once, when the panel is first created on the screen.</summary>
+		public event EventHandler Load;
 		#endregion
 
 		#region Construction
@@ -201,7 +223,7 @@ namespace VelmeTro.GUI
 			int nOldHeight = this.Height;
 			if (nOldHeight == nNewHeight)
 				return;
-			m_bChangingHeight = true;
+			m_bDoAnimation = true;
 			if (AllowAnnimation && m_bAnimation && m_nSteps > 1)
 			{
 				for (int i = 1; i <= m_nSteps; i++)
@@ -218,7 +240,7 @@ namespace VelmeTro.GUI
 			{
 				this.Height = nNewHeight;
 			}
-			m_bChangingHeight = false;
+			m_bDoAnimation = false;
 			m_nReportedHeight = this.Height;
 		}
 
@@ -255,7 +277,7 @@ namespace VelmeTro.GUI
 				m_nReportedHeight = this.Height;
 			// While expanded, a height set from outside (designer, layout) is the height the
 			// panel returns to when expanded again.
-			if (!m_bChangingHeight && m_PanelState == ControlPanelState.Expanded && this.Height > m_SmallHeight)
+			if (!m_bDoAnimation && m_PanelState == ControlPanelState.Expanded && this.Height > m_SmallHeight)
 				m_ExtendedHeight = this.Height - m_nAdditionalHeight;
 			if (HeightChanged != null)
 				HeightChanged(this, EventArgs.Empty);
@@ -269,19 +291,37 @@ namespace VelmeTro.GUI
 		/// </summary>
 		public void FloatPanel(Form owner, bool bModal)
 		{
+			Point location = Point.Empty;
+			if (owner != null)
+				location = new Point(owner.Left + (owner.Width - this.Width) / 2, owner.Top + (owner.Height - this.Height) / 2);
+			FloatPanel(owner, bModal, location);
+		}
+
+		/// <summary>
+		/// Shows the panel in a window of its own at the screen location, owned by the owner form.
+		/// </summary>
+		public void FloatPanel(Form owner, bool bModal, Point location)
+		{
 			FloatingPanelForm form = new FloatingPanelForm();
 			form.ShowInTaskbar = m_bShowInTaskbar;
 			form.TopMost = m_bTopMost;
 			form.ControlPanel = this;
 			m_bIsFloating = true;
 			m_FloatingForm = form;
-			if (owner != null)
-				form.Location = new Point(owner.Left + (owner.Width - form.Width) / 2, owner.Top + (owner.Height - form.Height) / 2);
+			form.Location = location;
+			form.FormClosing += delegate(object sender, FormClosingEventArgs e)
+			{
+				// A panel that cannot be closed now keeps its window open.
+				if (!m_bCanBeClosed && e.CloseReason == CloseReason.UserClosing)
+					e.Cancel = true;
+			};
 			form.FormClosed += delegate
 			{
 				m_bIsFloating = false;
 				m_FloatingForm = null;
+				OnFloatingStateChanged(EventArgs.Empty);
 			};
+			OnFloatingStateChanged(EventArgs.Empty);
 			if (bModal)
 				form.ShowDialog(owner);
 			else
@@ -293,10 +333,67 @@ namespace VelmeTro.GUI
 		/// </summary>
 		public void Close()
 		{
+			if (!m_bCanBeClosed)
+				return;
 			if (m_FloatingForm != null)
 				m_FloatingForm.Close();
 			else
 				this.Visible = false;
+		}
+
+		/// <summary>
+		/// Tells the panel it is done: it closes as Close does.
+		/// </summary>
+		public void SendCloseEvent()
+		{
+			Close();
+		}
+
+		/// <summary>
+		/// Sets whether the panel may be closed now; while it may not, Close and the floating
+		/// window's close are refused.
+		/// </summary>
+		public void SetCanBeClosedState(bool bCanBeClosed)
+		{
+			m_bCanBeClosed = bCanBeClosed;
+		}
+
+		/// <summary>
+		/// Ends floating: the window the panel floats in is closed, the panel itself is kept.
+		/// </summary>
+		public void StopFloating()
+		{
+			FloatingPanelForm form = m_FloatingForm;
+			if (form == null)
+				return;
+			form.ControlPanel = null;
+			this.Dock = DockStyle.None;
+			bool bCanBeClosed = m_bCanBeClosed;
+			m_bCanBeClosed = true;
+			form.Close();
+			m_bCanBeClosed = bCanBeClosed;
+		}
+
+		/// <summary>
+		/// Moves the window the panel floats in to the screen location.
+		/// </summary>
+		public void SetNewFloatingPosition(Point location)
+		{
+			if (m_FloatingForm != null)
+				m_FloatingForm.Location = location;
+		}
+
+		protected virtual void OnFloatingStateChanged(EventArgs e)
+		{
+			if (FloatingStateChanged != null)
+				FloatingStateChanged(this, e);
+		}
+
+		protected override void OnCreateControl()
+		{
+			base.OnCreateControl();
+			if (Load != null)
+				Load(this, EventArgs.Empty);
 		}
 		#endregion
 
@@ -348,6 +445,8 @@ namespace VelmeTro.GUI
 				if (m_bCaptionAsLink)
 				{
 					OnHelpClicked(EventArgs.Empty);
+					if (LinkClicked != null)
+						LinkClicked(this, new LinkLabelLinkClickedEventArgs(null, e.Button));
 					return;
 				}
 				m_DragStart = e.Location;
@@ -371,6 +470,15 @@ namespace VelmeTro.GUI
 				}
 			}
 			this.Cursor = ((m_bHelpIcon && m_HelpRect.Contains(e.X, e.Y)) || (m_bCaptionAsLink && e.Y < m_CaptionHeight)) ? Cursors.Hand : Cursors.Default;
+			// The tip of the linked caption shows while the mouse is over the caption.
+			if (m_bShowLinkToolTip && m_bCaptionAsLink)
+			{
+				if (m_LinkToolTip == null)
+					m_LinkToolTip = new ToolTip();
+				string strTip = e.Y < m_CaptionHeight ? m_LinkToolTipText : null;
+				if (m_LinkToolTip.GetToolTip(this) != (strTip ?? string.Empty))
+					m_LinkToolTip.SetToolTip(this, strTip);
+			}
 		}
 
 		protected override void OnMouseUp(MouseEventArgs e)
@@ -767,6 +875,42 @@ namespace VelmeTro.GUI
 				m_dOpacity = value;
 				if (m_FloatingForm != null)
 					m_FloatingForm.Opacity = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets whether a tip is shown over the caption while it is a link.
+		/// </summary>
+		[Category("Behavior"), DefaultValue(false)]
+		public bool ShowToolTipForLinkLabel
+		{
+			get { return m_bShowLinkToolTip; }
+			set { m_bShowLinkToolTip = value; }
+		}
+
+		/// <summary>
+		/// The tip shown over the linked caption.
+		/// </summary>
+		[Category("Behavior"), DefaultValue("")]
+		public string ToolTipTextForLinkLabel
+		{
+			get { return m_LinkToolTipText; }
+			set { m_LinkToolTipText = value == null ? string.Empty : value; }
+		}
+
+		/// <summary>
+		/// The x position where the caption text ends, in the panel's coordinates.
+		/// </summary>
+		[Browsable(false)]
+		public int TextEndPos
+		{
+			get
+			{
+				int nLeft = m_nRadius / 2 + 2;
+				using (Graphics g = this.CreateGraphics())
+				{
+					return nLeft + (int)Math.Ceiling(g.MeasureString(this.Text, this.Font).Width);
+				}
 			}
 		}
 

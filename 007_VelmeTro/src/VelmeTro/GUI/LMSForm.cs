@@ -190,6 +190,11 @@ namespace VelmeTro.GUI
 		/// LinkHelp("qa/w0agrqrj.chm","::/SampleControl.html"); 
 		/// </example>
 		/// 
+		public void LinkHelp(string Navigator)
+		{
+			LinkHelp(LMSHelp.GetHelpPath(), Navigator);
+		}
+
 		public void LinkHelp(string URL, string Navigator)
 		{
 			m_HelpURL = URL;

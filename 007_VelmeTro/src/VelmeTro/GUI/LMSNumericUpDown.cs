@@ -19,12 +19,61 @@ namespace VelmeTro.GUI
 		private bool				m_bSuppressEvent = false;
 		private int					m_nTotalDigits = 0;
 		private RALVONOContextMenu	m_ContextMenu = null;
+		private bool				m_bIsDoubleDigit = true;
+		private NumberEdit			m_TextBox;
+		#endregion
+
+		#region Nested types
+		/// <summary>
+		/// The settings of the number's edit field.
+		/// </summary>
+		public class NumberEdit
+		{
+			private LMSNumericUpDown m_Owner;
+
+			public NumberEdit(LMSNumericUpDown owner)
+			{
+				m_Owner = owner;
+			}
+
+			/// <summary>
+			/// Gets or sets whether the decimal separator may be typed; without it only whole
+			/// numbers can be typed.
+			/// </summary>
+			public bool IsDoubleDigit
+			{
+				get { return m_Owner.m_bIsDoubleDigit; }
+				set { m_Owner.m_bIsDoubleDigit = value; }
+			}
+		}
 		#endregion
 
 		#region Construction
 		public LMSNumericUpDown()
 		{
 			this.Font = FontHelper.GetUnivers57Font(8, FontStyle.Regular);
+			m_TextBox = new NumberEdit(this);
+		}
+
+		/// <summary>
+		/// The edit field the number is typed in.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public NumberEdit TextBox
+		{
+			get { return m_TextBox; }
+		}
+
+		protected override void OnTextBoxKeyPress(object source, KeyPressEventArgs e)
+		{
+			string strSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+			if (!m_bIsDoubleDigit && strSeparator.IndexOf(e.KeyChar) >= 0)
+			{
+				e.Handled = true;
+				return;
+			}
+			base.OnTextBoxKeyPress(source, e);
 		}
 		#endregion
 

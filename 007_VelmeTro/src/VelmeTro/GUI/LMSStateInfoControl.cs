@@ -54,7 +54,24 @@ namespace VelmeTro.GUI
 		Medium,
 		Large,
 		Fix100,
-		Fix135x35
+		Fix135x35,
+		// Other spellings of the presets above; the usual state button is 135x35.
+		AUTOSIZE = Extended,
+		WIDTH = Extended,
+		SShutter = Small,
+		Midi = Medium,
+		middle = Medium,
+		MediumSize = Medium,
+		Big = Large,
+		BIG = Large,
+		Big1Button = Large,
+		StateInfoSizeLarge = Large,
+		eSizeLarge = Large,
+		Fix2State = Fix100,
+		Fix = Fix135x35,
+		Button = Fix135x35,
+		Normal = Fix135x35,
+		Standard = Fix135x35
 	}
 
 	/// <summary>

@@ -41,6 +41,26 @@ namespace VelmeTro.GUI
 	[ToolboxItem(true)]
 	public class LMSToolBar : Control
 	{
+		#region Nested types
+		/// <summary>
+		/// Sent with ButtonClick: the button that was clicked.
+		/// </summary>
+		public class ToolBarBtnClickEventArgs : EventArgs
+		{
+			private ToolBarBtn m_Button;
+
+			public ToolBarBtnClickEventArgs(ToolBarBtn button)
+			{
+				m_Button = button;
+			}
+
+			public ToolBarBtn Button
+			{
+				get { return m_Button; }
+			}
+		}
+		#endregion
+
 		#region Attributes
 		private ToolBarBtnCollection	m_Buttons = new ToolBarBtnCollection();
 		private int						m_nRows = 1;
@@ -52,7 +72,8 @@ namespace VelmeTro.GUI
 		#endregion
 
 		#region Events
-		/// <summary>Raised when a button is clicked; the sender is the button.</summary>
+		/// <summary>Raised when a button is clicked; the sender is the button, sent again in
+		/// ToolBarBtnClickEventArgs.</summary>
 		public event EventHandler ButtonClick;
 		#endregion
 
@@ -96,7 +117,7 @@ namespace VelmeTro.GUI
 		private void Button_Click(object sender, EventArgs e)
 		{
 			if (ButtonClick != null)
-				ButtonClick(sender, e);
+				ButtonClick(sender, new ToolBarBtnClickEventArgs((ToolBarBtn)sender));
 		}
 
 		/// <summary>

@@ -389,7 +389,7 @@ namespace VelmeTro.GUI
     }
 
     [ToolboxItem(false)]
-    internal class ClientPanel : Panel
+    public class ClientPanel : Panel
     {
         public ClientPanel()
             : base()

@@ -30,6 +30,11 @@ namespace VelmeTro.GUI
 		/// Color changes only on OK, so cancelling keeps the previous value. The form is disposed
 		/// after each call.
 		/// </summary>
+		public DialogResult ShowDialog()
+		{
+			return ShowDialog(LMSHelp.GetHelpPath());
+		}
+
 		public DialogResult ShowDialog(string sHelpURL)
 		{
 			SelectColorForm colorDlg = new SelectColorForm(sHelpURL);

@@ -12,7 +12,7 @@ namespace VelmeTro.GUI
  /// Panel that draws a rounded frame with a caption set into its top edge, the caption area filled
  /// with BackColor so the frame line is hidden behind the text.
  /// </summary>
- public class RALVONOFrameLabel : Panel
+ public class RALVONOFrameLabel : RALVONOPanel
  {
   private string				m_Text;
   private RALVONOContextMenu		m_ContextMenu;
@@ -137,7 +137,7 @@ namespace VelmeTro.GUI
 	[Category("Behavior")]
 	[Description("Gets or sets the RALVONOContextMenu associated with the control.")]
 	[Browsable(false)]
-	public RALVONOContextMenu RALVONOContextMenu
+	public new RALVONOContextMenu RALVONOContextMenu
 	{
 	 get{return m_ContextMenu;}
 	 set{m_ContextMenu=value;}
@@ -148,7 +148,7 @@ namespace VelmeTro.GUI
 	/// </summary>
 	[Browsable(false)]
 	[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	public RALVONOContextMenu LMSContextMenu
+	public new RALVONOContextMenu LMSContextMenu
 	{
 		get { return RALVONOContextMenu; }
 		set { RALVONOContextMenu = value; }

@@ -27,7 +27,15 @@ namespace VelmeTro.GUI
         public enum CornerStyles
         {
             Square,
-            Rounded
+            Rounded,
+            // Other spellings of the two styles.
+            None = Square,
+            NONE = Square,
+            NoRoundedCorners = Square,
+            Normal = Square,
+            Regular = Square,
+            All = Rounded,
+            AllEdgesRounded = Rounded
         }
 
         #endregion
@@ -41,6 +49,15 @@ namespace VelmeTro.GUI
 
         public RALVONOPanel()
         {
+        }
+
+        /// <summary>
+        /// A panel that paints through a back buffer (bDoubleBuffered) or straight to the
+        /// screen.
+        /// </summary>
+        public RALVONOPanel(bool bDoubleBuffered)
+        {
+            this.SetStyle(ControlStyles.DoubleBuffer | ControlStyles.OptimizedDoubleBuffer, bDoubleBuffered);
         }
 
         protected override void Dispose(bool disposing)

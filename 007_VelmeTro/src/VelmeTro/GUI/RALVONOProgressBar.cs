@@ -16,7 +16,7 @@ namespace VelmeTro.GUI
 	[ToolboxBitmap(typeof(RALVONOProgressBar), "RALVONOProgressBar.bmp")]
 	public class RALVONOProgressBar : System.Windows.Forms.Control
 	{
-		public enum Alignment { eTop, eCenter }
+		public enum Alignment { eTop, eCenter, MiddleAlign = eCenter, Right = eCenter }
 
 		/// <summary>
 		/// Upper bound for the control height; OnResize clamps to it.

@@ -13,7 +13,7 @@ namespace VelmeTro.GUI
     /// Zusammenfassung für RALVONOScrollPanel.
     /// </summary>
     [ToolboxItem(true)]
-    public class RALVONOScrollPanel : System.Windows.Forms.Panel 
+    public class RALVONOScrollPanel : RALVONOPanel
     {
         #region Attribute
 

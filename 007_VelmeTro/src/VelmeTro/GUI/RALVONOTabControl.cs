@@ -486,6 +486,19 @@ namespace VelmeTro.GUI
         }
 
 		/// <summary>
+		/// The tab under the mouse or last pressed; null over the "+" button or over nothing.
+		/// </summary>
+		public TabPage MouseOverTab
+		{
+			get
+			{
+				if (m_nMouseOver < 0 || m_nMouseOver >= this.TabPages.Count)
+					return null;
+				return this.TabPages[m_nMouseOver];
+			}
+		}
+
+		/// <summary>
 		/// Index of the tab under the mouse or last pressed. It is -1 when the pointer is over the
 		/// "+" button or over nothing.
 		/// </summary>

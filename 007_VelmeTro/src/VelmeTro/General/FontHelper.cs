@@ -25,6 +25,38 @@ namespace VelmeTro.General
    get{return m_DefaultFont;}
   }
 
+  /// <summary>
+  /// The default font of the controls.
+  /// </summary>
+  public static Font GetDefaultFont()
+  {
+   return m_DefaultFont;
+  }
+
+  /// <summary>
+  /// Makes the installed font family before the default font's (in name order, the last after
+  /// the first) the default font, at the same size.
+  /// </summary>
+  public static void PrevFont()
+  {
+   FontFamily[] families = new InstalledFontCollection().Families;
+   if (families.Length == 0)
+    return;
+   int nIndex = Array.FindIndex(families, f => f.Name == m_DefaultFont.FontFamily.Name);
+   int nPrev = nIndex <= 0 ? families.Length - 1 : nIndex - 1;
+   m_DefaultFont = new Font(families[nPrev], m_DefaultFont.Size);
+   m_FontName = families[nPrev].Name;
+  }
+
+  /// <summary>
+  /// Makes the default font one point smaller, down to one point.
+  /// </summary>
+  public static void DecreaseFontSize()
+  {
+   float fSize = Math.Max(1f, m_DefaultFont.Size - 1f);
+   m_DefaultFont = new Font(m_DefaultFont.FontFamily, fSize, m_DefaultFont.Style);
+  }
+
   public static string FontName
   {
    get{return m_FontName;}

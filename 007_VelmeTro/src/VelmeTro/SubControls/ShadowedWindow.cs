@@ -21,6 +21,7 @@ namespace VelmeTro.SubControls
 		private bool			m_bShadow = true;
 		private GraphicsPath	m_Path = null;
 		private Form			m_ShadowForm = null;
+		private Color			m_ShadowColor = Color.Black;
 		#endregion
 
 		#region Construction
@@ -102,11 +103,29 @@ namespace VelmeTro.SubControls
 		}
 
 		/// <summary>
+		/// Gets or sets the colour of the shadow; a transparent colour casts none.
+		/// </summary>
+		[Category("Appearance")]
+		[Description("The colour of the shadow.")]
+		public Color ShadowColor
+		{
+			get { return m_ShadowColor; }
+			set
+			{
+				m_ShadowColor = value;
+				if (m_ShadowColor.A == 0)
+					HideShadow();
+				else
+					UpdateShadow();
+			}
+		}
+
+		/// <summary>
 		/// Shows the shadow behind the form, if the form casts one and is visible.
 		/// </summary>
 		public void ShowShadow()
 		{
-			if (!m_bShadow || !this.Visible || !this.TopLevel || this.IsDisposed)
+			if (!m_bShadow || m_ShadowColor.A == 0 || !this.Visible || !this.TopLevel || this.IsDisposed)
 				return;
 			if (m_ShadowForm == null || m_ShadowForm.IsDisposed)
 				m_ShadowForm = new ShadowForm();
@@ -138,6 +157,8 @@ namespace VelmeTro.SubControls
 			Rectangle bounds = this.Bounds;
 			bounds.Offset(ShadowOffset, ShadowOffset);
 			m_ShadowForm.Bounds = bounds;
+			if (m_ShadowColor.A != 0)
+				m_ShadowForm.BackColor = Color.FromArgb(m_ShadowColor.R, m_ShadowColor.G, m_ShadowColor.B);
 			m_ShadowForm.Region = new Region(GetPath());
 		}
 

@@ -25,7 +25,26 @@ namespace VelmeTro.SubControls
 		/// <summary>
 		/// TriState Button
 		/// </summary>
-		TriStateButton
+		TriStateButton,
+		// Other spellings: buttons that keep their state toggle, the rest push.
+		Toggle = ToggleButton,
+		ToggleUp = ToggleButton,
+		TwoState = ToggleButton,
+		Check = ToggleButton,
+		CheckBox = ToggleButton,
+		CheckBtn = ToggleButton,
+		CheckButton = ToggleButton,
+		checkstate = ToggleButton,
+		Button = PushButton,
+		Normal = PushButton,
+		Standard = PushButton,
+		eDefault = PushButton,
+		PushButton2 = PushButton,
+		ToolBarButton = PushButton,
+		WindowsStandard = PushButton,
+		FlatImage = PushButton,
+		Symbol = PushButton,
+		DropDownButton = PushButton
 	}
 
 	/// <summary>
@@ -72,7 +91,11 @@ namespace VelmeTro.SubControls
 		/// <summary>
 		/// The button has a one quater rounded border. Only the bottom ride is rounded.
 		/// </summary>
-		BottomRightRound
+		BottomRightRound,
+		/// <summary>
+		/// Buttons merged into one row: each keeps a rectangular border.
+		/// </summary>
+		VektorMerge = Rectangle
 	}
 
 
@@ -100,7 +123,17 @@ namespace VelmeTro.SubControls
 		/// <summary>
 		/// a member of the mini size.
 		/// </summary>
-		Mini
+		Mini,
+		// Other spellings (Regular is 34x31, Middle 25x24, Small 18x16, Mini 14x12).
+		Normal = Standard,
+		Big = Regular,
+		Large = Regular,
+		Larger = Regular,
+		Medium = Middle,
+		_25x24 = Middle,
+		Size22 = Middle,
+		_20 = Small,
+		eSmall = Small
 	}
 
 	/// <summary>

@@ -35,7 +35,7 @@ namespace IXTALIN.Modules {
         protected VelmeTro.Drawing.LMSTwinTriangle TwinTriangleLeft;
         protected VelmeTro.Drawing.LMSTwinTriangle TwinTriangleRight;
         protected VelmeTro.Drawing.LMSTwinTriangle TwinTriangleSquare;
-        private VelmeTro.Drawing.RALVONOLine ralvonoLine1;
+        private VelmeTro.Drawing.LMSLine ralvonoLine1;
         protected VelmeTro.GUI.LMSLabel LabelDetectionBandWidthValue;
         protected VelmeTro.GUI.LMSLabel LabelMaximumGapValue;
         protected VelmeTro.GUI.LMSLabel LabelMinimumGapValue;
@@ -94,7 +94,7 @@ namespace IXTALIN.Modules {
             this.TwinTriangleSquare = new VelmeTro.Drawing.LMSTwinTriangle();
             this.TwinTriangleLeft = new VelmeTro.Drawing.LMSTwinTriangle();
             this.LabelNoOfImagesValue = new VelmeTro.GUI.LMSLabel();
-            this.ralvonoLine1 = new VelmeTro.Drawing.RALVONOLine();
+            this.ralvonoLine1 = new VelmeTro.Drawing.LMSLine();
             this.TrackBarMaximumGap = new VelmeTro.GUI.RALVONOTrackBar();
             this.TwinTriangleRight = new VelmeTro.Drawing.LMSTwinTriangle();
             this.RadioButtonGeometrySquare = new VelmeTro.GUI.LMSRadioButton();

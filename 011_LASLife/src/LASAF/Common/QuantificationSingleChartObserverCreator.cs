@@ -30,7 +30,7 @@ namespace LASAF.Common
         /// Gets or sets the context menu.
         /// </summary>
         /// <value>The context menu.</value>
-        public LMSContextMenu ContextMenu
+        public RALVONOContextMenu ContextMenu
         {
             get { return chart.LMSContextMenu; }
             set { chart.LMSContextMenu = value; }

@@ -39,7 +39,7 @@ namespace  LASAF.GISTWizard
     {
         private IContainer components;
         public LMSControlPanel PanelEventlistMerging;
-        protected RALVONOListView ListViewEventlist;
+        protected LMSListView ListViewEventlist;
         protected LMSLabel LabelEventlistName;
         protected LMSButton ButtonMerging;
         protected RALVONOTextBox TextBoxEventlistName;
@@ -62,7 +62,7 @@ namespace  LASAF.GISTWizard
         {
             VelmeTro.Collections.GLColumn glColumn1 = new VelmeTro.Collections.GLColumn();
             this.PanelEventlistMerging = new VelmeTro.GUI.LMSControlPanel();
-            this.ListViewEventlist = new VelmeTro.GUI.RALVONOListView();
+            this.ListViewEventlist = new VelmeTro.GUI.LMSListView();
             this.TextBoxEventlistName = new VelmeTro.GUI.RALVONOTextBox();
             this.LabelEventlistName = new VelmeTro.GUI.LMSLabel();
             this.ButtonMerging = new VelmeTro.GUI.LMSButton();

@@ -14,7 +14,7 @@ namespace LASLife.Configuration
     /// <summary>
     ///  Description of ConfigBaseSelectionModule.
     /// </summary>
-    public class ConfigBaseSelectionModule : LMSConfigItemContainer
+    public class ConfigBaseSelectionModule : RALVONOConfigItemContainer
     {
         /// <summary>
         /// Private observer for this module; disposed in Dispose.

@@ -44,7 +44,7 @@ namespace LASLife.Controls
 		private	 RecordItem		m_SelectedItem = null;
 		private	 RecordItem		m_MouseOverItem = null;
 		protected	Color			m_ColorBorder = LMSColor.White;
-		private  LMSContextMenu m_ContextMenu = null;
+		private  RALVONOContextMenu m_ContextMenu = null;
 
 		// a helper to draw the items exactly
 		private int m_nHeightItem = 16;
@@ -760,7 +760,7 @@ namespace LASLife.Controls
 		[Browsable(false), Description("Holds the context menu")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public LMSContextMenu LMSContextMenu {
+		public RALVONOContextMenu LMSContextMenu {
 			get {
 				return m_ContextMenu;
 			}

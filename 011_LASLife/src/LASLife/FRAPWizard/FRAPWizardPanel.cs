@@ -247,7 +247,7 @@ namespace LASLife.FRAPWizard
             this.m_Wizard.FloatingState = ((System.Nullable<System.Boolean>)(false));
             this.m_Wizard.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F);
             this.m_Wizard.HelpIcon = ((System.Nullable<System.Boolean>)(false));
-            this.m_Wizard.LMSContextMenu = ((VelmeTro.GUI.LMSContextMenu)(null));
+            this.m_Wizard.LMSContextMenu = ((VelmeTro.GUI.RALVONOContextMenu)(null));
             this.m_Wizard.Location = new System.Drawing.Point(0, 0);
             this.m_Wizard.MdiParent = ((System.Windows.Forms.Form)(null));
             this.m_Wizard.Name = "m_Wizard";

@@ -58,7 +58,7 @@ namespace LASLife.FRETWizard
             // Only a floating panel adapts its height to the toolbar plus a 10-pixel margin.
             // Setting Height raises OnResize again, but the second pass finds the height already
             // equal and stops.
-            if (Height != m_ToolBarPanning.Bottom + 10 && PanelState == ControlPanelState.Floating)
+            if (Height != m_ToolBarPanning.Bottom + 10 && PanelState == VelmeTro.GUI.ControlPanelState.Floating)
             {
                 Height = m_ToolBarPanning.Bottom + 10;
                 SendSizeChangedEvent();

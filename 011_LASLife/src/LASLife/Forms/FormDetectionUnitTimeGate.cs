@@ -86,7 +86,7 @@ namespace LASLife.Forms
         /// <summary>
         /// Range Bar for Time Gate.
         /// </summary>
-        private RALVONOMultipleRangeBar MultipleRangeBarGate;
+        private LMSMultipleRangeBar MultipleRangeBarGate;
 
         /// <summary>
         /// Store the workflow bar at creation time of this form.
@@ -193,7 +193,7 @@ namespace LASLife.Forms
             m_NumUpDownStart = new LMSNumericUpDown();
             m_NumUpDownEnd = new LMSNumericUpDown();
             m_TrackBarWavelength = new RALVONOTrackBar();
-            MultipleRangeBarGate = new RALVONOMultipleRangeBar();
+            MultipleRangeBarGate = new LMSMultipleRangeBar();
 
             this.m_TimerStart = new System.Windows.Forms.Timer(this.components);
             this.m_TimerOpacity = new System.Windows.Forms.Timer(this.components);
@@ -859,7 +859,7 @@ namespace LASLife.Forms
             {
                 // The cast assumes the range bar always raises this event with RangeDataArgs. Any
                 // other argument type throws here, and the catch below only traces it.
-                RALVONOMultipleRangeBar.RangeDataArgs rangeData = (RALVONOMultipleRangeBar.RangeDataArgs)e;
+                LMSMultipleRangeBar.RangeDataArgs rangeData = (LMSMultipleRangeBar.RangeDataArgs)e;
                 // Range bar world units are the same as the numeric boxes, so X1 = 3.2 gives a
                 // hardware start of 3200. Truncation toward zero means fractional drag positions
                 // lose anything below one hardware unit.
@@ -895,7 +895,7 @@ namespace LASLife.Forms
             
             try
             {
-                RALVONOMultipleRangeBar.RangeDataArgs rangeData = (RALVONOMultipleRangeBar.RangeDataArgs)e;
+                LMSMultipleRangeBar.RangeDataArgs rangeData = (LMSMultipleRangeBar.RangeDataArgs)e;
                 int gateStart = (int)(rangeData.X1 * 1000);
                 int gateEnd = (int)(rangeData.X2 * 1000);
 
@@ -926,7 +926,7 @@ namespace LASLife.Forms
 
             try
             {
-                RALVONOMultipleRangeBar.RangeDataArgs rangeData = (RALVONOMultipleRangeBar.RangeDataArgs)e;
+                LMSMultipleRangeBar.RangeDataArgs rangeData = (LMSMultipleRangeBar.RangeDataArgs)e;
                 int gateStart = (int)(rangeData.X1 * 1000);
                 int gateEnd = (int)(rangeData.X2 * 1000);
 

@@ -143,7 +143,7 @@ namespace LASLife.Forms
         {
 
             // ContextMenu...
-            LMSContextMenu treeContextMenu = new LMSContextMenu();
+            RALVONOContextMenu treeContextMenu = new RALVONOContextMenu();
             // Save
             MenuCommand mnuSave = new MenuCommand();
             mnuSave.Text = "Save";

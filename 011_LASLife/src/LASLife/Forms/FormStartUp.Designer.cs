@@ -41,8 +41,8 @@ namespace LASLife.Forms
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.m_ButtonOK = new VelmeTro.GUI.LMSButton();
             this.m_ButtonCancel = new VelmeTro.GUI.LMSButton();
-            this.lmsContextMenu = new VelmeTro.GUI.LMSContextMenu();
-            this.m_ContextMenuMicroscope = new VelmeTro.GUI.LMSContextMenu();
+            this.lmsContextMenu = new VelmeTro.GUI.RALVONOContextMenu();
+            this.m_ContextMenuMicroscope = new VelmeTro.GUI.RALVONOContextMenu();
             this.lmsLinkLabel1 = new VelmeTro.GUI.LMSLinkLabel();
             this.m_LinkLabelMicroscope = new VelmeTro.GUI.LMSLinkLabel();
             this.lmsLabel1 = new VelmeTro.GUI.LMSLabel();

@@ -63,11 +63,11 @@ namespace LASLife.Forms
 
         private VelmeTro.GUI.LMSButton m_ButtonOK;
         private VelmeTro.GUI.LMSButton m_ButtonCancel;
-        private VelmeTro.GUI.LMSContextMenu lmsContextMenu;
+        private VelmeTro.GUI.RALVONOContextMenu lmsContextMenu;
         private VelmeTro.GUI.LMSLinkLabel lmsLinkLabel1;
 
         private VelmeTro.GUI.LMSLinkLabel m_LinkLabelMicroscope;
-        private VelmeTro.GUI.LMSContextMenu m_ContextMenuMicroscope;
+        private VelmeTro.GUI.RALVONOContextMenu m_ContextMenuMicroscope;
         private VelmeTro.GUI.LMSLabel lmsLabel1;
         private VelmeTro.GUI.LMSCheckBox lmsCheckBox_Resonant;
 

@@ -20,7 +20,7 @@ namespace LASLife.GIST
     {
         private IObserver _Observer = null;
 
-        private VelmeTro.ApplicationWizard.LMSWizardControlNoOverview _Wizard = new VelmeTro.ApplicationWizard.LMSWizardControlNoOverview();
+        private VelmeTro.ApplicationWizard.RALVONOWizardControlNoOverview _Wizard = new VelmeTro.ApplicationWizard.RALVONOWizardControlNoOverview();
 
         private ulong m_RoiSetIDSave = 0;
 

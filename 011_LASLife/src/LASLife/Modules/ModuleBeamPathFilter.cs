@@ -25,7 +25,7 @@ namespace LASLife.Modules
 		private PictureBox						m_PictureBox		= null;
 		private LMSLinkLabel					m_LLabelFilter		= null;
 
-		private LMSContextMenu					m_ContextMenu		= null;
+		private RALVONOContextMenu					m_ContextMenu		= null;
 
 		#endregion
 
@@ -80,7 +80,7 @@ namespace LASLife.Modules
 		{
 			// Context Menu
 			//
-			m_ContextMenu = new LMSContextMenu ();
+			m_ContextMenu = new RALVONOContextMenu ();
 
 			// Beam path filter
 			//

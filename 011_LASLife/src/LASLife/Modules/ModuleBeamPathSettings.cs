@@ -81,7 +81,7 @@ namespace LASLife.Modules
         private ScanDependentEnabler enablerLLabelPolarizationFW;
         private ScanDependentEnabler enablerLLabelBeamSlider; 
 
-		private LMSContextMenu		m_ContextMenu;
+		private RALVONOContextMenu		m_ContextMenu;
 		private Forms.FormDetectionUnitSignal m_DetUnitSignal; 
 		private Forms.FormDetectionUnitTimeGate m_DetUnitTimeGate; 
 
@@ -90,11 +90,11 @@ namespace LASLife.Modules
 		protected LMSLabel			m_LabelSettingsValidation;
 
 		private ModuleAOBS				  moduleAOBS;
-		private LMSContextMenu			  m_ContextMenuObjective;
-        private LMSContextMenu            m_ContextMenuMultiport; 
-        private LMSContextMenu            m_ContextMenuFcsFW;
-		private LMSContextMenu            m_ContextMenuX1Port;
-		private LMSContextMenu			  m_ContextMenuSimpleBeamExpander; 
+		private RALVONOContextMenu			  m_ContextMenuObjective;
+        private RALVONOContextMenu            m_ContextMenuMultiport; 
+        private RALVONOContextMenu            m_ContextMenuFcsFW;
+		private RALVONOContextMenu            m_ContextMenuX1Port;
+		private RALVONOContextMenu			  m_ContextMenuSimpleBeamExpander; 
 
 		// -----------------------------------------------------------------------
 		#region Constructor
@@ -1773,7 +1773,7 @@ namespace LASLife.Modules
 
 		private void CreateMultiportLabel()
 		{
-			m_ContextMenuMultiport = new LMSContextMenu();
+			m_ContextMenuMultiport = new RALVONOContextMenu();
 
 			m_LLabelMultiPort = new LMSLinkLabel();
 			m_LLabelMultiPort.Name = "m_LLabelMultiPort";
@@ -1796,7 +1796,7 @@ namespace LASLife.Modules
             EATLUIMode ATLMode = (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
             bool isPulsedICSmeasurement = (ATLMode == EATLUIMode.eFcsPulsedInterleavedExcitation);
 
-			m_ContextMenuFcsFW = new LMSContextMenu();
+			m_ContextMenuFcsFW = new RALVONOContextMenu();
 
 			m_LLabelFcsFW = new LMSLinkLabel();
             m_LLabelFcsFW.Name = "m_LLabelFcsFW";
@@ -1818,7 +1818,7 @@ namespace LASLife.Modules
 
 		private void CreateSimpleBeamExpanderLabel()
 		{
-			m_ContextMenuSimpleBeamExpander = new LMSContextMenu();
+			m_ContextMenuSimpleBeamExpander = new RALVONOContextMenu();
 
 			m_LLabelSimpleBeamExpander = new LMSLinkLabel();
 			m_LLabelSimpleBeamExpander.Name = "m_LLabelSimpleBeamExpander";
@@ -1839,7 +1839,7 @@ namespace LASLife.Modules
 
 		private void CreateX1PortLabel()
 		{
-			m_ContextMenuX1Port = new LMSContextMenu();
+			m_ContextMenuX1Port = new RALVONOContextMenu();
 
 			m_LLabelX1Port = new LMSLinkLabel();
 			m_LLabelX1Port.Name = "m_LLabelX1Port";
@@ -1916,7 +1916,7 @@ namespace LASLife.Modules
 		{
 			// The objective context menu is created here, so InitObjectiveMenu relies on
 			// CreateSpectrometerLabel having run first.
-			m_ContextMenuObjective = new LMSContextMenu();
+			m_ContextMenuObjective = new RALVONOContextMenu();
 
 			m_LLabelSpectrometer = new LMSLinkLabel();
 			m_LLabelSpectrometer.Name = "m_LLabelSpectrometer";
@@ -1948,7 +1948,7 @@ namespace LASLife.Modules
 
 		protected void CreateBeamSplitterControls()
 		{
-			m_ContextMenu = new LMSContextMenu();
+			m_ContextMenu = new RALVONOContextMenu();
 
 			m_LLabelBeamFW = new LMSLinkLabel();
 			m_LLabelBeamFW.Name = "m_LLabelBeamFW";
@@ -2950,7 +2950,7 @@ namespace LASLife.Modules
 			{
 				if (GUISubjectNode.Instance.MPDedicated.Value)
 				{
-					LabelSpecimen.LMSContextMenu = new LMSContextMenu(); 
+					LabelSpecimen.LMSContextMenu = new RALVONOContextMenu(); 
 
 					object[] v = (object[])GUISubjectNode.Instance.NiceDyeNameDisplayList.Value;
 					foreach (string s in v)

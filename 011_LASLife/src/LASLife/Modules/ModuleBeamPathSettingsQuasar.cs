@@ -68,8 +68,8 @@ namespace LASLife.Modules
 
 		private FormDetectionUnitSignal m_DetUnitSignal;
 
-		private LMSContextMenu m_ContextMenuBeamsplitter;
-		private LMSContextMenu m_ContextMenuObjective;
+		private RALVONOContextMenu m_ContextMenuBeamsplitter;
+		private RALVONOContextMenu m_ContextMenuObjective;
 
 		private ArrayList ListOfDetectionUnits; // of class ModuleDetectionUnit
 
@@ -546,7 +546,7 @@ namespace LASLife.Modules
 
 		protected void CreateContextMenu( ToolBarBtn btn )
 		{
-			LMSContextMenu contextMenu = new LMSContextMenu();
+			RALVONOContextMenu contextMenu = new RALVONOContextMenu();
 
 			// "Move to" is offered only when the block holds more than one setting.
 			if (ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Count > 1)
@@ -990,7 +990,7 @@ namespace LASLife.Modules
 
 		protected void CreateObjectiveLabel()
 		{
-			m_ContextMenuObjective = new LMSContextMenu();
+			m_ContextMenuObjective = new RALVONOContextMenu();
 			m_LLabelObjective = new LMSLinkLabel();
 			m_LLabelObjective.Name = "m_LLabelObjective";
 			m_LLabelObjective.Anchor = AnchorStyles.Top | AnchorStyles.Left;
@@ -1018,7 +1018,7 @@ namespace LASLife.Modules
 
 		protected void CreateBeamSplitterControls()
 		{
-			m_ContextMenuBeamsplitter = new LMSContextMenu();
+			m_ContextMenuBeamsplitter = new RALVONOContextMenu();
 			m_LLabelBeamFW = new LMSLinkLabel();
 			m_LLabelBeamFW.Name = "m_LLabelBeamFW";
 			m_LLabelBeamFW.Anchor = (AnchorStyles.Top | AnchorStyles.Left);

@@ -241,7 +241,7 @@ namespace LASLife.Modules
             // 
             lmsButtonSetPSF.BackColor = System.Drawing.SystemColors.Control;
             lmsButtonSetPSF.FixAlignment = true;
-            lmsButtonSetPSF.FixButtonSize = GUI.ButtonSize.Small;
+            lmsButtonSetPSF.FixButtonSize = VelmeTro.GUI.ButtonSize.Small;
             lmsButtonSetPSF.Font = new System.Drawing.Font(VelmeTro.General.FontHelper.FontName, (float)(8));
             lmsButtonSetPSF.ForeColor = Color.FromArgb(255, 255, 255);
             lmsButtonSetPSF.LMSContextMenu = null;
@@ -259,7 +259,7 @@ namespace LASLife.Modules
             // 
             lmsButtonSetExpertSettings.BackColor = System.Drawing.SystemColors.Control;
             lmsButtonSetExpertSettings.FixAlignment = true;
-            lmsButtonSetExpertSettings.FixButtonSize = GUI.ButtonSize.Small;
+            lmsButtonSetExpertSettings.FixButtonSize = VelmeTro.GUI.ButtonSize.Small;
             lmsButtonSetExpertSettings.Font = new System.Drawing.Font(VelmeTro.General.FontHelper.FontName, (float)(8));
             lmsButtonSetExpertSettings.ForeColor = Color.FromArgb(255, 255, 255);
             lmsButtonSetExpertSettings.LMSContextMenu = null;
@@ -279,7 +279,7 @@ namespace LASLife.Modules
             // 
             lmsButtonSetWavelength.BackColor = System.Drawing.SystemColors.Control;
             lmsButtonSetWavelength.FixAlignment = true;
-            lmsButtonSetWavelength.FixButtonSize = GUI.ButtonSize.Small;
+            lmsButtonSetWavelength.FixButtonSize = VelmeTro.GUI.ButtonSize.Small;
             lmsButtonSetWavelength.Font = new System.Drawing.Font(VelmeTro.General.FontHelper.FontName, (float)(8));
             lmsButtonSetWavelength.ForeColor = Color.FromArgb(255, 255, 255);
             lmsButtonSetWavelength.LMSContextMenu = null;

@@ -33,7 +33,7 @@ namespace LASLife.Modules
 		private OpenFileDialog dlgLoadMatrix;
 		private SaveFileDialog dlgSaveMatrix;
 		private LMSButton lmsButtonApply;
-		private LMSGridEdit lmsgrdedtMatrix;
+		private ModuleGridEdit lmsgrdedtMatrix;
 
 		private double[,] m_Values;
 		private double[,] m_TempValue;
@@ -59,7 +59,7 @@ namespace LASLife.Modules
 			this.lmscmdResetMatrix.Text = ResObj.Instance.GetString("ID_Form_DialogDyeSepMatrix_ResetMatrix");
 
 			//prepare the lmsGridEdit
-			this.lmsgrdedtMatrix.InputType = LMSGridEditInputOptions.OnlyNumbers;
+			this.lmsgrdedtMatrix.InputType = InputOptions.Numeric;
 
 			// Set the dimensions before SetupGrid, because it sizes the grid from m_Dyes and
 			// m_Channels, not from the array passed in.
@@ -78,7 +78,7 @@ namespace LASLife.Modules
 		/// </summary>
 		protected void InitializeComponent() {
 			this.lmsfraMatrix = new VelmeTro.GUI.RALVONOFrameLabel();
-			this.lmsgrdedtMatrix = new VelmeTro.GUI.LMSGridEdit();
+			this.lmsgrdedtMatrix = new ModuleGridEdit();
 			this.lmscmdSave = new VelmeTro.GUI.LMSButton();
 			this.lmscmdLoad = new VelmeTro.GUI.LMSButton();
 			this.lmscmdResetMatrix = new VelmeTro.GUI.LMSButton();
@@ -113,7 +113,7 @@ namespace LASLife.Modules
 			this.lmsgrdedtMatrix.GridLines = true;
 			this.lmsgrdedtMatrix.HeightCell = 24;
 			this.lmsgrdedtMatrix.ImageList = null;
-			this.lmsgrdedtMatrix.InputType = VelmeTro.GUI.LMSGridEditInputOptions.OnlyNumbers;
+			this.lmsgrdedtMatrix.InputType = InputOptions.Numeric;
 			this.lmsgrdedtMatrix.Location = new System.Drawing.Point(8, 24);
 			this.lmsgrdedtMatrix.Name = "lmsgrdedtMatrix";
 			this.lmsgrdedtMatrix.ResizableCells = false;

@@ -30,7 +30,7 @@ namespace LASLife.Modules
 			// is a channel and gets a context menu. A button without a Tag would throw here.
 			if (btn.Tag.ToString () != "Plus" && btn.Tag.ToString () != "Minus")
 			{
-				LMSContextMenu theContextMenu = new LMSContextMenu();
+				RALVONOContextMenu theContextMenu = new RALVONOContextMenu();
 				MenuCommand theSaveFluochromeItem = new MenuCommand();
 				theSaveFluochromeItem.Text = ResLibrary.ResObj.Instance.GetString("ID_Fluorochrome_ContextMenu_Save");
 				theSaveFluochromeItem.Click += new System.EventHandler(this.OnSaveFluorochrome);

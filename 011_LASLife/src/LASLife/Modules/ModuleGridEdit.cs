@@ -35,7 +35,7 @@ namespace LASLife.Modules
 
 			// The editor must be a child of the client panel so that it shares cell coordinates
 			// and sits above the cells.
-			ClientPanel tmp = (ClientPanel) this.ClientAreaPanel;
+			VelmeTro.GUI.ClientPanel tmp = (VelmeTro.GUI.ClientPanel) this.ClientAreaPanel;
 
 
 			tmp.Controls.Add(this.lmstxtCellData);

@@ -52,8 +52,8 @@ namespace LASLife.Modules
         private void InitializeComponent() {
             VelmeTro.GUI.RoundedCorner roundedCorner1 = VelmeTro.GUI.RoundedCorner.BottomRight;
             VelmeTro.GUI.ControlPanelState controlPanelState1 = VelmeTro.GUI.ControlPanelState.Expanded;
-            VelmeTro.GUI.LMSContextMenu lmsContextMenu2 = null;
-            VelmeTro.GUI.LMSContextMenu lmsContextMenu10 = null;
+            VelmeTro.GUI.RALVONOContextMenu lmsContextMenu2 = null;
+            VelmeTro.GUI.RALVONOContextMenu lmsContextMenu10 = null;
             this.lmsControlPanel1 = new VelmeTro.GUI.LMSControlPanel();
             this.m_FrameLabelPolWheel = new VelmeTro.GUI.RALVONOFrameLabel();
             this.m_CheckBoxAutoSelect = new VelmeTro.GUI.LMSCheckBox();

@@ -30,8 +30,8 @@ namespace LASLife.Modules {
 		private SubjectEntryListHelper m_ListEntryObserver = null;
 
 		protected LASLife.Controls.RecordPatternControl m_RecordPattern;
-		protected LMSContextMenu m_ContextMenu;
-		protected LMSContextMenu m_ItemContextMenu;
+		protected RALVONOContextMenu m_ContextMenu;
+		protected RALVONOContextMenu m_ItemContextMenu;
 
 		protected LASLife.Controls.RecordItem m_AssociatedContextMenuItem;
 		
@@ -778,7 +778,7 @@ namespace LASLife.Modules {
 		#region Private methods
 
 		private void CreateContextMenu() {
-			m_ContextMenu = new LMSContextMenu();
+			m_ContextMenu = new RALVONOContextMenu();
 			VelmeTro.SubControls.MenuCommand cmdCopy = new VelmeTro.SubControls.MenuCommand();
 			cmdCopy.Text = "Copy";
 			cmdCopy.Tag = EItemHandling.eCopy;
@@ -814,7 +814,7 @@ namespace LASLife.Modules {
 
 			// -------------------------------------------------------
 
-			m_ItemContextMenu = new LMSContextMenu();
+			m_ItemContextMenu = new RALVONOContextMenu();
 			VelmeTro.SubControls.MenuCommand newElementButton = new VelmeTro.SubControls.MenuCommand();
 			newElementButton.Text = "Normal";
 			newElementButton.Tag = EItemHandling.eNormal;

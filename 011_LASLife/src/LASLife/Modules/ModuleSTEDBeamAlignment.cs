@@ -19,7 +19,7 @@ namespace LASLife.Modules
 	/// it, and StateID events from the server drive the display until a final state lets the panel
 	/// close.
 	/// </summary>
-	public class ModuleSTEDBeamAlignment : LMS.GUI.LMSControlPanel
+	public class ModuleSTEDBeamAlignment : VelmeTro.GUI.LMSControlPanel
 	{
 		#region Win32 API declarations
 		[DllImport("User32.dll")]
@@ -27,9 +27,9 @@ namespace LASLife.Modules
 		private const int WM_VSCROLL = 0x115;
 		private const int SB_BOTTOM = 7;
 		#endregion
-		private LMS.GUI.RALVONOTextBox ProgressTextBox;
+		private VelmeTro.GUI.RALVONOTextBox ProgressTextBox;
 
-		private LMS.GUI.LMSButton AlignmentEndButton;
+		private VelmeTro.GUI.LMSButton AlignmentEndButton;
 
 		/// <summary>
 		/// Counts blink steps for the working label; it is reduced modulo 6 before each use, so it
@@ -38,7 +38,7 @@ namespace LASLife.Modules
 		int m_timerTicks = 0;
 		Timer UpdateTimer;
 		private System.ComponentModel.IContainer components;
-		private LMS.GUI.LMSLabel WorkingLabel;
+		private VelmeTro.GUI.LMSLabel WorkingLabel;
         IObserver m_Observer;
         int lastSelectedDCObject;
 

@@ -596,7 +596,7 @@ namespace LASLife.Modules
 
 		protected void CreateContextMenu(ToolBarBtn btn)
 		{
-			LMSContextMenu contextMenu = new LMSContextMenu();
+			RALVONOContextMenu contextMenu = new RALVONOContextMenu();
 			MenuCommand menuCommand;
 		  
 			// Move To is offered only when there is more than one setting to reorder; Delete is

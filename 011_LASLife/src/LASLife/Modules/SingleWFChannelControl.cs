@@ -160,8 +160,8 @@ namespace LASLife.Modules
 			}
 		}
 
-		protected LMSContextMenu m_LMSContextMenu = null;
-		public LMSContextMenu LMSContextMenu
+		protected RALVONOContextMenu m_LMSContextMenu = null;
+		public RALVONOContextMenu LMSContextMenu
 		{
 			get
 			{

@@ -21,7 +21,7 @@ namespace LASLife.Process
 	/// Side panel with experiment tree, tools and batch tabs. It publishes the tools tree to
 	/// ProcessTreeNodes and rebuilds it when the licence or product state changes.
 	/// </summary>
-	public class ProcessPanelSide : RALVONOTabPanel
+	public class ProcessPanelSide : LMSTabPanel
 	{
 		private RALVONOTabControl ralvonoTabControl1 ;
 		private RALVONOControlPanelContainer ContainerTreeView;

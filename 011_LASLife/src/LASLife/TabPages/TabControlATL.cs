@@ -196,7 +196,7 @@ namespace LASLife.TabPages
 			// can be converted to int and then to the enum.
 			EDataSource type = (EDataSource)(int)(UInt32)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
 			
-			LMSContextMenu m_contextMenu = new LMSContextMenu();
+			RALVONOContextMenu m_contextMenu = new RALVONOContextMenu();
 
 			MenuCommand mcNewJob = new MenuCommand();
 			mcNewJob.Text = ResObj.Instance.GetString(EATLBlockType.LAS_AF_JOB.ToString());
@@ -274,7 +274,7 @@ namespace LASLife.TabPages
 
 					if(e.Button == MouseButtons.Right)
 					{
-						LMSContextMenu m_contextMenu = new LMSContextMenu();
+						RALVONOContextMenu m_contextMenu = new RALVONOContextMenu();
 
 						MenuCommand mcRename = new MenuCommand();
 						mcRename.Text = "Rename";

@@ -23,7 +23,7 @@ namespace LASLife.Viewer {
     /// Exposes a context menu through CustomContextMenu, which has only a getter.
     /// </summary>
     internal interface IViewerContextMenuOwner {
-        LMSContextMenu CustomContextMenu {
+        RALVONOContextMenu CustomContextMenu {
             get;
         }
     }

@@ -209,15 +209,15 @@ namespace LASLife.Viewer
 			}
 		}
 
-		private VelmeTro.GUI.LMSContextMenu m_ContextMenu = null;
-		public VelmeTro.GUI.LMSContextMenu CustomContextMenu
+		private VelmeTro.GUI.RALVONOContextMenu m_ContextMenu = null;
+		public VelmeTro.GUI.RALVONOContextMenu CustomContextMenu
 		{
 			get
 			{
 				// Created on first access and released in Dispose.
 				if ( m_ContextMenu == null )
 				{
-					m_ContextMenu = new VelmeTro.GUI.LMSContextMenu();
+					m_ContextMenu = new VelmeTro.GUI.RALVONOContextMenu();
 				}
 				return m_ContextMenu;
 			}

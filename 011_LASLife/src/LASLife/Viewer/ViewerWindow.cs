@@ -20,7 +20,7 @@ namespace LASLife.Viewer
   /// <summary>
   /// Base class for all Viewer windows.
   /// </summary>
-  public class ViewerWindow : LMSImageWindowPanel
+  public class ViewerWindow : RALVONOImageWindowPanel
   {
     private GUISubjectNode				  m_GUISubject;
     private ViewerControlMultiple.SubjectNode	m_ViewerSubject;

@@ -257,7 +257,7 @@ namespace ZalteTro.Viewer {
       // Create the context menu if applicable
       if (e.Button == MouseButtons.Right && m_AssociatedControl is IViewerContextMenuOwner) {
         decoratorList = GetRelevantListeners(EDecoratorEvent.eContextMenu, EDecoratorEventSet.eMouse);
-        LMSContextMenu contextMenu = (m_AssociatedControl as IViewerContextMenuOwner).CustomContextMenu;
+        RALVONOContextMenu contextMenu = (m_AssociatedControl as IViewerContextMenuOwner).CustomContextMenu;
         // DISPOSE of all the contained MenuCommand objects
         foreach (MenuCommand iMenuCommand in contextMenu.MenuCommands) {
           iMenuCommand.Dispose();

@@ -28,7 +28,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
         /// </summary>
         private void InitializeComponent()
         {
-            this.lmsIntegerBox1 = new VelmeTro.GUI.LMSIntegerBox();
+            this.lmsIntegerBox1 = new VelmeTro.GUI.RALVONOIntegerBox();
             this.lmsCheckBox1 = new VelmeTro.GUI.LMSCheckBox();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
@@ -102,7 +102,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 
         #endregion
 
-        private VelmeTro.GUI.LMSIntegerBox lmsIntegerBox1;
+        private VelmeTro.GUI.RALVONOIntegerBox lmsIntegerBox1;
         public VelmeTro.GUI.LMSCheckBox lmsCheckBox1;
         private System.Windows.Forms.PictureBox pictureBox1;
 

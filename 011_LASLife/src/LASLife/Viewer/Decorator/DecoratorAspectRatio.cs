@@ -29,7 +29,7 @@ namespace LASLife.Viewer.Decorator
       m_orthoRatio = orthoRatio;
     }
 
-    public override void FillContextMenu(LMSContextMenu contextMenu)
+    public override void FillContextMenu(RALVONOContextMenu contextMenu)
     {
       if (m_AssociatedControl is IViewerSnapshootable)
       {

@@ -216,7 +216,7 @@ namespace LASLife.Viewer.Decorator
 			SubjectManager.Update();
 		}
 
-		public override void FillContextMenu(LMSContextMenu contextMenu)
+		public override void FillContextMenu(RALVONOContextMenu contextMenu)
 		{
 			VelmeTro.SubControls.MenuCommand mc = new VelmeTro.SubControls.MenuCommand();
 			mc.Text = "Hide Crosshair";

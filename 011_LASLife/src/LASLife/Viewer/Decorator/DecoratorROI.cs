@@ -1200,7 +1200,7 @@ namespace LASLife.Viewer.Decorator
     /// </summary>
     /// <param name="contextMenu">A reference to the context menu. This function
     /// appends entries to this.</param>
-    public override void FillContextMenu(LMSContextMenu contextMenu)
+    public override void FillContextMenu(RALVONOContextMenu contextMenu)
     {
       // Camera crop presets appear only for the camera ROI set, and only those smaller than the
       // sensor in both axes.

@@ -25,7 +25,7 @@ namespace LASLife.Viewer.Decorator
       m_Text = text;
     }
 
-    public override void FillContextMenu(LMSContextMenu contextMenu)
+    public override void FillContextMenu(RALVONOContextMenu contextMenu)
     {
       if (m_AssociatedControl is IViewerSnapshootable)
       {

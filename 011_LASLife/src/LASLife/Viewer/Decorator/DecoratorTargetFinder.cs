@@ -202,7 +202,7 @@ namespace LASLife.Viewer.Decorator
             // position. The two handlers must build the rectangle the same way.
             m_ImageToScreenTransformation.DrawingArea = newVirtualRect;
         }
-        public override void FillContextMenu(LMSContextMenu contextMenu)
+        public override void FillContextMenu(RALVONOContextMenu contextMenu)
         {
             MenuCommand menuCommand = new MenuCommand();
             menuCommand.Text = "Hide TargetFinder";

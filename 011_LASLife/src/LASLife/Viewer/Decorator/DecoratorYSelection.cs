@@ -316,7 +316,7 @@ namespace LASLife.Viewer.Decorator
 			}
 		}
 
-		public override void FillContextMenu(LMSContextMenu contextMenu)
+		public override void FillContextMenu(RALVONOContextMenu contextMenu)
 		{
 			DMImage image = DataManager.RetrieveImage(m_CurrentImageID.Get());
             XMLAnalysator_HardwareSettings hw = null;
