@@ -524,7 +524,7 @@ namespace CommonDataStructures
       {
         if (bMessage)
         {
-          LMSMessageBox.Show(ResObj.Instance.GetString("ID_AppEnvironment_MessageBox1"));
+          RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_AppEnvironment_MessageBox1"));
         }
       }
     }

@@ -9,7 +9,33 @@ namespace CommonDataStructures
     /// <summary>
     /// Values are explicit, so they can be stored or compared as integers.
     /// </summary>
-    eConfocalQuasar = 2
+    eConfocalQuasar = 2,
+    /// <summary>
+    /// A multiphoton (TCS MP) confocal system.
+    /// </summary>
+    GS_TCSMP = 3
+  }
+
+  /// <summary>
+  /// The electrophysiology the system can do; each mode has two names.
+  /// </summary>
+  public enum ECanDoModeEP
+  {
+    EP_NOT_POSSIBLE = 0,
+    /// <summary>
+    /// Recording and stimulation within the confocal (ATL) acquisition.
+    /// </summary>
+    EP_ATL = 1,
+    /// <summary>
+    /// Recording and stimulation with the camera.
+    /// </summary>
+    EP_CAMERA = 2,
+    /// <summary>
+    /// Trigger (stimulation) outputs only, no recording.
+    /// </summary>
+    Only_Triggers = 3,
+    eModeEP_ephysFull = EP_ATL,
+    eModeEP_ephysStimulationOnly = Only_Triggers
   }
 
   public enum ELoadSaveMode

@@ -48,7 +48,7 @@ namespace CommonDataStructures
 		public void SetDouble(double Value, string Unit)
 		{
 			m_RealValue = Value;
-			SISystem.RALVONOQuantity Quantity = new SISystem.RALVONOQuantity();
+			SISystem.LMSQuantity Quantity = new SISystem.LMSQuantity();
 			Quantity.BaseUnit = Unit;
 			Quantity.Value = Value;
 			Quantity.ShowRoundedZeroDigits = true;
@@ -64,7 +64,7 @@ namespace CommonDataStructures
 		public void SetDoubleWithSquareUnit(double Value, string Unit)
 		{
 			m_RealValue = Value;
-			SISystem.RALVONOQuantity Quantity = new SISystem.RALVONOQuantity();
+			SISystem.LMSQuantity Quantity = new SISystem.LMSQuantity();
 			Quantity.BaseUnit = Unit;
 			Quantity.Value = Value;
 			m_ValueAsString = Quantity.GetQuadraticBaseUnit(Value, Unit, 2); //RALVONOQuantity.defDisplayedDigitsAfterPoint
@@ -76,7 +76,7 @@ namespace CommonDataStructures
 		public void SetDoubleWithCubedUnit(double Value, string Unit)
 		{
 			m_RealValue = Value;
-			SISystem.RALVONOQuantity Quantity = new SISystem.RALVONOQuantity();
+			SISystem.LMSQuantity Quantity = new SISystem.LMSQuantity();
 			Quantity.BaseUnit = Unit;
 			Quantity.Value = Value;
 			m_ValueAsString = Quantity.GetCubedBaseUnit(Value, Unit, 2); //RALVONOQuantity.defDisplayedDigitsAfterPoint
@@ -88,7 +88,7 @@ namespace CommonDataStructures
 		public void SetDoubleSquareUnit(double Value, string Unit)
 		{
 			m_RealValue = Value;
-			SISystem.RALVONOQuantity Quantity = new SISystem.RALVONOQuantity();
+			SISystem.LMSQuantity Quantity = new SISystem.LMSQuantity();
 			Quantity.BaseUnit = Unit;
 			Quantity.Value = Value;
 			m_ValueAsString = Quantity.CreateFullSIString(SISystem.EnumSIPotentials.eNone, 2); //RALVONOQuantity.defDisplayedDigitsAfterPoint

@@ -364,7 +364,7 @@ namespace BRABETIX
     }
 
     /// <summary>
-    /// eSIMULATOR (100) and eUnknownSystem (-1) lie outside the 1 to 11 range of hardware types, so
+    /// eSIMULATOR (100) and eUnknownSystem (-1) lie outside the 1 to 12 range of hardware types, so
     /// range checks on hardware must exclude them explicitly.
     /// </summary>
     public enum ESystemType
@@ -380,6 +380,11 @@ namespace BRABETIX
         eASMDW = 9,
         eAF6000LX = 10,
         eAF6000 = 11,
+        /// <summary>
+        /// A laser scanning microscope upgradeable to camera and confocal; it switches between the
+        /// two without the camera-and-confocal licence.
+        /// </summary>
+        StLSM = 12,
         eSIMULATOR = 100,
         eUnknownSystem = -1,
     }

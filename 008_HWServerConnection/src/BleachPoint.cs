@@ -2,7 +2,6 @@ using SoftwarePatterns;
 using TaldeVel;
 using BRABETIX;
 using CommonDataStructures;
-using ResourceManager;
 using CommonDataStructures.License;
 using GUI = VelmeTro.GUI;
 

@@ -78,9 +78,9 @@ namespace HWServerConnection
 
  		protected override bool DoCommand()
 		{
-			// Deactivating sends ATL_NoATL through the same mode command, so a single command
+			// Deactivating sends eATLUIModeOff through the same mode command, so a single command
 			// class both switches the mode on and off.
-			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.ATL_Block_Default_Sequential : BRABETIX.EATLUIMode.ATL_NoATL;
+			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeSequential : BRABETIX.EATLUIMode.eATLUIModeOff;
             SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
 			return true;
 		}
@@ -93,7 +93,7 @@ namespace HWServerConnection
 
 		protected override bool DoCommand()
         {
-            BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.ATL_Block_FRAP_Wizard : BRABETIX.EATLUIMode.ATL_NoATL;
+            BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRAP : BRABETIX.EATLUIMode.eATLUIModeOff;
             SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
 			return true;
 		}
@@ -106,7 +106,7 @@ namespace HWServerConnection
 
 			protected override bool DoCommand()
 			{
-				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.ATL_Block_XT_FRAP_Wizard : BRABETIX.EATLUIMode.ATL_NoATL;
+				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRAP_XT : BRABETIX.EATLUIMode.eATLUIModeOff;
 				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
 				return true;
 			}
@@ -120,7 +120,7 @@ namespace HWServerConnection
 			protected override bool DoCommand()
 			{
 			
-				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.ATL_Block_XT_FRET_AB_Wizard : BRABETIX.EATLUIMode.ATL_NoATL;
+				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRET_AB : BRABETIX.EATLUIMode.eATLUIModeOff;
 				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
 				return true;
 			}
@@ -133,7 +133,7 @@ namespace HWServerConnection
 
 			protected override bool DoCommand()
 			{
-				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.ATL_Block_XT_FRET_SE_Wizard : BRABETIX.EATLUIMode.ATL_NoATL;
+				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRET_SE : BRABETIX.EATLUIMode.eATLUIModeOff;
 				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
 				return true;
 			}
@@ -146,7 +146,7 @@ namespace HWServerConnection
 
 		protected override bool DoCommand()
 		{
-			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.ATL_Block_FCS_Wizard : BRABETIX.EATLUIMode.ATL_NoATL;
+			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFCS : BRABETIX.EATLUIMode.eATLUIModeOff;
 			SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
 			return true;
 		}
@@ -159,7 +159,7 @@ namespace HWServerConnection
 
 		protected override bool DoCommand()
 		{
-			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.ATL_Block_FLIM_Wizard : BRABETIX.EATLUIMode.ATL_NoATL;
+			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFLIM : BRABETIX.EATLUIMode.eATLUIModeOff;
 			SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
 			return true;
 		}
@@ -216,6 +216,7 @@ namespace HWServerConnection
 			Set("FileName", FileName);
 			// The flag is sent as an unsigned number, not as a boolean string.
 			Set("CreateNewInstedOfReplace", CreateNewInstedOfReplace.ToString());
+			Set("ElementIDAfterLoadedBlock", ElementIDAfterLoadedBlock.ToString());
 			// The block ID is cast to int for the Attribute, so values above int.MaxValue arrive
 			// negative.
 			SendATLServerCmd("ATL_Block_Load_From_XML", (int) ID);
@@ -226,6 +227,10 @@ namespace HWServerConnection
 		public UInt32 ID = 0;
 		public string FileName;
 		public UInt32 CreateNewInstedOfReplace = 0;
+		/// <summary>
+		/// The sequence element the loaded block is inserted after; 0 appends it.
+		/// </summary>
+		public UInt32 ElementIDAfterLoadedBlock = 0;
 	}
 	public class Command_ATL_Block_Save_From_XML : Command_ATL
 	{
@@ -304,7 +309,7 @@ namespace HWServerConnection
 
 			// The wanted scan state is recorded before the run command is sent, so the state
 			// checker already expects scanning when the server reacts.
-			ScanStateChecker.Instance.SetNewWantedState(ScanState.Scanning);
+			ScanStateChecker.Instance.SetNewWantedState((int)BRABETIX.EScanState.eScanSeries);
 			SendATLServerCmd("ATL_Block_RunBlock", (int) ID);
 
 			return true;
@@ -354,7 +359,7 @@ namespace HWServerConnection
 		{
 
 			// Both stop commands mark scanning as no longer wanted before they are sent.
-			ScanStateChecker.Instance.SetNewWantedState(ScanState.NotScanning);
+			ScanStateChecker.Instance.SetNewWantedState((int)BRABETIX.EScanState.eScanIdle);
 			SendATLServerCmd("ATL_Block_StopAllBlocks", 0);
 
 			return true;
@@ -367,7 +372,7 @@ namespace HWServerConnection
 		protected override bool DoCommand()
 		{
 
-			ScanStateChecker.Instance.SetNewWantedState(ScanState.NotScanning);
+			ScanStateChecker.Instance.SetNewWantedState((int)BRABETIX.EScanState.eScanIdle);
 			SendATLServerCmd("ATL_Block_StopRunningBlockOnly", 0);
 
 			return true;
@@ -387,6 +392,14 @@ namespace HWServerConnection
 		
 		public UInt32 BlockID = 0;
 		public int nStep = 0;
+		/// <summary>
+		/// The step as the wizards name it; the same value as nStep.
+		/// </summary>
+		public int Step
+		{
+			get { return nStep; }
+			set { nStep = value; }
+		}
 	}
 		public class Command_ATL_FRAP_AddNewPostBleach : Command_ATL
 	{
@@ -427,6 +440,14 @@ namespace HWServerConnection
 		
 		public UInt32 BlockID = 0;
 		public int nStep = 0;
+		/// <summary>
+		/// The step as the wizards name it; the same value as nStep.
+		/// </summary>
+		public uint Step
+		{
+			get { return (uint)nStep; }
+			set { nStep = (int)value; }
+		}
 	}
 	public class Command_ATL_FRET_AB_ActivateDefinitionStep : Command_ATL
 	{
@@ -442,6 +463,14 @@ namespace HWServerConnection
 		
 		public UInt32 BlockID = 0;
 		public int nStep = 0;
+		/// <summary>
+		/// The step as the wizards name it; the same value as nStep.
+		/// </summary>
+		public int Step
+		{
+			get { return nStep; }
+			set { nStep = value; }
+		}
 	}
 	public class Command_ATL_FRET_SE_ActivateDefinitionStep : Command_ATL
 	{
@@ -457,6 +486,14 @@ namespace HWServerConnection
 		
 		public UInt32 BlockID = 0;
 		public int nStep = 0;
+		/// <summary>
+		/// The step as the wizards name it; the same value as nStep.
+		/// </summary>
+		public int Step
+		{
+			get { return nStep; }
+			set { nStep = value; }
+		}
 	}
 	public class Command_ATL_FCS_ActivateDefinitionStep : Command_ATL
 	{
@@ -472,6 +509,14 @@ namespace HWServerConnection
 		
 		public UInt32 BlockID = 0;
 		public int nStep = 0;
+		/// <summary>
+		/// The step as the wizards name it; the same value as nStep.
+		/// </summary>
+		public int Step
+		{
+			get { return nStep; }
+			set { nStep = value; }
+		}
 	}
 
 	public class Command_ATL_FLIM_ActivateDefinitionStep : Command_ATL
@@ -488,6 +533,14 @@ namespace HWServerConnection
 		
 		public UInt32 BlockID = 0;
 		public int nStep = 0;
+		/// <summary>
+		/// The step as the wizards name it; the same value as nStep.
+		/// </summary>
+		public int Step
+		{
+			get { return nStep; }
+			set { nStep = value; }
+		}
 	}
 	
 	public class Command_ATL_WellPlateScreening_ActivateDefinitionStep : Command_ATL

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ResLibrary;
 using SoftwarePatterns;
 using CommonDataStructures;
-using GUILibrary;
 using TaldeVel;
 
 
@@ -41,7 +40,7 @@ namespace HWServerConnection
         
         private SendStartAcqueringManager()
         {
-            m_Observer = SubjectManager.CreateObserver("ServerInterface", EObserverUpdate.ControllerInterface);
+            m_Observer = SubjectManager.CreateObserver("ServerInterface", EObserverUpdate.ePostponed);
             m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
             // Watches ScanState so Do runs again whenever the scan state changes.
             m_Observer.Register(ServerStateNode_Root.Instance.Acquire.ScanState);
@@ -165,7 +164,7 @@ namespace HWServerConnection
         /// <summary>
         /// Goes through the manager instead of starting now, so any running scan is stopped first.
         /// </summary>
-        public void DoIfScanIdel()
+        public void DoIfScanIdle()
         {
             SendStartAcqueringManager.Instance.SendCommand(this);
         }
@@ -201,7 +200,7 @@ namespace HWServerConnection
                     DialogResult ReturnValue = DialogResult.Yes;
                     if(WithMessageBox)
                     {
-					    ReturnValue = VelmeTro.GUI.LMSMessageBox.Show(ResObj.Instance.GetString("ID_CommandsAcquiring_MsgBox_NoValidExp"), ResObj.Instance.GetString("ID_CommandsAcquiring_MsgBox_NoValidExp_Caption"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+					    ReturnValue = VelmeTro.GUI.RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_CommandsAcquiring_MsgBox_NoValidExp"), ResObj.Instance.GetString("ID_CommandsAcquiring_MsgBox_NoValidExp_Caption"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                     }
 					if(ReturnValue == DialogResult.Yes)
 					{
@@ -249,6 +248,12 @@ namespace HWServerConnection
     public class Command_CaptureSingleFrame
         :Command_StartAcquiring_Base
     {
+        /// <summary>
+        /// Set for the capture of one single image (not a frame of a running scan); it goes to the
+        /// server as AdditionalValue2 = 1.
+        /// </summary>
+        public bool bIsSingleImageCapture = false;
+
         protected override bool DoCommand()
         {
             int DCExperimentID = GetCurrentExperimentID();
@@ -259,7 +264,10 @@ namespace HWServerConnection
             // CaptureSingleFrame expects wanted state 2.
             ScanStateChecker.Instance.SetNewWantedState(2);
 
-            SendAcquireControl("CaptureSingleFrame", (uint)DCExperimentID);
+            if (bIsSingleImageCapture)
+                SendAcquireControl2("CaptureSingleFrame", (uint)DCExperimentID, 0.0, 1);
+            else
+                SendAcquireControl("CaptureSingleFrame", (uint)DCExperimentID);
 
             return true;
         }

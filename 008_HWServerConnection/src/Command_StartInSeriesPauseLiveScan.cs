@@ -12,7 +12,7 @@ namespace HWServerConnection
         {
             // The wanted state is set before the start request is sent, so the state checker
             // already expects a running job by the time the server reacts.
-            ScanStateChecker.Instance.SetNewWantedState(ScanStateChecker.EnumState.JobRunning);
+            ScanStateChecker.Instance.SetNewWantedState((int)BRABETIX.EScanState.eScanSeries);
             // The request is sent with 0 as its argument; BlockID is not passed to the server
             // here.
             SendAcquireControl("StartInSeriesPauseLiveScan", 0);

@@ -96,12 +96,17 @@ namespace HWServerConnection
   {
     public uint ElementAfterID;
     public uint BlockType;
+    /// <summary>
+    /// The data source (confocal or camera) the new block acquires with.
+    /// </summary>
+    public int nDataSource;
 
     protected override bool DoCommand()
     {
       Set("SubCommand", "InsertAndCreateBlock");
       Set("ElementID", ElementAfterID.ToString());
       Set("BlockType", BlockType.ToString());
+      Set("DataSource", nDataSource.ToString());
       Send();
       return true;
     }
@@ -111,11 +116,16 @@ namespace HWServerConnection
   public class Command_ATL_Sequence_AddAndCreateBlock : Command_ATL_Sequence
   {
     public uint BlockType;
+    /// <summary>
+    /// The data source (confocal or camera) the new block acquires with.
+    /// </summary>
+    public int nDataSource;
 
     protected override bool DoCommand()
     {
       Set("SubCommand", "AddAndCreateBlock");
       Set("BlockType", BlockType.ToString());
+      Set("DataSource", nDataSource.ToString());
       Send();
       return true;
     }
@@ -256,9 +266,14 @@ namespace HWServerConnection
     public String Description;
     public bool bRecordInEventList;
     public bool bShowInGraph;
+    /// <summary>
+    /// The widefield trigger mode (BRABETIX.EWFTriggerMode); 0 is none.
+    /// </summary>
+    public int TriggerMode = 0;
 
     public void SetValues()
     {
+      Set("TriggerMode", TriggerMode.ToString());
       Set("ElementID", ElementID.ToString());
       Set("Trigger", Trigger.ToString());
       // Description is passed unchanged, so a null here reaches Set as null.
@@ -338,4 +353,22 @@ namespace HWServerConnection
     }
   }
 
+
+  /// <summary>
+  /// Moves the element MoveElementID of the sequence to position nTargetIndex.
+  /// </summary>
+  public class Command_ATL_Sequence_MoveElementTo : Command_ATL_Sequence
+  {
+    public uint MoveElementID;
+    public uint nTargetIndex;
+
+    protected override bool DoCommand()
+    {
+      Set("SubCommand", "MoveElementTo");
+      Set("ElementID", MoveElementID.ToString());
+      Set("TargetIndex", nTargetIndex.ToString());
+      Send();
+      return true;
+    }
+  }
 }

@@ -4,7 +4,6 @@ using TaldeVel;
 using BRABETIX;
 using CommonDataStructures;
 using VelmeTro.GUI;
-using ResourceManager;
 using CommonDataStructures.License;
 
 namespace HWServerConnection
@@ -84,12 +83,12 @@ namespace HWServerConnection
       bool bCanswitch = bIsUpgradeable || Confandcamlicense.IsValid();
 
       // All four conditions must hold: the camera and confocal are both possible, switching is
-      // allowed, and the ATL mode is not uiRibbonSimpleWD.
+      // allowed, and the ATL mode is not eATLUIModeWizard.
       bool bCanDoSwitch =
         ((bool)ServerStateNode_Root.Instance.Camera.CanDoCamera.Get() &&
         (bool)ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Get() &&
         bCanswitch &&
-        (atlmode != EATLUIMode.uiRibbonSimpleWD));
+        (atlmode != EATLUIMode.eATLUIModeWizard));
 
       return bCanDoSwitch;
     }
@@ -101,7 +100,7 @@ namespace HWServerConnection
       // On refusal a message box is shown and false is returned, so nothing reaches the server.
       if (!CanDoSwitch())
       {
-        LMSMessageBox.Show("No License for switching between Camera and Confocal!");
+        RALVONOMessageBox.Show("No License for switching between Camera and Confocal!");
         return false;
       }
       // Parameters are set only after the check passes.

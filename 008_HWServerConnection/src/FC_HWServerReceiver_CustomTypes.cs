@@ -1,6 +1,4 @@
 using System;
-using CommonTools;
-using GUILibrary;
 using BRABETIX;
 using SoftwarePatterns;
 

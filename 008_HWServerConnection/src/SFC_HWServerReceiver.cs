@@ -1,11 +1,7 @@
 using System;
-using CommonTools;
-using GUILibrary;
 using BRABETIX;
 using System.ServiceProcess;
 using System.Windows.Forms;
-using HWCommon;
-using ResourcesLib;
 using SoftwarePatterns;
 
 namespace HWServerConnection
@@ -22,13 +18,13 @@ namespace HWServerConnection
 	}
 	
 	/// <summary>
-	/// eError is 0, so an uninitialized result reads as an error rather than as success.
+	/// eISR_Error is 0, so an uninitialized result reads as an error rather than as success.
 	/// </summary>
 	public enum EInitServerResult 
 	{
-		eError = 0,
-		eFoundRunningServer,
-		eStartedNewServer
+		eISR_Error = 0,
+		eISR_FoundRunning,
+		eISR_StartedServer
 	}
 	
 	public interface IServerStateNode : IDisposable

@@ -1,6 +1,5 @@
 using BRABETIX;
 using System.Xml;
-using RALVONO_DataContainerWrapper;
 using System.Windows.Forms;
 using ResLibrary;
 
@@ -12,25 +11,9 @@ namespace HWServerConnection
     /// Single process-wide stop flag. It starts true and is set true again after every sync server
     /// message and every failed command or node send.
     /// </summary>
-    public class ScanStateChecker
+    public partial class ScanStateChecker
     {
-        bool m_bStopped;
-
-        public ScanStateChecker()
-        {
-            m_bStopped = true;
-        }
-
-        public static ScanStateChecker Instance
-        {
-            get {
-                return StaticInstanceHolder.Instance;
-            }
-        }
-        class StaticInstanceHolder
-        {
-            public static readonly ScanStateChecker Instance = new ScanStateChecker();
-        }
+        bool m_bStopped = true;
 
         private bool XMLisTrue( XmlAttribute attr )
         {
@@ -46,10 +29,6 @@ namespace HWServerConnection
             }
         }
 
-        public void SendStopped()
-        {
-            m_bStopped = true;
-        }
     }
 
 }

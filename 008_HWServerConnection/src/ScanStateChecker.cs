@@ -8,7 +8,7 @@ namespace HWServerConnection
 	/// <summary>
 	/// Verify the Scan-State
 	/// </summary>
-	public class ScanStateChecker : SubjectNode
+	public partial class ScanStateChecker : SubjectNode
 	{
 		// Initiate check
 		public ITSubjectEntryReadOnly<bool> SendChange;
@@ -87,6 +87,7 @@ namespace HWServerConnection
 
 		public void SendStopped()
 		{
+			m_bStopped = true;
 			PostMessage_SyncToMainThread msg = new PostMessage_SyncToMainThread();
 			msg.Fire();
 		}

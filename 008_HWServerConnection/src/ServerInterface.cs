@@ -51,7 +51,7 @@ namespace HWServerConnection
             m_MessageList = new ArrayList();
 
             m_Observer = SoftwarePatterns.SubjectManager.CreateObserver( "ServerInterface",
-                EObserverUpdate.FIRE_EVENT );
+                EObserverUpdate.eInstant );
 
             m_Observer.UpdateEvent += new SoftwarePatterns.ObserverUpdateHandler( OnUpdateObserver );
 
@@ -107,7 +107,8 @@ namespace HWServerConnection
                 // aborted.
                 m_LCSServerNodes = null;
 
-                if ( m_LCS != null )
+                // The stand-in of the hardware server is no COM object and is not released.
+                if ( m_LCS != null && Marshal.IsComObject( m_LCS ) )
                     Marshal.ReleaseComObject( m_LCS );
 
                 m_LCS = null;
@@ -206,7 +207,68 @@ namespace HWServerConnection
             catch( Exception ex )
             {
                 SoftwarePatterns.DebugSystem.Trace( ex.Message );
+
+                // No COM server could be made (none registered, or no COM at all as under Mono):
+                // the stand-in of the hardware server takes its place.
+                if( m_LCSFromCreate == null )
+                    m_LCSFromCreate = new HWServer.LCSServer();
             }
+        }
+
+        /// <summary>
+        /// A server found in the running object table is taken first, else one is created. Its node
+        /// tree is taken and its events are advised; eISR_Error when no server is had, its node
+        /// tree is missing or the event sink could not be advised.
+        /// </summary>
+        private EInitServerResult PrivateInit()
+        {
+            EInitServerResult Result = EInitServerResult.eISR_Error;
+
+            FindLCSObject();
+
+            if( m_LCSFromFind != null )
+            {
+                m_LCS = m_LCSFromFind;
+                Result = EInitServerResult.eISR_FoundRunning;
+            }
+            else
+            {
+                CreateLCSObject();
+
+                if( m_LCSFromCreate != null )
+                {
+                    m_LCS = m_LCSFromCreate;
+                    Result = EInitServerResult.eISR_StartedServer;
+                }
+            }
+
+            if( m_LCS == null )
+                return EInitServerResult.eISR_Error;
+
+            try
+            {
+                m_LCSServerNodes = ((ITCS)m_LCS).ServerNodes;
+
+                // The handlers are set before any change is sent, so no server event is lost.
+                m_LCSEvent = new ServerEventHandler( m_LCS );
+                m_LCSEvent.OnValueChangesEventHandler = new _ITCSEvents_OnServerNodes_ValueChangesEventHandler( OnServerNodes_ValueChanges );
+                m_LCSEvent.OnRemoveNodesEventHandler = new _ITCSEvents_OnRemoveNodesEventHandler( OnRemoveNodes );
+                m_LCSEvent.OnNewNodesEventHandler = new _ITCSEvents_OnNewNodesEventHandler( OnNewNodes );
+                m_LCSEvent.OnSyncServerEventEventHandler = new _ITCSEvents_OnSyncServerEventEventHandler( OnSyncServerEvent );
+                m_LCSEvent.OnAsyncServerEventsEventHandler = new _ITCSEvents_OnAsyncServerEventsEventHandler( OnAsyncServerEvent );
+            }
+            catch( Exception ex )
+            {
+                DebugSystem.Trace( ex.ToString() );
+                return EInitServerResult.eISR_Error;
+            }
+
+            // Without the node tree nothing can be connected, and without the sink no change
+            // comes back.
+            if( m_LCSServerNodes == null || m_LCSEvent.Cookie == -1 )
+                return EInitServerResult.eISR_Error;
+
+            return Result;
         }
 
         /// <summary>
@@ -285,7 +347,7 @@ namespace HWServerConnection
                 return instance.PrivateInit();
             }
 
-            return EInitServerResult.eError;
+            return EInitServerResult.eISR_Error;
         }
         #endregion Instance Handling
 
@@ -965,6 +1027,28 @@ namespace HWServerConnection
                 return false;
 
             return true;
+        }
+
+        /// <summary>
+        /// The server's calibration folder, the one GetConfigFileNames lists; an empty string when
+        /// Path cannot be read.
+        /// </summary>
+        public string
+        GetCalibrationDataPath()
+        {
+            try
+            {
+                return ((ITCS)m_LCS).Path + @"..\Calibration Data";
+            }
+            catch ( Exception e )
+            {
+                DebugTracer Trace = new DebugTracer();
+
+                Trace.Write( EvaluateAndTraceCOMException( e ) );
+                Trace.Trace();
+            }
+
+            return "";
         }
 
         public System.Collections.ArrayList

@@ -6,7 +6,7 @@ namespace HWServerConnection
 {
     /// <summary>
     /// Watches one local entry through a validator and notifies the server when its Status changes.
-    /// Only USERIACCESS_EXCLUSIVE connections report.
+    /// Only eServerNodeUIReadWrite connections report.
     /// </summary>
     class ServerNode_SubjectEntry_Connector : IDisposable
     {
@@ -14,7 +14,7 @@ namespace HWServerConnection
         private IValidator m_Validator = null;
         private ServerInterface m_Server = null;
         private int m_NodeID = 0;
-        private EServerNodeUIAccess m_UIAccessRights = EServerNodeUIAccess.USERIACCESS_EXCLUSIVE;
+        private EServerNodeUIAccess m_UIAccessRights = EServerNodeUIAccess.eServerNodeUIReadWrite;
         private UInt64 m_LastEntryStatus;
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace HWServerConnection
             m_NodeID = NodeID;
             m_UIAccessRights = UIAccessRights;
             ++s_NumberOfConnections;
-            if (m_UIAccessRights == EServerNodeUIAccess.USERIACCESS_EXCLUSIVE)
+            if (m_UIAccessRights == EServerNodeUIAccess.eServerNodeUIReadWrite)
             {
                 ++s_NumberOfWriteAccess;
             }
@@ -73,7 +73,7 @@ namespace HWServerConnection
                 return;
             }
             // Entry has changed!
-            if (m_UIAccessRights == EServerNodeUIAccess.USERIACCESS_EXCLUSIVE)
+            if (m_UIAccessRights == EServerNodeUIAccess.eServerNodeUIReadWrite)
             {
                 m_Server.OnRegisterServerNodeUpdate(m_NodeID);
             }

@@ -1,12 +1,8 @@
 using BRABETIX;
 using TaldeVel;
 using CommonDataStructures;
-using ResourcesLib;
-using CommonTools;
-using GUILibrary;
 using HWServerConnection;
 using SoftwarePatterns;
-using HWCommon;
 
 namespace HWServerConnection
 {

@@ -51,6 +51,14 @@ namespace HWServerConnection
 			CreateChildConnection(WellPlateScreening);
 			IPSMasks = new ServerStateNode_SetOfInstrumentSettingMasks();
 			CreateChildConnection(IPSMasks);
+			MatrixScreener = new ServerStateNode_MatrixScreener();
+			CreateChildConnection(MatrixScreener);
+			GIST = new ServerStateNode_GIST();
+			CreateChildConnection(GIST);
+			InScanImageProcessing = new ServerStateNode_InScanImageProcessing();
+			CreateChildConnection(InScanImageProcessing);
+			ZDriveList = new ServerStateNode_ZDriveList();
+			CreateChildConnection(ZDriveList);
 
 			// The strings passed to CreateConnectedEntry are the server-side entry names and must
 			// match them exactly; the second argument is the value held until the server reports
@@ -109,6 +117,16 @@ namespace HWServerConnection
 			EnableFlipX = CreateConnectedEntry<bool>("EnableFlipX",false);
 			((ISubjectEntryReadOnly)EnableFlipX).TraceChangesInLogFile = true;
 			EnableMicManual = CreateConnectedEntry<bool>("EnableMicManual",false);
+			// The program's version, written at start for the server's log.
+			LASAFversion = CreateConnectedEntry<string>("LASAFversion","");
+			IsNoneHWMode = CreateConnectedEntry<bool>("IsNoneHWMode",false);
+			// Automatic export of acquired experiments through the data exporter DLL.
+			ExportDirectory = CreateConnectedEntry<string>("ExportDirectory","");
+			DoExportXLIF = CreateConnectedEntry<bool>("DoExportXLIF",false);
+			DeleteExportedExperiments = CreateConnectedEntry<bool>("DeleteExportedExperiments",false);
+			AutoExporterDLLState = CreateConnectedEntry<bool>("AutoExporterDLLState",false);
+			ToggleAutoExporterDLLState = CreateConnectedEntry<bool>("ToggleAutoExporterDLLState",false);
+			AutoExporterDLLStatusMsg = CreateConnectedEntry<string>("AutoExporterDLLStatusMsg","");
 		}
 
 		/// <summary>
@@ -130,6 +148,10 @@ namespace HWServerConnection
 		public ServerStateNode_WellPlateScreening WellPlateScreening;
 		public ServerStateNode_AutoFocusInfo AutoFocusInfo;
 		public ServerStateNode_SetOfInstrumentSettingMasks IPSMasks;
+		public ServerStateNode_MatrixScreener MatrixScreener;
+		public ServerStateNode_GIST GIST;
+		public ServerStateNode_InScanImageProcessing InScanImageProcessing;
+		public ServerStateNode_ZDriveList ZDriveList;
 
 		/// <summary>
 		/// SubjectEntries
@@ -186,6 +208,18 @@ namespace HWServerConnection
 		public ITSubjectEntryReadOnly<bool> CanDoFlipX;
 		public ITSubjectEntry<bool> EnableFlipX;
 		public ITSubjectEntry<bool> EnableMicManual; 
+		public ITSubjectEntry<string> LASAFversion;
+		public ITSubjectEntry<bool> IsNoneHWMode;
+		public ITSubjectEntry<string> ExportDirectory;
+		public ITSubjectEntry<bool> DoExportXLIF;
+		public ITSubjectEntry<bool> DeleteExportedExperiments;
+		public ITSubjectEntry<bool> AutoExporterDLLState;
+		/// <summary>
+		/// Setting it to the opposite of its value asks the server to load or unload the exporter
+		/// DLL; AutoExporterDLLState and AutoExporterDLLStatusMsg then tell the outcome.
+		/// </summary>
+		public ITSubjectEntry<bool> ToggleAutoExporterDLLState;
+		public ITSubjectEntry<string> AutoExporterDLLStatusMsg;
 	}
 
 	/// <summary>

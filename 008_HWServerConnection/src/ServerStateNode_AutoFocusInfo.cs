@@ -1,7 +1,6 @@
 using System;
 
 using SoftwarePatterns;
-using GUILib;
 
 namespace HWServerConnection
 {

@@ -2,9 +2,6 @@ using System;
 using BRABETIX;
 using TaldeVel;
 using CommonDataStructures;
-using ResourcesLib;
-using CommonTools;
-using GUILibrary;
 using HWServerConnection;
 using SoftwarePatterns;
 

@@ -1,9 +1,6 @@
 using BRABETIX;
 using TaldeVel;
 using CommonDataStructures;
-using ResourcesLib;
-using CommonTools;
-using GUILibrary;
 using HWServerConnection;
 using SoftwarePatterns;
 

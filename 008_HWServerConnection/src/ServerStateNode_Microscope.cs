@@ -184,6 +184,19 @@ namespace HWServerConnection {
 			CreateChildConnection(ObjectiveList);
 			TubeOpticList = new ServerStateNode_TubeOptic();
 			CreateChildConnection(TubeOpticList);
+			AFC = new ServerStateNode_AFC();
+			CreateChildConnection(AFC);
+			LightControl = new ServerStateNode_LightControl();
+			CreateChildConnection(LightControl);
+
+			GISTLaserPowerOnOff = CreateConnectedEntry<bool>("GISTLaserPowerOnOff", false);
 		}
+
+		public ServerStateNode_AFC AFC;
+		public ServerStateNode_LightControl LightControl;
+		/// <summary>
+		/// Whether the GIST laser is powered; CommandsMicroscope_GetGISTLaserPowerOnOff reads it.
+		/// </summary>
+		public ITSubjectEntryReadOnly<bool> GISTLaserPowerOnOff;
 	}
 }

@@ -17,6 +17,7 @@ namespace HWServerConnection
         public ServerStateNode_CanDOs CanDOs;
         public ServerStateNode_Test Test;
         public ServerStateNode_Microtome Microtome;
+        public ServerStateNode_DAQConfiguration DAQConfiguration;
         
         
         
@@ -46,6 +47,7 @@ namespace HWServerConnection
             CanDOs      = new ServerStateNode_CanDOs();
             Test        = new ServerStateNode_Test();
             Microtome   = new ServerStateNode_Microtome();
+            DAQConfiguration = new ServerStateNode_DAQConfiguration();
 
             // ForceUIUpdate is read-only on this side; its value is set by the server.
             ForceUIUpdate= CreateConnectedEntry<uint>("ForceUIUpdate", 0);
@@ -58,6 +60,7 @@ namespace HWServerConnection
             CreateChildConnection(CanDOs);
             CreateChildConnection(Test);
             CreateChildConnection(Microtome);
+            CreateChildConnection(DAQConfiguration);
         }
     }
 }

@@ -65,7 +65,15 @@ namespace HWServerConnection
             FastFilterWheelExcitation2Position = CreateConnectedEntry<int>("FastFilterWheelExcitation2Position", 0);
             FastFilterWheelEmission1Position = CreateConnectedEntry<int>("FastFilterWheelEmission1Position", 0);
             FastFilterWheelEmission2Position = CreateConnectedEntry<int>("FastFilterWheelEmission2Position", 0);
+            // The shutters and light sources of the stand as this channel sets them.
+            ShutterList = new ServerStateNode_WFShutterList();
+            CreateChildConnection(ShutterList);
+            LightSourceList = new ServerStateNode_WFLightSourceList();
+            CreateChildConnection(LightSourceList);
         }
+
+		public ServerStateNode_WFShutterList              ShutterList                      = null;
+		public ServerStateNode_WFLightSourceList          LightSourceList                  = null;
     
 		/// <summary>
 		/// The readonly entries are values the server owns and the client only displays; the

@@ -34,6 +34,31 @@ namespace TaldeVel
     /// <param name="AttachmentNode">The node from which the attachment will be initialized</param>
     public abstract bool InitializeFromXML(XmlElement AttachmentNode);
 
+    /// <summary>
+    /// A new "Attachment" element, in a document of its own, carrying this attachment's Name and
+    /// Application.
+    /// </summary>
+    protected XmlElement CreateAttachmentNode()
+    {
+      XmlDocument doc = new XmlDocument();
+      XmlElement node = doc.CreateElement("Attachment");
+      node.SetAttribute("Name", Name);
+      node.SetAttribute("Application", Application);
+      doc.AppendChild(node);
+      return node;
+    }
+
+    /// <summary>
+    /// True when AttachmentNode is an "Attachment" element of this attachment's Name and
+    /// Application, so that its data may be read.
+    /// </summary>
+    protected bool VerifyAttachmentNode(XmlElement AttachmentNode)
+    {
+      return AttachmentNode != null
+        && AttachmentNode.Name == "Attachment"
+        && AttachmentNode.GetAttribute("Name") == Name
+        && AttachmentNode.GetAttribute("Application") == Application;
+    }
 
 	}
 

@@ -15,7 +15,7 @@ namespace ChartControl
 /// are re-raised with this dialog as sender.
 /// </summary>
 public class ChartScalingDialog 
-	: RALVONOForm
+	: LMSForm
 {
 	public event EventHandler EventAutoScalingState;
 	public event EventHandler EventMinMaxSettingsChanged;
@@ -23,10 +23,10 @@ public class ChartScalingDialog
 	public event EventHandler EventTimerUpdate;
 
 	protected ChartScalingPanel		m_PanelScaling;
-	private RALVONOButton	m_BtnAccept;
-	private RALVONOButton	m_BtnCancel;
+	private LMSButton	m_BtnAccept;
+	private LMSButton	m_BtnCancel;
 
-	protected CommonDataStructures.SISystem.RALVONOQuantity m_Quantity;
+	protected CommonDataStructures.SISystem.LMSQuantity m_Quantity;
 
 	private Timer m_Timer;
 
@@ -37,7 +37,7 @@ public class ChartScalingDialog
 	public ChartScalingDialog(bool bSetTimer)
 	{
         Text = ResObj.Instance.GetString("ID_ChartScalingDialog_Caption");        
-		m_Quantity = new CommonDataStructures.SISystem.RALVONOQuantity();
+		m_Quantity = new CommonDataStructures.SISystem.LMSQuantity();
 		Resizeable = false;
 		MaximizeButton = false;
 		MinimizeButton = false;
@@ -83,11 +83,11 @@ public class ChartScalingDialog
 		m_PanelScaling.m_NumUpDown_Ymin.TextSubmitted +=new EventHandler(OnYminTextSubmitted);
 		m_PanelScaling.m_NumUpDown_Ymax.TextSubmitted +=new EventHandler(OnYmaxTextSubmitted);
 
-		m_BtnAccept = new RALVONOButton ();
+		m_BtnAccept = new LMSButton ();
 		m_BtnAccept.Text = ResObj.Instance.GetString ("ID_STRING_Ok");	
 		m_BtnAccept.Click += new EventHandler (OnAccept);
 
-		m_BtnCancel = new RALVONOButton ();
+		m_BtnCancel = new LMSButton ();
 		m_BtnCancel.Text = ResObj.Instance.GetString ("ID_STRING_Cancel");	
 		m_BtnCancel.Click += new EventHandler (OnCancel);
 

@@ -8,27 +8,27 @@ namespace ChartControl
 	public class ChartScalingPanel : Panel
 	{
 		// controls
-		RALVONOComboBox			m_CBScalingType_X;
-		RALVONOComboBox			m_CBScalingType_Y;
-		public	RALVONONumericUpDown	m_NumUpDown_Xmin;
-		public	RALVONONumericUpDown	m_NumUpDown_Xmax;
-		public	RALVONONumericUpDown	m_NumUpDown_Ymax;
-		public	RALVONONumericUpDown	m_NumUpDown_Ymin;
+		LMSComboBox			m_CBScalingType_X;
+		LMSComboBox			m_CBScalingType_Y;
+		public	LMSNumericUpDown	m_NumUpDown_Xmin;
+		public	LMSNumericUpDown	m_NumUpDown_Xmax;
+		public	LMSNumericUpDown	m_NumUpDown_Ymax;
+		public	LMSNumericUpDown	m_NumUpDown_Ymin;
 		
-		RALVONOCheckBox	m_CheckAutoScaling_X;
-		RALVONOCheckBox	m_CheckAutoScaling_Y;
+		LMSCheckBox	m_CheckAutoScaling_X;
+		LMSCheckBox	m_CheckAutoScaling_Y;
 
 		RALVONOFrameLabel		m_FrameLabel_X;
 		RALVONOFrameLabel		m_FrameLabel_Y;
 
-		RALVONOLabel		m_LabelXmin;
-		RALVONOLabel		m_LabelXmax;
-		RALVONOLabel		m_LabelYmin;
-		RALVONOLabel		m_LabelYmax;
-		RALVONOLabel		m_LabelScalingType_X;
-		RALVONOLabel		m_LabelScalingType_Y;
-		RALVONOLabel		m_LabelAutoScaling_X;
-		RALVONOLabel		m_LabelAutoScaling_Y;
+		LMSLabel		m_LabelXmin;
+		LMSLabel		m_LabelXmax;
+		LMSLabel		m_LabelYmin;
+		LMSLabel		m_LabelYmax;
+		LMSLabel		m_LabelScalingType_X;
+		LMSLabel		m_LabelScalingType_Y;
+		LMSLabel		m_LabelAutoScaling_X;
+		LMSLabel		m_LabelAutoScaling_Y;
 
 		// member variables
 		bool			bShowScalingType;
@@ -59,7 +59,7 @@ namespace ChartControl
 		{
 			this.SuspendLayout();
 			
-			m_CBScalingType_X = new RALVONOComboBox();
+			m_CBScalingType_X = new LMSComboBox();
 			m_CBScalingType_X.Size = new System.Drawing.Size(0, 0);
 			m_CBScalingType_X.Items.Add( ResLibrary.ResObj.Instance.GetString( "ID_ChartScalingDialog_Standard"));
 			m_CBScalingType_X.Items.Add( ResLibrary.ResObj.Instance.GetString( "ID_ChartScalingDialog_Logarithmic"));
@@ -75,7 +75,7 @@ namespace ChartControl
 			// MaxWidth_Right in CreateLayout.
 			m_CBScalingType_X.Visible = bShowScalingType;
 
-			m_CBScalingType_Y = new RALVONOComboBox();
+			m_CBScalingType_Y = new LMSComboBox();
 			m_CBScalingType_X.Size = new System.Drawing.Size(0, 0);
 			m_CBScalingType_Y.Items.Add( ResLibrary.ResObj.Instance.GetString( "ID_ChartScalingDialog_Standard"));
 			m_CBScalingType_Y.Items.Add( ResLibrary.ResObj.Instance.GetString( "ID_ChartScalingDialog_Logarithmic"));
@@ -85,7 +85,7 @@ namespace ChartControl
 			m_CBScalingType_Y.SelectedIndex = 0;			
 			m_CBScalingType_Y.Visible = bShowScalingType;
 
-			m_NumUpDown_Xmin  = new RALVONONumericUpDown();
+			m_NumUpDown_Xmin  = new LMSNumericUpDown();
 			m_NumUpDown_Xmin.Size = new Size( 90, 20);
 			m_NumUpDown_Xmin.Value = 0;
 			m_NumUpDown_Xmin.Minimum = -10000000;
@@ -93,7 +93,7 @@ namespace ChartControl
 			m_NumUpDown_Xmin.DecimalPlaces = 3;
 			m_NumUpDown_Xmin.ValueChanged += new EventHandler(OnXMinChanged);
 
-			m_NumUpDown_Xmax = new RALVONONumericUpDown();
+			m_NumUpDown_Xmax = new LMSNumericUpDown();
 			m_NumUpDown_Xmax.Size = new Size( 90, 20);
 			m_NumUpDown_Xmax.Value = 88;
 			m_NumUpDown_Xmax.Minimum = -10000000;
@@ -101,7 +101,7 @@ namespace ChartControl
 			m_NumUpDown_Xmax.DecimalPlaces = 3;
 			m_NumUpDown_Xmax.ValueChanged += new EventHandler(OnXMaxChanged);
 
-			m_NumUpDown_Ymax = new RALVONONumericUpDown();
+			m_NumUpDown_Ymax = new LMSNumericUpDown();
 			m_NumUpDown_Ymax.Size = new Size( 90, 20);
 			m_NumUpDown_Ymax.Value = 10;
 			m_NumUpDown_Ymax.Minimum = -10000000;
@@ -109,7 +109,7 @@ namespace ChartControl
 			m_NumUpDown_Ymax.DecimalPlaces = 3;
 			m_NumUpDown_Ymax.ValueChanged += new EventHandler(OnYMaxChanged);
 
-			m_NumUpDown_Ymin = new RALVONONumericUpDown();
+			m_NumUpDown_Ymin = new LMSNumericUpDown();
 			m_NumUpDown_Ymin.Size = new Size( 90, 20);
 			m_NumUpDown_Ymin.Value = 0;
 			m_NumUpDown_Ymin.Minimum = -10000000;
@@ -117,14 +117,14 @@ namespace ChartControl
 			m_NumUpDown_Ymin.DecimalPlaces = 3;
 			m_NumUpDown_Ymin.ValueChanged += new EventHandler(OnYMinChanged);
 
-			m_CheckAutoScaling_X = new RALVONOCheckBox();
+			m_CheckAutoScaling_X = new LMSCheckBox();
 			m_CheckAutoScaling_X.Width = 50;
 			m_CheckAutoScaling_X.Checked = false;
 			m_CheckAutoScaling_X.CheckStateChanged += new EventHandler(OnCheckAutoScalingChanged);
 			m_CheckAutoScaling_X.Name = "XScaling";
 			m_CheckAutoScaling_X.Tag = EAutoScalingType.eNone;
 
-			m_CheckAutoScaling_Y = new RALVONOCheckBox();
+			m_CheckAutoScaling_Y = new LMSCheckBox();
 			m_CheckAutoScaling_Y.Width = 50;
 			m_CheckAutoScaling_Y.Checked = false;
 			m_CheckAutoScaling_Y.CheckStateChanged += new EventHandler(OnCheckAutoScalingChanged);
@@ -136,44 +136,44 @@ namespace ChartControl
 			m_FrameLabel_Y  = new RALVONOFrameLabel();
 			m_FrameLabel_Y.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_YAxis");
 
-			m_LabelXmin = new RALVONOLabel();
+			m_LabelXmin = new LMSLabel();
 			m_LabelXmin.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_Min");
 			m_LabelXmin.Size = new Size( 50, 20);
 			m_LabelXmin.TextAlign = ContentAlignment.MiddleLeft;
 
-			m_LabelXmax = new RALVONOLabel();
+			m_LabelXmax = new LMSLabel();
 			m_LabelXmax.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_Max");
 			m_LabelXmax.Size = new Size( 50, 20);
 			m_LabelXmax.TextAlign = ContentAlignment.MiddleLeft;
 
-			m_LabelYmin = new RALVONOLabel();
+			m_LabelYmin = new LMSLabel();
 			m_LabelYmin.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_Min");
 			m_LabelYmin.Size = new Size( 50, 20);
 			m_LabelYmin.TextAlign = ContentAlignment.MiddleLeft;
 
-			m_LabelYmax = new RALVONOLabel();
+			m_LabelYmax = new LMSLabel();
 			m_LabelYmax.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_Max");
 			m_LabelYmax.Size = new Size( 50, 20);
 			m_LabelYmax.TextAlign = ContentAlignment.MiddleLeft;
 
-			m_LabelScalingType_X = new RALVONOLabel();
+			m_LabelScalingType_X = new LMSLabel();
 			m_LabelScalingType_X.Size = new System.Drawing.Size(0, 0);
 			m_LabelScalingType_X.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_Type");
 			m_LabelScalingType_X.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelScalingType_X.Visible = bShowScalingType;
 
-			m_LabelScalingType_Y = new RALVONOLabel();
+			m_LabelScalingType_Y = new LMSLabel();
 			m_LabelScalingType_Y.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_Type");
 			m_LabelScalingType_Y.Size = new System.Drawing.Size(0, 0);
 			m_LabelScalingType_Y.TextAlign = ContentAlignment.MiddleLeft;
 			m_LabelScalingType_Y.Visible = bShowScalingType;
 
-			m_LabelAutoScaling_X = new RALVONOLabel();
+			m_LabelAutoScaling_X = new LMSLabel();
 			m_LabelAutoScaling_X.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_Auto");
 			m_LabelAutoScaling_X.Size = new Size( 50, 20);
 			m_LabelAutoScaling_X.TextAlign = ContentAlignment.MiddleLeft;
 
-			m_LabelAutoScaling_Y = new RALVONOLabel();
+			m_LabelAutoScaling_Y = new LMSLabel();
 			m_LabelAutoScaling_Y.Text = ResLibrary.ResObj.Instance.GetString("ID_ChartScalingDialog_Auto");
 			m_LabelAutoScaling_Y.Size = new Size( 50, 20);
 			m_LabelAutoScaling_Y.TextAlign = ContentAlignment.MiddleLeft;
@@ -287,7 +287,7 @@ namespace ChartControl
 		/// <param name="e">the event data</param>
 		void OnCheckAutoScalingChanged(object sender, EventArgs e)
 		{
-			RALVONOCheckBox	tmpChkBox = (RALVONOCheckBox) sender;
+			LMSCheckBox	tmpChkBox = (LMSCheckBox) sender;
 			
 			// The checkbox is identified by its Name, which is set in InstallControls. Renaming
 			// either box there breaks this dispatch.

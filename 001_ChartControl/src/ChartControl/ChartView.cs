@@ -899,7 +899,7 @@ namespace ChartControl
 			if(m_TheTransform == null)
 				return;
 
-			Rectangle DrawArea = m_TheTransform.ChartArea;
+			RectangleF DrawArea = m_TheTransform.ChartArea;
 			int count = m_GraphicsObjList.Count;
 			// Line graphs receive the current marker and scaling settings on every paint before
 			// anything is drawn.

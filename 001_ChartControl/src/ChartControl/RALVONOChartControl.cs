@@ -687,9 +687,9 @@ namespace ChartControl
         /// </summary>
         protected virtual void DoScaling()
         {
-            CommonDataStructures.SISystem.RALVONOQuantity q = new CommonDataStructures.SISystem.RALVONOQuantity();
+            CommonDataStructures.SISystem.LMSQuantity q = new CommonDataStructures.SISystem.LMSQuantity();
 
-            CommonDataStructures.SISystem.RALVONOExponent ev;
+            int ev;
             ev = q.GetNiceExponent(XAxisMax - XAxisMin);
             ev = q.GetNiceExponent(YAxisMax - YAxisMin);
 

@@ -16,16 +16,16 @@ namespace ChartControl
         /// </summary>
         public bool ValidData { get { return m_DataPoints != null && m_DataPoints.GetLength(0) > 0;} }
 
-        public override XYBounds GetBounds()
+        public override XYZBounds GetBounds()
         {
-            XYBounds rc = new XYBounds();
+            XYZBounds rc = new XYZBounds();
 
-            // With no points the box comes back as a default XYBounds.
+            // With no points the box comes back as a default XYZBounds.
             if (!ValidData)
                 return rc;
 
             // The first point seeds Min and Max on both axes, so the box never keeps the default
-            // field values of a new XYBounds.
+            // field values of a new XYZBounds.
             bool FirstTime = true; 
 
             foreach (PointF p in m_DataPoints)

@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 using CommonDataStructures.SISystem;
-using GUILibrary;
 
 namespace ChartControl
 {
@@ -75,7 +74,7 @@ namespace ChartControl
 		private StringAlignment m_TextAlignmentXDescription;
 
 		// some math routines
-		protected RALVONOQuantity m_Quantity;
+		protected LMSQuantity m_Quantity;
 		protected ChartAxisCalculator m_AxisCalculator;
 
 		public XAxis()
@@ -116,7 +115,7 @@ namespace ChartControl
 			//default fonts
 			m_UnitTextFont = new Font("Arial", 10, FontStyle.Regular);
 			m_LabelTextFont = new Font ("Arial",7,FontStyle.Regular);
-			m_Quantity = new RALVONOQuantity();
+			m_Quantity = new LMSQuantity();
 			UnitText = "";
 		}
 

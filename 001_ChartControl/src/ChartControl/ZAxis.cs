@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using WinGraphUtil;
 using CommonDataStructures.SISystem;
 
 namespace ChartControl
@@ -53,7 +52,7 @@ namespace ChartControl
 		protected string    m_DescText;
 		private StringAlignment m_TextAlignmentUnit = StringAlignment.Far;
 		private StringAlignment m_TextAlignmentXDescription;
-		protected RALVONOQuantity m_Quantity;
+		protected LMSQuantity m_Quantity;
 		protected ChartAxisCalculator m_AxisCalculator;
 		#endregion
 
@@ -97,7 +96,7 @@ namespace ChartControl
 			TickPen = new Pen(TickColor, TickWidth);
 			m_UnitTextFont = new Font("Arial", 10.0f, FontStyle.Regular);
 			m_LabelTextFont = new Font("Arial", 7.0f, FontStyle.Regular);
-			m_Quantity = new RALVONOQuantity();
+			m_Quantity = new LMSQuantity();
 			UnitText = "";
 		}
 
@@ -235,7 +234,7 @@ namespace ChartControl
 		/// </summary>
 		private bool IsNiceNumber(double val)
 		{   
-			RALVONOQuantity.NormalizedValue val_Normalized;
+			NormedDouble val_Normalized;
 			// Writes over the quantity Draw set from the span, so the quantity holds the last
 			// value tested.
 			this.m_Quantity.Value = val;

@@ -1,5 +1,3 @@
-using CommonDataStructures.Helpers;
-
 namespace CommonDataStructures.Attachments
 {
 	/// <summary>

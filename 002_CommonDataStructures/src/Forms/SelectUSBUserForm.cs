@@ -10,11 +10,11 @@ namespace CommonDataStructures.Forms
 	/// <summary>
 	/// Summary description for SelectUSBUserForm.
 	/// </summary>
-	public class SelectUSBUserForm : RALVONOForm
+	public class SelectUSBUserForm : LMSForm
 	{
-		private RALVONOButton			m_ButtonOK;
-		private RALVONOControlPanel		ralvonoControlPanel1;
-		private RALVONOComboBox			m_ComboBoxDriveList;
+		private LMSButton			m_ButtonOK;
+		private LMSControlPanel		ralvonoControlPanel1;
+		private LMSComboBox			m_ComboBoxDriveList;
 		private DriveInfo[]			m_Drives;
 
 
@@ -55,9 +55,9 @@ namespace CommonDataStructures.Forms
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.m_ButtonOK = new VelmeTro.GUI.RALVONOButton();
-			this.ralvonoControlPanel1 = new VelmeTro.GUI.RALVONOControlPanel();
-			this.m_ComboBoxDriveList = new VelmeTro.GUI.RALVONOComboBox();
+			this.m_ButtonOK = new VelmeTro.GUI.LMSButton();
+			this.ralvonoControlPanel1 = new VelmeTro.GUI.LMSControlPanel();
+			this.m_ComboBoxDriveList = new VelmeTro.GUI.LMSComboBox();
 			this.ralvonoControlPanel1.SuspendLayout();
 			this.SuspendLayout();
 			// 

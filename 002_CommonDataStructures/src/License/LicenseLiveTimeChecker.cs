@@ -283,7 +283,7 @@ namespace CommonDataStructures.License
 						{
 							m_LicenseChanged(this, new EventArgs());
 						}
-						CommonDataStructures.PostMessage_LicenseChanged Post = new CommonDataStructures.PostMessage_LicenseChanged();
+						CommonDataStructures.License.PostMessage_LicenseChanged Post = new CommonDataStructures.License.PostMessage_LicenseChanged();
 						Post.Fire();
 					}
 					else

@@ -3,7 +3,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using SoftwarePatterns;
 using CommonDataStructures.ROIs;
-using CommonDataStructures.GUIHelper;
 using TaldeVel;
 
 namespace CommonDataStructures.ROIs

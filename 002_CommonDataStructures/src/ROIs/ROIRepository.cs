@@ -38,6 +38,10 @@ namespace CommonDataStructures.ROIs
 		private ulong m_ROISetID_BeamparkROIScan = 0;
 		private ulong m_ROISetID_FCSBeamparkROIScan = 0;
 		private ulong m_ROISetID_ConfocalZoomIn = 0;
+		private ulong m_ROISetID_CellManipulationROI = 0;
+		private ulong m_ROISetID_SingleSquareROI = 0;
+		private ulong m_ROISetID_ContourPlot = 0;
+		private ulong m_ROISetID_NoROI = 0;
 
 		Hashtable m_ROISetMap = new Hashtable();
 
@@ -378,6 +382,69 @@ namespace CommonDataStructures.ROIs
 			}
 		}
 
+		/// <summary>
+		/// The bleach regions drawn for cell manipulation (FRAP and bleach modules).
+		/// </summary>
+		public static ulong ROISetID_CellManipulationROI {
+			get {
+				if (0 == Instance.m_ROISetID_CellManipulationROI) {
+					Instance.m_ROISetID_CellManipulationROI = Instance.CreateROISet (
+						EROIType.E_ROITYPE_FRAP | EROIType.E_ROITYPE_BLEACH,
+						EROIAction.E_ROIACTION_ANY,
+						EROITransformationType.E_ROITRANS_ANY_ALL,
+						EROISetType.E_ROISETTYPE_ANY).ID;
+				}
+				return Instance.m_ROISetID_CellManipulationROI;
+			}
+		}
+
+		/// <summary>
+		/// One small square bleach region; as a single set it holds at most one ROI.
+		/// </summary>
+		public static ulong ROISetID_SingleSquareROI {
+			get {
+				if (0 == Instance.m_ROISetID_SingleSquareROI) {
+					Instance.m_ROISetID_SingleSquareROI = Instance.CreateROISet (
+						EROIType.E_ROITYPE_FRAP,
+						EROIAction.E_ROIACTION_ANY,
+						EROITransformationType.E_ROITRANS_ANY_ALL,
+						EROISetType.EROISetSingle).ID;
+				}
+				return Instance.m_ROISetID_SingleSquareROI;
+			}
+		}
+
+		/// <summary>
+		/// The one region a contour plot is computed in.
+		/// </summary>
+		public static ulong ROISetID_ContourPlot {
+			get {
+				if (0 == Instance.m_ROISetID_ContourPlot) {
+					Instance.m_ROISetID_ContourPlot = Instance.CreateROISet (
+						EROIType.E_ROITYPE_ANY,
+						EROIAction.E_ROIACTION_ANY,
+						EROITransformationType.E_ROITRANS_ANY_ALL,
+						EROISetType.EROISetSingle).ID;
+				}
+				return Instance.m_ROISetID_ContourPlot;
+			}
+		}
+
+		/// <summary>
+		/// A set in which no ROI can be drawn, for steps that show images without ROIs.
+		/// </summary>
+		public static ulong ROISetID_NoROI {
+			get {
+				if (0 == Instance.m_ROISetID_NoROI) {
+					Instance.m_ROISetID_NoROI = Instance.CreateROISet (
+						EROIType.E_ROITYPE_NONE,
+						EROIAction.E_ROIACTION_NONE,
+						EROITransformationType.E_ROITRANS_NONE,
+						EROISetType.E_ROISETTYPE_ANY).ID;
+				}
+				return Instance.m_ROISetID_NoROI;
+			}
+		}
 
 		public static ROIRepository Instance
 		{

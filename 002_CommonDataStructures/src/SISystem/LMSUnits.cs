@@ -154,27 +154,27 @@ namespace CommonDataStructures.SISystem
 			string BaseUnit ="";
 			switch(nSIType)
 			{
-				case (int)EnumSIBaseType.eMeter:		
+				case (int)EnumSIBaseUnits.eLength:		
 					BaseUnit ="m";
 					break;
 
-				case (int)EnumSIBaseType.eFrequenz:	
+				case (int)EnumSIBaseUnits.eFrequency:	
 					BaseUnit ="Hz";
 					break;
 		
-				case (int)EnumSIBaseType.eTime:		
+				case (int)EnumSIBaseUnits.eTime:		
 					BaseUnit ="s";
 					break;
 
-				case (int)EnumSIBaseType.eTemperature:	
+				case (int)EnumSIBaseUnits.eTemperature:	
 					BaseUnit ="K";
 					break;
 		
-				case (int)EnumSIBaseType.eEnergy:	
+				case (int)EnumSIBaseUnits.eEnergy:	
 					BaseUnit ="J";
 					break;
 		
-				case (int)EnumSIBaseType.ePower:	
+				case (int)EnumSIBaseUnits.ePower:	
 					BaseUnit ="W";
 					break;
 			}

@@ -1,0 +1,193 @@
+// Stands in for the scan of the hardware server: on the AcquireControl start commands it creates an
+// image of the format set in the node tree under the element the command names (DCParentElementID)
+// in the data container, fills it frame by frame with a pattern computed from the scan settings,
+// and reports the acquisition state, the image ID and the frame number as node value changes.
+using System;
+using System.Threading;
+using BRABETIX;
+using TaldeVel;
+
+namespace HWServer
+{
+    /// <summary>
+    /// One scan at a time, run on its own thread. StartLiveAcquiring scans until StopAcquiring,
+    /// CaptureSingleFrame one frame, StartAcquiring the TStackInfo/RepeatCount frames of a series;
+    /// a start while a scan runs stops that scan first.
+    /// </summary>
+    internal class Scan
+    {
+        #region Members
+        private LCSServer m_Server;
+        private ServerNodeTree m_Nodes;
+        private Thread m_Thread;
+        private volatile bool m_bStop;
+        private int m_ImageCount = 0;
+        #endregion
+
+        public Scan(LCSServer Server, ServerNodeTree Nodes)
+        {
+            m_Server = Server;
+            m_Nodes = Nodes;
+        }
+
+        /// <summary>
+        /// Other AcquireControl commands are taken without effect.
+        /// </summary>
+        public void Control(string Command, int ParentID)
+        {
+            switch (Command)
+            {
+                case "StartLiveAcquiring":
+                    Start(EScanState.eScanContinuous, ParentID);
+                    break;
+                case "CaptureSingleFrame":
+                    Start(EScanState.eScanSingle, ParentID);
+                    break;
+                case "StartAcquiring":
+                    Start(EScanState.eScanSeries, ParentID);
+                    break;
+                case "StopAcquiring":
+                    Stop();
+                    break;
+            }
+        }
+
+        private void Start(EScanState Mode, int ParentID)
+        {
+            Stop();
+            m_bStop = false;
+            m_Thread = new Thread(delegate() { Run(Mode, ParentID); });
+            m_Thread.IsBackground = true;
+            m_Thread.Start();
+        }
+
+        private void Stop()
+        {
+            if (m_Thread != null)
+            {
+                m_bStop = true;
+                m_Thread.Join();
+                m_Thread = null;
+            }
+        }
+
+        private void Run(EScanState Mode, int ParentID)
+        {
+            uint Width = (uint)m_Nodes.GetValue("Confocal/ScanningParameter/FormatX");
+            uint Height = (uint)m_Nodes.GetValue("Confocal/ScanningParameter/FormatY");
+            int Bits = (int)m_Nodes.GetValue("Confocal/ScanningParameter/Resolution");
+            double Zoom = (double)m_Nodes.GetValue("Confocal/ScanningParameter/Zoom");
+            int Speed = (int)m_Nodes.GetValue("Confocal/ScanningParameter/Speed");
+            uint Frames = (Mode == EScanState.eScanSeries) ? Math.Max(1u, (uint)m_Nodes.GetValue("Acquire/TStackInfo/RepeatCount")) : 1u;
+
+            m_Nodes.SetValue("Acquire/AcquisitionState", (int)Mode);
+            m_Server.RaiseScanState(Mode);
+            try
+            {
+                DMImageDescription Desc = Description(Width, Height, Bits, Frames);
+                DMImage Image = DMImage.CreateNewImage(string.Format("Series{0:000}", ++m_ImageCount), "",
+                    Desc, Desc.RequiredMemorySize, ParentID);
+                m_Nodes.SetValues(new string[] { "Acquire/ScanUpdate/CurrentDCImageID", "Acquire/ScanUpdate/FrameIterations" },
+                                  new object[] { (uint)Image.ElementID, Frames });
+
+                // A frame takes as long as its lines at the scan speed (lines per second).
+                int FrameTime = (int)(1000.0 * Height / Math.Max(1, Speed));
+                for (uint Frame = 0; !m_bStop && (Mode == EScanState.eScanContinuous || Frame < Frames); ++Frame)
+                {
+                    Thread.Sleep(FrameTime);
+                    uint Slot = (Mode == EScanState.eScanContinuous) ? 0 : Frame;
+                    Fill(Image, Width, Height, Bits, Slot, Frame, Zoom);
+                    m_Nodes.SetValues(new string[] { "Acquire/ScanUpdate/CurrentFrameNr", "Acquire/FrameNumber" },
+                                      new object[] { Frame + 1, (int)(Frame + 1) });
+                    m_Server.RaiseFrameReady((int)Frame + 1);
+                }
+            }
+            catch (DMException ex)
+            {
+                // The element could not take the image: the clients hear of it as the server's
+                // error message.
+                m_Server.SetLastError(ex.Message);
+                m_Server.RaiseSyncServerEvent("<ServerError Command=\"AcquireControl\" Text=\"" + System.Security.SecurityElement.Escape(ex.Message) + "\"/>");
+            }
+            m_Nodes.SetValues(new string[] { "Acquire/AcquisitionState", "Acquire/AcquisitionFinishedCounter" },
+                              new object[] { (int)EScanState.eScanIdle, (uint)m_Nodes.GetValue("Acquire/AcquisitionFinishedCounter") + 1 });
+            m_Server.RaiseScanState(EScanState.eScanIdle);
+        }
+
+        /// <summary>
+        /// One channel of Bits (8 bit in one byte, more in two), x fastest, then y, then the frames
+        /// of a series.
+        /// </summary>
+        private static DMImageDescription Description(uint Width, uint Height, int Bits, uint Frames)
+        {
+            ulong BytesPerPixel = (Bits > 8) ? 2ul : 1ul;
+            DMImageDescription Desc = new DMImageDescription();
+            Desc.AddDimDescription(Dimension(EDimIdentifier.eDim_x, Width, BytesPerPixel), true);
+            Desc.AddDimDescription(Dimension(EDimIdentifier.eDim_y, Height, BytesPerPixel * Width), true);
+            if (Frames > 1)
+            {
+                Desc.AddDimDescription(Dimension(EDimIdentifier.eDim_t, Frames, BytesPerPixel * Width * Height), true);
+            }
+            DMChannelDescription Channel = new DMChannelDescription();
+            Channel.DataType = EDataType.eInteger;
+            Channel.ChannelTag = EChannelTag.eChan_void;
+            Channel.Resolution = (uint)Bits;
+            Channel.NameOfMeasuredQuantity = "";
+            Channel.Min = 0;
+            Channel.Max = (1 << Bits) - 1;
+            Channel.Unit = "";
+            Channel.LUTName = "Gray";
+            Channel.MemoryOffset = new DMMemoryIncrement(0, 0);
+            Desc.AddChannelDescription(Channel, true);
+            return Desc;
+        }
+
+        private static DMDimensionDescription Dimension(EDimIdentifier DimID, ulong Count, ulong BytesInc)
+        {
+            DMDimensionDescription Dim = new DMDimensionDescription();
+            Dim.DimID = DimID;
+            Dim.NumberOfElements = Count;
+            Dim.Origin = 0;
+            Dim.Length = Count - 1;
+            Dim.Unit = "";
+            Dim.MemoryIncrement = new DMMemoryIncrement(BytesInc, 0);
+            return Dim;
+        }
+
+        /// <summary>
+        /// Rings around the field's centre: their spacing is an eighth of the width times the zoom,
+        /// so zooming in magnifies them, and each frame shifts them by an eighth of a ring.
+        /// </summary>
+        private static unsafe void Fill(DMImage Image, uint Width, uint Height, int Bits, uint Slot, uint Frame, double Zoom)
+        {
+            double Max = (1 << Bits) - 1;
+            double Period = Width / 8.0 * Zoom;
+            MemoryAccess Access = Image.GetMemory(true);
+            try
+            {
+                byte* pFrame = (byte*)Access.GetMemoryPtr() + (ulong)Slot * Width * Height * ((Bits > 8) ? 2ul : 1ul);
+                for (uint y = 0; y < Height; ++y)
+                {
+                    for (uint x = 0; x < Width; ++x)
+                    {
+                        double dx = x - (Width - 1) / 2.0, dy = y - (Height - 1) / 2.0;
+                        double Phase = 2 * Math.PI * (Math.Sqrt(dx * dx + dy * dy) / Period - Frame / 8.0);
+                        int Value = (int)Math.Round(Max * (0.5 + 0.5 * Math.Cos(Phase)));
+                        if (Bits > 8)
+                        {
+                            ((ushort*)pFrame)[y * Width + x] = (ushort)Value;
+                        }
+                        else
+                        {
+                            pFrame[y * Width + x] = (byte)Value;
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                Access.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,343 @@
+// Stands in for the node tree of the hardware server (its ServerNodes interface): every setting
+// and state of the microscope is a node with a name, an access right and, for leaves, a value. The
+// tree is read from ServerNodes.xml; clients walk it with GetNode, register leaves with
+// RegisterNode, write them with ChangeNodes, and hear of server-side changes of registered leaves
+// through OnServerNodes_ValueChanges.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Runtime.InteropServices;
+using System.Xml;
+using BRABETIX;
+
+namespace HWServer
+{
+    /// <summary>
+    /// One node of the tree. A folder has no value; a leaf keeps its value with the type it was
+    /// declared with.
+    /// </summary>
+    internal class ServerNodeEntry
+    {
+        public int ID;
+        public string Name;
+        public int ParentID;
+        public List<int> ChildIDs = new List<int>();
+        public EServerNodeUIAccess Access;
+        public object Value;
+        public bool Registered;
+    }
+
+    /// <summary>
+    /// The node tree. Node 1 is the root; IDs follow the order of ServerNodes.xml. All access is
+    /// locked, since the scan thread writes while clients read.
+    /// </summary>
+    public class ServerNodeTree : ServerNodes
+    {
+        #region Members
+        private const int E_INVALIDARG = unchecked((int)0x80070057);
+        private const int DISP_E_TYPEMISMATCH = unchecked((int)0x80020005);
+
+        private Dictionary<int, ServerNodeEntry> m_Nodes = new Dictionary<int, ServerNodeEntry>();
+        private Dictionary<string, int> m_IDsByPath = new Dictionary<string, int>();
+        private LCSServer m_Server;
+        private int m_SyncCookie = -1;
+        #endregion
+
+        /// <summary>
+        /// Builds the tree from the Node (folder) and Value (leaf) elements below Description's
+        /// document element.
+        /// </summary>
+        public ServerNodeTree(LCSServer Server, XmlDocument Description)
+        {
+            m_Server = Server;
+            foreach (XmlNode Child in Description.DocumentElement.ChildNodes)
+            {
+                if (Child is XmlElement)
+                {
+                    AddNode((XmlElement)Child, 0, "");
+                }
+            }
+        }
+
+        #region Building
+        private void AddNode(XmlElement Element, int ParentID, string ParentPath)
+        {
+            ServerNodeEntry Node = new ServerNodeEntry();
+            Node.ID = m_Nodes.Count + 1;
+            Node.Name = Element.GetAttribute("Name");
+            Node.ParentID = ParentID;
+            Node.Access = ParseAccess(Element.GetAttribute("Access"));
+            m_Nodes.Add(Node.ID, Node);
+            if (ParentID != 0)
+            {
+                m_Nodes[ParentID].ChildIDs.Add(Node.ID);
+            }
+            // Paths leave out the root's name: "Acquire/AcquisitionState". Of equally named
+            // siblings (dynamic children) the first keeps the path.
+            string Path = (ParentID == 0) ? "" : (ParentPath.Length == 0 ? Node.Name : ParentPath + "/" + Node.Name);
+            if (!m_IDsByPath.ContainsKey(Path))
+            {
+                m_IDsByPath.Add(Path, Node.ID);
+            }
+
+            if (Element.Name == "Value")
+            {
+                Node.Value = ParseValue(Element);
+                return;
+            }
+            foreach (XmlNode Child in Element.ChildNodes)
+            {
+                if (Child is XmlElement)
+                {
+                    AddNode((XmlElement)Child, Node.ID, Path);
+                }
+            }
+        }
+
+        private static EServerNodeUIAccess ParseAccess(string Access)
+        {
+            switch (Access)
+            {
+                case "ReadOnly": return EServerNodeUIAccess.eServerNodeUIReadOnly;
+                case "Const": return EServerNodeUIAccess.eServerNodeConst;
+                default: return EServerNodeUIAccess.eServerNodeUIReadWrite;
+            }
+        }
+
+        /// <summary>
+        /// Type is a framework type name ("System.UInt32", "System.String[]"); an array lists its
+        /// elements as Item children.
+        /// </summary>
+        private static object ParseValue(XmlElement Element)
+        {
+            Type ValueType = Type.GetType(Element.GetAttribute("Type"), true);
+            if (!ValueType.IsArray)
+            {
+                return Convert.ChangeType(Element.InnerText, ValueType, CultureInfo.InvariantCulture);
+            }
+            Type ItemType = ValueType.GetElementType();
+            XmlNodeList Items = Element.SelectNodes("Item");
+            Array Value = Array.CreateInstance(ItemType, Items.Count);
+            for (int i = 0; i < Items.Count; ++i)
+            {
+                Value.SetValue(Convert.ChangeType(Items[i].InnerText, ItemType, CultureInfo.InvariantCulture), i);
+            }
+            return Value;
+        }
+        #endregion
+
+        #region ServerNodes
+        public void GetNode(int NodeID, out int TypeID, out string Name, out EServerNodeUIAccess eUIAccess, out int ParentID, out Array ChildIDs)
+        {
+            lock (this)
+            {
+                ServerNodeEntry Node = Find(NodeID);
+                TypeID = VariantType(Node.Value);
+                Name = Node.Name;
+                eUIAccess = Node.Access;
+                ParentID = Node.ParentID;
+                ChildIDs = Node.ChildIDs.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Registers a leaf, so its server-side changes are reported; a folder gives null.
+        /// </summary>
+        public void RegisterNode(int NodeID, out object Value)
+        {
+            lock (this)
+            {
+                ServerNodeEntry Node = Find(NodeID);
+                Node.Registered = (Node.Value != null);
+                Value = Copy(Node.Value);
+            }
+        }
+
+        /// <summary>
+        /// Takes the values of a batch of UDT_SERVERNODE_CHANGE. NodeID -1 carries the client's
+        /// sync cookie. Each value is converted to the node's type; a node that is not a writable
+        /// leaf or a value that does not convert refuses the whole batch before anything changes.
+        /// </summary>
+        public void ChangeNodes(ref Array ChildIDs)
+        {
+            lock (this)
+            {
+                List<KeyValuePair<ServerNodeEntry, object>> Changes = new List<KeyValuePair<ServerNodeEntry, object>>();
+                foreach (UDT_SERVERNODE_CHANGE Change in ChildIDs)
+                {
+                    if (Change.NodeID == -1)
+                    {
+                        m_SyncCookie = Convert.ToInt32(Change.Value, CultureInfo.InvariantCulture);
+                        continue;
+                    }
+                    ServerNodeEntry Node = Find(Change.NodeID);
+                    if (Node.Value == null || Node.Access != EServerNodeUIAccess.eServerNodeUIReadWrite)
+                    {
+                        throw Error("Node " + Node.Name + " cannot be written.", E_INVALIDARG);
+                    }
+                    Changes.Add(new KeyValuePair<ServerNodeEntry, object>(Node, ConvertTo(Node, Change.Value)));
+                }
+                foreach (KeyValuePair<ServerNodeEntry, object> Change in Changes)
+                {
+                    Change.Key.Value = Change.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Only lists the server's enums in its type library; there is nothing to do.
+        /// </summary>
+        public void Unsinn(UDT_ALL_ENUMS Gedoens)
+        {
+        }
+        #endregion
+
+        #region Server side
+        /// <summary>
+        /// The sync cookie of the last batch a client sent; -1 before any.
+        /// </summary>
+        public int SyncCookie
+        {
+            get { lock (this) { return m_SyncCookie; } }
+        }
+
+        /// <summary>
+        /// The value of the leaf at Path ("Confocal/ScanningParameter/FormatX").
+        /// </summary>
+        public object GetValue(string Path)
+        {
+            lock (this)
+            {
+                return Copy(FindPath(Path).Value);
+            }
+        }
+
+        /// <summary>
+        /// Sets leaves on the server side, Paths[i] to Values[i] converted to the node's type, and
+        /// reports the registered ones to the clients in one OnServerNodes_ValueChanges.
+        /// </summary>
+        public void SetValues(string[] Paths, object[] Values)
+        {
+            List<UDT_SERVERNODE_CHANGE> Reported = new List<UDT_SERVERNODE_CHANGE>();
+            lock (this)
+            {
+                for (int i = 0; i < Paths.Length; ++i)
+                {
+                    ServerNodeEntry Node = FindPath(Paths[i]);
+                    Node.Value = ConvertTo(Node, Values[i]);
+                    if (Node.Registered)
+                    {
+                        UDT_SERVERNODE_CHANGE Change;
+                        Change.NodeID = Node.ID;
+                        Change.Value = Copy(Node.Value);
+                        Reported.Add(Change);
+                    }
+                }
+            }
+            // Raised outside the lock: a client may call back into the tree from its handler.
+            if (Reported.Count > 0)
+            {
+                m_Server.RaiseValueChanges(Reported.ToArray());
+            }
+        }
+
+        public void SetValue(string Path, object Value)
+        {
+            SetValues(new string[] { Path }, new object[] { Value });
+        }
+        #endregion
+
+        #region Helpers
+        private ServerNodeEntry Find(int NodeID)
+        {
+            ServerNodeEntry Node;
+            if (!m_Nodes.TryGetValue(NodeID, out Node))
+            {
+                throw Error("There is no node " + NodeID + ".", E_INVALIDARG);
+            }
+            return Node;
+        }
+
+        private ServerNodeEntry FindPath(string Path)
+        {
+            int NodeID;
+            if (!m_IDsByPath.TryGetValue(Path, out NodeID) || m_Nodes[NodeID].Value == null)
+            {
+                throw Error("There is no value node " + Path + ".", E_INVALIDARG);
+            }
+            return m_Nodes[NodeID];
+        }
+
+        private COMException Error(string Text, int HResult)
+        {
+            m_Server.SetLastError(Text);
+            return new COMException(Text, HResult);
+        }
+
+        /// <summary>
+        /// A value of the node's own type is taken as it is; other convertible values are
+        /// converted as a VARIANT would be.
+        /// </summary>
+        private object ConvertTo(ServerNodeEntry Node, object Value)
+        {
+            Type NodeType = Node.Value.GetType();
+            if (Value != null && Value.GetType() == NodeType)
+            {
+                return Copy(Value);
+            }
+            try
+            {
+                if (Value is IConvertible && !NodeType.IsArray)
+                {
+                    return Convert.ChangeType(Value, NodeType, CultureInfo.InvariantCulture);
+                }
+            }
+            catch (Exception ex)
+            {
+                throw Error("Node " + Node.Name + ": " + ex.Message, DISP_E_TYPEMISMATCH);
+            }
+            throw Error("Node " + Node.Name + " takes no " + (Value == null ? "empty value" : Value.GetType().Name) + ".", DISP_E_TYPEMISMATCH);
+        }
+
+        /// <summary>
+        /// Arrays are copied, so the tree never shares one with a client.
+        /// </summary>
+        private static object Copy(object Value)
+        {
+            Array ArrayValue = Value as Array;
+            return (ArrayValue != null) ? ArrayValue.Clone() : Value;
+        }
+
+        /// <summary>
+        /// The VARIANT type of a leaf's value (VT_ARRAY combined with the item type for arrays); 0
+        /// (VT_EMPTY) for a folder.
+        /// </summary>
+        private static int VariantType(object Value)
+        {
+            if (Value == null)
+            {
+                return (int)VarEnum.VT_EMPTY;
+            }
+            Type ValueType = Value.GetType();
+            int Array = 0;
+            if (ValueType.IsArray)
+            {
+                Array = (int)VarEnum.VT_ARRAY;
+                ValueType = ValueType.GetElementType();
+            }
+            switch (Type.GetTypeCode(ValueType))
+            {
+                case TypeCode.Boolean: return Array | (int)VarEnum.VT_BOOL;
+                case TypeCode.Int32: return Array | (int)VarEnum.VT_I4;
+                case TypeCode.UInt32: return Array | (int)VarEnum.VT_UI4;
+                case TypeCode.Int64: return Array | (int)VarEnum.VT_I8;
+                case TypeCode.UInt64: return Array | (int)VarEnum.VT_UI8;
+                case TypeCode.Single: return Array | (int)VarEnum.VT_R4;
+                case TypeCode.Double: return Array | (int)VarEnum.VT_R8;
+                case TypeCode.String: return Array | (int)VarEnum.VT_BSTR;
+                default: return Array | (int)VarEnum.VT_VARIANT;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,371 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+using ChartControl;
+using TableControl;
+using VelmeTro.GUI;
+
+namespace LASAF.Tests
+{
+	/// <summary>
+	/// The chart control of ChartControl (line and bar graphs on auto or manual axes, zoom and
+	/// scroll, log scaling, tick spacing) and its table view. The charts are painted into bitmaps,
+	/// as the control does for export.
+	/// </summary>
+	public class ChartControlTests
+	{
+		#region helpers
+
+		/// <summary>
+		/// A chart that zooms its x axis as the scaling dialog does when the user enters a manual x
+		/// range inside the data range.
+		/// </summary>
+		private class ZoomChart : RALVONOChartControl
+		{
+			public bool ZoomX(double min, double max)
+			{
+				if (!CheckZoom(min, max, m_AutoXMin, m_AutoXMax))
+					return false;
+				m_eZoom = EChartZoom.eZoom_x;
+				ZoomXAxisMin = min;
+				ZoomXAxisMax = max;
+				InitZoom_X(min, max);
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// A table that takes left clicks at client positions.
+		/// </summary>
+		private class ClickTable : TableView
+		{
+			public void ClickAt(int x, int y)
+			{
+				OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+			}
+		}
+
+		private static T NewChart<T>(T chart) where T : RALVONOChartControl
+		{
+			chart.Size = new Size(400, 300);
+			return chart;
+		}
+
+		private static LineGraph Line(params PointF[] points)
+		{
+			LineGraph graph = new LineGraph();
+			graph.XYWorldData = points;
+			return graph;
+		}
+
+		private static Bitmap Paint(RALVONOChartControl chart)
+		{
+			Bitmap bmp = new Bitmap(chart.Width, chart.Height);
+			using (Graphics g = Graphics.FromImage(bmp))
+				chart.DrawChart(g, chart.ClientRectangle);
+			return bmp;
+		}
+
+		private static double VisibleXMin(RALVONOChartControl chart)
+		{
+			return chart.ChartDisplay.ScaleScreenToWorld_X(chart.ChartArea.Left);
+		}
+
+		private static double VisibleXMax(RALVONOChartControl chart)
+		{
+			return chart.ChartDisplay.ScaleScreenToWorld_X(chart.ChartArea.Right);
+		}
+
+		#endregion
+
+		#region jobs
+
+		[Fact]
+		public void ALineGraphScalesTheAutoAxesToRoundedBoundsOfItsData()
+		{
+			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))
+			{
+				chart.AutoScalingType = EAutoScalingType.e_all;
+				LineGraph graph = Line(new PointF(3, 10), new PointF(600, 50), new PointF(1234, 0));
+				Assert.True(chart.AddLineGraph(graph));
+				Paint(chart).Dispose();
+
+				// x 3..1234 is widened to the enclosing multiples of 100.
+				Assert.Equal(0, chart.XAxisMin, 9);
+				Assert.Equal(1300, chart.XAxisMax, 9);
+				Assert.Equal(0, chart.YAxisMin, 9);
+				Assert.Equal(50, chart.YAxisMax, 9);
+
+				// The data lands on the chart area by that range: y 50 on its top edge.
+				Rectangle area = chart.ChartArea;
+				PointF[] pixels = graph.CalcScreenPoints();
+				Assert.Equal(area.Left + 600.0 / 1300.0 * area.Width, pixels[1].X, 2);
+				Assert.Equal(area.Top, pixels[1].Y, 2);
+				Assert.Equal(area.Bottom, pixels[2].Y, 2);
+			}
+		}
+
+		[Fact]
+		public void ABarGraphDrawsEachBarFromItsValueDownOnTheScaledAxes()
+		{
+			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))
+			{
+				chart.AutoScalingType = EAutoScalingType.eNone;
+				chart.XAxisMin = 0;
+				chart.XAxisMax = 10;
+				chart.YAxisMin = 0;
+				chart.YAxisMax = 100;
+				BarGraph bars = new BarGraph();
+				bars.BarColor = Color.Red;
+				bars.XYWorldData = new PointF[] { new PointF(2, 25), new PointF(4, 50), new PointF(6, 75), new PointF(8, 100) };
+
+				// Bars are no line graphs; they go into the chart view directly.
+				Assert.False(chart.AddLineGraph(bars));
+				chart.ChartDisplay.AddObject(bars);
+
+				using (Bitmap bmp = Paint(chart))
+				{
+					ChartView view = chart.ChartDisplay;
+					int red = Color.Red.ToArgb();
+					// The bar at x 4 reaches from y 50 down to the axis and is 0.8 wide (40 % of the
+					// point spacing on each side, at most a tenth of the range).
+					Assert.Equal(red, bmp.GetPixel((int)view.ScaleWorldToScreen_X(4), (int)view.ScaleWorldToScreen_Y(45)).ToArgb());
+					Assert.Equal(red, bmp.GetPixel((int)view.ScaleWorldToScreen_X(4.3), (int)view.ScaleWorldToScreen_Y(5)).ToArgb());
+					Assert.NotEqual(red, bmp.GetPixel((int)view.ScaleWorldToScreen_X(4), (int)view.ScaleWorldToScreen_Y(55)).ToArgb());
+					Assert.NotEqual(red, bmp.GetPixel((int)view.ScaleWorldToScreen_X(5), (int)view.ScaleWorldToScreen_Y(5)).ToArgb());
+					Assert.Equal(red, bmp.GetPixel((int)view.ScaleWorldToScreen_X(8), chart.ChartArea.Top + 2).ToArgb());
+				}
+			}
+		}
+
+		[Fact]
+		public void ZoomShowsThePickedXRangeAndScrollingMovesIt()
+		{
+			using (ZoomChart chart = new ZoomChart())
+			{
+				chart.HScroll = new LMSHScrollBar();
+				NewChart(chart);
+				chart.AutoScalingType = EAutoScalingType.e_all;
+				chart.AddLineGraph(Line(new PointF(0, 1), new PointF(50, 5), new PointF(100, 2)));
+				Paint(chart).Dispose();
+				Assert.Equal(0, VisibleXMin(chart), 6);
+				Assert.Equal(100, VisibleXMax(chart), 6);
+
+				// A manual x range inside the data range becomes a zoom.
+				chart.AutoScalingType = EAutoScalingType.eAuto_y;
+				Assert.True(chart.ZoomX(25, 50));
+				Paint(chart).Dispose();
+				Assert.Equal(25, VisibleXMin(chart), 6);
+				Assert.Equal(50, VisibleXMax(chart), 6);
+
+				// The scroll bar counts pixels of the zoomed width (four chart widths here).
+				int width = chart.ChartArea.Width;
+				chart.SetHScrollPos(2 * width);
+				Paint(chart).Dispose();
+				Assert.Equal(50, VisibleXMin(chart), 6);
+				Assert.Equal(75, VisibleXMax(chart), 6);
+
+				// A position before the start is held at the start.
+				chart.SetHScrollPos(-width);
+				Assert.Equal(0, VisibleXMin(chart), 6);
+				Assert.Equal(25, VisibleXMax(chart), 6);
+			}
+		}
+
+		[Fact]
+		public void TheTableViewKeepsCellsInPlaceWhenRowsAndColumnsComeAndGo()
+		{
+			using (TableView table = new TableView())
+			{
+				table.Create(3, 2);
+				for (int r = 0; r < 3; r++)
+					for (int c = 0; c < 2; c++)
+						table.SetItemText(r, c, r + "/" + c);
+
+				table.InsertRow(1, "new");
+				Assert.Equal(4, table.RowCount);
+				Assert.Equal("new", table.GetHeaderItem_Y(1).Text);
+				// A new row has a cell for every column.
+				Assert.Equal(2, table.GetRow(1).Count);
+				Assert.Equal("-", table.GetItem(1, 0).Text);
+				Assert.Equal("1/0", table.GetItem(2, 0).Text);
+
+				table.InsertColumn(0, "first");
+				Assert.Equal(3, table.ColumnCount);
+				Assert.Equal("first", table.GetHeaderItem_X(0).Text);
+				Assert.Equal("2/1", table.GetItem(3, 2).Text);
+
+				table.RemoveColumnAt(1);
+				table.RemoveRowAt(0);
+				Assert.Equal(3, table.RowCount);
+				Assert.Equal("-", table.GetItem(0, 1).Text);
+				Assert.Equal("2/1", table.GetItem(2, 1).Text);
+				Assert.Null(table.GetItem(2, 2));
+				Assert.Null(table.GetItem(3, 0));
+			}
+		}
+
+		[Fact]
+		public void ClickingAHeaderSelectsItsWholeRowOrColumn()
+		{
+			using (ClickTable table = new ClickTable())
+			{
+				table.Size = new Size(400, 200);
+				table.Create(3, 2);
+
+				// Row headers are 80 wide below a 25 high column header band, rows 25 high.
+				table.ClickAt(40, table.RectHeader_Y.Top + 25 + 12);
+				Assert.Equal(2, table.SelectedItems.Count);
+				Assert.True(table.GetItem(1, 0).Selected);
+				Assert.True(table.GetItem(1, 1).Selected);
+
+				// A column header click replaces that selection.
+				table.ClickAt(table.RectHeader_X.Left + 120 + 60, 12);
+				Assert.Equal(3, table.SelectedItems.Count);
+				Assert.False(table.GetItem(1, 0).Selected);
+				Assert.True(table.GetItem(0, 1).Selected);
+				Assert.True(table.GetItem(2, 1).Selected);
+
+				// A cell click selects that cell alone.
+				table.ClickAt(table.RectRowsClient.Left + 10, table.RectRowsClient.Top + 10);
+				Assert.Single(table.SelectedItems);
+				Assert.True(table.GetItem(0, 0).Selected);
+			}
+		}
+
+		#endregion
+
+		#region rules and error paths
+
+		[Fact]
+		public void OnlyAutoScaledAxesFollowTheDataAndEmptyOrInvertedManualRangesAreNotTaken()
+		{
+			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))
+			{
+				// By default only y follows the data; x keeps its 0..10.
+				chart.AddLineGraph(Line(new PointF(200, 20), new PointF(700, 40)));
+				Paint(chart).Dispose();
+				Assert.Equal(0, chart.XAxisMin, 9);
+				Assert.Equal(10, chart.XAxisMax, 9);
+				Assert.Equal(20, chart.YAxisMin, 9);
+				Assert.Equal(40, chart.YAxisMax, 9);
+
+				// An empty or inverted manual range leaves the last one in force.
+				chart.XAxisMin = 5;
+				chart.XAxisMax = 5;
+				Paint(chart).Dispose();
+				Assert.Equal(0, chart.ChartDisplay.TheTransform.m_xmin, 9);
+				Assert.Equal(10, chart.ChartDisplay.TheTransform.m_xmax, 9);
+				chart.XAxisMin = 8;
+				chart.XAxisMax = 2;
+				Paint(chart).Dispose();
+				Assert.Equal(10, chart.ChartDisplay.TheTransform.m_xmax, 9);
+			}
+		}
+
+		[Fact]
+		public void AnEmptySeriesGivesTheDefaultRangeAndAFlatOneIsSpreadByOnePercent()
+		{
+			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))
+			{
+				chart.AutoScalingType = EAutoScalingType.e_all;
+				LineGraph empty = Line(new PointF[0]);
+				chart.AddLineGraph(empty);
+				Paint(chart).Dispose();
+				Assert.Equal(0, chart.XAxisMin, 9);
+				Assert.Equal(10, chart.XAxisMax, 9);
+				Assert.Equal(0, chart.YAxisMin, 9);
+				Assert.Equal(10, chart.YAxisMax, 9);
+
+				// Beside data the empty series does not pull the range to zero.
+				chart.AddLineGraph(Line(new PointF(200, 5), new PointF(700, 5)));
+				Paint(chart).Dispose();
+				Assert.Equal(200, chart.XAxisMin, 6);
+				Assert.Equal(700, chart.XAxisMax, 6);
+				Assert.Equal(4.95, chart.YAxisMin, 6);
+				Assert.Equal(5.05, chart.YAxisMax, 6);
+
+				chart.RemoveLineGraph(empty);
+				Paint(chart).Dispose();
+				Assert.Equal(200, chart.XAxisMin, 6);
+			}
+		}
+
+		[Fact]
+		public void ALogAxisStartsAtATenthForZeroAndKeepsItsRangeAgainstNegativeValues()
+		{
+			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))
+			{
+				chart.AutoScalingType = EAutoScalingType.e_all;
+				chart.YScaling = EScalingType.eLog;
+				LineGraph graph = Line(new PointF(0, 0), new PointF(50, 500), new PointF(100, 20));
+				chart.AddLineGraph(graph);
+				Paint(chart).Dispose();
+
+				// Zero has no logarithm: the axis starts at 0.1 and ends at the next decade.
+				Assert.Equal(0.1, chart.YAxisMin, 9);
+				Assert.Equal(1000, chart.YAxisMax, 9);
+				Rectangle area = chart.ChartArea;
+				PointF[] pixels = graph.CalcScreenPoints();
+				// The zero value sits on the x axis, the others by decades.
+				Assert.Equal(area.Bottom, pixels[0].Y, 2);
+				Assert.Equal(area.Bottom - (Math.Log10(500) + 1) / 4 * area.Height, pixels[1].Y, 1);
+
+				// A negative value leaves no log range; the axis keeps the last valid one.
+				chart.AddLineGraph(Line(new PointF(10, -5), new PointF(20, 30)));
+				Paint(chart).Dispose();
+				Assert.True(double.IsNaN(chart.YAxisMin));
+				Assert.Equal(0.1, chart.ChartDisplay.TheTransform.m_ymin, 9);
+				Assert.Equal(1000, chart.ChartDisplay.TheTransform.m_ymax, 9);
+				Assert.Equal(area.Bottom, graph.CalcScreenPoints()[0].Y, 2);
+			}
+		}
+
+		[Fact]
+		public void AZoomMustLieInsideTheDataRangeAndBeNarrowerThanIt()
+		{
+			using (ZoomChart chart = new ZoomChart())
+			{
+				chart.HScroll = new LMSHScrollBar();
+				NewChart(chart);
+				chart.AutoScalingType = EAutoScalingType.e_all;
+				chart.AddLineGraph(Line(new PointF(0, 1), new PointF(100, 2)));
+				Paint(chart).Dispose();
+				chart.AutoScalingType = EAutoScalingType.eAuto_y;
+
+				Assert.False(chart.ZoomX(0, 100));
+				Assert.False(chart.ZoomX(50, 120));
+				Assert.False(chart.ZoomX(-10, 50));
+				Paint(chart).Dispose();
+				Assert.Equal(0, VisibleXMin(chart), 6);
+				Assert.Equal(100, VisibleXMax(chart), 6);
+				Assert.Equal(EChartZoom.eNone, chart.ZoomStyle);
+			}
+		}
+
+		[Fact]
+		public void TickSpacingIsSnappedToOneTwoOrFiveTimesAPowerOfTen()
+		{
+			ChartAxisCalculator calc = new ChartAxisCalculator();
+
+			Assert.True(calc.CalculateIntermediates(0, 87, 400));
+			Assert.Equal(10, calc.LargeWorldTickInterval, 9);
+			Assert.Equal(2.5, calc.SmallWorldTickInterval, 9);
+			Assert.Equal(9, calc.LargeTickCount);
+			Assert.Equal(35, calc.SmallTickCount);
+
+			Assert.True(calc.CalculateIntermediates(0, 30, 400));
+			Assert.Equal(5, calc.LargeWorldTickInterval, 9);
+
+			Assert.True(calc.CalculateIntermediates(0, 0.2, 400));
+			Assert.Equal(0.02, calc.LargeWorldTickInterval, 9);
+
+			// An empty range is refused and the last spacing stays.
+			Assert.False(calc.CalculateIntermediates(3, 3, 400));
+			Assert.Equal(0.02, calc.LargeWorldTickInterval, 9);
+		}
+
+		#endregion
+	}
+}
