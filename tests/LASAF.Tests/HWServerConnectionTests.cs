@@ -22,6 +22,7 @@ namespace LASAF.Tests
   {
     private Thread m_Thread;
     private Control m_Invoker;
+    private volatile bool m_Stop;
 
     public bool SendBeforeInit;
     public EInitServerResult InitResult;
@@ -37,7 +38,11 @@ namespace LASAF.Tests
         m_Invoker.CreateControl();
         IntPtr Handle = m_Invoker.Handle;
         Ready.Set();
-        Application.Run();
+        while (!m_Stop)
+        {
+          Application.DoEvents();
+          Thread.Sleep(5);
+        }
       });
       m_Thread.IsBackground = true;
       m_Thread.Start();
@@ -94,6 +99,10 @@ namespace LASAF.Tests
     public void Dispose()
     {
       Run(delegate() { Command_StopAcquiring Stop = new Command_StopAcquiring(); Stop.Do(); });
+      // Under Mono one X display serves every thread: a message loop left running here races the
+      // windows of the tests that follow.
+      m_Stop = true;
+      m_Thread.Join();
     }
   }
 
