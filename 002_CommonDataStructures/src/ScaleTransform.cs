@@ -200,12 +200,12 @@ namespace CommonDataStructures
             if ( CalculateScalingFactor() )
             {
                 double Yw = 1.0;
-                if ((int)m_eYOrigin == (int)EnumYOrigin.Bottom)
-                { // down to up
+                if ((int)m_eYOrigin == (int)EnumYOrigin.Top)
+                { // up to down
                     Yw = m_ymin + (Ys - DrawingArea.Top) * m_dYScaleFactor;
                 }
                 else
-                { // up to down
+                { // down to up
                     Yw = m_ymin + (DrawingArea.Bottom - Ys) * m_dYScaleFactor;
                 }
                 return Yw;
@@ -292,12 +292,12 @@ namespace CommonDataStructures
             if ( CalculateScalingFactor() )
             {
                 double Ys = 1.0;
-                if ((int)m_eYOrigin == (int)EnumYOrigin.Bottom)
-                { // down to up
+                if ((int)m_eYOrigin == (int)EnumYOrigin.Top)
+                { // up to down
                     Ys = DrawingArea.Top + (Yw - m_ymin) / m_dYScaleFactor;
                 }
                 else
-                { // up to down
+                { // down to up
                     Ys = DrawingArea.Bottom - (Yw - m_ymin) / m_dYScaleFactor;
                 }
                 return Ys;

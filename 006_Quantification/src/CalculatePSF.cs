@@ -299,7 +299,7 @@ namespace Quantification
 			// Achsenwerte
 			ScaleTransform scale = new ScaleTransform();
 			scale.DrawingArea = new RectangleF(0,0,DimInfoPixels.NumberOfElements, DimInfoLines.NumberOfElements );
-			scale.YStart = EnumYOrigin.DOWN;
+			scale.YStart = EnumYOrigin.Top;
 			// Maps world coordinates onto pixel and line indices with Y pointing down, so the ROI
 			// bounds become image indices.
 			scale.WorldCoordinates = new RectangleF((float)(- DimInfoPixels.Origin - DimInfoPixels.Length/2), (float)(DimInfoLines.Origin - DimInfoLines.Length/2), (float)DimInfoPixels.Length, (float)DimInfoLines.Length);
@@ -339,7 +339,7 @@ namespace Quantification
 		
 			// Vertical mode averages across pixels and profiles along lines; otherwise the roles
 			// swap.
-			if (AverageProjectionMode == EPSFAverageProjectionMode.APM_VERTICAL)
+			if (AverageProjectionMode == EPSFAverageProjectionMode.eVertical)
 			{
 				AverStart = StartPixel;
 				AverLen = EndPixel - StartPixel +1;

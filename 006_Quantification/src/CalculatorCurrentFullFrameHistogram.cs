@@ -9,7 +9,6 @@ using HWServerConnection;
 using TaldeVel;
 using ImageProcessing;
 using CommonDataStructures;
-using CommonDataStructures.Statistics;
 using CommonDataStructures.ROIs;
 using System.Collections.Generic;
 using CommonDataStructures.LUTs;
@@ -341,7 +340,7 @@ namespace Quantification {
                         }
                         GraphValue point;
                         point.AxisIndex = (uint)i;
-                        point.Value = ((double[])stats.Histogram)[i];
+                        point.Value = stats.Histogram[i];
                         graph.Add(point);
                     }
                     resultObject.Object = graph;

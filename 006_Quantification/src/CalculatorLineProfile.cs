@@ -10,7 +10,7 @@ using TaldeVel;
 using SoftwarePatterns;
 using HWServerConnection;
 using ResLibrary;
-using BRABETIX;
+using EScanState = BRABETIX.EScanState;
 using DebugTracer = SoftwarePatterns.DebugTracer;
 
 namespace Quantification
@@ -290,7 +290,7 @@ namespace Quantification
 
 			ScaleTransform RealWorldToImageTrans = new ScaleTransform();
 			RealWorldToImageTrans.DrawingArea = new RectangleF(0, 0, (float) XDimDesc.NumberOfElements, (float) YDimDesc.NumberOfElements);
-			RealWorldToImageTrans.YStart = EnumYOrigin.eTopLeft;
+			RealWorldToImageTrans.YStart = EnumYOrigin.Top;
 
 			// the +-0.5 for the world rectangle is needed to have the 'middle' of the world aligned in the middle of the image
 			float WorldX = (float) (-XDimDesc.Origin-0.5*XDimDesc.Length); 
@@ -303,7 +303,7 @@ namespace Quantification
 			double ZoomFactor;
 			// In live scan the ROI world is scaled by the zoom factor: a zoom of 2 halves the
 			// world rectangle about its centre.
-			if ( (EScanState)QuanificationLogic.Instance.SourceData.ScanState.Get() == EScanState.eLive )
+			if ( (EScanState)QuanificationLogic.Instance.SourceData.ScanState.Get() == EScanState.eScanContinuous )
 			{
 				ZoomFactor =(double) QuanificationLogic.Instance.SourceData.ROIZoomFactorLiveScan.Get(); 
 				float NewWorldHeight = (float)(WorldRect.Height/ZoomFactor);
@@ -597,7 +597,7 @@ namespace Quantification
 				{					
 					FX = Info.A.X+(Info.B.X-Info.A.X)*Param;
 					FY = Info.A.Y+(Info.B.Y-Info.A.Y)*Param;
-					SizeF NormalWithOffset = PointF.Subtract(Info.B, new SizeF(Info.A));
+					PointF NormalWithOffset = PointF.Subtract(Info.B, new SizeF(Info.A));
 					double len = (double) System.Math.Sqrt(NormalWithOffset.X*NormalWithOffset.X + NormalWithOffset.Y*NormalWithOffset.Y);
 					if (len > 0)
 					{
@@ -620,7 +620,7 @@ namespace Quantification
 					FY = Math.Max(FY, 0);
 	
 					FinalValue = 0;
-					if (m_OverSampling.Get() == 1) //Linear
+					if (m_OverSampling.Value == 1) //Linear
 					{
 						int X = (int)FX;
 						int Y = (int)FY;
@@ -745,7 +745,7 @@ namespace Quantification
 				uint Sum = 0;
 
 				uint DeltaSum;
-				if (m_OverSampling.Get() == 1) //Linear
+				if (m_OverSampling.Value == 1) //Linear
 				{
 					IntegerXPixel = (int) X;
 					IntegerYPixel = (int) Y;

@@ -15,7 +15,7 @@ namespace Quantification
 	{
 		#region member variables
 
-		private CalculatorSourceData	m_ResourceInfoData = null;
+		private CalculatorSourceData	m_ResourceInfoData;
 		private QuantificationResults m_SpeedResults = null;
 		private QuantificationResults m_DirectionResults = null;
 		private QuantificationResults m_SourceResults = null;

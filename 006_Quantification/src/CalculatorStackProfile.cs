@@ -5,7 +5,6 @@ using System.Text;
 using CommonDataStructures;
 using TaldeVel;
 using SoftwarePatterns;
-using GUILibrary;
 using VelmeTro.GUI;
 using CommonDataStructures.ROIs;
 using System.Drawing;
@@ -286,7 +285,7 @@ namespace Quantification
                     dmChan.Length = 0;
                     dmChan.NumberOfElements = 1;
                     dmChan.Origin = 1;
-                    dmChan.MemoryIncrement.BytesInc = 0;
+                    dmChan.MemoryIncrement = new DMMemoryIncrement(0, 0);
                     dmChan.MemoryIncrement.BitInc = 0;
 
                     // Channels can be stepped like a dimension only when they form evenly spaced
@@ -336,14 +335,14 @@ namespace Quantification
             }
             else
             {
-                if (dimID == EStackProfileDimIdentifier.eDim_t && !Desc.HasDimension(dimID))
+                if (dimID == EStackProfileDimIdentifier.eDim_t && !Desc.HasDimension((EDimIdentifier)dimID))
                 {
                     DMDimensionDescription dmT = new DMDimensionDescription();
                     dmT.DimID = EDimIdentifier.DimT;
                     dmT.Length = 0;
                     dmT.NumberOfElements = 1;
                     dmT.Origin = 0;
-                    dmT.MemoryIncrement.BytesInc = 0;
+                    dmT.MemoryIncrement = new DMMemoryIncrement(0, 0);
                     dmT.MemoryIncrement.BitInc = 0;
                     return dmT;
 
@@ -357,14 +356,14 @@ namespace Quantification
                             return Desc.GetDimDescription(EDimIdentifier.DimLinescan);
                         }
                         else
-                            if (!Desc.HasDimension(dimID))
+                            if (!Desc.HasDimension((EDimIdentifier)dimID))
                             {
                                 DMDimensionDescription dmy = new DMDimensionDescription();
                                 dmy.DimID = EDimIdentifier.DimLinescan;
                                 dmy.Length = 1;
                                 dmy.NumberOfElements = 1;
                                 dmy.Origin = 0;
-                                dmy.MemoryIncrement.BytesInc = 0;
+                                dmy.MemoryIncrement = new DMMemoryIncrement(0, 0);
                                 dmy.MemoryIncrement.BitInc = 0;
                                 return dmy;
                             }
@@ -373,7 +372,7 @@ namespace Quantification
 
             }
             // default implementation
-            DMDimensionDescription desc = Desc.GetDimDescription(dimID);
+            DMDimensionDescription desc = Desc.GetDimDescription((EDimIdentifier)dimID);
             // A clone is returned because callers change DimID on the result, and that change must
             // not alter the image description itself.
             return (DMDimensionDescription)desc.Clone();
@@ -383,7 +382,7 @@ namespace Quantification
         /// Copies the graph statistics into the result table and notifies the viewers once, after
         /// all values are set.
         /// </summary>
-        private void AnalyseGraph(StackProfileGraphHolder Holder)
+        internal static void AnalyseGraph(StackProfileGraphHolder Holder)
         {
             StackProfileAnalyseResult res = Holder.Graph.Analyse();
             Holder.Table.MeanValue.SetDouble(res.MeanValue, Holder.IntensityUnit);
@@ -775,7 +774,7 @@ namespace Quantification
                 // After a failure all graphs are discarded, so that partial data is never shown as
                 // a finished result.
                 Reset();
-                LMSMessageBox.Show("Error during calculation of stack profile.\r\nDetails:" + ex.Message, "LAS AF");
+                RALVONOMessageBox.Show("Error during calculation of stack profile.\r\nDetails:" + ex.Message, "LAS AF");
             }
         }
 
@@ -1416,8 +1415,7 @@ namespace Quantification
 
                 foreach (DCNode node in m_ImageList)
                 {
-                    currList.Add(node.MemoryStatus);
-                    currList.Add(node.DataStatus);
+                    currList.Add(node.State);
 
                     DMImageDescription Desc = node.ImageDescription;
                     if (ID_t == EStackProfileDimIdentifier.eDim_LogicalT)
@@ -1635,14 +1633,14 @@ namespace Quantification
                 EStackProfileDimIdentifier ID_t = (EStackProfileDimIdentifier)m_WorkingStackDimension.Get();
                 foreach (ROI roi in set)
                 {
-                    // The line mode accepts only line scan ROIs. Other modes accept only ROIs with
-                    // a bit in SpecialsMask set.
+                    // The line mode accepts only line scan (range) ROIs. Other modes accept only area
+                    // ROIs and line scan ROIs.
                     if (ID_t == EStackProfileDimIdentifier.eDim_lines)
                     {
-                        if (((uint)roi.ROIType & (uint)ROITypes.LineScan) == 0)
+                        if (((uint)roi.ROIType & (uint)EROIType.eROIRange) == 0)
                             continue;
                     }
-                    else if (((int)roi.ROIType & (int)ROITypes.SpecialsMask) == 0)
+                    else if (((int)roi.ROIType & (int)(EROIType.eROIAllAreaTypes | EROIType.eROIRange)) == 0)
                         continue;
 
                     bool changed = true;
@@ -2015,7 +2013,7 @@ namespace Quantification
 
                 ScaleTransform Trans = new ScaleTransform();
                 Trans.DrawingArea = new RectangleF(0, 0, (float)XDesc.NumberOfElements, (float)YDesc.NumberOfElements);
-                Trans.YStart = EnumYOrigin.eTop;
+                Trans.YStart = EnumYOrigin.Top;
                 RectangleF WorldArea = new RectangleF((float)((-XDesc.Origin - XDesc.Length / 2.0)),
                                                       (float)(YDesc.Origin - YDesc.Length / 2.0),
                                                       (float)XDesc.Length, (float)YDesc.Length);
@@ -2023,7 +2021,7 @@ namespace Quantification
                 PointF A;
                 PointF B;
 
-                if (roi != null && roi is SingleROI && roi.ROIType == ROITypes.LineScan)
+                if (roi != null && roi is SingleROI && roi.ROIType == EROIType.eROIRange)
                 {
                     SingleROI srois = roi as SingleROI;
                     PointF[] v = srois.TransformedVertices;

@@ -6,6 +6,7 @@ namespace Quantification
 	using CommonDataStructures;
 	
 	using SoftwarePatterns;
+	using ChartControl;
 	using ImageProcessing;
 
 	/// <summary>
@@ -89,9 +90,9 @@ namespace Quantification
 			// "XScalingType" for XScalingTypeEntry). The entry goes by the string given here.
 			ScrollPos = m_Subject.CreateEntry("ScrollPOsition", 0.0);
 			GlobalChartDimensionEntry		= m_Subject.CreateEntry(	"GlobalChartDimension",			new GlobalChartDimensions() );
-			XScalingTypeEntry		= m_Subject.CreateEntry(	"XScalingType",		EScalingType.eOptimal );
-			YScalingTypeEntry		= m_Subject.CreateEntry(	"YScalingTypeEntry",		EScalingType.eOptimal );
-			XAutoScalingTypeEntry = m_Subject.CreateEntry("XAutoScaling", EAutoScalingType.eDefaultScaling);
+			XScalingTypeEntry		= m_Subject.CreateEntry(	"XScalingType",		EScalingType.eNormal );
+			YScalingTypeEntry		= m_Subject.CreateEntry(	"YScalingTypeEntry",		EScalingType.eNormal );
+			XAutoScalingTypeEntry = m_Subject.CreateEntry("XAutoScaling", EAutoScalingType.eAuto_x);
 			YAutoScalingTypeEntry = m_Subject.CreateEntry("YAutoScaling", (EAutoScalingType) 2);
 			DataAppearanceEntry		= m_Subject.CreateEntry(	"DataAppearanceEntry",		EGraphAppearance.eLine );
 			AutomaticDataFitEntry = m_Subject.CreateEntry("AutomaticDataFitEntry", false);

@@ -13,6 +13,12 @@ namespace Quantification
         eHistogram,
         ePSF,
         eObject,
-        eVector
+        eVector,
+        // Other spellings of the tools above; each means the same tool.
+        lineProfile = eLineProfile,
+        stackProfile = eStackProfile,
+        histogram = eHistogram,
+        eHistrogram = eHistogram,
+        psfAnalysis = ePSF
     }
 }

@@ -5,13 +5,9 @@ using ImageProcessing;
 using System.Globalization;
 using System.Diagnostics;
 using ResourceManager = System.Resources.ResourceManager;
-using GUILibrary;
 using System.Windows.Forms;
 using SoftwarePatterns;
 using CommonDataStructures;
-using LMS.Data;
-using LMS.IO;
-using GUILibrary.Graphs;
 using PeldaRa;
 using ResLibrary;
 

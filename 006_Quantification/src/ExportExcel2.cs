@@ -4,13 +4,9 @@ using System.IO;
 using ImageProcessing;
 using System.Globalization;
 using ResourceManager = System.Resources.ResourceManager;
-using GUILibrary;
 using System.Windows.Forms;
 using SoftwarePatterns;
 using CommonDataStructures;
-using LMS.Data;
-using LMS.IO;
-using GUILibrary.Graphs;
 using PeldaRa;
 using ResLibrary;
 

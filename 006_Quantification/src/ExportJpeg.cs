@@ -4,7 +4,6 @@ using System.Drawing;
 using CommonDataStructures;
 using CommonDataStructures.Attachments;
 using SoftwarePatterns;
-using TaldeVel.Services;
 
 namespace Quantification
 {

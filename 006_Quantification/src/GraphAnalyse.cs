@@ -1,7 +1,6 @@
 using System;
 using CommonDataStructures;
 using CommonDataStructures.ROIs;
-using CommonDataStructures.Statistics;
 namespace Quantification { 
 
     /// <summary>

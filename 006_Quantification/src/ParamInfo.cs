@@ -1,5 +1,4 @@
 using System;
-using ImageProcessing.MathFormula;
 namespace Quantification { 
     /// <summary>
     /// One fit parameter. Hold marks it as fixed during fitting, and Clone copies all three fields.

@@ -3,12 +3,13 @@
 using System;
 using System.Collections;
 
-using BRABETIX;
+using EATLUIMode = BRABETIX.EATLUIMode;
 using SoftwarePatterns;
 using CommonDataStructures;
 using CommonDataStructures.ROIs;
 using ResLibrary;
 using HWServerConnection;
+using ChartControl;
 
 #endregion
 
@@ -29,7 +30,7 @@ namespace Quantification
 		/// <summary>
 		/// resources, which are send from main application
 		/// </summary>
-		private QuantifySourceData m_QuantifySourceData = null;
+		private QuantifySourceData m_QuantifySourceData;
 		/// <summary>
 		/// Singelton Implementation
 		/// </summary>
@@ -306,7 +307,7 @@ namespace Quantification
 			if (ServerStateNode_Root.Instance != null)
 			{
 				EATLUIMode atlMode = (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-				startAtlFromStackProfile = atlMode == EATLUIMode.eQuantifyStackprofile;
+				startAtlFromStackProfile = atlMode == EATLUIMode.eATLUIModeElectroPhysiology;
 			}
 
 			m_QuantifyEntries.Show_SplitOtherCharts.Value = (intensityTool == EQuantifyIntensityToolType.eStackProfile);
@@ -380,6 +381,8 @@ namespace Quantification
 				"CurrentIntensityTool", EQuantifyIntensityToolType.eLineProfile);
 			m_QuantifyEntries.CurrentMotionTool = SubjectQuantification.CreateEntry<EQuantifyMotionToolType>(
 				"CurrentMotionTool", EQuantifyMotionToolType.eVector);
+			m_QuantifyEntries.CurrentQuantifyTool = SubjectQuantification.CreateEntry<EQuantifyQuantifyToolType>(
+				"CurrentQuantifyTool", EQuantifyQuantifyToolType.eLineProfile);
 
 			m_QuantifyEntries.QuantificationType = SubjectQuantification.CreateEntry<EQuantification>(
 				"QuantificationType", EQuantification.eIntensity);
@@ -635,6 +638,11 @@ namespace Quantification
 
 			public ITSubjectEntry<EQuantifyIntensityToolType> CurrentIntensityTool;
 			public ITSubjectEntry<EQuantifyMotionToolType> CurrentMotionTool;
+			/// <summary>
+			/// The tool chosen last, intensity or motion; it follows CurrentIntensityTool and
+			/// CurrentMotionTool.
+			/// </summary>
+			public ITSubjectEntry<EQuantifyQuantifyToolType> CurrentQuantifyTool;
 			public ITSubjectEntry<EQuantification> QuantificationType;
 			public ITSubjectEntry<bool> CalculatorRepositoryActiveState;
 			public ITSubjectEntry<EROIChannelCalculatorType> CurrentCalculator;
@@ -673,10 +681,16 @@ namespace Quantification
 
 				// check if spack profile is activatable
 				this.CheckStackProfile();
+
+				// The intensity tools come first in EQuantifyQuantifyToolType, in the same order.
+				m_QuantifyEntries.CurrentQuantifyTool.Value = (EQuantifyQuantifyToolType)(int)intensityTool;
 			}
-			// The result is ignored. The call only takes note of the motion tool change, so it
-			// does not count as a pending change later.
-			m_CurrentROITypeValidator.HasEntryChanged(this.m_QuantifyEntries.CurrentMotionTool);
+			if (m_CurrentROITypeValidator.HasEntryChanged(this.m_QuantifyEntries.CurrentMotionTool))
+			{
+				m_QuantifyEntries.CurrentQuantifyTool.Value =
+					((EQuantifyMotionToolType)m_QuantifyEntries.CurrentMotionTool.Get() == EQuantifyMotionToolType.eObject)
+					? EQuantifyQuantifyToolType.eObject : EQuantifyQuantifyToolType.eVector;
+			}
 
 			if (this.m_CurrentROITypeValidator.HasEntryChanged(this.m_QuantifySourceData.AcquisitionCurrentDCParentID))
 			{
@@ -729,7 +743,7 @@ namespace Quantification
 			// group changes that sum, unless two changes happen to cancel each other out.
 			foreach (CommonDataStructures.ROIs.ROI roi in roiSet)
 			{
-				if ((roi.ROIType & (ROITypes.eLine | ROITypes.ePolyLine)) != 0)
+				if ((roi.ROIType & (TaldeVel.EROIType.eLine | TaldeVel.EROIType.ePolyline)) != 0)
 				{
 					numberOfLineROIs++;
 					stateLineROIs += roi.SubjectEntry.Status;

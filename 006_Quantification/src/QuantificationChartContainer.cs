@@ -21,7 +21,7 @@ namespace Quantification
 	/// are in m_ChartList, keyed by Name. Charts for the other result sets are in
 	/// m_OtherResultsChartsMap, keyed by result ID.
 	/// </summary>
-	public class QuantificationChartContainer : LMSScrollPanel
+	public class QuantificationChartContainer : RALVONOScrollPanel
 	{
 		#region fields
 		protected ChartSubjectEntries m_QEntries = null;
@@ -35,7 +35,7 @@ namespace Quantification
 		/// Axis settings per selector name, which is also the Name of a separate chart.
 		/// </summary>
 		protected Hashtable m_ScalingMap = new Hashtable();
-		protected LMSBufferedDrawPanel m_SizeableChartsLayouter = null;
+		protected LMSBufferedPanel m_SizeableChartsLayouter = null;
 		protected ArrayList m_ChartList = null;
 
 		protected ISubject m_Subject = null;
@@ -60,7 +60,7 @@ namespace Quantification
 			m_Results = m_ResultsCollection.GetResults(m_ResultsCollection.MainQuantResultID);
 			m_ChartList = new ArrayList();
 			this.AutoScroll = true;
-			m_SizeableChartsLayouter = new LMSBufferedDrawPanel(); 
+			m_SizeableChartsLayouter = new LMSBufferedPanel(); 
 			m_SizeableChartsLayouter.Size = new Size(0,0);
 			m_SizeableChartsLayouter.Location = new Point(0,0);			
 			
@@ -233,11 +233,11 @@ namespace Quantification
 						param.ymax = m_Results.GetMaximalPossibleValue();
 						m_CurYMax = param.ymax;
 						m_CurYMin = param.ymin;
-						param.YAutoScalingType = EAutoScalingType.eAutoScalingNone;
+						param.YAutoScalingType = EAutoScalingType.eNone;
 					}
 					else
 					{
-						param.YAutoScalingType = EAutoScalingType.eAutoScalingCounts12;
+						param.YAutoScalingType = EAutoScalingType.eAuto_y;
 					}
 					m_ScalingMap.Add(selectionName, param);
 				}
@@ -265,11 +265,11 @@ namespace Quantification
 					{
 						param.ymax = m_Results.GetMaximalPossibleValue();
 						param.ymin = m_Results.GetMinimalPossibleValue();
-						param.YAutoScalingType = EAutoScalingType.eAutoScalingNone;
+						param.YAutoScalingType = EAutoScalingType.eNone;
 					}
 					else
 					{
-						param.YAutoScalingType = EAutoScalingType.eAutoScalingCounts12;
+						param.YAutoScalingType = EAutoScalingType.eAuto_y;
 					}
 					m_ScalingMap.Add(selectionName, param);
 
@@ -292,15 +292,15 @@ namespace Quantification
 				param.ymin = chart.YAxisMin;
 				param.ymax = chart.YAxisMax;
 				param.YScalingType = chart.YScaling;
-				// Only the Counts12 bit is kept; any other auto scaling bits the chart had are
+				// Only the Y auto scaling bit is kept; any other auto scaling bits the chart had are
 				// dropped.
-				if((chart.AutoScalingType & EAutoScalingType.eAutoScalingCounts12) != EAutoScalingType.eAutoScalingNone)
+				if((chart.AutoScalingType & EAutoScalingType.eAuto_y) != EAutoScalingType.eNone)
 				{
-					param.YAutoScalingType = EAutoScalingType.eAutoScalingCounts12;
+					param.YAutoScalingType = EAutoScalingType.eAuto_y;
 				}
 				else
 				{
-					param.YAutoScalingType = EAutoScalingType.eAutoScalingNone;
+					param.YAutoScalingType = EAutoScalingType.eNone;
 				}
 			}
 		}
@@ -316,13 +316,13 @@ namespace Quantification
 					param.ymin = chart.YAxisMin;
 					param.ymax = chart.YAxisMax;
 					param.YScalingType = chart.YScaling;
-					if ((chart.AutoScalingType & EAutoScalingType.eAutoScalingCounts12) != EAutoScalingType.eAutoScalingNone)
+					if ((chart.AutoScalingType & EAutoScalingType.eAuto_y) != EAutoScalingType.eNone)
 					{
-						param.YAutoScalingType = EAutoScalingType.eAutoScalingCounts12;
+						param.YAutoScalingType = EAutoScalingType.eAuto_y;
 					}
 					else
 					{
-						param.YAutoScalingType = EAutoScalingType.eAutoScalingNone;
+						param.YAutoScalingType = EAutoScalingType.eNone;
 					}
 				}
 			}
@@ -391,11 +391,11 @@ namespace Quantification
 						{
 							chart.YAxisMin = results.GetMinimalPossibleValue();
 							chart.YAxisMax = results.GetMaximalPossibleValue();							
-							chart.AutoScalingType = EAutoScalingType.eAutoScalingNone;
+							chart.AutoScalingType = EAutoScalingType.eNone;
 						}
 						else
 						{							
-							chart.AutoScalingType = EAutoScalingType.eAutoScalingCounts12;
+							chart.AutoScalingType = EAutoScalingType.eAuto_y;
 						}
 					}
 					chart.Init(SelectedGraphs, (string)results.Selectors[0]);
@@ -412,7 +412,7 @@ namespace Quantification
 				QuantificationSingleChartObserver oldchart = (QuantificationSingleChartObserver)entry.Value; 
 				// The context menu is disposed explicitly before the chart is removed and
 				// disposed.
-				oldchart.LMSContextMenu.Dispose();
+				oldchart.RALVONOContextMenu.Dispose();
 				m_SizeableChartsLayouter.Controls.Remove(oldchart);
 				oldchart.Dispose();
 			}
@@ -454,7 +454,7 @@ namespace Quantification
 				foreach (DictionaryEntry entry in OldCharts)
 				{
 					QuantificationSingleChartObserver chart = (QuantificationSingleChartObserver)entry.Value;
-					chart.LMSContextMenu.Dispose();
+					chart.RALVONOContextMenu.Dispose();
 					m_SizeableChartsLayouter.Controls.Remove(chart);
 					chart.Dispose();
 				}
@@ -476,7 +476,7 @@ namespace Quantification
                     foreach (DictionaryEntry entry in OldCharts)
                     {
                         QuantificationSingleChartObserver chart = (QuantificationSingleChartObserver)entry.Value;
-                        chart.LMSContextMenu.Dispose();
+                        chart.RALVONOContextMenu.Dispose();
                         m_SizeableChartsLayouter.Controls.Remove(chart);
                         chart.Dispose();
                     }
@@ -586,7 +586,7 @@ namespace Quantification
 						}
 						else
 						{
-							chart.AutoScalingType = EAutoScalingType.eAutoScalingCounts12 | EAutoScalingType.eAutoScalingSingle;
+							chart.AutoScalingType = EAutoScalingType.eAuto_y;
 						}	
 					}
 				}
@@ -605,9 +605,9 @@ namespace Quantification
 			int numCharts = m_ChartList.Count+m_OtherResultsChartsMap.Count;
 			BRABETIX.EATLUIMode tmp = (BRABETIX.EATLUIMode)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 			bool  bShowGallery = false;
-			// The gallery takes a chart slot only if it exists, the ATL mode is spotlit_scanning
+			// The gallery takes a chart slot only if it exists, the ATL mode is 2 (as in the gallery)
 			// and at least one main chart is shown.
-			if(m_PanelGallery != null  && tmp == BRABETIX.EATLUIMode.spotlit_scanning && m_ChartList.Count > 0)
+			if(m_PanelGallery != null  && tmp == BRABETIX.EATLUIMode.eATLUIModeElectroPhysiology && m_ChartList.Count > 0)
 			{
 				numCharts++;
 				bShowGallery = true;

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using SoftwarePatterns; 
 using CommonDataStructures.SISystem;
 using CommonDataStructures;
-using GUILibrary;
-using Resource = ResLibrary.Resources;
 using VelmeTro.GUI;
 
 namespace Quantification
@@ -26,7 +24,7 @@ namespace Quantification
 		protected ITSubjectEntry<GlobalChartDimensions> m_GlobalScrollData;
 		public event EventHandler EventScrollDataChanged;
 
-		protected RALVONOQuantity m_Quantity;
+		protected LMSQuantity m_Quantity;
  
 		private void CreateObserver()
 		{
@@ -55,7 +53,7 @@ namespace Quantification
 			// below divides or multiplies by this value.
 			m_HScroll.Maximum	= Int32.MaxValue;
 			m_HScroll.Minimum	= 0;
-			m_Quantity			= new RALVONOQuantity();
+			m_Quantity			= new LMSQuantity();
 
 		
 			m_HScroll.Visible	= false;

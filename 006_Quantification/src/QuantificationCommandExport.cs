@@ -10,10 +10,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Collections;
 
-using GUILibrary;
 using VelmeTro.GUI;
 
-using CommonDataStructures.Charts;
 
 namespace Quantification
 {

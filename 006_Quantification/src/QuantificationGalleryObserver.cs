@@ -2,12 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using VelmeTro.ExperimentModel.Interface;
 using VelmeTro.GUI;
-using VelmeTro.GUILibrary;
-using VelmeTro.GUILibrary.Controls;
-using VelmeTro.GUILibrary.Forms;
-using VelmeTro.MenuIntegration;
 using VelmeTro.General;
 
 using TaldeVel;
@@ -149,7 +144,7 @@ namespace Quantification
 				Size tempSize = ClientSize;
 				// The buffer is a single strip 100 pixels high, the full width of the panel.
 				Size bufferSize = new Size(tempSize.Width, 100);
-				this.BackColor = RALVONOColor.GrayWhite;
+				this.BackColor = LMSColor.GrayWhite;
 				m_DoubleBuffer.GetBufferGraphicsDevice(this.BackColor, bufferSize);
 
 				DMImage myImage = m_CurrentElement as DMImage;
@@ -189,13 +184,13 @@ namespace Quantification
 
 					// Only frames whose axis value lies in the half-open view range are shown; a
 					// zero global maximum disables placement.
-					if ((graph.Axis[(int)currentResult] >= gcdims.ViewXMin) &&
-						(graph.Axis[(int)currentResult] < gcdims.ViewXMax) &&
+					if ((graph.Axis[currentResult] >= gcdims.ViewXMin) &&
+						(graph.Axis[currentResult] < gcdims.ViewXMax) &&
 						gcdims.GlobalXMax != 0)
 					{
 						// Axis value mapped linearly onto the panel width. Example: value 30, view
 						// 20..70, width 500 gives X = 100.
-						m_imageRectangle.X = (int)((graph.Axis[(int)currentResult] - gcdims.ViewXMin) / (gcdims.ViewXMax - gcdims.ViewXMin) * ClientSize.Width);
+						m_imageRectangle.X = (int)((graph.Axis[currentResult] - gcdims.ViewXMin) / (gcdims.ViewXMax - gcdims.ViewXMin) * ClientSize.Width);
 
 						//- don't overlapp
 
@@ -259,7 +254,7 @@ namespace Quantification
 
 				Size tempSize = ClientSize;
 				Size bufferSize = new Size(tempSize.Width, 100);
-				this.BackColor = RALVONOColor.GrayWhite;
+				this.BackColor = LMSColor.GrayWhite;
 				m_DoubleBuffer.GetBufferGraphicsDevice(this.BackColor, bufferSize);
 
 				int xPos = 0;
@@ -291,11 +286,11 @@ namespace Quantification
 							return;
 						}
 
-						if ((graph.Axis[(int)currentResult] >= gcdims.ViewXMin) &&
-							(graph.Axis[(int)currentResult] < gcdims.ViewXMax) &&
+						if ((graph.Axis[currentResult] >= gcdims.ViewXMin) &&
+							(graph.Axis[currentResult] < gcdims.ViewXMax) &&
 							gcdims.GlobalXMax != 0)
 						{
-							m_imageRectangle.X = (int)((graph.Axis[(int)currentResult] - gcdims.ViewXMin) / (gcdims.ViewXMax - gcdims.ViewXMin) * ClientSize.Width);
+							m_imageRectangle.X = (int)((graph.Axis[currentResult] - gcdims.ViewXMin) / (gcdims.ViewXMax - gcdims.ViewXMin) * ClientSize.Width);
 
 							//- don't overlapp
 
@@ -342,7 +337,7 @@ namespace Quantification
 			base.OnPaint(e);
 
 			// Draw the gallery
-			e.Graphics.Clear(VelmeTro.General.RALVONOColor.GrayWhite);
+			e.Graphics.Clear(VelmeTro.General.LMSColor.GrayWhite);
 
 			m_DoubleBuffer.PaintBuffer(e.Graphics, 0, 0);
 		}

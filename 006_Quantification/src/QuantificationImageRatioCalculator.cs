@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using HWServerConnectorLib;
 using SoftwarePatterns;
 using CommonDataStructures;
 using System.Windows.Forms;

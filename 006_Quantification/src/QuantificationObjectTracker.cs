@@ -5,14 +5,10 @@ using TaldeVel;
 using System.Collections;
 using System.Diagnostics;
 using VelmeTro.GUI;
-using VelmeTro.MenuComponents;
 
 using SoftwarePatterns;
 using System.Drawing;
-using HWServerConnectorLib;
-using TCSConnector;
 using HWServerConnection;
-using ControlCenter;
 
 namespace Quantification
 {
@@ -78,7 +74,7 @@ namespace Quantification
         {
             // Reacts only when the motion tool is tracking, the quantification type is motion, and
             // calculation is enabled. Every other update is ignored.
-            if (QuanificationLogic.Instance.QuantifyEntries.CurrentMotionTool.Get() == EQuantifyMotionToolType.eTracking && QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Get() == EQuantification.eMotion && QuanificationLogic.Instance.CalculationEnabledEntry.Get())
+            if (QuanificationLogic.Instance.QuantifyEntries.CurrentMotionTool.Value == EQuantifyMotionToolType.eObject && QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Value == EQuantification.eMotion && QuanificationLogic.Instance.CalculationEnabledEntry.Value)
             {
                 if (mObserver.HasEntryChanged(mBlobSelection.SubjectEntry))
                 {
@@ -110,7 +106,7 @@ namespace Quantification
         private void CalculateTrajectory()
         {
             ITSubjectEntry<int> eleIDEntry = QuanificationLogic.Instance.SourceData.ViewerInputElementID;
-            int elementid = eleIDEntry.Get();
+            int elementid = eleIDEntry.Value;
             // Element id 0 means there is no image to track.
             if (elementid == 0)
                 return;
@@ -166,7 +162,7 @@ namespace Quantification
             catch (Exception ex)
             {
                 DebugSystem.Trace(ex.ToString());
-                LMSMessageBox.Show("Object tracking failed.");
+                RALVONOMessageBox.Show("Object tracking failed.");
                 // On failure, progress is still completed and whatever was gathered so far is
                 // stored below.
                 m_ProgressEntry.Set(1.0);

@@ -166,7 +166,7 @@ namespace Quantification
 			globalDimensions.ViewXMax = globalDimensions.GlobalXMax;
 			
 			EAutoScalingType eAS = (EAutoScalingType)m_XAutoScalingEntry.Get();
-			eAS = EAutoScalingType.eAutoScalingOn;
+			eAS = EAutoScalingType.eAuto_x;
 			m_XAutoScalingEntry.Set(eAS);
 			
 			m_GlobalChartDimensionEntry.Set(globalDimensions);
@@ -229,11 +229,11 @@ namespace Quantification
             // any partial view leaves it off and keeps the scroll bar in use.
             if (globalDimensions.ViewXMin == globalDimensions.GlobalXMin && globalDimensions.ViewXMax == globalDimensions.GlobalXMax)
             {
-                eAS = EAutoScalingType.eAutoScalingOn;
+                eAS = EAutoScalingType.eAuto_x;
             }
             else
             {
-                eAS = EAutoScalingType.eAutoScalingOff;
+                eAS = EAutoScalingType.eNone;
             }
 			
 			m_XAutoScalingEntry.Set(eAS);
@@ -242,6 +242,15 @@ namespace Quantification
 			SubjectManager.Update();
 		}	
 		
+		/// <summary>
+		/// The chart's context menu under its other name; the same menu as RALVONOContextMenu.
+		/// </summary>
+		public RALVONOContextMenu LMSContextMenu
+		{
+			get { return RALVONOContextMenu; }
+			set { RALVONOContextMenu = value; }
+		}
+
 		public void Init(ArrayList DataGraphs, string SelectorName)
 		{
 			m_SelectorName = SelectorName;
@@ -530,7 +539,7 @@ namespace Quantification
 						BarGraph bg = new BarGraph();
 						double dMaxX = theGraph.Axis.Max;
 						double dMinX = theGraph.Axis.Min;
-						RALVONOQuantity axisMax = new RALVONOQuantity();
+						LMSQuantity axisMax = new LMSQuantity();
 												
 						XUnit = theGraph.Axis.Unit;
 						YUnit = theGraph.Unit;
@@ -675,7 +684,7 @@ namespace Quantification
 					m_oldYmax = this.YAxisMax;
 					m_eOldAutoScalingType = m_eAutoScalingType;
 
-                    this.AutoScalingType = EAutoScalingType.eAutoScalingOnMinZero;
+                    this.AutoScalingType = EAutoScalingType.eAuto_y;
 				}
 				else
 				{
@@ -728,7 +737,7 @@ namespace Quantification
 				
 				// Switching X autoscaling on resets the view to the global range and publishes it
 				// at once.
-				if ((eAS & EAutoScalingType.eAutoScalingOn) == EAutoScalingType.eAutoScalingOn)
+				if ((eAS & EAutoScalingType.eAuto_x) == EAutoScalingType.eAuto_x)
 				{
 					globalDimensions.ViewXMin = globalDimensions.GlobalXMin;
 					globalDimensions.ViewXMax = globalDimensions.GlobalXMax;
@@ -907,7 +916,7 @@ namespace Quantification
                     }
 					
 					string sNYLeft = "-"; string sNYRight = "-"; string sDiff = "-";
-					RALVONOQuantity q = new RALVONOQuantity();
+					LMSQuantity q = new LMSQuantity();
                     q.BaseUnit = graph.Unit;
 					
 					if (!left)
@@ -976,9 +985,9 @@ namespace Quantification
 			// 400 pixels.
 			int diffS = 0;
 			double width = m_ChartArea.Width;
-			m_eZoom = EChartZoom.eOff;
+			m_eZoom = EChartZoom.eNone;
 			
-			if ((eAS & EAutoScalingType.eAutoScalingOn) == EAutoScalingType.eAutoScalingOn)
+			if ((eAS & EAutoScalingType.eAuto_x) == EAutoScalingType.eAuto_x)
 			{
 				m_ScrollManager.SetRanges(globalDimensions.GlobalXMin, globalDimensions.GlobalXMax, globalDimensions.ViewXMin, globalDimensions.ViewXMax);
 				m_HScroll.Visible = false;
@@ -1002,7 +1011,7 @@ namespace Quantification
 						diffS = (int)((globalDimensions.ViewXMin - globalDimensions.GlobalXMin) / (globalDimensions.GlobalXMax - globalDimensions.GlobalXMin) * width);
 					}
 					
-					m_eZoom = EChartZoom.eOn;
+					m_eZoom = EChartZoom.eZoom_x;
 				}
 			}
 			
@@ -1192,7 +1201,7 @@ namespace Quantification
 				tmpGlobalDimensions.ViewXMax = xmax;
 				
 				m_GlobalChartDimensionEntry.Set(tmpGlobalDimensions);
-				m_XAutoScalingEntry.Set(EAutoScalingType.eAutoScalingOff);
+				m_XAutoScalingEntry.Set(EAutoScalingType.eNone);
 				m_Chart.RemoveObject(m_RangeControl);
 				m_RangeMarkerActiveState.Set(false);
 				
@@ -1210,7 +1219,7 @@ namespace Quantification
 			// During a drag only the label is refreshed; the shared range is published when the
 			// drag ends or on another action, which keeps other charts from updating on every
 			// mouse move.
-			if (Action != EMouseAction.eMouseDrag)
+			if (Action != EMouseAction.eMouseMove)
 			{
 				TwoValues twoValue = new TwoValues();
 				twoValue.val1 = pos1.X;
@@ -1270,11 +1279,11 @@ namespace Quantification
 			
 			if (mc.Checked == true)
 			{
-				SetTool(EChartTools.eCrossMark);
+				SetTool(EChartTools.eCross);
 			}
 			else
 			{
-				RemoveTool(EChartTools.eCrossMark);
+				RemoveTool(EChartTools.eCross);
 			}
 			
 			Invalidate();
@@ -1294,25 +1303,25 @@ namespace Quantification
 		{
 			try 
 			{
-				RALVONOQuantity axisMax = new RALVONOQuantity();
+				LMSQuantity axisMax = new LMSQuantity();
 				GlobalChartDimensions tmpGlobalDimensions = (GlobalChartDimensions)m_GlobalChartDimensionEntry.Get();
 				
 				double ymin = YAxisMin;
 				double ymax = YAxisMax;
 				
 				EAutoScalingType eASLeft = (EAutoScalingType)m_XAutoScalingEntry.Get();
-				EAutoScalingType eASRight = EAutoScalingType.eAutoScalingOff;
+				EAutoScalingType eASRight = EAutoScalingType.eNone;
 				
 				EScalingType eSTLeft = (EScalingType)m_XScalingType.Get();
 				EScalingType eSTRight = (EScalingType)m_YScalingType.Get();
 				
-				if ((EAutoScalingType.eAutoScalingOnMinZero & base.AutoScalingType) == EAutoScalingType.eAutoScalingOnMinZero)
+				if ((EAutoScalingType.eAuto_y & base.AutoScalingType) == EAutoScalingType.eAuto_y)
 				{
-					eASRight = EAutoScalingType.eAutoScalingOnMinZero;
+					eASRight = EAutoScalingType.eAuto_y;
 				}
 				else
 				{
-					eASRight = EAutoScalingType.eAutoScalingOff;
+					eASRight = EAutoScalingType.eNone;
 				}
 				
 				ChartScalingDialog dlg = new ChartScalingDialog(false);
@@ -1391,13 +1400,13 @@ namespace Quantification
 		
 		private void OnScalingDialog_AutoScalingChanged(object sender, EventArgs e)
 		{
-			RALVONOQuantity axisMax = new RALVONOQuantity();
+			LMSQuantity axisMax = new LMSQuantity();
 			ChartScalingDialog scaleDlg = (ChartScalingDialog)sender;
 			EAutoScalingType eAS = (EAutoScalingType)m_XAutoScalingEntry.Get();
 			GlobalChartDimensions globalDimensions = (GlobalChartDimensions)m_GlobalChartDimensionEntry.Get();
 			int lExp = axisMax.GetNiceExponent(globalDimensions.GlobalXMax - globalDimensions.GlobalXMin);
 				
-			if ((scaleDlg.XAutoScaling & EAutoScalingType.eAutoScalingOn) == EAutoScalingType.eAutoScalingOn)
+			if ((scaleDlg.XAutoScaling & EAutoScalingType.eAuto_x) == EAutoScalingType.eAuto_x)
 			{
 				globalDimensions.ViewXMin = globalDimensions.GlobalXMin;
 				globalDimensions.ViewXMax = globalDimensions.GlobalXMax;
@@ -1412,7 +1421,7 @@ namespace Quantification
 			
 			// With Y autoscaling from zero the dialog shows the chart's autoscale Y range computed
 			// in RebuildGraphs.
-			if ((m_eAutoScalingType & EAutoScalingType.eAutoScalingOnMinZero) == EAutoScalingType.eAutoScalingOnMinZero)
+			if ((m_eAutoScalingType & EAutoScalingType.eAuto_y) == EAutoScalingType.eAuto_y)
 			{
 				scaleDlg.Ymin = m_AutoYMin;
 				scaleDlg.Ymax = m_AutoYMax ;
@@ -1423,7 +1432,7 @@ namespace Quantification
 		
 		private void OnScalingDialog_MinMaxChanged(object sender, EventArgs e)
 		{
-			RALVONOQuantity axisMax = new RALVONOQuantity();
+			LMSQuantity axisMax = new LMSQuantity();
 			ChartScalingDialog scaleDlg = (ChartScalingDialog)sender;
 			
 			GlobalChartDimensions globalDimensions = (GlobalChartDimensions)m_GlobalChartDimensionEntry.Get();

@@ -7,7 +7,6 @@ using ResLibrary;
 using ChartControl;
 using CommonDataStructures;
 using VelmeTro.SubControls;
-using VelmeTro.Utilities;
 using SoftwarePatterns;
 using TableControl;
 using VelmeTro.GUI;
@@ -29,7 +28,7 @@ namespace Quantification
 		private string		m_SelectorName = "";
 		private int			m_nLastRowCount;
 		private int			m_nLastColumnCount;
-		private VelmeTro.GUI.LMSContextMenu		m_ContextMenu;
+		private VelmeTro.GUI.RALVONOContextMenu		m_ContextMenu;
 		#endregion members
 
 		#region Constructor
@@ -53,7 +52,7 @@ namespace Quantification
 		#region ContextMenu
 		private void CreateContextMenu()
 		{
-			m_ContextMenu	= new VelmeTro.GUI.LMSContextMenu();
+			m_ContextMenu	= new VelmeTro.GUI.RALVONOContextMenu();
 			MenuCommand tmpCommand;
 			tmpCommand = new MenuCommand(ResObj.Instance.GetString("ID_QuantificationChartContextMenu_MenuExport"));
 			tmpCommand.Click += new System.EventHandler(this.mcExport_Click);
@@ -266,7 +265,7 @@ namespace Quantification
 			base.Update();
 		}
 
-		public VelmeTro.GUI.LMSContextMenu LMSContextMenu
+		public VelmeTro.GUI.RALVONOContextMenu LMSContextMenu
 		{
 			get
 			{

@@ -13,7 +13,7 @@ namespace Quantification
     /// <summary>
     /// Scroll panel that shows the quantification result tables.
     /// </summary>
-	public class QuantificationStatisticsContainer : LMSScrollPanel
+	public class QuantificationStatisticsContainer : RALVONOScrollPanel
     {
         private ITSubjectEntry<ArrayList> m_ROIListEntry;
         private ITSubjectEntry<ArrayList> m_ChannelListEntry;

@@ -219,7 +219,7 @@ namespace Quantification
 					continue;
 				}
 				DMImageDescription ImgDesc = dmImage.GetImageDescription();
-				if( ImgDesc.GetDimDescription(0).DimID != (EDimIdentifier)ESubDimIdentifier.pixel )
+				if( ImgDesc.GetDimDescription(0).DimID != EDimIdentifier.eDim_x )
 				{
 					continue;
 				}

@@ -518,7 +518,7 @@ namespace Quantification
 		{
 			//  this function calculates the partial derivatives of specific parameters with respect to x
 			int arrayLength = ParamVector.GetLength(0);
-			// pDerivative[0] is reserved for the funcion value at point x
+			// pDerivative[arrayLength], the last element, holds the function value at point x
 			double[] pDerivative = new double[arrayLength + 1];
 			if (arrayLength != 3)
 				return pDerivative;
@@ -544,7 +544,7 @@ namespace Quantification
 		{
 			//  this function calculates the partial derivatives of specific parameters with respect to x
 			int arrayLength = ParamVector.GetLength(0);
-			// pDerivative[0] is reserved for the funcion value at point x
+			// pDerivative[arrayLength], the last element, holds the function value at point x
 			double[] pDerivative = new double[arrayLength + 1];
 			if (arrayLength != 3)
 				return pDerivative;
@@ -568,7 +568,7 @@ namespace Quantification
 		{
 			//  this function calculates the partial derivatives of specific parameters with respect to x
 			int arrayLength = ParamVector.GetLength(0);
-			// pDerivative[0] is reserved for the funcion value at point x
+			// pDerivative[arrayLength], the last element, holds the function value at point x
 			double[] pDerivative = new double[arrayLength + 1];
 			if (arrayLength != 5)
 				return pDerivative;
@@ -595,7 +595,7 @@ namespace Quantification
         {
             //  this function calculates the partial derivatives of specific parameters with respect to x
             int arrayLength = ParamVector.GetLength(0);
-            // pDerivative[0] is reserved for the funcion value at point x
+            // pDerivative[arrayLength], the last element, holds the function value at point x
             double[] pDerivative = new double[arrayLength + 1];
             if (arrayLength != 5)
                 return pDerivative;

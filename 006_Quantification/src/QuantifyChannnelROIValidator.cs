@@ -3,6 +3,7 @@ using System.Collections;
 using TaldeVel;
 using CommonDataStructures;
 using SoftwarePatterns;
+using ChartControl;
 
 
 namespace Quantification
@@ -646,7 +647,7 @@ namespace Quantification
 				EAutoScalingType	AutoScaling = (EAutoScalingType)m_XAutoScalingTypeEntry.Get();
 
 				// With no scaling, or after a unit change, the view shows the whole global range.
-				if(AutoScaling == EAutoScalingType.NoScale || bNewChartReset == true)
+				if(AutoScaling == EAutoScalingType.eNone || bNewChartReset == true)
 				{
 					ChartDimension.ViewXMax = ChartDimension.GlobalXMax;
 					ChartDimension.ViewXMin = ChartDimension.GlobalXMin;

@@ -23,8 +23,8 @@ namespace Quantification
         private QuantificationSingleChartObserver m_OwnerChart = null;
 
         private System.ComponentModel.IContainer components = null;
-        private LMSFrameLabel lmsFrameLabelXAxis;
-        private LMSFrameLabel lmsFrameLabelYAxis;
+        private RALVONOFrameLabel lmsFrameLabelXAxis;
+        private RALVONOFrameLabel lmsFrameLabelYAxis;
         private LMSLabel LabelUnitXmin;
         private LMSLabel LabelUnitXmax;
         private LMSLabel LabelXMax;
@@ -212,7 +212,7 @@ namespace Quantification
 
         private void InitializeComponent()
         {
-            this.lmsFrameLabelXAxis = new LMSFrameLabel();
+            this.lmsFrameLabelXAxis = new RALVONOFrameLabel();
             this.lmsLabel1 = new LMSLabel();
             this.CheckBoxXAuto = new LMSCheckBox();
             this.XMaxNumeric = new LMSNumericUpDown();
@@ -221,7 +221,7 @@ namespace Quantification
             this.LabelUnitXmax = new LMSLabel();
             this.LabelXMax = new LMSLabel();
             this.LabelXMin = new LMSLabel();
-            this.lmsFrameLabelYAxis = new LMSFrameLabel();
+            this.lmsFrameLabelYAxis = new RALVONOFrameLabel();
             this.lmsLabel2 = new LMSLabel();
             this.CheckBoxYAuto = new LMSCheckBox();
             this.YMinNumeric = new LMSNumericUpDown();
@@ -247,7 +247,7 @@ namespace Quantification
             this.lmsFrameLabelXAxis.Controls.Add(this.LabelXMax);
             this.lmsFrameLabelXAxis.Controls.Add(this.LabelXMin);
             this.lmsFrameLabelXAxis.Font = new System.Drawing.Font("UniversCond", 8F);
-            this.lmsFrameLabelXAxis.LMSContextMenu = null;
+            this.lmsFrameLabelXAxis.RALVONOContextMenu = null;
             this.lmsFrameLabelXAxis.Location = new System.Drawing.Point(10, 30);
             this.lmsFrameLabelXAxis.Name = "lmsFrameLabelXAxis";
             this.lmsFrameLabelXAxis.Size = new System.Drawing.Size(244, 143);
@@ -375,7 +375,7 @@ namespace Quantification
             this.lmsFrameLabelYAxis.Controls.Add(this.LabelYMax);
             this.lmsFrameLabelYAxis.Controls.Add(this.LabelYmin);
             this.lmsFrameLabelYAxis.Font = new System.Drawing.Font("UniversCond", 8F);
-            this.lmsFrameLabelYAxis.LMSContextMenu = null;
+            this.lmsFrameLabelYAxis.RALVONOContextMenu = null;
             this.lmsFrameLabelYAxis.Location = new System.Drawing.Point(10, 179);
             this.lmsFrameLabelYAxis.Name = "lmsFrameLabelYAxis";
             this.lmsFrameLabelYAxis.Size = new System.Drawing.Size(244, 143);

@@ -10,7 +10,11 @@ namespace Quantification
 	{
 		eNormal,
 		eFRAP,
-		eFRAPXT
+		eFRAPXT,
+		// Other spellings of the modes above; each means the same mode.
+		NORMAL_MODE = eNormal,
+		FRAP_STANDARD_MODE = eFRAP,
+		FRAP_XT_MODE = eFRAPXT
 	}
 
 	/// <summary>
@@ -87,7 +91,10 @@ namespace Quantification
 		/// <summary>
 		/// Standard CSV type, e.g number of X groups of intensity values, axis values can be repeated.
 		/// </summary>
-		eFree
+		eFree,
+		// Other spellings of the sorts above; each means the same sort.
+		CHANNELBASED = eChannels,
+		ROIBASED = eROIs
 	}
 
 	/// <summary>
@@ -216,7 +223,14 @@ namespace Quantification
 		/// <summary>
 		/// Creat a matrix having all in one with channel/ROI as axis and lan to export
 		/// </summary>
-		eAll
+		eAll,
+		// Other spellings of the sorts above; each means the same sort.
+		Channels = eChannnels,
+		eChannelWise = eChannnels,
+		ROIs = eROIs,
+		eROIWise = eROIs,
+		AllInOne = eAll,
+		eCombineAll = eAll
 	}
 
 	/// <summary>
@@ -239,7 +253,12 @@ namespace Quantification
 		/// <summary>
 		/// PSF not implemented yet!
 		/// </summary>
-		ePSF
+		ePSF,
+		// Other spellings of the tools above; each means the same tool.
+		LineProfile = eLineProfile,
+		StackProfile = eStackProfile,
+		Histogram = eHistogram,
+		PSF = ePSF
 	}
 
 	/// <summary>
@@ -254,7 +273,10 @@ namespace Quantification
 		/// <summary>
 		/// Axis along vertical direction
 		/// </summary>
-		eVertical
+		eVertical,
+		// Other spellings of the modes above; each means the same mode.
+		Horizontal = eHorizontal,
+		Vertical = eVertical
 	}
 
 	/// <summary>
@@ -313,6 +335,9 @@ namespace Quantification
 		/// <summary>
 		/// Use png scan line number as axis
 		/// </summary>
-		eDim_lines = 20000
+		eDim_lines = 20000,
+		// Other spellings of the identifiers above; each means the same axis.
+		eDim_undefined = eDim_void,
+		Excitation = eDim_lambda_excitation
 	}
 }

@@ -5,7 +5,7 @@ using System.Drawing;
 using SoftwarePatterns;
 using CommonDataStructures;
 using ResLibrary;
-using ResIDs = ResLibrary.ResIDs;
+using ImageProcessing;
 
 namespace Quantification
 {	
@@ -269,7 +269,14 @@ namespace Quantification
 		/// <summary>
 		/// Result objects are of type ITable
 		/// </summary>
-		eColocalization = 3
+		eColocalization = 3,
+		// Other spellings of the kinds above; each means the same kind.
+		Intensity = eIntensity,
+		emeasure = eIntensity,
+		Motion = eMotion,
+		etrack = eMotion,
+		Colocalization = eColocalization,
+		ecoloc = eColocalization
 	}
 
 	/// <summary>
@@ -277,7 +284,10 @@ namespace Quantification
 	/// </summary>
 	public enum EQuantifyMotionToolType 
 	{
-		eObject, eVector
+		eObject, eVector,
+		// Other spellings of the tools above; each means the same tool.
+		Object = eObject,
+		Vector = eVector
 	}
 
 	/// <summary>
@@ -289,14 +299,17 @@ namespace Quantification
 		/// none - not very useful
 		/// </summary>
 		eNone = 0, 
+		eNoCalculation = eNone,
 		/// <summary>
 		/// Except image output
 		/// </summary>
 		eChannelRoiCalculator = 1, 
+		eNormalCalculation = eChannelRoiCalculator,
 		/// <summary>
 		/// Only Image results (Will enable ratio images)
 		/// </summary>
 		eImageRatioCalculator = 2, 
+		eRatioImgCalculation = eImageRatioCalculator,
 		/// <summary>
 		/// Like above (will enable ratio images) but using epchannel
 		/// </summary>
@@ -316,7 +329,11 @@ namespace Quantification
 	/// </summary>
 	public enum FitFunctionType 
 	{
-		eSingleExponential, eDoubleExponential, eSinSquare, eTestFunction
+		eSingleExponential, eDoubleExponential, eSinSquare, eTestFunction,
+		// Other spellings of the types above; each means the same type.
+		SINGLE_EXPONENTIAL = eSingleExponential,
+		DOUBLE_EXPONENTIAL = eDoubleExponential,
+		TEST_FUNCTION = eTestFunction
 	}
 
 	/// <summary>

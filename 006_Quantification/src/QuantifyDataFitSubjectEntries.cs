@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using CommonDataStructures;
 using SoftwarePatterns;
-using ImageProcessing.MathFormula;
 namespace Quantification { 
     /// <summary>
     /// Subject entries that drive curve fitting. The range marker, range data and auto-fit entries

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using SoftwarePatterns;
+using CommonDataStructures;
 using CommonDataStructures.ROIs;
 namespace Quantification {
     /// <summary>

@@ -36,8 +36,8 @@ namespace Quantification
 
 		public QuantifyLineGraph()
 		{
-			m_eXScaling = EScalingType.NUMERIC;
-			m_eYScaling = EScalingType.NUMERIC;
+			m_eXScaling = EScalingType.eNormal;
+			m_eYScaling = EScalingType.eNormal;
 			m_nCount = 0;
 
 			// Color
@@ -54,7 +54,7 @@ namespace Quantification
 
 			// Point mark definitions
 			m_bShowDataMarker = false;
-			m_DataMarker = eDataPointMark.UNFILLED_SQUARE;
+			m_DataMarker = eDataPointMark.Square;
 
 			// Setting ChartArea
 			m_ChartArea = new RectangleF();
@@ -348,31 +348,31 @@ namespace Quantification
 			{
 				switch(m_DataMarker) 
 				{
-					case eDataPointMark.CIRCLE:
+					case eDataPointMark.Circle:
 						grfx.DrawEllipse(p, (float)XYData[i].X-2.0F, (float)XYData[i].Y-2.0F, 4.0F,4.0F);
 						break;
-					case eDataPointMark.FILLED_CIRCLE:
+					case eDataPointMark.FilledCircle:
 						grfx.FillEllipse(m_FillerBrush, (float)XYData[i].X-2.0F, (float)XYData[i].Y-2.0F, 4.0F, 4.0F);
 						grfx.DrawEllipse(p, (float)XYData[i].X-2.0F, (float)XYData[i].Y-2.0F, 4.0F,4.0F);
 						break;
-					case eDataPointMark.UNFILLED_SQUARE:
+					case eDataPointMark.Square:
                         // Only draw non-negative coordinates to avoid numerical exceptions.
                         if(XYData[i].X >= 0 && XYData[i].Y >= 0)
                         {
                             grfx.DrawRectangle(p, (float)XYData[i].X-2.0F, (float)XYData[i].Y-2.0F, 4.0F,4.0F);
                         }
 						break;
-					case eDataPointMark.FILLED_SQUARE:
+					case eDataPointMark.FilledSquare:
 						grfx.FillRectangle(m_FillerBrush, (float)XYData[i].X-2.0F, (float)XYData[i].Y-2.0F, 4.0F, 4.0F);
 						// The outline is 5 px and the fill is 4 px, so the border fully surrounds
 						// the fill.
 						grfx.DrawRectangle(p, (float)XYData[i].X-2.5F, (float)XYData[i].Y-2.5F, 5.0F,5.0F);
 						break;
-					case eDataPointMark.ACROSS:
+					case eDataPointMark.Cross:
 						grfx.DrawLine(p, (float)XYData[i].X-2.5F, (float)XYData[i].Y-2.5F, (float)XYData[i].X+2.5F, (float)XYData[i].Y+2.5F);
 						grfx.DrawLine(p, (float)XYData[i].X-2.5F, (float)XYData[i].Y+2.5F, (float)XYData[i].X+2.5F, (float)XYData[i].Y-2.5F);
 						break;
-					case eDataPointMark.UNFILLED_TRIANGLE:
+					case eDataPointMark.Triangle:
 						vertices[0].X = ( float ) XYData[i].X;
 						vertices[0].Y = ( float ) XYData[i].Y - 3;
 						vertices[1].X = ( float ) XYData[i].X - 3.0F;
@@ -381,7 +381,7 @@ namespace Quantification
 						vertices[2].Y = ( float ) XYData[i].Y + 3.0F;
 						grfx.DrawPolygon(p, vertices);
 						break;
-					case eDataPointMark.FILLED_TRIANGLE:
+					case eDataPointMark.FilledTriangle:
 						vertices[0].X = ( float ) XYData[i].X;
 						vertices[0].Y = ( float ) XYData[i].Y - 3;
 						vertices[1].X = ( float ) XYData[i].X - 3.0F;
@@ -419,7 +419,7 @@ namespace Quantification
 
 			double lowXValue = 0.0;
             double highXValue = 0.0;
-			if(base.XScaling == ChartControl.EScalingType.NUMERIC)
+			if(base.XScaling == ChartControl.EScalingType.eNormal)
 			{
 				// X limits come from the chart area edges, converted back to world units by the
 				// current scaling type.
@@ -445,11 +445,11 @@ namespace Quantification
 
             // Transform World pointarray to Screen pointarray.
 			PointF[] pt = null;
-			if(base.XScaling == ChartControl.EScalingType.NUMERIC)
+			if(base.XScaling == ChartControl.EScalingType.eNormal)
 			{
 				pt = m_TheTransform.TransWorldToScreen(tmpData);
 			}
-			else if(base.XScaling == ChartControl.EScalingType.LOG)
+			else if(base.XScaling == ChartControl.EScalingType.eLog)
 			{
 				pt = m_TheTransform.TransLogWorldToScreen(tmpData);
 			}

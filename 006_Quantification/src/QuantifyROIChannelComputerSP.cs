@@ -4,7 +4,6 @@ using System.Collections;
 
 using SoftwarePatterns;
 using CommonDataStructures;
-using GUILibrary;
 
 namespace Quantification
 {

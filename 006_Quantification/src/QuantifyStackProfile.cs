@@ -4,12 +4,9 @@ using System.Collections;
 
 using SoftwarePatterns;
 using ResLibrary;
-using GUILibrary;
 using CommonDataStructures;
 using TaldeVel;
 using System.Collections.Generic;
-using LSMTools.ExperimentUtilities;
-using Quantification.Optimized;
 
 namespace Quantification
 {
@@ -212,7 +209,7 @@ namespace Quantification
 			}
 			else
 			{
-				return DMDimensionDescription.GetDimensionTagFor( DimensionID );
+				return DMDimensionDescription.GetDimensionTagFor( (EDimIdentifier)DimensionID );
 			}
 		}
 

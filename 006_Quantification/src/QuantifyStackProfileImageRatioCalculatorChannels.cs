@@ -370,7 +370,7 @@ namespace Quantification
                 IGraph GraphResult = null;
                 if (EverythingOk)
                 {
-                    EverythingOk &= m_PositionMarkerEnabled.Get();
+                    EverythingOk &= m_PositionMarkerEnabled.Value;
                     GraphResult = m_GraphResult.Object as IGraph;
                 }
                 EverythingOk &= GraphResult != null;
@@ -384,8 +384,8 @@ namespace Quantification
 
                 if (EverythingOk)
                 {
-                    KeyForSearch =  m_PositionMarkerAxisIndex.Get();
-                    double dValue = m_PositionMarkerAxisValue.Get();
+                    KeyForSearch =  m_PositionMarkerAxisIndex.Value;
+                    double dValue = m_PositionMarkerAxisValue.Value;
                     if (m_CurrentGraph1 != null)
                     {
                         EverythingOk &= FindGraphValue(m_CurrentGraph1, KeyForSearch, out Nom);

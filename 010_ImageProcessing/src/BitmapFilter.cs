@@ -141,11 +141,39 @@ namespace ImageProcessing
 		{
 			PixelFormat format = (PixelFormat)pixelFormat;
 			bool bKeepValues = (format & PixelFormat.Indexed) != 0 || format == PixelFormat.Format16bppGrayScale;
-			using (Graphics graphics = Graphics.FromImage(target))
+			if (!bKeepValues)
 			{
-				graphics.InterpolationMode = bKeepValues ? System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor
-					: System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
-				graphics.DrawImage(source, new Rectangle(0, 0, target.Width, target.Height));
+				ResizeBitmap(source, target);
+				return;
+			}
+			// GDI+ cannot draw into an indexed or 16 bit grey bitmap: the nearest source pixel is
+			// copied byte by byte.
+			int bytesPerPixel = Image.GetPixelFormatSize(format) / 8;
+			if ((format & PixelFormat.Indexed) != 0)
+				target.Palette = source.Palette;
+			BitmapData src = source.LockBits(new Rectangle(0, 0, source.Width, source.Height), ImageLockMode.ReadOnly, format);
+			BitmapData dst = target.LockBits(new Rectangle(0, 0, target.Width, target.Height), ImageLockMode.WriteOnly, format);
+			try
+			{
+				unsafe
+				{
+					for (int y = 0; y < target.Height; ++y)
+					{
+						byte* pSrcRow = (byte*)src.Scan0 + (long)(y * source.Height / target.Height) * src.Stride;
+						byte* pDst = (byte*)dst.Scan0 + (long)y * dst.Stride;
+						for (int x = 0; x < target.Width; ++x)
+						{
+							byte* pSrc = pSrcRow + (long)(x * source.Width / target.Width) * bytesPerPixel;
+							for (int b = 0; b < bytesPerPixel; ++b)
+								*pDst++ = pSrc[b];
+						}
+					}
+				}
+			}
+			finally
+			{
+				source.UnlockBits(src);
+				target.UnlockBits(dst);
 			}
 		}
 

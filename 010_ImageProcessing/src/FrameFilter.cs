@@ -295,7 +295,7 @@ public class FrameFilter : ImageProcessing.Filter
 		}
 	};
 
-	private	ParameterSet					m_Parameters;
+	private	ParameterSet					m_Parameters = new ParameterSet();
 	private	long							m_FrameCount;
 	private	int								m_DownscalingFactor;
 	private	IImage							m_pInputImage;

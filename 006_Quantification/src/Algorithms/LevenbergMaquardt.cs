@@ -153,7 +153,7 @@ namespace Quantification.Algorithms
 		}
 		protected bool SolveLinearEquitationEx(double alamda, bool UpdateVector){
 			//calculate gradient and inverse matrix (second derivation)
-			RALVONOMatrix invMatrix = new RALVONOMatrix();
+			LMSMatrix invMatrix = new LMSMatrix();
 			if(UpdateVector){
 				if(!CalculateGradient()){
 					return false;
@@ -276,11 +276,11 @@ namespace Quantification.Algorithms
 			return true;
 		}
 
-		protected bool CalcInversMatrix(double alambda, ref RALVONOMatrix LMInversMatrix)
+		protected bool CalcInversMatrix(double alambda, ref LMSMatrix LMInversMatrix)
 		{
 			// Builds the sum over points of dfk*dfl, which is the Gauss-Newton approximation of
 			// the second derivative matrix.
-			RALVONOMatrix TempMatrix = new RALVONOMatrix(m_ParamCount,m_ParamCount);
+			LMSMatrix TempMatrix = new LMSMatrix(m_ParamCount,m_ParamCount);
 			double[] DMatrixResult = new double[m_ParamCount];                   
 			int DataCount = m_Datapoints.Count;
 			double z = 0.0;

@@ -24,7 +24,7 @@ namespace Quantification.GraphicsObjects
 		protected bool m_bIsHeader;
 		protected bool m_bMouseResizable;
 		private VelmeTro.SubControls.SortDirections
-			m_LastSortDirection = VelmeTro.SubControls.SortDirections.Descending;
+			m_LastSortDirection = VelmeTro.SubControls.SortDirections.LMSSORT_DESCENDING;
 
 		public class ItemSaveStateArgs : EventArgs
 		{
@@ -135,7 +135,7 @@ namespace Quantification.GraphicsObjects
 			this.Width = (int)g.DpiX;
 			this.Height = (int)(g.DpiY / 4);
 			this.Text = strValue;
-			this.BackColor = VelmeTro.General.RALVONOColor.White;
+			this.BackColor = VelmeTro.General.LMSColor.White;
 			this.m_bHighlight = true;
 			this.UseTooltip = false;
 			this.m_bIsHeader = false;
@@ -154,8 +154,8 @@ namespace Quantification.GraphicsObjects
 		{
 			// Colors depend on Enabled, so this runs again on every enabled change and replaces
 			// any custom colors.
-			VelmeTro.General.RALVONOColor col = new
-				VelmeTro.General.RALVONOColor(Enabled);
+			VelmeTro.General.LMSColor col = new
+				VelmeTro.General.LMSColor(Enabled);
 			m_Color = col.GetWhite();
 			// m_Color must be assigned before this line, because ColorBack reads it. BackColor
 			// returns to ColorBack even if the cell is selected or a header.
@@ -402,9 +402,9 @@ namespace Quantification.GraphicsObjects
 			// TextFormat is one shared object that each draw changes. Alignment and wrap flags are
 			// set again on every call so that no earlier setting carries over.
 			TextFormat.Alignment =
-	VelmeTro.SubControls.GLStringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(alignment);
+	VelmeTro.General.StringHelpers.ConvertContentAlignmentToHorizontalStringAlignment(alignment);
 			TextFormat.LineAlignment =
-				VelmeTro.SubControls.GLStringHelpers.ConvertContentAlignmentToVerticalStringAlignment(alignment);
+				VelmeTro.General.StringHelpers.ConvertContentAlignmentToVerticalStringAlignment(alignment);
 
 
 
@@ -421,7 +421,7 @@ namespace Quantification.GraphicsObjects
 				size = graphicsCell.MeasureString(strCellText, Font, new PointF(CellPaddingSize, CellPaddingSize), TextFormat);
 				if (size.Width > iWidth)
 				{
-					strCellText = GLStringHelpers.TruncateString(strCellText,
+					strCellText = VelmeTro.General.StringHelpers.TruncateString(strCellText,
 						iWidth, graphicsCell, Font);
 				}
 			}
@@ -436,7 +436,7 @@ namespace Quantification.GraphicsObjects
 		public virtual void DrawCell(
 			System.Drawing.Graphics graphicsCell)
 		{
-			VelmeTro.General.RALVONOColor col = new VelmeTro.General.RALVONOColor(Enabled);
+			VelmeTro.General.LMSColor col = new VelmeTro.General.LMSColor(Enabled);
 			Graphics g = graphicsCell;
 
 			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -470,7 +470,7 @@ namespace Quantification.GraphicsObjects
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			VelmeTro.General.RALVONOColor col = new VelmeTro.General.RALVONOColor(Enabled);
+			VelmeTro.General.LMSColor col = new VelmeTro.General.LMSColor(Enabled);
 			Graphics g = e.Graphics;
 
 			g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
@@ -1145,7 +1145,7 @@ namespace Quantification.GraphicsObjects
 			object sender,
 			System.Windows.Forms.MouseEventArgs e)
 		{
-			VelmeTro.General.RALVONOColor col = new VelmeTro.General.RALVONOColor(Enabled);
+			VelmeTro.General.LMSColor col = new VelmeTro.General.LMSColor(Enabled);
 
 			Point pos = new Point(e.X, e.Y);
 			// The mouse is captured so that move and up events still arrive when a resize drag

@@ -15,6 +15,10 @@ namespace Quantification.GraphicsObjects
     {
         protected Pen PenLine = null;
         protected Pen PenBorder = null;
+        /// <summary>
+        /// Diameter in pixels of the eight scaling handles, the 8 px the other graphics objects use.
+        /// </summary>
+        protected int m_RectSize = 8;
         
         public GraphicsObjectArrow(SingleROI roi): base(roi)
         {

@@ -208,9 +208,9 @@ namespace Quantification.GraphicsObjects
 		{
 			EnumTransformType eTransformType = EnumTransformType.None;
 
-			bool bScale = (m_ROI.ROITransformType & ROITransformationType.SCALE) != 0;
-			bool bRotate = (m_ROI.ROITransformType & ROITransformationType.ROTATE) != 0;
-			bool bTranslate = (m_ROI.ROITransformType & ROITransformationType.TRANSLATE) != 0;
+			bool bScale = (m_ROI.ROITransformType & EROITransformationType.eROIScaling) != 0;
+			bool bRotate = (m_ROI.ROITransformType & EROITransformationType.eROIRotation) != 0;
+			bool bTranslate = (m_ROI.ROITransformType & EROITransformationType.eROITranslation) != 0;
 
 			EnableRotatation = bRotate;
 			EnableScaling = bScale;
@@ -405,9 +405,9 @@ namespace Quantification.GraphicsObjects
 			m_ROI.Visible = roi.Visible;
 			ShowDataPoints = true;
 
-			bool bScale = (m_ROI.ROITransformType & ROITransformationType.SCALE) != 0;
-			bool bRotate = (m_ROI.ROITransformType & ROITransformationType.ROTATE) != 0;
-			bool bTranslate = (m_ROI.ROITransformType & ROITransformationType.TRANSLATE) != 0;
+			bool bScale = (m_ROI.ROITransformType & EROITransformationType.eROIScaling) != 0;
+			bool bRotate = (m_ROI.ROITransformType & EROITransformationType.eROIRotation) != 0;
+			bool bTranslate = (m_ROI.ROITransformType & EROITransformationType.eROITranslation) != 0;
 
 			EnableRotatation = bRotate;
 			EnableScaling = bScale;

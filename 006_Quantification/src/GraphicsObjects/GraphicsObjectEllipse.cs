@@ -163,7 +163,7 @@ namespace Quantification.GraphicsObjects
 		/// <param name="g">The graphics object used for drawing.</param>
 		protected override void DrawBounds(Graphics g)
 		{
-			RALVONOColor col = new RALVONOColor(true);
+			LMSColor col = new LMSColor(true);
 			g.DrawPath(PenLine, m_PathEllipsis);
 			// All handle paths are emptied before each draw so HitTest-related paths never keep
 			// positions from an earlier frame or an unselected state.

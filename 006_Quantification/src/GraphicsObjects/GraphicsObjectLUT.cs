@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using SoftwarePatterns;
 using ChartControl;
-using VelmeTro.Utilities;
 using Quantification;
 using TaldeVel;
 using CommonDataStructures.ROIs;

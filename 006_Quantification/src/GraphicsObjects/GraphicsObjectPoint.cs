@@ -166,7 +166,7 @@ namespace Quantification.GraphicsObjects
 		/// <param name="g">Graphics object to draw upon</param>
 		protected override void DrawBounds(Graphics g)
 		{
-			RALVONOColor tmpLMScolor = new RALVONOColor (true);
+			LMSColor tmpLMScolor = new LMSColor (true);
 
 			// The handle paths are cleared every draw, so stale hit areas do not survive
 			// deselection.

@@ -208,7 +208,7 @@ namespace Quantification.GraphicsObjects
 		/// <param name="g">Graphics object to draw upon</param>
 		protected override void DrawBounds(Graphics g)
 		{
-			RALVONOColor tmpLMScolor = new RALVONOColor (true);
+			LMSColor tmpLMScolor = new LMSColor (true);
 			// The outline is closed: DrawPolygon joins the last vertex back to the first, matching
 			// HitTest.
 			g.DrawPolygon (this.PenLine, m_DataPoints);

@@ -197,7 +197,7 @@ namespace Quantification.GraphicsObjects
 		/// </summary>
 		protected override void DrawBounds(Graphics g)
 		{
-			RALVONOColor cols = new RALVONOColor(true);
+			LMSColor cols = new LMSColor(true);
 			// DrawLines leaves the outline open between the last and first vertex, unlike the hit
 			// test.
 			g.DrawLines(PenLine, m_DataPoints );

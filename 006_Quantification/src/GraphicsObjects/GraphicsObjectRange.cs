@@ -125,7 +125,7 @@ namespace Quantification.GraphicsObjects
 
 		protected override void DrawBounds(Graphics g)
 		{
-			RALVONOColor ralvonoColor = new RALVONOColor(storeInCache: true);
+			LMSColor ralvonoColor = new LMSColor(true);
 
 			if (m_DataPoints[0].X > 0f || m_DataPoints[0].X < g.VisibleClipBounds.Width)
 			{
@@ -192,8 +192,8 @@ namespace Quantification.GraphicsObjects
 				m_LabelTextFont = new Font("Arial", 10f, FontStyle.Bold);
 				// The displayed limits are the LUT's fractional range scaled by ScaleMax, e.g.
 				// RangeBegin 0.25 with ScaleMax 400 shows 100.
-				g.DrawString(new RALVONOQuantity(RoiLut.ScaleMax * RoiLut.RangeBegin, "").ToString(), FontLabelText, new SolidBrush(m_ROI.ROIColor), point2);
-				g.DrawString(new RALVONOQuantity(RoiLut.ScaleMax * RoiLut.RangeEnd, "").ToString(), FontLabelText, new SolidBrush(m_ROI.ROIColor), point);
+				g.DrawString(new LMSQuantity(RoiLut.ScaleMax * RoiLut.RangeBegin, "").ToString(), FontLabelText, new SolidBrush(m_ROI.ROIColor), point2);
+				g.DrawString(new LMSQuantity(RoiLut.ScaleMax * RoiLut.RangeEnd, "").ToString(), FontLabelText, new SolidBrush(m_ROI.ROIColor), point);
 			}
 			catch
 			{

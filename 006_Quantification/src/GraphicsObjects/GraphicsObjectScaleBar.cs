@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using CommonDataStructures;
 using TaldeVel;
 using CommonDataStructures.ROIs;
-using CommonDataStructures.DataContainerWrapper;
 
 namespace Quantification.GraphicsObjects
 {

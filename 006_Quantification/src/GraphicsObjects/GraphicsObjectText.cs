@@ -28,7 +28,7 @@ namespace Quantification.GraphicsObjects
 
 		protected override void DrawBounds(Graphics g)
 		{
-			RALVONOColor ralvonoColor = new RALVONOColor(storeInCache: true);
+			LMSColor ralvonoColor = new LMSColor(true);
 			if (m_ROI is CommonDataStructures.ROIs.AnnotationROI)
 			{
 				CommonDataStructures.ROIs.AnnotationROI annotationROI = (CommonDataStructures.ROIs.AnnotationROI)m_ROI;

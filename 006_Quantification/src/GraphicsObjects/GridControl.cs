@@ -78,7 +78,7 @@ namespace Quantification.GraphicsObjects
 			TextFormat.Alignment = StringAlignment.Center;
 			TextFormat.LineAlignment = StringAlignment.Center;
 			m_eSelectionMode = EGridSelectionMode.SingleSelect;
-			this.BackColor = RALVONOColor.White;
+			this.BackColor = LMSColor.White;
 			GridLines = true;
 			this.Font = s_SaticFont8Reg;
 			// SetDimensions must run before InstallControls because the panel sizes and locations
@@ -248,7 +248,7 @@ namespace Quantification.GraphicsObjects
 			// draw x-axis
 			g.DrawLine( new Pen( Color.Black ), new Point( 0, m_Yoffset + m_BorderPadding ), new Point( Right, m_Yoffset + m_BorderPadding ) );
 
-			RALVONOColor clr = new RALVONOColor( this.Enabled );
+			LMSColor clr = new LMSColor( this.Enabled );
 
 			// paint the top left
 			StringFormat	textformatTop	= new StringFormat();
@@ -302,27 +302,27 @@ namespace Quantification.GraphicsObjects
 			// only reapplies those colours whenever the grid's own colour changes.
 			if( m_ClientAreaPanel != null )
 			{
-				m_ClientAreaPanel.BackColor = RALVONOColor.DustyGray;
+				m_ClientAreaPanel.BackColor = LMSColor.DustyGray;
 			}
 			if( m_YHRegion != null )
 			{
-				m_YHRegion.BackColor = RALVONOColor.DustyGray;
+				m_YHRegion.BackColor = LMSColor.DustyGray;
 			}
 			if( m_XHRegion != null )
 			{
-				m_XHRegion.BackColor = RALVONOColor.DustyGray;
+				m_XHRegion.BackColor = LMSColor.DustyGray;
 			}
 			if( m_CellRegion != null )
 			{
-				m_CellRegion.BackColor = RALVONOColor.DustyGray;
+				m_CellRegion.BackColor = LMSColor.DustyGray;
 			}
 			if( XHeader != null )
 			{
-				XHeader.BackColor = RALVONOColor.BlackBlue;
+				XHeader.BackColor = LMSColor.BlackBlue;
 			}	
 			if( YHeader != null )
 			{
-				YHeader.BackColor = RALVONOColor.BlackBlue;
+				YHeader.BackColor = LMSColor.BlackBlue;
 			}			
 		}
 

@@ -194,7 +194,7 @@ namespace ImageConversion
           {
             // Declining the overwrite leaves Save at once; the finally block still runs, but no
             // error is shown and SaveFilter is not reached.
-            DialogResult res = LMSMessageBox.Show(m_imageName + " " +
+            DialogResult res = RALVONOMessageBox.Show(m_imageName + " " +
               ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"), "LAS AF", MessageBoxButtons.YesNo);
 
             if(res != DialogResult.Yes)
@@ -263,8 +263,8 @@ namespace ImageConversion
           Avi.AVICOMPRESSOPTIONS compressOptions = new Avi.AVICOMPRESSOPTIONS();
           bool optionsFound = false;
           
-          // Only the first channel sets this flag to true, so only that channel skips frame 0 in
-          // SaveNonOverlayedImages.
+          // Set once a channel's stream holds frame 0 from AddVideoStream, so every channel skips
+          // that frame in SaveNonOverlayedImages.
           bool firstFrame = false;
 
           for(int currentChan = 0; currentChan < channelCount; currentChan++)
@@ -285,7 +285,7 @@ namespace ImageConversion
 
             if(File.Exists(fileName))
             {
-              DialogResult res = LMSMessageBox.Show(fileName + " " +
+              DialogResult res = RALVONOMessageBox.Show(fileName + " " +
                 ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"), "LAS AF", MessageBoxButtons.YesNo);
 
               if(res != DialogResult.Yes)
@@ -347,6 +347,7 @@ namespace ImageConversion
             else
             {
               m_aviStream = m_aviManager.AddVideoStream (compressOptions, frameRate, firstBitmap);
+              firstFrame = true;
             }
             } // using (Bitmap firstBitmap = ...)
 
@@ -389,7 +390,7 @@ namespace ImageConversion
 
       if(!exportSuccessful)
       {
-        LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError") + exceptionString, 
+        RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError") + exceptionString, 
           ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError_Caption"), MessageBoxButtons.OK,
           MessageBoxIcon.Error);
       }
@@ -482,7 +483,7 @@ namespace ImageConversion
             
             if (File.Exists(fileName))
             {
-              DialogResult res = LMSMessageBox.Show(fileName + " " +
+              DialogResult res = RALVONOMessageBox.Show(fileName + " " +
                 ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"), "LAS AF", MessageBoxButtons.YesNo);
 
               // Declining the overwrite skips this plugin and every later one.
@@ -555,7 +556,7 @@ namespace ImageConversion
 
       if (!exportSuccessful)
       {
-        LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError") + exceptionString,
+        RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError") + exceptionString,
           ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError_Caption"), MessageBoxButtons.OK,
           MessageBoxIcon.Error);
       }
@@ -708,7 +709,7 @@ namespace ImageConversion
         image.GetAttachment (annotAttach);
         if(annotAttach.AnnotationArray != null && annotAttach.AnnotationArray.Count > 0)
         {
-          int setID = result.ID;
+          ulong setID = result.ID;
 
           foreach (SingleROI item in annotAttach.AnnotationArray)
           {

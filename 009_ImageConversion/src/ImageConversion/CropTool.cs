@@ -52,6 +52,11 @@ namespace ImageConversion
             /// use every n-th step of the dimensions
             /// </summary>
             public bool[] UseEveryDim = new bool[0];
+            /// <summary>
+            /// the viewer shows the colours of an RGB image as channels of their own; UseChannel
+            /// then holds one entry per colour
+            /// </summary>
+            public bool SplitRGB = false;
 
             public object Clone()
             {
@@ -82,6 +87,7 @@ namespace ImageConversion
                         v.UseEveryDim[i] = this.UseEveryDim[i];
                     }
                 }
+                v.SplitRGB = this.SplitRGB;
                 return v;
             }            
 		}
@@ -94,6 +100,7 @@ namespace ImageConversion
 		private ITSubjectEntry<double> m_Progress = null;
 
 		private DMImage m_InputImage;
+		private DMImage m_OutputImage = null;
 		private DMImageDescription m_InputDescription;
 		private DMImageDescription m_OutputDescription;
 		private bool m_StopExecution = false;
@@ -305,9 +312,25 @@ namespace ImageConversion
 					if (messageBoxCaption == null)
 						messageBoxCaption = "Crop Tool";
 				}
-				LMSMessageBox.Show(messageBoxText, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+				RALVONOMessageBox.Show(messageBoxText, messageBoxCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
 			}
 			return ret;
+		}
+
+		/// <summary>
+		/// Crops the input image as GetOutputImage does and keeps the result in OutputImage.
+		/// </summary>
+		public void GenerateOutputData()
+		{
+			m_OutputImage = GetOutputImage();
+		}
+
+		/// <summary>
+		/// The image made by the last GenerateOutputData; null when the region was not valid.
+		/// </summary>
+		public DMImage OutputImage
+		{
+			get { return m_OutputImage; }
 		}
 
         /// <summary>
@@ -420,9 +443,9 @@ namespace ImageConversion
 				string strLog = e.Message;
 				strLog = ResLibrary.ResObj.Instance.GetString("ID_CropTool_AnnFailed");
 				if(null != strLog && 0 < strLog.Length)
-                    LMSMessageBox.Show(strLog);
+                    RALVONOMessageBox.Show(strLog);
 				else
-                    LMSMessageBox.Show("Failed to copy annotations to cropped image");
+                    RALVONOMessageBox.Show("Failed to copy annotations to cropped image");
 			}
 			#endregion try reset annotations, to use in version 2
 		}

@@ -236,13 +236,13 @@ namespace ImageConversion
                     value_length = 4;           // vl:  [4]
                     outputWriter.Write((UInt32)value_length);
                     // now: calculate and write length of the whole data part for all frames
-                    group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * frameNumber + 8);
+                    group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
                     outputWriter.Write((UInt32)group_length);
 
                     elementWord = 0x10;
                     outputWriter.Write((Int16)groupWord); // tag:  [7FE0,0010]
                     outputWriter.Write((Int16)elementWord);
-                    value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * frameNumber);
+                    value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
                     outputWriter.Write((UInt32)value_length);
 
 
@@ -366,7 +366,7 @@ namespace ImageConversion
             }
             else
             {
-                VelmeTro.GUI.LMSMessageBox.Show(ResObj.Instance.GetString("ID_ImageExportFilter_MsgBox_ToLarge"));
+                VelmeTro.GUI.RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ImageExportFilter_MsgBox_ToLarge"));
             }
 
         }
@@ -491,13 +491,13 @@ namespace ImageConversion
             value_length = 4;           // vl:  [4]
             outputWriter.Write((UInt32)value_length);
             // now: calculate and write length of the whole data part for all frames
-            group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * frameNumber + 8);
+            group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
             outputWriter.Write((UInt32)group_length);
 
             elementWord = 0x10;
             outputWriter.Write((Int16)groupWord); // tag:  [7FE0,0010]
             outputWriter.Write((Int16)elementWord);
-            value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * frameNumber);
+            value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
             outputWriter.Write((UInt32)value_length);
 
 
@@ -675,13 +675,13 @@ namespace ImageConversion
                     value_length = 4;           // vl:  [4]
                     outputWriter.Write((UInt32)value_length);
                     // now: calculate and write length of the whole data part for all frames
-                    group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * frameNumber + 8);
+                    group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
                     outputWriter.Write((UInt32)group_length);
 
                     elementWord = 0x10;
                     outputWriter.Write((Int16)groupWord); // tag:  [7FE0,0010]
                     outputWriter.Write((Int16)elementWord);
-                    value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * frameNumber);
+                    value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
                     outputWriter.Write((UInt32)value_length);
 
 

@@ -594,7 +594,7 @@ namespace ImageConversion {
 					(float)(description.GetDimDescription(1).Origin - (description.GetDimDescription(1).Length/2.0)),
 					(float)(description.GetDimDescription(0).Length),
 					(float)(description.GetDimDescription(1).Length) );
-				xform.YStart = EnumYOrigin.YOriginTopLeft;
+				xform.YStart = EnumYOrigin.Top;
 				xform.m_DrawingArea = new RectangleF(0, 0, (float)(dimX.NumberOfElements), (float)(dimY.NumberOfElements));
 
 				IEnumerator roiEnu = roiSet.GetEnumerator();
@@ -658,7 +658,10 @@ namespace ImageConversion {
 								trace.Trace();
 							}
 						}
-						m_bitmap.Save(actFileName, m_imageCodecInfo, m_encoderParameters);
+						// Written through a managed file, so the path is mapped as for the export's
+						// other files (Mono does not map the paths GDI+ opens itself).
+						using (FileStream imageFile = new FileStream(actFileName, FileMode.Create))
+							m_bitmap.Save(imageFile, m_imageCodecInfo, m_encoderParameters);
 					}
 				}
 			}
@@ -705,7 +708,8 @@ namespace ImageConversion {
 							trace.Trace();
 						}
 					}
-					m_bitmap.Save(fileName, m_imageCodecInfo, m_encoderParameters);
+					using (FileStream imageFile = new FileStream(fileName, FileMode.Create))
+						m_bitmap.Save(imageFile, m_imageCodecInfo, m_encoderParameters);
 				} else {
 					RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_ImageExportFilter_MsgBox_ToLarge"));
 				}

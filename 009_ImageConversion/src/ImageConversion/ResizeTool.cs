@@ -8,7 +8,6 @@ using Quantification;
 using SoftwarePatterns;
 
 using ResLibrary;
-using GUILibrary;
 
 using System.Windows.Forms;
 using VelmeTro.GUI;
@@ -29,6 +28,11 @@ namespace ImageConversion
             public uint NewWidth = 256;
             public uint NewHeight = 256;
             public uint NewBitDepth = 8;
+            /// <summary>
+            /// Set while the process control runs the tool for its result, rather than the viewer
+            /// for a preview.
+            /// </summary>
+            public bool bResizeToolRun = false;
             public ParameterSet()
             {
             }
@@ -39,6 +43,7 @@ namespace ImageConversion
                 newP.NewWidth = NewWidth;
                 newP.NewHeight = NewHeight;
                 newP.NewBitDepth = NewBitDepth;
+                newP.bResizeToolRun = bResizeToolRun;
                 return newP;
             }
             #endregion

@@ -139,7 +139,7 @@ namespace ImageProcessing
                     // create the AVI file
                     if (System.IO.File.Exists(m_imageName))
                     {
-                        DialogResult Result = VelmeTro.GUI.LMSMessageBox.Show(m_imageName + " " + ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"), "LAS AF", MessageBoxButtons.YesNo);
+                        DialogResult Result = VelmeTro.GUI.RALVONOMessageBox.Show(m_imageName + " " + ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"), "LAS AF", MessageBoxButtons.YesNo);
                         if (Result != DialogResult.Yes)
                         {
                             // Declining the overwrite leaves the method early. The finally block
@@ -226,7 +226,7 @@ namespace ImageProcessing
 
                         if (System.IO.File.Exists(filename))
                         {
-                            DialogResult  Result = VelmeTro.GUI.LMSMessageBox.Show(filename + " " + ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"),"LAS AF", MessageBoxButtons.YesNo);
+                            DialogResult  Result = VelmeTro.GUI.RALVONOMessageBox.Show(filename + " " + ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"),"LAS AF", MessageBoxButtons.YesNo);
                             if (Result != DialogResult.Yes)
                             {
                                 // Declining any one channel file stops the whole export. Channels
@@ -326,7 +326,7 @@ namespace ImageProcessing
 
             if (doneWell == false)
             {
-                VelmeTro.GUI.LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError") + exceptionMessage ,
+                VelmeTro.GUI.RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError") + exceptionMessage ,
                     ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError_Caption"), 
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
@@ -407,7 +407,7 @@ namespace ImageProcessing
 
                         if (System.IO.File.Exists(filename))
                         {
-                            DialogResult Result = VelmeTro.GUI.LMSMessageBox.Show(filename + " " + ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"), "LAS AF", MessageBoxButtons.YesNo);
+                            DialogResult Result = VelmeTro.GUI.RALVONOMessageBox.Show(filename + " " + ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_FileExist"), "LAS AF", MessageBoxButtons.YesNo);
                             if (Result != DialogResult.Yes)
                             {
                                 // Declining one plugin file ends all remaining plugin exports.
@@ -478,7 +478,7 @@ namespace ImageProcessing
 
             if (doneWell == false)
             {
-                VelmeTro.GUI.LMSMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError") + exceptionMessage,
+                VelmeTro.GUI.RALVONOMessageBox.Show(ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError") + exceptionMessage,
                     ResLibrary.ResObj.Instance.GetString("ID_AviExportFilter_MsgBox_ExportError_Caption"),
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);

@@ -60,7 +60,7 @@ namespace ImageConversion.Markers
         {
             using (Pen p = new Pen(m_color, 10.0f))
             {
-                using (Font f = new Font("Arial", 12.0f))
+                using (Font f = new Font("Arial", (float)m_fontSize))
                 {
 
                     string text;

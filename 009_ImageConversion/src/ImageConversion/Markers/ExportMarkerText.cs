@@ -39,7 +39,7 @@ namespace ImageConversion.Markers
         {
  	        using(Pen p = new Pen(m_color,10.0f))
             {
-                using(Font f = new Font("Arial",12.0f))
+                using(Font f = new Font("Arial",(float)m_fontSize))
                 {
                     // The background box is sized by measuring with the same font that draws the
                     // text, so the box covers the text exactly.

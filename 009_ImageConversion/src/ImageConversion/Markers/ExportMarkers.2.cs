@@ -14,6 +14,7 @@ namespace ImageConversion.Markers
 		protected Size			m_size;
 		protected Color			m_color;
 		protected Color			m_backColor;
+		protected int			m_fontSize = 12;
 
 		protected MarkerEntryDockingLocations m_dockingLocation;
 		/// <summary>
@@ -76,6 +77,17 @@ namespace ImageConversion.Markers
 		{
 			get { return m_backColor; }
 			set { m_backColor = value; }
+		}
+		#endregion
+		#region FontSize
+		/// <summary>
+		/// Size in points of the marker's text. The scale bar sizes its labels after its own
+		/// width instead.
+		/// </summary>
+		public int FontSize
+		{
+			get { return m_fontSize; }
+			set { m_fontSize = value; }
 		}
 		#endregion
 		#endregion

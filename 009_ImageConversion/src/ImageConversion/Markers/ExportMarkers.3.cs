@@ -24,7 +24,14 @@ namespace ImageConversion.Markers
         TopRight,
         BottomLeft,
         BottomMiddle,
-        BottomRight
+        BottomRight,
+        /// <summary>
+        /// Spellings of the stored export settings for the same places.
+        /// </summary>
+        TOP_LEFT = TopLeft,
+        TOP_RIGHT = TopRight,
+        BOTTOM_LEFT = BottomLeft,
+        BOTTOM_RIGHT = BottomRight
     }
     #endregion
 }
