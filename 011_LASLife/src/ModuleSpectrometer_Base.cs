@@ -3,16 +3,11 @@ using System.Windows.Forms;
 
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.Miscellaneous;
 using VelmeTro.General;
 using VelmeTro.Drawing;
 
 using Quantification;
-using Quantification.Forms;
-using FormDisabler = IXTALIN.Forms.FormDisabler;
-using EScanState = TCSLIB.EScanState;
 
-using UpdaterLink;
 
 using SoftwarePatterns;
 using GUISubject;
@@ -21,4 +16,3 @@ using ResLibrary;
 using CommonDataStructures;
 
 using TaldeVel;
-using ModuleResults = GUISubject.ModuleResults;

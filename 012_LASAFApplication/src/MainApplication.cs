@@ -10,6 +10,7 @@ using CodeMeter;
 using CommonDataStructures;
 using CommonDataStructures.License;
 using CommonDataStructures.SpectralDataBase;
+using GUISubject;
 using LASLife;
 using LASLife.Forms;
 using LASLife.GUI;

@@ -1,6 +1,6 @@
 using SoftwarePatterns;
 
-namespace LASLife
+namespace GUISubject
 {
 	/// <summary>
 	/// A node in the hierarchy which is updated by DataTemplateSubject

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using TaldeVel;
-using TaldeVel.SchemaClasses;
 using VelmeTro.GUI;
 using ImageProcessing;
 using ImageConversion;

@@ -1,15 +1,15 @@
 using SoftwarePatterns;
 
-namespace LASLife
+namespace GUISubject
 {
 	/// <summary>
 	/// Singleton subject node for the stage; entries are created once, in the private constructor.
 	/// </summary>
-	public sealed class STAGESubjectNode : SubjectNode
+	public sealed class StageSubjectNode : SubjectNode
 	{
-		static readonly STAGESubjectNode m_Instance = new STAGESubjectNode();
+		static readonly StageSubjectNode m_Instance = new StageSubjectNode();
 
-		public static STAGESubjectNode Instance
+		public static StageSubjectNode Instance
 		{
 			get
 			{
@@ -17,7 +17,7 @@ namespace LASLife
 			}
 		}
 
-		private STAGESubjectNode() : base("GUI")
+		private StageSubjectNode() : base("GUI")
 		{
 			InitializeEntries();
 		}

@@ -3,7 +3,7 @@ using CommonDataStructures;
 using SoftwarePatterns;
 using TaldeVel;
 
-namespace ZalteTro
+namespace GUISubject
 {
 	/// <summary>
 	/// Singleton class. Provides access to Data Container and the Data Manager.
@@ -159,6 +159,37 @@ namespace ZalteTro
 		public static DMObject GetElement(int ElementID)
 		{
 			return Instance.Factory.GetElement(ElementID);
+		}
+
+		/// <summary>
+		/// Like GetElement, but an element that the container does not hold gives null instead of
+		/// a DMException.
+		/// </summary>
+		public static DMObject GetElementWithoutException(int ElementID)
+		{
+			try
+			{
+				return GetElement(ElementID);
+			}
+			catch (DMException)
+			{
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// The element as the wanted wrapper type; null (and the element disposed) when it is of
+		/// another type.
+		/// </summary>
+		public static T GetElementAs<T>(int ElementID) where T : DMObject
+		{
+			DMObject obj = GetElement(ElementID);
+			T element = obj as T;
+			if (obj != null && element == null)
+			{
+				obj.Dispose();
+			}
+			return element;
 		}
 
 		public static DMImage RetrieveImage (int ID)

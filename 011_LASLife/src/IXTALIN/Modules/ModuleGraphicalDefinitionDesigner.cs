@@ -3,7 +3,7 @@ using VelmeTro;
 using VelmeTro.GUI;
 using VelmeTro.Drawing;
 
-namespace IXTALIN.Modules {
+namespace LASAF.Modules {
     /// <summary>
     /// Layout-only base for the graphical definition dialog. It sets controls, defaults and
     /// placement, but attaches no event handlers.

@@ -2,13 +2,11 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using GUI.Core;
 using GUISubject.Interfaces;
 using VelmeTro.GUI;
 using TaldeVel;
 using Quantification;
 using SoftwarePatterns;
-using SoftwarePatterns.Common;
 using VelmeTro.General;
 
 

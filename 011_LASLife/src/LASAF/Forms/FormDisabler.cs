@@ -8,10 +8,6 @@ using System.Diagnostics;
 
 
 using VelmeTro.Win32;
-using VelmeTro.Common.Workspace;
-using VelmeTro.Common.Tracers;
-using VelmeTro.Common;
-using VelmeTro.UtilityLibrary.Base;
 
 using SoftwarePatterns;
 using GUISubject;

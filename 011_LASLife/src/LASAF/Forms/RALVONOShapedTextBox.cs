@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
 using VelmeTro.GUI;
-using VelmeTro.ExchangeModel;
 
 namespace LASAF.Forms
 {

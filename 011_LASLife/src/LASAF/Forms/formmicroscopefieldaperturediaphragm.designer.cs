@@ -168,11 +168,11 @@ namespace LASAF.Forms
 		{
 			switch(eMicroscopeLightMode)
 			{
-				case EMicroscopeLightModes.MLM_REFLECTED_LIGHT :
+				case EMicroscopeLightModes.eIL :
 					lmsLabelField.Text = "IL - Field diaphragm";
 					lmsLabelAperture.Text = "IL - Aperture diaphragm";
 					break;
-				case EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT :
+				case EMicroscopeLightModes.eTL :
 					lmsLabelField.Text = "TL - Field diaphragm";
 					lmsLabelAperture.Text = "TL - Aperture diaphragm";
 					break;
@@ -192,11 +192,11 @@ namespace LASAF.Forms
 			EMicroscopeLightModes eMode = (EMicroscopeLightModes)ServerStateNode_Root.Instance.Microscope.LightControl.TLILLampSwitchMode.Value;
 			switch(eMode)
 			{
-				case EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT :
+				case EMicroscopeLightModes.eTL :
 					lmsBtnTBTL.CheckState = true;
 					lmsBtnIBTL.CheckState = false;
 					break;
-				case EMicroscopeLightModes.MLM_REFLECTED_LIGHT :
+				case EMicroscopeLightModes.eIL :
 					lmsBtnTBTL.CheckState = false;
 					lmsBtnIBTL.CheckState = true;
 					break;
@@ -261,11 +261,11 @@ namespace LASAF.Forms
 		{
 			switch(eMicroscopeLightMode)
 			{
-				case EMicroscopeLightModes.MLM_REFLECTED_LIGHT :
+				case EMicroscopeLightModes.eIL :
 					lmsTrackBarField.Minimum = m_szILFieldRange.X;
 					lmsTrackBarField.Maximum = m_szILFieldRange.Y;
 					break;
-				case EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT :
+				case EMicroscopeLightModes.eTL :
 					lmsTrackBarField.Minimum = m_szTLFieldRange.X;
 					lmsTrackBarField.Maximum = m_szTLFieldRange.Y;
 					break;
@@ -280,11 +280,11 @@ namespace LASAF.Forms
 		{
 			switch(eMicroscopeLightMode)
 			{
-				case EMicroscopeLightModes.MLM_REFLECTED_LIGHT :
+				case EMicroscopeLightModes.eIL :
 					lmsTrackBarAperture.Minimum = m_szILApertureRange.X;
 					lmsTrackBarAperture.Maximum = m_szILApertureRange.Y;
 					break;
-				case EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT :
+				case EMicroscopeLightModes.eTL :
 					lmsTrackBarAperture.Minimum = m_szTLApertureRange.X;
 					lmsTrackBarAperture.Maximum = m_szTLApertureRange.Y;
 					break;
@@ -299,7 +299,7 @@ namespace LASAF.Forms
 		{
 			int nValue = 0;
 			// get value from server
-			if ( EMicroscopeLightModes.MLM_REFLECTED_LIGHT == eMicroscopeLightMode )
+			if ( EMicroscopeLightModes.eIL == eMicroscopeLightMode )
 			{
 				nValue = ServerStateNode_Root.Instance.Microscope.LightControl.ILFieldValue.Value;
 			}
@@ -324,7 +324,7 @@ namespace LASAF.Forms
 			{
 				lmsTrackBarField.ValueWithoutEvent = nValue;
 				// is the light mode reflected light, then adjust field value with needed shape!
-				if ( (EMicroscopeLightModes.MLM_REFLECTED_LIGHT==eMicroscopeLightMode) && 
+				if ( (EMicroscopeLightModes.eIL==eMicroscopeLightMode) && 
 					(m_aILFieldShapeList.GetLength(0)>0) && (nValue<=m_aILFieldShapeList.GetLength(0) ) )
 				{
 					strShape = (string)m_aILFieldShapeList.GetValue( nValue-1 );
@@ -352,7 +352,7 @@ namespace LASAF.Forms
 		{
 			int nValue = 0;
 			// get value from server
-			if ( EMicroscopeLightModes.MLM_REFLECTED_LIGHT == eMicroscopeLightMode )
+			if ( EMicroscopeLightModes.eIL == eMicroscopeLightMode )
 			{
 				nValue = ServerStateNode_Root.Instance.Microscope.LightControl.ILApertureValue.Value;
 			}
@@ -390,22 +390,22 @@ namespace LASAF.Forms
 			// aperture IL
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.LightControl.ILApertureValue) )
 			{
-				UpdateApertureValue(EMicroscopeLightModes.MLM_REFLECTED_LIGHT);
+				UpdateApertureValue(EMicroscopeLightModes.eIL);
 			}
 			// aperture TL
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.LightControl.TLApertureValue) )
 			{
-				UpdateApertureValue(EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT);
+				UpdateApertureValue(EMicroscopeLightModes.eTL);
 			}
 			// field IL
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.LightControl.ILFieldValue) )
 			{
-				UpdateFieldValue(EMicroscopeLightModes.MLM_REFLECTED_LIGHT);
+				UpdateFieldValue(EMicroscopeLightModes.eIL);
 			}
 			// field TL
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.LightControl.TLFieldValue) )
 			{
-				UpdateFieldValue(EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT);
+				UpdateFieldValue(EMicroscopeLightModes.eTL);
 			}
 			// light mode -> action changed
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.SlotPosition) )
@@ -447,7 +447,7 @@ namespace LASAF.Forms
 		{
 			// position changed -> update microscope
 			int nValue = lmsTrackBarField.Value;
-			if ( EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT == m_eLightMode )
+			if ( EMicroscopeLightModes.eTL == m_eLightMode )
 			{
 				ServerStateNode_Root.Instance.Microscope.LightControl.TLFieldValue.Value = nValue;
 			}
@@ -469,7 +469,7 @@ namespace LASAF.Forms
 		{
 			// position changed -> update microscope
 			int nValue = lmsTrackBarAperture.Value;
-			if ( EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT == m_eLightMode )
+			if ( EMicroscopeLightModes.eTL == m_eLightMode )
 			{
 				ServerStateNode_Root.Instance.Microscope.LightControl.TLApertureValue.Value = nValue;
 			}
@@ -497,7 +497,7 @@ namespace LASAF.Forms
 			{
 				lmsBtnTBTL.CheckState = true;
 				lmsBtnIBTL.CheckState = false;
-				ServerStateNode_Root.Instance.Microscope.LightControl.TLILLampSwitchMode.Set( (int)EMicroscopeLightModes.MLM_TRANSMITTED_LIGHT );
+				ServerStateNode_Root.Instance.Microscope.LightControl.TLILLampSwitchMode.Set( (int)EMicroscopeLightModes.eTL );
 				m_Observer.Update();
 			}
 			else
@@ -506,7 +506,7 @@ namespace LASAF.Forms
 			{
 				lmsBtnTBTL.CheckState = false;
 				lmsBtnIBTL.CheckState = true;
-				ServerStateNode_Root.Instance.Microscope.LightControl.TLILLampSwitchMode.Set( (int)EMicroscopeLightModes.MLM_REFLECTED_LIGHT );
+				ServerStateNode_Root.Instance.Microscope.LightControl.TLILLampSwitchMode.Set( (int)EMicroscopeLightModes.eIL );
 				m_Observer.Update();
 			}
 		}
@@ -520,7 +520,7 @@ namespace LASAF.Forms
 		VelmeTro.GUI.RALVONOPanel lmsBackPanel;
 		VelmeTro.GUI.RALVONOTrackBar lmsTrackBarField;
 		VelmeTro.GUI.RALVONOTrackBar lmsTrackBarAperture;
-		LMSShapedTextBox lmsTextBoxField;
+		RALVONOShapedTextBox lmsTextBoxField;
 		VelmeTro.GUI.LMSLabel lmsTextBoxAperture;
 		VelmeTro.GUI.LMSLabel lmsLabelField;
 		VelmeTro.GUI.LMSLabel lmsLabelAperture;
@@ -530,7 +530,7 @@ namespace LASAF.Forms
 		private System.Windows.Forms.ToolTip m_tip;
 		VelmeTro.GUI.LMSToolBar lmsToolBar;
 
-		EMicroscopeLightModes m_eLightMode = EMicroscopeLightModes.MLM_REFLECTED_LIGHT;
+		EMicroscopeLightModes m_eLightMode = EMicroscopeLightModes.eIL;
 		Point m_szILApertureRange = new Point(0,0);
 		Point m_szTLApertureRange = new Point(0,0);
 		Point m_szILFieldRange = new Point(0,0);
@@ -553,7 +553,7 @@ namespace LASAF.Forms
 		{
 			this.lmsTrackBarField = new VelmeTro.GUI.RALVONOTrackBar();
 			this.lmsTrackBarAperture = new VelmeTro.GUI.RALVONOTrackBar();
-			this.lmsTextBoxField = new LMSShapedTextBox();
+			this.lmsTextBoxField = new RALVONOShapedTextBox();
 			this.lmsTextBoxAperture = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelField = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabelAperture = new VelmeTro.GUI.LMSLabel();

@@ -3,9 +3,7 @@ using GUISubject;
 using SoftwarePatterns;
 using CommonDataStructures.ROIs;
 
-using LASAF.Kernel;
 using GUILogic;
-using GUILib;
 
 namespace LASAF.GIST
 {

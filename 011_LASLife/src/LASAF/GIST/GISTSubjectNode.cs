@@ -1,13 +1,13 @@
 using SoftwarePatterns;
 using ImageProcessing;
 
-namespace LASAF.GIST
+namespace GUISubject.SubjectNodes
 {
     public class GISTSubjectNode : SubjectNode
     {
-        public GISTEventFilter m_GISTEventFilter = new GISTEventFilter();
-        public ImageViewFilter m_PreviewFilter = new ImageViewFilter();
-        public GISTImageFilter m_GISTImageFilter = new GISTImageFilter();
+        public GISTEventFilter GISTEventFilter = new GISTEventFilter();
+        public ImageViewFilter PreviewFilter = new ImageViewFilter();
+        public GISTImageFilter GISTImageFilter = new GISTImageFilter();
 
         public ITSubjectEntry<int> PreviewImageID;
         public ITSubjectEntry<int> GISTImageID;
@@ -23,8 +23,12 @@ namespace LASAF.GIST
         public ITSubjectEntry<int> RangeEventCount;
         public ITSubjectEntry<double> PhotonAverageInRange;
         public ITSubjectEntry<int> EventsPerFrameAverage;
+        public ITSubjectEntry<double> AverageEventsPerFrame;
+        public ITSubjectEntry<int> NrOfFramesInQueue;
+        public ITSubjectEntry<bool> EvaluateSingleFrame;
+        public ITSubjectEntry<bool> IsPumping;
 
-        public ITSubjectEntry<int> ActivateGISTviews;
+        public ITSubjectEntry<int> ActivateGISTViews;
 
         /// <summary>
         /// One shared node per process, created on first use of the type; every view reads and
@@ -64,8 +68,14 @@ namespace LASAF.GIST
             PhotonAverageInRange = m_Subject.CreateEntry<double>("PhotonAverageInRange", 0.0);
             // The per-frame average starts at 1, not 0.
             EventsPerFrameAverage = m_Subject.CreateEntry<int>("EventsPerFrameAverage", 1);
+            // Measured values and run states start empty: no events, no queued frames, no
+            // single-frame evaluation and no pumping until a run reports them.
+            AverageEventsPerFrame = m_Subject.CreateEntry<double>("AverageEventsPerFrame", 0.0);
+            NrOfFramesInQueue = m_Subject.CreateEntry<int>("NrOfFramesInQueue", 0);
+            EvaluateSingleFrame = m_Subject.CreateEntry<bool>("EvaluateSingleFrame", false);
+            IsPumping = m_Subject.CreateEntry<bool>("IsPumping", false);
             // The views flag starts at 1.
-            ActivateGISTviews = m_Subject.CreateEntry<int>("ActivateGISTviews", 1);
+            ActivateGISTViews = m_Subject.CreateEntry<int>("ActivateGISTViews", 1);
         }
     }
 }

@@ -181,7 +181,7 @@ namespace LASAF.GISTWizard
             try
             {
                 // Incremented on every call, even when the backend cannot be reached.
-                LASAF.GIST.GISTSubjectNode.Instance.ActivateGISTviews.Value += 1;  // GIST event list views
+                GUISubject.SubjectNodes.GISTSubjectNode.Instance.ActivateGISTViews.Value += 1;  // GIST event list views
 
                 bool isConnected = checkGISTInterface();            // is the server alive?
                 if (!isConnected)
@@ -466,12 +466,12 @@ namespace LASAF.GISTWizard
             if (((ViewerControl.SubjectNode)ViewerControlMultiple.SubjectNode.Instance).CurrentImageID.Value == (int)status.ImageID) {
                 // Status values are copied only when they belong to the image currently shown; for
                 // other images only the GUI refresh below runs.
-                LASAF.GIST.GISTSubjectNode.Instance.GISTEventsElementID.Value = (int)status.EventListID;
-                LASAF.GIST.GISTSubjectNode.Instance.GISTFrameCount.Value = (int)status.LastFrameProcessed;
-                LASAF.GIST.GISTSubjectNode.Instance.GISTImageID.Value = (int) status.HighresImageID;
+                GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID.Value = (int)status.EventListID;
+                GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTFrameCount.Value = (int)status.LastFrameProcessed;
+                GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTImageID.Value = (int) status.HighresImageID;
 
-                LASAF.GIST.GISTSubjectNode.Instance.AverageCrossCorrelation.Value = status.AverageCrossCorrelation;
-                LASAF.GIST.GISTSubjectNode.Instance.AverageAutoCorrelation.Value = status.AverageAutoCorrelation;
+                GUISubject.SubjectNodes.GISTSubjectNode.Instance.AverageCrossCorrelation.Value = status.AverageCrossCorrelation;
+                GUISubject.SubjectNodes.GISTSubjectNode.Instance.AverageAutoCorrelation.Value = status.AverageAutoCorrelation;
             }
 
             // update the GUI

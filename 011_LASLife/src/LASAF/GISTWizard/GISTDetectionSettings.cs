@@ -2,12 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using VelmeTro.LASAF.Algorithms.VisualizationAlgorithms;
-using VelmeTro.MathDefinitions;
-using VelmeTro.LASAF.Error_Handler;
-using VelmeTro.GUISupport;
 using VelmeTro.Drawing;
-using VelmeTro.LASAF.Algorithms.RoutedInterfacesWrapper;
 
 
 namespace LASAF.GISTWizard

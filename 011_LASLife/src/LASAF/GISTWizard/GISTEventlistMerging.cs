@@ -5,28 +5,9 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Timers;        
 
-using VelmeTro.CommonDataStructures;
-using VelmeTro.RALVONOLasAF.Laser;
-using VelmeTro.ImageProcessing;
-using VelmeTro.RALVONOLasAF.TCS;
-using VelmeTro.RALVONOLasAF.GUILogic;
-using VelmeTro.RALVONOLasAF.HWServerConnection;
 using VelmeTro.GUI;
-using VelmeTro.Quantification;
-using Alrinor.SoftwarePatterns.Subject;
-using VelmeTro.TaldeVel;
-using VelmeTro.Viewer;
-using VelmeTro.RALVONOLasAF.GUILibraryLight;
 
-using LASAF.GUILibraryLight;
 using LASAF.Forms;
-using VelmeTro.RALVONOLasAF.MacroInterface;
-using Alrinor.SoftwarePatterns;
-using VelmeTro.TCSWrapper;
-using VelmeTro.ExperimentModel.Interface;
-using VelmeTro.TccFile;
-using VelmeTro.RALVONOExperimentModel;
-using VelmeTro.ResourceLib;
 
 #endregion Using directives
 

@@ -43,7 +43,7 @@ namespace LASAF.GISTWizard
         protected VelmeTro.GUI.LMSLabel LabelFrame;
 
         private global::VelmeTro.Drawing.LMSRectangle PlatzhalterRectangle;
-        protected Quantification.Forms.QuantificationChartContainer m_ContainerFTHistogram;
+        protected Quantification.QuantificationChartContainer m_ContainerFTHistogram;
 
         #endregion
 
@@ -187,7 +187,7 @@ namespace LASAF.GISTWizard
 
         public void initHistogramm(Quantification.ChartSubjectEntries QEntries, Quantification.QuantificationResultsCollection ResultsCollection, bool CoupleCharts)
         {
-            m_ContainerFTHistogram = new Quantification.Forms.QuantificationChartContainer(QEntries, ResultsCollection, CoupleCharts);
+            m_ContainerFTHistogram = new Quantification.QuantificationChartContainer(QEntries, ResultsCollection, CoupleCharts);
             // Same bounds as the placeholder, (15,61) at 500x250, so the chart takes its exact
             // place; change both together.
             this.m_ContainerFTHistogram.Location = new Point(15, 61);

@@ -20,7 +20,7 @@ namespace LASAF.GISTWizard
         private VelmeTro.Drawing.LMSRectangle RectangleRangeEvents;
         private VelmeTro.Drawing.LMSRectangle RectangleTotalEvents;
         protected VelmeTro.Drawing.LMSRectangle PlatzhalterRectangle;
-        protected Quantification.Forms.QuantificationChartContainer m_ContainerPartIntHistogram;
+        protected Quantification.QuantificationChartContainer m_ContainerPartIntHistogram;
 
         /// <summary>
         /// Static access variable for singleton functionality
@@ -329,7 +329,7 @@ namespace LASAF.GISTWizard
 
         public void initHistogramm(Quantification.ChartSubjectEntries QEntries, Quantification.QuantificationResultsCollection ResultsCollection, bool CoupleCharts)
         {
-            m_ContainerPartIntHistogram = new Quantification.Forms.QuantificationChartContainer(QEntries, ResultsCollection, CoupleCharts);
+            m_ContainerPartIntHistogram = new Quantification.QuantificationChartContainer(QEntries, ResultsCollection, CoupleCharts);
             m_ContainerPartIntHistogram.Location = new System.Drawing.Point(15, 35);
             m_ContainerPartIntHistogram.Size = new System.Drawing.Size(635, 300);
             ControlPanel.Controls.Add(m_ContainerPartIntHistogram);

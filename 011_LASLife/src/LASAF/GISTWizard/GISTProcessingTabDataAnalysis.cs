@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using GUILibrary;
 using System.Collections;
 
 namespace LASAF.GISTWizard
@@ -167,7 +166,7 @@ namespace LASAF.GISTWizard
 				lIntensityRanges.Clear();
 				for (int i = 0; i < lTempRanges.Count; i++)				
 				{
-					CommonDataStructures.TwoValues lTwoValues = (CommonDataStructures.TwoValues)lTempRanges[i];
+					Quantification.TwoValues lTwoValues = (Quantification.TwoValues)lTempRanges[i];
 					lIntensityRanges.Add(lTwoValues.val1);
 					lIntensityRanges.Add(lTwoValues.val2);
 				}
@@ -190,7 +189,7 @@ namespace LASAF.GISTWizard
 				frameRanges.Clear();
 				for (int i = 0; i < lDiagramRanges.Count; i++)
 				{
-					CommonDataStructures.TwoValues lTwoValues = (CommonDataStructures.TwoValues)lDiagramRanges[i];
+					Quantification.TwoValues lTwoValues = (Quantification.TwoValues)lDiagramRanges[i];
 					frameRanges.Add(lTwoValues.val1);
 					frameRanges.Add(lTwoValues.val2);
 				}

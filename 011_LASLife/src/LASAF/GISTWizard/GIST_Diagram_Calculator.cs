@@ -10,6 +10,7 @@ using CommonDataStructures;
 using Quantification;
 using LASAF;
 using LASAF.GIST;
+using GUISubject.SubjectNodes;
 
 namespace LASAF.GISTWizard
 {
@@ -48,8 +49,8 @@ namespace LASAF.GISTWizard
 
 						m_ChartEntries = new ChartSubjectEntries("ROISpectrometerChart");
 
-						m_ChartEntries.YAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.Manual;
-						m_ChartEntries.XAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.None;
+						m_ChartEntries.YAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.eNone;
+						m_ChartEntries.XAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.eNone;
 						m_ChartEntries.CanDoRangeMarkerEntry.Set(false);
 						// Range selection on the chart is turned on only when not in diagram mode.
 						// This handler never reads the selection.
@@ -69,7 +70,7 @@ namespace LASAF.GISTWizard
 						m_Chart.BackColor = VelmeTro.General.LMSColor.GrayWhite;
 						m_Chart.ChartBackColor = VelmeTro.General.LMSColor.White;
 						m_Chart.GridColor = VelmeTro.General.LMSColor.GrayWhite;
-						m_Chart.AutoScalingType = ChartControl.EAutoScalingType.None;
+						m_Chart.AutoScalingType = ChartControl.EAutoScalingType.eNone;
 						ArrayList resultobjs = new ArrayList();
 						resultobjs.Add(m_SpectrumResult);
 						m_Chart.Init(resultobjs, "Spectra");

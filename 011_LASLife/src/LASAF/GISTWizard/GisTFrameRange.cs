@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Alrinor.LASAF.Acquisition;
 using LDM        = LMSDataContainer;
 using LDMXMLCMD  = LMSDataContainer.LDMXmlCommon;
 using cDMS       = CommonDataStructures;

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Text;
 using System.Windows.Forms;
 
-using GUILibrary;
 using GUISubject;
 using HWServerConnection;
 using ImageProcessing;

@@ -9,9 +9,7 @@ using VelmeTro.GUI;
 using CommonDataStructures;
 
 using SoftwarePatterns;
-using SoftwarePatterns.Commands;
 using GUISubject;
-using HW_RouterInterface;
 using HWServerConnection;
 using TaldeVel;
 using ResLibrary;

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 using HWServerConnection;
 using GUILogic;
-using GUILibrary;
-using GUIBaseControls;
 
 using TaldeVel;
 using CommonDataStructures;

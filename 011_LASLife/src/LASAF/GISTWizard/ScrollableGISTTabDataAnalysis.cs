@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using VelmeTro.Common;
-using VelmeTro.Common.Graphics;
 using VelmeTro.GUI;
 using VelmeTro.General;
 
@@ -11,7 +9,6 @@ using HWServerConnection;
 
 using LASAF.GISTWizard;
 
-using LASLife.GUILogic;
 using LASLife.Modules;
 using LASLife.GIST;
 

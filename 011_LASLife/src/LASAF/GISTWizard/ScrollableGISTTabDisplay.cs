@@ -5,16 +5,10 @@ using System.Drawing;
 using VelmeTro.GUI;
 using VelmeTro.General;
 
-using Alrinor.LASAF.Helper;
-using Alrinor.LASAF.Plugins;
-using Alrinor.LASAF.PluginLogics;
-using Alrinor.LASAF.GUISubject;
-using Alrinor.LASAF.Kernel;
 
 using SoftwarePatterns;
 using LASLife.GUI;
 
-using LASAF.GUILibraryLight;
 
 namespace LASAF.GISTWizard
 {

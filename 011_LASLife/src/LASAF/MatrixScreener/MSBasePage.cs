@@ -11,7 +11,6 @@ using CommonDataStructures;
 using CommonDataStructures.Attachments;
 using CommonDataStructures.License;
 using CommonDataStructures.MessageNotification;
-using CommonDataStructures.Properties;
 using CommonDataStructures.ROIs;
 using FSGUILibrary.GUILibrary.ScanningTemplate.EventArgs;
 using FSGUILibrary.GUILibrary.ScanningTemplate.FSTools;
@@ -27,12 +26,8 @@ using GUISubject.SubjectNodes;
 using HWServerConnection;
 using LASLife;
 using LASLife.Forms;
-using LASLife.MainModules;
 using LASLife.Modules;
 using LASLife.NewFCSWizard;
-using LASLife.Options;
-using LASLife.Profiles;
-using LASLife.Profiles.SubSystems;
 using VelmeTro.GUI;
 using VelmeTro.ApplicationWizard;
 using TaldeVel;
@@ -42,6 +37,8 @@ using MacroInterface.ImageProcessingCommandsXML;
 using SoftwarePatterns;
 using BRABETIX;
 using Viewer.Decorator;
+using ROI = CommonDataStructures.ROIs.ROI;
+using ROISet = CommonDataStructures.ROIs.ROISet;
 
 namespace LASAF.MatrixScreener
 {
@@ -533,7 +530,7 @@ namespace LASAF.MatrixScreener
 			}
 
 			EScanState eScanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Value;
-			if (EScanState.Series == eScanState && null == DecoratorMosaic.MosaicRubberbandUpdate)
+			if (EScanState.eScanSeries == eScanState && null == DecoratorMosaic.MosaicRubberbandUpdate)
 			{
 				DecoratorMosaic.MosaicRubberbandUpdate = MosaicViewerSelectionUpdate;
 				DecoratorMosaic.MatrixScanFieldUpdate = MatrixScanFieldUpdate;
@@ -546,17 +543,17 @@ namespace LASAF.MatrixScreener
 
 			switch (eScanState)
 			{
-				case EScanState.Series:
+				case EScanState.eScanSeries:
 					this.Monitor.ValueScanStatus = "Continuous";
 					break;
-				case EScanState.Idle:
+				case EScanState.eScanIdle:
 					this.Monitor.ValueScanStatus = "Idle";
 					this.ScanningTemplate.SendCAMScanFinished();
 					break;
-				case EScanState.Continuous:
+				case EScanState.eScanContinuous:
 					this.Monitor.ValueScanStatus = "Series";
 					break;
-				case EScanState.Single:
+				case EScanState.eScanSingle:
 					this.Monitor.ValueScanStatus = "Single";
 					break;
 			}
@@ -2145,7 +2142,7 @@ namespace LASAF.MatrixScreener
 					this.ScanningTemplate.TotalAssignedJobs,
 					this.ScanningTemplate.TotalCountOfFields);
 
-				if (EScanState.Idle != scanState)
+				if (EScanState.eScanIdle != scanState)
 				{
 					if (null == blinkerField)
 					{
@@ -2533,7 +2530,7 @@ namespace LASAF.MatrixScreener
 		{
 			EScanState eScanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Value;
 
-			if (EScanState.Idle != eScanState)
+			if (EScanState.eScanIdle != eScanState)
 			{
 				Command_StopAcquiring stop = new Command_StopAcquiring();
 				stop.PostDo();

@@ -5,7 +5,6 @@ using VelmeTro;
 using CommonDataStructures;
 using GUILogic;
 using Quantification;
-using Quantification.Forms;
 using HWServerConnection;
 using SoftwarePatterns;
 

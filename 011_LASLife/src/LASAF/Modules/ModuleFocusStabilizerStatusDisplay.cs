@@ -4,30 +4,14 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using VelmeTro.DataContainer;
-using VelmeTro.Routing;
-using VelmeTro.Focus;
 //Reference to the Routing API
-using VelmeTro.Routing;
 //Reference to the Global Container API
-using VelmeTro.GlobalContainer;
 //Reference to the Progress Bar API
-using VelmeTro.ProgressBar;
 //Reference to the Device Driver API for TCS_Components (Detector/Scanner etc.)
-using VelmeTro.DeviceDriverInterface.TCS_Components;
 //Reference to the Device Driver API for TCS_System Component (Lamps, Specials Detectors etc.)
-using VelmeTro.DeviceDriverInterface.TCS_System;
 //Reference to the Journaling API
-using VelmeTro.Journaling;
 //Reference to the Error Message API
-using VelmeTro.ErrorHandling;
-using VelmeTro.GUI.OverviewControl;
 using LASAF.Forms;
-using LASAF.Interfaces;
-using VelmeTro.ServiceTools.MxServices;
-using VelmeTro.ApplicationLogic.MarkAndFind2;
-using VelmeTro.ApplicationLogic.MarkAndFind2.MarkAndFind2CoreObjects;
-using VelmeTro.BaseClassExtension.Switches;
 
 
 namespace LASAF.Modules

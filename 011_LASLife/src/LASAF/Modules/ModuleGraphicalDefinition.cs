@@ -5,7 +5,6 @@ namespace LASAF.Modules
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	using LASAF.Resources;
 
 	// generic names can cause ambiguous names so these are
 	// given priority by using using over generic namespace

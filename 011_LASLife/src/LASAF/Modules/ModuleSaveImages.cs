@@ -2,14 +2,9 @@ using System;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using VelmeTro.Formats;
-using VelmeTro.Dataset;
 
 using VelmeTro.GUI;
-using SharedEventIds;
-using VelmeTro.Utility;
 
-using LASAF.Core;
 
 namespace LASAF.Modules
 {

@@ -11,14 +11,8 @@ using CommonDataStructures;
 using GUISubject;
 using SoftwarePatterns;
 using Viewer;
-using Microscope;
-using Microscope.Hardware;
 
-using LASAF.Kernel;
 using LASAF.Modules.ShadingCorrectionSetup;
-using LASAF.Modules.ExperimentSetup;
-using Microscope.Modules;
-using Microscope.Modules.Illumination;
 
 namespace LASAF.Modules
 {

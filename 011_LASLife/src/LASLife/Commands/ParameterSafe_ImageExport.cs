@@ -5,7 +5,7 @@ using ImageConversion.Markers;
 using CommonDataStructures;
 using System.IO;
 
-namespace LASLife.Commands
+namespace GUISubject.ParameterSafes
 {
 	/// <summary>
 	/// Summary description for ParameterSafe_ImageExport.

@@ -6,7 +6,7 @@ using CommonDataStructures;
 using ResLibrary;
 using CommonGUI;
 
-namespace LASLife.Commands
+namespace GUISubject.ParameterSafes
 {
 	/// <summary>
 	/// Summary description for ParameterSafe_ImageProcessingCommands.

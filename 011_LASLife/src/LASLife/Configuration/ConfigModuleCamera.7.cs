@@ -43,55 +43,6 @@ namespace LASLife.Configuration
 	/// </summary>
 	public partial class ConfigModuleCamera : ConfigBaseModule
 	{
-    #region Private constants
-
-    /// <summary>
-    /// Amount of step that will be moved on EM.
-    /// </summary>
-    private const int GAIN_CALIBRATION_EMSTEPSIZE = 50;
-    /// <summary>
-    /// Size in pixel of the ROI for gain calibration panel.
-    /// </summary>
-    private const int GAIN_CALIBRATION_ROI = 20;
-    #endregion
-
-    #region Protected helper members
-    protected LMSControlPanel       m_PanelColorMode;
-    protected LMSControlPanel		m_PanelMountMag;
-	protected LMSControlPanel		m_PanelHistogram;
-    protected LMSControlPanel       m_PanelHotSpot;
-    protected LMSControlPanel       m_PanelDualLightMode;
-	protected LMSLabel				m_LabelExposureValue;
-	protected LASLife.Modules.ModuleImageHistogram m_Histogram;
-	protected MultipleScaledTrackBar m_MultipleTrackBarGamma;
-	protected LMSLabel				m_LabelBlack;
-	protected LMSLabel				m_LabelWhite;
-	protected LMSLabel				m_LabelGamma;
-	protected LMSButton				m_ResetButton;
-    protected LMSButton             m_FactoryDefaultButton;
-
-    protected RALVONOTrackBar           m_TrackbarThresholdHotspot;
-    protected RALVONOTrackBar           m_TrackbarExposureTimeStartHotspot;
-    protected LMSLabel				m_LabelHotSpot;
-    protected LMSLabel              m_LabelThresholdMin;
-    protected LMSLabel              m_LabelThresholdMax;
-    protected LMSLabel              m_LabelThreshold;
-    protected LMSLabel              m_LabelExposureStart;
-    protected RALVONOTextBox            m_TextBoxExposure;
-    protected RALVONOTextBox            m_TextBoxThreshold;
-
-    protected LMSLabel              m_LabelDualLightMode;
-	protected LMSRadioButton		m_RButtonHighLight;
-	protected LMSRadioButton		m_RButtonLowLight;
-    #endregion
-
-    #region Private helper members
-	private float	m_fGammaFactor;
-    private bool m_bCanDoDualLightMode;
-    private int m_ExposureTimeUnitFactor;
-    private bool m_bExposureValid;
-    #endregion
-
     protected void CreateGammaControls()
     {
         m_PanelHistogram = new LMSControlPanel();

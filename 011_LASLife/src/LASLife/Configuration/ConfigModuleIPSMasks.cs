@@ -371,7 +371,7 @@ namespace LASLife.Configuration
 					// Setting Checked here raises CheckedChanged, because the handler is attached
 					// above. OnRadioIPSCheckChanged then registers the entries, fills the list box
 					// and relocates the controls while this radio is not yet in m_FrameLabelMasks.
-					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.iEIPSTypeConfocalApply);
+					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.ConfocalApply);
 					m_FrameLabelMasks.Controls.Add(radioEntry);
 					yp = radioEntry.Bottom + 10;
 				}
@@ -383,7 +383,7 @@ namespace LASLife.Configuration
 					radioEntry.Location = new System.Drawing.Point(xp, yp);
 					radioEntry.Tag = ServerStateNode_Root.Instance.Acquire.IPSMasks.ConfocalATL.MaskType;
 					radioEntry.CheckedChanged += new System.EventHandler(this.OnRadioIPSCheckChanged);
-					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.iEIPSTypeConfocalATL);
+					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.ConfocalATL);
 					m_FrameLabelMasks.Controls.Add(radioEntry);
 					yp = radioEntry.Bottom + 10;
 				}
@@ -395,7 +395,7 @@ namespace LASLife.Configuration
 					radioEntry.Location = new System.Drawing.Point(xp, yp);
 					radioEntry.Tag = ServerStateNode_Root.Instance.Acquire.IPSMasks.ConfocalLoad.MaskType;
 					radioEntry.CheckedChanged += new System.EventHandler(this.OnRadioIPSCheckChanged);
-					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.iEIPSTypeConfocalLoad);
+					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.ConfocalLoad);
 					m_FrameLabelMasks.Controls.Add(radioEntry);
 					yp = radioEntry.Bottom + 10;
 				}
@@ -407,7 +407,7 @@ namespace LASLife.Configuration
 					radioEntry.Location = new System.Drawing.Point(xp, yp);
 					radioEntry.Tag = ServerStateNode_Root.Instance.Acquire.IPSMasks.ConfocalSequentialFrame.MaskType;
 					radioEntry.CheckedChanged += new System.EventHandler(this.OnRadioIPSCheckChanged);
-					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.iEIPSTypeConfocalSequentialFrame);
+					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.ConfocalSequentialFrame);
 					m_FrameLabelMasks.Controls.Add(radioEntry);
 					yp = radioEntry.Bottom + 10;
 				}
@@ -419,7 +419,7 @@ namespace LASLife.Configuration
 					radioEntry.Location = new System.Drawing.Point(xp, yp);
 					radioEntry.Tag = ServerStateNode_Root.Instance.Acquire.IPSMasks.Camera.MaskType;
 					radioEntry.CheckedChanged += new System.EventHandler(this.OnRadioIPSCheckChanged);
-					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.iEIPSTypeCamera);
+					radioEntry.Checked = (m_CurrentMaskType == ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.Camera);
 					m_FrameLabelMasks.Controls.Add(radioEntry);
 					yp = radioEntry.Bottom + 10;
 				}

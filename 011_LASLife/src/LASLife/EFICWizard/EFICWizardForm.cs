@@ -7,7 +7,6 @@ using HWServerConnection;
 using VelmeTro.ApplicationWizard;
 using VelmeTro.GUI;
 
-using VelmeTro.UtilityLibrary;
 using VelmeTro.EficWizard;
 using ResLibrary;
 

@@ -35,7 +35,7 @@ namespace LASLife.FCSWizard
 	public class FCSWizardPanel : Panel 
 	{        
 		IObserver           m_Observer;
-        FCSLogic            m_FCS_Logic;
+        FCS_Logic            m_FCS_Logic;
 
 
         private VelmeTro.ApplicationWizard.RALVONOWizardControl m_Wizard;
@@ -103,7 +103,7 @@ namespace LASLife.FCSWizard
 
             // Created after the pages so that InitStep and the observer can run against the
             // finished wizard.
-            m_FCS_Logic = new FCSLogic();
+            m_FCS_Logic = new FCS_Logic();
 
             // Shows the step the server already holds, so opening the panel mid-experiment lands
             // on the matching page.

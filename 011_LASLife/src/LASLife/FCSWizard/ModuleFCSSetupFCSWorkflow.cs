@@ -18,6 +18,9 @@ using MacroInterface;
 using SoftwarePatterns;
 using BRABETIX;
 using VelmeTro.General;
+using EROIType = TaldeVel.EROIType;
+using ROI = CommonDataStructures.ROIs.ROI;
+using ROISet = CommonDataStructures.ROIs.ROISet;
 
 namespace LASLife.FCSWizard
 {
@@ -148,7 +151,7 @@ namespace LASLife.FCSWizard
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ScanState))
             {
                 EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                bool isScanIdle = (scanState == EScanState.eIdle);
+                bool isScanIdle = (scanState == EScanState.eScanIdle);
                 bool isRunningTest = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
                 EViewerROIMode activeRoiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
 
@@ -163,7 +166,7 @@ namespace LASLife.FCSWizard
                     if (!isRunningTest)
                     {
                         EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
-                        if (currentStep == EFCS_Step.eMeasurements)
+                        if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                         {
                             // Outside measurement-point mode, the viewer is switched into it. The
                             // ROI is rebuilt only if the stored point still fits in the scan
@@ -202,9 +205,9 @@ namespace LASLife.FCSWizard
             if (m_Observer.HasEntryChanged(MultipleViewerSubjectNode.Instance.CrosshairPosition))
             {
                 EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                bool isScanIdle = (scanState == EScanState.eIdle);
+                bool isScanIdle = (scanState == EScanState.eScanIdle);
                 EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
-                if (currentStep == EFCS_Step.eMeasurements)
+                if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     bool isRunningTest = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
                     if (!isRunningTest)
@@ -246,7 +249,7 @@ namespace LASLife.FCSWizard
             if (m_Observer.HasEntryChanged(MultipleViewerSubjectNode.Instance.RoiButtons.CurrentRoiAction))
             {
                 EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
-                if (currentStep == EFCS_Step.eMeasurements)
+                if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     EViewerROIMode activeRoiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
                     if (activeRoiMode == EViewerROIMode.eROIFCSmeasurementPoint)
@@ -267,7 +270,7 @@ namespace LASLife.FCSWizard
                 m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY))
             {
                 EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
-                if (currentStep == EFCS_Step.eMeasurements)
+                if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     // A new format re-centres the point. For a 512 x 384 format, that gives (256,
                     // 192).
@@ -278,7 +281,7 @@ namespace LASLife.FCSWizard
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep))
             {
                 EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());                
-                if (currentStep == EFCS_Step.eMeasurements)
+                if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     bool fcsRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
                     if (!fcsRunning)

@@ -5,15 +5,11 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using LASLife.Controls;
-using LASLife.Controls.ScanControl.GUILogic.Gui.Wizard;
-using LASLife.Controls.ScanControl.GUILogic.Gui.ROISelector;
 
 using VelmeTro.GUI;  
 using LMSRoutedInterfacesWrapper;
 using TaldeVel;
 
-using LASLife.HW;
-using LASLife.HW.ServerLink;
 
 namespace LASLife.FCSWizard
 {

@@ -26,6 +26,7 @@ using System.Drawing.Imaging;
 using ImageConversion;
 
 using ImageProcessing;
+using ROI = CommonDataStructures.ROIs.ROI;
 
 namespace LASLife.FCSWizard
 {
@@ -705,9 +706,9 @@ namespace LASLife.FCSWizard
       // The Single button follows SCANNING, the Serie button follows SERIES_LOADING and the Cont
       // button follows CONTINUOUS.
       bool isRunning = ( scanState == EScanState.RALVONO_SCANSTATE_SCANNING );
-      bool isSingle = ( scanState == EScanState.RALVONO_SCANSTATE_SERIES_LOADING );
-      bool isCont = ( scanState == EScanState.RALVONO_SCANSTATE_CONTINUOUS );
-      bool isEnable = ( scanState == EScanState.RALVONO_SCANSTATE_READY );
+      bool isSingle = ( scanState == EScanState.eScanSeries );
+      bool isCont = ( scanState == EScanState.eScanContinuous );
+      bool isEnable = ( scanState == EScanState.eScanIdle );
 
       // Nothing is updated when the scan state has not changed since the last call. m_scanState
       // starts at the enum's default value, so the first real state always goes through.

@@ -275,10 +275,10 @@ namespace LASLife.FCSWizard
 
 			bool    live, single, serie, stop;
 
-            live   = (scanState == EScanState.SCAN_LIVE);
-            single = (scanState == EScanState.SCAN_SINGLE);
-            serie  = (scanState == EScanState.SCAN_SERIE);
-            stop   = (scanState == EScanState.SCAN_STOP);
+            live   = (scanState == EScanState.eScanContinuous);
+            single = (scanState == EScanState.eScanSingle);
+            serie  = (scanState == EScanState.eScanSeries);
+            stop   = (scanState == EScanState.eScanIdle);
 			
             // The state is cached, so repeated notifications with the same scan state leave the
             // buttons untouched.

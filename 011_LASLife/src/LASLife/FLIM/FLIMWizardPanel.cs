@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using GUILibrary;
 using HWServerConnection;
 using SoftwarePatterns;
 using GUISubject;

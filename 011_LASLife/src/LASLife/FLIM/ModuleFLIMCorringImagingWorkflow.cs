@@ -9,10 +9,8 @@ using VelmeTro.GUI;
 
 using SoftwarePatterns;
 
-using HWAquireImage;
 using HWServerConnection;
 
-using HWSimpleButtons;
 
 using GUISubject;
 using LASLife.Controls;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using HWServerConnection;
-using LASAF.GUILibraryLight;
 using LASLife.Controls;
 using VelmeTro.GUI;
 using TaldeVel;

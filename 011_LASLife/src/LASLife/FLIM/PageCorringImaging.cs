@@ -1,13 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Alrinor.LASLife.GUIBase;
-using Alrinor.LASLife.SoftwarePatterns;
-using Alrinor.LASLife.GUIControl;
-using Alrinor.LASLife.Framework;
-using Alrinor.LASLife.LMSDataContainer;
-using Alrinor.LASAF.GUILibraryLight;
-using Alrinor.LASAF.GUILibraryLight.AxSuperGrid;
 
 namespace LASLife.FLIM
 {

@@ -3,13 +3,10 @@ using VelmeTro.GUI;
 using VelmeTro;
 
 using GUISubject;
-using GUILibrary;
 using SoftwarePatterns;
 
 using HWServerConnection;
 
-using DataContainer;
-using GUITask;
 
 using System.Collections.Generic;
 using System.Drawing;

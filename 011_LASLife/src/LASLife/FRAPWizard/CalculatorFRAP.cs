@@ -10,7 +10,6 @@ using CommonDataStructures.Attachments;
 using SoftwarePatterns;
 using HWServerConnection;
 using TaldeVel;
-using HWDataContainerWrapper;
 
 namespace LASLife.FRAPWizard
 {

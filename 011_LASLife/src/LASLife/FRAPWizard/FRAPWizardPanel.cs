@@ -5,11 +5,8 @@ using System.Resources;
 using System.Collections;
 using System.Windows.Forms;
 using System.Diagnostics;
-using DataModelInterface;
 
 using CommonDataStructures;
-using ArrayEntryInterface;
-using MetadataTablesInterface;
 
 using SoftwarePatterns;
 
@@ -17,9 +14,6 @@ using HWServerConnection;
 using BRABETIX;
 
 
-using GUILibrary;         // for example: menu, module order, scanport
-using GUILibraryLight;    // for example: module specific controls
-using Quantification.Forms;
 using Quantification;
 using LASLife.Modules;
 
@@ -32,7 +26,7 @@ namespace LASLife.FRAPWizard
     {
         ////////////////////////////////////////MEMBERS/////////////////////////////////////////
         private SoftwarePatterns.IObserver m_Observer;
-        private GUILogic.Wizard.FRAPWizard.FRAPLogic m_FRAPLogic;
+        private FRAPLogic m_FRAPLogic;
         private bool m_bIsCellManipulation; //!< task flag
         private bool m_bIsSmallVersion;
 
@@ -95,7 +89,7 @@ namespace LASLife.FRAPWizard
 
             // The logic object is created after the pages exist and before the first step is
             // shown; Dispose releases it together with its observers.
-            m_FRAPLogic = new GUILogic.Wizard.FRAPWizard.FRAPLogic();
+            m_FRAPLogic = new FRAPLogic();
 
             // Shows the step the server is in when the panel opens, so reopening the wizard
             // resumes where the experiment stands.
@@ -200,7 +194,7 @@ namespace LASLife.FRAPWizard
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState))
             {
                 EScanState eScanState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                bool bEnable = (eScanState == EScanState.eSS_Idle);
+                bool bEnable = (eScanState == EScanState.eScanIdle);
                 m_Wizard.EnableStep("Overview", bEnable);
                 m_Wizard.EnableStep("Setup", bEnable && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepPrePost.Get());
                 m_Wizard.EnableStep("Bleach", bEnable && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
@@ -518,23 +512,23 @@ namespace LASLife.FRAPWizard
             string sCurrentStepName = "";
             switch (eStep)
             {
-                case EFRAPStep.eFS_Overview:
+                case EFRAPStep.eFRAPStepOverview:
                     sCurrentStepName = "Overview";
                     break;
 
-                case EFRAPStep.eFS_Setup:
+                case EFRAPStep.eFRAPStepPrePost:
                     sCurrentStepName = "Setup";
                     break;
 
-                case EFRAPStep.eFS_Bleach:
+                case EFRAPStep.eFRAPStepBleach:
                     sCurrentStepName = "Bleach";
                     break;
 
-                case EFRAPStep.eFS_TimeCourse:
+                case EFRAPStep.eFRAPStepTime:
                     sCurrentStepName = "Time Course";
                     break;
 
-                case EFRAPStep.eFS_Evaluation:
+                case EFRAPStep.eFRAPStepEvaluation:
                     sCurrentStepName = "Evaluation";
                     break;
 
@@ -563,7 +557,7 @@ namespace LASLife.FRAPWizard
             // On reaching evaluation, the histogram, line profile and stack profile X scaling are
             // reset to automatic over all data, so the plots follow the new results while the user
             // can still change them afterwards.
-            if (eStep == EFRAPStep.eFS_Evaluation && (bool) HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get())
+            if (eStep == EFRAPStep.eFRAPStepEvaluation && (bool) HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get())
             {
                 // user can still change settings
                 // set to auto-update

@@ -176,7 +176,7 @@ namespace LASLife.FRAPWizard
                 EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
                 // Despite its name, scanning is true only when the scanner is idle; every step is
                 // enabled only then.
-                bool scanning = scanState == EScanState.SS_Idle;
+                bool scanning = scanState == EScanState.eScanIdle;
                 m_Wizard.EnableStep("Overview", scanning);
                 m_Wizard.EnableStep("Setup", scanning && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepPrePost.Get());
                 m_Wizard.EnableStep("Bleach", scanning && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepBleach.Get());
@@ -405,15 +405,15 @@ namespace LASLife.FRAPWizard
             string wizardStepName = "";
             switch (eStep)
             {
-                case EFRAPStep.FRAP_OVERVIEW:
+                case EFRAPStep.eFRAPStepOverview:
                     wizardStepName = "Overview";break;
-                case EFRAPStep.FRAP_PREPOST:
+                case EFRAPStep.eFRAPStepPrePost:
                     wizardStepName = "Setup"; break;
-                case EFRAPStep.FRAP_BLEACH:
+                case EFRAPStep.eFRAPStepBleach:
                     wizardStepName = "Bleach"; break;
-                case EFRAPStep.FRAP_TIME:
+                case EFRAPStep.eFRAPStepTime:
                     wizardStepName = "Time Course"; break;
-                case EFRAPStep.FRAP_EVALUATION:
+                case EFRAPStep.eFRAPStepEvaluation:
                     wizardStepName = "Evaluation"; break;
                 default:
                     wizardStepName = "Overview"; break;
@@ -426,11 +426,11 @@ namespace LASLife.FRAPWizard
 
 			// Evaluation turns off X auto scaling for the histogram, line profile and stack
 			// profile, then notifies observers of the change.
-			if(eStep==EFRAPStep.FRAP_EVALUATION && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get())
+			if(eStep==EFRAPStep.eFRAPStepEvaluation && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get())
 			{
-				Quantification.QuanificationLogic.Instance.QuantifyEntries.HistogramEntries.XAutoScalingTypeEntry.Value=CommonDataStructures.EAutoScalingType.AutoScaling_None;
-				Quantification.QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries.XAutoScalingTypeEntry.Value=CommonDataStructures.EAutoScalingType.AutoScaling_None;
-				Quantification.QuanificationLogic.Instance.QuantifyEntries.StackProfileEntries.XAutoScalingTypeEntry.Value=CommonDataStructures.EAutoScalingType.AutoScaling_None;
+				Quantification.QuanificationLogic.Instance.QuantifyEntries.HistogramEntries.XAutoScalingTypeEntry.Value=ChartControl.EAutoScalingType.eNone;
+				Quantification.QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries.XAutoScalingTypeEntry.Value=ChartControl.EAutoScalingType.eNone;
+				Quantification.QuanificationLogic.Instance.QuantifyEntries.StackProfileEntries.XAutoScalingTypeEntry.Value=ChartControl.EAutoScalingType.eNone;
 				m_Observer.Update ();
 			}
         }

@@ -1,25 +1,10 @@
 using System.ComponentModel;
 using LASLife.Controls;
-using LMSUtilities;
 using Microsoft.Win32;
-using VelmeTro.NativeWrappers.ViewDataContainerWrapper;
-using VelmeTro.LMSDataContainer.LASAFDataContainer;
 using VelmeTro.GUI;
-using VelmeTro.AttachmentWrapper;
 using System.Drawing;
-using VelmeTro.FW.Exception;
-using VelmeTro.ImageManager.LASAFManager.Document;
-using VelmeTro.LASAFCommonGUI;
-using VelmeTro.ImageManager;
-using VelmeTro.ImageManager.LASAFManagerBase;
 using VelmeTro;
-using VelmeTro.ImageManager.LASAFManager;
-using VelmeTro.ImageManager.LASAFManager.ViewDataContainer;
-using VelmeTro.ImageManager.LASAFManager.Rendering;
 using System.Windows.Forms;
-using VelmeTro.SwitchBoard;
-using VelmeTro.ImageManager.Document;
-using VelmeTro.GUI.Components;
 namespace LASLife.FRAPWizard
 {
     /// <summary>

@@ -10,7 +10,6 @@ using Viewer;
 using Viewer.ViewerControlMultiple.Commands;
 using Viewer.Commands;
 using Viewer.ViewerControl;
-using VelmeTro.Alrinor.Las.Extensions;
 using LASLife.Modules;
 
 namespace LASLife.FRAPWizard
@@ -85,7 +84,7 @@ namespace LASLife.FRAPWizard
                     uint ui = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
                     // The quantification regions are rebuilt only when the block id changes to 0
                     // during the bleach step.
-                    if (ui == 0 && (eRoiState == BRABETIX.EFRAPStep.eBleach))
+                    if (ui == 0 && (eRoiState == BRABETIX.EFRAPStep.eFRAPStepBleach))
                     {
                         // The set is cleared first, so each rebuild replaces the earlier regions
                         // instead of adding duplicates.
@@ -144,9 +143,9 @@ namespace LASLife.FRAPWizard
                 if (m_ROIValidator.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FRAP_XT.CurrentFRAPStep))
                 {
                     new Command_ChangeROISetVisibility 
-                        { ROISetID = ROIRepository.ROISetID_ConfocalROIScan, bShow = (eRoiState == BRABETIX.EFRAPStep.ePreBleach) }.PostDo();
+                        { ROISetID = ROIRepository.ROISetID_ConfocalROIScan, bShow = (eRoiState == BRABETIX.EFRAPStep.eFRAPStepPrePost) }.PostDo();
                    
-                    if (eRoiState == BRABETIX.EFRAPStep.eShowResults)
+                    if (eRoiState == BRABETIX.EFRAPStep.eFRAPStepEvaluation)
                     {
                         // Change TSeries measurement on show results...default for version 2.3.0
                         Quantification.QuanificationLogic.Instance.QuantifyEntries.CurrentQuantifyTool.Set(EQuantifyQuantifyToolType.Intensity);

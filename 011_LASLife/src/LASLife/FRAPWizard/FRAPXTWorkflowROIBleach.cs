@@ -1,35 +1,12 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using VelmeTro.HardwareComponent;
-using VelmeTro.HardwareInterface;
-using VelmeTro.ProcessControl;
-using VelmeTro.ProcessEngine;
 using ProdParams = VelmeTro.ProductionParameters;
-using VelmeTro.SICore;
-using VelmeTro.Core;
-using VelmeTro.CoreTypes.Singletons;
-using SystemPatterns;
-using LetterFinder;
-using VelmeTro.GUI.ChildForms;
-using VelmeTro.GUI.Constant;
-using VelmeTro.DataContainer;
 using iTransat.RemoteCare.RemoteCareUser;
 
-using VelmeTro.LASAF.Modules.FRAP;
-using VelmeTro.LASAF.Modules.FRAP.GUI;
-using LASLife.FRAPWizard.Entries;
-using VelmeTro.LASAF.ComponentWizards;
-using VelmeTro.LASAF.ComponentWizards.Entries;
 
 using LASLife.Controls;
-using VelmeTro.HardwareInterface.Advanced;
 
-using VelmeTro.CoreTypes;
-using VelmeTro.GUI.Base;
-using VelmeTro.CoreTypes.Core;
-using VelmeTro.CoreTypes.Interfaces;
-using VelmeTro.DataContainer.Interfaces;
 
 
 namespace LASLife.FRAPWizard

@@ -4,12 +4,8 @@ using System.Drawing;
 using SoftwarePatterns;
 using GUISubject;
 using VelmeTro.GUI;
-using VelmeTro.Graphic;
-using VelmeTro.Graphic.GraphicsList;
-using VelmeTro.General.Message;
 using ImageProcessing;
 using HWServerConnection;
-using LASAF.GUILibrary;
 using LASLife.Controls;
 
 namespace LASLife.FRAPWizard

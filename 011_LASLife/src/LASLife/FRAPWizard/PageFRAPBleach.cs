@@ -9,9 +9,9 @@ using VelmeTro.GUI;
 using VelmeTro.General;
 using Viewer.Commands;
 using LASLife.Modules;
-using LASLife.Modules.Macros;
 using GUISubject.SubjectNodes;
 using CommonDataStructures.ROIs;
+using ROISet = CommonDataStructures.ROIs.ROISet;
 
 namespace LASLife.FRAPWizard
 {

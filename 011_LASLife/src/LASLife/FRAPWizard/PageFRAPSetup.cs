@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using HWServerConnection;
 using VelmeTro.ApplicationWizard;
 
-using LASAF.GUILibraryLight;
 using LASLife.TabPages;
 using LASLife.Modules;
-using LASAF.GUILibraryLight.Exemplary;
 
 using VelmeTro.GUI;
 

@@ -9,7 +9,6 @@ using HWServerConnection;
 using LASLife.Modules;
 using CommonDataStructures.ROIs;
 using CommonDataStructures;
-using VelmeTro.DataContainer.Info;
 using ImageProcessing;
 using CommonDataStructures.Attachments;
 using Quantification;
@@ -40,7 +39,7 @@ namespace LASLife.FRETWizard
             // Create new Filter Chain
             m_FilterChain = new ImageToImageFilterChain(m_ShadingFilter);
             m_FilterChain.AddFilter(m_FRETFilter);
-            FRET_SE_SubjectNode FRET_SEData = FRET_SE_SubjectNode.Instance;
+            GUISubject.SubjectNodes.FRETSESubjectNode FRET_SEData = GUISubject.SubjectNodes.FRETSESubjectNode.Instance;
             m_QuantyROISet = ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_Quantification);
 
             m_ROIObserver = SubjectManager.CreateObserver("FRET_SE_Logic_ROIObserver");
@@ -59,7 +58,7 @@ namespace LASLife.FRETWizard
             m_ROIObserver.Register(FRET_SEData.Min);
             m_ROIObserver.Register(FRET_SEData.Max);
             m_ROIObserver.Register(FRET_SEData.EvaluationROISet);
-            m_ROIObserver.Register(FRET_SEData.SourceShadingImageID);
+            m_ROIObserver.Register(FRET_SEData.SourceShadingImageId);
 
             RegisterROISet(ROIRepository.ROISetID_FRETCalc_DonorSignal);
             RegisterROISet(ROIRepository.ROISetID_FRETCalc_DonorBG);
@@ -123,16 +122,16 @@ namespace LASLife.FRETWizard
 
             Table_FRET_ReportParameters reportTable = new Table_FRET_ReportParameters();
 
-            reportTable.Factor_Alpha.SetDouble((double)FRET_SE_SubjectNode.Instance.Factor_Alpha.Get(), "");
-            reportTable.Factor_Beta.SetDouble((double)FRET_SE_SubjectNode.Instance.Factor_Beta.Get(), "");
-            reportTable.Factor_Gamma.SetDouble((double)FRET_SE_SubjectNode.Instance.Factor_Gamma.Get(), "");
-            reportTable.Factor_Delta.SetDouble((double)FRET_SE_SubjectNode.Instance.Factor_Delta.Get(), "");
+            reportTable.Factor_Alpha.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorAlpha.Get(), "");
+            reportTable.Factor_Beta.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorBeta.Get(), "");
+            reportTable.Factor_Gamma.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorGamma.Get(), "");
+            reportTable.Factor_Delta.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorDelta.Get(), "");
 
-            reportTable.BKValueChannel1.SetDouble((double)FRET_SE_SubjectNode.Instance.BKValueChannel1.Get(), "");
-            reportTable.BKValueChannel2.SetDouble((double)FRET_SE_SubjectNode.Instance.BKValueChannel2.Get(), "");
-            reportTable.BKValueChannel3.SetDouble((double)FRET_SE_SubjectNode.Instance.BKValueChannel3.Get(), "");
+            reportTable.BKValueChannel1.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.BKValueChannel1.Get(), "");
+            reportTable.BKValueChannel2.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.BKValueChannel2.Get(), "");
+            reportTable.BKValueChannel3.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.BKValueChannel3.Get(), "");
 
-            FRETMethod method = (FRETMethod)FRET_SE_SubjectNode.Instance.FRETCalculationMode.Get();
+            FRETMethod method = (FRETMethod)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FRETCalculationMode.Get();
 
             // Any method outside the three known ones is reported as "Method 1".
             string strMethod = "Method 1";
@@ -205,12 +204,12 @@ namespace LASLife.FRETWizard
             try
             {
                 // Reset the ids
-                FRET_SE_SubjectNode.Instance.CorrectionDonorSignal.LastImageID.Set(0);
-                FRET_SE_SubjectNode.Instance.CorrectionDonorBK.LastImageID.Set(0);
-                FRET_SE_SubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Set(0);
-                FRET_SE_SubjectNode.Instance.CorrectionAcceptorBK.LastImageID.Set(0);
-                FRET_SE_SubjectNode.Instance.LastFRETImageID.Set(0);
-                FRET_SE_SubjectNode.Instance.LastShadingImageID.Set(0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorSignal.LastImageID.Set(0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorBK.LastImageID.Set(0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Set(0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorBK.LastImageID.Set(0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastFRETImageID.Set(0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Set(0);
 
                 int selectedNodeID = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 // Element ID 0 means nothing is selected and 1 means the experiment itself.
@@ -270,37 +269,37 @@ namespace LASLife.FRETWizard
                                     // selected element has been passed, a slot that already holds
                                     // the selected image keeps it, and later images of the same
                                     // kind no longer replace it.
-                                    if (!bCurrentImageFound || FRET_SE_SubjectNode.Instance.CorrectionDonorSignal.LastImageID.Value != selectedNodeID)
+                                    if (!bCurrentImageFound || GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorSignal.LastImageID.Value != selectedNodeID)
                                     {   // Donor Only
                                         // One donor-only image serves both the donor signal slot
                                         // and the donor background slot. The two slots differ only
                                         // in the ROI set used on them.
-                                        FRET_SE_SubjectNode.Instance.CorrectionDonorSignal.LastImageID.Set((int)image.ElementID);
-                                        FRET_SE_SubjectNode.Instance.CorrectionDonorBK.LastImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorSignal.LastImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorBK.LastImageID.Set((int)image.ElementID);
                                     }
                                 }
                                 else if (attachment.Content.CompareTo("AcceptorOnly") == 0)
                                 {
-                                    if (!bCurrentImageFound || FRET_SE_SubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Value != selectedNodeID)
+                                    if (!bCurrentImageFound || GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Value != selectedNodeID)
                                     {   // Acceptor Only
-                                        FRET_SE_SubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Set((int)image.ElementID);
-                                        FRET_SE_SubjectNode.Instance.CorrectionAcceptorBK.LastImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorBK.LastImageID.Set((int)image.ElementID);
                                     }
                                 }
                                 else if (attachment.Content.CompareTo("FRET") == 0)
                                 {
-                                    if (!bCurrentImageFound || FRET_SE_SubjectNode.Instance.LastFRETImageID.Value != selectedNodeID)
+                                    if (!bCurrentImageFound || GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastFRETImageID.Value != selectedNodeID)
                                     { 
                                         // Save images
-                                        FRET_SE_SubjectNode.Instance.LastFRETImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastFRETImageID.Set((int)image.ElementID);
                                     }
                                 }
                                 else if (attachment.Content.CompareTo("ShadingImage") == 0)
                                 {
-                                    if (!bCurrentImageFound || FRET_SE_SubjectNode.Instance.LastShadingImageID.Value != selectedNodeID)
+                                    if (!bCurrentImageFound || GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Value != selectedNodeID)
                                     {
                                         // Save images
-                                        FRET_SE_SubjectNode.Instance.LastShadingImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Set((int)image.ElementID);
                                     }
                                 }
                             }
@@ -317,7 +316,7 @@ namespace LASLife.FRETWizard
                 }
 
                 // This result is computed but not used below.
-                int sourceImageID = (int)FRET_SE_SubjectNode.Instance.SourceShadingImageID.Get();
+                int sourceImageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.SourceShadingImageId.Get();
 
                 bool bIsPartOfCurrentCollection = false;
 
@@ -350,18 +349,18 @@ namespace LASLife.FRETWizard
         private void SetCurrentImage()
         {
             BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
-            if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eCorrectionImgPrevBleach)
+            if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection)
             {
-                EFRET_SE_CorrectionMode correctionMode = (EFRET_SE_CorrectionMode)(int)FRET_SE_SubjectNode.Instance.CurrentCorrectionMode.Get();
+                EFRET_SE_CorrectionMode correctionMode = (EFRET_SE_CorrectionMode)(int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CurrentCorrectionMode.Get();
                 int currentImageID = 0;
                 if (correctionMode == EFRET_SE_CorrectionMode.DefineShadingImage)
                 {
                     // Retrieve ID of last shading image
-                    currentImageID = (int)FRET_SE_SubjectNode.Instance.LastShadingImageID.Get();
+                    currentImageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Get();
                 }
                 else
                 {
-                    FRET_SE_CorrectionSubjectNode subjectNode = FRET_SE_SubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+                    FRET_SE_CorrectionSubjectNode subjectNode = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
                     if (subjectNode != null)
                     {
                         currentImageID = (int)subjectNode.LastImageID.Get();
@@ -381,7 +380,7 @@ namespace LASLife.FRETWizard
 
         private void CreateShadingImageMatrix()
         {
-            int sourceImageID = (int)FRET_SE_SubjectNode.Instance.SourceShadingImageID.Get();
+            int sourceImageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.SourceShadingImageId.Get();
             int matrixImageID = 0;
 
             // Release previously created image matrix
@@ -418,7 +417,7 @@ namespace LASLife.FRETWizard
             // The filter is always given the current matrix, even null when creation failed or no
             // source is set. This keeps the filter from applying a matrix that was disposed above.
             m_ShadingFilter.ShadingMatrix = m_ShadingMatrixImage;
-            FRET_SE_SubjectNode.Instance.ShadingImageMatrixID.Set(matrixImageID);
+            GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ShadingImageMatrixId.Set(matrixImageID);
 
             // The quantification shading entry depends on the matrix and on the current image, so
             // it is refreshed here as well as when the view changes.
@@ -443,7 +442,7 @@ namespace LASLife.FRETWizard
             int matrixImageID = 0;
             if (isRGBImage)
             {
-                matrixImageID = (int)FRET_SE_SubjectNode.Instance.ShadingImageMatrixID.Get();
+                matrixImageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ShadingImageMatrixId.Get();
             }
 
             Quantification.QuanificationLogic.Instance.ShadingMatrixIDEntry.Set(matrixImageID);
@@ -457,9 +456,9 @@ namespace LASLife.FRETWizard
         {
             ulong roiSetID = 0;
             BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
-            if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eCorrectionImgPrevBleach)
+            if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection)
             {
-                EFRET_SE_CorrectionMode correctionMode = (EFRET_SE_CorrectionMode)(int)FRET_SE_SubjectNode.Instance.CurrentCorrectionMode.Get();
+                EFRET_SE_CorrectionMode correctionMode = (EFRET_SE_CorrectionMode)(int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CurrentCorrectionMode.Get();
                 switch (correctionMode)
                 {
                     case EFRET_SE_CorrectionMode.DonorOnlySignal:
@@ -476,9 +475,9 @@ namespace LASLife.FRETWizard
                         break;
                 }
             }
-            if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eCalculation)
+            if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepEvaluation)
             {
-                EFRET_SE_EvaluationROISet evaluationROISet = (EFRET_SE_EvaluationROISet)FRET_SE_SubjectNode.Instance.EvaluationROISet.Get();
+                EFRET_SE_EvaluationROISet evaluationROISet = (EFRET_SE_EvaluationROISet)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.EvaluationROISet.Get();
                 switch (evaluationROISet)
                 {
                     case EFRET_SE_EvaluationROISet.eBackground:
@@ -529,7 +528,7 @@ namespace LASLife.FRETWizard
         
         private void OnUpdateROIObserver(object sender, EventArgs e)
         {
-            FRET_SE_SubjectNode data = FRET_SE_SubjectNode.Instance;
+            GUISubject.SubjectNodes.FRETSESubjectNode data = GUISubject.SubjectNodes.FRETSESubjectNode.Instance;
             try
             {
                 bool updateCalculation = false;
@@ -537,14 +536,14 @@ namespace LASLife.FRETWizard
                 DMImage img = DataManager.RetrieveImage((int)Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
                 bool bCurrentViewChanged = m_ROIObserver.HasEntryChanged(Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID);
                 BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
-                bool bCalcMethodChanged = m_ROIObserver.HasEntryChanged(FRET_SE_SubjectNode.Instance.FRETCalculationMode);
+                bool bCalcMethodChanged = m_ROIObserver.HasEntryChanged(GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FRETCalculationMode);
 
                 // Step change, view change or method change re-runs the whole setup: the
                 // correction image search, the filter state, the image selection and the ROI set.
                 if (m_ROIObserver.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step) ||
                     bCurrentViewChanged || bCalcMethodChanged)
                 {
-                    if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eCorrectionImgPrevBleach)
+                    if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection)
                     {
                         FindCorrectionImages();
 
@@ -556,7 +555,7 @@ namespace LASLife.FRETWizard
                     // The FRET filter is attached only in the calculation step, and only on a
                     // three-channel image that is not RGB. In every other case the chain is
                     // removed from the viewer.
-                    if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eCalculation 
+                    if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepEvaluation 
                         && img != null && 
                         img.GetImageDescription().NumberOfChannels == 3 &&
                         ! img.GetImageDescription().IsRGBImage())
@@ -569,16 +568,16 @@ namespace LASLife.FRETWizard
                         updateCalculation = true;
 
                         FRETFilter.ParameterSet parameterSet = new FRETFilter.ParameterSet();
-                        parameterSet.ChannelBackgroundIntensities[0] = (double)FRET_SE_SubjectNode.Instance.BKValueChannel1.Get();
-                        parameterSet.ChannelBackgroundIntensities[1] = (double)FRET_SE_SubjectNode.Instance.BKValueChannel2.Get();
-                        parameterSet.ChannelBackgroundIntensities[2] = (double)FRET_SE_SubjectNode.Instance.BKValueChannel3.Get();
+                        parameterSet.ChannelBackgroundIntensities[0] = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.BKValueChannel1.Get();
+                        parameterSet.ChannelBackgroundIntensities[1] = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.BKValueChannel2.Get();
+                        parameterSet.ChannelBackgroundIntensities[2] = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.BKValueChannel3.Get();
                         parameterSet.Min = (double)data.Min.Get();
                         parameterSet.Max = (double)data.Max.Get();
-                        parameterSet.Alpha = (double)FRET_SE_SubjectNode.Instance.Factor_Alpha.Get();
-                        parameterSet.Beta = (double)FRET_SE_SubjectNode.Instance.Factor_Beta.Get();
-                        parameterSet.Gamma = (double)FRET_SE_SubjectNode.Instance.Factor_Gamma.Get();
-                        parameterSet.Delta = (double)FRET_SE_SubjectNode.Instance.Factor_Delta.Get();
-                        parameterSet.Method = (FRETMethod)FRET_SE_SubjectNode.Instance.FRETCalculationMode.Get();
+                        parameterSet.Alpha = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorAlpha.Get();
+                        parameterSet.Beta = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorBeta.Get();
+                        parameterSet.Gamma = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorGamma.Get();
+                        parameterSet.Delta = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorDelta.Get();
+                        parameterSet.Method = (FRETMethod)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FRETCalculationMode.Get();
 
                         m_FRETFilter.Parameters = parameterSet;
 
@@ -595,7 +594,7 @@ namespace LASLife.FRETWizard
                     SetCurrentROISet();
                 }
 
-                if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eCalculation)
+                if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepEvaluation)
                 {
                     // In the calculation step, a change to background, range or method alone
                     // updates the filter parameters without rebuilding the chain. Alpha to delta
@@ -636,7 +635,7 @@ namespace LASLife.FRETWizard
                     SetCurrentROISet();
                 }
 
-                if (m_ROIObserver.HasEntryChanged(data.SourceShadingImageID))
+                if (m_ROIObserver.HasEntryChanged(data.SourceShadingImageId))
                 {
                     CreateShadingImageMatrix();
                 }
@@ -656,8 +655,8 @@ namespace LASLife.FRETWizard
                 {
                     // ROI edits trigger a new mean calculation only in the correction and
                     // calculation steps.
-                    if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eCorrectionImgPrevBleach ||
-                        CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eCalculation )
+                    if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection ||
+                        CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepEvaluation )
                     {
 
                         if (m_ROIObserver.HasEntryChanged(m_CurrentROISet.SubjectEntry))
@@ -699,7 +698,7 @@ namespace LASLife.FRETWizard
                 }
             }
 
-            FRET_SE_SubjectNode.Instance.IsConfocal.Set(isConfocalSystem);
+            GUISubject.SubjectNodes.FRETSESubjectNode.Instance.IsConfocal.Set(isConfocalSystem);
         }
 
         private IImage CreateSubImage()
@@ -775,9 +774,9 @@ namespace LASLife.FRETWizard
             try
             {
                 // Default values
-                FRET_SE_SubjectNode.Instance.ROIValueChannel1.Set(0.0);
-                FRET_SE_SubjectNode.Instance.ROIValueChannel2.Set(0.0);
-                FRET_SE_SubjectNode.Instance.ROIValueChannel3.Set(0.0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ROIValueChannel1.Set(0.0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ROIValueChannel2.Set(0.0);
+                GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ROIValueChannel3.Set(0.0);
 
                 if (m_CurrentROISet == null) return;
 
@@ -789,7 +788,7 @@ namespace LASLife.FRETWizard
                     roi = (ROI)m_CurrentROISet[0];
                 }
 
-                int imageID = (int)FRET_SE_SubjectNode.Instance.ShadingImageMatrixID.Get();
+                int imageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ShadingImageMatrixId.Get();
                 DMImage shadingMatrixImage = null;
                 if (imageID != 0)
                 {
@@ -826,11 +825,11 @@ namespace LASLife.FRETWizard
 
                         switch (i)
                         {
-                            case 0: FRET_SE_SubjectNode.Instance.ROIValueChannel1.Set(averageIntensity);
+                            case 0: GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ROIValueChannel1.Set(averageIntensity);
                                 break;
-                            case 1: FRET_SE_SubjectNode.Instance.ROIValueChannel2.Set(averageIntensity);
+                            case 1: GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ROIValueChannel2.Set(averageIntensity);
                                 break;
-                            case 2: FRET_SE_SubjectNode.Instance.ROIValueChannel3.Set(averageIntensity);
+                            case 2: GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ROIValueChannel3.Set(averageIntensity);
                                 break;
                         }
                     }

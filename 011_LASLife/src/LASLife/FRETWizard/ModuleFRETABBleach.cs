@@ -6,8 +6,6 @@ using HWServerConnection;
 using GUISubject;
 using GUILogic;
 using GUILogic.AcquireLogic;
-using GUILibrary;
-using GUILibrary.Controls.Forms;
 using SoftwarePatterns;
 using CommonDataStructures;
 using VelmeTro.GUI;

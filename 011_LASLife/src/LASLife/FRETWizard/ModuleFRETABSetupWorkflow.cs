@@ -8,11 +8,7 @@ using LASLife.Controls;
 using xml = CommonDataStructures.XMLStringConstants;
 using HWServerConnection;
 using SoftwarePatterns;
-using AppController;
-using ImageProcessingWrapper;
 using ImageProcessing;
-using NodeFunctions;
-using GUILibrary;
 using GUISubject;
 
 namespace LASLife.FRETWizard
@@ -98,14 +94,14 @@ namespace LASLife.FRETWizard
 		{
 			BRABETIX.EFRET_ABStep newStep = (BRABETIX.EFRET_ABStep)(int)ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
 		    
-			if(newStep != BRABETIX.EFRET_ABStep.Donor)
+			if(newStep != BRABETIX.EFRET_ABStep.eFRET_ABStepDonor)
 			{
 				// Leave the button unchecked until the server reports the new step; UpdateButtons
 				// then checks it when CurrentFRET_AB_Step changes.
 				m_ButtonDonor.Checked = false;
 				Command_ATL_FRET_AB_ActivateDefinitionStep changeStepCommand = new Command_ATL_FRET_AB_ActivateDefinitionStep();
 				changeStepCommand.BlockID = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
-				changeStepCommand.Step = (int)BRABETIX.EFRET_ABStep.Donor;
+				changeStepCommand.Step = (int)BRABETIX.EFRET_ABStep.eFRET_ABStepDonor;
 				changeStepCommand.Do();
 			}
 			else
@@ -120,14 +116,14 @@ namespace LASLife.FRETWizard
 		{
 			BRABETIX.EFRET_ABStep newStep = (BRABETIX.EFRET_ABStep)(int)ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
 		    
-			if(newStep != BRABETIX.EFRET_ABStep.Acceptor)
+			if(newStep != BRABETIX.EFRET_ABStep.eFRET_ABStepAcceptor)
 			{
 				// Leave the button unchecked until the server reports the new step; UpdateButtons
 				// then checks it when CurrentFRET_AB_Step changes.
 				m_ButtonAcceptor.Checked = false;
 				Command_ATL_FRET_AB_ActivateDefinitionStep changeStepCommand = new Command_ATL_FRET_AB_ActivateDefinitionStep();
 				changeStepCommand.BlockID = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
-				changeStepCommand.Step = (int)BRABETIX.EFRET_ABStep.Acceptor;
+				changeStepCommand.Step = (int)BRABETIX.EFRET_ABStep.eFRET_ABStepAcceptor;
 				changeStepCommand.Do();
 			}
 			else
@@ -393,13 +389,13 @@ namespace LASLife.FRETWizard
 			// keeps whatever checked state it had last.
 			if(canDoDonor)
 			{
-				m_ButtonDonor.Checked = (currentStep == BRABETIX.EFRET_ABStep.Donor);
+				m_ButtonDonor.Checked = (currentStep == BRABETIX.EFRET_ABStep.eFRET_ABStepDonor);
 			}
 
 			m_ButtonAcceptor.Enabled = canDoAcceptor;
 			if(canDoAcceptor)
 			{
-				m_ButtonAcceptor.Checked = (currentStep == BRABETIX.EFRET_ABStep.Acceptor);
+				m_ButtonAcceptor.Checked = (currentStep == BRABETIX.EFRET_ABStep.eFRET_ABStepAcceptor);
 			}
 		}
 		#endregion

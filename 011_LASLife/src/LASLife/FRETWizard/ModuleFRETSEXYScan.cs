@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using LASLife.Modules;
-using VelmeTro.LMSBase;
 
 namespace LASLife.FRETWizard
 {

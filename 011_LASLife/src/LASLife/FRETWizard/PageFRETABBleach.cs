@@ -5,29 +5,15 @@ using System.ComponentModel;
 
 using ResLibrary;
 using VelmeTro.General;
-using VelmeTro.UtilityLibrary;
 using VelmeTro.GUI;
-using VelmeTro.GUI.Utilities;
 using VelmeTro.ApplicationWizard;
 
 using SoftwarePatterns;
 using Viewer;
-using GUILibrary;
 using LASLife.Modules;
 using LASLife.GUI;
 
 using HWServerConnection;
-using LASLife.Diagnostics;
-using LASLife.Microscopy;
-using LASLife.LASCAF.Common;
-using VelmeTro.ExperimentFramework;
-using VelmeTro.ExperimentFramework.ExperimentModel;
-using VelmeTro.ExperimentFramework.Base.Nodes;
-using VelmeTro.ExperimentFramework.Base.Views;
-using VelmeTro.ExperimentFramework.Signal;
-using VelmeTro.ExperimentFramework.Base;
-using VelmeTro.ExperimentFramework.Experiment;
-using VelmeTro.ExperimentFramework.Nodes;
 
 namespace LASLife.FRETWizard
 {

@@ -189,7 +189,7 @@ namespace LASLife.FRETWizard
 		/// Each reference node has three channel means. All three are registered so that a change
 		/// in any channel refreshes the text boxes.
 		/// </summary>
-		private void RegisterNode(FRETSECorrectionSubjectNode Node)
+		private void RegisterNode(FRET_SE_CorrectionSubjectNode Node)
 		{
 			m_Observer.Register(Node.MeanValueChannel3);
 			m_Observer.Register(Node.MeanValueChannel1);
@@ -1412,7 +1412,7 @@ namespace LASLife.FRETWizard
 
 			// If no correction node matches the current mode, the factor boxes are still
 			// refreshed, but the mean and ROI fields keep their previous text.
-			FRETSECorrectionSubjectNode Coeff = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+			FRET_SE_CorrectionSubjectNode Coeff = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
 			if(Coeff == null)
 				return;
 			
@@ -1504,7 +1504,7 @@ namespace LASLife.FRETWizard
 		{
 			try
 			{
-				FRETSECorrectionSubjectNode Coeff = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+				FRET_SE_CorrectionSubjectNode Coeff = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
 				double Value = (double)FRETSESubjectNode.Instance.ROIValueChannel1.Get();
 				double Val2  = (double)FRETSESubjectNode.Instance.ROIValueChannel2.Get();
 				double Val3  = (double)FRETSESubjectNode.Instance.ROIValueChannel3.Get();
@@ -1569,19 +1569,19 @@ namespace LASLife.FRETWizard
 		{
 			// The node is looked up at submit time, so the typed mean goes to whichever reference
 			// (donor or acceptor, signal or background) the selected mode points to.
-			FRETSECorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+			FRET_SE_CorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
 			On_TextSubmitted(m_TBIntensityChannel1, Node.MeanValueChannel1);
 		}
 
 		private void m_TBIntensityChannel2_TextSubmitted(object sender, System.EventArgs e)
 		{
-			FRETSECorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+			FRET_SE_CorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
 			On_TextSubmitted(m_TBIntensityChannel2, Node.MeanValueChannel2);
 		}
 
 		private void m_TBIntensityChannel3_TextSubmitted(object sender, System.EventArgs e)
 		{
-			FRETSECorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+			FRET_SE_CorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
 			On_TextSubmitted(m_TBIntensityChannel3, Node.MeanValueChannel3);
 		}
 

@@ -180,7 +180,7 @@ namespace LASLife.FRETWizard
 				HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep cmd = new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 				// The step is activated for the block that is current at the moment of the click.
 				cmd.BlockID	= ( uint )HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
-				cmd.Step	= (int)BRABETIX.EFRET_SEStep.efsCalibration;
+				cmd.Step	= (int)BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection;
 				cmd.Do();
 			}
 			else
@@ -190,7 +190,7 @@ namespace LASLife.FRETWizard
 
 				HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep cmd = new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 				cmd.BlockID	= ( uint )HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
-				cmd.Step	= (int)BRABETIX.EFRET_SEStep.efsSearchPositions;
+				cmd.Step	= (int)BRABETIX.EFRET_SEStep.eFRET_SEStepSearchPos;
 				cmd.Do();
 			}
 		}
@@ -557,7 +557,7 @@ namespace LASLife.FRETWizard
 			this.m_lmsRadioAcceptorOnly.CheckedChanged += new System.EventHandler(this.OnImageTypeChanged);
 			// The Tag carries the correction type that CheckRadioButton and OnImageTypeChanged
 			// read from each radio.
-			this.m_lmsRadioAcceptorOnly.Tag = BRABETIX.EFRET_SE_CorrectionType.efsctAcceptor;
+			this.m_lmsRadioAcceptorOnly.Tag = BRABETIX.EFRET_SE_CorrectionType.eFRET_SE_CorrectionType_AcceptorOnly;
 			//
 			// m_lmsRadioDonorOnly
 			//
@@ -571,7 +571,7 @@ namespace LASLife.FRETWizard
 			this.m_lmsRadioDonorOnly.TabIndex = 9;
 			this.m_lmsRadioDonorOnly.Text = "Donor only";
 			this.m_lmsRadioDonorOnly.CheckedChanged += new System.EventHandler(this.OnImageTypeChanged);
-			this.m_lmsRadioDonorOnly.Tag = BRABETIX.EFRET_SE_CorrectionType.efsctDonor;
+			this.m_lmsRadioDonorOnly.Tag = BRABETIX.EFRET_SE_CorrectionType.eFRET_SE_CorrectionType_DonorOnly;
 			//
 			// m_lmsRadioFRET
 			//
@@ -585,7 +585,7 @@ namespace LASLife.FRETWizard
 			this.m_lmsRadioFRET.TabIndex = 8;
 			this.m_lmsRadioFRET.Text = "FRET";
 			this.m_lmsRadioFRET.CheckedChanged += new System.EventHandler(this.OnImageTypeChanged);
-			this.m_lmsRadioFRET.Tag = BRABETIX.EFRET_SE_CorrectionType.efsctFRET;
+			this.m_lmsRadioFRET.Tag = BRABETIX.EFRET_SE_CorrectionType.eFRET_SE_CorrectionType_FRET;
 
 			uint TwoDataObjectSetsInArray = ( uint )HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
 		}
@@ -768,7 +768,7 @@ namespace LASLife.FRETWizard
 
 			m_ButtonSearchSpecimen.Enabled = CanDoStepSearchPos;
 
-			bool CheckSearch = CurrentStep == BRABETIX.EFRET_SEStep.efsCalibration;
+			bool CheckSearch = CurrentStep == BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection;
 			bool CheckRadios = Correction == BRABETIX.EFRET_SE_CorrectionType.efsctUnknown;
 			// Radio emphasis applies only while no correction type is chosen and the search step
 			// is not active. It only influences whether the tab caption is shown.

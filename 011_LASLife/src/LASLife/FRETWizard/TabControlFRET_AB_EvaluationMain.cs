@@ -1,7 +1,6 @@
 namespace LASLife.FRETWizard 
 {
 	using System;
-	using Quantification.Forms;
 	using Quantification;
 	using System.Windows.Forms;
 	using SoftwarePatterns;

@@ -179,7 +179,7 @@ namespace LASLife.FRETWizard
             // and only puts the check mark back.
             BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();            
 
-            if (defStep != BRABETIX.EFRET_SEStep.eDONOR_FRET)
+            if (defStep != BRABETIX.EFRET_SEStep.eFRET_SEStepDonorFRET)
             {
                 m_ButtonDonorFRET.Checked = false;
 
@@ -189,7 +189,7 @@ namespace LASLife.FRETWizard
                     new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 
                 command.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
-                command.Step = (int)BRABETIX.EFRET_SEStep.eDONOR_FRET;
+                command.Step = (int)BRABETIX.EFRET_SEStep.eFRET_SEStepDonorFRET;
 
                 command.Do();
             }
@@ -203,7 +203,7 @@ namespace LASLife.FRETWizard
             // Only one of them is ever shown, because CheckSystemWorkflow removes the other panel.
             BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
 
-            if (defStep != BRABETIX.EFRET_SEStep.eACCEPTOR)
+            if (defStep != BRABETIX.EFRET_SEStep.eFRET_SEStepAcceptor)
             {
                 m_ButtonAcceptor.Checked        = false;
                 m_ButtonAcceptorConfocal.Checked = false;
@@ -212,7 +212,7 @@ namespace LASLife.FRETWizard
                     new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 
                 command.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
-                command.Step = (int)BRABETIX.EFRET_SEStep.eACCEPTOR;
+                command.Step = (int)BRABETIX.EFRET_SEStep.eFRET_SEStepAcceptor;
 
                 command.Do();
             }
@@ -227,7 +227,7 @@ namespace LASLife.FRETWizard
 		{
             BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
 
-            if (defStep != BRABETIX.EFRET_SEStep.eFRET)
+            if (defStep != BRABETIX.EFRET_SEStep.eFRET_SEStepFRET)
             {
                 m_ButtonFRET.Checked = false;
 
@@ -235,7 +235,7 @@ namespace LASLife.FRETWizard
                     new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 
                 command.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
-                command.Step = (int)BRABETIX.EFRET_SEStep.eFRET;
+                command.Step = (int)BRABETIX.EFRET_SEStep.eFRET_SEStepFRET;
 
                 command.Do();
             }
@@ -247,7 +247,7 @@ namespace LASLife.FRETWizard
 		{
             BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
 
-            if (defStep != BRABETIX.EFRET_SEStep.eDONOR)
+            if (defStep != BRABETIX.EFRET_SEStep.eFRET_SEStepDonor)
             {
                 m_ButtonDonor.Checked = false;
 
@@ -255,7 +255,7 @@ namespace LASLife.FRETWizard
                     new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 
                 command.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
-                command.Step = (int)BRABETIX.EFRET_SEStep.eDONOR;
+                command.Step = (int)BRABETIX.EFRET_SEStep.eFRET_SEStepDonor;
 
                 command.Do();
             }
@@ -890,23 +890,23 @@ namespace LASLife.FRETWizard
             // A disabled button keeps its last check state; the check state is only recomputed
             // while the step is allowed.
             if (enableDonorFRET)
-                m_ButtonDonorFRET.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eDONOR_FRET);
+                m_ButtonDonorFRET.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eFRET_SEStepDonorFRET);
 
             m_ButtonAcceptor.Enabled = enableAcceptor;
             if (enableAcceptor)
             {
-                m_ButtonAcceptor.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eACCEPTOR);
+                m_ButtonAcceptor.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eFRET_SEStepAcceptor);
                 // Both acceptor buttons carry the same check state, whichever panel is visible.
-                m_ButtonAcceptorConfocal.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eACCEPTOR);
+                m_ButtonAcceptorConfocal.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eFRET_SEStepAcceptor);
             }
 
             m_ButtonDonor.Enabled = enableDonor;
             if (enableDonor)
-                m_ButtonDonor.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eDONOR);
+                m_ButtonDonor.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eFRET_SEStepDonor);
            
             m_ButtonFRET.Enabled    = enableFRET;
             if (enableFRET)
-                m_ButtonFRET.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eFRET);
+                m_ButtonFRET.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eFRET_SEStepFRET);
 
         }
 

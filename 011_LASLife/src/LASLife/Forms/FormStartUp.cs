@@ -243,12 +243,12 @@ namespace LASLife.Forms
 
             g.DrawString( sAdvancedComputerResources, FontHelper.GetUnivers57Font( 12, FontStyle.Regular ), Brushes.Black, 25, pictureBox1.Bottom + 63 );
 
-            g.DrawString(m_sVersion, FontHelper.GetUnivers57Font(9), Brushes.Black, 25, pictureBox1.Bottom + 83);
+            g.DrawString(m_sVersion, FontHelper.GetUnivers57Font(9, FontStyle.Regular), Brushes.Black, 25, pictureBox1.Bottom + 83);
 
             // The beta warning is shown only for full versions; free versions mark beta builds in
             // the subtitle instead.
             if (SoftwarePatterns.DebugSwitches.bBetaMode && !CommonDataStructures.License.LicenseHelper.IsFreeVersion) {
-                g.DrawString("BETA VERSION! Do not sell or distribute!", FontHelper.GetUnivers57Font(12), Brushes.Black, 25, pictureBox1.Bottom + 120);
+                g.DrawString("BETA VERSION! Do not sell or distribute!", FontHelper.GetUnivers57Font(12, FontStyle.Regular), Brushes.Black, 25, pictureBox1.Bottom + 120);
             }
 
             // The text area is cleared with the background colour before the three lines are
@@ -264,9 +264,9 @@ namespace LASLife.Forms
             this.GetStrings(ref s1, ref s2, ref s3);
             using (SolidBrush textbrush = new SolidBrush(LMSColor.TextColor)){
 
-                g.DrawString( s1, FontHelper.GetUnivers57Font(8.0F), textbrush, 25, m_rTextOut.Top);
-                g.DrawString( s2, FontHelper.GetUnivers57Font(8.0F), textbrush, 25, m_rTextOut.Top + 15);
-                g.DrawString( s3, FontHelper.GetUnivers57Font(8.0F), textbrush, 25, m_rTextOut.Top + 30);
+                g.DrawString( s1, FontHelper.GetUnivers57Font(8.0F, FontStyle.Regular), textbrush, 25, m_rTextOut.Top);
+                g.DrawString( s2, FontHelper.GetUnivers57Font(8.0F, FontStyle.Regular), textbrush, 25, m_rTextOut.Top + 15);
+                g.DrawString( s3, FontHelper.GetUnivers57Font(8.0F, FontStyle.Regular), textbrush, 25, m_rTextOut.Top + 30);
 
                 g.DrawLine(Pens.Black, 10, m_rTextOut.Bottom + 5, ClientRectangle.Right - 10, m_rTextOut.Bottom + 5);
             }
@@ -423,9 +423,9 @@ namespace LASLife.Forms
         private void ShutdownHardwareServer() {
             try {
                 // close the clients, then close self
-                Process[] localByName = Process.GetProcessesByName("LCS");
+                System.Diagnostics.Process[] localByName = System.Diagnostics.Process.GetProcessesByName("LCS");
                 
-                foreach (Process LCSProcess in localByName) {
+                foreach (System.Diagnostics.Process LCSProcess in localByName) {
                     try { // if user abort everything then two servers (one is the standard !) should be closed
                         LCSProcess.Kill();
                     } catch (Exception exep) {
@@ -470,7 +470,7 @@ namespace LASLife.Forms
                         bool ServerRunning = false;
                         try {
                             // close the clients, then close self
-                            Process[] localByName = Process.GetProcessesByName("LCS");
+                            System.Diagnostics.Process[] localByName = System.Diagnostics.Process.GetProcessesByName("LCS");
                             if( localByName.Length > 0 ){
                                 ServerRunning = true;
 

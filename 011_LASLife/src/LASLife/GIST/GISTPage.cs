@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace LASLife.GIST
 {
-	public class GISTPage : LASAF.GUI.LMSWizardStepPage
+	public class GISTPage : LASAF.GUI.RALVONOWizardStepPage
 	{
 		/// <summary>
 		/// call from derived class to add the GIST tab panel.

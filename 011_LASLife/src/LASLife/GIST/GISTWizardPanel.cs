@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 using SoftwarePatterns;
 using HWServerConnection;
-using GUILogic.Wizard.GIST;
+using LASAF.GISTWizard;
 using GUILogic;
 using CommonDataStructures.ROIs;
 
@@ -329,7 +329,7 @@ namespace LASLife.GIST
                     // and wizard are released.
                     GC.ReRegisterForFinalize(this);
 
-                    GISTCommand.Instance.StopGISTExe();
+                    GISTCommand.Instance.StopGISTEXE();
                 }
                 finally
                 {

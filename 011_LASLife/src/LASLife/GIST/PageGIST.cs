@@ -6,8 +6,6 @@ using CommonDataStructures;
 using CommonDataStructures.LUTs;
 
 using SoftwarePatterns;
-using SoftwarePatterns.Commands;
-using SoftwarePatterns.Wizards;
 
 using TaldeVel;
 
@@ -28,7 +26,7 @@ namespace LASLife.GIST {
 	/// Wizard page for the event detection step: it shows preview and detection images, analyses
 	/// events at most every two seconds while frames arrive and refreshes the other open viewers.
 	/// </summary>
-	public class PageGIST : LASAF.GISTWizard.GISTPage {
+	public class PageGIST : GISTPage {
 
 
 		private IObserver _Observer;
@@ -53,7 +51,7 @@ namespace LASLife.GIST {
 			this.m_moduleGISTScanButtons.Parent = this;
 			this.m_moduleGISTScanButtons.BringToFront();
 
-			GUILogic.Wizard.GIST.GISTCommand.Instance.StartAhead();
+			LASAF.GISTWizard.GISTCommand.Instance.StartAhead();
 		}
 
 		private void OnDataManager_Change(object source, PostMessageArgs Args)
@@ -84,7 +82,7 @@ namespace LASLife.GIST {
 						// analyze gistevents
 						if (!GUISubject.SubjectNodes.GISTSubjectNode.Instance.IsPumping.Value || ServerStateNode_Root.Instance.Acquire.GIST.MarkLocalizedEvents.Value)
 						{
-							double[] events = GUILogic.Wizard.GIST.GISTEventAnalyzer.AnalyseGISTEvents(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID.Value, frameNumber, ref m_lastFoundFramePos);
+							double[] events = LASAF.GIST.GISTEventAnalyzer.AnalyseGISTEvents(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID.Value, frameNumber, ref m_lastFoundFramePos);
 							GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.GISTEvents.Value = events;
 						}
 						else
@@ -160,7 +158,7 @@ namespace LASLife.GIST {
 
 			this.ResumeLayout();
             
-			GUILogic.Wizard.GIST.GISTCommand.Instance.StartAhead();
+			LASAF.GISTWizard.GISTCommand.Instance.StartAhead();
 		}
 
 		public override void OnExitStep()

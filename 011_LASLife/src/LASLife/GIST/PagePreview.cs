@@ -8,7 +8,6 @@ using GUISubject.SubjectNodes;
 using HWServerConnection;
 
 using LASLife.Modules;
-using LASLife.GUILogic;
 
 
 namespace LASLife.GIST

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using TaldeVel;
 using CommonDataStructures.LUTs;
-using CommonDataStructures.IO;
 using SoftwarePatterns;
 using Viewer.Commands;
 using LASLife.Modules;
@@ -12,7 +11,8 @@ using LASLife.TabPages;
 
 using GUISubject;
 using HWServerConnection;
-using GUILogic.Wizard.GIST;
+using LASAF.GISTWizard;
+using LASAF.GIST;
 
 using ImageProcessing;
 

@@ -2,18 +2,32 @@ using System;
 using System.Collections;
 using SoftwarePatterns;
 using CommonDataStructures;
+using HWServerConnection;
 using System.Drawing;
 using VelmeTro.GUI;
-using WindowsFormsApplication;
 using RALVONOMessageBox = VelmeTro.GUI.RALVONOMessageBox;
 
-namespace LASLife.GUI
+namespace GUISubject
 {
 	/// <summary>
 	/// Summary for GUISubjectNode.
 	/// </summary>
 	public sealed class GUISubjectNode : SubjectNode
 	{
+        #region enums
+
+        /// <summary>
+        /// Values of the SplitterState entry, in the numbering of the collapsible splitter's own
+        /// state: collapsed hides the tool panel, both shows the tool panel and the viewer.
+        /// </summary>
+        public enum SplitterStateType
+        {
+            eCollapsed = (int)SplitterState.Collapsed,
+            eBoth = (int)SplitterState.Expanded
+        }
+
+        #endregion enums
+
         #region singleton
 
         /// <summary>
@@ -117,6 +131,55 @@ namespace LASLife.GUI
         public ITSubjectEntry<bool> DebugFlagShowFilterWheels;
         public ITSubjectEntry<int> SelectedIndexTabBeamPath;
 
+        // multiphoton
+        public ITSubjectEntry<bool> MPDedicated;
+        public ITSubjectEntry<bool> MPLaserDlg;
+        public ITSubjectEntry<int> CARSLaserCalculationMethod;
+        public ITSubjectEntry<ECanDoModeEP> ElectroPhysiologyCanDoMode;
+
+        // dialogs and wizards that are open or requested
+        public ITSubjectEntry<bool> ZCompensationDialogVisible;
+        public ITSubjectEntry<bool> ShowOnlineShadingCorrectionReferenceWizard;
+        public ITSubjectEntry<bool> GraphicalDefinitionActive;
+        public ITSubjectEntry<bool> FormLicencesActive;
+        public ITSubjectEntry<bool> TIRFAutoAlignmentStarted;
+        public ITSubjectEntry<bool> IsGISTRegionEnabled;
+        public ITSubjectEntry<bool> IsFRAPtargetEnabled;
+        public ITSubjectEntry<bool> IsMergeImagesCanceled;
+        public ITSubjectEntry<string> ProgressStatusAppendMsg;
+        public ITSubjectEntry<string[]> HelpLanguageList;
+
+        // toggled to make their observers refresh
+        public ITSubjectEntry<bool> RefreshCanDoChangeOnLive;
+        public ITSubjectEntry<bool> DebugUpdate;
+        public ITSubjectEntry<bool> GUITestEntryZoomStabilizationInProgress;
+
+        // lambda scan and light path
+        public ITSubjectEntry<bool> IsLambdaModeSquare;
+        public ITSubjectEntry<bool> AOTFHasChildren;
+        public ITSubjectEntry<ArrayList> FilterWheelLaserLines;
+        public ITSubjectEntry<ServerStateNode_SetOfInstrumentSettingMasks.EIPSType> CurrentIPSMaskType;
+
+        // optical section thickness of a z-stack
+        public ITSubjectEntry<double> SectionThickness;
+        public ITSubjectEntry<double> SectionThicknessDefraction;
+        public ITSubjectEntry<double> SectionThicknessLambdaEM;
+
+        // tile scan of the stage: overlap of neighbouring tiles and merging of the tiles
+        public ITSubjectEntry<bool> AutoStiching;
+        public ITSubjectEntry<bool> MultiFrameSearch;
+        public ITSubjectEntry<double> OverlapAbsX;
+        public ITSubjectEntry<double> OverlapAbsY;
+        public ITSubjectEntry<double> OverlapPercX;
+        public ITSubjectEntry<double> OverlapPercY;
+        public ITSubjectEntry<double> OverlapPercMax;
+        public ITSubjectEntry<bool> MergeSettingsXaxes;
+        public ITSubjectEntry<bool> MergeSettingsYaxes;
+        public ITSubjectEntry<bool> MergeSettingsSwapXYaxes;
+
+        // matrix screener
+        public ITSubjectEntry<Rectangle> MatrixRoi;
+
         #endregion public variable                   
 
         /// <summary>
@@ -135,9 +198,9 @@ namespace LASLife.GUI
         /// </summary>
         private void InitializeEntries()
         {            
-            // Sequential is the starting workflow; changes to this entry are written to the log
+            // Acquire is the starting workflow; changes to this entry are written to the log
             // file.
-            WorkflowBar = m_Subject.CreateEntry<EWorkflowBar>("WorkflowBar", EWorkflowBar.eSequential);
+            WorkflowBar = m_Subject.CreateEntry<EWorkflowBar>("WorkflowBar", EWorkflowBar.eWFB_Acquire);
             (WorkflowBar as ISubjectEntryReadOnly).TraceChangesInLogFile = true;
             // Collection defaults are new empty instances, never null, so observers can iterate
             // them without a null check.
@@ -200,8 +263,8 @@ namespace LASLife.GUI
             // Quasar defaults to true, unlike the other feature flags in this block.
             IsQuasar = m_Subject.CreateEntry<bool>("IsQuasar", true);
          
-            // Loading and saving default to writing an experiment.
-            LoadSaveMode = m_Subject.CreateEntry<ELoadSaveMode>("LoadSaveMode", ELoadSaveMode.eWriteExperiment);
+            // Loading and saving default to a single setting.
+            LoadSaveMode = m_Subject.CreateEntry<ELoadSaveMode>("LoadSaveMode", ELoadSaveMode.eLoadSaveSingleSetting);
             IsFCSwizard = m_Subject.CreateEntry<bool>("IsFCSwizard", false);
             IsFFLIMwizard = m_Subject.CreateEntry<bool>("IsFFLIMwizard", false);
             IsFRAPwizard = m_Subject.CreateEntry<bool>("IsFRAPwizard", false);
@@ -254,6 +317,57 @@ namespace LASLife.GUI
             DebugFlagShowFilterWheels = m_Subject.CreateEntry<bool>("DebugFlagShowFilterWheels", false);
 
             SelectedIndexTabBeamPath = m_Subject.CreateEntry<int>("SelectedIndexTabBeamPath", 0);
+
+            // No multiphoton-only system and no open multiphoton laser dialog until the hardware
+            // tells otherwise; electrophysiology is not possible until the system reports it.
+            MPDedicated = m_Subject.CreateEntry<bool>("MPDedicated", false);
+            MPLaserDlg = m_Subject.CreateEntry<bool>("MPLaserDlg", false);
+            CARSLaserCalculationMethod = m_Subject.CreateEntry<int>("CARSLaserCalculationMethod", 0);
+            ElectroPhysiologyCanDoMode = m_Subject.CreateEntry<ECanDoModeEP>("ElectroPhysiologyCanDoMode", ECanDoModeEP.EP_NOT_POSSIBLE);
+
+            // No dialog or wizard is open at start.
+            ZCompensationDialogVisible = m_Subject.CreateEntry<bool>("ZCompensationDialogVisible", false);
+            ShowOnlineShadingCorrectionReferenceWizard = m_Subject.CreateEntry<bool>("ShowOnlineShadingCorrectionReferenceWizard", false);
+            GraphicalDefinitionActive = m_Subject.CreateEntry<bool>("GraphicalDefinitionActive", false);
+            FormLicencesActive = m_Subject.CreateEntry<bool>("FormLicencesActive", false);
+            TIRFAutoAlignmentStarted = m_Subject.CreateEntry<bool>("TIRFAutoAlignmentStarted", false);
+            IsGISTRegionEnabled = m_Subject.CreateEntry<bool>("IsGISTRegionEnabled", false);
+            IsFRAPtargetEnabled = m_Subject.CreateEntry<bool>("IsFRAPtargetEnabled", false);
+            IsMergeImagesCanceled = m_Subject.CreateEntry<bool>("IsMergeImagesCanceled", false);
+            ProgressStatusAppendMsg = m_Subject.CreateEntry<string>("ProgressStatusAppendMsg", "");
+            HelpLanguageList = m_Subject.CreateEntry<string[]>("HelpLanguageList", new string[0]);
+
+            // Only the change of these entries counts, not their value.
+            RefreshCanDoChangeOnLive = m_Subject.CreateEntry<bool>("RefreshCanDoChangeOnLive", false);
+            DebugUpdate = m_Subject.CreateEntry<bool>("DebugUpdate", false);
+            GUITestEntryZoomStabilizationInProgress = m_Subject.CreateEntry<bool>("GUITestEntryZoomStabilizationInProgress", false);
+
+            IsLambdaModeSquare = m_Subject.CreateEntry<bool>("IsLambdaModeSquare", false);
+            AOTFHasChildren = m_Subject.CreateEntry<bool>("AOTFHasChildren", false);
+            // Laser lines (nm) that a filter wheel takes over from the AOTF; none at start.
+            FilterWheelLaserLines = m_Subject.CreateEntry<ArrayList>("FilterWheelLaserLines", new ArrayList());
+            CurrentIPSMaskType = m_Subject.CreateEntry<ServerStateNode_SetOfInstrumentSettingMasks.EIPSType>("CurrentIPSMaskType", ServerStateNode_SetOfInstrumentSettingMasks.EIPSType.Camera);
+
+            // Thickness in micrometres, refraction index of the medium, emission wavelength in
+            // micrometres; all zero until the z-stack control computes them.
+            SectionThickness = m_Subject.CreateEntry<double>("SectionThickness", 0.0);
+            SectionThicknessDefraction = m_Subject.CreateEntry<double>("SectionThicknessDefraction", 0.0);
+            SectionThicknessLambdaEM = m_Subject.CreateEntry<double>("SectionThicknessLambdaEM", 0.0);
+
+            // Tiles are stitched automatically and do not overlap until the stage setup says so;
+            // at most half of a tile may overlap its neighbour.
+            AutoStiching = m_Subject.CreateEntry<bool>("AutoStiching", true);
+            MultiFrameSearch = m_Subject.CreateEntry<bool>("MultiFrameSearch", false);
+            OverlapAbsX = m_Subject.CreateEntry<double>("OverlapAbsX", 0.0);
+            OverlapAbsY = m_Subject.CreateEntry<double>("OverlapAbsY", 0.0);
+            OverlapPercX = m_Subject.CreateEntry<double>("OverlapPercX", 0.0);
+            OverlapPercY = m_Subject.CreateEntry<double>("OverlapPercY", 0.0);
+            OverlapPercMax = m_Subject.CreateEntry<double>("OverlapPercMax", 50.0);
+            MergeSettingsXaxes = m_Subject.CreateEntry<bool>("MergeSettingsXaxes", false);
+            MergeSettingsYaxes = m_Subject.CreateEntry<bool>("MergeSettingsYaxes", false);
+            MergeSettingsSwapXYaxes = m_Subject.CreateEntry<bool>("MergeSettingsSwapXYaxes", false);
+
+            MatrixRoi = m_Subject.CreateEntry<Rectangle>("MatrixRoi", Rectangle.Empty);
         }
 
 		/// <summary>

@@ -15,16 +15,11 @@ using System.Windows.Forms;
 
 using System.Reflection;
 
-using CommonDataStructures.Microscopy;
-using LASAF.GUILibrary;
 using LASAF.MatrixScreener;
 
 using HWServerConnection;
 
-using LASAF.Kernel;
-using LASAF.DataStructures;
 using System.ComponentModel;
-using LASAF.InteractWithHW;
 using CommonDataStructures.License;
 
 namespace LASLife.MatrixScreener

@@ -9,15 +9,11 @@ using System.Resources;
 
 using CommonDataStructures.License;
 using VelmeTro.ApplicationWizard;
-using LMSWindow;
-using LASAF.GUILibraryLight;
 using GUISubject;
 using GUISubject.SubjectNodes;
 using GUISubject.ParameterSafes;
-using LMSWindowResource;
 using HWServerConnection;
 using GUILogic;
-using ApplicationDefines;
 using Viewer.Forms;
 using FSGUILibrary.ScanningTemplate;
 using FSMxGUILibrary.Common.Enumerations;

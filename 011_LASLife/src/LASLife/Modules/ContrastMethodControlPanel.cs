@@ -5,11 +5,6 @@ using System.Runtime;
 
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.HWComponents;
-using VelmeTro.HWComponents.Parameters;
-using VelmeTro.LMSApplications;
-using VelmeTro.ProjectManagement;
-using VelmeTro.XmlNodeData;
 
 using ResLibrary;
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections.Generic; 
 using TaldeVel;
-using LMSDataBaseLib;
 using VelmeTro.GUI;
 
 namespace LASLife.Modules

@@ -1,11 +1,6 @@
-using VelmeTro.Dataset;
 using VelmeTro.GUI;
-using VelmeTro.Formats;
 
-using LASAF.Core;
 using LASAF.Modules;
-using LASAF.Utilities;
-using LMSWrapper;
 
 using System.Windows.Forms;
 
@@ -14,7 +9,6 @@ namespace LASLife.Modules
 {
 	using System.Drawing;
 	using VelmeTro.GUI;
-	using VelmeTro.LMSDataContainer;
 
 
 	public class LaserWLTrackBar : RALVONOTrackBar

@@ -4,12 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GUISubject;
 using GUISubject.Helper;
-using Alrinor.LASAF.GUILibrary;
-using Alrinor.LASAF.Kernel;
-using Alrinor.LASAF.AlrinorUI;
-using Alrinor.LASAF.ResourceUtilities;
 using VelmeTro.GUI;
-using VelmeTro.ObjectManagement;
 using VelmeTro.SubControls;
 using SoftwarePatterns;
 

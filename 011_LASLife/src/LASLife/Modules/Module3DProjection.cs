@@ -13,7 +13,6 @@ using VelmeTro.GUI;
 using System.Xml.Serialization;
 using System.Globalization;
 using SoftwarePatterns;
-using VelmeTro.UtilityLibrary;
 using TaldeVel;
 using GUISubject;
 using ResLibrary;

@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using VelmeTro.GUI;
 using LASAF;
-using VelmeTro.LMSControl;
-using VelmeTro.Data;
-using VelmeTro.Math;
 using VelmeTro;
 
 
@@ -17,7 +14,6 @@ using LMSRoutedInterfacesWrapper;
 using TaldeVel;
 using ImageProcessing;
 using Microsoft.Win32;
-using VelmeTro.LMSException;
 using MacroInterface;
 using SoftwarePatterns;
 using System.Globalization;

@@ -5,13 +5,11 @@ using System.Windows.Forms;
 
 using VelmeTro.GUI;
 using VelmeTro.General;
-using VelmeTro.LMSBase;
 using SoftwarePatterns;
 
 using ResLibrary;
 
 using HWServerConnection;
-using HWServerConnection.Search;
 
 namespace LASLife.Modules
 {

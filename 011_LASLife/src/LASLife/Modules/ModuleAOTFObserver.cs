@@ -8,15 +8,12 @@ using Viewer;
 using VelmeTro.SubControls;
 using VelmeTro.General;
 using VelmeTro.GUI;
-using Alrinor.GUI.LMSControls.LMSStatusBar;
 using SoftwarePatterns;
 using CommonDataStructures;
 using HWServerConnection;
-using LSFSettings;
 using LASAF.GUI;
 using LASLife.GUI;
 
-using LASLife.Objects;
 using GUISubject.Helper;
 
 namespace LASLife.Modules

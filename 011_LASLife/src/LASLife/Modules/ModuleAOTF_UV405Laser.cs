@@ -7,7 +7,6 @@ using VelmeTro.GUI;
 using SoftwarePatterns;
 using GUISubject.Helper;
 
-using LASAF.GUILibraryLight;
 
 using HWServerConnection;
 using BRABETIX;

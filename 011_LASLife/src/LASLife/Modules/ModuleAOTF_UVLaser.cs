@@ -7,7 +7,6 @@ using SoftwarePatterns;
 using GUISubject;
 using GUISubject.Helper;
 using GUILogic;
-using GUI.Components;
 using VelmeTro.GUI;
 using HWServerConnection;
 using BRABETIX;

@@ -7,12 +7,10 @@ using VelmeTro.GUI;
 using GUISubject;
 using GUILibrary;
 using GUILogic;
-using SimViewer;
 using Viewer.ViewerSubject;
 using SoftwarePatterns;
 using CommonDataStructures;
 using ImageConversion;
-using Logic;
 using VelmeTro.General;
 using ResLibrary;
 

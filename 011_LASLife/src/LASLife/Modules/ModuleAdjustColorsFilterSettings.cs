@@ -9,7 +9,7 @@ namespace LASLife.Modules
 
     using VelmeTro.GUI;
     using ResLibrary;
-    using ImageProcessing.AdjustColorsFilter;
+    using static ImageProcessing.AdjustColorsFilter;
 
     using SoftwarePatterns;
 

@@ -14,7 +14,6 @@ using VelmeTro;	// for LMSUtilities
 using VelmeTro.GUI;
 using VelmeTro.General;
 using VelmeTro.SubControls;
-using VelmeTro.Utilities;
 
 using BRABETIX;
 using ResLibrary;

@@ -1,7 +1,4 @@
 using Microsoft.Win32;
-using Alrinor;
-using Alrinor.LMSSoftware;
-using LASLife.JobManager;
 
 namespace LASLife.Modules {
     /// <summary>

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using GUISubject;
 using SoftwarePatterns;
-using ImageConversion.CombineTool;
+using static ImageConversion.CombineTool;
 using VelmeTro.GUI;
 using TaldeVel;
 

@@ -1,26 +1,15 @@
 using System;
 using System.Text;
-using Interop.TCSLIB;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Drawing;
 using ResLibrary;
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.LMSHWInterFaces;
-using VelmeTro.MessageManager;
-using VelmeTro.LMSFileInterface;
-using VelmeTro.LMSGeneralInterfaces;
-using VelmeTro.LMSMessageInterface;
-using VelmeTro.LMSScanningInterfaces;
-using VelmeTro.LMSOpticalTable;
 using SoftwarePatterns;
-using LASLife.General;
 using LASLife.Process;
 using ImageConversion;
-using ImageConversion.ScaleBar;
-using ImageConversion.ImageAnnotation;
-using ImageConversion.CropTool;
+using static ImageConversion.CropTool;
 
 
 namespace LASLife.Modules

@@ -50,7 +50,6 @@ using ImageProcessing;
 using TaldeVel;
 using GUISubject;
 using ImageConversion;
-using ObjectiveChangerControl;
 using MacroInterface;
 using SoftwarePatterns;
 using VelmeTro.GUI;

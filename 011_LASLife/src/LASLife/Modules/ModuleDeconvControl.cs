@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 
 using LASLife;
-using LASLife.GUISubjects;
 
 using TaldeVel;
 using VelmeTro.GUI;

@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using System.Text;
 using GUISubject;
 
-using CommonDataStructures.ImageProcessing;
 using CommonDataStructures.ROIs;
-using ImageProcessing.Process.TopoControl;
-using ImageProcessing.ManualDyeSeparationFilter;
+using static ImageProcessing.ManualDyeSeparationFilter;
 using ImageProcessing;
 
 using LOG = ImageConversion;
@@ -20,18 +18,8 @@ using SoftwarePatterns;
 using GUILibrary;
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.FileManager;
-using VelmeTro.Host;
-using VelmeTro.ROIManager;
-using VelmeTro.ImageRenderer;
-using VelmeTro.ImageSource;
-using VelmeTro.ExperimentDataModel;
-using VelmeTro.ExperimentDataModel.Constants;
-using VelmeTro.GUI.ResourceService;
-using VelmeTro.ProgressService;
 
 using ImageConversion;
-using VelmeTro.LifeScienceUtilities;
 using Quantification;
 
 namespace LASLife.Modules

@@ -4,15 +4,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Alrinor.LASAF.Graphics;
-using Alrinor.LASAF.Gui;
-using Alrinor.LASAF.Helper;
 
 using VelmeTro.GUI;
 
 using CommonDataStructures;
 using CommonDataStructures.ROIs;
-using CommonDataStructures.DyeLibrary;
 using CDDyeLibrary = CommonDataStructures.DyeLibrary;
 
 using Quantification;
@@ -21,7 +17,7 @@ using GUISubject;
 using GUISubject.Commands;
 
 using ImageProcessing;
-using ImageProcessing.ManualDyeSeparationFilter;
+using static ImageProcessing.ManualDyeSeparationFilter;
 
 using ResLibrary;
 

@@ -4,21 +4,12 @@ namespace LASLife.Modules
 	using System.ComponentModel;
 	using System.Windows.Forms;
 
-	using Alrinor.LASAF.CommonStructures;
-	using Alrinor.LASAF.ProtocolUtilities;
-	using LASLife.ATL;
 	using VelmeTro.GUI;
-	using Alrinor.LifeScience.ATL;
-	using Alrinor.LASAF.Kernel;
-	using Alrinor.LASAF.MacroInterface;
-	using LMSSubjectMacroInterfaceWrapper;
 
 	using System.Drawing;
 
 	using HWServerConnection;
 	using BRABETIX;
-	using VelmeTro.GUI.DialogElements;
-	using Alrinor.LifeScience.SharedTypes;
 	using SoftwarePatterns;
 
 	/// <summary>

@@ -10,9 +10,7 @@ using HWServerConnection;
 using VelmeTro;
 using VelmeTro.GUI;
 
-using LASLife.Panels;
 using LASLife.DesignerControls;
-using ASC;
 using BRABETIX;
 
 

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using VelmeTro.GUI;
 using SoftwarePatterns;
 using HWServerConnection;
-using HWServerConnection.Acquire;
-using HWServerConnection.HWStates;
 using Quantification;
 
 namespace LASLife.Modules

@@ -17,7 +17,6 @@ using BRABETIX;
 using TaldeVel;
 using CommonDataStructures.SISystem;
 using ResLibrary;
-using VelmeTro.GUI.Toolbar;
 using CommonDataStructures.Attachments;
 using LASLife.NewFCSWizard;
 

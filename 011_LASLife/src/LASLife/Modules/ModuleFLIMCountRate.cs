@@ -6,12 +6,8 @@ namespace LASLife.Modules
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	using Alrinor.LASAF.Resources;
 
 	using VelmeTro.GUI;
-	using VelmeTro.GUI.Controls;
-	using VelmeTro.GUI.Controls.Channel;
-	using VelmeTro.GUI.Windows;
 
 	using SoftwarePatterns;
 

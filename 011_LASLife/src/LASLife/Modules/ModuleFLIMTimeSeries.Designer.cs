@@ -7,7 +7,6 @@ namespace LASLife.Modules
     using System.Globalization;
 
     using VelmeTro.GUI;
-    using VelmeTro.ConfigurationTemplates;
 
     using SoftwarePatterns;
 

@@ -8,8 +8,6 @@ using LASLife.GUI;
 using SoftwarePatterns;
 using HWServerConnection;
 using ResLibrary;
-using SystemResLibrary;
-using DataContainerWrapper;
 
 namespace LASLife.Modules
 {

@@ -8,25 +8,15 @@ namespace LASLife.Modules
 	using System.Windows.Forms;
 
 	using CommonDataStructures.ROIs;
-	using DataTypes;
-	using DevCom;
 	using GUILibrary;
 	using ImageProcessing;
-	using IP_GUILibrary;
 	using LASLife;
-	using LASLife.Histology;
 	using LASLife.Commands;
 	using LASLife.Modules;
-	using LASLife.Tools;
-	using LASLife.Tools.Bitmapoperation;
-	using LASLife.UserManagment;
 	using LASLife.Viewer;
-	using LASLife.WorkArea.PreSelectionTabs;
-	using VelmeTro.BaseFrame;
 	using VelmeTro.GUI;
 	using Quantification;
 	using SoftwarePatterns;
-	using UndoManager;
 
 	//===========================================================================
 	public class ModuleFRETReport : LMSControlPanel

@@ -11,7 +11,6 @@ using GUISubject;
 using GUISubject.Enums;
 using GUILogic;
 using HWServerConnection;
-using ImageConversion.GraphicsObjects;
 using CommonDataStructures;
 using CommonDataStructures.Attachments;
 using TaldeVel;

@@ -9,9 +9,7 @@ using System.Resources;
 
 using VelmeTro.GUI;
 using VelmeTro.Drawing;
-using VelmeTro.MathSupport;
 
-using Alrinor.FreedomDotNet31.GUI;
 using Helper = GUISubject.Helper;
 using HWServerConnection;
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
 using HWServerConnection;
-using GUIResourceLib;
 using GUILogic;
 using GUISubject;
 using SoftwarePatterns;
@@ -16,7 +15,6 @@ using BRABETIX;
 
 using VelmeTro.General;
 
-using LMSHWHelpStructures.Validation;
 using LASAF.Modules;
 
 namespace LASLife.Modules

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using GUILibrary;
 using VelmeTro.General;
 using VelmeTro.GUI;
-using VelmeTro.GUI.WinForms.Controls;
-using VelmeTro.Drawing.SlideManager;
 using VelmeTro.SubControls;
 using SoftwarePatterns;
 using BRABETIX;

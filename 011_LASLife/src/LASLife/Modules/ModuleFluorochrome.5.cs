@@ -15,7 +15,6 @@ namespace LASLife.Modules
 	using BRABETIX;
 	using TaldeVel;
 	using LMSRoutedInterfacesWrapper;
-	using Quantification.Buffer;
 	using VelmeTro.Drawing;
 	using LASAF.Forms;
 	using LASAF.Modules;

@@ -10,14 +10,10 @@ using VelmeTro.GUI;
 
 using CommonDataStructures.LUTs;
 using HWServerConnection;
-using GUICommands;
 using GUISubject.SubjectNodes;
 using BRABETIX;
-using RoutedInterfaces;
-using LASAF.GUILibraryLight;
 using GUILogic;
 using Microsoft.Win32;
-using ImageAnalysisHW;
 using MacroInterface;
 using ResLibrary;
 	

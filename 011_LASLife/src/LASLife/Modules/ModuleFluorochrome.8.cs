@@ -5,37 +5,20 @@ using System.Xml.Schema;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using CE_Xml;
-using CompressedStack;
 using CommonDataStructures;
 using SoftwarePatterns;
 
 using MacroInterface;
 
 using VelmeTro.SubControls;
-using VelmeTro.GraphicControls;
 using VelmeTro.GUI;
-using VelmeTro.LIF;
-using VelmeTro.LAS_Define;
-using VelmeTro.ManagedLUT;
-using VelmeTro.ScanSpeedMode;
 
 using HWServerConnection;
-using LASAF.LMSExceptions;
-using ResourceUIDLL;
-using LMSPrinting;
-using VelmeTro.DrawShape;
-using VelmeTro.FrameCounter;
 
 using BRABETIX; // TCSLIB must be located before LAS.GUILIB at the use list because of base type TCSLIB.Windows in LMSAutoFocusWindow
 
-using LMSCameraLink;
-using DrawModelDLL;
-using LASAF.GUILIBRARYLIGHTTOOLSCLS;
-using FS_FCS;
 
 using GUILogic;
-using VelmeTro.AlrinorColors;
 
 namespace LASLife.Modules
 {

@@ -12,7 +12,6 @@ using BRABETIX;
 using HWServerConnection;
 
 using SoftwarePatterns;
-using VelmeTro.Common.DebugSupport;
 using GUISubject;
 using GUISubject.SubjectNodes;
 using CommonDataStructures.LUTs;

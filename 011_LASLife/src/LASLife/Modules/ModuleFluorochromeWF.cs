@@ -1,6 +1,5 @@
 using System;
 
-using VelmeTro.LASAF;
 using VelmeTro.General;
 using VelmeTro.GUI;
 using LASLife.GUI;

@@ -7,19 +7,13 @@ using System.Media;
 
 using SoftwarePatterns;
 using GUISubject;
-using ViewerDataFormat;
 using HWServerConnection;
 
 using VelmeTro.GUI;
 
-using LASLife.Properties;
-using LASLife.Events;
-using LASLife.Utilities;
 
-using ImageProcessing.Statistics;
 
 using BRABETIX;
-using LMSRoutedInterfacesWrapper;
 
 namespace LASLife.Modules
 {

@@ -5,7 +5,6 @@ using System.ComponentModel;
 
 
 
-using LMSRoutedInterfacesWrapper;
 using TaldeVel;
 using VelmeTro.GUI;
 using VelmeTro;
@@ -103,7 +102,7 @@ namespace LASLife.Modules
 
 			// Active channels and the RGB flag are watched by a separate observer using its own
 			// update mode, and any change rebuilds the channel list.
-			m_ObserverActiveChannels = SubjectManager.CreateObserver ("ActiveChannels", EObserverUpdate.EObsUp_wait);
+			m_ObserverActiveChannels = SubjectManager.CreateObserver ("ActiveChannels", EObserverUpdate.ePostponed);
 			m_ObserverActiveChannels.UpdateEvent += new ObserverUpdateHandler(this.OnUpdateObserverActiveChannels);
 			m_ObserverActiveChannels.Register (m_EntryActiveChannels);
 			m_ObserverActiveChannels.Register (m_EntryIsRGBImage);

@@ -6,9 +6,6 @@ namespace LASLife.Modules
     using System.Windows.Forms;
     using VelmeTro.GUI;
     using VelmeTro.General;
-    using Alrinor.LASAF.GUILibrary;
-    using VelmeTro.ImageProcessing;
-    using VelmeTro.Quantification;
 
 	/// <summary>
 	/// Panel that displays a help text.

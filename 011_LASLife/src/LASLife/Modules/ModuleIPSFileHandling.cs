@@ -142,7 +142,7 @@ namespace LASLife.Modules
                 // reached at least the calibration ACF step, the hardware reports it can do FCS,
                 // and the ATL UI is in simple mode. In every other case the normal user settings
                 // folder is used.
-                if ( ((int)fcsStep >= (int)BRABETIX.EFCS_Step.FCS_RUN_CAL_ACF) && (bCanDoFCS!=false) && (atlMode == BRABETIX.EATLUIMode.UI_SIMPLE))
+                if ( ((int)fcsStep >= (int)BRABETIX.EFCS_Step.eFCS_StepFCSSetup) && (bCanDoFCS!=false) && (atlMode == BRABETIX.EATLUIMode.eATLUIModeATL))
                 {
                     m_IPSUserSettingsPath = AppEnvironment.GetUserSettingsPathFCS();
                 }
@@ -202,7 +202,7 @@ namespace LASLife.Modules
             string settingsPath = m_IPSUserSettingsPath;
 			string alrinorSettingsPath = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AlrinorFilterSettingsPath.Get();
 
-            if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+            if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
             {
                 suffix = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.SequentialDotExtension.Get();
             }
@@ -222,13 +222,13 @@ namespace LASLife.Modules
                 _selfilename = GetPhysicalFileName(_selfilename);
                 filename += @"\" + _selfilename + suffix;
 
-                if (currentMode == ELoadSaveMode.SINGLESETTING)
+                if (currentMode == ELoadSaveMode.eLoadSaveSingleSetting)
                 {
                     CommandSettings_LoadIPSSetting cmd = new CommandSettings_LoadIPSSetting();
                     cmd.FileName = filename;
                     cmd.PostDo();
                 }
-                if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+                if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
                 {
                     Command_ATL_Block_Load_From_XML cmd = new Command_ATL_Block_Load_From_XML
                     {
@@ -304,7 +304,7 @@ namespace LASLife.Modules
                     string settingsPath = m_IPSUserSettingsPath;
 					string alrinorSettingsPath = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AlrinorFilterSettingsPath.Get();
 
-                    if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+                    if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
                     {
 						suffix = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.SequentialDotExtension.Get();
                     }
@@ -320,13 +320,13 @@ namespace LASLife.Modules
                         _selfilename = GetPhysicalFileName(_selfilename);
                         filename += @"\" + _selfilename + suffix;
 
-                        if (currentMode == ELoadSaveMode.SINGLESETTING)
+                        if (currentMode == ELoadSaveMode.eLoadSaveSingleSetting)
                         {
                             CommandSettings_LoadIPSSetting cmd = new CommandSettings_LoadIPSSetting();
                             cmd.FileName = filename;
                             cmd.PostDo();
                         }
-                        if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+                        if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
                         {
                             Command_ATL_Block_Load_From_XML cmd = new Command_ATL_Block_Load_From_XML
                             {
@@ -362,7 +362,7 @@ namespace LASLife.Modules
                 string settingsPath = m_IPSUserSettingsPath;
 				string alrinorSettingsPath = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AlrinorFilterSettingsPath.Get();
 
-                if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+                if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
                 {
                     suffix = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.SequentialDotExtension.Get();
                 }
@@ -375,13 +375,13 @@ namespace LASLife.Modules
                     filename += @"\" + _selfilename + suffix;
                     if (RALVONOMessageBox.Show(@"Do you really want to delete the setting """ + _selfilename + @"""?", "Question", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2) == System.Windows.Forms.DialogResult.Yes)
                     {
-                        if (currentMode == ELoadSaveMode.SINGLESETTING)
+                        if (currentMode == ELoadSaveMode.eLoadSaveSingleSetting)
                         {
 						    CommandSettings_RemoveIPSSetting cmd = new CommandSettings_RemoveIPSSetting();
 						    cmd.FileName = filename;
 						    cmd.Do();
                         }
-                        if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+                        if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
                         {
                             Command_ATL_Block_Delete_File cmd = new Command_ATL_Block_Delete_File
                             {
@@ -447,7 +447,7 @@ namespace LASLife.Modules
                     if (currentName == string.Empty)
                         dlg.FluoName = "Beam Path Setting";
 
-                    if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+                    if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
                     {
                         dlg.Text = "Save Sequential Setting";
                         dlg.LabelText = "New Sequential Setting Name :";
@@ -465,7 +465,7 @@ namespace LASLife.Modules
 					string alrinorSettingsPath = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AlrinorFilterSettingsPath.Get();
                     string filename = settingsPath;
 
-                    if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+                    if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
                     {
                         suffix = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.SequentialDotExtension.Get();
                     }
@@ -502,13 +502,13 @@ namespace LASLife.Modules
 				
 				    if (bDoSave)
 				    {
-                        if (currentMode == ELoadSaveMode.SINGLESETTING)
+                        if (currentMode == ELoadSaveMode.eLoadSaveSingleSetting)
                         {
                             CommandSettings_SaveIPSSetting cmd = new CommandSettings_SaveIPSSetting();
                             cmd.FileName = filename;
                             cmd.Do();
                         }
-                        if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+                        if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
                         {
                             Command_ATL_Block_Save_From_XML cmd = new Command_ATL_Block_Save_From_XML
                             {
@@ -669,7 +669,7 @@ namespace LASLife.Modules
 			string alrinorSettingsPath = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AlrinorFilterSettingsPath.Get();
 
             ELoadSaveMode currentMode = (ELoadSaveMode)(int)GUISubjectNode.Instance.LoadSaveMode.Get();
-            if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+            if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
             {
 				suffix = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.SequentialDotExtension.Get();
             }
@@ -743,7 +743,7 @@ namespace LASLife.Modules
 			m_ComboSettings.Text = "";
 			m_ComboSettings.Items.Clear();
             ELoadSaveMode currentMode = (ELoadSaveMode)(int)GUISubjectNode.Instance.LoadSaveMode.Get();
-            if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+            if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
             {
                 suffix = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.SequentialDotExtension.Get();
             }
@@ -824,12 +824,12 @@ namespace LASLife.Modules
         {
             ELoadSaveMode currentMode = (ELoadSaveMode)(int)GUISubjectNode.Instance.LoadSaveMode.Get();
 
-            if (currentMode == ELoadSaveMode.SINGLESETTING)
+            if (currentMode == ELoadSaveMode.eLoadSaveSingleSetting)
             {
                 this.Text = ResObj.Instance.GetString("ID_ModuleInstrumentParamSettings_HeaderSingle");
                 LinkHelp(@"DLG_acquire_load_save_single_setting.html");
             }
-            if (currentMode == ELoadSaveMode.TIMESEQUENCE)
+            if (currentMode == ELoadSaveMode.eLoadSaveSequentialSetting)
             {
                 this.Text = ResObj.Instance.GetString("ID_ModuleInstrumentParamSettings_HeaderSeq");
                 LinkHelp(@"DLG_acquire_load_save_sequential_setting.html");

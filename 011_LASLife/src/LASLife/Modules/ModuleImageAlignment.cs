@@ -120,7 +120,7 @@ namespace LASLife.Modules
             m_Observer2.Register(m_EntryImageDefn);
 
             // create observer for active channels
-            m_ObserverActiveChannels = SubjectManager.CreateObserver("ActiveChannels", EObserverUpdate.HIGH);
+            m_ObserverActiveChannels = SubjectManager.CreateObserver("ActiveChannels", EObserverUpdate.eInstant);
             m_ObserverActiveChannels.UpdateEvent += OnUpdateObserverActiveChannels;
 
             // register entries of active channels observer
@@ -494,7 +494,7 @@ namespace LASLife.Modules
 
             // toolBarBtn1
             toolBarBtn1.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWUPLEFT_24x24");
-            toolBarBtn1.Tag = EDirection.UPLEFT;
+            toolBarBtn1.Tag = EDirection.eTopLeft;
             // Holding the button repeats the click at the permanent interval. Center has no
             // repeat.
             toolBarBtn1.PermanentClick = true;
@@ -503,14 +503,14 @@ namespace LASLife.Modules
 
             // toolBarBtn2
             toolBarBtn2.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWUP_24x24");
-            toolBarBtn2.Tag = EDirection.UP;
+            toolBarBtn2.Tag = EDirection.eTop;
             toolBarBtn2.PermanentClick = true;
             toolBarBtn2.PermanentClickInterval = m_nShiftPermanentInterval;
             toolBarBtn2.BtnSize = ToolBarBtnSize.Regular;
 
             // toolBarBtn3
             toolBarBtn3.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWUPRIGHT_24x24");
-            toolBarBtn3.Tag = EDirection.UPRIGHT;
+            toolBarBtn3.Tag = EDirection.eTopRight;
             toolBarBtn3.PermanentClick = true;
             toolBarBtn3.PermanentClickInterval = m_nShiftPermanentInterval;
             toolBarBtn3.BtnSize = ToolBarBtnSize.Regular;
@@ -519,38 +519,38 @@ namespace LASLife.Modules
             toolBarBtn4.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWLEFT_24x24");
             toolBarBtn4.PermanentClick = true;
             toolBarBtn4.PermanentClickInterval = m_nShiftPermanentInterval;
-            toolBarBtn4.Tag = EDirection.LEFT;
+            toolBarBtn4.Tag = EDirection.eLeft;
             toolBarBtn4.BtnSize = ToolBarBtnSize.Regular;
 
             // toolBarBtn5
             toolBarBtn5.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_CENTER_24x24");
-            toolBarBtn5.Tag = EDirection.CENTER;
+            toolBarBtn5.Tag = EDirection.eCenter;
             toolBarBtn5.BtnSize = ToolBarBtnSize.Regular;
 
             // toolBarBtn6
             toolBarBtn6.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWRIGHT_24x24");
-            toolBarBtn6.Tag = EDirection.RIGHT;
+            toolBarBtn6.Tag = EDirection.eRight;
             toolBarBtn6.PermanentClick = true;
             toolBarBtn6.PermanentClickInterval = m_nShiftPermanentInterval;
             toolBarBtn6.BtnSize = ToolBarBtnSize.Regular;
 
             // toolBarBtn7
             toolBarBtn7.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWDOWNLEFT_24x24");
-            toolBarBtn7.Tag = EDirection.DOWNLEFT;
+            toolBarBtn7.Tag = EDirection.eBottomLeft;
             toolBarBtn7.PermanentClick = true;
             toolBarBtn7.PermanentClickInterval = m_nShiftPermanentInterval;
             toolBarBtn7.BtnSize = ToolBarBtnSize.Regular;
 
             // toolBarBtn8
             toolBarBtn8.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWDOWN_24x24");
-            toolBarBtn8.Tag = EDirection.DOWN;
+            toolBarBtn8.Tag = EDirection.eBottom;
             toolBarBtn8.PermanentClick = true;
             toolBarBtn8.PermanentClickInterval = m_nShiftPermanentInterval;
             toolBarBtn8.BtnSize = ToolBarBtnSize.Regular;
 
             // toolBarBtn9
             toolBarBtn9.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWDOWNRIGHT_24x24");
-            toolBarBtn9.Tag = EDirection.DOWNRIGHT;
+            toolBarBtn9.Tag = EDirection.eBottomRight;
             toolBarBtn9.PermanentClick = true;
             toolBarBtn9.PermanentClickInterval = m_nShiftPermanentInterval;
             toolBarBtn9.BtnSize = ToolBarBtnSize.Regular;
@@ -651,46 +651,46 @@ namespace LASLife.Modules
                 LMSToolBar.ToolBarBtnClickEventArgs toolBarEventArgs = (LMSToolBar.ToolBarBtnClickEventArgs)e;
                 EDirection toolButton = (EDirection)toolBarEventArgs.Button.Tag;
 
-                if (toolButton == EDirection.UPLEFT)
+                if (toolButton == EDirection.eTopLeft)
                 {
                     // Up means a negative Y shift and left a negative X shift. Each step moves one
                     // pixel, and changing the field drives the slider and the delayed write.
                     m_NumUpDown_PixelY.Value -= new decimal(1);
                     m_NumUpDown_PixelX.Value -= new decimal(1);
                 }
-                else if (toolButton == EDirection.UP)
+                else if (toolButton == EDirection.eTop)
                 {
                     m_NumUpDown_PixelY.Value -= new decimal(1);
                 }
-                else if (toolButton == EDirection.UPRIGHT)
+                else if (toolButton == EDirection.eTopRight)
                 {
                     m_NumUpDown_PixelY.Value -= new decimal(1);
                     m_NumUpDown_PixelX.Value += new decimal(1);
                 }
-                else if (toolButton == EDirection.LEFT)
+                else if (toolButton == EDirection.eLeft)
                 {
                     m_NumUpDown_PixelX.Value -= new decimal(1);
                 }
-                else if (toolButton == EDirection.CENTER)
+                else if (toolButton == EDirection.eCenter)
                 {
                     // Center resets both shifts to zero.
                     m_NumUpDown_PixelX.Value = new decimal(0);
                     m_NumUpDown_PixelY.Value = new decimal(0);
                 }
-                else if (toolButton == EDirection.RIGHT)
+                else if (toolButton == EDirection.eRight)
                 {
                     m_NumUpDown_PixelX.Value += new decimal(1);
                 }
-                else if (toolButton == EDirection.DOWNLEFT)
+                else if (toolButton == EDirection.eBottomLeft)
                 {
                     m_NumUpDown_PixelY.Value += new decimal(1);
                     m_NumUpDown_PixelX.Value -= new decimal(1);
                 }
-                else if (toolButton == EDirection.DOWN)
+                else if (toolButton == EDirection.eBottom)
                 {
                     m_NumUpDown_PixelY.Value += new decimal(1);
                 }
-                else if (toolButton == EDirection.DOWNRIGHT)
+                else if (toolButton == EDirection.eBottomRight)
                 {
                     m_NumUpDown_PixelY.Value += new decimal(1);
                     m_NumUpDown_PixelX.Value += new decimal(1);

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Diagnostics;
 
 
-using GUILib.Forms;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using ResLibrary;

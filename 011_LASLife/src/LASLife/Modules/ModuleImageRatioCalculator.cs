@@ -63,7 +63,7 @@ namespace LASLife.Modules
 			// for ROIs.
 			m_CalcSelector.Add("ROIs");
 
-			SortType = ECalculationSort.eNone; 
+			SortType = ECalculationSort.eFree; 
 
 			// Order matters: the directory must exist before GetExistingCalculations lists it, and
 			// InstallControls must run before InitControls, InitUI, UpdateFactorSelections and
@@ -334,7 +334,7 @@ namespace LASLife.Modules
 			if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar))
 			{
 				EWorkflowBar eWorkflowBar = (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get();
-				if (eWorkflowBar == EWorkflowBar.eQuantification)
+				if (eWorkflowBar == EWorkflowBar.eWFB_Quantify)
 				{
 					// Unchecking raises lmsCheckBoxBackground_CheckedChanged, which switches back
 					// to the quantification ROI set.

@@ -1,4 +1,3 @@
-using GUILibrary;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -6,20 +5,12 @@ using System.Reflection;
 using System.ComponentModel;
 using ResLibrary;
 
-using VelmeTro.UtilityLibrary;
 using VelmeTro.GUI;
-using VelmeTro.GUI.Blackbox;
-using VelmeTro.GUI.Dialogs;
-using VelmeTro.GUI.VideoWindow;
-using VelmeTro.ImageProcessing;
-using VelmeTro.Globalization;
 
 using HWServerConnection;
 using SoftwarePatterns;
 using CommonDataStructures;
-using CommonDataStructures.ImgData;
 using GUISubject;
-using LMSLib = VelmeTro.Common.Library;
 using VelmeTro.SubControls;
 using Root = HWServerConnection.ServerStateNode_Root;
 

@@ -8,9 +8,7 @@ using LASLife.GlobalHelper;
 using GUISubject;
 
 
-using AlrinorRemoteCare;
 
-using Viewer;
 
 using ImageProcessing;
 using PeldaRa;
@@ -746,7 +744,7 @@ namespace LASLife.Modules
 			{
 				// The RGB, WB and None handlers differ only in the mode stored and in which
 				// sub-controls are enabled; the server is updated before the values are re-read.
-				Channel.ColorGainMode.Set((int)Defines.ColorGainMode.RGBGain);
+				Channel.ColorGainMode.Set((int)BRABETIX.ECameraColorGainMode.eCameraGain_RGB);
 				m_Observer.Update();
 				
 				EnableRGBGainSubcontrolsRGB(true);
@@ -764,7 +762,7 @@ namespace LASLife.Modules
 			// check if channel found
 			if(null != Channel)
 			{
-				Channel.ColorGainMode.Set((int)Defines.ColorGainMode.WhiteBalance);
+				Channel.ColorGainMode.Set((int)BRABETIX.ECameraColorGainMode.eCameraGainWhiteBalance);
 				m_Observer.Update();
 				
 				EnableRGBGainSubcontrolsRGB(false);
@@ -782,7 +780,7 @@ namespace LASLife.Modules
 			// check if channel found
 			if(null != Channel)
 			{
-				Channel.ColorGainMode.Set((int)Defines.ColorGainMode.None);
+				Channel.ColorGainMode.Set((int)BRABETIX.ECameraColorGainMode.eCameraGainNone);
 				m_Observer.Update();
 				
 				EnableRGBGainSubcontrolsRGB(false);

@@ -10,18 +10,14 @@ using System.Xml.Serialization;
 using System.Xml.XPath;
 
 using VelmeTro.GUI;
-using VelmeTro.UltraQuant;
-using VelmeTro.UltraQuant.Forms;
 
 // from ImageProcesing
-using ImageProcessing.LaserControl;
 // from PeldaRa
 using PeldaRa;
 // from HWServerConnection
 using HWServerConnection;
 using BRABETIX;
 // GUITrackBar
-using GUILibrary;
 using ResLibrary;
 
 using SoftwarePatterns;
@@ -274,7 +270,7 @@ namespace LASLife.Modules
         m_lblColorCaptureMode.Visible = true;
 
         // Enable if scan is off - otherwise scan dependent enabler will do it
-        if (eScanState == EScanState.eSSOff)
+        if (eScanState == EScanState.eScanIdle)
         {
           m_cbColorCaptureMode.Enabled = true;
         }

@@ -10,7 +10,6 @@ namespace LASLife.Modules
 {
 	#region Imports
 
-    using ParameterList;
     using HWServerConnection;
     using ViewerWindow;
     using BRABETIX;

@@ -9,7 +9,6 @@ using BRABETIX;
 
 using ResLibrary;
 
-using LMSCONTROLLib;
 
 using SoftwarePatterns;
 
@@ -18,32 +17,21 @@ using CommonDataStructures.SISystem;
 
 using HWServerConnection;
 
-using AlrinorRemoteCare;
 
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.ModuleInterface;
 using VelmeTro.SubControls;
 
-using GUILibrary;
-using GUILogic;
 using GUISubject;
 using GUISubject.GUIDataTable;
 
 using MacroInterface;
-using GlobalMacroSupport.DeconvolutionWizard;
 
 using TaldeVel;
 
-using LMSRoutedInterfacesWrapper;
 
 using ImageProcessing;
-using TCServerCtrlLib;
-using MOTCTRLLib;
-using LMSMotInterface;
 
-using Quantification.Forms;
-using Quantification.TypeLibrary;
 
 namespace LASLife.Modules
 {
@@ -193,7 +181,7 @@ namespace LASLife.Modules
 				// Buttons other than NORMAL are enabled only when both the extended and the plain
 				// fluo modes are available. The NORMAL button keeps its own state and depends only
 				// on the whole toolbar being enabled below.
-				if ((int)(BRABETIX.EMicroscopeLightModes)oButton.Tag != (int)BRABETIX.EMicroscopeLightModes.NORMAL)
+				if ((int)(BRABETIX.EMicroscopeLightModes)oButton.Tag != (int)BRABETIX.EMicroscopeLightModes.eIL_FIM)
 					oButton.Enabled = (CanDoFluoModeExtended ? CanDoFluoMode : false);			
 			}			
 			// The whole intensity toolbar, including NORMAL, is disabled when fluo mode is
@@ -421,7 +409,7 @@ namespace LASLife.Modules
 			// show Fluorchromes combobox only in one monitor mode
 			m_LabelFluorochromes.Visible = m_ComboBoxFluorochromes.Visible = bIsOneMonitorMode;
 
-			bool IsATLMode = ( ATLMode.eAtlRun == HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value);
+			bool IsATLMode = ( (int)EATLUIMode.eATLUIModeATL == HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value);
 
 			if (m_bShowGISTPanel)
 			{

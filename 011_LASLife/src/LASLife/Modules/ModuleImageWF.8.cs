@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
-using VelmeTro.SubControls.NodeControls;
 using System.Drawing;
 
 using SoftwarePatterns;
@@ -11,7 +10,6 @@ using BRABETIX;
 using HWServerConnection;
 using GUISubject;
 
-using LASAF.GUILibraryLight;
 
 using LASLife.Forms;
 using LASAF.Controls.AdvancedCameraFeatureControls;
@@ -127,7 +125,7 @@ namespace LASLife.Modules
 			bool ret = false;
 			
 			EScanState state = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-			if(state == EScanState.ACQUIRING)
+			if(state == EScanState.eScanContinuous)
 			{
 				ret = true;
 				
@@ -166,7 +164,7 @@ namespace LASLife.Modules
 			if(m_bDoAutoWhiteBalanceAfterSingleCapture == true)
 			{
 				EScanState state = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-				if(state == EScanState.STOPPED)
+				if(state == EScanState.eScanIdle)
 				{
 					m_bDoAutoWhiteBalanceAfterSingleCapture = false;
 					

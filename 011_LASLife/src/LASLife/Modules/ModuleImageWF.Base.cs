@@ -11,8 +11,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using VelmeTro.GUI;
-using VelmeTro.GUILibrary;
-using VelmeTro.GUILogic;
 using VelmeTro.General;
 using VelmeTro.SubControls;
 
@@ -21,7 +19,6 @@ using HWServerConnection;
 using SoftwarePatterns;
 
 //local using
-using ComponentStreamer;
 
 using ResLibrary;
 
@@ -34,50 +31,6 @@ namespace LASLife.Modules
 	/// </summary>
     public partial class ModuleImageWF : LMSControlPanel
     {
-		#region Protected Fields (Controls)
-
-		protected LMSComboBox m_ComboBoxBinning;
-		protected LMSLabel m_LabelExposure;
-		protected RALVONOTrackBar m_TrackBarExposure;
-		protected RALVONOTextBox m_TextBoxExposure;
-		protected LMSLabel m_LabelExposureTimeUnit;
-		protected LMSComboBox m_ComboBoxFluorochromes;
-		protected LMSLabel m_LabelBrightness;
-		protected RALVONOTrackBar m_TrackBarBrightness;
-		protected RALVONOTextBox m_TextBoxBrightness;
-		protected LMSLabel m_LabelLightMode;
-		protected LMSToolBar m_ToolBarIntensity;
-        protected RALVONOTrackBar m_TrackbarZoom;
-        protected LMSLabel m_LabelZoom;
-        protected RALVONOTextBox m_TextBoxZoom;
-		protected LMSLabel m_LabelIntensity;
-		protected RALVONOTrackBar m_TrackBarIntensity;
-		protected RALVONOTextBox m_TextBoxIntensity;
-		protected LMSLabel m_LabelIntensityUnit;
-		protected LMSLabel m_LabelIntensityA;
-		protected LMSLabel m_LabelIntensityB;
-		protected LMSLabel m_LabelIntensityC;
-		protected LMSLabel m_LabelColor;
-		protected RALVONOTrackBar m_TrackBarColor;
-		protected RALVONOTextBox m_TextBoxColor;
-        protected MultipleScaledTrackBar m_MultipleTrackBarGamma;
-		protected LMSLabel m_LabelBlack;
-		protected LMSLabel m_LabelWhite;
-		protected LMSLabel m_LabelGamma;
-		protected LMSCheckBox m_CheckBoxOverlapMode;
-
-		#endregion // Protected Fields (Controls)
-
-		#region Private Fields
-
-		// temporary containers for dynamic filled combo boxes
-		private System.Array m_ExposureTimeList;
-		private System.Array m_BinningList;
-		private ScanDependentEnabler enablerIntensity;
-        private System.Collections.ArrayList m_ScanObserverdControlList;
-		
-		#endregion // Private Fields
-
 		#region Protected Methods (Creation)
 
         protected void CreateIntensityControls()
@@ -170,7 +123,7 @@ namespace LASLife.Modules
                 btnFIM.Enabled = true;
                 // The Tag carries the light mode that the toolbar click handler works with, so the
                 // caption text can change (FIM or FFIM) without changing the mode sent.
-                btnFIM.Tag = EMicroscopeLightModes.ELMFluorescence;
+                btnFIM.Tag = EMicroscopeLightModes.eIL_FIM;
                 tooltip.SetToolTip(btnFIM, ResObj.Instance.GetString("ID_ToolTip_LightModeFIM"));
 
 				//
@@ -183,7 +136,7 @@ namespace LASLife.Modules
                 btnTransmitted.Index = 1;
                 btnTransmitted.CheckState = false;
                 btnTransmitted.Enabled = true;
-                btnTransmitted.Tag = EMicroscopeLightModes.ELMTransmitted;
+                btnTransmitted.Tag = EMicroscopeLightModes.eIL_IFW;
                 tooltip.SetToolTip(btnTransmitted, ResObj.Instance.GetString("ID_ToolTip_LightModeIFW"));
 
 				//
@@ -198,7 +151,7 @@ namespace LASLife.Modules
                 btnEpifluorescence.Enabled = true;
                 // The caption says EXM, but the tag is the external manual light mode. The tooltip
                 // resource decides what the user reads.
-                btnEpifluorescence.Tag = EMicroscopeLightModes.ELMExternalMan;
+                btnEpifluorescence.Tag = EMicroscopeLightModes.eIL_XMAN;
                 tooltip.SetToolTip(btnEpifluorescence, ResObj.Instance.GetString("ID_ToolTip_LightModeXMAN"));
 
                 tooltip.Active = true;

@@ -2,14 +2,11 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using Hardware;
 using HWServerConnection;
 using SoftwarePatterns;
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.AlrinorObjects.Data;
 using VelmeTro.SubControls;
-using VelmeTro.ControlEvents;
 
 using LASLife.Forms;
 
@@ -22,6 +19,14 @@ namespace LASLife.Modules
 		/// </summary>
 		private IObserver					m_Observer;
 		private ConfigSubjectNode			m_ConfigSubject;
+
+		/// <summary>
+		/// Positions of the buttons in m_ToolBar, in the order CreateToolBarButtons adds them.
+		/// </summary>
+		private enum ToolbarButtonIndex
+		{
+			HistoToggle = 2
+		}
 
 		#region protected GUI elements
 

@@ -157,10 +157,10 @@ namespace LASLife.Modules
 					EATLBlockType eType = (EATLBlockType) block.Type.Value;
 					switch (eType)
 					{
-					    case EATLBlockType.Base:        arBase.Add(new JobNode((string) block.Name.Get(),  block.BlockID.Value));         break;
-					    case EATLBlockType.Sequence:    arSequence.Add(new JobNode((string) block.Name.Get(),  block.BlockID.Value));     break;
+					    case EATLBlockType.eATLBlockSimple:        arBase.Add(new JobNode((string) block.Name.Get(),  block.BlockID.Value));         break;
+					    case EATLBlockType.eATLBlockSequence:    arSequence.Add(new JobNode((string) block.Name.Get(),  block.BlockID.Value));     break;
 					    case EATLBlockType.Pattern:     arPattern.Add(new JobNode((string) block.Name.Get(),  block.BlockID.Value));      break;
-					    case EATLBlockType.Wait:        arWait.Add(new JobNode((string) block.Name.Get(),  block.BlockID.Value));         break;
+					    case EATLBlockType.eATLBlockPause:        arWait.Add(new JobNode((string) block.Name.Get(),  block.BlockID.Value));         break;
 					    case EATLBlockType.Calibration: arCalibrations.Add(new JobNode((string) block.Name.Get(),  block.BlockID.Value));  break;
 
 					    case EATLBlockType.UserScan:
@@ -176,7 +176,7 @@ namespace LASLife.Modules
 
 				m_TreeViewBlocks.Nodes.Add(new JobNode("Jobs", arBase));
                 // Sequence jobs are collected for every system type but shown only on TCS systems.
-                if(SystemType == EDataSource.TCS)
+                if(SystemType == EDataSource.eDataSourceConfocal)
 				    m_TreeViewBlocks.Nodes.Add(new JobNode("Seq.Jobs", arSequence));
 				m_TreeViewBlocks.Nodes.Add(new JobNode("Patterns", arPattern));
 				m_TreeViewBlocks.Nodes.Add(new JobNode("Pauses", arWait));

@@ -1461,11 +1461,11 @@ namespace LASLife.Modules
 			string sName					= "";
 			switch(eLightSouce)
 			{
-				case EAotfQualifier.eAotfQualifierMP:   sName = "MP";
+				case EAotfQualifier.eMP:   sName = "MP";
 					break;
-				case EAotfQualifier.eAotfQualifierMP2:  sName = "MP2";
+				case EAotfQualifier.eMP2:  sName = "MP2";
 					break;
-				case EAotfQualifier.eAotfQualifierWLL:  sName = "WLL";
+				case EAotfQualifier.eSupercontinuumVisible:  sName = "WLL";
 					break;
 				// Sources without a short name are shown by their enum name.
 				default:                                sName = eLightSouce.ToString();

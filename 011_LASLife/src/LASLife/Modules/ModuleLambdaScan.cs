@@ -110,7 +110,7 @@ namespace LASLife.Modules
 				// Same visibility and layout refresh as the combo handler, here for mode changes
 				// made outside this panel.
 				ELambdaBandWidthMode mode = (ELambdaBandWidthMode) ServerStateNode_Root.Instance.Confocal.Lambda.BandWidthMode.Get();
-				bool bIsBandMode = (mode != ELambdaBandWidthMode.E_BW_PARTITION);
+				bool bIsBandMode = (mode != ELambdaBandWidthMode.eLambdaBandWidthModeVariable);
 				m_LabelIncrement.Visible = bIsBandMode;
 				m_TextBoxIncrement.Visible = bIsBandMode;
 				ResizeControls();
@@ -155,7 +155,7 @@ namespace LASLife.Modules
 				// catches up; the visibility and layout refresh then run directly instead of
 				// waiting for the observer.
 				m_Observer.Update();
-				bool bIsBandMode = (mode != ELambdaBandWidthMode.E_BW_PARTITION);
+				bool bIsBandMode = (mode != ELambdaBandWidthMode.eLambdaBandWidthModeVariable);
 				m_LabelIncrement.Visible = bIsBandMode;
 				m_TextBoxIncrement.Visible = bIsBandMode;
 				ResizeControls();
@@ -371,7 +371,7 @@ namespace LASLife.Modules
 			}
 			// In partition mode the increment row is hidden, so the closing separator sits under
 			// the step size row instead.
-			if (mode == ELambdaBandWidthMode.E_BW_PARTITION)
+			if (mode == ELambdaBandWidthMode.eLambdaBandWidthModeVariable)
 			{
 				g.DrawLine(pen, this.ClientRectangle.Left+10, m_TextBoxLambdaSteps.Bottom+5, this.ClientRectangle.Right-10, m_TextBoxLambdaSteps.Bottom+5);
 			}
@@ -395,7 +395,7 @@ namespace LASLife.Modules
 		    int y0;
 		    y1 = y0 = m_TextBoxLambdaSteps.Bottom - m_TextBoxLambdaSteps.Height/2;
 			int y3;
-			if (mode != ELambdaBandWidthMode.E_BW_PARTITION)
+			if (mode != ELambdaBandWidthMode.eLambdaBandWidthModeVariable)
 			{
 				y1 = y3 = m_TextBoxIncrement.Bottom - m_TextBoxIncrement.Height/2;
 				g.DrawLine(pen, x1, y1, x1+5, y1);
@@ -682,7 +682,7 @@ namespace LASLife.Modules
 				// and any other mode stored in the hardware state ends up with no selection.
 				foreach (ELambdaBandWidthMode i in System.Enum.GetValues(typeof(ELambdaBandWidthMode)))
 				{
-					if (i == ELambdaBandWidthMode.E_BW_PARTITION)
+					if (i == ELambdaBandWidthMode.eLambdaBandWidthModeVariable)
 					{
 						try
 						{
@@ -711,7 +711,7 @@ namespace LASLife.Modules
 				// Increment controls are shown in every mode except partition; OnPaint,
 				// ResizeControls and the mode handlers all test the same condition and must stay
 				// in agreement.
-				bool bIsBandMode = (mode != ELambdaBandWidthMode.E_BW_PARTITION);
+				bool bIsBandMode = (mode != ELambdaBandWidthMode.eLambdaBandWidthModeVariable);
 				m_LabelIncrement.Visible = bIsBandMode;
 				m_TextBoxIncrement.Visible = bIsBandMode;
 			}
@@ -905,7 +905,7 @@ namespace LASLife.Modules
 				// The boxed mode value is compared with Equals against an int, so the node has to
 				// hold an int; a value of another numeric type would never match and the increment
 				// row would always be laid out.
-				if (ServerStateNode_Root.Instance.Confocal.Lambda.BandWidthMode.Get().Equals( (int)ELambdaBandWidthMode.E_BW_PARTITION) == false)
+				if (ServerStateNode_Root.Instance.Confocal.Lambda.BandWidthMode.Get().Equals( (int)ELambdaBandWidthMode.eLambdaBandWidthModeVariable) == false)
 				{
 					m_LabelIncrement.Location = new System.Drawing.Point(labelStart, controlStart);
 					m_LabelIncrement.Size = new System.Drawing.Size(controlWidth, controlHeight);

@@ -992,9 +992,9 @@ namespace LASLife.Modules
 		{
 			switch(eBWMode)
 			{
-				case BRABETIX.ELambdaBandWidthMode.constant:
+				case BRABETIX.ELambdaBandWidthMode.eLambdaBandWidthModeConstantBandWidth:
 					return "Constant";
-				case BRABETIX.ELambdaBandWidthMode.rightFixed:
+				case BRABETIX.ELambdaBandWidthMode.eLambdaBandWidthModeRightFixed:
 					return "Right fixed";
 				default:
 					return eBWMode.ToString();
@@ -1010,13 +1010,13 @@ namespace LASLife.Modules
 			string strName = "";
 			switch(eLightSouce)
 			{
-				case EAotfQualifier.Alrinor_LightSource_MP:
+				case EAotfQualifier.eMP:
 					strName = "MP";
 					break;
-				case EAotfQualifier.Alrinor_LightSource_MP2:
+				case EAotfQualifier.eMP2:
 					strName = "MP2";
 					break;
-				case EAotfQualifier.Alrinor_LightSource_WLL:
+				case EAotfQualifier.eSupercontinuumVisible:
 					strName = "WLL";
 					break;
 				default:
@@ -1143,8 +1143,8 @@ namespace LASLife.Modules
 				System.Array arLightSource = (System.Array)HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.LambdaBandWithModeList.Get();
 				BRABETIX.ELambdaBandWidthMode eLambdaBandWidthMode = (BRABETIX.ELambdaBandWidthMode)arLightSource.GetValue(m_ComboBoxLambdaBandWidthMode.SelectedIndex);
 
-				m_LabelMaxLambda.Visible = ( eLambdaBandWidthMode != ELambdaBandWidthMode.constant);
-				m_TextBoxSPUnitMaxLambda.Visible = ( eLambdaBandWidthMode != ELambdaBandWidthMode.constant);
+				m_LabelMaxLambda.Visible = ( eLambdaBandWidthMode != ELambdaBandWidthMode.eLambdaBandWidthModeConstantBandWidth);
+				m_TextBoxSPUnitMaxLambda.Visible = ( eLambdaBandWidthMode != ELambdaBandWidthMode.eLambdaBandWidthModeConstantBandWidth);
 				m_LabelLambdaBandWidthSize.Visible =  m_TextBoxLambdaBandWidthSize.Visible  = !m_LabelMaxLambda.Visible;
 			}
 

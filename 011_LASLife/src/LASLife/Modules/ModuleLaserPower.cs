@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 using VelmeTro.Drawing;
 using VelmeTro.GUI;
-using VelmeTro.Utilities;
-using VelmeTro.GUI.Forms;
-using VelmeTro.MatrixScreenerManager;
 using SoftwarePatterns;
 using GUISubject;
 using CommonDataStructures;

@@ -79,16 +79,16 @@ namespace LASLife.Modules
                 // If this is a confocal system, read the ATL value
                 if (sysType == ESystemType.eST_BASIC || sysType == ESystemType.eST_ADVANCED)
                 {
-                    if (atl == EATLUIMode.eATL_ON)
+                    if (atl == EATLUIMode.eATLUIModeATL)
                     {
                         // Setting LoadSaveMode here also notifies this panel's observer, so the
                         // buttons follow the new mode on the next update as well as through the
                         // direct UpdateControls call below.
-                        GUISubjectNode.Instance.LoadSaveMode.Set(ELoadSaveMode.LS_SEQUENTIAL);
+                        GUISubjectNode.Instance.LoadSaveMode.Set(ELoadSaveMode.eLoadSaveSequentialSetting);
                     }
                     else
                     {
-                        GUISubjectNode.Instance.LoadSaveMode.Set(ELoadSaveMode.LS_SINGLE);
+                        GUISubjectNode.Instance.LoadSaveMode.Set(ELoadSaveMode.eLoadSaveSingleSetting);
                     }
 
                     UpdateControls();
@@ -129,8 +129,8 @@ namespace LASLife.Modules
                 // - the atl mode is not on
                 // OR
                 // - sequential mode != frame
-                if ((atlUI != EATLUIMode.eATL_ON) ||
-                    (eSequentialMode != ESequentialMode.eSEQU_MODE_FRAME))
+                if ((atlUI != EATLUIMode.eATLUIModeATL) ||
+                    (eSequentialMode != ESequentialMode.eSequentialFrame))
                 {
                     // Enable switching if scans inactive
                     m_ButtonSwitch1.Enabled = m_ButtonSwitch2.Enabled = (canDoChangeOnIdleOrPrepare == true) && (canDoChangeOnLive == true);
@@ -145,7 +145,7 @@ namespace LASLife.Modules
                     // Reached only when ATL is ON with frame sequential mode, so this test is
                     // always true here; the earlier EDITING assignment is then replaced by the
                     // frame block check.
-                    if (atlUI == EATLUIMode.eATL_ON)
+                    if (atlUI == EATLUIMode.eATLUIModeATL)
                     {
                         currBlockType = (EATLBlockType)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Type.Value;
 
@@ -159,8 +159,8 @@ namespace LASLife.Modules
                 // - the atl mode is not on
                 // OR
                 // - sequential mode != frame
-                if ((atlUI != EATLUIMode.eATL_ON) ||
-                    (eSequentialMode != ESequentialMode.eSEQU_MODE_FRAME))
+                if ((atlUI != EATLUIMode.eATLUIModeATL) ||
+                    (eSequentialMode != ESequentialMode.eSequentialFrame))
                 {
                     // While acquisition is closed, switching is blocked unless ATL is ON,
                     // sequential mode is frame and the current block is a frame block.
@@ -260,7 +260,7 @@ namespace LASLife.Modules
             this.m_ButtonSwitch1.Visible = true;
             // UpdateControls and the CheckedChanged handlers rely on this Tag being an
             // ELoadSaveMode value.
-            this.m_ButtonSwitch1.Tag = CommonDataStructures.ELoadSaveMode.LS_SINGLE;
+            this.m_ButtonSwitch1.Tag = CommonDataStructures.ELoadSaveMode.eLoadSaveSingleSetting;
             this.m_ButtonSwitch1.CheckedChanged += new System.EventHandler(this.m_ButtonSwitch1_CheckedChanged);
             this.Controls.Add(this.m_ButtonSwitch1);
             toolTip.SetToolTip(this.m_ButtonSwitch1, "Enter single settings mode");
@@ -273,7 +273,7 @@ namespace LASLife.Modules
             this.m_ButtonSwitch2.FixButtonSize = VelmeTro.GUI.ButtonSize.Wide;
             this.m_ButtonSwitch2.Text = "Seq.";
             this.m_ButtonSwitch2.Visible = true;
-            this.m_ButtonSwitch2.Tag = CommonDataStructures.ELoadSaveMode.LS_SEQUENTIAL;
+            this.m_ButtonSwitch2.Tag = CommonDataStructures.ELoadSaveMode.eLoadSaveSequentialSetting;
             this.m_ButtonSwitch2.CheckedChanged += new System.EventHandler(this.m_ButtonSwitch2_CheckedChanged);
             this.Controls.Add(this.m_ButtonSwitch2);
             toolTip.SetToolTip(this.m_ButtonSwitch2, "Enter sequential settings mode");

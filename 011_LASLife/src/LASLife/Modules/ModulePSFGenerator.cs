@@ -10,7 +10,6 @@ using GUISubject;
 using CommonDataStructures;
 using ImageProcessing.PSFGenerator;
 
-using FSGUILibrary;
 using SoftwarePatterns;
 using System.Diagnostics;
 

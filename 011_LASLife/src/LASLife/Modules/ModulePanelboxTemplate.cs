@@ -6,8 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
-using FSGUILibrary;
-using GUILibrary;
 using SoftwarePatterns;
 using LASLife.Forms;
 

@@ -3,14 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Db = System.Diagnostics.Debug;
 
-using LASAF.GUILibraryLight;
-using VelmeTro.ImageLibrary;
 using SoftwarePatterns;
-using GUILogic;
 using GUILogicController = GUILogic.LogicController;
-using VelmeTro.ComponentModel;
 using VelmeTro.GUI;
-using VelmeTro.GUI.FrontierTWAIN;
 using ChartViewer = VelmeTro.GUI.ChartViewer;
 using ErrorType = VelmeTro.GUI.ChartViewer.MarkerErrorHandling.ErrorType;
 using ResObj = ResLibrary.ResObj;

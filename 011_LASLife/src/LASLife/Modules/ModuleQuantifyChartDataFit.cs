@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using VelmeTro.GUI;
 using GUISubject;
 using SoftwarePatterns;
-using Viewer;
 using CommonDataStructures;
 using CommonDataStructures.SISystem;
 using Quantification;
@@ -286,7 +285,7 @@ namespace LASLife.Modules
 				this.m_PanelChartFit.lmsLabelUnitTau1.Text = Unit;
 				// Tau is stored in seconds and shown in milliseconds, matching the factor 10^-3
 				// used when a typed tau is read back.
-				string PrintOut = PotentialUnit.GetNiceValue(CurrentValues[1], 1, EnumSIPotentials.MILLI);
+				string PrintOut = PotentialUnit.GetNiceValue(CurrentValues[1], 1, EnumSIPotentials.eMilli);
 				this.m_PanelChartFit.lmsTextBoxTau1.Text = PrintOut;
 				this.m_PanelChartFit.lmsTextBoxOffset.Text = System.Math.Round((CurrentValues[2] * dmax), 2).ToString();
 				}
@@ -298,13 +297,13 @@ namespace LASLife.Modules
 				this.m_PanelChartFit.lmsTextBoxAmplitude1.Text = System.Math.Round((CurrentValues[0] * dmax * (-1)), 2).ToString();
 				string Unit = PotentialUnit.GetPotentialBaseUnit(-3, "s");
 				this.m_PanelChartFit.lmsLabelUnitTau1.Text = Unit;
-				string PrintOut = PotentialUnit.GetNiceValue(CurrentValues[1], 1, EnumSIPotentials.MILLI);
+				string PrintOut = PotentialUnit.GetNiceValue(CurrentValues[1], 1, EnumSIPotentials.eMilli);
 				this.m_PanelChartFit.lmsTextBoxTau1.Text = PrintOut;
 				this.m_PanelChartFit.lmsTextBoxOffset.Text = System.Math.Round((CurrentValues[2] * dmax), 2).ToString();
 				this.m_PanelChartFit.lmsTextBoxAmplitude2.Text = System.Math.Round((CurrentValues[3] * dmax * (-1)), 2).ToString();
 				Unit = PotentialUnit.GetPotentialBaseUnit(-3, "s");
 				this.m_PanelChartFit.lmsLabelUnitTau2.Text = Unit;
-				PrintOut = PotentialUnit.GetNiceValue(CurrentValues[4], 1, EnumSIPotentials.MILLI);
+				PrintOut = PotentialUnit.GetNiceValue(CurrentValues[4], 1, EnumSIPotentials.eMilli);
 				this.m_PanelChartFit.lmsTextBoxTau2.Text = PrintOut;
 				}
 

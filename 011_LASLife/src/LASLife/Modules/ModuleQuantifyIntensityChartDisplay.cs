@@ -3,13 +3,11 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using GUISubject;
-using LABIMAGE;
 using VelmeTro.General;
 using VelmeTro.GUI;
 using TaldeVel;
 using Quantification;
 using SoftwarePatterns;
-using Viewer;
 
 namespace LASLife.Modules
 {

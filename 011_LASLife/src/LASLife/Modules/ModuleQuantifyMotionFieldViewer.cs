@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using GUISubject;
-using LABIMAGE;
 using VelmeTro.GUI;
 using TaldeVel;
 using Quantification;

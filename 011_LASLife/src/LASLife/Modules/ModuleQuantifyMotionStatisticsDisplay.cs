@@ -4,12 +4,10 @@ using System.Drawing;
 
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using VelmeTro.HelpSystem;
 
 using Quantification;
 using SoftwarePatterns;
 using CommonDataStructures;
-using HWDataContainerWrapper;
 
 using TaldeVel;
 using HWServerConnection;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using SoftwarePatterns;
 using VelmeTro.GUI;
-using VelmeTro.GUI.Interfaces;
 using VelmeTro.General;
 using Quantification;
 using ChartControl;
@@ -169,7 +168,7 @@ namespace LASLife.Modules
 			EAutoScalingType xAutoScaleType = (EAutoScalingType)m_ChartEntries.XAutoScalingTypeEntry.Get();
 
 			// Equals always Auto Scaling!!
-			if (xAutoScaleType == EAutoScalingType.Linear)
+			if (xAutoScaleType == EAutoScalingType.eAuto_x)
 			{
 				// Linear auto scaling always shows the full global range.
 				GlobalChartDim.ViewXMax = GlobalChartDim.GlobalXMax;

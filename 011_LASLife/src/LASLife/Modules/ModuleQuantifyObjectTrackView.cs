@@ -19,7 +19,6 @@ using ResLibrary;
 using TaldeVel;
 
 using MacroInterface;
-using MacroInterface.SubjectEntryClientServer;
 
 namespace LASLife.Modules
 {

@@ -4,21 +4,12 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using Alrinor.LASAF.ImageProcessing;
-using Alrinor.LASAF.Helper;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.General;
 using Quantification;
-using Quantification.Algos;
-using Quantification.Forms;
-using Quantification.Data;
 using LASLife.GUI;
-using LASAF.GUILibraryLight;
-using Alrinor.LASAF.UserInteraction;
 using Quantification.Helpers;
-using Quantification.Classifiers;
-using VelmeTro.LASAF.Forms;
 
 namespace LASLife.Modules
 {

@@ -1,7 +1,4 @@
-using Alrinor.LASAF.UserInteraction;
-using Alrinor.LASAF.Kernel;
 using SoftwarePatterns;
-using LASAF.GUILibraryLight;
 using Quantification;
 
 namespace LASLife.Modules

@@ -7,9 +7,7 @@ using VelmeTro.GUI;
 using ChartControl;
 using SoftwarePatterns;
 using ResLibrary;
-using GUILibrary;
 using GUISubject;
-using GUILogic;
 
 
 

@@ -1,4 +1,3 @@
-using GUILibrary;
 using ImageProcessing;
 using VelmeTro.General;
 using VelmeTro.GUI;
@@ -11,8 +10,6 @@ using GUISubject;
 using GUISubject.SubjectNodes;
 using CommonDataStructures.ROIs;
 using SoftwarePatterns;
-using VelmeTro.DataContainer;
-using VelmeTro.DataContainer.Enumerations;
 using Quantification;
 using Viewer;
 using Viewer.Commands;
@@ -690,7 +687,7 @@ namespace LASLife.Modules
                     // Scatterplot quantification type, a loaded non-RGB image and exactly two
                     // active channels. Every other case goes to the removal branch.
                     if (
-                        (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.Quantify
+                        (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.eWFB_Quantify
                         && EQuantification.Scatterplot == (EQuantification)QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Get()
                         && image != null
                         && !image.GetImageDescription().IsRGBImage()

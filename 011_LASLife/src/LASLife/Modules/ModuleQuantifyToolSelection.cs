@@ -9,7 +9,6 @@ using VelmeTro.SubControls;
 using VelmeTro.General;
 using ResLibrary;
 using Quantification;
-using Quantification.Forms;
 using GUISubject.PostMessages;
 using CommonDataStructures.MessageNotification;
 using SoftwarePatterns;
@@ -405,7 +404,7 @@ namespace LASLife.Modules
 			btnPSF.Index = 2;
 			btnPSF.Image = ResObj.Instance.GetBitmap( "ID_ICON_QUANTIFY_PSF" );
 			btnPSF.DisabledImage = ResObj.Instance.GetBitmap( "ID_ICON_QUANTIFY_PSF_D" );
-			btnPSF.Tag = EQuantifyIntensityToolType.FWHMProfile;
+			btnPSF.Tag = EQuantifyIntensityToolType.ePSF;
 			m_ToolTip.SetToolTip( btnPSF, "Determine FWHM" );
 
 			m_ToolBarQuantifyIntensityTool = new LMSToolBar();

@@ -13,8 +13,6 @@ using GUISubject;
 using TaldeVel;
 using HWServerConnection;
 using CommonDataStructures.Attachments;
-using CommonDataStructures.Utils;
-using UpdaterLink;
 using BRABETIX;
 
 namespace LASLife.Modules
@@ -310,7 +308,7 @@ namespace LASLife.Modules
 							label.Text = "LA " + waveLength.ToString() + postFixRegular;
 						}
 					}
-					else  if ( aotfQualifier == EAotfQualifier.WLL_CHANNEL)
+					else  if ( aotfQualifier == EAotfQualifier.eSupercontinuumVisible)
 					{
 						label.Text = "WLL " + waveLength.ToString() + postFixRegular;
 					}

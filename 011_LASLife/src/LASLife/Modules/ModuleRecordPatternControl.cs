@@ -454,7 +454,7 @@ namespace LASLife.Modules {
 						HWServerConnection.ServerStateNode_ATL_SequenceBlockInfo blockSel = (HWServerConnection.ServerStateNode_ATL_SequenceBlockInfo) HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_RecordPattern.SelectedIndex];
 						// If neither macro nor pause is selected set the current selected element
 						if( (int) blockSel.Type.Get() != (int) EATLBlockType.eATL_SEQUENCE_MACRO 
-                            && (int) blockSel.Type.Get() != (int) EATLBlockType.eATL_SEQUENCE_DELAY) 
+                            && (int) blockSel.Type.Get() != (int) EATLBlockType.eATLBlockPause) 
                         {
 							// If not already set the current selected element
 							if( nSelectedElementID != (uint) blockSel.ElementID.Get()) {
@@ -586,7 +586,7 @@ namespace LASLife.Modules {
 					}
 					// A pause keeps its name and appends its time, for example a pause named
 					// "Wait" with 2.5 shows as "Wait (2.5 s)".
-					if( (int) blockInfo.Type.Get() == (int) EATLBlockType.eATL_SEQUENCE_DELAY) {
+					if( (int) blockInfo.Type.Get() == (int) EATLBlockType.eATLBlockPause) {
 						recordItem.ItemType = LASLife.Controls.EItemType.ePause;
 						string strPauseTime = System.Convert.ToString( (double) blockInfo.PauseTime.Get());
 						recordItem.Text = recordItem.Text + " (" + strPauseTime + " s)";
@@ -624,7 +624,7 @@ namespace LASLife.Modules {
 						}
 					}
 					// For a pause the delay trigger replaces any left-hand text built above.
-					if( nOutTriggerOnDelay >= 0 && (int) blockInfo.Type.Get() == (int) EATLBlockType.eATL_SEQUENCE_DELAY) {
+					if( nOutTriggerOnDelay >= 0 && (int) blockInfo.Type.Get() == (int) EATLBlockType.eATLBlockPause) {
 						recordItem.TextTriggerLeft = GetTriggerText( (ETriggerQualifier) nOutTriggerOnDelay);
 					}
 
@@ -756,7 +756,7 @@ namespace LASLife.Modules {
 					uint nEyePieceCameraBlockID = (uint) HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.EPCameraBlockID.Get();
 					// If neither macro nor pause, or the eye piece camera block, enable everything
 					if( ((int) blockSel.Type.Get() != (int) EATLBlockType.eATL_SEQUENCE_MACRO && 
-						(int) blockSel.Type.Get() != (int) EATLBlockType.eATL_SEQUENCE_DELAY) ||
+						(int) blockSel.Type.Get() != (int) EATLBlockType.eATLBlockPause) ||
 						nCurrentBlockID == nEyePieceCameraBlockID) {
 						// Enable everything
 						MainFrame.Instance.MainPanel.Enabled = true;
@@ -846,43 +846,43 @@ namespace LASLife.Modules {
 		private string GetTriggerText(ETriggerQualifier eTrigger) {
 			string strText = "";
 			switch( eTrigger) {
-				case ETriggerQualifier.eTQ_NONE:
+				case ETriggerQualifier.eNoTrigger:
 					strText = "";
 					break;
-				case ETriggerQualifier.eTQ_IMIN_1:
+				case ETriggerQualifier.eInTrigger1:
 					strText = "IN 1";
 					break;
-				case ETriggerQualifier.eTQ_IMIN_2:
+				case ETriggerQualifier.eInTrigger2:
 					strText = "IN 2";
 					break;
-				case ETriggerQualifier.eTQ_IMIN_3:
+				case ETriggerQualifier.eInTrigger3:
 					strText = "IN 3";
 					break;
-				case ETriggerQualifier.eTQ_IMIN_4:
+				case ETriggerQualifier.eInTrigger4:
 					strText = "IN 4";
 					break;
-				case ETriggerQualifier.eTQ_OMOUT_1:
+				case ETriggerQualifier.eOutTrigger1:
 					strText = "OUT 1";
 					break;
-				case ETriggerQualifier.eTQ_OMOUT_2:
+				case ETriggerQualifier.eOutTrigger2:
 					strText = "OUT 2";
 					break;
-				case ETriggerQualifier.eTQ_OMOUT_3:
+				case ETriggerQualifier.eOutTrigger3:
 					strText = "OUT 3";
 					break;
-				case ETriggerQualifier.eTQ_OMOUT_4:
+				case ETriggerQualifier.eOutTrigger4:
 					strText = "OUT 4";
 					break;
-				case ETriggerQualifier.eTQ_OMOUT_5:
+				case ETriggerQualifier.eOutTrigger5:
 					strText = "OUT 5";
 					break;
-				case ETriggerQualifier.eTQ_OMOUT_6:
+				case ETriggerQualifier.eOutTrigger6:
 					strText = "OUT 6";
 					break;
-				case ETriggerQualifier.eTQ_OMOUT_7:
+				case ETriggerQualifier.eOutTrigger7:
 					strText = "OUT 7";
 					break;
-				case ETriggerQualifier.eTQ_OMOUT_8:
+				case ETriggerQualifier.eOutTrigger8:
 					strText = "OUT 8";
 					break;
 				default:
@@ -1194,7 +1194,7 @@ namespace LASLife.Modules {
 					// Set the ID of the selected element as insert position
 					insertElementCmd.ElementAfterID = (uint) blockInfo.ElementID.Get();
 					// Set the new block type to delay
-					insertElementCmd.BlockType = (uint) EATLBlockType.eATL_SEQUENCE_DELAY;
+					insertElementCmd.BlockType = (uint) EATLBlockType.eATLBlockPause;
 					// Execute the command
 					insertElementCmd.Do();
 				}

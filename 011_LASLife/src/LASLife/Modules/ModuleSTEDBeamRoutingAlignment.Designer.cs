@@ -487,7 +487,7 @@ namespace LASLife.Modules
 
 		private void StopScanning ()
 		{
-			if ((EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get() != EScanState.eREADY)
+			if ((EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get() != EScanState.eScanIdle)
 			{
 				Command_StopAcquiring command = new Command_StopAcquiring ();
 				command.Do();

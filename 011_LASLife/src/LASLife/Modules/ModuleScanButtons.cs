@@ -188,7 +188,7 @@ namespace LASLife.Modules
                 
                 bool bIsScanAllowed = IsScanAllowed();
 
-               if ((eScanState == EScanState.eScanStateRunning) || HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsInSeriesPauseLiveIsRunning.Value)
+               if ((eScanState != EScanState.eScanIdle) || HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsInSeriesPauseLiveIsRunning.Value)
                {
                    bool isFLIMActive = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.IsRunning.Value;
                }
@@ -499,7 +499,7 @@ namespace LASLife.Modules
             // The confocal check counts only when the current data source is confocal. The camera
             // check below likewise needs the PixelFly source, so at most one of the two branches
             // applies.
-            if((bool)HWServerConnection.ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Get() && dataSrc == EDataSource.eConfocal)
+            if((bool)HWServerConnection.ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Get() && dataSrc == EDataSource.eDataSourceConfocal)
             {                            
                 // A single active detector is enough to allow the scan. The loop goes through
                 // every detector without stopping early, which only costs time.
@@ -512,7 +512,7 @@ namespace LASLife.Modules
                 }                               
             }
 
-            if((bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Get()  && dataSrc == EDataSource.ePixelFly)
+            if((bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Get()  && dataSrc == EDataSource.eDataSourceCamera)
             {
                 if (((SubjectNodeArray)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList).Count >= 0)
                 {

@@ -5,8 +5,7 @@ using System.Xml.Serialization;
 
 using System.Drawing.Imaging;
 using System.ComponentModel;
-using VelmeTro.DataContainer;
-using VelmeTro.SoftwarePatterns;
+using SoftwarePatterns;
 using LASLife.GUI;
 using VelmeTro;
 using VelmeTro.GUI;
@@ -280,7 +279,7 @@ namespace LASLife.Modules
 			catch(Exception exp)
 			{
 				m_bButtonChecking = false;
-				VelmeTro.SoftwarePatterns.DebugTracer	Trace = new SoftwarePatterns.DebugTracer();
+				SoftwarePatterns.DebugTracer	Trace = new SoftwarePatterns.DebugTracer();
 				Trace.Write( exp);
 				Trace.Trace();
 			}

@@ -746,7 +746,7 @@ namespace LASLife.Modules
 					// FCS does not have any sequential scan imaginable
 					break;
 				default:
-					if (atlMode == EATLUIMode.EM_ATL_UI_Sequential)
+					if (atlMode == EATLUIMode.eATLUIModeSequential)
 					{
 						ScanModeParameter _pm	= new ScanModeParameter();
 						_pm.ModuleID			= "ModuleSequentialScan";
@@ -755,9 +755,9 @@ namespace LASLife.Modules
 
 						GUISubjectNode.Instance.SequentialState.Set(true);
 					}
-					else if(	(atlMode == EATLUIMode.TCSHL_ATL_UI_Mode_Advanced) ||
-							(atlMode == EATLUIMode.EM_ATL_UI_Simple) ||
-							(atlMode == EATLUIMode.TCSHL_ATL_UI_Mode_HCSOptimized))
+					else if(	(atlMode == EATLUIMode.eATLUIModeATL) ||
+							(atlMode == EATLUIMode.eATLUIModeATL) ||
+							(atlMode == EATLUIMode.eATLUIModeATL))
 					{
 						if (blockType == EATLBlockType.TCSHL_ATL_Block_StackedTime)
 						{
@@ -811,10 +811,10 @@ namespace LASLife.Modules
 			{
 				// Sequential can be toggled only when no ATL mode is set or the ATL mode is
 				// already sequential, and the scanner supports it. The check follows the ATL mode.
-				button.Enabled								=    (atlMode == EATLUIMode.EM_ATL_Undefined)
-																		|| (atlMode == EATLUIMode.EM_ATL_UI_Sequential);
+				button.Enabled								=    (atlMode == EATLUIMode.eATLUIModeOff)
+																		|| (atlMode == EATLUIMode.eATLUIModeSequential);
 				button.Enabled	&= (bool)		ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoSequential.Get();
-				button.CheckState							= (atlMode == EATLUIMode.EM_ATL_UI_Sequential);
+				button.CheckState							= (atlMode == EATLUIMode.eATLUIModeSequential);
 			}
 			// Relayout is needed because ResizeControls shows or hides the sequential toolbar for
 			// the same ATL modes.
@@ -895,8 +895,8 @@ namespace LASLife.Modules
 
 			// The sequential toolbar appears only when no ATL mode is set or the mode is
 			// sequential. Otherwise the stage toolbar moves into its slot next to the combo box.
-			m_ToolBarSequential.Visible			= (atlMode == EATLUIMode.EM_ATL_Undefined) || (atlMode == EATLUIMode.EM_ATL_UI_Sequential);
-			if ((atlMode == EATLUIMode.EM_ATL_Undefined) || (atlMode == EATLUIMode.EM_ATL_UI_Sequential))
+			m_ToolBarSequential.Visible			= (atlMode == EATLUIMode.eATLUIModeOff) || (atlMode == EATLUIMode.eATLUIModeSequential);
+			if ((atlMode == EATLUIMode.eATLUIModeOff) || (atlMode == EATLUIMode.eATLUIModeSequential))
 			{
 				// The toolbars are laid out left to right with gaps of 10 and 8 pixels.
 				m_ToolBarSequential.Location	= new Point(m_ComboBoxScanModes.Right + 10, 25);

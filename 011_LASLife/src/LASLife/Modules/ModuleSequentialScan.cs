@@ -1,12 +1,10 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using LMSDataContainer;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using VelmeTro.General;
-using VelmeTro.ViewerInterface;
 using BRABETIX;
 using HWServerConnection;
 using GUISubject;
@@ -113,7 +111,7 @@ namespace LASLife.Modules
 				// Turning ATL off disables the panel and each mode and file control explicitly, so
 				// they stay disabled if the panel itself is later re-enabled.
 				EATLUIMode eATLUIMode = (EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-				if (eATLUIMode == EATLUIMode.ATL_UIMODE_OFF)
+				if (eATLUIMode == EATLUIMode.eATLUIModeOff)
 				{
 					Enabled						= false;
                     m_RButtonFrames.Enabled = false;
@@ -197,11 +195,11 @@ namespace LASLife.Modules
 		{
 			switch(eMode)
 			{
-				case ESequentialMode.SEQUENT_FRAMEBYFRAME:
+				case ESequentialMode.eSequentialFrame:
 					return "between frame";
-				case ESequentialMode.SEQUENT_LINEBYLINE:
+				case ESequentialMode.eSequentialLine:
 					return "between line";
-				case ESequentialMode.SEQUENT_STACKBYSTACK:
+				case ESequentialMode.eSequentialStack:
 					return "between stacks";
 				default:
 					return "";
@@ -236,7 +234,7 @@ namespace LASLife.Modules
 				iMaxSeqCount = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequenceLineByLineCountLimit.Get();
 				// The server-side limit applies only to line-by-line mode; every other mode is
 				// capped at a fixed 32 settings regardless of what the server reports.
-				if(eMode != ESequentialMode.SEQUENT_LINEBYLINE) iMaxSeqCount = 32;
+				if(eMode != ESequentialMode.eSequentialLine) iMaxSeqCount = 32;
 				iSeqCount = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Count;
 				// The count is read after the mode, so a setting added elsewhere between these
 				// reads is not seen; the check uses the current block size only.
@@ -520,7 +518,7 @@ namespace LASLife.Modules
 			m_RButtonLines.Location				= new Point(10, m_ToolBarSettings.Bottom + 10);
 			m_RButtonLines.Size					= new Size(150, 25);
 			m_RButtonLines.Text					= ResLibrary.ResObj.Instance.GetString("ID_ModuleSequentialScan_BetweenLines");
-			m_RButtonLines.Tag					= ESequentialMode.SEQUENT_LINEBYLINE;
+			m_RButtonLines.Tag					= ESequentialMode.eSequentialLine;
 			m_RButtonLines.CheckedChanged		+= new EventHandler(SequentialModeRadiosChanged);
 			m_Enabler1							= new ScanDependentEnabler( m_RButtonLines );
 
@@ -531,7 +529,7 @@ namespace LASLife.Modules
 			m_RButtonFrames.Location			= new Point(10, m_RButtonLines.Bottom + 10);
 			m_RButtonFrames.Size				= new Size(150, 25);
 			m_RButtonFrames.Text				= ResLibrary.ResObj.Instance.GetString("ID_ModuleSequentialScan_BetweenFrames");
-			m_RButtonFrames.Tag					= ESequentialMode.SEQUENT_FRAMEBYFRAME;
+			m_RButtonFrames.Tag					= ESequentialMode.eSequentialFrame;
 			m_RButtonFrames.CheckedChanged		+= new EventHandler(SequentialModeRadiosChanged);
 			m_Enabler2							= new ScanDependentEnabler( m_RButtonFrames );
 
@@ -542,7 +540,7 @@ namespace LASLife.Modules
 			m_RButtonStacks.Location			= new Point(10, m_RButtonFrames.Bottom + 10);
 			m_RButtonStacks.Size				= new Size(150, 25);
 			m_RButtonStacks.Text				= ResLibrary.ResObj.Instance.GetString("ID_ModuleSequentialScan_BetweenStacks");
-			m_RButtonStacks.Tag					= ESequentialMode.SEQUENT_STACKBYSTACK;
+			m_RButtonStacks.Tag					= ESequentialMode.eSequentialStack;
 			m_RButtonStacks.CheckedChanged		+= new EventHandler(SequentialModeRadiosChanged);
 			m_Enabler3							= new ScanDependentEnabler( m_RButtonStacks );
 
@@ -641,9 +639,9 @@ namespace LASLife.Modules
 			
 				// Checking a radio button here raises SequentialModeRadiosChanged, which sees the
 				// same mode and does not write it back.
-				if(esmMode == ESequentialMode.SEQUENT_LINEBYLINE) m_RButtonLines.Checked = true;
-				if(esmMode == ESequentialMode.SEQUENT_FRAMEBYFRAME) m_RButtonFrames.Checked = true;
-				if(esmMode == ESequentialMode.SEQUENT_STACKBYSTACK) m_RButtonStacks.Checked = true;
+				if(esmMode == ESequentialMode.eSequentialLine) m_RButtonLines.Checked = true;
+				if(esmMode == ESequentialMode.eSequentialFrame) m_RButtonFrames.Checked = true;
+				if(esmMode == ESequentialMode.eSequentialStack) m_RButtonStacks.Checked = true;
 			}
 			catch (Exception ex)
 			{
@@ -945,7 +943,7 @@ namespace LASLife.Modules
 			{
                 // In line-by-line mode only Minus and Plus are disabled, so scan buttons stay
                 // selectable; in other modes the whole toolbar is disabled.
-                if (esmMode == ESequentialMode.SEQUENT_LINEBYLINE)
+                if (esmMode == ESequentialMode.eSequentialLine)
                 {
                     ToolBarBtn btnMinus = m_ToolBarSettings.Buttons[GetIndexOfButton("Minus")];
                     ToolBarBtn btnPlus = m_ToolBarSettings.Buttons[GetIndexOfButton("Plus")];

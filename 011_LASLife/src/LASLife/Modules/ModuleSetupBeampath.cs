@@ -66,8 +66,8 @@ namespace LASLife.Modules
 			EATLUIMode atlMode = (EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 			// The spectrometer is offered only when the analyser exists, scanning is stopped and
 			// the ATL mode is either the main menu or the matrix screener mode.
-			bEnabled &= ( scanState == EScanState.eStop );
-			bEnabled &= ( ( atlMode == EATLUIMode.eATLModeMainMenu ) || ( atlMode == EATLUIMode.eMatrixScreenerMode ) );
+			bEnabled &= ( scanState == EScanState.eScanIdle );
+			bEnabled &= ( ( atlMode == EATLUIMode.eATLUIModeOff ) || ( atlMode == EATLUIMode.eMatrixScreenerMode ) );
 			this.m_ButtonSpectrometer.Enabled = bEnabled;
 		}
 		#endregion Update Helper Methods

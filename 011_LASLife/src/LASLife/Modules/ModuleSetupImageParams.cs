@@ -125,11 +125,11 @@ namespace LASLife.Modules
 				EScanDirection actValue;
 				if(m_CheckBoxBiDirX.Checked == true)
 				{
-					actValue = EScanDirection.SD_DUO;
+					actValue = EScanDirection.eBidirectional;
 				}
 				else
 				{
-					actValue = EScanDirection.SD_SINGLE;
+					actValue = EScanDirection.eUnidirectional;
 				}
 				ServerStateNode_Root.Instance.Confocal.ScanningParameter.ScanDirectionX.Set((int)actValue);
 				// Setting the value alone does not notify other observers; this call passes the
@@ -304,7 +304,7 @@ namespace LASLife.Modules
 				bool flagCanDo = (bool)ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoScanDirectionX.Get();
 				EScanDirection actDirection = (EScanDirection)(int)ServerStateNode_Root.Instance.Confocal.ScanningParameter.ScanDirectionX.Get();
 		
-				if(actDirection == EScanDirection.SD_DUO)
+				if(actDirection == EScanDirection.eBidirectional)
 				{
 					m_CheckBoxBiDirX.Checked = true;
 				}

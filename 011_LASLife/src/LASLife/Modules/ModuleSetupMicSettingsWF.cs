@@ -5,10 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
 
-using GUILogic;
-using GUILibrary;
 using GUISubject;
-using LMSRoutedInterfacesWrapper;
 using VelmeTro.GUI;
 using SoftwarePatterns;
 using HWServerConnection;

@@ -4,9 +4,6 @@ using System.Windows.Forms;
 
 using VelmeTro.Drawing;
 using VelmeTro.GUI;
-using VelmeTro.Utilities;
-using VelmeTro.GUI.Forms;
-using VelmeTro.MatrixScreenerManager;
 using SoftwarePatterns;
 using GUISubject;
 using HWServerConnection;

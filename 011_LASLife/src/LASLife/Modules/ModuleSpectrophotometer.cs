@@ -482,7 +482,7 @@ namespace LASLife.Modules
 		private void UpdateLambdaBandWidthSize ( double BandWidth )
 		{
 			ELambdaBandWidthMode bandWidthMode = ( ELambdaBandWidthMode ) ( int ) ServerStateNode_Root.Instance.Confocal.LambdaExcitation.LambdaBandWithModeForSPUnitMovement.Get();
-			if ( bandWidthMode == ELambdaBandWidthMode.UserDefined && GUISubjectNode.Instance.IsLambdaModeLarge.Value )
+			if ( bandWidthMode == ELambdaBandWidthMode.eLambdaBandWidthModeVariable && GUISubjectNode.Instance.IsLambdaModeLarge.Value )
 			{
 				ServerStateNode_Root.Instance.Confocal.LambdaExcitation.LambdaBandWithSize.Set(BandWidth);
 			}

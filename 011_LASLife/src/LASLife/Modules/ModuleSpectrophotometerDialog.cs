@@ -4,13 +4,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using GUILibrary.FastTooltips;
 
 using VelmeTro.General;
-using LASLife.Helpers;
 using GUISubject;
 using SoftwarePatterns;
-using GUILibrary.Macros;
 
 namespace LASLife.Modules
 {

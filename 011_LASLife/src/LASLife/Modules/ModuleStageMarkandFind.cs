@@ -10,9 +10,6 @@ using SoftwarePatterns;
 using GUISubject;
 using GUISubject.ParameterSafes;
 using HWServerConnection;
-using Alrinor.LASAF.GUIElements;
-using Alrinor.LASAF.GUIElements.CustomControls;
-using Alrinor.LASAF.GUILibrary;
 using BRABETIX;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
@@ -211,7 +208,7 @@ namespace LASLife.Modules {
                         if( m_ComboPositions.SelectedIndex >= 0)
                         {
                             EScanState ScanState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                            bool bInScan = (ScanState == EScanState.E_SCAN_STATE_INSCAN);
+                            bool bInScan = (ScanState != EScanState.eScanIdle);
                             bool bInSeriesPause = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsInSeriesPauseActive.Get();
                             // Redefining a position is blocked while scanning or in a series
                             // pause, because it would overwrite a point the acquisition may be
@@ -311,7 +308,7 @@ namespace LASLife.Modules {
                             || m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsInSeriesPauseActive))
                     {
                         EScanState ScanState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                        bool bInScan = (ScanState == EScanState.E_SCAN_STATE_INSCAN);
+                        bool bInScan = (ScanState != EScanState.eScanIdle);
                         // The position list stays usable during a series pause even though a scan
                         // is formally running. Redefine is still blocked in the pause.
                         m_ComboPositions.Enabled = !bInScan
@@ -1040,7 +1037,7 @@ namespace LASLife.Modules {
             {
                 m_bCanDoZWide = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.CanDoZWide.Get();
                 EDataSource 		eCurrentSourceType = (EDataSource)(uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
-                if(eCurrentSourceType==EDataSource.E_SOURCE_WIDEFIELD)
+                if(eCurrentSourceType==EDataSource.eDataSourceCamera)
                 {
                     m_bWidefield = true;
                     bYaxesFlipState = (bool)HWServerConnection.ServerStateNode_Root.Instance.Stage.TileScan.IsAF6000LX.Get();
@@ -1115,13 +1112,13 @@ namespace LASLife.Modules {
             BRABETIX.EZUseMode eZMode = (BRABETIX.EZUseMode) HWServerConnection.ServerStateNode_Root.Instance.Stage.ZPositionMode.Get();
             ResLibrary.ResObj.Instance.GetString(eZMode.ToString());
 
-            if( eZMode == BRABETIX.EZUseMode.E_Z_GALVO_USE)
+            if( eZMode == BRABETIX.EZUseMode.eUseGalvo)
             {
                 m_LabelZPos.Text = "z-Galvo-Pos.";
                 m_LabelZPos.Size = new Size(60,20);
                 m_LabelZPos.Update();
             }
-            else if( eZMode == BRABETIX.EZUseMode.E_Z_WIDE_USE)
+            else if( eZMode == BRABETIX.EZUseMode.eUseZWide)
             {
                 m_LabelZPos.Text = "z-Wide-Pos.";
                 m_LabelZPos.Size = new Size(60,20);
@@ -1797,7 +1794,7 @@ namespace LASLife.Modules {
             public int MinZoomFactorDef   = 1000;
             public int MinZoomFactor      = 1000;
             public int ZoomFactor         = 1;
-            public int ZMode              = (int)BRABETIX.EZUseMode.E_Z_GALVO_USE;
+            public int ZMode              = (int)BRABETIX.EZUseMode.eUseGalvo;
             public double UnitScaler       = 1.0;
             public double MeterFactor      = 1000000.0;
             private double xMinPos         = 0;         // minimal x position device

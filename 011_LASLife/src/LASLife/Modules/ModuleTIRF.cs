@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using VelmeTro;
-using VelmeTro.ApplicationModuleServices;
 using VelmeTro.GUI;
-using VelmeTro.GUI.Services;
 using VelmeTro.General;
 using VelmeTro.SubControls;
 
@@ -19,7 +17,6 @@ using CommonDataStructures;
 using ResLibrary;
 
 using BRABETIX;
-using HWServerConnection.Commands;
 
 #endregion
 
@@ -1337,11 +1334,11 @@ namespace LASLife.Modules
                 EWorkflowBar nWorkflowBar = (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get();
                 // Validation is deferred: leaving for LifeMode arms a flag, and the calibration
                 // state is rechecked only on the next return to Configurator.
-                if (nWorkflowBar == EWorkflowBar.LifeMode)
+                if (nWorkflowBar == EWorkflowBar.eWFB_Acquire)
                 {
                     m_bPrepareForTIRFValidation = true;
                 }
-                else if (nWorkflowBar == EWorkflowBar.Configurator && m_bPrepareForTIRFValidation)
+                else if (nWorkflowBar == EWorkflowBar.eWFB_Configuration && m_bPrepareForTIRFValidation)
                 {
                     m_bPrepareForTIRFValidation = false;
                     this.CheckTIRFCalibrationState();

@@ -2,7 +2,6 @@
 
 using VelmeTro.GUI;
 using VelmeTro.General;
-using VelmeTro.HWServerConnection;
 
 using SoftwarePatterns;
 
@@ -570,7 +569,7 @@ namespace LASLife.Modules
                 {
 
                     int state = (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                    if (state == (int)EScanState.Finished)
+                    if (state == (int)EScanState.eScanIdle)
                     {
                         UpdateOverlapMode();
                     }
@@ -1501,7 +1500,7 @@ namespace LASLife.Modules
 		{
 			// Duration mode is identified only by the calculation mode on the server.
 			uint mode = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.TStackInfo.CalculationMode.Get();
-			m_RadioDuration.Checked = (mode == (uint)TACQUISITIONMODE.AQM_STACK_TTIMER);
+			m_RadioDuration.Checked = (mode == (uint)ETimeCalculation.eCompleteTimeCalculation);
 
 			double completeTime = (double)HWServerConnection.ServerStateNode_Root.Instance.Acquire.TStackInfo.CompleteTime.Get();
 			string timeUnit = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.TStackInfo.TimeUnit.Get();
@@ -1543,7 +1542,7 @@ namespace LASLife.Modules
             uint mode = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.TStackInfo.CalculationMode.Get();
 			// Cycle mode and non-stop share the same calculation mode, so the non-stop flag is
 			// what tells them apart.
-			m_RadioCycle.Checked = (!m_RadioNonStop.Checked && mode == (uint)TACQUISITIONMODE.AQM_STACK_TSERIE);
+			m_RadioCycle.Checked = (!m_RadioNonStop.Checked && mode == (uint)ETimeCalculation.eReplicationCalculation);
 
             m_LabelLinesPerPage.Visible = m_bIsXTMode  &&  (!m_RadioNonStop.Checked);
             m_LabelPages.Visible = m_bIsXTMode  &&  (!m_RadioNonStop.Checked);
@@ -1875,7 +1874,7 @@ namespace LASLife.Modules
 			{
 				SetIntervalTime();
 				SetDurationTime();
-				mode = (uint)TACQUISITIONMODE.AQM_STACK_TTIMER;
+				mode = (uint)ETimeCalculation.eCompleteTimeCalculation;
 			}
 
 			// is cycle?
@@ -1888,14 +1887,14 @@ namespace LASLife.Modules
                     SetLinesPerPageCount();
                 }
 
-                mode = (uint)TACQUISITIONMODE.AQM_STACK_TSERIE;
+                mode = (uint)ETimeCalculation.eReplicationCalculation;
 			}
 
 			// is non-stop?
 			if (m_RadioNonStop.Checked)
 			{
 				SetIntervalTime();
-				mode = (uint)TACQUISITIONMODE.AQM_STACK_TSERIE;
+				mode = (uint)ETimeCalculation.eReplicationCalculation;
 			}
 
             

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using VelmeTro.GUI;
 using SoftwarePatterns;
-using GUILibraryLight.GUI;
 using System.Text;
 
 namespace LASLife.Modules

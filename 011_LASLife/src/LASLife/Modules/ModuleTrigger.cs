@@ -10,7 +10,6 @@ using HWServerConnection;
 using ResLibrary;
 using SystemResLibrary;
 using BRABETIX;
-using DataContainerWrapper;
 
 namespace LASLife.Modules
 {
@@ -216,7 +215,7 @@ namespace LASLife.Modules
                     
                         BRABETIX.ETriggerQualifier e_TriggerInName = (ETriggerQualifier)nValue;
                         // TRG_IN1 is the zero reference, so TRG_IN1 itself shows as "Input: 1".
-                        BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.TRG_IN1;
+                        BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.eInTrigger1;
                         string strTriggerIn = CreateTriggerString("Input: ", "No Input: ", e_TriggerInName, EReferenceZero);
 
                         m_ComboBoxTriggerIn.Items.Add(strTriggerIn);
@@ -232,7 +231,7 @@ namespace LASLife.Modules
                     {
                     
                         BRABETIX.ETriggerQualifier e_TriggerOutName = (ETriggerQualifier)nValue;
-                        BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.TRG_OUT1;
+                        BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.eOutTrigger1;
                         string strTriggerOut = CreateTriggerString("Output: ", "No Output: ", e_TriggerOutName, EReferenceZero);
 
                         m_ComboBoxTriggerOut.Items.Add(strTriggerOut);
@@ -317,7 +316,7 @@ namespace LASLife.Modules
         {
 
             // Convert the user input into trigger description
-            BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.TRG_IN1;
+            BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.eInTrigger1;
             BRABETIX.ETriggerQualifier e_TriggerInName = GetTriggerQualifier("Input: ", m_ComboBoxTriggerIn.Text, EReferenceZero);
 
             // The cast writes the raw enum integer, so an unparsed entry sends -1.
@@ -329,7 +328,7 @@ namespace LASLife.Modules
         private void m_ComboBoxTriggerOut_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             // Convert the user input into trigger description
-            BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.TRG_OUT1;
+            BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.eOutTrigger1;
             // This uses the same conversion as the input box, with TRG_OUT1 as the zero reference.
             BRABETIX.ETriggerQualifier e_TriggerOutName = GetTriggerQualifier("Output: ", m_ComboBoxTriggerOut.Text, EReferenceZero);
 

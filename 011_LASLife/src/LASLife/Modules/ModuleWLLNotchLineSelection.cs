@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using GUISubject;
 using GUISubject.Helper;
-using Alrinor.LASAF.GUILibrary;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using SoftwarePatterns;
@@ -85,7 +84,7 @@ namespace LASLife.Modules
             {
                 EATLUIMode atlMode = (EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 
-                if (atlMode == EATLUIMode.AtlUiMode_FLIM_MICRO && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CanDoMicroFLIMWLL.Value)
+                if (atlMode == EATLUIMode.eATLUIModeWizardFLIM && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CanDoMicroFLIMWLL.Value)
                 {
                     Enabled = true;
                 }

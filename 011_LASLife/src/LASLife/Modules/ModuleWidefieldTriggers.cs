@@ -7,7 +7,6 @@ namespace LASLife.Modules {
     using BRABETIX;
     using HWServerConnection;
     using GUISubject;
-    using UpdaterLink;
     using LASLife.DesignerControls;
 
     /// <summary>
@@ -69,7 +68,7 @@ namespace LASLife.Modules {
             m_PanelControls.ComboBoxOutMode.Items.Clear();
             m_PanelControls.ComboBoxInMode.Items.Clear();
             // The arrays are expected to hold boxed ints that cast to the enums. A value with no
-            // case in GetTriggerText is added as an empty string, which maps back to eNone.
+            // case in GetTriggerText is added as an empty string, which maps back to eNoTrigger.
             // Duplicate values give duplicate items, and IndexOf later matches only the first.
             Array names1 = (System.Array)ServerStateNode_Root.Instance.Camera.ChannelList.TriggerInArray.Get();
             Array names2 = (System.Array)ServerStateNode_Root.Instance.Camera.ChannelList.TriggerOutArray.Get();
@@ -78,9 +77,9 @@ namespace LASLife.Modules {
 
             foreach (int i in names1) {
                 ETriggerQualifier _eTrigger = (ETriggerQualifier)i;
-                // eNone is added as "None" directly. GetTriggerText would give the same string, so
+                // eNoTrigger is added as "None" directly. GetTriggerText would give the same string, so
                 // the branch only keeps that text fixed.
-                if (_eTrigger != ETriggerQualifier.eNone) {
+                if (_eTrigger != ETriggerQualifier.eNoTrigger) {
                     String _strTrigger = GetTriggerText(_eTrigger);
                     m_PanelControls.ComboBoxTrigIn.Items.Add(_strTrigger);
                 } else {
@@ -89,7 +88,7 @@ namespace LASLife.Modules {
             }
             foreach (int i in names2) {
                 ETriggerQualifier _eTrigger = (ETriggerQualifier)i;
-                if (_eTrigger != ETriggerQualifier.eNone) {
+                if (_eTrigger != ETriggerQualifier.eNoTrigger) {
                     String _strTrigger = GetTriggerText(_eTrigger);                    
                     m_PanelControls.ComboBoxTrigOut.Items.Add(_strTrigger);
                 } else {
@@ -98,7 +97,7 @@ namespace LASLife.Modules {
             }
             foreach (int i in names3) {
                 EWFTriggerMode _eTrigger = (EWFTriggerMode)i;
-                if (_eTrigger != EWFTriggerMode.eNone) {
+                if (_eTrigger != EWFTriggerMode.eWFTriggerModeNotSupported) {
                     String _strTrigger = GetTriggerModeText(_eTrigger);
                     m_PanelControls.ComboBoxInMode.Items.Add(_strTrigger);
                 } else {
@@ -107,7 +106,7 @@ namespace LASLife.Modules {
             }
             foreach (int i in names4) {
                 EWFTriggerMode _eTrigger = (EWFTriggerMode)i;
-                if (_eTrigger != EWFTriggerMode.eNone) {
+                if (_eTrigger != EWFTriggerMode.eWFTriggerModeNotSupported) {
                     String _strTrigger = GetTriggerModeText(_eTrigger);
                     m_PanelControls.ComboBoxOutMode.Items.Add(_strTrigger);
                 } else {
@@ -230,7 +229,7 @@ namespace LASLife.Modules {
                     cmd.TriggerMode = (int)_eQualifier;
                     try {
                         //If you are in mode device trigger you cannot really select a trigger qualifier because that depends on the device.
-                        m_PanelControls.ComboBoxTrigIn.Enabled = (_eQualifier != EWFTriggerMode.eNone);
+                        m_PanelControls.ComboBoxTrigIn.Enabled = (_eQualifier != EWFTriggerMode.eWFTriggerModeNotSupported);
                         cmd.Do();
                     } catch (Exception ex) { RALVONOMessageBox.Show(ex.ToString()); }
                 }
@@ -259,7 +258,7 @@ namespace LASLife.Modules {
                     cmd.TriggerMode = (int)_eQualifier;
                     try {
                         //If you are in mode device trigger you cannot really select a trigger qualifier because that depends on the device.
-                        m_PanelControls.ComboBoxTrigOut.Enabled = (_eQualifier != EWFTriggerMode.eNone);
+                        m_PanelControls.ComboBoxTrigOut.Enabled = (_eQualifier != EWFTriggerMode.eWFTriggerModeNotSupported);
                         cmd.Do();
                     } catch (Exception ex) { RALVONOMessageBox.Show(ex.ToString()); }
                 }
@@ -312,8 +311,8 @@ namespace LASLife.Modules {
                 m_PanelControls.ComboBoxInMode.SelectedIndexWithoutEvent = iIndex;
 
                 //If you are in mode device trigger you cannot really select a trigger qualifier because that depends on the device.
-                m_PanelControls.ComboBoxTrigIn.Enabled = (_eTriggerInMode != EWFTriggerMode.eNone);
-                m_PanelControls.ComboBoxTrigOut.Enabled = (_eTriggerOutMode != EWFTriggerMode.eNone);
+                m_PanelControls.ComboBoxTrigIn.Enabled = (_eTriggerInMode != EWFTriggerMode.eWFTriggerModeNotSupported);
+                m_PanelControls.ComboBoxTrigOut.Enabled = (_eTriggerOutMode != EWFTriggerMode.eWFTriggerModeNotSupported);
             }
         }
 
@@ -325,21 +324,21 @@ namespace LASLife.Modules {
         private String GetTriggerText(ETriggerQualifier eTrigger) { 
             String str = "";
             switch (eTrigger) {
-                case ETriggerQualifier.eNone: str = "None"; break;
-                case ETriggerQualifier.eIN1: str = "IN 1"; break;
-                case ETriggerQualifier.eIN2: str = "IN 2"; break;
-                case ETriggerQualifier.eIN3: str = "IN 3"; break;
-                case ETriggerQualifier.eIN4: str = "IN 4"; break;
+                case ETriggerQualifier.eNoTrigger: str = "None"; break;
+                case ETriggerQualifier.eInTrigger1: str = "IN 1"; break;
+                case ETriggerQualifier.eInTrigger2: str = "IN 2"; break;
+                case ETriggerQualifier.eInTrigger3: str = "IN 3"; break;
+                case ETriggerQualifier.eInTrigger4: str = "IN 4"; break;
                 case ETriggerQualifier.eCamIn1: str = "IN 5"; break;
                 case ETriggerQualifier.eCamIn2: str = "IN 6"; break;
-                case ETriggerQualifier.eOUT1: str = "OUT 1"; break;
-                case ETriggerQualifier.eOUT2: str = "OUT 2"; break;
-                case ETriggerQualifier.eOUT3: str = "OUT 3"; break;
-                case ETriggerQualifier.eOUT4: str = "OUT 4"; break;
-                case ETriggerQualifier.eOUT5: str = "OUT 5"; break;
-                case ETriggerQualifier.eOUT6: str = "OUT 6"; break;
-                case ETriggerQualifier.eOUT7: str = "OUT 7"; break;
-                case ETriggerQualifier.eOUT8: str = "OUT 8"; break;
+                case ETriggerQualifier.eOutTrigger1: str = "OUT 1"; break;
+                case ETriggerQualifier.eOutTrigger2: str = "OUT 2"; break;
+                case ETriggerQualifier.eOutTrigger3: str = "OUT 3"; break;
+                case ETriggerQualifier.eOutTrigger4: str = "OUT 4"; break;
+                case ETriggerQualifier.eOutTrigger5: str = "OUT 5"; break;
+                case ETriggerQualifier.eOutTrigger6: str = "OUT 6"; break;
+                case ETriggerQualifier.eOutTrigger7: str = "OUT 7"; break;
+                case ETriggerQualifier.eOutTrigger8: str = "OUT 8"; break;
                 default: str = ""; break; 
             }
             return str;
@@ -347,27 +346,27 @@ namespace LASLife.Modules {
 
         /// <summary>
         /// Text-to-enum inverse of GetTriggerText. Any text with no case, including an empty
-        /// string, gives eNone. An unmapped line is therefore sent as None rather than rejected.
+        /// string, gives eNoTrigger. An unmapped line is therefore sent as None rather than rejected.
         /// </summary>
         private ETriggerQualifier GetTriggerQualifier(String strTriggerName) {
-            ETriggerQualifier eTrigger = ETriggerQualifier.eNone;
+            ETriggerQualifier eTrigger = ETriggerQualifier.eNoTrigger;
             switch (strTriggerName) {
-                case "None": eTrigger = ETriggerQualifier.eNone; break;
-                case "IN 1": eTrigger = ETriggerQualifier.eIN1; break;
-                case "IN 2": eTrigger = ETriggerQualifier.eIN2; break;
-                case "IN 3": eTrigger = ETriggerQualifier.eIN3; break;
-                case "IN 4": eTrigger = ETriggerQualifier.eIN4; break;
+                case "None": eTrigger = ETriggerQualifier.eNoTrigger; break;
+                case "IN 1": eTrigger = ETriggerQualifier.eInTrigger1; break;
+                case "IN 2": eTrigger = ETriggerQualifier.eInTrigger2; break;
+                case "IN 3": eTrigger = ETriggerQualifier.eInTrigger3; break;
+                case "IN 4": eTrigger = ETriggerQualifier.eInTrigger4; break;
                 case "IN 5": eTrigger = ETriggerQualifier.eCamIn1; break;
                 case "IN 6": eTrigger = ETriggerQualifier.eCamIn2; break;
-                case "OUT 1": eTrigger = ETriggerQualifier.eOUT1; break;
-                case "OUT 2": eTrigger = ETriggerQualifier.eOUT2; break;
-                case "OUT 3": eTrigger = ETriggerQualifier.eOUT3; break;
-                case "OUT 4": eTrigger = ETriggerQualifier.eOUT4; break;
-                case "OUT 5": eTrigger = ETriggerQualifier.eOUT5; break;
-                case "OUT 6": eTrigger = ETriggerQualifier.eOUT6; break;
-                case "OUT 7": eTrigger = ETriggerQualifier.eOUT7; break;
-                case "OUT 8": eTrigger = ETriggerQualifier.eOUT8; break;
-                default: eTrigger = ETriggerQualifier.eNone; break;
+                case "OUT 1": eTrigger = ETriggerQualifier.eOutTrigger1; break;
+                case "OUT 2": eTrigger = ETriggerQualifier.eOutTrigger2; break;
+                case "OUT 3": eTrigger = ETriggerQualifier.eOutTrigger3; break;
+                case "OUT 4": eTrigger = ETriggerQualifier.eOutTrigger4; break;
+                case "OUT 5": eTrigger = ETriggerQualifier.eOutTrigger5; break;
+                case "OUT 6": eTrigger = ETriggerQualifier.eOutTrigger6; break;
+                case "OUT 7": eTrigger = ETriggerQualifier.eOutTrigger7; break;
+                case "OUT 8": eTrigger = ETriggerQualifier.eOutTrigger8; break;
+                default: eTrigger = ETriggerQualifier.eNoTrigger; break;
             }
             return eTrigger;
         }
@@ -379,13 +378,13 @@ namespace LASLife.Modules {
         private String GetTriggerModeText(EWFTriggerMode eTrigger) { 
             String str = "";
             switch (eTrigger) {
-                case EWFTriggerMode.eNone: str = "None"; break;
-                case EWFTriggerMode.eFirst: str = "First"; break;
-                case EWFTriggerMode.eEach: str = "Each"; break;
-                case EWFTriggerMode.eFirstStart: str = "First Start"; break;
-                case EWFTriggerMode.eEachStart: str = "Each Start"; break;
-                case EWFTriggerMode.eEachEnd: str = "Each End"; break;
-                case EWFTriggerMode.eLastEnd: str = "Last End"; break;
+                case EWFTriggerMode.eWFTriggerModeNotSupported: str = "None"; break;
+                case EWFTriggerMode.eWFTriggerModeFirst: str = "First"; break;
+                case EWFTriggerMode.eWFTriggerModeEach: str = "Each"; break;
+                case EWFTriggerMode.eWFTriggerModeFirstOnStart: str = "First Start"; break;
+                case EWFTriggerMode.eWFTriggerModeEachOnStart: str = "Each Start"; break;
+                case EWFTriggerMode.eWFTriggerModeEachOnEnd: str = "Each End"; break;
+                case EWFTriggerMode.eWFTriggerModeLastOnEnd: str = "Last End"; break;
                 default: str = "";
                     break;
             }
@@ -393,20 +392,20 @@ namespace LASLife.Modules {
         }
 
         /// <summary>
-        /// Any text with no case gives eNone, which also disables the matching trigger combo in the
+        /// Any text with no case gives eWFTriggerModeNotSupported, which also disables the matching trigger combo in the
         /// mode handlers.
         /// </summary>
         private EWFTriggerMode GetTriggerModeQualifier(String strTriggerName) {
-            EWFTriggerMode eTrigger = EWFTriggerMode.eNone;
+            EWFTriggerMode eTrigger = EWFTriggerMode.eWFTriggerModeNotSupported;
             switch (strTriggerName) {
-                case "None": eTrigger = EWFTriggerMode.eNone; break;
-                case "First": eTrigger = EWFTriggerMode.eFirst; break;
-                case "Each": eTrigger = EWFTriggerMode.eEach; break;
-                case "First Start": eTrigger = EWFTriggerMode.eFirstStart; break;
-                case "Each Start": eTrigger = EWFTriggerMode.eEachStart; break;
-                case "Last End": eTrigger = EWFTriggerMode.eLastEnd; break;
-                case "Each End": eTrigger = EWFTriggerMode.eEachEnd; break;
-                default: eTrigger = EWFTriggerMode.eNone; break;
+                case "None": eTrigger = EWFTriggerMode.eWFTriggerModeNotSupported; break;
+                case "First": eTrigger = EWFTriggerMode.eWFTriggerModeFirst; break;
+                case "Each": eTrigger = EWFTriggerMode.eWFTriggerModeEach; break;
+                case "First Start": eTrigger = EWFTriggerMode.eWFTriggerModeFirstOnStart; break;
+                case "Each Start": eTrigger = EWFTriggerMode.eWFTriggerModeEachOnStart; break;
+                case "Last End": eTrigger = EWFTriggerMode.eWFTriggerModeLastOnEnd; break;
+                case "Each End": eTrigger = EWFTriggerMode.eWFTriggerModeEachOnEnd; break;
+                default: eTrigger = EWFTriggerMode.eWFTriggerModeNotSupported; break;
             }
             return eTrigger;
         }

@@ -15,7 +15,7 @@ namespace LASLife.Modules
 	using HWServerConnection.Enums;
 	using SoftwarePatterns;
 	using GUISubject;
-	using LASLife.GUI.GUIDefinitionStructure;
+	using static LASLife.GUI.GUIDefinitionStructure;
 	using CommonDataStructures;
 	using LASLife.Process;
 
@@ -118,8 +118,8 @@ namespace LASLife.Modules
 
 		protected void InitWorkflowBar()
 		{
-			EWorkflowBar eCurActive = EWorkflowBar.StepExplorer;
-			EWorkflowBar eFirstActive = EWorkflowBar.StepExplorer;
+			EWorkflowBar eCurActive = EWorkflowBar.eWFB_None;
+			EWorkflowBar eFirstActive = EWorkflowBar.eWFB_None;
 			bool bFoundCurActive = false;
 			// A negative ActiveItem means no item is active; the explorer step is then the
 			// default.
@@ -147,7 +147,7 @@ namespace LASLife.Modules
 			{
 				arr.Add(workflowBar);
 
-				if(workflowBar.eWorkflowBar == EWorkflowBar.StepAcquire)
+				if(workflowBar.eWorkflowBar == EWorkflowBar.eWFB_Acquire)
 					m_ContainsStepAcquire = true;
 			}
 			// Hashtable order is unspecified, so sorting gives a stable bar order set by
@@ -158,7 +158,7 @@ namespace LASLife.Modules
 			{		
                 // Under either licence flag, only steps whose enum value lies below
                 // StepClassisfication are shown.
-                if(!checkELFLicense || (int)workflowBar.eWorkflowBar<(int)EWorkflowBar.StepClassisfication ) // only TileScan, QualityCheck, Overview and Snap are allowed for QLM1 and QLM3
+                if(!checkELFLicense || (int)workflowBar.eWorkflowBar<(int)EWorkflowBar.eWFB_Process ) // only TileScan, QualityCheck, Overview and Snap are allowed for QLM1 and QLM3
 				{
 					WorkflowItem workflowItem = new WorkflowItem();
 					workflowItem.ID       = (EWorkflowBar) workflowBar.eWorkflowBar;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using HWServerConnection;
-using VelmeTro.ErrorBox;
 using VelmeTro.General;
 using ResLibrary;
 
@@ -13,38 +12,6 @@ namespace LASLife.Modules
 {
 	public partial class ModuleXYScan : VelmeTro.GUI.LMSControlPanel
 	{
-		private IObserver m_Observer;
-		protected RALVONOPanel m_PanelPinhole;
-		private LMSLinkLabel m_LinkLabelSectionThickness;
-		protected LMSLabel m_LabelScanFormat;
-		protected LMSComboBox m_ComboBoxScanFormat;
-		protected LMSLabel m_LabelSpeed;
-		protected LMSComboBox m_ComboBoxSpeed;
-		protected LMSNumericUpDown m_UpDownRotation;
-		protected RALVONOTrackBar m_TrackBarRotation;
-		protected LMSCheckBox m_CheckBoxBiDirX;
-		protected LMSCheckBox m_CheckActivatorPinnhole;
-		protected LMSComboBox m_ComboBoxFrameAvg;
-		protected LMSButton m_ButtonAutoGain;
-		protected LMSLabel m_LabelPhaseX;
-		protected RALVONOTrackBar m_TrackBarPhaseX;
-		protected RALVONOTextBox m_TextBoxPhaseX;
-		protected LMSLabel m_LabelPhaseSMD;
-		protected RALVONOTrackBar m_TrackBarPhaseSMD;
-		protected RALVONOTextBox m_TextBoxPhaseSMD;
-		protected LMSLabel m_LabelMotCorrRing;
-		protected RALVONOPushButton m_ButtonMotCorrSet;
-		protected Bitmap m_Bitmap_MaxResolution;
-		protected Bitmap m_Bitmap_Chain;
-		private ArrayList m_FormatList;
-		private ArrayList m_SpeedList;
-		private ScanDependentEnabler m_EnablerScanFormat;
-		private ScanDependentEnabler m_EnablerSpeed;
-		private ScanDependentEnabler m_EnablerBiDirX;
-		private double m_dAngleFactor;
-		bool m_bDrawSeparatorLines;
-		private double m_dPhaseFLIMFactor;
-
 		private void m_TrackBarRotation_ValueChanged(object Sender, System.EventArgs e)
 		{
 			// Any failure, including a server Set that throws, is only traced; the controls may

@@ -3,27 +3,13 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using VelmeTro.GUI.Subjects;
-using VelmeTro.GUI.Interfaces;
-using VelmeTro.DataContainer;
-using VelmeTro.ConfigurationPlugins;
-using VelmeTro.UtilityLibrary;
 using VelmeTro.SubControls;
-using VelmeTro.Diagnostics;
+using SoftwarePatterns;
 
 using System.Collections.Generic;
 
 using System.Xml.Serialization;
-using Alrinor.LASAF.Core;
-using Alrinor.LASAF.Resources;
 
-using Alrinor.LAFLite.GUILibrary;
-using Alrinor.LAFLite.GUILibrary.Controls;
-using Alrinor.LASAF.GUILibrary;
-using Alrinor.LASAF.GUILibrary.Extenders;
-using Alrinor.LASAF.GUILibrary.Controls;
-using Alrinor.LASAF.Utilities;
-using Alrinor.LASAF.XmlSerializationHelpers;
 
 namespace LASLife.Modules
 {
@@ -413,7 +399,7 @@ namespace LASLife.Modules
 			// The Tag holds the pan direction that m_ToolBarPanning_ButtonClick reads.
 			// PermanentClick repeats the click at m_nPanPermanentInterval for as long as the
 			// button is held down.
-			btnPanNW.Tag = BRABETIX.EDirection.Up_Left;
+			btnPanNW.Tag = BRABETIX.EDirection.eTopLeft;
 			btnPanNW.PermanentClick = true;
 			btnPanNW.PermanentClickInterval = m_nPanPermanentInterval;
 			btnPanNW.BtnSize = ToolBarBtnSize.Big;
@@ -422,7 +408,7 @@ namespace LASLife.Modules
 			// upper
 			//
 			btnPanN.Image = (System.Drawing.Image)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWUP_24x24");
-			btnPanN.Tag = BRABETIX.EDirection.Up;
+			btnPanN.Tag = BRABETIX.EDirection.eTop;
 			btnPanN.PermanentClick = true;
 			btnPanN.PermanentClickInterval = m_nPanPermanentInterval;
 			btnPanN.BtnSize = ToolBarBtnSize.Big;
@@ -431,7 +417,7 @@ namespace LASLife.Modules
 			// upper right
 			//
 			btnPanNE.Image = (System.Drawing.Image)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWUPRIGHT_24x24");
-			btnPanNE.Tag = BRABETIX.EDirection.Up_Right;
+			btnPanNE.Tag = BRABETIX.EDirection.eTopRight;
 			btnPanNE.PermanentClick = true;
 			btnPanNE.PermanentClickInterval = m_nPanPermanentInterval;
 			btnPanNE.BtnSize = ToolBarBtnSize.Big;
@@ -442,23 +428,23 @@ namespace LASLife.Modules
 			btnPanW.Image = (System.Drawing.Image)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWLEFT_24x24");
 			btnPanW.PermanentClick = true;
 			btnPanW.PermanentClickInterval = m_nPanPermanentInterval;
-			btnPanW.Tag = BRABETIX.EDirection.Left;
+			btnPanW.Tag = BRABETIX.EDirection.eLeft;
 			btnPanW.BtnSize = ToolBarBtnSize.Big;
 
 			//
 			// center
 			//
 			btnPanCentre.Image = (System.Drawing.Image)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_CENTER_24x24");
-			// The centre button carries the Stop direction and has no repeat click, so a single
+			// The centre button carries the centre direction and has no repeat click, so a single
 			// press ends the panning.
-			btnPanCentre.Tag = BRABETIX.EDirection.Stop;
+			btnPanCentre.Tag = BRABETIX.EDirection.eCenter;
 			btnPanCentre.BtnSize = ToolBarBtnSize.Big;
 
 			//
 			// right
 			//
 			btnPanE.Image = (System.Drawing.Image)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWRIGHT_24x24");
-			btnPanE.Tag = BRABETIX.EDirection.Right;
+			btnPanE.Tag = BRABETIX.EDirection.eRight;
 			btnPanE.PermanentClick = true;
 			btnPanE.PermanentClickInterval = m_nPanPermanentInterval;
 			btnPanE.BtnSize = ToolBarBtnSize.Big;
@@ -467,7 +453,7 @@ namespace LASLife.Modules
 			// lower left
 			//
 			btnPanSW.Image = (System.Drawing.Image)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWDOWNLEFT_24x24");
-			btnPanSW.Tag = BRABETIX.EDirection.Down_Left;
+			btnPanSW.Tag = BRABETIX.EDirection.eBottomLeft;
 			btnPanSW.PermanentClick = true;
 			btnPanSW.PermanentClickInterval = m_nPanPermanentInterval;
 			btnPanSW.BtnSize = ToolBarBtnSize.Big;
@@ -476,7 +462,7 @@ namespace LASLife.Modules
 			// bottom
 			//
 			btnPanS.Image = (System.Drawing.Image)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWDOWN_24x24");
-			btnPanS.Tag = BRABETIX.EDirection.Down;
+			btnPanS.Tag = BRABETIX.EDirection.eBottom;
 			btnPanS.PermanentClick = true;
 			btnPanS.PermanentClickInterval = m_nPanPermanentInterval;
 			btnPanS.BtnSize = ToolBarBtnSize.Big;
@@ -485,7 +471,7 @@ namespace LASLife.Modules
 			// lower right
 			//
 			btnPanSE.Image = (System.Drawing.Image)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ARROWDOWNRIGHT_24x24");
-			btnPanSE.Tag = BRABETIX.EDirection.Down_Right;
+			btnPanSE.Tag = BRABETIX.EDirection.eBottomRight;
 			btnPanSE.PermanentClick = true;
 			btnPanSE.PermanentClickInterval = m_nPanPermanentInterval;
 			btnPanSE.BtnSize = ToolBarBtnSize.Big;

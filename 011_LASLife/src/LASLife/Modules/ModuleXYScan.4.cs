@@ -3,22 +3,14 @@ using System.Drawing;
 using System.Windows.Forms;
 using PeldaRa;
 using HWServerConnection;
-using Alrinor.LAS;
 
 using SoftwarePatterns;
 using GUISubject;
 using GUISubject.Interface;
-using LMSDataContainer;
-using LMSDataContainer.Instruments;
-using GUILogic;
 using VelmeTro.GUI;
 
-using ActionLogger;
 
 using BRABETIX;
-using ImageProcessing.Toolset;
-using GUILibrary;
-using LASAF.CommonStructures;
 
 namespace LASLife.Modules
 {
@@ -162,7 +154,7 @@ namespace LASLife.Modules
             m_LabelLineAvg.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleSetupQuality_LineAverage");
             
             // LineAvg line averaging is not possible when Q-ATL is switched on
-            m_LabelLineAvg.Visible = ((LMSDataContainer.Instruments.LMSATLMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != LMSATLMode.ATL_InternNone) 
+            m_LabelLineAvg.Visible = ((EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != EATLUIMode.eATLUIModeOff) 
                 && (bool)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoAverageLine.Value;
 
             m_ComboBoxLineAvg = new LMSComboBox();
@@ -366,8 +358,8 @@ namespace LASLife.Modules
             m_ComboBoxPinholeUnit.Size = new Size(100, 23);
             m_ComboBoxPinholeUnit.Text = "m";
             m_ComboBoxPinholeUnit.Enabled = true;
-            m_ComboBoxPinholeUnit.Items.Add(new VelmeTro.GUI.ComboItem("µm", EPinholeUnit.T_EPhUnit_mic));
-            m_ComboBoxPinholeUnit.Items.Add(new VelmeTro.GUI.ComboItem("AU", EPinholeUnit.T_EPhUnit_AU));
+            m_ComboBoxPinholeUnit.Items.Add(new VelmeTro.GUI.ComboItem("µm", EPinholeUnit.eMeter));
+            m_ComboBoxPinholeUnit.Items.Add(new VelmeTro.GUI.ComboItem("AU", EPinholeUnit.eAU));
             m_ComboBoxPinholeUnit.SelectedIndexChanged += new EventHandler(m_ComboBoxPinholeUnit_SelectedIndexChanged);
 
             m_ButtonAiry = new LMSButton();

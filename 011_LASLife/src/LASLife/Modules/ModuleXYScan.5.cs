@@ -2,19 +2,8 @@ using System;
 using System.Windows.Forms;
 
 using SoftwarePatterns;
-using Alrinor.LASLife.GUISubject;
-using Alrinor.LASLife.GUILogic;
-using Alrinor.LASLife.GUILogic.MacroInterface;
 using CommonDataStructures.SISystem;
 
-using AlrinorDL.Serialization;
-using Alrinor.ServerConnection.Component;
-using Alrinor.LMSServerConnection.FileSystemServer;
-using Alrinor.LMSServerConnection;
-using Alrinor.LASLife.GUIHelpers;
-using Alrinor.LASLife.MacroService;
-using Alrinor.LASLife.ProgramAddressSpace.Interfaces;
-using Alrinor.LASLife.ProgramAddressSpace;
 
 namespace LASLife.Modules
 {
@@ -841,9 +830,9 @@ namespace LASLife.Modules
 				bool bCanDoScanDirectionX = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoScanDirectionX.Get();
 				BRABETIX.EScanDirection nScanDirectionX = (BRABETIX.EScanDirection) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.ScanDirectionX.Get();
 
-				// Only the positive direction checks the box; every other direction value leaves
+				// Only the bidirectional direction checks the box; every other direction value leaves
 				// it unchecked.
-				if ( nScanDirectionX == BRABETIX.EScanDirection.EScanDirectionPositive ) {
+				if ( nScanDirectionX == BRABETIX.EScanDirection.eBidirectional ) {
 					m_CheckBoxBiDirX.Checked = true;
 				}
 				else {

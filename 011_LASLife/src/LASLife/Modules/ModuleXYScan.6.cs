@@ -5,16 +5,13 @@ using System.Windows.Forms;
 
 
 using VelmeTro.GUI;
-using SoftwareControlButtons;
 
 using SoftwarePatterns;
 using HWServerConnection;
 using GUISubject;
 using BRABETIX;
-using CommonDataStructures.CDMath;
 using CommonDataStructures.SISystem;
 
-using AxSHDocVw;
 
 namespace LASLife.Modules
 {
@@ -217,7 +214,7 @@ namespace LASLife.Modules
 				// From an FLIM layer?
 				bool bFromFLIMLayer = false;
 				EFLIM_Step eFLIMStep = (EFLIM_Step)ServerStateNode_Root.Instance.Acquire.FLIM.CurrentFLIMStep.Value;		
-				if ( eFLIMStep == EFLIM_Step.FTP_fsAcquireGated || eFLIMStep == EFLIM_Step.FTP_fsAcquireUngated )
+				if ( eFLIMStep == EFLIM_Step.eFLIM_StepFLIMSetup || eFLIMStep == EFLIM_Step.eFLIM_StepMeasurement )
 				{					
 					bFromFLIMLayer = true;
 				} // if
@@ -414,11 +411,11 @@ namespace LASLife.Modules
 				EScanDirection	direction;
 				if ( m_CheckBoxBiDirX.Checked )
 				{
-					direction = EScanDirection.SD_BiDirectionalX;
+					direction = EScanDirection.eBidirectional;
 				}
 				else
 				{
-					direction = EScanDirection.SD_UniDirectionalX;
+					direction = EScanDirection.eUnidirectional;
 				}
 				
 				ServerStateNode_Root.Instance.Confocal.ScanningParameter.ScanDirectionX.Set((int)direction);				
@@ -528,7 +525,7 @@ namespace LASLife.Modules
                 ComboItem cItem = (ComboItem)m_ComboBoxPinholeUnit.SelectedItem;
                 // Only AU and absolute units are handled; any other unit skips both writes and
                 // only refreshes the controls.
-                if ((EPinholeUnit)cItem.ID == EPinholeUnit.PU_AU)
+                if ((EPinholeUnit)cItem.ID == EPinholeUnit.eAU)
 				{
                     double minVal = (double)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeAUMin.Get();
                     double maxVal = (double)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeAUMax.Get();
@@ -538,7 +535,7 @@ namespace LASLife.Modules
 					m_Observer.Update();
 				}
 				//...else it is in METERS
-                if ((EPinholeUnit)cItem.ID == EPinholeUnit.PU_ABSOLUTE)
+                if ((EPinholeUnit)cItem.ID == EPinholeUnit.eMeter)
                 {
                     // Entered values are converted with m_dPinholeMeterFactor before clamping,
                     // since the limits and the hardware value are in metres.

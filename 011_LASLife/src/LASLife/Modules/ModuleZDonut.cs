@@ -1,5 +1,4 @@
 using System;
-using Alrinor.LASAF.GUILibrary;
 using System.Drawing;
 
 namespace LASLife.Modules

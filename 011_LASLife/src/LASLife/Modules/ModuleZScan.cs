@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using SoftwarePatterns;
 using HWServerConnection;
-using RALVONORoutedInterfacesWrapper;
 using BRABETIX;
 using VelmeTro.SubControls;
 using VelmeTro.General;
@@ -1371,8 +1370,8 @@ namespace LASLife.Modules
 			}
 
 			// thresholds
-			m_ZStackControl.IsUpperThreshold = (bIsUpperThreshold && bIsThresholdPossible && mode == EZUseMode.SLOW_SCAN);
-			m_ZStackControl.IsLowerThreshold = (bIsLowerThreshold && bIsThresholdPossible && mode == EZUseMode.SLOW_SCAN);
+			m_ZStackControl.IsUpperThreshold = (bIsUpperThreshold && bIsThresholdPossible && mode == EZUseMode.eUseZWide);
+			m_ZStackControl.IsLowerThreshold = (bIsLowerThreshold && bIsThresholdPossible && mode == EZUseMode.eUseZWide);
 			m_ZStackControl.UpperThreshold = dUpperThreshold * m_MeterFactor;
 			m_ZStackControl.LowerThreshold = dLowerThreshold * m_MeterFactor;
 
@@ -1524,8 +1523,8 @@ namespace LASLife.Modules
 				double dUpperThreshold		= (double)ServerStateNode_Root.Instance.Acquire.ZWideUpperThreshold.Get();
 				double dLowerThreshold		= (double)ServerStateNode_Root.Instance.Acquire.ZWideLowerThreshold.Get();
 				
-				m_ZStackControl.IsUpperThreshold = (bIsUpperThreshold && bIsThresholdPossible && mode == EZUseMode.SLOW_SCAN);
-				m_ZStackControl.IsLowerThreshold = (bIsLowerThreshold && bIsThresholdPossible && mode == EZUseMode.SLOW_SCAN);
+				m_ZStackControl.IsUpperThreshold = (bIsUpperThreshold && bIsThresholdPossible && mode == EZUseMode.eUseZWide);
+				m_ZStackControl.IsLowerThreshold = (bIsLowerThreshold && bIsThresholdPossible && mode == EZUseMode.eUseZWide);
 				m_ZStackControl.UpperThreshold = dUpperThreshold * m_MeterFactor;
 				m_ZStackControl.LowerThreshold = dLowerThreshold * m_MeterFactor;
 			}

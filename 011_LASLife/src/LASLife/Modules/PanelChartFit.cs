@@ -4,11 +4,9 @@ using System.Data;
 using System.Windows.Forms;
 using System.Text;
 
-using VelmeTro.CommonDataStructures;
 using VelmeTro.GUI;
 
 using Chart;
-using Chart.Fit;
 using ResLibrary;
 
 namespace LASLife.Modules

@@ -2,41 +2,10 @@ using System.Drawing;
 
 using System.Windows.Forms;
 
-using CommonDataStructures.Wrapper;
-using HWServerConnector.Wrapper;
-using MACROINTERFACE_LMS;
-using ROIWrapperLib;
 using ImageConversion;
 using VelmeTro.General;
 using VelmeTro.GUI;
-using VelmeTro.GUIBasic;
-using VelmeTro.MacroRMSInterfaces;
-using VelmeTro.MacroRMSInterfaces.Tools;
-using VelmeTro.RMS.RoisColoringWrapper;
-using VelmeTro.ServiceLocator;
-using VelmeTro.UtilityLibraries;
-using VelmeTro.ViewRMS;
-using VelmeTro.ManualAdjustmentControlLib.Wrapper;
-using VelmeTro.TaldeVel;
-using VelmeTro.ViewModule.Components;
-using VelmeTro.ViewModule.Components.ViewInterface;
-using VelmeTro.ViewModule.Controls;
-using VelmeTro.ViewModule.Management;
-using VelmeTro.ViewModule.View;
-using VelmeTro.ViewModule.Views;
-using VelmeTro.ViewModule.Views.LSM;
-using VelmeTro.ViewModule.Manager;
-using VelmeTro.ViewModule.Management.Perspectives;
-using VelmeTro.ViewModule.Properties;
-using VelmeTro.ViewModule.Views.Canvas3D;
-using VelmeTro.ViewModule.Views.Metadata;
-using VelmeTro.ViewModule.Views.OverlayManager;
-using VelmeTro.ViewModule.Views.UerView;
-using VelmeTro.ProcessManagement;
-using VelmeTro.Viewer.Forms;
-using VelmeTro.ImageProcessing;
 using CommonDataStructures.License;
-using CommonDataStructures.Storage;
 using ResLibrary;
 
 namespace LASLife.Modules 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using LASLife.GUIWrapper;
 
 using SoftwarePatterns;
 using Quantification;

@@ -4,16 +4,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using VelmeTro;
-using VelmeTro.Common;
-using VelmeTro.CommonGUI.Logic;
 using VelmeTro.General;
 using VelmeTro.GUI;
 using VelmeTro.GUISubject;
-using VelmeTro.LASAF;
-using VelmeTro.GUILogic;
-using VelmeTro.LMSDataContainer;
-using VelmeTro.TaldeVel;
-using VelmeTro.Viewer;
 using VelmeTro.Drawing;
 
 namespace LASLife.Modules

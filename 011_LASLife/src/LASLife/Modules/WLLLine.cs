@@ -4,18 +4,8 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Windows.Forms;
 using VelmeTro;
-using VelmeTro.GUICommands;
-using VelmeTro.Core.Modules;
-using VelmeTro.Core.Objectives;
-using VelmeTro.Logic;
-using VelmeTro.Common;
-using VelmeTro.Common.DataStructures;
-using VelmeTro.Common.DataObjects;
 using VelmeTro.General;
-using VelmeTro.WLLLogic;
 using VelmeTro.GUI;
-using VelmeTro.RemoteOptions;
-using VelmeTro.RemoteOptions.Filesets;
 
 namespace LASLife.Modules
 {		

@@ -25,6 +25,7 @@ using BRABETIX;
 using HWServerConnection;
 
 using UpdaterLink;
+using ROISet = CommonDataStructures.ROIs.ROISet;
 
 namespace LASLife.NewFCSWizard
 {
@@ -42,7 +43,7 @@ namespace LASLife.NewFCSWizard
 
 		private int nLastOverviewValue;
 
-		private FCSLogic   m_FCS_Logic;
+		private FCS_Logic   m_FCS_Logic;
 
 		private static LASLife.TabPages.TabControlBeamPath        m_TabBeamPath;
 
@@ -95,7 +96,7 @@ namespace LASLife.NewFCSWizard
 
 			m_Wizard.OverViewPageSize = new System.Drawing.Size( (int) this.Width, (int) this.Height - 110 );
 
-			m_FCS_Logic = new FCSLogic();
+			m_FCS_Logic = new FCS_Logic();
 
 			// The logic object must exist before InitStep, and InitStep must follow AddPages so
 			// ShowStep finds the named pages.
@@ -314,7 +315,7 @@ namespace LASLife.NewFCSWizard
                 // The scan state check runs after the IsRunning check, so when both change in one
                 // update the scan state decides.
                 EScanState eState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                bool bEnable = eState == EScanState.Ready;
+                bool bEnable = eState == EScanState.eScanIdle;
 
                 m_Wizard.EnableAllSteps(bEnable );
 				m_Wizard.DisableCloseStep(!bEnable);
@@ -582,7 +583,7 @@ namespace LASLife.NewFCSWizard
 								|| (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
 
 			EScanState eState = (EScanState)( HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get() );
-			bool bCanChange = eState == EScanState.Ready;
+			bool bCanChange = eState == EScanState.eScanIdle;
 
 			m_TabAcquire.RemoveWorkflowTabPage(m_ModuleWorkflow);
             m_TabAcquire.RemoveWorkflowTabPage(m_ModuleCorringWorkflow);
@@ -684,7 +685,7 @@ namespace LASLife.NewFCSWizard
 				CreateROISet();
 				// On entering in the FCS setup step, the lines are blocked and the crosshair is
 				// set straight away, because no step change happens on entry.
-				if (step == EFCS_Step.Setup_FCS)
+				if (step == EFCS_Step.eFCS_StepFCSSetup)
 				{
 					DisableAOTFlines();
 					CreateCrosshair();
@@ -703,13 +704,13 @@ namespace LASLife.NewFCSWizard
 			{
 				case EFCS_Step.Setup_Corr:
 					return "Set Corr-ring";
-				case EFCS_Step.Overview:
+				case EFCS_Step.eFCS_StepOverview:
 					return "Overview";
-				case EFCS_Step.Setup_ImagingGeneral:
+				case EFCS_Step.eFCS_StepImagingSetup:
 					return "Setup Imaging";
-				case EFCS_Step.Setup_FCS:
+				case EFCS_Step.eFCS_StepFCSSetup:
 					return "Setup FCS";
-				case EFCS_Step.Measurement:
+				case EFCS_Step.eFCS_StepMeasurement:
 					return "Measurement";
 			}
 			// Any step value without a case maps to an empty name, which ShowStep passes on to the

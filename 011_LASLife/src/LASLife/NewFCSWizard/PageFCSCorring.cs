@@ -3,11 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using VelmeTro.ApplicationWizard;
-using VelmeTro.HardwareInterface;
-using VelmeTro.HardwareControl;
-using VelmeTro.Picomotor;
 
-using LMSXMLWrapper;
 
 namespace LASLife.NewFCSWizard
 {

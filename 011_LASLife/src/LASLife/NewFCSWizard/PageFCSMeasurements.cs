@@ -20,6 +20,7 @@ using MacroInterface;
 using ResLibrary;
 using SoftwarePatterns;
 using BRABETIX;
+using ROI = CommonDataStructures.ROIs.ROI;
 
 
 namespace LASLife.NewFCSWizard
@@ -163,7 +164,7 @@ namespace LASLife.NewFCSWizard
                 bool m_FCSrunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
                 EFCS_Step currStep = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
 
-                if (currStep == EFCS_Step.FCS_Step_Measurement)
+                if (currStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     if (m_FCSrunning)
                     {
@@ -196,7 +197,7 @@ namespace LASLife.NewFCSWizard
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ScanState))
             {
                 EFCS_Step currStep = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
-                if (currStep == EFCS_Step.FCS_Step_Measurement)
+                if (currStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     CheckButtons();
                 }
@@ -207,7 +208,7 @@ namespace LASLife.NewFCSWizard
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady))
             {
                 EFCS_Step currStep = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
-                if (currStep == EFCS_Step.FCS_Step_Measurement)
+                if (currStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     ((ViewerSubjectNode)MultipleViewerSubjectNode.Instance).CrosshairPosition.Set(currCrossHairPos);
                     // Update is called so the crosshair change made here is taken up by the
@@ -221,7 +222,7 @@ namespace LASLife.NewFCSWizard
                 m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.CurrentRepetion))
             {
                 EFCS_Step currStep = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
-                if (currStep == EFCS_Step.FCS_Step_Measurement)
+                if (currStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     UpdateUpdateInfo();
                 }
@@ -806,11 +807,11 @@ namespace LASLife.NewFCSWizard
         protected virtual void CheckButtons()
         {
             EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-            bool liveActive = scanState == EScanState.Continuous;
-            bool singleActive = scanState == EScanState.Single;
-            bool serieActive = scanState == EScanState.Serie;
+            bool liveActive = scanState == EScanState.eScanContinuous;
+            bool singleActive = scanState == EScanState.eScanSingle;
+            bool serieActive = scanState == EScanState.eScanSeries;
             // This flag is true in the idle state and is the case that enables all buttons.
-            bool isBusy = scanState == EScanState.Idle;
+            bool isBusy = scanState == EScanState.eScanIdle;
 
             // Repeated notifications with an unchanged scan state are ignored, so button state
             // only changes on a real transition. The first call still runs whenever the state

@@ -8,24 +8,13 @@ using CommonDataStructures;
 using CommonDataStructures.License;
 using VelmeTro.GUI;
 
-using LayoutPanel = VelmeTro.ApplicationWizard.LayoutPanel;
-using TabWrapper = VelmeTro.ApplicationWizard.TabWrapper;
 using StepPage = VelmeTro.ApplicationWizard.StepPage;
-using LMSLayoutList = VelmeTro.ApplicationWizard.LMSLayoutList;
-using LayoutProperties = VelmeTro.ApplicationWizard.LayoutProperties;
-using DialogPage = VelmeTro.GUI.DialogPage;
 using BRABETIX;
-using HWServerConnection.Properties;
-using VelmeTro.BasePanels;
-using VelmeTro.MainPanel;
 using ResLibrary;
-using AppEnv;
 using System.Drawing.Printing;
-using VelmeTro.ListSelectionDlg;
 using SoftwarePatterns;
 using GUISubject;
 using LASLife.Modules;
-using VelmeTro.NotesManager.Construct;
 
 namespace LASLife.NewFCSWizard
 {
@@ -283,10 +272,10 @@ namespace LASLife.NewFCSWizard
     {
 
       EScanState newScanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-      bool isCont = newScanState == EScanState.Continuous;
-      bool isSingle = newScanState == EScanState.Single;
-      bool isSerie = newScanState == EScanState.Series;
-      bool isIdle = newScanState == EScanState.Idle;
+      bool isCont = newScanState == EScanState.eScanContinuous;
+      bool isSingle = newScanState == EScanState.eScanSingle;
+      bool isSerie = newScanState == EScanState.eScanSeries;
+      bool isIdle = newScanState == EScanState.eScanIdle;
 
       // Returns before the disposed checks and the button updates when the state has not changed,
       // so repeated notifications cost nothing.
@@ -447,7 +436,7 @@ namespace LASLife.NewFCSWizard
         CurrExpID = HWServerConnection.Command_StartAcquiring_Base.GetCurrentExperimentID(CurrExpID);
         cmd_FCSImage.CurrentDCObjectID = CurrExpID;
         // The same FCS image command serves all three buttons. Only the scan mode differs.
-        cmd_FCSImage.SetScanMode = (int)BRABETIX.EScanState.Single;
+        cmd_FCSImage.SetScanMode = (int)BRABETIX.EScanState.eScanSingle;
         cmd_FCSImage.Do();
       }
       else
@@ -476,7 +465,7 @@ namespace LASLife.NewFCSWizard
         int CurrExpID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         CurrExpID = HWServerConnection.Command_StartAcquiring_Base.GetCurrentExperimentID(CurrExpID);
         cmd_FCSImage.CurrentDCObjectID = CurrExpID;
-        cmd_FCSImage.SetScanMode = (int)BRABETIX.EScanState.Series;
+        cmd_FCSImage.SetScanMode = (int)BRABETIX.EScanState.eScanSeries;
         cmd_FCSImage.Do();
 
       }
@@ -506,7 +495,7 @@ namespace LASLife.NewFCSWizard
         int CurrExpID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         CurrExpID = HWServerConnection.Command_StartAcquiring_Base.GetCurrentExperimentID(CurrExpID);
         cmd_FCSImage.CurrentDCObjectID = CurrExpID;
-        cmd_FCSImage.SetScanMode = (int)BRABETIX.EScanState.Continuous;
+        cmd_FCSImage.SetScanMode = (int)BRABETIX.EScanState.eScanContinuous;
         cmd_FCSImage.Do();
 
 

@@ -49,7 +49,7 @@ namespace LASLife.Process
 		/// XmlSerializer needs this public parameterless constructor for LoadSettings. It registers
 		/// the settings under the local system with the name "FRETCalculation".
 		/// </summary>
-		public FRETCalcParams() : base (SoftwarePatterns.ParameterSafe.ESystem.eLocal, "FRETCalculation", "")
+		public FRETCalcParams() : base (SoftwarePatterns.ParameterSafe.ESystem.eThisSystem, "FRETCalculation", "")
 		{
 		}
 		#endregion

@@ -246,8 +246,8 @@ namespace LASLife.Process
 
 			m_Viewer = new Viewer.ViewerControlSingleOpenGL(
 				m_ViewerSubject, 
-				new Viewer.ProcessingActionDelegate(RotationPreview),
-				new Viewer.ProcessingActionDelegate(CancelFromGLPreviewWindow),
+				new ProcessingActionDelegate(RotationPreview),
+				new ProcessingActionDelegate(CancelFromGLPreviewWindow),
 				m_ProcessControl3DProjSubject.Progress,
 				new MessageBoxMessageNotificator());
 			m_Viewer.Anchor = AnchorStyles.Top;
@@ -370,7 +370,7 @@ namespace LASLife.Process
 									// The dimension is collapsed to one element so that the
 									// sub-image spans only the volume at the current position.
 									DimDesc.NumberOfElements = 1;
-									SubImageDesc.AddDimDescription(DimDesc);
+									SubImageDesc.AddDimDescription(DimDesc, true);
 								}
 							}
 

@@ -1,13 +1,10 @@
 using System;
-using Viewer;
 using CommonDataStructures;
 using ImageProcessing;
 using ImageConversion;
 using ResLibrary;
 using SoftwarePatterns;
 using GUISubject;
-using GUILogic;
-using Viewer.Forms;
 using LASLife.Modules;
 
 namespace LASLife.Process

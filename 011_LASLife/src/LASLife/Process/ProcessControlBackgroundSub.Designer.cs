@@ -20,13 +20,7 @@ using CommonDataStructures.ROIs;
 using GUISubject.SubjectNodes;
 using TaldeVel;
 
-using VelmeTro.Toolbox;
 using VelmeTro.GUI;
-using VelmeTro.GUISubject;
-using VelmeTro.Framework;
-using VelmeTro.LMSDataContainer;
-using VelmeTro.LMSDataContainer.ElementAdapters.HardwareAdapters.A4I;
-using VelmeTro.DataRetrieval;
 
 using GUISubject;
 using GUISubject.Adapter;
@@ -37,14 +31,6 @@ using Viewer;
 using Viewer.Forms.Openers;
 using Viewer.Decorator;
 
-using VelmeTro.ProcessTools;
-using Alrinor.GV.BioServices;
-using Alrinor.GV.BioServices.BioAccessComponent;
-using Alrinor.App.Toolbar;
-using VelmeTro.ApplicationWizard;
-using VelmeTro.Services;
-using VelmeTro.AppView;
-using Alrinor.App.Toolbar.ToolbarActions;
 using GUISubject.Workflows;
 
 namespace LASLife.Process
@@ -439,8 +425,8 @@ namespace LASLife.Process
 
 			try
 			{
-				DMDimensionDescription xDim = image.GetImageDescription().GetDimDescription((uint)DimensionsType.X);
-				DMDimensionDescription yDim = image.GetImageDescription().GetDimDescription((uint)DimensionsType.Y);
+				DMDimensionDescription xDim = image.GetImageDescription().GetDimDescription(0);
+				DMDimensionDescription yDim = image.GetImageDescription().GetDimDescription(1);
 
 				ScaleTransform scaleTransform = new ScaleTransform();
 				scaleTransform.DrawingArea = new RectangleF(0.0f, 0.0f, xDim.NumberOfElements,

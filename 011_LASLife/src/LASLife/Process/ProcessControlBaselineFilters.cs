@@ -1,6 +1,5 @@
 using LASLife.Modules;
 using ChartControl;
-using GUILibrary;
 using VelmeTro.GUI;
 using ResLibrary;
 using TaldeVel;
@@ -44,7 +43,7 @@ namespace LASLife.Process
         /// <summary>
         /// the progress adapter to display the progress bar in the control
         /// </summary>
-        private ImageConversion.ProcessFilterProgressAdapter m_ProgressAdapter;
+        private ProcessFilterProgressAdapter m_ProgressAdapter;
 
         private System.Threading.Mutex m_Mutex_CurrentlyActiveFilter = new System.Threading.Mutex();
 
@@ -91,7 +90,7 @@ namespace LASLife.Process
             m_AdjustBaselineFilter = new AdjustBaselineFilter();
             // The adapter reports the filter's progress through the Progress entry of this node,
             // so the node must exist before it.
-            m_ProgressAdapter = new ImageConversion.ProcessFilterProgressAdapter(m_AdjustBaselineFilter, m_ControlBaselineFiltersSubject.Progress);
+            m_ProgressAdapter = new ProcessFilterProgressAdapter(m_AdjustBaselineFilter, m_ControlBaselineFiltersSubject.Progress);
             
             // initialize observer for subjects
             m_Observer = SubjectManager.CreateObserver("ProcessControlBaselineFilters");

@@ -6,7 +6,6 @@ using ImageProcessing;
 using TaldeVel;
 using GUISubject;
 using GUISubject.SubjectNodes;
-using GUILibrary;
 using ResLibrary;
 using GUISubject.ParameterSafes;
 
@@ -50,7 +49,7 @@ namespace LASLife.Process
         
         private LinearFilter              m_BlurFilter            = null; 
         
-        private ImageConversion.ProcessFilterProgressAdapter
+        private ProcessFilterProgressAdapter
                                     m_ProgressAdapter           = null;
 
         #endregion
@@ -67,7 +66,7 @@ namespace LASLife.Process
             m_BlurFilter = new LinearFilter(ELinearTransformationType.BasisMatrix);
             // The adapter forwards the filter's progress to the subject's Progress entry, where
             // the GUI reads it.
-            m_ProgressAdapter = new ImageConversion.ProcessFilterProgressAdapter(m_BlurFilter, m_ProcessControlBlurSubject.Progress);
+            m_ProgressAdapter = new ProcessFilterProgressAdapter(m_BlurFilter, m_ProcessControlBlurSubject.Progress);
             
             m_Observer = SubjectManager.CreateObserver( "ProcessControlBlur" );
             m_Observer.UpdateEvent += OnUpdateObserver;

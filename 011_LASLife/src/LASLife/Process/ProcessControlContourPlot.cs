@@ -13,7 +13,6 @@ using CommonDataStructures;
 using CommonDataStructures.Attachments;
 using CommonDataStructures.ROIs;
 using ImageConversion;
-using LeicaRemoteCare;
 using TaldeVel;
 
 namespace LASLife.Process
@@ -100,6 +99,24 @@ namespace LASLife.Process
                 dt.Trace();
             }            
 
+        }
+
+        /// <summary>
+        /// Export button: writes the contour image and the raw excitation/emission values of the
+        /// preview to text files named after the chosen file (name.txt and name.raw.txt).
+        /// </summary>
+        private void lmsExportButton_Click(object sender, EventArgs e)
+        {
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Filter = "Text files (*.txt)|*.txt";
+                if (dialog.ShowDialog() != DialogResult.OK)
+                    return;
+
+                string path = System.IO.Path.ChangeExtension(dialog.FileName, null);
+                ExportImageData(path);
+                ExportRawData(path);
+            }
         }
 
         private void ExportImageData(string p)

@@ -3,14 +3,12 @@ using System.Windows.Forms;
 
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.Analysis.BaseTypes;
-using VelmeTro.Analysis.ImageProcessing;
+using TaldeVel;
 
 using SoftwarePatterns;
 
 using GUISubject.SubjectNodes;
 using GUISubject;
-using LASLife.Resources;
 using LASLife.Modules;
 
 namespace LASLife.Process
@@ -85,7 +83,7 @@ namespace LASLife.Process
 
 		// member components
 		private ImageProcessing.CorrelationFilter m_CorrelationFilter = null;
-		private ImageConversion.ProcessFilterProgressAdapter m_ProgressAdapter = null;
+		private ProcessFilterProgressAdapter m_ProgressAdapter = null;
 
 		// ImageDefinition cache
 		private ImageDefinition m_ImageDefn = null;
@@ -108,7 +106,7 @@ namespace LASLife.Process
 			m_CorrelationFilter = new ImageProcessing.CorrelationFilter();
 
 			// create progress adapter
-			m_ProgressAdapter = new ImageConversion.ProcessFilterProgressAdapter(m_CorrelationFilter, m_ControlCorrelationSubject.Progress);
+			m_ProgressAdapter = new ProcessFilterProgressAdapter(m_CorrelationFilter, m_ControlCorrelationSubject.Progress);
 
 			// create observer and register subscriptions
 			m_Observer = SubjectManager.CreateObserver("ProcessControlCorrelation");
@@ -283,7 +281,7 @@ namespace LASLife.Process
 			{
 				// A DMException is traced and not passed on, leaving imageObj null. Other
 				// exception types propagate.
-				imageObj = GUISubject.DataManager.RetrieveImage(ImageID, (int)GUIConstants.EImageType.EOrgImage);
+				imageObj = GUISubject.DataManager.RetrieveImage(ImageID);
 			}
 			catch (DMException exc)
 			{

@@ -73,7 +73,7 @@ namespace LASLife.Process
 			m_Observer.Register(ExpTreeSubjectNode.Instance.SelectedElementID);
             
             //create observer to synchronize settings from the viewer
-            m_ObserverDimensions = SubjectManager.CreateObserver("Dimensions", EObserverUpdate.Synchronous);
+            m_ObserverDimensions = SubjectManager.CreateObserver("Dimensions", EObserverUpdate.eInstant);
             m_ObserverDimensions.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserverDimensions);
             // channel registration
             m_ObserverDimensions.Register(m_ViewerSubject.ActiveChannels);
@@ -495,7 +495,7 @@ namespace LASLife.Process
 				// origin and length of dimensions 0 and 1, so the ROI bounds map to pixel indices.
 				// Note that X uses -Origin while Y uses +Origin.
 				cropTransformation.DrawingArea = new RectangleF( 0, 0, dim0.NumberOfElements, dim1.NumberOfElements );
-                cropTransformation.YStart = EnumYOrigin.eTop;
+                cropTransformation.YStart = EnumYOrigin.Top;
                 cropTransformation.WorldCoordinates = new RectangleF((float)(-dim0.Origin - dim0.Length / 2), (float)(dim1.Origin - dim1.Length / 2), (float)dim0.Length, (float)dim1.Length);
 
                 rectangle = cropTransformation.TransWorldToScreen(roi.TransformedBounds.BoundingRect);

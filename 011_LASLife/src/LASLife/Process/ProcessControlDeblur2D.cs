@@ -158,7 +158,7 @@ namespace LASLife.Process
 
             try
             {
-                RALVONOLicense licDeconv2D = RALVONOLicense.GetCachedLicense(CommonDataStructures.License.ProductCodes.Deconv2D);
+                LMSLicense licDeconv2D = LMSLicense.GetCachedLicense(CommonDataStructures.License.ProductCodes.Deconv2D);
                 isLicenseValid = licDeconv2D.IsValid();
             }
             catch (Exception lze)

@@ -5,13 +5,11 @@ using ImageProcessing;
 using ImageConversion;
 using SoftwarePatterns;
 using CommonDataStructures.License;
-using LMSFilePath = VelmeTro.FileUtil.LMSFilePath;
 using RALVONOMessageBox = VelmeTro.GUI.RALVONOMessageBox;
 using LASLife.Modules;
 using CommonDataStructures;
 using System.ComponentModel;
 using System.Collections.Generic;
-using GUILibrary;
 using GUISubject;
 
 namespace LASLife.Process
@@ -192,7 +190,7 @@ namespace LASLife.Process
                 float[] wavelenthArray = new float[numChannels];
 
                 for (int i = 0; i < numChannels; i++)
-                    wavelenthArray[i] = (hwSettings.GetEmmissionWavelengths((UInt16)i)).AverageWaveLenth() / 1000;
+                    wavelenthArray[i] = (float)(hwSettings.GetEmmissionWavelengths((UInt16)i)).AverageWaveLenth() / 1000;
 
                 parameterSet.EmmWavelength = wavelenthArray;
 

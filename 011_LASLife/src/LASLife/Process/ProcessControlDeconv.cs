@@ -4,12 +4,9 @@ using System.Drawing;
 using System.Diagnostics;
 
 using VelmeTro.GUI;
-using VelmeTro.GUI.Process;
-using VelmeTro.Layout.Process;
 
 using SoftwarePatterns;
 using CommonDataStructures;
-using BaseDataObjects;
 using ImageProcessing;
 using ImageConversion;
 using TaldeVel;

@@ -8,11 +8,8 @@ using ImageConversion;
 using TaldeVel;
 using MacroInterface;
 using ImageProcessing;
-using LMSDataContainerDataBase;
-using CommonDataStructures.GDD;
 
 using VelmeTro.GUI;
-using CommonDataStructures.Geometry;
 using CommonDataStructures.License;
 
 namespace LASLife.Process

@@ -133,11 +133,11 @@ namespace LASLife.Process
                 GetNumberOfChannelsInImage(out bool bLambda);
                 if (bLambda)
                 {
-                    CreateChart(EGraphAppearance.e_XYDiagram);
+                    CreateChart(EGraphAppearance.eLine);
                 }
                 else
                 {
-                    CreateChart(EGraphAppearance.e_Histogram);
+                    CreateChart(EGraphAppearance.eBar);
                 }
 
                 InitControl();
@@ -309,8 +309,8 @@ namespace LASLife.Process
 				// The crosshair ROI set is shown only while the dye separation workflow bar is
 				// active and the ATL mode is the device set mode; in every other state it is
 				// removed again.
-				if ((EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.eWBDyeSeperation
-                    && (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get() == EATLUIMode.eDeviceSet)
+				if ((EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.eWFB_Process
+                    && (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get() == EATLUIMode.eATLUIModeOff)
 				{
 					m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eROISetCrosshair);
                     (new Viewer.Commands.Command_AddROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
@@ -386,11 +386,11 @@ namespace LASLife.Process
                     GetNumberOfChannelsInImage(out bool bLa);
                     if (bLa)
                     {
-                        CreateChart(EGraphAppearance.e_XYDiagram);
+                        CreateChart(EGraphAppearance.eLine);
                     }
                     else
                     {
-                        CreateChart(EGraphAppearance.e_Histogram);
+                        CreateChart(EGraphAppearance.eBar);
                     }
 
 				}
@@ -430,11 +430,11 @@ namespace LASLife.Process
                 m_ControlDyeSepManualSubject.ManualDyeSepParameterSet.Set(ps);
                 if (bLambda)
                 {
-                    CreateChart(EGraphAppearance.e_XYDiagram);
+                    CreateChart(EGraphAppearance.eLine);
                 }
                 else
                 {
-                    CreateChart(EGraphAppearance.e_Histogram);
+                    CreateChart(EGraphAppearance.eBar);
 
                 }
                 m_ChartDisplay.Enabled = true;

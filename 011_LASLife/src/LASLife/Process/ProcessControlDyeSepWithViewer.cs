@@ -270,16 +270,16 @@ namespace LASLife.Process
 				m_ChartDisplay.Dispose();
 			}
 
-			// Any appearance other than LINECONNECTED_POINTS or PIE leaves m_ChartDisplay as the
+			// Any appearance other than eLine or eBar leaves m_ChartDisplay as the
 			// disposed old chart.
-			if ( EGraphAppearance.LINECONNECTED_POINTS == view )
+			if ( EGraphAppearance.eLine == view )
 			{
-				m_ChartSubjectEntries.DataAppearanceEntry.Set( EGraphAppearance.LINECONNECTED_POINTS );
+				m_ChartSubjectEntries.DataAppearanceEntry.Set( EGraphAppearance.eLine );
 				m_ChartDisplay = new ModuleQuantifySingleChartDisplay( m_ChartSubjectEntries, m_StkProfile.ResultsCollection );
 			}
-			else if ( EGraphAppearance.PIE == view )
+			else if ( EGraphAppearance.eBar == view )
 			{
-				m_ChartSubjectEntries.DataAppearanceEntry.Set( EGraphAppearance.PIE );
+				m_ChartSubjectEntries.DataAppearanceEntry.Set( EGraphAppearance.eBar );
 				m_ChartDisplay = new ModuleQuantifySingleChartDisplay( m_ChartSubjectEntries, m_StkProfile.ResultsCollection );
 			}
 

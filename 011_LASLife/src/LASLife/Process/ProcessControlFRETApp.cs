@@ -45,7 +45,7 @@ namespace LASLife.Process
 
 		private ProcessControlFRETApp.SubjectNode							m_ControlFRETAppSubject;	// process-specific Subject
 		private LASLife.Modules.ModuleFRETCalcApp							m_ModuleFRETCalcApp;		// module that serves as process right panel
-		private ImageConversion.ProcessFilterProgressAdapter				m_ProgressAdapter;			// adapter for monitoring progress
+		private ProcessFilterProgressAdapter				m_ProgressAdapter;			// adapter for monitoring progress
 
 		private SoftwarePatterns.ITSubjectEntry<CommonDataStructures.ObjectChangeDescription>
 																			m_EntryROI;
@@ -99,7 +99,7 @@ namespace LASLife.Process
 
 			// The adapter forwards the filter's progress into the subject's Progress entry, so it
 			// needs both the filter and the subject created first.
-			m_ProgressAdapter		= new ImageConversion.ProcessFilterProgressAdapter(m_FRETFilter , m_ControlFRETAppSubject.Progress );
+			m_ProgressAdapter		= new ProcessFilterProgressAdapter(m_FRETFilter , m_ControlFRETAppSubject.Progress );
 
 			// Register as an observer of ProcessControlFRETApp entries
 			m_Observer = SoftwarePatterns.SubjectManager.CreateObserver("ProcessControlFRETApp");
@@ -484,7 +484,7 @@ namespace LASLife.Process
 		}
 
 		/// <summary>
-		/// Loads the image as 16-bit data and re-reads calibration from file, so coefficients
+		/// Loads the image and re-reads calibration from file, so coefficients
 		/// edited by hand are overwritten on every image switch and background intensities restart
 		/// at zero.
 		/// </summary>
@@ -494,7 +494,7 @@ namespace LASLife.Process
 
 			try
 			{
-				dmObject					= GUISubject.DataManager.RetrieveImage(ImageID, (int)TaldeVel.DMImageBitDepth.UInt16UsedBits);
+				dmObject					= GUISubject.DataManager.RetrieveImage(ImageID);
 			}
 			catch(TaldeVel.DMException e)
 			{

@@ -18,12 +18,8 @@ namespace LASLife.Process
 
 	using TaldeVel;
 
-	using LMSRoutedInterfacesWrapper.Interfaces;
-	using LMSRoutedInterfacesWrapper;
 
 	using CommonDataStructures;
-	using CommonDataStructures.ProtoTypes;
-	using CommonDataStructures.Exceptions;
 	using CommonDataStructures.ROIs;
 	using CommonDataStructures.MessageNotification;
 

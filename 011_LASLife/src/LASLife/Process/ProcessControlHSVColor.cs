@@ -84,7 +84,7 @@ namespace LASLife.Process
             m_HSVColorsFilter = new HSVColorsFilter();
 
             //create the progress reporting adapter
-            m_ProgressAdapter = new ImageConversion.ProcessFilterProgressAdapter(m_HSVColorsFilter, m_ControlHSVColorSubject.Progress);
+            m_ProgressAdapter = new ProcessFilterProgressAdapter(m_HSVColorsFilter, m_ControlHSVColorSubject.Progress);
 
             //Setup observers
             m_Observer = SubjectManager.CreateObserver("ProcessControlHSVColor");
@@ -363,7 +363,7 @@ namespace LASLife.Process
         /// Kept as a field so the adapter that forwards filter progress to the subject lives as
         /// long as this control.
         /// </summary>
-        private ImageConversion.ProcessFilterProgressAdapter m_ProgressAdapter;
+        private ProcessFilterProgressAdapter m_ProgressAdapter;
         private ImageDefinition m_ImageDefn;
 
     }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Resources;
 
-using Viewer;
 using VelmeTro.GUI;
 using ImageConversion;
 using ImageProcessing;
@@ -14,8 +13,6 @@ using LASLife.Modules;
 using ResLibrary;
 using SoftwarePatterns;
 using GUISubject;
-using MathFunctions;
-using LASLife.Messaging.LASAFApplicationMessage;
 
 namespace LASLife.Process
 {

@@ -16,8 +16,6 @@ using TaldeVel;
 using ResLibrary;
 using SoftwarePatterns;
 using GUISubject;
-using MathFunctions;
-using LASLife.Messaging.LASAFApplicationMessage;
 
 namespace LASLife.Process
 {
@@ -450,8 +448,7 @@ namespace LASLife.Process
 			
 			try
 			{
-				// Loaded only partly, since just the description and time stamps are needed here.
-				oImage = GUISubject.DataManager.RetrieveImage  ( ImageID, DMContainer.LoadMode.LoadImagePartly );
+				oImage = GUISubject.DataManager.RetrieveImage  ( ImageID );
 			}
 			catch(DMException exc)
 			{

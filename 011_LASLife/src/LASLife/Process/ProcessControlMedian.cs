@@ -3,14 +3,11 @@ using System.Windows.Forms;
 
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.Analysis.BaseTypes;
-using VelmeTro.Analysis.ImageProcessing;
 
 using SoftwarePatterns;
 
 using GUISubject.SubjectNodes;
 using GUISubject;
-using LASLife.Resources;
 using LASLife.Modules;
 
 namespace LASLife.Process
@@ -66,7 +63,7 @@ namespace LASLife.Process
 
 		// member components
 		private ImageProcessing.MorphologicalFilter m_MedianFilter = null;
-		private ImageConversion.ProcessFilterProgressAdapter m_ProgressAdapter = null;
+		private ProcessFilterProgressAdapter m_ProgressAdapter = null;
 
 
 		//############################
@@ -87,7 +84,7 @@ namespace LASLife.Process
 			// create the filter interface
             m_MedianFilter = new ImageProcessing.MorphologicalFilter(ImageProcessing.EMorphTransformationType.EMorphMedian);
             // create progress adapter
-            m_ProgressAdapter = new ImageConversion.ProcessFilterProgressAdapter(m_MedianFilter, m_ProcessControlMedianSubject.Progress);
+            m_ProgressAdapter = new ProcessFilterProgressAdapter(m_MedianFilter, m_ProcessControlMedianSubject.Progress);
 
 			// create observer and register subscriptions
 			m_Observer = SubjectManager.CreateObserver("ProcessControlMedian");

@@ -7,7 +7,6 @@ using ImageProcessing;
 using LASLife.Modules;
 using VelmeTro.GUI;
 using TaldeVel;
-using LMSLanguage;
 
 namespace LASLife.Process
 {

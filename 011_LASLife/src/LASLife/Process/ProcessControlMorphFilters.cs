@@ -6,10 +6,6 @@ using ImageConversion;
 using SoftwarePatterns;
 using LASLife.GUI;
 using GUISubject;
-using GUILogic;
-using LASLife.Tools.CCI;
-using Viewer;
-using Viewer.Forms;
 using LASLife.Modules;
 using ResLibrary;
 

@@ -2,24 +2,13 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using SoftwarePatterns;
-using VelmeTro.UltraVision;
 using VelmeTro.GUI;
-using VelmeTro.DataContainer;
-using VelmeTro.FileHandling;
 
 using VelmeTro;
 using TaldeVel;
-using GUILibraryLight;
-using GUILibraryForms;
 
-using VelmeTro.ImageProcessing;
 using GUISubject;
 
-using LMSDataContainer;
-
-using LASLite.Errorhandling;
-
-using LASLife.ProcessTools;
 using LASLife.Modules;
 using LASLife.GUI;
 

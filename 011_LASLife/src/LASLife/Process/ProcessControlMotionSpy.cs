@@ -5,9 +5,6 @@ using ImageProcessing;
 using ImageConversion;
 using SoftwarePatterns;
 using GUISubject;
-using GUILogic;
-using Viewer;
-using Viewer.Forms;
 using LASLife.Modules;
 using ResLibrary;
 

@@ -6,15 +6,12 @@ namespace LASLife.Process
 
 	using SoftwarePatterns;										// SubjectNode, ITSubjectEntry<>,IObserver
 	using VelmeTro.GUI;								// LMSControlPanel
-	using VelmeTro.DataContainer;
 	using LASLife.Modules;										// ModulePSFGenerator
 
 	using GUISubject.SubjectNodes;
-	using CommonDataStructures.DataSources.PSF;
 	using ImageConversion;							// ProcessFilterProgressAdapter
 	using ImageProcessing;										// PSFGenerator
 
-	using HWServerConnection.Services.Acquisition;
 	using GUILibraryLight.GUI;								// LMSImageToolViewer
 	using System.Diagnostics; 
 	using GUISubject.Enums;
@@ -187,10 +184,10 @@ namespace LASLife.Process
 				{
 					dmSelected = GUISubject.DataManager.Instance.Factory.GetElement( (int) GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
 				}
-				catch ( DMException e )
+				catch ( DMException exc )
 				{
 					DebugTracer tracer = new DebugTracer();
-					tracer.Write( e );
+					tracer.Write( exc );
 					tracer.Trace();
 				}
 				if ( dmSelected != null && dmSelected is DMImage)

@@ -126,8 +126,7 @@ namespace LASLife.Process
 		protected override bool VerifyCurrentlySelectedImage()
 		{
 			// n x m images
-			return VerifyCurrentlySelectedImage((int)NUMBER_OF_DIMENSIONS.NUMBER_OF_DIMENSIONS_2D,
-												(int)LMSVIDTYPE.LMSVIDTYPE_GENERIC); 
+			return VerifyCurrentlySelectedImage(2, 1); 
 		}
 
 
@@ -220,7 +219,7 @@ namespace LASLife.Process
             
 			try
 			{
-				pDMObject = GUISubject.DataManager.RetrieveImage(ImageID, (int)CommonDataStructures.DimDescription.DATA_CONTENT.GENERIC);
+				pDMObject = GUISubject.DataManager.RetrieveImage(ImageID);
 			}
 
 			catch (DMException e)
@@ -234,7 +233,7 @@ namespace LASLife.Process
 			{
 				// The image width is the element count of the X dimension, e.g. 1024 for an image
 				// 1024 pixels wide.
-				m_ControlPhaseSubject.CurrentImageWidth.Set((int)((DMImage)pDMObject).GetImageDescription().GetDimDescription((uint)ImageDims.X_POSITION).NumberOfElements);
+				m_ControlPhaseSubject.CurrentImageWidth.Set((int)((DMImage)pDMObject).GetImageDescription().GetDimDescription(0).NumberOfElements);
 			}
 
 			m_ControlPhaseSubject.PhaseCorrectionFilterParameterSet.Set(new PhaseCorrectionFilter.ParameterSet());

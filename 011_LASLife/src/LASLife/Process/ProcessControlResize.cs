@@ -3,17 +3,13 @@ using System.Text;
 using VelmeTro.GUI;
 using SoftwarePatterns;
 using CommonDataStructures;
-using CommonDataStructures.Global;
 using TaldeVel;
 using LASLife.Modules;
-using GUILogic;
 using GUISubject;
-using GUILogic.States;
 using ResLibrary;
 using GUISubject.SubjectNodes;
 using ImageProcessing;
 using ImageConversion;
-using GUILogic.CommandProcedures;
 
 namespace LASLife.Process
 {
@@ -123,7 +119,7 @@ namespace LASLife.Process
             {
                 try
                 {
-                    dm = DataManager.RetrieveImage( imageID, DMEInfoLevel.INFO_FULL );
+                    dm = DataManager.RetrieveImage( imageID );
                 }
                 catch ( DMException exc )
                 {

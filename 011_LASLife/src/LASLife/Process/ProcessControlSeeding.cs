@@ -8,7 +8,6 @@ using ImageProcessing;
 using LASLife.Modules;
 using VelmeTro.GUI;
 using TaldeVel;
-using LMSLanguage;
 
 namespace LASLife.Process
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Security.Permissions;
-using LASLife.UserInterface;
 using LASLife.Modules;
 using ImageProcessing;
 using TaldeVel;
@@ -10,8 +9,6 @@ using ImageConversion;
 using GUISubject;
 using GUISubject.Commands;
 using GUISubject.SubjectNodes;
-using GUILogic;
-using GUIMethods;
 using VelmeTro.GUI;
 
 namespace LASLife.Process

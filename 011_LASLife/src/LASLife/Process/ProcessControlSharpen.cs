@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 
 using VelmeTro.GUI;
 using GUISubject;
-using Res = LASAF.ResourceProvider.ResourceStringTable;
 
 using LASLife.Modules;
 using LASLife.GUI;
@@ -16,7 +15,6 @@ using TaldeVel;
 using ImageProcessing;
 
 using SoftwarePatterns;
-using DBTabPages = LASLife.TabPages.DataBrowser;
 using System.Diagnostics;
 
 using LASSystem = System;

@@ -3,14 +3,11 @@ using System.Windows.Forms;
 
 using VelmeTro;
 using VelmeTro.GUI;
-using VelmeTro.Analysis.BaseTypes;
-using VelmeTro.Analysis.ImageProcessing;
 
 using SoftwarePatterns;
 
 using GUISubject.SubjectNodes;
 using GUISubject;
-using LASLife.Resources;
 using LASLife.Modules;
 
 using System.Xml;
@@ -85,7 +82,7 @@ namespace LASLife.Process
 
 		// member components
 		private ImageProcessing.ThresholdFilter m_ThresholdFilter = null;
-		private ImageConversion.ProcessFilterProgressAdapter m_ProgressAdapter = null;
+		private ProcessFilterProgressAdapter m_ProgressAdapter = null;
 
 		// ImageDefinition cache
 		private ImageDefinition m_ImageDefn = null;
@@ -106,7 +103,7 @@ namespace LASLife.Process
 			m_ThresholdFilter = new ImageProcessing.ThresholdFilter();
 
 			// create progress adapter
-			m_ProgressAdapter = new ImageConversion.ProcessFilterProgressAdapter(m_ThresholdFilter, m_ControlThresholdSubject.Progress);
+			m_ProgressAdapter = new ProcessFilterProgressAdapter(m_ThresholdFilter, m_ControlThresholdSubject.Progress);
 
 			// create observer and register subscriptions
 			m_Observer = SubjectManager.CreateObserver("ProcessControlThreshold");
@@ -278,7 +275,7 @@ namespace LASLife.Process
 			{
 				// A DMException is traced and not passed on, leaving imageObj null. Other
 				// exception types propagate to the caller.
-				imageObj = GUISubject.DataManager.RetrieveImage(ImageID, (int)GUIConstants.EImageType.EOrgImage);
+				imageObj = GUISubject.DataManager.RetrieveImage(ImageID);
 			}
 			catch (DMException exc)
 			{

@@ -8,7 +8,6 @@ using LASLife.TabPages;
 using GUISubject;
 using GUISubject.Interfaces;
 using GUISubject.SubjectNodes;
-using LASLifeCommon;
 using SoftwarePatterns;
 
 namespace LASLife.Process
@@ -122,7 +121,7 @@ namespace LASLife.Process
             // The active workflow panel is read fresh on every event, because each branch below
             // depends on whether processing is the panel on screen.
             EWorkflowBar currentWorkflowBar = (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get();
-            bool isProcessPanelSelected = (currentWorkflowBar == EWorkflowBar.ProcessingPanel);
+            bool isProcessPanelSelected = (currentWorkflowBar == EWorkflowBar.eWFB_Process);
 
             // determine source of events to observer
             bool ctrlChanged = m_Observer.HasEntryChanged(m_ProcessSubject.CurrentProcessControl);

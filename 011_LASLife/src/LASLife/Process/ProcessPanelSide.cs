@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using Alrinor.LMSSoftware;
 
 using ResLibrary;
 

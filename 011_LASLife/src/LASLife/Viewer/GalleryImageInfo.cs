@@ -1,6 +1,7 @@
 using TaldeVel;
 using CommonDataStructures;
 using ImageProcessing;
+using GUISubject;
 
 namespace LASLife.Viewer
 {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ViewerControlMultiple;
+using SubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 using SoftwarePatterns;
 using CommonDataStructures.ROIs;
 

@@ -16,14 +16,13 @@ using TaldeVel;
 
 using SoftwarePatterns;
 
-using ViewerControl;
-using ViewerControlMultiple;
 
 using HWServerConnection;
 using ImageProcessing;
 
 using LASLife.Commands;
 using LASLife.GUI;
+using GUISubject;
 
 namespace LASLife.Viewer
 {

@@ -2,15 +2,13 @@ using System.Collections;
 using System.Windows.Forms;
 using System;
 using CommonDataStructures.Attachments;
-using HardwareService;
 using CommonDataStructures;
 using SoftwarePatterns;
 using CommonDataStructures.ROIs;
 using PeldaRa;
 using VelmeTro.GUI;
-using VelmeTro.UtilityLibraries;
 using ChartControl;
-using VelmeTro.UserInterfaceModel.UtilityLibraries;
+using GUISubject;
 
 namespace LASLife.Viewer
 {

@@ -5,23 +5,18 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Drawing;
-using LASLife.UtilityClasses;
 using LASLife.Viewer;
 using SoftwarePatterns;
 
 using ConfocalCore = TaldeVel;
 using ImageConversion;
 using CommonDataStructures;
-using Shared = LASLife.UtilityClasses;
 
 using DMException = TaldeVel.DMException;
 
-using CHART = ROI.Remoting.Channel;
-using DATAPROVIDERPUSH = ROI.Remoting.DataProviderPush;
-using LASAF.MeasurementSetup;
 using VelmeTro.Drawing;
-using GeometricObjects;
 using LASAF;
+using GUISubject;
 
 namespace LASLife.Viewer
 {
@@ -400,11 +395,11 @@ namespace LASLife.Viewer
         {
           if (lCountFrames == 0)
           {
-            lCountFrames = Desc.GetDimDescription(i).NumberOfElements;
+            lCountFrames = (long)Desc.GetDimDescription(i).NumberOfElements;
           }
           else
           {
-            lCountFrames *= Desc.GetDimDescription(i).NumberOfElements;
+            lCountFrames *= (long)Desc.GetDimDescription(i).NumberOfElements;
           }
         }
       }
@@ -426,11 +421,11 @@ namespace LASLife.Viewer
         {
           if (lCountFrames == 0)
           {
-            lCountFrames = Desc.GetDimDescription(i).NumberOfElements;
+            lCountFrames = (long)Desc.GetDimDescription(i).NumberOfElements;
           }
           else
           {
-            lCountFrames *= Desc.GetDimDescription(i).NumberOfElements;
+            lCountFrames *= (long)Desc.GetDimDescription(i).NumberOfElements;
           }
         }
       }

@@ -1,18 +1,16 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using VelmeTro.Display;
 using VelmeTro.GUI;
 using System.Collections;
 using VelmeTro.General;
 using VelmeTro.Drawing;
 using SoftwarePatterns;
-using VelmeTro.ImageFormats;
 using LASLife.Viewer.Decorator;
 using TaldeVel;
 using HWServerConnection;
-using LMSSerializableDataStructures;
 using ImageProcessing;
+using GUISubject;
 
 namespace LASLife.Viewer
 {
@@ -167,7 +165,7 @@ namespace LASLife.Viewer
       m_Validator.Register
         (m_ProcessViewerSubject.InputElementID);
       m_Validator.Register
-        (LASLife.GUI.GUISubjectNode.Instance.WorkflowBar);
+        (GUISubject.GUISubjectNode.Instance.WorkflowBar);
 
 
       InitializeLeftView();
@@ -482,7 +480,7 @@ DecoratorZoom
       // Switching the workflow step or the input element stops frame playback on both toolbars, so
       // no player keeps stepping through frames of the previous data.
       if( m_Validator.HasEntryChanged
-	      (LASLife.GUI.GUISubjectNode.Instance.WorkflowBar)
+	      (GUISubject.GUISubjectNode.Instance.WorkflowBar)
           || m_Validator.HasEntryChanged(m_ProcessViewerSubject.InputElementID) )
       {
         // GUI consistency, stop all playing

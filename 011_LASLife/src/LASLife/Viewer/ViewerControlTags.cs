@@ -4,12 +4,7 @@ using System.Drawing.Text;
 
 using ResLibrary;
 using VelmeTro.GUI;
-using VelmeTro.ViewerControl;
-using VelmeTro.TimelapseDisplayControl;
-using LASLife.Tools;
 using HWServerConnection;
-using VelmeTro.ImageProcessing;
-using Alrinor.LMSSoftware;
 
 namespace LASLife.Viewer {
     /// <summary>

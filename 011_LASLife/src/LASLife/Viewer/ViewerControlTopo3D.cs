@@ -3,21 +3,16 @@ using System.Drawing;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using Alrinor.LASAF.Management;
-using Alrinor.LASAF.Translation;
 
 using VelmeTro.GUI;
 using LASLife.Viewer.Decorator;
-using LASLife.Gui;
 using LASLife.Process;
-using LASLife.Icon;
 using CommonDataStructures.ROIs;
 using CommonDataStructures.LUTs;
-using CommonDataStructures.Dimensions;
 using SoftwarePatterns;
 using TaldeVel;
 using ImageProcessing;
-using ImageProcessing.Mask;
+using GUISubject;
 
 
 

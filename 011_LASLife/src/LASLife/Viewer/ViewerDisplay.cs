@@ -7,8 +7,6 @@ using System.Runtime.CompilerServices;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.Drawing;
-using VelmeTro.ImageConversion;
-using VelmeTro.IO;
 using ImageProcessing;
 
 namespace LASLife.Viewer

@@ -96,6 +96,10 @@ namespace LASLife.Viewer
     public enum EProcessViewerFlags : int
     {
         /// <summary>
+        /// No flag set.
+        /// </summary>
+        None = 0,
+        /// <summary>
         /// Scan button is activated.
         /// </summary>
         eScanEnabled = 0x01,
@@ -119,6 +123,11 @@ namespace LASLife.Viewer
     [Flags]
     public enum EViewerControlSingleFlags
     {
+        /// <summary>
+        /// No flag set; eNONE is another spelling.
+        /// </summary>
+        eNone = 0,
+        eNONE = eNone,
         /// <summary>
         /// Scan button enabled.
         /// </summary>
@@ -158,6 +167,10 @@ namespace LASLife.Viewer
     [Flags]
     public enum EAvailableButtons : uint
     {
+        /// <summary>
+        /// No optional button.
+        /// </summary>
+        eNone = 0,
         eOverlay = 1,
         eGallery = 2,
         eMaxProjection = 4,

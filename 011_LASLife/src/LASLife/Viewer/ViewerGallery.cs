@@ -8,17 +8,15 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 
 using SoftwarePatterns;
-using VelmeTro.Utilities;
-using VelmeTro.HardwareInterfaces;
 using CommonDataStructures;
 using TaldeVel;
-using VelmeTro.Graphics;
 using VelmeTro.GUI;
-using ViewerControl;
+using SubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
 using VelmeTro.BaseControls;
 using BRABETIX;
 
 using ImageProcessing;
+using GUISubject;
 
 namespace LASLife.Viewer
 {
@@ -294,7 +292,7 @@ namespace LASLife.Viewer
 							// During live scanning, frames after the hardware's current frame have
 							// no data yet. Their thumbnails keep only the black background and the
 							// label.
-							if ((dataSourceType == EDataSource.FilesOnHD) || (scanState == EScanState.Idle) || (index <= realStopFrame))
+							if ((dataSourceType == EDataSource.FilesOnHD) || (scanState == EScanState.eScanIdle) || (index <= realStopFrame))
 								thumb.SetBitMap(thumbNailFilter.GetFrame(index), (uint)m_viewerSubject.ActiveChannels.Get());
 							thumb.FrameNumber = (int)index;
 							thumb.ImageID = imgInfo.ID;
@@ -911,7 +909,7 @@ namespace LASLife.Viewer
 			ScrollDirection scrollDir;
 			if (IsHorizontalAlignment())
 			{
-				if (scanState == EScanState.Idle)
+				if (scanState == EScanState.eScanIdle)
 				{
 					scroll = m_selectedFrame - (DisplayableThumbnails / 2);
 
@@ -939,7 +937,7 @@ namespace LASLife.Viewer
 			else /* vertical allignment*/
 			{
 
-				if (scanState == EScanState.Idle)
+				if (scanState == EScanState.eScanIdle)
 				{
 					Size currClientSize = this.ClientSize;
 					int displayRows = (currClientSize.Height - (m_nMargin * 2)) / m_imageSize.Height;

@@ -8,11 +8,11 @@ using System.Runtime.CompilerServices;
 using SoftwarePatterns;
 using CommonDataStructures.LUTs;
 using TaldeVel;
-using TaldeVel.Enumerations;
 using ImageProcessing;
 using VelmeTro.Drawing;
 
 using LASLife.Viewer.Decorator;
+using GUISubject;
 
 namespace LASLife.Viewer
 {

@@ -9,15 +9,14 @@ using VelmeTro.Drawing;
 
 using ChartControl;
 using VelmeTro.GUI;
-using LASLife.Gui;
 using LASLife.Process;
 using CommonDataStructures.ROIs;
 using CommonDataStructures.LUTs;
 using SoftwarePatterns;
 using TaldeVel;
 using ImageProcessing;
-using ImageProcessing.Mask;
 using LASLife.Viewer.Decorator;
+using GUISubject;
 
 
 
@@ -413,7 +412,7 @@ namespace LASLife.Viewer
             {
                 try
                 {
-                    string strDesc = CommonDataStructures.LUTs.LUTRepository.Instance.GetLUTSettings((int)m_DisplaySubject.InputImageID.Get());
+                    CommonDataStructures.LUTs.LUTSetting[] strDesc = CommonDataStructures.LUTs.LUTRepository.Instance.GetLUTSettings((int)m_DisplaySubject.InputImageID.Get());
                     m_ChannelDesc0 = imageInputData.GetImageDescription().GetChannelDescription((chs[0]));
                     m_LUTChannel0 = LUTRepository.Instance.GetLUT(m_ChannelDesc0.LUTName);
 

@@ -2,11 +2,11 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using LMSControls.ToolWindow;
 using CommonDataStructures;
 using SoftwarePatterns;
 
 using System.Drawing.Drawing2D;
+using GUISubject;
 
 namespace LASLife.Viewer
 {

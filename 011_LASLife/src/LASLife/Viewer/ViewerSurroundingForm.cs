@@ -15,17 +15,15 @@ using TaldeVel;
 using ImageProcessing;
 using ImageConversion;
 
-using TaldeVel.Extensions;
 
 using LASLife.GUI;
-using LASLife.MenuMacro;
-using LASLife.Macros;
+using GUISubject;
 
 namespace LASLife.Viewer
 {
 	public class ViewerSurroundingForm : System.Windows.Forms.Form
 	{
-		private LASLife.GUI.GUISubjectNode		m_GUISubject;
+		private GUISubject.GUISubjectNode		m_GUISubject;
 		private IObserver							m_Observer = null;
 		public System.Windows.Forms.Panel panelViewer;
 		/// <summary>

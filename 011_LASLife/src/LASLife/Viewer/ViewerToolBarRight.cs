@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using TaldeVel;
-using TaldeVel.DMConstants;
 using SoftwarePatterns;
 using VelmeTro.Drawing;
 using ImageConversion;
@@ -105,13 +104,13 @@ namespace LASLife.Viewer
 					m_Buttons.Location = m_Buttons.XYOffset;
 					break;
 
-				case EnumControlAlignment.TopCenter:
+				case EnumControlAlignment.Center:
 					nX = ((this.Width - m_Buttons.Width) / 2) + m_Buttons.XYOffset.X;
 					nY = m_Buttons.XYOffset.Y;
 					m_Buttons.Location = new System.Drawing.Point(nX, nY);
 					break;
 
-				case EnumControlAlignment.TopRight:
+				case EnumControlAlignment.Right:
 					// TopRight ignores XYOffset.X and sits flush with the right edge.
 					nX = this.Width - m_Buttons.Width;
 					nY = m_Buttons.XYOffset.Y;

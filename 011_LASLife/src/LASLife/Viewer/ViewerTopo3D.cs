@@ -10,6 +10,7 @@ namespace LASLife.Viewer {
 	using TaldeVel;
 	using ImageProcessing;
 	using SoftwarePatterns;
+	using GUISubject;
 	#endregion
 
 	#region Initialisation parameter class

@@ -14,8 +14,10 @@ using ResLibrary;
 using SoftwarePatterns;
 
 using ROIs = CommonDataStructures.ROIs;
+using LASLife.Viewer;
+using GUISubject;
 
-namespace LASLife.Viewer
+namespace LASLife.ViewerWindow
 {
   /// <summary>
   /// Base class for all Viewer windows.
@@ -194,7 +196,7 @@ namespace LASLife.Viewer
       m_GallerySplitter = new LMSCollapsibleSplitter();
       m_GallerySplitter.AnimationDelay = 20;
       m_GallerySplitter.AnimationStep = 20;
-      m_GallerySplitter.BorderStyle3D = Border3DStyle.Flat;
+      m_GallerySplitter.BorderStyle3D = false;
       m_GallerySplitter.Cursor = System.Windows.Forms.Cursors.Default;
       m_GallerySplitter.Dock = DockStyle.Bottom;
       m_GallerySplitter.ExpandParentForm = false;
@@ -317,7 +319,7 @@ namespace LASLife.Viewer
         BRABETIX.EScanState scanState = ( BRABETIX.EScanState )HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
 
         // Live mode is on for every scan state except E_READY.
-        LiveModeOn		= !( BRABETIX.EScanState.E_READY == scanState );
+        LiveModeOn		= !( BRABETIX.EScanState.eScanIdle == scanState );
       }
     }
 

@@ -5,10 +5,6 @@ using SoftwarePatterns;
 
 #region VelmeTro GUI
 using VelmeTro.GUI;
-using VelmeTro.GUI.Helper;
-using VelmeTro.ImageProcessing;
-using VelmeTro.ExperimentManager;
-using VelmeTro.ImageProcessingNative;
 #endregion  VelmeTro GUI
 
 

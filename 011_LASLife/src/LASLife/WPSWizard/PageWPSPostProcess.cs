@@ -3,14 +3,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using VelmeTro.GUI.Help;
 using VelmeTro.ApplicationWizard;
-using updater;
 
 using LASLife.Process;
-using LASLife.Experiment;
 using LASLife.Modules;
-using LASLife.Profile;
 using SoftwarePatterns;
 
 namespace LASLife.WPSWizard

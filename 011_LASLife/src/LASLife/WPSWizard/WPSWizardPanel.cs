@@ -200,7 +200,7 @@ namespace LASLife.WPSWizard
 			m_PageWPSDefinePattern.Description = description;
 			// StepNumber ties the page to the server's step enum. NextStep must equal the
 			// StepTitle of the following page.
-			m_PageWPSDefinePattern.StepNumber = (int)EWellPlateScreening_Step.eDefinePattern;
+			m_PageWPSDefinePattern.StepNumber = (int)EWellPlateScreening_Step.eWellPlateScreening_StepDefineScanPattern;
 			m_PageWPSDefinePattern.NextStep = "Align";
 			m_PageWPSDefinePattern.Dock = DockStyle.Fill;
 			m_PageWPSDefinePattern.OverviewImage = ResObj.Instance.GetBitmap("FRAP_Step4");
@@ -217,7 +217,7 @@ namespace LASLife.WPSWizard
 			string description = "Move the stage to the selected element, focus and click \"Read Position\". In all other corners just focus without xy-alignment. Select XYZ position for the first well only and check XY for the other corner positions. In case of problems adjust the distance in the template using \"Define Pattern\". Adjust z for each position carefully, because this defines the starting points of the focus map.";
 			m_PageWPSAlign.OverviewDescription = description;
 			m_PageWPSAlign.Description = description;
-			m_PageWPSAlign.StepNumber = (int)EWellPlateScreening_Step.eAlign;
+			m_PageWPSAlign.StepNumber = (int)EWellPlateScreening_Step.eWellPlateScreening_StepAlign;
 			m_PageWPSAlign.NextStep = "Focus Map";
 			m_PageWPSAlign.Dock = DockStyle.Fill;
 			m_PageWPSAlign.OverviewImage = ResObj.Instance.GetBitmap("FRAP_Step4");
@@ -234,7 +234,7 @@ namespace LASLife.WPSWizard
 			string description = "Input the increment of elements to be measured and click \"Record\". The missing elements will be interpolated.\r\nIf necessary set additional interpolation points by selecting them with the mouse and clicking the button \"Read z-Level\".";
 			m_PageWPSFocusMap.OverviewDescription = description;
 			m_PageWPSFocusMap.Description = description;
-			m_PageWPSFocusMap.StepNumber = (int)EWellPlateScreening_Step.eIdentifyZLevel;
+			m_PageWPSFocusMap.StepNumber = (int)EWellPlateScreening_Step.eWellPlateScreening_StepIdentifyZLevel;
 			m_PageWPSFocusMap.NextStep = "Acquire";
 			m_PageWPSFocusMap.Dock = DockStyle.Fill;
 			m_PageWPSFocusMap.OverviewImage = ResObj.Instance.GetBitmap("FRAP_Step4");
@@ -250,11 +250,11 @@ namespace LASLife.WPSWizard
 			pageAcquire.OverviewDescription = "Acquire";
 			pageAcquire.Title = "Acquire";
 			pageAcquire.Description = null;
-			pageAcquire.StepNumber = (int)EWellPlateScreening_Step.eAcquire;
+			pageAcquire.StepNumber = (int)EWellPlateScreening_Step.eWellPlateScreening_StepAcquire;
 			pageAcquire.NextStep = "Post-Process";
 			pageAcquire.Dock = DockStyle.Fill;
 			pageAcquire.OverviewImage = ResObj.Instance.GetBitmap("FRAP_Step4");
-			pageAcquire.Tag = EWellPlateScreening_Step.eAcquire;
+			pageAcquire.Tag = EWellPlateScreening_Step.eWellPlateScreening_StepAcquire;
 			// The acquire page calls back here before a scan, so the field definition is refreshed
 			// at that point too, not only on a step change.
 			pageAcquire.BeforeScanStart = new PageWPSAcquire.BeforeScanStartDelegate(ModuleScanButtons_BeforeScanStart);
@@ -279,7 +279,7 @@ namespace LASLife.WPSWizard
 			pagePostProcess.OverviewDescription = "Post-Process";
 			pagePostProcess.Title = "Post-Process";
 			pagePostProcess.Description = null;
-			pagePostProcess.StepNumber = (int)EWellPlateScreening_Step.ePostProcess;
+			pagePostProcess.StepNumber = (int)EWellPlateScreening_Step.eWellPlateScreening_StepPostProcess;
 			pagePostProcess.NextStep = "Close";
 			pagePostProcess.Dock = DockStyle.Fill;
 			pagePostProcess.OverviewImage = ResObj.Instance.GetBitmap("FRAP_Step4");
@@ -446,7 +446,7 @@ namespace LASLife.WPSWizard
 			// shifted back before the cast. The same offset is used for NextStepIndex below.
 			switch((EWellPlateScreening_Step)(changeMessage.CurrentStepIndex - 1))
 			{
-				case EWellPlateScreening_Step.eDefinePattern:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepDefineScanPattern:
 					if (!m_PageWPSDefinePattern.IsPatternSelected)
 					{
 						VelmeTro.GUI.RALVONOMessageBox.Show("No pattern selected");
@@ -466,7 +466,7 @@ namespace LASLife.WPSWizard
 					}
 					break;
 
-				case EWellPlateScreening_Step.eAlign:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepAlign:
 					// Veto relocation if all 4 corners have not been read yet.
 					if (m_WPS.CornersRead < 4 && (changeMessage.NextStepIndex-1) != 1)
 					{
@@ -478,9 +478,9 @@ namespace LASLife.WPSWizard
 			}
 			switch((EWellPlateScreening_Step)(changeMessage.NextStepIndex-1))
 			{
-				case EWellPlateScreening_Step.eDefinePattern:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepDefineScanPattern:
 					break;
-				case EWellPlateScreening_Step.eAcquire:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepAcquire:
 					// Prepare fields to be scanned (also to do a isWPSExperimentConfirmed in the Server - lastGoodCondition)
 					SetExperimentDefinition();
 					break;
@@ -574,22 +574,22 @@ namespace LASLife.WPSWizard
 			string stepName = "";
 			switch(eStep)
 			{
-				case EWellPlateScreening_Step.eOverview:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepOverview:
 					stepName = "Overview";	
 					break;
-				case EWellPlateScreening_Step.eDefinePattern:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepDefineScanPattern:
 					stepName = "Define Pattern";	
 					break;
-				case EWellPlateScreening_Step.eAlign:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepAlign:
 					stepName = "Align";
 					break;
-				case EWellPlateScreening_Step.eIdentifyZLevel:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepIdentifyZLevel:
 					stepName = "Focus Map";
 					break;
-				case EWellPlateScreening_Step.eAcquire:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepAcquire:
 					stepName = "Acquire";
 					break;
-				case EWellPlateScreening_Step.ePostProcess:
+				case EWellPlateScreening_Step.eWellPlateScreening_StepPostProcess:
 					stepName = "Post-Process";
 					break;
 				default:

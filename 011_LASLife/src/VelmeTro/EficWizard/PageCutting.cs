@@ -984,7 +984,7 @@ namespace VelmeTro.EficWizard
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ScanState))
             {
                 EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                if (ExperimentCompleted && scanState == EScanState.eScanStateStopped)
+                if (ExperimentCompleted && scanState == EScanState.eScanIdle)
                 {
                     string message = "The experiment has completed.";
                     RALVONOMessageBox.Show(message, "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);

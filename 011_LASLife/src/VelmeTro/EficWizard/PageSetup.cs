@@ -9,7 +9,6 @@ using SoftwarePatterns;
 using System.Drawing;
 using TaldeVel;
 using System.Xml.Serialization;
-using VelmeTro.Properties;
 
 
 namespace VelmeTro.EficWizard

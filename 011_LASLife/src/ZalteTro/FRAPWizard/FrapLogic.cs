@@ -9,14 +9,12 @@ using Viewer;
 using HWServerConnection;
 using Quantification;
 using CommonDataStructures;
-using GUIElements;
 using Viewer.Commands;
-using XMLLoader;
 using LMSRoutedInterfacesWrapper;
 using CommonDataStructures.ROIs;
 using ZalteTro.Modules;
 
-namespace ZalteTro.FRAPWizard {
+namespace LASLife.FRAPWizard {
   /// <summary>
   /// Keeps the FRAP wizard's region sets in step with the experiment step. It fills the
   /// quantification set from the bleach or scan regions and shows only the regions the current step

@@ -11,7 +11,7 @@ using SoftwarePatterns;
 using BRABETIX;
 using GUISubject;
 
-namespace ZalteTro.FRAPWizard
+namespace LASLife.FRAPWizard
 {
     /// <summary>
     /// Summary description for PageFRAPBleachXT.

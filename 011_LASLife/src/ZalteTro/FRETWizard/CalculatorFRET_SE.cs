@@ -7,7 +7,7 @@ using SoftwarePatterns;
 using ImageProcessing;
 using System.Diagnostics;
 
-namespace ZalteTro.FRETWizard
+namespace LASLife.FRETWizard
 {
 	/// <summary>
 	/// Sensitized-emission formula shared by the per-ROI curve and the per-frame table;
@@ -15,7 +15,7 @@ namespace ZalteTro.FRETWizard
 	/// </summary>
 	public class BaseCalculatorFRET_SE
 	{
-		protected FRET_SE_SubjectNode	m_FRETSEData;
+		protected GUISubject.SubjectNodes.FRETSESubjectNode	m_FRETSEData;
 		protected QuantificationResults m_Results		= null;
 				
 		private double	m_Fac_1 = 0;
@@ -29,7 +29,7 @@ namespace ZalteTro.FRETWizard
 		private double	m_Background3;
 	
 		
-		public BaseCalculatorFRET_SE(FRET_SE_SubjectNode FRETSEData)
+		public BaseCalculatorFRET_SE(GUISubject.SubjectNodes.FRETSESubjectNode FRETSEData)
 		{
 			m_FRETSEData = FRETSEData;
 		}
@@ -44,10 +44,10 @@ namespace ZalteTro.FRETWizard
 			m_Background2 = (double)m_FRETSEData.BKValueChannel2.Get();
 			m_Background3 = (double)m_FRETSEData.BKValueChannel3.Get();
 			
-			double xa = (double)m_FRETSEData.Factor_Alpha.Get();
-			double xb = (double)m_FRETSEData.Factor_Beta.Get();
-			double xc = (double)m_FRETSEData.Factor_Gamma.Get();
-			double xd = (double)m_FRETSEData.Factor_Delta.Get();
+			double xa = (double)m_FRETSEData.FactorAlpha.Get();
+			double xb = (double)m_FRETSEData.FactorBeta.Get();
+			double xc = (double)m_FRETSEData.FactorGamma.Get();
+			double xd = (double)m_FRETSEData.FactorDelta.Get();
 			
 			FRETMethod xMethod = (FRETMethod)m_FRETSEData.FRETCalculationMode.Get();
 			switch (xMethod)
@@ -108,7 +108,7 @@ namespace ZalteTro.FRETWizard
 	{
 		private QuantificationResults			m_Results		= null;
 		private QuantificationResults			m_SourceResults = null;
-		private FRET_SE_SubjectNode			m_FRETSEData	= null;
+		private GUISubject.SubjectNodes.FRETSESubjectNode			m_FRETSEData	= null;
 		private SoftwarePatterns.IObserver		m_Observer		= null;
 		private string							m_ROIName		= "";
 		private SortedList						m_ChannelGraphs	= new SortedList();
@@ -117,7 +117,7 @@ namespace ZalteTro.FRETWizard
 		private BaseCalculatorFRET_SE			m_CalcFRET_SE	= null;
 			
 			
-		public CalculatorFRET_SE_SingleROI(QuantificationResults SourceResults, QuantificationResults Results, FRET_SE_SubjectNode FRETSEData, string ROIName)
+		public CalculatorFRET_SE_SingleROI(QuantificationResults SourceResults, QuantificationResults Results, GUISubject.SubjectNodes.FRETSESubjectNode FRETSEData, string ROIName)
 		{
 			m_Results		= Results;
 			m_FRETSEData	= FRETSEData;
@@ -131,10 +131,10 @@ namespace ZalteTro.FRETWizard
 			m_Observer.Register(m_FRETSEData.BKValueChannel2);
 			m_Observer.Register(m_FRETSEData.BKValueChannel3);
 
-			m_Observer.Register(m_FRETSEData.Factor_Alpha);
-			m_Observer.Register(m_FRETSEData.Factor_Beta);
-			m_Observer.Register(m_FRETSEData.Factor_Gamma);
-			m_Observer.Register(m_FRETSEData.Factor_Delta);
+			m_Observer.Register(m_FRETSEData.FactorAlpha);
+			m_Observer.Register(m_FRETSEData.FactorBeta);
+			m_Observer.Register(m_FRETSEData.FactorGamma);
+			m_Observer.Register(m_FRETSEData.FactorDelta);
 			
 			m_Observer.Register(m_FRETSEData.FRETCalculationMode);
 
@@ -280,7 +280,7 @@ namespace ZalteTro.FRETWizard
 	{
 		private BaseCalculatorFRET_SE	m_CalcFRET_SE	= null;
 		
-		public CalculatorFRET_SE_SingleFrame(CalculatorSourceData ResourceInfoData, QuantificationResults Results, FRET_SE_SubjectNode FRETSEData):
+		public CalculatorFRET_SE_SingleFrame(CalculatorSourceData ResourceInfoData, QuantificationResults Results, GUISubject.SubjectNodes.FRETSESubjectNode FRETSEData):
 			base(EROIType.eLineProfile, ResourceInfoData, Results)
 		{
 			m_CalcFRET_SE	= new BaseCalculatorFRET_SE(FRETSEData);
@@ -291,10 +291,10 @@ namespace ZalteTro.FRETWizard
 			xEntries.Add(FRETSEData.BKValueChannel2);
 			xEntries.Add(FRETSEData.BKValueChannel3);
 			xEntries.Add(FRETSEData.FRETCalculationMode);
-			xEntries.Add(FRETSEData.Factor_Alpha);
-			xEntries.Add(FRETSEData.Factor_Beta);
-			xEntries.Add(FRETSEData.Factor_Gamma);
-			xEntries.Add(FRETSEData.Factor_Delta);
+			xEntries.Add(FRETSEData.FactorAlpha);
+			xEntries.Add(FRETSEData.FactorBeta);
+			xEntries.Add(FRETSEData.FactorGamma);
+			xEntries.Add(FRETSEData.FactorDelta);
 			
 			RegisterOtherEntries(xEntries);
 		}
@@ -432,11 +432,11 @@ namespace ZalteTro.FRETWizard
 		private QuantificationResults			m_SourceResults	= null;
 		private CalculatorFRET_SE_SingleFrame  m_CalculatorFRET_SE_SingleFrame;
 		private SoftwarePatterns.IObserver		m_Observer		= null;
-		private FRET_SE_SubjectNode			m_FRETSEData;
+		private GUISubject.SubjectNodes.FRETSESubjectNode			m_FRETSEData;
 		private QuantificationResultsCollection	m_ResultsCollection;
 		private Hashtable						m_ROICalculators = new Hashtable();
 		
-		public CalculatorFRET_SE(CalculatorSourceData ResourceInfoData, QuantificationResultsCollection ResultsCollection, FRET_SE_SubjectNode FRETSEData)
+		public CalculatorFRET_SE(CalculatorSourceData ResourceInfoData, QuantificationResultsCollection ResultsCollection, GUISubject.SubjectNodes.FRETSESubjectNode FRETSEData)
 		{
 
 			m_ResultsCollection		= ResultsCollection;

@@ -13,8 +13,10 @@ using Quantification;
 using BRABETIX;
 using ZalteTro.Modules;
 using HWServerConnection;
+using ROI = CommonDataStructures.ROIs.ROI;
+using ROISet = CommonDataStructures.ROIs.ROISet;
 
-namespace ZalteTro.FRETWizard
+namespace LASLife.FRETWizard
 {
 	/// <summary>
 	/// Watches the acceptor-bleach step and the ATL running block; when a pre-bleach block finishes
@@ -201,7 +203,7 @@ namespace ZalteTro.FRETWizard
 					// Block ID 0 is taken as "no block running"; together with a last step of
 					// pre-bleach it marks the end of pre-bleach. m_Last_FRET_AB_Step must still
 					// hold the previous step here, which is why it is updated only afterwards.
-					if (xFinished == 0 && m_Last_FRET_AB_Step == BRABETIX.EFRET_ABStep.esPreAcceptorBleach)
+					if (xFinished == 0 && m_Last_FRET_AB_Step == BRABETIX.EFRET_ABStep.eFRET_ABStepBleach)
 					{
 						m_QuantyROISet.Clear();
 						// Clones are stored so that later edits to the scan ROIs leave the
@@ -224,13 +226,13 @@ namespace ZalteTro.FRETWizard
 					xHide.ROISetID = ROIRepository.ROISetID_ConfocalROIScan;
 					// Scan ROIs are shown only in the pre-bleach step and hidden in every other
 					// step.
-					xHide.bShow = xFRETStep == BRABETIX.EFRET_ABStep.esPreAcceptorBleach;
+					xHide.bShow = xFRETStep == BRABETIX.EFRET_ABStep.eFRET_ABStepBleach;
 					xHide.PostDo();
 
 					
 					// Only the calc step adds the evaluation set and turns on offline calculation;
 					// every other step removes it and turns calculation off.
-					if(xFRETStep == BRABETIX.EFRET_ABStep.esCalc)
+					if(xFRETStep == BRABETIX.EFRET_ABStep.eFRET_ABStepEvaluation)
 					{
 						Command_AddROISet xAdd = new Command_AddROISet();
 						xAdd.ROISetID = m_QuantyROISet.ID;

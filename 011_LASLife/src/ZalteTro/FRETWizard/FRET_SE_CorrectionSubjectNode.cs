@@ -2,7 +2,7 @@ using System;
 
 using SoftwarePatterns;
 
-namespace ZalteTro.FRETWizard
+namespace LASLife.FRETWizard
 {
   /// <summary>
   /// Holds the last FRET image ID and three per-channel mean values, each starting at zero, for the

@@ -1,6 +1,6 @@
 using CommonDataStructures;
 
-namespace ZalteTro.FRETWizard
+namespace LASLife.FRETWizard
 {
 	/// <summary>
 	/// Holds one row (base size 1) with the FRET value and the three mean channel signals of one

@@ -1,9 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using LMSDataContainer.Recording;
-using LMSDataContainer.ExperimentDescriptor;
-using LMSGUILibrary;
 using VelmeTro.GUI;
 
 namespace ZalteTro.Forms

@@ -13,10 +13,9 @@ using gui = GUILibrary;
 using tcs = BRABETIX;
 using GUISubject;
 using GUISubject.SubjectNodes;
-using ImageConversion.DataContainer;
 
 
-namespace ZalteTro.MatrixScreener
+namespace LASLife.MatrixScreener
 {
     // =================================================================================
     // class MSWizardPanel
@@ -411,7 +410,7 @@ namespace ZalteTro.MatrixScreener
             tcs.EScanState CurrentScanState = (tcs.EScanState)(int)hwil.ServerStateNode_Root.Instance.Acquire.ScanState.Value;
             // Only an idle scanner allows the close; any other state, including a prepared one, is
             // refused.
-            if (CurrentScanState == tcs.EScanState.SCANSTATE_IDLE)
+            if (CurrentScanState == tcs.EScanState.eScanIdle)
             {
                 // The CAM update hook is cleared before the disable command is sent.
                 MacroInterface.CAM.CamUpdate = null;

@@ -11,7 +11,7 @@ using Viewer ;
 using Viewer.Forms;
 
 
-namespace ZalteTro.MatrixScreener
+namespace LASLife.MatrixScreener
 {
     public class PageLDM : VelmeTro.ApplicationWizard.StepPage
     {

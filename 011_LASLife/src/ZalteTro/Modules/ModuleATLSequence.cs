@@ -1,7 +1,6 @@
 namespace ZalteTro.Modules
 {
     using Controls;
-    using Controls.TrackControl;
     using CommonDataStructures;
     using Forms;
     using General;

@@ -15,8 +15,6 @@ using Quantification.Forms;
 using SoftwarePatterns;
 using CommonDataStructures;
 
-using IXTALIN.Forms;
-using CommonDataStructures.Units;
 using GUISubject;
 using GUISubject.Structures;
 using GUISubject.Commands;

@@ -22,7 +22,7 @@ using ResLibrary;
 using SoftwarePatterns;
 using BRABETIX;
 using Microscope;
-using ZalteTro.Modules;
+using LASLife.Modules;
 using Quantification;
 using Viewer;
 using Viewer.Commands;
@@ -33,7 +33,7 @@ using IXTALIN.Common;
 using CommonDataStructures.License;
 using CommonDataStructures.ROIs;
 using Viewer.Gui.Decorator;
-namespace ZalteTro.Process
+namespace LASLife.Process
 {
   /// <summary>
   /// Summary description for ProcessControlDyeSepSpectral.
@@ -84,7 +84,7 @@ namespace ZalteTro.Process
 
       
       // Creates m_ChartDisplay, which ValidateImage and OnResize use.
-      CreateChart(EGraphAppearance.EDisplayOriginalIntensities);
+      CreateChart(EGraphAppearance.eLine);
       
       InitControl();
 
@@ -184,7 +184,7 @@ namespace ZalteTro.Process
 
         // The byte-by-byte comparison with originalString is made only when a hardware dongle is
         // in use. Otherwise a successful Decrypt is enough.
-        if (RALVONOLicense.IsHardwareDongle == true)
+        if (LMSLicense.IsHardwareDongle == true)
         {
           bool license = originalString.Length == encryptString.Length;
 
@@ -446,7 +446,7 @@ namespace ZalteTro.Process
           throw new System.Exception("No License for Dye Separation");
 
 
-        if (RALVONOLicense.IsHardwareDongle == true)
+        if (LMSLicense.IsHardwareDongle == true)
         {
           bool license = originalString.Length == encryptString.Length;
 
@@ -516,7 +516,7 @@ namespace ZalteTro.Process
         // The crosshair tool and ROI set are active only in the Process workflow and in LSM mode.
         // Any other combination removes them.
         if (((EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() ==
-            EWorkflowBar.ewb_Process) && (atlMode == EATLUIMode.edaLSM))
+            EWorkflowBar.eWFB_Process) && (atlMode == EATLUIMode.eATLUIModeOff))
         {
           m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.wh_AddCrosshair);
 

@@ -4,13 +4,13 @@ using System.Windows.Forms;
 
 using CommonDataStructures.ROIs;
 using ImageProcessing;
-using ZalteTro.Viewer.Decorator;
-using ZalteTro.Viewer.Decorator.PainterO;
+using LASLife.Viewer.Decorator;
 using TaldeVel;
-using ZalteTro.Commands;
+using LASLife.Commands;
 using SoftwarePatterns;
+using GUISubject;
 
-namespace ZalteTro.Viewer {
+namespace LASLife.Viewer {
 
     public class ViewerControlMultiple : ViewerControl, IViewerDecoratable, IViewerSnapshootable {
 

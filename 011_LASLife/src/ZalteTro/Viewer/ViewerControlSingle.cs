@@ -9,19 +9,14 @@ using System.Drawing.Drawing2D;
 
 using SoftwarePatterns;
 using VelmeTro.Drawing;
-using VelmeTro.ImageManager;
-using VelmeTro.Internal.ImageProcessing;
-using VelmeTro.Internal.ImageProcessing.Algorithms;
-using VelmeTro.ImageProcessing.AlgorithmParameters;
 using VelmeTro.GUI;
-using VelmeTro.Scanner;
 using VelmeTro.General;
 using ImageProcessing;
 using ResLibrary;
-using DataConversionConverters;
 using TaldeVel;
+using GUISubject;
 
-namespace ZalteTro.Viewer
+namespace LASLife.Viewer
 {
   /// <summary>
   /// Combines the viewer display with buttons to chose the active channels and frames.
@@ -234,7 +229,7 @@ namespace ZalteTro.Viewer
       m_Validator.Register(m_ViewerSubject.HorizontalFrames.Index);
       m_Validator.Register(m_ViewerSubject.Display.InputImageID);
       m_Validator.Register(m_ViewerSubject.InputElementID);
-      m_Validator.Register(ZalteTro.GUI.GUISubjectNode.Instance.WorkflowBar);
+      m_Validator.Register(GUISubject.GUISubjectNode.Instance.WorkflowBar);
     }
 
     protected override void  Dispose(bool disposing)
@@ -306,7 +301,7 @@ namespace ZalteTro.Viewer
       }
 
       //Stop playing when the workflow bar is changed.
-      if ( m_Validator.HasEntryChanged(ZalteTro.GUI.GUISubjectNode.Instance.WorkflowBar) ||
+      if ( m_Validator.HasEntryChanged(GUISubject.GUISubjectNode.Instance.WorkflowBar) ||
            m_Validator.HasEntryChanged(m_ViewerSubject.InputElementID) )
       {
         m_ToolBarBottom.StopPlaying();    

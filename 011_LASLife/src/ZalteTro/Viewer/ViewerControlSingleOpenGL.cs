@@ -1,4 +1,4 @@
-namespace ZalteTro.Viewer {
+namespace LASLife.Viewer {
   using System;
   using System.ComponentModel;
   using System.Windows.Forms;
@@ -13,9 +13,10 @@ namespace ZalteTro.Viewer {
   using VelmeTro.GUI;
   using VelmeTro.SubControls;
 
-  using ZalteTro.Viewer.Decorator;
+  using LASLife.Viewer.Decorator;
 
-  using ZalteTro.Process;
+  using LASLife.Process;
+  using GUISubject;
 
 
   /// <summary>
@@ -94,8 +95,8 @@ namespace ZalteTro.Viewer {
     #endregion
 
     #region Constructor
-    public ViewerControlSingleOpenGL(ZalteTro.Viewer.ViewerControlSingleOpenGL.SubjectNode viewerSubject,
-      ZalteTro.Process.ProcessingActionDelegate invokePreview, ZalteTro.Process.ProcessingActionDelegate invokeCancel,
+    public ViewerControlSingleOpenGL(LASLife.Viewer.ViewerControlSingleOpenGL.SubjectNode viewerSubject,
+      LASLife.Process.ProcessingActionDelegate invokePreview, LASLife.Process.ProcessingActionDelegate invokeCancel,
       ITSubjectEntry<double> progress) : base(viewerSubject, EViewerControlSingleFlags.eNone) {
       Name = "ViewerControlSingleOpenGL";
       Text = "ViewerControlSingleOpenGL";
@@ -105,7 +106,7 @@ namespace ZalteTro.Viewer {
       OpenGL3DPreviewInitParams initParams = new OpenGL3DPreviewInitParams();
       // The preview shares the subject entries for rotation and Z stretch with the viewer, so
       // changes in either place are seen by both.
-      initParams.OpenGLPreviewInputImageID = (m_ViewerSubject as ZalteTro.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID;
+      initParams.OpenGLPreviewInputImageID = (m_ViewerSubject as LASLife.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID;
       initParams.Rotation = m_ViewerSubject.Rotation;
       initParams.StretchFactorZ = m_ViewerSubject.StretchFactorZ;
 
@@ -122,7 +123,7 @@ namespace ZalteTro.Viewer {
       m_Observer = SubjectManager.CreateObserver("ViewerControlSingleOpenGL");
       m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
       m_Observer.Register((ISubjectEntryReadOnly)m_ViewerSubject.CurrentImageID);
-      m_Observer.Register((ISubjectEntryReadOnly)(m_ViewerSubject as ZalteTro.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID);
+      m_Observer.Register((ISubjectEntryReadOnly)(m_ViewerSubject as LASLife.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID);
 
       // The first update runs at once so the initial image state is reflected without waiting for
       // an observer notification.
@@ -142,13 +143,13 @@ namespace ZalteTro.Viewer {
     }
 
     protected override void UpdateDisplayLabel() {
-      DisplayLabel = RetrieveImageName((int)((ISubjectEntryReadOnly)(m_ViewerSubject as ZalteTro.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID).Get());
+      DisplayLabel = RetrieveImageName((int)((ISubjectEntryReadOnly)(m_ViewerSubject as LASLife.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID).Get());
     }
     #endregion
 
     #region Callbacks
     protected void OnUpdateObserver(object sender, EventArgs e) {
-      if (m_Observer.HasEntryChanged((ISubjectEntryReadOnly)(m_ViewerSubject as ZalteTro.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID)) {
+      if (m_Observer.HasEntryChanged((ISubjectEntryReadOnly)(m_ViewerSubject as LASLife.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID)) {
         UpdateDisplayLabel();
       }
       // The viewer is refreshed on any registered change, but the label is updated only when the
@@ -161,7 +162,7 @@ namespace ZalteTro.Viewer {
     void UpdateViewer() {
       // first check if the a valid 3D image file is loaded
       bool bIs3DImg = false;
-      DMImage image = DataManager.RetrieveImage((int)((ISubjectEntryReadOnly)(m_ViewerSubject as ZalteTro.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID).Get());
+      DMImage image = DataManager.RetrieveImage((int)((ISubjectEntryReadOnly)(m_ViewerSubject as LASLife.Viewer.ViewerControlSingleOpenGL.SubjectNode).OpenGLPreviewInputImageID).Get());
       if (image != null) {
         // An image counts as 3D only if it has X, Y and Z dimensions; a missing image counts as
         // not 3D.

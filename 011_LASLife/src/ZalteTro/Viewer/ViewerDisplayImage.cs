@@ -12,7 +12,7 @@ using CommonDataStructures;
 using CommonDataStructures.LUTs;
 
 
-namespace ZalteTro.Viewer
+namespace LASLife.Viewer
 {
     /// <summary>
     /// Displays one image through a filter chain and a bitmap filter. The virtual rectangle is the

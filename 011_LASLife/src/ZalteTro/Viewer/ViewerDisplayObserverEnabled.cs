@@ -5,8 +5,9 @@ using CommonDataStructures.LUTs;
 using ImageProcessing;
 using TaldeVel;
 using SoftwarePatterns;
+using GUISubject;
 
-namespace ZalteTro.Viewer
+namespace LASLife.Viewer
 {
     /// <summary>
     /// Keeps the display in sync with a SubjectNode. The observer reacts to subject entries, and

@@ -1,10 +1,10 @@
-namespace ZalteTro.Viewer {
+namespace LASLife.Viewer {
   using System;
   using System.Collections;
   using System.Windows.Forms;
   using System.Drawing;
 
-  using ZalteTro.Viewer.Decorator;
+  using LASLife.Viewer.Decorator;
 
   using VelmeTro.GUI;
   using VelmeTro.SubControls;
@@ -215,7 +215,7 @@ namespace ZalteTro.Viewer {
     }
 
     protected void OnLeave(object sender, System.EventArgs e) {
-      ArrayList decoratorList = GetRelevantListeners(EDecoratorEvent.eClick, EDecoratorEventSet.eFocus);
+      ArrayList decoratorList = GetRelevantListeners(EDecoratorEvent.eLeave, EDecoratorEventSet.eFocus);
       foreach (BDecorator iDecorator in decoratorList) {
         iDecorator.OnLeave(sender, e);
       }
@@ -283,7 +283,7 @@ namespace ZalteTro.Viewer {
     }
 
     protected void OnKeyUp(object sender, System.Windows.Forms.KeyEventArgs e) {
-      ArrayList decoratorList = GetRelevantListeners(EDecoratorEvent.eClick, EDecoratorEventSet.eKeyboard);
+      ArrayList decoratorList = GetRelevantListeners(EDecoratorEvent.eKeyUp, EDecoratorEventSet.eKeyboard);
       foreach (BDecorator iDecorator in decoratorList) {
         iDecorator.OnKeyUp(sender, e);
       }

@@ -1,4 +1,4 @@
-namespace IXTALIN.Controls.AdvancedCameraFeatureControls
+namespace LASAF.Controls.AdvancedCameraFeatureControls
 {
     partial class SingleAdvancedCameraFeatureControl2
     {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace IXTALIN.Controls.AdvancedCameraFeatureControls
+namespace LASAF.Controls.AdvancedCameraFeatureControls
 {
     public partial class SingleAdvancedCameraFeatureControl2 : UserControl, ISingleAdvancedCameraFeatureInterface
     {

@@ -5,10 +5,6 @@ using System.Drawing;
 
 
 using VelmeTro.GUI ;
-using VelmeTro.HWServerConnection ;
-using VelmeTro.HWServerConnection.IDLHWServerConnection ;
-using LASAF.Setri;
-using LASAF.SetriGUISubject;
 
 namespace LASAF.Controls.IlluminationWFControls
 {

@@ -9,8 +9,6 @@ using System.Xml.XPath;
 using HWServerConnection;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
-using VelmeTro.LMSException;
-using Quantification.Forms;
 using Viewer;
 using BRABETIX;
 

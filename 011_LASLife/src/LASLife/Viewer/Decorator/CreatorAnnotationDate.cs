@@ -2,17 +2,15 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using VelmeTro.CommonGuiSubSystem;
 using TaldeVel;
-using TaldeVel.DMConstants;
 using System.Collections;
 
 using ImageConversion;
 using SoftwarePatterns;
 using CommonDataStructures;
-using CommonDataStructures.CustomTracks;
 
 using CommonDataStructures.ROIs;
+using GUISubject;
 
 namespace LASLife.Viewer.Decorator
 {

@@ -3,12 +3,10 @@ using VelmeTro.GUI;
 using CommonDataStructures;
 using TaldeVel;
 using Forms = System.Windows.Forms;
-using LASLife.Viewer.ROI;
 using Draw = System.Drawing;
 using System.Drawing;
 using System;
 using System.Windows.Forms;
-using LASLife.Viewer.Interface;
 using SoftwarePatterns;
 
 namespace LASLife.Viewer.Decorator

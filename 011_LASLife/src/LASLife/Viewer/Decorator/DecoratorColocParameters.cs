@@ -1,4 +1,4 @@
-using ImageProcessing.ScatterplotFilter;
+using ParameterSet = ImageProcessing.ScatterplotFilter.ParameterSet;
 using System;
 using System.Drawing;
 

@@ -8,6 +8,7 @@ using SoftwarePatterns;
 using CommonDataStructures;
 using VelmeTro.GUI;
 using TaldeVel;
+using GUISubject;
 
 namespace LASLife.Viewer.Decorator
 {
@@ -69,7 +70,7 @@ namespace LASLife.Viewer.Decorator
 			DMImage image = DataManager.RetrieveImage((int) m_CurrentImageID.Get());
 			if(image != null)
 			{
-				m_ImageToScreenTransformation.YStart = EnumYOrigin.YDown;
+				m_ImageToScreenTransformation.YStart = EnumYOrigin.Top;
 				Rectangle rect = new Rectangle(0, 0, image.FrameRectangle.Width, image.FrameRectangle.Height);
 				if(m_ImageToScreenTransformation.WorldCoordinates != rect)
 				{

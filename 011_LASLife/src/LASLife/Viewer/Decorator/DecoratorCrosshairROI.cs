@@ -6,6 +6,7 @@ using CommonDataStructures;
 using Quantification;
 using Quantification.GraphicsObjects;
 using System.Windows.Forms;
+using GUISubject;
 
 namespace LASLife.Viewer.Decorator
 {
@@ -34,7 +35,7 @@ namespace LASLife.Viewer.Decorator
             m_DiameterEntry = ellipseDiameterEntry;
 
             // Image coordinates count Y from the lower edge, unlike screen coordinates.
-            m_WorldToImageTransformation.YStart = EnumYOrigin.LOWER_ORIGIN;
+            m_WorldToImageTransformation.YStart = EnumYOrigin.Bottom;
 
             //Observerpattern
             m_CrosshairObserver = SoftwarePatterns.SubjectManager.CreateObserver("DecoratorCrosshairROI");

@@ -54,7 +54,7 @@ namespace LASLife.Viewer.Decorator
 			long numRegionsX = 2;
 			// Block edge in pixels: the smaller image side divided by 40, never below 8. For 512 x
 			// 512 this gives 12; for 256 x 256 it gives 8.
-			numRegionsX = Math.Max(8, Math.Min(inDescX.NumberOfElements, inDescY.NumberOfElements) / 40);
+			numRegionsX = Math.Max(8, (long)Math.Min(inDescX.NumberOfElements, inDescY.NumberOfElements) / 40);
 			float regionWidthScreen = (float)(numRegionsX * widthFactor);
 			float regionHeightScreen = (float)(numRegionsX * heightFactor);
 

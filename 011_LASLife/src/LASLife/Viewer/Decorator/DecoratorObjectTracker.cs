@@ -12,6 +12,7 @@ using CommonDataStructures;
 using TaldeVel;
 using ImageProcessing;
 using Quantification;
+using GUISubject;
 
 namespace LASLife.Viewer.Decorator
 {

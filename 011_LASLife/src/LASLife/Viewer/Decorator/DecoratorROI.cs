@@ -19,6 +19,10 @@ namespace LASLife.Viewer.Decorator
   using BRABETIX;
   using HWServerConnection;
   using VelmeTro.SubControls;
+  using ROI = CommonDataStructures.ROIs.ROI;
+  using ROISet = CommonDataStructures.ROIs.ROISet;
+  using EROIType = TaldeVel.EROIType;
+  using GUISubject;
 
 	/// <summary>
 	/// This is a non spatial decorator class. It provides important references between data sources and render objects to its 
@@ -128,7 +132,7 @@ namespace LASLife.Viewer.Decorator
       InitializeTransformationWorldCoords();
 
       // Register for message event from DataManager
-      PostMessage_DataContainerChange dataContainerEvent = PostMessage_DataContainerChange.GetHandler();
+      PostMessageEvent dataContainerEvent = PostMessage_DataContainerChange.GetHandler();
       dataContainerEvent.Event += new PostMessageChangeHandler(OnDataManager_ChangeFunction);
 
       RebuildGraphicsObjectList();
@@ -146,7 +150,7 @@ namespace LASLife.Viewer.Decorator
     public override void Dispose()
     {
       //Unregister for message event from DataManager
-      PostMessage_DataContainerChange dataContainerEvent = PostMessage_DataContainerChange.GetHandler();
+      PostMessageEvent dataContainerEvent = PostMessage_DataContainerChange.GetHandler();
       // Unsubscribing from the static data manager event keeps the handler from running on a
       // disposed decorator. The handler also checks m_isDisposed.
       dataContainerEvent.Event -= new PostMessageChangeHandler(OnDataManager_ChangeFunction);
@@ -755,8 +759,8 @@ namespace LASLife.Viewer.Decorator
           m_RealTransformation.m_DrawingArea = (RectangleF)m_AssociatedControl.ClientRectangle;
         }
 
-        m_CoordinateTransformation.YStart = EnumYOrigin.eStart;
-        m_RealTransformation.YStart = EnumYOrigin.eStart;
+        m_CoordinateTransformation.YStart = EnumYOrigin.Top;
+        m_RealTransformation.YStart = EnumYOrigin.Top;
 
         // Scale bars use the real-world transformation and every other ROI uses the coordinate
         // transformation. Both share the same drawing area.
@@ -864,8 +868,8 @@ namespace LASLife.Viewer.Decorator
         m_RealTransformation.DrawingArea = (RectangleF)m_AssociatedControl.ClientRectangle;
       }
 
-      m_CoordinateTransformation.YStart = EnumYOrigin.eStart;
-      m_RealTransformation.YStart = EnumYOrigin.eStart;
+      m_CoordinateTransformation.YStart = EnumYOrigin.Top;
+      m_RealTransformation.YStart = EnumYOrigin.Top;
 
     }
 
@@ -1172,7 +1176,7 @@ namespace LASLife.Viewer.Decorator
     /// <param name="Args">Argument object</param>
     private void OnDataManager_ChangeFunction(object source, PostMessageArgs Args)
     {
-      PostMessage_DataContainerChange dataContainerEvent = PostMessage_DataContainerChange.GetHandler();
+      PostMessageEvent dataContainerEvent = PostMessage_DataContainerChange.GetHandler();
 
       if (this.m_isDisposed)
         return;
@@ -1184,7 +1188,7 @@ namespace LASLife.Viewer.Decorator
       {
         // During an online scan of live data points, the zoom factor is kept. In every other case
         // it is reset to 1.0 and the world rectangle is recomputed.
-        if ((dataSource != EDataSource.eOnlineDataPoints) || (scanState != EScanState.eScan))
+        if ((dataSource != EDataSource.eOnlineDataPoints) || (scanState == EScanState.eScanIdle))
         {
           // Reset zoom factor
           m_ViewerSubject.ROIZoomFactorLiveScan.Set(1.0d);

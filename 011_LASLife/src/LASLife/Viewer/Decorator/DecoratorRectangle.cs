@@ -3,6 +3,7 @@ using System.Drawing;
 using CommonDataStructures;
 using TaldeVel;
 using SoftwarePatterns;
+using GUISubject;
 
 namespace LASLife.Viewer.Decorator
 {
@@ -102,7 +103,7 @@ namespace LASLife.Viewer.Decorator
                 TaldeVel.DMImageDescription imdesc = ((TaldeVel.DMImage)rootobj).GetImageDescription();
 
                 m_ImageToScreenTransformation.DrawingArea = (System.Drawing.RectangleF) m_AssociatedControl.ClientRectangle;
-                m_ImageToScreenTransformation.YStart = CommonDataStructures.EnumYOrigin.eTop;
+                m_ImageToScreenTransformation.YStart = CommonDataStructures.EnumYOrigin.Top;
                 m_ImageToScreenTransformation.WorldCoordinates = new System.Drawing.RectangleF(0.0f, 0.0f, imdesc.GetDimDescription(0).NumberOfElements, imdesc.GetDimDescription(1).NumberOfElements);
             }
             // The element is disposed whatever its type, including when it is not an image.

@@ -2,14 +2,13 @@ using VelmeTro.GUI;
 using CommonDataStructures;
 using TaldeVel;
 using Forms = System.Windows.Forms;
-using LASLife.Viewer.ROI;
 using Draw = System.Drawing;
 using System.Collections;
 using System.Drawing;
 using System;
 using System.Windows.Forms;
-using LASLife.Viewer.Interface;
 using SoftwarePatterns;
+using GUISubject;
 
 namespace LASLife.Viewer.Decorator
 {

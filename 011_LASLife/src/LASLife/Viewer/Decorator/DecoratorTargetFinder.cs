@@ -11,7 +11,7 @@ using VelmeTro.SubControls;
 using LASLife.Viewer;
 
 using SoftwarePatterns;
-using SoftwarePatterns.DataModelling;
+using GUISubject;
 
 namespace LASLife.Viewer.Decorator
 {
@@ -67,7 +67,7 @@ namespace LASLife.Viewer.Decorator
             DMImage currentImage = DataManager.RetrieveImage(m_CurrentImageID.Get());
             if (currentImage != null)
             {
-                m_ImageToScreenTransformation.YStart = EnumYOrigin.Yorigin_Top;
+                m_ImageToScreenTransformation.YStart = EnumYOrigin.Top;
                 // The world rectangle runs up to width-1 and height-1, so the last pixel index
                 // maps to the far edge of the drawing area.
                 Rectangle imageRect = new Rectangle(0, 0, currentImage.FrameRectangle.Width - 1, currentImage.FrameRectangle.Height - 1);

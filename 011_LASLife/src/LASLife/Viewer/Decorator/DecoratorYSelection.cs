@@ -2,7 +2,6 @@ using VelmeTro.GUI;
 using CommonDataStructures;
 using TaldeVel;
 using Forms = System.Windows.Forms;
-using LASLife.Viewer.ROI;
 using Draw = System.Drawing;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -10,14 +9,10 @@ using System;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
-using LASLife.Viewer.Interface;
 
-using LASLife.HardwareAdapter.Interface;
 using LASLife.Forms;
-using LASLife.Forms.ImageOverlayCreatorUI;
-using VelmeTro.Core.Services;
-using Cursor = VelmeTro.GUI.SystemRemoteProcedure.Cursor;
 using SoftwarePatterns;
+using GUISubject;
 
 namespace LASLife.Viewer.Decorator
 {
@@ -111,7 +106,7 @@ namespace LASLife.Viewer.Decorator
 			{
 				// World Y counts from the bottom of the image, so a larger position is drawn
 				// higher on the screen.
-				m_ImageToScreenTransformation.YStart = EnumYOrigin.YCoordBottom;
+				m_ImageToScreenTransformation.YStart = EnumYOrigin.Bottom;
 
 				// Width and height are reduced by one so the world rectangle ends at the last
 				// pixel index, e.g. 0..511 for a 512-pixel frame.
@@ -251,7 +246,7 @@ namespace LASLife.Viewer.Decorator
 			m_ImageToScreenTransformation.DrawingArea = rect;
 		}
 
-		public override void OnMouseMove(Object sender, Forms.MouseEventArgs e)
+		public override void OnMouseMove(Object sender, MouseEventArgs e)
 		{
 			if (e.Button == MouseButtons.Left)
 			{
@@ -266,7 +261,7 @@ namespace LASLife.Viewer.Decorator
 			}
 		}
 
-		public override void OnMouseDown(Object sender, Forms.MouseEventArgs e)
+		public override void OnMouseDown(Object sender, MouseEventArgs e)
 		{
 			if (e.Button == MouseButtons.Left)
 			{
@@ -279,7 +274,7 @@ namespace LASLife.Viewer.Decorator
 			}
 		}
 
-		public override void OnMouseUp(Object sender, Forms.MouseEventArgs e)
+		public override void OnMouseUp(Object sender, MouseEventArgs e)
 		{
 			if (e.Button == MouseButtons.Left)
 			{

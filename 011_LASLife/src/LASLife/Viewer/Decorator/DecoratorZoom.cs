@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 
 using LASLife.Viewer;
-using LASLife.Interfaces;
 using LASLife.GUI;
 
 namespace LASLife.Viewer.Decorator

@@ -2,13 +2,9 @@ using System.Windows.Forms;
 using System.Drawing.Text;
 using System.Drawing.Imaging;
 
-using Alrinor.LMSSoftware;
 
 using VelmeTro.GUI;
-using VelmeTro.Quantification;
 
-using LASLife.Tools;
-using LASLife.Managed;
 
 
 namespace LASLife.Viewer.Decorator {

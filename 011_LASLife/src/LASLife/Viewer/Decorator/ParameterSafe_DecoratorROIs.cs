@@ -2,25 +2,15 @@ using System;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
-using VelmeTro.Serialization;
-using CS = VelmeTro.Serialization.ControlSerialization;
 using VelmeTro.GUI;
 using VelmeTro.Drawing;
-using VelmeTro.ExperimentData;
-using VelmeTro.ExperimentFile;
-using VelmeTro.Exporter.BMP;
-using VelmeTro.Viewer;
 using LASLife;
-using LASLife.Main;
 using LASLife.Controls;
 using LASLife.Forms;
-using LASLife.Viewer.LUT;
 using SoftwarePatterns;
 using CommonDataStructures;
 using ImageConversion;
 using ImageProcessing;
-using DataContainer;
-using DataContainerWrapper;
 using MacroInterface;
 using DOD = LASLife.Viewer.Decorator;
 
@@ -33,7 +23,7 @@ namespace LASLife.Viewer.Decorator
 	public class ParameterSafe_DecoratorROIs : ParameterSafe
 	{
 		private ParameterSafe_DecoratorROIs()
-			: base(ESystem.DeviceDetection, "ROIs", "LoadSave")
+			: base(ESystem.eThisSystem, "ROIs", "LoadSave")
 		{
 		}
 		

@@ -6,7 +6,7 @@ using CommonDataStructures.ROIs;
 using TaldeVel;
 using ResLibrary;
 
-namespace ZalteTro.Viewer.Decorator
+namespace LASLife.Viewer.Decorator
 {
     /// <summary>
     /// Creates a rectangular ROI from a left-button drag. The screen corners are kept for drawing

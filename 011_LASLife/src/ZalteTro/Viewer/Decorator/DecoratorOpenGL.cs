@@ -5,10 +5,9 @@ using System.Windows.Forms;
 using VelmeTro.Win32;
 using ImageProcessing;
 using SoftwarePatterns;
-using ZalteTro.Viewer.Painter;
-using ZalteTro.Process;
+using LASLife.Process;
 
-namespace ZalteTro.Viewer.Decorator
+namespace LASLife.Viewer.Decorator
 {
 	/// <summary>
 	/// Handles mouse events onto the openGL 3D view in order to rotate the volume

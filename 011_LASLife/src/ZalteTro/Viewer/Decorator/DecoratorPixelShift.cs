@@ -6,9 +6,8 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using SoftwarePatterns;
-using ZalteTro.Process.ProcessControlImageAlignment;
 
-namespace ZalteTro.Viewer.Decorator
+namespace LASLife.Viewer.Decorator
 {
 	/// <summary>
 	/// Summary description for DecoratorPixelShift.
@@ -17,6 +16,23 @@ namespace ZalteTro.Viewer.Decorator
 	[DesignTimeVisible(false)]
 	public class DecoratorPixelShift : BDecorator
 	{
+		/// <summary>
+		/// What the decorator tells its owner: whether the left button is down and how far the
+		/// mouse moved since the last event, in screen pixels.
+		/// </summary>
+		public class SubjectNode : SoftwarePatterns.SubjectNode
+		{
+			public ITSubjectEntry<Point> MousePixelOffset;
+			public ITSubjectEntry<bool> MouseDown;
+
+			public SubjectNode()
+				: base("DecoratorPixelShift.SubjectNode")
+			{
+				MousePixelOffset = m_Subject.CreateEntry<Point>("MousePixelOffset", new Point(0, 0));
+				MouseDown = m_Subject.CreateEntry<bool>("MouseDown", false);
+			}
+		}
+
 		private SubjectNode				m_ImageAlignmentSubject;
 
 		private Point					m_nStartPoint;
