@@ -103,8 +103,8 @@ namespace Quantification
         public void DoFit() {
             // Both flags are read with an unboxing cast to bool, so each entry must hold a boxed
             // bool at the time of the fit, whatever its declared type parameter.
-            bool bAutoFit = (bool)m_AutoFitEntry.Get();
-            bool bFitRange = (bool)m_RangeMarkerActiveEntry.Get();
+            bool bAutoFit = (bool)((ISubjectEntryReadOnly)m_AutoFitEntry).Get();
+            bool bFitRange = (bool)((ISubjectEntryReadOnly)m_RangeMarkerActiveEntry).Get();
 
             // In FRAP mode with the range marker off, the fit range is derived from the curve
             // itself instead of from the range entry, and the fit is then forced onto that range.
@@ -139,7 +139,7 @@ namespace Quantification
                 SetRangeValues(ptMin.X, max.X);
                 PerformFit(bAutoFit, true);
             } else {
-                TwoValues Range = (TwoValues)m_RangeDataEntry.Get();
+                TwoValues Range = (TwoValues)((ISubjectEntryReadOnly)m_RangeDataEntry).Get();
                 SetRangeValues(Range.val1, Range.val2);
                 PerformFit(bAutoFit, bFitRange);
             }

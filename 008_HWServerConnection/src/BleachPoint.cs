@@ -99,6 +99,16 @@ namespace HWServerConnection
     public ITSubjectEntryReadOnly<bool> CanDoFRAPStepEvaluation;
     public ITSubjectEntryReadOnly<bool> CanDoFRAP;
 
+    /// <summary>
+    /// What is bleached (EFrapBleachMode: ROIs, cells, points), and whether the system can
+    /// bleach points and manipulate cells.
+    /// </summary>
+    public ITSubjectEntry<int> UseBleachMode;
+    public ITSubjectEntryReadOnly<bool> CanDoBleachPointInsteadOfROI;
+    public ITSubjectEntryReadOnly<bool> CanDoCellManipulation;
+    public ITSubjectEntry<bool> IsCellManipulationEnabled;
+    public ITSubjectEntryReadOnly<bool> IsSmallVersion;
+
     public ServerStateNode_FRAP()
       : base(StaticNodeName)
     {
@@ -123,6 +133,11 @@ namespace HWServerConnection
       CanDoFRAPStepEvaluation = CreateConnectedEntry("CanDoFRAPStepEvaluation", false);
       // The server key is "bCanDoFRAP", unlike the field name; renaming either breaks the binding.
       CanDoFRAP = CreateConnectedEntry("bCanDoFRAP", false);
+      UseBleachMode = CreateConnectedEntry<int>("UseBleachMode", 0);
+      CanDoBleachPointInsteadOfROI = CreateConnectedEntry<bool>("CanDoBleachPointInsteadOfROI", false);
+      CanDoCellManipulation = CreateConnectedEntry<bool>("CanDoCellManipulation", false);
+      IsCellManipulationEnabled = CreateConnectedEntry<bool>("IsCellManipulationEnabled", false);
+      IsSmallVersion = CreateConnectedEntry<bool>("IsSmallVersion", false);
     }
   }
           

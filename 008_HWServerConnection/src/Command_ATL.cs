@@ -543,20 +543,27 @@ namespace HWServerConnection
 		}
 	}
 	
-	public class Command_ATL_WellPlateScreening_ActivateDefinitionStep : Command_ATL
+	/// <summary>
+	/// A command that tells the server the step a wizard changes to.
+	/// </summary>
+	public abstract class CommandChangeWizardStep : Command_ATL
+	{
+		public int Step = 0;
+	}
+
+	public class Command_ATL_WellPlateScreening_ActivateDefinitionStep : CommandChangeWizardStep
 	{
 		public Command_ATL_WellPlateScreening_ActivateDefinitionStep() { }
 
 		protected override bool DoCommand()
 		{
-			Set("Step", nStep.ToString());
+			Set("Step", Step.ToString());
 			SendATLServerCmd("ATL_WellPlateScreening_ActivateDefinitionStep", (int) BlockID);
 
 			return true;
 		}
 		
 		public UInt32 BlockID = 0;
-		public int nStep = 0;
 	}
 	public class Command_ATL_WellPlateScreening_SetCurrentXYZPos : Command_ATL
 	{

@@ -91,8 +91,19 @@ namespace HWServerConnection
         protected override bool DoCommand()
         {
             Set("Command", "HoldAFCOffset");
-            Set("Offset", m_dblOffset.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            // Round-trip format, so the server holds exactly the offset GetResult compares with.
+            Set("Offset", m_dblOffset.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
             return base.DoCommand();
+        }
+
+        /// <summary>
+        /// Whether the focus stabilizer now holds the offset given: its set point
+        /// (Microscope/AFC/SetPointOffset) once the server's answer is in.
+        /// </summary>
+        public bool GetResult()
+        {
+            ServerInterface.ForceServerUpdateCall();
+            return ServerStateNode_Root.Instance.Microscope.AFC.SetPointOffset.Value == m_dblOffset;
         }
     }
 

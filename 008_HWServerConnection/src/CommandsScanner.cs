@@ -347,6 +347,9 @@ namespace HWServerConnection
     public ITSubjectEntryReadOnly<UInt32> CurrentOnlineProjectionDCImageID;
 
     static public string StaticNodeName { get { return "ScanUpdate"; } }
+    public ITSubjectEntryReadOnly<string> LastAutoExportedImagePath;
+    public ITSubjectEntryReadOnly<string> LastAutoExportedMetafilePath;
+
     public ServerStateNode_ScanUpdate()
       : base(StaticNodeName)
     {
@@ -369,6 +372,8 @@ namespace HWServerConnection
 
       // Every change of the current image ID is written to the log file.
       CurrentDCImageID.TraceChangesInLogFile = true;
+      LastAutoExportedImagePath = CreateConnectedEntry<string>("LastAutoExportedImagePath", "");
+      LastAutoExportedMetafilePath = CreateConnectedEntry<string>("LastAutoExportedMetafilePath", "");
     }
   }
   
@@ -403,6 +408,9 @@ namespace HWServerConnection
     public ITSubjectEntryReadOnly<string> InfoText;
 
     static public string StaticNodeName { get { return "FLIM"; } }
+
+    public ITSubjectEntryReadOnly<bool> CanDoMicroFLIMWLL;
+    public ITSubjectEntryReadOnly<bool> IsMicroFLIMWLL;
 
     public ServerStateNode_FLIM()
       : base(StaticNodeName)
@@ -441,6 +449,8 @@ namespace HWServerConnection
 
       InfoText = CreateConnectedEntry("InfoText", "");
 
+      CanDoMicroFLIMWLL = CreateConnectedEntry<bool>("CanDoMicroFLIMWLL", false);
+      IsMicroFLIMWLL = CreateConnectedEntry<bool>("IsMicroFLIMWLL", false);
     }
   }
   #endregion

@@ -228,6 +228,15 @@ namespace HWServerConnection
         }
 
         /// <summary>
+        /// True once the node was disposed (removed from its list), as a node still watched may
+        /// be.
+        /// </summary>
+        public bool Disposed()
+        {
+            return (m_SubjectNodes == null);
+        }
+
+        /// <summary>
         /// Base nodes have no dynamic children. Derived classes that call
         /// CreateDynamicChildrenConnection override this.
         /// </summary>

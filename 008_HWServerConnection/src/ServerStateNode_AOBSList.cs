@@ -40,6 +40,8 @@ namespace HWServerConnection
 
         #region Constructor
 
+        public ITSubjectEntryReadOnly<bool> CandoEnhancedDynamics;
+
         /// <summary>
         /// Only Constructor, feeds the SubjectEntries.
         /// </summary>
@@ -60,6 +62,7 @@ namespace HWServerConnection
 
             // Add dynamic child node
             CreateDynamicChildrenConnection(ServerStateNode_AOBSChannel.StaticNodeName);
+            CandoEnhancedDynamics = CreateConnectedEntry<bool>("CandoEnhancedDynamics", false);
         }
 
         #endregion // Constructor

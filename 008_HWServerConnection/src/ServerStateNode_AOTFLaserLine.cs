@@ -33,6 +33,11 @@ namespace HWServerConnection
 	{
 		public static String StaticNodeName { get { return "LaserLine"; } }
 
+		/// <summary>
+		/// Lines the server hides are not offered in the GUI.
+		/// </summary>
+		public ITSubjectEntryReadOnly<bool> IsLineVisible;
+
 		public ServerStateNode_AOTFLaserLine()
 			: base(StaticNodeName)
 		{
@@ -44,6 +49,7 @@ namespace HWServerConnection
 
 			// The child name given here and the type returned by CreateDynamicChildNode must stay
 			// in step, or reported children get the wrong node type.
+			IsLineVisible = CreateConnectedEntry<bool>("IsLineVisible", true);
 			CreateDynamicChildrenConnection(ServerStateNode_AOTFLaserLineValue.StaticNodeName);
 
 		}
@@ -66,6 +72,17 @@ namespace HWServerConnection
 	public class ServerStateNode_AOTF : ServerStateNode
 	{
 		public static String StaticNodeName { get { return "AOTF"; } }
+
+		/// <summary>
+		/// The light source the AOTF (or EOM) modulates (BRABETIX.ELightSourceQualifier), its STED
+		/// role (ESTEDModeFlag), its power control, and the optimized offset mode of an EOM.
+		/// </summary>
+		public ITSubjectEntryReadOnly<int> LightSourceQualifier;
+		public ITSubjectEntryReadOnly<int> STEDModeFlag;
+		public ITSubjectEntryReadOnly<bool> CanDoPowerControl;
+		public ITSubjectEntryReadOnly<bool> PowerControlState;
+		public ITSubjectEntryReadOnly<bool> CanDoEOMOptimizedMode;
+		public ITSubjectEntry<bool> EOMOptimizedMode;
 
 		public ServerStateNode_AOTF()
 			: base(StaticNodeName)
@@ -99,6 +116,12 @@ namespace HWServerConnection
 			GainOffsetMax = CreateConnectedEntry<double>("GainOffsetMax", 0);
 			GainOffsetUnit = CreateConnectedEntry<string>("GainOffsetUnit", "");
 
+			LightSourceQualifier = CreateConnectedEntry<int>("LightSourceQualifier", 0);
+			STEDModeFlag = CreateConnectedEntry<int>("STEDModeFlag", 0);
+			CanDoPowerControl = CreateConnectedEntry<bool>("CanDoPowerControl", false);
+			PowerControlState = CreateConnectedEntry<bool>("PowerControlState", false);
+			CanDoEOMOptimizedMode = CreateConnectedEntry<bool>("CanDoEOMOptimizedMode", false);
+			EOMOptimizedMode = CreateConnectedEntry<bool>("EOMOptimizedMode", false);
 			CreateDynamicChildrenConnection(ServerStateNode_AOTFLaserLine.StaticNodeName);
 		}
 

@@ -51,6 +51,9 @@ namespace HWServerConnection
 		public ITSubjectEntryReadOnly<uint> EPMainRecordPatternID;
 		public ITSubjectEntryReadOnly<uint> EPCameraBlockID;
 		
+		public ITSubjectEntryReadOnly<uint> LDMDefaultPatternID;
+		public ITSubjectEntryReadOnly<string> PauseState;
+
 		public ServerStateNode_ATL() : base(StaticNodeName)
 		{
 			CanDoLDM = CreateConnectedEntry<bool>("CanDoLDM", false);
@@ -95,6 +98,8 @@ namespace HWServerConnection
 			CreateChildConnection(CurrentSequenceList);
 			
 			
+			LDMDefaultPatternID = CreateConnectedEntry<uint>("LDMDefaultPatternID", 0);
+			PauseState = CreateConnectedEntry<string>("PauseState", "");
 		}
 
 	}

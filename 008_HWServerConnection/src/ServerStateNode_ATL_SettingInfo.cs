@@ -342,6 +342,15 @@ namespace HWServerConnection
         public static string StaticNodeName { get { return "SequenceBlockInfo"; } }
 
         /// <summary>
+        /// Autofocus of the block: at its start, the focus map mode (EAutoFocusLDMMode), the block
+        /// whose focus it shares (0 none) and the offset to the focus found (in m).
+        /// </summary>
+        public ITSubjectEntryReadOnly<bool> IsAutoFocusOnStart;
+        public ITSubjectEntry<uint> AF_LDM_Mode;
+        public ITSubjectEntry<uint> AF_LinkBlockID;
+        public ITSubjectEntry<double> AF_Offset;
+
+        /// <summary>
         /// The entries inherited from BlockInfo are created first by the base constructor under the
         /// name "SequenceBlockInfo".
         /// </summary>
@@ -397,6 +406,10 @@ namespace HWServerConnection
 			SyncTriggerOutStartLine = CreateConnectedEntry<UInt32>("SyncTriggerOutStartLine",0);
 			// The duration defaults to 1 line, while the start line defaults to 0.
 			SyncTriggerOutDurationInLines = CreateConnectedEntry<UInt32>("SyncTriggerOutDurationInLines",1);
+			IsAutoFocusOnStart = CreateConnectedEntry<bool>("IsAutoFocusOnStart", false);
+			AF_LDM_Mode = CreateConnectedEntry<uint>("AF_LDM_Mode", 0);
+			AF_LinkBlockID = CreateConnectedEntry<uint>("AF_LinkBlockID", 0);
+			AF_Offset = CreateConnectedEntry<double>("AF_Offset", 0.0);
         }
 
     }
@@ -450,6 +463,44 @@ namespace HWServerConnection
         public override ServerStateNode CreateDynamicChildNode()
         {
             return new ServerStateNode_ATL_SequenceBlockInfo();
+        }
+
+        /// <summary>
+        /// The block of the ATL block list that is the current sequence (CurrentSequenceBlockID);
+        /// null while the list does not hold it.
+        /// </summary>
+        public ServerStateNode_ATL_BlockInfo CurrentSequence
+        {
+            get
+            {
+                foreach (ServerStateNode_ATL_BlockInfo Block in ServerStateNode_Root.Instance.Acquire.ATL.BlockList)
+                {
+                    if (Block.BlockID.Value == CurrentSequenceBlockID.Value)
+                    {
+                        return (Block);
+                    }
+                }
+                return (null);
+            }
+        }
+
+        /// <summary>
+        /// The element of this sequence that is selected (CurrentSelectedElementID); null when none
+        /// is.
+        /// </summary>
+        public ServerStateNode_ATL_SequenceBlockInfo SelectedBlock
+        {
+            get
+            {
+                foreach (ServerStateNode_ATL_SequenceBlockInfo Block in this)
+                {
+                    if (Block.ElementID.Value == CurrentSelectedElementID.Value)
+                    {
+                        return (Block);
+                    }
+                }
+                return (null);
+            }
         }
     }
 	#endregion

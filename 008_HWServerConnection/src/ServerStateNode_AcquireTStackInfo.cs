@@ -13,6 +13,8 @@ namespace HWServerConnection
 		{
 			get { return "AcquireTStackInfo"; }
 		}
+		public ITSubjectEntryReadOnly<double> AutofocusTime;
+
 		/// <summary>
 		/// Node holding the time-series settings for repeats, lines, pages and timing.
 		/// </summary>
@@ -37,6 +39,7 @@ namespace HWServerConnection
 			ExperimentTime = CreateConnectedEntry<double>("ExperimentTime",0.0);
 			CanDoAutomaticTSectionsCalculation = CreateConnectedEntry<bool>("CanDoAutomaticTSectionsCalculation",false);
 			IsEnableAutomaticTSectionsCalculation = CreateConnectedEntry<bool>("IsEnableAutomaticTSectionsCalculation",false);
+			AutofocusTime = CreateConnectedEntry<double>("AutofocusTime", 0.0);
 		}
 		/// <summary>
 		/// SubjectEntries

@@ -14,6 +14,13 @@ namespace HWServerConnection
 			get { return "AcquireZStackInfo"; }
 		}
 		/// <summary>
+		/// Bidirectional stacks, and the z position the autofocus defines the stack from.
+		/// </summary>
+		public ITSubjectEntry<bool> IsBidirectional;
+		public ITSubjectEntry<bool> IsAFPlanePosition;
+		public ITSubjectEntry<double> AFPlanePosition;
+
+		/// <summary>
 		/// Node holding the z-stack range, section count and step size settings.
 		/// </summary>
 		public ServerStateNode_AcquireZStackInfo() : base(StaticNodeName)
@@ -37,6 +44,9 @@ namespace HWServerConnection
 			StepSizeConstant = CreateConnectedEntry<bool>("StepSizeConstant",false);
 			FocusPosition  = CreateConnectedEntry<double>("FocusPosition",0);
 			IsFocus  = CreateConnectedEntry<Boolean>("IsFocus",false);
+			IsBidirectional = CreateConnectedEntry<bool>("IsBidirectional", false);
+			IsAFPlanePosition = CreateConnectedEntry<bool>("IsAFPlanePosition", false);
+			AFPlanePosition = CreateConnectedEntry<double>("AFPlanePosition", 0.0);
 		}
 
 		/// <summary>

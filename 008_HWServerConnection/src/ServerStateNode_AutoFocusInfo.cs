@@ -40,6 +40,26 @@ namespace HWServerConnection
 			// empty, so a count check must allow for both.
 			AutoFocusModeList = CreateConnectedEntry<Array>("AutoFocusModeList",Array.CreateInstance(typeof(int),1));
 			AutofocusChannelList = CreateConnectedEntry<Array>("AutofocusChannelList",Array.CreateInstance(typeof(string),0));
+			// The autofocus subsystem in use (EAutoFocusSubsystem) and those the system has.
+			Subsystem = CreateConnectedEntry<Int32>("Subsystem",0);
+			SubsystemsArray = CreateConnectedEntry<Array>("SubsystemsArray",Array.CreateInstance(typeof(int),0));
+			AFAnalyseType = CreateConnectedEntry<Int32>("AFAnalyseType",0);
+			AFAnalyseTypeList = new ServerStateNode_AutoFocusAnalyseTypeList();
+			CreateChildConnection(AFAnalyseTypeList);
+			FocusRange = CreateConnectedEntry<Int32>("FocusRange",0);
+			Precision = CreateConnectedEntry<Int32>("Precision",0);
+			PrecisionMin = CreateConnectedEntry<Int32>("PrecisionMin",0);
+			PrecisionMax = CreateConnectedEntry<Int32>("PrecisionMax",0);
+			UseFixSliceCount = CreateConnectedEntry<bool>("UseFixSliceCount",false);
+			FixSliceCount = CreateConnectedEntry<Int32>("FixSliceCount",0);
+			ZUseMode = CreateConnectedEntry<Int32>("ZUseMode",0);
+			AFCOffset = CreateConnectedEntry<double>("AFCOffset",0);
+			// When the focus is searched in tile scans (EAutoFocusHSWorkflowXY) and time lapses,
+			// and at every how many positions or time points; -1 means not set.
+			WorkflowXY = CreateConnectedEntry<Int32>("WorkflowXY",0);
+			WorkflowXYIterator = CreateConnectedEntry<Int32>("WorkflowXYIterator",-1);
+			WorkflowTimelapse = CreateConnectedEntry<Int32>("WorkflowTimelapse",0);
+			WorkflowTimelapseIterator = CreateConnectedEntry<Int32>("WorkflowTimelapseIterator",-1);
 		}
 		/// <summary>
 		/// SubjectEntries
@@ -66,5 +86,75 @@ namespace HWServerConnection
 		public ITSubjectEntry<bool> IsFirstPositionOnly;
 		public ITSubjectEntry<Int32> CurrentAutoFocusMode;
 		public ITSubjectEntryReadOnly<Array> AutoFocusModeList;
+		public ITSubjectEntry<Int32> Subsystem;
+		public ITSubjectEntryReadOnly<Array> SubsystemsArray;
+		/// <summary>
+		/// How the focus is found in the images (EAutoFocusAnalyseType), out of the types the
+		/// list offers.
+		/// </summary>
+		public ITSubjectEntry<Int32> AFAnalyseType;
+		public ServerStateNode_AutoFocusAnalyseTypeList AFAnalyseTypeList;
+		public ITSubjectEntry<Int32> FocusRange;
+		/// <summary>
+		/// The precision of the search, or a fixed number of slices instead of it.
+		/// </summary>
+		public ITSubjectEntry<Int32> Precision;
+		public ITSubjectEntryReadOnly<Int32> PrecisionMin;
+		public ITSubjectEntryReadOnly<Int32> PrecisionMax;
+		public ITSubjectEntry<bool> UseFixSliceCount;
+		public ITSubjectEntry<Int32> FixSliceCount;
+		public ITSubjectEntry<Int32> ZUseMode;
+		/// <summary>
+		/// The focus stabilizer's offset kept for the autofocus.
+		/// </summary>
+		public ITSubjectEntry<double> AFCOffset;
+		public ITSubjectEntry<Int32> WorkflowXY;
+		public ITSubjectEntry<Int32> WorkflowXYIterator;
+		public ITSubjectEntry<Int32> WorkflowTimelapse;
+		public ITSubjectEntry<Int32> WorkflowTimelapseIterator;
+	}
+
+	/// <summary>
+	/// One analyse type the autofocus offers, with the name the GUI shows for it.
+	/// </summary>
+	public class ServerStateNode_AutoFocusAnalyseType_Entry : ServerStateNode
+	{
+		public static string StaticNodeName
+		{
+			get { return "AutoFocusAnalyseType_Entry"; }
+		}
+
+		public ServerStateNode_AutoFocusAnalyseType_Entry() : base(StaticNodeName)
+		{
+			AnalyseName = CreateConnectedEntry<string>("AnalyseName","");
+			AnalyseType = CreateConnectedEntry<Int32>("AnalyseType",0);
+		}
+
+		public ITSubjectEntryReadOnly<string> AnalyseName;
+		public ITSubjectEntryReadOnly<Int32> AnalyseType;
+	}
+
+	/// <summary>
+	/// The analyse types of the autofocus; the server toggles UpdateFlag when it changed them.
+	/// </summary>
+	public class ServerStateNode_AutoFocusAnalyseTypeList : ServerStateNode
+	{
+		public static string StaticNodeName
+		{
+			get { return "AutoFocusAnalyseTypeList"; }
+		}
+
+		public ServerStateNode_AutoFocusAnalyseTypeList() : base(StaticNodeName)
+		{
+			UpdateFlag = CreateConnectedEntry<bool>("UpdateFlag",false);
+			CreateDynamicChildrenConnection(ServerStateNode_AutoFocusAnalyseType_Entry.StaticNodeName);
+		}
+
+		public override ServerStateNode CreateDynamicChildNode()
+		{
+			return new ServerStateNode_AutoFocusAnalyseType_Entry();
+		}
+
+		public ITSubjectEntryReadOnly<bool> UpdateFlag;
 	}
 }

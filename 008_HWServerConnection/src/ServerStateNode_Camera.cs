@@ -360,6 +360,82 @@ namespace HWServerConnection
 		/// next to the hot spot entries and created right after them.
 		/// </summary>
 		public ITSubjectEntry<int> ExposureStartTimeIndex;
+		/// Entries of the camera switch: the cameras at the stand's ports (CameraList), the one in
+		/// use and the one started with (a port index, -1 for none)
+		///
+		public ITSubjectEntryReadOnly<bool> CanDo2Cameras;
+		public ITSubjectEntryReadOnly<bool> CanDoSwitchToCamera;
+		public ITSubjectEntry<int> ActiveCameraIndex;
+		public ITSubjectEntry<int> DefaultCameraIndex;
+		/// Entry for the camera state (ECameraState: 0 idle); writing 1 asks the server to switch
+		/// to the active camera, 2 tells that it is switching
+		///
+		public ITSubjectEntry<int> CameraState;
+		public ITSubjectEntryReadOnly<float> CameraFrameRate;
+		public ITSubjectEntryReadOnly<int> MaxChannelCount;
+		/// Entries of the colour gain (per channel in the channel nodes) and the colour capture
+		/// mode
+		///
+		public ITSubjectEntryReadOnly<bool> CanDoColorGain;
+		public ITSubjectEntryReadOnly<bool> CanDoAutoWhiteBalance;
+		public ITSubjectEntryReadOnly<int> ColorGainMin;
+		public ITSubjectEntryReadOnly<int> ColorGainMax;
+		public ITSubjectEntry<int> ColorCaptureMode;
+		/// Entries of cooler, fan, dual light mode, gain and EM gain calibration and test controls
+		///
+		public ITSubjectEntryReadOnly<bool> CanDoControlCooler;
+		public ITSubjectEntryReadOnly<bool> CanDoFanControl;
+		public ITSubjectEntry<int> FanControlValue;
+		public ITSubjectEntryReadOnly<int> FanMinValue;
+		public ITSubjectEntryReadOnly<int> FanMaxValue;
+		public ITSubjectEntryReadOnly<bool> CanDoDualLightMode;
+		public ITSubjectEntry<int> DualLightModeValue;
+		public ITSubjectEntryReadOnly<bool> CanDoGainCalibration;
+		public ITSubjectEntryReadOnly<bool> CanDoEMGainCalibration;
+		public ITSubjectEntryReadOnly<bool> IsEMGainCalibrationActive;
+		public ITSubjectEntryReadOnly<bool> CanDoTestControls;
+		public ITSubjectEntry<bool> CheckBoxTestControls;
+		/// Entries of the camera's advanced features; the server counts CameraAdvancedFeaturesUpdate
+		/// up when the feature data of the channels changed
+		///
+		public ITSubjectEntryReadOnly<bool> CanDoCameraAdvancedFeatures;
+		public ITSubjectEntry<bool> IsCameraAdvancedFeaturesActive;
+		public ITSubjectEntryReadOnly<uint> CameraAdvancedFeaturesUpdate;
+		/// Entries of the extended sequencer control
+		///
+		public ITSubjectEntryReadOnly<bool> IsExtendedSequencerControlSupported;
+		public ITSubjectEntry<bool> IsExtendedSequencerControlUseEnabled;
+		/// Entries of the FREE illumination and the fast TIRF illumination switching
+		///
+		public ITSubjectEntryReadOnly<bool> IsFREEIlluminationSupported;
+		public ITSubjectEntryReadOnly<bool> CanDoFREEIllumination;
+		public ITSubjectEntryReadOnly<bool> CanDoFastTIRFIlluminationSwitching;
+		public ITSubjectEntryReadOnly<bool> IsTIRFFastIlluminationSwitchingActive;
+		/// Entries for the GIST application conditions (contrast method, objective, filter cube)
+		///
+		public ITSubjectEntryReadOnly<bool> GISTAppConditionContrastMethod;
+		public ITSubjectEntryReadOnly<bool> GISTAppConditionObjective;
+		public ITSubjectEntryReadOnly<bool> GISTAppConditionFiltercube;
+		/// Entries of the online shading correction of the experiment (EOnlineShadingCorrection...
+		/// states); the server toggles OnlineShadingReferenceRecordingFinished when the reference
+		/// images are recorded
+		///
+		public ITSubjectEntryReadOnly<bool> IsOnlineShadingCorrectionSupported;
+		public ITSubjectEntryReadOnly<bool> CanDoOnlineShadingCorrection;
+		public ITSubjectEntry<bool> IsOnlineShadingCorrectionNotificationsEnabled;
+		public ITSubjectEntry<int> OnlineShadingCorrectionExperimentActivationState;
+		public ITSubjectEntryReadOnly<int> OnlineShadingCorrectionExperimentDefinitionState;
+		public ITSubjectEntryReadOnly<bool> OnlineShadingReferenceRecordingFinished;
+		public ITSubjectEntryReadOnly<bool> IsExperimentLightPathSettingChanged;
+		/// Entry for the text of a failed instrument setting load; the GUI clears it once shown
+		///
+		public ITSubjectEntry<string> InfoIPSLoadingFailed;
+		/// Node for the cameras at the stand's ports
+		///
+		public ServerStateNode_CameraList CameraList;
+		/// Node for the properties of the camera's advanced features
+		///
+		public ServerStateNode_CameraAdvancedFeaturePropertiesList AdvancedFeaturePropertiesList;
 		/// Constructor
 		///
 		public ServerStateNode_Camera()
@@ -510,6 +586,50 @@ namespace HWServerConnection
 			IsAutoFocusHSSupported = CreateConnectedEntry<bool>( "IsAutoFocusHSSupported", false );
 			CanDoAutoFocusHS = CreateConnectedEntry<bool>( "CanDoAutoFocusHS", false );
 			IsAutoFocusHSActive = CreateConnectedEntry<bool>( "IsAutoFocusHSActive", false );
+			CanDo2Cameras = CreateConnectedEntry<bool>( "CanDo2Cameras", false );
+			CanDoSwitchToCamera = CreateConnectedEntry<bool>( "CanDoSwitchToCamera", false );
+			ActiveCameraIndex = CreateConnectedEntry<int>( "ActiveCameraIndex", 0 );
+			DefaultCameraIndex = CreateConnectedEntry<int>( "DefaultCameraIndex", -1 );
+			CameraState = CreateConnectedEntry<int>( "CameraState", 0 );
+			CameraFrameRate = CreateConnectedEntry<float>( "CameraFrameRate", 0.0f );
+			MaxChannelCount = CreateConnectedEntry<int>( "MaxChannelCount", 0 );
+			CanDoColorGain = CreateConnectedEntry<bool>( "CanDoColorGain", false );
+			CanDoAutoWhiteBalance = CreateConnectedEntry<bool>( "CanDoAutoWhiteBalance", false );
+			ColorGainMin = CreateConnectedEntry<int>( "ColorGainMin", 0 );
+			ColorGainMax = CreateConnectedEntry<int>( "ColorGainMax", 0 );
+			ColorCaptureMode = CreateConnectedEntry<int>( "ColorCaptureMode", 0 );
+			CanDoControlCooler = CreateConnectedEntry<bool>( "CanDoControlCooler", false );
+			CanDoFanControl = CreateConnectedEntry<bool>( "CanDoFanControl", false );
+			FanControlValue = CreateConnectedEntry<int>( "FanControlValue", 0 );
+			FanMinValue = CreateConnectedEntry<int>( "FanMinValue", 0 );
+			FanMaxValue = CreateConnectedEntry<int>( "FanMaxValue", 0 );
+			CanDoDualLightMode = CreateConnectedEntry<bool>( "CanDoDualLightMode", false );
+			DualLightModeValue = CreateConnectedEntry<int>( "DualLightModeValue", 0 );
+			CanDoGainCalibration = CreateConnectedEntry<bool>( "CanDoGainCalibration", false );
+			CanDoEMGainCalibration = CreateConnectedEntry<bool>( "CanDoEMGainCalibration", false );
+			IsEMGainCalibrationActive = CreateConnectedEntry<bool>( "IsEMGainCalibrationActive", false );
+			CanDoTestControls = CreateConnectedEntry<bool>( "CanDoTestControls", false );
+			CheckBoxTestControls = CreateConnectedEntry<bool>( "CheckBoxTestControls", false );
+			CanDoCameraAdvancedFeatures = CreateConnectedEntry<bool>( "CanDoCameraAdvancedFeatures", false );
+			IsCameraAdvancedFeaturesActive = CreateConnectedEntry<bool>( "IsCameraAdvancedFeaturesActive", false );
+			CameraAdvancedFeaturesUpdate = CreateConnectedEntry<uint>( "CameraAdvancedFeaturesUpdate", 0 );
+			IsExtendedSequencerControlSupported = CreateConnectedEntry<bool>( "IsExtendedSequencerControlSupported", false );
+			IsExtendedSequencerControlUseEnabled = CreateConnectedEntry<bool>( "IsExtendedSequencerControlUseEnabled", false );
+			IsFREEIlluminationSupported = CreateConnectedEntry<bool>( "IsFREEIlluminationSupported", false );
+			CanDoFREEIllumination = CreateConnectedEntry<bool>( "CanDoFREEIllumination", false );
+			CanDoFastTIRFIlluminationSwitching = CreateConnectedEntry<bool>( "CanDoFastTIRFIlluminationSwitching", false );
+			IsTIRFFastIlluminationSwitchingActive = CreateConnectedEntry<bool>( "IsTIRFFastIlluminationSwitchingActive", false );
+			GISTAppConditionContrastMethod = CreateConnectedEntry<bool>( "GISTAppConditionContrastMethod", false );
+			GISTAppConditionObjective = CreateConnectedEntry<bool>( "GISTAppConditionObjective", false );
+			GISTAppConditionFiltercube = CreateConnectedEntry<bool>( "GISTAppConditionFiltercube", false );
+			IsOnlineShadingCorrectionSupported = CreateConnectedEntry<bool>( "IsOnlineShadingCorrectionSupported", false );
+			CanDoOnlineShadingCorrection = CreateConnectedEntry<bool>( "CanDoOnlineShadingCorrection", false );
+			IsOnlineShadingCorrectionNotificationsEnabled = CreateConnectedEntry<bool>( "IsOnlineShadingCorrectionNotificationsEnabled", false );
+			OnlineShadingCorrectionExperimentActivationState = CreateConnectedEntry<int>( "OnlineShadingCorrectionExperimentActivationState", 0 );
+			OnlineShadingCorrectionExperimentDefinitionState = CreateConnectedEntry<int>( "OnlineShadingCorrectionExperimentDefinitionState", 0 );
+			OnlineShadingReferenceRecordingFinished = CreateConnectedEntry<bool>( "OnlineShadingReferenceRecordingFinished", false );
+			IsExperimentLightPathSettingChanged = CreateConnectedEntry<bool>( "IsExperimentLightPathSettingChanged", false );
+			InfoIPSLoadingFailed = CreateConnectedEntry<string>( "InfoIPSLoadingFailed", "" );
 			// The child nodes are created after all of this node's own entries, and each one is
 			// connected through CreateChildConnection right after it is constructed. A child added
 			// without that call is never joined to this node.
@@ -523,6 +643,10 @@ namespace HWServerConnection
 			CreateChildConnection( SpeedAndPortList );
 			AutoFocusHSChannel = new ServerStateNode_AutoFocusHSChannel();
 			CreateChildConnection( AutoFocusHSChannel );
+			CameraList = new ServerStateNode_CameraList();
+			CreateChildConnection( CameraList );
+			AdvancedFeaturePropertiesList = new ServerStateNode_CameraAdvancedFeaturePropertiesList();
+			CreateChildConnection( AdvancedFeaturePropertiesList );
 		}
 	};
 

@@ -131,6 +131,11 @@ namespace HWServerConnection
         /// </summary>
         public ServerStateNode_BeamAlignmentUnitList BeamAlignmentUnitList;
 
+        /// <summary>
+        /// The shutters of the beam path
+        /// </summary>
+        public ServerStateNode_ShutterList ShutterList;
+
         #endregion
 
         #endregion
@@ -195,6 +200,8 @@ namespace HWServerConnection
             // The beam alignment unit list is connected last, after the DAQ configuration.
             BeamAlignmentUnitList = new ServerStateNode_BeamAlignmentUnitList();
             CreateChildConnection(BeamAlignmentUnitList);
+            ShutterList = new ServerStateNode_ShutterList();
+            CreateChildConnection(ShutterList);
         }
         #endregion
     }

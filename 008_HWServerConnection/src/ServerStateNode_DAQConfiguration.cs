@@ -19,6 +19,12 @@ namespace HWServerConnection
     public ITSubjectEntryReadOnly<string> TerminalName = null;
 
     public static string StaticNodeName { get { return "DAQChannel"; } }
+    /// <summary>
+    /// Name and colour (Win32 RGB) the user gave the channel.
+    /// </summary>
+    public ITSubjectEntry<string> UserDefName;
+    public ITSubjectEntry<uint> UserDefColor;
+
     public ServerStateNode_DAQChannel() :
       base(StaticNodeName)
     {
@@ -27,6 +33,8 @@ namespace HWServerConnection
       IsActive = CreateConnectedEntry<bool>("IsActive", false);
       Channel = CreateConnectedEntry<int>("Channel", 0);
       TerminalName = CreateConnectedEntry<string>("TerminalName", "");
+      UserDefName = CreateConnectedEntry<string>("UserDefName", "");
+      UserDefColor = CreateConnectedEntry<uint>("UserDefColor", 0);
     }
   }
 

@@ -103,6 +103,38 @@ namespace HWServerConnection
 
 		public ITSubjectEntryReadOnly<bool> IsFlimDetector;
 		public ITSubjectEntry<bool> IsFlimDetectorActive;
+		public ITSubjectEntryReadOnly<bool> Use2ndName;
+
+		/// <summary>
+		/// Detector kind and state: hybrid (HPD) and avalanche photo diode (APD) detectors switch
+		/// off when overloaded; the GUI resets IsOverloaded and enables them again.
+		/// </summary>
+		public ITSubjectEntryReadOnly<bool> IsHPDDetector;
+		public ITSubjectEntryReadOnly<bool> IsAPDDetector;
+		public ITSubjectEntry<bool> IsEnabled;
+		public ITSubjectEntry<bool> IsOverloaded;
+		/// <summary>
+		/// EDetectorAcquisitionMode (standard, photon counting, ...).
+		/// </summary>
+		public ITSubjectEntryReadOnly<bool> CanDoPhotonCounting;
+		public ITSubjectEntry<int> AcquisitionMode;
+		public ITSubjectEntryReadOnly<bool> CanDoFilterCube;
+		public ITSubjectEntry<string> FilterCubeName;
+
+		/// <summary>
+		/// Time gating: the gate opens TimeGatePulseStart and closes TimeGatePulseEnd after the
+		/// pulse of the laser line at TimeGateWavelength; the times are in the server's units
+		/// and keep to the limits below.
+		/// </summary>
+		public ITSubjectEntryReadOnly<bool> CanDoTimeGate;
+		public ITSubjectEntry<bool> TimeGateActivated;
+		public ITSubjectEntry<int> TimeGatePulseStart;
+		public ITSubjectEntry<int> TimeGatePulseEnd;
+		public ITSubjectEntry<int> TimeGateWavelength;
+		public ITSubjectEntryReadOnly<int> TimeGateMaxPulseOffset;
+		public ITSubjectEntryReadOnly<int> TimeGateMaxPulseTime;
+		public ITSubjectEntryReadOnly<int> TimeGateMinPulseTime;
+		public ITSubjectEntryReadOnly<int> TimeGateMaxTotalTime;
 		#endregion
 
 		#region Server nodes
@@ -143,6 +175,26 @@ namespace HWServerConnection
 
 			IsFlimDetector = CreateConnectedEntry<bool>("IsFlimDetector", false);
 			IsFlimDetectorActive = CreateConnectedEntry<bool>("IsFlimDetectorActive", false);
+			Use2ndName = CreateConnectedEntry<bool>("Use2ndName", false);
+
+			IsHPDDetector = CreateConnectedEntry<bool>("IsHPDDetector", false);
+			IsAPDDetector = CreateConnectedEntry<bool>("IsAPDDetector", false);
+			IsEnabled = CreateConnectedEntry<bool>("IsEnabled", false);
+			IsOverloaded = CreateConnectedEntry<bool>("IsOverloaded", false);
+			CanDoPhotonCounting = CreateConnectedEntry<bool>("CanDoPhotonCounting", false);
+			AcquisitionMode = CreateConnectedEntry<int>("AcquisitionMode", 0);
+			CanDoFilterCube = CreateConnectedEntry<bool>("CanDoFilterCube", false);
+			FilterCubeName = CreateConnectedEntry<string>("FilterCubeName", "");
+
+			CanDoTimeGate = CreateConnectedEntry<bool>("CanDoTimeGate", false);
+			TimeGateActivated = CreateConnectedEntry<bool>("TimeGateActivated", false);
+			TimeGatePulseStart = CreateConnectedEntry<int>("TimeGatePulseStart", 0);
+			TimeGatePulseEnd = CreateConnectedEntry<int>("TimeGatePulseEnd", 0);
+			TimeGateWavelength = CreateConnectedEntry<int>("TimeGateWavelength", 0);
+			TimeGateMaxPulseOffset = CreateConnectedEntry<int>("TimeGateMaxPulseOffset", 0);
+			TimeGateMaxPulseTime = CreateConnectedEntry<int>("TimeGateMaxPulseTime", 0);
+			TimeGateMinPulseTime = CreateConnectedEntry<int>("TimeGateMinPulseTime", 0);
+			TimeGateMaxTotalTime = CreateConnectedEntry<int>("TimeGateMaxTotalTime", 0);
 
 			// A detector can hold further detector nodes of the same type below it, so the tree
 			// can nest to any depth.

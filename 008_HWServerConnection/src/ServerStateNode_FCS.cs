@@ -17,6 +17,10 @@ namespace HWServerConnection
 			/// </summary>
 			public static new string StaticNodeName { get { return "FCS_OblaVio"; } }
 
+			public ITSubjectEntryReadOnly<bool> CanDoInternFCSDetector;
+			public ITSubjectEntryReadOnly<bool> CanDoExternFCSDetector;
+			public ITSubjectEntry<bool> IsInternFCSDetectorUsed;
+
 			public ServerStateNode_FCS_OblaVio() : base(StaticNodeName)
 			{
 				// FCS Conductor
@@ -59,6 +63,9 @@ namespace HWServerConnection
 				// Others specif OblaVio
 				ImageDescString				= CreateConnectedEntry<string> ("ImageDescString", "");	
 
+				CanDoInternFCSDetector = CreateConnectedEntry<bool>("CanDoInternFCSDetector", false);
+				CanDoExternFCSDetector = CreateConnectedEntry<bool>("CanDoExternFCSDetector", false);
+				IsInternFCSDetectorUsed = CreateConnectedEntry<bool>("IsInternFCSDetectorUsed", false);
 				// Must come after all the entries exist, because the dynamic children are created
 				// from this same class through CreateDynamicChildNode.
 				CreateDynamicChildrenConnection(StaticNodeName);

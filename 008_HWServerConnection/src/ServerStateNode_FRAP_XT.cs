@@ -31,7 +31,7 @@ namespace HWServerConnection
         public ITSubjectEntryReadOnly<bool> CanDoFRAPStepTime;
         public ITSubjectEntryReadOnly<bool> CanDoFRAPStepEvaluation;
 
-        public ITSubjectEntryReadOnly<bool> CanDoFRAP;
+        public ITSubjectEntryReadOnly<bool> CanDoFRAP_XT;
 
         public ServerStateNode_DefinitionStepXTList DefinitionStepList;
 
@@ -73,9 +73,8 @@ namespace HWServerConnection
             CanDoFRAPStepTime = CreateConnectedEntry<bool>("CanDoFRAPStepTime", false);
             CanDoFRAPStepEvaluation = CreateConnectedEntry<bool>("CanDoFRAPStepEvaluation", false);
 
-            // The server-side entry name is "CanDoFRAP_XT", not the field name; this string must
-            // match the server.
-            CanDoFRAP = CreateConnectedEntry<bool>("CanDoFRAP_XT", false);
+            // The server-side entry name "CanDoFRAP_XT" must match the server.
+            CanDoFRAP_XT = CreateConnectedEntry<bool>("CanDoFRAP_XT", false);
 
 
         }

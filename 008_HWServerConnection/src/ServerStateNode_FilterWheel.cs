@@ -15,6 +15,10 @@ namespace HWServerConnection
     public ITSubjectEntryReadOnly<int> SlotIndexMin = null;
     public ITSubjectEntryReadOnly<int> SlotIndexMax = null;
     public ITSubjectEntry<int> CurrentSlotPosition = null;
+    /// <summary>
+    /// The light source whose beam the wheel filters (BRABETIX.ELightSourceQualifier).
+    /// </summary>
+    public ITSubjectEntryReadOnly<int> LightSourceQualifier = null;
 
     public ServerStateNode_FilterWheel(string NodeName)
       : base(NodeName)
@@ -25,6 +29,7 @@ namespace HWServerConnection
       SlotIndexMin = CreateConnectedEntry<int>("SlotIndexMin", 0);
       SlotIndexMax = CreateConnectedEntry<int>("SlotIndexMax", 0);
       CurrentSlotPosition = CreateConnectedEntry<int>("CurrentSlotPosition", 0);
+      LightSourceQualifier = CreateConnectedEntry<int>("LightSourceQualifier", 0);
 
       // Filter children appear and vanish as the server reports them; CreateDynamicChildNode below
       // builds each one.
@@ -174,6 +179,108 @@ namespace HWServerConnection
     public ServerStateNode_STEDIncoupling() :
       base(StaticNodeName)
     {
+    }
+  }
+
+  /// <summary>
+  /// The beam expander of the scan head; CanDoTurn tells whether its position may be changed.
+  /// </summary>
+  public class ServerStateNode_SimpleBeamExpander : ServerStateNode_FilterWheel
+  {
+    public static string StaticNodeName
+    {
+      get { return "SimpleBeamExpander"; }
+    }
+
+    public ITSubjectEntryReadOnly<bool> CanDoTurn = null;
+
+    public ServerStateNode_SimpleBeamExpander()
+      : base(StaticNodeName)
+    {
+      CanDoTurn = CreateConnectedEntry<bool>("CanDoTurn", false);
+    }
+  }
+
+  /// <summary>
+  /// The second notch filter wheel (white light laser lines).
+  /// </summary>
+  public class ServerStateNode_NotchFilterWheel2 : ServerStateNode_FilterWheel
+  {
+    public static string StaticNodeName
+    {
+      get { return "NotchFilterWheel2"; }
+    }
+
+    public ServerStateNode_NotchFilterWheel2()
+      : base(StaticNodeName)
+    {
+    }
+  }
+
+  public class ServerStateNode_STEDBeamSlider : ServerStateNode_FilterWheel
+  {
+    public static string StaticNodeName
+    {
+      get { return "STEDBeamSlider"; }
+    }
+
+    public ServerStateNode_STEDBeamSlider()
+      : base(StaticNodeName)
+    {
+    }
+  }
+
+  /// <summary>
+  /// The STED beam selection (z donut); its continuous position divides the depletion light
+  /// between the beams.
+  /// </summary>
+  public class ServerStateNode_STEDBeamSelection : ServerStateNode_FilterWheel
+  {
+    public static string StaticNodeName
+    {
+      get { return "STEDBeamSelection"; }
+    }
+
+    public ITSubjectEntry<double> FilterSpectrumPos = null;
+
+    public ServerStateNode_STEDBeamSelection()
+      : base(StaticNodeName)
+    {
+      FilterSpectrumPos = CreateConnectedEntry<double>("FilterSpectrumPos", 0);
+    }
+  }
+
+  /// <summary>
+  /// The attenuator of a multiphoton laser beam: like the polarization wheel a slot index and a
+  /// continuous position, turned freely in spectrum turn mode.
+  /// </summary>
+  public class ServerStateNode_AttenuationMP : ServerStateNode_FilterWheel
+  {
+    public static string StaticNodeName
+    {
+      get { return "AttenuationMP"; }
+    }
+
+    public ITSubjectEntry<double> FilterSpectrumPos = null;
+    public ITSubjectEntryReadOnly<double> FilterSpectrumPosMin = null;
+    public ITSubjectEntryReadOnly<double> FilterSpectrumPosMax = null;
+    public ITSubjectEntry<bool> IsSpectrumTurnMode = null;
+
+    public ServerStateNode_AttenuationMP()
+      : this(StaticNodeName)
+    {
+    }
+
+    /// <summary>
+    /// The attenuator of the second multiphoton laser is the same node under its own name.
+    /// </summary>
+    public ServerStateNode_AttenuationMP(string NodeName)
+      : base(NodeName)
+    {
+      FilterSpectrumPos = CreateConnectedEntry<double>("FilterSpectrumPos", 0);
+      FilterSpectrumPosMin = CreateConnectedEntry<double>("FilterSpectrumPosMin", 0);
+      FilterSpectrumPosMax = CreateConnectedEntry<double>("FilterSpectrumPosMax", 0);
+      IsSpectrumTurnMode = CreateConnectedEntry<bool>("IsSpectrumTurnMode", false);
     }
   }
 }

@@ -155,7 +155,7 @@ namespace HWServerConnection
 		public ITSubjectEntry<int> GainCalContolGreyvalueThreshold;
 		public ITSubjectEntry<int> GainCalContolGreyvalueMax;
 		public ITSubjectEntry<int> GainCalControlEMGainStepSize;
-		public ITSubjectEntryReadOnly<int> GainCalControlROIX;
-		public ITSubjectEntryReadOnly<int> GainCalControlROIY;
+		public ITSubjectEntry<int> GainCalControlROIX;
+		public ITSubjectEntry<int> GainCalControlROIY;
 	}
 }

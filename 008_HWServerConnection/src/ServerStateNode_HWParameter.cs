@@ -34,7 +34,7 @@ namespace HWServerConnection
         public ITSubjectEntry<double> PinholeAU;
         public ITSubjectEntryReadOnly<double> PinholeAUMin;
         public ITSubjectEntryReadOnly<double> PinholeAUMax;
-        public ITSubjectEntryReadOnly<string> PinholeUnit;
+        public ITSubjectEntry<int> PinholeUnit; // EPinholeUnit the pinhole is given in
 
         /// <summary>
         /// ScanRotationAngle
@@ -106,6 +106,25 @@ namespace HWServerConnection
         public ITSubjectEntry<int> SetTriggerIn;
         public ITSubjectEntry<int> SetTriggerOut;
 
+        /// <summary>
+        /// Phase of the SMD (FLIM) detection and its limits
+        /// </summary>
+        public ITSubjectEntryReadOnly<bool> CanDoPhaseSMD;
+        public ITSubjectEntry<double> PhaseSMD;
+        public ITSubjectEntryReadOnly<double> PhaseSMDMin;
+        public ITSubjectEntryReadOnly<double> PhaseSMDMax;
+        public ITSubjectEntryReadOnly<string> PhaseSMDUnit;
+
+        /// <summary>
+        /// Whether the server chooses the beam splitter, the notch filters and the STED beam
+        /// slider by itself; NotchFilterSettingsValidation tells what is wrong with the notch
+        /// filter settings (0 nothing).
+        /// </summary>
+        public ITSubjectEntry<bool> IsBeamSplitterSelectionActive;
+        public ITSubjectEntry<bool> IsNotchFilterAutoSelectionEnabled;
+        public ITSubjectEntryReadOnly<int> NotchFilterSettingsValidation;
+        public ITSubjectEntry<bool> IsSTEDBeamSliderAutoSelectionEnabled;
+
         #endregion // Subject entries
 
         #region Child entries
@@ -123,6 +142,12 @@ namespace HWServerConnection
         public ServerStateNode_ExcitationFilter405 ExcitationFilter405;
         public ServerStateNode_ExcitationFilterUV ExcitationFilterUV;
         public ServerStateNode_STEDIncoupling STEDIncoupling;
+        public ServerStateNode_SimpleBeamExpander SimpleBeamExpander;
+        public ServerStateNode_NotchFilterWheel2 NotchFilterWheel2;
+        public ServerStateNode_STEDBeamSlider STEDBeamSlider;
+        public ServerStateNode_STEDBeamSelection STEDBeamSelection;
+        public ServerStateNode_AttenuationMP AttenuationMP;
+        public ServerStateNode_AttenuationMP AttenuationMP2;
         #endregion // Child entries
         #endregion // class members
 
@@ -135,8 +160,8 @@ namespace HWServerConnection
             base(StaticNodeName)
         {
             #region Subject initializers
-            // The pinhole value, both of its ranges and its unit all start at zero or as empty
-            // strings. Until the server reports values, the minimum equals the maximum.
+            // The pinhole value and both of its ranges start at zero, its unit at 0 (micrometers).
+            // Until the server reports values, the minimum equals the maximum.
             CanDoPinhole = CreateConnectedEntry<bool>("CanDoPinhole", false);
             Pinhole = CreateConnectedEntry<double>("Pinhole", 0.0);
             PinholeMin = CreateConnectedEntry<double>("PinholeMin", 0.0);
@@ -144,7 +169,7 @@ namespace HWServerConnection
             PinholeAU = CreateConnectedEntry<double>("PinholeAU", 0.0);
             PinholeAUMin = CreateConnectedEntry<double>("PinholeAUMin", 0.0);
             PinholeAUMax = CreateConnectedEntry<double>("PinholeAUMax", 0.0);
-            PinholeUnit = CreateConnectedEntry<string>("PinholeUnit", "");
+            PinholeUnit = CreateConnectedEntry<int>("PinholeUnit", 0);
 
             // The rotation angle and its limits start at 0.0, and its unit starts as an empty
             // string.
@@ -211,6 +236,17 @@ namespace HWServerConnection
             TriggerOutArray = CreateConnectedEntry<System.Array>("TriggerOutArray", triggerOutArray);
             SetTriggerIn = CreateConnectedEntry<int>("SetTriggerIn", (int)ServerDefines.TriggerInList.TRIGGER_NONE);
             SetTriggerOut = CreateConnectedEntry<int>("SetTriggerOut", (int)ServerDefines.TriggerOutList.TRIGGER_NONE); 
+
+            CanDoPhaseSMD = CreateConnectedEntry<bool>("CanDoPhaseSMD", false);
+            PhaseSMD = CreateConnectedEntry<double>("PhaseSMD", 0.0);
+            PhaseSMDMin = CreateConnectedEntry<double>("PhaseSMDMin", 0.0);
+            PhaseSMDMax = CreateConnectedEntry<double>("PhaseSMDMax", 0.0);
+            PhaseSMDUnit = CreateConnectedEntry<string>("PhaseSMDUnit", "");
+
+            IsBeamSplitterSelectionActive = CreateConnectedEntry<bool>("IsBeamSplitterSelectionActive", false);
+            IsNotchFilterAutoSelectionEnabled = CreateConnectedEntry<bool>("IsNotchFilterAutoSelectionEnabled", false);
+            NotchFilterSettingsValidation = CreateConnectedEntry<int>("NotchFilterSettingsValidation", 0);
+            IsSTEDBeamSliderAutoSelectionEnabled = CreateConnectedEntry<bool>("IsSTEDBeamSliderAutoSelectionEnabled", false);
             #endregion // Subject initializers
             #region Child node initializers
 
@@ -238,6 +274,18 @@ namespace HWServerConnection
             CreateChildConnection(ExcitationFilter405);
             STEDIncoupling = new ServerStateNode_STEDIncoupling();
             CreateChildConnection(STEDIncoupling);
+            SimpleBeamExpander = new ServerStateNode_SimpleBeamExpander();
+            CreateChildConnection(SimpleBeamExpander);
+            NotchFilterWheel2 = new ServerStateNode_NotchFilterWheel2();
+            CreateChildConnection(NotchFilterWheel2);
+            STEDBeamSlider = new ServerStateNode_STEDBeamSlider();
+            CreateChildConnection(STEDBeamSlider);
+            STEDBeamSelection = new ServerStateNode_STEDBeamSelection();
+            CreateChildConnection(STEDBeamSelection);
+            AttenuationMP = new ServerStateNode_AttenuationMP();
+            CreateChildConnection(AttenuationMP);
+            AttenuationMP2 = new ServerStateNode_AttenuationMP("AttenuationMP2");
+            CreateChildConnection(AttenuationMP2);
             #endregion // Child node initializers
         }
         #endregion // Constructor

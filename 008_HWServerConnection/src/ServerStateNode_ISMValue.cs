@@ -17,6 +17,8 @@ namespace HWServerConnection
         {
             get { return "ISMValue"; }
         }
+        public ITSubjectEntry<bool> Notify;
+
         public ServerStateNode_ISMValue()
             : base(StaticNodeName)
         {
@@ -25,6 +27,7 @@ namespace HWServerConnection
             // Only Enable is logged on change, since it is the one value this side writes.
             Enable.TraceChangesInLogFile = true;
             Label           = CreateConnectedEntry<string>("Label", "");
+            Notify = CreateConnectedEntry<bool>("Notify", false);
         }
 
     }

@@ -53,6 +53,39 @@ namespace HWServerConnection
 		public ITSubjectEntry<int> Frequency;
 		public ITSubjectEntryReadOnly<bool> CanDoPulseFreq;
 		public ITSubjectEntryReadOnly<bool> IsManualPowered;
+		/// <summary>
+		/// The laser's kind as BRABETIX.ELightSourceQualifier, which the AOTF modules match it by.
+		/// </summary>
+		public ITSubjectEntryReadOnly<int> LightSourceQualifier;
+		public ITSubjectEntryReadOnly<bool> WarmingUp;
+		public ITSubjectEntryReadOnly<bool> IsLaserPowerTemporaryBlocked;
+		/// <summary>
+		/// Pulse interleaved excitation of two lasers.
+		/// </summary>
+		public ITSubjectEntry<bool> TwoLaserPIE;
+		/// <summary>
+		/// Tunable lasers (OPO, CARS): tuning state (ELaserTuningStatus), its wavelength range and
+		/// target, the pump laser (wavelength in tenths of nm) and the laser head's climate
+		/// (-1 when not read).
+		/// </summary>
+		public ITSubjectEntryReadOnly<int> TuningState;
+		public ITSubjectEntryReadOnly<int> TuningRangeLimitMin;
+		public ITSubjectEntryReadOnly<int> TuningRangeLimitMax;
+		public ITSubjectEntryReadOnly<int> TargetWavelength;
+		public ITSubjectEntry<bool> BypassMode;
+		public ITSubjectEntryReadOnly<int> PumpWavelength;
+		public ITSubjectEntryReadOnly<double> PumpOutputPower;
+		public ITSubjectEntry<bool> PumpShutterState;
+		public ITSubjectEntryReadOnly<double> Temperature;
+		public ITSubjectEntryReadOnly<double> Humidity;
+		/// <summary>
+		/// Prechirp of multiphoton lasers: the group delay dispersion curve in use (a GDDCurveID of
+		/// the LaserGDDCurve children) and the state of its fine tuning
+		/// (ELaserGDDFineTuningStatus).
+		/// </summary>
+		public ITSubjectEntryReadOnly<bool> CanDoPrechirp;
+		public ITSubjectEntry<int> ActiveGDDCurve;
+		public ITSubjectEntryReadOnly<int> GDDFineTuningStatus;
 		
 		public ServerStateNode_Laser() : base(StaticNodeName)
 		{
@@ -90,6 +123,51 @@ namespace HWServerConnection
 			Frequency = CreateConnectedEntry<int>("Frequency", 5);
 			CanDoPulseFreq = CreateConnectedEntry<bool>("CanDoPulseFreq", false);
 			IsManualPowered = CreateConnectedEntry<bool>("IsManualPowered", false);
+			LightSourceQualifier = CreateConnectedEntry<int>("LightSourceQualifier", 0);
+			WarmingUp = CreateConnectedEntry<bool>("WarmingUp", false);
+			IsLaserPowerTemporaryBlocked = CreateConnectedEntry<bool>("IsLaserPowerTemporaryBlocked", false);
+			TwoLaserPIE = CreateConnectedEntry<bool>("TwoLaserPIE", false);
+			TuningState = CreateConnectedEntry<int>("TuningState", 0);
+			TuningRangeLimitMin = CreateConnectedEntry<int>("TuningRangeLimitMin", 0);
+			TuningRangeLimitMax = CreateConnectedEntry<int>("TuningRangeLimitMax", 0);
+			TargetWavelength = CreateConnectedEntry<int>("TargetWavelength", 0);
+			BypassMode = CreateConnectedEntry<bool>("BypassMode", false);
+			PumpWavelength = CreateConnectedEntry<int>("PumpWavelength", 0);
+			PumpOutputPower = CreateConnectedEntry<double>("PumpOutputPower", 0.0);
+			PumpShutterState = CreateConnectedEntry<bool>("PumpShutterState", false);
+			Temperature = CreateConnectedEntry<double>("Temperature", -1.0);
+			Humidity = CreateConnectedEntry<double>("Humidity", -1.0);
+			CanDoPrechirp = CreateConnectedEntry<bool>("CanDoPrechirp", false);
+			ActiveGDDCurve = CreateConnectedEntry<int>("ActiveGDDCurve", -1);
+			GDDFineTuningStatus = CreateConnectedEntry<int>("GDDFineTuningStatus", 0);
+			// The GDD curves the laser knows arrive as dynamic "LaserGDDCurve" children.
+			CreateDynamicChildrenConnection(ServerStateNode_LaserGDDCurve.StaticNodeName);
+		}
+
+		public override ServerStateNode CreateDynamicChildNode()
+		{
+			return new ServerStateNode_LaserGDDCurve();
+		}
+	}
+
+	/// <summary>
+	/// A group delay dispersion curve of a multiphoton laser; curves with a negative ID are not
+	/// offered.
+	/// </summary>
+	public class ServerStateNode_LaserGDDCurve : ServerStateNode
+	{
+		public static string StaticNodeName
+		{
+			get { return "LaserGDDCurve"; }
+		}
+
+		public ITSubjectEntryReadOnly<int> GDDCurveID;
+		public ITSubjectEntryReadOnly<string> GDDCurveName;
+
+		public ServerStateNode_LaserGDDCurve() : base(StaticNodeName)
+		{
+			GDDCurveID = CreateConnectedEntry<int>("GDDCurveID", -1);
+			GDDCurveName = CreateConnectedEntry<string>("GDDCurveName", "");
 		}
 	}
 }

@@ -18,10 +18,21 @@ namespace HWServerConnection
 		}
 		
 		public ITSubjectEntryReadOnly<bool> WaitingForReachOutputPowerDev;	
+		/// <summary>
+		/// Set while the server waits for the lasers to reach a power state or an output
+		/// wavelength, or for the global calibration after a laser change; the GUI shows a wait
+		/// cursor meanwhile.
+		/// </summary>
+		public ITSubjectEntryReadOnly<bool> WaitingForReachPowerState;
+		public ITSubjectEntryReadOnly<bool> WaitingForReachOutputWaveLength;
+		public ITSubjectEntryReadOnly<bool> WaitingForGlobalCalibration;
 		
 		public ServerStateNode_LaserList() : base(StaticNodeName)
 		{			
 			WaitingForReachOutputPowerDev = CreateConnectedEntry<bool>("WaitingForReachOutputPowerDev", false);
+			WaitingForReachPowerState = CreateConnectedEntry<bool>("WaitingForReachPowerState", false);
+			WaitingForReachOutputWaveLength = CreateConnectedEntry<bool>("WaitingForReachOutputWaveLength", false);
+			WaitingForGlobalCalibration = CreateConnectedEntry<bool>("WaitingForGlobalCalibration", false);
 			// Children named "Laser" are created on demand through CreateDynamicChildNode instead
 			// of being built in this constructor.
 			CreateDynamicChildrenConnection(ServerStateNode_Laser.StaticNodeName);

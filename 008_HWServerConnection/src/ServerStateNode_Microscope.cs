@@ -190,6 +190,26 @@ namespace HWServerConnection {
 			CreateChildConnection(LightControl);
 
 			GISTLaserPowerOnOff = CreateConnectedEntry<bool>("GISTLaserPowerOnOff", false);
+
+			TubeOpticListPortMag = new ServerStateNode_TubeOpticPortMag();
+			CreateChildConnection(TubeOpticListPortMag);
+			MethodID = CreateConnectedEntry("MethodID", 0);
+			CanDoDICBias = CreateConnectedEntry("CanDoDICBias", false);
+			DIC = new ServerStateNode_DIC();
+			CreateChildConnection(DIC);
+			DICShearingList = CreateConnectedEntry("DICShearingList", Array.CreateInstance(typeof(string), 0));
+			DICShearingIndex = CreateConnectedEntry("DICShearingIndex", 0);
+			CanDoILLED = CreateConnectedEntry("CanDoILLED", false);
+			ILLEDIllumination = new ServerStateNode_ILLEDIllumination();
+			CreateChildConnection(ILLEDIllumination);
+			StereoTLBase = new CServerStateNode_StereoTLBase();
+			CreateChildConnection(StereoTLBase);
+			IsAFCSupported = CreateConnectedEntry("IsAFCSupported", false);
+			IsGISTSupported = CreateConnectedEntry("IsGISTSupported", false);
+			IsGISTSliderPosIn = CreateConnectedEntry("IsGISTSliderPosIn", false);
+			CurrentMotCorrPos = CreateConnectedEntry("CurrentMotCorrPos", 0.0);
+			// 1.0 (air) until the server reports the immersion of the objective in use.
+			RefractionIndex = CreateConnectedEntry("RefractionIndex", 1.0);
 		}
 
 		public ServerStateNode_AFC AFC;
@@ -198,5 +218,28 @@ namespace HWServerConnection {
 		/// Whether the GIST laser is powered; CommandsMicroscope_GetGISTLaserPowerOnOff reads it.
 		/// </summary>
 		public ITSubjectEntryReadOnly<bool> GISTLaserPowerOnOff;
+
+		public ServerStateNode_TubeOpticPortMag TubeOpticListPortMag;
+		/// <summary>
+		/// The contrasting method in use, and for DIC the bias node and the shearing (prism) in
+		/// use out of the list.
+		/// </summary>
+		public ITSubjectEntryReadOnly<int> MethodID;
+		public ITSubjectEntryReadOnly<bool> CanDoDICBias;
+		public ServerStateNode_DIC DIC;
+		public ITSubjectEntryReadOnly<Array> DICShearingList;
+		public ITSubjectEntry<int> DICShearingIndex;
+		public ITSubjectEntryReadOnly<bool> CanDoILLED;
+		public ServerStateNode_ILLEDIllumination ILLEDIllumination;
+		public CServerStateNode_StereoTLBase StereoTLBase;
+		public ITSubjectEntryReadOnly<bool> IsAFCSupported;
+		public ITSubjectEntryReadOnly<bool> IsGISTSupported;
+		public ITSubjectEntryReadOnly<bool> IsGISTSliderPosIn;
+		/// <summary>
+		/// Position of the objective's motorized correction ring (between the objective's
+		/// MotCorrMin and MotCorrMax).
+		/// </summary>
+		public ITSubjectEntry<double> CurrentMotCorrPos;
+		public ITSubjectEntryReadOnly<double> RefractionIndex;
 	}
 }

@@ -32,6 +32,18 @@ namespace HWServerConnection {
 
 		public static string StaticNodeName { get { return "ObjectiveInfo"; } }
 
+		/// <summary>
+		/// Whether the objective serves UV light, the focus stabilizer and GIST, and the range and
+		/// reference position of its motorized correction ring.
+		/// </summary>
+		public ITSubjectEntryReadOnly<bool> IsUV;
+		public ITSubjectEntryReadOnly<bool> IsAFCApplicable;
+		public ITSubjectEntryReadOnly<bool> GISTApplicable;
+		public ITSubjectEntryReadOnly<bool> IsMotCorrApplicable;
+		public ITSubjectEntryReadOnly<double> MotCorrMin;
+		public ITSubjectEntryReadOnly<double> MotCorrMax;
+		public ITSubjectEntry<double> MotCorrRefPos;
+
 		public ServerStateNode_ObjectiveInfo() : base(StaticNodeName) {
 			Name = CreateConnectedEntry("Name", "");
 			Type = CreateConnectedEntry("Type", "");
@@ -62,6 +74,13 @@ namespace HWServerConnection {
 			// it as text.
 			OrderNumber = CreateConnectedEntry("OrderNumber", 0);
 			TIRFApplicable = CreateConnectedEntry("TIRFApplicable", false);
+			IsUV = CreateConnectedEntry<bool>("IsUV", false);
+			IsAFCApplicable = CreateConnectedEntry<bool>("IsAFCApplicable", false);
+			GISTApplicable = CreateConnectedEntry<bool>("GISTApplicable", false);
+			IsMotCorrApplicable = CreateConnectedEntry<bool>("IsMotCorrApplicable", false);
+			MotCorrMin = CreateConnectedEntry<double>("MotCorrMin", 0.0);
+			MotCorrMax = CreateConnectedEntry<double>("MotCorrMax", 0.0);
+			MotCorrRefPos = CreateConnectedEntry<double>("MotCorrRefPos", 0.0);
 		}
 	}
 }

@@ -45,6 +45,8 @@ namespace HWServerConnection
     public ITSubjectEntry<int> Last3DRoiSection = null;
 
     public static string StaticNodeName { get { return "ROIScan"; } }
+    public ITSubjectEntryReadOnly<bool> IsManipulationROIEnabled;
+
     public ServerStateNode_ROIScan() :
       base(StaticNodeName)
     {
@@ -72,6 +74,7 @@ namespace HWServerConnection
       // one-section range.
       First3DRoiSection = CreateConnectedEntry<int>("First3DRoiSection", 1);
       Last3DRoiSection = CreateConnectedEntry<int>("Last3DRoiSection", 1);
+      IsManipulationROIEnabled = CreateConnectedEntry<bool>("IsManipulationROIEnabled", false);
     }
   }
 }

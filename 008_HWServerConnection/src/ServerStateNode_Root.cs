@@ -18,6 +18,7 @@ namespace HWServerConnection
         public ServerStateNode_Test Test;
         public ServerStateNode_Microtome Microtome;
         public ServerStateNode_DAQConfiguration DAQConfiguration;
+        public ServerStateNode_GeneralDevices GeneralDevices;
         
         
         
@@ -48,6 +49,7 @@ namespace HWServerConnection
             Test        = new ServerStateNode_Test();
             Microtome   = new ServerStateNode_Microtome();
             DAQConfiguration = new ServerStateNode_DAQConfiguration();
+            GeneralDevices = new ServerStateNode_GeneralDevices();
 
             // ForceUIUpdate is read-only on this side; its value is set by the server.
             ForceUIUpdate= CreateConnectedEntry<uint>("ForceUIUpdate", 0);
@@ -61,6 +63,7 @@ namespace HWServerConnection
             CreateChildConnection(Test);
             CreateChildConnection(Microtome);
             CreateChildConnection(DAQConfiguration);
+            CreateChildConnection(GeneralDevices);
         }
     }
 }

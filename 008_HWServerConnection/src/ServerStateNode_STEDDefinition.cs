@@ -25,6 +25,18 @@ namespace HWServerConnection
     public ITSubjectEntry<int> BeamRoutingAlignment_Data = null;
 
     public static string StaticNodeName { get { return "STEDDefinition"; } }
+    /// <summary>
+    /// What is wrong with the STED settings (0 nothing), the second delay line, and the state of
+    /// the beam routing alignment (-1 when the GUI took note of it).
+    /// </summary>
+    public ITSubjectEntryReadOnly<int> STEDErrorDefinition;
+    public ITSubjectEntryReadOnly<bool> SupportSTEDFirstDelayLine;
+    public ITSubjectEntryReadOnly<bool> SupportSTEDSecondDelayLine;
+    public ITSubjectEntry<int> DelayLine2;
+    public ITSubjectEntryReadOnly<bool> CanDoSTEDBeamrouting;
+    public ITSubjectEntry<int> BeamRoutingAlignment_StatusID;
+    public ITSubjectEntry<string> BeamRoutingAlignment_StatusText;
+
     public ServerStateNode_STEDDefinition() : 
       base(StaticNodeName)
     {
@@ -50,6 +62,13 @@ namespace HWServerConnection
       STEDOutputPower = CreateConnectedEntry<int>("STEDOutputPower", -1);
       BeamRoutingAlignment_Status = CreateConnectedEntry<int>("BeamRoutingAlignment_Status", 0);
       BeamRoutingAlignment_Data = CreateConnectedEntry<int>("BeamRoutingAlignment_Data", 0);
+      STEDErrorDefinition = CreateConnectedEntry<int>("STEDErrorDefinition", 0);
+      SupportSTEDFirstDelayLine = CreateConnectedEntry<bool>("SupportSTEDFirstDelayLine", false);
+      SupportSTEDSecondDelayLine = CreateConnectedEntry<bool>("SupportSTEDSecondDelayLine", false);
+      DelayLine2 = CreateConnectedEntry<int>("DelayLine2", 0);
+      CanDoSTEDBeamrouting = CreateConnectedEntry<bool>("CanDoSTEDBeamrouting", false);
+      BeamRoutingAlignment_StatusID = CreateConnectedEntry<int>("BeamRoutingAlignment_StatusID", 0);
+      BeamRoutingAlignment_StatusText = CreateConnectedEntry<string>("BeamRoutingAlignment_StatusText", "");
     }
  }
 }

@@ -124,6 +124,10 @@ namespace HWServerConnection
 
         #region Constructor
 
+        public ITSubjectEntry<bool> IsConstantIntegrationTimeActive;
+        public ITSubjectEntryReadOnly<bool> IsSequentialEnabled;
+        public ITSubjectEntryReadOnly<bool> HyDVoltageStabilizationInProgress;
+
         /// <summary>
         /// Only Constructor, feeds the SubjectEntries.
         /// </summary>
@@ -216,6 +220,9 @@ namespace HWServerConnection
             // This flag starts as true, unlike the other boolean capability entries in this node,
             // which start as false.
             IsXZFreeWorkingDistanceLimitation = CreateConnectedEntry<bool>("IsXZFreeWorkingDistanceLimitation", true);
+            IsConstantIntegrationTimeActive = CreateConnectedEntry<bool>("IsConstantIntegrationTimeActive", false);
+            IsSequentialEnabled = CreateConnectedEntry<bool>("IsSequentialEnabled", false);
+            HyDVoltageStabilizationInProgress = CreateConnectedEntry<bool>("HyDVoltageStabilizationInProgress", false);
         }
         #endregion // Constructor
     }

@@ -17,6 +17,14 @@ namespace HWServerConnection
 		public static string StaticNodeName { get { return "Stage"; } }
 
 		/// <summary>
+		/// How mark-and-find positions define their z stacks (EStackDefinitionMode), and the offset
+		/// of the focus stabilizer (PSD) at each position, -2 where none was stored.
+		/// </summary>
+		public ITSubjectEntry<int> StackDefinitionMode;
+		public ITSubjectEntry<bool> RestoringZWideAsSecondZDevice;
+		public ITSubjectEntryReadOnly<Array> PositionPSDOffsetList;
+
+		/// <summary>
 		/// Every entry below is created with a default, so readers see a defined value before the
 		/// server has reported anything. The first argument of each call must match the server's
 		/// entry name exactly.
@@ -50,7 +58,7 @@ namespace HWServerConnection
 
 			JoystickState = CreateConnectedEntry<bool>("JoystickState", false);
 			SameZStack = CreateConnectedEntry<bool>("SameZStack", false);
-			UseMode = CreateConnectedEntry<bool>("UseMode", false);
+			UseMode = CreateConnectedEntry<int>("UseMode", 0);
 
 			SeparateCycleTime = CreateConnectedEntry<bool>("SeparateCycleTime", false);
 
@@ -97,6 +105,9 @@ namespace HWServerConnection
 			// child so it is synced with this node.
 			TileScan = new ServerStateNode_StageTileScan(); 
 			CreateChildConnection(TileScan);
+			StackDefinitionMode = CreateConnectedEntry<int>("StackDefinitionMode", 0);
+			RestoringZWideAsSecondZDevice = CreateConnectedEntry<bool>("RestoringZWideAsSecondZDevice", false);
+			PositionPSDOffsetList = CreateConnectedEntry<Array>("PositionPSDOffsetList", Array.CreateInstance(typeof(double), 0));
 		}
 
 
@@ -147,7 +158,7 @@ namespace HWServerConnection
 		//Size of WellPlate
 		public ITSubjectEntryReadOnly<int> PointListSize;
 
-		public ITSubjectEntry<bool> UseMode;
+		public ITSubjectEntry<int> UseMode; // EStageUseMode
 
 		// PositionList
 		public ITSubjectEntryReadOnly<Array> PositionList;
@@ -175,6 +186,19 @@ namespace HWServerConnection
 	public class ServerStateNode_StageTileScan : ServerStateNode
 	{
 		public static string StaticNodeName { get { return "StageTileScan"; } }
+
+		/// <summary>
+		/// Overlap of neighbouring tiles as a fraction of the tile (0.1 is 10 %), at least the
+		/// minimum; SetOverlapXmanual/SetOverlapYmanual take an overlap the user gave in micrometers,
+		/// converted to such a fraction. MergeSettingsSwapXYaxes swaps the axes when tiles are merged.
+		/// </summary>
+		public ITSubjectEntry<bool> MergeSettingsSwapXYaxes;
+		public ITSubjectEntryReadOnly<double> MinimumPercentageOverlapX;
+		public ITSubjectEntryReadOnly<double> MinimumPercentageOverlapY;
+		public ITSubjectEntry<double> SetPercentageOverlapX;
+		public ITSubjectEntry<double> SetPercentageOverlapY;
+		public ITSubjectEntry<double> SetOverlapXmanual;
+		public ITSubjectEntry<double> SetOverlapYmanual;
 
 		/// <summary>
 		/// Same pattern as the stage node: every entry gets a default so it is readable before the
@@ -249,6 +273,13 @@ namespace HWServerConnection
 			IntervalURSRaws = CreateConnectedEntry<int>("IntervalURSRaws", 1);
 			RandomOffsetColMicrons = CreateConnectedEntry<double>("RandomOffsetColMicrons", 0);
 			RandomOffsetRawMicrons = CreateConnectedEntry<double>("RandomOffsetRawMicrons", 0);
+			MergeSettingsSwapXYaxes = CreateConnectedEntry<bool>("MergeSettingsSwapXYaxes", false);
+			MinimumPercentageOverlapX = CreateConnectedEntry<double>("MinimumPercentageOverlapX", 0.0);
+			MinimumPercentageOverlapY = CreateConnectedEntry<double>("MinimumPercentageOverlapY", 0.0);
+			SetPercentageOverlapX = CreateConnectedEntry<double>("SetPercentageOverlapX", 0.0);
+			SetPercentageOverlapY = CreateConnectedEntry<double>("SetPercentageOverlapY", 0.0);
+			SetOverlapXmanual = CreateConnectedEntry<double>("SetOverlapXmanual", 0.0);
+			SetOverlapYmanual = CreateConnectedEntry<double>("SetOverlapYmanual", 0.0);
 		}
 
 		// TileScan Node

@@ -58,6 +58,8 @@ namespace HWServerConnection
 
         public static string StaticNodeName { get { return "WellPlateScreening"; } }
 
+        public ITSubjectEntryReadOnly<bool> CanMoveToNextPosition;
+
         /// <summary>
         /// The child list is created and connected before the entries, so it exists from the moment
         /// the node is built.
@@ -84,6 +86,7 @@ namespace HWServerConnection
             // The default of 1 section means a single plane until the server says otherwise.
             AutofocusStackSectionCount = CreateConnectedEntry<int>("AutofocusStackSectionCount", 1);
             AutofocusTechnique = CreateConnectedEntry<int>("AutofocusTechnique", 0);
+            CanMoveToNextPosition = CreateConnectedEntry<bool>("CanMoveToNextPosition", false);
         }
     }
 	#endregion

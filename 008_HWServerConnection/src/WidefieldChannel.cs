@@ -70,10 +70,66 @@ namespace HWServerConnection
             CreateChildConnection(ShutterList);
             LightSourceList = new ServerStateNode_WFLightSourceList();
             CreateChildConnection(LightSourceList);
+			// The settings of the camera's advanced features that this channel sets on its own.
+			AdvancedFeatureDataList = new ServerStateNode_CameraAdvancedFeatureDataList();
+			CreateChildConnection(AdvancedFeatureDataList);
+
+			ColorGainMode                     = CreateConnectedEntry<int>( "ColorGainMode", 0 );
+			ColorGainValueR                   = CreateConnectedEntry<int>( "ColorGainValueR", 0 );
+			ColorGainValueG                   = CreateConnectedEntry<int>( "ColorGainValueG", 0 );
+			ColorGainValueB                   = CreateConnectedEntry<int>( "ColorGainValueB", 0 );
+			TIRFFastIlluminationSwitchingMode = CreateConnectedEntry<int>( "TIRFFastIlluminationSwitchingMode", 0 );
+			LightPathSettingsChanged          = CreateConnectedEntry<bool>( "LightPathSettingsChanged", false );
+			IsILLEDValid                      = CreateConnectedEntry<bool>( "IsILLEDValid", false );
+			// One element per IL LED of the stand, in the order of its ILLEDWavelengthList.
+			ILLEDIntensityList                = CreateConnectedEntry<Array>( "ILLEDIntensityList", Array.CreateInstance( typeof( int ), 0 ) );
+			ILLEDActiveStateList              = CreateConnectedEntry<Array>( "ILLEDActiveStateList", Array.CreateInstance( typeof( int ), 0 ) );
+			ILLEDValidStateList               = CreateConnectedEntry<Array>( "ILLEDValidStateList", Array.CreateInstance( typeof( int ), 0 ) );
+			IsGISTBackpumpingEnabled          = CreateConnectedEntry<bool>( "IsGISTBackpumpingEnabled", false );
+			GISTBackpumpingIntensity          = CreateConnectedEntry<double>( "GISTBackpumpingIntensity", 0.0 );
+			// Data container IDs of the shading reference image and of its filtered copy; 0 means
+			// none.
+			OnlineShadingCorrectionReferenceID         = CreateConnectedEntry<int>( "OnlineShadingCorrectionReferenceID", 0 );
+			FilteredOnlineShadingCorrectionReferenceID = CreateConnectedEntry<int>( "FilteredOnlineShadingCorrectionReferenceID", 0 );
+			OnlineShadingCorrectionDefinitionState     = CreateConnectedEntry<int>( "OnlineShadingCorrectionDefinitionState", 0 );
+			StereoTLContrastMode              = CreateConnectedEntry<int>( "StereoTLContrastMode", 0 );
+			StereoTLZoomApertureControlMode   = CreateConnectedEntry<bool>( "StereoTLZoomApertureControlMode", false );
+			StereoTLBaseAperture              = CreateConnectedEntry<int>( "StereoTLBaseAperture", 0 );
+			StereoTLBaseBalance               = CreateConnectedEntry<int>( "StereoTLBaseBalance", 0 );
         }
 
 		public ServerStateNode_WFShutterList              ShutterList                      = null;
 		public ServerStateNode_WFLightSourceList          LightSourceList                  = null;
+		public ServerStateNode_CameraAdvancedFeatureDataList AdvancedFeatureDataList       = null;
+
+		/// <summary>
+		/// Colour gain of the channel (Defines.ColorGainMode) with its red, green and blue values.
+		/// </summary>
+		public ITSubjectEntry<int>                  ColorGainMode                    = null;
+		public ITSubjectEntry<int>                  ColorGainValueR                  = null;
+		public ITSubjectEntry<int>                  ColorGainValueG                  = null;
+		public ITSubjectEntry<int>                  ColorGainValueB                  = null;
+		/// <summary>
+		/// 1 switches the channel's illumination to FLUO, 2 to TIRF while fast switching is on.
+		/// </summary>
+		public ITSubjectEntry<int>                  TIRFFastIlluminationSwitchingMode = null;
+		public ITSubjectEntryReadOnly<bool>         LightPathSettingsChanged         = null;
+		public ITSubjectEntryReadOnly<bool>         IsILLEDValid                     = null;
+		public ITSubjectEntryReadOnly<Array>        ILLEDIntensityList               = null;
+		public ITSubjectEntryReadOnly<Array>        ILLEDActiveStateList             = null;
+		public ITSubjectEntryReadOnly<Array>        ILLEDValidStateList              = null;
+		public ITSubjectEntryReadOnly<bool>         IsGISTBackpumpingEnabled         = null;
+		public ITSubjectEntry<double>               GISTBackpumpingIntensity         = null;
+		public ITSubjectEntryReadOnly<int>          OnlineShadingCorrectionReferenceID = null;
+		public ITSubjectEntry<int>                  FilteredOnlineShadingCorrectionReferenceID = null;
+		public ITSubjectEntry<int>                  OnlineShadingCorrectionDefinitionState = null;
+		/// <summary>
+		/// Scene (EStereoTLContrastMode) and fine tuning of the stereo transmitted-light base.
+		/// </summary>
+		public ITSubjectEntry<int>                  StereoTLContrastMode             = null;
+		public ITSubjectEntry<bool>                 StereoTLZoomApertureControlMode  = null;
+		public ITSubjectEntry<int>                  StereoTLBaseAperture             = null;
+		public ITSubjectEntry<int>                  StereoTLBaseBalance              = null;
     
 		/// <summary>
 		/// The readonly entries are values the server owns and the client only displays; the
@@ -217,6 +273,11 @@ namespace HWServerConnection
 			//FastFilterWheel1Emission1 ServerStateNode
 			FastEmissionFilterWheel1 = new ServerStateNode_FastFilterWheelEmissionFilter1();
 			CreateChildConnection(FastEmissionFilterWheel1);
+
+			// The settings of the camera's advanced features that hold for all channels.
+			AdvancedFeatureDataList = new ServerStateNode_CameraAdvancedFeatureDataList();
+			CreateChildConnection(AdvancedFeatureDataList);
+			CameraAdvancedFeatureReasonListForNotControlTheWholeSequence = CreateConnectedEntry<string>( "CameraAdvancedFeatureReasonListForNotControlTheWholeSequence", "" );
 		}
     
 		/// <summary>
@@ -278,6 +339,13 @@ namespace HWServerConnection
 		
 		//FastFilterWheelEmission1 ServerStateNode
 		public ServerStateNode_FastFilterWheelEmissionFilter1 FastEmissionFilterWheel1 = null;
+
+		public ServerStateNode_CameraAdvancedFeatureDataList AdvancedFeatureDataList = null;
+		/// <summary>
+		/// The advanced features that keep the sequencer from controlling the whole sequence, as
+		/// text.
+		/// </summary>
+		public ITSubjectEntryReadOnly<string>        CameraAdvancedFeatureReasonListForNotControlTheWholeSequence = null;
 	}
 
 	/// <summary>
@@ -575,6 +643,8 @@ namespace HWServerConnection
 			get { return "AutoFocusHSChannel"; }
 		}
     
+		public ITSubjectEntryReadOnly<int> Subsystem;
+
 		public ServerStateNode_AutoFocusHSChannel( ) :
 			base( StaticNodeName )
 		{
@@ -605,6 +675,7 @@ namespace HWServerConnection
 			// entries in the channel list.
 			WFChannel = new ServerStateNode_CameraChannel();
 			CreateChildConnection(WFChannel);
+			Subsystem = CreateConnectedEntry<int>("Subsystem", 0);
 		}
     
 		public ITSubjectEntryReadOnly<bool>             IsActive                    = null;

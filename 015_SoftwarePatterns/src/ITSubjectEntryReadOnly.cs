@@ -6,5 +6,10 @@ namespace SoftwarePatterns
     public interface ITSubjectEntryReadOnly<Type> : ISubjectEntryReadOnly
     {
         Type Value { get; }
+
+        /// <summary>
+        /// The value in its own type, as Value gives it.
+        /// </summary>
+        new Type Get();
     }
 }

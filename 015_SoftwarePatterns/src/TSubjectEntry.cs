@@ -19,8 +19,13 @@ namespace SoftwarePatterns
 		/// </summary>
 		public Type Value
 		{
-			get { return (Type) Get(); }
+			get { return (Type) base.Get(); }
 			set { Set(value); }
+		}
+
+		public new Type Get()
+		{
+			return Value;
 		}
 	}
 }

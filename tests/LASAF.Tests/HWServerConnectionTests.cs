@@ -174,6 +174,46 @@ namespace LASAF.Tests
     }
 
     [Fact]
+    public void TheCameraListComesFromTheServerAndTheDefaultCameraGoesBack()
+    {
+      m_Fixture.Run(delegate()
+      {
+        // The cameras are dynamic children of the camera list, made for the server's children.
+        m_Fixture.Tree.SetValue("Camera/CameraList/CameraInfo/PortIndex", 2);
+        Assert.True(HWServerConnectionFixture.Pump(() => Root.Camera.CameraList.Count == 1 && ((ServerStateNode_CameraInfo)Root.Camera.CameraList[0]).PortIndex.Value == 2));
+
+        Root.Camera.DefaultCameraIndex.Value = 2;
+        SubjectManager.Update();
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(2, (int)m_Fixture.Tree.GetValue("Camera/DefaultCameraIndex"));
+      });
+    }
+
+    [Fact]
+    public void TheSequenceListFindsItsSequenceAndSelectedBlockByTheirIDs()
+    {
+      m_Fixture.Run(delegate()
+      {
+        ServerStateNode_ATL_SequenceList Sequence = Root.Acquire.ATL.CurrentSequenceList;
+        m_Fixture.Tree.SetValues(
+          new string[] { "Acquire/ATL/BlockList/BlockInfo/BlockID", "Acquire/ATL/CurrentSequenceList/CurrentSequenceBlockID",
+                         "Acquire/ATL/CurrentSequenceList/SequenceBlockInfo/ElementID", "Acquire/ATL/CurrentSequenceList/CurrentSelectedElementID" },
+          new object[] { 5u, 5u, 7u, 7u });
+        Assert.True(HWServerConnectionFixture.Pump(() => Sequence.CurrentSelectedElementID.Value == 7u && Sequence.CurrentSequenceBlockID.Value == 5u));
+        Assert.Equal(7u, Sequence.SelectedBlock.ElementID.Value);
+        Assert.Equal(5u, Sequence.CurrentSequence.BlockID.Value);
+
+        // An ID no node has finds nothing.
+        m_Fixture.Tree.SetValues(
+          new string[] { "Acquire/ATL/CurrentSequenceList/CurrentSequenceBlockID", "Acquire/ATL/CurrentSequenceList/CurrentSelectedElementID" },
+          new object[] { 6u, 8u });
+        Assert.True(HWServerConnectionFixture.Pump(() => Sequence.CurrentSelectedElementID.Value == 8u));
+        Assert.Null(Sequence.SelectedBlock);
+        Assert.Null(Sequence.CurrentSequence);
+      });
+    }
+
+    [Fact]
     public unsafe void ACaptureMakesAnImageOfTheSetFormatInTheExperimentAndReturnsToIdle()
     {
       m_Fixture.Run(delegate()

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections;
 using LASLife.Modules;
-using GUILibrary;
 using ResLibrary;
 using HWServerConnection;
 using VelmeTro.GUI;
