@@ -2,10 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using VelmeTro.HelpSystem;
 using HWServerConnection;
-using VelmeTro.SoftwarePatterns;
-using HWDataContainerWrapper;
 using TaldeVel;
 using VelmeTro.General;
 

@@ -4,7 +4,6 @@ using GUISubject.Commands;
 using GUISubject.Commands.Hardware;
 using LASAF.Common;
 using LASAF.Forms;
-using LASAF.GUILibraryLight;
 using LASLife.Forms;
 using LASLife.Modules;
 using LASLife.ViewerWindow;
@@ -12,7 +11,6 @@ using VelmeTro.General;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using TaldeVel;
-using RALVONORoutedInterfacesWrapper;
 using ResLibrary;
 using SoftwarePatterns;
 using System;
@@ -374,14 +372,14 @@ namespace LASLife
 			{
 				if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.AutoExporterDLLState.Value)
 				{
-					ralvonoMainMenu1.StatusText = "Data Exporter Active";
+					lmsMainMenu1.StatusText = "Data Exporter Active";
 					menuExportDataExporter.Text = "With Data Exporter...";
 					menuExportDataExporter.Visible = true;
 					menuExportDataExporter.Enabled = true;
 				}
 				else
 				{
-					ralvonoMainMenu1.StatusText = string.Empty;
+					lmsMainMenu1.StatusText = string.Empty;
 					menuExportDataExporter.Text = "With Data Exporter... (Data Exporter not active)";
 					menuExportDataExporter.Visible = false;
 					menuExportDataExporter.Enabled = false;
@@ -674,7 +672,7 @@ namespace LASLife
 				if ( sender is MenuCommand )
 				{
 					((MenuCommand)sender).Checked = !((MenuCommand)sender).Checked ;
-					ralvonoMainMenu1.AllowLayeredShadow = ((MenuCommand)sender).Checked;
+					lmsMainMenu1.AllowLayeredShadow = ((MenuCommand)sender).Checked;
 				}
 			}
 			

@@ -14,16 +14,9 @@ namespace LASLife
 	using GUILogic;
 	using System.Diagnostics;
 	using HWServerConnection;
-	using VelmeTro.DMLMImageConversion;
-	using VelmeTro.Quantification.Forms;
-	using VelmeTro.PeldaRaCS;
-	using VelmeTro.GUI.Controls;
-	using VelmeTro.AlrinorTecsdk;
 	using BRABETIX;
 
-	using ImageProcessigIF;
 
-	using VelmeTro.LASAF.GUILibraryLight;
 	using CommonDataStructures;
 	using CommonDataStructures.License;
 	#endregion

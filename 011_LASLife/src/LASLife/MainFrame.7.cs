@@ -12,21 +12,14 @@ using System.Xml;
 using Timer = System.Windows.Forms.Timer;
 using SoftwarePatterns;
 using GUISubject;
-using ImageConversion.ImageFileIO;
-using LMSRequest;
 using GUISubject.Actions;
-using BaseInfos;
 using Viewer;
 using GUISubject.Observers;
 using VelmeTro.GUI;
-using LMSProcedures;
 using HWServerConnection;
 using System.Collections.Generic;
-using WorkflowBarLight;
-using LMSSplashScreen;
 using CommonDataStructures;
 using GUISubject.Commands;
-using VelmeTro.Common;
 using AlrinorRemoteCare;
 using SelleZo;
 using VelmeTro.General;
@@ -37,17 +30,11 @@ using BRABETIX;
 
 
 using ImageConversion;
-using ExpTree;
 using GUISubject.Interfaces;
 using LASLife.Forms;
 using Quantification.Forms;
-using Interop.ShellDocObjView_1_1_Library;
 using Viewer.Forms;
-using MsgRouting;
-using WrapperMessages;
-using Timer_1;
 using CommonDataStructures.License;
-using WrapperAppState;
 
 namespace LASLife
 {
@@ -584,12 +571,12 @@ namespace LASLife
 			string messageString = "";
 			switch (msg.Msg)
 			{
-				case (int)MsgRouting.WM_EXTERNALFILEOPEN.START:
+				case WM_USER_FILENAME_START:
 
 					m_ExternalFileNameStrings[(int)msg.WParam] = "";
 					break;
 
-				case (int)WM_EXTERNALFILEOPEN.CHAR:
+				case WM_USER_FILENAME_CHAR:
 
 					// A CHAR message without a START for that WParam finds no buffer entry, so it
 					// relies on how the buffer collection behaves with a missing key.
@@ -599,7 +586,7 @@ namespace LASLife
 
 					break;
 
-				case (int)MsgRouting.WM_EXTERNALFILEOPEN.END:
+				case WM_USER_FILENAME_END:
 					messageString = (string)(m_ExternalFileNameStrings[(int)msg.WParam]);
 
                     new GUISubject.Commands.Command_LoadDMExperiment(new LASAF.Common.MessageBoxMessageNotificator()) { preLoadFileName = messageString }.Do();

@@ -7,16 +7,9 @@ namespace LASLife
 
 	using SoftwarePatterns;
     using GUISubject;	
-    using GUILogic.Workflows;	
-    using GUILogic.LogicalViews;
-    using GUILogic.Containers;    
     using VelmeTro.SubControls;
-    using GUILibrary;
     using ResLibrary;
 
-    using LASAF.MacroInterface;
-    using GUILibrary.Options;
-    using GUILibrary.Wizards;
     using LMSRoutedInterfacesWrapper;
 
 	/// <summary>

@@ -15,6 +15,10 @@ namespace LASLife
 		public const int WM_USER_FILENAME_START = 1026;
 		public const int WM_USER_FILENAME_CHAR = 1027;
 		public const int WM_USER_FILENAME_END = 1028;
+		/// <summary>
+		/// The window message of a key press, looked at by PreFilterMessage.
+		/// </summary>
+		private const int WM_KEYDOWN = 0x0100;
 
 		private const CommonDataStructures.EWorkflowBar StartupWorkflowBar = (CommonDataStructures.EWorkflowBar)2;
 		private const BRABETIX.ESystemType NonATLSequentialSystemType = (BRABETIX.ESystemType)8;

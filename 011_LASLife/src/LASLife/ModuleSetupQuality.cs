@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using CommonDataStructures.SISystem;
-using GUILibrary.LinkedControls;
-using GUILibrary.NumericRelations;
 using HWServerConnection;
 using LASLife.GUI;
 using TaldeVel;

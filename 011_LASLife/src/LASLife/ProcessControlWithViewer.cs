@@ -74,7 +74,7 @@ namespace LASLife
 				if (bLivePreview)
 				{
 					// Assignment rather than OR is fine because flags is still None here.
-					flags = Viewer.EProcessViewerFlags.WithLivePreviewButton;
+					flags = Viewer.EProcessViewerFlags.eLivePreview;
 				}
 				// button in process control panel is destructive in any case
 				flags |= Viewer.EProcessViewerFlags.WithProcessSelectorButtonDestructive;

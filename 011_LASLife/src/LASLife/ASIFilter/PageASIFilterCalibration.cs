@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using GUILibrary.GUI;
 using VelmeTro.GUI;
 using System.ComponentModel;
 using LASLife.Modules;

@@ -6,7 +6,6 @@ using ImageProcessing;
 using LASLife.Viewer;
 using ResLibrary;
 using SoftwarePatterns;
-using WindowsFormsApplication;
 
 namespace LASLife.Commands
 {

@@ -3,7 +3,6 @@ using System;
 using SoftwarePatterns;
 using ImageProcessing;
 using TaldeVel;
-using TaldeVel.DMConstants;
 using Quantification;
 using CommonDataStructures;
 using CommonDataStructures.ROIs;

@@ -7,7 +7,6 @@ using CommonDataStructures;
 using System.Windows.Forms;
 
 using SoftwarePatterns;
-using WindowsFormsApplication;
 using ResLibrary;
 using LASLife.Forms;
 

@@ -4,7 +4,6 @@ using System.Collections;
 using TaldeVel;
 
 using LASLife.Forms;
-using TaldeVel.ExportFilters;
 using ImageConversion;
 using System.Windows.Forms;
 using SoftwarePatterns;

@@ -7,7 +7,6 @@ using SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.General;
 
-using Alrinor.Wrapper.TCS;
 
 
 

@@ -3,7 +3,6 @@ using System;
 using LASLife.Viewer;
 using LASLife.Viewer.ViewerControl;
 
-using LMSDataBaseLib;
 using TaldeVel;
 using HWServerConnection;
 using SoftwarePatterns;

@@ -3,7 +3,6 @@ using SoftwarePatterns;
 using TaldeVel;
 using CommonDataStructures;
 using ResLibrary;
-using CommonGUI;
 
 namespace LASLife.Commands
 {

@@ -3,7 +3,6 @@ using SoftwarePatterns;
 using TaldeVel;
 using CommonDataStructures;
 using ResLibrary;
-using CommonGUI;
 using VelmeTro.Win32;
 
 namespace LASLife.Commands

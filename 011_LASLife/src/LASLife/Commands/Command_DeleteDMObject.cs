@@ -6,7 +6,6 @@ using SoftwarePatterns;
 using TaldeVel;
 using CommonDataStructures;
 using ResLibrary;
-using CommonGUI;
 
 namespace LASLife.Commands
 {

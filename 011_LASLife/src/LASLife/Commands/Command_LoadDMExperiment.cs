@@ -9,7 +9,6 @@ using CommonDataStructures;
 using CommonDataStructures.License;
 using ResLibrary;
 using ImageProcessing;
-using CommonGUI;
 using LASLife.Process;
 using LASLife.GUI;
 using VelmeTro.Win32;

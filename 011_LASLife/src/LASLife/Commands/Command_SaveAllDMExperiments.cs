@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 using TaldeVel;
 using ResLibrary;
-using CommonGUI;
 
 namespace LASLife.Commands
 {

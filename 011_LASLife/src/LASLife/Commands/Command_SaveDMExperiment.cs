@@ -7,7 +7,6 @@ using CommonDataStructures.LUTs;
 using CommonDataStructures.Attachments;
 using CommonDataStructures;
 using ResLibrary;
-using CommonGUI;
 using LASLife.GUI;
 using VelmeTro.Win32;
 

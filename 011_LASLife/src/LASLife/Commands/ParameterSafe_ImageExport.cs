@@ -26,6 +26,7 @@ namespace GUISubject.ParameterSafes
 		public  bool							 ExportLUT;
 		public  bool							 UseDirectories;
 		public  bool							 ExportViews;
+		public  bool							 ExportROIs;
 		public  Int32							 Quality					= 100;
 		/// <summary>
 		/// Falls back to the default save path whenever the stored folder no longer exists, on
@@ -40,7 +41,8 @@ namespace GUISubject.ParameterSafes
 				}
 
 		/// <summary>
-		/// Only Show, Position and Color are saved; BackColor is reset to its default on load.
+		/// Only Show, Position and Color are saved; BackColor and FontSize are reset to their
+		/// defaults on load.
 		/// </summary>
 		public struct AnnotationInfo
 		{
@@ -48,6 +50,10 @@ namespace GUISubject.ParameterSafes
 			public Color           BackColor;
 			public Color           Color;
 			public MarkerEntryDockingLocations Position;
+			/// <summary>
+			/// Size in points of the annotation's text; 12 when none is given.
+			/// </summary>
+			public int             FontSize;
 			public AnnotationInfo(Boolean Show, MarkerEntryDockingLocations Position, System.Drawing.Color Color)
 			{
 				this.Show		= Show;
@@ -55,6 +61,7 @@ namespace GUISubject.ParameterSafes
 				this.Color		= Color;
 				// With no background given, it defaults to black.
 				BackColor = Color.Black;
+				FontSize		= DefaultFontSize;
 			}
 			public AnnotationInfo(Boolean Show, MarkerEntryDockingLocations Position, System.Drawing.Color Color, System.Drawing.Color BColor)
 			{
@@ -62,11 +69,24 @@ namespace GUISubject.ParameterSafes
 				this.Position	= Position;
 				this.Color		= Color;
 				BackColor		= BColor;
+				FontSize		= DefaultFontSize;
 				
 			}
+			public AnnotationInfo(Boolean Show, MarkerEntryDockingLocations Position, System.Drawing.Color Color, System.Drawing.Color BColor, int FontSize)
+			{
+				this.Show		= Show;
+				this.Position	= Position;
+				this.Color		= Color;
+				BackColor		= BColor;
+				this.FontSize	= FontSize;
+			}
+			/// <summary>
+			/// The font size of the export markers when none is chosen.
+			/// </summary>
+			public const int DefaultFontSize = 12;
 		}
 
-		private ParameterSafe_ImageExport() : base(ESystem.ImageProcessing, "ImageProcessing", "Export")
+		private ParameterSafe_ImageExport() : base(ESystem.eAllSystems, "ImageProcessing", "Export")
 		{
 		}
 		public static ParameterSafe_ImageExport Instance
@@ -119,6 +139,7 @@ namespace GUISubject.ParameterSafes
 			ar.SerializeParam ("UseAVICompression", ref UseAVICompression);
 			ar.SerializeParam ("UseStoredAnnotations", ref UseStoredAnnotations);
 			ar.SerializeParam ("ExportViews", ref ExportViews);
+			ar.SerializeParam ("ExportROIs", ref ExportROIs);
 			ar.SerializeParam ("RAWImage", ref RAWImage);
 			ar.SerializeParam ("UseDirectories", ref UseDirectories);
 			ar.SerializeParam ("Quality", ref Quality );
@@ -143,6 +164,7 @@ namespace GUISubject.ParameterSafes
 			UseAVICompression		= true;
 			UseStoredAnnotations	= true;
 			ExportViews				= false;
+			ExportROIs				= false;
 			RAWImage				= true;
 			ExportLUT				= true;
 			UseDirectories			= true;

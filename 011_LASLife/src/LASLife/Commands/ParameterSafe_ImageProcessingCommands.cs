@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using SoftwarePatterns;
 using CommonDataStructures;
 using ResLibrary;
-using CommonGUI;
 
 namespace GUISubject.ParameterSafes
 {
@@ -20,6 +19,12 @@ namespace GUISubject.ParameterSafes
         public string LastLoadFiler;
         public string LastLoadDirectory;
         public string LastSaveFiler;
+        // automatic export of the acquired experiments (matrix screener): target folder, export
+        // as XLIF, deletion of the exported experiments, whether the exporter DLL is loaded
+        public string ExportDirectory;
+        public bool DoExportXLIF;
+        public bool DeleteExportedExperiments;
+        public bool AutoExporterDLLState;
         private string m_LastSaveDirectory;
         public string LastSaveDirectory 
         { 
@@ -37,7 +42,7 @@ namespace GUISubject.ParameterSafes
         }
 
 		// construction
-		private ParameterSafe_ImageProcessingCommands() : base(ESystem.eUser, "ImageProcessing", "LoadSave") {}
+		private ParameterSafe_ImageProcessingCommands() : base(ESystem.eAllSystems, "ImageProcessing", "LoadSave") {}
 
 		// get the singleton
 		public static ParameterSafe_ImageProcessingCommands Instance
@@ -60,6 +65,10 @@ namespace GUISubject.ParameterSafes
             ar.SerializeParam("LastLoadDirectory", ref LastLoadDirectory);
             ar.SerializeParam("LastSaveFiler", ref LastSaveFiler);
             ar.SerializeParam("LastSaveDirectory", ref m_LastSaveDirectory);
+            ar.SerializeParam("ExportDirectory", ref ExportDirectory);
+            ar.SerializeParam("DoExportXLIF", ref DoExportXLIF);
+            ar.SerializeParam("DeleteExportedExperiments", ref DeleteExportedExperiments);
+            ar.SerializeParam("AutoExporterDLLState", ref AutoExporterDLLState);
             // Only on loading: a folder saved in an earlier session may since have been removed,
             // so it falls back to the default save path.
             if(!ar.IsStoring && !Directory.Exists(m_LastSaveDirectory))
@@ -78,6 +87,10 @@ namespace GUISubject.ParameterSafes
             LastLoadDirectory = "";
             LastSaveFiler = "lif";
             m_LastSaveDirectory = AppEnvironment.GetDefaultSavePath();
+            ExportDirectory = AppEnvironment.GetDefaultSavePath();
+            DoExportXLIF = false;
+            DeleteExportedExperiments = false;
+            AutoExporterDLLState = false;
 		}
 	}
 }

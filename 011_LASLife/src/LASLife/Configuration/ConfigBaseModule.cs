@@ -8,7 +8,6 @@ using VelmeTro.General;
 using LASAF.Forms;
 using System.Resources;
 using LASLife.GUI;
-using LASLife.IO;
 using VelmeTro.SubControls;
 using GUISubject;
 using LASLife.GUI.GUIDefinitionStructure;

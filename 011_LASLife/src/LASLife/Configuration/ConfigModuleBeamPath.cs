@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using ResLibrary;
-using LASLife.Properties;
 using LASLife.Modules;
 using GUISubject;
 using HWServerConnection;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using HWServerConnection;
-using RALVONOResLibraryWrapper;
 using VelmeTro.GUI;
 using BRABETIX;
 using LASLife.GUI;

@@ -7,11 +7,8 @@ using VelmeTro.GUI;
 using VelmeTro.General;
 
 using LASLife.Modules;
-using LASLife.Global;
-using LASLife.Helpers;
 
 using SoftwarePatterns;
-using LASAF.GUILibraryLight;
 
 namespace LASLife.Configuration
 {

@@ -6,9 +6,6 @@ using System.Windows.Forms;
 using VelmeTro.GUI;
 using VelmeTro.General;
 using SoftwarePatterns;
-using VelmeTro.Graphic;
-using VelmeTro.FSGUILibrary;
-using VelmeTro.FSMxGUILibrary;
 
 using HWServerConnection;
 using LASLife.Modules;

@@ -2,14 +2,9 @@ using System;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using HWServerConnection;
-using VelmeTro.Framework;
-using VelmeTro.InstrumentCommDLL;
-using GUILibrary;
 using VelmeTro.General;
-using VelmeTro.UtilityLibrary.FileApiWrapper;
 using System.Drawing;
 using System.Windows.Forms;
-using ServerStateNode_Root_Base;
 
 namespace LASLife.Configuration
 {

@@ -9,26 +9,10 @@ using HardwareObjects = VelmeTro.MxControl.HardwareObjects;
 using VelmeTro.GUI;
 using VelmeTro.General;
 
-using LASAF.GUILibrary;
-using LASAF.Viewer.Forms;
-using LASAF.MacroInterface;
-using LASAF.GUILibrary.Preset;
-using LASAF.GUILibrary.Common;
-using LASAF.GUILibraryLight.Xsd.Preset;
 using ACQ = VelmeTro.Acquisition;
 using LMSColor = System.Drawing.Color;
-using VelmeTro.MxControl.HardwareObjects;
-using VelmeTro.UtilityLibraries;
-using LASAF.GUILibraryLight;
-using LASAF.GUILibraryLight.Xsd.Executer;
-using LMSXSTLib;
-using LASAF.GUILibraryLight.PassiveView;
-using LASAF.Viewer;
 
-using LASLife.Calibration.Logic;
 using LASLife.Modules;
-using LasAF.PAL.MxControl;
-using LasAF.PAL.Scanner;
 
 namespace LASLife.Configuration
 {

@@ -8,15 +8,7 @@ using ResLibrary;
 
 
 using GUILogic;
-using GUILibrary;
-using GUILibrary.Interfaces;
 using GUISubject;
-using Alrinor.LASAF.Dialogs;
-using Alrinor.LASAF.Forms;
-using Alrinor.LASAF.Modules;
-using Alrinor.LASAF.Navigation;
-using Alrinor.LASAF.Sequence;
-using Alrinor.LASAF.Wrapper;
 using LMSConfocalImageList = Alrinor.LASAF.Wrapper.LMSConfocalImageList;
 using LMSConfocalImageStorage = Alrinor.LASAF.Wrapper.LMSConfocalImageStorage;
 using System.Web;
@@ -25,7 +17,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using SoftwarePatterns;
 using MacroInterface;
-using CommonDataStructures.TimeStamp;
 using CommonDataStructures;
 using HWServerConnection;
 using VelmeTro.GUI;

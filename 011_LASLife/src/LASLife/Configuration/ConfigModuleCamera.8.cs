@@ -8,11 +8,7 @@ namespace LASLife.Configuration{
 	using SoftwarePatterns;
 	using ResLibrary;
 	using VelmeTro.GUI;
-	using HWProperties.Configuration;
-	using ClientSettingConstants;
 	
-	using Interop.SHDocVw;
-	using AxInterop.SHDocVw;
 
 
 	

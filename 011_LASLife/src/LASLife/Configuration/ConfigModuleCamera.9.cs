@@ -7,7 +7,6 @@ using HWServerConnection;
 using CommonDataStructures;
 using CommonDataStructures.SISystem;
 using GUISubject;
-using GUILibrary;
 
 namespace LASLife.Configuration
 {

@@ -12,9 +12,6 @@ using VelmeTro.GUI;
 using VelmeTro.General;
 
 using HWServerConnection;
-using HWServerConnection.DataModel.HW;
-using HWServerConnection.DataModel.HW.Device.Camera;
-using HWServerConnection.Error;
 
 using LASLife.Modules;
 

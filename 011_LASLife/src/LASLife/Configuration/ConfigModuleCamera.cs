@@ -5,9 +5,7 @@ using System.Drawing;
 
 using HWServerConnection;
 using SoftwarePatterns;
-using GUILibrary;
 
-using LASLife.Tools;
 using LASLife.Modules;
 using LASLife.Configuration;
 

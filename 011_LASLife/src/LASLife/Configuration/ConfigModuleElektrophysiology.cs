@@ -14,21 +14,13 @@ using ResLibrary;
 using CommonDataStructures;
 
 using GUISubject;
-using GUIProtocol;
-using LMSWrapper;
 
 using LASLife.Configuration;
-using LASLife.Menu_File;
-using GUIDesign;
 
 using HWServerConnection;
-using HWComponentCoupling;
-using HWDLLInterface;
-using LMSPluginManagerWrapper;
 using LMSRoutedInterfacesWrapper;
 
 using VelmeTro.GUI;
-using VelmeTro.BinningWindows;
 using VelmeTro.General;
 
 

@@ -5,19 +5,11 @@ using System.Security.Permissions;
 using SoftwarePatterns;
 using So = SoftwarePatterns;
 using VelmeTro.GUI;
-using VelmeTro.DataContainerWrapper;
 using VelmeTro.General;
 using VelmeTro.Resources;
-using LMHardware;
-using DriverInterface;
-using TCSBase;
 
-using TCSGraph;
 
 using MS;
-using MSPropertySets;
-using ImageFormats;
-using ResonanceLibrary;
 using System.Resources;
 
 using CommonDataStructures;

@@ -6,11 +6,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using LASLife.Configuration.Fonts;
-using LASLife.Configuration.Headmodules;
 
 using GUISubject;
-using GUIUHSLibrary;
 
 using ResLibrary;
 
@@ -20,10 +17,7 @@ using CommonDataStructures.License;
 
 using TaldeVel;
 using HWServerConnection;
-using VelmeTro.Legacy.LMSRoutedInterfacesWrapper;
-using LASAF.GUILibraryLight;
 
-using DocumentsProvider.FileDocument;
 using VelmeTro.GUI;
 using VelmeTro.General;
 using LASAF.Forms;

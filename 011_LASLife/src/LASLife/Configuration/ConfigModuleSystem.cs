@@ -2,15 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Alrinor.LASAF.RenderMode;
-using Alrinor.LASAF.Kernel;
-using Alrinor.LASAF.HardwareSetting;
-using Alrinor.LASAF.HardwareInputSetting;
 using VelmeTro.GUI;
 using VelmeTro.General;
 
 using SoftwarePatterns;
-using InterfaceCommunication;
 
 
 namespace LASLife.Configuration

@@ -16,7 +16,6 @@ namespace LASLife.Configuration
 	using Quantification;
 	using VelmeTro.General;
 	using CommonDataStructures.License;
-	using CommonDataStructures.Logging;
 	using CommonDataStructures.MessageNotification;
 	using LASAF.Common;
 	using GUISubject.Commands;

@@ -3,17 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using VelmeTro.CommonGUITools;
 using SoftwarePatterns;
-using LASAF.GUILibrary;
-using LASLife.Acquisition;
-using LASLife.Main;
 using LASLife.Configuration;
-using LASLife.HardwareSettings;
-using LASLife.Macros;
-using LASLife.Packages;
-using LASLife.RemoteCare;
-using Alrinor.ServiceNotification;
 
 
 namespace LASLife.Configuration

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using FSControllerUtil;
 using System.Drawing;
 
 using LASAF.Common;

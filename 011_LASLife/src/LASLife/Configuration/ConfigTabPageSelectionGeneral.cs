@@ -5,9 +5,6 @@ using System.Drawing;
 using VelmeTro.GUI;
 using VelmeTro.General;
 
-using Alrinor.LASAF.Helper;
-using Alrinor.LASAF.HardwareSetting;
-using Alrinor.LASAF.Kernel;
 using LASLife.GUI;
 
 namespace LASLife.Configuration

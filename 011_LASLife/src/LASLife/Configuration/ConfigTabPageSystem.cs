@@ -3,10 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using VelmeTro.General;
 using VelmeTro.GUI;
-using LASAF.GUILibraryLight;
-using LASAF.GUILibraryLight.Modules;
-using LifeScience.HardwareSetup;
-using LifeScience.MacroDesigner.DataContainer;
 
 namespace LASLife.Configuration
 {

@@ -3,10 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using VelmeTro.LMSDataContainer;
 using HWServerConnection;
-using Alrinor.LASAF.Remoting;
-using Alrinor.LASAF.CommonDataStructures;
 
 namespace LASLife.Configuration
 {

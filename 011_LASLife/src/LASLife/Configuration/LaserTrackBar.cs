@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using VelmeTro.GUI ;
 using RALVONOTools ;
-using VelmeTro.Core ;
-using VelmeTro.Graphics.Operators;
 using GUISubject;
 using LASLife.GUI;
 

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Alrinor.LMSSoftware;
 
 namespace LASLife.Controls {
     /// <summary>

@@ -5,12 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using VelmeTro.Drawing;
 using VelmeTro.GUI;
-using VelmeTro.UtilityLibrary;
-using VelmeTro.Utils;
-using VelmeTro.HardwareInterfaces;
-using VelmeTro.DataContainer;
 using VelmeTro.General;
-using VelmeTro.LASLocalization;
 
 namespace LASLife.Controls
 {	

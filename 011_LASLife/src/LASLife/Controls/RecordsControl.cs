@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
 
-using Alrinor.LMSSoftware;
 
 namespace LASLife.Controls {
     public delegate void ChangedEventHandler(object source, ChangedEventArgs e);

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using ImageProcessing;
-using VelmeTro.Common.Drawing;
 using VelmeTro.General;
 using VelmeTro.Drawing;
 using VelmeTro.GUI;

@@ -6,7 +6,6 @@ using SoftwarePatterns;
 
 using VelmeTro.GUI;
 
-using GUILibrary;
 
 namespace LASLife.Forms
 {

@@ -18,7 +18,6 @@ using ResLibrary;
 
 using GUISubject.ParameterSafes;
 using VelmeTro.GUI;
-using VelmeTro.GUILogic;
 using System.Collections;
 
 namespace LASLife.Forms

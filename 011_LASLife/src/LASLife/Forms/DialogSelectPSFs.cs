@@ -9,7 +9,6 @@ using SoftwarePatterns;
 using GUISubject;
 using CommonDataStructures;
 using LASLife.Modules;
-using LASLife.GUILibrary.Help;
 using VelmeTro.GUI;
 
 

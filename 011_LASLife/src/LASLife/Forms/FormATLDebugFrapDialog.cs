@@ -5,10 +5,8 @@ using System.Windows.Forms;
 
 using VelmeTro;
 using VelmeTro.GUI;
-using GUILibrary;
 
 using SoftwarePatterns;
-using VelmeTro.ConfocalLibrary.Confocal;
 
 using HWServerConnection;
 

@@ -7,16 +7,12 @@ using System.Globalization;
 
 using ImageProcessing;
 using ImageProcessing.Deconvolution3DFilter;
-using Alrinor.LASAF.TreeControl;
 using System.Runtime.InteropServices;
 
 
 
-using LASLife.BasicSettings;
-using LASLife.MacroCenter;
 using VelmeTro.GUISubject;
 
-using LASLife.XYStage;
 
 namespace LASLife.Forms
 {

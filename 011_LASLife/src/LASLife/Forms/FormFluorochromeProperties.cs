@@ -13,9 +13,7 @@ using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using VelmeTro.Collections;
 using VelmeTro.General;
-using MacroInterface.Action;
 using MacroInterface;
-using SystemResources;
 using ChartControl;
 using ResLibrary;
 

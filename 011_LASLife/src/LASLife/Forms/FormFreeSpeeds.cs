@@ -5,18 +5,12 @@ using System.Windows.Forms;
 
 using VelmeTro;
 using VelmeTro.GUI;
-using GUILibrary;
 using ResLibrary;
 using ImageConversion;
-using VelmeTro.ConfocalLibrary.Confocal;
 using System.Drawing.Drawing2D;
 
-using VelmeTro.ImageProcessing;
-using VelmeTro.ImageConversion;
 using TaldeVel;
 using System.Runtime.InteropServices;
-using VelmeTro.ImageOperationTools;
-using VelmeTro.ShellWindows;
 
 using HWServerConnection;
 using SoftwarePatterns;

@@ -1,6 +1,5 @@
 #region Using directives
 using System;
-using VelmeTro.SoftwarePatterns;
 using VelmeTro.GUI;
 using System.Drawing;
 using System.Windows.Forms;

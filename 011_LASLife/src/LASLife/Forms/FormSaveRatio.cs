@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using VelmeTro.GUI.Data;
 
 namespace LASLife.Forms
 {

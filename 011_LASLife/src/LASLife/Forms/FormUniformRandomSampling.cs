@@ -19,7 +19,6 @@ using LASLife;
 
 using LASLife.Modules;
 
-using LASLife.Helper;
 
 using PeldaRa.RandomNumbers;
 

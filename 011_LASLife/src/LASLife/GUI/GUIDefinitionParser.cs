@@ -6,7 +6,6 @@ namespace LASLife.GUI
 	using System.Drawing;
 	using System.Xml;
 
-	using GUILibrary;
 	using RALVONOMessageBox = VelmeTro.GUI.RALVONOMessageBox;
 	using SoftwarePatterns;
 	using GUISubject;

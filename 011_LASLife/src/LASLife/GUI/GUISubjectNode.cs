@@ -22,8 +22,8 @@ namespace GUISubject
         /// </summary>
         public enum SplitterStateType
         {
-            eCollapsed = (int)SplitterState.Collapsed,
-            eBoth = (int)SplitterState.Expanded
+            eCollapsed = (int)VelmeTro.GUI.SplitterState.Collapsed,
+            eBoth = (int)VelmeTro.GUI.SplitterState.Expanded
         }
 
         #endregion enums

@@ -7,7 +7,6 @@ using VelmeTro.GUI;
 using SoftwarePatterns;
 using LASLife.Process;
 using ResLibrary;
-using FSGUILibrary;
 using GUISubject;
 
 namespace LASLife.Modules

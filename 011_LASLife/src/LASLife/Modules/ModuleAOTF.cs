@@ -599,7 +599,7 @@ namespace LASLife.Modules
                 // index stays 0 for every AOTF passed to SetAOTF.
                 int index = 0;
 
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_50_50_R)
+                if (qualifier == BRABETIX.EAotfQualifier.eChaserUV)
                 {
                     if (m_ModuleChaserUV == null)
                     {
@@ -610,7 +610,7 @@ namespace LASLife.Modules
                     }
                     m_ModuleChaserUV.SetAOTF(aotf, index, ref m_AOTFSliders);
                 }
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_70_30_R)
+                if (qualifier == BRABETIX.EAotfQualifier.eChaserVisible)
                 {
                     if (m_ModuleChaserVisible == null)
                     {
@@ -623,7 +623,7 @@ namespace LASLife.Modules
                 }
                 // The MP module may already exist from the shutter checks above. In that case this
                 // AOTF is attached to it rather than replacing it.
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_LASER_MP && !STEDActive)
+                if (qualifier == BRABETIX.EAotfQualifier.eMP && !STEDActive)
                 {
                     if (this.m_ModuleMP == null)
                     {
@@ -634,7 +634,7 @@ namespace LASLife.Modules
                     }
                     this.m_ModuleMP.SetAOTF(aotf, index, ref m_AOTFSliders);
                 }
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_LASER_MP2)
+                if (qualifier == BRABETIX.EAotfQualifier.eMP2)
                 {
                     if (this.m_ModuleMP2 == null)
                     {
@@ -733,7 +733,7 @@ namespace LASLife.Modules
                         }
                     }
                 }
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_10_90_TL)
+                if (qualifier == BRABETIX.EAotfQualifier.eVisible)
                 {
                     if (this.m_ModuleVisible == null)
                     {
@@ -744,7 +744,7 @@ namespace LASLife.Modules
                     }
                     this.m_ModuleVisible.SetAOTF(aotf, index, ref m_AOTFSliders);
                 }
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_LASER_UV)
+                if (qualifier == BRABETIX.EAotfQualifier.eUV)
                 {
                     if (CanDoLaser_UV)
                     {
@@ -812,7 +812,7 @@ namespace LASLife.Modules
             // module is rounded on all sides, and an empty list leaves no corner set.
             for (int i = 0; i < m_AvailableModules.Keys.Count; i++)
             {
-                module = (LMSControlPanel)m_AvailableModules[m_AvailableModules.Keys[i]];
+                module = (LMSControlPanel)m_AvailableModules.GetByIndex(i);
 
                 if (m_AvailableModules.Keys.Count == 1)
                     module.CornerType = RoundedCorner.All;
@@ -839,7 +839,7 @@ namespace LASLife.Modules
             LMSControlPanel module = null;
             for (int i = 0; i < m_AvailableModules.Keys.Count; i++)
             {
-                module = (LMSControlPanel)m_AvailableModules[m_AvailableModules.Keys[i]];
+                module = (LMSControlPanel)m_AvailableModules.GetByIndex(i);
                 if (module != null)
                 {
                     module.Location = new Point(PosX, 0);
@@ -923,7 +923,7 @@ namespace LASLife.Modules
             {
                 // Only visible-laser sliders are affected; sliders of other light sources keep
                 // their state.
-                if (slider.Qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_10_90_TL)
+                if (slider.Qualifier == BRABETIX.EAotfQualifier.eVisible)
                 {
                     if(slider.Wavelength == nWavelength) 
                         slider.Enabled = false;
@@ -937,7 +937,7 @@ namespace LASLife.Modules
             {
                 // This re-enables every visible-laser slider, including ones disabled by separate
                 // wavelength requests.
-                if (slider.Qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_10_90_TL)
+                if (slider.Qualifier == BRABETIX.EAotfQualifier.eVisible)
                 {
                     slider.Enabled = true;
                 }

@@ -103,7 +103,7 @@ namespace LASLife.Modules
       // laser reference is left unchanged.
       foreach (ServerStateNode_Laser item in ServerStateNode_Root.Instance.Confocal.LaserList)
       {
-        if ((BRABETIX.ELightSourceQualifier)((ISubjectEntryReadOnly<System.Int32>)item.LightSourceQualifier).Get() == LightSourceQualifier)
+        if ((BRABETIX.ELightSourceQualifier)((ITSubjectEntryReadOnly<System.Int32>)item.LightSourceQualifier).Get() == LightSourceQualifier)
         {
           m_bFSOPOLaser = true;
           _PumpLaser = item;

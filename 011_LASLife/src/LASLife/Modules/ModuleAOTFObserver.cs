@@ -199,13 +199,13 @@ namespace LASLife.Modules
 			string name = "";
 			switch (eMode)
 			{
-				case (int)LambdaExciteModes.Normal:
+				case (int)BRABETIX.EExcitationLambdaModeType.eExcitationLambdaConstPercent:
 					name = "Constant Percentage";
 					break;
-				case (int)LambdaExciteModes.automatic:
+				case (int)BRABETIX.EExcitationLambdaModeType.eExcitationLambdaConstPower:
 					name = "Constant Power";
 					break;
-				case (int)LambdaExciteModes.Photon:
+				case (int)BRABETIX.EExcitationLambdaModeType.eExcitationLambdaConstPhotonCount:
 					name = "Constant Photon";
 					break;
 				default:

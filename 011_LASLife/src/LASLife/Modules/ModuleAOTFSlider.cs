@@ -397,9 +397,9 @@ namespace LASLife.Modules
 			bool boolResult = false;
 			// A missing shutter entry counts as inactive, so LaserOn is then false whatever the
 			// intensity.
-			if(ShutterHelper.GetShutterCanDo(m_eQualifier)!= null  ) 
+			if(ShutterHelper.GetShutterCanDo((BRABETIX.ELightSourceQualifier)m_eQualifier)!= null  ) 
 			{        
-				boolResult =  (bool)(ShutterHelper.GetShutterCanDo(m_eQualifier).Get());
+				boolResult =  (bool)(ShutterHelper.GetShutterCanDo((BRABETIX.ELightSourceQualifier)m_eQualifier).Get());
 			}
 			return boolResult; 
 		}

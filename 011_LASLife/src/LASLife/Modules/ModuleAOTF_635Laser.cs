@@ -8,7 +8,6 @@ using GUISubject;
 using GUISubject.Helper;
 
 using Viewer;
-using Quantification.Forms;
 
 using HWServerConnection;
 

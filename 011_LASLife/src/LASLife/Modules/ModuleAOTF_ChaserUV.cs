@@ -379,7 +379,7 @@ namespace LASLife.Modules
 			int iMaxBottom = 0;
 
 
-			if (m_eAOTFQualifier == EAotfQualifier.AOTFExtern)
+			if (m_eAOTFQualifier == EAotfQualifier.eChaserUV)
 			{
 				// Add sliders
 				foreach (ServerStateNode_AOTFLaserLine server in m_NodeAOTF)
@@ -417,7 +417,7 @@ namespace LASLife.Modules
 
 						// For a pulsed external laser each visible slider takes a second 34-pixel
 						// step, so pulsed sliders are spaced twice as wide as the others.
-						if (m_eAOTFQualifier == EAotfQualifier.AOTFExtern && m_bUV405PulsedLaser)
+						if (m_eAOTFQualifier == EAotfQualifier.eChaserUV && m_bUV405PulsedLaser)
 						{
 							SliderCtrl.LaserColor = Draw.GetColorFromWaveLength(SliderCtrl.Wavelength);
 							bCanDoDFLIM = true;
@@ -507,7 +507,7 @@ namespace LASLife.Modules
 
 			// This module only supports the external AOTF; any other qualifier makes the call
 			// throw after the base setup has run.
-			if (m_eAOTFQualifier != EAotfQualifier.AOTFExtern)
+			if (m_eAOTFQualifier != EAotfQualifier.eChaserUV)
 			{
 				throw new Exception();
 			}
@@ -572,7 +572,7 @@ namespace LASLife.Modules
 			// to the text width plus 40 pixels, and the combo box gets the same width.
 			Graphics g = Graphics.FromHwnd(Handle);
 
-			if (m_eAOTFQualifier == EAotfQualifier.AOTFExtern)
+			if (m_eAOTFQualifier == EAotfQualifier.eChaserUV)
 			{
 				string stext = "";
 

@@ -271,7 +271,7 @@ namespace LASLife.Modules
 			bool bPulsedLaser = false;
 			
 			// Sliders are built only for line selection A, which SetAOTF enforces for this panel.
-			if ( m_eAOTFQualifier == EAotfQualifier.eLaserLineSelectionA )
+			if ( m_eAOTFQualifier == EAotfQualifier.eChaserVisible )
 			{
 				foreach ( ServerStateNode_AOTFLaserLine line in m_NodeAOTF )
 				{
@@ -301,7 +301,7 @@ namespace LASLife.Modules
 						}
 						// The slider stands in for the pulsed 405 line. It is hidden and disabled,
 						// kept at intensity 10, and drawn in the 405 nm colour.
-						if ( m_eAOTFQualifier == EAotfQualifier.eLaserLineSelectionB && this.m_bUV405PulsedLaser && slider.Wavelength <= 1 )
+						if ( m_eAOTFQualifier == EAotfQualifier.eChaserVisible && this.m_bUV405PulsedLaser && slider.Wavelength <= 1 )
 						{
 							slider.Visible = slider.Enabled = false;
 							slider.Intensity = 10;
@@ -396,7 +396,7 @@ namespace LASLife.Modules
 		{
 			Graphics graphicsLine = Graphics.FromHwnd ( this.Handle );
 			
-			if ( m_eAOTFQualifier == EAotfQualifier.eLaserLineSelectionA )
+			if ( m_eAOTFQualifier == EAotfQualifier.eChaserVisible )
 			{
 				string label = "";
 				
@@ -426,7 +426,7 @@ namespace LASLife.Modules
 		{
 			base.SetAOTF ( NodeAotf, nAOTFIndex, ref LaserLineList );
 			
-			if ( m_eAOTFQualifier != EAotfQualifier.eLaserLineSelectionA )
+			if ( m_eAOTFQualifier != EAotfQualifier.eChaserVisible )
 			{
 				throw new Exception ();
 			}

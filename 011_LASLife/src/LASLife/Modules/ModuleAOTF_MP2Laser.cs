@@ -13,9 +13,7 @@ using SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.General;
 using GUISubject;
-using GUISubject.Configure;
 using GUISubject.Helper;
-using GUISubject.Resources;
 using MacroInterface;
 using VelmeTro.Drawing;
 
@@ -50,7 +48,7 @@ namespace LASLife.Modules
 		{
 			// This panel only handles MP2Laser AOTF nodes; any other qualifier makes construction
 			// fail.
-			if( m_eAOTFQualifier != EAotfQualifier.MP2Laser )
+			if( m_eAOTFQualifier != EAotfQualifier.eMP2 )
 			{
 				throw new Exception();
 			}
@@ -154,7 +152,7 @@ namespace LASLife.Modules
 				// Sliders are built only when a shutter entry exists for this light source.
 				bool bShutterPresent = ( null != ShutterHelper.GetShutterCanDo( LightSourceQualifier ) ) ;
 
-				if( m_eAOTFQualifier == EAotfQualifier.MP2Laser )
+				if( m_eAOTFQualifier == EAotfQualifier.eMP2 )
 				{
 					if( bShutterPresent )
 					{
@@ -280,7 +278,7 @@ namespace LASLife.Modules
 			base.SetAOTF( NodeAotf, nAOTFIndex, ref LaserLineList );
 			// The check comes after base.SetAOTF, because the base call is what sets
 			// m_eAOTFQualifier.
-			if( m_eAOTFQualifier != EAotfQualifier.MP2Laser )
+			if( m_eAOTFQualifier != EAotfQualifier.eMP2 )
 			{
 				throw new Exception();
 			}
@@ -327,7 +325,7 @@ namespace LASLife.Modules
 			Graphics g;
 			g = Graphics.FromHwnd( this.Handle);
 
-			if( m_eAOTFQualifier == EAotfQualifier.MP2Laser)
+			if( m_eAOTFQualifier == EAotfQualifier.eMP2)
 			{
 
 
@@ -480,9 +478,9 @@ namespace LASLife.Modules
 			{
 				LinkLabelClicked.Invoke( sender, e );
 			}
-			if( _Laser != null &&  (EAotfQualifier)_Laser.LaserType.Get() ==  EAotfQualifier.MP2Laser)
+			if( _Laser != null &&  (EAotfQualifier)_Laser.LaserType.Get() ==  EAotfQualifier.eMP2)
 			{
-				ModuleLaserMPdialog dlgLaser= new ModuleLaserMPdialog((int)EAotfQualifier.MP2Laser);
+				ModuleLaserMPdialog dlgLaser= new ModuleLaserMPdialog((int)EAotfQualifier.eMP2);
 				dlgLaser.TopMost = true;
 				dlgLaser.Show();
 				// The link stays disabled while a dialog is open, so only one opens; closing the

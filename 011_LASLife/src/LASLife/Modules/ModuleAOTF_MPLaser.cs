@@ -29,7 +29,7 @@ namespace LASLife.Modules
 		{
 			// Any other AOTF type is rejected at construction, so every later branch on
 			// AOTF_MPLASER in this class holds for nodes passed in here.
-			if(m_eAOTFQualifier != BRABETIX.EAotfQualifier.AOTF_MPLASER)
+			if(m_eAOTFQualifier != BRABETIX.EAotfQualifier.eMP)
 				throw new Exception();
             
 			Register();
@@ -167,7 +167,7 @@ namespace LASLife.Modules
 			{
 				bool bShutterPortExist = GUISubject.Helper.ShutterHelper.GetShutterCanDo(LightSourceQualifier) != null;
 
-				if(m_eAOTFQualifier == BRABETIX.EAotfQualifier.AOTF_MPLASER)
+				if(m_eAOTFQualifier == BRABETIX.EAotfQualifier.eMP)
 				{
 					if(bShutterPortExist)
 					{
@@ -291,7 +291,7 @@ namespace LASLife.Modules
 			// The graphics object is only needed for text measurement, and it is disposed at the
 			// end of the method.
 			Graphics gH = Graphics.FromHwnd(Handle);
-			if(m_eAOTFQualifier == BRABETIX.EAotfQualifier.AOTF_MPLASER)
+			if(m_eAOTFQualifier == BRABETIX.EAotfQualifier.eMP)
 			{
 				m_StateInfo_Shutter.Text		= m_AOTFTypeName;
 				SizeF sizeF						= gH.MeasureString(m_AOTFTypeName, m_StateInfo_Shutter.Font);
@@ -361,7 +361,7 @@ namespace LASLife.Modules
 		public override void SetAOTF(ServerStateNode_AOTF NodeAotf, int nAOTFIndex, ref System.Collections.ArrayList LaserLineList)
 		{
 			base.SetAOTF(NodeAotf, nAOTFIndex, ref LaserLineList);
-			if(m_eAOTFQualifier != BRABETIX.EAotfQualifier.AOTF_MPLASER)
+			if(m_eAOTFQualifier != BRABETIX.EAotfQualifier.eMP)
 				throw new Exception();
 		}
 		
@@ -437,7 +437,7 @@ namespace LASLife.Modules
 
 			// The dialog is modeless. The label and MPLaserDlg are reset only by the Closing
 			// handler.
-			ModuleLaserMPdialog frmDlgLaserMP = new ModuleLaserMPdialog((int)BRABETIX.EAotfQualifier.AOTF_MPLASER);
+			ModuleLaserMPdialog frmDlgLaserMP = new ModuleLaserMPdialog((int)BRABETIX.EAotfQualifier.eMP);
 			
 			frmDlgLaserMP.TopMost			= true;
 			frmDlgLaserMP.Show				();

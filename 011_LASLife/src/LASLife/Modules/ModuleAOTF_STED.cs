@@ -85,7 +85,7 @@ namespace LASLife.Modules
 				m_StateInfo_Shutter.Checked = (bool)ShutterHelper.GetShutterActive(LightSourceQualifier).Get() && !ShutterHelper.GetShutterBlocked(LightSourceQualifier).Value;
 
 				//Check laser type when shutter button is pressed (Cw)
-				if ((m_eAOTFQualifier == EAotfQualifier.EAQ_MP) &&  m_StateInfo_Shutter.Checked)
+				if ((m_eAOTFQualifier == EAotfQualifier.eMP) &&  m_StateInfo_Shutter.Checked)
 					IsMPLaserCW();
 
 			}
@@ -242,7 +242,7 @@ namespace LASLife.Modules
 			//set control size 
 			Graphics gc = Graphics.FromHwnd(Handle);
 
-			if (m_eAOTFQualifier == EAotfQualifier.EAQ_MP)
+			if (m_eAOTFQualifier == EAotfQualifier.eMP)
 				m_StateInfo_Shutter.Text = "STED";
 			else
 				if (m_eAOTFQualifier == EAotfQualifier.EAQ_STED0)
@@ -279,7 +279,7 @@ namespace LASLife.Modules
 		public override void SetAOTF(ServerStateNode_AOTF NodeAotf, int nAOTFIndex, ref ArrayList LaserLineList)
 		{
 			base.SetAOTF(NodeAotf, nAOTFIndex, ref LaserLineList);
-			if (m_eAOTFQualifier != EAotfQualifier.EAQ_MP
+			if (m_eAOTFQualifier != EAotfQualifier.eMP
 				&& m_eAOTFQualifier != EAotfQualifier.EAQ_STED0
 				&& m_eAOTFQualifier != EAotfQualifier.EAQ_STED1
 				&& m_eAOTFQualifier != EAotfQualifier.EAQ_STED2
@@ -350,7 +350,7 @@ namespace LASLife.Modules
 
 			switch (m_eAOTFQualifier)
 			{
-				case EAotfQualifier.EAQ_MP :
+				case EAotfQualifier.eMP :
 					// EAQ_MP goes through a scanner command. The command's Activate value is the
 					// inverse of the current active state: 1 opens the shutter, 0 closes it.
 					m_StateInfo_Shutter.Checked = ShutterHelper.GetShutterActive(LightSourceQualifier).Value;

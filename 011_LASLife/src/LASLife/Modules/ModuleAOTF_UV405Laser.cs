@@ -96,7 +96,7 @@ namespace LASLife.Modules
 
             // Only the UV405 AOTF gets sliders here, and only when a shutter exists; otherwise the
             // panel keeps the size set by the base class.
-            if (m_eAOTFQualifier == EAotfQualifier.eAotfQualifierUV405)
+            if (m_eAOTFQualifier == EAotfQualifier.eUV)
 			{
                 if (bShutterCanDo == true)
                 {
@@ -158,7 +158,7 @@ namespace LASLife.Modules
 
             // This panel only accepts a UV405 AOTF; any other qualifier throws after the base
             // class has already taken the node.
-            if (m_eAOTFQualifier != EAotfQualifier.eAotfQualifierUV405)
+            if (m_eAOTFQualifier != EAotfQualifier.eUV)
 				throw new Exception();
 
             // Shutter visibility is decided after the qualifier is known, because NeedShutter
@@ -250,7 +250,7 @@ namespace LASLife.Modules
             // Shown only when a shutter exists and either the 405 filter is present or this is the
             // UV405 AOTF.
             m_StateInfo_Shutter.Visible = bShutter && 
-                ((bUV405 == true) || (m_eAOTFQualifier == EAotfQualifier.eAotfQualifierUV405));
+                ((bUV405 == true) || (m_eAOTFQualifier == EAotfQualifier.eUV));
         }
 
 		/// <summary>

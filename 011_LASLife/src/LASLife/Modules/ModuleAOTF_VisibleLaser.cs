@@ -15,7 +15,7 @@ namespace LASLife.Modules
 		{
 			// Only the laser qualifier is accepted; the check runs after the base constructor has
 			// stored the qualifier.
-			if ( (this.m_eAOTFQualifier != BRABETIX.EAotfQualifier.AqLaser) )
+			if ( (this.m_eAOTFQualifier != BRABETIX.EAotfQualifier.eVisible) )
 			{
 				// incompatible parameter
 				throw new System.Exception();
@@ -94,7 +94,7 @@ namespace LASLife.Modules
 			base.UpdateLaserLineList();
 
 			int bottomLastSlider = 0;
-			if (m_eAOTFQualifier == BRABETIX.EAotfQualifier.AqLaser)
+			if (m_eAOTFQualifier == BRABETIX.EAotfQualifier.eVisible)
 			{
 				foreach(ServerStateNode_AOTFLaserLine lonode in m_NodeAOTF)
 				{	
@@ -176,7 +176,7 @@ namespace LASLife.Modules
 			// The graphics object is only for measuring text and is disposed once the width is
 			// set.
 			Graphics gr = Graphics.FromHwnd(this.Handle);
-			if ( m_eAOTFQualifier == BRABETIX.EAotfQualifier.AqLaser )
+			if ( m_eAOTFQualifier == BRABETIX.EAotfQualifier.eVisible )
 			{
 				m_StateInfo_Shutter.Text = m_AOTFTypeName;
 				System.Drawing.SizeF size;
@@ -217,7 +217,7 @@ namespace LASLife.Modules
 			// The base call runs first so m_eAOTFQualifier holds the new node's qualifier before
 			// the check.
 			base.SetAOTF(NodeAotf, nAOTFIndex, ref LaserLineList);
-			if (m_eAOTFQualifier != BRABETIX.EAotfQualifier.AqLaser)
+			if (m_eAOTFQualifier != BRABETIX.EAotfQualifier.eVisible)
 			{
 				// incompatible parameter
 				throw new System.Exception();

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using CommonDataStructures.License;
+using GUISubject;
 
 namespace LASLife.Modules
 {
@@ -15,7 +16,7 @@ namespace LASLife.Modules
 		/// Button panel for the acquisition block: Live start/stop, Prepare, Apply and a minus
 		/// button that deletes the selected block.
 		/// </summary>
-		LASLife.GUI.GUISubjectNode					m_GUISubject;
+		GUISubject.GUISubjectNode					m_GUISubject;
 		private SoftwarePatterns.IObserver			m_Observer=null;
 		private VelmeTro.GUI.LMSButton		m_ButtonMinus;
 		private VelmeTro.GUI.LMSStateInfoControl	m_ContinuousScan;
@@ -31,7 +32,7 @@ namespace LASLife.Modules
 		/// </summary>
 		public ModuleATLAcquireBlockButtons()
 		{
-			m_GUISubject=LASLife.GUI.GUISubjectNode.Instance;
+			m_GUISubject=GUISubject.GUISubjectNode.Instance;
 
 			m_Observer = SoftwarePatterns.SubjectManager.CreateObserver("ModuleATLAcquireBlockButtons");
 			m_Observer.UpdateEvent+=new SoftwarePatterns.ObserverUpdateHandler(OnUpdateObserver);
@@ -373,7 +374,7 @@ namespace LASLife.Modules
 				bCanDo = IsScanAllowed();
 				// Live counts as running for a live scan or a pause live scan, but not while FLIM
 				// runs.
-				bool bLive=(scanState==BRABETIX.EScanState.TLS_SCANNING_LIVE || HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsInSeriesPauseLiveIsRunning.Value) && 
+				bool bLive=(scanState==BRABETIX.EScanState.eScanContinuous || HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsInSeriesPauseLiveIsRunning.Value) && 
 					!HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.IsRunning.Value;
 				bool bStarting=scanState==BRABETIX.EScanState.TLS_STARTING;
 				bool bStopping=scanState==BRABETIX.EScanState.TLS_STOPPING;

@@ -138,11 +138,11 @@ namespace LASLife.Modules
 			
 			// Scan state only drives the clock in ATL mode; in other modes only a block ID change
 			// starts or stops it.
-			if((EATLUIMode)Mode == EATLUIMode.EUM_ATL) 
+			if((EATLUIMode)Mode == EATLUIMode.eATLUIModeATL) 
 			{
 				if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState))
 				{
-					if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)ScanStateEnums.State.Scanning)
+					if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)BRABETIX.EScanState.eScanSeries)
 					{
 						m_ElapsedTime = 0;
 						m_SysTimer.Start();

@@ -801,7 +801,7 @@ namespace LASLife.Modules
             // returns false, so no focus module is added to the list.
             EDataSource eType = (EDataSource)(int)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value;
 
-            if (eType == EDataSource.eConfocal)
+            if (eType == EDataSource.eDataSourceConfocal)
             {
                 bool bIsActive = (bool)ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.IsSeriesScanAutofocusActive.Value;
                 bool bHasStage = (bool)ServerStateNode_Root.Instance.Camera.IsAutoFocusHSSupported.Get();

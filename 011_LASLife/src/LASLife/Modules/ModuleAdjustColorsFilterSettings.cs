@@ -20,6 +20,8 @@ namespace LASLife.Modules
     using GUISubject.SubjectNodes;
     using Quantification;
     using LASLife.Process;
+    using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
+    using ViewerSubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
     
     /// <summary>
     /// Summary description for Module_Adjust_Colors.
@@ -207,7 +209,7 @@ namespace LASLife.Modules
             m_Observer.Register(m_EntryAdjustColorsFilterParams);
             m_Observer2.Register(m_EntryImageDefn);
 
-            m_ObserverActiveChannels = SubjectManager.CreateObserver("ActiveChannels", EObserverUpdate.eDelayed);
+            m_ObserverActiveChannels = SubjectManager.CreateObserver("ActiveChannels", EObserverUpdate.ePostponed);
             m_ObserverActiveChannels.UpdateEvent += new ObserverUpdateHandler(this.OnUpdateObserverActiveChannels);
             m_ObserverActiveChannels.Register(m_EntryActiveChannels);
             m_ObserverActiveChannels.Register(m_EntryIsRGBImage);

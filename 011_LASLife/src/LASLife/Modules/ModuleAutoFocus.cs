@@ -314,7 +314,7 @@ namespace LASLife.Modules
 
 		private	void InitComboBoxSequence (bool bUpdateList)
 		{
-			if (m_SystemType == EDataSource.Confocal)
+			if (m_SystemType == EDataSource.eDataSourceConfocal)
 			{
 				bool bCanDoSequence = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.CanDoAutoFocusSequence.Get();
 
@@ -576,7 +576,7 @@ namespace LASLife.Modules
 			SetPrecisionControlsLocations();
 
 			m_SystemType = (EDataSource)(int)(uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
-			bool bIsImage = (m_SystemType == EDataSource.Image);
+			bool bIsImage = (m_SystemType == EDataSource.eDataSourceCamera);
 
 			EAutoFocusMode mode = (EAutoFocusMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.CurrentAutoFocusMode.Get();
 			// Channel and sequence only apply to the StandardRecall mode. The sequence
@@ -846,19 +846,19 @@ namespace LASLife.Modules
 
 			m_txtBoxPositions.Text = nIterator.ToString();
 
-			SubmitWorkflowXYMode(EAutoFocusHSWorkflowXY.Every_n_th_position, true);
+			SubmitWorkflowXYMode(EAutoFocusHSWorkflowXY.eWorkflowXYEveryNPos, true);
 		}
 
 		private void OnSubPage4_rbtn43_Click(object sender, EventArgs e)
 		{
 			m_txtBoxPositions.Enabled = false;
-			SubmitWorkflowXYMode(EAutoFocusHSWorkflowXY.EveryPosition, true);
+			SubmitWorkflowXYMode(EAutoFocusHSWorkflowXY.eWorkflowXYAllPos, true);
 		}
 
 		private void OnSubPage4_rbtn42_Click(object sender, EventArgs e)
 		{
 			m_txtBoxPositions.Enabled = false;
-			SubmitWorkflowXYMode(EAutoFocusHSWorkflowXY.FirstPositionOnly, true);
+			SubmitWorkflowXYMode(EAutoFocusHSWorkflowXY.eWorkflowXYFirstPos, true);
 		}
 
 		private void OnSubPage2_rbtn24_Click(object sender, EventArgs e)
@@ -874,21 +874,21 @@ namespace LASLife.Modules
 
 			m_txtBoxTimes.Text = nIterator.ToString();
 
-			SubmitWorkflowTimelapseMode(EAutoFocusHSWorkflowTimelapse.Every_n_th_Cycle, true);
+			SubmitWorkflowTimelapseMode(EAutoFocusHSWorkflowTimelapse.eWorkflowTimelapseEveryNTime, true);
 			ShowEstimatedInterval(true);
 		}
 
 		private void OnSubPage2_rbtn23_Click(object sender, EventArgs e)
 		{
 			m_txtBoxTimes.Enabled = false;
-			SubmitWorkflowTimelapseMode(EAutoFocusHSWorkflowTimelapse.Every_Cycle, true);
+			SubmitWorkflowTimelapseMode(EAutoFocusHSWorkflowTimelapse.eWorkflowTimelapseAllTime, true);
 			ShowEstimatedInterval(false);
 		}
 
 		private void OnSubPage2_rbtn22_Click(object sender, EventArgs e)
 		{
 			m_txtBoxTimes.Enabled = false;
-			SubmitWorkflowTimelapseMode(EAutoFocusHSWorkflowTimelapse.First_Cycle_Only, true);
+			SubmitWorkflowTimelapseMode(EAutoFocusHSWorkflowTimelapse.eWorkflowTimelapseFirstTime, true);
 			ShowEstimatedInterval(false);
 		}
 
@@ -1257,7 +1257,7 @@ namespace LASLife.Modules
 			m_ComboChannels.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.CanDoAutoFocus.Get();
 
 			// Image data sources never show the sequence row.
-			bool bAnalysis = m_SystemType == EDataSource.Image;
+			bool bAnalysis = m_SystemType == EDataSource.eDataSourceCamera;
 
 			m_LabelSequence = new LMSLabel ();
 			m_LabelSequence.Name = "m_LabelSequence";
@@ -1798,7 +1798,7 @@ namespace LASLife.Modules
 			{
 				// #354: with a running experiment, the GUI must not be disabled
 				EScanState scanState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-				bool bRunning = scanState == EScanState.idle;
+				bool bRunning = scanState == EScanState.eScanIdle;
 
 				if (bRunning)
 				{
@@ -2060,18 +2060,18 @@ namespace LASLife.Modules
 			m_txtBoxPositions.Enabled = false;
 			switch (value)
 			{
-				case EAutoFocusHSWorkflowXY.Every_n_th_position:
+				case EAutoFocusHSWorkflowXY.eWorkflowXYEveryNPos:
 					rbtn44.Checked = true;
 					m_txtBoxPositions.Enabled = true;
 					break;
 				
-				case EAutoFocusHSWorkflowXY.EveryPosition :
+				case EAutoFocusHSWorkflowXY.eWorkflowXYAllPos :
 					rbtn43.Checked = true;
 					break;
 
 				// None is shown the same way as first-position-only.
-				case EAutoFocusHSWorkflowXY.None:
-				case EAutoFocusHSWorkflowXY.FirstPositionOnly:
+				case EAutoFocusHSWorkflowXY.eWorkflowXYNoUse:
+				case EAutoFocusHSWorkflowXY.eWorkflowXYFirstPos:
                     rbtn42.Checked = true;
 				    break;
 			}
@@ -2090,18 +2090,18 @@ namespace LASLife.Modules
 			m_txtBoxTimes.Enabled = false;
 			switch (value)
 			{
-				case EAutoFocusHSWorkflowTimelapse.Every_n_th_Cycle:
+				case EAutoFocusHSWorkflowTimelapse.eWorkflowTimelapseEveryNTime:
 					rbtn24.Checked = true;
 					m_txtBoxTimes.Enabled = true;
 					ShowEstimatedInterval(true);
 					break;
 
-				case EAutoFocusHSWorkflowTimelapse.Every_Cycle:
+				case EAutoFocusHSWorkflowTimelapse.eWorkflowTimelapseAllTime:
 					rbtn23.Checked = true;
 					ShowEstimatedInterval(false);
 					break;
 
-				case EAutoFocusHSWorkflowTimelapse.First_Cycle_Only:
+				case EAutoFocusHSWorkflowTimelapse.eWorkflowTimelapseFirstTime:
 					rbtn22.Checked = true;
 					ShowEstimatedInterval(false);
 					break;
@@ -2307,7 +2307,7 @@ namespace LASLife.Modules
                 }
 
                 EScanState eScanState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                bool bIsScanning = (eScanState == EScanState.idle);
+                bool bIsScanning = (eScanState == EScanState.eScanIdle);
 
                 if (bIsScanning)
                 {
@@ -2892,7 +2892,7 @@ namespace LASLife.Modules
 
 			// Sequence entries are handled only for confocal sources, the same condition as in
 			// InitComboBoxSequence.
-			if (m_SystemType == EDataSource.Confocal)
+			if (m_SystemType == EDataSource.eDataSourceConfocal)
 			{
 				if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.CanDoAutoFocusSequence))
 				{

@@ -62,7 +62,7 @@ namespace LASLife.Modules
 			m_Observer2.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
 			m_Observer.Register(m_EntryBackgroundSubFilterParams);
 			m_Observer2.Register(m_EntryImageDefn);
-			m_ObserverActiveChannels = SubjectManager.CreateObserver("ActiveChannels", EObserverUpdate.EOU_DataEntryChangedAndSignaled);
+			m_ObserverActiveChannels = SubjectManager.CreateObserver("ActiveChannels", EObserverUpdate.ePostponed);
 			m_ObserverActiveChannels.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserverActiveChannels);
 			m_ObserverActiveChannels.Register(m_EntryActiveChannels);
 

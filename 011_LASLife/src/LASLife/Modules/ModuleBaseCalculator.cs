@@ -26,7 +26,7 @@ namespace LASLife.Modules
 		protected System.Collections.SortedList					 m_ROIChannelSelections			= new System.Collections.SortedList() ;
 		protected System.Collections.SortedList					 m_ChannelSelections			= new System.Collections.SortedList() ;
 		protected System.Collections.SortedList					 m_ROISelections				= new System.Collections.SortedList() ;
-		protected Quantification.ECalculationSort				 m_eCalcSort					= ECalculationSort.ROICHANNELBASED ;
+		protected Quantification.ECalculationSort				 m_eCalcSort					= ECalculationSort.eFree ;
 
 		/// <summary>
 		/// This method is the constructor.
@@ -98,7 +98,7 @@ namespace LASLife.Modules
 				m_ROIChannelSelections.Clear ( ) ;
 				switch ( m_eCalcSort ) 
 				{
-					case ECalculationSort.ROICHANNELBASED :
+					case ECalculationSort.eFree :
 						System.Collections.ArrayList ResultObjects = m_Results.GetAllResultObjects ( ) ;
 						foreach ( ResultObject ResObj in ResultObjects )
 						{

@@ -202,7 +202,7 @@ namespace LASLife.Modules
 				{
 					// Super-continuum lines are watched as a group through the helper, so any one
 					// change triggers a repaint. Other lasers are registered one by one.
-					if (type == EAotfQualifier.eSuperContinuum)
+					if (type == EAotfQualifier.eSupercontinuumVisible)
 					{
 						ServerStateNode_AOTFLaserLineValue aotfLaserLineValue = aotfLaserLine[0] as ServerStateNode_AOTFLaserLineValue; 
 						visibleEntries.Add(aotfLaserLineValue.Intensity);
@@ -282,8 +282,8 @@ namespace LASLife.Modules
 
 			if (
 				ATLMode == EATLUIMode.eFRETJ || 
-				ATLMode == EATLUIMode.eFRETSE || 
-				ATLMode == EATLUIMode.eFRETAB ||
+				ATLMode == EATLUIMode.eATLUIModeWizardFRET_SE || 
+				ATLMode == EATLUIMode.eATLUIModeWizardFRET_AB ||
 				isFCSActive == true || 
 				ATLMode == EATLUIMode.eFcsPulsedInterleavedExcitation || 
 				ATLMode == EATLUIMode.eFcsTiming
@@ -558,7 +558,7 @@ namespace LASLife.Modules
 			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType))
             {
 				EDataSource DataSourceType = (EDataSource)(uint)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get(); 
-				if (DataSourceType == EDataSource.eFieldScan)
+				if (DataSourceType == EDataSource.eDataSourceCamera)
 				{
 					UpdateLUTSet();
 				}
@@ -839,8 +839,8 @@ namespace LASLife.Modules
 
 			// The spectrometer is available only when no scan is running and ATL mode is off or
 			// plain FRET.
-			bEnable &= ((scanState == EScanState.eOff)) ? true : false; 
-			bEnable &= ((ATLMode == EATLUIMode.eOff || ATLMode == EATLUIMode.eFRET)) ? true : false; 
+			bEnable &= ((scanState == EScanState.eScanIdle)) ? true : false; 
+			bEnable &= ((ATLMode == EATLUIMode.eATLUIModeOff || ATLMode == EATLUIMode.eFRET)) ? true : false; 
 
 			m_LLabelSpectrometer.Enabled = bEnable; 
 
@@ -2952,7 +2952,7 @@ namespace LASLife.Modules
 				{
 					LabelSpecimen.LMSContextMenu = new RALVONOContextMenu(); 
 
-					object[] v = (object[])GUISubjectNode.Instance.NiceDyeNameDisplayList.Value;
+					object[] v = GUISubjectNode.Instance.NiceDyeNameDisplayList.Value.ToArray();
 					foreach (string s in v)
 					{
 						MenuCommand mnuCommand = new MenuCommand();

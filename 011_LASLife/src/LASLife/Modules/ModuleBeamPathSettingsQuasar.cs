@@ -207,7 +207,7 @@ namespace LASLife.Modules
 			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode))
 			{
 				BRABETIX.ESequentialMode t_SequentialMode = (BRABETIX.ESequentialMode)(int)ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Get();
-				if (t_SequentialMode == BRABETIX.ESequentialMode.B_SEQUENTIAL_STACK_BY_STACK )
+				if (t_SequentialMode == BRABETIX.ESequentialMode.eSequentialStack )
 				{
 					m_ButtonStackByStack.Checked = true;
 				}
@@ -255,7 +255,7 @@ namespace LASLife.Modules
 				// The node holds a uint, so it is unboxed as uint before the int cast. A direct
 				// int unbox of a boxed uint would throw.
 				BRABETIX.EDataSource eAcquireMode = (BRABETIX.EDataSource)(int)(uint)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
-				if (eAcquireMode == BRABETIX.EDataSource.A_DATASOURCE_CONFOCAL_SETTING)
+				if (eAcquireMode == BRABETIX.EDataSource.eDataSourceConfocal)
 				{
 					UpdateLUTSet();
 				}
@@ -581,7 +581,7 @@ namespace LASLife.Modules
 				// The limit only applies in line-by-line mode. Other sequential modes create a
 				// setting without checking the count here.
 				int limit = (int) ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequenceLineByLineCountLimit.Get();
-				if (t_SequentialMode == BRABETIX.ESequentialMode.B_SEQUENTIAL_LINE_BY_LINE )
+				if (t_SequentialMode == BRABETIX.ESequentialMode.eSequentialLine )
 				{
 					int actCount = ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Count;
 					if (actCount < limit)
@@ -1575,7 +1575,7 @@ namespace LASLife.Modules
 			// bCanChange is always false inside this branch, so both ternaries yield false.
 			if (!bCanChange)
 			{
-				if (t_SequentialMode == BRABETIX.ESequentialMode.B_SEQUENTIAL_LINE_BY_LINE )
+				if (t_SequentialMode == BRABETIX.ESequentialMode.eSequentialLine )
 				{
 					ToolBarBtn btnMinus = this.m_ToolBarSettings.Buttons[GetIndexOfButton("Minus")];
 					ToolBarBtn btnPlus = this.m_ToolBarSettings.Buttons[GetIndexOfButton("Plus")];
@@ -1599,7 +1599,7 @@ namespace LASLife.Modules
 			if (eMode != BRABETIX.EATLUIMode.T_EATLUIMODE_UIMODE_DISABLED)
 			{
 				BRABETIX.EATLBlockType eBlockType = (BRABETIX.EATLBlockType)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Type.Value;
-				this.m_ToolBarSettings.Enabled = BRABETIX.EATLBlockType.T_EATLBT_SEQUENCE == eBlockType;
+				this.m_ToolBarSettings.Enabled = BRABETIX.EATLBlockType.eATLBlockSequence == eBlockType;
 			}
 
 			// Runs only on the changeable path. The early return above leaves the "-"/"+" states
@@ -1821,11 +1821,11 @@ namespace LASLife.Modules
 			{
 				if (m_ButtonStackByStack.Checked)
 				{
-					ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Set( (int) BRABETIX.ESequentialMode.B_SEQUENTIAL_STACK_BY_STACK );
+					ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Set( (int) BRABETIX.ESequentialMode.eSequentialStack );
 				}
 				else
 				{
-					ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Set( (int) BRABETIX.ESequentialMode.B_SEQUENTIAL_FRAME_BY_FRAME );
+					ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Set( (int) BRABETIX.ESequentialMode.eSequentialFrame );
 				}
 				m_Observer.Update();
 			}

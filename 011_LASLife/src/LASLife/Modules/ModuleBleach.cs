@@ -15,7 +15,11 @@ using LASLife.FCSWizard;
 using MacroInterface;
 using SoftwarePatterns;
 using BRABETIX;
-using Viewer.Commands;
+using LASLife.Commands;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
+using ViewerSubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
+using ROI = CommonDataStructures.ROIs.ROI;
+using ROISet = CommonDataStructures.ROIs.ROISet;
 
 
 namespace LASLife.Modules
@@ -204,7 +208,7 @@ namespace LASLife.Modules
                     // Syncing the selection to the server's current point still happens in all
                     // modes.
                     bool isFCSwizard = (bool)GUISubjectNode.Instance.IsFCSwizard.Get();
-                    isFCSwizard |= (ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)ATLMode.AM_FLIM_PHOTON);
+                    isFCSwizard |= (ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)EATLUIMode.eATLUIModeWizardFLIM);
                     if (!isFCSwizard)
                     {
                         UpdateControlBleachPoints();
@@ -1148,7 +1152,7 @@ namespace LASLife.Modules
 				m_usedRoiSetID = (ulong)ROIRepository.ROISetID_BeamparkROIScan;
 			}
 
-			Viewer.Commands.Command_AddROISet command01 = new Viewer.Commands.Command_AddROISet();
+			Command_AddROISet command01 = new Command_AddROISet();
 			command01.ROISetID = m_usedRoiSetID;
 
 			command01.Do();
@@ -1177,7 +1181,7 @@ namespace LASLife.Modules
 				m_CheckBoxBleachRoi.Checked = isEnable;
 
 				bool isFCSWizard = (bool)GUISubjectNode.Instance.IsFCSwizard.Get();
-				isFCSWizard |= (ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)ATLMode.AM_FLIM_PHOTON);
+				isFCSWizard |= (ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)EATLUIMode.eATLUIModeWizardFLIM);
 
 				if (m_CheckBoxBleachRoi.Checked)
 				{

@@ -9,7 +9,7 @@ using System.Drawing;
 using BRABETIX;
 using ResLibrary;
 using CommonDataStructures.LUTs;
-using Viewer.Forms;
+using LASLife.Forms;
 using GUISubject;
 
 namespace LASLife.Modules
@@ -46,7 +46,7 @@ namespace LASLife.Modules
     private string m_sLUTName = "Green";
     private string m_sDyeName;
 
-    private EChannel m_eChannel = EChannel._1;
+    private EChannel m_eChannel = EChannel.eChannel1;
     private string m_sDyeKey;
     private bool m_bIsSPChannel = false;
     private bool m_bShowAll = false;
@@ -109,7 +109,7 @@ namespace LASLife.Modules
 
       // set default
       this.m_sLUTName = "Green";
-      this.m_eChannel = EChannel._1;
+      this.m_eChannel = EChannel.eChannel1;
       
       // control initializations
       InitControl();
@@ -975,7 +975,7 @@ namespace LASLife.Modules
         // The list is always "None", then the display dye names, then "More"; index 0 therefore
         // stands for no dye.
         m_ComboBoxDyes.Items.Add(ModuleDetectionUnit.NONE);
-        m_ComboBoxDyes.Items.AddRange((object[])GUISubjectNode.Instance.NiceDyeNameDisplayList.Value);
+        m_ComboBoxDyes.Items.AddRange(GUISubjectNode.Instance.NiceDyeNameDisplayList.Value.ToArray());
         m_ComboBoxDyes.Items.Add(ModuleDetectionUnit.MORE);
 
         int nIndx = GetDyeIndex(m_sDyeName);

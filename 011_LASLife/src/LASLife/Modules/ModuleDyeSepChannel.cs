@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Text;
 using GUISubject;
+using CommonDataStructures;
 
 using CommonDataStructures.ROIs;
 using static ImageProcessing.ManualDyeSeparationFilter;
@@ -13,6 +14,7 @@ using ImageProcessing;
 using LOG = ImageConversion;
 
 using BRABETIX;
+using ROISet = CommonDataStructures.ROIs.ROISet;
 
 using SoftwarePatterns;
 using GUILibrary;

@@ -9,12 +9,12 @@ using VelmeTro.GUI;
 
 using CommonDataStructures;
 using CommonDataStructures.ROIs;
-using CDDyeLibrary = CommonDataStructures.DyeLibrary;
 
 using Quantification;
 
 using GUISubject;
 using GUISubject.Commands;
+using LASLife.Commands;
 
 using ImageProcessing;
 using static ImageProcessing.ManualDyeSeparationFilter;
@@ -772,7 +772,7 @@ namespace LASLife.Modules
             // Index 0 is always the placeholder. UpdateDyes accepts any SelectedIndex >= 0, so the
             // placeholder text is published like a dye name.
             cbList.Items.Add("--select spectrum--");
-            cbList.Items.AddRange(GUISubjectNode.Instance.NiceDyeNameDisplayList.Value);
+            cbList.Items.AddRange(GUISubjectNode.Instance.NiceDyeNameDisplayList.Value.ToArray());
 
             if (strCurrentlySelected != null)
             {

@@ -17,6 +17,7 @@ using TaldeVel;
 using Quantification;
 using ResLibrary;
 using SoftwarePatterns;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.Modules
 {
@@ -221,7 +222,7 @@ namespace LASLife.Modules
                     // A moved chart range changes the baseline average.
                     CalculateF0();
             }
-            if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar) && (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.Analyze)
+            if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar) && (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.eWFB_Quantify)
             {
                 // Entering the Analyze step unchecks the box. CheckBoxBackground_CheckedChanged
                 // then switches back to the quantification ROI set.

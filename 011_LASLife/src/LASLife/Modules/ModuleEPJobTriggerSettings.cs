@@ -668,7 +668,7 @@ namespace LASLife.Modules
 						foreach (Int32 i in arrTrigger) // Store Trigger In Array values in the combo box
 						{
 							BRABETIX.ETriggerQualifier eTrigger = (BRABETIX.ETriggerQualifier)i;
-							if ((int)eTrigger != (int)BRABETIX.ETriggerQualifier.Trigger_None)
+							if ((int)eTrigger != (int)BRABETIX.ETriggerQualifier.eNoTrigger)
 							{
 								string strTriggerText = GetTriggerText(eTrigger);
 								// Each item must be text that GetTriggerText produces, because
@@ -702,7 +702,7 @@ namespace LASLife.Modules
 							foreach (Int32 i in arrTrigger) // Store Trigger Out Array values in the combo box
 							{
 								BRABETIX.ETriggerQualifier eTrigger = (BRABETIX.ETriggerQualifier)i;
-								if ((int)eTrigger != (int)BRABETIX.ETriggerQualifier.Trigger_None)
+								if ((int)eTrigger != (int)BRABETIX.ETriggerQualifier.eNoTrigger)
 								{
 									string strTriggerText = GetTriggerText(eTrigger);
 									m_TriggerControl.ComboBoxTriggerOutOnStart.Items.Add(strTriggerText);
@@ -888,19 +888,19 @@ namespace LASLife.Modules
 			string strTrigger = "";
 			switch (eTrigger) // Store Trigger Out Array values in the combo box
 			{
-				case BRABETIX.ETriggerQualifier.Trigger_None:
+				case BRABETIX.ETriggerQualifier.eNoTrigger:
 					strTrigger = "None";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_IN1:
+				case BRABETIX.ETriggerQualifier.eInTrigger1:
 					strTrigger = "IN 1";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_IN2:
+				case BRABETIX.ETriggerQualifier.eInTrigger2:
 					strTrigger = "IN 2";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_IN3:
+				case BRABETIX.ETriggerQualifier.eInTrigger3:
 					strTrigger = "IN 3";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_IN4:
+				case BRABETIX.ETriggerQualifier.eInTrigger4:
 					strTrigger = "IN 4";
 					break;
 				case BRABETIX.ETriggerQualifier.Trigger_IN5:
@@ -909,28 +909,28 @@ namespace LASLife.Modules
 				case BRABETIX.ETriggerQualifier.Trigger_IN6:
 					strTrigger = "IN 6";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_OUT1:
+				case BRABETIX.ETriggerQualifier.eOutTrigger1:
 					strTrigger = "OUT 1";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_OUT2:
+				case BRABETIX.ETriggerQualifier.eOutTrigger2:
 					strTrigger = "OUT 2";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_OUT3:
+				case BRABETIX.ETriggerQualifier.eOutTrigger3:
 					strTrigger = "OUT 3";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_OUT4:
+				case BRABETIX.ETriggerQualifier.eOutTrigger4:
 					strTrigger = "OUT 4";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_OUT5:
+				case BRABETIX.ETriggerQualifier.eOutTrigger5:
 					strTrigger = "OUT 5";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_OUT6:
+				case BRABETIX.ETriggerQualifier.eOutTrigger6:
 					strTrigger = "OUT 6";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_OUT7:
+				case BRABETIX.ETriggerQualifier.eOutTrigger7:
 					strTrigger = "OUT 7";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_OUT8:
+				case BRABETIX.ETriggerQualifier.eOutTrigger8:
 					strTrigger = "OUT 8";
 					break;
 				default:
@@ -948,23 +948,23 @@ namespace LASLife.Modules
 		private BRABETIX.ETriggerQualifier GetTriggerQualifier(string strTriggerName)
 		{
 			// Unknown text, including "", maps to Trigger_None.
-			BRABETIX.ETriggerQualifier eTrigger = BRABETIX.ETriggerQualifier.Trigger_None;
+			BRABETIX.ETriggerQualifier eTrigger = BRABETIX.ETriggerQualifier.eNoTrigger;
 			switch (strTriggerName)
 			{
 				case "None":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_None;
+					eTrigger = BRABETIX.ETriggerQualifier.eNoTrigger;
 					break;
 				case "IN 1":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_IN1;
+					eTrigger = BRABETIX.ETriggerQualifier.eInTrigger1;
 					break;
 				case "IN 2":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_IN2;
+					eTrigger = BRABETIX.ETriggerQualifier.eInTrigger2;
 					break;
 				case "IN 3":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_IN3;
+					eTrigger = BRABETIX.ETriggerQualifier.eInTrigger3;
 					break;
 				case "IN 4":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_IN4;
+					eTrigger = BRABETIX.ETriggerQualifier.eInTrigger4;
 					break;
 				case "IN 5":
 					eTrigger = BRABETIX.ETriggerQualifier.Trigger_IN5;
@@ -973,31 +973,31 @@ namespace LASLife.Modules
 					eTrigger = BRABETIX.ETriggerQualifier.Trigger_IN6;
 					break;
 				case "OUT 1":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_OUT1;
+					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger1;
 					break;
 				case "OUT 2":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_OUT2;
+					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger2;
 					break;
 				case "OUT 3":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_OUT3;
+					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger3;
 					break;
 				case "OUT 4":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_OUT4;
+					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger4;
 					break;
 				case "OUT 5":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_OUT5;
+					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger5;
 					break;
 				case "OUT 6":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_OUT6;
+					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger6;
 					break;
 				case "OUT 7":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_OUT7;
+					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger7;
 					break;
 				case "OUT 8":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_OUT8;
+					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger8;
 					break;
 				default:
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_None;
+					eTrigger = BRABETIX.ETriggerQualifier.eNoTrigger;
 					break;
 			}
 			return eTrigger;
@@ -1010,7 +1010,7 @@ namespace LASLife.Modules
 		/// <returns>the trigger qualifier</returns>
 		private BRABETIX.ETriggerQualifier GetTriggerQualifier(LMSComboBox combo)
 		{
-			BRABETIX.ETriggerQualifier eTrigger = BRABETIX.ETriggerQualifier.Trigger_None;
+			BRABETIX.ETriggerQualifier eTrigger = BRABETIX.ETriggerQualifier.eNoTrigger;
 			// With no selection (-1) the result is Trigger_None, so an empty combo sends "no
 			// trigger".
 			if (combo.SelectedIndex >= 0)
@@ -1060,9 +1060,9 @@ namespace LASLife.Modules
 		private Array GetTriggerIn()
 		{
 			Array aTriggerIn = new int[3];
-			aTriggerIn.SetValue((int)BRABETIX.ETriggerQualifier.Trigger_IN1, 0);
-			aTriggerIn.SetValue((int)BRABETIX.ETriggerQualifier.Trigger_IN3, 1);
-			aTriggerIn.SetValue((int)BRABETIX.ETriggerQualifier.Trigger_IN4, 2);
+			aTriggerIn.SetValue((int)BRABETIX.ETriggerQualifier.eInTrigger1, 0);
+			aTriggerIn.SetValue((int)BRABETIX.ETriggerQualifier.eInTrigger3, 1);
+			aTriggerIn.SetValue((int)BRABETIX.ETriggerQualifier.eInTrigger4, 2);
 			return aTriggerIn;
 		}
 
@@ -1073,10 +1073,10 @@ namespace LASLife.Modules
 		private Array GetTriggerOut()
 		{
 			Array aTrigger = new int[4];
-			aTrigger.SetValue((int)BRABETIX.ETriggerQualifier.Trigger_OUT1, 0);
-			aTrigger.SetValue((int)BRABETIX.ETriggerQualifier.Trigger_OUT4, 1);
-			aTrigger.SetValue((int)BRABETIX.ETriggerQualifier.Trigger_OUT6, 2);
-			aTrigger.SetValue((int)BRABETIX.ETriggerQualifier.Trigger_OUT8, 3);
+			aTrigger.SetValue((int)BRABETIX.ETriggerQualifier.eOutTrigger1, 0);
+			aTrigger.SetValue((int)BRABETIX.ETriggerQualifier.eOutTrigger4, 1);
+			aTrigger.SetValue((int)BRABETIX.ETriggerQualifier.eOutTrigger6, 2);
+			aTrigger.SetValue((int)BRABETIX.ETriggerQualifier.eOutTrigger8, 3);
 
 			return aTrigger;
 		}

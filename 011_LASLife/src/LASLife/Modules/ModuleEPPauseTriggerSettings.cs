@@ -296,7 +296,7 @@ namespace LASLife.Modules
 
 			int nCount = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count;
 
-			if(nCount > 0 && ((EATLBlockType) m_CurrentBlock.Type.Get()) == EATLBlockType.ATL_BLOCK_PAUSE )
+			if(nCount > 0 && ((EATLBlockType) m_CurrentBlock.Type.Get()) == EATLBlockType.eATLBlockPause )
 			{
 				// The command type selects which trigger slot the instrument sets; the shared
 				// SendTriggerValues fills the rest.
@@ -315,7 +315,7 @@ namespace LASLife.Modules
 
 			int nCount = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count;
 
-			if(nCount > 0 && ((EATLBlockType) m_CurrentBlock.Type.Get()) == EATLBlockType.ATL_BLOCK_PAUSE )
+			if(nCount > 0 && ((EATLBlockType) m_CurrentBlock.Type.Get()) == EATLBlockType.eATLBlockPause )
 			{
 				Command_ATL_Sequence_Trigger cmdSetTriggerInOnStart = new Command_ATL_Sequence_SetOutTriggerOnStart();
 				SendTriggerValues( cmdSetTriggerInOnStart, m_TriggerControl.ComboBoxTriggerOutOnStart, 
@@ -332,7 +332,7 @@ namespace LASLife.Modules
 
 			int nCount = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count;
 
-			if(nCount > 0 && ((EATLBlockType) m_CurrentBlock.Type.Get()) == EATLBlockType.ATL_BLOCK_PAUSE )
+			if(nCount > 0 && ((EATLBlockType) m_CurrentBlock.Type.Get()) == EATLBlockType.eATLBlockPause )
 			{
 				Command_ATL_Sequence_Trigger cmdSetTriggerInOnStart = new Command_ATL_Sequence_SetOutTriggerOnEnd();
 				SendTriggerValues( cmdSetTriggerInOnStart, m_TriggerControl.ComboBoxTriggerOutOnEnd, 
@@ -349,7 +349,7 @@ namespace LASLife.Modules
 
 			int nCount = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count;
 
-			if(nCount > 0 && ((EATLBlockType) m_CurrentBlock.Type.Get()) == EATLBlockType.ATL_BLOCK_PAUSE )
+			if(nCount > 0 && ((EATLBlockType) m_CurrentBlock.Type.Get()) == EATLBlockType.eATLBlockPause )
 			{
 				Command_ATL_Sequence_Trigger cmdSetTriggerInOnStart = new Command_ATL_Sequence_SetDelayOutTrigger();
 				SendTriggerValues( cmdSetTriggerInOnStart, m_TriggerControl.ComboBoxTrigOutOnDelay, 
@@ -440,7 +440,7 @@ namespace LASLife.Modules
 							ETriggerQualifier eTriggerIn = (ETriggerQualifier) i;
 							// A None entry is added with the same text GetTriggerText returns, so
 							// IndexOf in UpdateTriggerCombos can select it.
-							if( eTriggerIn != ETriggerQualifier.TriggerQualifier_None)
+							if( eTriggerIn != ETriggerQualifier.eNoTrigger)
 							{
 								string strTriggerName = GetTriggerText(eTriggerIn);
 								m_TriggerControl.ComboBoxTriggerINStart.Items.Add(strTriggerName);
@@ -461,7 +461,7 @@ namespace LASLife.Modules
 						foreach( int i in aTriggersOut)
 						{
 							ETriggerQualifier eTriggerOut = (ETriggerQualifier) i;
-							if( eTriggerOut != ETriggerQualifier.TriggerQualifier_None)
+							if( eTriggerOut != ETriggerQualifier.eNoTrigger)
 							{
 								string strTriggerName = GetTriggerText(eTriggerOut);
 								// All three output combos receive the same list in the same order.
@@ -535,7 +535,7 @@ namespace LASLife.Modules
 				ETriggerQualifier eSeqTrigOutStartID		= (ETriggerQualifier)(int)block.OutTriggerOnStart.Get();
 				ETriggerQualifier eSeqTrigOutEndID			= (ETriggerQualifier)(int)block.OutTriggerOnEnd.Get();
 				ETriggerQualifier eSeqTrigOutOnDelayID		= (ETriggerQualifier)(int)block.OutTriggerOnDelay.Get();
-				if ( ((EATLBlockType) block.Type.Get()) == EATLBlockType.ATL_BLOCK_PAUSE)
+				if ( ((EATLBlockType) block.Type.Get()) == EATLBlockType.eATLBlockPause)
 				{
 					// For pause blocks the delay output trigger replaces TriggerOut, but only the
 					// name derived from it, and it selects no combo.
@@ -601,23 +601,23 @@ namespace LASLife.Modules
 
 			switch ( eTrigger )
 			{
-				case ETriggerQualifier.TriggerQualifier_None:
+				case ETriggerQualifier.eNoTrigger:
 					strTriggerName				= "None";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_IN1:
+				case ETriggerQualifier.eInTrigger1:
 					strTriggerName				= "IN 1";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_IN2:
+				case ETriggerQualifier.eInTrigger2:
 					strTriggerName				= "IN 2";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_IN3:
+				case ETriggerQualifier.eInTrigger3:
 					strTriggerName				= "IN 3";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_IN4:
+				case ETriggerQualifier.eInTrigger4:
 					strTriggerName				= "IN 4";
 					break;
 
@@ -629,35 +629,35 @@ namespace LASLife.Modules
 					strTriggerName				= "IN 6";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_OUT1:
+				case ETriggerQualifier.eOutTrigger1:
 					strTriggerName				= "OUT 1";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_OUT2:
+				case ETriggerQualifier.eOutTrigger2:
 					strTriggerName				= "OUT 2";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_OUT3:
+				case ETriggerQualifier.eOutTrigger3:
 					strTriggerName				= "OUT 3";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_OUT4:
+				case ETriggerQualifier.eOutTrigger4:
 					strTriggerName				= "OUT 4";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_OUT5:
+				case ETriggerQualifier.eOutTrigger5:
 					strTriggerName				= "OUT 5";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_OUT6:
+				case ETriggerQualifier.eOutTrigger6:
 					strTriggerName				= "OUT 6";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_OUT7:
+				case ETriggerQualifier.eOutTrigger7:
 					strTriggerName				= "OUT 7";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_OUT8:
+				case ETriggerQualifier.eOutTrigger8:
 					strTriggerName				= "OUT 8";
 					break;
 
@@ -677,28 +677,28 @@ namespace LASLife.Modules
 		{
 			// This is the inverse of GetTriggerText. Adding a qualifier there needs the same case
 			// here, or its selection is sent as None.
-			ETriggerQualifier eTrigger			= ETriggerQualifier.TriggerQualifier_None;
+			ETriggerQualifier eTrigger			= ETriggerQualifier.eNoTrigger;
 
 			switch ( strTriggerName )
 			{
 				case "None":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_None;
+					eTrigger					= ETriggerQualifier.eNoTrigger;
 					break;
 
 				case "IN 1":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_IN1;
+					eTrigger					= ETriggerQualifier.eInTrigger1;
 					break;
 
 				case "IN 2":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_IN2;
+					eTrigger					= ETriggerQualifier.eInTrigger2;
 					break;
 
 				case "IN 3":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_IN3;
+					eTrigger					= ETriggerQualifier.eInTrigger3;
 					break;
 
 				case "IN 4":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_IN4;
+					eTrigger					= ETriggerQualifier.eInTrigger4;
 					break;
 
 				case "IN 5":
@@ -710,40 +710,40 @@ namespace LASLife.Modules
 					break;
 
 				case "OUT 1":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_OUT1;
+					eTrigger					= ETriggerQualifier.eOutTrigger1;
 					break;
 
 				case "OUT 2":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_OUT2;
+					eTrigger					= ETriggerQualifier.eOutTrigger2;
 					break;
 
 				case "OUT 3":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_OUT3;
+					eTrigger					= ETriggerQualifier.eOutTrigger3;
 					break;
 
 				case "OUT 4":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_OUT4;
+					eTrigger					= ETriggerQualifier.eOutTrigger4;
 					break;
 
 				case "OUT 5":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_OUT5;
+					eTrigger					= ETriggerQualifier.eOutTrigger5;
 					break;
 
 				case "OUT 6":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_OUT6;
+					eTrigger					= ETriggerQualifier.eOutTrigger6;
 					break;
 
 				case "OUT 7":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_OUT7;
+					eTrigger					= ETriggerQualifier.eOutTrigger7;
 					break;
 
 				case "OUT 8":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_OUT8;
+					eTrigger					= ETriggerQualifier.eOutTrigger8;
 					break;
 
 				// Unknown or empty names are sent as None.
 				default:
-					eTrigger					= ETriggerQualifier.TriggerQualifier_None;
+					eTrigger					= ETriggerQualifier.eNoTrigger;
 					break;
 			}
 
@@ -759,7 +759,7 @@ namespace LASLife.Modules
 				ETriggerQualifier eTrigger = GetTriggerQualifier(strTriggerName);
 				return eTrigger;
 			}
-			return ETriggerQualifier.TriggerQualifier_None;
+			return ETriggerQualifier.eNoTrigger;
 		}
 
 		private void SendTriggerValues( Command_ATL_Sequence_Trigger cmd, LMSComboBox Trigger, 

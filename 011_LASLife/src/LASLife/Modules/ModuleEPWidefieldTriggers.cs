@@ -115,7 +115,7 @@ namespace LASLife.Modules
             foreach (int i in InNames)
             {
                 BRABETIX.ETriggerQualifier eTrigger = (BRABETIX.ETriggerQualifier)i;
-                if (BRABETIX.ETriggerQualifier.eNone != eTrigger)
+                if (BRABETIX.ETriggerQualifier.eNoTrigger != eTrigger)
                 {
                     //	Get the trigger name associated with each trigger qualifier.
                     string strTriggerName = this.GetTriggerText(eTrigger);
@@ -135,7 +135,7 @@ namespace LASLife.Modules
             foreach (int i in OutNames)
             {
                 BRABETIX.ETriggerQualifier eTrigger = (BRABETIX.ETriggerQualifier)i;
-                if (BRABETIX.ETriggerQualifier.eNone != eTrigger)
+                if (BRABETIX.ETriggerQualifier.eNoTrigger != eTrigger)
                 {
                     //	Get the trigger name associated with each trigger qualifier.
                     string strTriggerName = this.GetTriggerText(eTrigger);
@@ -158,7 +158,7 @@ namespace LASLife.Modules
             foreach (int i in inModes)
             {
                 BRABETIX.EWFTriggerMode wfInMode = (BRABETIX.EWFTriggerMode)i;
-                if (BRABETIX.EWFTriggerMode.eWFNone != wfInMode)
+                if (BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported != wfInMode)
                 {
                     //	Check the input mode and add the text to the combo box.
                     string strModeName = this.GetTriggerModeText(wfInMode);
@@ -174,7 +174,7 @@ namespace LASLife.Modules
             foreach (int i in outModes)
             {
                 BRABETIX.EWFTriggerMode wfOutMode = (BRABETIX.EWFTriggerMode)i;
-                if (BRABETIX.EWFTriggerMode.eWFNone != wfOutMode)
+                if (BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported != wfOutMode)
                 {
                     //	Check the output mode and add the text to the combo box.
                     string strModeName = this.GetTriggerModeText(wfOutMode);
@@ -440,7 +440,7 @@ namespace LASLife.Modules
                     {
                         // The input trigger combo box is only usable when a mode other than None
                         // is chosen. It is set before Do, so it keeps its state even if Do throws.
-                        m_PanelControls.ComboBoxTriggerIn.Enabled = (InMode != BRABETIX.EWFTriggerMode.eWFNone);
+                        m_PanelControls.ComboBoxTriggerIn.Enabled = (InMode != BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported);
                         CmdSetInTrigger.Do();
                     }
                     catch (System.Exception ex)
@@ -478,7 +478,7 @@ namespace LASLife.Modules
                     CmdSetOutTriggerOnStart.Trigger = (int)eTrigger;
                     // The mode is fixed: the on-start output always uses eWFFirstStart, whatever
                     // the user chose elsewhere.
-                    CmdSetOutTriggerOnStart.TriggerMode = (int)BRABETIX.EWFTriggerMode.eWFFirstStart;
+                    CmdSetOutTriggerOnStart.TriggerMode = (int)BRABETIX.EWFTriggerMode.eWFTriggerModeFirstOnStart;
                     CmdSetOutTriggerOnStart.Description = strDescriptionTrigger;
                     CmdSetOutTriggerOnStart.bShowInGraph = this.m_PanelControls.CheckBoxShowGraphTrigOutStart.Checked;
                     CmdSetOutTriggerOnStart.bRecordInEventList = this.m_PanelControls.CheckBoxRecEventTrigOutStart.Checked;
@@ -517,7 +517,7 @@ namespace LASLife.Modules
                     CmdSetOutTriggerOnEnd.ElementID = luBlockID;
                     CmdSetOutTriggerOnEnd.Trigger = (int)eTrigger;
                     // The mode is fixed: the on-end output always uses eWFLastEnd.
-                    CmdSetOutTriggerOnEnd.TriggerMode = (int)BRABETIX.EWFTriggerMode.eWFLastEnd;
+                    CmdSetOutTriggerOnEnd.TriggerMode = (int)BRABETIX.EWFTriggerMode.eWFTriggerModeLastOnEnd;
                     CmdSetOutTriggerOnEnd.Description = strDescriptionTrigger;
                     CmdSetOutTriggerOnEnd.bShowInGraph = this.m_PanelControls.CheckBoxShowGraphTrigOutEnd.Checked;
                     CmdSetOutTriggerOnEnd.bRecordInEventList = this.m_PanelControls.CheckBoxRecEventTrigOutEnd.Checked;
@@ -569,7 +569,7 @@ namespace LASLife.Modules
                     {
                         // Mirrors the input side. With mode None the output trigger combo box is
                         // disabled, but the selected trigger is still sent.
-                        this.m_PanelControls.ComboBoxTriggerOut.Enabled = (OutMode != BRABETIX.EWFTriggerMode.eWFNone);
+                        this.m_PanelControls.ComboBoxTriggerOut.Enabled = (OutMode != BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported);
                         CmdSetOutTrigger.Do();
                     }
                     catch (System.Exception ex)
@@ -680,12 +680,12 @@ namespace LASLife.Modules
 
                     // This runs after the block type check. For a CameraSetting block with a mode
                     // other than None, the trigger combo box is enabled again.
-                    if (BRABETIX.EWFTriggerMode.eWFNone == InMode)
+                    if (BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported == InMode)
                         this.m_PanelControls.ComboBoxTriggerIn.Enabled = false;
                     else
                         this.m_PanelControls.ComboBoxTriggerIn.Enabled = true;
 
-                    if (BRABETIX.EWFTriggerMode.eWFNone == OutMode)
+                    if (BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported == OutMode)
                         this.m_PanelControls.ComboBoxTriggerOut.Enabled = false;
                     else
                         this.m_PanelControls.ComboBoxTriggerOut.Enabled = true;
@@ -705,43 +705,43 @@ namespace LASLife.Modules
 
             switch (eTrigger)
             {
-                case BRABETIX.ETriggerQualifier.eNone:
+                case BRABETIX.ETriggerQualifier.eNoTrigger:
                     strRetTriggerName = "None";
                     break;
-                case BRABETIX.ETriggerQualifier.eIn1:
+                case BRABETIX.ETriggerQualifier.eInTrigger1:
                     strRetTriggerName = "IN 1";
                     break;
-                case BRABETIX.ETriggerQualifier.eIn2:
+                case BRABETIX.ETriggerQualifier.eInTrigger2:
                     strRetTriggerName = "IN 2";
                     break;
-                case BRABETIX.ETriggerQualifier.eIn3:
+                case BRABETIX.ETriggerQualifier.eInTrigger3:
                     strRetTriggerName = "IN 3";
                     break;
-                case BRABETIX.ETriggerQualifier.eIn4:
+                case BRABETIX.ETriggerQualifier.eInTrigger4:
                     strRetTriggerName = "IN 4";
                     break;
-                case BRABETIX.ETriggerQualifier.eOut1:
+                case BRABETIX.ETriggerQualifier.eOutTrigger1:
                     strRetTriggerName = "OUT 1";
                     break;
-                case BRABETIX.ETriggerQualifier.eOut2:
+                case BRABETIX.ETriggerQualifier.eOutTrigger2:
                     strRetTriggerName = "OUT 2";
                     break;
-                case BRABETIX.ETriggerQualifier.eOut3:
+                case BRABETIX.ETriggerQualifier.eOutTrigger3:
                     strRetTriggerName = "OUT 3";
                     break;
-                case BRABETIX.ETriggerQualifier.eOut4:
+                case BRABETIX.ETriggerQualifier.eOutTrigger4:
                     strRetTriggerName = "OUT 4";
                     break;
-                case BRABETIX.ETriggerQualifier.eOut5:
+                case BRABETIX.ETriggerQualifier.eOutTrigger5:
                     strRetTriggerName = "OUT 5";
                     break;
-                case BRABETIX.ETriggerQualifier.eOut6:
+                case BRABETIX.ETriggerQualifier.eOutTrigger6:
                     strRetTriggerName = "OUT 6";
                     break;
-                case BRABETIX.ETriggerQualifier.eOut7:
+                case BRABETIX.ETriggerQualifier.eOutTrigger7:
                     strRetTriggerName = "OUT 7";
                     break;
-                case BRABETIX.ETriggerQualifier.eOut8:
+                case BRABETIX.ETriggerQualifier.eOutTrigger8:
                     strRetTriggerName = "OUT 8";
                     break;
                 case BRABETIX.ETriggerQualifier.eIn5:
@@ -761,27 +761,27 @@ namespace LASLife.Modules
         // Get the trigger qualifier from the trigger name.
         private BRABETIX.ETriggerQualifier GetTriggerQualifier(string strTriggerName)
         {
-            BRABETIX.ETriggerQualifier eRetTrigger = BRABETIX.ETriggerQualifier.eNone;
+            BRABETIX.ETriggerQualifier eRetTrigger = BRABETIX.ETriggerQualifier.eNoTrigger;
 
             if (String.Compare(strTriggerName, "None") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eNone;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eNoTrigger;
             }
             else if (String.Compare(strTriggerName, "IN 1") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eIn1;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eInTrigger1;
             }
             else if (String.Compare(strTriggerName, "IN 2") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eIn2;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eInTrigger2;
             }
             else if (String.Compare(strTriggerName, "IN 3") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eIn3;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eInTrigger3;
             }
             else if (String.Compare(strTriggerName, "IN 4") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eIn4;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eInTrigger4;
             }
             else if (String.Compare(strTriggerName, "IN 5") == 0)
             {
@@ -793,39 +793,39 @@ namespace LASLife.Modules
             }
             else if (String.Compare(strTriggerName, "OUT 1") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eOut1;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eOutTrigger1;
             }
             else if (String.Compare(strTriggerName, "OUT 2") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eOut2;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eOutTrigger2;
             }
             else if (String.Compare(strTriggerName, "OUT 3") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eOut3;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eOutTrigger3;
             }
             else if (String.Compare(strTriggerName, "OUT 4") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eOut4;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eOutTrigger4;
             }
             else if (String.Compare(strTriggerName, "OUT 5") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eOut5;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eOutTrigger5;
             }
             else if (String.Compare(strTriggerName, "OUT 6") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eOut6;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eOutTrigger6;
             }
             else if (String.Compare(strTriggerName, "OUT 7") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eOut7;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eOutTrigger7;
             }
             else if (String.Compare(strTriggerName, "OUT 8") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eOut8;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eOutTrigger8;
             }
             else
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eNone;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eNoTrigger;
             }
             return eRetTrigger;
         }
@@ -837,25 +837,25 @@ namespace LASLife.Modules
 
             switch (eTrigger)
             {
-                case BRABETIX.EWFTriggerMode.eWFNone:
+                case BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported:
                     strRetTriggerName = "None";
                     break;
-                case BRABETIX.EWFTriggerMode.eWFFirst:
+                case BRABETIX.EWFTriggerMode.eWFTriggerModeFirst:
                     strRetTriggerName = "First";
                     break;
-                case BRABETIX.EWFTriggerMode.eWFEach:
+                case BRABETIX.EWFTriggerMode.eWFTriggerModeEach:
                     strRetTriggerName = "Each";
                     break;
-                case BRABETIX.EWFTriggerMode.eWFFirstStart:
+                case BRABETIX.EWFTriggerMode.eWFTriggerModeFirstOnStart:
                     strRetTriggerName = "First Start";
                     break;
-                case BRABETIX.EWFTriggerMode.eWFEachStart:
+                case BRABETIX.EWFTriggerMode.eWFTriggerModeEachOnStart:
                     strRetTriggerName = "Each Start";
                     break;
-                case BRABETIX.EWFTriggerMode.eWFEachEnd:
+                case BRABETIX.EWFTriggerMode.eWFTriggerModeEachOnEnd:
                     strRetTriggerName = "Each End";
                     break;
-                case BRABETIX.EWFTriggerMode.eWFLastEnd:
+                case BRABETIX.EWFTriggerMode.eWFTriggerModeLastOnEnd:
                     strRetTriggerName = "Last End";
                     break;
                 default:
@@ -870,38 +870,38 @@ namespace LASLife.Modules
         private BRABETIX.EWFTriggerMode GetTriggerModeQualifier(string strTriggerName)
         {
 
-            BRABETIX.EWFTriggerMode eRetTrigger = BRABETIX.EWFTriggerMode.eWFNone;
+            BRABETIX.EWFTriggerMode eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported;
             if (String.Compare(strTriggerName, "None") == 0)
             {
-                eRetTrigger = BRABETIX.EWFTriggerMode.eWFNone;
+                eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported;
             }
             else if (String.Compare(strTriggerName, "First") == 0)
             {
-                eRetTrigger = BRABETIX.EWFTriggerMode.eWFFirst;
+                eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeFirst;
             }
             else if (String.Compare(strTriggerName, "Each") == 0)
             {
-                eRetTrigger = BRABETIX.EWFTriggerMode.eWFEach;
+                eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeEach;
             }
             else if (String.Compare(strTriggerName, "First Start") == 0)
             {
-                eRetTrigger = BRABETIX.EWFTriggerMode.eWFFirstStart;
+                eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeFirstOnStart;
             }
             else if (String.Compare(strTriggerName, "Each Start") == 0)
             {
-                eRetTrigger = BRABETIX.EWFTriggerMode.eWFEachStart;
+                eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeEachOnStart;
             }
             else if (String.Compare(strTriggerName, "Last End") == 0)
             {
-                eRetTrigger = BRABETIX.EWFTriggerMode.eWFLastEnd;
+                eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeLastOnEnd;
             }
             else if (String.Compare(strTriggerName, "Each End") == 0)
             {
-                eRetTrigger = BRABETIX.EWFTriggerMode.eWFEachEnd;
+                eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeEachOnEnd;
             }
             else
             {
-                eRetTrigger = BRABETIX.EWFTriggerMode.eWFNone;
+                eRetTrigger = BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported;
             }
             return eRetTrigger;
         }
@@ -916,7 +916,7 @@ namespace LASLife.Modules
                 ETriggerQualifier eTrigger = GetTriggerQualifier(text);
                 return eTrigger;
             }
-            return BRABETIX.ETriggerQualifier.eNone;
+            return BRABETIX.ETriggerQualifier.eNoTrigger;
         }
 
         /// <summary>

@@ -9,7 +9,6 @@ using HWServerConnection;
 using CommonDataStructures;
 using GUISubject;
 using GUISubject.SubjectNodes;
-using GUISubject.Enums;
 using VelmeTro.GUI;
 using VelmeTro.General;
 using CommonDataStructures.ROIs;
@@ -19,6 +18,11 @@ using CommonDataStructures.SISystem;
 using ResLibrary;
 using CommonDataStructures.Attachments;
 using LASLife.NewFCSWizard;
+using LASLife.Viewer.Decorator;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
+using EROIType = TaldeVel.EROIType;
+using ROI = CommonDataStructures.ROIs.ROI;
+using ROISet = CommonDataStructures.ROIs.ROISet;
 
 
 namespace LASLife.Modules
@@ -248,8 +252,8 @@ namespace LASLife.Modules
 			m_ComboBoxPinholeUnit.Size = new Size(100, 23);
 			m_ComboBoxPinholeUnit.Text = "m";
 			m_ComboBoxPinholeUnit.Enabled = true;
-			m_ComboBoxPinholeUnit.Items.Add(new ComboItem("µm", EPinholeUnit.PinholeUnit_Micrometer));
-			m_ComboBoxPinholeUnit.Items.Add(new ComboItem("AU", EPinholeUnit.PinholeUnit_AU));
+			m_ComboBoxPinholeUnit.Items.Add(new ComboItem("µm", EPinholeUnit.eMeter));
+			m_ComboBoxPinholeUnit.Items.Add(new ComboItem("AU", EPinholeUnit.eAU));
 			m_ComboBoxPinholeUnit.SelectedIndex = 0;
 			m_ComboBoxPinholeUnit.SelectedIndexChanged += new EventHandler(m_ComboBoxPinholeUnit_SelectedIndexChanged);
 
@@ -496,15 +500,15 @@ namespace LASLife.Modules
 
 					ComboItem v = (ComboItem)m_ComboBoxPinholeUnit.SelectedItem;
 
-					if ((EPinholeUnit)v.ID == EPinholeUnit.PinholeUnit_AU)
+					if ((EPinholeUnit)v.ID == EPinholeUnit.eAU)
 					{
 						m_TextBoxPinhole.Text = System.Convert.ToString(Math.Round(dPinholeAU, 2));
 						m_LabelPinholeUnit.Text = "P AU";
 					}
 
-					if ((EPinholeUnit)v.ID == EPinholeUnit.PinholeUnit_Micrometer)
+					if ((EPinholeUnit)v.ID == EPinholeUnit.eMeter)
 					{
-						RALVONOQuantity quantitypinhole = new RALVONOQuantity();
+						LMSQuantity quantitypinhole = new LMSQuantity();
 						quantitypinhole.BaseUnit = "m";
 						quantitypinhole.Value = dPinholeMeter;
 						quantitypinhole.CreateFullString(dPinholeMeter, 2); //0==all
@@ -551,15 +555,15 @@ namespace LASLife.Modules
 
 				ComboItem selValue						= (ComboItem)m_ComboBoxPinholeUnit.SelectedItem;
 				
-				if ((EPinholeUnit)selValue.ID == EPinholeUnit.PinholeUnit_AU)
+				if ((EPinholeUnit)selValue.ID == EPinholeUnit.eAU)
 				{
 					m_TextBoxPinhole.Text = System.Convert.ToString(Math.Round(dPinholeAU, 2));
 					m_LabelPinholeUnit.Text = "P AU";
 				}
 
-				if ((EPinholeUnit)selValue.ID == EPinholeUnit.PinholeUnit_Micrometer)
+				if ((EPinholeUnit)selValue.ID == EPinholeUnit.eMeter)
 				{
-					RALVONOQuantity quantitypinhole = new RALVONOQuantity();
+					LMSQuantity quantitypinhole = new LMSQuantity();
 					quantitypinhole.BaseUnit = "m";
 					quantitypinhole.Value = dPinholeMeter;
 					quantitypinhole.CreateFullString(dPinholeMeter, 2);
@@ -631,14 +635,14 @@ namespace LASLife.Modules
 		private void CreateCrosshairViewer()
 		{
 			// create a crosshair
-			if (m_ViewerSubject.RoiButtons.CurrentRoiAction.Value != EViewerROIMode.IdFixPoint)
+			if (m_ViewerSubject.RoiButtons.CurrentRoiAction.Value != EViewerROIMode.eCreateCrossHair)
 			{
 				UpdateCrossHair();
 			}
 
 			// Setting fix-point mode raises a CurrentRoiAction change, which the observer handles
 			// in the ViewerRoi block.
-			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.IdFixPoint);
+			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eCreateCrossHair);
 
 			m_Observer.Update();
 		}
@@ -719,7 +723,7 @@ namespace LASLife.Modules
 				// Screen space is the image pixel grid, so crosshair pixel positions map directly
 				// through this transform.
 				returntrans.DrawingArea = new RectangleF(0, 0, imagedescription.GetDimDescription(0).NumberOfElements, imagedescription.GetDimDescription(1).NumberOfElements);
-				returntrans.YStart = EnumYOrigin.eLeftUpper;
+				returntrans.YStart = EnumYOrigin.Top;
 				// The world rectangle is centered on the origin. X uses the negated origin and Y
 				// does not. Example: length 100 and origin 0 give -50..50 on both axes.
 				returntrans.WorldCoordinates = new RectangleF((float)(-imagedescription.GetDimDescription(0).Origin - ((imagedescription.GetDimDescription(0).Length / 2))), //left
@@ -891,7 +895,7 @@ namespace LASLife.Modules
 			// then be stale until the next change in FCS mode.
 			EATLUIMode atlMode = (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
 
-			if (atlMode != EATLUIMode.ATLModeFCS)
+			if (atlMode != EATLUIMode.eATLUIModeWizardFCS)
 				return;
 
 			// Pinhole
@@ -944,7 +948,7 @@ namespace LASLife.Modules
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ScanState))
 			{	
 				EScanState scanState	= (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-				bool IsScanIdle			= scanState == EScanState.ssIdle;
+				bool IsScanIdle			= scanState == EScanState.eScanIdle;
 
 				bool bIsRunning			= (bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
 
@@ -963,9 +967,9 @@ namespace LASLife.Modules
 					if (!bIsRunning)
 					{
 						EFCS_Step currentFCSStep = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
-						if (currentFCSStep == EFCS_Step.MEASUREMENT)
+						if (currentFCSStep == EFCS_Step.eFCS_StepMeasurement)
 						{
-							if (currROI != EViewerROIMode.IdFixPoint)
+							if (currROI != EViewerROIMode.eCreateCrossHair)
 							{
 								CreateCrosshairViewer();
 
@@ -1005,10 +1009,10 @@ namespace LASLife.Modules
 			if(m_Observer.HasEntryChanged(MultipleViewerSubjectNode.Instance.CrosshairPosition))
 			{
 					EScanState scanState	= (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-					bool IsScanIdle			= scanState == EScanState.ssIdle;
+					bool IsScanIdle			= scanState == EScanState.eScanIdle;
 
 				EFCS_Step currentFCSStep = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
-				if(currentFCSStep == EFCS_Step.MEASUREMENT)
+				if(currentFCSStep == EFCS_Step.eFCS_StepMeasurement)
 				{
 					bool bIsRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
 
@@ -1016,7 +1020,7 @@ namespace LASLife.Modules
 					{
 						EViewerROIMode currROI	= (EViewerROIMode)(m_ViewerSubject.RoiButtons.CurrentRoiAction.Get());
 
-						if(currROI == EViewerROIMode.IdFixPoint)
+						if(currROI == EViewerROIMode.eCreateCrossHair)
 						{
 							// The first crosshair update after switching into fix-point mode is
 							// taken only if it differs from the default center position. This
@@ -1056,18 +1060,18 @@ namespace LASLife.Modules
 			if(m_Observer.HasEntryChanged(MultipleViewerSubjectNode.Instance.RoiButtons.CurrentRoiAction))
 			{
 				EFCS_Step currentFCSStep = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
-				if(currentFCSStep == EFCS_Step.MEASUREMENT)
+				if(currentFCSStep == EFCS_Step.eFCS_StepMeasurement)
 				{
 					EViewerROIMode currROI	= (EViewerROIMode)(m_ViewerSubject.RoiButtons.CurrentRoiAction.Get());
 				
-					if(currROI == EViewerROIMode.IdFixPoint)
+					if(currROI == EViewerROIMode.eCreateCrossHair)
 					{
 						CreateBleachROI();
 						// Set after building the ROI, so the crosshair update raised by the mode
 						// change is filtered once.
 						m_bRoiActionchanged = true;
 					}
-					else if(currROI == EViewerROIMode.IdNavigate)
+					else if(currROI == EViewerROIMode.eNone)
 					{
 						// Returning to navigate mode recentres the crosshair and re-enters
 						// fix-point mode.
@@ -1083,7 +1087,7 @@ namespace LASLife.Modules
 			   m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY))
 			{
 				EFCS_Step currentFCSStep = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
-				if(currentFCSStep == EFCS_Step.MEASUREMENT)
+				if(currentFCSStep == EFCS_Step.eFCS_StepMeasurement)
 				{
 					// A format change always recentres in the measurement step, discarding the
 					// user's crosshair.
@@ -1095,7 +1099,7 @@ namespace LASLife.Modules
 			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep))
 			{
 				EFCS_Step currentFCSStep = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
-				if (currentFCSStep == EFCS_Step.MEASUREMENT)
+				if (currentFCSStep == EFCS_Step.eFCS_StepMeasurement)
 				{
 					bool bIsRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
 
@@ -1165,7 +1169,7 @@ namespace LASLife.Modules
 				
 				ComboItem selValue	= (ComboItem)m_ComboBoxPinholeUnit.SelectedItem;
 
-				if ((EPinholeUnit)selValue.ID == EPinholeUnit.PinholeUnit_AU)
+				if ((EPinholeUnit)selValue.ID == EPinholeUnit.eAU)
 				{
 					double dPinholeAUMin = (double)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeAUMin.Get();
 					double dPinholeAUMax = (double)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeAUMax.Get();
@@ -1180,7 +1184,7 @@ namespace LASLife.Modules
 					m_Observer.Update();
 				}
 
-				if ((EPinholeUnit)selValue.ID == EPinholeUnit.PinholeUnit_Micrometer)
+				if ((EPinholeUnit)selValue.ID == EPinholeUnit.eMeter)
 				{
 					// Convert from the displayed unit back to metres. Example: exponent -6 turns a
 					// typed 50 into 5e-5.

@@ -98,17 +98,17 @@ namespace LASLife.Modules
             BRABETIX.EFlimAcquisitionTimeMode aqTimeMode = (BRABETIX.EFlimAcquisitionTimeMode)ServerStateNode_Root.Instance.Acquire.FLIM.AcquisitionTimeMode.Value;
             switch (aqTimeMode)
             {
-                case BRABETIX.EFlimAcquisitionTimeMode.TimeSeriesRecording:
+                case BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModeDuration:
                     this.panelDurationImage.Enabled = true;
                     this.TextBoxRepititions.Enabled = false;
                     this.TextBoxMaxPhotons.Enabled = false;
                     break;
-                case BRABETIX.EFlimAcquisitionTimeMode.AquireMaxPhotons:
+                case BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModePhotonLevel:
                     this.panelDurationImage.Enabled = false;
                     this.TextBoxRepititions.Enabled = false;
                     this.TextBoxMaxPhotons.Enabled = true;
                     break;
-                case BRABETIX.EFlimAcquisitionTimeMode.FrameRepetitions:
+                case BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModeRepetition:
                     this.panelDurationImage.Enabled = false;
                     this.TextBoxRepititions.Enabled = true;
                     this.TextBoxMaxPhotons.Enabled = false;
@@ -143,13 +143,13 @@ namespace LASLife.Modules
             BRABETIX.EFlimAcquisitionTimeMode aqTimeMode = (BRABETIX.EFlimAcquisitionTimeMode)ServerStateNode_Root.Instance.Acquire.FLIM.AcquisitionTimeMode.Value;
             switch (aqTimeMode)
             {
-                case BRABETIX.EFlimAcquisitionTimeMode.TimeSeriesRecording:
+                case BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModeDuration:
                     this.RadioImageDuration.Checked = true;
                     break;
-                case BRABETIX.EFlimAcquisitionTimeMode.AquireMaxPhotons:
+                case BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModePhotonLevel:
                     this.RadioAquireMaxPhotons.Checked = true;
                     break;
-                case BRABETIX.EFlimAcquisitionTimeMode.FrameRepetitions:
+                case BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModeRepetition:
                     this.RadioFrameRepititions.Checked = true;
                     break;
             }
@@ -203,7 +203,7 @@ namespace LASLife.Modules
 
             this.UpdateFrameRepititions();
 
-            ServerStateNode_Root.Instance.Acquire.FLIM.AcquisitionTimeMode.Value = (int)BRABETIX.EFlimAcquisitionTimeMode.FrameRepetitions;
+            ServerStateNode_Root.Instance.Acquire.FLIM.AcquisitionTimeMode.Value = (int)BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModeRepetition;
             this.UpdateAcquisitionMode();
             m_Observer.Update();
         }
@@ -211,7 +211,7 @@ namespace LASLife.Modules
         {
             this.UpdateDurationTime();
 
-            ServerStateNode_Root.Instance.Acquire.FLIM.AcquisitionTimeMode.Value = (int)BRABETIX.EFlimAcquisitionTimeMode.TimeSeriesRecording;
+            ServerStateNode_Root.Instance.Acquire.FLIM.AcquisitionTimeMode.Value = (int)BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModeDuration;
             this.UpdateAcquisitionMode();
             m_Observer.Update();
         }
@@ -219,7 +219,7 @@ namespace LASLife.Modules
         {
             this.UpdateMaxPhotonCount();
 
-            ServerStateNode_Root.Instance.Acquire.FLIM.AcquisitionTimeMode.Value = (int)BRABETIX.EFlimAcquisitionTimeMode.AquireMaxPhotons;
+            ServerStateNode_Root.Instance.Acquire.FLIM.AcquisitionTimeMode.Value = (int)BRABETIX.EFlimAcquisitionTimeMode.eFlimAcquisitionTimeModePhotonLevel;
             this.UpdateAcquisitionMode();
             m_Observer.Update();
         }

@@ -124,7 +124,7 @@ namespace LASLife.Modules
 			m_Observer.Register(m_DefinitionStep);
 			// Only steps ordered after efrapStepBleach can be deleted, so the bleach step itself
 			// and any earlier step never show the Delete button.
-			if ((EFRAPDefinitionStep)m_DefinitionStep.StepType.Get()>EFRAPDefinitionStep.efrapStepBleach)
+			if ((EFRAPDefinitionStep)m_DefinitionStep.StepType.Get()>EFRAPDefinitionStep.eFRAPDefinitionStepBleach)
 				m_ButtonDelete.Visible = true;
 			else
 				m_ButtonDelete.Visible = false;

@@ -8,7 +8,6 @@ using VelmeTro.SubControls;
 using LASLife.Controls;
 using ResLibrary;
 using GUISubject;
-using GUISubject.Enums;
 using GUILogic;
 using HWServerConnection;
 using CommonDataStructures;
@@ -702,12 +701,12 @@ namespace LASLife.Modules
         // These viewer entries are set first and published together by the single
         // SubjectManager.Update below, so observers see the overlay, channel mask, view mode and
         // partition as one change.
-        GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.Overlay.Set(true);
+        LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.Overlay.Set(true);
         // Builds a bitmask with one bit per channel, e.g. channels 0 and 2 give 1 | 4 = 5; when
         // both indices are equal a single bit is set, so only that channel shows.
-        GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ActiveChannels.Set((uint)(1u << firstChannelIndex | 1u << secondChannelIndex));
-        GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ViewMode.Set(EViewMode.eViewMode_YConstant);
-        GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ActivePartitionIndex.Set(2);
+        LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.ActiveChannels.Set((uint)(1u << firstChannelIndex | 1u << secondChannelIndex));
+        LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.ViewMode.Set(LASLife.Viewer.EViewMode.eSingle);
+        LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.ActivePartitionIndex.Set(2);
         SubjectManager.Update();
       }
     }

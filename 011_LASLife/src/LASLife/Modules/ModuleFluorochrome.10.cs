@@ -38,7 +38,7 @@ namespace LASLife.Modules
                 // Nothing changes unless the currently active camera channel is switched on.
                 if (channel.IsActive.Value)
                 {
-                    int iImageID_ = (int)GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageID.Get();
+                    int iImageID_ = (int)LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get();
                     CommonDataStructures.LUTs.LUTSetting[] luts = CommonDataStructures.LUTs.LUTRepository.Instance.GetLUTSettings(iImageID_);
                     if (luts.Length > 0)
                     {
@@ -106,7 +106,7 @@ namespace LASLife.Modules
                 HWServerConnection.ServerStateNode_CameraChannel channel = GetChannelFromIndex(0);
                 if (channel != null)
                 {
-                    Viewer.Forms.FormLUTSelection formLUTSelect = new Viewer.Forms.FormLUTSelection(false);
+                    LASLife.Forms.FormLUTSelection formLUTSelect = new LASLife.Forms.FormLUTSelection(false);
                     // The dialog starts on the LUT currently stored for this step, and the stored
                     // name is replaced only when the user confirms with OK.
                     formLUTSelect.SelectedLUT = m_GISTSpecialChannelList[iChannelID].sLUTName;
@@ -290,7 +290,7 @@ namespace LASLife.Modules
                 
                 // Only while a scan is running in the acquire step does the repeat count become
                 // the stop frame, both in the text box and back on the server.
-                if (eScanState != EScanState.ScanState_IDLE && m_eCurrentGISTStep == BRABETIX.EGIST_Step.GIST_ACQUIRE)
+                if (eScanState != EScanState.eScanIdle && m_eCurrentGISTStep == BRABETIX.EGIST_Step.GIST_ACQUIRE)
                 {
                     int iRepeatCount = (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.TStackInfo.RepeatCount.Value;
                     m_tbGISTAutomaticImageAcquisitionStopAtFrame.Text = iRepeatCount.ToString();

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using FSMxGUILibrary;
 using System.Windows.Forms;
 using GUILibrary;
 using GUISubject;

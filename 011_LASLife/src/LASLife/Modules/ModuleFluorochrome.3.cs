@@ -126,7 +126,7 @@ namespace LASLife.Modules
 				// The value is cast to UInt32 before the enum, so it has to fit the underlying
 				// enum type. The LUT set is refreshed only for a camera source.
 				EDataSource SourceType = (EDataSource)(UInt32)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
-				if(SourceType == EDataSource.CAMERA)
+				if(SourceType == EDataSource.eDataSourceCamera)
 					UpdateLUTSet();
 			}
 

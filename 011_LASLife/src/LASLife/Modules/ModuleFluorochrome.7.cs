@@ -16,6 +16,8 @@ using GUILogic;
 using Microsoft.Win32;
 using MacroInterface;
 using ResLibrary;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
+using ViewerSubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
 	
 namespace LASLife.Modules
 {
@@ -548,7 +550,7 @@ namespace LASLife.Modules
 		private void SetNewAutoFocusHSLUT()
 		{
 			// This function only works if AFHDControl actve
-            Viewer.Forms.FormLUTSelection m_frmLUTSelection = new Viewer.Forms.FormLUTSelection(false);
+            LASLife.Forms.FormLUTSelection m_frmLUTSelection = new LASLife.Forms.FormLUTSelection(false);
 			// The dialog opens with the name last stored on the control. That name is empty until
 			// UpdateAutoFocusHSLUTSet has run at least once.
 			m_frmLUTSelection.SelectedLUT = m_AFHSChannelControl.sLUTName;

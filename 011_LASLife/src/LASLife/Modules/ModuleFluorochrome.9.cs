@@ -15,6 +15,7 @@ using SoftwarePatterns;
 using GUISubject;
 using GUISubject.SubjectNodes;
 using CommonDataStructures.LUTs;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.Modules
 {

@@ -55,7 +55,7 @@ namespace LASLife.Modules
 
             m_sLUTName = "Green";
             m_nChannelNumber = 0;
-            m_eChannel = EChannel.ECH_A0;
+            m_eChannel = EChannel.eChannel1;
 
             // Must run before CreateControls, which builds the LUT preview from the "Green"
             // default set above.
@@ -187,7 +187,7 @@ namespace LASLife.Modules
 
         private void m_ButtonLUTSelection_Click(object sender, EventArgs e)
         {
-            Viewer.Forms.FormLUTSelection formSelecteLUT = new Viewer.Forms.FormLUTSelection(false);
+            LASLife.Forms.FormLUTSelection formSelecteLUT = new LASLife.Forms.FormLUTSelection(false);
             formSelecteLUT.SelectedLUT = LUTName;
             // The dialog opens only when ScanState is 0. Otherwise the click does nothing and the
             // LUT is not changed.

@@ -339,8 +339,8 @@ namespace LASLife.Modules
         private void CheckButtonVisibility()
         {
             // The buttons are shown only in ATL mode. The ATL mode value is cast through int to
-            // the eMode enum.
-            bool isAutoATL = AcquireModes.eMode.ModeATL == (AcquireModes.eMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
+            // EATLUIMode.
+            bool isAutoATL = EATLUIMode.eATLUIModeATL == (EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
 
             bool isPatternDevelopmentStep = false;
             bool isPumpAcquireStep = false;

@@ -656,7 +656,7 @@ namespace LASLife.Modules
 
             // The free version shows the two groups empty, because they are cleared before this
             // check.
-            if (License.LicenseHelper.IsFreeVersion)
+            if (CommonDataStructures.License.LicenseHelper.IsFreeVersion)
             {
 				return;
 			}
@@ -727,7 +727,7 @@ namespace LASLife.Modules
 		/// </summary>
 		protected void UpdateComboSettings(string sCurrentSetting, bool bWithEvent)
 		{
-			if (License.LicenseHelper.IsFreeVersion)
+			if (CommonDataStructures.License.LicenseHelper.IsFreeVersion)
             {
 				return;
 			}

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using CommonDataStructures;
+using SISystem = CommonDataStructures.SISystem;
 using GUISubject;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
@@ -770,13 +771,13 @@ namespace LASLife.Modules
             // Physical shift is the pixel size times the pixel shift. For example, 356.29 µm /
             // 1024 px * 10 px gives about 3.48 µm. This assumes the image width is not zero.
             lmsQuantity.Value = (double)physSize.Width / (int)m_EntryImageWidth.Get() * (double)m_NumUpDown_PixelX.Value;
-            m_LabelMicroShiftX.Text = lmsQuantity.CreateFullSIString(SISystem.EnumSIPotentials.LIMITED, 2);
+            m_LabelMicroShiftX.Text = lmsQuantity.CreateFullSIString(SISystem.EnumSIPotentials.eNone, 2);
 
             lmsQuantity = new SISystem.LMSQuantity();
             lmsQuantity.BaseUnit = "m";
             // Same conversion for Y, using the physical height and the pixel height.
             lmsQuantity.Value = (double)physSize.Height / (int)m_EntryImageHeight.Get() * (double)m_NumUpDown_PixelY.Value;
-            m_LabelMicroShiftY.Text = lmsQuantity.CreateFullSIString(SISystem.EnumSIPotentials.LIMITED, 2);
+            m_LabelMicroShiftY.Text = lmsQuantity.CreateFullSIString(SISystem.EnumSIPotentials.eNone, 2);
             m_Timer.Start();
         }
 
@@ -1155,12 +1156,12 @@ namespace LASLife.Modules
             SISystem.LMSQuantity lmsQuantity = new SISystem.LMSQuantity();
             lmsQuantity.BaseUnit = "m";
             lmsQuantity.Value = (double)physSize.Width;
-            string valueStrX = lmsQuantity.CreateFullSIString(SISystem.EnumSIPotentials.LIMITED, 2);
+            string valueStrX = lmsQuantity.CreateFullSIString(SISystem.EnumSIPotentials.eNone, 2);
 
             lmsQuantity = new SISystem.LMSQuantity();
             lmsQuantity.BaseUnit = "m";
             lmsQuantity.Value = (double)physSize.Height;
-            string valueStrY = lmsQuantity.CreateFullSIString(SISystem.EnumSIPotentials.LIMITED, 2);
+            string valueStrY = lmsQuantity.CreateFullSIString(SISystem.EnumSIPotentials.eNone, 2);
 
             m_LabelValPhysLength.Text = valueStrX + " x " + valueStrY;
         }

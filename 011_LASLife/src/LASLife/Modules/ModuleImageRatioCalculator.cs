@@ -274,7 +274,7 @@ namespace LASLife.Modules
 					IImage frame = m_FrameFilter.GetFrame((long)(int)MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get());
 					ROIEvaluator roiEvaluator = new ROIEvaluator();
 					roiEvaluator.InputImage = frame;
-					roiEvaluator.ROI = m_roiSet[0];
+					roiEvaluator.ROI = (ROI)m_roiSet[0];
 					roiEvaluator.ROI.ROIColor = Color.Yellow;
 					// fix for #10081
 					roiEvaluator.ROI.Name = "Background";

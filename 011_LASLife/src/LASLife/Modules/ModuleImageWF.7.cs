@@ -23,7 +23,6 @@ using VelmeTro.GUI;
 using VelmeTro.SubControls;
 
 using GUISubject;
-using GUISubject.GUIDataTable;
 
 using MacroInterface;
 

@@ -205,7 +205,7 @@ namespace LASLife.Modules
 			EGIST_Step gistStep = (EGIST_Step)ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value;
 			// While GIST is calculating or ready to apply, the scan-dependent enablers are removed
 			// so they no longer change the enabled state of their controls.
-			bool bGIST_PreFRCIdle = ((atlMode == EATLUIMode.GIST_UI) && (gistStep == EGIST_Step.STEP_1_CALCULATING || gistStep == EGIST_Step.STEP_2_READY_TO_APPLY));
+			bool bGIST_PreFRCIdle = ((atlMode == EATLUIMode.GIST) && (gistStep == EGIST_Step.STEP_1_CALCULATING || gistStep == EGIST_Step.STEP_2_READY_TO_APPLY));
 			if(bGIST_PreFRCIdle == true)
 			{
 				DisposeScanDependentEnabler();

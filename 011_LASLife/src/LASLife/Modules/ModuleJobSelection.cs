@@ -8,6 +8,7 @@ using HWServerConnection;
 using VelmeTro.GUI;
 using SoftwarePatterns;
 using BRABETIX;
+using LASAF;
 
 namespace LASLife.Modules
 {

@@ -678,7 +678,7 @@ namespace LASLife.Modules
 				m_ComboBoxBandWidthMode.Tag = elementList;
 				int j = 0;
 
-				// Only E_BW_PARTITION is added to the combo box, so the list has at most one entry
+				// Only eLambdaBandWidthModeVariable is added to the combo box, so the list has at most one entry
 				// and any other mode stored in the hardware state ends up with no selection.
 				foreach (ELambdaBandWidthMode i in System.Enum.GetValues(typeof(ELambdaBandWidthMode)))
 				{

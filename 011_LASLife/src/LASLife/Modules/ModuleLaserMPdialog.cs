@@ -1171,12 +1171,12 @@ namespace LASLife.Modules
 		private void SetShutterText()
 		{
 			string shutterText = "";
-			if( m_nLaserType == ( int )eLaserType.MP )
+			if( m_nLaserType == ( int )BRABETIX.EAotfQualifier.eMP )
 			{
 				this.Text = "MP Laser Configuration";
                 shutterText = "MP-Shutter";
 			}
-			if( m_nLaserType == ( int )eLaserType.MP_2 )
+			if( m_nLaserType == ( int )BRABETIX.EAotfQualifier.eMP2 )
 			{
 				this.Text = "MP2 Laser Configuration";
                 shutterText = "MP2-Shutter";

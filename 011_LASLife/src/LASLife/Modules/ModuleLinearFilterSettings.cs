@@ -16,7 +16,7 @@
 using System;
 
 using SoftwarePatterns;
-using ImageProcessing.KernelFilter;
+using static ImageProcessing.KernelFilter;
 using ResLibrary;
 
 using VelmeTro.GUI;

@@ -95,7 +95,7 @@ namespace LASLife.Modules
 		{
 			// The help page is chosen once, at construction, from the ATL mode; a later switch to
 			// or from FRAP_XT does not relink it.
-			LinkHelp((ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (UInt32)eATL_Mode.FRAP_XT) ? "DLG_frap_xt_setup_frap_settings.html" : "DLG_frap_setup_frap_settings.html");
+			LinkHelp((ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (UInt32)BRABETIX.EATLUIMode.eATLUIModeWizardFRAP_XT) ? "DLG_frap_xt_setup_frap_settings.html" : "DLG_frap_setup_frap_settings.html");
 
 			this.Text	= ResObj.Instance.GetString("ID_ModuleLoadSaveWizard_Caption");
 			Name		= "ModuleLoadSaveWizard";

@@ -10,7 +10,7 @@ namespace LASLife.Modules
 	using SoftwarePatterns;	
     using GUISubject;
     using MacroInterface;
-    using ImageProcessing.MergeFilter;
+    using static ImageProcessing.MergeFilter;
 	//types: DMImage
 	using TaldeVel;
 	#endregion

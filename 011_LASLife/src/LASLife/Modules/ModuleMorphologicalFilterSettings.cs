@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using VelmeTro.GUI;
 using SoftwarePatterns;
 using ResObj = ResLibrary.ResObj;
-using BitmapResObj = ResLibrary.BitmapResObj;
 using ImageProcessing;
 
 namespace LASLife.Modules

@@ -8,7 +8,7 @@ using VelmeTro.GUI;
 using TaldeVel;
 using GUISubject;
 using CommonDataStructures;
-using ImageProcessing.PSFGenerator;
+using static ImageProcessing.PSFGenerator;
 
 using SoftwarePatterns;
 using System.Diagnostics;

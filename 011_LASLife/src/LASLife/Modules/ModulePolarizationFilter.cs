@@ -17,7 +17,7 @@ namespace LASLife.Modules
         {
             // The observer is created and all of its nodes are registered before the Init calls,
             // so changes made from then on are reported.
-            this.ralvonoControlPanel1.LinkHelp("DLG_acquire_analyzer_filter_wheel.html");
+            this.lmsControlPanel1.LinkHelp("DLG_acquire_analyzer_filter_wheel.html");
             m_Observer = SubjectManager.CreateObserver("ModulePolarizationFilter");
             m_Observer.UpdateEvent += new ObserverUpdateHandler(this.OnUpdateObserver);
             m_Observer.Register(ServerStateNode_Root.Instance.Confocal.HWParameter.PolFW.CurrentSlotPosition);

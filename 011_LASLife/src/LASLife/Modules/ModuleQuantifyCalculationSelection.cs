@@ -42,7 +42,7 @@ namespace LASLife.Modules
 			InstallControls();
 
 			// Register for messages, that LicenceState has Changed
-			CommonDataStructures.License.PostMessage_LicenseChanged licenseState = CommonDataStructures.License.PostMessage_LicenseChanged.GetHandler();
+			SoftwarePatterns.PostMessageEvent licenseState = CommonDataStructures.License.PostMessage_LicenseChanged.GetHandler();
 			licenseState.Event += new PostMessageChangeHandler(OnLicense_Changed);
 
 

@@ -284,7 +284,7 @@ namespace LASLife.Modules
                         // GetItemChecked is read here while handling ItemCheck, so it may still
                         // return the state from before the click.
                         bool bSelected = FrameListToUse.GetItemChecked(nIdx);
-                        DataSerInfo.Selection = bSelected ? Quantification.ESelectionStates.Selected : Quantification.ESelectionStates.NotSelected;
+                        DataSerInfo.Selection = bSelected ? 1 : 0;
                         break;
                     }
                 }

@@ -4,10 +4,7 @@ using System.Windows.Forms;
 using Db = System.Diagnostics.Debug;
 
 using SoftwarePatterns;
-using GUILogicController = GUILogic.LogicController;
 using VelmeTro.GUI;
-using ChartViewer = VelmeTro.GUI.ChartViewer;
-using ErrorType = VelmeTro.GUI.ChartViewer.MarkerErrorHandling.ErrorType;
 using ResObj = ResLibrary.ResObj;
 using Quantification;
 

@@ -11,6 +11,7 @@ using GUISubject;
 using SoftwarePatterns;
 using CommonDataStructures;
 using CommonDataStructures.SISystem;
+using Axis = CommonDataStructures.Axis;
 using Quantification;
 using ResLibrary;
 using BRABETIX;

@@ -688,7 +688,7 @@ namespace LASLife.Modules
                     // active channels. Every other case goes to the removal branch.
                     if (
                         (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.eWFB_Quantify
-                        && EQuantification.Scatterplot == (EQuantification)QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Get()
+                        && EQuantification.eColocalization == (EQuantification)QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Get()
                         && image != null
                         && !image.GetImageDescription().IsRGBImage()
                         && iChannelsActive == 2)

@@ -32,7 +32,7 @@ namespace LASLife.Modules
 			m_Observer = SubjectManager.CreateObserver("ModuleQuantifySingleStatisticsDisplay");
 
 			//Create view
-			m_StatisticsContainer = new QuantificationStatisticsContainer(QEntries.ROISelection,QEntries.ChannelSelection, QEntries.Sorting,QEntries.Sorting_SplitOtherCharts,QEntries.Sorting_ShowImageGallery, Results);
+			m_StatisticsContainer = new QuantificationStatisticsContainer(QEntries.ROISelection,QEntries.ChannelSelection, QEntries.Sorting, Results);
 
 			//Add to controls
 			Controls.Add (m_StatisticsContainer);

@@ -730,10 +730,10 @@ namespace LASLife.Modules
 			m_ComboBoxQuantifyToolSelection.Items.Clear();
 			m_ComboBoxQuantifyToolSelection.Items.Add( "Intensity" );
 
-			RALVONOLicense aColocalizationLicense =
-				RALVONOLicense.GetCachedLicense( ProductCodes.VispMorphoPlus );
-			RALVONOLicense aMotionLicense =
-				RALVONOLicense.GetCachedLicense( ProductCodes.LASAFServerMotionTracking );
+			LMSLicense aColocalizationLicense =
+				LMSLicense.GetCachedLicense( ProductCodes.VispMorphoPlus );
+			LMSLicense aMotionLicense =
+				LMSLicense.GetCachedLicense( ProductCodes.LASAFServerMotionTracking );
 			bool bMotionValid = aMotionLicense.IsValid();
 
 			if ( bMotionValid )

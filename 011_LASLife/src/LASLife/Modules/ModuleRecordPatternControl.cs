@@ -25,7 +25,7 @@ namespace LASLife.Modules {
 	/// </summary>
 	public class ModuleRecordPatternControl : System.Windows.Forms.UserControl {
 
-		private LASLife.GUI.GUISubjectNode m_GUISubject = null;
+		private GUISubject.GUISubjectNode m_GUISubject = null;
 		private SoftwarePatterns.IObserver m_Observer = null;
 		private SubjectEntryListHelper m_ListEntryObserver = null;
 
@@ -344,7 +344,7 @@ namespace LASLife.Modules {
 		/// constructor.
 		/// </summary>
 		public ModuleRecordPatternControl() {
-			m_GUISubject = LASLife.GUI.GUISubjectNode.Instance;
+			m_GUISubject = GUISubject.GUISubjectNode.Instance;
 
 			m_Observer = SubjectManager.CreateObserver( "ModuleRecordPatternControl");
 			m_ListEntryObserver = new SubjectEntryListHelper(m_Observer);

@@ -8,8 +8,6 @@ using System.Runtime.InteropServices;
 using LMS = VelmeTro;
 using GUI = VelmeTro.GUI;
 using CmdSvrCommunication = HWServerConnection;
-using GUISubject = GUISubject;
-using ApplicationLogic = GUILogic.ApplicationLogic;
 using SoftwarePatterns;
 
 namespace LASLife.Modules

@@ -46,10 +46,10 @@ namespace LASLife.Modules
 		private IObserver m_Observer;
 		private LMSPictureBox IntensityDistributionPicBox;
 		private LMSLabel lmsLabel1;
-		private LMSChartControl FineXChart;
+		private RALVONOChartControl FineXChart;
 		private LMSLabel lmsLabel2;
 		private LMSLabel lmsLabel3;
-		private LMSChartControl FineYChart;
+		private RALVONOChartControl FineYChart;
 		private LMSLabel lmsLabel4;
 		private RALVONOTextBox SummaryTextBox;
 		private LMSButton DoneButton;
@@ -116,10 +116,10 @@ namespace LASLife.Modules
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ModuleSTEDBeamRoutingAlignment));
 			this.IntensityDistributionPicBox = new VelmeTro.GUI.LMSPictureBox();
 			this.lmsLabel1 = new VelmeTro.GUI.LMSLabel();
-			this.FineXChart = new ChartControl.LMSChartControl();
+			this.FineXChart = new ChartControl.RALVONOChartControl();
 			this.lmsLabel2 = new VelmeTro.GUI.LMSLabel();
 			this.lmsLabel3 = new VelmeTro.GUI.LMSLabel();
-			this.FineYChart = new ChartControl.LMSChartControl();
+			this.FineYChart = new ChartControl.RALVONOChartControl();
 			this.lmsLabel4 = new VelmeTro.GUI.LMSLabel();
 			this.SummaryTextBox = new VelmeTro.GUI.RALVONOTextBox();
 			this.DoneButton = new VelmeTro.GUI.LMSButton();
@@ -177,7 +177,7 @@ namespace LASLife.Modules
 			// 
 			this.FineXChart.ActivRanger = false;
 			this.FineXChart.ActivZoom = false;
-			this.FineXChart.AutoScalingType = CommonDataStructures.EAutoScalingType.XY;
+			this.FineXChart.AutoScalingType = ChartControl.EAutoScalingType.eAuto_x | ChartControl.EAutoScalingType.eAuto_y;
 			this.FineXChart.AxisLineColor = System.Drawing.Color.Black;
 			this.FineXChart.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(212)), ((System.Byte)(211)), ((System.Byte)(204)));
 			this.FineXChart.ChartBackColor = System.Drawing.Color.FromArgb(((System.Byte)(212)), ((System.Byte)(211)), ((System.Byte)(204)));
@@ -193,7 +193,7 @@ namespace LASLife.Modules
 			this.FineXChart.HasCrossMarkerTooltip = false;
 			this.FineXChart.HScroll = null;
 			this.FineXChart.LabelTextColor = System.Drawing.Color.Black;
-			this.FineXChart.LMSContextMenu = null;
+			this.FineXChart.RALVONOContextMenu = null;
 			this.FineXChart.Location = new System.Drawing.Point(9, 136);
 			this.FineXChart.Name = "FineXChart";
 			this.FineXChart.RangePos1 = ((System.Drawing.PointF)(resources.GetObject("FineXChart.RangePos1")));
@@ -207,13 +207,13 @@ namespace LASLife.Modules
 			this.FineXChart.XAxisMax = 24;
 			this.FineXChart.XAxisMin = 0;
 			this.FineXChart.XDescriptionText = "X Position";
-			this.FineXChart.XScaling = CommonDataStructures.EScalingType.Linear;
+			this.FineXChart.XScaling = ChartControl.EScalingType.eNormal;
 			this.FineXChart.XUnit = "";
 			this.FineXChart.XUnitText = "";
 			this.FineXChart.YAxisMax = 10;
 			this.FineXChart.YAxisMin = 0;
 			this.FineXChart.YDescriptionText = "Intensity";
-			this.FineXChart.YScaling = CommonDataStructures.EScalingType.Linear;
+			this.FineXChart.YScaling = ChartControl.EScalingType.eNormal;
 			this.FineXChart.YUnit = "";
 			this.FineXChart.ZAxisMax = 10;
 			this.FineXChart.ZAxisMin = 0;
@@ -221,7 +221,7 @@ namespace LASLife.Modules
 			this.FineXChart.ZoomXAxisMin = 0;
 			this.FineXChart.ZoomYAxisMax = 0;
 			this.FineXChart.ZoomYAxisMin = 0;
-			this.FineXChart.ZScaling = CommonDataStructures.EScalingType.Linear;
+			this.FineXChart.ZScaling = ChartControl.EScalingType.eNormal;
 			// 
 			// lmsLabel2
 			// 
@@ -253,7 +253,7 @@ namespace LASLife.Modules
 			// 
 			this.FineYChart.ActivRanger = false;
 			this.FineYChart.ActivZoom = false;
-			this.FineYChart.AutoScalingType = CommonDataStructures.EAutoScalingType.XY;
+			this.FineYChart.AutoScalingType = ChartControl.EAutoScalingType.eAuto_x | ChartControl.EAutoScalingType.eAuto_y;
 			this.FineYChart.AxisLineColor = System.Drawing.Color.Black;
 			this.FineYChart.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(212)), ((System.Byte)(211)), ((System.Byte)(204)));
 			this.FineYChart.ChartBackColor = System.Drawing.Color.FromArgb(((System.Byte)(212)), ((System.Byte)(211)), ((System.Byte)(204)));
@@ -269,7 +269,7 @@ namespace LASLife.Modules
 			this.FineYChart.HasCrossMarkerTooltip = false;
 			this.FineYChart.HScroll = null;
 			this.FineYChart.LabelTextColor = System.Drawing.Color.Black;
-			this.FineYChart.LMSContextMenu = null;
+			this.FineYChart.RALVONOContextMenu = null;
 			this.FineYChart.Location = new System.Drawing.Point(9, 327);
 			this.FineYChart.Name = "FineYChart";
 			this.FineYChart.RangePos1 = ((System.Drawing.PointF)(resources.GetObject("FineYChart.RangePos1")));
@@ -284,13 +284,13 @@ namespace LASLife.Modules
 			this.FineYChart.XAxisMax = 24;
 			this.FineYChart.XAxisMin = 0;
 			this.FineYChart.XDescriptionText = "Y Position";
-			this.FineYChart.XScaling = CommonDataStructures.EScalingType.Linear;
+			this.FineYChart.XScaling = ChartControl.EScalingType.eNormal;
 			this.FineYChart.XUnit = "";
 			this.FineYChart.XUnitText = "";
 			this.FineYChart.YAxisMax = 10;
 			this.FineYChart.YAxisMin = 0;
 			this.FineYChart.YDescriptionText = "Intensity";
-			this.FineYChart.YScaling = CommonDataStructures.EScalingType.Linear;
+			this.FineYChart.YScaling = ChartControl.EScalingType.eNormal;
 			this.FineYChart.YUnit = "";
 			this.FineYChart.ZAxisMax = 10;
 			this.FineYChart.ZAxisMin = 0;
@@ -298,7 +298,7 @@ namespace LASLife.Modules
 			this.FineYChart.ZoomXAxisMin = 0;
 			this.FineYChart.ZoomYAxisMax = 0;
 			this.FineYChart.ZoomYAxisMin = 0;
-			this.FineYChart.ZScaling = CommonDataStructures.EScalingType.Linear;
+			this.FineYChart.ZScaling = ChartControl.EScalingType.eNormal;
 			// 
 			// lmsLabel4
 			// 

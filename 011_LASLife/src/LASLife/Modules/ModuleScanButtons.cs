@@ -550,6 +550,38 @@ namespace LASLife.Modules
             set { m_ModuleLiveTimeClock.Visible = value; }    
         }
 
+        /// <summary>
+        /// Shows or hides the series scan button; a derived bar hides the buttons it does not use.
+        /// </summary>
+        public bool VisibleSeries
+        {
+            set { m_SeriesScan.Visible = value; }
+        }
+
+        /// <summary>
+        /// Shows or hides the single scan (capture) button.
+        /// </summary>
+        public bool VisibleSingle
+        {
+            set { m_SingleScan.Visible = value; }
+        }
+
+        /// <summary>
+        /// Shows or hides the single image capture button.
+        /// </summary>
+        public bool VisibleSingleCapture
+        {
+            set { m_SingleImageCapture.Visible = value; }
+        }
+
+        /// <summary>
+        /// Shows or hides the best focus button.
+        /// </summary>
+        public bool VisibleBestFocus
+        {
+            set { m_BestFocus.Visible = value; }
+        }
+
         public void ForceResize()
         {
             ResizeControls();

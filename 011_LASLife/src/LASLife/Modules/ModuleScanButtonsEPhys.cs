@@ -84,7 +84,7 @@ namespace LASLife.Modules
 			m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
 
 			// BestFocus is not registered here, although CheckButtons reads it.
-			VelmeTro.GUISubject.Interfaces.ICurrentScanButtonsSubjectNode	Buttons = GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance;
+			GUISubject.Interfaces.ICurrentScanButtonsSubjectNode	Buttons = GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance;
 			RegisterScanButton(Buttons.StartSeries);
 			RegisterScanButton(Buttons.Capture);
 			RegisterScanButton(Buttons.Live);
@@ -99,7 +99,7 @@ namespace LASLife.Modules
 			// progress bar, in that order.
 			InitModule();			
 			CreateControls();
-			License.PostMessage_LicenseChanged.GetHandler().Event += new PostMessageChangeHandler(OnLicense_Changed);
+			CommonDataStructures.License.PostMessage_LicenseChanged.GetHandler().Event += new PostMessageChangeHandler(OnLicense_Changed);
 
 			m_ToolTip = new System.Windows.Forms.ToolTip();
 			// Delays are in milliseconds: the tip stays up 5 s, appears after 0.3 s and reappears
@@ -145,7 +145,7 @@ namespace LASLife.Modules
 				}
 				// Removing with a new delegate works because delegates bound to the same target
 				// and method compare equal.
-				License.PostMessage_LicenseChanged.GetHandler().Event -= new PostMessageChangeHandler(OnLicense_Changed);
+				CommonDataStructures.License.PostMessage_LicenseChanged.GetHandler().Event -= new PostMessageChangeHandler(OnLicense_Changed);
 
 			}
 		
@@ -202,8 +202,8 @@ namespace LASLife.Modules
 				// updates made here from being echoed back as user clicks.
 				m_bButtonChecking = true;
 
-                VelmeTro.GUISubject.Interfaces.ICurrentScanButtonsSubjectNode	Buttons = GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance;
-				VelmeTro.GUISubject.Interfaces.IScanButtonSubjectNode	ButtonNode = null;
+                GUISubject.Interfaces.ICurrentScanButtonsSubjectNode	Buttons = GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance;
+				GUISubject.Interfaces.IScanButtonSubjectNode	ButtonNode = null;
 				{	
 					ButtonNode = Buttons.StartSeries;
 					m_StartActiveRecordPattern.Enabled = ButtonNode.Enabled.Value;
@@ -548,7 +548,7 @@ namespace LASLife.Modules
 			m_ContinuousScan.Location = new Point(m_BestFocus.Right + 3, 8);
 			m_ContinuousScan.Size = new Size(90, 35);
 			m_ContinuousScan.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleScanButtons_Live");
-			m_ContinuousScan.Enabled = License.BaseLicenseHelper.HasAcquisition();
+			m_ContinuousScan.Enabled = CommonDataStructures.License.BaseLicenseHelper.HasAcquisition();
 			m_ContinuousScan.Click += new System.EventHandler(this.m_ContinuousScan_Click);
 
 			//SingleImageCapture
@@ -558,7 +558,7 @@ namespace LASLife.Modules
 			m_SingleImageCapture.Location = new Point(496, 8);
 			m_SingleImageCapture.Size = new Size(135, 35);
 			m_SingleImageCapture.Text = "Single Image";
-			m_SingleImageCapture.Enabled = License.BaseLicenseHelper.HasAcquisition();
+			m_SingleImageCapture.Enabled = CommonDataStructures.License.BaseLicenseHelper.HasAcquisition();
 			// Initial visibility comes from the SingleImageCapture node, which is cast to bool;
 			// the node must hold a bool.
 			m_SingleImageCapture.Visible = (bool)GUISubject.GUISubjectNode.Instance.SingleImageCapture.Get();

@@ -9,7 +9,7 @@ namespace LASLife.Modules
     using ResLibrary;
     using ImageProcessing;
     using SoftwarePatterns;
-    using ImageProcessing.SeedingFilter;
+    using static ImageProcessing.SeedingFilter;
     using General = VelmeTro.General;
     
 

@@ -23,11 +23,11 @@ namespace LASLife.Modules
 		#region Construction / Dispose
 		private const string MORE = "More ... ";
 		private SoftwarePatterns.IObserver m_Observer = null;
-		GUI.GUISubjectNode m_GUISubject = null;
+		GUISubject.GUISubjectNode m_GUISubject = null;
 
 		public ModuleSetupBeampath() : base()
 		{
-			this.m_GUISubject = GUI.GUISubjectNode.Instance;
+			this.m_GUISubject = GUISubject.GUISubjectNode.Instance;
 
 			// Only the nodes registered here can fire OnUpdateObserver, so a new hardware value
 			// shown by the panel must be registered as well.
@@ -485,7 +485,7 @@ namespace LASLife.Modules
 			this.m_ButtonSpectrometer.Location = new System.Drawing.Point(12, this.m_ComboBoxMicControl.Bottom + 8);
 			// Hidden when IsQuasar is set. RelocateControls then leaves out the button's space as
 			// well.
-			this.m_ButtonSpectrometer.Visible = ! (bool)(GUI.GUISubjectNode.Instance.IsQuasar.Get());
+			this.m_ButtonSpectrometer.Visible = ! (bool)(GUISubject.GUISubjectNode.Instance.IsQuasar.Get());
 			this.m_ButtonSpectrometer.Click += new EventHandler(this.m_ButtonSpectrometer_Click);
 			this.m_ButtonSpectrometer.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Confocal.SpectrumAnalyser.CanDoEMSpectrumAnalyser.Get();
 			this.Controls.Add(this.m_ButtonSpectrometer);		
@@ -510,7 +510,7 @@ namespace LASLife.Modules
 			this.m_ComboBoxMicControl.Location = new System.Drawing.Point(80, nPosY);
 			nPosY = this.m_ComboBoxMicControl.Bottom + 4;
 
-			if(!(bool)(GUI.GUISubjectNode.Instance.IsQuasar.Get()))
+			if(!(bool)(GUISubject.GUISubjectNode.Instance.IsQuasar.Get()))
 			{
 				this.m_ButtonSpectrometer.Location = new System.Drawing.Point(12, nPosY + 4 );
 				nPosY = this.m_ButtonSpectrometer.Bottom + 4;

@@ -1472,7 +1472,7 @@ namespace LASLife.Modules
             {
                 if(nActiveIndex >= 0)
                 {
-                    cActiveChannel = HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList[nActiveIndex];
+                    cActiveChannel = (HWServerConnection.ServerStateNode_CameraChannel)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList[nActiveIndex];
                 }
             }
             else if( bIsAFEnabled)

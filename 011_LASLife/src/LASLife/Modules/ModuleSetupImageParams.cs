@@ -6,6 +6,7 @@ using ResLibrary;
 using SoftwarePatterns;
 using HWServerConnection;
 using LASLife.GUI;
+using GUISubject;
 using VelmeTro.GUI;
 using LASLife.Modules;
 

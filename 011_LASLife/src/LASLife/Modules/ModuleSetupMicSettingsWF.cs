@@ -639,7 +639,7 @@ namespace LASLife.Modules
 						// This reads the option back through ToString and bool.Parse, so the
 						// stored value must render as "True" or "False".
 						if (bool.Parse(GUISubjectNode.Instance.ManualMicOptionShowMessageBox.Get().ToString()))
-							LASLife.Controls.LMSOptionalMessageBox.Show(
+							LASLife.Controls.RALVONOOptionalMessageBox.Show(
 								GUISubjectNode.Instance.ManualMicOptionShowMessageBox,
 								"Please turn turret manually to selected objective.", "Objective Turret");
 
@@ -742,7 +742,7 @@ namespace LASLife.Modules
 			bool bEnabled = true;
 
 			//Disable micsettings if GIST is active
-			if (ATLMode.GIST == (ATLMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value )
+			if (BRABETIX.EATLUIMode.GIST == (BRABETIX.EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value )
 			{
 					bEnabled = false;
 			}

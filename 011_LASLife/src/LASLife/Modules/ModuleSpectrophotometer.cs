@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 
 using GUISubject;
-using GUISubject.Connector;
 
 using HWServerConnection;
 
@@ -801,10 +800,10 @@ namespace LASLife.Modules
 			bool ShutterActive = false;
 
 			// A qualifier with no known shutter counts as inactive, which hides its lines.
-			if(GUISubject.Helper.ShutterHelper.GetShutterCanDo(eAOTF) != null)
+			if(GUISubject.Helper.ShutterHelper.GetShutterCanDo((BRABETIX.ELightSourceQualifier)eAOTF) != null)
 				// if (module spectrophotometer don't know this shutter) --> no check
 			{
-				ShutterActive = (bool) GUISubject.Helper.ShutterHelper.GetShutterActive(eAOTF).Get(); // Shutter must be Active to show Laser Line
+				ShutterActive = (bool) GUISubject.Helper.ShutterHelper.GetShutterActive((BRABETIX.ELightSourceQualifier)eAOTF).Get(); // Shutter must be Active to show Laser Line
 			}
 
 			return ShutterActive;

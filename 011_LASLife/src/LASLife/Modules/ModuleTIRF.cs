@@ -1332,8 +1332,8 @@ namespace LASLife.Modules
             if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar))
             {
                 EWorkflowBar nWorkflowBar = (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get();
-                // Validation is deferred: leaving for LifeMode arms a flag, and the calibration
-                // state is rechecked only on the next return to Configurator.
+                // Validation is deferred: leaving for eWFB_Acquire arms a flag, and the calibration
+                // state is rechecked only on the next return to eWFB_Configuration.
                 if (nWorkflowBar == EWorkflowBar.eWFB_Acquire)
                 {
                     m_bPrepareForTIRFValidation = true;

@@ -579,7 +579,7 @@ namespace LASLife.Modules
                 {
                     // The GIST layout hides the interval row, Minimize, non-stop and Reset. Height
                     // is then taken from the Submit button, because Reset is hidden.
-                    m_bGISTLayout = (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)(EATLMode.ATL_GIST));
+                    m_bGISTLayout = (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)(EATLUIMode.GIST));
                     m_LabelInterval.Visible = !m_bGISTLayout;
                     m_TBIntervalH.Visible = !m_bGISTLayout;
                     m_LabelHourInterval.Visible = !m_bGISTLayout;

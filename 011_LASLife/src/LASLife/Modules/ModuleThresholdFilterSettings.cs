@@ -1,4 +1,4 @@
-using ImageProcessing.ThresholdFilter;
+using static ImageProcessing.ThresholdFilter;
 using LASLife.Process;
 using VelmeTro.GUI;
 using SoftwarePatterns;

@@ -5,10 +5,10 @@ using System.ComponentModel;
 
 using VelmeTro.GUI;
 using LASLife.GUI;
+using GUISubject;
 using SoftwarePatterns;
 using HWServerConnection;
 using ResLibrary;
-using SystemResLibrary;
 using BRABETIX;
 
 namespace LASLife.Modules
@@ -214,7 +214,7 @@ namespace LASLife.Modules
                     {
                     
                         BRABETIX.ETriggerQualifier e_TriggerInName = (ETriggerQualifier)nValue;
-                        // TRG_IN1 is the zero reference, so TRG_IN1 itself shows as "Input: 1".
+                        // eInTrigger1 is the zero reference, so eInTrigger1 itself shows as "Input: 1".
                         BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.eInTrigger1;
                         string strTriggerIn = CreateTriggerString("Input: ", "No Input: ", e_TriggerInName, EReferenceZero);
 
@@ -267,7 +267,7 @@ namespace LASLife.Modules
             return strValue;
         }
         /// <summary>
-        /// Inverse of CreateTriggerString. "Input: 3" with TRG_IN1 gives TRG_IN1 + 2. A name with a
+        /// Inverse of CreateTriggerString. "Input: 3" with eInTrigger1 gives eInTrigger1 + 2. A name with a
         /// different prefix, or a number outside 1..4, returns the value -1 cast to the enum.
         /// </summary>
         protected BRABETIX.ETriggerQualifier GetTriggerQualifier(string BaseName, string Name, BRABETIX.ETriggerQualifier TriggerEnumFirst)
@@ -329,7 +329,7 @@ namespace LASLife.Modules
         {
             // Convert the user input into trigger description
             BRABETIX.ETriggerQualifier EReferenceZero = ETriggerQualifier.eOutTrigger1;
-            // This uses the same conversion as the input box, with TRG_OUT1 as the zero reference.
+            // This uses the same conversion as the input box, with eOutTrigger1 as the zero reference.
             BRABETIX.ETriggerQualifier e_TriggerOutName = GetTriggerQualifier("Output: ", m_ComboBoxTriggerOut.Text, EReferenceZero);
 
             

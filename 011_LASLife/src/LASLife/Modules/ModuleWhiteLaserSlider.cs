@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using CS = VelmeTro.Serialization.ControlSerialization;
-using WS = VelmeTro.Serialization.WinSerialization;
 
 using HWServerConnection;
 using LASLife.Controls;
@@ -105,7 +103,7 @@ namespace LASLife.Modules
 		/// </summary>
 		private void m_Validator_UpdateEvent(object source, EventArgs e)
 		{
-            bool bShowBackgroundAOTFValue = (bool)LASLife.GUI.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
+            bool bShowBackgroundAOTFValue = (bool)GUISubject.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
             double Intensity = 0;
             // With background values shown, the slider edits LowIntensity instead of Intensity;
             // every read and write here follows the same switch.
@@ -147,9 +145,9 @@ namespace LASLife.Modules
             
             m_Observer.Register(m_LaserLineValueNode);
             m_Validator.Register(m_LaserLineValueNode);
-            m_Validator.Register(LASLife.GUI.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues);
+            m_Validator.Register(GUISubject.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues);
             
-            bool bShowBackgroundAOTFValue = (bool)LASLife.GUI.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
+            bool bShowBackgroundAOTFValue = (bool)GUISubject.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
             double Intensity = 0;
             if (bShowBackgroundAOTFValue)
             	Intensity = (double)m_LaserLineValueNode.LowIntensity.Get();
@@ -188,7 +186,7 @@ namespace LASLife.Modules
         /// </summary>
         protected virtual void SetIntensityText()
         {
-            bool bShowBackgroundAOTFValue = (bool)LASLife.GUI.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
+            bool bShowBackgroundAOTFValue = (bool)GUISubject.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
             double Intensity = 0;
             if (bShowBackgroundAOTFValue)
             	Intensity = (double)m_LaserLineValueNode.LowIntensity.Get();
@@ -249,7 +247,7 @@ namespace LASLife.Modules
 		{
 			get 
             {
-                bool bShowBackgroundAOTFValue = (bool)LASLife.GUI.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
+                bool bShowBackgroundAOTFValue = (bool)GUISubject.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
                 double Intensity = 0;
                 if (bShowBackgroundAOTFValue)
                 	Intensity = (double)m_LaserLineValueNode.LowIntensity.Get();
@@ -331,7 +329,7 @@ namespace LASLife.Modules
         {
             if (m_LaserLineValueNode != null)
             {
-                bool bShowBackgroundAOTFValue = (bool)LASLife.GUI.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
+                bool bShowBackgroundAOTFValue = (bool)GUISubject.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
                 if (bShowBackgroundAOTFValue)
                 	m_LaserLineValueNode.LowIntensity.Set((double)this.Slider.Value);
                 else
@@ -359,7 +357,7 @@ namespace LASLife.Modules
         {
             FormValueInput form = new FormValueInput();
 
-            bool bShowBackgroundAOTFValue = (bool)LASLife.GUI.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
+            bool bShowBackgroundAOTFValue = (bool)GUISubject.GUISubjectNode.Instance.ConfocalShowBackgroundAOTFValues.Get();
             double Intensity = 0;
             if (bShowBackgroundAOTFValue)
             	Intensity = (double)m_LaserLineValueNode.LowIntensity.Get();

@@ -107,7 +107,7 @@ namespace LASLife.Modules
             {
                 // This check only tests for the Bleaching ATL mode. CheckButtons can later
                 // override the visibility from the Stop node.
-                m_StopBleaching.Visible = (int)EATLMode.Bleaching == HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
+                m_StopBleaching.Visible = (int)BRABETIX.EATLUIMode.Bleaching == HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
             }
         #endregion Public funtion
         #region Public properties

@@ -12,7 +12,6 @@ namespace LASLife.Modules
 
 	using ResLibrary;
 	using HWServerConnection;
-	using HWServerConnection.Enums;
 	using SoftwarePatterns;
 	using GUISubject;
 	using static LASLife.GUI.GUIDefinitionStructure;
@@ -135,7 +134,7 @@ namespace LASLife.Modules
 			//
 			// Add items to the workflow bar
 			//
-			Font = VelmeTro.General.FontHelper.GetUnivers57Font( 8 );
+			Font = VelmeTro.General.FontHelper.GetUnivers57Font( 8, FontStyle.Regular );
 			Dock = DockStyle.Fill;
 
 			Hashtable dictWorkflowBarItems = (Hashtable) GUISubjectNode.Instance.WorkflowBarItems.Get();
@@ -157,7 +156,7 @@ namespace LASLife.Modules
 			foreach(GUI_WorkflowBar workflowBar in arr)
 			{		
                 // Under either licence flag, only steps whose enum value lies below
-                // StepClassisfication are shown.
+                // eWFB_Process are shown.
                 if(!checkELFLicense || (int)workflowBar.eWorkflowBar<(int)EWorkflowBar.eWFB_Process ) // only TileScan, QualityCheck, Overview and Snap are allowed for QLM1 and QLM3
 				{
 					WorkflowItem workflowItem = new WorkflowItem();

@@ -6,7 +6,6 @@ using HWServerConnection;
 
 using SoftwarePatterns;
 using GUISubject;
-using GUISubject.Interface;
 using VelmeTro.GUI;
 
 

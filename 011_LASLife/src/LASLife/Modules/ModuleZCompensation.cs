@@ -47,12 +47,12 @@ namespace LASLife.Modules
 		{	
 			m_Control								 = new ZCompensationControl();
 			m_Control.Location = new System.Drawing.Point(10, 25);
-			m_Control.lmsButtonAdd.Click			+= new System.EventHandler(this.lmsButtonAdd_Click);
-			m_Control.lmsButtonMoveTo.Click			+= new System.EventHandler(this.lmsButtonMoveTo_Click);
-			m_Control.lmsButtonRemove.Click			+= new System.EventHandler(this.lmsButtonRemove_Click);
-			m_Control.lmsButtonRemoveAll.Click		+= new System.EventHandler(this.lmsButtonRemoveAll_Click);
-			m_Control.lmsButtonRestore.Click		+= new System.EventHandler(this.lmsButtonRestore_Click);
-			m_Control.lmsComboBox1.SelectedIndexChanged		+= new System.EventHandler(this.lmsComboBox1_SelectedIndexChanged);
+			m_Control.ralvonoButtonAdd.Click			+= new System.EventHandler(this.lmsButtonAdd_Click);
+			m_Control.ralvonoButtonMoveTo.Click			+= new System.EventHandler(this.lmsButtonMoveTo_Click);
+			m_Control.ralvonoButtonRemove.Click			+= new System.EventHandler(this.lmsButtonRemove_Click);
+			m_Control.ralvonoButtonRemoveAll.Click		+= new System.EventHandler(this.lmsButtonRemoveAll_Click);
+			m_Control.ralvonoButtonRestore.Click		+= new System.EventHandler(this.lmsButtonRestore_Click);
+			m_Control.ralvonoComboBox1.SelectedIndexChanged		+= new System.EventHandler(this.lmsComboBox1_SelectedIndexChanged);
 
 			this.Controls.Add(m_Control);
 		}
@@ -129,11 +129,11 @@ namespace LASLife.Modules
 
 				// The list is rebuilt from m_PointEntryList, so its row order matches the server's
 				// point order.
-				m_Control.lmsCheckedListBoxPoints.Items.Clear();
+				m_Control.ralvonoCheckedListBoxPoints.Items.Clear();
 				foreach(ServerStateNode_StackIntensityCompensationPoint pointNode in m_PointEntryList)
 				{
 					string strPosName = (string)pointNode.PosName.Get();
-					m_Control.lmsCheckedListBoxPoints.Items.Add(strPosName);
+					m_Control.ralvonoCheckedListBoxPoints.Items.Add(strPosName);
 				}
 			}
 		}
@@ -145,7 +145,7 @@ namespace LASLife.Modules
 			
 			if(bCanDo)
 			{
-				m_Control.lmsComboBox1.Items.Clear();
+				m_Control.ralvonoComboBox1.Items.Clear();
 				int nCurrentMode = (int)ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.CurrentMode.Get();
 				int nList = 0;
 				// Stays 0 if no mode matches CurrentMode, so the first entry is shown.
@@ -153,7 +153,7 @@ namespace LASLife.Modules
 				foreach(ServerStateNode_StackIntensityCompensationMode modeNode in ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.ModeList)
 				{
 					string strModeName	= (string)modeNode.ModeName.Get();
-					m_Control.lmsComboBox1.Items.Add(strModeName);
+					m_Control.ralvonoComboBox1.Items.Add(strModeName);
 					// CurrentMode is read again for each entry, so the comparison uses the latest
 					// server value.
 					nCurrentMode = (int)ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.CurrentMode.Get();
@@ -167,14 +167,14 @@ namespace LASLife.Modules
 				// Items[nSelectedIndex] below always has an item at index 0.
 				if(nList == 0)
 				{
-					m_Control.lmsComboBox1.Items.Add("No Compensation");
+					m_Control.ralvonoComboBox1.Items.Add("No Compensation");
 					nSelectedIndex = 0;
 				}
 
 				// Setting the index without the event keeps this rebuild from running
 				// lmsComboBox1_SelectedIndexChanged and writing the mode back to the server.
-				m_Control.lmsComboBox1.SelectedIndexWithoutEvent = nSelectedIndex;
-				m_Control.lmsComboBox1.Text = (string)m_Control.lmsComboBox1.Items[nSelectedIndex];
+				m_Control.ralvonoComboBox1.SelectedIndexWithoutEvent = nSelectedIndex;
+				m_Control.ralvonoComboBox1.Text = (string)m_Control.ralvonoComboBox1.Items[nSelectedIndex];
 			}
 		}
 
@@ -184,12 +184,12 @@ namespace LASLife.Modules
 			bool bReturn = false;
 			// The callers send no command when this returns false, so the 0 here is never sent.
 			pos = 0;
-			if((m_Control.lmsCheckedListBoxPoints.SelectedIndex >= 0)
-				&& (m_Control.lmsCheckedListBoxPoints.SelectedIndex < m_Control.lmsCheckedListBoxPoints.Items.Count))
+			if((m_Control.ralvonoCheckedListBoxPoints.SelectedIndex >= 0)
+				&& (m_Control.ralvonoCheckedListBoxPoints.SelectedIndex < m_Control.ralvonoCheckedListBoxPoints.Items.Count))
 			{
 				// The point is found by name, so when two points share a name the first one's Z
 				// position is used.
-				string posName = (string)m_Control.lmsCheckedListBoxPoints.Items[m_Control.lmsCheckedListBoxPoints.SelectedIndex];
+				string posName = (string)m_Control.ralvonoCheckedListBoxPoints.Items[m_Control.ralvonoCheckedListBoxPoints.SelectedIndex];
 				foreach(ServerStateNode_StackIntensityCompensationPoint pointNode in ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation)
 				{			
 					string strPosName = (string)pointNode.PosName.Get();
@@ -302,7 +302,7 @@ namespace LASLife.Modules
 		#region eventhandler
 		private void lmsComboBox1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if(m_Control.lmsComboBox1 != null)
+			if(m_Control.ralvonoComboBox1 != null)
 			{
 				bool bFound = true;
 				foreach(ServerStateNode_StackIntensityCompensationMode modeNode in ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.ModeList)
@@ -311,8 +311,8 @@ namespace LASLife.Modules
 					// The selected row index is compared with the mode value itself, so
 					// CurrentMode is written only when some mode's value equals the selected index
 					// and that index differs from the current mode.
-					bFound = (m_Control.lmsComboBox1.SelectedIndex == nThisMode);
-					bFound &= (m_Control.lmsComboBox1.SelectedIndex != (int)ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.CurrentMode.Get());
+					bFound = (m_Control.ralvonoComboBox1.SelectedIndex == nThisMode);
+					bFound &= (m_Control.ralvonoComboBox1.SelectedIndex != (int)ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.CurrentMode.Get());
 					if(bFound)
 					{
 						ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.CurrentMode.Set(nThisMode);

@@ -53,7 +53,7 @@ namespace LASLife.Modules
 			set
 			{
 				m_InputType = value;
-				if (m_InputType == InputOptions.Text)
+				if (m_InputType == InputOptions.Freetext)
 				{
 					this.Text = "";
 				}
@@ -248,7 +248,7 @@ namespace LASLife.Modules
 		{
 			// On submit, empty or unparsable numeric text becomes "0" instead of going back to the
 			// previous value.
-			if(this.Text.Length == 0 && m_InputType != InputOptions.Text)
+			if(this.Text.Length == 0 && m_InputType != InputOptions.Freetext)
 			{
 				this.Text = "0";
 			}

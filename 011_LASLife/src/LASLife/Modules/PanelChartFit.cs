@@ -6,7 +6,6 @@ using System.Text;
 
 using VelmeTro.GUI;
 
-using Chart;
 using ResLibrary;
 
 namespace LASLife.Modules

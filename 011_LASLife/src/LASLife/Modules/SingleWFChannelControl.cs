@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using VelmeTro;
 using VelmeTro.General;
 using VelmeTro.GUI;
-using VelmeTro.GUISubject;
 using VelmeTro.Drawing;
 
 namespace LASLife.Modules

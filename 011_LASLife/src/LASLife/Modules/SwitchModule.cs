@@ -186,7 +186,7 @@ namespace LASLife.Modules
 
             // The comparison relies on the enum order: steps after the frame scan are the
             // removable post bleach steps.
-            if ((BRABETIX.EFRAPDefinitionStep)m_DefinitionStep.StepType.Get() > BRABETIX.EFRAPDefinitionStep.efrapdsFrameScan)
+            if ((BRABETIX.EFRAPDefinitionStep)m_DefinitionStep.StepType.Get() > BRABETIX.EFRAPDefinitionStep.eFRAPDefinitionStepBleach)
             {
                 m_ButtonDelete.Visible = true;
             }
@@ -304,14 +304,14 @@ namespace LASLife.Modules
 
                     // Pre-bleach frames, and frame scans in fly mode, have no editable time or
                     // minimize option.
-                    if (StepType == BRABETIX.EFRAPDefinitionStep.efrapdsPreBleachFrame ||
-                        (StepType == BRABETIX.EFRAPDefinitionStep.efrapdsFrameScan &&
+                    if (StepType == BRABETIX.EFRAPDefinitionStep.eFRAPDefinitionStepPreBleach ||
+                        (StepType == BRABETIX.EFRAPDefinitionStep.eFRAPDefinitionStepBleach &&
                         (bool)ServerStateNode_Root.Instance.Acquire.FRAP.IsFlyModeEnabled.Get()))
                     {
                         m_CheckBoxMinimize.Visible = false;
                         m_NumericTime.Enabled = false;
                     }
-                    else if (StepType == BRABETIX.EFRAPDefinitionStep.efrapdsFrameScan &&
+                    else if (StepType == BRABETIX.EFRAPDefinitionStep.eFRAPDefinitionStepBleach &&
                         !(bool)ServerStateNode_Root.Instance.Acquire.FRAP.IsFlyModeEnabled.Get())
                     {
                         m_CheckBoxMinimize.Visible = true;

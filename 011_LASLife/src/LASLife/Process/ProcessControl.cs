@@ -95,11 +95,6 @@ namespace LASLife.Process
 				{
 					m_SettingsModule.SizeChanged -= new EventHandler(OnModuleSizeChanged);
 				}
-				if (m_ModuleChangeButtons != null)
-				{
-					m_ModuleChangeButtons.Dispose();
-					m_ModuleChangeButtons = null;
-				}
 				if (m_OwnSubject != null && m_ProcessControlSubject == m_OwnSubject)
 				{
 					m_ProcessControlSubject = null;
@@ -132,7 +127,6 @@ namespace LASLife.Process
 				{
 					m_OwnSubject.ChangeButtons.PreviewEnabled.Set(m_bOperational);
 					m_OwnSubject.ChangeButtons.ApplyEnabled.Set(m_bOperational);
-					SubjectManager.Update();
 				}
 			}
 		}

@@ -348,7 +348,7 @@ namespace LASLife.Process
 						if (DimCount == CurrentDimPositions.Length + DimensionNaming.DimensionsDefault)
 						{
 							DMImageDescription SubImageDesc = (DMImageDescription) InputImageDesc.Clone();
-							uint SubImageOffset = 0;
+							ulong SubImageOffset = 0;
 							for (int d = DimensionNaming.DimensionsDefault; d < DimCount; d++)
 							{
 								DMDimensionDescription DimDesc = InputImageDesc.GetDimDescription(d);

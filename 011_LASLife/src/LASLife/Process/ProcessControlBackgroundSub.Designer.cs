@@ -23,15 +23,10 @@ using TaldeVel;
 using VelmeTro.GUI;
 
 using GUISubject;
-using GUISubject.Adapter;
 using GUISubject.Interfaces;
-using GUISubject.Messages;
-using GUISubject.Util;
 using Viewer;
 using Viewer.Forms.Openers;
 using Viewer.Decorator;
-
-using GUISubject.Workflows;
 
 namespace LASLife.Process
 {

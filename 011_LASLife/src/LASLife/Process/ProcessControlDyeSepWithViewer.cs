@@ -5,34 +5,20 @@ namespace LASLife.Process
 	using System.Windows.Forms;
 
 	using SoftwarePatterns;                                    
-	using VelmeTro.DataContainer;
 	using VelmeTro.GUI;                              
 	using ImageProcessing;                               
 	using CommonDataStructures;
-	using CommonDataStructures.DataSources.CDB;
-	using CommonDataStructures.DataSources.XeXLS;
 
 	using GUISubject;
-	using GUISubject.Tree;
 	using GUISubject.Enums;
 	using GUISubject.SubjectNodes;
 	using Quantification;
-	using Quantification.Forms;
-	using Quantification.DataAnalyzers;
-	using DataSources.Overlay;
 	using CommonDataStructures.ROIs;
 
 	using HWServerConnection;
-	using HWServerConnection.Config;                          
-	using HWServerConnection.Services.Acquisition;            
-	using HWServerConnection.Services.Imaging;
-	using HWServerConnection.Enums;
-	using GUILibrary.GUILogic;
 	using ImageConversion;
-	using ImageProcessing.SpectralDecomposition;
 	using LASLife.Modules;
 	using GUILibraryLight.GUI;
-	using GUILibrary;
 	using TaldeVel;
 
 	/// <summary>

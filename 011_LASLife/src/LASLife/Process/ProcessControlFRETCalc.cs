@@ -7,10 +7,7 @@ namespace LASLife.Process
 
 	using GUISubject;
 	using GUISubject.Interfaces;
-	using GUISubject.Subjects;
 	using GUISubject.SubjectNodes;
-	using GUISubject.TSubjectEntries;
-	using GUISubject.SubjectEntries;
 
 	using LASAF.Common;
 

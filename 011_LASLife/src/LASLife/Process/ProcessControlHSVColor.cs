@@ -5,7 +5,6 @@ using ResLibrary;
 
 using GUISubject;
 using GUISubject.SubjectNodes;
-using GUISubject.Forms;
 
 using ImageProcessing;
 

@@ -1,12 +1,6 @@
 using System.Windows.Forms;
 
-using Alrinor.LMSSoftware;
 using LASLife.Modules;
-using LASLife.TabPages.Experiments;
-using LASLife.TabPages.ResultAccess;
-using LASLife.JobManager;
-using LASLife.Tools;
-using LASLife.MacroInterface;
 
 namespace LASLife.TabPages {
     /// <summary>

@@ -3,10 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-using GuiLibrary;
 using CommonDataStructures;
-using LibRoutedInterfaces;
-using LMSDataContainerServer;
 using VelmeTro.GUI;
 
 namespace LASLife.TabPages

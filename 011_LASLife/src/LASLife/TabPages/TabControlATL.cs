@@ -17,12 +17,10 @@ using LASLife.GUI;
 using LASLife.Forms;
 
 using VelmeTro.SubControls;
-using LASLife.ToolPanels;
 using LASLife.TabPages;
 using VelmeTro.GUI;
 
 
-using Diagnostics.SystemTimeMonitor;
 
 namespace LASLife.TabPages
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using LASLife.Profile;
 using LASLife.Process;
 using LASLife.GUI;
 

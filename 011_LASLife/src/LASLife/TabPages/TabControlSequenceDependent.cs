@@ -1,7 +1,5 @@
 using System;
 using VelmeTro.GUI;
-using LASLife.GUI.ImageObjectivePanel.Module;
-using LASLife.Main.ControlPanel;
 using SoftwarePatterns;
 using CommonDataStructures;
 using GUISubject;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using VelmeTro.GUI;
 using LASLife.GUI;
-using LASLife.Properties;
 
 using LASLife.Modules;
 

@@ -11,7 +11,6 @@ using SoftwarePatterns;
 using LASLife.Modules;
 using LASLife.GUI;
 
-using Quantification.GUI.Visual;
 using Quantification;
 
 using LASSystem = System;

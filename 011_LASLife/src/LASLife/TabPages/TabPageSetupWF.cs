@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using LASAF.OperationControl;
-using VelmeTro.GUI.UIEventArgs;
 using LASLife.GUI;
 using LASLife.Modules;
 

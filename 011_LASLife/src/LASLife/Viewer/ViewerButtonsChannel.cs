@@ -951,7 +951,7 @@ namespace LASLife.Viewer
 					m_ButtonMaxProj.Handle.ToInt32(),
 					(uint)WindowMessages.WM_LBUTTONDOWN,
 					(uint)WindowMessages.WM_LBUTTONUP,
-					(uint)PeekMessageFlags.PM_REMOVE
+					(uint)PeekMessageRemove.PM_REMOVE
 				);
 				if (cMSG.message == (int)WindowMessages.WM_LBUTTONUP)
 				{

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using VelmeTro.GUI;
 using CommonDataStructures.License;
+using LASLife.Configuration;
 
 namespace ZalteTro.Configuration
 {

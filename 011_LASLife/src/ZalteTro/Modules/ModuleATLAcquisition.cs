@@ -6,10 +6,10 @@ using System.Windows.Forms;
 using VelmeTro.GUI;
 using SoftwarePatterns;
 using HWServerConnection;
-using ZalteTro.TabPages;
-using ZalteTro.GUI;
+using LASLife.TabPages;
+using LASLife.GUI;
 
-namespace ZalteTro.Modules
+namespace LASLife.Modules
 {
 	/// <summary>
 	/// Summary description for ModuleATLAcquisition
@@ -54,7 +54,7 @@ namespace ZalteTro.Modules
 			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.ATLMode))
 			{
 				BRABETIX.EATLUIMode modeATL	= (BRABETIX.EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-				if (modeATL == BRABETIX.EATLUIMode.DoUI)
+				if (modeATL == BRABETIX.EATLUIMode.eATLUIModeATL)
 				{
 					int timeInterval = (int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 					if (timeInterval != 0)

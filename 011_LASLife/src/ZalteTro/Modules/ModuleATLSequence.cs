@@ -1,11 +1,10 @@
-namespace ZalteTro.Modules
+namespace LASLife.Modules
 {
     using Controls;
     using CommonDataStructures;
     using Forms;
-    using General;
-    using Graphics;
     using GUI;
+    using GUISubject;
     using HWServerConnection;
     using VelmeTro.Collections;
     using VelmeTro.General;
@@ -343,7 +342,7 @@ namespace ZalteTro.Modules
                 {
                     ServerStateNode_ATL_SequenceBlockInfo seqItem = (ServerStateNode_ATL_SequenceBlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_SequenceControl.SelectedIndex];
                     command.ElementAfterID = (uint) seqItem.ElementID.Get();
-                    command.BlockType = (uint) BRABETIX.EATLBlockType.eDelay;
+                    command.BlockType = (uint) BRABETIX.EATLBlockType.eATLBlockPause;
                     command.Do();
                 }
             }
@@ -372,25 +371,25 @@ namespace ZalteTro.Modules
                 {
                     ServerStateNode_ATL_SequenceBlockInfo seqItem = (ServerStateNode_ATL_SequenceBlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_SequenceControl.SelectedIndex];
                     EDataSource dataSource = (EDataSource)(uint)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
-                    if (EDataSource.eConfocal == dataSource)
+                    if (EDataSource.eDataSourceConfocal == dataSource)
                     {
-                        if (EATLBlockType.eDelay == (EATLBlockType) seqItem.Type.Get())
+                        if (EATLBlockType.eATLBlockPause == (EATLBlockType) seqItem.Type.Get())
                         {
-                            ModuleEPPauseTriggerSettings dlg = new ZalteTro.Modules.ModuleEPPauseTriggerSettings(seqItem);
+                            ModuleEPPauseTriggerSettings dlg = new ModuleEPPauseTriggerSettings(seqItem);
                             dlg.FloatPanel(MainFrame.Instance, true);
                         }
                         else if (EATLBlockType.eMacro != (EATLBlockType) seqItem.Type.Get())
                         {
-                            ZalteTro.Modules.ModuleEPJobTriggerSettings dlg = new ZalteTro.Modules.ModuleEPJobTriggerSettings(seqItem);
+                            ModuleEPJobTriggerSettings dlg = new ModuleEPJobTriggerSettings(seqItem);
                             dlg.FloatPanel(MainFrame.Instance, true);                            
                         }
                     }
-                    if (EDataSource.eWidefield == dataSource)
+                    if (EDataSource.eDataSourceCamera == dataSource)
                     {
                         if ((EATLBlockType.eMacro != (EATLBlockType) seqItem.Type.Get()) &&
-                            (EATLBlockType.eDelay != (EATLBlockType) seqItem.Type.Get()))
+                            (EATLBlockType.eATLBlockPause != (EATLBlockType) seqItem.Type.Get()))
                         {
-                            ModuleWidefieldTriggers dlg = new ZalteTro.Modules.ModuleWidefieldTriggers(seqItem);
+                            ModuleWidefieldTriggers dlg = new ModuleWidefieldTriggers(seqItem);
                             dlg.FloatPanel(MainFrame.Instance, true);
                         }
                     }
@@ -762,7 +761,7 @@ namespace ZalteTro.Modules
                 BRABETIX.EATLBlockType type = (BRABETIX.EATLBlockType)(int)item.Type.Get();
 
                 // do not add the running sequence
-                if ( (seq != blockID) && (type != BRABETIX.EATLBlockType.eSequence) && (bool)item.IsVisible.Get() )
+                if ( (seq != blockID) && (type != BRABETIX.EATLBlockType.eATLBlockSequence) && (bool)item.IsVisible.Get() )
                 {
                     string name = (string) item.Name.Get();
 
@@ -799,7 +798,7 @@ namespace ZalteTro.Modules
                     int triggerOutOnStart       = (int) item.OutTriggerOnStart.Get();
                     int triggerOutOnEnd         = (int) item.OutTriggerOnEnd.Get();
                     int triggerOutOnDelay       = (int) item.OutTriggerOnDelay.Get();
-					 if (BRABETIX.EATLBlockType.eDelay == (BRABETIX.EATLBlockType) item.Type.Get())
+					 if (BRABETIX.EATLBlockType.eATLBlockPause == (BRABETIX.EATLBlockType) item.Type.Get())
                     {
                         triggerOutOnDelay       = (int) item.OutTriggerOnDelay.Get();
 					}
@@ -856,7 +855,7 @@ namespace ZalteTro.Modules
                     // Shown with the default ToString of the double, for example 2.5 gives "2.5
                     // s".
                     seqItem.WaitTime = pauseTime.ToString() + " s";
-                    if (EATLBlockType.eDelay == (EATLBlockType) item.Type.Get()) 
+                    if (EATLBlockType.eATLBlockPause == (EATLBlockType) item.Type.Get()) 
                     {
                         seqItem.SequenceType = ESequenceType.eBreak;
                     }
@@ -891,9 +890,9 @@ namespace ZalteTro.Modules
         private Array GetTriggerIn()
         {
             Array array = Array.CreateInstance(typeof(int), 3);
-            array.SetValue((int)ETriggerQualifier.eTriggerIn1, 0);
-            array.SetValue((int)ETriggerQualifier.eTriggerIn3, 1);
-            array.SetValue((int)ETriggerQualifier.eTriggerIn4, 2);
+            array.SetValue((int)ETriggerQualifier.eInTrigger1, 0);
+            array.SetValue((int)ETriggerQualifier.eInTrigger3, 1);
+            array.SetValue((int)ETriggerQualifier.eInTrigger4, 2);
             return array;
         }
         /// <summary>
@@ -902,10 +901,10 @@ namespace ZalteTro.Modules
         private Array GetTriggerOut()
         {
             Array array = Array.CreateInstance(typeof(int), 4);
-            array.SetValue((int)ETriggerQualifier.eTriggerOut1, 0);
-            array.SetValue((int)ETriggerQualifier.eTriggerOut4, 1);
-            array.SetValue((int)ETriggerQualifier.eTriggerOut6, 2);
-            array.SetValue((int)ETriggerQualifier.eTriggerOut8, 3);
+            array.SetValue((int)ETriggerQualifier.eOutTrigger1, 0);
+            array.SetValue((int)ETriggerQualifier.eOutTrigger4, 1);
+            array.SetValue((int)ETriggerQualifier.eOutTrigger6, 2);
+            array.SetValue((int)ETriggerQualifier.eOutTrigger8, 3);
             return array;
         }
 
@@ -939,19 +938,19 @@ namespace ZalteTro.Modules
             string triggerText = "";
             switch(eTrigger)
             {
-                case ETriggerQualifier.eNone : {triggerText = "";break;}
-                case ETriggerQualifier.eTriggerIn1 : {triggerText = "IN 1";break;}
-                case ETriggerQualifier.eTriggerIn2 : {triggerText = "IN 2";break;}
-                case ETriggerQualifier.eTriggerIn3 : {triggerText = "IN 3";break;}
-                case ETriggerQualifier.eTriggerIn4 : {triggerText = "IN 4";break;}
-                case ETriggerQualifier.eTriggerOut1 : {triggerText = "OUT 1";break;}
-                case ETriggerQualifier.eTriggerOut2 : {triggerText = "OUT 2";break;}
-                case ETriggerQualifier.eTriggerOut3 : {triggerText = "OUT 3";break;}
-                case ETriggerQualifier.eTriggerOut4 : {triggerText = "OUT 4";break;}
-                case ETriggerQualifier.eTriggerOut5 : {triggerText = "OUT 5";break;}
-                case ETriggerQualifier.eTriggerOut6 : {triggerText = "OUT 6";break;}
-                case ETriggerQualifier.eTriggerOut7 : {triggerText = "OUT 7";break;}
-                case ETriggerQualifier.eTriggerOut8 : {triggerText = "OUT 8";break;}
+                case ETriggerQualifier.eNoTrigger : {triggerText = "";break;}
+                case ETriggerQualifier.eInTrigger1 : {triggerText = "IN 1";break;}
+                case ETriggerQualifier.eInTrigger2 : {triggerText = "IN 2";break;}
+                case ETriggerQualifier.eInTrigger3 : {triggerText = "IN 3";break;}
+                case ETriggerQualifier.eInTrigger4 : {triggerText = "IN 4";break;}
+                case ETriggerQualifier.eOutTrigger1 : {triggerText = "OUT 1";break;}
+                case ETriggerQualifier.eOutTrigger2 : {triggerText = "OUT 2";break;}
+                case ETriggerQualifier.eOutTrigger3 : {triggerText = "OUT 3";break;}
+                case ETriggerQualifier.eOutTrigger4 : {triggerText = "OUT 4";break;}
+                case ETriggerQualifier.eOutTrigger5 : {triggerText = "OUT 5";break;}
+                case ETriggerQualifier.eOutTrigger6 : {triggerText = "OUT 6";break;}
+                case ETriggerQualifier.eOutTrigger7 : {triggerText = "OUT 7";break;}
+                case ETriggerQualifier.eOutTrigger8 : {triggerText = "OUT 8";break;}
                 default : {triggerText = "";break;}
             }
             return triggerText;

@@ -13,7 +13,7 @@ using TaldeVel;
 using BRABETIX;
 //***************************************************************************
 #endregion
-namespace ZalteTro.Modules
+namespace LASLife.Modules
 {
 	/// <summary>
 	/// Summary description for ModuleCARSLaser.

@@ -10,25 +10,22 @@ using VelmeTro.Drawing;
 
 using Quantification;
 using ChartControl;
-using Quantification.Forms;
 
 using SoftwarePatterns;
 using CommonDataStructures;
 
 using GUISubject;
-using GUISubject.Structures;
 using GUISubject.Commands;
-using GUISubject.KeyCombiParams;
+using LASLife.Commands;
+using LASLife.Forms;
 
 using HWServerConnection;
-using HWObject = HWServerConnection.HWObject;
-using ModuleResults = GUISubject.ModuleResults;
 
 using TaldeVel;
 using ResLibrary;
-using EScanState = TCSLIB.EScanState;
+using EScanState = BRABETIX.EScanState;
 
-namespace ZalteTro.Modules
+namespace LASLife.Modules
 {
     public class ModuleSpectrometer : LMSForm
     {
@@ -337,7 +334,7 @@ namespace ZalteTro.Modules
             // The maximum curve is built only once per scan, and only when the scanner is idle.
             // While scanning, the image is still filling. The curve is reset to null when a scan
             // starts, which makes it rebuild after the next idle update.
-            if (m_MaxProjectionGraph == null && scanState == EScanState.Idle)
+            if (m_MaxProjectionGraph == null && scanState == EScanState.eScanIdle)
             {
                 m_MaxProjectionGraph = new Graph(m_LastGraph.Axis);
                 ulong spectraCount = m_SpecNode.NumberOfSpectras.Value;
@@ -383,7 +380,7 @@ namespace ZalteTro.Modules
 
             // The X range is reset to the spectrum's axis only while scanning or on the first
             // update. When idle, moving the time slider keeps any zoom the user has set.
-            if (scanState != EScanState.Idle || m_bFirstUpdate)
+            if (scanState != EScanState.eScanIdle || m_bFirstUpdate)
             {
                 m_bFirstUpdate = false;
                 GlobalChartDimensions dimensions = new GlobalChartDimensions();
@@ -436,8 +433,8 @@ namespace ZalteTro.Modules
         private void CreateCharts()
         {
             m_ChartEntries = new ChartSubjectEntries("ROISpectrometerChart");
-            m_ChartEntries.YAutoScalingTypeEntry.Value = EAutoScalingType.ZeroToMax;
-            m_ChartEntries.XAutoScalingTypeEntry.Value = EAutoScalingType.MinMax;
+            m_ChartEntries.YAutoScalingTypeEntry.Value = EAutoScalingType.eAuto_y;
+            m_ChartEntries.XAutoScalingTypeEntry.Value = EAutoScalingType.eAuto_x;
             m_ChartEntries.CanDoRangeMarkerEntry.Set(false);
 
             QuantificationChartContextMenu contextMenu = new QuantificationChartContextMenu(m_ChartEntries);
@@ -446,7 +443,7 @@ namespace ZalteTro.Modules
             m_Chart.BackColor = LMSColor.GrayWhite;
             m_Chart.ChartBackColor = Color.White;
             m_Chart.GridColor = LMSColor.GrayWhite;
-            m_Chart.AutoScalingType = EAutoScalingType.Undefined;
+            m_Chart.AutoScalingType = EAutoScalingType.eNone;
             m_SizeableChartsLayouter.Controls.Add(m_Chart);
 
             CreateChartDislplay(1);
@@ -478,7 +475,7 @@ namespace ZalteTro.Modules
 
             foreach (Control control in m_SizeableChartsLayouter.Controls)
             {
-                LMSChartControl chart = control as LMSChartControl;
+                RALVONOChartControl chart = control as RALVONOChartControl;
                 if (chart != null)
                 {
                     chart.Location = new Point(0, top);
@@ -523,11 +520,11 @@ namespace ZalteTro.Modules
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ScanState))
             {
                 EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Value;
-                m_BtnContScan.Text = scanState == EScanState.Live ? ResObj.Instance.GetString("ID_ModuleSpectrometer_StopScan") : ResObj.Instance.GetString("ID_ModuleSpectrometer_ContinuousScan");
-                m_BtnStartScan.Text = scanState == EScanState.Acquire ? ResObj.Instance.GetString("ID_ModuleSpectrometer_StopScan") : ResObj.Instance.GetString("ID_ModuleSpectrometer_StartScan");
+                m_BtnContScan.Text = scanState == EScanState.eScanContinuous ? ResObj.Instance.GetString("ID_ModuleSpectrometer_StopScan") : ResObj.Instance.GetString("ID_ModuleSpectrometer_ContinuousScan");
+                m_BtnStartScan.Text = scanState == EScanState.eScanSeries ? ResObj.Instance.GetString("ID_ModuleSpectrometer_StopScan") : ResObj.Instance.GetString("ID_ModuleSpectrometer_StartScan");
                 // Any new scan makes the old maximum curve invalid. Clearing it here lets
                 // UpdateSpectrumGraph rebuild it once the scan is idle again.
-                if (scanState != EScanState.Idle)
+                if (scanState != EScanState.eScanIdle)
                 {
                     m_MaxProjectionGraph = null;
                     m_SpectrumMaximumResult.Object = null;
@@ -553,7 +550,7 @@ namespace ZalteTro.Modules
         private void OnSingleScan(object sender, EventArgs e)
         {
             EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-            if (scanState == EScanState.Idle)
+            if (scanState == EScanState.eScanIdle)
             {
                 Command_StartSingleEMSpectrumAnalyser command = new Command_StartSingleEMSpectrumAnalyser();
                 command.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
@@ -653,14 +650,14 @@ namespace ZalteTro.Modules
         private void OnContinousScan(object sender, EventArgs e)
         {
             EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-            if (scanState == EScanState.Idle)
+            if (scanState == EScanState.eScanIdle)
             {
                 Command_StartLiveEMSpectrumAnalyser command = new Command_StartLiveEMSpectrumAnalyser();
                 command.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 command.Do();
                 return;
             }
-            if (scanState == EScanState.Live)
+            if (scanState == EScanState.eScanContinuous)
             {
                 Command_StopAcquiring stopCommand = new Command_StopAcquiring();
                 stopCommand.Do();
@@ -674,7 +671,7 @@ namespace ZalteTro.Modules
         private void OnStartScan(object sender, EventArgs e)
         {
             EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-            if (scanState == EScanState.Idle)
+            if (scanState == EScanState.eScanIdle)
             {
                 m_MaxProjectionGraph = null;
                 m_SpectrumMaximumResult.Object = null;
@@ -683,7 +680,7 @@ namespace ZalteTro.Modules
                 command.Do();
                 return;
             }
-            if (scanState == EScanState.Acquire)
+            if (scanState == EScanState.eScanSeries)
             {
                 Command_StopAcquiring stopCommand = new Command_StopAcquiring();
                 stopCommand.Do();

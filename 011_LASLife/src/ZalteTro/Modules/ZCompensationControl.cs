@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using VelmeTro.GUI;
 
-namespace ZalteTro.Modules
+namespace LASLife.Modules
 {
 	/// <summary>
 	/// Panel that only lays out the method selector, the checkable point list and five buttons; no

@@ -3,10 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 
 using ChartControl;
-using ChartObjects;
 using CommonDataStructures;
-using GUILogic;
-using GUILogic.Workflow;
 using GUISubject;
 using GUISubject.Enums;
 using GUISubject.Interfaces;
@@ -16,12 +13,9 @@ using ImageConversion;
 using ImageProcessing;
 using VelmeTro.GUI;
 using TaldeVel;
-using RALVONORoutedInterfacesWrapper;
-using RCImageAdapter;
 using ResLibrary;
 using SoftwarePatterns;
 using BRABETIX;
-using Microscope;
 using LASLife.Modules;
 using Quantification;
 using Viewer;
@@ -29,7 +23,7 @@ using Viewer.Commands;
 using Viewer.Decorator;
 using Viewer.Forms;
 using Viewer.Forms.Openers;
-using IXTALIN.Common;
+using LASAF.Common;
 using CommonDataStructures.License;
 using CommonDataStructures.ROIs;
 using Viewer.Gui.Decorator;
@@ -275,7 +269,7 @@ namespace LASLife.Process
               // A Lambda dimension sets m_emission to true and an Emi_Lambda dimension sets it to
               // false. The module reads m_emission, so it must match the dimension GetMatrix will
               // find.
-              if (dimDesc.DimID == (TaldeVel.EDimIdentifier)BRABETIX.EDimIdentifier.edi_Lambda)
+              if (dimDesc.DimID == TaldeVel.EDimIdentifier.eDim_lambda)
               {
                 m_NumLambda = (int)dimDesc.NumberOfElements;
                 //
@@ -288,7 +282,7 @@ namespace LASLife.Process
                 break;
 
             }
-              else if (dimDesc.DimID == (TaldeVel.EDimIdentifier)BRABETIX.EDimIdentifier.edi_Emi_Lambda)
+              else if (dimDesc.DimID == TaldeVel.EDimIdentifier.eDim_lambda_excitation)
               {
                 m_NumLambda = (int)dimDesc.NumberOfElements;
                 //
@@ -602,7 +596,7 @@ namespace LASLife.Process
             {
               DMDimensionDescription dimDesc = imageDesc.GetDimDescription(n);
 
-              if (dimDesc.DimID == (TaldeVel.EDimIdentifier)BRABETIX.EDimIdentifier.edi_Lambda)
+              if (dimDesc.DimID == TaldeVel.EDimIdentifier.eDim_lambda)
               {
                 //
                 // Get relative intensities from spectral database.
@@ -674,7 +668,7 @@ namespace LASLife.Process
 
 
               } // _Lambda
-              else if (dimDesc.DimID == (TaldeVel.EDimIdentifier)BRABETIX.EDimIdentifier.edi_Emi_Lambda)
+              else if (dimDesc.DimID == TaldeVel.EDimIdentifier.eDim_lambda_excitation)
               {
 
                 //

@@ -43,6 +43,18 @@ namespace LASLife.Viewer
         public event VirtualRectChangedHandler VirtualRectChanged;
         public event VisibleRectChangedHandler VisibleRectChanged;
 
+        private static bool m_bDeactivateUpdate = false;
+
+        /// <summary>
+        /// While set, no image display takes up new image data: each keeps the picture it shows
+        /// until the flag is cleared and its next input image or frame arrives.
+        /// </summary>
+        public static bool DeactivateUpdate
+        {
+            get { return m_bDeactivateUpdate; }
+            set { m_bDeactivateUpdate = value; }
+        }
+
 
         public ViewerDisplayImage(EDisplayFlags displayFlags)
         {
@@ -193,6 +205,8 @@ namespace LASLife.Viewer
 
         public virtual void RefilterInputImage()
         {
+            if (m_bDeactivateUpdate)
+                return;
             try
             {
                 if (m_InputImage != null)

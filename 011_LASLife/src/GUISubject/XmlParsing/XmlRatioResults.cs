@@ -2,18 +2,18 @@ using System;
 using System.Xml;
 using Quantification;
 
-namespace LASLife.Modules
+namespace GUISubject.XmlParsing
 {
     /// <summary>
     /// Class to parse a parameter Set of a ImageRatioCalculatorParams object
     /// and write it to xml.
     /// </summary>
-    public class XMLRatioResults : XMLBaseFileParser
+    public class XmlRatioResults : XmlBaseFileParser
     {
         /// <summary>
-        /// Initializes a new instance of the <see cref="T:XMLRatioResults"/> class.
+        /// Initializes a new instance of the <see cref="T:XmlRatioResults"/> class.
         /// </summary>
-        public XMLRatioResults()
+        public XmlRatioResults()
         {
         }
 

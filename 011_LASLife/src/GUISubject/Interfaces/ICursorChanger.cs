@@ -1,0 +1,9 @@
+namespace GUISubject.Interfaces
+{
+	/// <summary>
+	/// Switches the cursor of the main window, for code that cannot reference the main window.
+	/// </summary>
+	public interface ICursorChanger
+	{
+	}
+}
