@@ -79,8 +79,8 @@ namespace FSGUILibrary.ScanningTemplate
 		#region Events
 		/// <summary>Raised for every action the page has to carry out.</summary>
 		internal event EventHandler<MatrixActionArgs> ActionEvent;
-		/// <summary>Raised when the mosaic area of a well changed.</summary>
-		internal event EventHandler<ScanWell> MosaicChanged;
+		/// <summary>Raised with the well's column and row (from 0) when the mosaic area of a well changed.</summary>
+		internal event Action<int, int> MosaicChanged;
 		#endregion
 
 		/// <summary>
@@ -543,6 +543,7 @@ namespace FSGUILibrary.ScanningTemplate
 			{
 				return;
 			}
+			List<Point> changed = new List<Point>();
 			for (int wu = 0; wu < CountOfWellsX; wu++)
 			{
 				for (int wv = 0; wv < CountOfWellsY; wv++)
@@ -557,14 +558,18 @@ namespace FSGUILibrary.ScanningTemplate
 							well.MosaicDefined = true;
 						}
 						set(well);
-						if (MosaicChanged != null)
-						{
-							MosaicChanged(this, well);
-						}
+						changed.Add(new Point(wu, wv));
 					}
 				}
 			}
 			BuildMatrix();
+			foreach (Point well in changed)
+			{
+				if (MosaicChanged != null)
+				{
+					MosaicChanged(well.X, well.Y);
+				}
+			}
 		}
 
 		public void MosaicCalibrationImageStartXToWell(int slide, int u, int v, double value) { SetMosaic(slide, u, v, w => w.MosaicStartX = value); }
@@ -835,6 +840,20 @@ namespace FSGUILibrary.ScanningTemplate
 			SelectedScanJobName = name;
 			SelectedScanJobType = type;
 			UpdateView();
+		}
+
+		/// <summary>
+		/// The last loop took the given time (seconds); a shorter repeat time is raised to it.
+		/// </summary>
+		/// <returns>Whether the repeat time changed.</returns>
+		internal bool EnsureRepeatTime(int loopTime)
+		{
+			if (loopTime <= m_Settings.RepeatTime)
+			{
+				return false;
+			}
+			m_Settings.RepeatTime = loopTime;
+			return true;
 		}
 
 		/// <summary>
@@ -1246,7 +1265,9 @@ namespace FSGUILibrary.ScanningTemplate
 			menu.Items.Add(new ToolStripSeparator());
 			menu.Items.Add("Autofocus point", null, delegate { ToggleMark(f => f.Indicator == ScanFieldIndicator.Autofocus, (f, on) => { f.Indicator = on ? ScanFieldIndicator.Autofocus : ScanFieldIndicator.None; }); });
 			menu.Items.Add("Drift compensation field", null, delegate { ToggleMark(f => f.IsDriftCompensationField, (f, on) => { f.IsDriftCompensationField = on; }); });
-			menu.Items.Add("Tracking field", null, delegate { ToggleMark(f => f.IsTrackingField, (f, on) => { f.IsTrackingField = on; }); });
+			ToolStripItem tracking = menu.Items.Add("Tracking field", null, delegate { ToggleMark(f => f.IsTrackingField, (f, on) => { f.IsTrackingField = on; }); });
+			// tracking fields only where the tracking is switched on
+			menu.Opening += delegate { tracking.Enabled = EnableTracking; };
 			menu.Items.Add("Pump field", null, delegate { ToggleMark(f => f.IsPumpScanField, (f, on) => { f.IsPumpScanField = on; }); });
 			menu.Items.Add(new ToolStripSeparator());
 			menu.Items.Add("Learn stage position", null, delegate
@@ -1453,8 +1474,6 @@ namespace FSGUILibrary.ScanningTemplate
 		/// </summary>
 		private sealed class ExperimentSettings
 		{
-			private int m_DriftRepeatInterval = 1;
-
 			[Category("Experiment"), Description("Number of loops.")]
 			public int LoopCount { get; set; } = 1;
 			[Category("Experiment"), Description("Time between the starts of two loops in seconds.")]
@@ -1468,11 +1487,7 @@ namespace FSGUILibrary.ScanningTemplate
 			[Category("Tracking"), Description("Loops between two tracking scans.")]
 			public int TrackRepeatInterval { get; set; } = 1;
 			[Category("Drift compensation"), Description("Loops between two drift compensations.")]
-			public int DriftRepeatInterval
-			{
-				get { return m_DriftRepeatInterval; }
-				set { m_DriftRepeatInterval = value; }
-			}
+			public int DriftRepeatInterval { get; set; } = 1;
 			[Category("Drift compensation"), Description("Slices of the autofocus.")]
 			public int DriftSliceCount { get; set; } = 10;
 			[Category("Drift compensation"), Description("Scan range of the autofocus in micrometers.")]

@@ -81,7 +81,7 @@ namespace GUISubject.SubjectNodes
 			m_Observer.Register(ScanStateChecker.Instance.SendChange);
 			m_Observer.Register(GUISubjectNode.Instance.SingleImageCapture);
 
-			CheckButtons();
+			SetButtonStates();
 		}
 
 		#region ICurrentScanButtonsSubjectNode
@@ -136,15 +136,28 @@ namespace GUISubject.SubjectNodes
 
 		#region Button state
 
+		/// <summary>
+		/// Within an update the new states reach the observers in the same update.
+		/// </summary>
 		private void OnUpdateObserver(object sender, EventArgs e)
 		{
-			CheckButtons();
+			SetButtonStates();
 		}
 
 		/// <summary>
 		/// Sets the state of every button from the scan state and tells the observers.
 		/// </summary>
 		internal void CheckButtons()
+		{
+			SetButtonStates();
+			SubjectManager.Update();
+		}
+
+		/// <summary>
+		/// Sets the state of every button from the scan state, the LDM state and the hidden
+		/// buttons.
+		/// </summary>
+		private void SetButtonStates()
 		{
 			ServerStateNode_Acquire acquire = ServerStateNode_Root.Instance.Acquire;
 			EScanState scanState = (EScanState)acquire.ScanState.Value;
@@ -185,7 +198,6 @@ namespace GUISubject.SubjectNodes
 			SetWizardSpecialState(m_WizardSpecial2, acquire.GIST.PreviewBlockID.Value, bGIST, bFree, bIdle, bSeries);
 			SetWizardSpecialState(m_WizardSpecial3, acquire.GIST.PumpBlockID.Value, bGIST, bFree, bIdle, bSeries);
 			SetWizardSpecialState(m_WizardSpecial4, acquire.GIST.AcquireBlockID.Value, bGIST, bFree, bIdle, bSeries);
-			SubjectManager.Update();
 		}
 
 		/// <summary>

@@ -12,14 +12,9 @@ using CommonDataStructures.Attachments;
 using CommonDataStructures.License;
 using CommonDataStructures.MessageNotification;
 using CommonDataStructures.ROIs;
-using FSGUILibrary.GUILibrary.ScanningTemplate.EventArgs;
-using FSGUILibrary.GUILibrary.ScanningTemplate.FSTools;
 using FSGUILibrary.Monitor;
 using FSGUILibrary.ScanningTemplate;
 using FSGUILibrary.ScanningTemplate.Command;
-using FSGUILibrary.ScanningTemplate.Controls;
-using FSGUILibrary.ScanningTemplate.FormTools;
-using FSGUILibrary.Tools.GUITools;
 using FSMxGUILibrary.Common.Tools;
 using GUISubject;
 using GUISubject.SubjectNodes;
@@ -2870,43 +2865,43 @@ namespace LASAF.MatrixScreener
 
 			switch (eTrigger)
 			{
-				case ETriggerQualifier.NO_TRIGGER:
+				case ETriggerQualifier.eNoTrigger:
 					showName = "None";
 					break;
-				case ETriggerQualifier.IN1:
+				case ETriggerQualifier.eInTrigger1:
 					showName = "IN 1";
 					break;
-				case ETriggerQualifier.IN2:
+				case ETriggerQualifier.eInTrigger2:
 					showName = "IN 2";
 					break;
-				case ETriggerQualifier.IN3:
+				case ETriggerQualifier.eInTrigger3:
 					showName = "IN 3";
 					break;
-				case ETriggerQualifier.IN4:
+				case ETriggerQualifier.eInTrigger4:
 					showName = "IN 4";
 					break;
-				case ETriggerQualifier.OUT1:
+				case ETriggerQualifier.eOutTrigger1:
 					showName = "OUT 1";
 					break;
-				case ETriggerQualifier.OUT2:
+				case ETriggerQualifier.eOutTrigger2:
 					showName = "OUT 2";
 					break;
-				case ETriggerQualifier.OUT3:
+				case ETriggerQualifier.eOutTrigger3:
 					showName = "OUT 3";
 					break;
-				case ETriggerQualifier.OUT4:
+				case ETriggerQualifier.eOutTrigger4:
 					showName = "OUT 4";
 					break;
-				case ETriggerQualifier.OUT5:
+				case ETriggerQualifier.eOutTrigger5:
 					showName = "OUT 5";
 					break;
-				case ETriggerQualifier.OUT6:
+				case ETriggerQualifier.eOutTrigger6:
 					showName = "OUT 6";
 					break;
-				case ETriggerQualifier.OUT7:
+				case ETriggerQualifier.eOutTrigger7:
 					showName = "OUT 7";
 					break;
-				case ETriggerQualifier.OUT8:
+				case ETriggerQualifier.eOutTrigger8:
 					showName = "OUT 8";
 					break;
 				case ETriggerQualifier.IN5:

@@ -8,8 +8,6 @@ using BRABETIX;
 using VelmeTro.ApplicationWizard;
 using VelmeTro.GUI;
 
-using FSGUILibrary.TabControlPages;
-using FSMxGUILibrary.Modules;
 
 using System.Windows.Forms;
 using ResLibrary;

@@ -640,7 +640,7 @@ namespace LASLife.Modules
 
                     // Blocks of type CameraSetting show their triggers but do not allow them to be
                     // changed.
-                    if (ECommand.CameraSetting == (ECommand)(int)blockInfo.Type.Get())
+                    if (BRABETIX.EATLBlockType.CameraSetting == (BRABETIX.EATLBlockType)(int)blockInfo.Type.Get())
                     {
                         bEnable = false;
                     };

@@ -34,7 +34,7 @@ namespace LASLife.Modules
     protected RALVONOTextBox m_TB_FilterName;
     protected LMSButton m_BtnOk;
     protected LMSButton m_BtnAccept;
-    protected GridControl m_Grid;
+    protected ModuleGridControl m_Grid;
     protected ToolBarBtn m_BtnShiftLeft;
     protected ToolBarBtn m_BtnShiftRight;
     protected ToolBarBtn m_BtnShiftUp;
@@ -342,7 +342,7 @@ namespace LASLife.Modules
       this.Controls.Add(m_PanelButtons);
       #endregion
 
-      m_Grid = new GridControl();
+      m_Grid = new ModuleGridControl();
       m_Grid.Location = new Point(10,25);
       m_Grid.TopLeftText = "Position";
       m_Grid.ResizableCells = false;

@@ -7,8 +7,8 @@ using VelmeTro.GUI;
 using TaldeVel;
 using Quantification;
 using SoftwarePatterns;
-using Viewer;
-using Viewer.Decorator;
+using LASLife.Viewer;
+using LASLife.Viewer.Decorator;
 
 namespace LASLife.Modules
 {
@@ -44,8 +44,8 @@ namespace LASLife.Modules
 
 			// Each decorator is linked to its own event set so that it receives only those viewer
 			// events.
-			m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_MotionDecorator, EDecoratorEventSet.edMotion);
-            m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_SnapshotDecorator, EDecoratorEventSet.edSnapshot);
+			m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_MotionDecorator, EDecoratorEventSet.ePainting);
+            m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_SnapshotDecorator, EDecoratorEventSet.ePainting);
 
 			m_Partition = new ViewerPartitionZoom(1, m_ImageDisplay, new ViewerButtonsZoom.SubjectNode());
 			m_Partition.PartitionMargin = 30;

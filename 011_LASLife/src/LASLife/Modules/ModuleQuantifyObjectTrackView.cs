@@ -8,8 +8,8 @@ using VelmeTro;
 using VelmeTro.GUI;
 using SoftwarePatterns;
 using GUISubject;
-using Viewer;
-using Viewer.Decorator;
+using LASLife.Viewer;
+using LASLife.Viewer.Decorator;
 
 using CommonDataStructures;
 using ImageProcessing;
@@ -56,8 +56,8 @@ namespace LASLife.Modules
 			m_MotionDecorator = new DecoratorObjectTracker(m_ImageDisplay);
 			m_SnapshotDecorator = new DecoratorSnapshot(m_ImageDisplay, "Snapshot");
 
-			m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_MotionDecorator, EDecoratorEventSet.OnMouseMoveEvents | EDecoratorEventSet.OnMouseClickEvents);
-			m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_SnapshotDecorator, EDecoratorEventSet.OnSizeChangeEvents);
+			m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_MotionDecorator, EDecoratorEventSet.eMouse);
+			m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_SnapshotDecorator, EDecoratorEventSet.ePainting);
 
 			m_Partition                = new ViewerPartitionZoom(1,m_ImageDisplay, new ViewerButtonsZoom.SubjectNode());
 			m_Partition.PartitionMargin = 30;

@@ -11,8 +11,8 @@ using GUISubject.SubjectNodes;
 using CommonDataStructures.ROIs;
 using SoftwarePatterns;
 using Quantification;
-using Viewer;
-using Viewer.Commands;
+using LASLife.Viewer;
+using LASLife.Commands;
 
 namespace LASLife.Modules
 {
@@ -146,7 +146,7 @@ namespace LASLife.Modules
             // the viewer subjects are still reachable.
             Command command = new CommandRemoveFilterPlugin(m_ScatterplotFilter);
             MultipleViewerSubjectNode.Instance.ScatterplotMatrix.Set(new byte[0, 0]);
-            Command command1 = new Viewer.Commands.Command_RemoveROISet();
+            Command command1 = new LASLife.Commands.Command_RemoveROISet();
             ((Command_RemoveROISet)command1).ROISetID = ROIRepository.ROISetID_Colocalization;
             command.Do();
             command1.Do();
@@ -706,8 +706,8 @@ namespace LASLife.Modules
                         m_bIsActive = true;
 
                         // add an empty ROISet to store results
-                        commands[1] = new Viewer.Commands.Command_AddROISet();
-                        ((Viewer.Commands.Command_AddROISet)commands[1]).ROISetID = ROIRepository.ROISetID_Colocalization;
+                        commands[1] = new LASLife.Commands.Command_AddROISet();
+                        ((LASLife.Commands.Command_AddROISet)commands[1]).ROISetID = ROIRepository.ROISetID_Colocalization;
 
                         // Runs before m_FrameFilter.InputImage is replaced below, so on an image
                         // change this call still uses the previous frame source. The second call
@@ -724,8 +724,8 @@ namespace LASLife.Modules
                         m_bIsActive = false;
 
                         // remove empty ROISet from Viewer
-                        commands[1] = new Viewer.Commands.Command_RemoveROISet();
-                        ((Viewer.Commands.Command_RemoveROISet)commands[1]).ROISetID = ROIRepository.ROISetID_Colocalization;
+                        commands[1] = new LASLife.Commands.Command_RemoveROISet();
+                        ((LASLife.Commands.Command_RemoveROISet)commands[1]).ROISetID = ROIRepository.ROISetID_Colocalization;
                     }
 
                     // PostDo is used here while Dispose uses Do. Both commands are built first and

@@ -226,8 +226,10 @@ namespace LASLife.Modules
 
 		private void scrollProgressTextBoxToBottom()
 		{
-			// Sends WM_VSCROLL with SB_BOTTOM so the newest text stays in view after each update.
-			SendMessage(ProgressTextBox.Handle, WM_VSCROLL, SB_BOTTOM, 0);
+			// Moves the caret to the end and scrolls it into view, so the newest text stays in view
+			// after each update; unlike WM_VSCROLL this also scrolls where user32 is missing (Mono).
+			ProgressTextBox.SelectionStart = ProgressTextBox.Text.Length;
+			ProgressTextBox.ScrollToCaret();
 		}
 		#endregion
 

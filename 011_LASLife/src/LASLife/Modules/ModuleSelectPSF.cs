@@ -1,6 +1,7 @@
 using System;
 using ImageConversion;
 using System.Collections;
+using GUISubject;
 
 namespace LASLife.Modules
 

@@ -14,6 +14,7 @@ using GUISubject;
 using HWServerConnection;
 using SoftwarePatterns;
 using CommonDataStructures;
+using LASLife.Forms;
 using ResLibrary;
 
 using BRABETIX;

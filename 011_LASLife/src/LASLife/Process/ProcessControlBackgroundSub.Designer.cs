@@ -286,7 +286,7 @@ namespace LASLife.Process
 					if(currROISet.Count > 0)
 					{
 						m_ModuleBackgroundSubFilterSettings.ModuleEnabled(false);
-						RectangleF cropRect = CalculateCroppingRectangle(currROISet[0], (DMImage)dmObject);
+						RectangleF cropRect = CalculateCroppingRectangle((CommonDataStructures.ROIs.ROI)currROISet[0], (DMImage)dmObject);
 						int Left = (int)cropRect.Left;
 						int Top = (int)cropRect.Top;
 						int Width = (int)cropRect.Width;

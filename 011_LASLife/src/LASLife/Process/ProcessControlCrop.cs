@@ -376,7 +376,7 @@ namespace LASLife.Process
                     // ignored.
                     if (roiSet.Count > 0)
                     {
-                        RectangleF rectCrop = CalculateCroppingRectangle(roiSet[0], (DMImage)element);
+                        RectangleF rectCrop = CalculateCroppingRectangle((ROI)roiSet[0], (DMImage)element);
 						// The float-to-uint casts truncate, and each value is raised to at least 1
 						// to keep the 1-based range valid. Example: Left 0.4 becomes start 1, and
 						// Width 700 on a 512-wide image becomes length 512.

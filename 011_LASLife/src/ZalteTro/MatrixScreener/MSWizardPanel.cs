@@ -9,7 +9,6 @@ using CommonDataStructures;
 using Viewer;
 
 using hwil = HWServerConnection;
-using gui = GUILibrary;
 using tcs = BRABETIX;
 using GUISubject;
 using GUISubject.SubjectNodes;

@@ -6,7 +6,6 @@ using CommonDataStructures ;
 using GUISubject ;
 using hwil = HWServerConnection ;
 using tcs = BRABETIX ;
-using gui = GUILibrary ;
 using Viewer ;
 using Viewer.Forms;
 
