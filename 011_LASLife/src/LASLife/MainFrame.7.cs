@@ -20,6 +20,7 @@ using HWServerConnection;
 using System.Collections.Generic;
 using CommonDataStructures;
 using GUISubject.Commands;
+using LASLife.Commands;
 using AlrinorRemoteCare;
 using SelleZo;
 using VelmeTro.General;
@@ -407,7 +408,7 @@ namespace LASLife
 		}
 		private void menuReport_Click(object sender, EventArgs e)
 		{
-			Command command = new CommandReportQuantification(new LASAF.Common.MessageBoxMessageNotificator(), new LASAF.Common.MainFrameCursorChanger(), new LASAF.Common.MultipleViewer(), new QuantificationSingleChartObserverCreator());
+			Command command = new CommandReportQuantification();
 			command.Do();
 		}
 

@@ -76,7 +76,7 @@ namespace LASLife
             m_UserData.RegisterParameterSafe( ParameterSafe_MRUFiles.Instance );
             m_UserData.RegisterParameterSafe( ParameterSafe_ImageExport.Instance );
             m_UserData.RegisterParameterSafe( ParameterSafe_QuantificationExport.Instance );
-            m_UserData.RegisterParameterSafe( GUISubject.ParameterSafes.ParameterSafe_QuantifyReport.Instance );
+            m_UserData.RegisterParameterSafe( ParameterSafe_QuantifyReport.Instance );
             m_UserData.RegisterParameterSafe( ParameterSafe_DecoratorROIs.Instance );
             m_UserData.RegisterParameterSafe( ParameterSafe_UserSettings.Instance );
         }

@@ -13,6 +13,7 @@ using DebugTracer = SoftwarePatterns.DebugTracer;
 using GUISubject;
 using MacroInterface;
 using LASLife.Modules;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife
 {
@@ -34,7 +35,7 @@ namespace LASLife
                 public ITSubjectEntry<int> ChannelContrast;
                 public ITSubjectEntry<int> ChannelGamma;
                 public ITSubjectEntry<ImageDefinition> AdjustColourImageDefn;
-                public GUISubject.SubjectNodes.DoubleViewerSubjectNode Dimensions = GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance;               
+                public DoubleViewerSubjectNode Dimensions = DoubleViewerSubjectNode.Instance;               
 				public SubjectNode()
 					: base("ProcessControlAdjustColour")
 				{

@@ -65,9 +65,9 @@ namespace LASLife
 
                 // Clears any ROI set selection and ROI drawing mode left over from the previous
                 // tool.
-                GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentROISetID.Set(0UL);
+                Viewer.ViewerControlDouble.SubjectNode.Instance.CurrentROISetID.Set(0UL);
 				// reset region mode to null
-				GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RoiButtons.CurrentRoiAction.Set(GUISubject.Enums.EViewerROIMode.Null);
+				Viewer.ViewerControlDouble.SubjectNode.Instance.RoiButtons.CurrentRoiAction.Set(Viewer.Decorator.EViewerROIMode.eNone);
 
 				Viewer.EProcessViewerFlags flags = Viewer.EProcessViewerFlags.None;
 
@@ -82,7 +82,7 @@ namespace LASLife
 				// now initialize Viewer control with right flags
 				m_Viewer = new Viewer.ViewerControlDouble (flags, m_eAvailableButtons, new LASAF.Common.MessageBoxMessageNotificator());
 
-				m_Viewer.DisplayMode = GUILibraryLight.GUI.EnumDisplayMode.OriginalOnly;
+				m_Viewer.DisplayMode = EnumDisplayMode.eSingleLeft;
 
 				m_Viewer.Anchor = AnchorStyles.Top;
 				this.Controls.Add(m_Viewer);
@@ -118,7 +118,7 @@ namespace LASLife
 				if (!m_bWithLivePreview)
 				{
 					// erase preview
-					GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageID.Set(0);		
+					Viewer.ViewerControlDouble.SubjectNode.Instance.RightDisplay.InputImageID.Set(0);		
 				}
 		        base.ResetTempResultImage();
 			}
@@ -129,10 +129,10 @@ namespace LASLife
 
 				if (imgPreview != null)
 				{
-					GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageID.Set(imgPreview.ElementID);				// render preview
+					Viewer.ViewerControlDouble.SubjectNode.Instance.RightDisplay.InputImageID.Set(imgPreview.ElementID);				// render preview
 					// Bumping the status counter makes the display re-render even when the image
 					// ID is unchanged.
-					GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(1 + (int)GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get());			// render preview
+					Viewer.ViewerControlDouble.SubjectNode.Instance.RightDisplay.InputImageStatus.Set(1 + (int)Viewer.ViewerControlDouble.SubjectNode.Instance.RightDisplay.InputImageStatus.Get());			// render preview
 
 					if (m_TempResultImage != null)
 					{

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using GUISubject.Interfaces;
 using TaldeVel;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASAF.Common
 {
@@ -33,7 +34,7 @@ namespace LASAF.Common
 		{
 			get
 			{
-				return GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.FilterPlugins.Value;
+				return MultipleViewerSubjectNode.Instance.FilterPlugins.Value;
 			}
 		}
 
@@ -42,7 +43,7 @@ namespace LASAF.Common
 			get
 			{
 				// An ID of 0 means no ROI set is selected.
-				ulong roiSetId = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentROISetID.Value;
+				ulong roiSetId = MultipleViewerSubjectNode.Instance.CurrentROISetID.Value;
 				if (roiSetId != 0)
 				{
 					CommonDataStructures.ROIs.ROISet roiSet = CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(roiSetId);
@@ -87,19 +88,19 @@ namespace LASAF.Common
 		{
 			// These getters read the shared viewer subject node on every access and keep no local
 			// copy.
-			get { return GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value; }
+			get { return MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value; }
 		}
 
 		public Int32 ActivePartitionIndex
 		{
-			get { return GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ActivePartitionIndex.Value; }
+			get { return MultipleViewerSubjectNode.Instance.ActivePartitionIndex.Value; }
 		}
 
 		public GUISubject.Interfaces.IDimensionFrameIndex FrameIndex { get { throw new NotImplementedException(); } }
 
 		public Int32 CurrentImageId
 		{
-			get { return GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageID.Value; }
+			get { return MultipleViewerSubjectNode.Instance.CurrentImageID.Value; }
 		}
 
 		public Point CrosshairPosition

@@ -11,7 +11,7 @@ using VelmeTro.Win32;
 
 using SoftwarePatterns;
 using GUISubject;
-using Viewer;
+using LASLife.Viewer;
 
 
 namespace LASAF.Forms

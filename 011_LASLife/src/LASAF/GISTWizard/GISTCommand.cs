@@ -11,7 +11,7 @@ using LMSRoutedInterfacesWrapper;                       // the server wrapper
 using CommonDataStructures;
 using SoftwarePatterns;                                 // post messages (...)
 using TaldeVel;                          // DataContainer
-using Viewer;
+using LASLife.Viewer;
 
 namespace LASAF.GISTWizard
 {

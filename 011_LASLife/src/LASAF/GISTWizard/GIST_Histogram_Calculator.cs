@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 using HWServerConnection;
 using GUISubject;
-using Viewer;
+using LASLife.Viewer;
 using CommonDataStructures;
 using Quantification;
 using LASAF;

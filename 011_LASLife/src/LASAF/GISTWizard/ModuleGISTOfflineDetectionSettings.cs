@@ -19,6 +19,7 @@ using VelmeTro.Win32;
 using GUISubject.Helper;
 
 using ImageProcessing;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASAF.GISTWizard
 {

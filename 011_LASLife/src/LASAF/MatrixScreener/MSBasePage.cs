@@ -31,9 +31,10 @@ using MacroInterface;
 using MacroInterface.ImageProcessingCommandsXML;
 using SoftwarePatterns;
 using BRABETIX;
-using Viewer.Decorator;
+using LASLife.Viewer.Decorator;
 using ROI = CommonDataStructures.ROIs.ROI;
 using ROISet = CommonDataStructures.ROIs.ROISet;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASAF.MatrixScreener
 {

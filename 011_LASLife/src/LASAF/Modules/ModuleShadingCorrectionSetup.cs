@@ -10,7 +10,7 @@ using VelmeTro.SubControls;
 using CommonDataStructures;
 using GUISubject;
 using SoftwarePatterns;
-using Viewer;
+using LASLife.Viewer;
 
 using LASAF.Modules.ShadingCorrectionSetup;
 

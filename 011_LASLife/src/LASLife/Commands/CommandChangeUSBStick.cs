@@ -16,7 +16,7 @@ using LASLife.Forms;
 //          to allow pushing of the event to the command manager.
 ///////////////////////////////////////////////////////////////////////////////
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	/// <summary>
 	/// Changes the personal user data path between the default path and a USB stick.

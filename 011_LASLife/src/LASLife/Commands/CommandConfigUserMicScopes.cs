@@ -3,7 +3,7 @@ using System;
 using LASLife.GUI;
 
 
-namespace LASLife.Commands
+namespace GUISubject.ParameterSafes
 {
 	/// <summary>
 	/// Parameter safe for the user's help settings.

@@ -1,7 +1,7 @@
 using System;
 using SoftwarePatterns;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	/// <summary>
 	/// Command that shows the EFIC wizard.

@@ -6,7 +6,7 @@ using SoftwarePatterns;
 using ImageProcessing;
 
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	/// <summary>
 	/// Summary description for CommandExport.

@@ -12,7 +12,7 @@ using VelmeTro.GUI;
 using LASLife.GUI;
 using SoftwarePatterns;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	/// <summary>
 	/// Summary description for CommandExportAvi.

@@ -11,7 +11,7 @@ using ResLibrary;
 using VelmeTro.GUI;
 using LASLife.GUI;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	/// <summary>
 	/// Summary description for CommandExportDICOM.

@@ -5,7 +5,7 @@ using CommonDataStructures;
 using ResLibrary;
 using VelmeTro.Win32;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
     /// <summary>
     /// Summary description for Command_CloseDMExperiment.

@@ -7,7 +7,7 @@ using TaldeVel;
 using HWServerConnection;
 
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	#region Load Method Commands
 	/// <summary>

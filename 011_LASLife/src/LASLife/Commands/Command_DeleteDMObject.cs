@@ -7,7 +7,7 @@ using TaldeVel;
 using CommonDataStructures;
 using ResLibrary;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
     /// <summary>
     /// Summary description for Command_DeleteDMObject.

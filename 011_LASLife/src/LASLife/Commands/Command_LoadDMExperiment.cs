@@ -13,7 +13,7 @@ using LASLife.Process;
 using LASLife.GUI;
 using VelmeTro.Win32;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
     /// <summary>
     /// Summary description for Command_LoadDMExperiment.

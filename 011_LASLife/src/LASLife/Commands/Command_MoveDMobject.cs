@@ -1,7 +1,7 @@
 using TaldeVel;
 using SoftwarePatterns;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
     class Command_MoveDMobject:Command_PasteDMobject   
     {

@@ -3,7 +3,7 @@ using TaldeVel;
 using SoftwarePatterns;
 using ResLibrary;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	/// <summary>
 	/// Creates a new experiment, places it under the user's documents folder and selects it in the

@@ -2,7 +2,7 @@ using TaldeVel;
 using SoftwarePatterns;
 using LASLife.Modules;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
     class Command_PasteDMobject : Command
     {

@@ -3,7 +3,7 @@ using System.Text;
 using TaldeVel;
 using SoftwarePatterns;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	class Command_RenameDMObject : Command
 	{

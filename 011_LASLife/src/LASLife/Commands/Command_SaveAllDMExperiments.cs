@@ -4,7 +4,7 @@ using SoftwarePatterns;
 using TaldeVel;
 using ResLibrary;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
     /// <summary>
     /// Summary description for Command_SaveAllDMExperiments.

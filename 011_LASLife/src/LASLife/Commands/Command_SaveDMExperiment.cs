@@ -10,7 +10,7 @@ using ResLibrary;
 using LASLife.GUI;
 using VelmeTro.Win32;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
     /// <summary>
     /// Summary description for Command_SaveDMExperiment.

@@ -16,7 +16,7 @@ using BRABETIX;
 using VelmeTro.SubControls;
 using LASLife.Forms;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
 	/// <summary>
 	/// Shows the image dialog.

@@ -4,7 +4,7 @@ using System.Xml.Serialization;
 using SoftwarePatterns;
 using CommonDataStructures;
 
-namespace LASLife.Commands
+namespace GUISubject.ParameterSafes
 {
 	/// <summary>
 	/// Summary description for ParameterSafe_MRUFiles.

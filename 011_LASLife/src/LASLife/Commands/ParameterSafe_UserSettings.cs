@@ -2,7 +2,7 @@ using SoftwarePatterns;
 using System;
 using CommonDataStructures;
 
-namespace LASLife.Commands
+namespace GUISubject.ParameterSafes
 {
   /// <summary>
   /// Parameter safe for the user's Mark and Find settings.

@@ -1,7 +1,7 @@
 using System;
 using CommonDataStructures;
 
-namespace LASLife.Commands
+namespace GUISubject.Commands
 {
     /// <summary>
     /// The new spectrum has messaged for inserting in the database.

@@ -6,14 +6,14 @@ using SoftwarePatterns;
 using VelmeTro.GUI;
 
 // own
-using Viewer.Commands;
-using Viewer.Forms;
+using LASLife.Commands;
 using HWServerConnection;
 using GUISubject;
-using GUISubject.Enums;
+using LASLife.Viewer.Decorator;
 using GUISubject.SubjectNodes;
 using LASLife.Controls;
 using BRABETIX;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.FCSWizard
 {
@@ -571,7 +571,7 @@ public class BeamParkCalibrationDialog : LMSForm
         try
         {
             obj = DataManager.Instance.Factory.GetElement(
-                (int)GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageID.Get());
+                (int)MultipleViewerSubjectNode.Instance.CurrentImageID.Get());
         }
         catch (TaldeVel.DMException dme)
         {
@@ -588,7 +588,7 @@ public class BeamParkCalibrationDialog : LMSForm
                 (float)imageDesc.GetDimDescription(1).NumberOfElements);
             // Image rows count from the bottom, so screen Y must be flipped by the transform
             // before it is compared with the ROI.
-            theTransform.YStart = CommonDataStructures.EnumYOrigin.eYOrigin_BottomLeft;
+            theTransform.YStart = CommonDataStructures.EnumYOrigin.Bottom;
             theTransform.WorldCoordinates = new System.Drawing.RectangleF(
                 (float)(-imageDesc.GetDimDescription(0).Origin - imageDesc.GetDimDescription(0).Length / 2),
                 (float)(imageDesc.GetDimDescription(1).Origin - imageDesc.GetDimDescription(1).Length / 2),
@@ -682,16 +682,16 @@ public class BeamParkCalibrationDialog : LMSForm
         // The viewer's ROI mode is reset only if it is still in crosshair mode, so a mode the user
         // picked since is left alone.
         EViewerROIMode roiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
-        if (roiMode == EViewerROIMode.IMFVertexes)
+        if (roiMode == EViewerROIMode.eCreateCrossHair)
         {
-            m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eVRM_None);
+            m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eNone);
             m_Observer.Update();
         }
     }
 
     private void CreateCrosshairViewer()
     {
-        m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.IMFVertexes);
+        m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eCreateCrossHair);
         m_Observer.Update();
     }    
 

@@ -10,13 +10,11 @@ using ResLibrary;
 using GUISubject;
 using CommonDataStructures.ROIs;
 
-using Viewer.GraphicObjects;
-using Viewer.GraphicObjects.VisualObjects;
 
-using Viewer.Commands;
+using LASLife.Commands;
 
 using GUISubject.SubjectNodes;
-using GUISubject.Enums;
+using LASLife.Viewer.Decorator;
 
 using GUILogic.Wizard.FCS;
 
@@ -25,6 +23,7 @@ using VelmeTro.ApplicationWizard;
 using TaldeVel;
 
 using BRABETIX;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
  
 namespace LASLife.FCSWizard 
@@ -531,9 +530,9 @@ namespace LASLife.FCSWizard
             EViewerROIMode eCurrentROIMode = (EViewerROIMode)this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
             
             //update crosshair
-            if (eCurrentROIMode == EViewerROIMode.eViewerROIMode_CrossHair)
+            if (eCurrentROIMode == EViewerROIMode.eCreateCrossHair)
             {
-                this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eViewerROIMode_None);
+                this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eNone);
                 m_Observer.Update();
             }
         }
@@ -543,9 +542,9 @@ namespace LASLife.FCSWizard
             EViewerROIMode eCurrentROIMode = (EViewerROIMode)this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
 
             //update crosshair
-            if (eCurrentROIMode != EViewerROIMode.eViewerROIMode_CrossHair)
+            if (eCurrentROIMode != EViewerROIMode.eCreateCrossHair)
             {
-                this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eViewerROIMode_CrossHair);
+                this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eCreateCrossHair);
                 m_Observer.Update();
             }
         }

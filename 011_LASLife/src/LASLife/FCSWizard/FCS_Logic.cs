@@ -9,7 +9,7 @@ using VelmeTro.GUI;
 using TaldeVel;
 using GUISubject;
 using CommonDataStructures.ROIs;
-using Viewer.Commands;
+using LASLife.Commands;
 using Quantification;
 
 
@@ -153,7 +153,7 @@ namespace LASLife.FCSWizard
 
 				if (m_ROIValidator.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step))
 				{
-					new Viewer.Commands.Command_ChangeROISetVisibility()
+					new LASLife.Commands.Command_ChangeROISetVisibility()
 					{
 						ROISetID = ROIRepository.ROISetID_ConfocalROIScan,
 						bShow = (nFRET_ABStep == BRABETIX.EFRET_ABStep.FRET_AB_STEP_FRAP_ROI)

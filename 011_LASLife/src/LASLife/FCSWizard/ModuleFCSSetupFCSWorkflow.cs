@@ -7,7 +7,7 @@ using CommonDataStructures.Attachments;
 using CommonDataStructures.ROIs;
 using GUILogic;
 using GUISubject;
-using GUISubject.Enums;
+using LASLife.Viewer.Decorator;
 using GUISubject.SubjectNodes;
 using HWServerConnection;
 using ImageProcessing;
@@ -21,6 +21,7 @@ using VelmeTro.General;
 using EROIType = TaldeVel.EROIType;
 using ROI = CommonDataStructures.ROIs.ROI;
 using ROISet = CommonDataStructures.ROIs.ROISet;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.FCSWizard
 {
@@ -60,7 +61,7 @@ namespace LASLife.FCSWizard
 			m_Observer.UpdateEvent += new ObserverUpdateHandler( OnUpdateObserver );
             m_Observer.Register(ServerStateNode_Root.Instance.Acquire.FCS.IsRunning);
             m_Observer.Register(ServerStateNode_Root.Instance.Acquire.ScanState);
-            m_Observer.Register(GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CrosshairPosition);
+            m_Observer.Register(MultipleViewerSubjectNode.Instance.CrosshairPosition);
             m_Observer.Register(ServerStateNode_Root.Instance.Acquire.FCS.CurrentOffsDevX);
             m_Observer.Register(ServerStateNode_Root.Instance.Acquire.FCS.CurrentOffsDevY);
             m_Observer.Register(ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX);
@@ -68,7 +69,7 @@ namespace LASLife.FCSWizard
             m_Observer.Register(ServerStateNode_Root.Instance.Acquire.ZPosition);
             m_Observer.Register(ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep);
             m_Observer.Register(ServerStateNode_Root.Instance.Acquire.ActiveScanMode);
-            m_Observer.Register( GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.RoiButtons.CurrentRoiAction );
+            m_Observer.Register( MultipleViewerSubjectNode.Instance.RoiButtons.CurrentRoiAction );
             m_Observer.Register(ServerStateNode_Root.Instance.Confocal.ZoomIn);
 
             m_ViewerSubject = MultipleViewerSubjectNode.Instance;
@@ -171,7 +172,7 @@ namespace LASLife.FCSWizard
                             // Outside measurement-point mode, the viewer is switched into it. The
                             // ROI is rebuilt only if the stored point still fits in the scan
                             // field.
-                            if (activeRoiMode != GUISubject.Enums.EViewerROIMode.eROIFCSmeasurementPoint)
+                            if (activeRoiMode != LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair)
                             {
                                 CreateCrosshairViewer();
                                 if (CheckValidPosition())
@@ -213,7 +214,7 @@ namespace LASLife.FCSWizard
                     if (!isRunningTest)
                     {
                         EViewerROIMode activeRoiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
-                        if (activeRoiMode == GUISubject.Enums.EViewerROIMode.eROIFCSmeasurementPoint)
+                        if (activeRoiMode == LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair)
                         {
                             // Right after switching into measurement-point mode, the next
                             // crosshair report is taken only if it differs from the default
@@ -252,14 +253,14 @@ namespace LASLife.FCSWizard
                 if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     EViewerROIMode activeRoiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
-                    if (activeRoiMode == EViewerROIMode.eROIFCSmeasurementPoint)
+                    if (activeRoiMode == EViewerROIMode.eCreateCrossHair)
                     {
                         // Entering measurement-point mode rebuilds the ROI at once and arms the
                         // default-position filter above.
                         CreateBleachROI();
                         m_bRoiActionchanged = true;
                     }                  
-                    else if (activeRoiMode == EViewerROIMode.eROInavigation)
+                    else if (activeRoiMode == EViewerROIMode.eNone)
                     {
                         CreateCrosshairViewer();
                     }
@@ -538,7 +539,7 @@ namespace LASLife.FCSWizard
                 // World coordinates have y pointing up, so the pixel origin is the lower left. The
                 // world rectangle is centred on the dimension origins, with the x origin taken
                 // negated.
-                newTransform.YStart = EnumYOrigin.YOriginLowerLeft;
+                newTransform.YStart = EnumYOrigin.Bottom;
                 newTransform.WorldCoordinates = new RectangleF(
                     (float)(-imageDesc.GetDimDescription(0).Origin - imageDesc.GetDimDescription(0).Length / 2),
                     (float)(imageDesc.GetDimDescription(1).Origin - imageDesc.GetDimDescription(1).Length / 2),    // World coord: y-up
@@ -686,7 +687,7 @@ namespace LASLife.FCSWizard
         private void CreateCrosshairViewer()
         {   
             // Change active roi to the FCS measurement point
-            m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eROIFCSmeasurementPoint);
+            m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eCreateCrossHair);
             m_Observer.Update(); 
         }
 

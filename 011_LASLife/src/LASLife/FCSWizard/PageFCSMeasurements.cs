@@ -27,6 +27,7 @@ using ImageConversion;
 
 using ImageProcessing;
 using ROI = CommonDataStructures.ROIs.ROI;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.FCSWizard
 {

@@ -11,6 +11,7 @@ using VelmeTro.GUI;
 
 using System.Windows.Forms;
 using ResLibrary;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.FCSWizard
 { 

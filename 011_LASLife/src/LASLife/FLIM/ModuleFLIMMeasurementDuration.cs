@@ -6,7 +6,7 @@ using ChartControl;
 using GUISubject;
 using GUISubject.SubjectNodes;
 using SoftwarePatterns;
-using Viewer;
+using LASLife.Viewer;
 
 namespace LASLife.FLIM
 {

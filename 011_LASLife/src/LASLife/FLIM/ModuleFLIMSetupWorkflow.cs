@@ -7,7 +7,7 @@ using VelmeTro.GUI;
 using TaldeVel;
 using LMSRoutedInterfacesWrapper;
 using ResLibrary;
-using Viewer;
+using LASLife.Viewer;
 using CommonDataStructures;
 using CommonDataStructures.ROIs;
 using GUISubject;
@@ -15,6 +15,7 @@ using GUISubject.Subjects;
 using GUISubject.SubjectNodes;
 using ImageProcessing;
 using SoftwarePatterns;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.FLIM
 {

@@ -6,10 +6,8 @@ using SoftwarePatterns;
 
 using Quantification;
 using CommonDataStructures.ROIs;
-using Viewer;
-using Viewer.ViewerControlMultiple.Commands;
-using Viewer.Commands;
-using Viewer.ViewerControl;
+using LASLife.Viewer;
+using LASLife.Commands;
 using LASLife.Modules;
 
 namespace LASLife.FRAPWizard

@@ -7,11 +7,12 @@ using SoftwarePatterns;
 using BRABETIX;
 using VelmeTro.GUI;
 using VelmeTro.General;
-using Viewer.Commands;
+using LASLife.Commands;
 using LASLife.Modules;
 using GUISubject.SubjectNodes;
 using CommonDataStructures.ROIs;
 using ROISet = CommonDataStructures.ROIs.ROISet;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.FRAPWizard
 {
@@ -630,7 +631,7 @@ namespace LASLife.FRAPWizard
 
 
                 // select the ROI scan set and remove the bleach point / cell manipulation set
-                GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentROISetID.Set(ROIRepository.ROISetID_ConfocalROIScan);
+                MultipleViewerSubjectNode.Instance.CurrentROISetID.Set(ROIRepository.ROISetID_ConfocalROIScan);
                 // Only one of the two point-type sets is removed, chosen by the current cell
                 // manipulation flag. The other one is left as it is.
                 Command_RemoveROISet removeROISetCommand = new Command_RemoveROISet();
@@ -658,7 +659,7 @@ namespace LASLife.FRAPWizard
                     // manipulation ROI set. Otherwise it means point mode and the bleach point
                     // set.
                     HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Set((int)EFrapBleachMode.FrapBleachCell);
-                    GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentROISetID.Set(ROIRepository.ROISetID_CellManipulationROI);
+                    MultipleViewerSubjectNode.Instance.CurrentROISetID.Set(ROIRepository.ROISetID_CellManipulationROI);
                     Command_AddROISet addROISetCommand = new Command_AddROISet();
                     addROISetCommand.ROISetID = ROIRepository.ROISetID_CellManipulationROI;
                     addROISetCommand.Do();
@@ -666,7 +667,7 @@ namespace LASLife.FRAPWizard
                 else
                 {
                     HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Set((int)EFrapBleachMode.FrapBleachPoint);
-                    GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentROISetID.Set(ROIRepository.ROISetID_BeamparkROIScan);
+                    MultipleViewerSubjectNode.Instance.CurrentROISetID.Set(ROIRepository.ROISetID_BeamparkROIScan);
                     Command_AddROISet addROISetCommand = new Command_AddROISet();
                     addROISetCommand.ROISetID = ROIRepository.ROISetID_BeamparkROIScan;
                     addROISetCommand.Do();

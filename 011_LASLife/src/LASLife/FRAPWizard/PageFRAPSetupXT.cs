@@ -1,7 +1,6 @@
 namespace LASLife.FRAPWizard
 {
     using System;
-    using System.Windows;
     using System.Windows.Forms;
     using System.Drawing;
 

@@ -4,7 +4,7 @@ using SoftwarePatterns;
 using CommonDataStructures.ROIs;
 using CommonDataStructures;
 using Quantification;
-using Viewer.Commands;
+using LASLife.Commands;
 
 
 namespace LASLife.FRAPWizard 

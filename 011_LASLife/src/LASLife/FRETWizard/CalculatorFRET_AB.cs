@@ -5,7 +5,7 @@ using SoftwarePatterns;
 using Quantification;
 using CommonDataStructures.ROIs;
 using CommonDataStructures;
-using Viewer.Commands;
+using LASLife.Commands;
 using VelmeTro.GUI;
 using GUILogic;
 using GUISubject;

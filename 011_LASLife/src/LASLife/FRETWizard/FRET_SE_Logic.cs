@@ -4,7 +4,7 @@ using System.Collections;
 using GUISubject;
 using TaldeVel;
 using SoftwarePatterns;
-using Viewer;
+using LASLife.Viewer;
 using HWServerConnection;
 using LASLife.Modules;
 using CommonDataStructures.ROIs;
@@ -158,13 +158,13 @@ namespace LASLife.FRETWizard
 
             if (m_FilterChain != null)
             {
-                Viewer.Commands.CommandRemoveFilterPlugin commandRemoveFilter = new Viewer.Commands.CommandRemoveFilterPlugin(m_FilterChain);
+                LASLife.Commands.CommandRemoveFilterPlugin commandRemoveFilter = new LASLife.Commands.CommandRemoveFilterPlugin(m_FilterChain);
                 commandRemoveFilter.PostDo();
             }
 
             if (m_CurrentCorrectionROISetID != 0)
             {
-                Viewer.Commands.Command_RemoveROISet removeROISetCommand = new Viewer.Commands.Command_RemoveROISet();
+                LASLife.Commands.Command_RemoveROISet removeROISetCommand = new LASLife.Commands.Command_RemoveROISet();
                 removeROISetCommand.ROISetID = m_CurrentCorrectionROISetID;
                 removeROISetCommand.PostDo();
             }
@@ -500,7 +500,7 @@ namespace LASLife.FRETWizard
                 m_CurrentROISet = null;
                 if (roiSetID != 0)
                 {
-                    Viewer.Commands.Command_AddROISet addROISetCommand = new Viewer.Commands.Command_AddROISet();
+                    LASLife.Commands.Command_AddROISet addROISetCommand = new LASLife.Commands.Command_AddROISet();
                     addROISetCommand.ROISetID = roiSetID;
                     commandSequence.AddCommand(addROISetCommand);
 
@@ -509,7 +509,7 @@ namespace LASLife.FRETWizard
 
                 if (m_CurrentCorrectionROISetID != 0)
                 {
-                    Viewer.Commands.Command_RemoveROISet removeROISetCommand = new Viewer.Commands.Command_RemoveROISet();
+                    LASLife.Commands.Command_RemoveROISet removeROISetCommand = new LASLife.Commands.Command_RemoveROISet();
                     removeROISetCommand.ROISetID = m_CurrentCorrectionROISetID;
                     commandSequence.AddCommand(removeROISetCommand);
                 }
@@ -581,11 +581,11 @@ namespace LASLife.FRETWizard
 
                         m_FRETFilter.Parameters = parameterSet;
 
-                        command = new Viewer.Commands.CommandActivateOrAddFilterPlugin(new FilterPlugin(m_FilterChain, true, "FRET"));
+                        command = new LASLife.Commands.CommandActivateOrAddFilterPlugin(new FilterPlugin(m_FilterChain, true, "FRET"));
                     }
                     else
                     {
-                        command = new Viewer.Commands.CommandRemoveFilterPlugin(m_FilterChain);
+                        command = new LASLife.Commands.CommandRemoveFilterPlugin(m_FilterChain);
                     }
 
                     command.Do();

@@ -9,7 +9,7 @@ using VelmeTro.GUI;
 using VelmeTro.ApplicationWizard;
 
 using SoftwarePatterns;
-using Viewer;
+using LASLife.Viewer;
 using LASLife.Modules;
 using LASLife.GUI;
 

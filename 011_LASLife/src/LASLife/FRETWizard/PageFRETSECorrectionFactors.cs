@@ -15,6 +15,7 @@ using TaldeVel;
 using LASLife.Controls;
 using LASLife.Modules;
 using ImageProcessing;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.FRETWizard
 {

@@ -9,6 +9,7 @@ using HWServerConnection;
 using LASAF.GISTWizard;
 using GUILogic;
 using CommonDataStructures.ROIs;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.GIST
 {
@@ -62,11 +63,11 @@ namespace LASLife.GIST
             _Observer.Update();
 
             // Zero means no set was active, and the closing handler then restores nothing.
-            m_RoiSetIDSave = (ulong)GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentROISetID.Get();
+            m_RoiSetIDSave = (ulong)MultipleViewerSubjectNode.Instance.CurrentROISetID.Get();
 
             // The previous region set ID is captured before this call, because this call replaces
             // the current set and the saved ID is needed on close.
-            new Viewer.Commands.Command_AddROISet() { ROISetID = ROIRepository.ROISetID_NoROI }.Do();
+            new LASLife.Commands.Command_AddROISet() { ROISetID = ROIRepository.ROISetID_NoROI }.Do();
             this.UpdateGISTRegion();
         }
 
@@ -97,12 +98,12 @@ namespace LASLife.GIST
             MainFrame.Instance.TabAcquire.TabPageSetupVisible = true;
             MainFrame.Instance.TabAcquire.TabPageAcquireVisible = true;
 
-            new Viewer.Commands.Command_RemoveROISet() { ROISetID = ROIRepository.ROISetID_NoROI }.Do();
+            new LASLife.Commands.Command_RemoveROISet() { ROISetID = ROIRepository.ROISetID_NoROI }.Do();
             // A saved ID of zero is skipped, so closing with no earlier set leaves only the
             // removal of the no-region set.
             if (m_RoiSetIDSave != 0)
             {
-                new Viewer.Commands.Command_AddROISet() { ROISetID = m_RoiSetIDSave }.Do();
+                new LASLife.Commands.Command_AddROISet() { ROISetID = m_RoiSetIDSave }.Do();
             }
 
             // Pushes all the subject changes above at once before the wizard is torn down.
@@ -145,41 +146,41 @@ namespace LASLife.GIST
 
                 m_activeGISTViews = mask;
 
-                Viewer.Commands.Command command = null;
+                LASLife.Commands.Command command = null;
 
                 if ((mask & (int)GISTViewActivationFlags.GISTEvents) != 0)
                 {
-                    command = new Viewer.Commands.CommandActivateOrAddFilterPlugin(
+                    command = new LASLife.Commands.CommandActivateOrAddFilterPlugin(
                         new ImageProcessing.FilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter, true, "Events"));
                     command.Do();
                 }
                 else
                 {
-                    command = new Viewer.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter);
+                    command = new LASLife.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter);
                     command.Do();
                 }
 
                 if ((mask & (int)GISTViewActivationFlags.GISTPreview) != 0)
                 {
-                    command = new Viewer.Commands.CommandActivateOrAddFilterPlugin(
+                    command = new LASLife.Commands.CommandActivateOrAddFilterPlugin(
                         new ImageProcessing.FilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter, true, "Preview"));
                     command.Do();
                 }
                 else
                 {
-                    command = new Viewer.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter);
+                    command = new LASLife.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter);
                     command.Do();
                 }
 
                 if ((mask & (int)GISTViewActivationFlags.GISTImage) != 0)
                 {
-                    command = new Viewer.Commands.CommandActivateOrAddFilterPlugin(
+                    command = new LASLife.Commands.CommandActivateOrAddFilterPlugin(
                         new ImageProcessing.FilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTImageFilter, true, "GSD"));
                     command.Do();
                 }
                 else
                 {
-                    command = new Viewer.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTImageFilter);
+                    command = new LASLife.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTImageFilter);
                     command.Do();
                 }
             }
@@ -194,15 +195,15 @@ namespace LASLife.GIST
             GUISubject.SubjectNodes.GISTSubjectNode.Instance.ActivateGISTViews.Value = 0;
             m_activeGISTViews = 0;
 
-            Viewer.Commands.Command command = null;
+            LASLife.Commands.Command command = null;
 
-            command = new Viewer.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter);
+            command = new LASLife.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter);
             command.Do();
 
-            command = new Viewer.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter);
+            command = new LASLife.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter);
             command.Do();
 
-            command = new Viewer.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTImageFilter);
+            command = new LASLife.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTImageFilter);
             command.Do();
         }
 
@@ -258,11 +259,11 @@ namespace LASLife.GIST
                         GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter.SetOutputImage(GUISubject.DataManager.RetrieveImage((uint)GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value));
 
                         // reset the input image count in the multiple viewer
-                        for (int i = 0; i < GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray.Count; i++)
+                        for (int i = 0; i < MultipleViewerSubjectNode.Instance.DisplayArray.Count; i++)
                         {
                             // Incrementing the status of every display makes each viewer treat its
                             // input as changed and reload.
-                            GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value += 1;
+                            MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value += 1;
                         }
 
                         // Writing the selection here raises the selection subject again; the

@@ -14,10 +14,11 @@ using HWServerConnection;
 
 using ImageProcessing;
 
-using Viewer;
-using Viewer.Commands;
+using LASLife.Viewer;
+using LASLife.Commands;
 
 using LASAF.GISTWizard;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 #pragma warning disable 1591
 
@@ -74,7 +75,7 @@ namespace LASLife.GIST {
 					if ((DateTime.Now - m_StartTime).TotalSeconds > 2)
 					{
 						FrameFilter framefilter = new FrameFilter();
-						framefilter.InputImage = GUISubject.DataManager.RetrieveImage(GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageID.Value);
+						framefilter.InputImage = GUISubject.DataManager.RetrieveImage(MultipleViewerSubjectNode.Instance.CurrentImageID.Value);
 						// The frame count is one based and the filter index is zero based, so a
 						// count of 5 selects frame 4.
 						int frameNumber = GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTFrameCount.Value - 1;
@@ -83,21 +84,21 @@ namespace LASLife.GIST {
 						if (!GUISubject.SubjectNodes.GISTSubjectNode.Instance.IsPumping.Value || ServerStateNode_Root.Instance.Acquire.GIST.MarkLocalizedEvents.Value)
 						{
 							double[] events = LASAF.GIST.GISTEventAnalyzer.AnalyseGISTEvents(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID.Value, frameNumber, ref m_lastFoundFramePos);
-							GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.GISTEvents.Value = events;
+							MultipleViewerSubjectNode.Instance.GISTEvents.Value = events;
 						}
 						else
 						{
 							// While pumping without event marking, an empty array clears the
 							// markers shown in the viewers.
 							double[] events = new double[0];
-							GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.GISTEvents.Value = events;
+							MultipleViewerSubjectNode.Instance.GISTEvents.Value = events;
 						}
 						// update viewers if more than one viewer is opened
-						for (int i = 1; i < GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray.Count; ++i)
+						for (int i = 1; i < MultipleViewerSubjectNode.Instance.DisplayArray.Count; ++i)
 						{
 							// Starts at 1 so viewer 0 is skipped; bumping the status counter makes
 							// the other viewers reload their input.
-							GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value++;
+							MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value++;
 						}
 						// realtime display
 					    m_StartTime = DateTime.Now;
@@ -117,13 +118,13 @@ namespace LASLife.GIST {
 						lut_setting[0].RangeEnd = 0.00015259021896696422;
 					}
 					// update viewers if more than 3 viewer are open
-					if (3 < GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray.Count)
+					if (3 < MultipleViewerSubjectNode.Instance.DisplayArray.Count)
 					{
 						// Viewer index 3 only exists when at least four viewers are open.
-						GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray[3].InputImageStatus.Value++;
+						MultipleViewerSubjectNode.Instance.DisplayArray[3].InputImageStatus.Value++;
 					}
 					// set active partition & reset contrast of channel - otherwise the image went black
-					GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ActivePartitionIndex.Value = 3;
+					MultipleViewerSubjectNode.Instance.ActivePartitionIndex.Value = 3;
 					Command auto_contrast = new CommandChannelAutoContrast();
 					(auto_contrast as CommandChannelAutoContrast).Action = CommandChannelAutoContrast.ContrastAction.Apply;
 					auto_contrast.Do();

@@ -8,6 +8,7 @@ using GUISubject.SubjectNodes;
 using HWServerConnection;
 
 using LASLife.Modules;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 
 namespace LASLife.GIST

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using TaldeVel;
 using CommonDataStructures.LUTs;
 using SoftwarePatterns;
-using Viewer.Commands;
+using LASLife.Commands;
 using LASLife.Modules;
 using LASLife.TabPages;
 
@@ -15,6 +15,7 @@ using LASAF.GISTWizard;
 using LASAF.GIST;
 
 using ImageProcessing;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 
 
@@ -47,7 +48,7 @@ namespace LASLife.GIST
 			_Observer = SubjectManager.CreateObserver ("PageGIST_GIST");
 			_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
 			_Observer.Register (HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.IsRunning);
-			_Observer.Register (GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex);
+			_Observer.Register (MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex);
 			_Observer.Register (GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID);
 			_Observer.Register (GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTImageID);
 			_Observer.Register (GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTFrameCount);
@@ -92,7 +93,7 @@ namespace LASLife.GIST
 			if(m_bIsStepActive)
 			{
 				#region  Locate events for current frame, and pass that frame to the event filter object.
-				if (_Observer.HasEntryChanged (GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex))
+				if (_Observer.HasEntryChanged (MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex))
 				{
 					// Bypass if needed:
 					if ((!GUISubject.SubjectNodes.GISTSubjectNode.Instance.EvaluateSingleFrame.Value))
@@ -101,16 +102,16 @@ namespace LASLife.GIST
 						FrameFilter Fil = new FrameFilter();
 						// The event filter must show the current frame before the event list is
 						// rebuilt for it.
-						Fil.InputImage			= GUISubject.DataManager.RetrieveImage (GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageID.Value);
-						GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter.SetOutputImage (Fil.GetFrame ((long)GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value));
+						Fil.InputImage			= GUISubject.DataManager.RetrieveImage (MultipleViewerSubjectNode.Instance.CurrentImageID.Value);
+						GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter.SetOutputImage (Fil.GetFrame ((long)MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value));
 
 						// Update the current event list. This property is directly coupled to all viewer panels:
-						GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.GISTEvents.Value = GISTEventAnalyzer.AnalyseGISTEvents(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID.Value, 
-							GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value, ref m_lastFoundFramePos);
+						MultipleViewerSubjectNode.Instance.GISTEvents.Value = GISTEventAnalyzer.AnalyseGISTEvents(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID.Value, 
+							MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value, ref m_lastFoundFramePos);
 
 						// Update event info panel:
-						if (GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray.Count > 1)
-							GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray[1].InputImageStatus.Value ++;
+						if (MultipleViewerSubjectNode.Instance.DisplayArray.Count > 1)
+							MultipleViewerSubjectNode.Instance.DisplayArray[1].InputImageStatus.Value ++;
 					}
 				}
 				#endregion
@@ -123,27 +124,27 @@ namespace LASLife.GIST
 				{
 					// Frames past the processed count have no results yet, so their event list is
 					// cleared instead of analyzed.
-					if (GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value <= GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTFrameCount.Value)
+					if (MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value <= GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTFrameCount.Value)
 					{
 						// Make sure the event filter is up-to-date for the current frame:
 						FrameFilter Fil = new FrameFilter();
-						Fil.InputImage			= GUISubject.DataManager.RetrieveImage (GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageID.Value);
-						GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter.SetOutputImage (Fil.GetFrame ((long)GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value));
+						Fil.InputImage			= GUISubject.DataManager.RetrieveImage (MultipleViewerSubjectNode.Instance.CurrentImageID.Value);
+						GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter.SetOutputImage (Fil.GetFrame ((long)MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value));
 
 
 						// Update events list:
-						GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.GISTEvents.Value = GISTEventAnalyzer.AnalyseGISTEvents(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID.Value, 
-							GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value, ref m_lastFoundFramePos);
+						MultipleViewerSubjectNode.Instance.GISTEvents.Value = GISTEventAnalyzer.AnalyseGISTEvents(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventsElementID.Value, 
+							MultipleViewerSubjectNode.Instance.CurrentImageFrameIndex.Value, ref m_lastFoundFramePos);
 					}
 					else
 					{
 						// Just clear the events:
-						GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.GISTEvents.Value = null;
+						MultipleViewerSubjectNode.Instance.GISTEvents.Value = null;
 					}
 
 					// Update event info panel (all viewers):
-					for (int i = 0; i < GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray.Count; i ++)
-						GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value ++;
+					for (int i = 0; i < MultipleViewerSubjectNode.Instance.DisplayArray.Count; i ++)
+						MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value ++;
 				}
 				#endregion
 
@@ -168,12 +169,12 @@ namespace LASLife.GIST
 						}
 
 						// Start update of viewer GUI:
-						if (GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray.Count > 3)
-							GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.DisplayArray[3].InputImageStatus.Value ++;
+						if (MultipleViewerSubjectNode.Instance.DisplayArray.Count > 3)
+							MultipleViewerSubjectNode.Instance.DisplayArray[3].InputImageStatus.Value ++;
 
 						// Partition 3 is made active so the auto contrast that follows works on
 						// the GIST view.
-						GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ActivePartitionIndex.Value = 3;				
+						MultipleViewerSubjectNode.Instance.ActivePartitionIndex.Value = 3;				
 						new CommandChannelAutoContrast (){Action = CommandChannelAutoContrast.ContrastAction.contrastAll}.Do();
 					}
 				}

@@ -14,7 +14,6 @@ using GUISubject.SubjectNodes;
 using GUISubject.ParameterSafes;
 using HWServerConnection;
 using GUILogic;
-using Viewer.Forms;
 using FSGUILibrary.ScanningTemplate;
 using FSMxGUILibrary.Common.Enumerations;
 using FSMxGUILibrary.IntroPage;

@@ -170,8 +170,8 @@ namespace LASLife.Modules
 
         protected void CreateActiveStateInfoControls()
         {
-            ServerStateNode _FW405CanDo =
-                (ServerStateNode)ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationFilter405.CanDo;				// Question can do
+            ITSubjectEntryReadOnly<bool> _FW405CanDo =
+                ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationFilter405.CanDo;				// Question can do
             bool bExcitationFilter405=_FW405CanDo.Get();
  
             m_StateInfo_Shutter = new VelmeTro.GUI.LMSStateInfoControl();
@@ -210,8 +210,8 @@ namespace LASLife.Modules
         {
             // The filter wheel is created only when the hardware reports a 405 excitation filter;
             // otherwise m_FilterWheel stays null.
-            ServerStateNode _FW405CanDo =
-                (ServerStateNode)ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationFilter405.CanDo;				// Question can do
+            ITSubjectEntryReadOnly<bool> _FW405CanDo =
+                ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationFilter405.CanDo;				// Question can do
             bool bExcitationFilter405=_FW405CanDo.Get();
 
             if (bExcitationFilter405)
@@ -243,7 +243,7 @@ namespace LASLife.Modules
 
         private void NeedShutter()
         {
-            ServerStateNode _FW405CanDo=(ServerStateNode)ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationFilter405.CanDo;
+            ITSubjectEntryReadOnly<bool> _FW405CanDo=ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationFilter405.CanDo;
             bool bUV405 = _FW405CanDo.Get();
             var pShutter = ShutterHelper.GetShutterCanDo(LightSourceQualifier);
             bool bShutter = pShutter.Get();

@@ -18,7 +18,6 @@ using DMParameterDescription = TaldeVel.DMParameterDescription;
 using DMParameterType = TaldeVel.DMParameterType;
 using DMPoint3D = TaldeVel.DMPoint3D;
 using DMVector3D = TaldeVel.DMVector3D;
-using DMFactory = TaldeVel.DataManager;
 using IImage = TaldeVel.IImage;
 using ParameterSet = ImageProcessing.Deconvolution3DFilter.ParameterSet;
 

@@ -8,6 +8,7 @@ namespace LASLife.Modules
 	using System.Windows.Forms;
 
 	using CommonDataStructures.ROIs;
+	using GUISubject;
 	using GUILibrary;
 	using ImageProcessing;
 	using LASLife;

@@ -676,7 +676,7 @@ namespace LASLife.Modules
                 this.m_ComboBoxASIFilter.Items.Clear();
                 // DEBUGSHOWFILTERWHEELS forces the panel to appear even on hardware without the
                 // wheel.
-                bool bCanDoASIFilterWheel = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel.CanDoASIFilterWheel.Get() ||  ModuleFluorochrome.DEBUGSHOWFILTERWHEELS;
+                bool bCanDoASIFilterWheel = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel.CanDoASIFilterWheel.Get() ||  DEBUGSHOWFILTERWHEELS;
                 if (bCanDoASIFilterWheel)
                 {
                     int iActiveChannelIndex = (int)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
@@ -732,5 +732,174 @@ namespace LASLife.Modules
             }
         }
 
+
+        #region Channel toolbar helpers
+
+        /// <summary>
+        /// Minus is enabled while more than one channel is active, Plus while another channel can
+        /// still be added: fewer active channels than the camera allows, and than the channel
+        /// list holds.
+        /// </summary>
+        private void UpdatePlusMinusButtons()
+        {
+            int nActiveChannels = GetActiveChannelCount();
+            int nMaxChannels = HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count;
+            int nCameraMaxChannels = HWServerConnection.ServerStateNode_Root.Instance.Camera.MaxChannelCount.Value;
+            if (nCameraMaxChannels > 0)
+            {
+                nMaxChannels = Math.Min(nMaxChannels, nCameraMaxChannels);
+            }
+
+            foreach (VelmeTro.SubControls.ToolBarBtn toolBarBtn in m_ToolBarChannels.Buttons)
+            {
+                if (toolBarBtn.Tag.ToString() == "Minus")
+                {
+                    toolBarBtn.Enabled = nActiveChannels > 1;
+                }
+                else if (toolBarBtn.Tag.ToString() == "Plus")
+                {
+                    toolBarBtn.Enabled = nActiveChannels < nMaxChannels;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Disables Plus and Minus, or gives them back the state the channel count allows.
+        /// </summary>
+        private void EnablePlusMinusButtons(bool bEnable)
+        {
+            if (bEnable)
+            {
+                UpdatePlusMinusButtons();
+                return;
+            }
+
+            foreach (VelmeTro.SubControls.ToolBarBtn toolBarBtn in m_ToolBarChannels.Buttons)
+            {
+                if (toolBarBtn.Tag.ToString() == "Minus" || toolBarBtn.Tag.ToString() == "Plus")
+                {
+                    toolBarBtn.Enabled = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sizes the one-column channel toolbar to m_Rows rows of 37 pixels, one row per button.
+        /// </summary>
+        private void SetPositionOfToolBar()
+        {
+            int nRows = Math.Max(m_Rows, 1);
+            m_ToolBarChannels.Rows = nRows;
+            m_ToolBarChannels.Columns = 1;
+            m_ToolBarChannels.Size = new Size(37, nRows * 37);
+        }
+
+        /// <summary>
+        /// Places each visible fluorochrome name control level with its channel button; the
+        /// controls are in the order of the channel buttons, which start at button 1.
+        /// </summary>
+        private void UpdateFluoNameComboBoxes()
+        {
+            int nButtons = m_ToolBarChannels.Buttons.Count;
+            if (nButtons <= 2)
+            {
+                return;
+            }
+
+            Rectangle rcFirst = m_ToolBarChannels.GetRectOfButton(1);
+            int nButton = 1;
+            foreach (Control component in m_BackGroundFluoNames.Controls)
+            {
+                if (component.Visible && nButton < nButtons - 1)
+                {
+                    Rectangle rcButton = m_ToolBarChannels.GetRectOfButton(nButton);
+                    component.Location = new Point(15, rcButton.Top - rcFirst.Top + 5 + (rcButton.Height - component.Height) / 2);
+                    nButton++;
+                }
+            }
+            m_BackGroundFluoNames.Invalidate();
+        }
+
+        /// <summary>
+        /// Checks the toolbar button of the active channel, unchecks the others and shows the
+        /// active channel's name in the compact layout.
+        /// </summary>
+        private void UpdateActiveChannelControl()
+        {
+            int iActiveChannelIndex = (int)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Value;
+
+            foreach (VelmeTro.SubControls.ToolBarBtn toolBarBtn in m_ToolBarChannels.Buttons)
+            {
+                if (toolBarBtn.Tag.ToString() != "Minus" && toolBarBtn.Tag.ToString() != "Plus")
+                {
+                    toolBarBtn.CheckState = (Convert.ToInt32(toolBarBtn.Tag) - 1) == iActiveChannelIndex;
+                }
+            }
+
+            HWServerConnection.ServerStateNode_CameraChannel channel = this.GetChannelFromIndex(iActiveChannelIndex);
+            if (channel != null)
+            {
+                this.m_LabelFluoName.Text = channel.UserDefName.Value;
+            }
+            m_ToolBarChannels.Invalidate();
+        }
+
+        /// <summary>
+        /// Publishes the LUTs of the active camera channels, in channel order, as the current LUT
+        /// set, so the viewer shows a camera image in the colours chosen here.
+        /// </summary>
+        private void UpdateLUTSet()
+        {
+            System.Collections.ArrayList arLUTs = new System.Collections.ArrayList();
+
+            foreach (Control component in m_BackGroundFluoNames.Controls)
+            {
+                ModuleFluorochromeSelection fluoSelection = component as ModuleFluorochromeSelection;
+                if (fluoSelection != null && fluoSelection.Visible && !string.IsNullOrEmpty(fluoSelection.LUTName))
+                {
+                    arLUTs.Add(LUTRepository.Instance.GetLUT(fluoSelection.LUTName));
+                }
+            }
+
+            LUTRepositorySubjectNode.Instance.CurrentLUTSet.Set((LUT[])arLUTs.ToArray(typeof(LUT)));
+            SubjectManager.Update(m_Observer);
+        }
+
+        /// <summary>
+        /// A channel's LUT was changed in its name control: the camera LUT set follows.
+        /// </summary>
+        private void fluo_LUTChanged(object sender, EventArgs e)
+        {
+            EDataSource SourceType = (EDataSource)(UInt32)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
+            if (SourceType == EDataSource.eDataSourceCamera)
+            {
+                UpdateLUTSet();
+            }
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Shows the spinning disc filter set and its use flag of the active channel. A channel
+        /// whose contrast method uses the spinning disc shows the spinning disc box instead of the
+        /// filter cube box, so the layout is redone.
+        /// </summary>
+        private void UpdateSDMethod()
+        {
+            int iActiveChannelIndex = (int)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Value;
+            HWServerConnection.ServerStateNode_CameraChannel channel = this.GetChannelFromIndex(iActiveChannelIndex);
+            if (channel != null)
+            {
+                bool bUseSpinDisk = channel.UseSpinDisk.Value;
+                if (m_CheckBoxUseSpinDisk.Checked != bUseSpinDisk)
+                {
+                    m_CheckBoxUseSpinDisk.Checked = bUseSpinDisk;
+                }
+                m_SpinDiskComboBox.Enabled = bUseSpinDisk;
+            }
+            ResizeControls();
+            Invalidate();
+        }
+
+        #endregion
     }
 }

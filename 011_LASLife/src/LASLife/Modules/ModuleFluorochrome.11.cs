@@ -499,7 +499,7 @@ public partial class ModuleFluorochrome : System.Windows.Forms.Control
       RelocateOvelapInfoControls();
       RelocateAutoFocusHSAChannelAndIPSControl();
       //Trigger resize event for fluomodulewindow
-      EventHandler handler = ShapeLayoutChangedEvent;
+      EventHandler handler = ContentChanged;
       // The handler is copied first, so an unsubscribe between the null check and the call cannot
       // cause a null call.
       if (handler != null) handler(this, new EventArgs());

@@ -613,5 +613,61 @@ namespace LASLife.Modules
             }
         }
         #endregion
+
+        #region Light path drawing helpers
+
+        /// <summary>
+        /// True while the main frame's splitter shows both panels. On a one-monitor layout the
+        /// module then has room for the full light path instead of the compact one.
+        /// </summary>
+        private bool PanelSplitterExpanded
+        {
+            get
+            {
+                return (int)GUISubject.GUISubjectNode.Instance.SplitterState.Value == (int)GUISubject.GUISubjectNode.SplitterStateType.eBoth;
+            }
+        }
+
+        /// <summary>
+        /// Draws the filled head of a vertical light path arrow whose tip is at the given point:
+        /// pointing up when bUp is set (light going to the camera), otherwise pointing down (light
+        /// going to the specimen). The head is 12 pixels wide and 8 pixels high.
+        /// </summary>
+        private void DrawVerticalArrow(System.Drawing.Graphics gfx, System.Drawing.Color color, System.Drawing.Point ptTip, bool bUp)
+        {
+            int nDirection = bUp ? 1 : -1;
+            System.Drawing.Point[] arPoints = new System.Drawing.Point[]
+            {
+                ptTip,
+                new Point(ptTip.X - 6, ptTip.Y + nDirection * 8),
+                new Point(ptTip.X + 6, ptTip.Y + nDirection * 8)
+            };
+            using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(color))
+            {
+                gfx.FillPolygon(brush, arPoints);
+            }
+        }
+
+        /// <summary>
+        /// Draws the filled head of a horizontal light path arrow whose tip is at the given point:
+        /// pointing right when bRight is set, otherwise pointing left. The head is 8 pixels long
+        /// and 12 pixels high.
+        /// </summary>
+        private void DrawHorizontalArrow(System.Drawing.Graphics gfx, System.Drawing.Color color, System.Drawing.Point ptTip, bool bRight)
+        {
+            int nDirection = bRight ? -1 : 1;
+            System.Drawing.Point[] arPoints = new System.Drawing.Point[]
+            {
+                ptTip,
+                new Point(ptTip.X + nDirection * 8, ptTip.Y - 6),
+                new Point(ptTip.X + nDirection * 8, ptTip.Y + 6)
+            };
+            using (System.Drawing.SolidBrush brush = new System.Drawing.SolidBrush(color))
+            {
+                gfx.FillPolygon(brush, arPoints);
+            }
+        }
+
+        #endregion
     }
 }

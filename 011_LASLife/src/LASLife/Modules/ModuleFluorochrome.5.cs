@@ -501,5 +501,377 @@ namespace LASLife.Modules
 			this.Controls.Add(this.m_ToolBarChannels);
 			this.Controls.Add(this.m_BackGroundFluoNames);
 		}
+
+		#region Channel toolbar and context menu handlers
+
+		/// <summary>
+		/// Plus adds a channel, Minus removes the active channel, and a channel button makes its
+		/// channel the active one. Channel buttons carry their 1-based position in the channel
+		/// list as tag.
+		/// </summary>
+		private void m_ToolBarChannels_ButtonClick(object sender, System.EventArgs e)
+		{
+			LMSToolBar.ToolBarBtnClickEventArgs args = (LMSToolBar.ToolBarBtnClickEventArgs)e;
+			string sTag = args.Button.Tag.ToString();
+
+			if (sTag == "Plus")
+			{
+				HWServerConnection.CommandSettings_AddChannel commandAddChannel = new HWServerConnection.CommandSettings_AddChannel();
+				commandAddChannel.Do();
+			}
+			else if (sTag == "Minus")
+			{
+				// The last active channel is never removed.
+				if (GetActiveChannelCount() > 1)
+				{
+					HWServerConnection.CommandSettings_RemoveChannel commandRemoveChannel = new HWServerConnection.CommandSettings_RemoveChannel();
+					commandRemoveChannel.ChannelNumber = (int)(uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
+					commandRemoveChannel.Do();
+				}
+			}
+			else
+			{
+				int nIndex = Convert.ToInt32(args.Button.Tag) - 1;
+				if (GetChannelFromIndex(nIndex) != null)
+				{
+					HWServerConnection.CommandSettings_ChangeChannel commandChangeChannel = new HWServerConnection.CommandSettings_ChangeChannel();
+					commandChangeChannel.ChannelNumber = nIndex;
+					commandChangeChannel.Do();
+				}
+			}
+			m_Observer.Update();
+		}
+
+		/// <summary>
+		/// The channel list position of the channel a context menu entry was opened for; the
+		/// entries carry the 1-based tag of their channel button.
+		/// </summary>
+		private int GetChannelIndexOfMenuCommand(object sender)
+		{
+			return Convert.ToInt32(((MenuCommand)sender).Tag) - 1;
+		}
+
+		/// <summary>
+		/// Full path of the fluorochrome settings file of a channel name.
+		/// </summary>
+		private string GetFluorochromeFileName(string sName)
+		{
+			return CommonDataStructures.AppEnvironment.GetUserSettingsPath() + "\\" + sName + CommonDataStructures.AppEnvironment.FluorochromeDotExtension;
+		}
+
+		/// <summary>
+		/// Re-reads the fluorochrome names in all name controls, after a settings file was written
+		/// or deleted.
+		/// </summary>
+		private void RefreshFluoNames()
+		{
+			foreach (Control component in m_BackGroundFluoNames.Controls)
+			{
+				ModuleFluorochromeSelection fluoSelection = component as ModuleFluorochromeSelection;
+				if (fluoSelection != null && fluoSelection.Visible)
+				{
+					fluoSelection.UpdateFluoName();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Saves the settings of the channel under its name in the user settings folder, after
+		/// asking before an existing file is replaced.
+		/// </summary>
+		private void OnSaveFluorochrome(object sender, System.EventArgs e)
+		{
+			int nIndex = GetChannelIndexOfMenuCommand(sender);
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetChannelFromIndex(nIndex);
+			if (channel == null)
+				return;
+
+			string sName = channel.UserDefName.Value.TrimEnd('*');
+			string sFileName = GetFluorochromeFileName(sName);
+			if (System.IO.File.Exists(sFileName) &&
+				RALVONOMessageBox.Show("The fluorochrome \"" + sName + "\" exists already. Do you want to replace it?", "Save Fluorochrome", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+			{
+				return;
+			}
+
+			HWServerConnection.CommandSettings_SaveFluorochromSetting commandSave = new HWServerConnection.CommandSettings_SaveFluorochromSetting();
+			commandSave.ChannelNumber = nIndex;
+			commandSave.FileName = sFileName;
+			commandSave.Do();
+			m_Observer.Update();
+
+			RefreshFluoNames();
+		}
+
+		/// <summary>
+		/// Deletes the settings file of the channel's fluorochrome after confirmation; the channel
+		/// keeps its settings and its name is then shown as not saved.
+		/// </summary>
+		private void OnDeleteFluorochrome(object sender, System.EventArgs e)
+		{
+			int nIndex = GetChannelIndexOfMenuCommand(sender);
+			if (!ExistOnDisk(nIndex))
+				return;
+
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetChannelFromIndex(nIndex);
+			string sName = channel.UserDefName.Value;
+			if (RALVONOMessageBox.Show("Do you want to delete the fluorochrome \"" + sName + "\"?", "Delete Fluorochrome", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+				return;
+
+			System.IO.File.Delete(GetFluorochromeFileName(sName));
+
+			RefreshFluoNames();
+			foreach (Control component in m_BackGroundFluoNames.Controls)
+			{
+				ModuleFluorochromeSelection fluoSelection = component as ModuleFluorochromeSelection;
+				if (fluoSelection != null && fluoSelection.Visible && fluoSelection.ChannelNumber == nIndex)
+				{
+					fluoSelection.UpdateFluoNameAfterDeleting();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Removes the channel from the acquisition.
+		/// </summary>
+		private void OnRemoveFluorochrome(object sender, System.EventArgs e)
+		{
+			HWServerConnection.CommandSettings_RemoveChannel commandRemoveChannel = new HWServerConnection.CommandSettings_RemoveChannel();
+			commandRemoveChannel.ChannelNumber = GetChannelIndexOfMenuCommand(sender);
+			commandRemoveChannel.Do();
+			m_Observer.Update();
+		}
+
+		/// <summary>
+		/// Asks for the new position of the channel (1-based, as shown on the buttons) and moves
+		/// it there.
+		/// </summary>
+		private void OnMoveToFluorochrome(object sender, System.EventArgs e)
+		{
+			int nIndex = GetChannelIndexOfMenuCommand(sender);
+
+			LASLife.Forms.FormMoveFluorochrom formMove = new LASLife.Forms.FormMoveFluorochrom();
+			formMove.CurrentPosition = nIndex + 1;
+			formMove.ChannelCount = GetActiveChannelCount();
+			formMove.Text = "Move Fluorochrome To";
+
+			if (formMove.ShowDialog() == DialogResult.OK && formMove.NewPosition != nIndex + 1)
+			{
+				HWServerConnection.CommandSettings_MoveChannel commandMoveChannel = new HWServerConnection.CommandSettings_MoveChannel();
+				commandMoveChannel.ChannelNumber = nIndex;
+				commandMoveChannel.DestChannelNumber = formMove.NewPosition - 1;
+				commandMoveChannel.Do();
+				m_Observer.Update();
+			}
+		}
+
+		/// <summary>
+		/// Shows the dye properties with the channel's fluorochrome selected; a dye chosen there
+		/// becomes the channel's fluorochrome.
+		/// </summary>
+		private void OnPropertiesFluorochrome(object sender, System.EventArgs e)
+		{
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetChannelFromIndex(GetChannelIndexOfMenuCommand(sender));
+			if (channel == null)
+				return;
+
+			LASLife.Forms.FormFluorochromeProperties formProperties = new LASLife.Forms.FormFluorochromeProperties();
+			formProperties.attemptToFind(channel.FluoChromeName.Value);
+			if (formProperties.ShowDialog() == DialogResult.OK && formProperties.SelectedName != "")
+			{
+				channel.FluoChromeName.Set(formProperties.SelectedName);
+				m_Observer.Update();
+			}
+		}
+
+		/// <summary>
+		/// Asks for the relative focus correction of the channel, starting from its present
+		/// value, and sets it.
+		/// </summary>
+		private void OnZPosFluorochrome(object sender, System.EventArgs e)
+		{
+			int nIndex = GetChannelIndexOfMenuCommand(sender);
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetChannelFromIndex(nIndex);
+			if (channel == null)
+				return;
+
+			LASLife.Forms.FormValueInput formValue = new LASLife.Forms.FormValueInput();
+			formValue.Caption = ResLibrary.ResObj.Instance.GetString("ID_Fluorochrome_ContextMenu_ZPos");
+			formValue.Value = channel.RelFocusZPosition.Value.ToString();
+			if (formValue.ShowDialog() == DialogResult.OK)
+			{
+				try
+				{
+					HWServerConnection.CommandSettings_SetRFCzPosition commandSetRFC = new HWServerConnection.CommandSettings_SetRFCzPosition();
+					commandSetRFC.ChannelNumber = nIndex;
+					commandSetRFC.RFCzPos = Convert.ToDouble(formValue.Value);
+					commandSetRFC.Do();
+					m_Observer.Update();
+				}
+				catch (FormatException exc)
+				{
+					DebugSystem.Trace(exc.ToString());
+				}
+			}
+		}
+
+		#endregion
+
+		#region Contrast method, TIRF laser and backpumping laser boxes
+
+		/// <summary>
+		/// Lists the contrast methods of the microscope and selects the method of the active
+		/// channel; the names are mapped to their method IDs for the selection handler.
+		/// </summary>
+		private void UpdateContrastMethodControls()
+		{
+			m_ContrastMethodsNameList = (Array)HWServerConnection.ServerStateNode_Root.Instance.Microscope.ContrastingMethodNameList.Get();
+			ContrastmethodsList = (Array)HWServerConnection.ServerStateNode_Root.Instance.Microscope.ContrastingMethodList.Get();
+
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetActiveChannel();
+			int nContrastMethod = (channel != null) ? channel.ContrastingMethod.Value : -1;
+			int nSelection = -1;
+
+			m_DictonaryContrastMethods.Clear();
+			m_ContrastMethodComboBox.Items.Clear();
+			int nCount = Math.Min(m_ContrastMethodsNameList.Length, ContrastmethodsList.Length);
+			for (int i = 0; i < nCount; i++)
+			{
+				string sName = Convert.ToString(m_ContrastMethodsNameList.GetValue(i));
+				int nID = Convert.ToInt32(ContrastmethodsList.GetValue(i));
+				if (m_DictonaryContrastMethods.ContainsKey(sName))
+					continue;
+
+				m_DictonaryContrastMethods.Add(sName, nID);
+				m_ContrastMethodComboBox.Items.Add(sName);
+				if (nID == nContrastMethod)
+				{
+					nSelection = m_ContrastMethodComboBox.Items.Count - 1;
+				}
+			}
+			m_ContrastMethodComboBox.SelectedIndexWithoutEvent = nSelection;
+		}
+
+		private void m_ContrastMethodComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetActiveChannel();
+			int nID;
+			if (channel != null && m_ContrastMethodComboBox.SelectedItem != null &&
+				m_DictonaryContrastMethods.TryGetValue(m_ContrastMethodComboBox.SelectedItem.ToString(), out nID))
+			{
+				channel.ContrastingMethod.Set(nID);
+				m_Observer.Update();
+			}
+		}
+
+		/// <summary>
+		/// Binds the TIRF laser slider to the active channel and refreshes the wavelength, the
+		/// TIRF or GIST captions and the enabled state of the box.
+		/// </summary>
+		private void UpdateTIRFLaserBox()
+		{
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetActiveChannel();
+			if (channel != null)
+			{
+				m_TIRFLaserSlider.RegisterObserver(channel);
+			}
+			UpdateWaveLength();
+			UpdateGISTLaserLabels();
+			SetTIRFLaserBoxControlsEnableState();
+		}
+
+		/// <summary>
+		/// The TIRF laser can be set only on a calibrated TIRF whose application conditions
+		/// (contrast method, objective, filter cube) are met; a GIST channel needs the GIST
+		/// conditions instead.
+		/// </summary>
+		private void SetTIRFLaserBoxControlsEnableState()
+		{
+			const int GISTID = 208;
+			HWServerConnection.ServerStateNode_Camera camera = HWServerConnection.ServerStateNode_Root.Instance.Camera;
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetActiveChannel();
+
+			bool bConditions;
+			if (channel != null && channel.ContrastingMethod.Value == GISTID)
+			{
+				bConditions = camera.GISTAppConditionContrastMethod.Value && camera.GISTAppConditionObjective.Value && camera.GISTAppConditionFiltercube.Value;
+			}
+			else
+			{
+				bConditions = camera.TIRFAppConditionContrastMethod.Value && camera.TIRFAppConditionObjective.Value && camera.TIRFAppConditionFiltercube.Value;
+			}
+
+			bool bEnable = camera.IsTIRFCalibrated.Value && bConditions;
+			m_ComboBoxTIRFLaser.Enabled = bEnable;
+			m_TIRFLaserSlider.Enabled = bEnable;
+		}
+
+		private void m_ComboBoxTIRFLaser_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetActiveChannel();
+			if (channel != null && m_ComboBoxTIRFLaser.SelectedItem != null)
+			{
+				int nWaveLength = Convert.ToInt32(m_ComboBoxTIRFLaser.SelectedItem.ToString());
+				if (channel.TIRFLaserWavelength.Value != nWaveLength)
+				{
+					channel.TIRFLaserWavelength.Set(nWaveLength);
+					m_Observer.Update();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Binds the backpumping laser slider to the active channel and shows the channel's
+		/// backpumping state.
+		/// </summary>
+		private void UpdateGISTBackpumpingLaserBox()
+		{
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetActiveChannel();
+			if (channel != null)
+			{
+				m_GISTBackpumpingLaserSlider.RegisterObserver(channel);
+			}
+			UpdateGISTBackpumpingSettings();
+		}
+
+		/// <summary>
+		/// Switches backpumping of the active channel; only a change is written, so mirroring the
+		/// server value into the check box does not write it back.
+		/// </summary>
+		private void m_GISTBackpumpingCheckBoxEnable_CheckedChanged(object sender, System.EventArgs e)
+		{
+			HWServerConnection.ServerStateNode_CameraChannel channel = GetActiveChannel();
+			m_GISTBackpumpingLaserSlider.Enabled = m_GISTBackpumpingCheckBoxEnable.Checked;
+			if (channel != null && channel.IsGISTBackpumpingEnabled.Value != m_GISTBackpumpingCheckBoxEnable.Checked)
+			{
+				channel.IsGISTBackpumpingEnabled.Set(m_GISTBackpumpingCheckBoxEnable.Checked);
+				m_Observer.Update();
+			}
+		}
+
+		#endregion
+
+		#region Link labels
+
+		/// <summary>
+		/// The TIRF and LED links stand in for their boxes in the compact layout: they expand the
+		/// main frame's splitter, which gives room for the full light path with these boxes.
+		/// </summary>
+		private void m_LinkLabel_Clicked(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			GUISubject.GUISubjectNode.Instance.SplitterState.Set((int)GUISubject.GUISubjectNode.SplitterStateType.eBoth);
+			SubjectManager.Update();
+		}
+
+		/// <summary>
+		/// Opens the illumination settings of the light source as a floating panel.
+		/// </summary>
+		private void m_LinkLabelLamp_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+		{
+			ModuleIlluminationWF moduleIllumination = new ModuleIlluminationWF();
+			moduleIllumination.FloatPanel(LASLife.MainFrame.Instance, false);
+		}
+
+		#endregion
 	}
 }

@@ -469,5 +469,302 @@ namespace LASLife.Modules
             return sCameraName;
         }
         #endregion
+
+        #region Filter wheel, filter cube, spinning disc and ASI selections
+
+        /// <summary>
+        /// Fills a filter wheel combo box with the named positions of the wheel that lie in its
+        /// usable range; each entry keeps its wheel position as ID.
+        /// </summary>
+        private void InitUIFilterWheel(VelmeTro.GUI.LMSComboBox comboBox, ServerStateNode_FastFilterWheel filterWheel)
+        {
+            comboBox.Items.Clear();
+            int nMinPos = filterWheel.FastFilterWheelMinPos.Value;
+            int nMaxPos = filterWheel.FastFilterWheelMaxPos.Value;
+            foreach (ServerStateNode_FastFilterWheelPos filterPos in filterWheel)
+            {
+                int nPosition = filterPos.Position.Value;
+                if (nPosition >= nMinPos && nPosition <= nMaxPos)
+                {
+                    comboBox.Items.Add(new VelmeTro.GUI.ComboItem(filterPos.Name.Value, nPosition));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Selects the entry of the given wheel position without raising a change event; a
+        /// position that is not listed clears the selection.
+        /// </summary>
+        private void SelectFilterWheelPosition(VelmeTro.GUI.LMSComboBox comboBox, int nPosition)
+        {
+            int nSelection = -1;
+            for (int i = 0; i < comboBox.Items.Count; i++)
+            {
+                VelmeTro.GUI.ComboItem item = comboBox.Items[i] as VelmeTro.GUI.ComboItem;
+                if (item != null && (int)item.ID == nPosition)
+                {
+                    nSelection = i;
+                    break;
+                }
+            }
+            comboBox.SelectedIndexWithoutEvent = nSelection;
+        }
+
+        /// <summary>
+        /// The camera channel currently selected, or null when there is none.
+        /// </summary>
+        private ServerStateNode_CameraChannel GetActiveChannel()
+        {
+            int nActiveChannelIndex = (int)ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Value;
+            return GetChannelFromIndex(nActiveChannelIndex);
+        }
+
+        private void InitUIEmissionFilterWheel_1()
+        {
+            InitUIFilterWheel(m_ComboBox_EmissionFilter, ServerStateNode_Root.Instance.Camera.ChannelList.FastEmissionFilterWheel1);
+        }
+
+        private void InitUIExcitationFilterWheel_1()
+        {
+            InitUIFilterWheel(m_ComboBox_ExictationFilter1, ServerStateNode_Root.Instance.Camera.ChannelList.FastExcitationFilterWheel1);
+        }
+
+        private void InitUIExcitationFilterWheel_2()
+        {
+            InitUIFilterWheel(m_ComboBox_ExictationFilter2, ServerStateNode_Root.Instance.Camera.ChannelList.FastExcitationFilterWheel2);
+        }
+
+        private void UpdateEmissionFilterWheel_1()
+        {
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (channel != null)
+            {
+                SelectFilterWheelPosition(m_ComboBox_EmissionFilter, channel.FastFilterWheelEmission1Position.Value);
+            }
+        }
+
+        private void UpdateExcitationFilterWheel_1()
+        {
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (channel != null)
+            {
+                SelectFilterWheelPosition(m_ComboBox_ExictationFilter1, channel.FastFilterWheelExcitation1Position.Value);
+            }
+        }
+
+        private void UpdateExcitationFilterWheel_2()
+        {
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (channel != null)
+            {
+                SelectFilterWheelPosition(m_ComboBox_ExictationFilter2, channel.FastFilterWheelExcitation2Position.Value);
+            }
+        }
+
+        private void m_ComboBox_EmissionFilter_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            VelmeTro.GUI.ComboItem item = m_ComboBox_EmissionFilter.SelectedItem as VelmeTro.GUI.ComboItem;
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (item != null && channel != null)
+            {
+                channel.FastFilterWheelEmission1Position.Set((int)item.ID);
+                m_FilterWheelObserver.Update();
+            }
+        }
+
+        private void m_ComboBox_ExictationFilter1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            VelmeTro.GUI.ComboItem item = m_ComboBox_ExictationFilter1.SelectedItem as VelmeTro.GUI.ComboItem;
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (item != null && channel != null)
+            {
+                channel.FastFilterWheelExcitation1Position.Set((int)item.ID);
+                m_FilterWheelObserver.Update();
+            }
+        }
+
+        private void m_ComboBox_ExictationFilter2_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            VelmeTro.GUI.ComboItem item = m_ComboBox_ExictationFilter2.SelectedItem as VelmeTro.GUI.ComboItem;
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (item != null && channel != null)
+            {
+                channel.FastFilterWheelExcitation2Position.Set((int)item.ID);
+                m_FilterWheelObserver.Update();
+            }
+        }
+
+        /// <summary>
+        /// Both excitation filter boxes sit in the light path: it is drawn through their middle,
+        /// from top to bottom, in the light path colour.
+        /// </summary>
+        private void m_BackGroundExictationFilter1Panel_Paint(object sender, PaintEventArgs e)
+        {
+            Control panel = (Control)sender;
+            using (Pen pen = new Pen(m_ColorLine, 2))
+            {
+                e.Graphics.DrawLine(pen, panel.Width / 2, 0, panel.Width / 2, panel.Height);
+            }
+        }
+
+        /// <summary>
+        /// The emission filter box is as high as its caption and combo box need, with a 12 pixel
+        /// margin below the combo box.
+        /// </summary>
+        private int CalcHeightEmissionFilterPanel()
+        {
+            return m_ComboBox_EmissionFilter.Bottom + 12;
+        }
+
+        /// <summary>
+        /// Lists the filter cubes of the microscope and selects the cube of the active channel.
+        /// </summary>
+        private void UpdateFilterCubeControls()
+        {
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            int nSelection = -1;
+
+            m_FilterCubesComboBox.Items.Clear();
+            foreach (ServerStateNode_FluoCube fluoCube in ServerStateNode_Root.Instance.Microscope.FluoCubesList)
+            {
+                m_FilterCubesComboBox.Items.Add(new VelmeTro.GUI.ComboItem(fluoCube.sName.Value, fluoCube.Position.Value));
+                if (channel != null && fluoCube.Position.Value == channel.FluoCubePos.Value)
+                {
+                    nSelection = m_FilterCubesComboBox.Items.Count - 1;
+                }
+            }
+            m_FilterCubesComboBox.SelectedIndexWithoutEvent = nSelection;
+        }
+
+        private void m_FilterCubesComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            VelmeTro.GUI.ComboItem item = m_FilterCubesComboBox.SelectedItem as VelmeTro.GUI.ComboItem;
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (item != null && channel != null)
+            {
+                channel.FluoCubePos.Set((int)item.ID);
+                m_Observer.Update();
+            }
+        }
+
+        /// <summary>
+        /// Lists the spinning disc filter sets and selects the set of the active channel.
+        /// </summary>
+        private void UpdateSpinDiskControls()
+        {
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            int nSelection = -1;
+
+            m_SpinDiskComboBox.Items.Clear();
+            foreach (ServerStateNode_SpinDiskFilterSet filterSet in ServerStateNode_Root.Instance.Microscope.SpinDiskFilterSetList)
+            {
+                m_SpinDiskComboBox.Items.Add(new VelmeTro.GUI.ComboItem(filterSet.sName.Value, filterSet.Position.Value));
+                if (channel != null && filterSet.Position.Value == channel.SpinDiskFilterSetPos.Value)
+                {
+                    nSelection = m_SpinDiskComboBox.Items.Count - 1;
+                }
+            }
+            m_SpinDiskComboBox.SelectedIndexWithoutEvent = nSelection;
+        }
+
+        private void m_SpinDiskComboBox_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            VelmeTro.GUI.ComboItem item = m_SpinDiskComboBox.SelectedItem as VelmeTro.GUI.ComboItem;
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (item != null && channel != null)
+            {
+                channel.SpinDiskFilterSetPos.Set((int)item.ID);
+                m_Observer.Update();
+            }
+        }
+
+        /// <summary>
+        /// Writes the use flag to the active channel only when it differs, so mirroring the
+        /// server value into the check box does not write it back.
+        /// </summary>
+        private void m_CheckBoxUseSpinDisk_CheckedChanged(object sender, EventArgs e)
+        {
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            m_SpinDiskComboBox.Enabled = m_CheckBoxUseSpinDisk.Checked;
+            if (channel != null && channel.UseSpinDisk.Value != m_CheckBoxUseSpinDisk.Checked)
+            {
+                channel.UseSpinDisk.Set(m_CheckBoxUseSpinDisk.Checked);
+                m_Observer.Update();
+            }
+        }
+
+        /// <summary>
+        /// Selects the ASI filter position of the active channel; the list holds the positions in
+        /// order, so the position is the index.
+        /// </summary>
+        private void UpdateASIFilterWheel()
+        {
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (channel != null)
+            {
+                int nPosition = channel.ASIFilterWheelPos.Value;
+                m_ComboBoxASIFilter.SelectedIndexWithoutEvent = (nPosition >= 0 && nPosition < m_ComboBoxASIFilter.Items.Count) ? nPosition : -1;
+            }
+        }
+
+        private void m_ComboBoxASIFilter_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ServerStateNode_CameraChannel channel = GetActiveChannel();
+            if (channel != null && m_ComboBoxASIFilter.SelectedIndex >= 0 && channel.ASIFilterWheelPos.Value != m_ComboBoxASIFilter.SelectedIndex)
+            {
+                channel.ASIFilterWheelPos.Set(m_ComboBoxASIFilter.SelectedIndex);
+                m_Observer.Update();
+            }
+        }
+
+        #endregion
+
+        #region Camera panel links
+
+        /// <summary>
+        /// Opens the camera configuration as a modal floating panel.
+        /// </summary>
+        private void m_LLabelCamera_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            LASLife.Configuration.ConfigModuleCamera configModuleCamera = new LASLife.Configuration.ConfigModuleCamera();
+            configModuleCamera.FloatPanel(LASLife.MainFrame.Instance, true);
+        }
+
+        /// <summary>
+        /// Opens the camera calibration dialog, once.
+        /// </summary>
+        private void m_LLabelCameraCalibration_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            if (!LASLife.Forms.FormCameraCalibrationDialog.IsOpen)
+            {
+                LASLife.Forms.FormCameraCalibrationDialog dialog = new LASLife.Forms.FormCameraCalibrationDialog();
+                dialog.TopMost = true;
+                dialog.Show();
+            }
+        }
+
+        /// <summary>
+        /// The shading icon and its label toggle the online shading correction wizard.
+        /// </summary>
+        private void m_PictureBoxCameraShading_Click(object sender, EventArgs e)
+        {
+            if (m_bIsOnlineShadingCorrectionSupported)
+            {
+                m_bShowOnlineShadingCorrectionWizard = !m_bShowOnlineShadingCorrectionWizard;
+                ShowOnlineShadingCorrectionWizard();
+            }
+        }
+
+        private void m_PictureBoxCameraShading_MouseEnter(object sender, EventArgs e)
+        {
+            m_PictureBoxCameraShading.Cursor = Cursors.Hand;
+        }
+
+        private void m_PictureBoxCameraShading_MouseLeave(object sender, EventArgs e)
+        {
+            m_PictureBoxCameraShading.Cursor = Cursors.Default;
+        }
+
+        #endregion
     }
 }

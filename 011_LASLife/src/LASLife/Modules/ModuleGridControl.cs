@@ -58,9 +58,17 @@ namespace LASLife.Modules
 		protected StringFormat	m_TextFormat;
 		private static Font s_SaticFont8Reg =	FontHelper.GetUnivers57Font( 8, FontStyle.Regular);
 
+		// size limit and corner text
+		private Size		m_SizeMax		= Size.Empty;
+		private string		m_TopLeftText	= "";
+
 		// Public Events
 		public event EventHandler CellTextChangedEventHandler;
 		public event EventHandler CellSelectionChangedEventHandler;
+		/// <summary>
+		/// Raised when SelectedRowIndex changes to another row.
+		/// </summary>
+		public event EventHandler EventRowIndexChanged;
 		
 		public ModuleGridControl()
 		{
@@ -322,7 +330,43 @@ namespace LASLife.Modules
 		public int SelectedRowIndex
 		{
 			get{ return m_nSelectedRow;	}
-			set{ m_nSelectedRow = value; }
+			set
+			{
+				bool bChanged = (m_nSelectedRow != value);
+				m_nSelectedRow = value;
+				if(bChanged && EventRowIndexChanged != null)
+					EventRowIndexChanged(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
+		/// Text shown in the corner where the column header and the row header meet.
+		/// </summary>
+		[Browsable(true)]
+		[Category("Appearance")]
+		public string TopLeftText
+		{
+			get{ return m_TopLeftText; }
+			set
+			{
+				m_TopLeftText = (value == null) ? "" : value;
+				m_ClientAreaPanel.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// Largest size of the grid. Once set, the grid takes the size of its cells, at most this
+		/// size; the scrollbars reach the cells beyond it.
+		/// </summary>
+		[Browsable(false)]
+		public Size SizeMax
+		{
+			get{ return m_SizeMax; }
+			set
+			{
+				m_SizeMax = value;
+				FitSizeToCells();
+			}
 		}
 	
 		/// <summary>
@@ -590,6 +634,15 @@ namespace LASLife.Modules
 			dc.TextRenderingHint		= System.Drawing.Text.TextRenderingHint.AntiAlias;
 			Pen p						= new Pen(lmsColor.GetSignalGray(), 1);
 			p.DashStyle					= System.Drawing.Drawing2D.DashStyle.Solid;
+
+			// The corner text sits left of the column header and above the row header.
+			if(m_TopLeftText.Length > 0 && m_Xoffset > 0 && m_Yoffset > 0)
+			{
+				Brush brush = new SolidBrush(ForeColor);
+				dc.DrawString(m_TopLeftText, Font, brush,
+					new RectangleF(m_BorderPadding, m_BorderPadding, m_Xoffset, m_Yoffset), TextFormat);
+				brush.Dispose();
+			}
 
 			// Without headers on both axes there is no grid to draw. The pen and graphics setup
 			// above still run first.
@@ -942,6 +995,21 @@ namespace LASLife.Modules
 			// ResizeControlsPanel decides.
 			ResizeControlsPanel();
 			SetScrollParams();
+			FitSizeToCells();
+		}
+
+		/// <summary>
+		/// Sizes the grid to its cells, limited by SizeMax; does nothing while SizeMax is not set.
+		/// </summary>
+		private void FitSizeToCells()
+		{
+			if(m_SizeMax.IsEmpty)
+				return;
+
+			Size size = new Size(Math.Min(AllCellsWidth + 1, m_SizeMax.Width),
+				Math.Min(AllCellsHeight + 1, m_SizeMax.Height));
+			if(Size != size)
+				Size = size;
 		}
 
 		/// <summary>

@@ -16,6 +16,8 @@ using ImageProcessing;
 using ImageConversion;
 using CommonDataStructures;
 using LASLife.Process;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
+using ViewerSubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
 
 
 

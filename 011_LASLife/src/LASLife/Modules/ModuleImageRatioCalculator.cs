@@ -16,6 +16,7 @@ using TaldeVel;
 using Quantification;
 using ResLibrary;
 using SoftwarePatterns;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.Modules
 {

@@ -13,6 +13,7 @@ using SoftwarePatterns;
 using Quantification;
 using LASLife.Viewer;
 using LASLife.Commands;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.Modules
 {

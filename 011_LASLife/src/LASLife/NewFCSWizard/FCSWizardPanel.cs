@@ -18,14 +18,15 @@ using ResLibrary;
 
 using CommonDataStructures.ROIs;
 
-using Viewer;
-using Viewer.Commands;
+using LASLife.Viewer;
+using LASLife.Commands;
 
 using BRABETIX;
 using HWServerConnection;
 
 using UpdaterLink;
 using ROISet = CommonDataStructures.ROIs.ROISet;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.NewFCSWizard
 {
@@ -667,7 +668,7 @@ namespace LASLife.NewFCSWizard
 
 		private void CreateROISet()
 		{
-			new Viewer.Commands.Command_AddROISet { ROISetID = ROIRepository.ROISetID_FCSBeamparkROIScan }.Do();
+			new LASLife.Commands.Command_AddROISet { ROISetID = ROIRepository.ROISetID_FCSBeamparkROIScan }.Do();
 		}
 
 		/// <summary>
@@ -736,20 +737,20 @@ namespace LASLife.NewFCSWizard
 		/// </summary>
 		private void DisposeCrossHair()
 		{
-			GUISubject.Enums.EViewerROIMode eMode = (GUISubject.Enums.EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
-			if (eMode == GUISubject.Enums.EViewerROIMode.CROSS_NOUPDATE)
+			LASLife.Viewer.Decorator.EViewerROIMode eMode = (LASLife.Viewer.Decorator.EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+			if (eMode == LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair)
 			{
-				m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(GUISubject.Enums.EViewerROIMode.NONE);
+				m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(LASLife.Viewer.Decorator.EViewerROIMode.eNone);
 				m_Observer.Update();
 			}
 		}
 
 		private void CreateCrosshair()
 		{
-			GUISubject.Enums.EViewerROIMode eMode = (GUISubject.Enums.EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
-			if (eMode != GUISubject.Enums.EViewerROIMode.CROSS_NOUPDATE)
+			LASLife.Viewer.Decorator.EViewerROIMode eMode = (LASLife.Viewer.Decorator.EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+			if (eMode != LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair)
 			{
-				m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(GUISubject.Enums.EViewerROIMode.CROSS_NOUPDATE);
+				m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair);
 				m_Observer.Update();
 			}
 		}
@@ -770,7 +771,7 @@ namespace LASLife.NewFCSWizard
 
 		private void RemoveROISet()
 		{
-			new Viewer.Commands.Command_RemoveROISet { ROISetID = ROIRepository.ROISetID_FCSBeamparkROIScan }.Do();
+			new LASLife.Commands.Command_RemoveROISet { ROISetID = ROIRepository.ROISetID_FCSBeamparkROIScan }.Do();
 		}
 
 		/// <summary>

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using TaldeVel;
 using SoftwarePatterns;
-using Viewer;
+using LASLife.Viewer;
 using HWServerConnection;
 
 namespace LASLife.NewFCSWizard

@@ -21,6 +21,8 @@ using ResLibrary;
 using SoftwarePatterns;
 using BRABETIX;
 using ROI = CommonDataStructures.ROIs.ROI;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
+using ViewerSubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
 
 
 namespace LASLife.NewFCSWizard

@@ -15,6 +15,7 @@ using System.Drawing.Printing;
 using SoftwarePatterns;
 using GUISubject;
 using LASLife.Modules;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.NewFCSWizard
 {

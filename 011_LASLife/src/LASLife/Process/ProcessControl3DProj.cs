@@ -60,7 +60,7 @@ namespace LASLife.Process
 		/// <summary>
 		/// Subject node for the OpenGL viewer.
 		/// </summary>
-		private GUISubject.SubjectNodes.OpenGLViewerSubjectNode m_ViewerSubject = null;
+		private Viewer.ViewerControlSingleOpenGL.SubjectNode m_ViewerSubject = null;
 
 		#endregion
 
@@ -86,7 +86,7 @@ namespace LASLife.Process
             m_Observer.Register(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID);
 
 			// Preview subjects
-			m_ViewerSubject = new GUISubject.SubjectNodes.OpenGLViewerSubjectNode();
+			m_ViewerSubject = new Viewer.ViewerControlSingleOpenGL.SubjectNode();
 
 			// Observe the experiment tree to determine the currently selected image
 			m_ExpTreeValidator = SubjectManager.CreateValidator("ExpTree");
@@ -241,7 +241,7 @@ namespace LASLife.Process
 			m_ViewerSubject.OpenGLPreviewInputImageID = GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID;
 			m_ViewerSubject.CurrentROISetID.Set(0UL);
 			m_ViewerSubject.Rotation.Set(new Rotation3D());
-			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(GUISubject.Enums.EViewerROIMode.eViewerROIMode_Idle);
+			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(Viewer.Decorator.EViewerROIMode.eNone);
 			m_ViewerSubject.InputElementID.Set(0);
 
 			m_Viewer = new Viewer.ViewerControlSingleOpenGL(

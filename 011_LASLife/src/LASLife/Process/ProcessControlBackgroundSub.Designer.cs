@@ -24,9 +24,10 @@ using VelmeTro.GUI;
 
 using GUISubject;
 using GUISubject.Interfaces;
-using Viewer;
+using LASLife.Viewer;
 using Viewer.Forms.Openers;
-using Viewer.Decorator;
+using LASLife.Viewer.Decorator;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife.Process
 {
@@ -149,7 +150,7 @@ namespace LASLife.Process
 				new FormDialogAnnotationTextOpener(),
 				new FormDialogROIPropertiesOpener(),
 				new LASAF.Common.MessageBoxMessageNotificator() );
-			this.m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet( decoratorROI, Viewer.EDecoratorEventSet.EDoubleClick);
+			this.m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet( decoratorROI, Viewer.EDecoratorEventSet.eMouse | Viewer.EDecoratorEventSet.eKeyboard | Viewer.EDecoratorEventSet.ePainting);
 			
 			if(Operational)
 			{

@@ -8,6 +8,7 @@ using System;
 using System.Windows.Forms;
 using GUISubject.SubjectNodes;
 using ImageProcessing;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife.Process
 {
@@ -166,7 +167,7 @@ namespace LASLife.Process
             m_ControlBaselineFiltersSubject.RequiredCorrection.Set(0);
             // Clearing the right display's input image removes the shown preview along with the
             // settings.
-            GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageID.Set(0);
+            DoubleViewerSubjectNode.Instance.RightDisplay.InputImageID.Set(0);
             // Sends out the three changes made above as one update.
             SubjectManager.Update();
         }

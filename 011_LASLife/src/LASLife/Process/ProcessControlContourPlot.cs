@@ -6,14 +6,14 @@ using LASLife.Modules;
 using SoftwarePatterns;
 using GUISubject;
 using GUISubject.SubjectNodes;
-using Viewer;
-using Viewer.Commands;
-using Viewer.Forms;
+using LASLife.Viewer;
+using LASLife.Commands;
 using CommonDataStructures;
 using CommonDataStructures.Attachments;
 using CommonDataStructures.ROIs;
 using ImageConversion;
 using TaldeVel;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 namespace LASLife.Process
 {

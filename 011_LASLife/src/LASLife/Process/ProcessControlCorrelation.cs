@@ -10,6 +10,7 @@ using SoftwarePatterns;
 using GUISubject.SubjectNodes;
 using GUISubject;
 using LASLife.Modules;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife.Process
 {
@@ -46,7 +47,7 @@ namespace LASLife.Process
 			/// This refers to the shared DoubleViewerSubjectNode instance, not an entry owned by
 			/// this node. Its ActiveChannels entry is handed to the settings module.
 			/// </summary>
-			public GUISubject.SubjectNodes.DoubleViewerSubjectNode Dimensions = GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance;
+			public DoubleViewerSubjectNode Dimensions = DoubleViewerSubjectNode.Instance;
 
 			/// <summary>
 			/// Constructor. Initializes entries of the subnode
@@ -228,7 +229,7 @@ namespace LASLife.Process
 			this.ResetTempResultImage();
 			// Incrementing the status changes the entry, e.g. 4 becomes 5, so the right display
 			// reloads. ProcessControlThreshold.UpdateViewer uses the same step.
-			GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set((int) DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
+			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set((int) DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
             // update all nodes
             SoftwarePatterns.SubjectManager.Update();
 			

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using GUISubject;
 using ResLibrary;
-using Viewer;
+using LASLife.Viewer;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using ImageConversion;
@@ -163,7 +163,7 @@ namespace LASLife.Process
 				, new Viewer.Forms.Openers.FormDialogAnnotationTextOpener()
 				, new Viewer.Forms.Openers.FormDialogROIPropertiesOpener()
 				, new LASAF.Common.MessageBoxMessageNotificator());
-			m_Viewer.Display.EventProxy.RegisterDecoratorWithEventSet(decoROI, EDecoratorEventSet.EDIT_DECORATOR);
+			m_Viewer.Display.EventProxy.RegisterDecoratorWithEventSet(decoROI, EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
 		}
 
 		/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using ResLibrary;
-using GUILibraryLight.GUI;
 using SoftwarePatterns;
 using GUISubject;
 using ImageConversion;
@@ -158,7 +157,7 @@ namespace LASLife.Process
         {
             m_ModuleDyeSepAutoSettings = new LASLife.Modules.ModuleDyeSepAutoSettings(m_ControlDyeSepAutoSubject.AutoDyeSepParameterSet, m_ControlDyeSepAutoSubject.ManualDyeSepParameterSet, m_ControlDyeSepAutoSubject.ManualMode, m_ControlDyeSepAutoSubject.MaxDyes);
             Initialize("ID_Process_DyeSep_Auto", m_ControlDyeSepAutoSubject, m_ModuleDyeSepAutoSettings, true, true);
-            m_Viewer.DisplayMode = EnumDisplayMode.DISPLAY_CHANNELS;
+            m_Viewer.DisplayMode = EnumDisplayMode.eDouble;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using GUISubject;
-using GUISubject.Enums;
+using LASLife.Viewer.Decorator;
 using GUISubject.SubjectNodes;
 using CommonDataStructures;
 using CommonDataStructures.ROIs;
@@ -13,11 +13,11 @@ using ImageConversion;
 using CommonDataStructures.License;
 using Quantification;
 using SoftwarePatterns;
-using Viewer;
+using LASLife.Viewer;
 using ResLibrary;
-using Viewer.Forms;
 using BRABETIX;
 using HWServerConnection;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife.Process
 {
@@ -127,7 +127,7 @@ namespace LASLife.Process
 				m_Observer.Register(m_StkProfile.CanDoAddEntry);
 
 				// set Crosshair to show Area in Crosshair Diameter Field
-                (new Viewer.Commands.Command_AddROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
+                (new Commands.Command_AddROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
                 // The chart type depends on the image: a spectral stack gets an XY diagram, a
                 // channel image a histogram.
                 GetNumberOfChannelsInImage(out bool bLambda);
@@ -243,7 +243,7 @@ namespace LASLife.Process
 						new Viewer.Forms.Openers.FormDialogAnnotationTextOpener(),
 						new Viewer.Forms.Openers.FormDialogROIPropertiesOpener(),
 						new LASAF.Common.MessageBoxMessageNotificator());
-					m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decorator, EDecoratorEventSet.TOOL_ZOOM);
+					m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decorator, EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
 				}
 			}
 			catch (Exception e)
@@ -261,7 +261,7 @@ namespace LASLife.Process
 			// shows its normal area again after the control closes.
 			base.Dispose(disposing);
 			// set Crosshair Cross back to show original Area in the Crosshair Diameter Field
-            (new Viewer.Commands.Command_RemoveROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
+            (new Commands.Command_RemoveROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
 
             if (m_Observer != null)
 			{
@@ -312,13 +312,13 @@ namespace LASLife.Process
 				if ((EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.eWFB_Process
                     && (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get() == EATLUIMode.eATLUIModeOff)
 				{
-					m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eROISetCrosshair);
-                    (new Viewer.Commands.Command_AddROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
+					m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eCreateCrossHair);
+                    (new Commands.Command_AddROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
                 }
 				else
 				{
-					m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eROISetNone);
-                    (new Viewer.Commands.Command_RemoveROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
+					m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eNone);
+                    (new Commands.Command_RemoveROISet() { ROISetID = ROIRepository.ROISetID_Crosshair }).Do(); 
                 }
 			}
 

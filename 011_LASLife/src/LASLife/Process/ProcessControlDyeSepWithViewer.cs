@@ -10,7 +10,7 @@ namespace LASLife.Process
 	using CommonDataStructures;
 
 	using GUISubject;
-	using GUISubject.Enums;
+	using LASLife.Viewer.Decorator;
 	using GUISubject.SubjectNodes;
 	using Quantification;
 	using CommonDataStructures.ROIs;
@@ -18,8 +18,10 @@ namespace LASLife.Process
 	using HWServerConnection;
 	using ImageConversion;
 	using LASLife.Modules;
-	using GUILibraryLight.GUI;
 	using TaldeVel;
+	using ViewerSubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
+	using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
+	using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 	/// <summary>
 	/// Basic Dye Sep Processing Menu Item
@@ -102,7 +104,7 @@ namespace LASLife.Process
 			// Restored whether or not disposing is true, because the viewer subject outlives this
 			// control.
 			m_ViewerSubject.CurrentROISetID.Set( m_PreviousROISetID );
-			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set( EViewerROIMode.NONE );
+			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set( EViewerROIMode.eNone );
 
 			if ( disposing )
 			{
@@ -132,7 +134,7 @@ namespace LASLife.Process
 				// The live-preview flag is stored first because base initialization may already
 				// call ResetTempResultImage.
 				base.Initialize( toolNameResourceID, processControlSubject, module, bWithPreviewButton, bAllowCancellation );
-				m_Viewer.DisplayMode = EnumDisplayMode.ONLYIMAGE;
+				m_Viewer.DisplayMode = EnumDisplayMode.eSingleLeft;
 				RearrangeChildControls();
 			}
 			catch (Exception e)
@@ -141,7 +143,7 @@ namespace LASLife.Process
 			}
 			// ROI select mode is switched on only after the layout succeeded; an exception above
 			// skips it.
-			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set( EViewerROIMode.SELECT );
+			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set( EViewerROIMode.eEdit );
 			SubjectManager.Update();
 		}
 

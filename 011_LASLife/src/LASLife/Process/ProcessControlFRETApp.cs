@@ -1,4 +1,5 @@
 using System;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife.Process
 {
@@ -89,7 +90,7 @@ namespace LASLife.Process
 			// The same set is fetched again two lines below after the viewer is switched to this
 			// ROI set ID; the second fetch is the one whose SubjectEntry is observed.
 			m_RoiSet												= CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
-			GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentROISetID.Set((UInt64)CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
+			DoubleViewerSubjectNode.Instance.CurrentROISetID.Set((UInt64)CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
 			m_RoiSet												= CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
 			m_EntryROI												= m_RoiSet.SubjectEntry;
 			m_ObserverROI											= SoftwarePatterns.SubjectManager.CreateObserver("ROI");
@@ -118,7 +119,7 @@ namespace LASLife.Process
 
 			// The ROI set ID is set again after InitControl, because creating the viewer and ROI
 			// decorator there runs between the first setting and this one.
-			GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentROISetID.Set((UInt64)CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
+			DoubleViewerSubjectNode.Instance.CurrentROISetID.Set((UInt64)CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
 			SoftwarePatterns.SubjectManager.Update();
 		}
 
@@ -155,7 +156,7 @@ namespace LASLife.Process
 				double[] mean												= new double[3];
 
 				//get data from input image:
-				TaldeVel.DMObject dmObject					= GUISubject.DataManager.Instance.Factory.GetElement((int)GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentImageID.Get());
+				TaldeVel.DMObject dmObject					= GUISubject.DataManager.Instance.Factory.GetElement((int)DoubleViewerSubjectNode.Instance.CurrentImageID.Get());
 
 				if(dmObject is TaldeVel.DMImage)
 				{
@@ -234,14 +235,14 @@ namespace LASLife.Process
 			{
 				Viewer.Decorator.DecoratorROI decoratorDefaultROI		= new Viewer.Decorator.DecoratorROI(
 					m_Viewer.LeftDisplay,
-					GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance,
-					GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.LeftDisplay,
+					DoubleViewerSubjectNode.Instance,
+					DoubleViewerSubjectNode.Instance.LeftDisplay,
 					new Viewer.Forms.Openers.FormDialogAnnotationDateOpener(),
 					new Viewer.Forms.Openers.FormDialogAnnotationTextOpener(),
 					new Viewer.Forms.Openers.FormDialogROIPropertiesOpener(),
 					new LASAF.Common.MessageBoxMessageNotificator()
 				);
-				m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decoratorDefaultROI, Viewer.EDecoratorEventSet.LeftMouse);
+				m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decoratorDefaultROI, Viewer.EDecoratorEventSet.eMouse | Viewer.EDecoratorEventSet.eKeyboard | Viewer.EDecoratorEventSet.ePainting);
 			}
 			catch(Exception ex)
 			{
@@ -309,7 +310,7 @@ namespace LASLife.Process
 			// get DMObject of element selected in Experiment tree
 			try
 			{
-				dmObject = GUISubject.DataManager.Instance.Factory.GetElement((int)GUISubject.SubjectNodes.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				dmObject = GUISubject.DataManager.Instance.Factory.GetElement((int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			}
 			catch(TaldeVel.DMException e)
 			{
@@ -418,8 +419,8 @@ namespace LASLife.Process
 		{
 			// The value itself carries no meaning; only the change of this counter makes observers
 			// of the right display refresh.
-			GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(
-				(int)GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
+			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(
+				(int)DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
 		}
 		
 		private void OnUpdateObserver(object sender, System.EventArgs e)
@@ -457,11 +458,11 @@ namespace LASLife.Process
 		/// </summary>
 		protected virtual void OnUpdateObserverROI(object sender, System.EventArgs e)
 		{
-			UInt64 roiSetId				= GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentROISetID.Get();
+			UInt64 roiSetId				= DoubleViewerSubjectNode.Instance.CurrentROISetID.Get();
 
 			if(m_ObserverROI.HasEntryChanged(m_EntryROI))
 			{
-				UInt64 roiSetID					= GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentROISetID.Get();
+				UInt64 roiSetID					= DoubleViewerSubjectNode.Instance.CurrentROISetID.Get();
 				CommonDataStructures.ROIs.ROISet roiSet			= CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(roiSetID);
 
 				// An empty set, as after clearing, leaves the previous background intensities

@@ -20,7 +20,7 @@ namespace LASLife.Process
 	using CommonDataStructures.ROIs;
 	using CommonDataStructures.MessageNotification;
 
-	using GUILibraryLight.GUI;
+	using VelmeTro.GUI;
 
 	using SoftwarePatterns;
 
@@ -29,6 +29,7 @@ namespace LASLife.Process
 	using Viewer;
 	using Viewer.Decorator;
 	using Viewer.Forms.Openers;
+	using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 	#region ProcessControlFRETCalc
 	/// <summary>
@@ -263,7 +264,7 @@ namespace LASLife.Process
 			this.Size = new Size(1000, 600);
 			Initialize("ID_Process_FRET_Calc", m_ControlFRETCalcSubject, m_ModuleFRETCalcSettings, false, true);
 
-			m_Viewer.DisplayMode = EnumDisplayMode.TwoDimensional; 
+			m_Viewer.DisplayMode = EnumDisplayMode.eDouble; 
 
 			// The donor background set is made current first; this matches the defaults m_bDonor
 			// and m_bBackground.
@@ -280,7 +281,7 @@ namespace LASLife.Process
 					new FormDialogROIPropertiesOpener(), 
 					new MessageBoxMessageNotificator());
 				// ROI drawing is enabled only on the left display.
-				m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decorator, EDecoratorEventSet.Roi);
+				m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decorator, EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
 			}
 			catch (Exception oEx)
 			{

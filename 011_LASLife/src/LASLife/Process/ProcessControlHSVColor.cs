@@ -11,6 +11,7 @@ using ImageProcessing;
 using SoftwarePatterns;
 
 using VelmeTro.GUI;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife.Process
 {

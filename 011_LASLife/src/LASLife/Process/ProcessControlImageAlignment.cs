@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Resources;
 
-using Viewer;
+using LASLife.Viewer;
 using VelmeTro.GUI;
 using ImageConversion;
 using ImageProcessing;
@@ -16,6 +16,7 @@ using TaldeVel;
 using ResLibrary;
 using SoftwarePatterns;
 using GUISubject;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife.Process
 {
@@ -40,7 +41,7 @@ namespace LASLife.Process
 			public ITSubjectEntry<bool> DoCropAfterImageAlignment;
 			public ITSubjectEntry<SizeF> CurrentPhysicalSize;
 
-			public GUISubject.SubjectNodes.DoubleViewerSubjectNode Dimensions = GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance;
+			public DoubleViewerSubjectNode Dimensions = DoubleViewerSubjectNode.Instance;
 
 			public SubjectNode():base("ProcessControlImageAlignment")
 			{
@@ -105,7 +106,7 @@ namespace LASLife.Process
 			// The selected image, the current frame and mouse release are watched alongside the
 			// filter parameters, so the preview follows navigation and drags.
 			m_Observer.Register(ExpTreeSubjectNode.Instance.SelectedElementID);
-			m_Observer.Register(GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex);
+			m_Observer.Register(DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex);
 			m_Observer.Register(m_ControlImageAlignmentSubject.PixelShiftDecorator.MouseDown);
 	
 			// This runs before the module is built so the parameter set already has one entry per
@@ -398,10 +399,10 @@ namespace LASLife.Process
 				}
 			}
 
-			if (m_Observer.HasEntryChanged(GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex))
+			if (m_Observer.HasEntryChanged(DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex))
 			{
 				ImageAlignmentFilter.ParameterSet filterPars = m_ControlImageAlignmentSubject.ImageAlignmentFilterParameterSet.Get();
-				filterPars.CurrentFrameIndex = (int) (GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get());
+				filterPars.CurrentFrameIndex = (int) (DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get());
 				m_ControlImageAlignmentSubject.ImageAlignmentFilterParameterSet.Set(filterPars);
 				bUpdateRightViewer = true;
 			}
@@ -489,7 +490,7 @@ namespace LASLife.Process
 
 					if(m_ImageDefn.NumDimensions > 2)
 					{
-						filterPars.CurrentFrameIndex = (int) GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get();
+						filterPars.CurrentFrameIndex = (int) DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get();
 					}
 				}
 			}
@@ -507,9 +508,9 @@ namespace LASLife.Process
 			{
 				// Bumping the status counter is what makes a display reload its input; the left
 				// display is skipped while only the frame changes.
-				GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.LeftDisplay.InputImageStatus.Set(((int)GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.LeftDisplay.InputImageStatus.Get()) + 1);
+				DoubleViewerSubjectNode.Instance.LeftDisplay.InputImageStatus.Set(((int)DoubleViewerSubjectNode.Instance.LeftDisplay.InputImageStatus.Get()) + 1);
 			}
-			GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(((int)GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get()) + 1);
+			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(((int)DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get()) + 1);
 		}
 	}
 }

@@ -61,7 +61,7 @@ namespace LASLife.Process
 		{
 			get 
 			{
-				return ((GUISubject.SubjectNodes.ViewerSubjectNode)m_ViewerSubject).InputElementID;
+				return ((Viewer.ViewerControl.SubjectNode)m_ViewerSubject).InputElementID;
 			}
 		}
 		#endregion

@@ -12,9 +12,7 @@ namespace LASLife.Process
 	using ImageConversion;							// ProcessFilterProgressAdapter
 	using ImageProcessing;										// PSFGenerator
 
-	using GUILibraryLight.GUI;								// LMSImageToolViewer
 	using System.Diagnostics; 
-	using GUISubject.Enums;
 	using ResLibrary;
 	using TaldeVel;
 
@@ -83,7 +81,7 @@ namespace LASLife.Process
 			// on.
 			Operational = VerifyCurrentlySelectedImage();
 
-			m_Viewer.DisplayMode = EnumDisplayMode.ONLYIMAGE;
+			m_Viewer.DisplayMode = EnumDisplayMode.eSingleLeft;
 		}
 
 

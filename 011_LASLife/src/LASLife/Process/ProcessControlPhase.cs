@@ -14,6 +14,7 @@ using GUISubject;
 using GUISubject.SubjectNodes;
 using ImageConversion;
 using ImageProcessing;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 
 
@@ -250,7 +251,7 @@ namespace LASLife.Process
             m_PhaseCorrectionFilter.Parameters = (PhaseCorrectionFilter.ParameterSet)m_ControlPhaseSubject.PhaseCorrectionFilterParameterSet.Get();
 			// The status is incremented rather than set to a fixed value so that every call counts
 			// as a change and triggers a re-render of the right display.
-			GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set((int)GUISubject.SubjectNodes.DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
+			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set((int)DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
 		}
 		#endregion
 	}

@@ -10,6 +10,7 @@ using ResLibrary;
 using GUISubject.SubjectNodes;
 using ImageProcessing;
 using ImageConversion;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 namespace LASLife.Process
 {

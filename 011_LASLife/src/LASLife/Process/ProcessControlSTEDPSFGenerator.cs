@@ -1,7 +1,7 @@
 using System;
 using SoftwarePatterns;
 using GUISubject;
-using GUILibraryLight.GUI;
+using VelmeTro.GUI;
 using TaldeVel;
 using ImageProcessing;
 using System.Windows.Forms;
@@ -74,7 +74,7 @@ namespace LASLife.Process
 			// Runs after Initialize so the control starts enabled or disabled according to the
 			// image selected at creation.
 			Operational = VerifyCurrentlySelectedImage();
-			m_Viewer.DisplayMode = EnumDisplayMode.SideBySide;
+			m_Viewer.DisplayMode = EnumDisplayMode.eDouble;
 			
 		}
 		//---------------------------------------------------------------------------

@@ -7,9 +7,10 @@ using TaldeVel;
 using SoftwarePatterns;
 using ImageConversion;
 using GUISubject;
-using GUISubject.Commands;
+using LASLife.Commands;
 using GUISubject.SubjectNodes;
 using VelmeTro.GUI;
+using ViewerSubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
 
 namespace LASLife.Process
 {

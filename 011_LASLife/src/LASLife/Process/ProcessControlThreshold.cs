@@ -12,6 +12,7 @@ using LASLife.Modules;
 
 using System.Xml;
 using TaldeVel;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 
 namespace LASLife.Process

@@ -5,17 +5,17 @@ using System.Drawing;
 using SoftwarePatterns;
 using GUISubject;
 using GUISubject.SubjectNodes;
-using GUISubject.Enums;
 using CommonDataStructures.License;
 using CommonDataStructures.MessageNotification;
-using Viewer;
-using Viewer.Enums;
+using LASLife.Viewer;
+using LASLife.Viewer.Decorator;
 using TaldeVel;
 using ImageProcessing;
 using ImageConversion;
 using VelmeTro.GUI;
 using LASAF.Common;
 using LASLife.Modules;
+using Topo3DViewerSubjectNode = LASLife.Viewer.ViewerControlTopo3D.SubjectNode;
 
 namespace LASLife.Process
 {
@@ -267,7 +267,7 @@ namespace LASLife.Process
             // Element ID 0 is used as "nothing to display" for the viewer inputs.
             m_ViewerSubject.CurrentROISetID.Set(0);
             m_ViewerSubject.Rotation.Set(new Rotation3D());
-            m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.VIEWER_ROI_NONE);
+            m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eNone);
 
             // Parameters for the display to be created
             m_ViewerSubject.InputElementID.Set(0);

@@ -10,12 +10,13 @@ using VelmeTro.GUI;
 using TaldeVel;
 
 using GUISubject;
-using GUISubject.Enums;
+using LASLife.Viewer.Decorator;
 using GUISubject.SubjectNodes;
 
-using Viewer;
+using LASLife.Viewer;
 
 using LASAF.Common;
+using SingleViewerSubjectNode = LASLife.Viewer.ViewerControlSingle.SubjectNode;
 
 namespace LASLife.Process
 {
@@ -156,7 +157,7 @@ namespace LASLife.Process
 			m_ViewerSubject.CurrentROISetID.Set((UInt64)0);
 			// Starting in normal ROI mode keeps a new panel from opening in an editing action left
 			// over from elsewhere.
-			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eVROI_Normal);
+			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eEdit);
 
 			m_Viewer = new ViewerControlSingle(m_ViewerSubject, viewerFlags, new MessageBoxMessageNotificator());
 			m_Viewer.Anchor = AnchorStyles.Top;

@@ -6,11 +6,10 @@ namespace VelmeTro.EficWizard
 	using VelmeTro.GUI;
 	using SoftwarePatterns;
 	using TaldeVel;
-	using Viewer;
+	using LASLife.Viewer;
     using VelmeTro.Drawing;
     using CommonDataStructures.MessageNotification;
     using BRABETIX;
-    using Viewer.Forms;
     using LASAF.Common;
 
 	/// <summary>

@@ -5,11 +5,11 @@ using System.Drawing;
 
 using GUISubject;
 using SoftwarePatterns;
-using Viewer;
+using LASLife.Viewer;
 using HWServerConnection;
 using Quantification;
 using CommonDataStructures;
-using Viewer.Commands;
+using LASLife.Commands;
 using LMSRoutedInterfacesWrapper;
 using CommonDataStructures.ROIs;
 using ZalteTro.Modules;

@@ -6,12 +6,13 @@ using System.Windows.Forms;
 
 using SoftwarePatterns;
 using CommonDataStructures;
-using Viewer;
+using LASLife.Viewer;
 
 using hwil = HWServerConnection;
 using tcs = BRABETIX;
 using GUISubject;
 using GUISubject.SubjectNodes;
+using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 
 
 namespace LASLife.MatrixScreener

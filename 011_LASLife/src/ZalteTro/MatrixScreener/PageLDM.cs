@@ -6,8 +6,7 @@ using CommonDataStructures ;
 using GUISubject ;
 using hwil = HWServerConnection ;
 using tcs = BRABETIX ;
-using Viewer ;
-using Viewer.Forms;
+using LASLife.Viewer;
 
 
 namespace LASLife.MatrixScreener

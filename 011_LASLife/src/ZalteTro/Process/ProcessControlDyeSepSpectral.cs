@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ChartControl;
 using CommonDataStructures;
 using GUISubject;
-using GUISubject.Enums;
 using GUISubject.Interfaces;
 using GUISubject.SubjectNodes;
 using HWServerConnection;
@@ -18,15 +17,13 @@ using SoftwarePatterns;
 using BRABETIX;
 using LASLife.Modules;
 using Quantification;
-using Viewer;
-using Viewer.Commands;
-using Viewer.Decorator;
-using Viewer.Forms;
+using LASLife.Viewer;
+using LASLife.Viewer.Decorator;
 using Viewer.Forms.Openers;
 using LASAF.Common;
 using CommonDataStructures.License;
 using CommonDataStructures.ROIs;
-using Viewer.Gui.Decorator;
+using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 namespace LASLife.Process
 {
   /// <summary>
@@ -86,7 +83,7 @@ namespace LASLife.Process
       // the settings module, and VerifyCurrentlySelectedImage writes m_emission on that module.
       ValidateImage();
 
-      new Viewer.Commands.Command_AddROISet(){ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Crosshair}.Do();
+      new Commands.Command_AddROISet(){ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Crosshair}.Do();
 
       // m_OriginalImageElementID is only taken when the selected image passed validation.
       if (Operational == true)
@@ -129,7 +126,7 @@ namespace LASLife.Process
             new MessageBoxMessageNotificator());
 
           m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(oNewDecoratorRoi,
-            EDecoratorEventSet.edes_DecoratorROI);
+            EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
         }
       }
       catch (Exception exx1)
@@ -207,7 +204,7 @@ namespace LASLife.Process
       // disposed.
       base.Dispose(disposing);
 
-      new Viewer.Commands.Command_RemoveROISet() {ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Crosshair}.Do();
+      new Commands.Command_RemoveROISet() {ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Crosshair}.Do();
 
       if (m_Observer != null)
       {
@@ -512,15 +509,15 @@ namespace LASLife.Process
         if (((EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() ==
             EWorkflowBar.eWFB_Process) && (atlMode == EATLUIMode.eATLUIModeOff))
         {
-          m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.wh_AddCrosshair);
+          m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eCreateCrossHair);
 
-          new Viewer.Commands.Command_AddROISet() { ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Crosshair }.Do();
+          new Commands.Command_AddROISet() { ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Crosshair }.Do();
         }
         else
         {
-          m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.Default);
+          m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eNone);
 
-          new Viewer.Commands.Command_RemoveROISet() {ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Crosshair }.Do();
+          new Commands.Command_RemoveROISet() {ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Crosshair }.Do();
         }
       }
 

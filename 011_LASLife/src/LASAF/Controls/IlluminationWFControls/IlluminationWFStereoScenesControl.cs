@@ -9,7 +9,7 @@ using System.Xml.XPath;
 using HWServerConnection;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
-using Viewer;
+using LASLife.Viewer;
 using BRABETIX;
 
 #endregion
