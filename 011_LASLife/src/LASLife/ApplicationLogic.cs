@@ -1531,11 +1531,114 @@ namespace LASLife
 			}
 		}
 
+		#region Singleton and server messages
+
+		private static ApplicationLogic m_Instance;
+
+		/// <summary>
+		/// Handlers of asynchronous server messages, by the element name of the message.
+		/// </summary>
+		private Hashtable m_AsyncMessageHandlers = new Hashtable();
+
+		/// <summary>
+		/// The server interface listened to, null until the first handler is attached.
+		/// </summary>
+		private ServerInterface m_AsyncMessageServer;
+
+		/// <summary>
+		/// Receives one asynchronous server message.
+		/// </summary>
+		public delegate void AsyncMessageDelegate(XmlElement Element);
+
+		/// <summary>
+		/// Null until InitInstance has run and after DeleteInstance.
+		/// </summary>
+		public static ApplicationLogic Instance
+		{
+			get { return m_Instance; }
+		}
+
+		/// <summary>
+		/// Creates the application logic of the main frame; later calls keep the first one.
+		/// </summary>
+		public static void InitInstance()
+		{
+			if (m_Instance == null)
+			{
+				m_Instance = new ApplicationLogic();
+			}
+		}
+
+		/// <summary>
+		/// Releases the application logic created by InitInstance.
+		/// </summary>
+		public static void DeleteInstance()
+		{
+			if (m_Instance != null)
+			{
+				m_Instance.Dispose();
+				m_Instance = null;
+			}
+		}
+
+		/// <summary>
+		/// Hands every asynchronous server message named MessageName to the handler, replacing an
+		/// earlier handler of that name. The server's messages are listened to from the first call.
+		/// </summary>
+		public void AttachAsyncMessageHandler(string MessageName, AsyncMessageDelegate Handler)
+		{
+			m_AsyncMessageHandlers[MessageName] = Handler;
+			if (m_AsyncMessageServer == null)
+			{
+				m_AsyncMessageServer = ServerInterface.Instance();
+				m_AsyncMessageServer.AsyncMessages += new ServerInterface.AsyncMessageHandler(OnAsyncMessages);
+			}
+		}
+
+		public void DetachAsyncMessageHandler(string MessageName)
+		{
+			m_AsyncMessageHandlers.Remove(MessageName);
+		}
+
+		/// <summary>
+		/// A batch is one message, or a root that holds several; each is handed to the handler of
+		/// its name.
+		/// </summary>
+		private void OnAsyncMessages(XmlElement XMLMessages)
+		{
+			DispatchAsyncMessage(XMLMessages);
+			foreach (XmlNode node in XMLMessages.ChildNodes)
+			{
+				XmlElement element = node as XmlElement;
+				if (element != null)
+				{
+					DispatchAsyncMessage(element);
+				}
+			}
+		}
+
+		private void DispatchAsyncMessage(XmlElement Element)
+		{
+			AsyncMessageDelegate handler = m_AsyncMessageHandlers[Element.Name] as AsyncMessageDelegate;
+			if (handler != null)
+			{
+				handler(Element);
+			}
+		}
+
+		#endregion Singleton and server messages
+
 		/// <summary>
 		/// Releases validators and their handlers.
 		/// </summary>
 		public void Dispose()
 		{
+			if (m_AsyncMessageServer != null)
+			{
+				m_AsyncMessageServer.AsyncMessages -= new ServerInterface.AsyncMessageHandler(OnAsyncMessages);
+				m_AsyncMessageServer = null;
+			}
+
 			if (m_ExpTreeValidator != null)
 			{
 				m_ExpTreeValidator.UpdateEvent -= new ObserverUpdateHandler(OnUpdateExpTreeValidator);

@@ -408,7 +408,7 @@ namespace LASLife
             GC.Collect();
             PersistentDataManager.Exit();
             PostMessage_QuantificationTimer.SwitchTimerOff();
-            GUILogic.ApplicationLogic.DeleteInstance();
+            ApplicationLogic.DeleteInstance();
 
 		}
 		#endregion

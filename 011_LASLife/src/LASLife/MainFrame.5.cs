@@ -19,6 +19,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using BRABETIX;
+using LMSRoutedInterfacesWrapper;
 using UpdaterLink;
 using Viewer;
 
@@ -414,21 +415,13 @@ namespace LASLife
 
 			void menuExportTiff_Click(object sender, EventArgs e)
 			{
-				CommandExportTiff command = new CommandExportTiff(
-					new LASAF.Common.MessageBoxMessageNotificator(),
-					new LASAF.Common.MainFrameCursorChanger(),
-					new LASAF.Common.MultipleViewer(),
-					new LASAF.Common.FormDialogExportImageOpener() );
-				ISubjectEntryReadOnly entry = command.PostDo();
+				CommandExportTiff command = new CommandExportTiff();
+				command.PostDo();
 			}
 			private void menuExportJpeg_Click(object sender, System.EventArgs e)
 			{
-				CommandExportJpeg command = new CommandExportJpeg(
-					new LASAF.Common.MessageBoxMessageNotificator(),
-					new LASAF.Common.MainFrameCursorChanger(),
-					new LASAF.Common.MultipleViewer(),
-					new LASAF.Common.FormDialogExportImageOpener() );
-				ISubjectEntryReadOnly entry = command.PostDo();
+				CommandExportJpeg command = new CommandExportJpeg();
+				command.PostDo();
 			}
 			void menuExportDataExporter_Click(object sender, EventArgs e)
 			{
@@ -442,13 +435,8 @@ namespace LASLife
 			}
 			private void menuExportAvi_Click(object sender, System.EventArgs e)
 			{
-				CommandExportAvi command = 
-					new CommandExportAvi( 
-					new LASAF.Common.MessageBoxMessageNotificator(),
-					new LASAF.Common.MainFrameCursorChanger(),
-					new LASAF.Common.MultipleViewer(),
-					new LASAF.Common.FormDialogExportAviOpener() );
-				ISubjectEntryReadOnly entry = command.PostDo();
+				CommandExportAvi command = new CommandExportAvi();
+				command.PostDo();
 			}
 			
 			private void menuExportQt_Click(object sender, System.EventArgs e)
@@ -521,7 +509,7 @@ namespace LASLife
 
 			private void menuClose_Click(object sender, System.EventArgs e)
 			{
-				Command_CloseDMExperiment command = new Command_CloseDMExperiment( new LASAF.Common.MessageBoxMessageNotificator() ); 
+				Command_CloseDMExperiment command = new Command_CloseDMExperiment();
 				// Unlike the title update, there is no fallback to the selected element and no
 				// null check on o before GetParentExperiment. If there is no parent experiment,
 				// nothing happens.
@@ -531,21 +519,19 @@ namespace LASLife
 				if (exp!=null)
 				{
 					command.ID = exp.GetElementID();
-					ISubjectEntryReadOnly entry = command.PostDo();
+					command.PostDo();
 				}
 			}
 		
 			private void menuNew_Click(object sender, System.EventArgs e)
 			{
 				Command_NewDMExperiment command = new Command_NewDMExperiment( );
-				ISubjectEntryReadOnly entry = command.PostDo();
+				command.PostDo();
 			}
 
 			private void menuLogOffUSBUser_Click(object sender, System.EventArgs e)
 			{
-				CommandChangeUSBStick cmd = new CommandChangeUSBStick( new LASAF.Common.MessageBoxMessageNotificator( ),                     
-					new LASAF.Common.FormDialogCreateUserOpener(), 
-					new LASAF.Common.LASAFPersistentDataManagerExiter() );
+				CommandChangeUSBStick cmd = new CommandChangeUSBStick();
 			
 				cmd.Do( );
 			}
@@ -595,8 +581,8 @@ namespace LASLife
 		
 			private void menuOpen_Click(object sender, System.EventArgs e)
 			{
-				Command_LoadDMExperiment command = new Command_LoadDMExperiment( new LASAF.Common.MessageBoxMessageNotificator()   );
-				ISubjectEntryReadOnly entry = command.PostDo();
+				Command_LoadDMExperiment command = new Command_LoadDMExperiment();
+				command.PostDo();
 			}
 
 			private void MainFrame_Closing(object sender, CancelEventArgs e)
@@ -623,7 +609,7 @@ namespace LASLife
 
 				Command_ImageIO.ResetIOThreadErrorInfo( );
 
-				Command_CloseAllDMExperiments command = new Command_CloseAllDMExperiments( new LASAF.Common.MessageBoxMessageNotificator() );
+				Command_CloseAllDMExperiments command = new Command_CloseAllDMExperiments();
 				// If the user declines to close the experiments, e.Cancel is true. The method
 				// still waits for running saves and checks for their errors.
 				e.Cancel = !command.Do();

@@ -372,7 +372,7 @@ namespace LASLife
 				#region Start eFIC Wizard
 				if (Convert.ToInt32(theCmd.Tag)==42002)
 				{
-					GUISubject.Commands.CommandEfic effic = new GUISubject.Commands.CommandEfic(new LASAF.Common.FormDialogEFICWizardOpener());
+					GUISubject.Commands.CommandEfic effic = new GUISubject.Commands.CommandEfic();
 					// PostDo is used here rather than Do, as with the MRU load below.
 					effic.PostDo();
 				}
@@ -474,7 +474,7 @@ namespace LASLife
 		private void menuMRU_Click(object sender, System.EventArgs e)
 		{
 			MenuCommand menu = sender as MenuCommand;
-			Command_LoadDMExperiment cmd = new Command_LoadDMExperiment(new LASAF.Common.MessageBoxMessageNotificator());
+			Command_LoadDMExperiment cmd = new Command_LoadDMExperiment();
 			// The MRU menu tag holds the file path; a menu item with a null Tag passes null as the
 			// file name.
 			cmd.preLoadFileName = (string)menu.Tag;

@@ -390,7 +390,7 @@ namespace LASLife
 
 		private void menu3dAcquisitionWizard_Click(object sender, EventArgs e)
 		{
-			Command commandEfic = new CommandEfic(new LASAF.Common.FormDialogEFICWizardOpener());
+			Command commandEfic = new CommandEfic();
 			commandEfic.PostDo();
 		}
 
@@ -590,7 +590,7 @@ namespace LASLife
 				case WM_USER_FILENAME_END:
 					messageString = (string)(m_ExternalFileNameStrings[(int)msg.WParam]);
 
-                    new GUISubject.Commands.Command_LoadDMExperiment(new LASAF.Common.MessageBoxMessageNotificator()) { preLoadFileName = messageString }.Do();
+                    new GUISubject.Commands.Command_LoadDMExperiment() { preLoadFileName = messageString }.Do();
 
 					
 					// The entry is removed after loading, so the next transfer with the same

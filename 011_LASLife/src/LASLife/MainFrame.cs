@@ -360,7 +360,7 @@ namespace LASLife
 			this.Controls.Add(m_WizardPanel);
 			LASLife.GUI.GUIManager.Instance().RegisterGUIElement(panelTools);
 			LASLife.GUI.GUIManager.Instance().RegisterGUIElement(panelBackground);
-			GUILogic.ApplicationLogic.InitInstance();
+			ApplicationLogic.InitInstance();
 			// If loading the assembly fails, the macro server is not created and macroServer stays
 			// null.
 			try
@@ -488,7 +488,7 @@ namespace LASLife
 						// case-sensitively anywhere in the argument.
 						if (argLength - dotIndex == 4 && !commandLineArg.Contains(".lhw"))
 						{
-							GUISubject.Commands.Command_LoadDMExperiment loadExperiment = new GUISubject.Commands.Command_LoadDMExperiment(new LASAF.Common.MessageBoxMessageNotificator());
+							GUISubject.Commands.Command_LoadDMExperiment loadExperiment = new GUISubject.Commands.Command_LoadDMExperiment();
 							loadExperiment.preLoadFileName = commandLineArg;
 							loadExperiment.Do();
 						}

@@ -13,7 +13,8 @@ namespace LASAF.GIST
 	/// </summary>
 	public class GISTEventAnalyzer
 	{
-		public static double[] AnalyseGISTEvents(int eventsElementID, int frame)
+		/// <param name="lastFoundFramePos">Set to the frame whose events were found last.</param>
+		public static double[] AnalyseGISTEvents(int eventsElementID, int frame, ref ulong lastFoundFramePos)
 		{
 			//Get result object
 			DMGISTEventList events = null;
@@ -50,7 +51,12 @@ namespace LASAF.GIST
 				return null;
 			}
 
-			return events.GetAnalyseGISTEvents((ulong)frame).ToArray();
+			double[] found = events.GetAnalyseGISTEvents((ulong)frame).ToArray();
+			if (found.Length > 0)
+			{
+				lastFoundFramePos = (ulong)frame;
+			}
+			return found;
 		}
 	}
 }

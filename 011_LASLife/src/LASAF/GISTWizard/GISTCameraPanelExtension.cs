@@ -65,11 +65,11 @@ namespace LASAF.GISTWizard
             bool bDoAutoExposureControl = HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CanDoAutoExposureControl.Value;
             if(bDoAutoExposureControl == true) {
                 this.EnableAutoExposureControlSettingsGroup(true);
-                float maxRegulatorValue = gistNodeProcessing.AutoExposureControlMaxRegulatorValue.Value;
-                float minRegulatorValue = gistNodeProcessing.AutoExposureControlMinRegulatorValue.Value;         
+                float maxRegulatorValue = (float)gistNodeProcessing.AutoExposureControlMaxRegulatorValue.Value;
+                float minRegulatorValue = (float)gistNodeProcessing.AutoExposureControlMinRegulatorValue.Value;         
                 this.TextBoxMaxExpoTime.Text = maxRegulatorValue.ToString();
                 this.TextBoxMinExpoTime.Text = minRegulatorValue.ToString();
-                int threshold = gistNodeProcessing.AutoExposureControlThreshold.Value;
+                int threshold = (int)gistNodeProcessing.AutoExposureControlThreshold.Value;
                 this.TextBoxOverexposuredPixelThreshold.Text = threshold.ToString();
                 bool autoExposureControlIsActive = gistNodeProcessing.AutoExposureControlIsActive.Value;
                 // Setting Checked in code does not raise Click, so refreshing from the server

@@ -12,13 +12,14 @@ using LASAF;
 using LASAF.GIST;
 using GUISubject.SubjectNodes;
 
-namespace LASAF.GISTWizard
+namespace GUILogic.Wizard.GIST
 {
 		/// <summary>
-		/// Plots events per frame over time, averaging each run of EventsPerFrameAverage
-		/// consecutive frames into one point.
+		/// Chart of the GIST event list: either events per frame over time, averaging each run of
+		/// EventsPerFrameAverage consecutive frames into one point, or the histogram of the
+		/// photon counts (GIST_Histogram_Calculator.cs).
 		/// </summary>
-		public class GIST_Diagram_Calculator : IDisposable
+		public partial class GISTDiagramCalculator : IDisposable
 		{
 				private IObserver m_Observer;
 
@@ -37,14 +38,30 @@ namespace LASAF.GISTWizard
 				private string m_ROIName;
 				private ArrayList m_Diagram;
 
+				private readonly bool m_bHistogram;
+				private readonly Color m_Color;
+				private readonly string m_XLabel;
+				private readonly string m_YLabel;
+
 				public double m_dXmin;
 				public double m_dXmax;
 
 				public QuantificationResultsCollection ResultsCollection { get { return m_ResultsCollection; } }
 				public ChartSubjectEntries ChartEntries { get { return m_ChartEntries; } }
 
-				public GIST_Diagram_Calculator( bool bUseDiagram )
+				/// <param name="bCanDoRangeSelection">Ranges can be selected in the chart.</param>
+				/// <param name="bHistogram">Histogram of the photon counts instead of events per frame.</param>
+				/// <param name="name">Name of the results.</param>
+				/// <param name="color">Colour of the graph.</param>
+				/// <param name="xLabel">Unit of the x axis.</param>
+				/// <param name="yLabel">Label of the values.</param>
+				public GISTDiagramCalculator(bool bCanDoRangeSelection, bool bHistogram, string name, Color color, string xLabel, string yLabel)
 				{
+						m_bHistogram = bHistogram;
+						m_Color = color;
+						m_XLabel = xLabel;
+						m_YLabel = yLabel;
+
 						m_ResultsCollection = new QuantificationResultsCollection();
 
 						m_ChartEntries = new ChartSubjectEntries("ROISpectrometerChart");
@@ -52,9 +69,9 @@ namespace LASAF.GISTWizard
 						m_ChartEntries.YAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.eNone;
 						m_ChartEntries.XAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.eNone;
 						m_ChartEntries.CanDoRangeMarkerEntry.Set(false);
-						// Range selection on the chart is turned on only when not in diagram mode.
-						// This handler never reads the selection.
-						m_ChartEntries.CanDoRangeSelectionEntry.Set(!bUseDiagram);
+						// The histogram's selected ranges drive CalculateValuesInRange; the diagram's are
+						// read by its module.
+						m_ChartEntries.CanDoRangeSelectionEntry.Set(bCanDoRangeSelection);
 						m_ChartEntries.AutomaticDataFitEntry.Set(true);
 						ArrayList input1 = new ArrayList();
 						input1.Add("Spectra");
@@ -84,23 +101,36 @@ namespace LASAF.GISTWizard
 						m_Observer.Register(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID);
 						m_Observer.Register(ViewerControlMultiple.SubjectNode.Instance.CurrentImageFrameIndex);
 						m_Observer.Register(GISTSubjectNode.Instance.EventsPerFrameAverage);
+						m_Observer.Register(GISTSubjectNode.Instance.ParticleIntensityBinsize);
 						m_Observer.Register(m_ChartEntries.ChartRangeSelection);
 
 						QuanificationLogic.SourceData SD = QuanificationLogic.Instance.SourceData;
 
 						m_Diagram = new ArrayList();
+						m_Histogram = new ArrayList();
 
 						ArrayList input = new ArrayList();
 						input.Add("ROIs");
 						// m_Results is reassigned here, so the graph result and Dispose use this
 						// "ROIs" results set.
 						m_Results = m_ResultsCollection.CreateQuantificationResults(input);
-						m_Results.Name = "GIST";
+						m_Results.Name = name;
 						m_ROIName = "Test";
 						Hashtable sel2 = new Hashtable();
 						sel2.Add("ROIs", m_ROIName);
 
-						UpdateDiagramGraph();
+						if (m_bHistogram)
+						{
+								// The histogram must be built first. CalculateValuesInRange(null)
+								// copies TotalEventCount and PhotonAverageInTotal, which only
+								// CalculateHistogram sets.
+								UpdateHistogramGraph();
+								CalculateValuesInRange(null);
+						}
+						else
+						{
+								UpdateDiagramGraph();
+						}
 				}
 
 				public void Dispose()
@@ -123,7 +153,7 @@ namespace LASAF.GISTWizard
 				private void m_Observer_UpdateEvent(object source, EventArgs e)
 				{
 						bool bSelectedSeq = m_Observer.HasEntryChanged(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID);
-						bool bIdle = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)HWServerConnection.EAcquireState.AS_Idle;
+						bool bIdle = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)BRABETIX.EScanState.eScanIdle;
 
 						bool bGISTStep4Update = m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep);
 						if ((bIdle && bSelectedSeq == true) || bGISTStep4Update == true)
@@ -131,16 +161,42 @@ namespace LASAF.GISTWizard
 								if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == (int)EGISTSteps.AS_GISTStep4)
 								{
 										GIST_Logic.Instance.RefreshDataFromContainer();
-										UpdateDiagramGraph();
-										// Set after UpdateDiagramGraph because CalculateDiagram
-										// updates m_dXmin and m_dXmax.
+										UpdateGraph();
+										// Set after UpdateGraph because CalculateDiagram and
+										// CalculateHistogram update m_dXmin and m_dXmax.
 										m_ChartDims.GlobalXMax = m_ChartDims.ViewXMax = m_dXmax;
 										m_ChartDims.GlobalXMin = m_ChartDims.ViewXMin = m_dXmin;
 										m_ChartEntries.GlobalChartDimensionEntry.Value = m_ChartDims;
 								}
 						}
 
-						if (m_Observer.HasEntryChanged(GISTSubjectNode.Instance.EventsPerFrameAverage))
+						if (!m_bHistogram && m_Observer.HasEntryChanged(GISTSubjectNode.Instance.EventsPerFrameAverage))
+						{
+								UpdateDiagramGraph();
+						}
+
+						if (m_bHistogram && m_Observer.HasEntryChanged(m_ChartEntries.ChartRangeSelection))
+						{
+								ArrayList ranges = (ArrayList)m_ChartEntries.ChartRangeSelection.Get();
+								CalculateValuesInRange(ranges);
+						}
+
+						if (m_bHistogram && m_Observer.HasEntryChanged(GISTSubjectNode.Instance.ParticleIntensityBinsize))
+						{
+								UpdateHistogramGraph();
+						}
+				}
+
+				/// <summary>
+				/// Draws the graph of the chosen kind.
+				/// </summary>
+				private void UpdateGraph()
+				{
+						if (m_bHistogram)
+						{
+								UpdateHistogramGraph();
+						}
+						else
 						{
 								UpdateDiagramGraph();
 						}
@@ -159,13 +215,13 @@ namespace LASAF.GISTWizard
 						if (m_GraphResult == null)
 						{
 								m_GraphResult = m_Results.CreateResultObject(sel2, "GIST");
-								m_GraphResult.SetSelectorColor("ROIs", Color.DarkOrchid);
+								m_GraphResult.SetSelectorColor("ROIs", m_Color);
 						}
 
 						Axis axis = new Axis();
 						Graph graph = new Graph(axis);
-						graph.Label = "t";
-						graph.Unit = "Events/Frame";
+						graph.Label = m_YLabel;
+						graph.Unit = m_XLabel;
 
 						CalculateDiagram();
 						uint i = 0;

@@ -12,148 +12,16 @@ using LASAF;
 using LASAF.GIST;
 using GUISubject.SubjectNodes;
 
-namespace LASAF.GISTWizard
+namespace GUILogic.Wizard.GIST
 {
 		/// <summary>
-		/// Builds the photon-count histogram for the GIST workflow and publishes the total and
-		/// in-range event counts and photon means to GISTSubjectNode.
+		/// The histogram of GISTDiagramCalculator: builds the photon-count histogram for the GIST
+		/// workflow and publishes the total and in-range event counts and photon means to
+		/// GISTSubjectNode.
 		/// </summary>
-		public class GIST_Histogram_Calculator : IDisposable
+		public partial class GISTDiagramCalculator
 		{
-				private IObserver m_Observer;
-
-				private QuantificationResults m_Results;
-
-				private QuantificationResultsCollection m_ResultsCollection;
-
-				private ChartSubjectEntries m_ChartEntries;
-
-				private QuantificationSingleChartObserver m_Chart;
-				private ResultObject             m_SpectrumResult;
-				private ResultObject             m_GraphResult;
-
-				private GlobalChartDimensions m_ChartDims;
-
-				private string m_ROIName;
 				private ArrayList m_Histogram;
-
-				public double m_dXmin;
-				public double m_dXmax;
-
-				public QuantificationResultsCollection ResultsCollection { get { return m_ResultsCollection; } }
-				public ChartSubjectEntries ChartEntries { get { return m_ChartEntries; } }
-
-				public GIST_Histogram_Calculator( bool bUseDiagram )
-				{
-						m_ResultsCollection = new QuantificationResultsCollection();
-						m_ChartEntries = new ChartSubjectEntries("ROISpectrometerChart");
-
-						m_ChartEntries.YAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.eNone;
-						m_ChartEntries.XAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.eNone;
-						m_ChartEntries.CanDoRangeMarkerEntry.Set(false);
-						// Range selection on the chart is turned on only when not in diagram mode;
-						// the selected ranges drive CalculateValuesInRange.
-						m_ChartEntries.CanDoRangeSelectionEntry.Set(!bUseDiagram);
-						m_ChartEntries.AutomaticDataFitEntry.Set(true);
-						ArrayList input1 = new ArrayList();
-						input1.Add("Spectra");
-						m_Results = m_ResultsCollection.CreateQuantificationResults(input1);
-						Hashtable sel = new Hashtable();
-						sel.Add("Spectra", "Spectrum");
-						m_SpectrumResult = m_Results.CreateResultObject(sel, "Egal");
-						SubjectManager.Update();
-
-						QuantificationChartContextMenu cm = new QuantificationChartContextMenu(m_ChartEntries);
-						m_Chart = new QuantificationSingleChartObserver(m_ChartEntries, null, null, null);
-						m_Chart.LMSContextMenu = cm;
-						m_Chart.BackColor = VelmeTro.General.LMSColor.GrayWhite;
-						m_Chart.ChartBackColor = VelmeTro.General.LMSColor.White;
-						m_Chart.GridColor = VelmeTro.General.LMSColor.GrayWhite;
-						m_Chart.AutoScalingType = ChartControl.EAutoScalingType.eNone;
-						ArrayList resultobjs = new ArrayList();
-						resultobjs.Add(m_SpectrumResult);
-						m_Chart.Init(resultobjs, "Spectra");
-
-						m_ChartDims = new GlobalChartDimensions();
-
-						m_Observer = SubjectManager.CreateObserver("GIST_Logic_Observer");
-						m_Observer.UpdateEvent += new ObserverUpdateHandler(m_Observer_UpdateEvent);
-						m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep);
-						m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID);
-						m_Observer.Register(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID);
-						m_Observer.Register(ViewerControlMultiple.SubjectNode.Instance.CurrentImageFrameIndex);
-						m_Observer.Register(GISTSubjectNode.Instance.ParticleIntensityBinsize);
-						m_Observer.Register(m_ChartEntries.ChartRangeSelection);
-
-						QuanificationLogic.SourceData SD = QuanificationLogic.Instance.SourceData;
-
-						m_Histogram = new ArrayList();
-
-						ArrayList input = new ArrayList();
-						input.Add("ROIs");
-						// m_Results is reassigned here, so every later use (graph result, Dispose)
-						// refers to this "ROIs" results set, not the "Spectra" one above.
-						m_Results = m_ResultsCollection.CreateQuantificationResults(input);
-						m_Results.Name = "Particle Intensity GIST";
-						m_ROIName = "Test";
-						Hashtable sel2 = new Hashtable();
-						sel2.Add("ROIs", m_ROIName);
-
-						// The histogram must be built first. CalculateValuesInRange(null) copies
-						// TotalEventCount and PhotonAverageInTotal, which only CalculateHistogram
-						// sets.
-						UpdateHistogramGraph();
-						CalculateValuesInRange(null);
-				}
-
-				public void Dispose()
-				{
-						SubjectManager.Update();
-						m_Results.Dispose();
-
-						if (m_GraphResult != null)
-						{
-								m_GraphResult.Dispose();
-						}
-						m_GraphResult = null;
-						m_Observer.Dispose();
-				}
-
-				/// <summary>
-				/// Reloads data only in GIST step 4. That happens either when the step itself
-				/// changes, or when the tree selection changes while the scanner is idle.
-				/// </summary>
-				private void m_Observer_UpdateEvent(object source, EventArgs e)
-				{
-						bool bSelectedSeq = m_Observer.HasEntryChanged(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID);
-						bool bIdle = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)HWServerConnection.EAcquireState.AS_Idle;
-
-						bool bGISTStep4Update = m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep);
-						if ((bIdle && bSelectedSeq == true) || bGISTStep4Update == true)
-						{
-								if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == (int)EGISTSteps.AS_GISTStep4)
-								{
-										GIST_Logic.Instance.RefreshDataFromContainer();
-										UpdateHistogramGraph();
-										// Set after UpdateHistogramGraph because m_dXmin and
-										// m_dXmax are only recomputed inside CalculateHistogram.
-										m_ChartDims.GlobalXMax = m_ChartDims.ViewXMax = m_dXmax;
-										m_ChartDims.GlobalXMin = m_ChartDims.ViewXMin = m_dXmin;
-										m_ChartEntries.GlobalChartDimensionEntry.Value = m_ChartDims;
-								}
-						}
-
-						if (m_Observer.HasEntryChanged(m_ChartEntries.ChartRangeSelection))
-						{
-								ArrayList ranges = (ArrayList)m_ChartEntries.ChartRangeSelection.Get();
-								CalculateValuesInRange(ranges);
-						}
-
-						if (m_Observer.HasEntryChanged(GISTSubjectNode.Instance.ParticleIntensityBinsize))
-						{
-								UpdateHistogramGraph();
-						}
-				}
 
 				/// <summary>
 				/// The result object is created once and then reused; each call replaces its Graph
@@ -168,13 +36,13 @@ namespace LASAF.GISTWizard
 						if (m_GraphResult == null)
 						{
 								m_GraphResult = m_Results.CreateResultObject(sel2, "GIST");
-								m_GraphResult.SetSelectorColor("ROIs", Color.DarkOliveGreen);
+								m_GraphResult.SetSelectorColor("ROIs", m_Color);
 						}
 
 						Axis axis = new Axis();
 						Graph graph = new Graph(axis);
-						graph.Label = "Events";
-						graph.Unit = "Photons";
+						graph.Label = m_YLabel;
+						graph.Unit = m_XLabel;
 						CalculateHistogram();
 						uint i = 0;
 						// Each histogram point becomes one axis position, and AxisIndex ties the

@@ -1,7 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using LDM        = LMSDataContainer;
-using LDMXMLCMD  = LMSDataContainer.LDMXmlCommon;
 using cDMS       = CommonDataStructures;
 using VelmeTro.GUI;
 

@@ -7,7 +7,6 @@ using GUILogic;
 
 using TaldeVel;
 using CommonDataStructures;
-using LMSRoutedInterfacesWrapper;
 
 
 namespace LASAF.GISTWizard

@@ -26,7 +26,6 @@ using LASLife.NewFCSWizard;
 using VelmeTro.GUI;
 using VelmeTro.ApplicationWizard;
 using TaldeVel;
-using LMSRoutedInterfacesWrapper;
 using MacroInterface;
 using MacroInterface.ImageProcessingCommandsXML;
 using SoftwarePatterns;
@@ -2905,10 +2904,10 @@ namespace LASAF.MatrixScreener
 				case ETriggerQualifier.eOutTrigger8:
 					showName = "OUT 8";
 					break;
-				case ETriggerQualifier.IN5:
+				case ETriggerQualifier.eInTrigger5:
 					showName = "IN 5";
 					break;
-				case ETriggerQualifier.IN6:
+				case ETriggerQualifier.eInTrigger6:
 					showName = "IN 6";
 					break;
 				default:

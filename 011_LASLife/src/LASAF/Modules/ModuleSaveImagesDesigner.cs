@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using CommonDataStructures;
 using System.Collections;
+using GUISubject.Commands;
 
 namespace LASAF.Modules
 {

@@ -10,7 +10,7 @@ using System.Resources;
 using LASLife.GUI;
 using VelmeTro.SubControls;
 using GUISubject;
-using LASLife.GUI.GUIDefinitionStructure;
+using static LASLife.GUI.GUIDefinitionStructure;
 
 namespace LASLife.Configuration
 {

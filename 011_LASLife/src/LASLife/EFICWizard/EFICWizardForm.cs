@@ -120,7 +120,7 @@ namespace LASLife.EFICWizard
             // 
             // EFICWizardForm
             // 
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(LASLife.EFICWizard.MainFrame));
+            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(LASLife.MainFrame));
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.ClientSize = new System.Drawing.Size(830, 650);
             this.CloseButton = false;

@@ -16,7 +16,6 @@ using LASLife.Commands;
 using GUISubject.SubjectNodes;
 using LASLife.Viewer.Decorator;
 
-using GUILogic.Wizard.FCS;
 
 using VelmeTro.ApplicationWizard;
 

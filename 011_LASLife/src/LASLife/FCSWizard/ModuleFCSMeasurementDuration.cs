@@ -34,7 +34,7 @@ namespace LASLife.FCSWizard
 
 		public ModuleFCSMeasurementDuration()
 		{
-            m_DurationEntry = GUISubject.SubjectNodes.FCSRootSubjectNode.Instance.FCSUINode.DurationEntry;
+            m_DurationEntry = FCSRootSubjectNode.Instance.FCSUINode.DurationEntry;
 
             m_Observer = SoftwarePatterns.SubjectManager.CreateObserver("ModuleFCSMeasurementDuration");
             m_Observer.UpdateEvent += new SoftwarePatterns.ObserverUpdateHandler(this.OnUpdateObserver);

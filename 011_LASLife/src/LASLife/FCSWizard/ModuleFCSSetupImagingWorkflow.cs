@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using LASLife.Controls;
 
 using VelmeTro.GUI;  
-using LMSRoutedInterfacesWrapper;
 using TaldeVel;
 
 

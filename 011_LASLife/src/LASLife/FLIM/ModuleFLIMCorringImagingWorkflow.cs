@@ -14,7 +14,6 @@ using HWServerConnection;
 
 using GUISubject;
 using LASLife.Controls;
-using GUISubject.Nodes;
 
 namespace LASLife.FLIM
 {

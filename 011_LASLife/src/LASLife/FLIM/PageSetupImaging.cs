@@ -128,7 +128,7 @@ namespace LASLife.FLIM
 				
 				// The button is disabled only while the scan is stopping, which keeps a second
 				// click from arriving before the stop finishes.
-				if( newState == BRABETIX.EScanState.stopping )
+				if( newState == BRABETIX.EScanState.TLS_STOPPING )
 				{
 					_ButtonImaging.Enabled = false;
 				}

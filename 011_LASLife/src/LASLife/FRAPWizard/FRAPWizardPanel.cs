@@ -231,16 +231,16 @@ namespace LASLife.FRAPWizard
             this.m_Wizard.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.m_Wizard.Animation = ((System.Nullable<System.Boolean>)(true));
+            this.m_Wizard.Animation = true;
             this.m_Wizard.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(212)), ((System.Byte)(211)), ((System.Byte)(204)));
-            this.m_Wizard.CaptionLine = ((System.Nullable<System.Boolean>)(true));
+            this.m_Wizard.CaptionLine = true;
             this.m_Wizard.CornerType = VelmeTro.GUI.RoundedCorner.BottomRight;
             this.m_Wizard.ExtendedHeight = 650;
             this.m_Wizard.FirstStep = "";
-            this.m_Wizard.Floating = ((System.Nullable<System.Boolean>)(false));
-            this.m_Wizard.FloatingState = ((System.Nullable<System.Boolean>)(false));
+            this.m_Wizard.Floating = false;
+            this.m_Wizard.FloatingState = false;
             this.m_Wizard.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F);
-            this.m_Wizard.HelpIcon = ((System.Nullable<System.Boolean>)(false));
+            this.m_Wizard.HelpIcon = false;
             this.m_Wizard.LMSContextMenu = ((VelmeTro.GUI.RALVONOContextMenu)(null));
             this.m_Wizard.Location = new System.Drawing.Point(0, 0);
             this.m_Wizard.MdiParent = ((System.Windows.Forms.Form)(null));
@@ -251,7 +251,7 @@ namespace LASLife.FRAPWizard
             this.m_Wizard.Owner = ((System.Windows.Forms.Form)(null));
             this.m_Wizard.PanelState = VelmeTro.GUI.ControlPanelState.Expanded;
             this.m_Wizard.PanelStyle = VelmeTro.GUI.ControlPanelStyle.Standard;
-            this.m_Wizard.ShowInTaskbar = ((System.Nullable<System.Boolean>)(false));
+            this.m_Wizard.ShowInTaskbar = false;
             this.m_Wizard.Size = new System.Drawing.Size(830, 650);
             this.m_Wizard.Steps = 3;
             this.m_Wizard.TabIndex = 0;
@@ -561,9 +561,9 @@ namespace LASLife.FRAPWizard
             {
                 // user can still change settings
                 // set to auto-update
-                QuanificationLogic.Instance.QuantifyEntries.HistogramEntries.XAutoScalingTypeEntry.Value = EAutoScalingType.ALL;
-                QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries.XAutoScalingTypeEntry.Value = EAutoScalingType.ALL;
-                QuanificationLogic.Instance.QuantifyEntries.StackProfileEntries.XAutoScalingTypeEntry.Value = EAutoScalingType.ALL;
+                QuanificationLogic.Instance.QuantifyEntries.HistogramEntries.XAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.e_all;
+                QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries.XAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.e_all;
+                QuanificationLogic.Instance.QuantifyEntries.StackProfileEntries.XAutoScalingTypeEntry.Value = ChartControl.EAutoScalingType.e_all;
 
                 m_Observer.Update();
             } 

@@ -10,7 +10,6 @@ using BRABETIX;
 using ResLibrary;
 using SoftwarePatterns;
 using GUISubject;
-using GUILogic.Wizard.FRAPXTWizard;
 using VelmeTro.ApplicationWizard;
 using VelmeTro.GUI;
 
@@ -364,19 +363,19 @@ namespace LASLife.FRAPWizard
             switch (cscma.NextStepName)
             {
                 case "Overview":
-                    activateStepCommand.Step = (uint)SERVER.ESequenceWizardDefStep.BASE;
+                    activateStepCommand.Step = (uint)EFRAPStep.eFRAPStepOverview;
                     break;
                 case "Setup":
-                    activateStepCommand.Step = (uint)SERVER.ESequenceWizardDefStep.FRAPXT_PREPOST;
+                    activateStepCommand.Step = (uint)EFRAPStep.eFRAPStepPrePost;
                     break;
                 case "Bleach":
-                    activateStepCommand.Step = (uint)SERVER.ESequenceWizardDefStep.FRAPXT_BLEACH;
+                    activateStepCommand.Step = (uint)EFRAPStep.eFRAPStepBleach;
                     break;
                 case "Time Course":
-                    activateStepCommand.Step = (uint)SERVER.ESequenceWizardDefStep.FRAPXT_TIME;
+                    activateStepCommand.Step = (uint)EFRAPStep.eFRAPStepTime;
                     break;
                 case "Evaluation":
-                    activateStepCommand.Step = (uint)SERVER.ESequenceWizardDefStep.FRAPXT_END;
+                    activateStepCommand.Step = (uint)EFRAPStep.eFRAPStepEvaluation;
                     break;
             }
 

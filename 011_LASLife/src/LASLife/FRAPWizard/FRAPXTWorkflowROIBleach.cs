@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using VelmeTro.GUI;
-using ProdParams = VelmeTro.ProductionParameters;
-using iTransat.RemoteCare.RemoteCareUser;
 
 
 using LASLife.Controls;

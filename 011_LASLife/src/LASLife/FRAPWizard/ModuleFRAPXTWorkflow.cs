@@ -136,7 +136,7 @@ namespace LASLife.FRAPWizard
 			{
 				// The toggle may switch modes only while the scanner is idle. Any other scan state
 				// disables it.
-				if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)ScanState.Idle)
+				if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)BRABETIX.EScanState.eScanIdle)
 				{
 				lmsPushButtonYLine.Enabled = true;
 				}

@@ -290,8 +290,8 @@ namespace LASLife.FRETWizard
 				// Iterate through ROI's
 				foreach(ROI roi in roiSet)
 				{
-					// rectangle, freehanddrawing, polygon
-					if ((roi.ROIType & (ROI_TYPE.RECTANGLE | ROI_TYPE.FREEHAND | ROI_TYPE.POLYGON)) == 0)
+					// rectangle, polygon (freehand drawings are polygons)
+					if ((roi.ROIType & (EROIType.eROIRectangle | EROIType.eROIPolygon)) == 0)
 					{
 						continue;
 					}

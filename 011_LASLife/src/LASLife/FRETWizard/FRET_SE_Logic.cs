@@ -97,7 +97,7 @@ namespace LASLife.FRETWizard
 
             m_CalcFRET_SE_Stack = new CalculatorFRET_SE(sourceData, QuanificationLogic.Instance.StackProfileResults, FRET_SEData);
 
-            PostMessages.PostMessage_QuantifyReport.GetHandler().Event += new PostMessageChangeHandler(FRET_SE_Logic_Event);
+            LASLife.Commands.PostMessage_QuantifyReport.GetHandler().Event += new PostMessageChangeHandler(FRET_SE_Logic_Event);
         }
 
         /// <summary>
@@ -106,13 +106,13 @@ namespace LASLife.FRETWizard
         /// </summary>
         void FRET_SE_Logic_Event(object source, PostMessageArgs e)
         {
-            PostMessages.PostMessage_QuantifyReport postMessage = (PostMessages.PostMessage_QuantifyReport)e.Information;
+            LASLife.Commands.PostMessage_QuantifyReport postMessage = (LASLife.Commands.PostMessage_QuantifyReport)e.Information;
 
             ArrayList quantObjList = new ArrayList();
 
             quantObjList.Add("Report");
 
-            QuantificationResults Results = postMessage.command.ExtraResultCollection.CreateQuantificationResults(quantObjList);
+            QuantificationResults Results = postMessage.Cmd.ExtraResultCollection.CreateQuantificationResults(quantObjList);
 
             Hashtable propTable = new Hashtable();
 
@@ -154,7 +154,7 @@ namespace LASLife.FRETWizard
         /// </summary>
         public void Dispose()
         {
-            PostMessages.PostMessage_QuantifyReport.GetHandler().Event -= new PostMessageChangeHandler(FRET_SE_Logic_Event);
+            LASLife.Commands.PostMessage_QuantifyReport.GetHandler().Event -= new PostMessageChangeHandler(FRET_SE_Logic_Event);
 
             if (m_FilterChain != null)
             {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using HWServerConnection;
 using GUISubject;
 using GUILogic;
-using GUILogic.AcquireLogic;
 using SoftwarePatterns;
 using CommonDataStructures;
 using VelmeTro.GUI;

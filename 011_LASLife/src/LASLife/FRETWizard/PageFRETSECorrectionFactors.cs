@@ -738,7 +738,7 @@ namespace LASLife.FRETWizard
 			this.m_RBAcceptorBackground.Text = "Acceptor only - Background";
 			// The tag carries the correction mode enum. CheckRadioButton and
 			// OnCorrectionModeChanged rely on it, so every mode button needs a tag of this type.
-			this.m_RBAcceptorBackground.Tag = EFRETSECorrectionMode.FRETSE_CORRECTION_ACCEPTOR_BACKGROUND;
+			this.m_RBAcceptorBackground.Tag = EFRET_SE_CorrectionMode.AcceptorOnlyBackground;
 			this.m_RBAcceptorBackground.CheckedChanged += new EventHandler(this.OnCorrectionModeChanged);
 
 			// 
@@ -753,7 +753,7 @@ namespace LASLife.FRETWizard
 			this.m_RBAcceptorSignal.Size = new System.Drawing.Size(166, 23);
 			this.m_RBAcceptorSignal.TabIndex = 0;
 			this.m_RBAcceptorSignal.Text = "Acceptor only - Signal";
-			this.m_RBAcceptorSignal.Tag = EFRETSECorrectionMode.FRETSE_CORRECTION_ACCEPTOR_SIGNAL;
+			this.m_RBAcceptorSignal.Tag = EFRET_SE_CorrectionMode.AcceptorOnlySignal;
 			this.m_RBAcceptorSignal.CheckedChanged += new EventHandler(this.OnCorrectionModeChanged);
 			
 			// 
@@ -768,7 +768,7 @@ namespace LASLife.FRETWizard
 			this.m_RBDonorBackground.Size = new System.Drawing.Size(166, 23);
 			this.m_RBDonorBackground.TabIndex = 0;
 			this.m_RBDonorBackground.Text = "Donor only - Background";
-			this.m_RBDonorBackground.Tag = EFRETSECorrectionMode.FRETSE_CORRECTION_DONOR_BACKGROUND;
+			this.m_RBDonorBackground.Tag = EFRET_SE_CorrectionMode.DonorOnlyBackground;
 			this.m_RBDonorBackground.CheckedChanged += new EventHandler(this.OnCorrectionModeChanged);
 
 			// 
@@ -783,7 +783,7 @@ namespace LASLife.FRETWizard
 			this.m_RBDonorSignal.Size = new System.Drawing.Size(166, 23);
 			this.m_RBDonorSignal.TabIndex = 0;
 			this.m_RBDonorSignal.Text = "Donor only - Signal";
-			this.m_RBDonorSignal.Tag = EFRETSECorrectionMode.FRETSE_CORRECTION_DONOR_SIGNAL;
+			this.m_RBDonorSignal.Tag = EFRET_SE_CorrectionMode.DonorOnlySignal;
 			this.m_RBDonorSignal.CheckedChanged += new EventHandler(this.OnCorrectionModeChanged);
 
 			// 
@@ -1358,13 +1358,13 @@ namespace LASLife.FRETWizard
 
 		private void CheckRadioButton(LMSRadioButton Btn)
 		{
-			// if the tag of the radio button is of type enum EFRETSECorrectionMode
-			if(Btn.Tag is EFRETSECorrectionMode)
+			// if the tag of the radio button is of type enum EFRET_SE_CorrectionMode
+			if(Btn.Tag is EFRET_SE_CorrectionMode)
 			{
-				EFRETSECorrectionMode Mode = (EFRETSECorrectionMode) Btn.Tag;
+				EFRET_SE_CorrectionMode Mode = (EFRET_SE_CorrectionMode) Btn.Tag;
 				// The stored mode comes from the subject node, so the buttons follow the node.
 				// Otherwise they might show a stale local selection.
-				bool HasToBeChecked = (Mode == (EFRETSECorrectionMode) FRETSESubjectNode.Instance.CurrentCorrectionMode.Get());
+				bool HasToBeChecked = (Mode == (EFRET_SE_CorrectionMode) FRETSESubjectNode.Instance.CurrentCorrectionMode.Get());
 
 				// the radiobutton does not show the current enum
 				// => the radiobutton has to be updated
@@ -1389,7 +1389,7 @@ namespace LASLife.FRETWizard
 
 		private void UpdateTabControl()
 		{
-			EFRETSECorrectionMode Mode = (EFRETSECorrectionMode) FRETSESubjectNode.Instance.CurrentCorrectionMode.Get();
+			EFRET_SE_CorrectionMode Mode = (EFRET_SE_CorrectionMode) FRETSESubjectNode.Instance.CurrentCorrectionMode.Get();
 		}
 
 		// updates the text boxes marked with m_TBXXXX
@@ -1461,7 +1461,7 @@ namespace LASLife.FRETWizard
 				return;
 
 			// extract the tag of the radiobutton
-			EFRETSECorrectionMode Mode = (EFRETSECorrectionMode) Btn.Tag;
+			EFRET_SE_CorrectionMode Mode = (EFRET_SE_CorrectionMode) Btn.Tag;
 
 			// store the enum in the subject node
 			FRETSESubjectNode.Instance.CurrentCorrectionMode.Set( Mode );

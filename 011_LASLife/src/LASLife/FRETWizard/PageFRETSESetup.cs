@@ -8,7 +8,6 @@ using System.Xml.Xsl;
 using CommonDataStructures;
 using GUISubject;
 using GUILogic;
-using GUILogic.AcquireLogic;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.ApplicationWizard;

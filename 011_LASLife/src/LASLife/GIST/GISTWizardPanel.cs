@@ -146,7 +146,7 @@ namespace LASLife.GIST
 
                 m_activeGISTViews = mask;
 
-                LASLife.Commands.Command command = null;
+                SoftwarePatterns.Command command = null;
 
                 if ((mask & (int)GISTViewActivationFlags.GISTEvents) != 0)
                 {
@@ -195,7 +195,7 @@ namespace LASLife.GIST
             GUISubject.SubjectNodes.GISTSubjectNode.Instance.ActivateGISTViews.Value = 0;
             m_activeGISTViews = 0;
 
-            LASLife.Commands.Command command = null;
+            SoftwarePatterns.Command command = null;
 
             command = new LASLife.Commands.CommandRemoveFilterPlugin(GUISubject.SubjectNodes.GISTSubjectNode.Instance.GISTEventFilter);
             command.Do();
@@ -230,8 +230,8 @@ namespace LASLife.GIST
         private void OnUpdateObserver(object sender, EventArgs e)
         {
             // enable events ok
-            _Wizard.EnableAllSteps(ServerStateNode_Root.Instance.Acquire.ScanState.Value == FW_ID.FW_DEFINITION_MANAGER);
-            _Wizard.DisableCloseStep(ServerStateNode_Root.Instance.Acquire.ScanState.Value != FW_ID.FW_DEFINITION_MANAGER);
+            _Wizard.EnableAllSteps(ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)BRABETIX.EScanState.eScanIdle);
+            _Wizard.DisableCloseStep(ServerStateNode_Root.Instance.Acquire.ScanState.Value != (int)BRABETIX.EScanState.eScanIdle);
 
             if (_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep))
             {
@@ -256,7 +256,7 @@ namespace LASLife.GIST
                         ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value != (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value)
                     {
                         GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value;
-                        GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter.SetOutputImage(GUISubject.DataManager.RetrieveImage((uint)GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value));
+                        GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter.SetOutputImage(GUISubject.DataManager.RetrieveImage(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value));
 
                         // reset the input image count in the multiple viewer
                         for (int i = 0; i < MultipleViewerSubjectNode.Instance.DisplayArray.Count; i++)
@@ -284,7 +284,7 @@ namespace LASLife.GIST
                         ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == 3)
                     {
                         GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value;
-                        GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter.SetOutputImage(GUISubject.DataManager.RetrieveImage((uint)GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value));
+                        GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter.SetOutputImage(GUISubject.DataManager.RetrieveImage(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value));
                     }
                 }
             }

@@ -4,14 +4,18 @@ using System.Windows.Forms;
 
 using SoftwarePatterns;
 using BRABETIX;
+using CommonDataStructures;
+using CommonDataStructures.License;
 using GUISubject;
+using HWServerConnection;
 
 namespace LASLife.GUI
 {
 	/// <summary>
-	/// Singleton that knows the regions of the main window: controls register themselves under
-	/// their Name, so that other parts of the application can find them, and the frames are
-	/// disabled or enabled through the GUI subject node.
+	/// Singleton that lays out the main window by the GUI definition (GUI.xml): controls register
+	/// themselves, and in each workflow the modules the definition names are shown, moved and
+	/// sized, the others of the definition hidden. It also fills the workflow bar items and the
+	/// available configurations of the GUI subject node, and disables frames through it.
 	/// </summary>
 	public class GUIManager
 	{
@@ -27,23 +31,33 @@ namespace LASLife.GUI
 		/// </summary>
 		public static bool StartUpTwoMonitors;
 
+		/// <summary>
+		/// Definition branch used when the current system type has none of its own.
+		/// </summary>
+		private const string DEFAULT_SYSTEM = "Default";
+
 		private static GUIManager m_Instance;
 
 		/// <summary>
-		/// Registered controls, keyed by the Name they had when they registered.
+		/// Registered controls in the order they registered; they are found by their current Name.
 		/// </summary>
-		private Hashtable m_RegisteredControls = new Hashtable();
+		private ArrayList m_RegisteredControls = new ArrayList();
+
+		private GUIDefinitionStructure m_GUIDefStruct = new GUIDefinitionStructure();
+		private IObserver m_Observer;
 
 		#endregion fields
 
 		#region construction
 
 		/// <summary>
-		/// Applies the monitor switches of the command line to the GUI subject node; without a
-		/// switch the node keeps its defaults.
+		/// Reads the GUI definition, applies the monitor switches of the command line to the GUI
+		/// subject node and fills the workflow bar and configuration tables for the current system.
 		/// </summary>
 		private GUIManager()
 		{
+			new GUIDefinitionParser(m_GUIDefStruct);
+
 			if (StartUpOneMonitor)
 			{
 				GUISubjectNode.Instance.IsOneMonitorSolution.Set(true);
@@ -54,6 +68,15 @@ namespace LASLife.GUI
 				GUISubjectNode.Instance.IsOneMonitorSolution.Set(false);
 				GUISubjectNode.Instance.SecondMonitorSystem.Set(true);
 			}
+
+			m_Observer = SubjectManager.CreateObserver("GUIManager");
+			m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
+			m_Observer.Register(GUISubjectNode.Instance.WorkflowBar);
+			m_Observer.Register(GUISubjectNode.Instance.IsOneMonitorSolution);
+			m_Observer.Register(ServerStateNode_Root.Instance.Acquire.ATL.ATLMode);
+			m_Observer.Register(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType);
+
+			UpdateDefinitionTables();
 		}
 
 		/// <summary>
@@ -73,48 +96,35 @@ namespace LASLife.GUI
 		#region registration
 
 		/// <summary>
-		/// Registers a control under its current Name; a later control of the same name takes the
-		/// place of the earlier one.
+		/// Registers a control; it is found by the Name it has when asked for.
 		/// </summary>
 		public void RegisterGUIElement(Control Element)
 		{
-			if (Element == null)
+			if (Element != null && !m_RegisteredControls.Contains(Element))
 			{
-				return;
+				m_RegisteredControls.Add(Element);
 			}
-			m_RegisteredControls[Element.Name] = Element;
 		}
 
-		/// <summary>
-		/// Removes the control from the registry; the entry of another control that registered
-		/// under the same name is kept.
-		/// </summary>
 		public void UnRegisterGUIElement(Control Element)
 		{
-			if (Element == null)
-			{
-				return;
-			}
-			ArrayList keys = new ArrayList();
-			foreach (DictionaryEntry entry in m_RegisteredControls)
-			{
-				if (entry.Value == Element)
-				{
-					keys.Add(entry.Key);
-				}
-			}
-			foreach (object key in keys)
-			{
-				m_RegisteredControls.Remove(key);
-			}
+			m_RegisteredControls.Remove(Element);
 		}
 
 		/// <summary>
-		/// The control registered under the name, or null when none is.
+		/// The control last registered under the name, or null when none is.
 		/// </summary>
 		public Control GetRegisteredControl(string Name)
 		{
-			return m_RegisteredControls[Name] as Control;
+			for (int i = m_RegisteredControls.Count - 1; i >= 0; i--)
+			{
+				Control control = (Control)m_RegisteredControls[i];
+				if (control.Name == Name)
+				{
+					return control;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>
@@ -153,10 +163,13 @@ namespace LASLife.GUI
 		}
 
 		/// <summary>
-		/// Lets every module observer see the entries changed so far.
+		/// Lays out the modules of the current workflow by the definition and lets every module
+		/// observer see the entries changed so far.
 		/// </summary>
 		public void TriggerModulesUpdate()
 		{
+			UpdateDefinitionTables();
+			ApplyWorkflow();
 			SubjectManager.Update();
 		}
 
@@ -171,7 +184,7 @@ namespace LASLife.GUI
 			{
 				return;
 			}
-			int atlMode = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
+			int atlMode = ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
 			bool bWizard = atlMode > (int)EATLUIMode.eATLUIModeWizard
 				|| (bool)GUISubjectNode.Instance.IsFCSwizard.Get();
 			if (!bWizard)
@@ -185,5 +198,157 @@ namespace LASLife.GUI
 		}
 
 		#endregion frames
+
+		#region GUI definition
+
+		private void OnUpdateObserver(object sender, EventArgs e)
+		{
+			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType) ||
+				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.ATLMode))
+			{
+				UpdateDefinitionTables();
+			}
+			if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar) ||
+				m_Observer.HasEntryChanged(GUISubjectNode.Instance.IsOneMonitorSolution) ||
+				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType) ||
+				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.ATLMode))
+			{
+				ApplyWorkflow();
+			}
+		}
+
+		/// <summary>
+		/// Key of the definition branch of the current system: its own when the definition has
+		/// one for the system type, else the default one.
+		/// </summary>
+		private string SystemKey()
+		{
+			string systemName = ((ESystemType)(int)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Value).ToString();
+			string key = GUIDefinitionParser.N_ROOT + "/" + GUIDefinitionParser.N_SYSTEM + "/" + systemName + "/";
+			if (m_GUIDefStruct.GetTable(key) == null)
+			{
+				key = GUIDefinitionParser.N_ROOT + "/" + GUIDefinitionParser.N_SYSTEM + "/" + DEFAULT_SYSTEM + "/";
+			}
+			return key;
+		}
+
+		/// <summary>
+		/// Key of the branch that defines the GUI in the current UI mode: the special branch of
+		/// the mode when it exists and uses the definition, else the base branch.
+		/// </summary>
+		private string ConfigurationKey(string SystemKey)
+		{
+			string mode = ((EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value).ToString();
+			string specialKey = SystemKey + GUIDefinitionParser.N_SPECIALGUI + "/" + mode + "/";
+			Hashtable behavior = m_GUIDefStruct.GetTable(specialKey + GUIDefinitionParser.N_BEHAVIOR + "/");
+			if (behavior != null)
+			{
+				GUIDefinitionStructure.GUI_UIModeBehavior uiBehavior = behavior[GUIDefinitionParser.N_BEHAVIOR] as GUIDefinitionStructure.GUI_UIModeBehavior;
+				if (uiBehavior != null && uiBehavior.UseGUIDefinition)
+				{
+					return specialKey;
+				}
+			}
+			return SystemKey + GUIDefinitionParser.N_BASEGUI + "/";
+		}
+
+		/// <summary>
+		/// Puts the visible workflow bar items and the configuration modules of the current system
+		/// into the GUI subject node.
+		/// </summary>
+		private void UpdateDefinitionTables()
+		{
+			string systemKey = SystemKey();
+
+			Hashtable workflowBarItems = new Hashtable();
+			Hashtable workflowBar = m_GUIDefStruct.GetTable(ConfigurationKey(systemKey) + GUIDefinitionParser.N_WORKFLOWBAR + "/");
+			if (workflowBar == null)
+			{
+				workflowBar = m_GUIDefStruct.GetTable(systemKey + GUIDefinitionParser.N_BASEGUI + "/" + GUIDefinitionParser.N_WORKFLOWBAR + "/");
+			}
+			if (workflowBar != null)
+			{
+				foreach (DictionaryEntry entry in workflowBar)
+				{
+					GUIDefinitionStructure.GUI_WorkflowBar item = entry.Value as GUIDefinitionStructure.GUI_WorkflowBar;
+					if (item != null && item.Visible)
+					{
+						workflowBarItems[item.eWorkflowBar] = item;
+					}
+				}
+			}
+			GUISubjectNode.Instance.WorkflowBarItems.Set(workflowBarItems);
+
+			Hashtable configuration = m_GUIDefStruct.GetTable(systemKey + GUIDefinitionParser.N_CONFIG + "/");
+			GUISubjectNode.Instance.AvailableConfigIcons.Set(configuration != null ? (Hashtable)configuration.Clone() : new Hashtable());
+		}
+
+		/// <summary>
+		/// Shows, places and enables the registered modules the definition names for the current
+		/// workflow, and hides the modules it names for other workflows only.
+		/// </summary>
+		private void ApplyWorkflow()
+		{
+			string configurationKey = ConfigurationKey(SystemKey());
+			string workflow = ((EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get()).ToString();
+			Hashtable current = m_GUIDefStruct.GetTable(configurationKey + workflow + "/");
+			if (current == null)
+			{
+				return;
+			}
+			bool bOneMonitor = (bool)GUISubjectNode.Instance.IsOneMonitorSolution.Get();
+
+			// modules of the other workflows of this branch are hidden first
+			foreach (EWorkflowBar other in Enum.GetValues(typeof(EWorkflowBar)))
+			{
+				Hashtable modules = m_GUIDefStruct.GetTable(configurationKey + other.ToString() + "/");
+				if (modules == null || modules == current)
+				{
+					continue;
+				}
+				foreach (string moduleID in modules.Keys)
+				{
+					Control control = GetRegisteredControl(moduleID);
+					if (control != null && !current.ContainsKey(moduleID))
+					{
+						control.Visible = false;
+					}
+				}
+			}
+
+			foreach (GUIDefinitionStructure.GUI_ModuleData data in current.Values)
+			{
+				Control control = GetRegisteredControl(data.ModuleID);
+				if (control == null)
+				{
+					continue;
+				}
+				if (data.UseParent)
+				{
+					Control parent = GetRegisteredControl(data.ParentID);
+					if (parent != null && control.Parent != parent)
+					{
+						control.Parent = parent;
+					}
+				}
+				if (data.UseLayout)
+				{
+					control.Dock = data.ModuleDockStyle;
+					if (data.ModuleDockStyle == DockStyle.None)
+					{
+						control.Location = data.ModuleLocation;
+						control.Size = data.ModuleSize;
+					}
+				}
+				control.Enabled = data.Enable && (data.FreeVersionEnabled || !LicenseHelper.IsFreeVersion);
+				control.Visible = data.Visible && (data.OneMonitorVisibility || !bOneMonitor);
+				if (control.Visible)
+				{
+					control.BringToFront();
+				}
+			}
+		}
+
+		#endregion GUI definition
 	}
 }

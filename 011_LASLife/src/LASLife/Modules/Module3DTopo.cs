@@ -9,8 +9,6 @@ using LASAF;
 using VelmeTro;
 
 
-using Viewer;
-using LMSRoutedInterfacesWrapper;
 using TaldeVel;
 using ImageProcessing;
 using Microsoft.Win32;

@@ -9,7 +9,6 @@ using GUISubject;
 using GUISubject.Helper;
 using SoftwarePatterns;
 using HWServerConnection;
-using Viewer;
 
 
 namespace LASLife.Modules

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Viewer;
 using VelmeTro.SubControls;
 using VelmeTro.General;
 using VelmeTro.GUI;

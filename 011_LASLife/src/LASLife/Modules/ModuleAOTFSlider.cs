@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using HWServerConnection;
 using TaldeVel;
-using LMSRoutedInterfacesWrapper;
 using GUISubject;
 using GUISubject.Helper;
 using SoftwarePatterns;

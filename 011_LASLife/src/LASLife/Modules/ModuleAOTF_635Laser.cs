@@ -7,7 +7,6 @@ using SoftwarePatterns;
 using GUISubject;
 using GUISubject.Helper;
 
-using Viewer;
 
 using HWServerConnection;
 

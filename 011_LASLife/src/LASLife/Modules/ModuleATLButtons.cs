@@ -5,9 +5,7 @@ using System.Windows.Forms;
 
 using VelmeTro.GUI;
 using GUISubject;
-using GUILibrary;
 using GUILogic;
-using Viewer.ViewerSubject;
 using SoftwarePatterns;
 using CommonDataStructures;
 using ImageConversion;

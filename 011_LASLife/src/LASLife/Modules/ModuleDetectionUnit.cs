@@ -349,7 +349,7 @@ namespace LASLife.Modules
 
     private void m_PictureBoxLUT_Click(object sender, EventArgs e)
     {
-      FormLUTSelection formLUTSelection = new FormLUTSelection(false);
+      FormLUTSelection formLUTSelection = new FormLUTSelection((int)m_eChannel);
       string currLUTName = this.LUTName;
       formLUTSelection.SelectedLUT = currLUTName;
 

@@ -17,7 +17,6 @@ using BRABETIX;
 using ROISet = CommonDataStructures.ROIs.ROISet;
 
 using SoftwarePatterns;
-using GUILibrary;
 using VelmeTro;
 using VelmeTro.GUI;
 

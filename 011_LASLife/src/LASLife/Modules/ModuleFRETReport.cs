@@ -9,7 +9,6 @@ namespace LASLife.Modules
 
 	using CommonDataStructures.ROIs;
 	using GUISubject;
-	using GUILibrary;
 	using ImageProcessing;
 	using LASLife;
 	using LASLife.Commands;

@@ -8,7 +8,6 @@ using VelmeTro.GUI;
 using VelmeTro.General;
 using HWServerConnection;
 using SoftwarePatterns;
-using GUILib = GUILibrary;
 using GUISubject;
 using BRABETIX;
 

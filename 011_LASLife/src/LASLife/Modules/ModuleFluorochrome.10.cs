@@ -8,8 +8,6 @@ using VelmeTro;
 using VelmeTro.GUI;
 using GUISubject;
 using ResLibrary;
-using Viewer;
-using Viewer.Forms;
 using BRABETIX;
 using CommonDataStructures.LUTs;
 using HWServerConnection;
@@ -106,7 +104,7 @@ namespace LASLife.Modules
                 HWServerConnection.ServerStateNode_CameraChannel channel = GetChannelFromIndex(0);
                 if (channel != null)
                 {
-                    LASLife.Forms.FormLUTSelection formLUTSelect = new LASLife.Forms.FormLUTSelection(false);
+                    LASLife.Forms.FormLUTSelection formLUTSelect = new LASLife.Forms.FormLUTSelection(channel.Channel.Value);
                     // The dialog starts on the LUT currently stored for this step, and the stored
                     // name is replaced only when the user confirms with OK.
                     formLUTSelect.SelectedLUT = m_GISTSpecialChannelList[iChannelID].sLUTName;

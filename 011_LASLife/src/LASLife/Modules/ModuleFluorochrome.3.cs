@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using GUILibrary;
 using VelmeTro.General;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;

@@ -14,7 +14,6 @@ namespace LASLife.Modules
 	using VelmeTro.SubControls;
 	using BRABETIX;
 	using TaldeVel;
-	using LMSRoutedInterfacesWrapper;
 	using VelmeTro.Drawing;
 	using LASAF.Forms;
 	using LASAF.Modules;

@@ -4,7 +4,6 @@ using CommonDataStructures;
 
 using SoftwarePatterns;
 using GUISubject;
-using Viewer.Data;
 using System.Windows.Forms;
 using VelmeTro.GUI;
 
@@ -550,7 +549,7 @@ namespace LASLife.Modules
 		private void SetNewAutoFocusHSLUT()
 		{
 			// This function only works if AFHDControl actve
-            LASLife.Forms.FormLUTSelection m_frmLUTSelection = new LASLife.Forms.FormLUTSelection(false);
+            LASLife.Forms.FormLUTSelection m_frmLUTSelection = new LASLife.Forms.FormLUTSelection(HWServerConnection.ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.Channel.Value);
 			// The dialog opens with the name last stored on the control. That name is empty until
 			// UpdateAutoFocusHSLUTSet has run at least once.
 			m_frmLUTSelection.SelectedLUT = m_AFHSChannelControl.sLUTName;

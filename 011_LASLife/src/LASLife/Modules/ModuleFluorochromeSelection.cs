@@ -187,7 +187,7 @@ namespace LASLife.Modules
 
         private void m_ButtonLUTSelection_Click(object sender, EventArgs e)
         {
-            LASLife.Forms.FormLUTSelection formSelecteLUT = new LASLife.Forms.FormLUTSelection(false);
+            LASLife.Forms.FormLUTSelection formSelecteLUT = new LASLife.Forms.FormLUTSelection((int)EChannel);
             formSelecteLUT.SelectedLUT = LUTName;
             // The dialog opens only when ScanState is 0. Otherwise the click does nothing and the
             // LUT is not changed.

@@ -31,10 +31,10 @@ namespace LASLife.Modules
 		{
 			// All four containers are built up front and kept for the panel's lifetime;
 			// UpdateDisplay only swaps which one is a child control.
-			m_LineProfileCharts= new QuantificationChartContainer(QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries, QuanificationLogic.Instance.LineProfileResults);
-			m_StackProfileCharts= new QuantificationChartContainer(QuanificationLogic.Instance.QuantifyEntries.StackProfileEntries, QuanificationLogic.Instance.StackProfileResults);
-			m_HistogramCharts = new QuantificationChartContainer(QuanificationLogic.Instance.QuantifyEntries.HistogramEntries, QuanificationLogic.Instance.HistogramResults);
-			m_PSFCharts = new QuantificationChartContainer(QuanificationLogic.Instance.QuantifyEntries.PSFEntries, QuanificationLogic.Instance.PSFResults);
+			m_LineProfileCharts= new QuantificationChartContainer(QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries, QuanificationLogic.Instance.LineProfileResults, true);
+			m_StackProfileCharts= new QuantificationChartContainer(QuanificationLogic.Instance.QuantifyEntries.StackProfileEntries, QuanificationLogic.Instance.StackProfileResults, true);
+			m_HistogramCharts = new QuantificationChartContainer(QuanificationLogic.Instance.QuantifyEntries.HistogramEntries, QuanificationLogic.Instance.HistogramResults, true);
+			m_PSFCharts = new QuantificationChartContainer(QuanificationLogic.Instance.QuantifyEntries.PSFEntries, QuanificationLogic.Instance.PSFResults, true);
 
 
 			// The observer must exist before any update, because Panel_HelpClicked calls

@@ -673,7 +673,7 @@ namespace LASLife.Modules {
 			// Scan status
 			if( m_Observer.HasEntryChanged( HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState)) {
 				// Editing controls are disabled while a scan is running and enabled otherwise.
-				bool bEnable = !( ((int) HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int) HWServerConnection.EServerState.eSS_RUNNING));
+				bool bEnable = !( ((int) HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value != (int) BRABETIX.EScanState.eScanIdle));
 				this.ButtonLoad.Enabled = bEnable;
 				this.lmsToolBar1.Enabled = bEnable;
 				this.lmsToolBar2.Enabled = bEnable;

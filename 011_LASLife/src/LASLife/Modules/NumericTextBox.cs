@@ -3,7 +3,6 @@ namespace LASLife.Modules
 	using System;
     using System.Globalization;
 	using System.Windows.Forms;
-	using GUILibrary;
 	using VelmeTro.GUI;
 
 

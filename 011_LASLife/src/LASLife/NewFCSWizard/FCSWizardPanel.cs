@@ -7,7 +7,8 @@ using System.Resources;
 
 using VelmeTro.ApplicationWizard;
 
-using GUILogic.Wizard.FCS;
+using LASLife.FCSWizard;
+using LASLife.Modules;
 
 using GUISubject.SubjectNodes;
 
@@ -24,7 +25,6 @@ using LASLife.Commands;
 using BRABETIX;
 using HWServerConnection;
 
-using UpdaterLink;
 using ROISet = CommonDataStructures.ROIs.ROISet;
 using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;
 

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using SoftwarePatterns;
+using GUISubject;
 
 #region VelmeTro GUI
 using VelmeTro.GUI;
@@ -35,13 +36,13 @@ namespace LASLife.WPSWizard
 
 		public ModuleWPSPostProcess()
 		{
-			LinkHelp(LASLife.GUI.GUISubjectNode.Instance.HelpURL,"DLG_wpa_postprocess_post_process_settings.html");
+			LinkHelp(GUISubject.GUISubjectNode.Instance.HelpURL,"DLG_wpa_postprocess_post_process_settings.html");
 			this.CaptionLine = true;
 			this.Text = "Post process Settings";
 
 			m_Observer = SubjectManager.CreateObserver("ModuleWPSPostProcess");
 			m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
-			m_Observer.Register(LASLife.GUI.GUISubjectNode.Instance.Progress);	
+			m_Observer.Register(GUISubject.GUISubjectNode.Instance.Progress);	
 			m_Observer.Register(ExpTreeSubjectNode.Instance.SelectedElementID);	
 
 			this.CreateControls();
@@ -55,11 +56,11 @@ namespace LASLife.WPSWizard
 		{
 			// Both checks are skipped while the panel is hidden, so a selection change made then
 			// leaves the button state stale until the next change arrives while it is visible.
-			if(this.Visible && m_Observer.HasEntryChanged(LASLife.GUI.GUISubjectNode.Instance.Progress) )
+			if(this.Visible && m_Observer.HasEntryChanged(GUISubject.GUISubjectNode.Instance.Progress) )
 			{
 				// Progress is a fraction scaled to percent, e.g. 0.42 shows as 42. A value of 99
 				// or more resets the bar to 0, so a finished run leaves the bar empty.
-				ProgressBar.Value = (int)(100 * LASLife.GUI.GUISubjectNode.Instance.Progress.Value );
+				ProgressBar.Value = (int)(100 * GUISubject.GUISubjectNode.Instance.Progress.Value );
 				if(ProgressBar.Value >= 99) 
 					ProgressBar.Value = 0;				
 			}

@@ -10,9 +10,8 @@ using HWServerConnection;
 using Quantification;
 using CommonDataStructures;
 using LASLife.Commands;
-using LMSRoutedInterfacesWrapper;
 using CommonDataStructures.ROIs;
-using ZalteTro.Modules;
+using LASLife.Modules;
 
 namespace LASLife.FRAPWizard {
   /// <summary>

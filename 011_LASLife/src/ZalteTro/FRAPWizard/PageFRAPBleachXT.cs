@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using HWServerConnection;
-using ZalteTro.Modules;
+using LASLife.Modules;
 using VelmeTro.ApplicationWizard;
 using VelmeTro.GUI;
 using SoftwarePatterns;
@@ -241,7 +241,7 @@ namespace LASLife.FRAPWizard
         protected void CreateTabControlAOTF()
         {
 
-            m_ModuleAOTF = new ZalteTro.Modules.ModuleAOTF();
+            m_ModuleAOTF = new LASLife.Modules.ModuleAOTF();
             m_TabControlAOTF = new VelmeTro.GUI.RALVONOTabControl();
             m_TabPageNormalAOTF = new TabPage();
 

@@ -11,7 +11,7 @@ using LASLife.Viewer;
 using LASLife.Commands;
 using Quantification;
 using BRABETIX;
-using ZalteTro.Modules;
+using LASLife.Modules;
 using HWServerConnection;
 using ROI = CommonDataStructures.ROIs.ROI;
 using ROISet = CommonDataStructures.ROIs.ROISet;

@@ -14,11 +14,11 @@ namespace LASLife.MatrixScreener
     public class PageLDM : VelmeTro.ApplicationWizard.StepPage
     {
         # region ----- data members -----
-        private ZalteTro.TabPages.TabControlAcquire m_TabAcquire = null;
-        private ZalteTro.TabPages.TabControlBeamPath m_TabBeamPath = null;
+        private LASLife.TabPages.TabControlAcquire m_TabAcquire = null;
+        private LASLife.TabPages.TabControlBeamPath m_TabBeamPath = null;
         protected VelmeTro.GUI.RALVONOPanel m_PanelTop = null;
 
-        private ZalteTro.Modules.ModuleScanButtonsEPhys m_ModuleScanButtons = null;
+        private LASLife.Modules.ModuleScanButtonsEPhys m_ModuleScanButtons = null;
         private TabControlPatternEditor m_TabControlPatternEditor = null;
         #endregion
 
@@ -87,7 +87,7 @@ namespace LASLife.MatrixScreener
         {
             // The acquire tab, beam path tab and scan buttons are each parented to their own panel
             // from the base step page, left, main and bottom.
-            m_TabAcquire = new ZalteTro.TabPages.TabControlAcquire(false);
+            m_TabAcquire = new LASLife.TabPages.TabControlAcquire(false);
             m_TabAcquire.BackColor = this.BackColor;
             m_TabAcquire.Visible = true;
             m_TabAcquire.TabLocation = new Point(2, 0);
@@ -98,7 +98,7 @@ namespace LASLife.MatrixScreener
 
         protected void CreateTabControlBeamPath()
         {
-            m_TabBeamPath = new ZalteTro.TabPages.TabControlBeamPath(false);
+            m_TabBeamPath = new LASLife.TabPages.TabControlBeamPath(false);
             m_TabBeamPath.BackColor = this.BackColor;
             m_TabBeamPath.Visible = true;
             m_TabBeamPath.TabLocation = new Point(2, 0);
@@ -119,7 +119,7 @@ namespace LASLife.MatrixScreener
 
         protected void CreateModuleScanButtons()
         {
-            m_ModuleScanButtons = new ZalteTro.Modules.ModuleScanButtonsEPhys(false);
+            m_ModuleScanButtons = new LASLife.Modules.ModuleScanButtonsEPhys(false);
             // The scan buttons fill the whole bottom panel.
             m_ModuleScanButtons.Dock = DockStyle.Fill;
             m_ModuleScanButtons.BackColor = this.BackColor;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using SoftwarePatterns;
-using LMSRoutedInterfacesWrapper;
 using VelmeTro.General;
 using VelmeTro.GUI;
 using HWServerConnection;

@@ -1,0 +1,19 @@
+namespace LMSRoutedInterfacesWrapper
+{
+	/// <summary>
+	/// What the main application offers to the routed interfaces (the clients outside the main
+	/// window): a short description of a data container element and the help.
+	/// </summary>
+	public interface IMainApp
+	{
+		/// <summary>
+		/// One-line description of the data container element; empty for an unknown ID.
+		/// </summary>
+		string GetNodeInfo(int DCElementID);
+
+		/// <summary>
+		/// Shows the help page Nav with the navigation HNav.
+		/// </summary>
+		bool ShowHelp(string Nav, int HNav);
+	}
+}
