@@ -27,6 +27,7 @@ using HWServerConnection;
 
 using System.Xml;
 using CommonDataStructures.License;
+using GUISubject;
 
 
 namespace LASLife
@@ -240,7 +241,7 @@ namespace LASLife
       {
         // This flag is true when the scan state is idle. The ROI-scan set is shown only when idle,
         // ROI scan is enabled and FRAP does not use a bleach point.
-        bool bScanningActive = eScanState == EScanState.SCAN_STATE_IDLE;
+        bool bScanningActive = eScanState == EScanState.eScanIdle;
         bool bFRAP_ROI = (bool) ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachPointInsteadOfROI.Get();
 
         LASLife.Commands.Command_ChangeROISetVisibility command = new LASLife.Commands.Command_ChangeROISetVisibility();
@@ -259,7 +260,7 @@ namespace LASLife
         cmdAddScaleBar.ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetIDScaleBar;
         if (cmdAddScaleBar.IsCommandNeeded()) sequence.AddCommand(cmdAddScaleBar);
 
-        if (m_SystemType == EDataSource.CAMERA)
+        if (m_SystemType == EDataSource.eDataSourceCamera)
         {
           LASLife.Commands.Command_RemoveROISet cmdRemoveCameraROISet = new LASLife.Commands.Command_RemoveROISet();
           cmdRemoveCameraROISet.ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_ConfocalROIScan;
@@ -277,7 +278,7 @@ namespace LASLife
         }
 
 
-        if (m_SystemType == EDataSource.CONFOCAL)
+        if (m_SystemType == EDataSource.eDataSourceConfocal)
         {
           LASLife.Commands.Command_RemoveROISet cmdRemoveConfocalROISet = new LASLife.Commands.Command_RemoveROISet();
           cmdRemoveConfocalROISet.ROISetID = CommonDataStructures.ROIs.ROIRepository.ROISetID_Camera;
@@ -319,7 +320,7 @@ namespace LASLife
       {
         // Check if the scan state is idle, then set the
         // remaining time to 0
-        if (eScanState == EScanState.SCAN_STATE_IDLE)
+        if (eScanState == EScanState.eScanIdle)
         {
           GUISubjectNode.Instance.RemainingTime.Set(0.0);
         }
@@ -336,17 +337,17 @@ namespace LASLife
 
         LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.MaxProjectionButtonEnabled.Set(ServerStateNode_Root.Instance.Acquire.IsOnlineMaxProjectionActive.Value);
 
-        if (eScanState == EScanState.SCAN_STATE_LIVESCANNING)
+        if (eScanState == EScanState.eScanContinuous)
         {
 
-          if (m_SystemType == EDataSource.CAMERA)
+          if (m_SystemType == EDataSource.eDataSourceCamera)
           {
             if (ServerStateNode_Root.Instance.Microscope.CanDoMicMotorZoom.Value)
             {
               m_HWZoomAtScanStart = (double) ServerStateNode_Root.Instance.Microscope.MicMotorZoom.Value;
             }
           } else
-            if (m_SystemType == EDataSource.CONFOCAL)
+            if (m_SystemType == EDataSource.eDataSourceConfocal)
             {
               m_HWZoomAtScanStart = (double) ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom.Get();
             }
@@ -362,19 +363,19 @@ namespace LASLife
               GUISubjectNode.Instance.Progress.Set(0.0);
             }
             else
-              if (eScanState == EScanState.SCAN_STATE_IDLE)
+              if (eScanState == EScanState.eScanIdle)
               {
                 LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.MaxProjectionButtonEnabled.Set(true);
                 // After a camera live scan goes idle, the reference zoom is reset to 1.
-                if (m_LastScanState == EScanState.SCAN_STATE_LIVESCANNING && m_SystemType == EDataSource.CAMERA) m_HWZoomAtScanStart = 1.0;
+                if (m_LastScanState == EScanState.eScanContinuous && m_SystemType == EDataSource.eDataSourceCamera) m_HWZoomAtScanStart = 1.0;
               }
         m_LastScanState = eScanState;
       }
 
-      if (eScanState == EScanState.SCAN_STATE_LIVESCANNING)
+      if (eScanState == EScanState.eScanContinuous)
       {
         double hwZoom = 1.0;
-        if (m_SystemType == EDataSource.CONFOCAL && m_ServerStateValidator.HasEntryChanged(ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom))
+        if (m_SystemType == EDataSource.eDataSourceConfocal && m_ServerStateValidator.HasEntryChanged(ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom))
         {
           hwZoom = (double) ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom.Get();
           // ROIs are scaled by the current hardware zoom relative to the zoom at scan start.
@@ -383,7 +384,7 @@ namespace LASLife
           LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.ROIZoomFactorLiveScan.Set(dScaling);
         }
         else
-          if (m_SystemType == EDataSource.CAMERA && (bool) ServerStateNode_Root.Instance.Microscope.CanDoMicMotorZoom.Get() && 
+          if (m_SystemType == EDataSource.eDataSourceCamera && (bool) ServerStateNode_Root.Instance.Microscope.CanDoMicMotorZoom.Get() && 
           m_ServerStateValidator.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.MicMotorZoom))
           {
             hwZoom = (double) ServerStateNode_Root.Instance.Microscope.MicMotorZoom.Value;
@@ -570,7 +571,7 @@ namespace LASLife
 			}
       // In camera mode the live channel offset is the active channel index. Otherwise it is 0.
       uint uiChannelIndexOffset = 0;
-      if (m_SystemType == EDataSource.CAMERA)
+      if (m_SystemType == EDataSource.eDataSourceCamera)
       {
         uiChannelIndexOffset = (uint)ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
       }      
@@ -578,8 +579,8 @@ namespace LASLife
 
       bool bIsCurrentImageColor = (bool) ServerStateNode_Root.Instance.Camera.Format.IsColor.Get();
 
-      if ((m_SystemType == EDataSource.CAMERA) &&
-         (eScanState == EScanState.SCAN_STATE_LIVESCANNING) &&
+      if ((m_SystemType == EDataSource.eDataSourceCamera) &&
+         (eScanState == EScanState.eScanContinuous) &&
          !bIsCurrentImageColor &&
          m_ServerStateValidator.HasEntryChanged(ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex)
          )
@@ -1058,12 +1059,12 @@ namespace LASLife
                 {
                   ushort wl = (ushort)(int) laserlinenode.WaveLength.Get();
                   if ((eAotfType ==  EAotfQualifier.AOTF_TYPE_SUPER_CONTINUUM_IN_SUPER_RANGE)
-                    || (eAotfType ==  EAotfQualifier.AOTF_TYPE_SUPER_CONTINUUM)) 
+                    || (eAotfType ==  EAotfQualifier.eSupercontinuumVisible)) 
                   {
                     aotfChaserGain[wl] = (0.0 < (double)((ServerStateNode_AOTFLaserLineValue)laserlinenode[0]).Intensity.Get());
                   }
                   else
-                  if (eAotfType ==  EAotfQualifier.AOTF_TYPE_PULSED)
+                  if (eAotfType ==  EAotfQualifier.ePulsed635Vis)
                   {
                     aotfSuperContinuumGain[wl] = (0.0 < (double)((ServerStateNode_AOTFLaserLineValue)laserlinenode[0]).Intensity.Get());
                   }
@@ -1146,7 +1147,7 @@ namespace LASLife
                   ushort wl = (ushort)(int) laserlinenode.WaveLength.Get();
 
                   if ((eAotfType == EAotfQualifier.AOTF_TYPE_SUPER_CONTINUUM_IN_SUPER_RANGE)
-                    || (eAotfType == EAotfQualifier.AOTF_TYPE_SUPER_CONTINUUM))
+                    || (eAotfType == EAotfQualifier.eSupercontinuumVisible))
                   {
                     if (!aotfChaserGain.Contains(wl))
                     {
@@ -1155,7 +1156,7 @@ namespace LASLife
                     laseratt.Add(wl);
                   }
                   else
-                  if (eAotfType == EAotfQualifier.AOTF_TYPE_PULSED)
+                  if (eAotfType == EAotfQualifier.ePulsed635Vis)
                   {
                     if (!aotfSuperContinuumGain.Contains(wl))
                     {
@@ -1176,7 +1177,7 @@ namespace LASLife
 
 
                 if ((eAotfType == EAotfQualifier.AOTF_TYPE_SUPER_CONTINUUM_IN_SUPER_RANGE)
-                  || (eAotfType == EAotfQualifier.AOTF_TYPE_SUPER_CONTINUUM))
+                  || (eAotfType == EAotfQualifier.eSupercontinuumVisible))
                 {
                   foreach (ushort wl in aotfChaserGain.WavelengthList)
                   {
@@ -1204,7 +1205,7 @@ namespace LASLife
                   }
                 }
                 else
-                if (eAotfType == EAotfQualifier.AOTF_TYPE_PULSED)
+                if (eAotfType == EAotfQualifier.ePulsed635Vis)
                 {
                   foreach (ushort wl in aotfSuperContinuumGain.WavelengthList)
                   {
@@ -1296,33 +1297,33 @@ namespace LASLife
       if (eATLMode == EATLUIMode.UIMODE_BLEACH || eATLMode == EATLUIMode.UIMODE_TIMESTACK || eATLMode == EATLUIMode.UIMODE_PREVIEW )
       {
         CommonDataStructures.EWorkflowBar bar = (CommonDataStructures.EWorkflowBar) GUISubjectNode.Instance.WorkflowBar.Get();
-        bShowQuanti = bar == EWorkflowBar.ANALYSE;
+        bShowQuanti = bar == EWorkflowBar.eWFB_Quantify;
       } else
-        if (eATLMode == EATLUIMode.FRAP_UIMODE)
+        if (eATLMode == EATLUIMode.eATLUIModeWizardFRAP)
         {
           EFRAPStep frapStep = (EFRAPStep) ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Get();
-          bShowQuanti = frapStep == EFRAPStep.STEP_ANALYSE;
+          bShowQuanti = frapStep == EFRAPStep.eFRAPStepEvaluation;
         } else
-          if (eATLMode == EATLUIMode.FRAP_XT_UIMODE)
+          if (eATLMode == EATLUIMode.eATLUIModeWizardFRAP_XT)
           {
             EFRAPStep frapStep = (EFRAPStep) ServerStateNode_Root.Instance.Acquire.FRAP_XT.CurrentFRAPStep.Get();
-            bShowQuanti = frapStep == EFRAPStep.STEP_ANALYSE;
+            bShowQuanti = frapStep == EFRAPStep.eFRAPStepEvaluation;
           } else
-            if (eATLMode == EATLUIMode.FRET_AB_UIMODE)
+            if (eATLMode == EATLUIMode.eATLUIModeWizardFRET_AB)
             {
               EFRET_ABStep step = (EFRET_ABStep) ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
-              bShowQuanti = step == EFRET_ABStep.STEP_ANALYSE;
+              bShowQuanti = step == EFRET_ABStep.eFRET_ABStepEvaluation;
             } else 
-              if (eATLMode == EATLUIMode.FRET_SE_UIMODE)
+              if (eATLMode == EATLUIMode.eATLUIModeWizardFRET_SE)
               {
                 EFRET_SEStep step = (EFRET_SEStep) ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
-                bShowQuanti = step == EFRET_SEStep.STEP_ANALYSE;
+                bShowQuanti = step == EFRET_SEStep.eFRET_SEStepEvaluation;
               }
               else
                 if (eATLMode == EATLUIMode.UIMODE_SINGLE_GRAB)
                 {
                   CommonDataStructures.EWorkflowBar bar = (CommonDataStructures.EWorkflowBar) GUISubjectNode.Instance.WorkflowBar.Get();
-                  bShowQuanti = bar == EWorkflowBar.ANALYSE;
+                  bShowQuanti = bar == EWorkflowBar.eWFB_Quantify;
                 }
 
       // The range ROI on XY is hidden exactly while quantification is shown.
@@ -1390,7 +1391,7 @@ namespace LASLife
           desc.GetDimDescription(0).NumberOfElements,
           desc.GetDimDescription(1).NumberOfElements);
         // Y grows downward in image space.
-        RealWorldToImageTransformation.YStart = EnumYOrigin.YDOWN;
+        RealWorldToImageTransformation.YStart = EnumYOrigin.Top;
         ImageSize.Width = (int) desc.GetDimDescription(0).NumberOfElements;
         ImageSize.Height = (int) desc.GetDimDescription(1).NumberOfElements;
         // Centres the world rectangle on each dimension's origin, with the X origin negated.
@@ -1424,7 +1425,7 @@ namespace LASLife
 
 			if (realWorldToImageTransformation == null) return;
 
-			if (m_SystemType != EDataSource.CAMERA) return;
+			if (m_SystemType != EDataSource.eDataSourceCamera) return;
 
 			ROISet camROISet = CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(CommonDataStructures.ROIs.ROIRepository.ROISetID_Camera);
 			if (camROISet == null) return;
@@ -1771,7 +1772,7 @@ namespace LASLife
 			// the current exp tree
       EATLUIMode eMode = (EATLUIMode) ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
       bool isSEExperimentMode = eMode == EATLUIMode.SAVEING_TIMESTACK || eMode == EATLUIMode.SAVEING_ZSTACK;
-      bool isFRAPMode = eMode == EATLUIMode.FRAP_UIMODE;
+      bool isFRAPMode = eMode == EATLUIMode.eATLUIModeWizardFRAP;
       // Events are recorded only in save modes and FRAP. Other modes ignore the whole message.
       if ((!isSEExperimentMode) && (!isFRAPMode))
 			{

@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using MacroInterface;
 using TaldeVel;
 using ImageConversion ;
-using GUISubject.DataSource;
 using CommonDataStructures.License;
 using System.Xml;
 using Quantification;
@@ -145,12 +144,12 @@ namespace LASLife
 				List<string> liste = new List<string>();
 				foreach (CommonDataStructures.eHelpLanguage l in System.Enum.GetValues(typeof(CommonDataStructures.eHelpLanguage)))
 				{
-					string languageName = CommonDataStructures.AppEnvironment.GetLanguageName(l);
+					string languageName = CommonDataStructures.AppEnvironment.GetLanguageName((int)l);
 					// A language is listed only if its user help file exists in the chosen folder.
 					// The list follows enum order, and missing languages are left out with no gap.
-					if (File.Exists(dir + @"\" + CommonDataStructures.AppEnvironment.GetUserHelpFileName(l)))
+					if (File.Exists(dir + @"\" + CommonDataStructures.AppEnvironment.GetUserHelpFileName((int)l)))
 					{
-						liste.Add(dir + @"\" + CommonDataStructures.AppEnvironment.GetUserHelpFileName(l));
+						liste.Add(dir + @"\" + CommonDataStructures.AppEnvironment.GetUserHelpFileName((int)l));
 					}
 				}
 				// If no languages match, an empty array is set here rather than the list being

@@ -68,18 +68,18 @@ namespace LASLife
             // set so UpdateAppDropDown can match any command that is in Commands.
             lmsMainMenu1.Commands.Add(m_AppDropDownCommand_LDM);
 
-            m_AppDropDownCommand_System.Tag = (int)EATLUIMode.eAUM_Scanning;
-            m_AppDropDownCommand_LDM.Tag = (int)EATLUIMode.eAUM_LDM;
-            m_AppDropDownCommand_FRAP.Tag = (int)EATLUIMode.eAUM_FRAP;
-            m_AppDropDownCommand_FRAP_XT.Tag = (int)EATLUIMode.eAUM_FRAPXT;
-            m_AppDropDownCommand_FRET_AB.Tag = (int)EATLUIMode.eAUM_FRETAcc;
-            m_AppDropDownCommand_FRET_SE.Tag = (int)EATLUIMode.eAUM_FRETInt;
-            m_AppDropDownCommand_EP.Tag = (int)EATLUIMode.eAUM_EP;
+            m_AppDropDownCommand_System.Tag = (int)EATLUIMode.eATLUIModeOff;
+            m_AppDropDownCommand_LDM.Tag = (int)EATLUIMode.eATLUIModeATL;
+            m_AppDropDownCommand_FRAP.Tag = (int)EATLUIMode.eATLUIModeWizardFRAP;
+            m_AppDropDownCommand_FRAP_XT.Tag = (int)EATLUIMode.eATLUIModeWizardFRAP_XT;
+            m_AppDropDownCommand_FRET_AB.Tag = (int)EATLUIMode.eATLUIModeWizardFRET_AB;
+            m_AppDropDownCommand_FRET_SE.Tag = (int)EATLUIMode.eATLUIModeWizardFRET_SE;
+            m_AppDropDownCommand_EP.Tag = (int)EATLUIMode.eATLUIModeElectroPhysiology;
             // Both EP commands carry the same mode, so when EP is active both are marked running
             // in UpdateAppDropDown.
-            m_AppDropDownCommand_CamEP.Tag = (int)EATLUIMode.eAUM_EP;
-            m_AppDropDownCommand_FCSPico.Tag = (int)EATLUIMode.eAUM_FCSPico;
-            m_AppDropDownCommand_FLIM.Tag = (int)EATLUIMode.eAUM_FLIM;
+            m_AppDropDownCommand_CamEP.Tag = (int)EATLUIMode.eATLUIModeElectroPhysiology;
+            m_AppDropDownCommand_FCSPico.Tag = (int)EATLUIMode.eATLUIModeWizardFCS;
+            m_AppDropDownCommand_FLIM.Tag = (int)EATLUIMode.eATLUIModeWizardFLIM;
             m_AppDropDownCommand_FCS.Tag = UIWizards.FCS;
             m_AppDropDownCommand_EFIC.Tag = UIWizards.EFIC;
             m_AppDropDownCommand_AF6000E.Tag = UIWizards.AF6000E;
@@ -305,7 +305,7 @@ namespace LASLife
 
             // MenuSystemConfocal
             menuSystemConfocal.Description = "MenuItem";
-            menuSystemConfocal.Tag = (int)BRABETIX.EDataSource.eConfocal;
+            menuSystemConfocal.Tag = (int)BRABETIX.EDataSource.eDataSourceConfocal;
             // The display text comes from a resource key equal to the enum name, so renaming an
             // enum member changes the lookup key.
             menuSystemConfocal.Text = ResObj.Instance.GetString(((EDataSource)menuSystemConfocal.Tag).ToString());
@@ -316,7 +316,7 @@ namespace LASLife
 
             // MenuSystemWidefield
             menuSystemWidefield.Description = "MenuItem";
-            menuSystemWidefield.Tag = (int)EDataSource.eWidefield;
+            menuSystemWidefield.Tag = (int)EDataSource.eDataSourceCamera;
             menuSystemWidefield.Text = ResObj.Instance.GetString(((EDataSource)menuSystemWidefield.Tag).ToString());
             menuSystemWidefield.Click += new EventHandler(OnSystemMenuClicked);
             menuSystemWidefield.Enabled = (bool)ServerStateNode_Root.Instance.Camera.CanDoCamera.Get();
@@ -514,7 +514,7 @@ namespace LASLife
         {
             // The block runs only in EP mode; in any other mode the click does nothing.
             EATLUIMode mode = (EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-            if (EATLUIMode.eAUM_EP == mode)
+            if (EATLUIMode.eATLUIModeElectroPhysiology == mode)
             {
                 new Command_ATL_Block_RunBlock()
                 {
@@ -577,12 +577,12 @@ namespace LASLife
             // an enum with an int base.
             EDataSource eDataSource = (EDataSource)(int)(uint)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
             BRABETIX.ESystemType eCurrentSystemType = (BRABETIX.ESystemType)(int)(uint)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get();
-            menuSystemConfocal.Checked = (eDataSource == BRABETIX.EDataSource.eConfocal);
-            menuSystemWidefield.Checked = (eDataSource == BRABETIX.EDataSource.eWidefield);
+            menuSystemConfocal.Checked = (eDataSource == BRABETIX.EDataSource.eDataSourceConfocal);
+            menuSystemWidefield.Checked = (eDataSource == BRABETIX.EDataSource.eDataSourceCamera);
             // The Quasar entry is checked only on a confocal data source whose system type is
             // either the named upright type or the raw value 101, so both values count as that
             // system.
-            menuSystemQuasar.Checked = ((eDataSource == BRABETIX.EDataSource.eConfocal) && ((eCurrentSystemType == BRABETIX.ESystemType.eSTUprightIXCONFOCAL2) || ((BRABETIX.ESystemType)101 == eCurrentSystemType)));
+            menuSystemQuasar.Checked = ((eDataSource == BRABETIX.EDataSource.eDataSourceConfocal) && ((eCurrentSystemType == BRABETIX.ESystemType.eSTUprightIXCONFOCAL2) || ((BRABETIX.ESystemType)101 == eCurrentSystemType)));
             m_AppDropDownCommand_System.Text = ResObj.Instance.GetString(eCurrentSystemType.ToString());
 
             // The caption is set in a fixed order: the resource name first, then the free-version
@@ -631,11 +631,11 @@ namespace LASLife
                     // Scanning shows only the command text, wizard-off and EP show the system or
                     // EP caption, and every other mode shows the system and the mode joined by an
                     // arrow, e.g. " -  System  -->  FRAP".
-                    if (mode == EATLUIMode.eAUM_Scanning)
+                    if (mode == EATLUIMode.eATLUIModeOff)
                         lmsMainMenu1.Product = " -  " + command.Text;
-                    else if (mode == EATLUIMode.eAUM_ATLWizardUIOff)
+                    else if (mode == EATLUIMode.eATLUIModeWizard)
                         lmsMainMenu1.Product = " -  " + m_AppDropDownCommand_System.Text;
-                    else if (mode == EATLUIMode.eAUM_EP)
+                    else if (mode == EATLUIMode.eATLUIModeElectroPhysiology)
                         lmsMainMenu1.Product = " -  " + m_AppDropDownCommand_EP.Text;
                     else
                         lmsMainMenu1.Product = " -  " + m_AppDropDownCommand_System.Text + "  -->  " + command.Text;

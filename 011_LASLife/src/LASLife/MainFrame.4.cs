@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
-using Common;
 using SoftwarePatterns;
 using CommonDataStructures;
 using HWServerConnection;
@@ -32,7 +31,7 @@ namespace LASLife
 
 			this.m_CollapsibleSplitter.AnimationDelay = 20;
 			this.m_CollapsibleSplitter.AnimationStep = 20;
-			this.m_CollapsibleSplitter.BorderStyle3D = System.Windows.Forms.Border3DStyle.Flat;
+			this.m_CollapsibleSplitter.BorderStyle3D = false;
 			this.m_CollapsibleSplitter.ControlToHide = this.panelBackground;
 			this.m_CollapsibleSplitter.Cursor = System.Windows.Forms.Cursors.Default;
 			this.m_CollapsibleSplitter.Dock = System.Windows.Forms.DockStyle.Left;
@@ -72,7 +71,7 @@ namespace LASLife
 
 			this.m_ProcessSplitter.AnimationDelay = 20;
 			this.m_ProcessSplitter.AnimationStep = 20;
-			this.m_ProcessSplitter.BorderStyle3D = System.Windows.Forms.Border3DStyle.Flat;
+			this.m_ProcessSplitter.BorderStyle3D = false;
 			// The process splitter hides the tools panel, while the collapsible splitter hides the
 			// background panel.
 			this.m_ProcessSplitter.ControlToHide = this.panelTools;
@@ -212,10 +211,10 @@ namespace LASLife
 
 				EDataSource activeSource = (EDataSource)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value;
 
-				if( activeSource == EDataSource.Camera )
+				if( activeSource == EDataSource.eDataSourceCamera )
 					moduleWorkflowBar.AdditionalActiveItemIndex = 0;
 
-				if( activeSource == EDataSource.EPhys )
+				if( activeSource == EDataSource.eOnlineDataPoints )
 					moduleWorkflowBar.AdditionalActiveItemIndex = 1;
 
 			}
@@ -238,7 +237,7 @@ namespace LASLife
 				// In ATL block mode, index 0 reactivates the current sequence block and index 1
 				// activates the EPCamera block; in every other mode the same indices switch the
 				// data source between Camera and EPhys.
-				if( uiMode == EATLUIMode.Block )
+				if( uiMode == EATLUIMode.eATLUIModeSequential )
 				{
 					// toggle between Standard Acquisition and EPCamera
 					if( args.Item != null ) 
@@ -262,12 +261,12 @@ namespace LASLife
 					CommandScanner_SwitchActiveDataSource sckCmdSwActiveDataSource = new CommandScanner_SwitchActiveDataSource();
 
 					if( args.Item.m_Index == 0 ) 
-						sckCmdSwActiveDataSource.DataSourceType = (uint) EDataSource.Camera;
+						sckCmdSwActiveDataSource.DataSourceType = (uint) EDataSource.eDataSourceCamera;
 
 					// Any index other than 0 or 1 leaves DataSourceType at its default value, and
 					// the switch command still runs.
 					if( args.Item.m_Index == 1 ) 
-						sckCmdSwActiveDataSource.DataSourceType = (uint) EDataSource.EPhys;
+						sckCmdSwActiveDataSource.DataSourceType = (uint) EDataSource.eOnlineDataPoints;
 
 					sckCmdSwActiveDataSource.Do();
 				}

@@ -1,7 +1,6 @@
 using CommonDataStructures;
 using GUISubject;
 using GUISubject.Commands;
-using GUISubject.Commands.Hardware;
 using LASAF.Common;
 using LASAF.Forms;
 using LASLife.Forms;
@@ -156,7 +155,7 @@ namespace LASLife
 					else
 						moduleWorkflowBar.RemoveAdditionalItems();
 
-					if ((atlUIMode == EATLUIMode.eATLUIModeNormal) || (atlUIMode == EATLUIMode.eATLUIModeGuiPreview))
+					if ((atlUIMode == EATLUIMode.eATLUIModeOff) || (atlUIMode == EATLUIMode.eATLUIModeGuiPreview))
 					{
 						Reparent( );
 					}
@@ -180,7 +179,7 @@ namespace LASLife
 					// hidden.
 					bool bUI = ( bool )  GUISubject.GUISubjectNode.Instance.IsFCSwizard.Get( ) &&
 								HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.CanDoFCS.Value &&
-								( atlUIMode == EATLUIMode.eATLUIModeNormal );
+								( atlUIMode == EATLUIMode.eATLUIModeOff );
 
 					if ( bUI )
 					{

@@ -184,7 +184,7 @@ namespace LASLife
 					// flag.
 					ESystemType system_type = (ESystemType)(int)(uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get();
 					//AF6000 EWithoutLicense
-					if(system_type == ESystemType.TCS_SYSTEM_LAS_AF6000 || system_type == ESystemType.TCS_SYSTEM_LAS_AF6000_MATRIX || var )
+					if(system_type == ESystemType.eAF6000 || system_type == ESystemType.TCS_SYSTEM_LAS_AF6000_MATRIX || var )
 					{
 						GUISubject.GUISubjectNode.Instance.IsAF6000EWithoutLicense.Set(false);
 						this.m_Observer.Update();
@@ -382,7 +382,7 @@ namespace LASLife
 				if (Convert.ToInt32(theCmd.Tag)==42003)
 				{
 					ESystemType system_type = (ESystemType)(int)(uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get();
-					if(system_type == ESystemType.TCS_SYSTEM_LAS_AF6000 || system_type == ESystemType.TCS_SYSTEM_LAS_AF6000_MATRIX || var )
+					if(system_type == ESystemType.eAF6000 || system_type == ESystemType.TCS_SYSTEM_LAS_AF6000_MATRIX || var )
 					{
 						GUISubject.GUISubjectNode.Instance.IsAF6000EWithoutLicense.Set(true);
 						this.m_Observer.Update();
@@ -488,7 +488,7 @@ namespace LASLife
 		{
 			// File menus are enabled only in the ready scan state. While scanning they are
 			// disabled and the no-selection states are left untouched.
-			if ( EScanState.ssReady == (EScanState)m_serverState.Acquire.ScanState.Get() )
+			if ( EScanState.eScanIdle == (EScanState)m_serverState.Acquire.ScanState.Get() )
 			{
 				SetFileMenuScanEnabledStates(true);
 				int menucounter = 0;

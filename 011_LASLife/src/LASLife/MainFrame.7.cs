@@ -12,9 +12,7 @@ using System.Xml;
 using Timer = System.Windows.Forms.Timer;
 using SoftwarePatterns;
 using GUISubject;
-using GUISubject.Actions;
 using Viewer;
-using GUISubject.Observers;
 using VelmeTro.GUI;
 using HWServerConnection;
 using System.Collections.Generic;
@@ -283,7 +281,7 @@ namespace LASLife
 
 			// Any scan state other than idle disables every scanning mode. The free version is
 			// treated as never ready, so it cannot start any mode.
-			bool IsScanEnableReady = (EScanState.ScanState_IDLE == (EScanState)((ISubjectEntryReadOnly)this.m_serverState.Acquire.ScanState).Get());
+			bool IsScanEnableReady = (EScanState.eScanIdle == (EScanState)((ISubjectEntryReadOnly)this.m_serverState.Acquire.ScanState).Get());
 			bool IsOneMonitorSolution = (bool)((ISubjectEntryReadOnly)GUISubjectNode.Instance.IsOneMonitorSolution).Get();
             if ( LicenseHelper.IsFreeVersion )
             {
@@ -469,7 +467,7 @@ namespace LASLife
 		    string createErrorReport = AppEnvironment.GetCreateErrorReportProgramName();
 			if (File.Exists(createErrorReport))
 			{
-				Process.Start(createErrorReport);
+				System.Diagnostics.Process.Start(createErrorReport);
 			}
 			else
 			{
@@ -485,7 +483,7 @@ namespace LASLife
 
 		private void menuAbout_Click(object sender, EventArgs e)
 		{
-			((ISubjectEntry)GUISubjectNode.Instance.WorkflowBar).Set(EWorkflowBar.ABOUT);
+			((ISubjectEntry)GUISubjectNode.Instance.WorkflowBar).Set(EWorkflowBar.eWFB_Configuration);
 			((ISubjectEntry)GUISubjectNode.Instance.ConfigID).Set("User-Embedded");
 
 			SubjectManager.Update();

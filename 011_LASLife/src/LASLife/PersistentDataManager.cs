@@ -64,9 +64,9 @@ namespace LASLife
             m_UserData.DefaultFileName = AppEnvironment.GetUserDataPath() + "\\DefaultUserData.lcf";
 
             // Register parameter safes.
-            ParameterSafe ps = new ParameterSafe_Test( ParameterSafe.ESystem.User, "Namensraum", "Gruppe" );
+            ParameterSafe ps = new ParameterSafe_Test( ParameterSafe.ESystem.eAllSystems, "Namensraum", "Gruppe" );
             m_UserData.RegisterParameterSafe( ps );
-            ps = new ParameterSafe_Test( ParameterSafe.ESystem.System, "Namensraum", "Gruppe_A" );
+            ps = new ParameterSafe_Test( ParameterSafe.ESystem.eThisSystem, "Namensraum", "Gruppe_A" );
             m_UserData.RegisterParameterSafe( ps );
 
             m_UserData.RegisterParameterSafe( GUISubject.ParameterSafes.ParameterSafe_ImageProcessingCommands.Instance );
@@ -84,11 +84,11 @@ namespace LASLife
         private void InitAllUserOnOneSystem()
         {
             // DEMONSTRATION!
-            ParameterSafe ps = new ParameterSafe_Test( ParameterSafe.ESystem.System, "Namensraum", "Gruppe" );
+            ParameterSafe ps = new ParameterSafe_Test( ParameterSafe.ESystem.eThisSystem, "Namensraum", "Gruppe" );
             m_SystemData.RegisterParameterSafe( ps );
-            ps = new ParameterSafe_Test( ParameterSafe.ESystem.System, "Namensraum", "Gruppe_A" );
+            ps = new ParameterSafe_Test( ParameterSafe.ESystem.eThisSystem, "Namensraum", "Gruppe_A" );
             m_SystemData.RegisterParameterSafe( ps );
-            ps = new ParameterSafe_Test( ParameterSafe.ESystem.System, "Namensraum2", "Gruppe_B" );
+            ps = new ParameterSafe_Test( ParameterSafe.ESystem.eThisSystem, "Namensraum2", "Gruppe_B" );
             m_SystemData.RegisterParameterSafe( ps );
         }
 

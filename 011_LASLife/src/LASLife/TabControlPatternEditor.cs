@@ -222,7 +222,7 @@ namespace LASLife
                 // Delete is offered only when the scanner is idle and the target is not the Matrix
                 // Screener collection pattern. Visibility is recomputed on every mouse up, before
                 // the menu opens.
-                mcDelete.Visible = (ServerStateNode_Root.Instance.Acquire.ScanState.Value == ((int)(EScanState.ssIdle))) && !(IsMatrixScreenerCollectionPattern);
+                mcDelete.Visible = (ServerStateNode_Root.Instance.Acquire.ScanState.Value == ((int)(EScanState.eScanIdle))) && !(IsMatrixScreenerCollectionPattern);
 
                 if (e.Button == MouseButtons.Right)
                 {

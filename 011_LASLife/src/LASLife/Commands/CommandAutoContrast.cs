@@ -8,6 +8,7 @@ using CommonDataStructures;
 using CommonDataStructures.ROIs;
 using CommonDataStructures.LUTs;
 using LASLife.Viewer;
+using GUISubject;
 
 namespace LASLife.Commands
 {

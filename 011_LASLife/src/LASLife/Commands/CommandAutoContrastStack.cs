@@ -2,6 +2,7 @@ using SoftwarePatterns;
 using TaldeVel;
 using ImageProcessing;
 using Quantification;
+using GUISubject;
 
 namespace LASLife.Commands
 {

@@ -18,7 +18,7 @@ namespace GUISubject.ParameterSafes
 		/// <summary>
 		/// Private constructor of the singleton.
 		/// </summary>
-		private	ParameterSafe_ConfigUserHelpCommands() : base( ParameterSafe.ESystem.eUser, "User", "Help")
+		private	ParameterSafe_ConfigUserHelpCommands() : base( ParameterSafe.ESystem.eAllSystems, "User", "Help")
 		{
 		}
 
@@ -68,7 +68,7 @@ namespace GUISubject.ParameterSafes
 		/// <summary>
 		/// Private constructor of the singleton.
 		/// </summary>
-		private	ParameterSafe_ConfigUserManualMicOptionsCommands() : base( ParameterSafe.ESystem.eUser, "User", "ManualMicOptions")
+		private	ParameterSafe_ConfigUserManualMicOptionsCommands() : base( ParameterSafe.ESystem.eAllSystems, "User", "ManualMicOptions")
 		{
 		}
 

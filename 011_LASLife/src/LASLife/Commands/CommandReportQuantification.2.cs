@@ -21,6 +21,7 @@ using CommonDataStructures.ROIs;
 using Quantification.GraphicsObjects;
 using LASLife.Modules;
 using LASLife.Viewer;
+using GUISubject;
 
 namespace LASLife.Commands
 {
@@ -496,7 +497,7 @@ namespace LASLife.Commands
 			// 0 the x range runs from -50 to 50. The x origin is negated while the y origin is
 			// not.
 			st.WorldCoordinates= new RectangleF((float)(-xDim.Origin-xDim.Length/2),(float)(yDim.Origin-yDim.Length/2),(float)xDim.Length,(float)yDim.Length);
-			st.YStart = EnumYOrigin.emath;
+			st.YStart = EnumYOrigin.Bottom;
 			// The drawing area is in pixels, so ROI shapes map from world units onto the bitmap
 			// size.
 			st.m_DrawingArea=new RectangleF(0,0,xDim.NumberOfElements,yDim.NumberOfElements);

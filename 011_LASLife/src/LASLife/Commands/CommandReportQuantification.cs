@@ -34,7 +34,7 @@ namespace LASLife.Commands
 
 		// *****
 		private ParameterSafe_QuantifyReport() 
-			: base( ParameterSafe.ESystem.USER
+			: base( ParameterSafe.ESystem.eAllSystems
 			      , "Quantify"
 				  , "Report"
 				  ) 

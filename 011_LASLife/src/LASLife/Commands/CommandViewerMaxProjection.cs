@@ -6,6 +6,7 @@ using LASLife.Viewer;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.General;
+using GUISubject;
 
 
 

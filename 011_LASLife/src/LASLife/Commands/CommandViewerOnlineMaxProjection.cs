@@ -7,6 +7,7 @@ using TaldeVel;
 using HWServerConnection;
 using SoftwarePatterns;
 using ImageProcessing;
+using GUISubject;
 
 
 

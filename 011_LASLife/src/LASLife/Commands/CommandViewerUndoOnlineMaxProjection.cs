@@ -2,6 +2,7 @@ using System;
 using TaldeVel;
 using LASLife.Viewer;
 using SoftwarePatterns;
+using GUISubject;
 
 namespace LASLife.Commands
 {

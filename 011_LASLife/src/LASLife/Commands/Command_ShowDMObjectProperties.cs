@@ -569,15 +569,15 @@ namespace GUISubject.Commands
 			string qualiName = "";
 			switch (Qualifier)
 			{
-				case EAotfQualifier.FLS_AOTF_QUALI_VIS: qualiName = "Visible"; break;
-				case EAotfQualifier.FLS_AOTF_QUALI_UV: qualiName = "UV"; break;
-				case EAotfQualifier.FLS_AOTF_QUALI_IR: qualiName = "IR"; break;
-				case EAotfQualifier.FLS_AOTF_QUALI_VIS_UV: qualiName = "Visible And UV"; break;
-				case EAotfQualifier.FLS_AOTF_QUALI_MP: qualiName = "MP"; break;
-				case EAotfQualifier.FLS_AOTF_QUALI_BS: qualiName = "BS"; break;
-				case EAotfQualifier.FLS_AOTF_QUALI_CHASER_VIS: qualiName = "Chaser Visible"; break;
-				case EAotfQualifier.FLS_AOTF_QUALI_CHASER_UV: qualiName = "Chaser UV"; break;
-				case EAotfQualifier.FLS_AOTF_QUALI_SUPERCON_VIS: qualiName = "Supercontinuum Visible"; break;
+				case EAotfQualifier.eVisible: qualiName = "Visible"; break;
+				case EAotfQualifier.eUV: qualiName = "UV"; break;
+				case EAotfQualifier.eIR: qualiName = "IR"; break;
+				case EAotfQualifier.eVisibleAndUV: qualiName = "Visible And UV"; break;
+				case EAotfQualifier.eMP: qualiName = "MP"; break;
+				case EAotfQualifier.eBS: qualiName = "BS"; break;
+				case EAotfQualifier.eChaserVisible: qualiName = "Chaser Visible"; break;
+				case EAotfQualifier.eChaserUV: qualiName = "Chaser UV"; break;
+				case EAotfQualifier.eSupercontinuumVisible: qualiName = "Supercontinuum Visible"; break;
 				default: qualiName = "Unknown"; break;
 			}
 			return qualiName;
@@ -588,26 +588,26 @@ namespace GUISubject.Commands
 			string channelName = "";
 			switch (Channel)
 			{
-				case EChannel.FLS_PMT1: channelName = "PMT 1"; break;
-				case EChannel.FLS_PMT2: channelName = "PMT 2"; break;
-				case EChannel.FLS_PMT3: channelName = "PMT 3"; break;
-				case EChannel.FLS_PMT4: channelName = "PMT 4"; break;
-				case EChannel.FLS_PMT5: channelName = "PMT 5"; break;
-				case EChannel.FLS_PMT6: channelName = "PMT 6"; break;
-				case EChannel.FLS_PMT7: channelName = "PMT 7"; break;
-				case EChannel.FLS_PMT8: channelName = "PMT 8"; break;
-				case EChannel.FLS_PMT9: channelName = "PMT 9"; break;
-				case EChannel.FLS_PMT10: channelName = "PMT 10"; break;
-				case EChannel.FLS_PMT_TRANS: channelName = "Transmission"; break;
-				case EChannel.FLS_NDD1: channelName = "NDD 1"; break;
-				case EChannel.FLS_NDD2: channelName = "NDD 2"; break;
-				case EChannel.FLS_NDD3: channelName = "NDD 3"; break;
-				case EChannel.FLS_NDD4: channelName = "NDD 4"; break;
-				case EChannel.FLS_LPVIS: channelName = "LPVis"; break;
-				case EChannel.APD1: channelName = "APD 1"; break;
-				case EChannel.APD2: channelName = "APD 2"; break;
-				case EChannel.APD3: channelName = "APD 3"; break;
-				case EChannel.APD4: channelName = "APD 4"; break;
+				case EChannel.eChannel1: channelName = "PMT 1"; break;
+				case EChannel.eChannel2: channelName = "PMT 2"; break;
+				case EChannel.eChannel3: channelName = "PMT 3"; break;
+				case EChannel.eChannel4: channelName = "PMT 4"; break;
+				case EChannel.eChannel5: channelName = "PMT 5"; break;
+				case EChannel.eChannel6: channelName = "PMT 6"; break;
+				case EChannel.eChannel7: channelName = "PMT 7"; break;
+				case EChannel.eChannel8: channelName = "PMT 8"; break;
+				case EChannel.eChannel9: channelName = "PMT 9"; break;
+				case EChannel.eChannel10: channelName = "PMT 10"; break;
+				case EChannel.eChannelTransmission: channelName = "Transmission"; break;
+				case EChannel.eChannelNDD1: channelName = "NDD 1"; break;
+				case EChannel.eChannelNDD2: channelName = "NDD 2"; break;
+				case EChannel.eChannelNDD3: channelName = "NDD 3"; break;
+				case EChannel.eChannelNDD4: channelName = "NDD 4"; break;
+				case EChannel.eChannelLPVis: channelName = "LPVis"; break;
+				case EChannel.eChannelAPD1: channelName = "APD 1"; break;
+				case EChannel.eChannelAPD2: channelName = "APD 2"; break;
+				case EChannel.eChannelAPD3: channelName = "APD 3"; break;
+				case EChannel.eChannelAPD4: channelName = "APD 4"; break;
 				case EChannel.FLS_ALLETAGS:
 				case EChannel.FLS_CH1ALLTAGS:
 				case EChannel.FLS_CH1TAG32:
@@ -705,29 +705,29 @@ namespace GUISubject.Commands
 					EFilterWheel Qualifier = (EFilterWheel)int.Parse(Element.GetAttribute("Qualifier"), Culture);
 					switch (Qualifier)
 					{
-						case EFilterWheel.FWQ_EXPOS_UV: filterString = "ExcitationFilter UV"; break;
-						case EFilterWheel.FWQ_EXPOS_VIS: filterString = "Excitation Filter Visible"; break;
-						case EFilterWheel.FWQ_EXPOS_MP: filterString = "Excitation Filter MP"; break;
-						case EFilterWheel.FWQ_FCSEXPOS: filterString = "FCS Filter Wheel"; break;
-						case EFilterWheel.FWQ_UVLENS: filterString = "UV Lens Wheel"; break;
-						case EFilterWheel.FWQ_EXPOSBEAMSPLIT: filterString = "Excitation Beam Splitter"; break;
-						case EFilterWheel.FWQ_DETBEAMSPLIT1: filterString = "Detection Beam Splitter Channel1"; break;
-						case EFilterWheel.FWQ_DETBEAMSPLIT2: filterString = "Detection Beam Splitter Channel2"; break;
-						case EFilterWheel.FWQ_DETBEAMSPLIT3: filterString = "Detection Beam Splitter Channel3"; break;
-						case EFilterWheel.FWQ_BF1: filterString = "Barrier Filter Channel1"; break;
-						case EFilterWheel.FWQ_BF2: filterString = "Barrier Filter Channel2"; break;
-						case EFilterWheel.FWQ_BF3: filterString = "Barrier Filter Channel3"; break;
-						case EFilterWheel.FWQ_BF4: filterString = "Barrier Filter Channel4"; break;
-						case EFilterWheel.FWQ_BEAMEXPANDER: filterString = "Beam Expander"; break;
-						case EFilterWheel.FWQ_POLARIZATION: filterString = "Polarization FW"; break;
-						case EFilterWheel.FWQ_EXTERNALDET: filterString = "ExternalDetection FW"; break;
-						case EFilterWheel.FWQ_HALFWAVEPLATE: filterString = "HalfWavePlate FW"; break;
-						case EFilterWheel.FWQ_GALVOSLIDER: filterString = "Galvo Slider"; break;
-						case EFilterWheel.FWQ_TARGETSLIDER: filterString = "Target Slider"; break;
-						case EFilterWheel.FWQ_MULFUNCPORT: filterString = "Multi Function Port"; break;
-						case EFilterWheel.FWQ_EXPOS405: filterString = "Excitation Filter 405"; break;
-						case EFilterWheel.FWQ_GALVORESPAN: filterString = "Galvo Resonant Pan"; break;
-						case EFilterWheel.FWQ_FRETEMISSIONWHEEL: filterString = "FRETEmission FW"; break;
+						case EFilterWheel.eExcitationFilterUV: filterString = "ExcitationFilter UV"; break;
+						case EFilterWheel.eExcitationFilterVisible: filterString = "Excitation Filter Visible"; break;
+						case EFilterWheel.eExcitationFilterMP: filterString = "Excitation Filter MP"; break;
+						case EFilterWheel.eFCSFilterWheel: filterString = "FCS Filter Wheel"; break;
+						case EFilterWheel.eUVLensWheel: filterString = "UV Lens Wheel"; break;
+						case EFilterWheel.eExcitationBeamSplitter: filterString = "Excitation Beam Splitter"; break;
+						case EFilterWheel.eDetectionBeamSplitterChannel1: filterString = "Detection Beam Splitter Channel1"; break;
+						case EFilterWheel.eDetectionBeamSplitterChannel2: filterString = "Detection Beam Splitter Channel2"; break;
+						case EFilterWheel.eDetectionBeamSplitterChannel3: filterString = "Detection Beam Splitter Channel3"; break;
+						case EFilterWheel.eBarrierFilterChannel1: filterString = "Barrier Filter Channel1"; break;
+						case EFilterWheel.eBarrierFilterChannel2: filterString = "Barrier Filter Channel2"; break;
+						case EFilterWheel.eBarrierFilterChannel3: filterString = "Barrier Filter Channel3"; break;
+						case EFilterWheel.eBarrierFilterChannel4: filterString = "Barrier Filter Channel4"; break;
+						case EFilterWheel.eBeamExpander: filterString = "Beam Expander"; break;
+						case EFilterWheel.ePolarizationFW: filterString = "Polarization FW"; break;
+						case EFilterWheel.eExternalDetectionFW: filterString = "ExternalDetection FW"; break;
+						case EFilterWheel.eHalfWavePlateFW: filterString = "HalfWavePlate FW"; break;
+						case EFilterWheel.eGalvoSlider: filterString = "Galvo Slider"; break;
+						case EFilterWheel.eTargetSlider: filterString = "Target Slider"; break;
+						case EFilterWheel.eMultiFunctionPort: filterString = "Multi Function Port"; break;
+						case EFilterWheel.eExcitationFilter405: filterString = "Excitation Filter 405"; break;
+						case EFilterWheel.eGalvoResonantPan: filterString = "Galvo Resonant Pan"; break;
+						case EFilterWheel.eFRETEmissionFW: filterString = "FRETEmission FW"; break;
 						default: filterString = "Unknown Filter"; break;
 					}
 					Element.SetAttribute("FilterType", filterString);
@@ -1224,7 +1224,7 @@ namespace GUISubject.Commands
 						quantity.BaseUnit = "m";
 						quantity.Value = rfc;
 						quantity.ForceNiceTableOutput = true;
-						quantity.CreateFullSIString(CommonDataStructures.SISystem.EnumSIPotentials.Normal, 2);
+						quantity.CreateFullSIString(CommonDataStructures.SISystem.EnumSIPotentials.eNone, 2);
 						valAttribute.InnerText = quantity.ValueString + " " + quantity.Unit;
 					}
 					catch
@@ -1293,7 +1293,7 @@ namespace GUISubject.Commands
 						length.Value = lengthValue;
 						// Length is rescaled to a readable SI prefix; MagExponent records that
 						// prefix so the origin and voxel size use the same scale.
-						length.CreateFullSIString(CommonDataStructures.SISystem.EnumSIPotentials.Normal, 2);
+						length.CreateFullSIString(CommonDataStructures.SISystem.EnumSIPotentials.eNone, 2);
 
 						Element.SetAttribute("Length", length.ValueString);
 						Element.SetAttribute("Unit", length.Unit);
@@ -1883,7 +1883,7 @@ namespace GUISubject.Commands
 					length.Value = val;
 					length.ForceNiceTableOutput = true;
 					// With no display format used, the SI quantity chooses both prefix and digits.
-					length.CreateFullSIString(CommonDataStructures.SISystem.EnumSIPotentials.Normal, 2);
+					length.CreateFullSIString(CommonDataStructures.SISystem.EnumSIPotentials.eNone, 2);
 					Element.SetAttribute("Variant", length.ValueString);
 					Element.SetAttribute("Unit", length.Unit);
 				}

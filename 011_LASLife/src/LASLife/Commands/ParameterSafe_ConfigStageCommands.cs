@@ -13,7 +13,7 @@ namespace LASLife.Commands
 		/// The system, section and key passed here locate these items in the archive; changing them
 		/// stops earlier saved settings from being found.
 		/// </summary>
-		private ParameterSafe_ConfigStageCommands() : base( ESystem.LASLife, "Stage", "TileScanMode" ) {}
+		private ParameterSafe_ConfigStageCommands() : base( ESystem.eThisSystem, "Stage", "TileScanMode" ) {}
 		private static	ParameterSafe_ConfigStageCommands m_Instance = new ParameterSafe_ConfigStageCommands( );
 		
 		/// <summary>

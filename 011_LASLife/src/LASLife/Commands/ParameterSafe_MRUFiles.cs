@@ -89,7 +89,7 @@ namespace GUISubject.ParameterSafes
 
 
 		// construction
-		private ParameterSafe_MRUFiles() : base(ESystem.eUser, "ImageProcessing", 
+		private ParameterSafe_MRUFiles() : base(ESystem.eAllSystems, "ImageProcessing", 
             "MostRecentlyUsed") 
         {
             m_Filenames = new ArrayList();

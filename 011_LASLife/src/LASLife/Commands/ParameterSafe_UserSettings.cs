@@ -18,7 +18,7 @@ namespace GUISubject.ParameterSafes
     /// <summary>
     /// Private constructor of the singleton.
     /// </summary>
-    private	ParameterSafe_UserSettings() : base( ParameterSafe.ESystem.eUser, "UserSettings", "MarkAndFind")
+    private	ParameterSafe_UserSettings() : base( ParameterSafe.ESystem.eAllSystems, "UserSettings", "MarkAndFind")
     {
     }
     /// <summary>

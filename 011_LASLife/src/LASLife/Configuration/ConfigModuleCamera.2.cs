@@ -244,7 +244,7 @@ namespace LASLife.Configuration
                 // The camera switch panel is enabled only in Standard mode, so the camera cannot
                 // be switched during other acquisition modes.
                 EATLUIMode eMode = (EATLUIMode)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-                if (eMode == EATLUIMode.Standard)
+                if (eMode == EATLUIMode.eATLUIModeOff)
                     this.m_PanelCameraSwitch.Enabled = true;
                 else
                     this.m_PanelCameraSwitch.Enabled = false;

@@ -75,7 +75,7 @@ namespace LASLife.Configuration
             // The temp path is refreshed on every observer update while this page is shown, not
             // only when the path changes. Free disk space is therefore re-read each time the page
             // is visited.
-            if (WorkflowBar == EWorkflowBar.CONFIG && ConfigID.CompareTo("DataContainer-Embedded") == 0)
+            if (WorkflowBar == EWorkflowBar.eWFB_Configuration && ConfigID.CompareTo("DataContainer-Embedded") == 0)
             {
                 UpdateTempPath();
             }

@@ -145,7 +145,7 @@ namespace LASLife.Configuration
 
 			#region "Laser"
 			if ((int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.LaserList.CountEntry.Get() > 0
-				&& source == EDataSource.eDataSourceConfocalServer)
+				&& source == EDataSource.eDataSourceConfocal)
 			{
 				ConfigItem laser = new ConfigItem("Laser-Embedded");
 				laser.Image_Enable = ResLibrary.ResObj.Instance.GetBitmap("ID_Config_Laser_enable");
@@ -192,7 +192,7 @@ namespace LASLife.Configuration
 			// visible, whatever the data source. The other four capabilities count only with the
 			// confocal server source.
 			if( (canDoAOBS || canDoUVLensWheel || canDoPolFilter || canDoExDetFilterWheel) 
-				&& source == EDataSource.eDataSourceConfocalServer || IsFilterCubeDetectionAvailable() )
+				&& source == EDataSource.eDataSourceConfocal || IsFilterCubeDetectionAvailable() )
 			{
 				_beamPathIcon.Visible = true;
 			}
@@ -263,7 +263,7 @@ namespace LASLife.Configuration
 			#endregion
 
 			#region "Parameter"
-			if (source == EDataSource.eDataSourceConfocalServer)
+			if (source == EDataSource.eDataSourceConfocal)
 			{
 				ConfigItem parameter = new ConfigItem("Settings-Embedded");
 				parameter.Image_Enable = ResLibrary.ResObj.Instance.GetBitmap("ID_Config_Parameters_enable");

@@ -50,7 +50,7 @@ namespace LASLife.Configuration
       foreach (HWServerConnection.ServerStateNode_AOTF aotf in HWServerConnection.ServerStateNode_Root.Instance.Confocal.AOTFList)
 { string strAOTFType = (string)aotf.AOTFType.Get();
         BRABETIX.EAotfQualifier eAOTFType = (BRABETIX.EAotfQualifier)(int)aotf.AOTFeType.Get();
-        if (eAOTFType == BRABETIX.EAotfQualifier.AotfControllerWLL || eAOTFType == BRABETIX.EAotfQualifier.AotfControllerVIS)
+        if (eAOTFType == BRABETIX.EAotfQualifier.eSupercontinuumVisible || eAOTFType == BRABETIX.EAotfQualifier.eVisible)
         {
           m_Observer.Register(aotf.PowerControlState);
         }

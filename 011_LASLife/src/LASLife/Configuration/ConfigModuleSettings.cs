@@ -166,7 +166,7 @@ namespace LASLife.Configuration
 		{
 			EScanState state = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Value;
 			
-			bool enabled = !ServerStateNode_Root.Instance.Acquire.ATL.CanDoApply.Value && state == EScanState.sNotActive; // Only enable in configuration mode
+			bool enabled = !ServerStateNode_Root.Instance.Acquire.ATL.CanDoApply.Value && state == EScanState.eScanIdle; // Only enable in configuration mode
 			
             m_Radio_Quantify.Enabled = m_RadioNoise_GainDependent.Enabled = m_RadioNoise_BestSNR.Enabled = m_ComboBoxResolution.Enabled = enabled;
 		}
@@ -183,7 +183,7 @@ namespace LASLife.Configuration
 				// Flip X is allowed only with no ATL mode and when the server reports CanDoFlipX.
 				// The two rules are combined in the same way at creation.
 				EATLUIMode ATLMode = (EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-				bool XMode = (ATLMode == EATLUIMode.eATLNone );
+				bool XMode = (ATLMode == EATLUIMode.eATLUIModeOff );
 
 				m_CheckBoxFlipX.Enabled = XMode && ServerStateNode_Root.Instance.Acquire.CanDoFlipX.Value;
 			}
@@ -503,7 +503,7 @@ namespace LASLife.Configuration
             // ATL mode is read at creation so Flip X starts with the right enabled state. Later
             // changes come through OnUpdateObserver.
             EATLUIMode ATLMode = (EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-            bool XMode = (ATLMode == EATLUIMode.eATLNone );
+            bool XMode = (ATLMode == EATLUIMode.eATLUIModeOff );
 
             m_CheckBoxFlipX = new LMSCheckBox();
             m_CheckBoxFlipX.Text = "Flip X";

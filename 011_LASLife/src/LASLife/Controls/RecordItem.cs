@@ -157,7 +157,7 @@ namespace LASLife.Controls
             SizeF textSize = g.MeasureString(m_Text, m_Font);
             String strText = m_Text;
 
-            if (m_eItemType == EItemType.WHITE)
+            if (m_eItemType == EItemType.eJob)
             {
                 if (textSize.Width > sizeAvalible)
                 {

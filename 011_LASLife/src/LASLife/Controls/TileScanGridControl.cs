@@ -179,7 +179,7 @@ namespace LASLife.Controls
                     g.DrawLine(pen, (float)m_rGrid.X, fY + i*fCellHeight, (float)m_rGrid.Right, fY + i*fCellHeight);
 
 				//draw offset-dots
-				if(m_eGridOffset != ETileScanGridOffset.None)
+				if(m_eGridOffset != ETileScanGridOffset.Origin)
 				{
 					Brush brushOffset = new SolidBrush(LMSColor.DustyGray);
 					Pen penOffset = new Pen(LMSColor.DustyGray, 2);

@@ -185,12 +185,12 @@ namespace LASLife.Forms
 			lmsTextBoxImagePixelSize.Text = the_Value5.ToString();
 			
 			double the_Value6 = (double)m_DataEntries.CalibrationTheoreticalPixelSize_X.Get();
-			lmsTextBoxTheoreticalPixelSize.Text = m_Quant.GetNiceValue(the_Value6, 3, EnumSIPotentials.Micro);
+			lmsTextBoxTheoreticalPixelSize.Text = m_Quant.GetNiceValue(the_Value6, 3, EnumSIPotentials.eMikro);
 
 			double the_Value7 = (double)m_DataEntries.CalibrationCameraPixelSize_X.Get();
 			m_Quant.Value = the_Value7;
 
-			lmsTextBoxCameraPixelSize.Text = m_Quant.GetNiceValueMantisse(EnumSIPotentials.Micro, 3);
+			lmsTextBoxCameraPixelSize.Text = m_Quant.GetNiceValueMantisse(EnumSIPotentials.eMikro, 3);
 
 			double the_Value10 = (double)m_DataEntries.MagnificationChanger.Get();
 			lmsTextBoxMagChanger.Text = the_Value10.ToString();
@@ -376,7 +376,7 @@ namespace LASLife.Forms
 			{
 				double the_Value;
 				the_Value = (double)m_DataEntries.CalibrationTheoreticalPixelSize_X.Get();
-				lmsTextBoxTheoreticalPixelSize.Text = m_Quant.GetNiceValue(the_Value, 2, EnumSIPotentials.Micro);
+				lmsTextBoxTheoreticalPixelSize.Text = m_Quant.GetNiceValue(the_Value, 2, EnumSIPotentials.eMikro);
 			}
 
 			if (m_Observer.HasEntryChanged(m_DataEntries.CalibrationCameraPixelSize_X))
@@ -384,7 +384,7 @@ namespace LASLife.Forms
 				double the_Value;
 				the_Value = (double)m_DataEntries.CalibrationCameraPixelSize_X.Get();
 				m_Quant.Value = the_Value;
-				lmsTextBoxCameraPixelSize.Text = m_Quant.GetNiceValueMantisse(EnumSIPotentials.Micro, 3);
+				lmsTextBoxCameraPixelSize.Text = m_Quant.GetNiceValueMantisse(EnumSIPotentials.eMikro, 3);
 			}
 
 			if (m_Observer.HasEntryChanged(m_DataEntries.MagnificationChanger))

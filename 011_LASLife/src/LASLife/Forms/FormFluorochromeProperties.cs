@@ -208,7 +208,7 @@ namespace LASLife.Forms
             this.m_Spectra.YAxisMax = 100.0;
             this.m_Spectra.YAxisMin = 0.0;
             this.m_Spectra.YDescriptionText = "%";
-            this.m_Spectra.AutoScalingType = ChartControl.EAutoScalingType.AutoScalingType_None;
+            this.m_Spectra.AutoScalingType = ChartControl.EAutoScalingType.eNone;
             // default colors
             this.m_Spectra.TickColor = lmsControlPanelContainer1.BackColor;
             this.m_Spectra.ChartBackColor = lmsControlPanelContainer1.BackColor;

@@ -666,7 +666,7 @@ namespace LASLife.Forms
       m_ChartControl.XAxisMax = nCount;
       m_ChartControl.XAxisMin = 1;
       m_ChartControl.XDescriptionText = "Fluorochromes";
-      m_ChartControl.XScaling = EScalingType.Linear;
+      m_ChartControl.XScaling = EScalingType.eNormal;
 
       int nDataLength = nCount;
       PointF[] pts = new PointF[nDataLength];

@@ -319,7 +319,7 @@ namespace LASLife.Forms
                     aImageDescription.GetDimDescription((int)Axis.X).NumberOfElements,
                     aImageDescription.GetDimDescription((int)Axis.Y).NumberOfElements);
 
-                imageTransform.YStart = EnumYOrigin.YTOP;
+                imageTransform.YStart = EnumYOrigin.Top;
 
                 // World X origin is negated while Y is not, and both are shifted by half the
                 // dimension length so the image is centred on its origin.

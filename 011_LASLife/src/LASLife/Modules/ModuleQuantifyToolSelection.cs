@@ -9,7 +9,7 @@ using VelmeTro.SubControls;
 using VelmeTro.General;
 using ResLibrary;
 using Quantification;
-using GUISubject.PostMessages;
+using LASLife.Commands;
 using CommonDataStructures.MessageNotification;
 using SoftwarePatterns;
 using CommonDataStructures.License;
@@ -538,11 +538,7 @@ namespace LASLife.Modules
 
 		private void m_ButtonReport_Click( object sender, EventArgs e )
 		{
-			PostMessage_QuantifyReport message = new PostMessage_QuantifyReport(
-					new MessageBoxMessageNotificator(),
-					new MainFrameCursorChanger(),
-					new MultipleViewer(),
-					new QuantificationSingleChartObserverCreator() );
+			PostMessage_QuantifyReport message = new PostMessage_QuantifyReport();
 			message.Fire();
 		}
 

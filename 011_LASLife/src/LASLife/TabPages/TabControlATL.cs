@@ -54,7 +54,7 @@ namespace LASLife.TabPages
 		public TabControlATL()
 		{
 			// the default EQCalculator is the EROIChannelCalculator
-			QuanificationLogic.Instance.QuantifyEntries.CurrentCalculator.Set(EROIChannelCalculatorType.e_Value0);
+			QuanificationLogic.Instance.QuantifyEntries.CurrentCalculator.Set(EROIChannelCalculatorType.eNone);
 			SubjectManager.Update();
 
 			GUIManager.Instance().RegisterGUIElement(this);
@@ -206,16 +206,16 @@ namespace LASLife.TabPages
 			if(type != EDataSource.eDataSourceMacro)
 			{
 				MenuCommand mcNewMacro = new MenuCommand();
-				mcNewMacro.Text =  ResObj.Instance.GetString(EATLBlockType.LAS_AF_MACRO.ToString());
+				mcNewMacro.Text =  ResObj.Instance.GetString(EATLBlockType.eATL_SEQUENCE_MACRO.ToString());
 				mcNewMacro.Click += new EventHandler(OnJobSelectionClicked);
-				mcNewMacro.Tag = EATLBlockType.LAS_AF_MACRO;
+				mcNewMacro.Tag = EATLBlockType.eATL_SEQUENCE_MACRO;
 				m_contextMenu.MenuCommands.Add(mcNewMacro);
 			}
 
 			MenuCommand mcNewSequence = new MenuCommand();
-			mcNewSequence.Text = ResObj.Instance.GetString(EATLBlockType.LAS_AF_SEQUENCE.ToString());
+			mcNewSequence.Text = ResObj.Instance.GetString(EATLBlockType.eATLBlockSequence.ToString());
 			mcNewSequence.Click += new EventHandler(OnJobSelectionClicked);
-			mcNewSequence.Tag = EATLBlockType.LAS_AF_SEQUENCE;
+			mcNewSequence.Tag = EATLBlockType.eATLBlockSequence;
 			m_contextMenu.MenuCommands.Add(mcNewSequence);
 
 			MenuCommand mcLoadJob = new MenuCommand();
@@ -563,7 +563,7 @@ namespace LASLife.TabPages
 			{
 				if(page.Tag != null && ((uint) page.Tag) == currentID)
 				{
-					if(currentType != EATLBlockType.LAS_AF_SEQUENCE)
+					if(currentType != EATLBlockType.eATLBlockSequence)
 					{
 						page.Controls.Add(m_TabPageAcquire);
 					}else{
@@ -628,7 +628,7 @@ namespace LASLife.TabPages
 			{
 				if(page.Tag != null && ((uint) page.Tag) == currentID)
 				{
-					if(currentType != EATLBlockType.LAS_AF_SEQUENCE)
+					if(currentType != EATLBlockType.eATLBlockSequence)
 					{
 						page.Controls.Add(m_TabPageAcquire);
 					}else{

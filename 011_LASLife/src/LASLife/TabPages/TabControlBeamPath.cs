@@ -315,14 +315,14 @@ namespace LASLife.TabPages
 
             switch (dataSource)
             {
-                case EDataSource.eEPIMODE:
+                case EDataSource.eDataSourceConfocal:
                     // SP8 and SP5 systems use the Quasar panel, and every other system in EPI mode
                     // uses the plain one.
                     if (sysType == ESystemType.eSP8 || sysType == ESystemType.eSP5)
                         return BeamPathSettingsQuasar;
                     else
                         return BeamPathSettings;
-                case EDataSource.eTLMODE:
+                case EDataSource.eDataSourceCamera:
                     return LightPathSettings;
                 // Any data source other than EPI or TL has no settings panel.
                 default:
@@ -401,7 +401,7 @@ namespace LASLife.TabPages
                 bool bSted = HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.CanDoSTED.Value;
 
                 ret.Add(m_TabPageBeamPath);
-                if ((dataSource == EDataSource.eEPIMODE))  //Confocal Mode
+                if ((dataSource == EDataSource.eDataSourceConfocal))  //Confocal Mode
                 {
                     if (bSted)
                         ret.Add(m_TabPageSted);
@@ -423,7 +423,7 @@ namespace LASLife.TabPages
             // The beam path page is pinned to index 0 and the STED page to index 1, matching
             // EBeamPathID.
             m_TabControl.Controls.SetChildIndex(m_TabPageBeamPath, 0);
-            if ((dataSource == EDataSource.eEPIMODE))  //Confocal Mode
+            if ((dataSource == EDataSource.eDataSourceConfocal))  //Confocal Mode
             {
                 if (bSted)
                 {
@@ -529,11 +529,11 @@ namespace LASLife.TabPages
             {
                 EDataSource dataSource = (EDataSource) HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value;
                 // In TL mode the page shows light path settings instead of beam path settings.
-                if ((dataSource == EDataSource.eTLMODE))
+                if ((dataSource == EDataSource.eDataSourceCamera))
                 {
                     m_TabPageBeamPath.Text = ResObj.Instance.GetString("ID_TabControlBeamPath_LightPath");
                 }
-                if ((dataSource == EDataSource.eEPIMODE))
+                if ((dataSource == EDataSource.eDataSourceConfocal))
                 {
                     m_TabPageBeamPath.Text = ResObj.Instance.GetString("ID_TabControlBeamPath_BeamPath");
                     // The FLIM caption is used only in ATL mode 29 when the FLIM step is not 2.
@@ -579,7 +579,7 @@ namespace LASLife.TabPages
             m_TabPageBeamPath.Controls.Clear();
             if (!bOneMonitorSystem && bSecondMonitorSystem)
             {
-                if (dataSourceType == EDataSource.eTLMODE)
+                if (dataSourceType == EDataSource.eDataSourceCamera)
                 {
                     if (fluorochromeControl == null)
                         return;
@@ -587,7 +587,7 @@ namespace LASLife.TabPages
                     m_TabPageBeamPath.Controls.Add(fluorochromeControl);
                 }
                     
-                if (dataSourceType == EDataSource.eEPIMODE)
+                if (dataSourceType == EDataSource.eDataSourceConfocal)
                 {
                     if (systype == ESystemType.eSP8 || systype == ESystemType.eSP5)
                     {

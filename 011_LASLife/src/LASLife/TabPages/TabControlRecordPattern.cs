@@ -197,7 +197,7 @@ namespace LASLife.TabPages
 				foreach( ServerStateNode_ATL_BlockInfo block in ServerStateNode_Root.Instance.Acquire.ATL.BlockList )
 				{	
 					EATLBlockType currentBlockType = (EATLBlockType)block.Type.Get();
-					if (EATLBlockType.ATL_BlockType_SequenceBlock == currentBlockType)
+					if (EATLBlockType.eATLBlockSequence == currentBlockType)
 					{	
 						tempList.Add( block.Name);							
 						tempList.Add( block.BlockID);
@@ -228,7 +228,7 @@ namespace LASLife.TabPages
 			foreach ( ServerStateNode_ATL_BlockInfo blockInfo in ServerStateNode_Root.Instance.Acquire.ATL.BlockList )
 			{
 				EATLBlockType currentBlockType = (EATLBlockType)blockInfo.Type.Get();
-				if ( EATLBlockType.ATL_BlockType_SequenceBlock == currentBlockType &&
+				if ( EATLBlockType.eATLBlockSequence == currentBlockType &&
 					 (bool)blockInfo.IsVisible.Get() == true  &&
 					 (bool)blockInfo.ContainsCameraSetting.Get() == false)
 				{
@@ -282,7 +282,7 @@ namespace LASLife.TabPages
 			foreach( ServerStateNode_ATL_BlockInfo block in ServerStateNode_Root.Instance.Acquire.ATL.BlockList )
 			{	
 				EATLBlockType currentBlockType = (EATLBlockType)block.Type.Get();
-				if (EATLBlockType.ATL_BlockType_SequenceBlock == currentBlockType && 
+				if (EATLBlockType.eATLBlockSequence == currentBlockType && 
 					true == (bool)block.IsVisible.Get() && 
 					false == (bool)block.ContainsCameraSetting.Get() )
 				{	
@@ -356,7 +356,7 @@ namespace LASLife.TabPages
 			foreach ( ServerStateNode_ATL_BlockInfo block in ServerStateNode_Root.Instance.Acquire.ATL.BlockList )
 			{	
 				EATLBlockType currentBlockType = (EATLBlockType)block.Type.Get();
-				if (EATLBlockType.ATL_BlockType_SequenceBlock == currentBlockType &&
+				if (EATLBlockType.eATLBlockSequence == currentBlockType &&
 					true == TabControlContainsID( (uint)block.BlockID.Get() ) )
 				{					
 					TabPage tab = GetPage( (uint)block.BlockID.Get() );
@@ -422,7 +422,7 @@ namespace LASLife.TabPages
 		{
 			foreach ( ServerStateNode_ATL_BlockInfo block in ServerStateNode_Root.Instance.Acquire.ATL.BlockList )
 				if ( (uint)block.BlockID.Get() == ID)
-					if ( EATLBlockType.ATL_BlockType_SequenceBlock == (EATLBlockType)block.Type.Get() )
+					if ( EATLBlockType.eATLBlockSequence == (EATLBlockType)block.Type.Get() )
 						return block;
 			return null;
 		}

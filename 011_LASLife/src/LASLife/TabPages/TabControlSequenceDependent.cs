@@ -83,8 +83,8 @@ namespace LASLife.TabPages
 
             // Advanced mode qualifies for any workflow; Online and Standard qualify only in the
             // sequence imaging workflow.
-            return  ( ( Fluos == EWorkflowBar.SequenceImaging  && eATLMode == EATLUIMode.Online ) ||
-                      ( Fluos == EWorkflowBar.SequenceImaging  && eATLMode == EATLUIMode.Standard ) ||
+            return  ( ( Fluos == EWorkflowBar.eWFB_Acquire  && eATLMode == EATLUIMode.Online ) ||
+                      ( Fluos == EWorkflowBar.eWFB_Acquire  && eATLMode == EATLUIMode.eATLUIModeOff ) ||
                       ( eATLMode == EATLUIMode.Advanced ) );
         }
         #endregion EventHandler

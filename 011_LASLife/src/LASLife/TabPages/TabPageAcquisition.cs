@@ -466,20 +466,20 @@ namespace LASLife.TabPages
 
 	            checked_controls.Add(m_ModuleScanMode);
 
-				if(atlMode == BRABETIX.EATLUIMode.eFRAP || atlMode == BRABETIX.EATLUIMode.eFRAPBeforeContinuousBleaching)
+				if(atlMode == BRABETIX.EATLUIMode.eATLUIModeWizardFRAP || atlMode == BRABETIX.EATLUIMode.eFRAPBeforeContinuousBleaching)
 				{
 	                m_ModuleLoadSave.Text = "FRAP Settings";
 					checked_controls.Add(m_ModuleLoadSave);
 				}
 
 
-	            if (atlMode == BRABETIX.EATLUIMode.eFLIM && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CanDoFLIM.Value == true &&
+	            if (atlMode == BRABETIX.EATLUIMode.eATLUIModeWizardFLIM && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CanDoFLIM.Value == true &&
 	                        (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CurrentFLIMStep.Value == (int)EATLFlimStep.eTimeSeries)
 	            {
 	                checked_controls.Add(m_ModuleFlimTimeSeries);
 	            }
 
-	            if (atlMode == BRABETIX.EATLUIMode.eFLIM && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CanDoFLIM.Value == true &&
+	            if (atlMode == BRABETIX.EATLUIMode.eATLUIModeWizardFLIM && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CanDoFLIM.Value == true &&
 	                            HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CanDoMicroFLIMWLL.Value == true)
 	            {
 	                checked_controls.Add(m_ModuleWLLNotchLineSelection);

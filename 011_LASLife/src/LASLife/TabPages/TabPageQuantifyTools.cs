@@ -403,7 +403,7 @@ namespace LASLife.TabPages
 			// The load/save wizard belongs in the tab only while ATL is in WARNING or STOPPED
 			// mode, or while either FRAP sequence is running. Otherwise it is removed, and
 			// ResizeModules then starts the stack at the tool selection.
-			if (eATLMode == EATLUIMode.WARNING || eATLMode == EATLUIMode.STOPPED || eFRAPstep == EFRAPStep.EFRAPStep_RUNNING || eFRAPXTstep == EFRAPStep.EFRAPStep_RUNNING)
+			if (eATLMode == EATLUIMode.WARNING || eATLMode == EATLUIMode.STOPPED || eFRAPstep == EFRAPStep.eFRAPStepAcquire || eFRAPXTstep == EFRAPStep.eFRAPStepAcquire)
 				Controls.Add(m_ModuleLoadSave);
  			else
  				Controls.Remove(m_ModuleLoadSave);

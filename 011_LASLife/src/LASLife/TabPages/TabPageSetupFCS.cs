@@ -94,7 +94,7 @@ namespace LASLife.TabPages
       m_ModuleFCSDetector.Floating = false;
       m_ModuleFCSDetector.Visible = true;
       // The Tag ties the panel to the FCS step in which ResizeModules shows it.
-      m_ModuleFCSDetector.Tag = EFCS_Step.StepScanConfirm;
+      m_ModuleFCSDetector.Tag = EFCS_Step.eFCS_StepFCSSetup;
 
       m_ModuleFCSSetupPinhole = new LASLife.Modules.ModuleFCSSetupAndRun();
       m_ModuleFCSSetupPinhole.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
@@ -102,7 +102,7 @@ namespace LASLife.TabPages
       m_ModuleFCSSetupPinhole.PanelStyle = ControlPanelStyle.Single;
       m_ModuleFCSSetupPinhole.Floating = false;
       m_ModuleFCSSetupPinhole.Visible = true;
-      m_ModuleFCSSetupPinhole.Tag = EFCS_Step.StepScanConfirm;
+      m_ModuleFCSSetupPinhole.Tag = EFCS_Step.eFCS_StepFCSSetup;
 
       m_ModuleFCSTimeSeries = new LASLife.Modules.ModuleFCSTimeSeries();
       m_ModuleFCSTimeSeries.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
@@ -112,7 +112,7 @@ namespace LASLife.TabPages
       m_ModuleFCSTimeSeries.PanelStyle = ControlPanelStyle.Single;
       m_ModuleFCSTimeSeries.Floating = false;
       m_ModuleFCSTimeSeries.Visible = true;
-      m_ModuleFCSTimeSeries.Tag = EFCS_Step.StepMeasurement;
+      m_ModuleFCSTimeSeries.Tag = EFCS_Step.eFCS_StepMeasurement;
 
       m_ModulePointMeasurement = new LASLife.Modules.ModuleFCSPointMeasurement();
       m_ModulePointMeasurement.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
@@ -120,7 +120,7 @@ namespace LASLife.TabPages
       m_ModulePointMeasurement.PanelStyle = ControlPanelStyle.Single;
       m_ModulePointMeasurement.Floating = false;
       m_ModulePointMeasurement.Visible = true;
-      m_ModulePointMeasurement.Tag = EFCS_Step.StepMeasurement;
+      m_ModulePointMeasurement.Tag = EFCS_Step.eFCS_StepMeasurement;
 
       m_ModuleCountRate = new LASLife.Modules.ModuleFCSCountRate();
       m_ModuleCountRate.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
@@ -163,7 +163,7 @@ namespace LASLife.TabPages
       m_ModuleFCSTimeSeries.Visible = ( (EFCS_Step)m_ModuleFCSTimeSeries.Tag == m_eFCSStep );
       m_ModulePointMeasurement.Visible = ( (EFCS_Step)m_ModulePointMeasurement.Tag == m_eFCSStep );
 
-      if ( m_eFCSStep == EFCS_Step.StepScanConfirm )
+      if ( m_eFCSStep == EFCS_Step.eFCS_StepFCSSetup )
       {
         m_ModuleFCSDetector.Location = new System.Drawing.Point( 8, nTop );
         // The width is the page width minus 8 px on each side, so a page 300 px wide gives 284 px.
@@ -178,7 +178,7 @@ namespace LASLife.TabPages
       }
 
 
-      if ( m_eFCSStep == EFCS_Step.StepMeasurement )
+      if ( m_eFCSStep == EFCS_Step.eFCS_StepMeasurement )
       {
         m_ModuleFCSTimeSeries.Location = new System.Drawing.Point( 8, nTop );
         m_ModuleFCSTimeSeries.Width = this.Width - 16;

@@ -99,7 +99,7 @@ namespace LASLife.TabPages
 			m_ModuleFlimDetector.Visible								= true;
 			// The Tag holds the step this module belongs to; ResizeModules compares it with the
 			// current step.
-			m_ModuleFlimDetector.Tag									= BRABETIX.EFLIM_Step.ID_DetectorSetup;
+			m_ModuleFlimDetector.Tag									= BRABETIX.EFLIM_Step.eFLIM_StepFLIMSetup;
 
 			m_ModuleFile												= new LASLife.Modules.ModuleFLIMExperimentDefinition();
 			m_ModuleFile.Anchor											= AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
@@ -152,7 +152,7 @@ namespace LASLife.TabPages
 			m_ModuleFlimDetector.Visible = (int)m_ModuleFlimDetector.Tag == (int)m_eFLIMStep;
 			m_ModuleFile.Visible = (int)m_ModuleFile.Tag == (int)m_eFLIMStep;
 			
-			if (m_eFLIMStep == BRABETIX.EFLIM_Step.ID_DetectorSetup)
+			if (m_eFLIMStep == BRABETIX.EFLIM_Step.eFLIM_StepFLIMSetup)
 			{
 				m_ModuleFlimDetector.Location	= new Point(8, m_nYPos);
 				// 8-pixel margin on each side: a 400-pixel page gives modules 384 pixels.

@@ -293,7 +293,7 @@ namespace LASLife.WPSWizard
 		{
 			if (ServerStateNode_Root.Instance.Acquire.ZPositionMode.Value == (int)EZPostionMode.WideMontage)
 			{
-				m_WPS.AlignZUseMode = EZUseMode.WideMontageOnly;
+				m_WPS.AlignZUseMode = EZUseMode.eUseZWide;
 				return true;
 			}
 			if (ServerStateNode_Root.Instance.Acquire.ZPosition.Value != m_PrevPositionZ)
@@ -304,7 +304,7 @@ namespace LASLife.WPSWizard
 			if (ServerStateNode_Root.Instance.Acquire.ZWidePosition.Value != m_PrevPositionZWide)
 			{
 				m_PositionZWideChanged = true;
-				m_WPS.AlignZUseMode = EZUseMode.WideMontageOnly;
+				m_WPS.AlignZUseMode = EZUseMode.eUseZWide;
 			}
 			if (m_PositionZChanged && m_PositionZWideChanged)
 			{
