@@ -21,7 +21,9 @@ using TaldeVel;
 using BRABETIX;
 using ResLibrary;
 using SoftwarePatterns;
-using LASLife.Viewer.ViewerControlMultiple;
+using static LASLife.Viewer.ViewerControlMultiple;
+using ROISet = CommonDataStructures.ROIs.ROISet;
+using ROI = CommonDataStructures.ROIs.ROI;
 
 using HWServerConnection;
 
@@ -233,7 +235,7 @@ namespace LASLife
 		{
       bool bShowCameraRoi = false;
 
-      ushort wOrientation = HWServerConnection.ServerStateNode_Root.Instance.Microscope.XYStageOrientation.Value;
+      ushort wOrientation = (ushort)HWServerConnection.ServerStateNode_Root.Instance.Microscope.XYStageOrientation.Value;
 
       EScanState eScanState = (EScanState) ServerStateNode_Root.Instance.Acquire.ScanState.Get();
 

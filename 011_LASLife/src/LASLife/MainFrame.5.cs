@@ -20,7 +20,7 @@ using System.Windows.Forms;
 using BRABETIX;
 using LMSRoutedInterfacesWrapper;
 using UpdaterLink;
-using Viewer;
+using LASLife.Viewer;
 
 namespace LASLife
 {

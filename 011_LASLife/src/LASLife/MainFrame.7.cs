@@ -12,7 +12,7 @@ using System.Xml;
 using Timer = System.Windows.Forms.Timer;
 using SoftwarePatterns;
 using GUISubject;
-using Viewer;
+using LASLife.Viewer;
 using VelmeTro.GUI;
 using HWServerConnection;
 using System.Collections.Generic;
@@ -32,7 +32,7 @@ using ImageConversion;
 using GUISubject.Interfaces;
 using LASLife.Forms;
 using Quantification.Forms;
-using Viewer.Forms;
+using LASLife.Viewer.Forms;
 using CommonDataStructures.License;
 
 namespace LASLife

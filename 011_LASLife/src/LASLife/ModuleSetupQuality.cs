@@ -10,6 +10,7 @@ using VelmeTro.GUI;
 using Quantification;
 using ResLibrary;
 using SoftwarePatterns;
+using GUISubject;
 
 
 
@@ -36,7 +37,7 @@ namespace LASLife
 
 			private SoftwarePatterns.IObserver m_Observer;
 
-			private LASLife.GUI.GUISubjectNode m_GUISubject;
+			private GUISubject.GUISubjectNode m_GUISubject;
 
 			protected RALVONOFrameLabel m_FrameLabelPinhole;
 			protected RALVONOFrameLabel m_FrameLabelAveraging;
@@ -83,7 +84,7 @@ namespace LASLife
 
 			public ModuleSetupQuality()
 			{
-				m_GUISubject = LASLife.GUI.GUISubjectNode.Instance;
+				m_GUISubject = GUISubject.GUISubjectNode.Instance;
 
 				// Each ServerStateNode entry registered here triggers OnUpdateObserver. A new
 				// hardware value the panel should follow needs both a Register call and a branch

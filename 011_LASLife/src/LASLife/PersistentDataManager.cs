@@ -5,7 +5,7 @@ using TaldeVel;
 using GUISubject;
 using GUISubject.ParameterSafes;
 using LASLife.Commands;
-using Viewer.Decorator;
+using LASLife.Viewer.Decorator;
 using Quantification;
 
 namespace LASLife

@@ -7,13 +7,14 @@ using SoftwarePatterns;
 using HWServerConnection;
 using CommonDataStructures;
 using GUISubject;
+using LASLife.Forms;
 using ZalteTro.Forms;
 using BRABETIX;
 using MacroInterface;
 using VelmeTro.UtilityLibrary;
 using SubControls = VelmeTro.SubControls;
 
-namespace ZalteTro
+namespace LASLife
 {
   /// <summary>
   /// Taboage for editing and execution LDM patterns
@@ -261,13 +262,13 @@ namespace ZalteTro
 
     protected void RefreshAddInsert_PreContextVisibility()
     {
-      _MenuCommandAddSequential.Visible = (SystemType == EDataSource.eDataSourceLSM) && 
+      _MenuCommandAddSequential.Visible = (SystemType == EDataSource.eDataSourceConfocal) && 
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysFull);
       bool b_confocal_support = HWServerConnection.ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Value;
       bool b_camera_support = HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Value;
       b_camera_support &= HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoSwitchToCamera.Value;
       _MenuCommandAddConfocalJob.Visible = b_confocal_support;
-      _MenuCommandAddCameraJob.Visible = (b_camera_support && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (uint)EATLUIMode.eUIEPhysAcquire || // issue 798
+      _MenuCommandAddCameraJob.Visible = (b_camera_support && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (uint)EATLUIMode.eATLUIModeElectroPhysiology || // issue 798
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysStimulationOnly)));
     }
 
@@ -403,7 +404,7 @@ namespace ZalteTro
     /// </summary>
     internal string CreatePauseString(HWServerConnection.ServerStateNode_ATL_SequenceBlockInfo sbi)
     {
-      if (sbi.Type.Value == (uint)EATLBlockType.eEpisodicPause)
+      if (sbi.Type.Value == (uint)EATLBlockType.eATLBlockPause)
       {
         string s = " (";
         // PauseTime is truncated to whole seconds; the text only ever shows seconds, so any
@@ -527,10 +528,10 @@ namespace ZalteTro
       // SetContextMenuVisibility
       //
       // Trigger
-      _MenuCommandTrigger.Visible = (SelectedBlock != null) && (SelectedBlock.Type.Value != (uint)EATLBlockType.eSequence);
+      _MenuCommandTrigger.Visible = (SelectedBlock != null) && (SelectedBlock.Type.Value != (uint)EATLBlockType.eATLBlockSequence);
 
       // FCS wizard
-      _MenuCommandShowFCSWizard.Visible = (SelectedBlock != null) && (SelectedBlock.Type.Value == (uint)EATLBlockType.eSimpleFCSDef) && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)EATLUIMode.eUILDM);
+      _MenuCommandShowFCSWizard.Visible = (SelectedBlock != null) && (SelectedBlock.Type.Value == (uint)EATLBlockType.eATLBlockFCS) && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)EATLUIMode.eATLUIModeATL);
 
       // Loop
       HWServerConnection.ServerStateNode_ATL_BlockInfo cbi = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequence;
@@ -641,7 +642,7 @@ namespace ZalteTro
         if (_pe.Records[i].Selected)
         {
           HWServerConnection.ServerStateNode_ATL_SequenceBlockInfo sbi = GetBlockByID(_pe.Records[i].BlockID);
-          if (sbi.Type.Value == (uint)EATLBlockType.eEpisodicPause || sbi.Type.Value == (uint)EATLBlockType.eSTEDAlignment)
+          if (sbi.Type.Value == (uint)EATLBlockType.eATLBlockPause || sbi.Type.Value == (uint)EATLBlockType.eSTEDAlignment)
             return true;
         }
       }
@@ -764,7 +765,7 @@ namespace ZalteTro
         if (sbi.OutTriggerOnDelay.Value > -1)
         {
           // For pauses, the delay trigger replaces any left label that was set above.
-          if (sbi.Type.Value == (uint)EATLBlockType.eEpisodicPause)
+          if (sbi.Type.Value == (uint)EATLBlockType.eATLBlockPause)
           {
             rc.LeftTriggerLabel = TriggerText(sbi.OutTriggerOnDelay.Value);
           }
@@ -887,10 +888,10 @@ namespace ZalteTro
     {
       bool show_it = false;
       if ((SelectedBlock != null) &&
-        (SelectedBlock.Type.Value == (uint)EATLBlockType.eSimpleFCSDef) &&
+        (SelectedBlock.Type.Value == (uint)EATLBlockType.eATLBlockFCS) &&
         (_pe.RecordSelectionCount < 2))
       {
-        if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)EATLUIMode.eUILDM)
+        if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (uint)EATLUIMode.eATLUIModeATL)
           show_it = true;
       }
       _MenuCommandShowFCSWizard.Visible = show_it;
@@ -898,12 +899,12 @@ namespace ZalteTro
 
     private void SetMenuCommandTriggerVisibility()
     {
-      bool invisible_for_mc = (ATL.ATLMode.Value == (uint)EATLUIMode.eUILDM)
+      bool invisible_for_mc = (ATL.ATLMode.Value == (uint)EATLUIMode.eATLUIModeATL)
           && (!CommonDataStructures.License.BaseLicenseHelper.HasLDMSupportInMatrixScreener());
       _MenuCommandTrigger.Visible = ((_pe.RecordSelectionCount < 2) &&
-        (SelectedBlock.Type.Value != (uint)EATLBlockType.eSequence)) &&
+        (SelectedBlock.Type.Value != (uint)EATLBlockType.eATLBlockSequence)) &&
         (!invisible_for_mc);
-      if ((SelectedBlock.Type.Value == (uint)EATLBlockType.eEpisodicPause) && !(HWServerConnection.ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Value))
+      if ((SelectedBlock.Type.Value == (uint)EATLBlockType.eATLBlockPause) && !(HWServerConnection.ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Value))
       { // issue 767/774
         _MenuCommandTrigger.Visible = false;
       }
@@ -915,12 +916,12 @@ namespace ZalteTro
 
     private void SetMenuCommandBestFocusVisibility()
     {
-      bool invisible_for_mc = (ATL.ATLMode.Value == (uint)EATLUIMode.eUILDM)
+      bool invisible_for_mc = (ATL.ATLMode.Value == (uint)EATLUIMode.eATLUIModeATL)
           && (!CommonDataStructures.License.BaseLicenseHelper.HasLDMSupportInMatrixScreener());
       _MenuCommandBestFocus.Visible = (!SelectedBlock.IsAutoFocusOnStart.Value &&
         (_BestFocusJobs > 0) &&
         (_pe.RecordSelectionCount > 0) &&
-        (SelectedBlock.Type.Value != (uint)EATLBlockType.eSequence) &&
+        (SelectedBlock.Type.Value != (uint)EATLBlockType.eATLBlockSequence) &&
         (!SelectedJobsContainPause()) &&
         (MouseOverBlock == null)) &&
         (!invisible_for_mc);
@@ -935,7 +936,7 @@ namespace ZalteTro
 
     private void SetMenuCommandLoopVisibility()
     {
-      bool invisible_for_mc = (ATL.ATLMode.Value == (uint)EATLUIMode.eUILDM)
+      bool invisible_for_mc = (ATL.ATLMode.Value == (uint)EATLUIMode.eATLUIModeATL)
           && (!CommonDataStructures.License.BaseLicenseHelper.HasLDMSupportInMatrixScreener());
       HWServerConnection.ServerStateNode_ATL_BlockInfo lbi = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequence;
       _MenuCommandDefineLoop.Visible =
@@ -948,15 +949,15 @@ namespace ZalteTro
     {
       try
       {
-        bool invisible_for_mc = (ATL.ATLMode.Value == (uint)EATLUIMode.eUILDM)
+        bool invisible_for_mc = (ATL.ATLMode.Value == (uint)EATLUIMode.eATLUIModeATL)
           && (!CommonDataStructures.License.BaseLicenseHelper.HasLDMSupportInMatrixScreener());
         SetMenuCommandTriggerVisibility();
         SetMenuCommandShowFCSVisibility();
         _MenuCommandRename.Visible = ((_pe.RecordSelectionCount < 2) && !SelectedBlockIsDefaultBlock);
         _MenuCommandChangePauseDuration.Visible = ((_pe.RecordSelectionCount < 2) &&
-          (SelectedBlock.Type.Value == (uint)EATLBlockType.eEpisodicPause) && !invisible_for_mc);
+          (SelectedBlock.Type.Value == (uint)EATLBlockType.eATLBlockPause) && !invisible_for_mc);
         _MenuCommandSave.Visible = ((_pe.RecordSelectionCount < 2) &&
-          (SelectedBlock.Type.Value != (uint)EATLBlockType.eEpisodicPause) && !invisible_for_mc);
+          (SelectedBlock.Type.Value != (uint)EATLBlockType.eATLBlockPause) && !invisible_for_mc);
         SetMenuCommandBestFocusVisibility();
         SetMenuCommandLoopVisibility();
         _MenuCommandRemove.Visible = _MenuCommandDelete.Visible = !SelectedBlockIsDefaultBlock && !invisible_for_mc;
@@ -1004,20 +1005,20 @@ namespace ZalteTro
     private void btnAppend_Click(object sender, EventArgs e)
     {
       _InsertButtonClicked = false;
-      _MenuCommandAddSequential.Visible = ((SystemType == EDataSource.eDataSourceLSM) && 
+      _MenuCommandAddSequential.Visible = ((SystemType == EDataSource.eDataSourceConfocal) && 
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysFull)) ||
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysStimulationOnly);
       bool b_confocal_support = HWServerConnection.ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Value;
       bool b_camera_support = HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Value;
       _MenuCommandAddConfocalJob.Visible = b_confocal_support;
-      _MenuCommandAddCameraJob.Visible = (b_camera_support && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (uint)EATLUIMode.eUIEPhysAcquire || // issue 798
+      _MenuCommandAddCameraJob.Visible = (b_camera_support && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (uint)EATLUIMode.eATLUIModeElectroPhysiology || // issue 798
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysStimulationOnly)));
     }
 
     private void btnInsert_Click(object sender, EventArgs e)
     {
       _InsertButtonClicked = true;
-      _MenuCommandAddSequential.Visible = ((SystemType == EDataSource.eDataSourceLSM) && 
+      _MenuCommandAddSequential.Visible = ((SystemType == EDataSource.eDataSourceConfocal) && 
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysFull)) ||
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysStimulationOnly);
     }
@@ -1281,7 +1282,7 @@ namespace ZalteTro
 
     private void ShowTriggerDialog()
     {
-      if (SelectedBlock.Type.Value == (uint)EATLBlockType.eEpisodicPause)
+      if (SelectedBlock.Type.Value == (uint)EATLBlockType.eATLBlockPause)
       {
         new Modules.ModuleEPPauseTriggerSettings(SelectedBlock).FloatPanel(MainFrame.Instance, true);
       }
@@ -1292,13 +1293,13 @@ namespace ZalteTro
           return;
         }
         EATLUIMode mode = (EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-        if (SystemType == EDataSource.eDataSourceLSM)
+        if (SystemType == EDataSource.eDataSourceConfocal)
         {
           new Modules.ModuleEPJobTriggerSettings(SelectedBlock).FloatPanel(MainFrame.Instance, true);
         }
         else
         {
-          if ((SystemType == EDataSource.eDataSourceFLUO) && (mode == EATLUIMode.eUIEPhysAcquire))
+          if ((SystemType == EDataSource.eDataSourceCamera) && (mode == EATLUIMode.eATLUIModeElectroPhysiology))
           {
             new Modules.ModuleEPWidefieldTriggers(SelectedBlock).FloatPanel(MainFrame.Instance, true);
           }
@@ -1312,10 +1313,10 @@ namespace ZalteTro
 
     private void ShowFCSWizard()
     {
-      if (SelectedBlock.Type.Value == (uint)EATLBlockType.eSimpleFCSDef)
+      if (SelectedBlock.Type.Value == (uint)EATLBlockType.eATLBlockFCS)
       {
         HWServerConnection.Command_ATL_SetSubMode cmd = new HWServerConnection.Command_ATL_SetSubMode();
-        cmd.eATLSubMode = EATLUIMode.eUILDMFCSWiz;
+        cmd.eATLSubMode = EATLUIMode.eATLUIModeWizardFCS;
         cmd.Do();
       }
     }

@@ -283,7 +283,7 @@ namespace LASAF.Modules
 				EWorkflowBar value = (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get();
 				// Moving to any workflow area other than Acquisition hides the dialog; it is
 				// hidden, not closed, so the form and its pages stay alive for the next show.
-				if(EWorkflowBar.Acquisition  != value)
+				if(EWorkflowBar.eWFB_Acquire  != value)
 				{
 					this.Hide();	
 				}

@@ -11,7 +11,7 @@ using VelmeTro.GUI;
 using TaldeVel;
 using SoftwarePatterns;
 using BRABETIX;
-using Viewer;
+using LASLife.Viewer;
 using Quantification;
 
 #endregion

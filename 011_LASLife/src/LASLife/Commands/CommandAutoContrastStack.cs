@@ -17,7 +17,7 @@ namespace LASLife.Commands
 		}
 
 		private ImageProcessing.FrameFilter m_FrameFilter = new ImageProcessing.FrameFilter();
-		private SoftwarePatterns.ITSubjectEntry<double> m_ProgressEntry = GUI.GUISubjectNode.Instance.Progress;
+		private SoftwarePatterns.ITSubjectEntry<double> m_ProgressEntry = GUISubject.GUISubjectNode.Instance.Progress;
 
 		protected override bool DoCommand()
 		{

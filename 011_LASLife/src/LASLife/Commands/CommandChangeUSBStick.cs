@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 using ResLibrary;
 using LASLife.Forms;
+using LASLife;
 
 ///////////////////////////////////////////////////////////////////////////////
 // Summary: A Command is a implementation of the COmmand design pattern. 

@@ -11,6 +11,7 @@ using ResLibrary;
 using VelmeTro.GUI;
 using LASLife.GUI;
 using SoftwarePatterns;
+using LASLife;
 
 namespace GUISubject.Commands
 {
@@ -64,7 +65,7 @@ namespace GUISubject.Commands
 						return false;
 					}
 					DialogExportAvi SettingsDialog = new DialogExportAvi();
-					SettingsDialog.FileName = obj.Name;
+					SettingsDialog.ElementName = obj.Name;
 					// Overlay options are hidden for anything that is not an image.
 					SettingsDialog.HideOverlays = !( obj is DMImage );
 					SettingsDialog.AnotationsAllowed = allowOverlays;

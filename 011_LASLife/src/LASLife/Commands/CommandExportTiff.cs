@@ -10,6 +10,7 @@ using SoftwarePatterns;
 using ResLibrary;
 using VelmeTro.GUI;
 using LASLife.GUI;
+using LASLife;
 
 namespace GUISubject.Commands
 {

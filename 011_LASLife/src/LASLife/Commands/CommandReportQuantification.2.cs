@@ -23,6 +23,9 @@ using LASLife.Modules;
 using LASLife.Viewer;
 using GUISubject;
 
+using GUISubject.Commands;
+using ScaleTransform = CommonDataStructures.ScaleTransform;
+
 namespace LASLife.Commands
 {
 	internal class CommandReportQuantification : Command
@@ -201,17 +204,17 @@ namespace LASLife.Commands
 			QuantificationChartContextMenu cm          =new QuantificationChartContextMenu(Entries);
 			QuantificationSingleChartObserver sco  =new QuantificationSingleChartObserver(Entries,ResultCollection.EventMarkers,ResultCollection.PositionMarkerAxisValue,ResultCollection.PositionMarkerEnabled);
 																						
-            ((LMSChartControl)sco).LMSContextMenu=cm;
+            ((RALVONOChartControl)sco).LMSContextMenu=cm;
 			((Control)sco).BackColor = VelmeTro.General.LMSColor.GrayWhite;
-            ((LMSChartControl)sco).ChartBackColor = Color.White;
-            ((LMSChartControl)sco).GridColor =VelmeTro.General.LMSColor.GrayWhite;
-              ((LMSChartControl)sco).ActivRanger = false;
+            ((RALVONOChartControl)sco).ChartBackColor = Color.White;
+            ((RALVONOChartControl)sco).GridColor =VelmeTro.General.LMSColor.GrayWhite;
+              ((RALVONOChartControl)sco).ActivRanger = false;
             string name="";
 			int Count=0;
 			foreach(GroupInfo gi in m_ResultGroups)
 			{
 				((Control)sco).Name=gi.Name;
-				((LMSChartControl)sco).ChartName=gi.Name;
+				((RALVONOChartControl)sco).ChartName=gi.Name;
 
 				ArrayList GraphList=new ArrayList();
 				foreach (ResultObject iro in gi.Entries)
@@ -227,7 +230,7 @@ namespace LASLife.Commands
 					// CSV and JPEG names share Count, which only rises for groups that have
 					// graphs, so Chart_0.csv always pairs with Chart_0.jpg.
 					string textname="Chart_"+Count+".csv";
-					ExportExcel2 ee = new ExportExcel2();
+					ExportExcel2 ee = new ExportExcel2(ParameterSafe_QuantificationExport.Instance.CVSExportInENEncoding);
                     ee.Export(GraphList, gi.Name, gi.DoNotShowSelector, Path + "\\" + textname,false);
 
 					// One chart control is reused for all groups; its name is set per group before

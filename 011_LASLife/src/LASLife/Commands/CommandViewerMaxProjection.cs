@@ -107,7 +107,7 @@ namespace LASLife.Commands
                     {
 						// The adapter links the filter to the shared progress display; the
 						// instance is not kept here.
-						new Process.ProcessFilterProgressAdapter( m_FastMaxProjectionFilter, GUI.GUISubjectNode.Instance.Progress );
+						new Process.ProcessFilterProgressAdapter( m_FastMaxProjectionFilter, GUISubject.GUISubjectNode.Instance.Progress );
 
 				  		m_FastMaxProjectionFilter.InputImage = (DMImage) element;
                         m_FastMaxProjectionFilter.GenerateOutputData();

@@ -1,7 +1,7 @@
 using System;
 
 using LASLife.Viewer;
-using LASLife.Viewer.ViewerControl;
+using static LASLife.Viewer.ViewerControl;
 
 using TaldeVel;
 using HWServerConnection;

@@ -12,6 +12,8 @@ using ImageProcessing;
 using LASLife.Process;
 using LASLife.GUI;
 using VelmeTro.Win32;
+using LASLife;
+using GUISubject.ParameterSafes;
 
 namespace GUISubject.Commands
 {

@@ -9,6 +9,8 @@ using CommonDataStructures;
 using ResLibrary;
 using LASLife.GUI;
 using VelmeTro.Win32;
+using LASLife;
+using GUISubject.ParameterSafes;
 
 namespace GUISubject.Commands
 {

@@ -15,6 +15,7 @@ using SpectralDataBaseSpectrum = CommonDataStructures.SpectralDataBase.Spectrum;
 using BRABETIX;
 using VelmeTro.SubControls;
 using LASLife.Forms;
+using LASLife;
 
 namespace GUISubject.Commands
 {
@@ -1220,7 +1221,7 @@ namespace GUISubject.Commands
 					try
 					{
 						double rfc = System.Convert.ToDouble(relFocCorZPosition, m_formatter);
-						CommonDataStructures.SISystem.RALVONOQuantity quantity = new CommonDataStructures.SISystem.RALVONOQuantity();
+						CommonDataStructures.SISystem.LMSQuantity quantity = new CommonDataStructures.SISystem.LMSQuantity();
 						quantity.BaseUnit = "m";
 						quantity.Value = rfc;
 						quantity.ForceNiceTableOutput = true;
@@ -1288,7 +1289,7 @@ namespace GUISubject.Commands
 					{
 						lengthValue = System.Convert.ToDouble(value, this.m_formatter);
 
-						CommonDataStructures.SISystem.RALVONOQuantity length = new CommonDataStructures.SISystem.RALVONOQuantity();
+						CommonDataStructures.SISystem.LMSQuantity length = new CommonDataStructures.SISystem.LMSQuantity();
 						length.BaseUnit = BaseUnit;
 						length.Value = lengthValue;
 						// Length is rescaled to a readable SI prefix; MagExponent records that
@@ -1878,7 +1879,7 @@ namespace GUISubject.Commands
 					double val = 0.0;
 
 					val = System.Convert.ToDouble(value, this.m_formatter);
-					CommonDataStructures.SISystem.RALVONOQuantity length = new CommonDataStructures.SISystem.RALVONOQuantity();
+					CommonDataStructures.SISystem.LMSQuantity length = new CommonDataStructures.SISystem.LMSQuantity();
 					length.BaseUnit = BaseUnit;
 					length.Value = val;
 					length.ForceNiceTableOutput = true;

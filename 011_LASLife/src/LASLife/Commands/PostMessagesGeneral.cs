@@ -68,7 +68,7 @@ namespace GUISubject.Commands
         {
             // The floating dye configuration is selected and propagated before the message fires,
             // so its handler finds that configuration.
-            LASLife.GUI.GUISubjectNode.Instance.ConfigID.Set("Dyes-Floating");
+            GUISubject.GUISubjectNode.Instance.ConfigID.Set("Dyes-Floating");
             SoftwarePatterns.SubjectManager.Update();
 
             PostMessage_AddNewSpectrumToDataBase aPM = new PostMessage_AddNewSpectrumToDataBase(this.Graph, this.NameSuggestion, this.Emission);
@@ -101,7 +101,7 @@ namespace GUISubject.Commands
                 // Any failure while building the list is only traced and the command still reports
                 // success.
                 System.Collections.ArrayList dynam = CommonDataStructures.SpectralDataBase.SpectralDataBase.Instance.GetNiceDisplayList();
-                LASLife.GUI.GUISubjectNode.Instance.NiceDyeNameDisplayList.Set(dynam);
+                GUISubject.GUISubjectNode.Instance.NiceDyeNameDisplayList.Set(dynam);
                 SoftwarePatterns.SubjectManager.Update();
             }
             catch (System.Exception e)

@@ -5,7 +5,6 @@ using HWServerConnection;
 using VelmeTro.GUI;
 using BRABETIX;
 using LASLife.GUI;
-using UpdaterLink;
 
 namespace LASLife.Configuration
 {

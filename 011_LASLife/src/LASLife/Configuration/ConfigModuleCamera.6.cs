@@ -3,9 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using RALVONO = VelmeTro.GUI;
-using RALVONOComponents = VelmeTro.Common.GUIComponents;
-using RALVONODogs = VelmeTro.Common.GUIDogs;
-using HardwareObjects = VelmeTro.MxControl.HardwareObjects;
 using VelmeTro.GUI;
 using VelmeTro.General;
 

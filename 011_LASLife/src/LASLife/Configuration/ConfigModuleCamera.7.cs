@@ -9,10 +9,7 @@ using ResLibrary;
 
 using GUILogic;
 using GUISubject;
-using LMSConfocalImageList = Alrinor.LASAF.Wrapper.LMSConfocalImageList;
-using LMSConfocalImageStorage = Alrinor.LASAF.Wrapper.LMSConfocalImageStorage;
 using System.Web;
-using AlrinorRemoteCare;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using SoftwarePatterns;

@@ -394,26 +394,26 @@ namespace LASLife.Configuration
 
 				switch ( (BRABETIX.ETriggerQualifier)TriggerChannel  )
 				{
-					case BRABETIX.ETriggerQualifier.NoTrigger:
-					case BRABETIX.ETriggerQualifier.IN0:
-					case BRABETIX.ETriggerQualifier.IN1:
-					case BRABETIX.ETriggerQualifier.IN2:
-					case BRABETIX.ETriggerQualifier.IN3:
-					case BRABETIX.ETriggerQualifier.IN4:
-					case BRABETIX.ETriggerQualifier.IN5:
+					case BRABETIX.ETriggerQualifier.eNoTrigger:
+					case BRABETIX.ETriggerQualifier.eInTrigger1:
+					case BRABETIX.ETriggerQualifier.eInTrigger2:
+					case BRABETIX.ETriggerQualifier.eInTrigger3:
+					case BRABETIX.ETriggerQualifier.eInTrigger4:
+					case BRABETIX.ETriggerQualifier.eInTrigger5:
+					case BRABETIX.ETriggerQualifier.eInTrigger6:
 						xLabel = m_LabelINTriggerChannel.Left;
 						xCandidate = m_LabelPulseForm1.Left;
 						TriggerChannelPosY = yIN;
 						break;
 						
-					case BRABETIX.ETriggerQualifier.OUT0:
-					case BRABETIX.ETriggerQualifier.OUT1:
-					case BRABETIX.ETriggerQualifier.OUT2:
-					case BRABETIX.ETriggerQualifier.OUT3:
-					case BRABETIX.ETriggerQualifier.OUT4:
-					case BRABETIX.ETriggerQualifier.OUT5:
-					case BRABETIX.ETriggerQualifier.OUT6:
-					case BRABETIX.ETriggerQualifier.OUT7:
+					case BRABETIX.ETriggerQualifier.eOutTrigger1:
+					case BRABETIX.ETriggerQualifier.eOutTrigger2:
+					case BRABETIX.ETriggerQualifier.eOutTrigger3:
+					case BRABETIX.ETriggerQualifier.eOutTrigger4:
+					case BRABETIX.ETriggerQualifier.eOutTrigger5:
+					case BRABETIX.ETriggerQualifier.eOutTrigger6:
+					case BRABETIX.ETriggerQualifier.eOutTrigger7:
+					case BRABETIX.ETriggerQualifier.eOutTrigger8:
 						xLabel = m_LabelOUTTriggerChannel.Left;
 						xCandidate = m_LabelPulseForm2.Left;
 						TriggerChannelPosY = yOUT;
@@ -466,24 +466,24 @@ namespace LASLife.Configuration
 				
 				switch ( (BRABETIX.ETriggerQualifier)TriggerChannel  )
 				{
-					case BRABETIX.ETriggerQualifier.NoTrigger:
-					case BRABETIX.ETriggerQualifier.IN0:
-					case BRABETIX.ETriggerQualifier.IN1:
-					case BRABETIX.ETriggerQualifier.IN2:
-					case BRABETIX.ETriggerQualifier.IN3:
-					case BRABETIX.ETriggerQualifier.IN4:
-					case BRABETIX.ETriggerQualifier.IN5:
+					case BRABETIX.ETriggerQualifier.eNoTrigger:
+					case BRABETIX.ETriggerQualifier.eInTrigger1:
+					case BRABETIX.ETriggerQualifier.eInTrigger2:
+					case BRABETIX.ETriggerQualifier.eInTrigger3:
+					case BRABETIX.ETriggerQualifier.eInTrigger4:
+					case BRABETIX.ETriggerQualifier.eInTrigger5:
+					case BRABETIX.ETriggerQualifier.eInTrigger6:
 						yIN = panel.Bottom + 10;
 						break;
 						
-					case BRABETIX.ETriggerQualifier.OUT0:
-					case BRABETIX.ETriggerQualifier.OUT1:
-					case BRABETIX.ETriggerQualifier.OUT2:
-					case BRABETIX.ETriggerQualifier.OUT3:
-					case BRABETIX.ETriggerQualifier.OUT4:
-					case BRABETIX.ETriggerQualifier.OUT5:
-					case BRABETIX.ETriggerQualifier.OUT6:
-					case BRABETIX.ETriggerQualifier.OUT7:
+					case BRABETIX.ETriggerQualifier.eOutTrigger1:
+					case BRABETIX.ETriggerQualifier.eOutTrigger2:
+					case BRABETIX.ETriggerQualifier.eOutTrigger3:
+					case BRABETIX.ETriggerQualifier.eOutTrigger4:
+					case BRABETIX.ETriggerQualifier.eOutTrigger5:
+					case BRABETIX.ETriggerQualifier.eOutTrigger6:
+					case BRABETIX.ETriggerQualifier.eOutTrigger7:
+					case BRABETIX.ETriggerQualifier.eOutTrigger8:
 						yOUT = panel.Bottom + 10;
 						break;
 				}
@@ -705,8 +705,8 @@ namespace LASLife.Configuration
 		}
 
 		/// <summary>
-		/// Maps a trigger qualifier to a one-based label, so IN0 becomes "IN 1" and OUT7 becomes
-		/// "OUT 8". NoTrigger and unknown values give an empty string. Since the label also serves
+		/// Maps a trigger qualifier to its label, so eInTrigger1 becomes "IN 1" and eOutTrigger8 becomes
+		/// "OUT 8". eNoTrigger and unknown values give an empty string. Since the label also serves
 		/// as the radio button Name, it acts as the lookup key in OnRadioButtonCheckedChanged.
 		/// </summary>
 		private string GetTriggerText(BRABETIX.ETriggerQualifier eTrigger)
@@ -714,51 +714,51 @@ namespace LASLife.Configuration
 			string text = "";
 			switch ( eTrigger  )
 			{
-				case BRABETIX.ETriggerQualifier.NoTrigger:
+				case BRABETIX.ETriggerQualifier.eNoTrigger:
 					text = "";
 					break;
 
-				case BRABETIX.ETriggerQualifier.IN0:
+				case BRABETIX.ETriggerQualifier.eInTrigger1:
 					text = "IN 1";
 					break;
-				case BRABETIX.ETriggerQualifier.IN1:
+				case BRABETIX.ETriggerQualifier.eInTrigger2:
 					text = "IN 2";
 					break;
-				case BRABETIX.ETriggerQualifier.IN2:
+				case BRABETIX.ETriggerQualifier.eInTrigger3:
 					text = "IN 3";
 					break;
-				case BRABETIX.ETriggerQualifier.IN3:
+				case BRABETIX.ETriggerQualifier.eInTrigger4:
 					text = "IN 4";
 					break;
-				case BRABETIX.ETriggerQualifier.IN4:
+				case BRABETIX.ETriggerQualifier.eInTrigger5:
 					text = "IN 5";
 					break;
-				case BRABETIX.ETriggerQualifier.IN5:
+				case BRABETIX.ETriggerQualifier.eInTrigger6:
 					text = "IN 6";
 					break;
 
-				case BRABETIX.ETriggerQualifier.OUT0:
+				case BRABETIX.ETriggerQualifier.eOutTrigger1:
 					text = "OUT 1";
 					break;
-				case BRABETIX.ETriggerQualifier.OUT1:
+				case BRABETIX.ETriggerQualifier.eOutTrigger2:
 					text = "OUT 2";
 					break;
-				case BRABETIX.ETriggerQualifier.OUT2:
+				case BRABETIX.ETriggerQualifier.eOutTrigger3:
 					text = "OUT 3";
 					break;
-				case BRABETIX.ETriggerQualifier.OUT3:
+				case BRABETIX.ETriggerQualifier.eOutTrigger4:
 					text = "OUT 4";
 					break;
-				case BRABETIX.ETriggerQualifier.OUT4:
+				case BRABETIX.ETriggerQualifier.eOutTrigger5:
 					text = "OUT 5";
 					break;
-				case BRABETIX.ETriggerQualifier.OUT5:
+				case BRABETIX.ETriggerQualifier.eOutTrigger6:
 					text = "OUT 6";
 					break;
-				case BRABETIX.ETriggerQualifier.OUT6:
+				case BRABETIX.ETriggerQualifier.eOutTrigger7:
 					text = "OUT 7";
 					break;
-				case BRABETIX.ETriggerQualifier.OUT7:
+				case BRABETIX.ETriggerQualifier.eOutTrigger8:
 					text = "OUT 8";
 					break;
 

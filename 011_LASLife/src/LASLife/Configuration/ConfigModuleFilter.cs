@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GUISubject;
-using GUISubject.Enums;
-using GUISubject.Subjects;
 using GUISubject.SubjectNodes;
 using MacroInterface;
 using LASLife.Configuration;

@@ -3,12 +3,6 @@ using System.Drawing;
 using System.Diagnostics;
 using System.Windows.Forms;
 
-using LMSScopeImage = TaldeVel.SchemaClasses.ScopeImageLib.Image;
-using LMSImageSizes = TaldeVel.SchemaClasses.ScopeImageLib.ImageSizes;
-using LMSDimensionSizes = TaldeVel.SchemaClasses.ScopeImageLib.DimensionSizes;
-using LMSDimensionDescriptions = TaldeVel.SchemaClasses.ScopeImageLib.DimensionDescriptions;
-using LMSChannelDescriptions = TaldeVel.SchemaClasses.ScopeImageLib.ChannelDescriptions;
-using LMSImageDescription = TaldeVel.SchemaClasses.ScopeImageLib.ImageDescription;
 using LASLife.Configuration;
 namespace LASLife.Configuration
 {

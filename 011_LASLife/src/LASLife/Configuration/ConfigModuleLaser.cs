@@ -228,7 +228,7 @@ namespace LASLife.Configuration
     {
       // Position of Val within Min..Max as a percent, clamped to 0..100. Val 250 with Min 0 and
       // Max 1000 gives 25; values outside the range stick at 0 or 100.
-      return LMSTools.Limiter<float>.Limit((Val - Min) / (float)(Max - Min) * 100, 0f, 100f);
+      return RALVONOTools.Limiter<float>.Limit((Val - Min) / (float)(Max - Min) * 100, 0f, 100f);
     }
 
     private int PercentalPowerTarget(HWServerConnection.ServerStateNode_Laser Laser)
@@ -582,8 +582,8 @@ namespace LASLife.Configuration
       LMSLabel lmsLabel_Percentage = new LMSLabel();
       
       // Both limits are clamped to 0..100 because the slider and its text box work in percent.
-      SliderControl.Minimum = LMSTools.Limiter<int>.Limit((int)(double)LaserNode.OutputPowerMin.Get(), 0, 100);
-      SliderControl.Maximum = LMSTools.Limiter<int>.Limit((int)(double)LaserNode.OutputPowerMax.Get(), 0, 100);
+      SliderControl.Minimum = RALVONOTools.Limiter<int>.Limit((int)(double)LaserNode.OutputPowerMin.Get(), 0, 100);
+      SliderControl.Maximum = RALVONOTools.Limiter<int>.Limit((int)(double)LaserNode.OutputPowerMax.Get(), 0, 100);
       // Initial slider position is the device value scaled into OutputPowerMin..OutputPowerMax. It
       // is rounded the same way as in OnUpdateObserver. With a device range of 0..1000, a value of
       // 250 and a power range of 0..100, the slider starts at 25.

@@ -11,8 +11,8 @@ using VelmeTro.GUI;
 
 using HWServerConnection;
 using LASLife.Modules;
-using Viewer;
-using Viewer.Forms;
+using LASLife.Viewer;
+using LASLife.Viewer.Forms;
 
 using ResLibrary;
 

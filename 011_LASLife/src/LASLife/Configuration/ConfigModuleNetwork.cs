@@ -6,7 +6,6 @@ using SoftwarePatterns;
 using So = SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.General;
-using VelmeTro.Resources;
 
 
 using MS;

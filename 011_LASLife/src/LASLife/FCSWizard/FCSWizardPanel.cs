@@ -485,7 +485,7 @@ namespace LASLife.FCSWizard
                
                 // Only the FCS setup step starts with the crosshair and blocked lines. The
                 // measurement step does not set them here.
-                if( initStep == EFCS_Step.eFCS_BaseplatePage )
+                if( initStep == EFCS_Step.eFCS_StepFCSSetup )
                 {
                     DisableAOTFlines();
                     CreateCrosshair();
@@ -506,16 +506,16 @@ namespace LASLife.FCSWizard
             string strStep = "";
             switch( eStep )
             {
-                case EFCS_Step.eFCS_OverviewPage:
+                case EFCS_Step.eFCS_StepOverview:
                     strStep = "Overview";
                     break;
-                case EFCS_Step.eFCS_BeamparkPage:
+                case EFCS_Step.eFCS_StepImagingSetup:
                     strStep = "Setup Imaging";
                     break;
-                case EFCS_Step.eFCS_BaseplatePage:
+                case EFCS_Step.eFCS_StepFCSSetup:
                     strStep = "Setup FCS";
                     break;
-                case EFCS_Step.eFCS_FretPage:
+                case EFCS_Step.eFCS_StepMeasurement:
                     strStep = "Measurement";
                     break;
             }

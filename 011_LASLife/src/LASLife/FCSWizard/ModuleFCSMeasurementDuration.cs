@@ -98,7 +98,7 @@ namespace LASLife.FCSWizard
                 EFCS_Step stepCurrent = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
                 // Controls are locked only during the acquisition step; in any other step the
                 // running state is ignored.
-                if (stepCurrent == EFCS_Step.EFCS_STEP_ACQ)
+                if (stepCurrent == EFCS_Step.eFCS_StepMeasurement)
                 {
                     if (bIsRunning)
                     {

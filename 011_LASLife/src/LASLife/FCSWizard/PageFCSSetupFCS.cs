@@ -129,9 +129,9 @@ namespace LASLife.FCSWizard
         {
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady))
             {
-                // Each change below acts only while the wizard is on the ADJUST step.
+                // Each change below acts only while the wizard is on the FCS setup step.
                 EFCS_Step step = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
-                if (step == EFCS_Step.ADJUST)
+                if (step == EFCS_Step.eFCS_StepFCSSetup)
                 {
                     // Restores the crosshair that the scan buttons saved before starting, once the
                     // new FCS job image is ready.
@@ -146,7 +146,7 @@ namespace LASLife.FCSWizard
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ScanState))
             {
                 EFCS_Step step = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
-                if (step == EFCS_Step.ADJUST)
+                if (step == EFCS_Step.eFCS_StepFCSSetup)
                 {
                     CheckButtons();
                 }
@@ -156,7 +156,7 @@ namespace LASLife.FCSWizard
             {
                 bool isRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
                 EFCS_Step step = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
-                if (step == EFCS_Step.ADJUST)
+                if (step == EFCS_Step.eFCS_StepFCSSetup)
                 {
                     if (isRunning)
                     {

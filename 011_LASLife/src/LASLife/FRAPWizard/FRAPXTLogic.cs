@@ -147,7 +147,7 @@ namespace LASLife.FRAPWizard
                     {
                         // Change TSeries measurement on show results...default for version 2.3.0
                         Quantification.QuanificationLogic.Instance.QuantifyEntries.CurrentQuantifyTool.Set(EQuantifyQuantifyToolType.Intensity);
-                        Quantification.QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.TSeries);
+                        Quantification.QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.Intensity);
 
                         // NOW WE FIND THE AVI TSeries STATISTICS DATA BLOCK IF IT'S SELECTED...
                         // MOVE SELECTION TO PARENT...TO THE EXPERIMENT ROOT !!!

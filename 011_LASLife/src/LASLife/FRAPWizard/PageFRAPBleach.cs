@@ -376,7 +376,7 @@ namespace LASLife.FRAPWizard
             // entries are not inspected.
             foreach (ServerStateNode_AOTF aotfNode in ServerStateNode_Root.Instance.Confocal.AOTFList)
             {
-                if (aotfNode.AOTFeType.Value == (int)EAOTFeType.eWhiteLaser)
+                if (aotfNode.AOTFeType.Value == (int)EAotfQualifier.eSupercontinuumVisible)
                 {
                     m_ModuleWhiteLaser = new ModuleWhiteLaser();
                     // This runs before the module is added to the tab page, so the initial

@@ -563,7 +563,7 @@ namespace LASLife.FRETWizard
                         // This switches quantification to average intensity, the measurement the
                         // calculation step works with.
                         QuanificationLogic.Instance.QuantifyEntries.CurrentQuantifyTool.Set(EQuantifyQuantifyToolType.eQuantify_Analyser_Quantify);
-                        QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.QuantifyAvgIntensity);
+                        QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.Intensity);
 
                         updateCalculation = true;
 

@@ -10,6 +10,7 @@ namespace LASLife.FRETWizard
 	using System.Drawing;
 	using VelmeTro.General;
 	using ResLibrary;
+	using LASLife.Modules;
 
 	/// <summary>
 	/// This module displays the window for the statistics of

@@ -11,6 +11,7 @@ namespace LASLife.Forms
     using VelmeTro.GUI;
     using SoftwarePatterns;
     using HWServerConnection;
+    using GUISubject;
 
     /// <summary>
     /// Dialog for defining and removing loops in the current sequence.

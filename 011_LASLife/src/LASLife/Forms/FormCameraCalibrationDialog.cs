@@ -2,7 +2,7 @@ using CommonDataStructures.SISystem;
 using HWServerConnection;
 using VelmeTro.GUI;
 using SoftwarePatterns;
-using Viewer.Commands;
+using LASLife.Commands;
 using CommonDataStructures.ROIs;
 using GUISubject;
 using System;

@@ -524,7 +524,7 @@ namespace LASLife.Forms
                 // FLIM only locks the controls when the detector is a FLIM detector and FLIM is
                 // also active on it.
                 IsFlimDet &= m_DetectorNode.IsFlimDetectorActive.Value;
-                bool IsPhotonCounting = ((EAcquisitionModeKind)m_DetectorNode.AcquisitionMode.Value == EAcquisitionModeKind.Photon) ? true : false;
+                bool IsPhotonCounting = ((EDetectorAcquisitionMode)m_DetectorNode.AcquisitionMode.Value == EDetectorAcquisitionMode.PhotonCounting) ? true : false;
 
                 // ***********  Show / Set Offset-Values  ***********
 
@@ -577,7 +577,7 @@ namespace LASLife.Forms
                     m_TextBoxGain.Enabled = !IsPhotonCounting; 
                    
                     m_LabelGain.Text = "Gain :";
-                    if ((EAcquisitionModeKind)m_DetectorNode.AcquisitionMode.Value == EAcquisitionModeKind.Photon)
+                    if ((EDetectorAcquisitionMode)m_DetectorNode.AcquisitionMode.Value == EDetectorAcquisitionMode.PhotonCounting)
                     {
                         // In photon counting the gain has no meaning, so " -- " is shown instead
                         // of a number.

@@ -13,6 +13,7 @@ using LASLife.GUI;
 using ImageProcessing;
 using TaldeVel;
 using VelmeTro.GUI;
+using GUISubject;
 
 namespace LASLife.Forms {
 	/// <summary>

@@ -10,6 +10,7 @@ using VelmeTro.General;
 using CommonDataStructures.ROIs;
 using LASLife.GUI;
 using ResLibrary;
+using GUISubject;
 
 namespace LASLife.Forms
 {

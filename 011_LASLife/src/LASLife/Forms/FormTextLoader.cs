@@ -17,7 +17,7 @@ namespace LASLife.Forms
 	public class FormTextLoader : LMSForm
 	{
 		private IObserver m_Observer = null;
-		private LASLife.GUI.GUISubjectNode m_GUISubject = null;
+		private GUISubject.GUISubjectNode m_GUISubject = null;
 		private string m_folder="";
 		private VelmeTro.GUI.RALVONOTextBox textArea;
 		private VelmeTro.GUI.LMSButton cancelButton;
@@ -32,7 +32,7 @@ namespace LASLife.Forms
 
 		public FormTextLoader()
 		{
-			m_GUISubject	 = LASLife.GUI.GUISubjectNode.Instance;
+			m_GUISubject	 = GUISubject.GUISubjectNode.Instance;
 			m_Observer		 = SubjectManager.CreateObserver("FormTextLoader");
 			// Required for Windows Form Designer support
 			//

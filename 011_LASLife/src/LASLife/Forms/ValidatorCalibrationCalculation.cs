@@ -7,7 +7,7 @@ using GUISubject;
 using GUISubject.SubjectNodes;
 using SoftwarePatterns;
 using HWServerConnection;
-using Viewer.Commands;
+using LASLife.Commands;
 using TaldeVel;
 using CommonDataStructures;
 using ROIs = CommonDataStructures.ROIs;
@@ -24,6 +24,15 @@ namespace LASLife.Forms
 	/// </summary>
 	public class ValidatorCalibrationCalculation : IDisposable
 	{
+		/// <summary>
+		/// Index of the image dimension of each axis in the image description.
+		/// </summary>
+		private enum Axis
+		{
+			X = 0,
+			Y = 1
+		}
+
 		private IValidator m_CalibrationValidator;
 		private FormCameraCalibrationDialog.CalibrationDataEntries m_DataEntries;
 		private ITSubjectEntry<ObjectChangeDescription> m_ROISetStatus;

@@ -124,7 +124,7 @@ namespace LASLife.NewFCSWizard
             {
                 string strAOTFType = (string)aot.AOTFType.Get();
                 EAotfQualifier aotfQ = (EAotfQualifier)((int)aot.AOTFeType.Get());
-                if (aotfQ == EAotfQualifier.AQ_MAIN_VIS)
+                if (aotfQ == EAotfQualifier.eVisible)
                 {
                     ServerStateNode_AOTFLaserLine laserLine = (ServerStateNode_AOTFLaserLine)aot[nPos++];
                     nNum = (int)laserLine.WaveLength.Get();

@@ -892,7 +892,7 @@ namespace LASLife.NewFCSWizard
                 scanAllowed = true;
 
             //check license:
-            scanAllowed = scanAllowed && RALVONOLicense.IsValid(ProductCodes.FLI);
+            scanAllowed = scanAllowed && LMSLicense.IsValid(ProductCodes.FLI);
             scanAllowed = scanAllowed && !(bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
             return scanAllowed;
         }

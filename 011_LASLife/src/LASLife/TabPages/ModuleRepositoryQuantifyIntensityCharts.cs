@@ -101,7 +101,7 @@ namespace LASLife.TabPages
 			if( m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode) )
 			{
 				m_EventMonitorPanel.Visible = false;
-				ATLModes mode = (ATLModes)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
+				BRABETIX.EATLUIMode mode = (BRABETIX.EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 			}
 		}
 
@@ -141,7 +141,7 @@ namespace LASLife.TabPages
 		/// </summary>
 		protected void CreateModules()
 		{
-			ATLModes mode = (ATLModes)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
+			BRABETIX.EATLUIMode mode = (BRABETIX.EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 			m_DisplayPanel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			m_DisplayPanel.BackColor = Color.Transparent;
 			m_DisplayPanel.Location = new Point(8,8);
@@ -158,7 +158,7 @@ namespace LASLife.TabPages
 			this.lmsCollapsibleSplitter1 = new VelmeTro.GUI.LMSCollapsibleSplitter();
 			this.lmsCollapsibleSplitter1.AnimationDelay = 20;
 			this.lmsCollapsibleSplitter1.AnimationStep = 20;
-			this.lmsCollapsibleSplitter1.BorderStyle3D = System.Windows.Forms.Border3DStyle.Flat;
+			this.lmsCollapsibleSplitter1.BorderStyle3D = false;
 			// The splitter hides and shows the event monitor panel when it collapses or expands.
 			this.lmsCollapsibleSplitter1.ControlToHide = m_EventMonitorPanel;
 			this.lmsCollapsibleSplitter1.Cursor = System.Windows.Forms.Cursors.Hand;

@@ -19,6 +19,7 @@ using LASLife.Forms;
 using VelmeTro.SubControls;
 using LASLife.TabPages;
 using VelmeTro.GUI;
+using GUISubject;
 
 
 

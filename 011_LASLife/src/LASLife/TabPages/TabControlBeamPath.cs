@@ -279,7 +279,7 @@ namespace LASLife.TabPages
                 cmd.Activate = uActivate;
                 // Blocks for up to 1000 ms until IsSTEDActive reflects the command. The returned
                 // flag is what the caller compares with the requested state.
-                return RALVONOCommand.DoSync(cmd, HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive, 1000);
+                return LMSCommand.DoSync(cmd, HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive, 1000);
             }
             // Without STED hardware no command is sent and true is returned.
             return true;

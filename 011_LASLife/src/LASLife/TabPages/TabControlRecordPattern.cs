@@ -13,6 +13,7 @@ using SoftwarePatterns;
 using LASLife.GUI;
 using LASLife.Modules;
 using LASLife.Forms;
+using GUISubject;
 
 namespace LASLife.TabPages
 {

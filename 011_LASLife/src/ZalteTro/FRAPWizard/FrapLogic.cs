@@ -198,7 +198,7 @@ namespace LASLife.FRAPWizard {
 
           if (step == BRABETIX.EFRAPStep.Quantify) {
             QuanificationLogic.Instance.QuantifyEntries.CurrentQuantifyTool.Set(EQuantifyQuantifyToolType.End);
-            QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.ROI);
+            QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.Intensity);
             int selectedElementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
             // Element IDs 0 and 1 are skipped, so no parent lookup is done for them.
             if (selectedElementID != 0 && selectedElementID != 1) {
