@@ -50,7 +50,8 @@ namespace CommonDataStructures
     eWFB_Configuration = 1,
     eWFB_Acquire = 2,
     eWFB_Process = 3,
-    eWFB_Quantify = 4
+    eWFB_Quantify = 4,
+    LAS = 5
   }
 
   public enum EnumXOrigin

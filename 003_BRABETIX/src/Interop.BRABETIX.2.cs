@@ -108,6 +108,32 @@ namespace BRABETIX {
         eATLBlockFLIM = 11,
         
         eATLBlockWellPlateScreening = 12,
+        
+        eATL_SEQUENCE_MACRO = 13,
+        
+        ATLBlockType_LastBlockMark = 14,
+        
+        Selector = 15,
+        
+        RegionOperation = 16,
+        
+        Measurement = 17,
+        
+        Pattern = 18,
+        
+        Calibration = 19,
+        
+        UserScan = 20,
+        
+        Definition = 21,
+        
+        Frame = 22,
+        
+        TCSHL_ATL_Block_StackedTime = 23,
+        
+        eATL_SEQUENCE_LAPSE = 24,
+        
+        eATL_SEQUENCE_TILE_SCAN = 25,
     }
     
     public enum EATLSettingType : int {
@@ -148,6 +174,50 @@ namespace BRABETIX {
         eATLUIModeWizardFCS = 28,
         
         eATLUIModeWizardFLIM = 29,
+        
+        GIST = 30,
+        
+        eFcsPulsedInterleavedExcitation = 31,
+        
+        eFcsTiming = 32,
+        
+        eFRET = 33,
+        
+        eFRETJ = 34,
+        
+        eFLIM_DFLIM = 35,
+        
+        eFLIM_AOBS_DFLIM = 36,
+        
+        SPCCh2Active = 37,
+        
+        SPCCh3Active = 38,
+        
+        LS = 39,
+        
+        SingleMode = 40,
+        
+        ATLUIMODE_ALTA = 41,
+        
+        EUM_Macro = 42,
+        
+        T_EATLUIMODE_UIMODE_DISABLED = 43,
+        
+        T_EATLUIMODE_UIMODE_ADVANCED = 44,
+        
+        IM_Timed = 45,
+        
+        ACCURATE_COLOC = 46,
+        
+        Suoa = 47,
+        
+        eATL_MODE_RP = 48,
+        
+        eATL_ON_EDITING = 49,
+        
+        eMatrixScreenerMode = 50,
+        
+        Bleaching = 51,
     }
     
     /// <summary>
@@ -182,11 +252,17 @@ namespace BRABETIX {
         
         eVisibleAndUV = 40,
         
+        eTypeTandemAOTF = 41,
+        
         eMP = 50,
         
         eMP2 = 51,
         
         eBS = 60,
+        
+        BEAMSPLITTER_MP1 = 61,
+        
+        BEAMSPLITTER_MP2 = 62,
         
         eChaserVisible = 70,
         
@@ -194,9 +270,81 @@ namespace BRABETIX {
         
         eSupercontinuumVisible = 90,
         
+        TL_AOTF_QUALIFIER_FROM_SWITCH_SCANNER_CH = 91,
+        
         eAOM = 100,
         
         ePulsed635Vis = 101,
+        
+        LASER_LINE_AND_FREQUENCY = 102,
+        
+        WLL_CHANNEL_AND_FREQUENCY = 103,
+        
+        EAQ_STED0 = 110,
+        
+        EAQ_STED1 = 111,
+        
+        EAQ_STED2 = 112,
+        
+        EAQ_STED3 = 113,
+        
+        AOTFQUAL_LASER_STED = 114,
+        
+        eAOTFQualifierFSOPO = 130,
+        
+        OPOLaser = 131,
+        
+        AOTFQUAL_CARS = 132,
+        
+        AOTFQUAL_FS_DELAY = 133,
+        
+        AOTFQUAL_FS_PUMP = 134,
+        
+        AOTFQUAL_FS_STOKES = 135,
+        
+        eAOTF_IMAGING = 136,
+        
+        eAOTF_PHOTO = 137,
+        
+        eAOTF_FLUOCONFOCAL = 138,
+        
+        DIA_LIGHT_FLASH_10107 = 10107,
+        
+        LAMP_ON_OFF_10108 = 10108,
+        
+        MONO_MONO_HG_10109 = 10109,
+        
+        MONO_MONO_FL_10110 = 10110,
+        
+        MONO_COAX_ILLUM_10111 = 10111,
+        
+        MONO_COAX_ILLUM_HG_10112 = 10112,
+        
+        MONO_COAX_ILLUM_FL_10113 = 10113,
+        
+        MONO_TRANSMITTED_LIGHT_10114 = 10114,
+        
+        MONO_FILTER_WHEEL_10115 = 10115,
+        
+        MONO_LIGHT_PATH_LAMP_HG_10116 = 10116,
+        
+        MONO_LIGHT_PATH_LAMP_FL_10117 = 10117,
+        
+        MONO_PET_10118 = 10118,
+        
+        MONO_PET_10119 = 10119,
+        
+        FB_OPT_COMPONENT_FLUORESCENCE = 10120,
+        
+        MONO_FILTER_WHEEL_FLUORESCENCE = 10121,
+        
+        MONO_PET_ANA_10122 = 10122,
+        
+        MONO_FILTER_WHEEL_LAMP = 10123,
+        
+        DMS_10209 = 10209,
+        
+        DMS_401_10213 = 10213,
     }
     
     public enum EAutoFocusHSConfigMode : int {
@@ -260,6 +408,8 @@ namespace BRABETIX {
         eAutoFocusModeEveryChannel = 1,
         
         eAutoFocusModeFirstChannelOnly = 2,
+        
+        StandardRecall = 3,
     }
     
     /// <summary>
@@ -664,6 +814,16 @@ namespace BRABETIX {
         eDataSourceConfocal = 0,
         
         eDataSourceCamera = 1,
+        
+        eOnlineDataPoints = 2,
+        
+        FilesOnHD = 3,
+        
+        Online_SYNC = 4,
+        
+        Transmitted = 5,
+        
+        eDS_AS = 6,
     }
     
     /// <summary>
@@ -717,6 +877,22 @@ namespace BRABETIX {
         eFCS_StepFCSSetup = 2,
         
         eFCS_StepMeasurement = 3,
+        
+        Setup_Corr = 4,
+        
+        FCS_Step_Init = 5,
+        
+        FCS_Step_Preparation = 6,
+        
+        NextPointOffset = 7,
+        
+        idleModel = 8,
+        
+        tip = 9,
+        
+        FCS_IDLE = 10,
+        
+        Scan = 11,
     }
     
     public enum EFLIM_Step : int {
@@ -776,6 +952,12 @@ namespace BRABETIX {
         eFRAPStepAcquire = 5,
         
         eFRAPStepEvaluation = 6,
+        
+        BleachL0 = 7,
+        
+        BleachL1 = 8,
+        
+        BleachL2 = 9,
     }
     
     public enum EFRET_ABStep : int {
@@ -821,6 +1003,10 @@ namespace BRABETIX {
         eFRET_SEStepAcquire = 9,
         
         eFRET_SEStepEvaluation = 10,
+        
+        eCorrectionImgDonorBleached = 11,
+        
+        eCorrectionImgAcceptorBleached = 12,
     }
     
     public enum EFRET_SE_CorrectionType : int {
@@ -832,6 +1018,8 @@ namespace BRABETIX {
         eFRET_SE_CorrectionType_DonorOnly = 2,
         
         eFRET_SE_CorrectionType_AcceptorOnly = 3,
+        
+        efsctUnknown = -1,
     }
     
     /// <summary>

@@ -144,6 +144,8 @@ namespace BRABETIX
         eScan = 400,
         eTIRF = 500,
         eSD = 600,
+        PMT = 700,
+        ChameleonDLS = 800,
     }
 
     public enum EMicroscopeTubeExitType
@@ -347,6 +349,8 @@ namespace BRABETIX
         eScanContinuous = 1,
         eScanSingle = 2,
         eScanSeries = 3,
+        TLS_STARTING = 4,
+        TLS_STOPPING = 5,
     }
 
     public enum ESequentialMode
@@ -385,6 +389,18 @@ namespace BRABETIX
         /// two without the camera-and-confocal licence.
         /// </summary>
         StLSM = 12,
+        ST_FLUCS_CLA = 13,
+        ST_FLUSP_CLA = 14,
+        S_MS = 15,
+        eConfoCor = 16,
+        SystemType_DMR = 17,
+        SystemType_NSTORM = 18,
+        ESystemType_SP2_HI_DevelopBox = 19,
+        ESystemType_SP2_HI_DevelopBox2 = 20,
+        eST_BASIC = 21,
+        eST_ADVANCED = 22,
+        stFCS = 23,
+        stLsm710FcsOpt = 24,
         eSIMULATOR = 100,
         eUnknownSystem = -1,
     }
@@ -414,8 +430,9 @@ namespace BRABETIX
     public enum ETriggerQualifier
     {
         /// <summary>
-        /// Input triggers are 0 to 3, output triggers 4 to 11 and sync outputs 12 to 13; eNoTrigger
-        /// is -1, so 0 already names a real input.
+        /// Input triggers are 0 to 3, output triggers 4 to 11, sync outputs 12 to 13 and the inputs 5
+        /// and 6 (the camera trigger inputs) 14 to 15; eNoTrigger is -1, so 0 already names a real
+        /// input.
         /// </summary>
         eNoTrigger = -1,
         eInTrigger1 = 0,
@@ -432,6 +449,8 @@ namespace BRABETIX
         eOutTrigger8 = 11,
         eSyncOutTrigger1 = 12,
         eSyncOutTrigger2 = 13,
+        eInTrigger5 = 14,
+        eInTrigger6 = 15,
     }
 
     public enum EUserGroup
@@ -477,5 +496,7 @@ namespace BRABETIX
         eUseBoth = 3,
         eUseMicFineFocus = 4,
         eUseMicrotome = 5,
+        E_Z_WIDE_USE_VIRTUAL = 6,
+        TRACK_WITH_SCAN_MODE = 7,
     }
 }

@@ -204,6 +204,8 @@ namespace BRABETIX
         PumpChannelSelection = GIST_BACKPUMPING,
         GIST_CORRELATION = GIST_BACKPUMPING,
         ImageAcquisition = GIST_ACQUIRE,
+        // The fourth step, in which the event list is detected.
+        GISTEventListDetection = GIST_STEP_BleachPattern,
     }
 
     /// <summary>

@@ -47,6 +47,11 @@ namespace Quantification
 		private double m_CurYMin = 0;
 		protected QuantificationResultsCollection m_ResultsCollection = null;
 		protected QuantificationGalleryObserver m_PanelGallery = null;
+		/// <summary>
+		/// Coupled charts scroll horizontally together through m_EntryCommonScrollPos.
+		/// </summary>
+		protected bool m_bCoupleCharts = false;
+		protected IObserver m_ScrollObserver = null;
 
 		#endregion
 
@@ -79,6 +84,23 @@ namespace Quantification
 
 			CreateObserver();
 			UpdateGraphs(false);
+		}
+
+		/// <summary>
+		/// With CoupleCharts, scrolling one chart horizontally scrolls all others to the same
+		/// position.
+		/// </summary>
+		public QuantificationChartContainer(ChartSubjectEntries QEntries,QuantificationResultsCollection ResultsCollection, bool CoupleCharts) : this(QEntries, ResultsCollection)
+		{
+			m_bCoupleCharts = CoupleCharts;
+			if (CoupleCharts)
+			{
+				m_ScrollObserver = SubjectManager.CreateObserver("QuantificationChartContainerScroll");
+				m_ScrollObserver.UpdateEvent += new ObserverUpdateHandler(OnUpdateScrollObserver);
+				m_ScrollObserver.Register(m_EntryCommonScrollPos);
+				m_ScrollObserver.Update();
+				CoupleChartScrolling();
+			}
 		}
 
 		#endregion
@@ -138,6 +160,10 @@ namespace Quantification
 			if (m_Observer != null)
 			{
 				m_Observer.Dispose();
+			}
+			if (m_ScrollObserver != null)
+			{
+				m_ScrollObserver.Dispose();
 			}
 			if (m_Subject != null)
 			{
@@ -203,6 +229,32 @@ namespace Quantification
 			}
 			CreateOtherCharts();
 			CreateDisplayArea();
+			CoupleChartScrolling();
+		}
+
+		/// <summary>
+		/// Lets the charts of a coupled container publish their scroll position.
+		/// </summary>
+		private void CoupleChartScrolling()
+		{
+			foreach (QuantificationSingleChartObserver chart in m_ChartList)
+			{
+				chart.CommonScrollPos = m_bCoupleCharts ? m_EntryCommonScrollPos : null;
+			}
+		}
+
+		/// <summary>
+		/// Moves every chart to the common scroll position.
+		/// </summary>
+		private void OnUpdateScrollObserver(object sender, EventArgs e)
+		{
+			if (m_ScrollObserver.HasEntryChanged(m_EntryCommonScrollPos))
+			{
+				foreach (QuantificationSingleChartObserver chart in m_ChartList)
+				{
+					chart.SetHScrollPos(m_EntryCommonScrollPos.Value);
+				}
+			}
 		}
 
 		private void RecreateScaling()

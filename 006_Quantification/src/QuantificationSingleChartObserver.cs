@@ -35,6 +35,11 @@ namespace Quantification
 		private EAutoScalingType m_eOldAutoScalingType;
         private double m_dNorm = 1;
         public string DoNotShowSelectorName = "";
+		/// <summary>
+		/// Set by a container that couples its charts: the chart writes its horizontal scroll
+		/// position here.
+		/// </summary>
+		public ITSubjectEntry<int> CommonScrollPos = null;
           
         private List<AcquisitionEvent> m_Events;
 
@@ -1212,6 +1217,16 @@ namespace Quantification
 			Update();
 		}
 		
+		public override void OnHScrollPositionChanged(Int32 pos)
+		{
+			base.OnHScrollPositionChanged(pos);
+			if (CommonScrollPos != null)
+			{
+				CommonScrollPos.Set(pos);
+				SubjectManager.Update();
+			}
+		}
+
 		public override void OnRangeValuesChanged(PointF pos1, PointF pos2, EMouseAction Action)
 		{	
 			base.OnRangeValuesChanged (pos1, pos2,Action);

@@ -313,7 +313,11 @@ namespace Quantification
 		/// <summary>
 		/// Like above (will enable ratio images) but using epchannel
 		/// </summary>
-		eImageRatioEPhysCalculator = 3
+		eImageRatioEPhysCalculator = 3,
+		/// <summary>
+		/// Relative fluorescence
+		/// </summary>
+		eRelFluo = 4
 	}
 
 	/// <summary>

@@ -118,7 +118,7 @@ namespace HWServerConnection
 		public ITSubjectEntryReadOnly<Array>        ILLEDIntensityList               = null;
 		public ITSubjectEntryReadOnly<Array>        ILLEDActiveStateList             = null;
 		public ITSubjectEntryReadOnly<Array>        ILLEDValidStateList              = null;
-		public ITSubjectEntryReadOnly<bool>         IsGISTBackpumpingEnabled         = null;
+		public ITSubjectEntry<bool>                 IsGISTBackpumpingEnabled         = null;
 		public ITSubjectEntry<double>               GISTBackpumpingIntensity         = null;
 		public ITSubjectEntryReadOnly<int>          OnlineShadingCorrectionReferenceID = null;
 		public ITSubjectEntry<int>                  FilteredOnlineShadingCorrectionReferenceID = null;

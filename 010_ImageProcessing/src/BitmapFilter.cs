@@ -116,7 +116,7 @@ namespace ImageProcessing
 		/// Draws into the part target of the bitmap; bitmap pixel (u, v) shows plane pixel
 		/// ((u + offsetX) * scaleX, (v + offsetY) * scaleY), limited to the part source of the plane.
 		/// </summary>
-		public void RenderBitmap(Rectangle source, Bitmap bitmap, Rectangle target, double scaleX, double scaleY, int offsetX, int offsetY)
+		public void RenderBitmap(Rectangle source, Bitmap bitmap, Rectangle target, double scaleX, double scaleY, double offsetX, double offsetY)
 		{
 			Render(source, bitmap, target, scaleX, scaleY, offsetX * scaleX, offsetY * scaleY);
 		}

@@ -65,6 +65,11 @@ namespace ImageProcessing
 			public bool RescaleIntensity;
 
 			/// <summary>
+			/// Write the result with 16 bit channels.
+			/// </summary>
+			public bool ResizeResolutionTo16Bit;
+
+			/// <summary>
 			/// First estimate: 0 the data, 1 the smoothed data, 2 a flat sheet of the mean.
 			/// </summary>
 			public int ImgGuessMeths;
@@ -108,6 +113,7 @@ namespace ImageProcessing
 				Iterations = 10;
 				RemoveBackground = false;
 				RescaleIntensity = false;
+				ResizeResolutionTo16Bit = false;
 				ImgGuessMeths = 0;
 				SuppressNoiseFactor = 1.0f;
 				BinningXY = 1;
@@ -141,6 +147,8 @@ namespace ImageProcessing
 			set
 			{
 				m_Parameters = value;
+				// The output depth follows ResizeResolutionTo16Bit.
+				m_pOutputImageDescription = null;
 				InvokeParametersChanged(this);
 			}
 		}
@@ -148,6 +156,29 @@ namespace ImageProcessing
 		public override void UpdateOutputData()
 		{
 			GenerateOutputData();
+		}
+
+		/// <summary>
+		/// With ResizeResolutionTo16Bit every channel gets 16 bit; otherwise the output is laid out as the input.
+		/// </summary>
+		protected override DMImageDescription CreateOutputImageDescription()
+		{
+			if (m_pInputImage == null || !m_Parameters.ResizeResolutionTo16Bit)
+				return base.CreateOutputImageDescription();
+			DMImageDescription pDesc = m_pInputImage.GetImageDescription();
+			DMDimensionDescription[] pDims = new DMDimensionDescription[pDesc.NumberOfDimensions];
+			for (int i = 0; i < pDims.Length; ++i)
+				pDims[i] = pDesc.GetDimDescription(i);
+			DMChannelDescription[] pChannels = new DMChannelDescription[pDesc.NumberOfChannels];
+			for (int c = 0; c < pChannels.Length; ++c)
+			{
+				pChannels[c] = (DMChannelDescription)pDesc.GetChannelDescription(c).Clone();
+				pChannels[c].DataType = EDataType.eInteger;
+				pChannels[c].Resolution = 16;
+				pChannels[c].Min = 0;
+				pChannels[c].Max = 65535;
+			}
+			return CreateCompactDescription(pDims, pChannels);
 		}
 
 		/// <summary>

@@ -29,11 +29,17 @@ namespace ImageProcessing
 			/// </summary>
 			public int Iterations;
 
+			/// <summary>
+			/// How strongly sharpening adds the difference of the pixel from its neighbourhood.
+			/// </summary>
+			public float WeightFactor;
+
 			public ParameterSet()
 			{
 				KernelShape = EKernelShape.eCube;
 				KernelSize3D = new Size3D(1, 1, 1);
 				Iterations = 1;
+				WeightFactor = 1.0f;
 			}
 
 			public object Clone()
@@ -45,7 +51,7 @@ namespace ImageProcessing
 			{
 				ParameterSet other = obj as ParameterSet;
 				return other != null && other.KernelShape == KernelShape && other.KernelSize3D.Equals(KernelSize3D)
-					&& other.Iterations == Iterations;
+					&& other.Iterations == Iterations && other.WeightFactor == WeightFactor;
 			}
 
 			public override int GetHashCode()

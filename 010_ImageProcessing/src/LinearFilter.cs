@@ -24,7 +24,8 @@ namespace ImageProcessing
 
 		/// <summary>
 		/// Convolves every channel with the kernel of the transformation, Iterations times.
-		/// Blur: mean of the neighbourhood. Sharpen: twice the pixel minus the mean. High pass: the pixel minus the mean.
+		/// Blur: mean of the neighbourhood. Sharpen: the pixel plus WeightFactor times (the pixel minus the mean).
+		/// High pass: the pixel minus the mean.
 		/// </summary>
 		public override void GenerateOutputData()
 		{
@@ -34,9 +35,10 @@ namespace ImageProcessing
 			double[] kernel = CreateMeanKernel(rx, ry, rz);
 			if (m_Type != ELinearTransformationType.eBlur)
 			{
+				double weight = (m_Type == ELinearTransformationType.eSharpen) ? m_Parameters.WeightFactor : 1.0;
 				for (int i = 0; i < kernel.Length; ++i)
-					kernel[i] = -kernel[i];
-				kernel[kernel.Length / 2] += (m_Type == ELinearTransformationType.eSharpen) ? 2.0 : 1.0;
+					kernel[i] = -weight * kernel[i];
+				kernel[kernel.Length / 2] += (m_Type == ELinearTransformationType.eSharpen) ? 1.0 + weight : 1.0;
 			}
 			int iterations = Math.Max(1, m_Parameters.Iterations);
 			GenerateBlocks(Is3D, delegate(CImageBlock src, CImageBlock dst, int channel)

@@ -44,12 +44,18 @@ namespace ImageProcessing
 			/// </summary>
 			public int UpperThreshold;
 
+			/// <summary>
+			/// Write a binary mask: the region at the channel's largest value, the rest 0.
+			/// </summary>
+			public bool BinaryOutput;
+
 			public ParameterSet()
 			{
 				SeedingPoint = new Point3D();
 				ChannelIndex = 0;
 				LowerThreshold = 0;
 				UpperThreshold = 255;
+				BinaryOutput = false;
 			}
 		}
 
@@ -81,7 +87,7 @@ namespace ImageProcessing
 
 		/// <summary>
 		/// Grows the region through the 6 face neighbours of each voxel of every z stack; the output channel
-		/// keeps the values of the region and is 0 elsewhere.
+		/// keeps the values of the region (or with BinaryOutput holds the largest value there) and is 0 elsewhere.
 		/// </summary>
 		public override void GenerateOutputData()
 		{
@@ -124,6 +130,8 @@ namespace ImageProcessing
 				for (int i = 0; i < values.Length; ++i)
 					if (!inside[i])
 						values[i] = 0.0;
+					else if (p.BinaryOutput)
+						values[i] = dst[0].MaxValue;
 				dst[0].Write(values);
 				return true;
 			});

@@ -39,6 +39,9 @@ namespace TaldeVel
     /// <summary> Number of frames of the source image. </summary>
     public UInt64 NumberOfFrames;
 
+    /// <summary> Number of channels of the source image the events were found in. </summary>
+    public int    NumberOfChannels;
+
     /// <summary>
     /// Empties the description's event count, so a list made from it starts empty and is filled by
     /// merging.
@@ -83,6 +86,7 @@ namespace TaldeVel
       DMGISTEventListDescription Desc = new DMGISTEventListDescription();
       Desc.SourceImageID  = ImageID;
       Desc.NumberOfFrames = 1;
+      Desc.NumberOfChannels = ImageDesc.NumberOfChannels;
       for (int i = 0; i < ImageDesc.NumberOfDimensions; ++i)
       {
         DMDimensionDescription Dim = ImageDesc.GetDimDescription(i);
@@ -130,7 +134,7 @@ namespace TaldeVel
       int MaxDarkFrames, bool bMergeSubEvents, bool bDiscardEvents)
     {
       List<double[]> Kept = new List<double[]>();
-      foreach (double[] Event in Source.ReadEvents())
+      foreach (double[] Event in Source.GetGISTEvents())
       {
         if (InRanges(FrameRanges, Event[0]) && InRanges(IntensityRanges, Event[3]))
           Kept.Add(Event);
@@ -216,6 +220,7 @@ namespace TaldeVel
       Ret.ImageHeight    = UInt64.Parse(GetValue("ImageHeight", "0"), CultureInfo.InvariantCulture);
       Ret.PixelSize      = double.Parse(GetValue("PixelSize", "0"), CultureInfo.InvariantCulture);
       Ret.NumberOfFrames = UInt64.Parse(GetValue("NumberOfFrames", "0"), CultureInfo.InvariantCulture);
+      Ret.NumberOfChannels = int.Parse(GetValue("NumberOfChannels", "0"), CultureInfo.InvariantCulture);
       return Ret;
     }
 
@@ -246,8 +251,8 @@ namespace TaldeVel
     /// </summary>
     public void Merge(DMGISTEventList Other)
     {
-      List<double[]> Events = ReadEvents();
-      Events.AddRange(Other.ReadEvents());
+      List<double[]> Events = GetGISTEvents();
+      Events.AddRange(Other.GetGISTEvents());
       WriteEvents(Events);
       DMGISTEventListDescription Mine = GetGISTEventListDescription(), Its = Other.GetGISTEventListDescription();
       if (Its.NumberOfFrames > Mine.NumberOfFrames)
@@ -262,7 +267,7 @@ namespace TaldeVel
     public List<double> GetAnalyseGISTEvents(UInt64 Frame)
     {
       List<double> Ret = new List<double>();
-      foreach (double[] Event in ReadEvents())
+      foreach (double[] Event in GetGISTEvents())
       {
         if (Event[0] == Frame)
         {
@@ -335,7 +340,7 @@ namespace TaldeVel
       double Fx = (Desc.ImageWidth > 0) ? (double)Width / Desc.ImageWidth : 1.0;
       double Fy = (Desc.ImageHeight > 0) ? (double)Height / Desc.ImageHeight : 1.0;
       double[] Sum = new double[Width * Height];
-      foreach (double[] Event in ReadEvents())
+      foreach (double[] Event in GetGISTEvents())
       {
         if (Event[0] < FirstFrame || Event[0] > LastFrame)
           continue;
@@ -393,12 +398,13 @@ namespace TaldeVel
       SetValue("ImageHeight", Desc.ImageHeight.ToString(CultureInfo.InvariantCulture));
       SetValue("PixelSize", Desc.PixelSize.ToString("R", CultureInfo.InvariantCulture));
       SetValue("NumberOfFrames", Desc.NumberOfFrames.ToString(CultureInfo.InvariantCulture));
+      SetValue("NumberOfChannels", Desc.NumberOfChannels.ToString(CultureInfo.InvariantCulture));
     }
 
     /// <summary>
     /// Returns the events as arrays of frame, x, y and intensity
     /// </summary>
-    private List<double[]> ReadEvents()
+    public List<double[]> GetGISTEvents()
     {
       UInt64 Count = Math.Min(GetGISTEventListDescription().NumberOfEvents, GetMemorySize() / EventSize);
       List<double[]> Ret = new List<double[]>();

@@ -16,8 +16,8 @@ namespace TaldeVel
     private Hashtable m_TypeDescriptions = new Hashtable();
 
     /// <summary>
-    /// Constructor. Knows the experiment, collection, image, ROI set, single ROI and GIST event
-    /// list types; other elements, the root among them, are wrapped as DMObject.
+    /// Constructor. Knows the experiment, collection, image, ROI set, single ROI, GIST event list
+    /// and subject types; other elements, the root among them, are wrapped as DMObject.
     /// </summary>
     public DMObjectFactory()
     {
@@ -27,6 +27,7 @@ namespace TaldeVel
       Register(new DMGenericTypeDescription(DMROISet.XMLTagName, delegate(CPPDCObjectRef Ref) { return new DMROISet(Ref); }));
       Register(new DMGenericTypeDescription(DMROISingle.XMLTagName, delegate(CPPDCObjectRef Ref) { return new DMROISingle(Ref); }));
       Register(new DMGenericTypeDescription(DMGISTEventList.XMLTagName, delegate(CPPDCObjectRef Ref) { return new DMGISTEventList(Ref); }));
+      Register(new DMGenericTypeDescription(DMSubject.XMLTagName, delegate(CPPDCObjectRef Ref) { return new DMSubject(Ref); }));
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 
 namespace TaldeVel
@@ -84,6 +85,21 @@ namespace TaldeVel
   {
     /// <summary> The ROI's colour as ARGB. </summary>
     public uint Color;
+
+    /// <summary> The ROI's shape. </summary>
+    public EROIType ROIType;
+
+    /// <summary> What the ROI is used for. </summary>
+    public EROIAction ROIAction;
+
+    /// <summary> The transformations the ROI allows. </summary>
+    public EROITransformationType ROITransformType;
+
+    /// <summary> The untransformed vertices. </summary>
+    public PointF[] Vertices;
+
+    /// <summary> Places the vertices in the world. </summary>
+    public ROITransformation Transformation;
   }
 
   /// <summary>
@@ -121,12 +137,56 @@ namespace TaldeVel
       {
         DMROISingleDescription Ret = new DMROISingleDescription();
         Ret.Color = uint.Parse(GetValue("Color", "0"), CultureInfo.InvariantCulture);
+        Ret.ROIType = (EROIType)int.Parse(GetValue("ROIType", "0"), CultureInfo.InvariantCulture);
+        Ret.ROIAction = (EROIAction)int.Parse(GetValue("ROIAction", "0"), CultureInfo.InvariantCulture);
+        Ret.ROITransformType = (EROITransformationType)int.Parse(GetValue("ROITransformType", "0"), CultureInfo.InvariantCulture);
+        // Vertices are stored as "x y x y ...".
+        float[] Coordinates = ParseFloats(GetValue("Vertices", ""));
+        Ret.Vertices = new PointF[Coordinates.Length / 2];
+        for (int i = 0; i < Ret.Vertices.Length; ++i)
+          Ret.Vertices[i] = new PointF(Coordinates[2 * i], Coordinates[2 * i + 1]);
+        // The transformation is stored as "translation x, y, scale x, y, rotation"; none stored
+        // is the identity.
+        float[] Trans = ParseFloats(GetValue("Transformation", ""));
+        Ret.Transformation.Reset();
+        if (Trans.Length == 5)
+        {
+          Ret.Transformation.Translation = new PointF(Trans[0], Trans[1]);
+          Ret.Transformation.Scaling.XScale = Trans[2];
+          Ret.Transformation.Scaling.YScale = Trans[3];
+          Ret.Transformation.Rotation = Trans[4];
+        }
         return Ret;
       }
       set
       {
         SetValue("Color", value.Color.ToString(CultureInfo.InvariantCulture));
+        SetValue("ROIType", ((int)value.ROIType).ToString(CultureInfo.InvariantCulture));
+        SetValue("ROIAction", ((int)value.ROIAction).ToString(CultureInfo.InvariantCulture));
+        SetValue("ROITransformType", ((int)value.ROITransformType).ToString(CultureInfo.InvariantCulture));
+        System.Text.StringBuilder Vertices = new System.Text.StringBuilder();
+        if (value.Vertices != null)
+          foreach (PointF Vertex in value.Vertices)
+            Vertices.Append(FormatFloat(Vertex.X)).Append(' ').Append(FormatFloat(Vertex.Y)).Append(' ');
+        SetValue("Vertices", Vertices.ToString().TrimEnd());
+        ROITransformation T = value.Transformation;
+        SetValue("Transformation", FormatFloat(T.Translation.X) + " " + FormatFloat(T.Translation.Y) + " "
+          + FormatFloat(T.Scaling.XScale) + " " + FormatFloat(T.Scaling.YScale) + " " + FormatFloat(T.Rotation));
       }
+    }
+
+    private static string FormatFloat(float Value)
+    {
+      return Value.ToString("R", CultureInfo.InvariantCulture);
+    }
+
+    private static float[] ParseFloats(string List)
+    {
+      string[] Parts = List.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+      float[] Ret = new float[Parts.Length];
+      for (int i = 0; i < Parts.Length; ++i)
+        Ret[i] = float.Parse(Parts[i], CultureInfo.InvariantCulture);
+      return Ret;
     }
   }
 }

@@ -35,6 +35,23 @@ namespace TaldeVel
 		{
 			get;
 		}
+
+		/// <summary>
+		/// The name of the image element.
+		/// </summary>
+		string Name
+		{
+			get;
+			set;
+		}
+
+		/// <summary>
+		/// The ID of the image element.
+		/// </summary>
+		int ElementID
+		{
+			get;
+		}
 	}
 #endregion
 }

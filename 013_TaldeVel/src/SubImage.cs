@@ -89,6 +89,23 @@ namespace TaldeVel
     }
 
     /// <summary>
+    /// The parent image's name
+    /// </summary>
+    public string Name
+    {
+      get { return m_Parent.Name; }
+      set { m_Parent.Name = value; }
+    }
+
+    /// <summary>
+    /// The parent image's element ID
+    /// </summary>
+    public int ElementID
+    {
+      get { return m_Parent.ElementID; }
+    }
+
+    /// <summary>
     /// Copies the parent image's attachments onto Target
     /// </summary>
     public void CopyAttachmentsTo(DMObject Target)

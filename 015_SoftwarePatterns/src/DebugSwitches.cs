@@ -14,5 +14,12 @@ namespace SoftwarePatterns
 
         public static bool bServiceMode;
 
+        public static bool bShutDownHardwareServer;
+        public static bool bAutoAttachToRunningHardwareServer;
+        public static bool bHardwareTreeByCommand;
+        public static bool bSuppressShutDownForm;
+        public static bool bNoMacroInterface;
+        public static bool bMinimizeViewer;
+
     }
 }

@@ -463,5 +463,76 @@ namespace LASAF.Tests
       }
       Assert.False(File.Exists(Movie));
     }
+
+    /// <summary> A 2 x 2 image of grey Grey below Parent, excited at Ex and emitting at Em (nm). </summary>
+    private static unsafe void Measurement(DMObject Parent, int Ex, int Em, byte Grey)
+    {
+      DMImageDescription Desc = new DMImageDescription();
+      EDimIdentifier[] IDs = { EDimIdentifier.eDim_x, EDimIdentifier.eDim_y, EDimIdentifier.eDim_lambda_excitation, EDimIdentifier.eDim_lambda };
+      double[] Origins = { 0, 0, Ex * 1e-9, Em * 1e-9 };
+      for (int i = 0; i < IDs.Length; ++i)
+      {
+        DMDimensionDescription Dim = new DMDimensionDescription();
+        Dim.DimID = IDs[i];
+        Dim.NumberOfElements = (ulong)(i < 2 ? 2 : 1);
+        Dim.Origin = Origins[i];
+        Dim.Unit = "m";
+        Dim.MemoryIncrement = new DMMemoryIncrement(i == 1 ? 2ul : (i == 0 ? 1ul : 4ul), 0);
+        Desc.AddDimDescription(Dim, true);
+      }
+      DMChannelDescription Chan = new DMChannelDescription();
+      Chan.Resolution = 8;
+      Chan.Max = 255;
+      Chan.NameOfMeasuredQuantity = "Intensity";
+      Chan.Unit = "";
+      Chan.LUTName = "";
+      Chan.MemoryOffset = new DMMemoryIncrement(0, 0);
+      Desc.AddChannelDescription(Chan, true);
+      DMImage Image = DMImage.CreateNewImage(Ex + "/" + Em, "", Desc, Desc.RequiredMemorySize, Parent.ElementID);
+      MemoryAccess Access = Image.GetMemory(true);
+      for (int i = 0; i < 4; ++i)
+        ((byte*)Access.GetMemoryPtr())[i] = Grey;
+      Access.Dispose();
+    }
+
+    [Fact]
+    public void ContourPlotLaysTheMeansOfAnExcitationEmissionScanOnAnInterpolatedGrid()
+    {
+      DMCollection Scan = NewCollection("Lambda-Lambda");
+      Measurement(Scan, 500, 520, 10);
+      Measurement(Scan, 500, 530, 30);
+      Measurement(Scan, 510, 530, 50);
+      List<double> Progress = new List<double>();
+      ContourPlotFilter Filter = new ContourPlotFilter();
+      Filter.ProgressEvent += (sender, pe) => Progress.Add(pe.progress);
+      DMImage Contour = Filter.GetContourImage(Scan);
+
+      CommonDataStructures.Attachments.ContourPlotAttachment Grid = new CommonDataStructures.Attachments.ContourPlotAttachment();
+      Assert.True(Contour.GetAttachment(Grid));
+      Assert.Equal(new[] { 500, 510 }, Grid.m_Excitation);
+      Assert.Equal(new[] { 520, 530 }, Grid.m_Emission);
+      Assert.Equal(new uint[] { 10, 30, uint.MaxValue, 50 }, Grid.m_Values);
+      Assert.Equal(1.0, Progress.Last());
+
+      // One pixel per nm: emission to the right, excitation rising bottom-up.
+      using (ImageReader Reader = new ImageReader(Contour))
+      {
+        Assert.Equal(11, Reader.Width);
+        Assert.Equal(11, Reader.Height);
+        Assert.Equal(10, Reader.GetPixel(0, 10));
+        Assert.Equal(20, Reader.GetPixel(5, 10));
+        Assert.Equal(50, Reader.GetPixel(10, 0));
+        Assert.Equal(40, Reader.GetPixel(10, 5));
+      }
+      Filter.m_Interpolation = ContourPlotFilter.EInterpolation.NearestNeighbor;
+      Filter.Interpolate(Contour);
+      using (ImageReader Reader = new ImageReader(Contour))
+        Assert.Equal(50, Reader.GetPixel(7, 2));
+      // The one grid cell lacks a corner, so nothing lies between measured points.
+      Filter.m_Interpolation = ContourPlotFilter.EInterpolation.BetweenPoints;
+      Filter.Interpolate(Contour);
+      using (ImageReader Reader = new ImageReader(Contour))
+        Assert.Equal(0, Reader.GetPixel(5, 10));
+    }
   }
 }

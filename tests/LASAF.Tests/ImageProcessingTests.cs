@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CommonDataStructures.ROIs;
 using ImageProcessing;
 using TaldeVel;
@@ -118,6 +119,29 @@ namespace LASAF.Tests
       Assert.Equal(0, Pixel(Sharpen.OutputImage, 1, 1));
       Assert.Equal(30, Pixel(HighPass.OutputImage, 2, 1));
       Assert.Equal(0, Pixel(HighPass.OutputImage, 3, 1));
+
+      // The weight factor scales what sharpening adds: 120 + 2 * (120 - 90).
+      Sharpen.Parameters.WeightFactor = 2f;
+      Sharpen.GenerateOutputData();
+      Assert.Equal(180, Pixel(Sharpen.OutputImage, 2, 1));
+    }
+
+    [Fact]
+    public void SeedingGrowsTheConnectedRegionInRangeAndBinaryOutputMarksItAtFullScale()
+    {
+      SeedingFilter Seeding = new SeedingFilter();
+      SeedingFilter.ParameterSet Params = Seeding.Parameters;
+      Params.LowerThreshold = 40;
+      Params.UpperThreshold = 100;
+      Seeding.Parameters = Params;
+      Seeding.InputImage = NewImage(4, 1, 0, 1, (x, y, z, c) => new[] { 50, 60, 10, 55 }[x]);
+      Seeding.GenerateOutputData();
+      Assert.Equal(new[] { 50, 60, 0, 0 }, new[] { 0, 1, 2, 3 }.Select(x => Pixel(Seeding.OutputImage, x, 0)));
+
+      Params.BinaryOutput = true;
+      Seeding.Parameters = Params;
+      Seeding.GenerateOutputData();
+      Assert.Equal(new[] { 255, 255, 0, 0 }, new[] { 0, 1, 2, 3 }.Select(x => Pixel(Seeding.OutputImage, x, 0)));
     }
 
     [Fact]
@@ -401,6 +425,43 @@ namespace LASAF.Tests
 
       Handler.FinalizeProgress();
       Assert.Equal(1.0, Reported);
+    }
+
+    [Fact]
+    public void CombineWorksPixelByPixelAndClipsRescalesOrWidensTheResult()
+    {
+      DMImage First = NewImage(4, 2, 0, 1, (x, y, z, c) => 10 * x + 100 * y);
+      DMImage Second = NewImage(4, 2, 0, 1, (x, y, z, c) => 25);
+      Combine Subtract = new Combine();
+      Subtract.SetParameters(0, true, false, false, false, 0);
+      Subtract.InputImage = First;
+      Subtract.InputImage_Post = Second;
+      Subtract.GenerateOutputData();
+      Assert.Equal(25, Pixel(Subtract.OutputImage, 0, 0));
+      Assert.Equal(5, Pixel(Subtract.OutputImage, 3, 0));
+      Assert.Equal(105, Pixel(Subtract.OutputImage, 3, 1));
+
+      // 230 + 25 is clipped to 8 bit; with Rescale the sums 25..155 span 0..255.
+      Combine Add = new Combine();
+      Add.SetParameters(1, false, false, false, true, 200);
+      Add.InputImage = First;
+      Add.InputImage_Post = First;
+      Add.GenerateOutputData();
+      Assert.Equal(255, Pixel(Add.OutputImage, 1, 1));
+      Add.SetParameters(1, false, false, true, false, 0);
+      Add.InputImage_Post = Second;
+      Add.GenerateOutputData();
+      Assert.Equal(0, Pixel(Add.OutputImage, 0, 0));
+      Assert.Equal(255, Pixel(Add.OutputImage, 3, 1));
+      Assert.Equal(20, Pixel(Add.OutputImage, 1, 0));
+
+      Combine Multiply = new Combine();
+      Multiply.SetParameters(2, false, true, false, false, 0);
+      Multiply.InputImage = First;
+      Multiply.InputImage_Post = Second;
+      Multiply.GenerateOutputData();
+      Assert.Equal(12u, Multiply.OutputImage.GetImageDescription().GetChannelDescription(0).Resolution);
+      Assert.Equal(3250, Pixel(Multiply.OutputImage, 3, 1));
     }
   }
 }

@@ -346,6 +346,11 @@ namespace LASAF.Tests
       DMROISet Set = DMROISet.CreateNewROISet("Save", Desc);
       DMROISingleDescription Single = new DMROISingleDescription();
       Single.Color = 0xFF00FF00;
+      Single.ROIType = EROIType.eROIPolygon;
+      Single.Vertices = new[] { new System.Drawing.PointF(0.5f, -1.25f), new System.Drawing.PointF(3e-6f, 2f) };
+      Single.Transformation.Reset();
+      Single.Transformation.Rotation = 30f;
+      Single.Transformation.Translation = new System.Drawing.PointF(7f, 0.1f);
       Set.AddChild(DMROISingle.CreateNewROISingle("ROI1", Single));
       Assert.Throws<DMException>(() => Set.AddChild(DMCollection.CreateNewCollection("No ROI", DMObject.EDMObjectChildTypeTest.KindOf)));
 
@@ -359,6 +364,9 @@ namespace LASAF.Tests
       DMROISingle ROI = Assert.IsType<DMROISingle>(Copy.GetChild(0));
       Assert.Equal("ROI1", ROI.Name);
       Assert.Equal(0xFF00FF00, ROI.ROISingleDescription.Color);
+      Assert.Equal(EROIType.eROIPolygon, ROI.ROISingleDescription.ROIType);
+      Assert.Equal(Single.Vertices, ROI.ROISingleDescription.Vertices);
+      Assert.Equal(Single.Transformation, ROI.ROISingleDescription.Transformation);
 
       int Unchanged = -1;
       Assert.False(Container.LoadElementFromXML("<Other/>", ref Unchanged));

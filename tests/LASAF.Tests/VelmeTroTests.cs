@@ -78,6 +78,23 @@ namespace LASAF.Tests
         }
 
         [Fact]
+        public void SendCloseEventHidesADockedPanelAndRaisesCloseUnlessClosingIsBlocked()
+        {
+            LMSControlPanel panel = new LMSControlPanel();
+            int closed = 0;
+            panel.Close += delegate { closed++; };
+
+            panel.SetCanBeClosedState(false);
+            panel.SendCloseEvent();
+            Assert.Equal(0, closed);
+
+            panel.SetCanBeClosedState(true);
+            panel.SendCloseEvent();
+            Assert.Equal(1, closed);
+            Assert.False(panel.Visible);
+        }
+
+        [Fact]
         public void NonCollapsibleControlPanelStaysExpanded()
         {
             LMSControlPanel panel = new LMSControlPanel();

@@ -20,6 +20,15 @@ namespace CommonDataStructures.LUTs
 		private bool m_UseBackgroundLUT = false;
 
 		/// <summary>
+		/// Starts with no LUT over the whole range, gamma 1.
+		/// </summary>
+		public LUTSetting()
+		{
+			m_ImageLUT = string.Empty;
+			m_ScaleUnit = string.Empty;
+		}
+
+		/// <summary>
 		/// Starts with the channel's LUT over the channel's whole range.
 		/// </summary>
 		public LUTSetting(DMChannelDescription ChannelDescription)

@@ -16,7 +16,7 @@ namespace VelmeTro.Drawing
 	{
 		private Color	m_FillColor = Color.Transparent;
 		private Color	m_LineColor = LMSColor.Black;
-		private int		m_nLineStrength = 1;
+		private float	m_fLineStrength = 1f;
 
 		public LMSRectangle()
 		{
@@ -27,15 +27,16 @@ namespace VelmeTro.Drawing
 		{
 			base.OnPaint(e);
 			LMSColor colors = new LMSColor(this.Enabled);
-			int nHalf = m_nLineStrength / 2;
-			Rectangle r = new Rectangle(nHalf, nHalf, this.Width - m_nLineStrength, this.Height - m_nLineStrength);
+			int nLine = (int)Math.Ceiling(m_fLineStrength);
+			int nHalf = nLine / 2;
+			Rectangle r = new Rectangle(nHalf, nHalf, this.Width - nLine, this.Height - nLine);
 			using (Brush fill = new SolidBrush(colors.GetColor(m_FillColor)))
 			{
 				e.Graphics.FillRectangle(fill, r);
 			}
-			if (m_nLineStrength > 0)
+			if (m_fLineStrength > 0f)
 			{
-				using (Pen pen = new Pen(colors.GetColor(m_LineColor), m_nLineStrength))
+				using (Pen pen = new Pen(colors.GetColor(m_LineColor), m_fLineStrength))
 				{
 					e.Graphics.DrawRectangle(pen, r);
 				}
@@ -57,11 +58,11 @@ namespace VelmeTro.Drawing
 		}
 
 		/// <summary>Width of the frame line in pixels; 0 draws no frame.</summary>
-		[Category("Appearance"), DefaultValue(1)]
-		public int LineStrength
+		[Category("Appearance"), DefaultValue(1f)]
+		public float LineStrength
 		{
-			get { return m_nLineStrength; }
-			set { m_nLineStrength = Math.Max(0, value); Invalidate(); }
+			get { return m_fLineStrength; }
+			set { m_fLineStrength = Math.Max(0f, value); Invalidate(); }
 		}
 	}
 

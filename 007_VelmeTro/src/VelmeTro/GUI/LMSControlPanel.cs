@@ -106,6 +106,7 @@ namespace VelmeTro.GUI
 		private bool					m_bHelpIcon = false;
 		private bool					m_bCaptionAsLink = false;
 		private string					m_HelpLink = null;
+		private string					m_HelpURL = null;
 		private Rectangle				m_HelpRect = new Rectangle(0, 0, 0, 0);
 		private bool					m_bUseBackColor = false;
 		private Color					m_CustomBackColor = Color.Transparent;
@@ -146,6 +147,8 @@ namespace VelmeTro.GUI
 		public event LinkLabelLinkClickedEventHandler LinkClicked;
 		/// <summary>Raised once, when the panel is first created on the screen.</summary>
 		public event EventHandler Load;
+		/// <summary>Raised when the panel is closed: its floating window closes, or SendCloseEvent hides a docked panel.</summary>
+		public event EventHandler Close;
 		#endregion
 
 		#region Construction
@@ -320,6 +323,9 @@ namespace VelmeTro.GUI
 				m_bIsFloating = false;
 				m_FloatingForm = null;
 				OnFloatingStateChanged(EventArgs.Empty);
+				// StopFloating takes the panel out first: it stays open.
+				if (form.ControlPanel == this && Close != null)
+					Close(this, EventArgs.Empty);
 			};
 			OnFloatingStateChanged(EventArgs.Empty);
 			if (bModal)
@@ -329,28 +335,25 @@ namespace VelmeTro.GUI
 		}
 
 		/// <summary>
-		/// Closes the window the panel floats in; a docked panel is hidden.
+		/// Tells the panel it is done: the window the panel floats in is closed, a docked panel is
+		/// hidden; either way Close is raised.
 		/// </summary>
-		public void Close()
+		public void SendCloseEvent()
 		{
 			if (!m_bCanBeClosed)
 				return;
 			if (m_FloatingForm != null)
 				m_FloatingForm.Close();
 			else
+			{
 				this.Visible = false;
+				if (Close != null)
+					Close(this, EventArgs.Empty);
+			}
 		}
 
 		/// <summary>
-		/// Tells the panel it is done: it closes as Close does.
-		/// </summary>
-		public void SendCloseEvent()
-		{
-			Close();
-		}
-
-		/// <summary>
-		/// Sets whether the panel may be closed now; while it may not, Close and the floating
+		/// Sets whether the panel may be closed now; while it may not, SendCloseEvent and the floating
 		/// window's close are refused.
 		/// </summary>
 		public void SetCanBeClosedState(bool bCanBeClosed)
@@ -409,6 +412,16 @@ namespace VelmeTro.GUI
 		}
 
 		/// <summary>
+		/// Links the panel to the page Navigator of the help file URL, as LMSForm.LinkHelp does: a
+		/// click on the help icon opens that page.
+		/// </summary>
+		public void LinkHelp(string URL, string Navigator)
+		{
+			m_HelpURL = URL;
+			LinkHelp(Navigator);
+		}
+
+		/// <summary>
 		/// The help page given with LinkHelp, or null.
 		/// </summary>
 		[Browsable(false)]
@@ -419,6 +432,12 @@ namespace VelmeTro.GUI
 
 		protected virtual void OnHelpClicked(EventArgs e)
 		{
+			// A help file given with LinkHelp(URL, Navigator) is opened instead of raising HelpClicked.
+			if (m_HelpURL != null)
+			{
+				Help.ShowHelp(null, m_HelpURL, m_HelpLink);
+				return;
+			}
 			if (HelpClicked != null)
 				HelpClicked(this, e);
 		}

@@ -31,6 +31,8 @@ namespace VelmeTro.GUI
 		private RALVONOContextMenu		m_ContextMenu = null;
 		private Rectangle				m_AppRect = Rectangle.Empty;
 		private Rectangle[]				m_ItemRects = new Rectangle[0];
+		private string					m_StatusText = string.Empty;
+		private bool					m_bAllowLayeredShadow = true;
 		#endregion
 
 		#region Construction
@@ -110,11 +112,19 @@ namespace VelmeTro.GUI
 					Draw.FillRoundedRectangle(g, colors.GetAgateGray(), new Rectangle(m_AppRect.X, 2, m_AppRect.Width, m_AppRect.Height - 5), new Size(8, 8));
 					g.DrawString(RunningApplicationText() + " \u25BE", this.Font, m_bApplicationDropDownEnabled ? text : disabled, m_AppRect, sf);
 				}
+				int nRight = m_AppRect.IsEmpty ? 4 : m_AppRect.Right + 4;
 				for (int i = 0; i < m_ItemRects.Length; i++)
 				{
 					if (m_ItemRects[i].IsEmpty)
 						continue;
 					g.DrawString(m_MenuCommands[i].Text, this.Font, m_MenuCommands[i].Enabled ? text : disabled, m_ItemRects[i], sf);
+					nRight = m_ItemRects[i].Right;
+				}
+				// The status text follows the last menu title.
+				if (m_StatusText.Length > 0)
+				{
+					sf.Alignment = StringAlignment.Near;
+					g.DrawString(m_StatusText, this.Font, text, new Rectangle(nRight + m_nItemSpace, 0, Math.Max(0, this.Width - nRight - m_nItemSpace), this.Height), sf);
 				}
 				sf.Alignment = StringAlignment.Far;
 				string strCaption = m_HorizontalCaption != null ? m_HorizontalCaption : m_Company + m_Product;
@@ -137,7 +147,7 @@ namespace VelmeTro.GUI
 			if (m_AppRect.Contains(e.X, e.Y))
 			{
 				if (m_bApplicationDropDownEnabled)
-					new PopupMenu().TrackPopup(PointToScreen(new Point(m_AppRect.Left, m_AppRect.Bottom)), Point.Empty, m_Commands, 0, false, this, false, ref nDir);
+					CreatePopupMenu().TrackPopup(PointToScreen(new Point(m_AppRect.Left, m_AppRect.Bottom)), Point.Empty, m_Commands, 0, false, this, false, ref nDir);
 				return;
 			}
 			for (int i = 0; i < m_ItemRects.Length; i++)
@@ -146,11 +156,18 @@ namespace VelmeTro.GUI
 				if (!m_ItemRects[i].Contains(e.X, e.Y) || !command.Enabled)
 					continue;
 				if (command.MenuCommands.Count > 0)
-					new PopupMenu().TrackPopup(PointToScreen(new Point(m_ItemRects[i].Left, m_ItemRects[i].Bottom)), Point.Empty, command.MenuCommands, 0, false, this, false, ref nDir);
+					CreatePopupMenu().TrackPopup(PointToScreen(new Point(m_ItemRects[i].Left, m_ItemRects[i].Bottom)), Point.Empty, command.MenuCommands, 0, false, this, false, ref nDir);
 				else
 					command.PerformClick();
 				break;
 			}
+		}
+
+		private PopupMenu CreatePopupMenu()
+		{
+			PopupMenu popup = new PopupMenu();
+			popup.AllowLayeredShadow = m_bAllowLayeredShadow;
+			return popup;
 		}
 		#endregion
 
@@ -234,6 +251,22 @@ namespace VelmeTro.GUI
 		{
 			get { return m_ContextMenu; }
 			set { m_ContextMenu = value; }
+		}
+
+		/// <summary>A status shown in the bar after the menu titles; empty shows none.</summary>
+		[DefaultValue("")]
+		public string StatusText
+		{
+			get { return m_StatusText; }
+			set { m_StatusText = value == null ? string.Empty : value; Invalidate(); }
+		}
+
+		/// <summary>Whether the drop-down menus of the bar may draw a layered shadow.</summary>
+		[DefaultValue(true)]
+		public bool AllowLayeredShadow
+		{
+			get { return m_bAllowLayeredShadow; }
+			set { m_bAllowLayeredShadow = value; }
 		}
 		#endregion
 	}

@@ -1,0 +1,46 @@
+using System;
+
+namespace CommonDataStructures
+{
+	/// <summary>
+	/// Gives the application access to the dye spectra of the spectral database.
+	/// This class is a singleton.
+	/// </summary>
+	public class SpectralDataBaseManager
+	{
+		private static readonly SpectralDataBaseManager m_Instance = new SpectralDataBaseManager();
+
+		private SpectralDataBaseManager()
+		{
+		}
+
+		public static SpectralDataBaseManager Instance
+		{
+			get {return m_Instance;}
+		}
+
+		/// <summary>
+		/// Returns the emission (Emission true) or excitation spectrum of the dye as a
+		/// DataContainerGraph, which the caller disposes. Name is "Namespace/Name" or a bare name,
+		/// as SpectralDataBase.GetDye takes it. Returns null when the database holds no such dye
+		/// or the dye has no points for that spectrum.
+		/// </summary>
+		public IGraph GetSpectrum(string Name, bool Emission)
+		{
+			SpectralDataBase.Spectrum Dye = SpectralDataBase.SpectralDataBase.Instance.GetDye(Name);
+			if (Dye == null)
+				return null;
+			try
+			{
+				IGraph Graph = Emission ? Dye.EmissionGraph : Dye.ExcitationGraph;
+				if (Graph.Count == 0)
+					return null;
+				return new DataContainerGraph(Graph);
+			}
+			finally
+			{
+				Dye.Dispose();
+			}
+		}
+	}
+}
