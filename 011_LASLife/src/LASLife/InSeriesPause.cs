@@ -196,7 +196,7 @@ namespace LASLife
 		//--------------------------------------------------------------------------------------
 		private TimeSpan    RemainingTime()
         {		
-			long t = HWServerConnection.ServerStateNode_Root.Instance.Acquire.NextPointOfTime.Value;
+			long t = (long)HWServerConnection.ServerStateNode_Root.Instance.Acquire.NextPointOfTime.Value;
             // NextPointOfTime is read as a Windows file time and converted to local time; a
             // negative result means the point has passed.
             DateTime d = DateTime.FromFileTime(t);

@@ -217,7 +217,7 @@ namespace LASLife
                 }
                 else
                 {
-                    if (ServerStateNode_Root.Instance.Acquire.InScanPauseResumeMode.Value == (ushort) Constants.ScanPauseResumeMode.eNormalScanPause)
+                    if (ServerStateNode_Root.Instance.Acquire.InScanPauseResumeMode.Value == (ushort) BRABETIX.EInScanPauseResumeMode.eInScanPauseModeResumeManualResume)
                         m_FormPause.Visible = false;
                     else 
                     {
@@ -233,7 +233,7 @@ namespace LASLife
             }
 
             // An idle scan state ends all waiting regardless of which entry changed.
-            if (ServerStateNode_Root.Instance.Acquire.ScanState.Value == (ushort) Constants.ScanState.eIdle)
+            if (ServerStateNode_Root.Instance.Acquire.ScanState.Value == (ushort) BRABETIX.EScanState.eScanIdle)
             {
                 m_Timer.Stop();
                 m_FormWait.Visible = false;

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using SoftwarePatterns;
 
 
-namespace LASLife.Commands
+namespace GUISubject.SubjectNodes
 {	
 	/// <summary>
 	/// A node in the hierarchy which is updated by DyeSpectrumSubject.

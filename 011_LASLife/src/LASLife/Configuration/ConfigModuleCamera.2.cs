@@ -123,7 +123,7 @@ namespace LASLife.Configuration
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState) && m_bCanDoTemperature == true)
             {
                 EScanState state = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-                if (state == EScanState.Scanning)
+                if (state == EScanState.eScanContinuous || state == EScanState.eScanSingle || state == EScanState.eScanSeries)
                 {
                     if (m_tTemperatureStatus != null)
                     {

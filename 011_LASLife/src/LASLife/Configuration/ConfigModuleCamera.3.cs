@@ -287,7 +287,7 @@ namespace LASLife.Configuration
 		{
 			this.Text = ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleCamera_Caption");
 			Name = "ConfigModuleCamera";
-			m_Bitmap_help  = (Image) ResLibrary.ResObj.Instance.GetBitmap("ID_Bitmap_Chain");
+			m_Bitmap_help  = ResLibrary.ResObj.Instance.GetBitmap("ID_Bitmap_Chain");
 			// The temperature capability is stored in a field so later code can check it without
 			// another server call, including the ticker shutdown.
 			m_bCanDoTemperature = (bool) HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoTemperatureControl.Get();

@@ -498,7 +498,7 @@ namespace LASLife.Configuration
             bool bRes = false;
             try
             {
-                var License = CommonDataStructures.License.RALVONOLicense.GetCachedLicense(CommonDataStructures.License.ProductCodes.DataExporterId);
+                var License = CommonDataStructures.License.LMSLicense.GetCachedLicense(CommonDataStructures.License.ProductCodes.DataExporterId);
                 bRes = License.IsValid();
             }
             catch (Exception exc)

@@ -167,7 +167,7 @@ namespace LASLife.Configuration
 
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType))
 			{
-				m_DICForm.Visible = ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value == (uint)DataContainerType.LSM;
+				m_DICForm.Visible = ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value == (uint)BRABETIX.EDataSource.eDataSourceConfocal;
 			}
 
 			GetLensPreselectedLists();
@@ -899,7 +899,7 @@ namespace LASLife.Configuration
 
 			// The DIC panel is shown only while the acquisition data source is LSM. The observer
 			// repeats this test whenever CurrentType changes.
-			m_DICForm.Visible = ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value == (uint)DataContainerType.LSM;
+			m_DICForm.Visible = ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value == (uint)BRABETIX.EDataSource.eDataSourceConfocal;
 
 			m_TabPageBlank.Controls.Add((Control)m_DICForm);
 

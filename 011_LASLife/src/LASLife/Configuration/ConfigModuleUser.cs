@@ -904,12 +904,7 @@ namespace LASLife.Configuration
 
 		private void m_ButtonChangeUSBStick_Click(object sender, EventArgs e)
 		{
-			IMessageNotificator notificator = new MessageBoxMessageNotificator();
-			IDialogCreateUserOpener dialogOpener = new FormDialogCreateUserOpener();
-            IPersistentDataManagerExiter persistentDataManagerExiter = new LASAFPersistentDataManagerExiter();
-
-            CommandChangeUSBStick commandObj = new CommandChangeUSBStick(
-                notificator, dialogOpener, persistentDataManagerExiter );
+            CommandChangeUSBStick commandObj = new CommandChangeUSBStick();
             commandObj.Do();
         }
 
@@ -927,7 +922,7 @@ namespace LASLife.Configuration
 					string licString = LicenseLiveTimeChecker.Instance().CreateLicenseString();
                     
 					// The second argument is true for every system type except SP8.
-					FormLicences dialog = new FormLicences(licString, !(((LMSUnits)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get()) == LMSUnits.SP8));
+					FormLicences dialog = new FormLicences(licString, !(((BRABETIX.ESystemType)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get()) == BRABETIX.ESystemType.eSP8));
 					dialog.Owner = this.Owner;
 					dialog.FormClosing += FormClosing;
 					dialog.ShowDialog();

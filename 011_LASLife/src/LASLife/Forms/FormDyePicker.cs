@@ -63,7 +63,7 @@ namespace LASLife.Forms
 				//either big list or none!
 				dyeList.Items.Clear();
 				dyeList.Items.Add(NONE);
-				dyeList.Items.AddRange(GUISubjectNode.Instance.NiceDyeNameDisplayList.Value);
+				dyeList.Items.AddRange(GUISubjectNode.Instance.NiceDyeNameDisplayList.Value.ToArray());
 				dyeList.Items.Add(MORE);
 			}
 			catch(Exception e)

@@ -10,9 +10,7 @@ using HWServerConnection;
 using SoftwarePatterns;
 
 using GUISubject;
-using GUISubject.Nodes;
 using GUISubject.SubjectNodes;
-using GUISubject.BaseNodes;
 using System.IO;
 using System.Xml;
 

@@ -57,7 +57,7 @@ namespace LASLife.Forms
 		/// </summary>
 		private void InitializeComponent()
 		{
-			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormSaveIPS));
+			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FormSaveRatio));
 			this.lmsButton1 = new VelmeTro.GUI.LMSButton();
 			this.lmsButton2 = new VelmeTro.GUI.LMSButton();
 			this.TextBoxName = new VelmeTro.GUI.RALVONOTextBox();
