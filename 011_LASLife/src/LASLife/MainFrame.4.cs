@@ -284,18 +284,18 @@ namespace LASLife
 		{
 			Quantification.QuanificationLogic.Create( new Quantification.QuantifySourceData()
 			{
-				ViewerInputElementID      = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.InputElementID,
-				ViewerCurrentImage        = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentImageID,
-				ViewerDimPositions        = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.CurrentDimPositions,
-				ViewerScatterplotMatrix   = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ScatterplotMatrix,
-				ViewerActiveChannelMask   = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ActiveChannels,
-				ViewerFocusedChannelMask  = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.FocusedChannelMask,
-				ViewerFilterPlugins		  = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.FilterPlugins,
+				ViewerInputElementID      = Viewer.ViewerControlMultiple.SubjectNode.Instance.InputElementID,
+				ViewerCurrentImage        = Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID,
+				ViewerDimPositions        = Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentDimPositions,
+				ViewerScatterplotMatrix   = Viewer.ViewerControlMultiple.SubjectNode.Instance.ScatterplotMatrix,
+				ViewerActiveChannelMask   = Viewer.ViewerControlMultiple.SubjectNode.Instance.ActiveChannels,
+				ViewerFocusedChannelMask  = Viewer.ViewerControlMultiple.SubjectNode.Instance.FocusedChannelMask,
+				ViewerFilterPlugins		  = Viewer.ViewerControlMultiple.SubjectNode.Instance.FilterPlugins,
 				ROISetEntry               = CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet( CommonDataStructures.ROIs.ROIRepository.ROISetID_Quantification ).SubjectEntry,
 				ROISetEntryScaling        = CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet( CommonDataStructures.ROIs.ROIRepository.ROISetID_ROIScaling ).SubjectEntry,
-				ROIScalingEnabled         = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ROIScalingEnabled,
-				LiveAcquisitionChannelOffset = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.LiveAcquisitionChannelOffset,
-				ViewerChannelCount        = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ChannelCount,
+				ROIScalingEnabled         = Viewer.ViewerControlMultiple.SubjectNode.Instance.ROIScalingEnabled,
+				LiveAcquisitionChannelOffset = Viewer.ViewerControlMultiple.SubjectNode.Instance.LiveAcquisitionChannelOffset,
+				ViewerChannelCount        = Viewer.ViewerControlMultiple.SubjectNode.Instance.ChannelCount,
 				HelpID                    = GUISubject.GUISubjectNode.Instance.HelpID,
 				AcquisitionCurrentInFramePos     = ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentInFramePos,
 				AcquisitionCurrentLiveCycle      = ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentLiveCycle,
@@ -305,7 +305,7 @@ namespace LASLife
 				AcquisitionLiveClock             = ServerStateNode_Root.Instance.Acquire.ATL.LiveClockCurrentFrame,
 				AcquisitionCurrentDCParentID     = ServerStateNode_Root.Instance.Acquire.ATL.CurrentDCParentID,
 				Progress                         = GUISubject.GUISubjectNode.Instance.Progress,
-				ROIZoomFactorLiveScan			 = GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.ROIZoomFactorLiveScan,
+				ROIZoomFactorLiveScan			 = Viewer.ViewerControlMultiple.SubjectNode.Instance.ROIZoomFactorLiveScan,
 				ScanState						 = ServerStateNode_Root.Instance.Acquire.ScanState
             }, new Quantification.QuanificationLogic.DelegateAddROIToSpectralDB( AddNewSpectrumToDataBase )  );
 
@@ -427,12 +427,7 @@ namespace LASLife
 		
 		private void CreateViewer()
 		{
-			m_Viewer = new Viewer.ViewerControlMultiple( 
-				GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance,
-				new Viewer.Forms.Openers.FormDialogAspectRatioOpener(),
-				new Viewer.Forms.Openers.FormDialogAnnotationDateOpener(),
-				new Viewer.Forms.Openers.FormDialogAnnotationTextOpener(),
-				new Viewer.Forms.Openers.FormDialogROIPropertiesOpener(), new LASAF.Common.MessageBoxMessageNotificator() );
+			m_Viewer = new Viewer.ViewerControlMultiple();
 
 			// Settings for the new ViewerControl.
 			m_Viewer.AllowParsingOfCollections = true;

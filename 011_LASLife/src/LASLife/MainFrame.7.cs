@@ -31,8 +31,7 @@ using BRABETIX;
 using ImageConversion;
 using GUISubject.Interfaces;
 using LASLife.Forms;
-using Quantification.Forms;
-using LASLife.Viewer.Forms;
+using LASLife.Modules;
 using CommonDataStructures.License;
 
 namespace LASLife
@@ -313,7 +312,7 @@ namespace LASLife
             // Well plate screening is also disabled while the ATL mode is cell manipulation, even
             // when it is licensed and supported.
             m_AppDropDownCommand_WellPlateScreening.Enabled = ( IsScanEnableReady && !IsOneMonitorSolution && ( m_WellPlateLicense.IsValid() || m_WellPlateLicense2.IsValid() ) )
-                && ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CanDoWellPlateScreening.Value && (ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (int)EATLMode.EATL_CELL_MANIPULATION);
+                && ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CanDoWellPlateScreening.Value && (ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (int)EATLUIMode.eAUM_PGI);
 
             m_AppDropDownCommand_MatrixScreener.Enabled = BaseLicenseHelper.HasMatrixLicense(false) && IsScanEnableReady && !IsOneMonitorSolution && ServerStateNode_Root.Instance.Acquire.MatrixScreener.CanDoMatrixScreener.Value;
             // Cell manipulation is always disabled and always removed just below, whatever the
@@ -673,7 +672,7 @@ namespace LASLife
                 if (key == Keys.T && (Control.ModifierKeys & Keys.Control) != 0)
 				{
 					Console.WriteLine("crossfsddfgjk...");
-					((ISubjectEntry)GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.IsCrosshairActive).Set(!((bool)((ISubjectEntryReadOnly)GUISubject.SubjectNodes.MultipleViewerSubjectNode.Instance.IsCrosshairActive).Get()));
+					((ISubjectEntry)ViewerControlMultiple.SubjectNode.Instance.IsCrosshairActive).Set(!((bool)((ISubjectEntryReadOnly)ViewerControlMultiple.SubjectNode.Instance.IsCrosshairActive).Get()));
 					SubjectManager.Update();
 					return true;
 				}

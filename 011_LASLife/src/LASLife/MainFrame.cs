@@ -400,7 +400,7 @@ namespace LASLife
 			SoftwarePatterns.SubjectManager.Update();
 			m_ImplMainApp = new LMSRoutedInterfacesWrapper.Impl_MainApp(this, "LAS AF");
 			m_ImplMainApp.Connect();
-			m_viewerSurroundingForm = new Viewer.ViewerSurroundingForm(new LASAF.Common.MessageBoxMessageNotificator());
+			m_viewerSurroundingForm = new Viewer.ViewerSurroundingForm();
 			m_InSeriesPauseWindowManager = new InSeriesPauseWindowManager();
 		}
 		#endregion

@@ -788,7 +788,7 @@ namespace LASLife
 					double dPinhole	= (double)ServerStateNode_Root.Instance.Confocal.HWParameter.Pinhole.Get();
 					double dPinholeMax		= (double)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeMax.Get();
 					double dPinholeMin		= (double)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeMin.Get();
-					string sPinholeUnit = (string)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeUnit.Get();
+					string sPinholeUnit = ((BRABETIX.EPinholeUnit)(int)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeUnit.Get() == BRABETIX.EPinholeUnit.EPinholeUnitAU) ? "AU" : "m";
 
 					// The smaller limit sets the slider scale, so that the low end of the range
 					// still gets whole-number steps.
@@ -909,7 +909,7 @@ namespace LASLife
 				{
 					double dPinholeAU   = (double)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeAU.Get();
 					double dPinhole = (double)ServerStateNode_Root.Instance.Confocal.HWParameter.Pinhole.Get();
-					string sPinholeUnit = (string)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeUnit.Get();
+					string sPinholeUnit = ((BRABETIX.EPinholeUnit)(int)ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeUnit.Get() == BRABETIX.EPinholeUnit.EPinholeUnitAU) ? "AU" : "m";
 					// Uses the factor from the last InitPinholeControls. It is only valid while
 					// the range has not changed since then.
 					int Pinhole = Convert.ToInt32(dPinhole * m_dPinholeFactor);

@@ -298,7 +298,7 @@ namespace LASLife
                 m_AdjustColorsFilter.Parameters = (AdjustColorsFilter.ParameterSet)m_ControlAdjustColourSubject.AdjustColorsFilterParameterSet.Get();
 
                 // update display
-                m_Viewer.RightDisplay.InputImageStatus.Set((int)m_Viewer.RightDisplay.InputImageStatus.Get() + 1);
+                m_ControlAdjustColourSubject.Dimensions.RightDisplay.InputImageStatus.Set((int)m_ControlAdjustColourSubject.Dimensions.RightDisplay.InputImageStatus.Get() + 1);
 				
 			}		// void UpdateViewer()
 			#endregion

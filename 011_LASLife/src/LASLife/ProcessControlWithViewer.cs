@@ -76,11 +76,9 @@ namespace LASLife
 					// Assignment rather than OR is fine because flags is still None here.
 					flags = Viewer.EProcessViewerFlags.eLivePreview;
 				}
-				// button in process control panel is destructive in any case
-				flags |= Viewer.EProcessViewerFlags.WithProcessSelectorButtonDestructive;
 
 				// now initialize Viewer control with right flags
-				m_Viewer = new Viewer.ViewerControlDouble (flags, m_eAvailableButtons, new LASAF.Common.MessageBoxMessageNotificator());
+				m_Viewer = new Viewer.ViewerControlDouble (flags, m_eAvailableButtons);
 
 				m_Viewer.DisplayMode = EnumDisplayMode.eSingleLeft;
 

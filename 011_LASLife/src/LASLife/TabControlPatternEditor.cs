@@ -13,7 +13,7 @@ using System.Windows.Forms;
 using GUISubject;
 using CommonDataStructures.License;
 using CommonDataStructures;
-using Quantification.Forms;
+using LASLife.Modules;
 using ResLibrary;
 
 #endregion
@@ -395,7 +395,7 @@ namespace LASLife
             {
                 // Toolbars are disabled during a busy scan, matching the switch veto in
                 // SelIndexChanging.
-                tabPagePatternEditor._ToolBarPattern.Enabled = (ScanState != EScanState.ssBusy) && canSetAsActivePattern;
+                tabPagePatternEditor._ToolBarPattern.Enabled = (ScanState == EScanState.eScanIdle) && canSetAsActivePattern;
             }
         }
 
@@ -480,7 +480,7 @@ namespace LASLife
             try
             {
                 System.ComponentModel.CancelEventArgs arg = e as System.ComponentModel.CancelEventArgs;
-                arg.Cancel = ServerStateNode_Root.Instance.Acquire.ScanState.Value == ((int)(EScanState.ssBusy));
+                arg.Cancel = ServerStateNode_Root.Instance.Acquire.ScanState.Value != ((int)(EScanState.eScanIdle));
                 if (arg.Cancel)
                 {
                     RALVONOMessageBox.Show("Can not switch while live scan is running",

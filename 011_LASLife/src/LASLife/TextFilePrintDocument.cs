@@ -87,7 +87,7 @@ namespace LASLife
 			
 			
 			#region Image
-			ViewerSubjectNode s = MultipleViewerSubjectNode.Instance;
+			LASLife.Viewer.ViewerControl.SubjectNode s = LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance;
 			UInt32 channels = (UInt32) s.ActiveChannels.Get();
 
 			DMObject elem = DataManager .Instance.Factory.GetElement( (int) s.CurrentImageID.Get());

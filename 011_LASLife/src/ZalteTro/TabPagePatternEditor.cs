@@ -11,7 +11,6 @@ using LASLife.Forms;
 using ZalteTro.Forms;
 using BRABETIX;
 using MacroInterface;
-using VelmeTro.UtilityLibrary;
 using SubControls = VelmeTro.SubControls;
 
 namespace LASLife
@@ -783,33 +782,33 @@ namespace LASLife
     {
       switch ((ETriggerQualifier)nTrigger)
       {
-        case ETriggerQualifier.eTrIn1:
+        case ETriggerQualifier.eInTrigger1:
           return "IN 1";
-        case ETriggerQualifier.eTrIn2:
+        case ETriggerQualifier.eInTrigger2:
           return "IN 2";
-        case ETriggerQualifier.eTrIn3:
+        case ETriggerQualifier.eInTrigger3:
           return "IN 3";
-        case ETriggerQualifier.eTrIn4:
+        case ETriggerQualifier.eInTrigger4:
           return "IN 4";
-        case ETriggerQualifier.eTrIn5:
+        case ETriggerQualifier.eInTrigger5:
           return "IN 5";
-        case ETriggerQualifier.eTrIn6:
+        case ETriggerQualifier.eInTrigger6:
           return "IN 6";
-        case ETriggerQualifier.eTrOut1:
+        case ETriggerQualifier.eOutTrigger1:
           return "OUT 1";
-        case ETriggerQualifier.eTrOut2:
+        case ETriggerQualifier.eOutTrigger2:
           return "OUT 2";
-        case ETriggerQualifier.eTrOut3:
+        case ETriggerQualifier.eOutTrigger3:
           return "OUT 3";
-        case ETriggerQualifier.eTrOut4:
+        case ETriggerQualifier.eOutTrigger4:
           return "OUT 4";
-        case ETriggerQualifier.eTrOut5:
+        case ETriggerQualifier.eOutTrigger5:
           return "OUT 5";
-        case ETriggerQualifier.eTrOut6:
+        case ETriggerQualifier.eOutTrigger6:
           return "OUT 6";
-        case ETriggerQualifier.eTrOut7:
+        case ETriggerQualifier.eOutTrigger7:
           return "OUT 7";
-        case ETriggerQualifier.eTrOut8:
+        case ETriggerQualifier.eOutTrigger8:
           return "OUT 8";
         default:
           // Values outside the known inputs and outputs give an empty label.

@@ -104,7 +104,7 @@ namespace GUILogic.Wizard.GIST
 						m_Observer.Register(GISTSubjectNode.Instance.ParticleIntensityBinsize);
 						m_Observer.Register(m_ChartEntries.ChartRangeSelection);
 
-						QuanificationLogic.SourceData SD = QuanificationLogic.Instance.SourceData;
+						QuantifySourceData SD = QuanificationLogic.Instance.SourceData;
 
 						m_Diagram = new ArrayList();
 						m_Histogram = new ArrayList();
@@ -158,7 +158,7 @@ namespace GUILogic.Wizard.GIST
 						bool bGISTStep4Update = m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep);
 						if ((bIdle && bSelectedSeq == true) || bGISTStep4Update == true)
 						{
-								if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == (int)EGISTSteps.AS_GISTStep4)
+								if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == (int)BRABETIX.EGIST_Step.GISTEventListDetection)
 								{
 										GIST_Logic.Instance.RefreshDataFromContainer();
 										UpdateGraph();

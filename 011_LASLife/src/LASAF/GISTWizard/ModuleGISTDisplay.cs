@@ -83,7 +83,7 @@ namespace LASAF.GISTWizard
 			// step is enmEventlist_Created.
 			if( (selectedElementChanged == true) || ( gistStepChanged == true) )
 			{
-				if(gistNode.CurrentGISTStep.Value == (int)EGISTStep.enmEventlist_Created)
+				if(gistNode.CurrentGISTStep.Value == (int)BRABETIX.EGIST_Step.GISTEventListDetection)
 				{
 					UpdateEventListValues();
 				}
@@ -185,7 +185,7 @@ namespace LASAF.GISTWizard
 							// 1.0, so the raw histogram counts are not shown at unit scale; both
 							// Gauss modes use 1.0.
 							CommonDataStructures.Attachments.ChannelScalingInfo csi =
-							new CommonDataStructures.Attachments.ChannelScalingInfo("",
+							new CommonDataStructures.Attachments.ChannelScalingInfo(
 							0.0,edm == EDrawMode.DM_HISTOGRAM_MODE ? 0.00015259021896696422 : 1.0,
 							1.0, false);
 						vsa.ChannelScalingInfoList.Add(csi);

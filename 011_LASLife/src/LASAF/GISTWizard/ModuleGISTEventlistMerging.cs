@@ -101,7 +101,7 @@ namespace LASAF.GISTWizard
 			{
 				// The selection is only refreshed during the detection step, so it can go stale
 				// while other steps are active.
-				if (ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == (int)GIST.STEPS.GISTDETECTION)
+				if (ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == (int)BRABETIX.EGIST_Step.GISTEventListDetection)
 				{
 					this.UpdateEventListSelection();
 				}

@@ -1254,7 +1254,7 @@ namespace LASAF.MatrixScreener
 								case ECAMCOMMANDTYPE.AdjustExperiment:
 									if(false == ExecuteAdjustmentCommand(e.MatrixActionData.OnCAMCommand.AdjustObject))
 									{
-										SoftwarePatterns.LMSTrace.Trace("ExecuteAdjustmentCommand failed!");
+										SoftwarePatterns.DebugSystem.Trace("ExecuteAdjustmentCommand failed!");
 									}
 									break;
 								case ECAMCOMMANDTYPE.GetStatus:

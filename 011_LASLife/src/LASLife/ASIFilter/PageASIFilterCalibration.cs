@@ -6,7 +6,6 @@ using System.ComponentModel;
 using LASLife.Modules;
 using MacroInterface;
 using GUISubject;
-using GUISubject.Enums;
 
 using SoftwarePatterns;
 

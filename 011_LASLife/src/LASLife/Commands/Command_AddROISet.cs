@@ -74,7 +74,7 @@ namespace LASLife.Commands
 			if (ROISetID == ROIRepository.ROISetID_ConfocalZoomIn)
 			{
 				// The zoom-in set switches the viewer to rectangle-drawing mode.
-				ViewerControlMultiple.SubjectNode.Instance.RoiButtons.CurrentRoiAction.Value = Decorator.EViewerROIMode.eCreateRectangle;
+				ViewerControlMultiple.SubjectNode.Instance.RoiButtons.CurrentRoiAction.Value = LASLife.Viewer.Decorator.EViewerROIMode.eCreateRectangle;
 
 				So.SubjectManager.Update();
 			}

@@ -27,7 +27,7 @@ namespace LASLife.Commands
 		{
 			try
 			{
-				ArrayList resultList = Quantification.QuanificationLogic.Instance.PSFResults.MainQuantResult.GetAllResultObjects();
+				ArrayList resultList = global::Quantification.QuanificationLogic.Instance.PSFResults.MainQuantResult.GetAllResultObjects();
 				double ratioToMainPeak = 0.0;
 				double distance = 0.0;
 				int listSizeUsingFWHM = 0;

@@ -6,7 +6,6 @@ using RALVONO = VelmeTro.GUI;
 using VelmeTro.GUI;
 using VelmeTro.General;
 
-using ACQ = VelmeTro.Acquisition;
 using LMSColor = System.Drawing.Color;
 
 using LASLife.Modules;

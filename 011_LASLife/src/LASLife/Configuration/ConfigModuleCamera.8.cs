@@ -307,8 +307,8 @@ namespace LASLife.Configuration{
 			m_bCanDoGainCalibrationControls = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoGainCalibration.Get();
 			// The panel is shown only when calibration is supported, the ATL mode is PointScan and
 			// the GIST step is Range. The non-short-circuit & evaluates all three values.
-			bool bIsPointScanMode	= (ATLMode.PointScan == HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value);
-			bool bIsInRangeState = (HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == (int)GISTstate.Range);
+			bool bIsPointScanMode	= ((int)BRABETIX.EATLUIMode.PointScan == HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value);
+			bool bIsInRangeState = (HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == (int)BRABETIX.EGIST_Step.Range);
 			m_PanelGainCalibrationControls.Visible	= m_bCanDoGainCalibrationControls & bIsPointScanMode & bIsInRangeState;
 			m_PanelGainCalibrationControls.Enabled	= m_bCanDoGainCalibrationControls & bIsPointScanMode & bIsInRangeState;
 

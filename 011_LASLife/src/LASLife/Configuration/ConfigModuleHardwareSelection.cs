@@ -309,7 +309,7 @@ namespace LASLife.Configuration
 			BRABETIX.EATLUIMode atlActive =(BRABETIX.EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 			// In the free version this item is never added, whatever the ATL mode.
 			if(!isFreeVersion)
-				if(atlActive==BRABETIX.EATLUIMode.atlUIModeDAQ||atlActive==BRABETIX.EATLUIMode.atlUIModeHIM)
+				if(atlActive==BRABETIX.EATLUIMode.eATLUIModeElectroPhysiology||atlActive==BRABETIX.EATLUIMode.atlUIModeHIM)
 				{
 					ConfigItem EPStage = new ConfigItem("EP-Embedded");
 					EPStage.Image_Enable = ResLibrary.ResObj.Instance.GetBitmap("ID_Config_Electrophysiologie_enable");

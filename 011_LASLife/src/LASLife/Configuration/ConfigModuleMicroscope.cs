@@ -12,7 +12,6 @@ using VelmeTro.GUI;
 using HWServerConnection;
 using LASLife.Modules;
 using LASLife.Viewer;
-using LASLife.Viewer.Forms;
 
 using ResLibrary;
 
@@ -93,12 +92,12 @@ namespace LASLife.Configuration
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.CameraPortExitIndex))
             {
                 // Change the view
-                m_ComboCameraPort.SelectedIndex = ServerStateNode_Root.Instance.Microscope.CameraPortExitIndex;
+                m_ComboCameraPort.SelectedIndex = ServerStateNode_Root.Instance.Microscope.CameraPortExitIndex.Value;
             }
 
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.CameraPortExitToUse) )
 			{
-				int CameraPort = ServerStateNode_Root.Instance.Microscope.CameraPortExitToUse;
+				int CameraPort = ServerStateNode_Root.Instance.Microscope.CameraPortExitToUse.Value;
 				// The stored default may be out of range of the combo items, for example before
 				// the list is filled or with -1; the label then keeps its old text.
 				if( ( CameraPort >= 0 ) && ( CameraPort < m_ComboCameraPort.Items.Count ) )
@@ -124,7 +123,7 @@ namespace LASLife.Configuration
 		{
             // Reads the server value instead of the combo, so the saved default matches what the
             // server holds.
-            int Index = ServerStateNode_Root.Instance.Microscope.CameraPortExitIndex;
+            int Index = ServerStateNode_Root.Instance.Microscope.CameraPortExitIndex.Value;
             // set the default for next start
 			ServerStateNode_Root.Instance.Microscope.CameraPortExitToUse.Set( Index );
             // The label is set here as well as in the observer handler, so the text changes even
@@ -156,7 +155,7 @@ namespace LASLife.Configuration
 		{
 			base.RelocateTabControls();
 
-            bool CanDoSpinDisk = ( bool )ServerStateNode_Root.Instance.Microscope.CanDoSpinDisk;
+            bool CanDoSpinDisk = ( bool )ServerStateNode_Root.Instance.Microscope.CanDoSpinDisk.Value;
             // Port selection is offered only when the system cannot run two cameras.
             bool CanDoCameraPortSelect = !ServerStateNode_Root.Instance.Camera.CanDo2Cameras.Value;
             int desiredTabHeight = 100;
@@ -384,11 +383,11 @@ namespace LASLife.Configuration
 		{
 			// On stands without a spinning disk the checkbox keeps its old state and the motor
 			// value is not read.
-			bool CanDoSpinDisk = ( bool )ServerStateNode_Root.Instance.Microscope.CanDoSpinDisk;
+			bool CanDoSpinDisk = ( bool )ServerStateNode_Root.Instance.Microscope.CanDoSpinDisk.Value;
 			m_PanelSpinningDisk.Visible = CanDoSpinDisk;
 			if( CanDoSpinDisk )
 			{
-				m_CheckBoxSpinningDisk.Checked = ( bool ) ServerStateNode_Root.Instance.Microscope.SpinDiskMotorEnabled;
+				m_CheckBoxSpinningDisk.Checked = ( bool ) ServerStateNode_Root.Instance.Microscope.SpinDiskMotorEnabled.Value;
 			}
 		}
 
@@ -398,7 +397,7 @@ namespace LASLife.Configuration
             {
                 // A failure to read the stand name is only traced, and the label keeps its old
                 // text.
-                m_LabelMic.Text = ServerStateNode_Root.Instance.Microscope.CurrentMicStandName;
+                m_LabelMic.Text = ServerStateNode_Root.Instance.Microscope.CurrentMicStandName.Value;
             }
             catch (Exception e)
             {
@@ -412,7 +411,7 @@ namespace LASLife.Configuration
 		{
 			// The count is read once. Items are only added here and never cleared, so calling this
 			// again would duplicate the entries.
-			int CameraPortCount = ( int ) ServerStateNode_Root.Instance.Microscope.CameraPortExitCount;
+			int CameraPortCount = ( int ) ServerStateNode_Root.Instance.Microscope.CameraPortExitCount.Value;
 			
             try
 			{
@@ -426,12 +425,12 @@ namespace LASLife.Configuration
 				}
 
 				// use the default camera port value
-				int index = ServerStateNode_Root.Instance.Microscope.CameraPortExitIndex;
+				int index = ServerStateNode_Root.Instance.Microscope.CameraPortExitIndex.Value;
                 // An out-of-range index throws here. The catch then skips the default label and
                 // shows the message box.
                 m_ComboCameraPort.SelectedIndex = index; 
                 // show the camera port default
-                int defaultCameraPort = ServerStateNode_Root.Instance.Microscope.CameraPortExitToUse;
+                int defaultCameraPort = ServerStateNode_Root.Instance.Microscope.CameraPortExitToUse.Value;
                 if ((defaultCameraPort >= 0) && (defaultCameraPort < m_ComboCameraPort.Items.Count))
                 {
                     m_LabelDefaultCameraPort.Text = "Default Camera Port: " + m_ComboCameraPort.Items[defaultCameraPort];

@@ -179,7 +179,7 @@ public class BeamParkCalibrationDialog : LMSForm
 		if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ScanState))
 		{
 			EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-			bool isNormalScanning = (scanState == EScanState.eSS_NormalScanning);
+			bool isNormalScanning = (scanState != EScanState.eScanIdle);
 			bool isFCSRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
 			
 			// Controls lock while the scanner is busy with anything other than FCS. This includes
@@ -322,7 +322,7 @@ public class BeamParkCalibrationDialog : LMSForm
     protected void InitializeControls()
     {
         EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-        bool isNormalScanning = (scanState == EScanState.eSS_NormalScanning);
+        bool isNormalScanning = (scanState != EScanState.eScanIdle);
         // Calibration cannot start unless the scanner is in normal scanning.
         if (!isNormalScanning)
         {

@@ -12,6 +12,7 @@ using GUISubject.SubjectNodes;
 using HWServerConnection;
 using ImageProcessing;
 using LASLife.Controls;
+using ArrowDirection = LASLife.Controls.ArrowDirection;
 using VelmeTro.GUI;
 using TaldeVel;
 using MacroInterface;

@@ -706,7 +706,7 @@ namespace LASLife.FCSWizard
       EScanState scanState = ( EScanState )ServerStateNode_Root.Instance.Acquire.ScanState.Get();
       // The Single button follows SCANNING, the Serie button follows SERIES_LOADING and the Cont
       // button follows CONTINUOUS.
-      bool isRunning = ( scanState == EScanState.RALVONO_SCANSTATE_SCANNING );
+      bool isRunning = ( scanState == EScanState.eScanSingle );
       bool isSingle = ( scanState == EScanState.eScanSeries );
       bool isCont = ( scanState == EScanState.eScanContinuous );
       bool isEnable = ( scanState == EScanState.eScanIdle );

@@ -146,7 +146,7 @@ namespace LASLife.FLIM
 			
 			// Whatever the button does, a running acquisition is stopped first, so a block is
 			// never started on top of an active scan.
-			if( currentScanState == BRABETIX.EScanState.acquiring )
+			if( currentScanState != BRABETIX.EScanState.eScanIdle )
 			{
 				Command_StopAcquiring command1 = new Command_StopAcquiring();
 				command1.Do();

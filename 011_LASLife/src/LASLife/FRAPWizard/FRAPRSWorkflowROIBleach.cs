@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using LASLife.Controls;
+using ArrowDirection = LASLife.Controls.ArrowDirection;
 using VelmeTro.GUI;
 using VelmeTro.General;
 

@@ -89,7 +89,7 @@ namespace LASLife.FRAPWizard
 			// 
 			this.lmsCollapsibleSplitter1.AnimationDelay = 20; 
 			this.lmsCollapsibleSplitter1.AnimationStep = 20; 
-			this.lmsCollapsibleSplitter1.BorderStyle3D = System.Windows.Forms.Border3DStyle.Flat; 
+			this.lmsCollapsibleSplitter1.BorderStyle3D = false; 
 			this.lmsCollapsibleSplitter1.ControlToHide = this.m_PanelLeft; 
 			this.lmsCollapsibleSplitter1.Cursor = System.Windows.Forms.Cursors.Hand; 
 			this.lmsCollapsibleSplitter1.ExpandParentForm = false; 

@@ -87,7 +87,7 @@ namespace LASLife.FRAPWizard
 			// 
 			this.ralvonoCollapsibleSplitter1.AnimationDelay = 20;
 			this.ralvonoCollapsibleSplitter1.AnimationStep = 20;
-			this.ralvonoCollapsibleSplitter1.BorderStyle3D = System.Windows.Forms.Border3DStyle.Flat;
+			this.ralvonoCollapsibleSplitter1.BorderStyle3D = false;
 			this.ralvonoCollapsibleSplitter1.ControlToHide = this.m_PanelLeft;
 			this.ralvonoCollapsibleSplitter1.Cursor = System.Windows.Forms.Cursors.Hand;
 			this.ralvonoCollapsibleSplitter1.ExpandParentForm = false;

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using VelmeTro.GUI;
 
 using LASLife.Controls;
-using xml = CommonDataStructures.XMLStringConstants;
 using HWServerConnection;
 using SoftwarePatterns;
 using ImageProcessing;

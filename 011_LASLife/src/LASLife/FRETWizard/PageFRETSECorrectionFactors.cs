@@ -13,6 +13,7 @@ using CommonDataStructures;
 using CommonDataStructures.Attachments;
 using TaldeVel;
 using LASLife.Controls;
+using ArrowDirection = LASLife.Controls.ArrowDirection;
 using LASLife.Modules;
 using ImageProcessing;
 using MultipleViewerSubjectNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode;

@@ -6,12 +6,10 @@ using System.Xml.Serialization;
 using System.Globalization;
 
 using ImageProcessing;
-using ImageProcessing.Deconvolution3DFilter;
 using System.Runtime.InteropServices;
 
 
 
-using VelmeTro.GUISubject;
 
 
 namespace LASLife.Forms

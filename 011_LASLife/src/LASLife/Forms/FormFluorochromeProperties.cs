@@ -40,7 +40,7 @@ namespace LASLife.Forms
 		/// </summary>
 		private System.ComponentModel.IContainer components;
 		private RALVONOControlPanelContainer lmsControlPanelContainer1;
-		private LMSChartControl m_Spectra;
+		private RALVONOChartControl m_Spectra;
 		private System.Collections.ArrayList m_SpectraGraphs = new ArrayList();
 		private LMSListView editTable;
 		private LMSButton btnReset;
@@ -197,7 +197,7 @@ namespace LASLife.Forms
         private void addSpectrum()
         {
             // Create the Graph Control...
-            this.m_Spectra = new ChartControl.LMSChartControl();
+            this.m_Spectra = new ChartControl.RALVONOChartControl();
             this.lmsControlPanelContainer1.Controls.Add(this.m_Spectra);
 
 

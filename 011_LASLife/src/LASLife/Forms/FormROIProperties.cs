@@ -65,7 +65,7 @@ namespace LASLife.Forms
 
                 // Scale bars and ruler bars reuse the name box as a length field in micrometres;
                 // every other ROI type edits its name there.
-                if ((m_ROI.ROIType & (ROI.ROITypes.Scalebar | ROI.ROITypes.RulerBar)) != 0)
+                if ((m_ROI.ROIType & (TaldeVel.EROIType.eROIScaleBar | TaldeVel.EROIType.eROIDistanceBar)) != 0)
                 {
                     this.Text = ResObj.Instance.GetString("ID_FormROIProperties_ScalebarProperties");
                     this.ralvonoLabelName.Text = ResObj.Instance.GetString("ID_FormROIProperties_Length");
@@ -85,7 +85,7 @@ namespace LASLife.Forms
                     this.ralvonoTextBoxName.TextAlign = HorizontalAlignment.Left;
                     this.ralvonoTextBoxName.Text = m_ROI.Name;
 
-                    if ((m_ROI.ROIType & (ROI.ROITypes.Square | ROI.ROITypes.Circle | ROI.ROITypes.Polygon)) != 0)
+                    if ((m_ROI.ROIType & (TaldeVel.EROIType.eROIRectangle | TaldeVel.EROIType.eROIEllipse | TaldeVel.EROIType.eROIPolygon)) != 0)
                     {
                         showWidthLength = true;
                         showHeight = true;
@@ -100,7 +100,7 @@ namespace LASLife.Forms
 
                     // This is a separate check, not an else, so a type that has both shape and
                     // line flags ends up with the line labels and values.
-                    if ((m_ROI.ROIType & (ROI.ROITypes.Line)) != 0)
+                    if ((m_ROI.ROIType & (TaldeVel.EROIType.eROILine)) != 0)
                     {
                         showWidthLength = true;
                         showHeight = true;
@@ -597,7 +597,7 @@ namespace LASLife.Forms
             {
                 // Line width is set before the length is measured, and the length ratio scales
                 // both axes alike so the line keeps its direction.
-                m_ROI.LineWidth = (double.Parse(ralvonoTextBoxHight.Text) / 1e6);
+                m_ROI.LineWidth = (float)(double.Parse(ralvonoTextBoxHight.Text) / 1e6);
                 double oldLength = CalculateROILength(m_ROI);
                 double newLength = 0;
                 newLength = (double.Parse(ralvonoTextBoxLengthWidth.Text) / 1e6);
@@ -627,7 +627,7 @@ namespace LASLife.Forms
             // parsing.
             m_ROI.ROIColor = m_Color;
             
-            if ((m_ROI.ROIType & (ROI.ROITypes.Scalebar | ROI.ROITypes.RulerBar)) != 0)
+            if ((m_ROI.ROIType & (TaldeVel.EROIType.eROIScaleBar | TaldeVel.EROIType.eROIDistanceBar)) != 0)
             {
                 double oldLength = CalculateROILength(m_ROI);
                 double newLength = 0;                
@@ -668,12 +668,12 @@ namespace LASLife.Forms
 
             // Shape and line ROIs parse their own fields, and a bad value there is only traced,
             // not reported to the user.
-            if ((m_ROI.ROIType & (ROI.ROITypes.Square | ROI.ROITypes.Circle | ROI.ROITypes.Polygon)) != 0)
+            if ((m_ROI.ROIType & (TaldeVel.EROIType.eROIRectangle | TaldeVel.EROIType.eROIEllipse | TaldeVel.EROIType.eROIPolygon)) != 0)
             {
                 ResetWidthAndHight();
             }
 
-            if ((m_ROI.ROIType & ROI.ROITypes.Line) != 0)
+            if ((m_ROI.ROIType & TaldeVel.EROIType.eROILine) != 0)
             {
                 ResetLength();
             }           

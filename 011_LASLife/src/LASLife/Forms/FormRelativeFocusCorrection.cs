@@ -24,7 +24,7 @@ namespace LASLife.Forms
     private Panel panel1;
     private LMSButton  m_BtnStorePos;
     private LMSLabel m_lblRFCState;    
-    private LMSChartControl m_ChartControl;    
+    private RALVONOChartControl m_ChartControl;    
     private ChartControl.LineGraph m_Graph;
     private LMSComboBox m_ComboBoxFluorochromes;
     private LMSLabel   m_LabelFluorochromes;
@@ -142,7 +142,7 @@ namespace LASLife.Forms
       this.m_BtnStorePos = new VelmeTro.GUI.LMSButton();
       this.m_FlagBox = new VelmeTro.GUI.LMSPictureBox();
       this.m_lblRFCState = new VelmeTro.GUI.LMSLabel();
-      this.m_ChartControl = new ChartControl.LMSChartControl();
+      this.m_ChartControl = new ChartControl.RALVONOChartControl();
       this.SuspendLayout();
       // 
       // MinimizeBtnBox
@@ -262,7 +262,7 @@ namespace LASLife.Forms
       this.m_ChartControl.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
         | System.Windows.Forms.AnchorStyles.Left) 
         | System.Windows.Forms.AnchorStyles.Right)));
-      this.m_ChartControl.AutoScalingType = CommonDataStructures.EAutoScalingType.OutOfRangeValues;
+      this.m_ChartControl.AutoScalingType = ChartControl.EAutoScalingType.OutOfRangeValues;
       this.m_ChartControl.AxisLineColor = System.Drawing.Color.Black;
       this.m_ChartControl.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(212)), ((System.Byte)(211)), ((System.Byte)(204)));
       this.m_ChartControl.ChartBackColor = System.Drawing.Color.Black;
@@ -292,12 +292,12 @@ namespace LASLife.Forms
       this.m_ChartControl.XAxisMin = 0;
       this.m_ChartControl.XDescriptionText = null;
       this.m_ChartControl.XDescriptionText = "X-Description";
-      this.m_ChartControl.XScaling = CommonDataStructures.EScalingType.Linear;
+      this.m_ChartControl.XScaling = ChartControl.EScalingType.eNormal;
       this.m_ChartControl.XUnit = "";
       this.m_ChartControl.YAxisMax = 10;
       this.m_ChartControl.YAxisMin = 0;
       this.m_ChartControl.YDescriptionText = "Y-Description";
-      this.m_ChartControl.YScaling = CommonDataStructures.EScalingType.Linear;
+      this.m_ChartControl.YScaling = ChartControl.EScalingType.eNormal;
       this.m_ChartControl.YUnit = "";
       this.m_ChartControl.ZoomXAxisMax = 0;
       this.m_ChartControl.ZoomXAxisMin = 0;

@@ -311,7 +311,7 @@ namespace LASLife.Forms
 			{
                 // Only DMException is caught; any other exception from the lookup propagates to
                 // the caller.
-                aObject = DataManager.Instance.Factory.GetElement((int)MultipleViewerSubjectNode.Instance.CurrentImageID.Get()); 
+                aObject = DataManager.Instance.Factory.GetElement((int)LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get()); 
 			}
 			catch( DMException e )
 			{
@@ -463,8 +463,8 @@ namespace LASLife.Forms
                 m_CalibrationValidator.Dispose();
             }
 
-            Command cmdRemoveCalibrationROISet = new Viewer.Commands.Command_RemoveROISet(); 
-			((Viewer.Commands.Command_RemoveROISet)cmdRemoveCalibrationROISet).ROISetID = ROIs.ROIRepository.ROISetID_Camera_Calibration;
+            Command cmdRemoveCalibrationROISet = new Command_RemoveROISet(); 
+			((Command_RemoveROISet)cmdRemoveCalibrationROISet).ROISetID = ROIs.ROIRepository.ROISetID_Camera_Calibration;
 
 			cmdRemoveCalibrationROISet.PostDo();
 		}

@@ -663,7 +663,7 @@ namespace LASLife.Modules
                         }
                     }
                 }
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_LASER_STED_1)
+                if (qualifier == BRABETIX.EAotfQualifier.EAQ_STED0)
                 {
                     if (CanDoLaser_STED1)
                     {
@@ -682,7 +682,7 @@ namespace LASLife.Modules
                         }
                     }
                 }
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_LASER_STED_2)
+                if (qualifier == BRABETIX.EAotfQualifier.EAQ_STED1)
                 {
                     if (CanDoLaser_STED2)
                     {
@@ -699,7 +699,7 @@ namespace LASLife.Modules
                         }
                     }
                 }
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_LASER_STED_3)
+                if (qualifier == BRABETIX.EAotfQualifier.EAQ_STED2)
                 {
                     if (CanDoLaser_STED3)
                     {
@@ -716,7 +716,7 @@ namespace LASLife.Modules
                         }
                     }
                 }
-                if (qualifier == BRABETIX.EAotfQualifier.AOTFQUAL_LASER_STED_4)
+                if (qualifier == BRABETIX.EAotfQualifier.EAQ_STED3)
                 {
                     if (CanDoLaser_STED4)
                     {

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
-using System.Windows;
 using System.Windows.Forms;
 using BRABETIX;
 using GUISubject;

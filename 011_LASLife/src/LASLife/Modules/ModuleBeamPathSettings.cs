@@ -17,7 +17,7 @@ using HWServerConnection;
 using SoftwarePatterns;
 using ResLibrary;
 using LASAF.Forms;
-using LMSTools;
+using RALVONOTools;
 using VelmeTro.GUI;
 using VelmeTro.Drawing;
 using VelmeTro.SubControls;

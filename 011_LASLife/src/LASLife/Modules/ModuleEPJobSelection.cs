@@ -7,6 +7,7 @@ using SoftwarePatterns;
 using HWServerConnection;
 using BRABETIX;
 using LASLife.GUI;
+using GUISubject;
 using LASLife.Controls;
 
 namespace LASLife.Modules
@@ -223,7 +224,7 @@ namespace LASLife.Modules
 
 				// The current sequence is left out so it cannot be added to itself; macros, hidden
 				// blocks and blocks with camera settings are left out too.
-				if(selectedBlockID != blockID && blockType != EATLBlockType.atlblock_macro && (bool)blk.IsVisible.Get()
+				if(selectedBlockID != blockID && blockType != EATLBlockType.eATL_SEQUENCE_MACRO && (bool)blk.IsVisible.Get()
 					&& (bool)blk.ContainsCameraSetting.Get() == false)
 				{
 					string string_ = (string)blk.Name.Get();

@@ -903,10 +903,10 @@ namespace LASLife.Modules
 				case BRABETIX.ETriggerQualifier.eInTrigger4:
 					strTrigger = "IN 4";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_IN5:
+				case BRABETIX.ETriggerQualifier.eInTrigger5:
 					strTrigger = "IN 5";
 					break;
-				case BRABETIX.ETriggerQualifier.Trigger_IN6:
+				case BRABETIX.ETriggerQualifier.eInTrigger6:
 					strTrigger = "IN 6";
 					break;
 				case BRABETIX.ETriggerQualifier.eOutTrigger1:
@@ -967,10 +967,10 @@ namespace LASLife.Modules
 					eTrigger = BRABETIX.ETriggerQualifier.eInTrigger4;
 					break;
 				case "IN 5":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_IN5;
+					eTrigger = BRABETIX.ETriggerQualifier.eInTrigger5;
 					break;
 				case "IN 6":
-					eTrigger = BRABETIX.ETriggerQualifier.Trigger_IN6;
+					eTrigger = BRABETIX.ETriggerQualifier.eInTrigger6;
 					break;
 				case "OUT 1":
 					eTrigger = BRABETIX.ETriggerQualifier.eOutTrigger1;

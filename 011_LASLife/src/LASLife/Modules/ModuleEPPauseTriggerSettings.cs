@@ -621,11 +621,11 @@ namespace LASLife.Modules
 					strTriggerName				= "IN 4";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_IN5:
+				case ETriggerQualifier.eInTrigger5:
 					strTriggerName				= "IN 5";
 					break;
 
-				case ETriggerQualifier.TriggerQualifier_IN6:
+				case ETriggerQualifier.eInTrigger6:
 					strTriggerName				= "IN 6";
 					break;
 
@@ -702,11 +702,11 @@ namespace LASLife.Modules
 					break;
 
 				case "IN 5":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_IN5;
+					eTrigger					= ETriggerQualifier.eInTrigger5;
 					break;
 
 				case "IN 6":
-					eTrigger					= ETriggerQualifier.TriggerQualifier_IN6;
+					eTrigger					= ETriggerQualifier.eInTrigger6;
 					break;
 
 				case "OUT 1":

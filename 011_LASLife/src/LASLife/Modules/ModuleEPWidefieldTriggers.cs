@@ -744,10 +744,10 @@ namespace LASLife.Modules
                 case BRABETIX.ETriggerQualifier.eOutTrigger8:
                     strRetTriggerName = "OUT 8";
                     break;
-                case BRABETIX.ETriggerQualifier.eIn5:
+                case BRABETIX.ETriggerQualifier.eInTrigger5:
                     strRetTriggerName = "IN 5";
                     break;
-                case BRABETIX.ETriggerQualifier.eIn6:
+                case BRABETIX.ETriggerQualifier.eInTrigger6:
                     strRetTriggerName = "IN 6";
                     break;
                 default:
@@ -785,11 +785,11 @@ namespace LASLife.Modules
             }
             else if (String.Compare(strTriggerName, "IN 5") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eIn5;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eInTrigger5;
             }
             else if (String.Compare(strTriggerName, "IN 6") == 0)
             {
-                eRetTrigger = BRABETIX.ETriggerQualifier.eIn6;
+                eRetTrigger = BRABETIX.ETriggerQualifier.eInTrigger6;
             }
             else if (String.Compare(strTriggerName, "OUT 1") == 0)
             {

@@ -216,7 +216,7 @@ namespace LASLife.Modules
 
             // The picker opens only in GIST mode. In other modes the click does nothing, and the
             // dye name read above stays unused.
-            if (this.m_eCurrentATLMode == BRABETIX.EATLUIMode.ATLMode_GIST)
+            if (this.m_eCurrentATLMode == BRABETIX.EATLUIMode.GIST)
             {   
                 LASLife.Forms.FormGISTDyePicker formGISTDyePicker = new LASLife.Forms.FormGISTDyePicker();
                 // The picker is placed at the mouse pointer. StartPosition must be Manual for that
@@ -323,7 +323,7 @@ namespace LASLife.Modules
 
             // Scan-dependent enabling of the TIRF laser controls is dropped only in GIST mode
             // during the acquire or backpumping step, and it is restored in every other state.
-            bool bAllowDisableOfTIRFControls = (this.m_eCurrentATLMode == BRABETIX.EATLUIMode.ATLMode_GIST &&
+            bool bAllowDisableOfTIRFControls = (this.m_eCurrentATLMode == BRABETIX.EATLUIMode.GIST &&
                                                (this.m_eCurrentGISTStep == BRABETIX.EGIST_Step.GIST_ACQUIRE || this.m_eCurrentGISTStep == BRABETIX.EGIST_Step.GIST_BACKPUMPING));
             
             if (bAllowDisableOfTIRFControls)
@@ -504,7 +504,7 @@ namespace LASLife.Modules
             m_eCurrentATLMode = (BRABETIX.EATLUIMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value;
             
             // Online shading correction is disabled in GIST mode even when the camera supports it.
-            bool bOnlineShadingEnabled = bCanDoOnlineShadingCorrection == true && m_eCurrentATLMode != BRABETIX.EATLUIMode.ATLMode_GIST;
+            bool bOnlineShadingEnabled = bCanDoOnlineShadingCorrection == true && m_eCurrentATLMode != BRABETIX.EATLUIMode.GIST;
             m_PictureBoxCameraShading.Enabled = bOnlineShadingEnabled;
             m_LabelCameraShadingState.Enabled = bOnlineShadingEnabled;
             

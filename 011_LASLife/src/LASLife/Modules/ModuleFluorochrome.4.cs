@@ -150,8 +150,8 @@ namespace LASLife.Modules
 			}
             // The hardware index is read as an unsigned value and then cast to int, so a very
             // large unsigned value becomes negative here and still passes the bound check below.
-            int nActiveChannelIndex = (int)(uint)(((HWServerConnection.ServerStateNode_Integer)
-                            HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex).Get());
+            int nActiveChannelIndex = (int)(uint)(
+                            HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get());
             if (nActiveChannelIndex < HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count)
             {
                 //Additional Channels

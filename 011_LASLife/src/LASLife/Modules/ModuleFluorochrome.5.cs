@@ -131,7 +131,7 @@ namespace LASLife.Modules
 		{
 			// The display is created on every setup but is only shown when the focus stabilizer is
 			// supported.
-			this.m_ModuleAdaptiveFocusControlStatusDisplay = new ModuleFocusStabilizerStatusDisplay(ModuleFocusStabilizerStatusDisplay.DisplayType.AdaptiveFocusControl);
+			this.m_ModuleAdaptiveFocusControlStatusDisplay = new ModuleFocusStabilizerStatusDisplay(2);
 
 			this.m_ModuleAdaptiveFocusControlStatusDisplay.Size = new Size(140, 50);
 			this.m_ModuleAdaptiveFocusControlStatusDisplay.BackColor = Color.Transparent;

@@ -48,7 +48,7 @@ namespace LASLife.Modules
             m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_SnapshotDecorator, EDecoratorEventSet.ePainting);
 
 			m_Partition = new ViewerPartitionZoom(1, m_ImageDisplay, new ViewerButtonsZoom.SubjectNode());
-			m_Partition.PartitionMargin = 30;
+			m_Partition.Margin = 30;
 
 
 			m_FrameFilter = new ImageProcessing.FrameFilter();

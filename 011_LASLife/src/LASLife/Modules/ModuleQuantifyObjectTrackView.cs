@@ -51,7 +51,7 @@ namespace LASLife.Modules
             LinkHelp("DLG_quantify_object_path.html");
 			this.Text = "Object Path";
 
-			m_ImageDisplay = new ViewerDisplayImage(Viewer.EDisplayFlags.ShowNoBorders);
+			m_ImageDisplay = new ViewerDisplayImage(0);
 			m_ImageDisplay.ExternalLUT = CommonDataStructures.LUTs.LUTRepository.Instance.GetLUT("Gray");
 			m_MotionDecorator = new DecoratorObjectTracker(m_ImageDisplay);
 			m_SnapshotDecorator = new DecoratorSnapshot(m_ImageDisplay, "Snapshot");
@@ -60,7 +60,7 @@ namespace LASLife.Modules
 			m_ImageDisplay.EventProxy.RegisterDecoratorWithEventSet(m_SnapshotDecorator, EDecoratorEventSet.ePainting);
 
 			m_Partition                = new ViewerPartitionZoom(1,m_ImageDisplay, new ViewerButtonsZoom.SubjectNode());
-			m_Partition.PartitionMargin = 30;
+			m_Partition.Margin = 30;
 			
 			m_FrameFilter   = new FrameFilter();
 			m_MotionResults = QuanificationLogic.Instance.TrackingResults;

@@ -329,8 +329,8 @@ namespace LASLife.Modules {
                 case ETriggerQualifier.eInTrigger2: str = "IN 2"; break;
                 case ETriggerQualifier.eInTrigger3: str = "IN 3"; break;
                 case ETriggerQualifier.eInTrigger4: str = "IN 4"; break;
-                case ETriggerQualifier.eCamIn1: str = "IN 5"; break;
-                case ETriggerQualifier.eCamIn2: str = "IN 6"; break;
+                case ETriggerQualifier.eInTrigger5: str = "IN 5"; break;
+                case ETriggerQualifier.eInTrigger6: str = "IN 6"; break;
                 case ETriggerQualifier.eOutTrigger1: str = "OUT 1"; break;
                 case ETriggerQualifier.eOutTrigger2: str = "OUT 2"; break;
                 case ETriggerQualifier.eOutTrigger3: str = "OUT 3"; break;
@@ -356,8 +356,8 @@ namespace LASLife.Modules {
                 case "IN 2": eTrigger = ETriggerQualifier.eInTrigger2; break;
                 case "IN 3": eTrigger = ETriggerQualifier.eInTrigger3; break;
                 case "IN 4": eTrigger = ETriggerQualifier.eInTrigger4; break;
-                case "IN 5": eTrigger = ETriggerQualifier.eCamIn1; break;
-                case "IN 6": eTrigger = ETriggerQualifier.eCamIn2; break;
+                case "IN 5": eTrigger = ETriggerQualifier.eInTrigger5; break;
+                case "IN 6": eTrigger = ETriggerQualifier.eInTrigger6; break;
                 case "OUT 1": eTrigger = ETriggerQualifier.eOutTrigger1; break;
                 case "OUT 2": eTrigger = ETriggerQualifier.eOutTrigger2; break;
                 case "OUT 3": eTrigger = ETriggerQualifier.eOutTrigger3; break;

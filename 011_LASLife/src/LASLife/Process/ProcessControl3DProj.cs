@@ -248,8 +248,7 @@ namespace LASLife.Process
 				m_ViewerSubject, 
 				new ProcessingActionDelegate(RotationPreview),
 				new ProcessingActionDelegate(CancelFromGLPreviewWindow),
-				m_ProcessControl3DProjSubject.Progress,
-				new MessageBoxMessageNotificator());
+				m_ProcessControl3DProjSubject.Progress);
 			m_Viewer.Anchor = AnchorStyles.Top;
 			this.Controls.Add(m_Viewer);
 

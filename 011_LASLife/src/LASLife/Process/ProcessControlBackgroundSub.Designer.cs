@@ -25,7 +25,6 @@ using VelmeTro.GUI;
 using GUISubject;
 using GUISubject.Interfaces;
 using LASLife.Viewer;
-using Viewer.Forms.Openers;
 using LASLife.Viewer.Decorator;
 using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
@@ -145,11 +144,7 @@ namespace LASLife.Process
             DecoratorROI decoratorROI = new DecoratorROI(
 				this.m_Viewer.LeftDisplay,
 				DoubleViewerSubjectNode.Instance,
-				DoubleViewerSubjectNode.Instance.LeftDisplay,
-				new FormDialogAnnotationDateOpener(),
-				new FormDialogAnnotationTextOpener(),
-				new FormDialogROIPropertiesOpener(),
-				new LASAF.Common.MessageBoxMessageNotificator() );
+				DoubleViewerSubjectNode.Instance.LeftDisplay);
 			this.m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet( decoratorROI, Viewer.EDecoratorEventSet.eMouse | Viewer.EDecoratorEventSet.eKeyboard | Viewer.EDecoratorEventSet.ePainting);
 			
 			if(Operational)

@@ -42,7 +42,7 @@ namespace LASLife.Process
             m_ModuleContourPlot.lmsComboInterpolation.SelectedIndex = 0;
             m_ModuleContourPlot.lmsComboInterpolation.SelectedIndexChanged += new EventHandler(lmsComboInterpolation_SelectedIndexChanged);
 
-            Initialize("ID_Process_ContourPlot", m_Subject, m_ModuleContourPlot.GetLMSControl(), (EViewerControlSingleFlags.UseViewer | EViewerControlSingleFlags.UseCommentTextBox), true, false, false);
+            Initialize("ID_Process_ContourPlot", m_Subject, m_ModuleContourPlot.GetLMSControl(), EViewerControlSingleFlags.eNone, true, false, false);
 
 
             m_Observer = SubjectManager.CreateObserver("ProcessControlContourPlot");

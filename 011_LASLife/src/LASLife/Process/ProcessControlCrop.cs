@@ -149,7 +149,7 @@ namespace LASLife.Process
 		private void InitControl()
 		{
 			m_ModuleCrop = new ModuleCrop(m_ControlCropSubject.CropParameterSet ,m_ControlCropSubject.CropImageDefn ,m_ControlCropSubject.CropModuleSize);
-			Initialize("ID_Process_Crop", m_ControlCropSubject, m_ModuleCrop, EViewerControlSingleFlags.ALL_EXCEPT_VIEWER_CONTAINER_AND_MOVIE_BUTTON, false, true);
+			Initialize("ID_Process_Crop", m_ControlCropSubject, m_ModuleCrop, EViewerControlSingleFlags.eScanEnabled | EViewerControlSingleFlags.eZoomEnabled | EViewerControlSingleFlags.eShowROIButtons | EViewerControlSingleFlags.eOrthoSectioning, false, true);
 
 			// set only one observer to listen for ROIChange
 			m_ViewerSubject.CurrentROISetID.Set(ROIRepository.ROISetID_Crop);
@@ -158,11 +158,7 @@ namespace LASLife.Process
 			Viewer.Decorator.DecoratorROI decoROI;
 			decoROI = new Viewer.Decorator.DecoratorROI(m_Viewer.Display
 				, this.m_ViewerSubject
-				, m_ViewerSubject.Display
-				, new Viewer.Forms.Openers.FormDialogAnnotationDateOpener()
-				, new Viewer.Forms.Openers.FormDialogAnnotationTextOpener()
-				, new Viewer.Forms.Openers.FormDialogROIPropertiesOpener()
-				, new LASAF.Common.MessageBoxMessageNotificator());
+				, m_ViewerSubject.Display);
 			m_Viewer.Display.EventProxy.RegisterDecoratorWithEventSet(decoROI, EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
 		}
 

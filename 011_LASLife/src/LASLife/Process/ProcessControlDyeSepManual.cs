@@ -238,11 +238,7 @@ namespace LASLife.Process
 					Viewer.Decorator.DecoratorROI decorator = new Viewer.Decorator.DecoratorROI(
 						m_Viewer.LeftDisplay,
 						m_ViewerSubject, 
-						(m_ViewerSubject as DoubleViewerSubjectNode).LeftDisplay, 
-						new Viewer.Forms.Openers.FormDialogAnnotationDateOpener(),
-						new Viewer.Forms.Openers.FormDialogAnnotationTextOpener(),
-						new Viewer.Forms.Openers.FormDialogROIPropertiesOpener(),
-						new LASAF.Common.MessageBoxMessageNotificator());
+						(m_ViewerSubject as DoubleViewerSubjectNode).LeftDisplay);
 					m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decorator, EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
 				}
 			}

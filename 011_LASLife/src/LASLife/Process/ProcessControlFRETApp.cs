@@ -236,11 +236,7 @@ namespace LASLife.Process
 				Viewer.Decorator.DecoratorROI decoratorDefaultROI		= new Viewer.Decorator.DecoratorROI(
 					m_Viewer.LeftDisplay,
 					DoubleViewerSubjectNode.Instance,
-					DoubleViewerSubjectNode.Instance.LeftDisplay,
-					new Viewer.Forms.Openers.FormDialogAnnotationDateOpener(),
-					new Viewer.Forms.Openers.FormDialogAnnotationTextOpener(),
-					new Viewer.Forms.Openers.FormDialogROIPropertiesOpener(),
-					new LASAF.Common.MessageBoxMessageNotificator()
+					DoubleViewerSubjectNode.Instance.LeftDisplay
 				);
 				m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decoratorDefaultROI, Viewer.EDecoratorEventSet.eMouse | Viewer.EDecoratorEventSet.eKeyboard | Viewer.EDecoratorEventSet.ePainting);
 			}

@@ -28,7 +28,6 @@ namespace LASLife.Process
 
 	using Viewer;
 	using Viewer.Decorator;
-	using Viewer.Forms.Openers;
 	using DoubleViewerSubjectNode = LASLife.Viewer.ViewerControlDouble.SubjectNode;
 
 	#region ProcessControlFRETCalc
@@ -275,11 +274,7 @@ namespace LASLife.Process
 				DecoratorROI decorator = new DecoratorROI(
 					m_Viewer.LeftDisplay, 
 					DoubleViewerSubjectNode.Instance, 
-					DoubleViewerSubjectNode.Instance.LeftDisplay, 
-					new FormDialogAnnotationDateOpener(), 
-					new FormDialogAnnotationTextOpener(), 
-					new FormDialogROIPropertiesOpener(), 
-					new MessageBoxMessageNotificator());
+					DoubleViewerSubjectNode.Instance.LeftDisplay);
 				// ROI drawing is enabled only on the left display.
 				m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(decorator, EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
 			}

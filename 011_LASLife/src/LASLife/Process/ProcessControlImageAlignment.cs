@@ -131,8 +131,6 @@ namespace LASLife.Process
 			m_Viewer.RightDisplay.ExternalFilter = m_ImageAlignmentFilter;
 			m_Viewer.LeftDisplay.ExternalFilter = m_ImageAlignmentFilter;
 
-			m_Viewer.LeftDisplay.DisplayFlags = EDisplayFlags.InteractiveDecorators;
-
 
 			// Attach decorator for shift measuring
 

@@ -99,7 +99,7 @@ namespace LASLife.Process
 			Initialize("ID_Process_MosaicMerge",
 						m_MosaicMergeSubject,
 						m_ModuleMosaicMergeSettings,
-						Viewer.EViewerControlSingleFlags.EVCSF_Preview,
+						Viewer.EViewerControlSingleFlags.eNone,
 						true, true, false);
 
 			// Set after Initialize, which sets up the viewer subject that CurrentImageID reads.

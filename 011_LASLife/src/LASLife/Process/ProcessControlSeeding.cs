@@ -75,7 +75,7 @@ namespace LASLife.Process
 
       m_ModuleSeedingFilterSettings = new ModuleSeedingFilterSettings(m_Subject.SeedingFilterParameterSet, m_Subject.ChannelCount, m_Subject.Resolution, m_Subject.Volume);
 
-      Initialize("ID_Process_Seeding", m_Subject, m_ModuleSeedingFilterSettings, Viewer.EViewerControlSingleFlags.BaseFlags, true, true);
+      Initialize("ID_Process_Seeding", m_Subject, m_ModuleSeedingFilterSettings, Viewer.EViewerControlSingleFlags.eZoomEnabled | Viewer.EViewerControlSingleFlags.eOrthoSectioning, true, true);
 
       // The threshold preview is on while no temporary result is shown. CreateTempResultImage
       // removes it and ResetTempResultImage puts it back.

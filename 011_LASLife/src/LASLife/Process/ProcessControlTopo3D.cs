@@ -274,7 +274,7 @@ namespace LASLife.Process
 
             // The viewer's rotation action runs RotationPreview and its cancel action stops the
             // projection filter.
-            m_Viewer = new ViewerControlTopo3D(m_ViewerSubject, new ProcessingActionDelegate(RotationPreview), new ProcessingActionDelegate(Cancel), m_ProcessControlTopo3DSubject.Progress, new MessageBoxMessageNotificator());
+            m_Viewer = new ViewerControlTopo3D(m_ViewerSubject, new ProcessingActionDelegate(RotationPreview), new ProcessingActionDelegate(Cancel), m_ProcessControlTopo3DSubject.Progress);
             m_Viewer.Anchor = AnchorStyles.Top;
             this.Controls.Add(m_Viewer);
 

@@ -104,8 +104,8 @@ namespace LASLife.Process
 			ProcessControl.SubjectNode processControlSubject, LMSControlPanel module, 
 			bool bWithPreviewButton, bool bAllowCancellation)
 		{
-			// Without explicit flags the viewer shows its histogram and memory parts.
-			Initialize(toolNameResourceID, processControlSubject, module, EViewerControlSingleFlags.eVCS_ShowHistoMemory, bWithPreviewButton, bAllowCancellation);
+			// Without explicit flags the viewer shows none of its optional parts.
+			Initialize(toolNameResourceID, processControlSubject, module, EViewerControlSingleFlags.eNone, bWithPreviewButton, bAllowCancellation);
 		}
 
 		//------------------------------------------------------------------------------------------------
@@ -159,7 +159,7 @@ namespace LASLife.Process
 			// over from elsewhere.
 			m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eEdit);
 
-			m_Viewer = new ViewerControlSingle(m_ViewerSubject, viewerFlags, new MessageBoxMessageNotificator());
+			m_Viewer = new ViewerControlSingle(m_ViewerSubject, viewerFlags);
 			m_Viewer.Anchor = AnchorStyles.Top;
 
 			// The viewer is added before layout so RearrangeChildControls finds it and sizes it.

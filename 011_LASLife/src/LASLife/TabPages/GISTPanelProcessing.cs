@@ -31,6 +31,14 @@ namespace LASLife.TabPages
     }
 
     /// <summary>
+    /// The panel registers no entries of its own, so there is nothing to refresh here; the tabs
+    /// it hosts observe what they show.
+    /// </summary>
+    private void m_Observer_UpdateEvent(object sender, EventArgs e)
+    {
+    }
+
+    /// <summary>
     /// init layout order
     /// </summary>
     protected void InitTabLayout()

@@ -131,7 +131,7 @@ namespace LASLife.TabPages
 				m_RoiChannelCalculator.Visible = false;
 			}
 
-			if (m_eCalculationType == Quantification.EROIChannelCalculatorType.Ratio)
+			if (m_eCalculationType == Quantification.EROIChannelCalculatorType.eImageRatioCalculator)
 			{
 				if (m_ImageRatioCalculator == null)
 				{
@@ -153,7 +153,7 @@ namespace LASLife.TabPages
 				m_ImageRatioCalculator.Visible = true;
 			}
 
-			if (m_eCalculationType == Quantification.EROIChannelCalculatorType.ROIMeanIntensity)
+			if (m_eCalculationType == Quantification.EROIChannelCalculatorType.eChannelRoiCalculator)
 			{
 				if (m_RoiChannelCalculator == null)
 				{

@@ -8,11 +8,9 @@ using ResLibrary;
 using LASLife.Modules;
 using LASLife.Process;
 using LASLife.Viewer;
-using LASLife.Viewer.Forms;
 using GUISubject;
 using VelmeTro.General;
 using Quantification;
-using Quantification.Forms;
 using SoftwarePatterns;
 using GUILogic;
 

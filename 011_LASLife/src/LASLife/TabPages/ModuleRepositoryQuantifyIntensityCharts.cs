@@ -9,7 +9,6 @@ using FSGUILibrary;
 
 using SoftwarePatterns;
 using GUISubject;
-using Quantification.Forms;
 using Quantification;
 using LASLife.Modules;
 

@@ -16,7 +16,7 @@ public class ModuleRepositoryQuantifyMotionDirectionVector : RALVONOControlPanel
 #region Private members
 		private SoftwarePatterns.IObserver	m_Observer;
 
-		private Quantification.Forms.ModuleQuantifyMotionChartDisplay  m_ModuleMotionChart;
+		private LASLife.Modules.ModuleQuantifyMotionChartDisplay  m_ModuleMotionChart;
 
 		private	bool m_bRegisterGUIManager;
 
@@ -79,7 +79,7 @@ public class ModuleRepositoryQuantifyMotionDirectionVector : RALVONOControlPanel
 			// built on them.
 			entries.CanDoRangeMarkerEntry.Set( false );
 
-			m_ModuleMotionChart = new Quantification.Forms.ModuleQuantifyMotionChartDisplay( results, entries, "QuantifyDirections" );
+			m_ModuleMotionChart = new LASLife.Modules.ModuleQuantifyMotionChartDisplay( results, entries, "QuantifyDirections" );
 			m_ModuleMotionChart.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 			m_ModuleMotionChart.CaptionLine = true;
 			m_ModuleMotionChart.Location = new System.Drawing.Point( 8, 8 );

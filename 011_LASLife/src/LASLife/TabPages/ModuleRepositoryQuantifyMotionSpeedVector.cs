@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GUISubject;
 using SoftwarePatterns;
-using Quantification.Forms;
+using LASLife.Modules;
 using Quantification;
 using VelmeTro.GUI;
 

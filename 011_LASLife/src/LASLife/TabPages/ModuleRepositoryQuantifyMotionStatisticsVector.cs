@@ -9,7 +9,7 @@ using LASLife.GUI;
 
 using GUISubject;
 
-using Quantification.Forms;
+using LASLife.Modules;
 
 namespace LASLife.TabPages
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using VelmeTro.GUI;
 
 using CommonDataStructures;
-using Quantification.Forms;
+using LASLife.Modules;
 using GUISubject;
 using SoftwarePatterns;
 using LASLife.GUI;
@@ -78,7 +78,7 @@ namespace LASLife.TabPages
             if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.QuantifyTabControlType))
             {
                 // The tab type is read but not used further here.
-                CommonDataStructures.ETabControlQuantify eTabUsed = (ETabControlQuantify)GUISubjectNode.Instance.QuantifyTabControlType.Get();
+                ETabControlQuantify eTabUsed = (ETabControlQuantify)GUISubjectNode.Instance.QuantifyTabControlType.Get();
             }
         }
         #endregion

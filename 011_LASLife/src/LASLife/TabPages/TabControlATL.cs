@@ -156,7 +156,7 @@ namespace LASLife.TabPages
 			// update, the IsPrepare check runs last and decides the result.
 			if(m_Observer.HasEntryChanged(m_serverState.Acquire.ScanState))
 			{
-				m_TabControl.EnableAdditionalButton = (EScanState.Scanning != (EScanState) m_serverState.Acquire.ScanState.Get());
+				m_TabControl.EnableAdditionalButton = (EScanState.eScanIdle == (EScanState) m_serverState.Acquire.ScanState.Get());
 			}
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.IsPrepare))
 			{

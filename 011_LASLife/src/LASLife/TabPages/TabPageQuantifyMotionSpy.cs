@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using VelmeTro.GUI;
-using Res = LASAF.ResourceProvider.ResourceStringTable;
 
 using GUISubject;
 

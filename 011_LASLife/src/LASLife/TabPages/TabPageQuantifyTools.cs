@@ -17,6 +17,7 @@ using System.Collections.Generic;
 
 using BRABETIX;
 using ImageProcessing;
+using EQuantification = Quantification.EQuantification;
 
 namespace LASLife.TabPages
 {
@@ -431,7 +432,7 @@ namespace LASLife.TabPages
 						Controls.Add(m_ModuleChartDataFit);
 						Controls.Add(m_ModulePSFParameters);
 						break;
-					case EQuantification.TwoDimensional:
+					case EQuantification.eMotion:
 						Controls.Remove(m_ModuleIntensityChannelROISelection);
 						Controls.Remove(m_ModuleIntensityOtherGraphsSelection);
 						Controls.Remove(m_ModuleIntensityChannelROISort);
@@ -440,7 +441,7 @@ namespace LASLife.TabPages
 						Controls.Remove(m_ModuleScatterplotParams);
 
 						break;
-					case EQuantification.TCSpectralScatterplot:
+					case EQuantification.eColocalization:
 						Controls.Remove(m_ModuleIntensityChannelROISelection);
 						Controls.Remove(m_ModuleIntensityOtherGraphsSelection);
 						Controls.Remove(m_ModuleIntensityChannelROISort);

@@ -89,7 +89,11 @@ namespace LASLife.Viewer
         eAllowActiveChannelUpdates = 0x01,
         eAllowQLUT = 0x02,
         eAllowScatterplotLookup = 0x04,
-        eZoomEnabled = 0x08
+        eZoomEnabled = 0x08,
+        /// <summary>
+        /// The display shows its image in gray levels (through the gray LUT).
+        /// </summary>
+        epGrayscale = 0x10
     }
 
     [Flags]

@@ -78,7 +78,7 @@ namespace LASLife.Viewer
 				// while hidden do nothing.
 				if(bDisableAllFrames && this.Visible)
 				{
-					LASLife.Forms.FormDisabler formDisabler = new LASLife.Forms.FormDisabler(this);
+					LASAF.Forms.FormDisabler formDisabler = new LASAF.Forms.FormDisabler(this);
 					formDisabler.ShowInTaskbar = false;
 					formDisabler.Show();
 					this.Hide();
@@ -89,7 +89,7 @@ namespace LASLife.Viewer
 				bool bDisableImageWindow = (bool) m_GUISubject.DisableImageWindow.Get();
 				if(bDisableImageWindow && this.Visible)
 				{
-					Forms.FormDisabler formDisabler = new LASLife.Forms.FormDisabler(this);
+					LASAF.Forms.FormDisabler formDisabler = new LASAF.Forms.FormDisabler(this);
 					formDisabler.ShowInTaskbar = false;
 					formDisabler.Show();
 					this.Hide();

@@ -93,9 +93,9 @@ namespace LASLife.WPSWizard
 
 			// Size the panel to fit the single row of buttons plus a margin.
 			m_ControlPanelAlign.Height = m_ButtonReadPos.Bottom + 7;
-			// The acquisition tab depends on the data source type. Well-plate finder sources get
-			// their own page.
-			if (ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value == (SourceType_type)TabPageAcquisitionWF.EMode.WellplateFinder)
+			// The acquisition tab depends on the data source type. Camera sources get the
+			// widefield page.
+			if (ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value == (uint)EDataSource.eDataSourceCamera)
 			{
 				m_TabPageAcquisitionContainer = new TabPageAcquisitionWF();
 			}
@@ -291,7 +291,7 @@ namespace LASLife.WPSWizard
 		/// </summary>
 		private bool ValidZDrivesUse()
 		{
-			if (ServerStateNode_Root.Instance.Acquire.ZPositionMode.Value == (int)EZPostionMode.WideMontage)
+			if (ServerStateNode_Root.Instance.Acquire.ZPositionMode.Value == (int)EZUseMode.eUseZWide)
 			{
 				m_WPS.AlignZUseMode = EZUseMode.eUseZWide;
 				return true;

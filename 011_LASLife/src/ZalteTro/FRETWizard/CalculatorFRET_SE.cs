@@ -403,9 +403,9 @@ namespace LASLife.FRETWizard
 			{
 				Table_FRET_SE xTable = new Table_FRET_SE();
 				xTable.FRET.Set(xFRET);
-				xTable.Channel1.SetDouble(xValues[0]);
-				xTable.Channel2.SetDouble(xValues[1]);
-				xTable.Channel3.SetDouble(xValues[2]);
+				xTable.Channel1.SetDouble(xValues[0], "");
+				xTable.Channel2.SetDouble(xValues[1], "");
+				xTable.Channel3.SetDouble(xValues[2], "");
 
 				xRes.Object = xTable;
 			}

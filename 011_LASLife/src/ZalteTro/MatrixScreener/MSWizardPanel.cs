@@ -78,7 +78,7 @@ namespace LASLife.MatrixScreener
         {
             // Step changes are refused whenever the hardware server reports a running scan; the
             // message box only informs, the cancel flag is what blocks navigation.
-            e.Cancel = hwil.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)tcs.EScanState.SCANSTATE_RUNNING;
+            e.Cancel = hwil.ServerStateNode_Root.Instance.Acquire.ScanState.Value != (int)tcs.EScanState.eScanIdle;
             if (e.Cancel)
                 VelmeTro.GUI.RALVONOMessageBox.Show("Can not switch while live scan is running", ResLibrary.ResObj.Instance.GetString("ID_ServerInterface_MsgBox_HWServerUpdateError"));
         }

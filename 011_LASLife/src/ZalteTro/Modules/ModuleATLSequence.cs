@@ -378,7 +378,7 @@ namespace LASLife.Modules
                             ModuleEPPauseTriggerSettings dlg = new ModuleEPPauseTriggerSettings(seqItem);
                             dlg.FloatPanel(MainFrame.Instance, true);
                         }
-                        else if (EATLBlockType.eMacro != (EATLBlockType) seqItem.Type.Get())
+                        else if (EATLBlockType.eATL_SEQUENCE_MACRO != (EATLBlockType) seqItem.Type.Get())
                         {
                             ModuleEPJobTriggerSettings dlg = new ModuleEPJobTriggerSettings(seqItem);
                             dlg.FloatPanel(MainFrame.Instance, true);                            
@@ -386,7 +386,7 @@ namespace LASLife.Modules
                     }
                     if (EDataSource.eDataSourceCamera == dataSource)
                     {
-                        if ((EATLBlockType.eMacro != (EATLBlockType) seqItem.Type.Get()) &&
+                        if ((EATLBlockType.eATL_SEQUENCE_MACRO != (EATLBlockType) seqItem.Type.Get()) &&
                             (EATLBlockType.eATLBlockPause != (EATLBlockType) seqItem.Type.Get()))
                         {
                             ModuleWidefieldTriggers dlg = new ModuleWidefieldTriggers(seqItem);

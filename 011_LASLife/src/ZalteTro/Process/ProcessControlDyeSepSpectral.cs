@@ -19,7 +19,6 @@ using LASLife.Modules;
 using Quantification;
 using LASLife.Viewer;
 using LASLife.Viewer.Decorator;
-using Viewer.Forms.Openers;
 using LASAF.Common;
 using CommonDataStructures.License;
 using CommonDataStructures.ROIs;
@@ -119,11 +118,7 @@ namespace LASLife.Process
           DecoratorROI oNewDecoratorRoi = new DecoratorROI(
             m_Viewer.LeftDisplay,
             m_ViewerSubject,
-            ((DoubleViewerSubjectNode)m_ViewerSubject).LeftDisplay,
-            new FormDialogAnnotationDateOpener(),
-            new FormDialogAnnotationTextOpener(),
-            new FormDialogROIPropertiesOpener(),
-            new MessageBoxMessageNotificator());
+            ((DoubleViewerSubjectNode)m_ViewerSubject).LeftDisplay);
 
           m_Viewer.LeftDisplay.EventProxy.RegisterDecoratorWithEventSet(oNewDecoratorRoi,
             EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);

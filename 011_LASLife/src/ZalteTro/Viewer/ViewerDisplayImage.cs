@@ -64,6 +64,11 @@ namespace LASLife.Viewer
             // it and is the only filter ever removed.
             m_FilterChain = new ImageToImageFilterChain(new PixelShiftFilter());
             m_FilterChain.ParametersChanged += OnFilterParametersChanged;
+
+            if ((m_DisplayFlags & EDisplayFlags.epGrayscale) != 0)
+            {
+                ExternalLUT = LUTRepository.Instance.GetLUT("Gray");
+            }
         }
 
         protected override void Dispose(bool disposing)

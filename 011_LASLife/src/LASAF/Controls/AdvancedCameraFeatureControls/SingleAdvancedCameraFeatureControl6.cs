@@ -413,7 +413,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
       int nCurrentExperimentID = 0;
 
       EScanState currentScanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-      if (currentScanState == EScanState.eScanAcquiring)
+      if (currentScanState != EScanState.eScanIdle)
       {
         Command_StopAcquiring cmdStop = new Command_StopAcquiring();
         cmdStop.Do();

@@ -503,7 +503,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
                 EScanState scanState = (EScanState)(ServerStateNode_Root.Instance.Acquire.ScanState.Get());
                 // Only a running scan is stopped. DoIfScanIdle below depends on the scan being
                 // idle.
-                if (scanState == EScanState.SCS_Running)
+                if (scanState != EScanState.eScanIdle)
                 {
                     Command_StopAcquiring csa = new Command_StopAcquiring();
                     csa.Do();

@@ -18,18 +18,24 @@ namespace LASLife.Viewer.Decorator
 	public delegate void MatrixScanFieldUpdateHandler(Point pixel);
 
 	/// <summary>
+	/// Tells whether the stage tracks one way (an axis reverted, the axes flipped).
+	/// </summary>
+	public delegate bool StageTrackingQuery();
+
+	/// <summary>
 	/// Lets the user pick mosaic parts in a live image: a left-button drag draws a rubber band
 	/// and reports the framed area to MosaicRubberbandUpdate, a click without drag reports the
 	/// clicked pixel to MatrixScanFieldUpdate. Positions are image pixels, mirrored and swapped as
-	/// the stage tracking flags say, so they run in the directions of the stage. The receivers
-	/// and flags are shared by all mosaic decorators; no receiver, no report.
+	/// the stage tracking queries answer when a position is reported, so they run in the
+	/// directions of the stage. The receivers and queries are shared by all mosaic decorators; no
+	/// receiver, no report; no query, no mirroring.
 	/// </summary>
 	public class DecoratorMosaic : BDecorator
 	{
 		#region Shared settings
-		public static bool IsTrackXRevert = false;
-		public static bool IsTrackYRevert = false;
-		public static bool IsTrackXYFlipped = false;
+		public static StageTrackingQuery IsTrackXRevert = null;
+		public static StageTrackingQuery IsTrackYRevert = null;
+		public static StageTrackingQuery IsTrackXYFlipped = null;
 		public static MosaicRubberbandUpdateHandler MosaicRubberbandUpdate = null;
 		public static MatrixScanFieldUpdateHandler MatrixScanFieldUpdate = null;
 		#endregion
@@ -137,15 +143,15 @@ namespace LASLife.Viewer.Decorator
 
 			int x = (int)Math.Floor(pixel.X);
 			int y = (int)Math.Floor(pixel.Y);
-			if (IsTrackXRevert)
+			if (IsTrackXRevert != null && IsTrackXRevert())
 			{
 				x = imageSize.Width - 1 - x;
 			}
-			if (IsTrackYRevert)
+			if (IsTrackYRevert != null && IsTrackYRevert())
 			{
 				y = imageSize.Height - 1 - y;
 			}
-			return IsTrackXYFlipped ? new Point(y, x) : new Point(x, y);
+			return (IsTrackXYFlipped != null && IsTrackXYFlipped()) ? new Point(y, x) : new Point(x, y);
 		}
 		#endregion
 	}
