@@ -218,6 +218,10 @@ namespace BRABETIX {
         eMatrixScreenerMode = 50,
         
         Bleaching = 51,
+        
+        atlUIModeHIM = 52,
+        
+        PointScan = 53,
     }
     
     /// <summary>

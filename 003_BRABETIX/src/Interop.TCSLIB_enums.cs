@@ -401,6 +401,8 @@ namespace BRABETIX
         eST_ADVANCED = 22,
         stFCS = 23,
         stLsm710FcsOpt = 24,
+        eSP5 = 25,
+        eSP8 = 26,
         eSIMULATOR = 100,
         eUnknownSystem = -1,
     }

@@ -196,6 +196,7 @@ namespace BRABETIX
         GIST_STEP_TestMode = 5,
         STEP_1_CALCULATING = 6,
         STEP_2_READY_TO_APPLY = 7,
+        Range = 8,
         // Other spellings the callers use: the first three steps by number, and the pump and
         // acquire channels of the second and third steps.
         First = Setup,

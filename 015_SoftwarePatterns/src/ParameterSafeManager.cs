@@ -60,6 +60,14 @@ namespace SoftwarePatterns
 			set { m_FileName = value;}
 		}
 
+		/// <summary>
+		/// True when the file the safes are loaded from exists.
+		/// </summary>
+		public bool IsFileAvailable()
+		{
+			return File.Exists(m_FileName);
+		}
+
 		public string	DefaultFileName
 		{
 			get { return m_DefaultFileName; }
