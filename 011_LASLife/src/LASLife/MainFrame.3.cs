@@ -84,9 +84,9 @@ namespace LASLife
             m_AppDropDownCommand_EFIC.Tag = UIWizards.EFIC;
             m_AppDropDownCommand_AF6000E.Tag = UIWizards.AF6000E;
             m_AppDropDownCommand_WellPlateScreening.Tag = (int)EATLUIMode.eAUM_WellPlateScreening;
-            m_AppDropDownCommand_MatrixScreener.Tag = (int)EATLUIMode.eAUM_MatrixScreener;
+            m_AppDropDownCommand_MatrixScreener.Tag = (int)EATLUIMode.eMatrixScreenerMode;
             m_AppDropDownCommand_CellManipulation.Tag = (int)EATLUIMode.eAUM_PGI;
-            m_AppDropDownCommand_GIST.Tag = (int)EATLUIMode.eAUM_GIST;
+            m_AppDropDownCommand_GIST.Tag = (int)EATLUIMode.GIST;
 
             // Runs after the tags are assigned, so the enable states can rely on them.
             SetAppDropDownScanEnabledStates();

@@ -72,13 +72,13 @@ namespace LASAF.Forms
 
 			m_RadioButtonCurrentPosition.Text = "Current Position";
 			m_RadioButtonCurrentPosition.Click += new System.EventHandler(RadioButtonCurrentPosition_Click);
-			m_RadioButtonCurrentPosition.Visible = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == HWServerConnection.DrivenStageMode.AREABASED_XY_SCANNING;
+			m_RadioButtonCurrentPosition.Visible = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)BRABETIX.EStageUseMode.E_MARK_AND_FIND_USE;
 			AddControl( m_PanelUndo, m_RadioButtonCurrentPosition, 10, 25, 185, 20);
 
 			m_RadioButtonAllPositions.Text = "All Positions";
 			m_RadioButtonAllPositions.Click += new System.EventHandler(RadioButtonAllPositions_Click);
 			m_RadioButtonAllPositions.Checked = true;
-			m_RadioButtonAllPositions.Visible = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == HWServerConnection.DrivenStageMode.AREABASED_XY_SCANNING;
+			m_RadioButtonAllPositions.Visible = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)BRABETIX.EStageUseMode.E_MARK_AND_FIND_USE;
 			AddControl( m_PanelUndo, m_RadioButtonAllPositions, 10, 50, 185, 20);
 
 			m_ButtonUndo.Text = "Undo";
@@ -144,7 +144,7 @@ namespace LASAF.Forms
 			if ( Visible )
 			{
 				// when visible, place the undo button below the position options if they are shown
-				m_ButtonUndo.Top = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == HWServerConnection.DrivenStageMode.AREABASED_XY_SCANNING ? 80 : 50;
+				m_ButtonUndo.Top = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)BRABETIX.EStageUseMode.E_MARK_AND_FIND_USE ? 80 : 50;
 			}
 		}
 
@@ -229,8 +229,8 @@ namespace LASAF.Forms
 		{
 			if ( m_Observer.HasEntryChanged( HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode ) )
 			{
-				m_RadioButtonCurrentPosition.Visible = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == HWServerConnection.DrivenStageMode.AREABASED_XY_SCANNING;
-				m_RadioButtonAllPositions.Visible = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == HWServerConnection.DrivenStageMode.AREABASED_XY_SCANNING; 
+				m_RadioButtonCurrentPosition.Visible = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)BRABETIX.EStageUseMode.E_MARK_AND_FIND_USE;
+				m_RadioButtonAllPositions.Visible = HWServerConnection.ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)BRABETIX.EStageUseMode.E_MARK_AND_FIND_USE; 
 			}
 		}
 		#endregion

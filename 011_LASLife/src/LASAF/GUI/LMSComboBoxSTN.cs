@@ -25,7 +25,7 @@ namespace LASAF.GUI {
     /// </summary>
     public static bool IsMatrixScreenerActive
     {
-      get { return (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (int)AtlMode.MatrixScreenerMode); }
+      get { return (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (int)BRABETIX.EATLUIMode.eMatrixScreenerMode); }
     }
   }
 

@@ -131,7 +131,7 @@ namespace LASLife.FCSWizard
 					// A block ID of zero while in the FRAP ROI step means the acquisition block
 					// has finished.
 					if (nRunningBlockID == 0 &&
-						nFRET_ABStep == BRABETIX.EFRET_ABStep.FRET_AB_STEP_FRAP_ROI)
+						nFRET_ABStep == BRABETIX.EFRET_ABStep.eFRET_ABStepBleach)
 					{
 						// update quantification
 						m_QuantyROISet.Clear();
@@ -156,13 +156,13 @@ namespace LASLife.FCSWizard
 					new LASLife.Commands.Command_ChangeROISetVisibility()
 					{
 						ROISetID = ROIRepository.ROISetID_ConfocalROIScan,
-						bShow = (nFRET_ABStep == BRABETIX.EFRET_ABStep.FRET_AB_STEP_FRAP_ROI)
+						bShow = (nFRET_ABStep == BRABETIX.EFRET_ABStep.eFRET_ABStepBleach)
 					}.Do();
 					
 					// Confocal ROI scan is deactivated
 					HWServerConnection.ServerStateNode_Root.Instance.Confocal.ROIScan.EnableRoiScan.Set(false);
 
-					if (nFRET_ABStep == BRABETIX.EFRET_ABStep.FRET_AB_STEP_FRAP_QUANTIFY)
+					if (nFRET_ABStep == BRABETIX.EFRET_ABStep.eFRET_ABStepEvaluation)
 					{
 						Quantification.QuanificationLogic.Instance.QuantifyEntries.CurrentQuantifyTool.Set(
 							EQuantifyQuantifyToolType.Table_FRAP_XT);

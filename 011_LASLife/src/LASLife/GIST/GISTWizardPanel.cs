@@ -248,7 +248,7 @@ namespace LASLife.GIST
                 // During grabbing beyond the preview step, selecting another tree element moves
                 // that element into the preview filter and then sets the selection back to the
                 // image being acquired.
-                if(ServerStateNode_Root.Instance.Acquire.ScanState.Value == FW_ID.FW_ACQUISITION_GRABBING && ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value != 1)
+                if(ServerStateNode_Root.Instance.Acquire.ScanState.Value != (int)BRABETIX.EScanState.eScanIdle && ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value != 1)
                 {
                     // A current image ID of 0 means no acquisition image yet, so the selection is
                     // left alone.

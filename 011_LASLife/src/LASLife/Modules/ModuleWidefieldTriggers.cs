@@ -318,7 +318,7 @@ namespace LASLife.Modules {
 
         /// <summary>
         /// Enum-to-text table for trigger lines, the inverse of GetTriggerQualifier. The camera
-        /// inputs eCamIn1 and eCamIn2 are shown as "IN 5" and "IN 6". Values with no case give an
+        /// inputs eInTrigger5 and eInTrigger6 are shown as "IN 5" and "IN 6". Values with no case give an
         /// empty string.
         /// </summary>
         private String GetTriggerText(ETriggerQualifier eTrigger) { 

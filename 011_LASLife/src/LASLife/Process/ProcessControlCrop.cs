@@ -149,7 +149,7 @@ namespace LASLife.Process
 		private void InitControl()
 		{
 			m_ModuleCrop = new ModuleCrop(m_ControlCropSubject.CropParameterSet ,m_ControlCropSubject.CropImageDefn ,m_ControlCropSubject.CropModuleSize);
-			Initialize("ID_Process_Crop", m_ControlCropSubject, m_ModuleCrop, EViewerControlSingleFlags.eScanEnabled | EViewerControlSingleFlags.eZoomEnabled | EViewerControlSingleFlags.eShowROIButtons | EViewerControlSingleFlags.eOrthoSectioning, false, true);
+			Initialize("ID_Process_Crop", m_ControlCropSubject, m_ModuleCrop, EViewerControlSingleFlags.eZoomEnabled | EViewerControlSingleFlags.eShowROIButtons, false, true);
 
 			// set only one observer to listen for ROIChange
 			m_ViewerSubject.CurrentROISetID.Set(ROIRepository.ROISetID_Crop);

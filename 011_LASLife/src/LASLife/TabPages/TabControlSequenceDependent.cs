@@ -85,7 +85,7 @@ namespace LASLife.TabPages
             // sequence imaging workflow.
             return  ( ( Fluos == EWorkflowBar.eWFB_Acquire  && eATLMode == EATLUIMode.Online ) ||
                       ( Fluos == EWorkflowBar.eWFB_Acquire  && eATLMode == EATLUIMode.eATLUIModeOff ) ||
-                      ( eATLMode == EATLUIMode.Advanced ) );
+                      ( eATLMode == EATLUIMode.T_EATLUIMODE_UIMODE_ADVANCED ) );
         }
         #endregion EventHandler
 

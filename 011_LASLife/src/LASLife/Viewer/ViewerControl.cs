@@ -38,6 +38,8 @@ namespace LASLife.Viewer
       this.m_ViewerControlValidator.Register(this.m_ViewerControlSubject.VerticalFrames.Index);
       this.m_ViewerControlValidator.Register(this.m_ViewerControlSubject.CurrentDimPositions);
       this.m_ViewerControlValidator.Register(this.m_ViewerControlSubject.CurrentImageFrameIndex);
+      this.m_ViewerControlValidator.Register(this.m_ViewerControlSubject.SplitRGBChannels);
+      this.m_ViewerControlValidator.Register(this.m_ViewerControlSubject.AllowSplitRGBChannels);
 
       this.m_StatusImagesChangedHelper = new SubjectEntryListHelper(m_ViewerControlValidator);
 
@@ -314,9 +316,11 @@ namespace LASLife.Viewer
         int numChannels = m_CurrentImage.GetImageDescription().NumberOfChannels;
         int channelCount = m_ViewerControlSubject.ChannelCount.Get();
 
+        m_ViewerControlSubject.IsRGBImage.Set(m_CurrentImage.GetImageDescription().IsRGBImage());
         if (m_CurrentImage.GetImageDescription().IsRGBImage())
         {
-          m_ViewerControlSubject.ShowChannelButtons.Set(false);
+          // The colour buttons are shown only while the colours are split into channels.
+          m_ViewerControlSubject.ShowChannelButtons.Set(m_ViewerControlSubject.SplitRGBChannels.Get());
           // Mask 7 sets bits 0 to 2, one per colour component.
           m_ViewerControlSubject.ActiveChannels.Set(7);
           m_ViewerControlSubject.ChannelCount.Set(3);
@@ -344,6 +348,7 @@ namespace LASLife.Viewer
       {
         m_PreviousImageDescr = null;
         m_ViewerControlSubject.ShowChannelButtons.Set(false);
+        m_ViewerControlSubject.IsRGBImage.Set(false);
         m_ViewerControlSubject.CurrentImageID.Set(imageID);
         m_ViewerControlSubject.ActiveChannels.Set(0);
         m_ViewerControlSubject.ChannelCount.Set(0);
@@ -791,6 +796,9 @@ namespace LASLife.Viewer
       public ITSubjectEntry<bool> MaxProjectionButtonEnabled;  // Edited by the ViewerControl
       public ITSubjectEntry<bool> OrthoSectioning;             // Edited by the ViewerControl
       public ITSubjectEntry<bool> ShowChannelButtons;          // Edited by the ViewerControl
+      public ITSubjectEntry<bool> IsRGBImage;                  // Edited by the ViewerControl
+      public ITSubjectEntry<bool> SplitRGBChannels;            // Colours of an RGB image chosen one by one
+      public ITSubjectEntry<bool> AllowSplitRGBChannels;       // False holds SplitRGBChannels off
       public ITSubjectEntry<int> MeasurementArea;
       public ITSubjectEntry<Point> CrosshairPosition;
       public ITSubjectEntry<double> OrthoRatio;
@@ -844,6 +852,9 @@ namespace LASLife.Viewer
         MaxProjection = m_Subject.CreateEntry<bool>("MaxProjection", false);
         MaxProjectionButtonEnabled = m_Subject.CreateEntry<bool>("MaxProjectionButtonEnabled", false);
         ShowChannelButtons = m_Subject.CreateEntry<bool>("ShowChannelButtons", true);
+        IsRGBImage = m_Subject.CreateEntry<bool>("IsRGBImage", false);
+        SplitRGBChannels = m_Subject.CreateEntry<bool>("SplitRGBChannels", false);
+        AllowSplitRGBChannels = m_Subject.CreateEntry<bool>("AllowSplitRGBChannels", true);
         MeasurementArea = m_Subject.CreateEntry<int>("MeasurementArea", 10);
         CrosshairPosition = m_Subject.CreateEntry("CrosshairPosition", new Point(0, 0));
         OrthoRatio = m_Subject.CreateEntry("OrthoRatio", 1.0);
@@ -888,6 +899,19 @@ namespace LASLife.Viewer
       {
         int elementId = m_ViewerControlSubject.InputElementID.Get();
         this.SwitchCurrentElementTo(elementId);
+      }
+      if (this.m_ViewerControlValidator.HasEntryChanged(this.m_ViewerControlSubject.SplitRGBChannels) ||
+        this.m_ViewerControlValidator.HasEntryChanged(this.m_ViewerControlSubject.AllowSplitRGBChannels))
+      {
+        // A tool that does not allow splitting keeps the colours of an RGB image together.
+        if (!this.m_ViewerControlSubject.AllowSplitRGBChannels.Get() && this.m_ViewerControlSubject.SplitRGBChannels.Get())
+        {
+          this.m_ViewerControlSubject.SplitRGBChannels.Set(false);
+        }
+        if (this.m_ViewerControlSubject.IsRGBImage.Get())
+        {
+          this.m_ViewerControlSubject.ShowChannelButtons.Set(this.m_ViewerControlSubject.SplitRGBChannels.Get());
+        }
       }
       if (this.m_ViewerControlValidator.HasEntryChanged(this.m_ViewerControlSubject.CurrentDimPositions))
       {

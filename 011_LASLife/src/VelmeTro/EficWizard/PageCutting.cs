@@ -1098,8 +1098,8 @@ namespace VelmeTro.EficWizard
         /// </summary>
         private void InitialiseViewer()
         {
-            this.Viewer = new ViewerControlDouble(EProcessViewerFlags.sshowOnlyDisplayable, new MessageBoxMessageNotificator());
-            this.Viewer.DisplayMode = GUILibraryLight.GUI.EnumDisplayMode.NoParentWindow;
+            this.Viewer = new ViewerControlDouble(EProcessViewerFlags.None);
+            this.Viewer.DisplayMode = EnumDisplayMode.eSingleLeft;
             this.SlicingPanel.Controls.Add(Viewer);
             this.Viewer.BackColor = System.Drawing.Color.Black;
 

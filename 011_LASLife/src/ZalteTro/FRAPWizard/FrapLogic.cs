@@ -188,15 +188,15 @@ namespace LASLife.FRAPWizard {
             // The FRAP target can be used only at BleachL0 and BleachL1 in the small version.
             if (step == BRABETIX.EFRAPStep.BleachL0 || step == BRABETIX.EFRAPStep.BleachL1) {
               GUISubjectNode.Instance.IsFRAPtargetEnabled.Set(true);
-              ViewerControlMultiple.SubjectNode.Instance.IsFRAPtargetActive.Set(true);
+              ViewerControlMultiple.SubjectNode.Instance.IsCrosshairActive.Set(true);
             }
             else {
               GUISubjectNode.Instance.IsFRAPtargetEnabled.Set(false);
-              ViewerControlMultiple.SubjectNode.Instance.IsFRAPtargetActive.Set(false);
+              ViewerControlMultiple.SubjectNode.Instance.IsCrosshairActive.Set(false);
             }
           }
 
-          if (step == BRABETIX.EFRAPStep.Quantify) {
+          if (step == BRABETIX.EFRAPStep.eFRAPStepEvaluation) {
             QuanificationLogic.Instance.QuantifyEntries.CurrentQuantifyTool.Set(EQuantifyQuantifyToolType.End);
             QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.Intensity);
             int selectedElementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();

@@ -80,6 +80,9 @@ namespace LASLife.Viewer {
                 IsCrosshairActive = m_Subject.CreateEntry<bool>("IsCrosshairActive", false);
 
                 ShowRangeRoiOnXY = m_Subject.CreateEntry<bool>("ShowRangeRoiOnXY", true);
+
+                // GIST: events of the shown frame, marked on the displays
+                GISTEvents = m_Subject.CreateEntry<double[]>("GISTEvents", null);
             }
 
             public static SubjectNode Instance { get { return m_Instance; } }
@@ -123,6 +126,12 @@ namespace LASLife.Viewer {
             public ITSubjectEntry<bool> IsCrosshairActive;
 
             public ITSubjectEntry<bool> ShowRangeRoiOnXY;
+
+            /// <summary>
+            /// The GIST events of the shown frame: x and y in image pixels, one pair after the
+            /// other; null when there are none.
+            /// </summary>
+            public ITSubjectEntry<double[]> GISTEvents;
         }
 
         public ViewerControlMultiple() : base(SubjectNode.Instance) {
@@ -289,6 +298,11 @@ namespace LASLife.Viewer {
                     DecoratorTargetCross bigDisplayCrossDecorator = new DecoratorTargetCross(currentDisplay);
                     currentDisplay.EventProxy.RegisterDecoratorWithEventSet(bigDisplayCrossDecorator
                         , EDecoratorEventSet.ePainting);
+
+                    // mark the GIST events of the shown frame
+                    DecoratorGISTEvents gistEventsDecorator = new DecoratorGISTEvents(currentDisplay, m_ViewerSubject.CurrentImageID, m_ViewerSubject.GISTEvents);
+                    currentDisplay.EventProxy.RegisterDecoratorWithEventSet(gistEventsDecorator, EDecoratorEventSet.ePainting);
+                    currentDisplay.EventProxy.AssumeOwnershipOf(gistEventsDecorator);
 
 
 
@@ -560,6 +574,11 @@ namespace LASLife.Viewer {
                         DecoratorSnapshot bigDisplaySnapshotDecorator = new DecoratorSnapshot(filterPluginDisplay, "Snapshot");
                         filterPluginDisplay.EventProxy.RegisterDecoratorWithEventSet(bigDisplaySnapshotDecorator
                             , EDecoratorEventSet.eMouse);
+
+                        // mark the GIST events of the shown frame
+                        DecoratorGISTEvents gistEventsDecorator = new DecoratorGISTEvents(filterPluginDisplay, m_ViewerSubject.CurrentImageID, m_ViewerSubject.GISTEvents);
+                        filterPluginDisplay.EventProxy.RegisterDecoratorWithEventSet(gistEventsDecorator, EDecoratorEventSet.ePainting);
+                        filterPluginDisplay.EventProxy.AssumeOwnershipOf(gistEventsDecorator);
 
 
                         // register with events from partition
