@@ -9,6 +9,7 @@ using ImageConversion;
 using GUISubject;
 using LASLife.Commands;
 using GUISubject.SubjectNodes;
+using GUISubject.Commands;
 using VelmeTro.GUI;
 using ViewerSubjectNode = LASLife.Viewer.ViewerControl.SubjectNode;
 
