@@ -169,7 +169,7 @@ namespace VelmeTro.EficWizard
 			PageCutting page = (PageCutting)Owner.GetNamedPage("Cutting");
 
 			GUISubject.Commands.Command_SaveDMExperiment saveDMExpCommand = 
-				new GUISubject.Commands.Command_SaveDMExperiment( new LASAF.Common.MessageBoxMessageNotificator());
+				new GUISubject.Commands.Command_SaveDMExperiment();
 			// always ask where to save
 			saveDMExpCommand.bSaveAs = true;
 			// set the current ID and save

@@ -18,6 +18,7 @@ using GUISubject;
 using GUISubject.Commands;
 using LASLife.Commands;
 using LASLife.Forms;
+using LASAF.Forms;
 
 using HWServerConnection;
 
