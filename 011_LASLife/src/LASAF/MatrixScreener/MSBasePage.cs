@@ -3012,6 +3012,7 @@ namespace LASAF.MatrixScreener
 			if (!MainLicenseChecker.HasLicenseKey("RemoteStiching"))
 			{
 				camCmd.ToSend = "/err: \"No RemoteStiching license!\" " + camCmd.ToSend;
+				return;
 			}
 
 			// need to get load the parameters files from an XML file

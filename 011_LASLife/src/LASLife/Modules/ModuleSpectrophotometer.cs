@@ -359,8 +359,8 @@ namespace LASLife.Modules
                     {
                         LASLife.Controls.SpectrumControl.DyeInfo di = new LASLife.Controls.SpectrumControl.DyeInfo();
                         di.NameKey = dyeName;
-                        di.Emission = CommonDataStructures.SpectralDataBaseManager.Instance.GetSpectrum(dyeName, true);
-                        di.Excitation = CommonDataStructures.SpectralDataBaseManager.Instance.GetSpectrum(dyeName, false);
+                        di.Emission = (CommonDataStructures.DataContainerGraph)CommonDataStructures.SpectralDataBaseManager.Instance.GetSpectrum(dyeName, true);
+                        di.Excitation = (CommonDataStructures.DataContainerGraph)CommonDataStructures.SpectralDataBaseManager.Instance.GetSpectrum(dyeName, false);
                         if (di.Emission != null || di.Excitation != null)
                             m_displayedDyes.Add(di);
                     }

@@ -58,6 +58,14 @@ namespace LASLife.WPSWizard
 		}
 
 		/// <summary>
+		/// True when the template folder holds at least one slide template (*.xml).
+		/// </summary>
+		public static bool TemplatesExist()
+		{
+			return Directory.Exists(TemplateFolder) && Directory.GetFiles(TemplateFolder, "*.xml").Length > 0;
+		}
+
+		/// <summary>
 		/// A template has been loaded into the slide editor.
 		/// </summary>
 		public bool IsPatternSelected
