@@ -51,7 +51,8 @@ namespace CommonDataStructures
     eWFB_Acquire = 2,
     eWFB_Process = 3,
     eWFB_Quantify = 4,
-    LAS = 5
+    LAS = 5,
+    wfbFLIM = 6
   }
 
   public enum EnumXOrigin

@@ -134,6 +134,25 @@ namespace BRABETIX {
         eATL_SEQUENCE_LAPSE = 24,
         
         eATL_SEQUENCE_TILE_SCAN = 25,
+        
+        LAS_AF_JOB = 26,
+        
+        LAS_AF_OVERVIEWSCAN = 27,
+        
+        ObjectiveList = 28,
+        
+        eSTEDAlignment = 29,
+        
+        eScan = 30,
+        
+        eWidefield = 31,
+        
+        CameraSetting = 32,
+        
+        /// <summary>
+        /// A block whose kind is not (yet) known, below the real kinds that start at 0.
+        /// </summary>
+        Undefined = -1,
     }
     
     public enum EATLSettingType : int {
@@ -147,7 +166,8 @@ namespace BRABETIX {
     
     /// <summary>
     /// Values jump from 2 to 12 to 22. The wizard modes 23 to 29 follow FRAP, FRAP_XT, FRET_AB,
-    /// FRET_SE, FLIP, FCS, FLIM.
+    /// FRET_SE, FLIP, FCS, FLIM; GIST is 30, well plate screening 33, the matrix screener 100 and
+    /// cell manipulation 101, the numbers the application drop-down tests its tags against.
     /// </summary>
     public enum EATLUIMode : int {
         
@@ -181,7 +201,7 @@ namespace BRABETIX {
         
         eFcsTiming = 32,
         
-        eFRET = 33,
+        eAUM_WellPlateScreening = 33,
         
         eFRETJ = 34,
         
@@ -215,13 +235,45 @@ namespace BRABETIX {
         
         eATL_ON_EDITING = 49,
         
-        eMatrixScreenerMode = 50,
-        
         Bleaching = 51,
         
         atlUIModeHIM = 52,
         
         PointScan = 53,
+        
+        eFRET = 54,
+        
+        eATLUIModeGuiPreview = 55,
+        
+        eATLUIModeHardware = 56,
+        
+        Online = 57,
+        
+        WARNING = 58,
+        
+        STOPPED = 59,
+        
+        ATLMode_PrepareGIST = 60,
+        
+        eFRAPBeforeContinuousBleaching = 61,
+        
+        eFormula = 62,
+        
+        EATL_UIMode_ATLWithFCSPresettings = 63,
+        
+        EATL_UIMode_ATLWithTimelapsePresettings = 64,
+        
+        UIMODE_TIMESTACK = 65,
+        
+        UIMODE_SINGLE_GRAB = 66,
+        
+        SAVEING_TIMESTACK = 67,
+        
+        SAVEING_ZSTACK = 68,
+        
+        eMatrixScreenerMode = 100,
+        
+        eAUM_PGI = 101,
     }
     
     /// <summary>
@@ -275,6 +327,8 @@ namespace BRABETIX {
         eSupercontinuumVisible = 90,
         
         TL_AOTF_QUALIFIER_FROM_SWITCH_SCANNER_CH = 91,
+        
+        AOTF_TYPE_SUPER_CONTINUUM_IN_SUPER_RANGE = 92,
         
         eAOM = 100,
         
@@ -729,8 +783,8 @@ namespace BRABETIX {
     
     /// <summary>
     /// Numbered channels 1 to 16 equal their own number. Other detector families start at separate
-    /// bases (100, 1000, 1100, 1200, 2000, 3000), so the range is not contiguous. Do not use these
-    /// values as array indices or iterate over them up to a maximum.
+    /// bases (100, 1000, 1100, 1200, 2000, 3000, 4000), so the range is not contiguous. Do not use
+    /// these values as array indices or iterate over them up to a maximum.
     /// </summary>
     public enum EChannel : int {
         
@@ -811,6 +865,21 @@ namespace BRABETIX {
         eChannelWideField8 = 2007,
         
         eChannelWideFieldAutoFocusHS1 = 3000,
+        
+        /// <summary>
+        /// The FLS tag channels start at 4000; all of them are shown as channel 1.
+        /// </summary>
+        FLS_ALLETAGS = 4000,
+        
+        FLS_CH1ALLTAGS = 4001,
+        
+        FLS_CH1TAG1 = 4002,
+        
+        FLS_CH1TAG2 = 4003,
+        
+        FLS_CH1TAG12 = 4004,
+        
+        FLS_CH1TAG32 = 4005,
     }
     
     public enum EDataSource : int {
@@ -828,6 +897,8 @@ namespace BRABETIX {
         Transmitted = 5,
         
         eDS_AS = 6,
+        
+        eDataSourceMacro = 7,
     }
     
     /// <summary>
@@ -908,6 +979,10 @@ namespace BRABETIX {
         eFLIM_StepFLIMSetup = 2,
         
         eFLIM_StepMeasurement = 3,
+        
+        ID_Settings = 4,
+        
+        eFLIM_StepTimeSeries = 5,
     }
     
     /// <summary>

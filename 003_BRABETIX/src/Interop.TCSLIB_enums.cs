@@ -368,7 +368,7 @@ namespace BRABETIX
     }
 
     /// <summary>
-    /// eSIMULATOR (100) and eUnknownSystem (-1) lie outside the 1 to 12 range of hardware types, so
+    /// eSIMULATOR (100) and eUnknownSystem (-1) lie outside the 1 to 36 range of hardware types, so
     /// range checks on hardware must exclude them explicitly.
     /// </summary>
     public enum ESystemType
@@ -403,6 +403,16 @@ namespace BRABETIX
         stLsm710FcsOpt = 24,
         eSP5 = 25,
         eSP8 = 26,
+        FALCON = 27,
+        ES8 = 28,
+        ES8Extended3Colors = 29,
+        ESS3 = 30,
+        ESS3Extended3Colors = 31,
+        ESS3Extended5Colors = 32,
+        TCS_SYSTEM_LAS_AF6000_MATRIX = 33,
+        AF_CFM = 34,
+        AF_TCS_CFM = 35,
+        eSTInvertedDMIRE2 = 36,
         eSIMULATOR = 100,
         eUnknownSystem = -1,
     }

@@ -19,6 +19,13 @@ namespace Quantification
         stackProfile = eStackProfile,
         histogram = eHistogram,
         eHistrogram = eHistogram,
-        psfAnalysis = ePSF
+        psfAnalysis = ePSF,
+        Table_FRAP_XT = 6,
+        Intensity = 7,
+        eQuantify_Analyser_Quantify = 8,
+        /// <summary>
+        /// Past the last tool: no tool chosen.
+        /// </summary>
+        End = 9
     }
 }

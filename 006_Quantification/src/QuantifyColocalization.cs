@@ -258,7 +258,15 @@ namespace Quantification
 		LineProfile = eLineProfile,
 		StackProfile = eStackProfile,
 		Histogram = eHistogram,
-		PSF = ePSF
+		PSF = ePSF,
+		/// <summary>
+		/// No intensity tool chosen
+		/// </summary>
+		None = 4,
+		/// <summary>
+		/// PSF cross section (no PSF parameters)
+		/// </summary>
+		PSFCross = 5
 	}
 
 	/// <summary>

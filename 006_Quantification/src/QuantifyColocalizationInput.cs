@@ -276,7 +276,11 @@ namespace Quantification
 		Motion = eMotion,
 		etrack = eMotion,
 		Colocalization = eColocalization,
-		ecoloc = eColocalization
+		ecoloc = eColocalization,
+		/// <summary>
+		/// Result objects are computed values
+		/// </summary>
+		Computation = 4
 	}
 
 	/// <summary>

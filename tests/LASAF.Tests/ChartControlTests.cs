@@ -265,6 +265,33 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void OutOfRangeScalingKeepsTheSetRangeAndWidensItOnlyForValuesOutsideIt()
+		{
+			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))
+			{
+				chart.AutoScalingType = EAutoScalingType.OutOfRangeValues;
+				chart.XAxisMin = 0;
+				chart.XAxisMax = 4;
+				chart.YAxisMin = -50;
+				chart.YAxisMax = 50;
+				LineGraph inside = Line(new PointF(1, 10), new PointF(2, -20), new PointF(3, 30));
+				chart.AddLineGraph(inside);
+				Paint(chart).Dispose();
+				Assert.Equal(0, chart.XAxisMin, 9);
+				Assert.Equal(4, chart.XAxisMax, 9);
+				Assert.Equal(-50, chart.YAxisMin, 9);
+				Assert.Equal(50, chart.YAxisMax, 9);
+
+				chart.RemoveLineGraph(inside);
+				chart.AddLineGraph(Line(new PointF(1, 10), new PointF(2, -20), new PointF(3, 80)));
+				Paint(chart).Dispose();
+				Assert.True(chart.YAxisMax >= 80);
+				Assert.Equal(-50, chart.YAxisMin, 9);
+				Assert.Equal(4, chart.XAxisMax, 9);
+			}
+		}
+
+		[Fact]
 		public void AnEmptySeriesGivesTheDefaultRangeAndAFlatOneIsSpreadByOnePercent()
 		{
 			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))

@@ -76,6 +76,30 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void OpeningLifFilesIsNotLicensedAndNoSecuredPathIsPermittedWithoutABox()
+		{
+			LicenseHelper.IsFreeVersion = false;
+			MainLicenseChecker.Init();
+			try
+			{
+				ParameterSafe_LASLicense license = LicenseHelper.GetActiveLicense();
+				Assert.False(license.IsValidLicense(EProductCode.eLasRelease));
+				Assert.False(license.IsValidLicense(EProductCode.eLasToGo));
+				Assert.False(license.HasSecuredFolder);
+				// An existing, readable folder is still not permitted without the licence.
+				Assert.False(LicenseHelper.GetActiveProtection().CheckPermissionSecurePath(Path.GetTempPath(), false));
+				// No password is known for a protected experiment that nobody gave one for.
+				string file = Path.Combine(Path.GetTempPath(), "protected.lif");
+				Assert.False(LifPasswordStore.Instance.CheckPassword(file));
+				Assert.Null(LifPasswordStore.Instance.GetPassword(file));
+			}
+			finally
+			{
+				MainLicenseChecker.Exit();
+			}
+		}
+
+		[Fact]
 		public void TheStartsLicenceCheckFindsNoStickAndShutsDown()
 		{
 			LicenseHelper.IsFreeVersion = false;

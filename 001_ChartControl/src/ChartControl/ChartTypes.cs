@@ -53,6 +53,11 @@ namespace ChartControl
 		eAuto_y = 2, 
 		eAuto_z = 4,
 		/// <summary>
+		/// The axes keep the range that was set and widen only as far as needed to show values
+		/// outside it.
+		/// </summary>
+		OutOfRangeValues = 8,
+		/// <summary>
 		/// e_all sets all 16 low bits, so it also contains every axis flag.
 		/// </summary>
 		e_all = 0xFFFF

@@ -289,6 +289,16 @@ namespace ChartControl
                     m_ZAxisMax = m_AutoZMax;
                 }
 
+                // Values outside the set x and y ranges widen them to the auto bounds of the
+                // data; values inside leave the set ranges as they are.
+                if (EAutoScalingType.OutOfRangeValues == (m_eAutoScalingType & EAutoScalingType.OutOfRangeValues))
+                {
+                    m_XAxisMin = Math.Min(m_XAxisMin, m_AutoXMin);
+                    m_XAxisMax = Math.Max(m_XAxisMax, m_AutoXMax);
+                    m_YAxisMin = Math.Min(m_YAxisMin, m_AutoYMin);
+                    m_YAxisMax = Math.Max(m_YAxisMax, m_AutoYMax);
+                }
+
                 // Runs after the auto copy so the log adjustment applies to whichever bounds end
                 // up in use; it may change the four x and y fields in place.
                 m_Chart.GetNiceLogScaling(ref m_XAxisMin, ref m_XAxisMax, ref m_YAxisMin, ref m_YAxisMax );
@@ -1161,6 +1171,17 @@ namespace ChartControl
 				get {return m_ContextMenu;}
 				set {m_ContextMenu = value;}
 			}
+
+		/// <summary>
+		/// The same menu as RALVONOContextMenu, under the library's second prefix.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public RALVONOContextMenu LMSContextMenu
+		{
+			get { return RALVONOContextMenu; }
+			set { RALVONOContextMenu = value; }
+		}
 
 		[Browsable(false)]
 		public bool ScalingDialog

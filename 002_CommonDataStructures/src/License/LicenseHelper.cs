@@ -25,8 +25,23 @@ namespace CommonDataStructures.License
 			get {return s_WantedAccessOption;}
 			set {s_WantedAccessOption = value;}
 		}
+		/// <summary>
+		/// The licence and the secured folder protection the program runs with; one of each.
+		/// </summary>
+		private static ParameterSafe_LASLicense s_ActiveLicense = new ParameterSafe_LASLicense();
+		private static ParameterSafe_LASProtection s_ActiveProtection = new ParameterSafe_LASProtection(s_ActiveLicense);
 		public LicenseHelper()
 		{
+		}
+
+		public static ParameterSafe_LASLicense GetActiveLicense()
+		{
+			return s_ActiveLicense;
+		}
+
+		public static ParameterSafe_LASProtection GetActiveProtection()
+		{
+			return s_ActiveProtection;
 		}
 
 		/// <summary>

@@ -397,18 +397,22 @@ namespace VelmeTro.GUI
 			}
 		}
 
-		/// <summary>Whether the list can scroll up.</summary>
+		/// <summary>Whether the list can scroll up; set, the up arrow shows so until the list
+		/// scrolls or changes.</summary>
 		[Browsable(false)]
 		public bool ScrollUpDownEnable
 		{
 			get { return m_bScrollUpEnable; }
+			set { m_bScrollUpEnable = value; Invalidate(); }
 		}
 
-		/// <summary>Whether the list can scroll down.</summary>
+		/// <summary>Whether the list can scroll down; set, the down arrow shows so until the list
+		/// scrolls or changes.</summary>
 		[Browsable(false)]
 		public bool ScrollDownEnable
 		{
 			get { return m_bScrollDownEnable; }
+			set { m_bScrollDownEnable = value; Invalidate(); }
 		}
 
 		/// <summary>The text of the selected item.</summary>
