@@ -1534,6 +1534,20 @@ namespace LASLife
 			}
 		}
 
+		#region Scan buttons
+
+		private ScanButtonLogic m_ScanButtonLogic = new ScanButtonLogic();
+
+		/// <summary>
+		/// Holds the master controller the scan buttons are handed to.
+		/// </summary>
+		public ScanButtonLogic ScanButtonLogic
+		{
+			get { return m_ScanButtonLogic; }
+		}
+
+		#endregion Scan buttons
+
 		#region Singleton and server messages
 
 		private static ApplicationLogic m_Instance;

@@ -341,7 +341,7 @@ namespace LASLife.Commands
 			// current culture.
 			DateTime dt= DateTime.FromFileTime(Event.FileTime);
 			entry.SetAttribute("Time",dt.ToString());
-			string eventtype = ModuleATLEventMonitor.ExtractEventType(Event);
+			string eventtype = GUISubject.Helper.AcquisitionHelper.ExtractEventType(Event);
 			entry.SetAttribute("Type",eventtype);
 			string desc=Event.Description;
 			// An empty description is written as "-" so the event column never shows a blank cell.
