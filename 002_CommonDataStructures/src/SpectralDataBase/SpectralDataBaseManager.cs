@@ -10,6 +10,13 @@ namespace CommonDataStructures
 	{
 		private static readonly SpectralDataBaseManager m_Instance = new SpectralDataBaseManager();
 
+		/// <summary>
+		/// The name under which the dye database program publishes its window.
+		/// </summary>
+		private static readonly string m_sDyeDatabaseWndName = "DyeDatabase";
+
+		private LMSRoutedInterfacesWrapper.Interface_Window m_DyeDatabaseWnd;
+
 		private SpectralDataBaseManager()
 		{
 		}
@@ -17,6 +24,30 @@ namespace CommonDataStructures
 		public static SpectralDataBaseManager Instance
 		{
 			get {return m_Instance;}
+		}
+
+		/// <summary>
+		/// The window of the dye database program, while RequestDyeDBAccess has reached it; null
+		/// when the program does not answer.
+		/// </summary>
+		public LMSRoutedInterfacesWrapper.Interface_Window DyeDatabaseWnd
+		{
+			get {return m_DyeDatabaseWnd;}
+		}
+
+		/// <summary>
+		/// Reaches the window of the dye database program, or finds again that it still answers;
+		/// DyeDatabaseWnd is null afterwards when the program does not answer.
+		/// </summary>
+		public void RequestDyeDBAccess()
+		{
+			if (m_DyeDatabaseWnd == null)
+				m_DyeDatabaseWnd = new LMSRoutedInterfacesWrapper.Interface_Window(m_sDyeDatabaseWndName);
+			if (!m_DyeDatabaseWnd.Connect())
+			{
+				m_DyeDatabaseWnd.Dispose();
+				m_DyeDatabaseWnd = null;
+			}
 		}
 
 		/// <summary>

@@ -175,8 +175,10 @@ namespace LASAF.GISTWizard
         /// <param name="dThreshold">The threshold of the peak finding algorithm</param>
         /// <param name="dCameraGain">The camera gain</param>
         /// <param name="dHighresPixelSizeNM">The high-resolution pixel size in nm</param>
+        /// <param name="dDetectionOption">A further detection setting, handed to GSD unchanged</param>
+        /// <param name="bDetectionOption">A further detection setting, handed to GSD unchanged</param>
         public void DoGISTCommand(uint currentImageID, uint eventlistID, ulong nStartFrame, ulong nEndFrame,
-            double dThreshold, double dCameraGain, double dHighresPixelSizeNM)
+            double dThreshold, double dCameraGain, double dHighresPixelSizeNM, double dDetectionOption, bool bDetectionOption)
         {
             try
             {
@@ -193,7 +195,7 @@ namespace LASAF.GISTWizard
                 {
                     // kick GSD into gear and it will start working through the events;
                     // results will be picked up by GD through signals
-                    this.m_GISTInterface.Process(eventlistID, currentImageID, nStartFrame, nEndFrame, dThreshold, dCameraGain, dHighresPixelSizeNM);
+                    this.m_GISTInterface.Process(eventlistID, currentImageID, nStartFrame, nEndFrame, dThreshold, dCameraGain, dHighresPixelSizeNM, dDetectionOption, bDetectionOption);
                 }
             }
             catch (Exception e)
@@ -223,7 +225,46 @@ namespace LASAF.GISTWizard
                     // call with dummy parameters. server signals this, 
                     // and GIST* will start working and other GUI programs will be updated
                     this.m_GISTInterface.Process(0, 
-                            0 /*image ID*/, 0, 0,  0, 0,  0);
+                            0 /*image ID*/, 0, 0,  0, 0,  0, 0, false);
+                }
+            }
+            catch (Exception e)
+            {
+                DebugSystem.Trace(e.ToString());
+                System.Console.WriteLine("Exception :" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Lets a running GSD load the image ahead, so its first calculation starts sooner; image 0
+        /// empties GSD's loading queue. GSD is not started for this.
+        /// </summary>
+        public void DoLoadImageAhead(uint imageID)
+        {
+            try
+            {
+                if (checkGISTInterface())
+                {
+                    this.m_GISTInterface.LoadImageAhead(imageID);
+                }
+            }
+            catch (Exception e)
+            {
+                DebugSystem.Trace(e.ToString());
+                System.Console.WriteLine("Exception :" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Cancels all calculations queued in a running GSD.
+        /// </summary>
+        public void DoStopGISTCalculation()
+        {
+            try
+            {
+                if (checkGISTInterface())
+                {
+                    this.m_GISTInterface.StopCalculation();
                 }
             }
             catch (Exception e)

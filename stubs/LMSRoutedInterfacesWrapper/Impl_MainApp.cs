@@ -1,3 +1,5 @@
+// Stands in for the published main application of the maker's routed-interfaces library (outside
+// code that cannot be had): it makes the program reachable by name through .NET remoting.
 using System;
 using System.Runtime.Remoting;
 

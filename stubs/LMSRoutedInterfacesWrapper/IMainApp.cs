@@ -1,3 +1,5 @@
+// Stands in for the main application's interface of the maker's routed-interfaces library (outside
+// code that cannot be had): what the program offers to the other programs linked with it.
 namespace LMSRoutedInterfacesWrapper
 {
 	/// <summary>
