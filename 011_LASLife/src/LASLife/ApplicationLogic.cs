@@ -356,11 +356,11 @@ namespace LASLife
           // A zero zoom reading is replaced by 1 so the scaling division never divides by zero.
           if (m_HWZoomAtScanStart == 0.0) m_HWZoomAtScanStart = 1.0;
         } else
-          if (eScanState == EScanState.SCAN_STATE_ONLINEREADOUT)
+          if (eScanState == EScanState.eScanSingle)
           {
           }
           else
-            if (eScanState == EScanState.SCAN_STATE_FINISHED)
+            if (eScanState == EScanState.eScanSeries)
             {
               GUISubjectNode.Instance.Progress.Set(0.0);
             }
@@ -401,9 +401,9 @@ namespace LASLife
 				// Update the thermometer
 				try
 				{
-          // Progress is computed only in SCAN_STATE_FINISHED, and only when the iteration count is
+          // Progress is computed only in a series scan, and only when the iteration count is
           // non-zero, which avoids a division by zero.
-          if (eScanState == EScanState.SCAN_STATE_FINISHED)
+          if (eScanState == EScanState.eScanSeries)
 					{
 						uint currentNrOfIterations = (uint) ServerStateNode_Root.Instance.Acquire.ScanUpdate.FrameIterations.Get();
 						uint frameCount = (uint) ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentFrameCount.Get();	
@@ -690,7 +690,7 @@ namespace LASLife
 		private void OnUpdateROIStatiValidator(object sender, EventArgs e)
 		{
       EScanState eScanState = (EScanState) ServerStateNode_Root.Instance.Acquire.ScanState.Get();
-      bool bIsOnlineReadOut = eScanState == EScanState.SCAN_STATE_FINISHED;
+      bool bIsOnlineReadOut = eScanState == EScanState.eScanSeries;
 
 			CommonDataStructures.ROIs.ROISet ROICollection = CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(CommonDataStructures.ROIs.ROIRepository.ROISetID_Camera);
 			
@@ -1296,7 +1296,7 @@ namespace LASLife
       EATLUIMode eATLMode = (EATLUIMode) ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
       // The quantification set is shown only in an analyse step for the current mode. Modes not
       // listed never show it.
-      if (eATLMode == EATLUIMode.UIMODE_BLEACH || eATLMode == EATLUIMode.UIMODE_TIMESTACK || eATLMode == EATLUIMode.UIMODE_PREVIEW )
+      if (eATLMode == EATLUIMode.Bleaching || eATLMode == EATLUIMode.UIMODE_TIMESTACK || eATLMode == EATLUIMode.eATLUIModeGuiPreview )
       {
         CommonDataStructures.EWorkflowBar bar = (CommonDataStructures.EWorkflowBar) GUISubjectNode.Instance.WorkflowBar.Get();
         bShowQuanti = bar == EWorkflowBar.eWFB_Quantify;

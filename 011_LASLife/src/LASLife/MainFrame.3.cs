@@ -323,7 +323,7 @@ namespace LASLife
 
             //QuasarSystemType
             menuSystemQuasar.Description = "MenuItem";
-            menuSystemQuasar.Tag = (int)ESystemType.eSTUprightIXCONFOCAL2;
+            menuSystemQuasar.Tag = (int)ESystemType.eQUASAR;
             menuSystemQuasar.Text = ResObj.Instance.GetString(((ESystemType)menuSystemQuasar.Tag).ToString());
             menuSystemQuasar.Click += new EventHandler(OnSystemMenuClicked);
             menuSystemQuasar.Enabled = (bool)ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Get();
@@ -580,9 +580,9 @@ namespace LASLife
             menuSystemConfocal.Checked = (eDataSource == BRABETIX.EDataSource.eDataSourceConfocal);
             menuSystemWidefield.Checked = (eDataSource == BRABETIX.EDataSource.eDataSourceCamera);
             // The Quasar entry is checked only on a confocal data source whose system type is
-            // either the named upright type or the raw value 101, so both values count as that
+            // either the Quasar type or the raw value 101, so both values count as that
             // system.
-            menuSystemQuasar.Checked = ((eDataSource == BRABETIX.EDataSource.eDataSourceConfocal) && ((eCurrentSystemType == BRABETIX.ESystemType.eSTUprightIXCONFOCAL2) || ((BRABETIX.ESystemType)101 == eCurrentSystemType)));
+            menuSystemQuasar.Checked = ((eDataSource == BRABETIX.EDataSource.eDataSourceConfocal) && ((eCurrentSystemType == BRABETIX.ESystemType.eQUASAR) || ((BRABETIX.ESystemType)101 == eCurrentSystemType)));
             m_AppDropDownCommand_System.Text = ResObj.Instance.GetString(eCurrentSystemType.ToString());
 
             // The caption is set in a fixed order: the resource name first, then the free-version

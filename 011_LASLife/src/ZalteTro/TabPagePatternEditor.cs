@@ -829,7 +829,7 @@ namespace LASLife
         int si = _pe.SelectedIndex;
         // Selection is not changed during a live scan. The previous index is restored and the view
         // redrawn so the editor matches the server.
-        if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value != (uint)HWServerConnection.ELightPathState.eLive)
+        if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value != (uint)EScanState.eScanContinuous)
         {
           HWServerConnection.Command_ATL_Sequence_SetCurrentSelectedElementID cmd =
             new HWServerConnection.Command_ATL_Sequence_SetCurrentSelectedElementID();
@@ -964,7 +964,7 @@ namespace LASLife
           && !invisible_for_mc;
         // This overwrites the visibility set just above, so only the scan state and the pattern
         // test decide whether these entries show.
-        _MenuCommandRemove.Visible = _MenuCommandDelete.Visible = (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (uint)HWServerConnection.ELightPathState.eStopped) ||
+        _MenuCommandRemove.Visible = _MenuCommandDelete.Visible = (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Value == (uint)EScanState.eScanIdle) ||
           !(SelectedBlockIsPattern || MouseOverBlockIsPattern);
       }
       catch (Exception e)

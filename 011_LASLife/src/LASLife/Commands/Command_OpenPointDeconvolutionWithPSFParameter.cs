@@ -62,7 +62,7 @@ namespace LASLife.Commands
 					// The cast truncates the mean distance toward zero.
 					ProcessControl4PIDeconvFilter.Parameters.m_ISEDistance1.Value = (int)distance;
 				}
-				GUISubjectNode.Instance.WorkflowBar.Set(EWorkflowBar._4PIDeconvolution);
+				GUISubjectNode.Instance.WorkflowBar.Set(EWorkflowBar.eWFB_Process);
 				ProcessSubjectNode.Instance.CurrentProcessControl.Set("ID_Process_4PIDeconv");
 				SubjectManager.Update();
 			}

@@ -76,11 +76,11 @@ namespace LASLife.Forms
         string Type = (string)AOTFItem.AOTFType.Get();
         EAotfQualifier eQualifier = (EAotfQualifier)AOTFItem.AOTFeType.Get();
 
-        if(eQualifier == EAotfQualifier.MultiPointSlider)
+        if(eQualifier == EAotfQualifier.eMP)
         {
           m_MP_AOTFList.Add(AOTFItem);
         }
-        else if (eQualifier == EAotfQualifier.MultiPointSliderTrans)
+        else if (eQualifier == EAotfQualifier.eMP2)
         {
           m_MP_AOTFList.Add(AOTFItem);
         }

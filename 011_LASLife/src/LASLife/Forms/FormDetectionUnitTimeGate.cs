@@ -544,7 +544,7 @@ namespace LASLife.Forms
                 // limits stay 0.0, which collapses the wavelength controls to a single value of 0.
                 foreach (ServerStateNode_AOTF aotf in HWServerConnection.ServerStateNode_Root.Instance.Confocal.AOTFList)
                 {
-                    if (aotf.AOTFeType.Value == (int)EAOTFType.TandemAOTF)
+                    if (aotf.AOTFeType.Value == (int)BRABETIX.EAotfQualifier.eTypeTandemAOTF)
                     {
                         dMinWL = aotf.WavelengthMin.Value;
                         dMaxWL = aotf.WavelengthMax.Value;

@@ -173,7 +173,7 @@ namespace LASLife.TabPages
 				m_RoiChannelCalculator.Visible = true;
 			}
 
-			if (m_eCalculationType == Quantification.EROIChannelCalculatorType.Concentration)
+			if (m_eCalculationType == Quantification.EROIChannelCalculatorType.eImageRatioEPhysCalculator)
 			{
 				if (m_EPhysCalciumConcentrationCalculator == null)
 				{

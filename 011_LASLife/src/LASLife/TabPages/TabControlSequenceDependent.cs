@@ -112,7 +112,7 @@ namespace LASLife.TabPages
                         // Enabled for overview and objective list blocks, and for an undefined
                         // block only while the current sequence holds at least one entry.
                         this.Parent.Enabled =
-                            ( ( eBlockType == EATLBlockType.Overview ) ||
+                            ( ( eBlockType == EATLBlockType.LAS_AF_OVERVIEWSCAN ) ||
                               ( eBlockType == EATLBlockType.ObjectiveList ) ||
                               ( ( eBlockType == EATLBlockType.Undefined ) && ( ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count > 0 ) ) );
                     }

@@ -474,7 +474,7 @@ namespace LASLife.TabPages
 
 
 	            if (atlMode == BRABETIX.EATLUIMode.eATLUIModeWizardFLIM && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CanDoFLIM.Value == true &&
-	                        (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CurrentFLIMStep.Value == (int)EATLFlimStep.eTimeSeries)
+	                        (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FLIM.CurrentFLIMStep.Value == (int)BRABETIX.EFLIM_Step.eFLIM_StepTimeSeries)
 	            {
 	                checked_controls.Add(m_ModuleFlimTimeSeries);
 	            }

@@ -456,8 +456,8 @@ namespace LASLife.TabPages
 			}
 	
 			EQuantifyIntensityToolType eIntensityToolType = (EQuantifyIntensityToolType)QuanificationLogic.Instance.QuantifyEntries.CurrentIntensityTool.Get();
-			// Tool-dependent visibility is applied on every call, after the mode sequence. Slide
-			// shows chart fit and calculations; PSFcomplete shows only the PSF parameters; None
+			// Tool-dependent visibility is applied on every call, after the mode sequence. The stack
+			// profile shows chart fit and calculations; PSF shows only the PSF parameters; None
 			// and PSFCross hide all three. Unlisted tools keep their previous visibility.
 			switch (eIntensityToolType)
 			{
@@ -473,13 +473,13 @@ namespace LASLife.TabPages
 					m_ModuleIntensityCalcSelection.Visible = false;
 					break;
  
-				case EQuantifyIntensityToolType.Slide:
+				case EQuantifyIntensityToolType.eStackProfile:
 					m_ModuleChartDataFit.Visible = true;
 					m_ModulePSFParameters.Visible = false;
 					m_ModuleIntensityCalcSelection.Visible = true;
 					break;
 
-				case EQuantifyIntensityToolType.PSFcomplete:
+				case EQuantifyIntensityToolType.ePSF:
 					// for calculation of Z-resolution and later also for FWHM in Z
 					m_ModuleChartDataFit.Visible = false;
 					m_ModulePSFParameters.Visible = true;
