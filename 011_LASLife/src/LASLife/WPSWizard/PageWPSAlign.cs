@@ -222,7 +222,7 @@ namespace LASLife.WPSWizard
 
 			m_ButtonReadPos.Enabled = true;
 			m_WPS.CornersRead = 0;
-			m_WPS.AlignZUseMode = EZUseMode.NopaloOnly;
+			m_WPS.AlignZUseMode = EZUseMode.eUseNothing;
 		}
 
 		private void ButtonReset_Click(object sender, EventArgs e)
