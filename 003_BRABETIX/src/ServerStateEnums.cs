@@ -379,11 +379,6 @@ namespace BRABETIX
         RCSP_SCHEDULED = 1,
     }
 
-    public enum ERemoteCareTest
-    {
-        eNoMoreTestsScheduled = 0,
-    }
-
     public enum ESTEDModeFlag
     {
         STEDMODEFLAG_XYZ = 0,

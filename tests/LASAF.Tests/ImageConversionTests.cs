@@ -261,6 +261,50 @@ namespace LASAF.Tests
         Assert.Equal(Value(4, 3, f, 0), Avi.Grey(f, 4, 3));
     }
 
+    /// <summary> Big-endian 32-bit number at At, as QuickTime atoms hold their numbers. </summary>
+    private static int BigEndian(byte[] Movie, int At)
+    {
+      return Movie[At] << 24 | Movie[At + 1] << 16 | Movie[At + 2] << 8 | Movie[At + 3];
+    }
+
+    /// <summary> Where the data of each leaf atom between Start and End begins, by type; containers are walked into. </summary>
+    private static void Atoms(byte[] Movie, int Start, int End, Dictionary<string, int> Found)
+    {
+      for (int At = Start; At < End; At += BigEndian(Movie, At))
+      {
+        string Type = Encoding.ASCII.GetString(Movie, At + 4, 4);
+        if (new[] { "moov", "trak", "mdia", "minf", "stbl" }.Contains(Type))
+          Atoms(Movie, At + 8, At + BigEndian(Movie, At), Found);
+        else
+          Found[Type] = At + 8;
+      }
+    }
+
+    [Fact]
+    public void QuickTimeExportWritesAMovieOfOneFramePerImageOfTheImagesSize()
+    {
+      DMImage Image = ZStack("Stack", 6, 4, 3, 1, NewCollection("Series"));
+      string Movie = Path.Combine(m_Root, "movie.mov");
+      using (QuickTimeExportFilter Filter = new QuickTimeExportFilter(Movie))
+      {
+        Filter.ImageSource = Image;
+        Filter.Save(true, false, 5.0, s_Progress);
+      }
+
+      byte[] Bytes = File.ReadAllBytes(Movie);
+      Dictionary<string, int> At = new Dictionary<string, int>();
+      Atoms(Bytes, 0, Bytes.Length, At);
+      Assert.Equal(3, BigEndian(Bytes, At["stsz"] + 8));
+      Assert.Equal(3, BigEndian(Bytes, At["stts"] + 8));
+      Assert.Equal(new Size(6, 4), new Size(BigEndian(Bytes, At["tkhd"] + 76) >> 16, BigEndian(Bytes, At["tkhd"] + 80) >> 16));
+      Assert.Equal("raw ", Encoding.ASCII.GetString(Bytes, At["stsd"] + 12, 4));
+      Assert.Equal(new Size(6, 4), new Size(BigEndian(Bytes, At["stsd"] + 40) >> 16, BigEndian(Bytes, At["stsd"] + 42) >> 16));
+      int FrameSize = BigEndian(Bytes, At["stsz"] + 4);
+      Assert.Equal(6 * 4 * 3, FrameSize);
+      for (int f = 0; f < 3; ++f)
+        Assert.Equal(Value(4, 3, f, 0), Bytes[BigEndian(Bytes, At["stco"] + 8) + f * FrameSize + (3 * 6 + 4) * 3]);
+    }
+
     [Fact]
     public void DicomExportWritesAllFramesInOneFile()
     {

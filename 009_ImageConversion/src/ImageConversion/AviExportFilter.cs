@@ -115,6 +115,14 @@ namespace ImageConversion
     }
 
     /// <summary>
+    /// Makes the writer of one movie file; every file of an export is begun here.
+    /// </summary>
+    protected virtual AviManager CreateManager(string fileName)
+    {
+      return new AviManager(fileName, false);
+    }
+
+    /// <summary>
     /// Saves the experiment as an avi file under the specified file name.
     /// </summary>
     /// <param name="useOverlays">Indicates whether to use or not to use overlays</param>
@@ -201,7 +209,7 @@ namespace ImageConversion
               return;
           }
       
-          m_aviManager = new AviManager (m_imageName, false);
+          m_aviManager = CreateManager(m_imageName);
 
           // The first bitmap goes into the video through AddVideoStream, so the frame loop later
           // skips frame 0 of the first image to avoid writing it twice.
@@ -294,7 +302,7 @@ namespace ImageConversion
 
             // First image has a different creator than the others, so we create it here
             // We have to do this for each channel to prevent overlays
-            m_aviManager = new AviManager (fileName, false);
+            m_aviManager = CreateManager(fileName);
             
             // A time stamp is taken for the current channel if the list has one; otherwise the
             // marker time falls back to DateTime.MinValue.
@@ -493,7 +501,7 @@ namespace ImageConversion
 
             // First image has a different creator than the others, so we create it here
             // We have to do this for each channel to prevent overlays
-            m_aviManager = new AviManager(fileName, false);
+            m_aviManager = CreateManager(fileName);
 
             using (Bitmap firstBitmap = m_bitmapConverter.GetBitmap())
             {

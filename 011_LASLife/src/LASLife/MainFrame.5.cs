@@ -19,7 +19,6 @@ using System.Drawing.Printing;
 using System.Windows.Forms;
 using BRABETIX;
 using LMSRoutedInterfacesWrapper;
-using UpdaterLink;
 using LASLife.Viewer;
 
 namespace LASLife

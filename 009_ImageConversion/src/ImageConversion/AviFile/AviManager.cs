@@ -61,6 +61,13 @@ namespace ImageConversion.AviFile
             m_writer.Write(Avi.mmioFOURCC('A', 'V', 'I', ' '));
         }
 
+        /// <summary>
+        /// For a manager that writes its movie by other means; it makes no AVI file.
+        /// </summary>
+        protected AviManager()
+        {
+        }
+
         #endregion
 
         #region Public functions
@@ -83,7 +90,7 @@ namespace ImageConversion.AviFile
         /// <summary>
         /// Adds the video stream with the settings of another stream and writes the first frame.
         /// </summary>
-        public VideoStream AddVideoStream(Avi.AVICOMPRESSOPTIONS compressOptions, double frameRate, Bitmap firstFrame)
+        public virtual VideoStream AddVideoStream(Avi.AVICOMPRESSOPTIONS compressOptions, double frameRate, Bitmap firstFrame)
         {
             // The header list stands before the frames, so a second stream cannot be added once
             // frames of the first are written.
@@ -106,7 +113,7 @@ namespace ImageConversion.AviFile
         /// <summary>
         /// Writes the index and the final sizes and counts, and closes the file.
         /// </summary>
-        public void Close()
+        public virtual void Close()
         {
             if (m_writer == null)
             {

@@ -81,7 +81,7 @@ namespace ImageConversion.AviFile
         /// Writes the bitmap as the next frame. All frames of a stream share the first frame's
         /// size; a bitmap of another size is refused.
         /// </summary>
-        public void AddFrame(Bitmap bmp)
+        public virtual void AddFrame(Bitmap bmp)
         {
             if ((bmp.Width != m_width) || (bmp.Height != m_height))
             {

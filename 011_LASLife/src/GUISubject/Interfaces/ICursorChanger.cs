@@ -5,5 +5,7 @@ namespace GUISubject.Interfaces
 	/// </summary>
 	public interface ICursorChanger
 	{
+		void ShowWaitCursor();
+		void ShowDefaultCursor();
 	}
 }

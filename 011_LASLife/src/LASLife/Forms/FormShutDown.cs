@@ -181,7 +181,7 @@ namespace LASLife.Forms
         /// </summary>
         private void RemoteCareTests_OnTestStartedHandler(AlrinorRemoteCare.CRemoteCareTest RCTestStarted)
         {
-            if (RCTestStarted.eTestID == BRABETIX.ERemoteCareTest.eNoMoreTestsScheduled)
+            if (RCTestStarted.eTestID == AlrinorRemoteCare.CRemoteCareTest.ETestID.eNoMoreTestsScheduled)
                 LineOut("No Test scheduled");
             else
                 LineOut(string.Format("Test {0}...", RCTestStarted.ToString()));
