@@ -20,7 +20,12 @@ namespace LASLife.Modules
 		#region local members
 
 		private IObserver m_Observer;
-		private List<ModuleFRAPBleachTimeStep> m_StepModules = new List<ModuleFRAPBleachTimeStep>();
+		/// <summary>
+		/// The server's step count and bleach point mode; a change of either rebuilds the panels.
+		/// </summary>
+		private ISubjectEntryReadOnly m_StepCountEntry;
+		private ITSubjectEntryReadOnly<bool> m_PointBleachEntry;
+		private List<LMSControlPanel> m_StepModules = new List<LMSControlPanel>();
 		private LMSButton m_ButtonAddPostBleach;
 
 		#endregion
@@ -28,8 +33,20 @@ namespace LASLife.Modules
 		#region Construction
 
 		public ModuleFRAPTimeCourse()
+			: this("ModuleFRAPTimeCourse", ServerStateNode_Root.Instance.Acquire.FRAP.DefinitionStepList.CountEntry, ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachPointInsteadOfROI)
 		{
-			this.Name = "ModuleFRAPTimeCourse";
+		}
+
+		/// <summary>
+		/// sName names the panel and its observer; the panels are rebuilt whenever StepCountEntry or
+		/// PointBleachEntry changes.
+		/// </summary>
+		protected ModuleFRAPTimeCourse(string sName, ISubjectEntryReadOnly StepCountEntry, ITSubjectEntryReadOnly<bool> PointBleachEntry)
+		{
+			m_StepCountEntry = StepCountEntry;
+			m_PointBleachEntry = PointBleachEntry;
+
+			this.Name = sName;
 			this.Text = "Time Course";
 			this.Size = new Size(450, 215);
 
@@ -40,10 +57,10 @@ namespace LASLife.Modules
 			m_ButtonAddPostBleach.Click += new EventHandler(m_ButtonAddPostBleach_Click);
 			this.Controls.Add(m_ButtonAddPostBleach);
 
-			m_Observer = SubjectManager.CreateObserver("ModuleFRAPTimeCourse");
+			m_Observer = SubjectManager.CreateObserver(sName);
 			m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
-			m_Observer.Register(ServerStateNode_Root.Instance.Acquire.FRAP.DefinitionStepList.CountEntry);
-			m_Observer.Register(ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachPointInsteadOfROI);
+			m_Observer.Register(m_StepCountEntry);
+			m_Observer.Register(m_PointBleachEntry);
 
 			CreateStepModules();
 		}
@@ -72,24 +89,35 @@ namespace LASLife.Modules
 		private void CreateStepModules()
 		{
 			SuspendLayout();
-			foreach (ModuleFRAPBleachTimeStep stepModule in m_StepModules)
+			foreach (LMSControlPanel stepModule in m_StepModules)
 			{
 				this.Controls.Remove(stepModule);
 				stepModule.Dispose();
 			}
-			m_StepModules.Clear();
-
-			bool bPointBleach = ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachPointInsteadOfROI.Value;
-			foreach (ServerStateNode_DefinitionStep step in ServerStateNode_Root.Instance.Acquire.FRAP.DefinitionStepList)
+			m_StepModules = NewStepModules(m_PointBleachEntry.Value);
+			foreach (LMSControlPanel stepModule in m_StepModules)
 			{
-				ModuleFRAPBleachTimeStep stepModule = new ModuleFRAPBleachTimeStep(bPointBleach);
-				stepModule.RegisterObserver(step);
-				m_StepModules.Add(stepModule);
 				this.Controls.Add(stepModule);
 			}
 			ResumeLayout(false);
 
 			LayoutStepModules();
+		}
+
+		/// <summary>
+		/// One step panel (ModuleFRAPBleachTimeStep) for each FRAP definition step of the server, in
+		/// the server's order.
+		/// </summary>
+		protected virtual List<LMSControlPanel> NewStepModules(bool bPointBleach)
+		{
+			List<LMSControlPanel> stepModules = new List<LMSControlPanel>();
+			foreach (ServerStateNode_DefinitionStep step in ServerStateNode_Root.Instance.Acquire.FRAP.DefinitionStepList)
+			{
+				ModuleFRAPBleachTimeStep stepModule = new ModuleFRAPBleachTimeStep(bPointBleach);
+				stepModule.RegisterObserver(step);
+				stepModules.Add(stepModule);
+			}
+			return stepModules;
 		}
 
 		/// <summary>
@@ -100,7 +128,7 @@ namespace LASLife.Modules
 		{
 			int nLeft = 5;
 			int nTop = CaptionHeight + 5;
-			foreach (ModuleFRAPBleachTimeStep stepModule in m_StepModules)
+			foreach (LMSControlPanel stepModule in m_StepModules)
 			{
 				stepModule.Location = new Point(nLeft, nTop);
 				nLeft = stepModule.Right + 5;
@@ -114,8 +142,7 @@ namespace LASLife.Modules
 
 		private void OnUpdateObserver(object sender, EventArgs e)
 		{
-			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FRAP.DefinitionStepList.CountEntry) ||
-				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachPointInsteadOfROI))
+			if (m_Observer.HasEntryChanged(m_StepCountEntry) || m_Observer.HasEntryChanged(m_PointBleachEntry))
 			{
 				CreateStepModules();
 			}

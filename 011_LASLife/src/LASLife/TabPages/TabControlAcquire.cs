@@ -1,10 +1,6 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
-using LASLife.GUI;
-
-using VelmeTro.GUI;
 using SoftwarePatterns;
 using BRABETIX;
 using HWServerConnection;
@@ -16,25 +12,15 @@ namespace LASLife.TabPages
 	/// and the setup page. The acquire and setup pages show the confocal or the camera controls,
 	/// after the active data source. Wizards put their workflow page in front.
 	/// </summary>
-	public class TabControlAcquire : RALVONOPanel
+	public class TabControlAcquire : TabControlStepBase
 	{
 		#region members
 
-		private bool m_bRegisterAtGUIManager;
 		private IObserver m_Observer;
 
-		/// <summary>
-		/// Right and bottom margins kept between the tab control and this panel's edges.
-		/// </summary>
-		private int m_XOffset = 4;
-		private int m_YOffset = 8;
-
-		private RALVONOTabControl m_LMSTabControl;
-		private TabPage TabPageExperiments;
 		private TabPage TabPageAquire;
 		private TabPage TabPageSetup;
 
-		private TabPageExperimentTree m_TabPageExperimentTree;
 		private TabPageAcquisition m_TabPageAcquisition;
 		private TabPageAcquisitionWF m_TabPageAcquisitionWF;
 		private TabPageSetup m_TabPageSetup;
@@ -49,23 +35,15 @@ namespace LASLife.TabPages
 		/// the GUI manager; wizards build their own unregistered copies.
 		/// </summary>
 		public TabControlAcquire(bool bRegister)
+			: base("TabControlAcquire", bRegister)
 		{
-			m_bRegisterAtGUIManager = bRegister;
-			InitializeComponent();
-
-			m_TabPageExperimentTree = new TabPageExperimentTree();
-			m_TabPageExperimentTree.Dock = DockStyle.Fill;
-			TabPageExperiments.Controls.Add(m_TabPageExperimentTree);
+			TabPageAquire = NewPage("TabPageAquire", "Acquire");
+			TabPageSetup = NewPage("TabPageSetup", "Setup");
 			SetDataSourcePages();
 
 			m_Observer = SubjectManager.CreateObserver("TabControlAcquire");
 			m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
 			m_Observer.Register(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType);
-
-			if (m_bRegisterAtGUIManager)
-			{
-				GUIManager.Instance().RegisterGUIElement(this);
-			}
 		}
 
 		protected override void Dispose(bool disposing)
@@ -75,72 +53,20 @@ namespace LASLife.TabPages
 				m_Observer.Dispose();
 				m_Observer = null;
 			}
-			if (disposing && m_bRegisterAtGUIManager)
-			{
-				GUIManager.Instance().UnRegisterGUIElement(this);
-			}
 			base.Dispose(disposing);
 		}
 
-		private void InitializeComponent()
+		/// <summary>
+		/// Adds an empty page behind the existing ones; its content follows the data source.
+		/// </summary>
+		private TabPage NewPage(string sName, string sText)
 		{
-			this.m_LMSTabControl = new RALVONOTabControl();
-			this.TabPageExperiments = new TabPage();
-			this.TabPageAquire = new TabPage();
-			this.TabPageSetup = new TabPage();
-			this.m_LMSTabControl.SuspendLayout();
-			this.SuspendLayout();
-			// 
-			// m_LMSTabControl
-			// 
-			this.m_LMSTabControl.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
-			this.m_LMSTabControl.Controls.Add(this.TabPageExperiments);
-			this.m_LMSTabControl.Controls.Add(this.TabPageAquire);
-			this.m_LMSTabControl.Controls.Add(this.TabPageSetup);
-			this.m_LMSTabControl.Font = new Font("UniversCond", 8f, FontStyle.Bold);
-			this.m_LMSTabControl.ItemSize = new Size(334, 31);
-			this.m_LMSTabControl.LMSContextMenu = null;
-			this.m_LMSTabControl.Location = new Point(11, 12);
-			this.m_LMSTabControl.Name = "m_LMSTabControl";
-			this.m_LMSTabControl.Size = new Size(337, 555);
-			this.m_LMSTabControl.SizeMode = TabSizeMode.Fixed;
-			this.m_LMSTabControl.TabIndex = 0;
-			// 
-			// TabPageExperiments
-			// 
-			this.TabPageExperiments.BackColor = Color.FromArgb(165, 166, 161);
-			this.TabPageExperiments.Location = new Point(4, 35);
-			this.TabPageExperiments.Name = "TabPageExperiments";
-			this.TabPageExperiments.Size = new Size(329, 517);
-			this.TabPageExperiments.TabIndex = 0;
-			this.TabPageExperiments.Text = "Experiments";
-			// 
-			// TabPageAquire
-			// 
-			this.TabPageAquire.BackColor = Color.FromArgb(165, 166, 161);
-			this.TabPageAquire.Location = new Point(4, 35);
-			this.TabPageAquire.Name = "TabPageAquire";
-			this.TabPageAquire.Size = new Size(329, 517);
-			this.TabPageAquire.TabIndex = 1;
-			this.TabPageAquire.Text = "Acquire";
-			// 
-			// TabPageSetup
-			// 
-			this.TabPageSetup.BackColor = Color.FromArgb(165, 166, 161);
-			this.TabPageSetup.Location = new Point(4, 35);
-			this.TabPageSetup.Name = "TabPageSetup";
-			this.TabPageSetup.Size = new Size(329, 517);
-			this.TabPageSetup.TabIndex = 2;
-			this.TabPageSetup.Text = "Setup";
-			// 
-			// TabControlAcquire
-			// 
-			this.BackColor = SystemColors.Control;
-			this.Controls.Add(this.m_LMSTabControl);
-			this.Name = "TabControlAcquire";
-			this.Size = new Size(352, 575);
-			this.m_LMSTabControl.ResumeLayout(false);
-			this.ResumeLayout(false);
+			TabPage page = new TabPage();
+			page.BackColor = TabPageExperiments.BackColor;
+			page.Name = sName;
+			page.Text = sText;
+			m_LMSTabControl.TabPages.Add(page);
+			return page;
 		}
 
 		#endregion construction / destruction
@@ -153,12 +79,6 @@ namespace LASLife.TabPages
 			{
 				SetDataSourcePages();
 			}
-		}
-
-		protected override void OnResize(EventArgs e)
-		{
-			base.OnResize(e);
-			ResizeTabControl();
 		}
 
 		#endregion events
@@ -209,12 +129,6 @@ namespace LASLife.TabPages
 			Page.Controls.Clear();
 			Content.Dock = DockStyle.Fill;
 			Page.Controls.Add(Content);
-		}
-
-		private void ResizeTabControl()
-		{
-			// The tab control fills the panel from its own location, minus the offsets.
-			m_LMSTabControl.Size = new Size(Width - (m_LMSTabControl.Location.X + m_XOffset), Height - (m_LMSTabControl.Location.Y + m_YOffset));
 		}
 
 		/// <summary>
@@ -289,52 +203,10 @@ namespace LASLife.TabPages
 
 		#region properties
 
-		public Point TabLocation
-		{
-			get { return m_LMSTabControl.Location; }
-			set
-			{
-				m_LMSTabControl.Location = value;
-				ResizeTabControl();
-			}
-		}
-
-		public int XOffset
-		{
-			get { return m_XOffset; }
-			set
-			{
-				m_XOffset = value;
-				ResizeTabControl();
-			}
-		}
-
-		public int YOffset
-		{
-			get { return m_YOffset; }
-			set
-			{
-				m_YOffset = value;
-				ResizeTabControl();
-			}
-		}
-
-		public int SelectedIndex
-		{
-			get { return m_LMSTabControl.SelectedIndex; }
-			set { m_LMSTabControl.SelectedIndex = value; }
-		}
-
-		public bool ShowExperimentPage
-		{
-			get { return TabPageExperimentsVisible; }
-			set { TabPageExperimentsVisible = value; }
-		}
-
 		public bool TabPageExperimentsVisible
 		{
-			get { return m_LMSTabControl.TabPages.Contains(TabPageExperiments); }
-			set { SetPageVisible(TabPageExperiments, value); }
+			get { return ShowExperimentPage; }
+			set { ShowExperimentPage = value; }
 		}
 
 		public bool TabPageAcquireVisible

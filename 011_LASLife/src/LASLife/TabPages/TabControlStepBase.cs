@@ -17,7 +17,7 @@ namespace LASLife.TabPages
 	{
 		#region members
 
-		private bool m_bRegisterAtGUIManager;
+		protected bool m_bRegisterAtGUIManager;
 
 		/// <summary>
 		/// Right and bottom margins kept between the tab control and this panel's edges.
@@ -25,8 +25,8 @@ namespace LASLife.TabPages
 		private int m_XOffset = 4;
 		private int m_YOffset = 8;
 
-		private RALVONOTabControl m_LMSTabControl;
-		private TabPage TabPageExperiments;
+		protected RALVONOTabControl m_LMSTabControl;
+		protected TabPage TabPageExperiments;
 		private TabPageExperimentTree m_TabPageExperimentTree;
 
 		#endregion members

@@ -46,5 +46,21 @@ namespace LASLife.Viewer.Decorator
 			m_CurrentROIAction = CurrentROIAction;
 			m_RoiSet = ROIRepository.Instance.GetROISet(AssociatedROISetID);
 		}
+
+		#region Protected methods
+		/// <summary>
+		/// The four world corners of a box of the given screen size whose top-left corner is at
+		/// the given screen point, clockwise from the top-left; m_RoiPoints must hold four points.
+		/// </summary>
+		protected PointF[] CreateBoxPoints(PointF topLeft, int width, int height)
+		{
+			m_RoiPoints[0] = topLeft;
+			m_RoiPoints[1] = new PointF(topLeft.X + width, topLeft.Y);
+			m_RoiPoints[2] = new PointF(topLeft.X + width, topLeft.Y + height);
+			m_RoiPoints[3] = new PointF(topLeft.X, topLeft.Y + height);
+			m_WorldPoints = m_WorldTransformation.TransScreenToWorld(m_RoiPoints);
+			return m_WorldPoints;
+		}
+		#endregion
 	}
 }

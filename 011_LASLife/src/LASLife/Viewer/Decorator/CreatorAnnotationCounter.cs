@@ -44,13 +44,7 @@ namespace LASLife.Viewer.Decorator
 
 				// The box is as large as the text, with the click point at its centre.
 				Size textSize = TextRenderer.MeasureText(text, font);
-				PointF topLeft = new PointF(e.X - textSize.Width / 2f, e.Y - textSize.Height / 2f);
-				m_RoiPoints[0] = topLeft;
-				m_RoiPoints[1] = new PointF(topLeft.X + textSize.Width, topLeft.Y);
-				m_RoiPoints[2] = new PointF(topLeft.X + textSize.Width, topLeft.Y + textSize.Height);
-				m_RoiPoints[3] = new PointF(topLeft.X, topLeft.Y + textSize.Height);
-				m_WorldPoints = m_WorldTransformation.TransScreenToWorld(m_RoiPoints);
-				newROI.Vertices = m_WorldPoints;
+				newROI.Vertices = CreateBoxPoints(new PointF(e.X - textSize.Width / 2f, e.Y - textSize.Height / 2f), textSize.Width, textSize.Height);
 
 				m_RoiSet.Add(newROI);
 				if (m_RoiSet.ID == ROIRepository.ROISetID_Annotation)
