@@ -53,9 +53,10 @@ namespace CommonDataStructures
 
     public static string GetExePath()
     {
-      // MainModule of the running process gives the full path of the executable, so the result
-      // does not depend on the current working directory.
-      string sPath = Process.GetCurrentProcess().MainModule.FileName;
+      // The application base is the folder of the executable (not of the runtime host, as the
+      // process's main module is under Mono), so the result does not depend on the current
+      // working directory.
+      string sPath = AppDomain.CurrentDomain.BaseDirectory;
       sPath = Path.GetDirectoryName(sPath);
       return sPath;
     }

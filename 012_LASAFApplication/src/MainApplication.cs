@@ -251,9 +251,12 @@ namespace LASAFApplication
 
         static void MainSTAInner(string[] args, bool bLite, string LogFilePath)
         {
-            // Only has an effect if the thread was not yet started in a given apartment; it is
-            // already STA from Main.
-            System.Threading.Thread.CurrentThread.SetApartmentState(System.Threading.ApartmentState.STA);
+            // The thread is already STA from Main; Mono throws on setting the apartment of a
+            // started thread, so it is only set when it differs.
+            if (System.Threading.Thread.CurrentThread.GetApartmentState() != System.Threading.ApartmentState.STA)
+            {
+                System.Threading.Thread.CurrentThread.SetApartmentState(System.Threading.ApartmentState.STA);
+            }
 
             // The data container log name is set before anything else in the data layer is
             // touched, so its first entries go to the chosen folder.
