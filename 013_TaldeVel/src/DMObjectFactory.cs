@@ -31,12 +31,15 @@ namespace TaldeVel
     }
 
     /// <summary>
-    /// Returns the element with the ID as its own class (DMImage, DMExperiment, ...).
+    /// Returns the element with the ID as its own class (DMImage, DMExperiment, ...); null for
+    /// the ID 0, which names no element (an ID entry that was never set).
     /// </summary>
     /// <param name="ElementID">The element ID; 1 is the root</param>
     /// <exception cref="DMException">No element has this ID</exception>
     public DMObject GetElement(int ElementID)
     {
+      if (ElementID == 0)
+        return null;
       unsafe
       {
         CDCObject* pElement;

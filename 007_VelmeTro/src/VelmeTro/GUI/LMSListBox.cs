@@ -184,7 +184,9 @@ namespace VelmeTro.GUI
 		protected override void OnFontChanged(EventArgs e)
 		{
 			base.OnFontChanged(e);
-			m_ListBox.Font = this.Font;
+			// The font set in the constructor comes before the inner list exists.
+			if (m_ListBox != null)
+				m_ListBox.Font = this.Font;
 		}
 
 		protected override void OnPaint(PaintEventArgs e)

@@ -174,13 +174,16 @@ namespace VelmeTro.GUI
                     if (this.Controls[i] is ToolBarBtn)
                     {
                         CurBtn = (ToolBarBtn)this.Controls[i];
+                        // A button is moved and refreshed only when its place changes: under Mono
+                        // refreshing a button repaints this control too, which would come back here.
+                        bool bMoved = CurBtn.Location != new Point(xPoint,yPoint);
                         CurBtn.Location = new Point(xPoint,yPoint);
                         yPoint= CurBtn.Bottom + nButtonDist;
                         // No separator goes after the last control.
                         if (i != (this.Controls.Count -1)) G.DrawLine(DistPen,new Point(0,CurBtn.Bottom),new Point(this.Width - (nShadowWith + 1),CurBtn.Bottom));
                         // Buttons are refreshed because they were moved while the parent was
                         // painting.
-                        CurBtn.Refresh();
+                        if (bMoved) CurBtn.Refresh();
 					
                     }
                 }

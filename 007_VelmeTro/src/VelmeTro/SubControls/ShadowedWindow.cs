@@ -171,6 +171,14 @@ namespace VelmeTro.SubControls
 				HideShadow();
 		}
 
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+			// Raised again once its window is on screen: while it becomes visible the window
+			// cannot be raised yet under Mono, and the shadow would cover it.
+			this.BringToFront();
+		}
+
 		protected override void OnLocationChanged(EventArgs e)
 		{
 			base.OnLocationChanged(e);
