@@ -28,6 +28,7 @@ namespace HWServer
         private ServerNodeTree m_Nodes;
         private ConnectionPoint m_ConnectionPoint;
         private Scan m_Scan;
+        private Modes m_Modes;
         private string m_Path;
         private string m_LastError = "";
         private int m_Visible = 0;
@@ -55,6 +56,7 @@ namespace HWServer
             m_Nodes = new ServerNodeTree(this, Description);
             m_ConnectionPoint = new ConnectionPoint(this);
             m_Scan = new Scan(this, m_Nodes);
+            m_Modes = new Modes(m_Nodes);
         }
         #endregion
 
@@ -94,9 +96,10 @@ namespace HWServer
         }
 
         /// <summary>
-        /// Takes any XML command. AcquireControl drives the scan, ForceUIUpdate counts the root's
-        /// ForceUIUpdate node up; every other command is taken without effect. Text that is no XML
-        /// is refused in LastError only, as the server drops what it cannot read.
+        /// Takes any XML command. AcquireControl drives the scan (and enters or leaves the well plate
+        /// screening), ATL and FCS switch the modes and wizard steps, ForceUIUpdate counts the
+        /// root's ForceUIUpdate node up; every other command is taken without effect. Text that is
+        /// no XML is refused in LastError only, as the server drops what it cannot read.
         /// </summary>
         public void SendCommand(string XMLDescription)
         {
@@ -117,7 +120,16 @@ namespace HWServer
                 case "AcquireControl":
                     uint ParentID;
                     uint.TryParse(Root.GetAttribute("DCParentElementID"), NumberStyles.None, CultureInfo.InvariantCulture, out ParentID);
-                    m_Scan.Control(Root.GetAttribute("Command"), (int)ParentID);
+                    if (!m_Modes.AcquireControl(Root.GetAttribute("Command")))
+                    {
+                        m_Scan.Control(Root.GetAttribute("Command"), (int)ParentID);
+                    }
+                    break;
+                case "ATL":
+                    m_Modes.ATL(Root);
+                    break;
+                case "FCS":
+                    m_Modes.FCS(Root);
                     break;
                 case "ForceUIUpdate":
                     m_Nodes.SetValue("ForceUIUpdate", (uint)m_Nodes.GetValue("ForceUIUpdate") + 1);

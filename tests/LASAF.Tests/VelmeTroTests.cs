@@ -179,17 +179,40 @@ namespace LASAF.Tests
         }
 
         [Fact]
-        public void WizardStaysOnStepWhenAListenerCancelsTheChange()
+        public void WizardStaysOnStepWhenAListenerCancelsTheUsersChoice()
         {
             StepPage first, second;
             RALVONOWizardControl wizard = CreateWizard(out first, out second);
+            wizard.Size = new Size(800, 600);
             wizard.ShowStep("First");
-            wizard.StepChanging += delegate(object sender, CancelEventArgs e) { e.Cancel = true; };
+            wizard.EnableStep("Second", true);
+            bool asked = false;
+            wizard.StepChanging += delegate(object sender, CancelEventArgs e) { asked = true; e.Cancel = true; };
 
-            wizard.ShowStep("Second");
+            // the user clicks the tab of the second step
+            RALVONOWizardFlowBar bar = FindFlowBar(wizard);
+            bar.CalculateItemRegions();
+            Rectangle tab = Rectangle.Empty;
+            foreach (IFlowItem item in bar.Items)
+                if (item.Text == "Second")
+                    tab = item.LabelRectangle;
+            typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, tab.X + tab.Width / 2, tab.Y + tab.Height / 2, 0) });
 
+            Assert.True(asked);
             Assert.NotNull(first.Parent);
             Assert.Null(second.Parent);
+        }
+
+        private static RALVONOWizardFlowBar FindFlowBar(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                RALVONOWizardFlowBar bar = (child as RALVONOWizardFlowBar) ?? FindFlowBar(child);
+                if (bar != null)
+                    return bar;
+            }
+            return null;
         }
 
         [Fact]

@@ -145,6 +145,7 @@ namespace LASLife
 					// The wizard panel is hidden first and then shown again only when the mode
 					// calls for it, so a mode change never leaves a stale wizard over the frame.
 					m_WizardPanel.Visible = false;
+					GUI.GUIManager.Instance().CreateWizard(m_WizardPanel);
 				    // The additional items are rebuilt only when the active data source can be
 				    // switched, and removed otherwise. The disabled state set above therefore
 				    // applies to freshly created items on the next CanDoChangeOnIdleOrPrepare
@@ -171,6 +172,7 @@ namespace LASLife
 				if ( m_Observer.HasEntryChanged( GUISubject.GUISubjectNode.Instance.IsFCSwizard) )
 				{
 					m_WizardPanel.Visible = false;
+					GUI.GUIManager.Instance().CreateWizard(m_WizardPanel);
 					EATLUIMode atlUIMode  = (EATLUIMode) HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get( );
 
 					// The FCS wizard needs three things together: the GUI flag, the hardware FCS
@@ -191,6 +193,7 @@ namespace LASLife
 					// The panel is hidden on every change and shown again only when screening is
 					// both active and possible.
 					m_WizardPanel.Visible = false;
+					GUI.GUIManager.Instance().CreateWizard(m_WizardPanel);
 					if ( HWServerConnection.ServerStateNode_Root.Instance.Acquire.WellPlateScreening.IsWellPlateScreeningActive.Value &&
 						 HWServerConnection.ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CanDoWellPlateScreening.Value )
 					{

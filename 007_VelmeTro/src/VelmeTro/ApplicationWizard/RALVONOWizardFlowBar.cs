@@ -11,8 +11,8 @@ namespace VelmeTro.ApplicationWizard
 {
 	/// <summary>
 	/// The row of step tabs at the bottom of a wizard, joined by arrows, with a close tab at the
-	/// right end. Showing a step - by a click on an enabled tab or by ShowStep - first asks
-	/// StepChanging (CancelStepChangeMessageArgs, which may cancel) and then reports StepChanged
+	/// right end. A click on an enabled tab first asks StepChanging (CancelStepChangeMessageArgs,
+	/// which may cancel); then, as for a step shown by ShowStep, StepChanged reports the change
 	/// (StepChangeMessageArgs). A click on the close tab asks WizardClosing.
 	/// </summary>
 	[ToolboxItem(false)]
@@ -92,7 +92,7 @@ namespace VelmeTro.ApplicationWizard
 			{
 				if (m_Items[i].Text == stepName)
 				{
-					ChangeToItem(i);
+					ChangeToItem(i, false);
 					return;
 				}
 			}
@@ -105,7 +105,7 @@ namespace VelmeTro.ApplicationWizard
 		{
 			int nPos = FindByIndex(stepIndex);
 			if (nPos >= 0)
-				ChangeToItem(nPos);
+				ChangeToItem(nPos, false);
 		}
 
 		public void EnableStep(string stepName)
@@ -157,9 +157,11 @@ namespace VelmeTro.ApplicationWizard
 		}
 
 		/// <summary>
-		/// Makes the item at the position the shown step, unless a StepChanging listener cancels.
+		/// Makes the item at the position the shown step. A step the user chooses (bAsk) is first
+		/// offered to the StepChanging listeners, which may cancel it; a step the program shows is
+		/// not, as the wizards show the step the server reports.
 		/// </summary>
-		private void ChangeToItem(int nPos)
+		private void ChangeToItem(int nPos, bool bAsk)
 		{
 			if (nPos == m_nActiveItem)
 				return;
@@ -173,7 +175,7 @@ namespace VelmeTro.ApplicationWizard
 			changing.CurrentStepIndex = current != null ? current.Index : -1;
 			changing.CurrentStepId = current;
 			changing.CurrentStepName = current != null ? current.Text : string.Empty;
-			if (StepChanging != null)
+			if (bAsk && StepChanging != null)
 			{
 				StepChanging(this, changing);
 				if (changing.Cancel)
@@ -260,7 +262,7 @@ namespace VelmeTro.ApplicationWizard
 				IFlowItem item = m_Items[i];
 				if (!item.Disabled && item.RegionClick != null && item.RegionClick.IsVisible(e.X, e.Y))
 				{
-					ChangeToItem(i);
+					ChangeToItem(i, true);
 					return;
 				}
 			}
@@ -328,7 +330,7 @@ namespace VelmeTro.ApplicationWizard
 			set
 			{
 				if (value >= 0 && value < m_Items.Count)
-					ChangeToItem(value);
+					ChangeToItem(value, false);
 				else
 					m_nActiveItem = -1;
 			}

@@ -233,6 +233,9 @@ namespace VelmeTro.SubControls
         /// <param name="e"></param>
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			// Under Mono a paint queued before the button left its container still arrives.
+			if (this.Parent == null)
+				return;
 			LMSColor cColor = new LMSColor(this.Enabled);
 			Graphics g = e.Graphics;
 			Color cBtnFace;

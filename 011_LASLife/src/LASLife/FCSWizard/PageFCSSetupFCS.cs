@@ -109,6 +109,9 @@ namespace LASLife.FCSWizard
 				m_TabBeamPath.Location = new Point(4, 0);
                 m_TabBeamPath.Size = new Size(m_PanelMain.Width- 4, m_PanelMain.Height);
 			}
+			// The base page sizes itself before the scan buttons exist.
+			if (m_ModuleScanButtonCont == null)
+				return;
 			
 			// The live button sits at a fixed x of 300-270-20-5+172 = 177, whatever the client
 			// width.

@@ -197,6 +197,56 @@ namespace LASLife.GUI
 			frame.WizardPanel.Visible = true;
 		}
 
+		/// <summary>
+		/// Puts the wizard of the server's mode into the main frame's wizard panel: the well plate
+		/// screening while it is active, the FCS wizard while it is on in the normal ATL mode, else
+		/// the wizard of the ATL mode. A wizard already there stays when it is the mode's (or the
+		/// mode is another wizard mode that has no panel of its own); without a wizard the panel
+		/// is emptied, which disposes the wizard that was there.
+		/// </summary>
+		public void CreateWizard(Control WizardPanel)
+		{
+			ServerStateNode_Acquire acquire = ServerStateNode_Root.Instance.Acquire;
+			EATLUIMode mode = (EATLUIMode)acquire.ATL.ATLMode.Value;
+			Control current = (WizardPanel.Controls.Count > 0) ? WizardPanel.Controls[0] : null;
+			Type wizard = null;
+			if (acquire.WellPlateScreening.IsWellPlateScreeningActive.Value && acquire.WellPlateScreening.CanDoWellPlateScreening.Value)
+				wizard = typeof(LASLife.WPSWizard.WPSWizardPanel);
+			else if ((bool)GUISubjectNode.Instance.IsFCSwizard.Get() && acquire.FCS.CanDoFCS.Value && mode == EATLUIMode.eATLUIModeOff)
+				wizard = typeof(LASLife.FCSWizard.FCSWizardPanel);
+			else if (mode == EATLUIMode.eATLUIModeWizardFRAP || mode == EATLUIMode.eFRAPBeforeContinuousBleaching || mode == EATLUIMode.eAUM_PGI)
+				wizard = typeof(LASLife.FRAPWizard.FRAPWizardPanel);
+			else if (mode == EATLUIMode.eATLUIModeWizardFRAP_XT)
+				wizard = typeof(LASLife.FRAPWizard.FRAPWizardPanelXT);
+			else if (mode == EATLUIMode.eATLUIModeWizardFRET_AB || mode == EATLUIMode.eATLUIModeWizardFRET_SE)
+				wizard = typeof(LASLife.FRETWizard.FRETWizardPanel);
+			else if (mode == EATLUIMode.eATLUIModeWizardFCS)
+				wizard = typeof(LASLife.NewFCSWizard.FCSWizardPanel);
+			else if (mode == EATLUIMode.eATLUIModeWizardFLIM)
+				wizard = typeof(LASLife.FLIM.FLIMWizardPanel);
+			else if (mode == EATLUIMode.GIST)
+				wizard = typeof(LASLife.GIST.GISTWizardPanel);
+			else if (mode == EATLUIMode.eMatrixScreenerMode)
+				wizard = typeof(LASLife.MatrixScreener.MSWizardPanel);
+			else if ((int)mode > (int)EATLUIMode.eATLUIModeWizard && mode != EATLUIMode.eATLUIModeGuiPreview && mode != EATLUIMode.eATLUIModeHardware && current != null)
+				wizard = current.GetType();
+
+			// the FRET wizard is one panel for both methods: a switch of method builds it anew
+			bool fret = (mode == EATLUIMode.eATLUIModeWizardFRET_AB || mode == EATLUIMode.eATLUIModeWizardFRET_SE);
+			if (current != null && current.GetType() == wizard && (!fret || mode.Equals(current.Tag)))
+				return;
+			while (WizardPanel.Controls.Count > 0)
+				WizardPanel.Controls[0].Dispose();
+			if (wizard == null)
+				return;
+			Control control = fret
+				? new LASLife.FRETWizard.FRETWizardPanel(mode == EATLUIMode.eATLUIModeWizardFRET_SE)
+				: (Control)Activator.CreateInstance(wizard, true);
+			control.Tag = mode;
+			control.Dock = DockStyle.Fill;
+			WizardPanel.Controls.Add(control);
+		}
+
 		#endregion frames
 
 		#region GUI definition

@@ -1,0 +1,102 @@
+// Stands in for the application modes of the hardware server: the ATL commands that switch the
+// user-interface mode (live data mode, electrophysiology, the wizards, the matrix screener) and
+// the wizards' definition steps, the FCS wizard's FCS commands and the well plate screening's
+// enter and exit. The server answers each by changing its nodes, which the clients hear as value
+// changes; a command it does not know changes nothing.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using System.Xml;
+
+namespace HWServer
+{
+    internal class Modes
+    {
+        #region Members
+        private const int MATRIX_SCREENER_MODE = 100;
+        private const int GIST_MODE = 30;
+
+        private ServerNodeTree m_Nodes;
+
+        /// <summary>
+        /// The step node of each wizard, by the name its ATL_..._ActivateDefinitionStep carries.
+        /// </summary>
+        private static readonly Dictionary<string, string> m_StepNodes = new Dictionary<string, string>()
+        {
+            { "FRAP", "Acquire/FRAP/CurrentFRAPStep" },
+            { "FRAP_XT", "Acquire/FRAP_XT/CurrentFRAPStep" },
+            { "FRET_AB", "Acquire/FRET_AB/CurrentFRET_AB_Step" },
+            { "FRET_SE", "Acquire/FRET_SE/CurrentFRET_SE_Step" },
+            { "FCS", "Acquire/FCS/FCS_OblaVio/CurrentFCSStep" },
+            { "FLIM", "Acquire/FLIM/CurrentFLIMStep" },
+            { "GIST", "Acquire/GIST/CurrentGISTStep" },
+            { "WellPlateScreening", "Acquire/WellPlateScreening/CurrentStep" }
+        };
+        #endregion
+
+        public Modes(ServerNodeTree Nodes)
+        {
+            m_Nodes = Nodes;
+        }
+
+        /// <summary>
+        /// An ATL command: Command names it, Attribute carries the mode (or the block), Step the
+        /// wizard step.
+        /// </summary>
+        public void ATL(XmlElement Command)
+        {
+            string Name = Command.GetAttribute("Command");
+            int Attribute = Number(Command, "Attribute");
+            Match Step = Regex.Match(Name, "^ATL_(.+)_ActivateDefinitionStep$");
+            if (Name == "ATL_Activate_ATL_Mode")
+            {
+                m_Nodes.SetValue("Acquire/ATL/ATLMode", Attribute);
+            }
+            else if (Name == "ATL_Activate_MatrixScreener")
+            {
+                m_Nodes.SetValue("Acquire/ATL/ATLMode", MATRIX_SCREENER_MODE);
+            }
+            else if (Name == "ATL_Activate_GIST_Wizard")
+            {
+                m_Nodes.SetValue("Acquire/ATL/ATLMode", (Attribute != 0) ? GIST_MODE : 0);
+            }
+            else if (Step.Success && m_StepNodes.ContainsKey(Step.Groups[1].Value))
+            {
+                m_Nodes.SetValue(m_StepNodes[Step.Groups[1].Value], Number(Command, "Step"));
+            }
+        }
+
+        /// <summary>
+        /// An FCS command of the FCS wizard: SetStep sets its step.
+        /// </summary>
+        public void FCS(XmlElement Command)
+        {
+            if (Command.GetAttribute("Command") == "SetStep")
+            {
+                m_Nodes.SetValue("Acquire/FCS/CurrentFCSStep", Number(Command, "Step"));
+            }
+        }
+
+        /// <summary>
+        /// The well plate screening's enter and exit among the AcquireControl commands; false for
+        /// any other, which the scan takes.
+        /// </summary>
+        public bool AcquireControl(string Command)
+        {
+            if (Command != "Enter_WellPlateScreening" && Command != "Exit_WellPlateScreening")
+            {
+                return false;
+            }
+            m_Nodes.SetValue("Acquire/WellPlateScreening/IsWellPlateScreeningActive", Command == "Enter_WellPlateScreening");
+            return true;
+        }
+
+        private static int Number(XmlElement Command, string Attribute)
+        {
+            int Value;
+            int.TryParse(Command.GetAttribute(Attribute), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out Value);
+            return Value;
+        }
+    }
+}
