@@ -17,6 +17,13 @@ namespace HWServer
         private const int MATRIX_SCREENER_MODE = 100;
         private const int GIST_MODE = 30;
 
+        /// <summary>
+        /// The FCS wizards name their pages (0 overview, 1 correction ring, 2 imaging setup or
+        /// beam park, 3 FCS setup or base plate, 4 measurement); the server keeps the step
+        /// (BRABETIX.EFCS_Step) of the page.
+        /// </summary>
+        private static readonly int[] m_FCSStepOfPage = { 0, 4, 1, 2, 3 };
+
         private ServerNodeTree m_Nodes;
 
         /// <summary>
@@ -28,7 +35,6 @@ namespace HWServer
             { "FRAP_XT", "Acquire/FRAP_XT/CurrentFRAPStep" },
             { "FRET_AB", "Acquire/FRET_AB/CurrentFRET_AB_Step" },
             { "FRET_SE", "Acquire/FRET_SE/CurrentFRET_SE_Step" },
-            { "FCS", "Acquire/FCS/FCS_OblaVio/CurrentFCSStep" },
             { "FLIM", "Acquire/FLIM/CurrentFLIMStep" },
             { "GIST", "Acquire/GIST/CurrentGISTStep" },
             { "WellPlateScreening", "Acquire/WellPlateScreening/CurrentStep" }
@@ -61,6 +67,10 @@ namespace HWServer
             {
                 m_Nodes.SetValue("Acquire/ATL/ATLMode", (Attribute != 0) ? GIST_MODE : 0);
             }
+            else if (Step.Success && Step.Groups[1].Value == "FCS")
+            {
+                SetFCSStep("Acquire/FCS/FCS_OblaVio/CurrentFCSStep", Number(Command, "Step"));
+            }
             else if (Step.Success && m_StepNodes.ContainsKey(Step.Groups[1].Value))
             {
                 m_Nodes.SetValue(m_StepNodes[Step.Groups[1].Value], Number(Command, "Step"));
@@ -68,13 +78,21 @@ namespace HWServer
         }
 
         /// <summary>
-        /// An FCS command of the FCS wizard: SetStep sets its step.
+        /// An FCS command of the FCS wizard: SetStep names the wizard's page.
         /// </summary>
         public void FCS(XmlElement Command)
         {
             if (Command.GetAttribute("Command") == "SetStep")
             {
-                m_Nodes.SetValue("Acquire/FCS/CurrentFCSStep", Number(Command, "Step"));
+                SetFCSStep("Acquire/FCS/CurrentFCSStep", Number(Command, "Step"));
+            }
+        }
+
+        private void SetFCSStep(string Node, int Page)
+        {
+            if (Page >= 0 && Page < m_FCSStepOfPage.Length)
+            {
+                m_Nodes.SetValue(Node, m_FCSStepOfPage[Page]);
             }
         }
 

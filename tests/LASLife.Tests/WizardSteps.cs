@@ -88,5 +88,24 @@ namespace LASLife.Tests
       RALVONOWizardFlowBar Bar = Find<RALVONOWizardFlowBar>(Wizard);
       return Bar.ActiveItem >= 0 ? Bar.Items[Bar.ActiveItem].Text : null;
     }
+
+    /// <summary> A left click on the close tab at the right end of the wizard's step bar. </summary>
+    public static void ClickClose(Control Wizard)
+    {
+      RALVONOWizardFlowBar Bar = Find<RALVONOWizardFlowBar>(Wizard);
+      typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Bar,
+        new object[] { new MouseEventArgs(MouseButtons.Left, 1, Bar.ClientSize.Width - 10, Bar.ClientSize.Height / 2, 0) });
+    }
+
+    /// <summary> The open form of type T, null when there is none. </summary>
+    public static T OpenForm<T>() where T : Form
+    {
+      foreach (Form Open in Application.OpenForms)
+      {
+        if (Open is T && Open.Visible)
+          return (T)Open;
+      }
+      return null;
+    }
   }
 }

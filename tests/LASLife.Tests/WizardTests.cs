@@ -1,14 +1,21 @@
 using System;
 using System.Windows.Forms;
 using BRABETIX;
+using GUISubject;
 using HWServerConnection;
 using SoftwarePatterns;
 using Xunit;
 
 namespace LASLife.Tests
 {
+  /// <summary>
+  /// The application wizards of the app drop-down (W1-W11). In the Lite program every entry is
+  /// disabled (and in the full start each stops at its module licence); each test begins behind
+  /// that gate with the entry's own handler, over the hardware-server stand-in started in this
+  /// process, and sees the wizard panel open with its pages and a step go to the server.
+  /// </summary>
   [Collection("Application")]
-  public class WizardTests
+  public class WizardTests : IDisposable
   {
     private LASLifeApp m_App;
     private HWServer.ServerNodeTree m_Server;
@@ -19,15 +26,203 @@ namespace LASLife.Tests
       m_Server = WizardSteps.StartServer(App);
     }
 
+    /// <summary> Every test leaves the server in the normal mode and the main window without a wizard. </summary>
+    public void Dispose()
+    {
+      m_App.Run(delegate()
+      {
+        new Command_ATL_Disable().Do();
+        ServerCommands.Exit_WellPlateScreening();
+        GUISubjectNode.Instance.IsFCSwizard.Set(false);
+        SubjectManager.Update();
+      });
+      m_App.Pump(delegate() { return WizardSteps.Wizard == null; });
+    }
+
+    /// <summary> Chooses the entry behind its gate and waits for the wizard panel of type T. </summary>
+    private T Open<T>(string Entry) where T : Control
+    {
+      m_App.Run(delegate()
+      {
+        Assert.False(WizardSteps.Entry(Entry).Enabled, Entry + " is open in the Lite program");
+        WizardSteps.Choose(Entry);
+      });
+      Assert.True(m_App.Pump(delegate() { return WizardSteps.Wizard is T && MainFrame.Instance.WizardPanel.Visible; }), typeof(T).Name + " did not open");
+      return (T)m_App.Run(delegate() { return WizardSteps.Wizard; });
+    }
+
+    /// <summary> Clicks the step and waits until the wizard shows it. </summary>
+    private void Step(Control Wizard, string Step)
+    {
+      m_App.Run(delegate() { WizardSteps.ClickStep(Wizard, Step); });
+      Assert.True(m_App.Pump(delegate() { return WizardSteps.ShownStep(Wizard) == Step; }), "the wizard did not go to " + Step);
+    }
+
     [Fact]
     public void FRAPWizardOpensWithItsPagesAndItsStepsGoToTheServer()
     {
       m_Server.SetValue("Acquire/FRAP/CanDoFRAPStepPrePost", true);
-      m_App.Run(delegate() { Assert.False(WizardSteps.Entry("FRAP").Enabled); WizardSteps.Choose("FRAP"); });
-      Assert.True(m_App.Pump(delegate() { return WizardSteps.Wizard is LASLife.FRAPWizard.FRAPWizardPanel && MainFrame.Instance.WizardPanel.Visible; }));
-      m_App.Run(delegate() { WizardSteps.ClickStep(WizardSteps.Wizard, "Setup"); });
-      Assert.True(m_App.Pump(delegate() { return WizardSteps.ShownStep(WizardSteps.Wizard) == "Setup"; }));
+      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP");
+      Step(Wizard, "Setup");
       Assert.Equal((int)EFRAPStep.eFRAPStepPrePost, m_Server.GetValue("Acquire/FRAP/CurrentFRAPStep"));
+    }
+
+    [Fact]
+    public void FRAPXTWizardSendsItsOwnSteps()
+    {
+      m_Server.SetValue("Acquire/FRAP_XT/CanDoFRAPStepBleach", true);
+      LASLife.FRAPWizard.FRAPWizardPanelXT Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanelXT>("FRAP_XT");
+      Step(Wizard, "Bleach");
+      Assert.Equal((int)EFRAPStep.eFRAPStepBleach, m_Server.GetValue("Acquire/FRAP_XT/CurrentFRAPStep"));
+    }
+
+    [Fact]
+    public void FRETABWizardGoesToTheBleachStep()
+    {
+      m_Server.SetValue("Acquire/FRET_AB/CanDoBleach", true);
+      LASLife.FRETWizard.FRETWizardPanel Wizard = Open<LASLife.FRETWizard.FRETWizardPanel>("FRET_AB");
+      Step(Wizard, "Bleach");
+      Assert.Equal((int)EFRET_ABStep.eFRET_ABStepBleach, m_Server.GetValue("Acquire/FRET_AB/CurrentFRET_AB_Step"));
+    }
+
+    /// <summary>
+    /// FRET SE asks for a multi channel or full base licence of its own: without it the entry's
+    /// handler shows its message; behind it the wizard the handler's command opens.
+    /// </summary>
+    [Fact]
+    public void FRETSEWizardRefusesWithoutLicenceAndBehindItGoesToCalibration()
+    {
+      m_App.Run(delegate() { WizardSteps.Choose("FRET_SE"); });
+      Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("To start FRET SE Wizard, a valid Multi Channel License is needed."); }));
+      Assert.Equal(0, m_Server.GetValue("Acquire/ATL/ATLMode"));
+
+      m_Server.SetValue("Acquire/FRET_SE/CanDoStepCorrection", true);
+      m_App.Run(delegate() { new Command_ActivateFRET_SE_Wizard() { bActivate = true }.Do(); SubjectManager.Update(); });
+      Assert.True(m_App.Pump(delegate() { return WizardSteps.Wizard is LASLife.FRETWizard.FRETWizardPanel; }));
+      Control Wizard = m_App.Run(delegate() { return WizardSteps.Wizard; });
+      Step(Wizard, "Calibration");
+      Assert.Equal((int)EFRET_SEStep.eFRET_SEStepCorrection, m_Server.GetValue("Acquire/FRET_SE/CurrentFRET_SE_Step"));
+    }
+
+    /// <summary> A step the server does not allow now (its CanDo node false) cannot be chosen. </summary>
+    [Fact]
+    public void AWizardStepTheServerRefusesStaysClosed()
+    {
+      m_Server.SetValue("Acquire/FRAP/CanDoFRAPStepTime", false);
+      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP");
+      string Before = m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); });
+      m_App.Run(delegate() { WizardSteps.ClickStep(Wizard, "Time Course"); });
+      m_App.Pump(delegate() { return false; }, 500);
+      Assert.Equal(Before, m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); }));
+      Assert.NotEqual((int)EFRAPStep.eFRAPStepTime, m_Server.GetValue("Acquire/FRAP/CurrentFRAPStep"));
+    }
+
+    [Fact]
+    public void FCSWizardEntersFCSAndSetsItsStep()
+    {
+      m_Server.SetValue("Acquire/FCS/CanDoFCS", true);
+      LASLife.FCSWizard.FCSWizardPanel Wizard = Open<LASLife.FCSWizard.FCSWizardPanel>("FCS");
+      Step(Wizard, "Setup FCS");
+      Assert.Equal((int)EFCS_Step.eFCS_StepFCSSetup, m_Server.GetValue("Acquire/FCS/CurrentFCSStep"));
+    }
+
+    [Fact]
+    public void SMDFCSWizardOpensInItsATLMode()
+    {
+      LASLife.NewFCSWizard.FCSWizardPanel Wizard = Open<LASLife.NewFCSWizard.FCSWizardPanel>("FCSPico");
+      Step(Wizard, "Setup FCS");
+      Assert.Equal((int)EFCS_Step.eFCS_StepFCSSetup, m_Server.GetValue("Acquire/FCS/FCS_OblaVio/CurrentFCSStep"));
+    }
+
+    [Fact]
+    public void FLIMWizardOpensAndTellsTheServerItsStep()
+    {
+      Control Wizard = Open<Control>("FLIM");
+      Assert.Equal("FLIMWizardPanel", Wizard.GetType().Name);
+      Step(Wizard, "Setup FLIM");
+      Assert.NotEqual(0, m_Server.GetValue("Acquire/FLIM/CurrentFLIMStep"));
+    }
+
+    /// <summary> GIST needs the GSD objective: without it the handler refuses with its message. </summary>
+    [Fact]
+    public void GISTWizardNeedsTheGSDObjective()
+    {
+      m_Server.SetValue("Acquire/GIST/CanDoGIST", true);
+      m_App.Run(delegate() { WizardSteps.Choose("GIST"); });
+      Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No GSD Objective. Please check your configuration!"); }));
+
+      m_Server.SetValue("Camera/GISTAppConditionObjective", true);
+      Control Wizard = Open<Control>("GIST");
+      Assert.Equal("GISTWizardPanel", Wizard.GetType().Name);
+      Step(Wizard, "GSD");
+      Assert.Equal(2, m_Server.GetValue("Acquire/GIST/CurrentGISTStep"));
+    }
+
+    [Fact]
+    public void MatrixScreenerOpensItsWizard()
+    {
+      LASLife.MatrixScreener.MSWizardPanel Wizard = Open<LASLife.MatrixScreener.MSWizardPanel>("MatrixScreener");
+      Assert.Equal(100, m_Server.GetValue("Acquire/ATL/ATLMode"));
+    }
+
+    /// <summary>
+    /// The live data mode is the ATL mode: the drop-down marks it running and the main window
+    /// shows the pattern editor of the ATL blocks over the acquisition.
+    /// </summary>
+    [Fact]
+    public void LiveDataModeShowsThePatternEditor()
+    {
+      m_App.Run(delegate() { Assert.False(WizardSteps.Entry("LDM").Enabled); WizardSteps.Choose("LDM"); GUISubjectNode.Instance.WorkflowBar.Set(CommonDataStructures.EWorkflowBar.eWFB_Acquire); SubjectManager.Update(); });
+      Assert.True(m_App.Pump(delegate() { return MainFrame.Instance.PanelPatternEditor.Visible; }));
+      Assert.Equal((int)EATLUIMode.eATLUIModeATL, m_Server.GetValue("Acquire/ATL/ATLMode"));
+      Assert.True(m_App.Run(delegate() { return WizardSteps.Entry("LDM").IsRunning; }));
+
+      m_App.Run(delegate() { new Command_ATL_Disable().Do(); });
+      Assert.True(m_App.Pump(delegate() { return !MainFrame.Instance.PanelPatternEditor.Visible; }));
+    }
+
+    /// <summary> Electrophysiology: its ATL mode, the pattern editor, and the Prepare and Apply buttons. </summary>
+    [Fact]
+    public void ElectrophysiologyShowsItsPrepareAndApplyButtons()
+    {
+      m_App.Run(delegate() { WizardSteps.Choose("EP"); GUISubjectNode.Instance.WorkflowBar.Set(CommonDataStructures.EWorkflowBar.eWFB_Acquire); SubjectManager.Update(); });
+      Assert.True(m_App.Pump(delegate() { return MainFrame.Instance.PanelPatternEditor.Visible; }));
+      Assert.Equal((int)EATLUIMode.eATLUIModeElectroPhysiology, m_Server.GetValue("Acquire/ATL/ATLMode"));
+      Assert.True(m_App.Pump(delegate() { return GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance.Prepare.Visible.Value; }));
+    }
+
+    /// <summary>
+    /// The well plate screening needs slide templates (else the handler refuses); its first
+    /// step refuses to go on without a chosen pattern.
+    /// </summary>
+    [Fact]
+    public void WellPlateScreeningNeedsATemplateAndAPattern()
+    {
+      m_Server.SetValue("Acquire/WellPlateScreening/CanDoWellPlateScreening", true);
+      string Folder = LASLife.WPSWizard.PageWPSDefinePattern.TemplateFolder;
+      System.IO.Directory.CreateDirectory(Folder);
+      System.IO.File.WriteAllText(System.IO.Path.Combine(Folder, "Slide2x3.xml"),
+        "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
+        "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.009\"/></SlideTemplate>");
+      m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepAlign", true);
+      Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening");
+      Step(Wizard, "Define Pattern");
+      Assert.Equal(1, m_Server.GetValue("Acquire/WellPlateScreening/CurrentStep"));
+      m_App.Run(delegate() { WizardSteps.ClickStep(Wizard, "Align"); });
+      Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No pattern selected"); }));
+      Assert.Equal("Define Pattern", m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); }));
+      Assert.Equal(1, m_Server.GetValue("Acquire/WellPlateScreening/CurrentStep"));
+    }
+
+    /// <summary> The 3D (EFIC) wizard is a dialog of its own, opened by the entry's command. </summary>
+    [Fact]
+    public void EFICWizardOpensItsDialog()
+    {
+      m_App.Run(delegate() { Assert.False(WizardSteps.Entry("EFIC").Enabled); WizardSteps.Choose("EFIC"); });
+      Assert.True(m_App.Pump(delegate() { return WizardSteps.OpenForm<LASLife.EFICWizard.EFICWizardForm>() != null; }));
+      Form Dialog = m_App.Run(delegate() { return (Form)WizardSteps.OpenForm<LASLife.EFICWizard.EFICWizardForm>(); });
+      m_App.Run(delegate() { Assert.Equal(2, WizardSteps.Find<VelmeTro.ApplicationWizard.RALVONOWizardControl>(Dialog).Pages.Count); WizardSteps.ClickClose(Dialog); });
+      Assert.True(m_App.Pump(delegate() { return WizardSteps.OpenForm<LASLife.EFICWizard.EFICWizardForm>() == null; }));
     }
   }
 }

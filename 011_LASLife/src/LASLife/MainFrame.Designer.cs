@@ -340,6 +340,7 @@ namespace LASLife
 			this.panelPatternEditor.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(212)))), ((int)(((byte)(211)))), ((int)(((byte)(204)))));
 			this.panelPatternEditor.Dock = System.Windows.Forms.DockStyle.Top;
 			this.panelPatternEditor.Location = new System.Drawing.Point(0, 71);
+			this.panelPatternEditor.Name = "panelPatternEditor";
 			this.panelPatternEditor.Size = new System.Drawing.Size(790, 120);
 			this.panelPatternEditor.Visible = false;
 			// 

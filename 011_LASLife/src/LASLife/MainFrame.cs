@@ -360,6 +360,7 @@ namespace LASLife
 			this.Controls.Add(m_WizardPanel);
 			LASLife.GUI.GUIManager.Instance().RegisterGUIElement(panelTools);
 			LASLife.GUI.GUIManager.Instance().RegisterGUIElement(panelBackground);
+			LASLife.GUI.GUIManager.Instance().RegisterGUIElement(panelPatternEditor);
 			ApplicationLogic.InitInstance();
 			// If loading the assembly fails, the macro server is not created and macroServer stays
 			// null.

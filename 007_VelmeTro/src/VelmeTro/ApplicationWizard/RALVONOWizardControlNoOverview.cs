@@ -4,8 +4,8 @@ namespace VelmeTro.ApplicationWizard
 {
 	/// <summary>
 	/// A wizard without the overview step: its first step is the first page added. Pages are
-	/// added with their step title, description, title and step number, and can be taken out
-	/// again.
+	/// added with their step title, description, title and step number (one page may stand for
+	/// several steps), and can be taken out again.
 	/// </summary>
 	public class RALVONOWizardControlNoOverview : RALVONOWizardControl
 	{
@@ -22,6 +22,14 @@ namespace VelmeTro.ApplicationWizard
 		/// </summary>
 		public void AddPage(BasePage page, string stepTitle, string description, string title, int nStepNumber)
 		{
+			// A page already in the wizard may stand for a further step (a placeholder until the
+			// step's own page comes): the step gets its tab and its title leads to that page.
+			if (m_pages.ContainsValue(page))
+			{
+				AddFlowbarItem(stepTitle, nStepNumber);
+				m_pages.Add(stepTitle, page);
+				return;
+			}
 			page.StepTitle = stepTitle;
 			page.Description = description;
 			page.Title = title;

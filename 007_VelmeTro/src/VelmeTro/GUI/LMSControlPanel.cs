@@ -275,13 +275,14 @@ namespace VelmeTro.GUI
 
 		protected override void OnSizeChanged(EventArgs e)
 		{
+			// While expanded, a height set from outside (designer, layout) is the height the
+			// panel returns to when expanded again. It is taken before the base raises Resize,
+			// so a layout that sets AdditionalHeight from its Resize handler keeps this height.
+			if (!m_bDoAnimation && m_PanelState == ControlPanelState.Expanded && this.Height > m_SmallHeight)
+				m_ExtendedHeight = this.Height - m_nAdditionalHeight;
 			base.OnSizeChanged(e);
 			if (m_nReportedHeight < 0)
 				m_nReportedHeight = this.Height;
-			// While expanded, a height set from outside (designer, layout) is the height the
-			// panel returns to when expanded again.
-			if (!m_bDoAnimation && m_PanelState == ControlPanelState.Expanded && this.Height > m_SmallHeight)
-				m_ExtendedHeight = this.Height - m_nAdditionalHeight;
 			if (HeightChanged != null)
 				HeightChanged(this, EventArgs.Empty);
 		}

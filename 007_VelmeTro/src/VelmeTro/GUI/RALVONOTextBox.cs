@@ -57,6 +57,8 @@ namespace VelmeTro.GUI {
         public event EventHandler TextSubmitted;
 
         public RALVONOTextBox() {
+            // The forms' designers give it the transparent back colour of its parent.
+            this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             m_PictureBox = new uPictureBox();
             // The child picture box fills the text box and shows a recoloured capture of the
             // selection on top of the native drawing.
