@@ -108,6 +108,7 @@ namespace LASLife
             menuNew,
             menuOpen,
             menuClose,
+            menuExport,
             menuPrint,
             menuPrintSetup,
             menuPrintPreview,

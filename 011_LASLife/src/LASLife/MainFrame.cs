@@ -367,7 +367,10 @@ namespace LASLife
 			try
 			{
 				string systemRoot = Environment.GetEnvironmentVariable("SystemRoot");
-				string serviceModelPath = systemRoot + "\\Microsoft.NET\\Framework\\v3.0\\Windows Communication Foundation\\System.ServiceModel.dll";
+				// Without a Windows folder (under Mono) the runtime's own folder holds the assembly.
+				string serviceModelPath = (systemRoot == null)
+					? System.IO.Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "System.ServiceModel.dll")
+					: systemRoot + "\\Microsoft.NET\\Framework\\v3.0\\Windows Communication Foundation\\System.ServiceModel.dll";
 				// The assembly is loaded from the framework directory under SystemRoot before the
 				// macro server is constructed.
 				System.Reflection.Assembly.LoadFile(serviceModelPath);
