@@ -467,6 +467,16 @@ namespace LASLife
 		{
 			GUI.GUIManager.Instance().ShowWizard();
 
+			// Under X11 the window manager maximises a window; with none (Xvfb) it keeps its
+			// restore size, centred, and has no frame, so its client area is placed on the screen's
+			// working area.
+			if (WindowState == FormWindowState.Maximized)
+			{
+				StartPosition = FormStartPosition.Manual;
+				Location = Screen.PrimaryScreen.WorkingArea.Location;
+				ClientSize = Screen.PrimaryScreen.WorkingArea.Size;
+			}
+
 			// filter messages by adding a handler
 			System.Windows.Forms.Application.AddMessageFilter( this );
 		}

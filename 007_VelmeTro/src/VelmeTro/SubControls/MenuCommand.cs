@@ -337,7 +337,7 @@ namespace VelmeTro.SubControls
 			try
 			{
 				m_Menu.Show(owner, owner.PointToClient(screenPos));
-				// Show returns once the menu is closed; the chosen entry's Click ran then.
+				// Show returns once the menu is closed; the chosen entry is known then.
 				Application.DoEvents();
 			}
 			finally
@@ -345,6 +345,11 @@ namespace VelmeTro.SubControls
 				m_Menu.Dispose();
 				m_Menu = null;
 			}
+			// The chosen entry's Click is raised once the menu is closed, as Windows sends it: under
+			// Mono the menu's own message loop would run it, and a window that it closes would end
+			// that loop with the program's quit message.
+			if (m_Chosen != null)
+				m_Chosen.PerformClick();
 			return m_Chosen;
 		}
 
@@ -373,11 +378,7 @@ namespace VelmeTro.SubControls
 				if (command.MenuCommands.Count > 0)
 					AddItems(item.MenuItems, command.MenuCommands);
 				else
-					item.Click += delegate(object sender, EventArgs e)
-					{
-						m_Chosen = target;
-						target.PerformClick();
-					};
+					item.Click += delegate(object sender, EventArgs e) { m_Chosen = target; };
 				item.Select += delegate(object sender, EventArgs e) { target.PerformSelect(); };
 				items.Add(item);
 			}

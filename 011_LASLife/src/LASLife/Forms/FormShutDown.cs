@@ -415,6 +415,9 @@ namespace LASLife.Forms
         protected override void OnShown(System.EventArgs e)
         {
             base.OnShown(e);
+            // The messages that draw the form are let through before the thread is blocked below:
+            // under Mono a form is drawn only once the message loop has seen its window mapped.
+            Application.DoEvents();
 
             m_stWatch.Reset();
             m_stWatch.Start();
