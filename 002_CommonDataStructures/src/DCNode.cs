@@ -29,7 +29,7 @@ namespace CommonDataStructures
 		private DMGISTEventListDescription m_GISTEventListDescription = null;
 		private ArrayList m_TimeStampList = new ArrayList();
 		private ulong m_MemorySize = 0;
-		private uint m_DataStatus = 0;
+		private ITSubjectEntry<uint> m_DataStatus;
 		private uint m_MemoryStatus = 0;
 		private bool m_ExperimentSaved = true;
 		private ITSubjectEntry<int> m_State;
@@ -47,6 +47,7 @@ namespace CommonDataStructures
 			}
 			m_State = s_Subject.CreateEntry<int>("State" + ElementID.ToString(), 0);
 			m_ChildrenState = s_Subject.CreateEntry<int>("ChildrenState" + ElementID.ToString(), 0);
+			m_DataStatus = s_Subject.CreateEntry<uint>("DataStatus" + ElementID.ToString(), 0);
 		}
 		#endregion
 
@@ -146,7 +147,10 @@ namespace CommonDataStructures
 			get { return m_MemorySize; }
 		}
 
-		public uint DataStatus
+		/// <summary>
+		/// The element's data status; changes whenever its data changed.
+		/// </summary>
+		public ITSubjectEntry<uint> DataStatus
 		{
 			get { return m_DataStatus; }
 		}
@@ -203,7 +207,7 @@ namespace CommonDataStructures
 					if (info.ElementID == m_ElementID)
 					{
 						m_MemorySize = info.MemorySize;
-						m_DataStatus = info.DataStatus;
+						m_DataStatus.Value = info.DataStatus;
 						m_MemoryStatus = info.MemoryStatus;
 					}
 				}
@@ -249,6 +253,7 @@ namespace CommonDataStructures
 		{
 			s_Subject.RemoveEntry(m_State);
 			s_Subject.RemoveEntry(m_ChildrenState);
+			s_Subject.RemoveEntry(m_DataStatus);
 		}
 		#endregion
 	}

@@ -82,7 +82,7 @@ namespace LASLife.Viewer {
                 ShowRangeRoiOnXY = m_Subject.CreateEntry<bool>("ShowRangeRoiOnXY", true);
 
                 // GIST: events of the shown frame, marked on the displays
-                GISTEvents = m_Subject.CreateEntry<double[]>("GISTEvents", null);
+                GISTEvents = m_Subject.CreateEntry<double[]>("GISTEvents", new double[0]);
             }
 
             public static SubjectNode Instance { get { return m_Instance; } }
@@ -129,7 +129,7 @@ namespace LASLife.Viewer {
 
             /// <summary>
             /// The GIST events of the shown frame: x and y in image pixels, one pair after the
-            /// other; null when there are none.
+            /// other; empty when there are none.
             /// </summary>
             public ITSubjectEntry<double[]> GISTEvents;
         }
