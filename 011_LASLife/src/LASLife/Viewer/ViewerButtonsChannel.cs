@@ -276,9 +276,12 @@ namespace LASLife.Viewer
 					{
 						iTmpX = ClientRectangle.Width - tBtn.Width - nButtonDist;
 					}
+					// A button is refreshed only when its place changes: under Mono refreshing a
+					// button repaints this control too, which would come back here.
+					bool bMoved = tBtn.Location != new Point(iX + iTmpX, iY);
 					tBtn.Location = new Point(iX + iTmpX, iY);
 					iY = tBtn.Bottom + nButtonDist;
-					tBtn.Refresh();
+					if (bMoved) tBtn.Refresh();
 				}
 				// Separator ticks start 3 pixels above the first button and use the last button's
 				// height as the step for all rows, one more tick than buttons.
