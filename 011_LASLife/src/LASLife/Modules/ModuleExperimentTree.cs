@@ -10,7 +10,9 @@ using CommonDataStructures;
 using SoftwarePatterns;
 
 using GUISubject;
+using GUISubject.Commands;
 using TaldeVel;
+using VelmeTro.SubControls;
 
 namespace LASLife.Modules
 {
@@ -72,6 +74,12 @@ namespace LASLife.Modules
 		/// </summary>
 		private ExpTreeNode m_RootNode = null;
 		private IObserver m_Observer;
+		private RALVONOContextMenu m_ContextMenu;
+		/// <summary>
+		/// Element copied or cut for Paste (0: none); m_bClipboardCut moves it instead of copying.
+		/// </summary>
+		private int m_ClipboardID = 0;
+		private bool m_bClipboardCut = false;
 
 		#endregion
 
@@ -142,8 +150,33 @@ namespace LASLife.Modules
 			m_TreeView.ShowNodeToolTips = true;
 			m_TreeView.Dock = DockStyle.Fill;
 			m_TreeView.AfterSelect += new TreeViewEventHandler(OnTreeViewAfterSelect);
+			m_TreeView.AfterLabelEdit += new NodeLabelEditEventHandler(OnTreeViewAfterLabelEdit);
+			m_TreeView.InternalMouseDown += new MouseEventHandler(OnTreeViewMouseDown);
+
+			// The tree commands, on the element under the right mouse button.
+			m_ContextMenu = new RALVONOContextMenu();
+			AddMenuCommand("New Collection", new EventHandler(OnMenuNewCollection));
+			AddMenuCommand("Rename", new EventHandler(OnMenuRename));
+			AddMenuCommand("Delete", new EventHandler(OnMenuDelete));
+			AddMenuCommand("Copy", new EventHandler(OnMenuCopy));
+			AddMenuCommand("Cut", new EventHandler(OnMenuCut));
+			AddMenuCommand("Paste", new EventHandler(OnMenuPaste));
+			AddMenuCommand("Save", new EventHandler(OnMenuSave));
+			AddMenuCommand("Save As...", new EventHandler(OnMenuSaveAs));
+			AddMenuCommand("Save All", new EventHandler(OnMenuSaveAll));
+			AddMenuCommand("Close", new EventHandler(OnMenuClose));
+			AddMenuCommand("Properties", new EventHandler(OnMenuProperties));
+			m_TreeView.LMSContextMenu = m_ContextMenu;
 
 			this.Controls.Add(m_TreeView);
+		}
+
+		private void AddMenuCommand(string Text, EventHandler Handler)
+		{
+			MenuCommand command = new MenuCommand();
+			command.Text = Text;
+			command.Click += Handler;
+			m_ContextMenu.MenuCommands.Add(command);
 		}
 
 		/// <summary>
@@ -211,6 +244,7 @@ namespace LASLife.Modules
 
 			ExpTreeSubjectNode.Instance.SelectedElementIDs.Set((int[])selectedIDs.ToArray(typeof(int)));
 			ExpTreeSubjectNode.Instance.SelectedElementID.Set((int)e.Node.Tag);
+			ExpTreeSubjectNode.Instance.HighlightedElementID.Set((int)e.Node.Tag);
 			m_Observer.Update();
 		}
 
@@ -225,6 +259,177 @@ namespace LASLife.Modules
 				m_TreeView.SelectedNode = node;
 				node.EnsureVisible();
 			}
+		}
+
+		/// <summary>
+		/// The right mouse button selects the node under it, which the context menu acts on.
+		/// </summary>
+		private void OnTreeViewMouseDown(object sender, MouseEventArgs e)
+		{
+			TreeNode node = m_TreeView.GetNodeAt(e.X, e.Y);
+			if (e.Button == MouseButtons.Right && node != null)
+			{
+				m_TreeView.SelectedNode = node;
+			}
+		}
+
+		/// <summary>
+		/// The edited name goes to the element through the rename command; the node then shows
+		/// the element's name again.
+		/// </summary>
+		private void OnTreeViewAfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+		{
+			m_TreeView.LabelEdit = false;
+			ExpTreeNode node = e.Node as ExpTreeNode;
+			if (node == null)
+				return;
+			e.CancelEdit = true;
+			if (e.Label != null)
+			{
+				Command_RenameDMObject command = new Command_RenameDMObject();
+				command.ID = (int)node.Tag;
+				command.Name = e.Label;
+				command.Do();
+			}
+			node.Text = node.DisplayName;
+		}
+
+		#endregion
+
+		#region Tree commands
+
+		/// <summary>
+		/// Element ID of the selected node; 0 when none is selected.
+		/// </summary>
+		private int SelectedID
+		{
+			get { return (m_TreeView.SelectedNode != null && m_TreeView.SelectedNode.Tag is int) ? (int)m_TreeView.SelectedNode.Tag : 0; }
+		}
+
+		/// <summary>
+		/// Element ID of the experiment that holds the selected node; 0 when none.
+		/// </summary>
+		private int SelectedExperimentID
+		{
+			get
+			{
+				DMExperiment experiment = SelectedID == 0 ? null : DMExperiment.GetParentExperiment(DataManager.Instance.Factory.GetElement(SelectedID));
+				return experiment == null ? 0 : experiment.ElementID;
+			}
+		}
+
+		private void OnMenuNewCollection(object sender, EventArgs e)
+		{
+			if (SelectedID == 0)
+				return;
+			Command_NewDMcollection command = new Command_NewDMcollection();
+			command.ID = SelectedID;
+			command.PostDo();
+		}
+
+		/// <summary>
+		/// The node's name is edited in place; OnTreeViewAfterLabelEdit renames the element.
+		/// </summary>
+		private void OnMenuRename(object sender, EventArgs e)
+		{
+			ExpTreeNode node = m_TreeView.SelectedNode as ExpTreeNode;
+			if (node == null)
+				return;
+			m_TreeView.LabelEdit = true;
+			node.Text = node.Name;
+			node.BeginEdit();
+		}
+
+		private void OnMenuDelete(object sender, EventArgs e)
+		{
+			ArrayList selectedIDs = new ArrayList();
+			foreach (TreeNode node in m_TreeView.Selections)
+			{
+				if (node.Tag is int)
+				{
+					selectedIDs.Add((int)node.Tag);
+				}
+			}
+			if (selectedIDs.Count == 0)
+				return;
+			Command_DeleteDMObject command = new Command_DeleteDMObject();
+			command.IDs = (int[])selectedIDs.ToArray(typeof(int));
+			command.PostDo();
+		}
+
+		private void OnMenuCopy(object sender, EventArgs e)
+		{
+			m_ClipboardID = SelectedID;
+			m_bClipboardCut = false;
+		}
+
+		private void OnMenuCut(object sender, EventArgs e)
+		{
+			m_ClipboardID = SelectedID;
+			m_bClipboardCut = true;
+		}
+
+		/// <summary>
+		/// A copied element is copied under the selected one, a cut one moved there, where the
+		/// paste command allows it.
+		/// </summary>
+		private void OnMenuPaste(object sender, EventArgs e)
+		{
+			if (m_ClipboardID == 0 || SelectedID == 0)
+				return;
+			Command_PasteDMobject command = m_bClipboardCut ? (Command_PasteDMobject)new Command_MoveDMobject() : new Command_CopyDMobject();
+			command.SourceID = m_ClipboardID;
+			command.DestinationID = SelectedID;
+			if (!command.MoveIsOK())
+				return;
+			if (m_bClipboardCut)
+			{
+				m_ClipboardID = 0;
+			}
+			command.PostDo();
+		}
+
+		private void OnMenuSave(object sender, EventArgs e)
+		{
+			SaveExperiment(false);
+		}
+
+		private void OnMenuSaveAs(object sender, EventArgs e)
+		{
+			SaveExperiment(true);
+		}
+
+		private void SaveExperiment(bool bSaveAs)
+		{
+			if (SelectedExperimentID == 0)
+				return;
+			Command_SaveDMExperiment command = new Command_SaveDMExperiment();
+			command.ID = SelectedExperimentID;
+			command.bSaveAs = bSaveAs;
+			command.PostDo();
+		}
+
+		private void OnMenuSaveAll(object sender, EventArgs e)
+		{
+			new Command_SaveAllDMExperiments().PostDo();
+		}
+
+		private void OnMenuClose(object sender, EventArgs e)
+		{
+			if (SelectedExperimentID == 0)
+				return;
+			Command_CloseDMExperiment command = new Command_CloseDMExperiment();
+			command.ID = SelectedExperimentID;
+			command.PostDo();
+		}
+
+		private void OnMenuProperties(object sender, EventArgs e)
+		{
+			if (SelectedID == 0)
+				return;
+			Command_ShowDMObjectProperties command = new Command_ShowDMObjectProperties();
+			command.ID = SelectedID;
+			command.PostDo();
 		}
 
 		#endregion
