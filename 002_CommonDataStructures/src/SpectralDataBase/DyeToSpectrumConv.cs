@@ -46,7 +46,7 @@ namespace CommonDataStructures.SpectralDataBase
 			s = s.Replace("/", "_");
 			s = s.Replace("\\", "_");
 
-			PointF[] emiPoints = null;
+			PointF[] emiPoints = d.EmissionGraph;
 
 			Spectrum spec;
 

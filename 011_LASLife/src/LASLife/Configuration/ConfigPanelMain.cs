@@ -135,7 +135,8 @@ namespace LASLife.Configuration
 
 		/// <summary>
 		/// The created page of the module, or a new instance of the configuration class whose name
-		/// is the ModuleID (letter case aside); null when there is no such class or it fails.
+		/// is the ModuleID (letter case aside), in this namespace or in ZalteTro.Configuration;
+		/// null when there is no such class or it fails.
 		/// </summary>
 		private Control GetPage(string ModuleID)
 		{
@@ -146,7 +147,8 @@ namespace LASLife.Configuration
 			}
 			try
 			{
-				Type type = typeof(ConfigPanelMain).Assembly.GetType(typeof(ConfigPanelMain).Namespace + "." + ModuleID, false, true);
+				Type type = typeof(ConfigPanelMain).Assembly.GetType(typeof(ConfigPanelMain).Namespace + "." + ModuleID, false, true)
+					?? typeof(ConfigPanelMain).Assembly.GetType("ZalteTro.Configuration." + ModuleID, false, true);
 				if (type == null || !typeof(Control).IsAssignableFrom(type))
 				{
 					return null;

@@ -799,7 +799,7 @@ namespace LASLife.Modules
 			else
 				sizeX = ClientSize.Width;
 
-			if((difference > 0) && (nAllCellsWidth > 0))	 // changed to > 0, we do need no horiz. scoll action
+			if((difference > 0) && (nAllCellsWidth > 0) && (sizeX > 0))	 // changed to > 0, we do need no horiz. scoll action
 			{
 				// LargeChange is the visible extent, so one page step scrolls exactly one screen.
 				// For a 600-pixel client with a visible 16-pixel vertical bar this gives 584, and
@@ -816,7 +816,7 @@ namespace LASLife.Modules
 			else
 				sizeY = ClientSize.Height ;
 			// Same page rule vertically, using the space not covered by the horizontal bar.
-			if((vdifference > 0) && ( nAllCellsHeight > 0))
+			if((vdifference > 0) && ( nAllCellsHeight > 0) && (sizeY > 0))
 			{
 				m_VScroll.LargeChange = sizeY;
 				m_VScroll.SmallChange = sizeY/10;
