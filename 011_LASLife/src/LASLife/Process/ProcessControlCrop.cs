@@ -160,6 +160,8 @@ namespace LASLife.Process
 				, this.m_ViewerSubject
 				, m_ViewerSubject.Display);
 			m_Viewer.Display.EventProxy.RegisterDecoratorWithEventSet(decoROI, EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
+			// It watches this tool's viewer subject, so it goes with the viewer's display.
+			m_Viewer.Display.EventProxy.AssumeOwnershipOf(decoROI);
 		}
 
 		/// <summary>

@@ -67,7 +67,6 @@ namespace LASLife.Process
       m_ProgressAdapter = new ProcessFilterProgressAdapter(m_SeedingFilter, m_Subject.Progress);
 
       m_Observer = SubjectManager.CreateObserver("ProcessControlSeeding");
-      m_Observer.UpdateEvent += OnUpdateObserver;
       m_Observer.Register(m_Subject.SeedingFilterParameterSet);
       m_Observer.Register(m_ViewerSubject.CurrentDimPositions);
       m_Observer.Register(m_ViewerSubject.CrosshairPosition);
@@ -76,6 +75,9 @@ namespace LASLife.Process
       m_ModuleSeedingFilterSettings = new ModuleSeedingFilterSettings(m_Subject.SeedingFilterParameterSet, m_Subject.ChannelCount, m_Subject.Resolution, m_Subject.Volume);
 
       Initialize("ID_Process_Seeding", m_Subject, m_ModuleSeedingFilterSettings, Viewer.EViewerControlSingleFlags.eZoomEnabled | Viewer.EViewerControlSingleFlags.eOrthoSectioning, true, true);
+      // Heard only from here on: the settings module sets its spin boxes while it is built,
+      // before this tool has its viewer.
+      m_Observer.UpdateEvent += OnUpdateObserver;
 
       // The threshold preview is on while no temporary result is shown. CreateTempResultImage
       // removes it and ResetTempResultImage puts it back.

@@ -119,9 +119,10 @@ namespace LASLife.TabPages
                 }
                 else
                 {
-                    // With no selected block the parent is disabled, except in none-hardware mode,
-                    // where its state is left unchanged.
-                    if ( this.Parent != null && ! ((bool) ServerStateNode_Root.Instance.Acquire.IsNoneHWMode.Get() ) )
+                    // With no selected block the parent is disabled, except in none-hardware mode
+                    // and in the free version (no hardware server, so no block), where its state is
+                    // left unchanged.
+                    if ( this.Parent != null && ! ((bool) ServerStateNode_Root.Instance.Acquire.IsNoneHWMode.Get() ) && ! CommonDataStructures.License.LicenseHelper.IsFreeVersion )
                     {
                         this.Parent.Enabled = false;
                     }
