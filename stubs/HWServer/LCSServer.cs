@@ -151,7 +151,8 @@ namespace HWServer
         /// <summary>
         /// Loads a configuration of the calibration folder for one of its stands. Options the
         /// configuration lacks (nFlags 0x01 resonant, 0x02 STED, 0x08 AFC) and unknown stands are
-        /// refused.
+        /// refused. The stand becomes the current one, and the hardware the configuration lists
+        /// (Value elements: node path and value) is set in the node tree.
         /// </summary>
         public void LoadHWConfig(string sConfigFileName, int nFlags, string sMicName)
         {
@@ -179,6 +180,11 @@ namespace HWServer
             }
             m_LoadedConfiguration = System.IO.Path.GetFileName(sConfigFileName);
             m_LoadedMicroscope = sMicName;
+            m_Nodes.SetValue("Microscope/CurrentMicStandName", sMicName);
+            foreach (XmlElement Value in Config.SelectNodes("Value"))
+            {
+                m_Nodes.SetValue(Value.GetAttribute("Path"), Value.InnerText);
+            }
         }
 
         public void Initialize() { throw NotImplemented("Initialize"); }

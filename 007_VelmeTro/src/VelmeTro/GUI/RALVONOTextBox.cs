@@ -67,6 +67,8 @@ namespace VelmeTro.GUI {
             this.BorderStyle = BorderStyle.FixedSingle;
             this.Font = new Font("Arial", 8f, FontStyle.Regular);
             this.ForeColor = Color.Black;
+            // The designers of the pages that hold it give it a transparent background.
+            this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             this.BackColor = Color.White;
             // Colour used for the outer border ring so it blends into the parent. It is replaced
             // once a parent is set.

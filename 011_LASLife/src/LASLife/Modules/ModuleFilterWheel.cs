@@ -379,7 +379,9 @@ namespace LASLife.Modules
 
     // Column width splits the list width evenly across the data columns plus the row-header
     // column, e.g. 420 px wide and 3 columns gives (420-20)/4 = 100.
-    int columnWidth = (int)((m_FrameLabelFiltersList.Width-20)/(m_Grid.ColumnNumber+1));
+    // A list narrower than its margin (the module before its first layout) gives columns of no
+    // width, as a window of negative size has none.
+    int columnWidth = Math.Max(0, (int)((m_FrameLabelFiltersList.Width-20)/(m_Grid.ColumnNumber+1)));
     this.m_Grid.WidthCell = columnWidth;
     this.m_Grid.YHeaderWidth = columnWidth;
     // Resizes the frame a second time so its height fits the grid after the column widths are set.
