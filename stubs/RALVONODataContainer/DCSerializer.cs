@@ -29,6 +29,8 @@ namespace RALVONODataContainer
         Nodes.Add(Node);
       XmlWriterSettings Settings = new XmlWriterSettings();
       Settings.Encoding = new UTF8Encoding(false);
+      // No XML declaration: the callers put their own processing instructions before the root.
+      Settings.OmitXmlDeclaration = true;
       using (XmlWriter Writer = XmlWriter.Create(Stream, Settings))
       {
         Writer.WriteStartElement(FileTag);
