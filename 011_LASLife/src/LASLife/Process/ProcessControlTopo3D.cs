@@ -89,7 +89,6 @@ namespace LASLife.Process
             m_ProgressAdapter = new ProcessFilterProgressAdapter(m_3DProjFilter, m_ProcessControlTopo3DSubject.Progress);
 
             m_Observer = SubjectManager.CreateObserver("ProcessControlTopo3D");
-            m_Observer.UpdateEvent += new ObserverUpdateHandler(this.OnUpdateObserver);
             m_Observer.Register(m_ProcessControlTopo3DSubject.ProjectionFilterParameterSet);
             m_Observer.Register(ExpTreeSubjectNode.Instance.SelectedElementID);
 
@@ -117,6 +116,9 @@ namespace LASLife.Process
                 Initialize("ID_Process_Topo3D", m_ProcessControlTopo3DSubject, m_Module3Dtopo, false, false);
             else
                 Initialize("ID_Process_Lambda3D", m_ProcessControlTopo3DSubject, m_Module3Dtopo, false, false);
+            // Heard only from here on: the settings module sets its spin boxes while it is built,
+            // before this tool has its viewer.
+            m_Observer.UpdateEvent += new ObserverUpdateHandler(this.OnUpdateObserver);
 
             // Operational is set only after Initialize has created the viewer and button that
             // VerifyCurrentlySelectedImage lays out.
@@ -477,7 +479,8 @@ namespace LASLife.Process
         /// </summary>
         protected override void RearrangeChildControls()
         {
-            if (lmsButtonMinimizeMaximize.Text == "Restore")
+            // The button too is made only after the base Initialize has laid out the module.
+            if (lmsButtonMinimizeMaximize != null && lmsButtonMinimizeMaximize.Text == "Restore")
             {
                 m_Module3Dtopo.Minimized = true;
             }

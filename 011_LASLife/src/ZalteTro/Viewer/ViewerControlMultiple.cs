@@ -262,6 +262,8 @@ namespace LASLife.Viewer {
                         i);
                     currentDisplay.EventProxy.RegisterDecoratorWithEventSet(bigDisplayROIDecorator,
                         EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
+                    // It watches the display's subject, so it goes with the display.
+                    currentDisplay.EventProxy.AssumeOwnershipOf(bigDisplayROIDecorator);
 
                     //y linescan
                     DecoratorYSelection yDeco = new DecoratorYSelection(currentDisplay, m_ViewerSubject.CurrentImageID, HWServerConnection.ServerStateNode_Root.Instance.Confocal.YLineSelection.CurrentYLevel,
@@ -365,6 +367,7 @@ namespace LASLife.Viewer {
             // add decorator
             currentDisplay.EventProxy.RegisterDecoratorWithEventSet(bigDisplayROIDecorator,
                 EDecoratorEventSet.eMouse | EDecoratorEventSet.ePainting);
+            currentDisplay.EventProxy.AssumeOwnershipOf(bigDisplayROIDecorator);
 
             currentDisplay.EventProxy.RegisterDecoratorWithEventSet(partitionFocus,
                 EDecoratorEventSet.eMouse | EDecoratorEventSet.eFocus);
@@ -494,6 +497,7 @@ namespace LASLife.Viewer {
             DecoratorROI bigOverlayDisplayROIDecorator = new DecoratorROI(currentOverlayDisplay, m_ViewerSubject, displaySubject, -1);
             currentOverlayDisplay.EventProxy.RegisterDecoratorWithEventSet(bigOverlayDisplayROIDecorator,
                 EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
+            currentOverlayDisplay.EventProxy.AssumeOwnershipOf(bigOverlayDisplayROIDecorator);
 
             // create focus decorator
             DecoratorFocus overlayPartitionFocus = new DecoratorFocus(overlayPartitionZoom, m_PartitionList.Count, m_ViewerSubject.ActivePartitionIndex);
@@ -561,6 +565,7 @@ namespace LASLife.Viewer {
                         DecoratorROI filterPluginDisplayROIDecorator = new DecoratorROI(filterPluginDisplay, m_ViewerSubject, displaySubject);
                         filterPluginDisplay.EventProxy.RegisterDecoratorWithEventSet(filterPluginDisplayROIDecorator,
                             EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
+                        filterPluginDisplay.EventProxy.AssumeOwnershipOf(filterPluginDisplayROIDecorator);
 
                         // create focus decorator
                         DecoratorFocus filterPluginPartitionFocus = new DecoratorFocus(filterPluginPartition, m_PartitionList.Count + i, m_ViewerSubject.ActivePartitionIndex);

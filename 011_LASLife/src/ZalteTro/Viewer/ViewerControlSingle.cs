@@ -87,12 +87,13 @@ namespace LASLife.Viewer
 
       m_ViewerControl = new ViewerControl(m_ViewerSubject);
 
-      // Observers are registered first. The display area is then built before the frame, so
-      // m_Display and m_Partition exist and the display panel is the first child added to this
-      // control.
-      InitializeObservers();
+      // The display area is built before the frame, so m_Display and m_Partition exist and the
+      // display panel is the first child added to this control. The observers are registered
+      // last: an ortho slicer updates the subjects while it is built, before the frame's label
+      // exists.
       InitializeDisplayArea();
       InitializeViewerFrame();
+      InitializeObservers();
     }
 
     /// <summary>
