@@ -68,6 +68,8 @@ namespace LASLife.Process
             // This is hooked before any experiment tree module can be added from outside, so that
             // module gets the same 8 pixel inset layout.
             ContainerTreeView.ControlAdded += new ControlEventHandler(ContainerTreeView_ControlAdded);
+            // The page's own experiment tree, as the quantify tools have theirs.
+            ContainerTreeView.Controls.Add(new ModuleExperimentTree());
             this.tabPageTools.Controls.Add(this.ModuleProcessTree);
             //
             // ModuleProcessTree
