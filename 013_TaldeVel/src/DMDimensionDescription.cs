@@ -18,8 +18,6 @@ namespace TaldeVel
     /// <returns>The dimension tag</returns>
     public static string GetDimensionTagFor( EDimIdentifier DimensionID )
     {
-      // Indexes the table directly, so an ID outside the five table entries throws
-      // IndexOutOfRangeException.
       return DimensionTagList[ (int)DimensionID ];
     }
 
@@ -64,7 +62,16 @@ namespace TaldeVel
                                                           XmlTags.DCDimensionDescription.DTag_X,
                                                           XmlTags.DCDimensionDescription.DTag_Y,
                                                           XmlTags.DCDimensionDescription.DTag_Z,
-                                                          XmlTags.DCDimensionDescription.DTag_T
+                                                          XmlTags.DCDimensionDescription.DTag_T,
+                                                          XmlTags.DCDimensionDescription.DTag_Lambda,
+                                                          XmlTags.DCDimensionDescription.DTag_Rotation,
+                                                          XmlTags.DCDimensionDescription.DTag_XTSlices,
+                                                          XmlTags.DCDimensionDescription.DTag_TSlices,
+                                                          XmlTags.DCDimensionDescription.DTag_LambdaExcitation,
+                                                          XmlTags.DCDimensionDescription.DTag_Channel,
+                                                          XmlTags.DCDimensionDescription.DTag_Tile,
+                                                          XmlTags.DCDimensionDescription.DTag_Parameter,
+                                                          XmlTags.DCDimensionDescription.DTag_PmtWindow
                                                         };
 
     /// <summary> The dimension name tags that correspond to the standarized enumeration. </summary>
@@ -73,7 +80,16 @@ namespace TaldeVel
                                                                XmlTags.DCDimensionDescription.DNTag_X,
                                                                XmlTags.DCDimensionDescription.DNTag_Y,
                                                                XmlTags.DCDimensionDescription.DNTag_Z,
-                                                               XmlTags.DCDimensionDescription.DNTag_T
+                                                               XmlTags.DCDimensionDescription.DNTag_T,
+                                                               XmlTags.DCDimensionDescription.DNTag_Lambda,
+                                                               XmlTags.DCDimensionDescription.DNTag_Rotation,
+                                                               XmlTags.DCDimensionDescription.DNTag_XTSlices,
+                                                               XmlTags.DCDimensionDescription.DNTag_TSlices,
+                                                               XmlTags.DCDimensionDescription.DNTag_LambdaExcitation,
+                                                               XmlTags.DCDimensionDescription.DNTag_Channel,
+                                                               XmlTags.DCDimensionDescription.DNTag_Tile,
+                                                               XmlTags.DCDimensionDescription.DNTag_Parameter,
+                                                               XmlTags.DCDimensionDescription.DNTag_PmtWindow
                                                              };
 
     /// <summary> Property to access the dimension's unit. </summary>
