@@ -63,10 +63,15 @@ namespace ImageProcessing
 			GenerateOutputData();
 		}
 
+		/// <summary>
+		/// One parameter set per channel; a colour image has one per red, green, blue triple, as the
+		/// HSV tool gives it.
+		/// </summary>
 		protected override bool VerifyParameters()
 		{
 			return m_pInputImage != null && m_Parameters.ChannelParamsArray != null
-				&& m_Parameters.ChannelParamsArray.Length == m_pInputImage.GetImageDescription().NumberOfChannels;
+				&& m_Parameters.ChannelParamsArray.Length == m_pInputImage.GetImageDescription().NumberOfChannels
+					/ (m_pInputImage.GetImageDescription().IsRGBImage() ? 3 : 1);
 		}
 
 		/// <summary>

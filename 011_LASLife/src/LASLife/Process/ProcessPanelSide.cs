@@ -242,6 +242,8 @@ namespace LASLife.Process
 				nodes.Add(treeNodeAdjust);
 				treeNode = CreateProcessToolNode("ID_Process_Sharpness");
 				treeNodeAdjust.Nodes.Add(treeNode);	
+				treeNode = CreateProcessToolNode("ID_Process_HighPass");
+				treeNodeAdjust.Nodes.Add(treeNode);
 
 				// Phase is left out for type 1 in the full branch as well.
 				if( csType != 1 )
@@ -309,6 +311,8 @@ namespace LASLife.Process
 					treeNode.Text += " NO LICENSE!";
 				}
 				treeNodeSeg.Nodes.Add(treeNode);			
+				treeNode = CreateProcessToolNode("ID_Process_DistanceTransform");
+				treeNodeSeg.Nodes.Add(treeNode);
 		
 				TreeNode treeNodeVis = CreateProcessToolNode("ID_Process_Visualization");
 				nodes.Add(treeNodeVis);			

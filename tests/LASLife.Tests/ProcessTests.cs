@@ -1,0 +1,401 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using CommonDataStructures;
+using CommonDataStructures.License;
+using GUISubject;
+using ImageConversion;
+using ImageProcessing;
+using LASLife.GUI;
+using LASLife.Modules;
+using LASLife.Process;
+using SoftwarePatterns;
+using TaldeVel;
+using Xunit;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// What the process and quantify tests share: images made in the data container beside an
+  /// experiment of their own, the tree selection, the process panel's tools opened as the panel
+  /// opens them for a tree node, their buttons clicked, and the exceptions that reach the
+  /// program's message loop (they would show the program's error box).
+  /// </summary>
+  public static class ProcessTools
+  {
+    /// <summary> Exceptions that reached the message loop since the last Take. </summary>
+    private static readonly List<Exception> s_Errors = new List<Exception>();
+    private static bool s_bListening;
+
+    /// <summary> Makes sure the exceptions of the message loop are kept. </summary>
+    public static void Listen(LASLifeApp App)
+    {
+      if (s_bListening)
+        return;
+      s_bListening = true;
+      App.Run(delegate() { Application.ThreadException += delegate(object o, ThreadExceptionEventArgs e) { s_Errors.Add(e.Exception); }; });
+    }
+
+    /// <summary> The exceptions kept so far, as text; they are forgotten. </summary>
+    public static string TakeErrors()
+    {
+      string Text = string.Join("\n", s_Errors.ConvertAll(e => e.ToString()).ToArray());
+      s_Errors.Clear();
+      return Text;
+    }
+
+    private static DMDimensionDescription Dim(EDimIdentifier ID, int Count, ulong Stride)
+    {
+      DMDimensionDescription Dim = new DMDimensionDescription();
+      Dim.DimID = ID;
+      Dim.NumberOfElements = (ulong)Count;
+      Dim.Length = 1e-6 * (Count - 1);
+      Dim.Unit = "m";
+      Dim.MemoryIncrement = new DMMemoryIncrement(Stride, 0);
+      return Dim;
+    }
+
+    /// <summary>
+    /// A new experiment with one 8 bit image: x, y, the channels as planes (three are red, green
+    /// and blue), then the third dimension (z, or another one) when Depth > 0; Value(x, y, z, c).
+    /// </summary>
+    public static unsafe DMImage NewImage(string Name, int Width, int Height, int Depth, int Channels, Func<int, int, int, int, int> Value, EDimIdentifier Third = EDimIdentifier.eDim_z)
+    {
+      DMExperiment Experiment = DMExperiment.CreateNewExperiment(Name);
+      DMImageDescription Desc = new DMImageDescription();
+      ulong Plane = (ulong)(Width * Height);
+      Desc.AddDimDescription(Dim(EDimIdentifier.eDim_x, Width, 1), true);
+      Desc.AddDimDescription(Dim(EDimIdentifier.eDim_y, Height, (ulong)Width), true);
+      if (Depth > 0)
+        Desc.AddDimDescription(Dim(Third, Depth, Plane * (ulong)Channels), true);
+      for (int c = 0; c < Channels; ++c)
+      {
+        DMChannelDescription Chan = new DMChannelDescription();
+        Chan.DataType = EDataType.eInteger;
+        Chan.ChannelTag = (Channels == 3) ? new[] { EChannelTag.eChan_R, EChannelTag.eChan_G, EChannelTag.eChan_B }[c] : (c == 0) ? EChannelTag.eChan_G : EChannelTag.eChan_R;
+        Chan.Resolution = 8;
+        Chan.Max = 255;
+        Chan.NameOfMeasuredQuantity = "Intensity";
+        Chan.Unit = "";
+        Chan.LUTName = (c == 0) ? "Green" : "Red";
+        Chan.MemoryOffset = new DMMemoryIncrement(Plane * (ulong)c, 0);
+        Desc.AddChannelDescription(Chan, false);
+      }
+      DMImage Image = DMImage.CreateNewImage(Name, "", Desc, Desc.RequiredMemorySize, Experiment.ElementID);
+      MemoryAccess Access = Image.GetMemory(true);
+      byte* p = (byte*)Access.GetMemoryPtr();
+      for (int z = 0; z < Math.Max(1, Depth); ++z)
+        for (int c = 0; c < Channels; ++c)
+          for (int y = 0; y < Height; ++y)
+            for (int x = 0; x < Width; ++x)
+              p[(ulong)(z * Channels + c) * Plane + (ulong)(y * Width + x)] = (byte)Value(x, y, z, c);
+      Access.Dispose();
+      return Image;
+    }
+
+    /// <summary> Sample x, y of channel c in plane z, read through the image's own description. </summary>
+    public static unsafe int Pixel(IImage Image, int x, int y, int z = 0, int c = 0)
+    {
+      DMImageDescription Desc = Image.GetImageDescription();
+      DMChannelDescription Chan = Desc.GetChannelDescription(c);
+      ulong Offset = Chan.MemoryOffset.BytesInc
+        + (ulong)x * Desc.GetDimDescription(0).MemoryIncrement.BytesInc
+        + (ulong)y * Desc.GetDimDescription(1).MemoryIncrement.BytesInc;
+      if (z > 0)
+        Offset += (ulong)z * Desc.GetDimDescription(2).MemoryIncrement.BytesInc;
+      MemoryAccess Access = Image.GetMemory(false);
+      byte* p = (byte*)Access.GetMemoryPtr() + Offset;
+      int Value = (Chan.DataType == EDataType.eFloat) ? (int)*(float*)p : (Chan.Resolution > 8) ? *(ushort*)p : *p;
+      Access.Dispose();
+      return Value;
+    }
+
+    /// <summary> Selects the element in the experiment tree, as a click on its node does. </summary>
+    public static void Select(int ElementID)
+    {
+      ExpTreeSubjectNode.Instance.SelectedElementID.Set(ElementID);
+      SubjectManager.Update();
+    }
+
+    /// <summary> Chooses a workflow on the workflow bar. </summary>
+    public static void Workflow(EWorkflowBar Workflow)
+    {
+      GUISubjectNode.Instance.WorkflowBar.Set(Workflow);
+      SubjectManager.Update();
+    }
+
+    /// <summary> The process panel of the main window. </summary>
+    public static ProcessPanelMain Panel
+    {
+      get { return (ProcessPanelMain)GUIManager.Instance().GetRegisteredControl("ProcessPanelMain"); }
+    }
+
+    /// <summary> The tool the process panel shows. </summary>
+    public static ProcessControl Current
+    {
+      get { return (ProcessControl)typeof(ProcessPanelMain).GetField("m_CurrentProcessControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Panel); }
+    }
+
+    /// <summary>
+    /// Opens the tool of a process tree node in the process panel as the panel does for the node's
+    /// ID (the licence of the tree is behind this).
+    /// </summary>
+    public static T Open<T>(string ToolID) where T : ProcessControl
+    {
+      Workflow(EWorkflowBar.eWFB_Process);
+      typeof(ProcessPanelMain).GetMethod("SwitchToProcessControl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Panel, new object[] { ToolID });
+      SubjectManager.Update();
+      return (T)Current;
+    }
+
+    /// <summary> The subject node of the shown tool, with its parameter entries. </summary>
+    public static T Subject<T>() where T : ProcessControl.SubjectNode
+    {
+      return (T)ProcessControl.ProcessControlSubject;
+    }
+
+    /// <summary> Clicks a button of the tool's change buttons (m_ButtonApply, m_ButtonPreview, ...). </summary>
+    public static void Click(ProcessControl Tool, string Button)
+    {
+      Control Buttons = Find(Tool, typeof(ModuleChangeButtons));
+      Button b = (Button)typeof(ModuleChangeButtons).GetField(Button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Buttons);
+      Assert.True(b.Enabled, Button + " is not enabled");
+      b.PerformClick();
+    }
+
+    /// <summary> The first control of the type below Parent. </summary>
+    public static Control Find(Control Parent, Type Type)
+    {
+      foreach (Control Child in Parent.Controls)
+      {
+        if (Type.IsInstanceOfType(Child))
+          return Child;
+        Control Found = Find(Child, Type);
+        if (Found != null)
+          return Found;
+      }
+      return null;
+    }
+
+    /// <summary>
+    /// Selects Source, opens the tool, lets Setup set its parameters (as its settings module
+    /// does), clicks Apply and gives back the image it added beside Source.
+    /// </summary>
+    public static DMImage Apply(string ToolID, DMImage Source, Action Setup = null)
+    {
+      Select(Source.ElementID);
+      ProcessControl Tool = Open<ProcessControl>(ToolID);
+      Assert.NotNull(Tool);
+      if (Setup != null)
+        Setup();
+      SubjectManager.Update();
+      int Before = Results(Source).Count;
+      Click(Tool, "m_ButtonApply");
+      List<DMImage> After = Results(Source);
+      Assert.Equal(Before + 1, After.Count);
+      return After[After.Count - 1];
+    }
+
+    /// <summary> Width, height (and further dimension sizes) of an image. </summary>
+    public static string Size(IImage Image)
+    {
+      DMImageDescription Desc = Image.GetImageDescription();
+      string Text = "";
+      for (int d = 0; d < Desc.NumberOfDimensions; ++d)
+        Text += (d > 0 ? "x" : "") + Desc.GetDimDescription(d).NumberOfElements;
+      return Text + "/" + Desc.NumberOfChannels;
+    }
+
+    /// <summary> The images of the experiment of Source other than Source, in tree order. </summary>
+    public static List<DMImage> Results(DMImage Source)
+    {
+      List<DMImage> Images = new List<DMImage>();
+      DMObject Parent = Source.GetParentElement();
+      foreach (DMObjectChildInfo Info in Parent.GetChildrenInfo())
+      {
+        DMImage Image = DataManager.RetrieveImage(Info.ElementID);
+        if (Image != null && Image.ElementID != Source.ElementID)
+          Images.Add(Image);
+      }
+      return Images;
+    }
+  }
+
+  /// <summary>
+  /// The process workflow: the process tree behind its licence, and each tool of the process
+  /// panel created as the panel creates it for its tree node, applied to images made here.
+  /// </summary>
+  [Collection("Application")]
+  public class ProcessTests
+  {
+    private LASLifeApp m_App;
+
+    public ProcessTests(LASLifeApp App)
+    {
+      m_App = App;
+      ProcessTools.Listen(App);
+    }
+
+    [Fact]
+    public void LiteOffersAdjustColourWhichBrightensTheChosenChannel()
+    {
+      ArrayList Tags = new ArrayList();
+      DMImage Source = null;
+      m_App.Run(delegate()
+      {
+        Source = ProcessTools.NewImage("P2Colour", 8, 4, 0, 2, (x, y, z, c) => (c == 0) ? 40 + 2 * x : 100);
+        ProcessTools.Select(Source.ElementID);
+        // The workflow bar's Process: the Lite program shows Adjust Colour whatever is chosen.
+        ProcessTools.Workflow(EWorkflowBar.eWFB_Acquire);
+        ProcessTools.Workflow(EWorkflowBar.eWFB_Process);
+        foreach (System.Windows.Forms.TreeNode Group in (ArrayList)ProcessSubjectNode.Instance.ProcessTreeNodes.Get())
+          foreach (System.Windows.Forms.TreeNode Node in Group.Nodes)
+            if (Node.Tag != null)
+              Tags.Add(Node.Tag);
+        ProcessControlAdjustColour Tool = (ProcessControlAdjustColour)ProcessTools.Current;
+        ProcessControlAdjustColour.SubjectNode Subject = ProcessTools.Subject<ProcessControlAdjustColour.SubjectNode>();
+        AdjustColorsFilter.ParameterSet Params = Subject.AdjustColorsFilterParameterSet.Get();
+        Params.ChannelParamsArray[0].brightness = 40;
+        Subject.AdjustColorsFilterParameterSet.Set(Params);
+        SubjectManager.Update();
+        ProcessTools.Click(Tool, "m_ButtonApply");
+      });
+
+      Assert.Equal(new object[] { "ID_Process_AdjustColour" }, Tags.ToArray());
+      DMImage Result = m_App.Run(() => ProcessTools.Results(Source)[0]);
+      // 40 % of 255 added to the green channel, the red one as it was.
+      Assert.Equal(142, ProcessTools.Pixel(Result, 0, 0));
+      Assert.Equal(156, ProcessTools.Pixel(Result, 7, 3));
+      Assert.Equal(100, ProcessTools.Pixel(Result, 3, 1, 0, 1));
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void AdjustToolsSharpenPhaseColourBackgroundAndDenoise()
+    {
+      m_App.Run(delegate()
+      {
+        Func<int, int, int, int, int> Step = (x, y, z, c) => (x < 4) ? 30 : 120;
+        Func<int, int, int, int, int> Dot = (x, y, z, c) => (x == 3 && y == 2) ? 200 : 10;
+        DMImage Sharpened = ProcessTools.Apply("ID_Process_Sharpness", ProcessTools.NewImage("P2Sharpen", 8, 5, 0, 1, Step));
+        DMImage HighPassed = ProcessTools.Apply("ID_Process_HighPass", ProcessTools.NewImage("P2HighPass", 8, 5, 0, 1, Step));
+        DMImage Phased = ProcessTools.Apply("ID_Process_Phase", ProcessTools.NewImage("P2Phase", 8, 5, 0, 1, (x, y, z, c) => 10 * x), delegate()
+        {
+          PhaseCorrectionFilter.ParameterSet Params = ProcessTools.Subject<ProcessControlPhase.SubjectNode>().PhaseCorrectionFilterParameterSet.Get();
+          Params.Displacement = 2;
+          ProcessTools.Subject<ProcessControlPhase.SubjectNode>().PhaseCorrectionFilterParameterSet.Set(Params);
+        });
+        DMImage Coloured = ProcessTools.Apply("ID_Process_HSVColors", ProcessTools.NewImage("P2HSV", 4, 3, 0, 3, (x, y, z, c) => (c == 0) ? 200 : 0), delegate()
+        {
+          HSVColorsFilter.ParameterSet Params = ProcessTools.Subject<ProcessControlHSVColor.SubjectNode>().HSVColorsFilterParameterSet.Get();
+          Params.ChannelParamsArray[0].Hue = 120;
+          ProcessTools.Subject<ProcessControlHSVColor.SubjectNode>().HSVColorsFilterParameterSet.Set(Params);
+        });
+        DMImage Background = ProcessTools.Apply("ID_Process_Background", ProcessTools.NewImage("P2Background", 8, 5, 0, 1, Step), delegate()
+        {
+          BackgroundSubFilter.ParameterSet Params = ProcessTools.Subject<ProcessControlBackgroundSub.SubjectNode>().BackgroundSubFilterParameterSet.Get();
+          Params.ChannelParamsArray[0].threshold = 25;
+          ProcessTools.Subject<ProcessControlBackgroundSub.SubjectNode>().BackgroundSubFilterParameterSet.Set(Params);
+        });
+        DMImage Baseline = ProcessTools.Apply("ID_Process_Baseline", ProcessTools.NewImage("P2Baseline", 8, 5, 0, 1, Step));
+        DMImage Median = ProcessTools.Apply("ID_Process_Median", ProcessTools.NewImage("P2Median", 8, 5, 0, 1, Dot));
+        DMImage Blurred = ProcessTools.Apply("ID_Process_Blur", ProcessTools.NewImage("P2Blur", 8, 5, 0, 1, Dot));
+        Func<DMImage, int, int, int> P = (i, x, y) => ProcessTools.Pixel(i, x, y);
+        // Sharpening (weight 2) overshoots both sides of the step 30 | 120, high pass keeps the edge.
+        Assert.Equal(new[] { 0, 180, 30, 0 }, new[] { P(Sharpened, 3, 2), P(Sharpened, 4, 2), P(HighPassed, 4, 2), P(HighPassed, 6, 2) });
+        // Every second line moved by the displacement.
+        Assert.Equal(new[] { 30, 50 }, new[] { P(Phased, 3, 0), P(Phased, 3, 1) });
+        // Red turned by 120 degrees is green.
+        Assert.Equal(new[] { 0, 200, 0 }, new[] { ProcessTools.Pixel(Coloured, 0, 0, 0, 0), ProcessTools.Pixel(Coloured, 0, 0, 0, 1), ProcessTools.Pixel(Coloured, 0, 0, 0, 2) });
+        // Background threshold 25 and the baseline (the minimum 30) taken off.
+        Assert.Equal(new[] { 5, 95, 0, 90 }, new[] { P(Background, 0, 0), P(Background, 5, 0), P(Baseline, 0, 0), P(Baseline, 5, 0) });
+        // The median drops the dot, the blur spreads it over its 3 x 3 neighbours: (200 + 8 * 10) / 9.
+        Assert.Equal(new[] { 10, 31, 31, 10 }, new[] { P(Median, 3, 2), P(Blurred, 3, 2), P(Blurred, 2, 1), P(Blurred, 0, 0) });
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void EditToolsCombineMergeShadeAndMosaic()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage First = ProcessTools.NewImage("P1Combine", 4, 3, 0, 1, (x, y, z, c) => 50 + x);
+        DMImage Second = ProcessTools.NewImage("P1Second", 4, 3, 0, 1, (x, y, z, c) => 20);
+        DMImage Combined = ProcessTools.Apply("ID_Process_Combine", First, delegate()
+        {
+          ProcessTools.Subject<ProcessControlCombine.SubjectNode>().FirstImageID.Set(First.ElementID);
+          ProcessTools.Subject<ProcessControlCombine.SubjectNode>().SecondImageID.Set(Second.ElementID);
+        });
+        DMImage Merged = ProcessTools.Apply("ID_Process_Merge", First, delegate()
+        {
+          MergeFilter.ParameterSet Params = new MergeFilter.ParameterSet();
+          Params.ChannelMerge = true;
+          ProcessTools.Subject<ProcessControlMerge.SubjectNode>().MergeParameters.Set(Params);
+          ProcessTools.Subject<ProcessControlMerge.SubjectNode>().FirstImageID.Set(First.ElementID);
+          ProcessTools.Subject<ProcessControlMerge.SubjectNode>().SecondImageID.Set(Second.ElementID);
+        });
+        DMImage Reference = ProcessTools.NewImage("P1Reference", 4, 3, 0, 1, (x, y, z, c) => (x < 2) ? 100 : 200);
+        DMImage Shaded = ProcessTools.Apply("ID_Process_Shading", First, delegate()
+        {
+          ProcessTools.Subject<ProcessControlShading.SubjectNode>().FirstImageID.Set(First.ElementID);
+          ProcessTools.Subject<ProcessControlShading.SubjectNode>().SecondImageID.Set(Reference.ElementID);
+        });
+        DMImage Tiles = ProcessTools.NewImage("P1Tiles", 4, 3, 4, 1, (x, y, z, c) => 10 * z + x, EDimIdentifier.eDim_tile);
+        DMImage Mosaic = ProcessTools.Apply("ID_Process_MosaicMerge", Tiles);
+
+        // First minus second.
+        Assert.Equal("4x3/1", ProcessTools.Size(Combined));
+        Assert.Equal(31, ProcessTools.Pixel(Combined, 1, 0));
+        // The second image's channel after the first's.
+        Assert.Equal("4x3/2", ProcessTools.Size(Merged));
+        Assert.Equal(new[] { 51, 20 }, new[] { ProcessTools.Pixel(Merged, 1, 0), ProcessTools.Pixel(Merged, 1, 0, 0, 1) });
+        // Divided by the reference, scaled by its mean (150): 50 * 150 / 100, 53 * 150 / 200.
+        Assert.Equal(new[] { 75, 40 }, new[] { ProcessTools.Pixel(Shaded, 0, 0), ProcessTools.Pixel(Shaded, 3, 0) });
+        // Four tiles in a 2 x 2 grid; the last tile at the bottom right.
+        Assert.Equal("8x6/1", ProcessTools.Size(Mosaic));
+        Assert.Equal(31, ProcessTools.Pixel(Mosaic, 5, 4));
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void EditToolsCropResizeAndAlign()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Source = ProcessTools.NewImage("P1Edit", 8, 6, 0, 2, (x, y, z, c) => (c == 0) ? 10 * x + y : 200);
+        DMImage Cropped = ProcessTools.Apply("ID_Process_CropTool", Source, delegate()
+        {
+          CropTool.ParameterSet Params = (CropTool.ParameterSet)ProcessTools.Subject<ProcessControlCrop.SubjectNode>().CropParameterSet.Get().Clone();
+          Params.StartDim[0] = 3; Params.StopDim[0] = 6;
+          Params.StartDim[1] = 2; Params.StopDim[1] = 4;
+          ProcessTools.Subject<ProcessControlCrop.SubjectNode>().CropParameterSet.Set(Params);
+        });
+        DMImage Resized = ProcessTools.Apply("ID_Process_ResizeTool", Source, delegate()
+        {
+          ResizeTool.ParameterSet Params = (ResizeTool.ParameterSet)ProcessTools.Subject<ProcessControlResize.SubjectNode>().ResizeParameterSet.Get().Clone();
+          Params.NewWidth = 4; Params.NewHeight = 3;
+          ProcessTools.Subject<ProcessControlResize.SubjectNode>().ResizeParameterSet.Set(Params);
+        });
+        DMImage Aligned = ProcessTools.Apply("ID_Process_ImageAlignment", Source, delegate()
+        {
+          ImageAlignmentFilter.ParameterSet Params = ProcessTools.Subject<ProcessControlImageAlignment.SubjectNode>().ImageAlignmentFilterParameterSet.Get();
+          Params.ChannelParamsArray[1].PixelShiftX = 2;
+          ProcessTools.Subject<ProcessControlImageAlignment.SubjectNode>().ImageAlignmentFilterParameterSet.Set(Params);
+        });
+
+        Assert.Equal("4x3/2", ProcessTools.Size(Cropped));
+        Assert.Equal(21, ProcessTools.Pixel(Cropped, 0, 0));
+        Assert.Equal("4x3/2", ProcessTools.Size(Resized));
+        // Channel 1 moved 2 pixels to the right; the alignment crops the borders the shift left.
+        Assert.Equal("6x5/2", ProcessTools.Size(Aligned));
+        Assert.Equal(new[] { 10, 0, 200 }, new[] { ProcessTools.Pixel(Aligned, 0, 0), ProcessTools.Pixel(Aligned, 0, 0, 0, 1), ProcessTools.Pixel(Aligned, 1, 0, 0, 1) });
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+  }
+}
