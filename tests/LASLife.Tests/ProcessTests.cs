@@ -47,12 +47,12 @@ namespace LASLife.Tests
       return Text;
     }
 
-    private static DMDimensionDescription Dim(EDimIdentifier ID, int Count, ulong Stride)
+    private static DMDimensionDescription Dim(EDimIdentifier ID, int Count, ulong Stride, double Spacing)
     {
       DMDimensionDescription Dim = new DMDimensionDescription();
       Dim.DimID = ID;
       Dim.NumberOfElements = (ulong)Count;
-      Dim.Length = 1e-6 * (Count - 1);
+      Dim.Length = Spacing * (Count - 1);
       Dim.Unit = "m";
       Dim.MemoryIncrement = new DMMemoryIncrement(Stride, 0);
       return Dim;
@@ -61,16 +61,17 @@ namespace LASLife.Tests
     /// <summary>
     /// A new experiment with one 8 bit image: x, y, the channels as planes (three are red, green
     /// and blue), then the third dimension (z, or another one) when Depth > 0; Value(x, y, z, c).
+    /// Voxels are Spacing (1 micrometre) apart.
     /// </summary>
-    public static unsafe DMImage NewImage(string Name, int Width, int Height, int Depth, int Channels, Func<int, int, int, int, int> Value, EDimIdentifier Third = EDimIdentifier.eDim_z)
+    public static unsafe DMImage NewImage(string Name, int Width, int Height, int Depth, int Channels, Func<int, int, int, int, int> Value, EDimIdentifier Third = EDimIdentifier.eDim_z, double Spacing = 1e-6)
     {
       DMExperiment Experiment = DMExperiment.CreateNewExperiment(Name);
       DMImageDescription Desc = new DMImageDescription();
       ulong Plane = (ulong)(Width * Height);
-      Desc.AddDimDescription(Dim(EDimIdentifier.eDim_x, Width, 1), true);
-      Desc.AddDimDescription(Dim(EDimIdentifier.eDim_y, Height, (ulong)Width), true);
+      Desc.AddDimDescription(Dim(EDimIdentifier.eDim_x, Width, 1, Spacing), true);
+      Desc.AddDimDescription(Dim(EDimIdentifier.eDim_y, Height, (ulong)Width, Spacing), true);
       if (Depth > 0)
-        Desc.AddDimDescription(Dim(Third, Depth, Plane * (ulong)Channels), true);
+        Desc.AddDimDescription(Dim(Third, Depth, Plane * (ulong)Channels, Spacing), true);
       for (int c = 0; c < Channels; ++c)
       {
         DMChannelDescription Chan = new DMChannelDescription();
@@ -157,6 +158,13 @@ namespace LASLife.Tests
       return (T)ProcessControl.ProcessControlSubject;
     }
 
+    /// <summary> A parameter entry of the shown tool's subject node, by field name. </summary>
+    public static ITSubjectEntry<T> Entry<T>(string Field)
+    {
+      object Subject = ProcessControl.ProcessControlSubject;
+      return (ITSubjectEntry<T>)Subject.GetType().GetField(Field).GetValue(Subject);
+    }
+
     /// <summary> Clicks a button of the tool's change buttons (m_ButtonApply, m_ButtonPreview, ...). </summary>
     public static void Click(ProcessControl Tool, string Button)
     {
@@ -197,6 +205,32 @@ namespace LASLife.Tests
       List<DMImage> After = Results(Source);
       Assert.Equal(Before + 1, After.Count);
       return After[After.Count - 1];
+    }
+
+    /// <summary>
+    /// The result the tool computes from its input with its parameters (what Preview and Apply
+    /// store), for a tool whose own licence check keeps both buttons off.
+    /// </summary>
+    public static DMImage Compute(ProcessControl Tool)
+    {
+      return (DMImage)Tool.GetType().GetMethod("CreateTempResultImage", BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(Tool, null);
+    }
+
+    /// <summary> The recorded hardware settings of a scan with a 63x/1.40 oil objective. </summary>
+    public class HardwareSetting : DMAttachment
+    {
+      public override string Name { get { return "HardwareSetting"; } }
+      public override string Application { get { return "LAS AF"; } }
+      public override System.Xml.XmlElement ToXML()
+      {
+        System.Xml.XmlDocument Document = new System.Xml.XmlDocument();
+        Document.LoadXml("<Attachment Name='HardwareSetting' Application='LAS AF'><ScannerSetting/><FilterSetting>"
+          + "<FilterSettingRecord ObjectName='HCX PL APO 63x/1.40 OIL' ClassName='CObjective' Attribute='NumericalAperture' Description='' Data='0' Variant='1.4' VariantType='5'/>"
+          + "<FilterSettingRecord ObjectName='HCX PL APO 63x/1.40 OIL' ClassName='CObjective' Attribute='RefractionIndex' Description='' Data='0' Variant='1.518' VariantType='5'/>"
+          + "</FilterSetting></Attachment>");
+        return Document.DocumentElement;
+      }
+      public override bool InitializeFromXML(System.Xml.XmlElement Node) { return true; }
     }
 
     /// <summary> Width, height (and further dimension sizes) of an image. </summary>
@@ -314,6 +348,60 @@ namespace LASLife.Tests
         Assert.Equal(new[] { 5, 95, 0, 90 }, new[] { P(Background, 0, 0), P(Background, 5, 0), P(Baseline, 0, 0), P(Baseline, 5, 0) });
         // The median drops the dot, the blur spreads it over its 3 x 3 neighbours: (200 + 8 * 10) / 9.
         Assert.Equal(new[] { 10, 31, 31, 10 }, new[] { P(Median, 3, 2), P(Blurred, 3, 2), P(Blurred, 2, 1), P(Blurred, 0, 0) });
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void DeconvolutionAndPointSpreadFunctions()
+    {
+      m_App.Run(delegate()
+      {
+        // A point blurred over its neighbours, in a stack of three slices.
+        Func<int, int, int, int, int> Spot = (x, y, z, c) => (z != 1) ? 20 : (x == 4 && y == 4) ? 200 : (Math.Abs(x - 4) <= 1 && Math.Abs(y - 4) <= 1) ? 100 : 20;
+        DMImage Blurred = ProcessTools.NewImage("P3Deconv", 9, 9, 3, 1, Spot);
+        DMImage Psf = ProcessTools.NewImage("P3Psf", 9, 9, 3, 1, Spot);
+        DMImage Deconvolved = ProcessTools.Apply("ID_Process_Deconv", Blurred, delegate()
+        {
+          ProcessTools.Subject<ProcessControlDeconv.SubjectNode>().FirstImageID.Set(Blurred.ElementID);
+          ProcessTools.Subject<ProcessControlDeconv.SubjectNode>().SecondImageID.Set(Psf.ElementID);
+        });
+        DMImage Sted = ProcessTools.Apply("ID_STED_PSF_Generate", Blurred);
+        DMImage FourPi = ProcessTools.Apply("ID_Process_4PIDeconv", Blurred, delegate()
+        {
+          ProcessTools.Entry<double>("m_ISERatio1").Set(50);
+          ProcessTools.Entry<int>("m_ISEDistance1").Set(1);
+        });
+        Blurred = ProcessTools.NewImage("P3Fine", 16, 16, 3, 1, Spot, EDimIdentifier.eDim_z, 0.05e-6);
+        Blurred.SetAttachment(new ProcessTools.HardwareSetting(), true);
+        DMImage Generated = ProcessTools.Apply("ID_Deblur_PSF_Generate", Blurred, delegate()
+        {
+          PSFGenerator.ParameterSet Params = ProcessTools.Subject<ProcessControlPSFGenerator.SubjectNode>().PSFGeneratorParameterSet.Get();
+          Params.Width = 16;
+          ProcessTools.Subject<ProcessControlPSFGenerator.SubjectNode>().PSFGeneratorParameterSet.Set(Params);
+        });
+        ProcessTools.Select(Blurred.ElementID);
+        ProcessControl Deblur2D = ProcessTools.Open<ProcessControl>("ID_Deconvolution2D");
+        bool bOperational2D = Deblur2D.Operational;
+        DMImage Deblurred2D = ProcessTools.Compute(Deblur2D);
+        ProcessControl Deblur3D = ProcessTools.Open<ProcessControl>("ID_Deblur");
+        bool bOperational3D = Deblur3D.Operational;
+        DMImage Deblurred3D = ProcessTools.Compute(Deblur3D);
+        Func<IImage, int[]> Spots = i => new[] { ProcessTools.Pixel(i, 4, 4, 1), ProcessTools.Pixel(i, 3, 4, 1), ProcessTools.Pixel(i, 0, 0, 1) };
+        // With the spot as its own PSF the point comes up (200 to full scale) and the background
+        // goes down.
+        Assert.Equal(new[] { 255, 165, 16 }, Spots(Deconvolved));
+        // A STED PSF narrower than a pixel, and the 4Pi side lobes taken off the stack.
+        Assert.Equal(new[] { 255, 0, 0 }, new[] { ProcessTools.Pixel(Sted, 4, 4), ProcessTools.Pixel(Sted, 3, 4), ProcessTools.Pixel(Sted, 0, 0) });
+        Assert.Equal(new[] { 100, 50, 10 }, Spots(FourPi));
+        // The generated PSF is brightest in its centre and fainter out of focus and to the side.
+        Assert.Equal("16x16x3/1", ProcessTools.Size(Generated));
+        Assert.Equal(new[] { 255, 206, 165 }, new[] { ProcessTools.Pixel(Generated, 8, 8, 1), ProcessTools.Pixel(Generated, 8, 8, 0), ProcessTools.Pixel(Generated, 10, 8, 1) });
+        // Both deblur tools stop at their licence; behind it they sharpen the spot.
+        Assert.False(bOperational2D);
+        Assert.False(bOperational3D);
+        Assert.Equal(new[] { 255, 134, 20 }, Spots(Deblurred2D));
+        Assert.Equal(new[] { 255, 136, 20 }, Spots(Deblurred3D));
       });
       Assert.Equal("", ProcessTools.TakeErrors());
     }
