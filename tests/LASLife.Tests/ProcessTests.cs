@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -402,6 +403,47 @@ namespace LASLife.Tests
         Assert.False(bOperational3D);
         Assert.Equal(new[] { 255, 134, 20 }, Spots(Deblurred2D));
         Assert.Equal(new[] { 255, 136, 20 }, Spots(Deblurred3D));
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void SegmentationToolsThresholdMorphologySeedingAndDistance()
+    {
+      m_App.Run(delegate()
+      {
+        // A 3 x 3 square of 150 on 20.
+        Func<int, int, int, int, int> Square = (x, y, z, c) => (x >= 2 && x <= 4 && y >= 2 && y <= 4) ? 150 : 0;
+        DMImage Thresholded = ProcessTools.Apply("ID_Process_Thresholding", ProcessTools.NewImage("P4Threshold", 7, 7, 0, 1, Square), delegate()
+        {
+          ThresholdFilter.ParameterSet Params = ProcessTools.Subject<ProcessControlThreshold.SubjectNode>().ThresholdFilterParameterSet.Get();
+          Params.ThresholdArray[0].Lower = 100;
+          Params.ThresholdArray[0].Binary = true;
+          ProcessTools.Subject<ProcessControlThreshold.SubjectNode>().ThresholdFilterParameterSet.Set(Params);
+        });
+        DMImage Dilated = ProcessTools.Apply("ID_Process_Morphological_Filters", ProcessTools.NewImage("P4Morph", 7, 7, 0, 1, Square), delegate()
+        {
+          ProcessTools.Subject<ProcessControlMorphFilters.SubjectNode>().RequiredFilter.Set((int)EMorphTransformationType.Dilate);
+        });
+        DMImage Distance = ProcessTools.Apply("ID_Process_DistanceTransform", ProcessTools.NewImage("P4Distance", 7, 7, 0, 1, Square));
+        DMImage Stack = ProcessTools.NewImage("P4Seeding", 7, 7, 2, 1, (x, y, z, c) => (x == 6) ? 150 : Square(x, y, z, c));
+        ProcessTools.Select(Stack.ElementID);
+        ProcessControl Seeding = ProcessTools.Open<ProcessControl>("ID_Process_Seeding");
+        bool bOperational = Seeding.Operational;
+        SeedingFilter.ParameterSet Seed = ProcessTools.Entry<SeedingFilter.ParameterSet>("SeedingFilterParameterSet").Get();
+        Seed.SeedingPoint.X = 3; Seed.SeedingPoint.Y = 3; Seed.LowerThreshold = 100; Seed.UpperThreshold = 255;
+        ProcessTools.Entry<SeedingFilter.ParameterSet>("SeedingFilterParameterSet").Set(Seed);
+        SubjectManager.Update();
+        DMImage Seeded = ProcessTools.Compute(Seeding);
+        Func<IImage, int[]> Row = i => new[] { 0, 1, 2, 3, 4, 5, 6 }.Select(x => ProcessTools.Pixel(i, x, 3)).ToArray();
+        // In range made full scale (still so after the tools that came later); the square one
+        // pixel wider; each square pixel's distance to the background.
+        Assert.Equal(new[] { 0, 0, 255, 255, 255, 0, 0 }, Row(Thresholded));
+        Assert.Equal(new[] { 0, 150, 150, 150, 150, 150, 0 }, Row(Dilated));
+        Assert.Equal(new[] { 0, 0, 1, 2, 1, 0, 0 }, Row(Distance));
+        // Seeding stops at its licence; behind it only the region connected to the seed stays.
+        Assert.False(bOperational);
+        Assert.Equal(new[] { 0, 0, 150, 150, 150, 0, 0 }, Row(Seeded));
       });
       Assert.Equal("", ProcessTools.TakeErrors());
     }

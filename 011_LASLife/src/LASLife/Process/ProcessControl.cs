@@ -250,9 +250,15 @@ namespace LASLife.Process
 			{
 				return null;
 			}
+			// A tool's filter may also run the live preview of its viewer; it goes back to the
+			// preview's images afterwards, so that the next preview does not write into the result.
+			IImage previewInput = filter.InputImage;
+			IImage previewOutput = filter.OutputImage;
 			filter.InputImage = inputImage;
 			filter.GenerateOutputData();
 			DMImage outputImage = filter.OutputImage as DMImage;
+			filter.InputImage = previewInput;
+			filter.OutputImage = previewOutput;
 			if (outputImage != null && filter.StopExecution)
 			{
 				// A cancelled run leaves only a partial image.
