@@ -64,15 +64,25 @@ namespace LASLife.Tests
     /// and blue), then the third dimension (z, or another one) when Depth > 0; Value(x, y, z, c).
     /// Voxels are Spacing (1 micrometre) apart.
     /// </summary>
-    public static unsafe DMImage NewImage(string Name, int Width, int Height, int Depth, int Channels, Func<int, int, int, int, int> Value, EDimIdentifier Third = EDimIdentifier.eDim_z, double Spacing = 1e-6)
+    public static DMImage NewImage(string Name, int Width, int Height, int Depth, int Channels, Func<int, int, int, int, int> Value, EDimIdentifier Third = EDimIdentifier.eDim_z, double Spacing = 1e-6)
     {
-      DMExperiment Experiment = DMExperiment.CreateNewExperiment(Name);
+      return NewImage(DMExperiment.CreateNewExperiment(Name).ElementID, Name, Width, Height, Depth, 0, Channels, Value, Third, EDimIdentifier.eDim_void, Spacing);
+    }
+
+    /// <summary>
+    /// Like NewImage, in the element ParentID, with a fourth dimension when Depth4 > 0; z of Value
+    /// then counts the planes of both (third first).
+    /// </summary>
+    public static unsafe DMImage NewImage(int ParentID, string Name, int Width, int Height, int Depth, int Depth4, int Channels, Func<int, int, int, int, int> Value, EDimIdentifier Third, EDimIdentifier Fourth, double Spacing = 1e-6)
+    {
       DMImageDescription Desc = new DMImageDescription();
       ulong Plane = (ulong)(Width * Height);
       Desc.AddDimDescription(Dim(EDimIdentifier.eDim_x, Width, 1, Spacing), true);
       Desc.AddDimDescription(Dim(EDimIdentifier.eDim_y, Height, (ulong)Width, Spacing), true);
       if (Depth > 0)
         Desc.AddDimDescription(Dim(Third, Depth, Plane * (ulong)Channels, Spacing), true);
+      if (Depth4 > 0)
+        Desc.AddDimDescription(Dim(Fourth, Depth4, Plane * (ulong)(Channels * Depth), Spacing), true);
       for (int c = 0; c < Channels; ++c)
       {
         DMChannelDescription Chan = new DMChannelDescription();
@@ -86,10 +96,10 @@ namespace LASLife.Tests
         Chan.MemoryOffset = new DMMemoryIncrement(Plane * (ulong)c, 0);
         Desc.AddChannelDescription(Chan, false);
       }
-      DMImage Image = DMImage.CreateNewImage(Name, "", Desc, Desc.RequiredMemorySize, Experiment.ElementID);
+      DMImage Image = DMImage.CreateNewImage(Name, "", Desc, Desc.RequiredMemorySize, ParentID);
       MemoryAccess Access = Image.GetMemory(true);
       byte* p = (byte*)Access.GetMemoryPtr();
-      for (int z = 0; z < Math.Max(1, Depth); ++z)
+      for (int z = 0; z < Math.Max(1, Depth) * Math.Max(1, Depth4); ++z)
         for (int c = 0; c < Channels; ++c)
           for (int y = 0; y < Height; ++y)
             for (int x = 0; x < Width; ++x)
@@ -444,6 +454,65 @@ namespace LASLife.Tests
         // Seeding stops at its licence; behind it only the region connected to the seed stays.
         Assert.False(bOperational);
         Assert.Equal(new[] { 0, 0, 150, 150, 150, 0, 0 }, Row(Seeded));
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void VisualizationToolsProjectionTopographyAndContourPlot()
+    {
+      m_App.Run(delegate()
+      {
+        // Three slices; the brightest slice of each pixel is x % 3.
+        Func<int, int, int, int, int> Stack = (x, y, z, c) => (z == x % 3) ? 100 + 10 * x : 20;
+        DMImage Source = ProcessTools.NewImage("P5Stack", 6, 4, 3, 1, Stack);
+        ProcessTools.Select(Source.ElementID);
+        ProcessControl Projection = ProcessTools.Open<ProcessControl>("ID_Process_3DProjection");
+        bool bProjection = Projection.Operational;
+        ProjectionFilter.ParameterSet Projecting = (ProjectionFilter.ParameterSet)ProcessTools.Entry<ProjectionFilter.ParameterSet>("ProjectionFilterParameterSet").Get().Clone();
+        Projecting.SliceThickness = 1.0;
+        ProcessTools.Entry<ProjectionFilter.ParameterSet>("ProjectionFilterParameterSet").Set(Projecting);
+        DMImage Projected = ProcessTools.Compute(Projection);
+        DMImage Topography = ProcessTools.Apply("ID_Process_TopoFilter", Source, delegate()
+        {
+          TopoFilter.ParameterSet Params = ProcessTools.Entry<TopoFilter.ParameterSet>("TopoParameters").Get();
+          Params.Threshold = 50;
+          ProcessTools.Entry<TopoFilter.ParameterSet>("TopoParameters").Set(Params);
+        });
+        DMImage Plane = ProcessTools.NewImage("P5Surface", 6, 4, 0, 1, (x, y, z, c) => 40 * x);
+        ProcessTools.Select(Plane.ElementID);
+        ProcessControlTopo3D Surface = ProcessTools.Open<ProcessControlTopo3D>("ID_Process_Topo3D");
+        bool bSurface = Surface.Operational;
+        DMImage Snapshot = ProcessTools.Compute(Surface);
+        // An excitation-emission scan: two images of 2 x 2 emission and excitation bands.
+        DMExperiment Experiment = DMExperiment.CreateNewExperiment("P5Contour");
+        DMCollection Scan = DMCollection.CreateNewCollection("P5Scan", DMObject.EDMObjectChildTypeTest.eDMCTTAcceptAll);
+        Experiment.AddChild(Scan);
+        ProcessTools.NewImage(Scan.ElementID, "Ex1", 4, 4, 2, 2, 1, (x, y, z, c) => 10 + 10 * z, EDimIdentifier.eDim_lambda, EDimIdentifier.eDim_lambda_excitation, 100e-9);
+        ProcessTools.NewImage(Scan.ElementID, "Ex2", 4, 4, 2, 2, 1, (x, y, z, c) => 100, EDimIdentifier.eDim_lambda, EDimIdentifier.eDim_lambda_excitation, 200e-9);
+        ProcessTools.Select(Scan.ElementID);
+        ProcessControl Contour = ProcessTools.Open<ProcessControl>("ID_Process_ContourPlot");
+        ProcessTools.Click(Contour, "m_ButtonApply");
+        List<DMImage> Plots = new List<DMImage>();
+        // The scan is no image, so the plot goes into a new experiment, the last one.
+        ArrayList Experiments = DataManager.GetElement(1).GetChildren();
+        foreach (DMObjectChildInfo Info in ((DMObject)Experiments[Experiments.Count - 1]).GetChildrenInfo())
+          if (DataManager.RetrieveImage(Info.ElementID) != null)
+            Plots.Add(DataManager.RetrieveImage(Info.ElementID));
+        DMImage Plot = Plots[0];
+        Func<IImage, int[]> Row = i => new[] { 0, 1, 2, 5 }.Select(x => ProcessTools.Pixel(i, x, 0)).ToArray();
+        // Projection and the 3D surface stop at their licence; behind it the brightest slice of
+        // each pixel, and a picture of the surface viewer.
+        Assert.False(bProjection);
+        Assert.Equal(new[] { 100, 110, 120, 150 }, Row(Projected));
+        Assert.False(bSurface);
+        Assert.Equal(3, Snapshot.GetImageDescription().NumberOfChannels);
+        // The height is the slice (0, 1, 2) of the first sample above the threshold, as grey.
+        Assert.Equal(new[] { 0, 128, 255, 255 }, Row(Topography));
+        // Excitation (rows, longest first) against emission: the 2 x 2 bands of 100 nm of the
+        // first image, the second image's (200 nm apart) where they meet.
+        Assert.Equal("201x201/1", ProcessTools.Size(Plot));
+        Assert.Equal(new[] { 100, 30, 40 }, new[] { ProcessTools.Pixel(Plot, 0, 0), ProcessTools.Pixel(Plot, 0, 100), ProcessTools.Pixel(Plot, 100, 100) });
       });
       Assert.Equal("", ProcessTools.TakeErrors());
     }

@@ -265,6 +265,13 @@ namespace LASLife.Viewer {
 		//For snapshot support
 		#region Snapshot support, required by IViewerSnapshootable Interface
 		public Bitmap Snapshot() {
+			// Without Win32 the window's pixels are copied from the screen.
+			if (!VelmeTro.Win32.WindowsAPI.IsWin32) {
+				Bitmap screen = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
+				using (Graphics graphics = Graphics.FromImage(screen))
+					graphics.CopyFromScreen(PointToScreen(Point.Empty), Point.Empty, screen.Size);
+				return screen;
+			}
 			// The window DC covers the whole window including any non-client area, matching the
 			// size from GetWindowRect.
 			IntPtr hDesk = User32.GetWindowDC(this.Handle);
