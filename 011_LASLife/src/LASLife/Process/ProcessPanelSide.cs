@@ -68,6 +68,8 @@ namespace LASLife.Process
             // This is hooked before any experiment tree module can be added from outside, so that
             // module gets the same 8 pixel inset layout.
             ContainerTreeView.ControlAdded += new ControlEventHandler(ContainerTreeView_ControlAdded);
+            // The page's own experiment tree, as the quantify tools have theirs.
+            ContainerTreeView.Controls.Add(new ModuleExperimentTree());
             this.tabPageTools.Controls.Add(this.ModuleProcessTree);
             //
             // ModuleProcessTree
@@ -240,6 +242,8 @@ namespace LASLife.Process
 				nodes.Add(treeNodeAdjust);
 				treeNode = CreateProcessToolNode("ID_Process_Sharpness");
 				treeNodeAdjust.Nodes.Add(treeNode);	
+				treeNode = CreateProcessToolNode("ID_Process_HighPass");
+				treeNodeAdjust.Nodes.Add(treeNode);
 
 				// Phase is left out for type 1 in the full branch as well.
 				if( csType != 1 )
@@ -307,6 +311,8 @@ namespace LASLife.Process
 					treeNode.Text += " NO LICENSE!";
 				}
 				treeNodeSeg.Nodes.Add(treeNode);			
+				treeNode = CreateProcessToolNode("ID_Process_DistanceTransform");
+				treeNodeSeg.Nodes.Add(treeNode);
 		
 				TreeNode treeNodeVis = CreateProcessToolNode("ID_Process_Visualization");
 				nodes.Add(treeNodeVis);			
