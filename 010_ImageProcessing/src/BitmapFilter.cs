@@ -114,11 +114,12 @@ namespace ImageProcessing
 
 		/// <summary>
 		/// Draws into the part target of the bitmap; bitmap pixel (u, v) shows plane pixel
-		/// ((u + offsetX) * scaleX, (v + offsetY) * scaleY), limited to the part source of the plane.
+		/// (source.X + offsetX + (u - target.X) * scaleX, source.Y + offsetY + (v - target.Y) * scaleY),
+		/// limited to the part source of the plane.
 		/// </summary>
 		public void RenderBitmap(Rectangle source, Bitmap bitmap, Rectangle target, double scaleX, double scaleY, double offsetX, double offsetY)
 		{
-			Render(source, bitmap, target, scaleX, scaleY, offsetX * scaleX, offsetY * scaleY);
+			Render(source, bitmap, target, scaleX, scaleY, source.X + offsetX - target.X * scaleX, source.Y + offsetY - target.Y * scaleY);
 		}
 
 		/// <summary>

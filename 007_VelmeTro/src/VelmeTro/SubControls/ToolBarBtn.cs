@@ -26,15 +26,16 @@ namespace VelmeTro.SubControls
 		/// TriState Button
 		/// </summary>
 		TriStateButton,
-		// Other spellings: buttons that keep their state toggle, the rest push.
+		// Other spellings. A check button keeps its state as a PushButton does (its check flips
+		// on each click, see OnMouseUp); a ToggleButton only clicks, repeatedly while held.
 		Toggle = ToggleButton,
 		ToggleUp = ToggleButton,
-		TwoState = ToggleButton,
-		Check = ToggleButton,
-		CheckBox = ToggleButton,
-		CheckBtn = ToggleButton,
-		CheckButton = ToggleButton,
-		checkstate = ToggleButton,
+		TwoState = PushButton,
+		Check = PushButton,
+		CheckBox = PushButton,
+		CheckBtn = PushButton,
+		CheckButton = PushButton,
+		checkstate = PushButton,
 		Button = PushButton,
 		Normal = PushButton,
 		Standard = PushButton,
@@ -233,6 +234,10 @@ namespace VelmeTro.SubControls
         /// <param name="e"></param>
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			// Under Mono a button taken off its tool bar can still be sent a paint; its face
+			// colours come from the parent, so there is nothing to paint it with.
+			if (this.Parent == null)
+				return;
 			LMSColor cColor = new LMSColor(this.Enabled);
 			Graphics g = e.Graphics;
 			Color cBtnFace;
