@@ -202,8 +202,9 @@ namespace ImageProcessing
 			int channels = pDesc.NumberOfChannels;
 			RGBColor[][] luts = new RGBColor[channels][];
 			int[] shifts = new int[channels];
+			LUTSetting[] settings = (p.ExternalLUT == null) ? LUTRepository.Instance.GetLUTSettings(m_pInputImage.ElementID) : new LUTSetting[0];
 			for (int c = 0; c < channels; ++c)
-				luts[c] = GetColours(pDesc.GetChannelDescription(c), p.ExternalLUT, out shifts[c]);
+				luts[c] = GetColours(pDesc.GetChannelDescription(c), p.ExternalLUT, (c < settings.Length) ? settings[c] : null, out shifts[c]);
 			int coloc0 = -1, coloc1 = -1;
 			for (int c = 0; c < channels && c < 32; ++c)
 				if ((p.ScatterplotChannelBitMask & (1u << c)) != 0)
@@ -216,7 +217,9 @@ namespace ImageProcessing
 			bool bColoc = p.ScatterplotLookupMode != EScatterplotLookupMode.eOff && p.ScatterplotMatrix != null && coloc1 >= 0
 				&& p.ScatterplotMatrix.GetLength(0) > 0;
 			MemoryAccess pAccess = m_pInputImage.GetMemory(false);
-			BitmapData data = bitmap.LockBits(target, ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+			// The whole bitmap is locked: libgdiplus (Mono) writes a locked part back with the
+			// stride of the whole bitmap, which shears a part narrower than the bitmap.
+			BitmapData data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 			try
 			{
 				CImageBlock[] blocks = new CImageBlock[channels];
@@ -224,7 +227,7 @@ namespace ImageProcessing
 					blocks[c] = ImageToImageFilter.CreateImageBlock((byte*)pAccess.GetMemoryPtr(), pDesc, c, 0, -1);
 				for (int v = 0; v < target.Height; ++v)
 				{
-					int* pRow = (int*)((byte*)data.Scan0 + v * data.Stride);
+					int* pRow = (int*)((byte*)data.Scan0 + (target.Y + v) * data.Stride) + target.X;
 					int y = (int)Math.Floor(startY + (target.Y + v) * scaleY);
 					for (int u = 0; u < target.Width; ++u)
 					{
@@ -268,15 +271,24 @@ namespace ImageProcessing
 		}
 
 		/// <summary>
-		/// Colours of a channel's values: the external or the channel's lookup table (grey if there is none),
-		/// reversed if the channel says so. shift is how far a value is shifted right to index the table.
+		/// Colours of a channel's values: the external lookup table, or the one of the image's LUT setting
+		/// (with its gamma, spread over its range), or the channel's (grey if there is none), reversed if
+		/// the channel says so. shift is how far a value is shifted right to index the table.
 		/// </summary>
-		private static RGBColor[] GetColours(DMChannelDescription pChannel, LUT pExternalLUT, out int shift)
+		private static RGBColor[] GetColours(DMChannelDescription pChannel, LUT pExternalLUT, LUTSetting pSetting, out int shift)
 		{
 			int resolution = (pChannel.DataType == EDataType.eFloat || pChannel.Resolution > 16) ? 16 : (int)pChannel.Resolution;
 			byte lutResolution = (byte)((resolution == 8 || resolution == 12 || resolution == 14 || resolution == 16) ? resolution : 8);
 			shift = Math.Max(0, resolution - lutResolution);
 			LUT pLUT = pExternalLUT;
+			if (pLUT == null && pSetting != null && !string.IsNullOrEmpty(pSetting.ImageLUT))
+			{
+				pLUT = LUTRepository.Instance.GetLUT(pSetting.ImageLUT);
+				if (pSetting.Gamma != 1.0)
+					pLUT = LUT.GammaCorrectLUT(pLUT, pSetting.Gamma);
+				if (pSetting.RangeBegin > 0.0 || pSetting.RangeEnd < 1.0)
+					pLUT = LUT.CombineLUTs(pLUT, pSetting.RangeBegin, pSetting.RangeEnd);
+			}
 			if (pLUT == null && !string.IsNullOrEmpty(pChannel.LUTName))
 				pLUT = LUTRepository.Instance.GetLUT(pChannel.LUTName);
 			RGBColor[] colours = (pLUT == null) ? null : pLUT.GetRGBArray(lutResolution);

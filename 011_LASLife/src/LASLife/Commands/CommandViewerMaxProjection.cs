@@ -32,8 +32,17 @@ namespace LASLife.Commands
 
 		protected override bool DoCommand()
 		{
-			// ---  Delete  ---
 			int id = m_ViewerSubject.InputElementID.Get();
+			// ---  Restore image id  ---
+			m_ViewerSubject.InputElementID.Set( m_ViewerSubject.PreviousInputElementID.Get() );
+			// The viewer returns to the image and frame saved before the projection before the
+			// projection is deleted, so it never shows a deleted image.
+			m_ViewerSubject.CurrentImageFrameIndex.Set( m_ViewerSubject.PreviousImageFrameIndex.Get() );
+			// A frame index of -1 marks that no projection is pending undo.
+			m_ViewerSubject.PreviousImageFrameIndex.Set( -1 );
+			SubjectManager.Update();
+
+			// ---  Delete  ---
 			// An id of zero or below means there is no projection image to delete, so only the
 			// restore runs.
 			if ( id > 0 )
@@ -55,15 +64,6 @@ namespace LASLife.Commands
 					tracer.Trace();
 				}
 			}
-			
-			// ---  Restore image id  ---
-			m_ViewerSubject.InputElementID.Set( m_ViewerSubject.PreviousInputElementID.Get() );
-			// The restore runs even if the delete failed, so the viewer always returns to the
-			// image and frame saved before the projection.
-			m_ViewerSubject.CurrentImageFrameIndex.Set( m_ViewerSubject.PreviousImageFrameIndex.Get() );
-			// A frame index of -1 marks that no projection is pending undo.
-			m_ViewerSubject.PreviousImageFrameIndex.Set( -1 );
-			SubjectManager.Update();
 			return true;
 		}
 	}

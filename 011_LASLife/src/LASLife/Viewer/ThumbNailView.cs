@@ -138,7 +138,7 @@ namespace LASLife.Viewer
 
                 try
                 {
-                    using (System.Drawing.Graphics graphics = m_DoubleBuffer.GetBufferGraphicsDevice(this.BackColor, this.ClientSize))
+                    using (System.Drawing.Graphics graphics = m_DoubleBuffer.GetBufferGraphicsDevice(this.BackColor, this.ClientSize, false))
                     {
                         using (Pen myPen = new Pen(borderColor, 1.0f))
                         {
@@ -299,7 +299,7 @@ namespace LASLife.Viewer
         /// </summary>
         private void RenderDescription()
         {
-          using (System.Drawing.Graphics graphics = m_DoubleBuffer.GetBufferGraphicsDevice(this.BackColor, this.Size))
+          using (System.Drawing.Graphics graphics = m_DoubleBuffer.GetBufferGraphicsDevice(this.BackColor, this.Size, false))
           {
             graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             graphics.TextContrast = 0;

@@ -930,9 +930,9 @@ namespace LASLife.Viewer
 				}
 
 				this.UpdateThumbnailDisplay(scroll, scrollDir);
-				// Stored one above the pixel offset to match the scrollbar's Minimum of 1.
+				// Stored and set one above the pixel offset to match the scrollbar's Minimum of 1.
 				m_previousScrollPos = scroll+1;
-				SetScrollBars(scroll, -1);
+				SetScrollBars(scroll+1, -1);
 			}
 			else /* vertical allignment*/
 			{

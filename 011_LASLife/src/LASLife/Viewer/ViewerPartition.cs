@@ -163,10 +163,14 @@ namespace LASLife.Viewer
 			}
 			base.OnEnter( e );
 
-			if ( m_ChildControl != null )
+			// Under Mono selecting the child enters this partition again; that entry is not
+			// passed on.
+			if ( m_ChildControl != null && !m_bSelectingChildControl )
 			{
 				// Focus is passed straight on to the child, which handles the input.
+				m_bSelectingChildControl = true;
 				m_ChildControl.Select();
+				m_bSelectingChildControl = false;
 			}
 		}
 
@@ -303,6 +307,10 @@ namespace LASLife.Viewer
 		/// Due to re-entrancy problems
 		/// </summary>
 		protected bool m_bRepositioningChildControl = false;
+		/// <summary>
+		/// Set while the child is being selected
+		/// </summary>
+		private bool m_bSelectingChildControl = false;
 		/// <summary>
 		/// The current natural size
 		/// </summary>

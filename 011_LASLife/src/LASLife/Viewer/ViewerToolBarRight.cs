@@ -32,6 +32,9 @@ namespace LASLife.Viewer
 		{
 			m_Buttons = Buttons;
 			m_Buttons.SizeChanged += new EventHandler(OnControlSizeChanged);
+			// Under Mono a late position message of the buttons' X window can move them back to
+			// an earlier place; they are placed again.
+			m_Buttons.LocationChanged += new EventHandler(OnControlSizeChanged);
 
 			this.Controls.Add(m_Buttons);
 			PositionControls();
