@@ -19,12 +19,18 @@ namespace LASLife.Commands
 		}
 
 		/// <summary>
-		/// Deletes the current input element only when it is a top-level image, then restores the
-		/// previous input. The restore runs even if deletion threw.
+		/// Restores the previous input, then deletes the element shown before only when it is a
+		/// top-level image, so the viewer never shows a deleted image.
 		/// </summary>
 		protected override bool DoCommand()
 		{
 			int InputElementID	 =  (int)m_ViewerSubject.InputElementID.Get();
+
+			// Previous is reset to 0, so a second undo has nothing to restore.
+			m_ViewerSubject.InputElementID.Set(     (int)m_ViewerSubject.PreviousInputElementID.Get() );
+			m_ViewerSubject.PreviousInputElementID.Set( 0);
+
+			SubjectManager.Update();
 
 			if (InputElementID > 0)
 			{
@@ -47,11 +53,6 @@ namespace LASLife.Commands
 				}
 			}
 
-			// Previous is reset to 0, so a second undo has nothing to restore.
-			m_ViewerSubject.InputElementID.Set(     (int)m_ViewerSubject.PreviousInputElementID.Get() );
-			m_ViewerSubject.PreviousInputElementID.Set( 0);
-
-			SubjectManager.Update();
 			return true;
 		}
 	}
