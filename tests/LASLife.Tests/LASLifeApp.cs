@@ -6,9 +6,11 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using BRABETIX;
 using CommonDataStructures;
 using CommonDataStructures.License;
 using GUISubject;
+using HWServerConnection;
 using LASLife;
 using LASLife.Forms;
 using LASLife.GUI;
@@ -116,6 +118,29 @@ namespace LASLife.Tests
       foreach (Form Open in Forms)
         List.Add(Open);
       return List;
+    }
+
+    /// <summary>
+    /// The hardware server, started once as the full start's FormStartUp starts it (the stand-in,
+    /// as no COM server can be made): Init, the sync message handler attached, the first
+    /// configuration loaded with the stand DMI6000, the node tree built. Its node tree is given
+    /// back.
+    /// </summary>
+    public HWServer.ServerNodeTree StartServer()
+    {
+      return Run(delegate()
+      {
+        if (ServerInterface.Instance() == null)
+        {
+          Assert.NotEqual(EInitServerResult.eISR_Error, ServerInterface.Init());
+          HWServerSyncMessageHandler.Instance.Attach();
+          ServerInterface Server = ServerInterface.Instance();
+          ((ITCS)Server.TcsLib).LoadHWConfig((string)Server.GetConfigFileNames()[0], 0, "DMI6000");
+          Assert.True(Server.InitServerTree());
+          SubjectManager.Update();
+        }
+        return (HWServer.ServerNodeTree)((ITCS)ServerInterface.Instance().TcsLib).ServerNodes;
+      });
     }
 
     /// <summary> Runs Action on the program's thread; its exceptions are thrown here. </summary>
