@@ -302,9 +302,13 @@ namespace VelmeTro.GUI
 
 		/// <summary>
 		/// Shows the panel in a window of its own at the screen location, owned by the owner form.
+		/// When the window is closed, a panel that was taken out of a parent goes back into it.
 		/// </summary>
 		public void FloatPanel(Form owner, bool bModal, Point location)
 		{
+			Control formerParent = this.Parent;
+			Rectangle formerBounds = this.Bounds;
+			DockStyle formerDock = this.Dock;
 			FloatingPanelForm form = new FloatingPanelForm();
 			form.ShowInTaskbar = m_bShowInTaskbar;
 			form.TopMost = m_bTopMost;
@@ -322,9 +326,17 @@ namespace VelmeTro.GUI
 			{
 				m_bIsFloating = false;
 				m_FloatingForm = null;
-				OnFloatingStateChanged(EventArgs.Empty);
 				// StopFloating takes the panel out first: it stays open.
-				if (form.ControlPanel == this && Close != null)
+				bool bClosed = (form.ControlPanel == this);
+				if (bClosed && formerParent != null && !formerParent.IsDisposed)
+				{
+					form.ControlPanel = null;
+					this.Dock = formerDock;
+					this.Bounds = formerBounds;
+					formerParent.Controls.Add(this);
+				}
+				OnFloatingStateChanged(EventArgs.Empty);
+				if (bClosed && Close != null)
 					Close(this, EventArgs.Empty);
 			};
 			OnFloatingStateChanged(EventArgs.Empty);

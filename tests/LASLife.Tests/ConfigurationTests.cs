@@ -1,0 +1,350 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using BRABETIX;
+using CommonDataStructures;
+using CommonDataStructures.Dyes;
+using GUISubject;
+using HWServerConnection;
+using LASLife;
+using LASLife.Configuration;
+using SoftwarePatterns;
+using VelmeTro.GUI;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// The configuration pages (C1-C5) as the Configuration workflow entry opens them. The hardware
+  /// server is started in this process once, as FormStartUp starts it: Init, the sync handler
+  /// attached, the machine configuration loaded for its active stand, the node tree read.
+  /// </summary>
+  [Collection("Application")]
+  public class ConfigurationTests
+  {
+    private LASLifeApp m_App;
+    private ITestOutputHelper m_Out;
+    private static bool s_ServerStarted;
+
+    public ConfigurationTests(LASLifeApp App, ITestOutputHelper Out)
+    {
+      m_App = App;
+      m_Out = Out;
+      if (!s_ServerStarted)
+      {
+        s_ServerStarted = true;
+        m_App.Run(delegate()
+        {
+          Assert.NotEqual(EInitServerResult.eISR_Error, ServerInterface.Init());
+          HWServerSyncMessageHandler.Instance.Attach();
+          ServerInterface Server = ServerInterface.Instance();
+          ((ITCS)Server.TcsLib).LoadHWConfig((string)Server.GetConfigFileNames()[0], 0, "DMI6000");
+          Assert.True(Server.InitServerTree());
+          SubjectManager.Update();
+          // The Lite start built the page of its first icon without a server; in the full start
+          // every page is built after the server is connected, so the pages are built anew.
+          object panel = Field(MainFrame.Instance, "m_ConfigPanelMain");
+          Hashtable pages = (Hashtable)Field(panel, "m_Pages");
+          foreach (Control built in pages.Values)
+            built.Dispose();
+          pages.Clear();
+          GUISubjectNode.Instance.ConfigID.Set("");
+          SubjectManager.Update();
+        });
+
+      }
+    }
+
+    /// <summary> The node tree of the stand-in server the program is connected to. </summary>
+    private HWServer.ServerNodeTree Tree
+    {
+      get { return (HWServer.ServerNodeTree)((ITCS)ServerInterface.Instance().TcsLib).ServerNodes; }
+    }
+
+    /// <summary>
+    /// Chooses the Configuration workflow and the icon of ConfigID, as a click on both does, and
+    /// gives back the page the main configuration panel shows.
+    /// </summary>
+    private Control Open(string ConfigID)
+    {
+      return m_App.Run(delegate()
+      {
+        ((ISubjectEntry)GUISubjectNode.Instance.WorkflowBar).Set(EWorkflowBar.eWFB_Acquire);
+        SubjectManager.Update();
+        ((ISubjectEntry)GUISubjectNode.Instance.WorkflowBar).Set(EWorkflowBar.eWFB_Configuration);
+        GUISubjectNode.Instance.ConfigID.Set(ConfigID);
+        SubjectManager.Update();
+        return (Control)Field(Field(MainFrame.Instance, "m_ConfigPanelMain"), "m_CurrentPage");
+      });
+    }
+
+    private static object Field(object Owner, string Name)
+    {
+      for (Type type = Owner.GetType(); type != null; type = type.BaseType)
+      {
+        FieldInfo field = type.GetField(Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+        if (field != null)
+          return field.GetValue(Owner);
+      }
+      throw new MissingFieldException(Owner.GetType().Name, Name);
+    }
+
+    /// <summary> Sets a property as the control's user does (an LMSComboBox is no ComboBox). </summary>
+    private static void SetProperty(object Owner, string Name, object Value)
+    {
+      Owner.GetType().GetProperty(Name).SetValue(Owner, Value, null);
+    }
+
+    /// <summary> A click of the user on the control. </summary>
+    private static void Click(Control Target)
+    {
+      typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Target, new object[] { EventArgs.Empty });
+    }
+
+    /// <summary> Enter in the text box. </summary>
+    private static void Submit(Control TextBox)
+    {
+      typeof(RALVONOTextBox).GetMethod("SendTextSubmitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(TextBox, null);
+    }
+
+    /// <summary> Chooses the main window's menu item (the Service menu's with /service, /debug). </summary>
+    private void Choose(string MenuItem)
+    {
+      m_App.Run(delegate() { ((VelmeTro.SubControls.MenuCommand)Field(MainFrame.Instance, MenuItem)).PerformClick(); });
+    }
+
+    /// <summary> Lets the program's messages through until the stand-in's node holds Value. </summary>
+    private bool ServerHas(string Path, object Value)
+    {
+      return m_App.Pump(delegate() { return object.Equals(Tree.GetValue(Path), Value); });
+    }
+
+    [Fact]
+    public void MicroscopePageSetsTheCameraPortAndItsDefaultInTheServer()
+    {
+      Control page = Open("Microscope-Embedded");
+      Assert.IsType<ConfigTabPageMicroscope>(page);
+      ConfigModuleMicroscope module = (ConfigModuleMicroscope)page.Controls[0];
+      Assert.Equal("DMI6000", m_App.Run(delegate() { return ((Control)Field(module, "m_LabelMic")).Text; }));
+
+      m_App.Run(delegate() { SetProperty(Field(module, "m_ComboCameraPort"), "SelectedIndex", 1); });
+      Assert.True(ServerHas("Microscope/CameraPortExitIndex", 1));
+      m_App.Run(delegate() { ((Button)Field(module, "m_ButtonDefaultCameraPort")).PerformClick(); });
+      Assert.True(ServerHas("Microscope/CameraPortExitToUse", 1));
+      Assert.Equal("Default Camera Port: Port Configuration # 2", m_App.Run(delegate() { return ((Control)Field(module, "m_LabelDefaultCameraPort")).Text; }));
+    }
+
+    [Fact]
+    public void LaserPageSwitchesTheLaserInTheServerAndShowsItsAnswer()
+    {
+      Control page = Open("Laser-Embedded");
+      CheckBox laser = m_App.Run(delegate()
+      {
+        foreach (Control control in ((Control)Field(page.Controls[0], "m_ModuleAvailableLasers")).Controls)
+          if (control is CheckBox && control.Text == "Argon")
+            return (CheckBox)control;
+        return null;
+      });
+      Assert.NotNull(laser);
+
+      m_App.Run(delegate() { Click(laser); });
+      Assert.True(ServerHas("Confocal/LaserList/Laser/PowerState", true));
+      // The laser goes off on the server's side: the page follows.
+      Tree.SetValue("Confocal/LaserList/Laser/PowerState", false);
+      Assert.True(m_App.Pump(delegate() { return !laser.Checked; }));
+    }
+
+    [Fact]
+    public void ObjectivesFloatFromTheBeamPathAndDockBackToTheirPage()
+    {
+      Control page = Open("Objective-Embedded");
+      Control module = page.Controls[0];
+      m_App.Run(delegate()
+      {
+        GUISubjectNode.Instance.ConfigID.Set("Objective-Floating");
+        SubjectManager.Update();
+      });
+      Assert.True(m_App.Pump(delegate() { return module.Parent is VelmeTro.SubControls.FloatingPanelForm && module.Parent.Visible; }));
+      Assert.True(m_App.Run(delegate() { return (bool)GUISubjectNode.Instance.DisableAllFrames.Get(); }));
+
+      m_App.Run(delegate() { ((Form)module.Parent).Close(); });
+      Assert.True(m_App.Pump(delegate() { return module.Parent == page && !module.IsDisposed; }));
+      Assert.Equal("Objective-Embedded", m_App.Run(delegate() { return (string)GUISubjectNode.Instance.ConfigID.Get(); }));
+      Assert.False(m_App.Run(delegate() { return (bool)GUISubjectNode.Instance.DisableAllFrames.Get(); }));
+      Assert.True(m_App.Pump(delegate() { return MainFrame.Instance.Visible; }));
+    }
+
+    [Fact]
+    public void DyeAddedInTheFluorochromeEditorIsInTheDyeDatabaseAfterARestart()
+    {
+      // The Dyes icon opens the spectral database page; the dye database program that shows in
+      // it is not running here, so dyes are edited in the fluorochrome editor.
+      Assert.IsType<ZalteTro.Configuration.ConfigTabPageSpectralDatabase>(Open("Dyes-Embedded"));
+      string file = AppEnvironment.GetUserSettingsPath() + @"\Fluorochromes.xml";
+      string saved = File.Exists(file) ? File.ReadAllText(file) : null;
+      m_App.Answer = delegate(string Text) { return DialogResult.Yes; };
+      try
+      {
+        m_App.Run(delegate()
+        {
+          LASLife.Forms.FormFluorochromeProperties editor = new LASLife.Forms.FormFluorochromeProperties();
+          editor.Show();
+          ((Control)Field(editor, "inName")).Text = "Config Test Dye";
+          ((Control)Field(editor, "inFullName")).Text = "Config test dye";
+          ((Control)Field(editor, "inEmission")).Text = "521";
+          ((Control)Field(editor, "inExcitation")).Text = "493";
+          ((Button)Field(editor, "inAccept")).PerformClick();
+          ((Button)Field(editor, "saveDyes")).PerformClick();
+          editor.Close();
+        });
+        Assert.Contains("Config Test Dye", File.ReadAllText(file));
+
+        // A restart builds the repository from its defaults and the file.
+        Dye dye = m_App.Run(delegate()
+        {
+          DyeRepository.Instance.Reset();
+          Assert.False(DyeRepository.Instance.Exists("Config Test Dye"));
+          Assert.True(DyeRepository.Instance.loadDyesFromFile(file));
+          return DyeRepository.Instance.GetDye("Config Test Dye");
+        });
+        Assert.Equal(521, dye.Emission);
+        Assert.Equal(493, dye.Excitation);
+      }
+      finally
+      {
+        m_App.Answer = delegate(string Text) { return DialogResult.OK; };
+        m_App.Run(delegate()
+        {
+          if (saved != null)
+            File.WriteAllText(file, saved);
+          else
+            File.Delete(file);
+          DyeRepository.Instance.Reset();
+        });
+      }
+    }
+
+    [Fact]
+    public void UserPageExportOptionIsKeptInTheUserDataFile()
+    {
+      Control module = Open("User-Embedded").Controls[0];
+      CheckBox english = (CheckBox)Field(module, "m_CheckBoxExcelExportEncodeEN");
+      bool before = m_App.Run(delegate() { return english.Checked; });
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Click(english);
+          // The program saves the user data when it ends and reads them when it starts.
+          PersistentDataManager.Save();
+          Quantification.ParameterSafe_QuantificationExport.Instance.CVSExportInENEncoding = before;
+          object manager = typeof(PersistentDataManager).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+          typeof(PersistentDataManager).GetMethod("LoadData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(manager, null);
+        });
+        Assert.Contains("CVSExportInENEncoding", File.ReadAllText(AppEnvironment.GetUserDataPath() + @"\UserData.lcf"));
+        Assert.Equal(!before, m_App.Run(delegate() { return Quantification.ParameterSafe_QuantificationExport.Instance.CVSExportInENEncoding; }));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Quantification.ParameterSafe_QuantificationExport.Instance.CVSExportInENEncoding = before;
+          PersistentDataManager.Save();
+        });
+      }
+    }
+
+    [Fact]
+    public void DataContainerPageSetsTheTempFolderAndTheDataExporterStopsAtItsLicence()
+    {
+      Control module = Open("DataContainer-Embedded").Controls[0];
+      Control path = (Control)Field(module, "m_TextBoxPath");
+      string before = m_App.Run(delegate() { return DataManager.Instance.DataContainer.GetTempDirPath(); });
+      string folder = Path.Combine(Path.GetTempPath(), "LASLife.Tests.Temp");
+      Directory.CreateDirectory(folder);
+      try
+      {
+        m_App.Run(delegate() { path.Text = folder; Submit(path); });
+        Assert.Equal(folder, m_App.Run(delegate() { return DataManager.Instance.DataContainer.GetTempDirPath(); }));
+        Assert.Equal(folder, m_App.Run(delegate() { return path.Text; }));
+
+        Control exporter = (Control)Field(module, "m_ModuleAutoExporter");
+        Assert.False(m_App.Run(delegate() { return exporter.Enabled; }));
+        Assert.EndsWith("(No Data Exporter License)", m_App.Run(delegate() { return exporter.Text; }));
+      }
+      finally
+      {
+        m_App.Run(delegate() { DataManager.Instance.DataContainer.SetTempDirPath(before); });
+      }
+    }
+
+    [Fact]
+    public void ServiceAndDebugMenuItemsDoWhatTheirHandlersSay()
+    {
+      bool oneMonitor = m_App.Run(delegate() { return GUISubjectNode.Instance.IsOneMonitorSolution.Get(); });
+      bool updating = DebugSwitches.bUpdating;
+
+      Choose("menuHWServerVisible");
+      Assert.Equal(1, ((ITCS)ServerInterface.Instance().TcsLib).Visible);
+      Choose("menuHWServerVisible");
+      Assert.Equal(0, ((ITCS)ServerInterface.Instance().TcsLib).Visible);
+
+      Choose("menuMonitor");
+      Assert.Equal(!oneMonitor, m_App.Run(delegate() { return GUISubjectNode.Instance.IsOneMonitorSolution.Get(); }));
+      Choose("menuMonitor");
+      Assert.Equal(oneMonitor, m_App.Run(delegate() { return GUISubjectNode.Instance.IsOneMonitorSolution.Get(); }));
+
+      Choose("menuTraceUpdating");
+      Assert.Equal(!updating, DebugSwitches.bUpdating);
+      Choose("menuTraceUpdating");
+      Assert.Equal(updating, DebugSwitches.bUpdating);
+
+      Choose("menuLightPathOptions_ShowTIRF");
+      Assert.True(m_App.Run(delegate() { return GUISubjectNode.Instance.DebugFlagShowTIRF.Get(); }));
+      Choose("menuLightPathOptions_ShowTIRF");
+      Assert.False(m_App.Run(delegate() { return GUISubjectNode.Instance.DebugFlagShowTIRF.Get(); }));
+
+      // The crash test fails on purpose; the program's exception handler reports it.
+      Assert.Throws<DivideByZeroException>(delegate() { Choose("menuCrashTest"); });
+    }
+
+    [Fact]
+    public void EveryConfigurationIconOpensThePageTheGUIDefinitionNames()
+    {
+      Hashtable icons = m_App.Run(delegate() { return (Hashtable)GUISubjectNode.Instance.AvailableConfigIcons.Get(); });
+      foreach (DictionaryEntry icon in icons)
+      {
+        LASLife.GUI.GUIDefinitionStructure.GUI_HardwareConfiguration data = (LASLife.GUI.GUIDefinitionStructure.GUI_HardwareConfiguration)icon.Value;
+        if (data.IsFloating)
+          continue;
+        Control page = Open((string)icon.Key);
+        Assert.Equal(data.ModuleID, page.GetType().Name);
+      }
+    }
+
+    [Fact]
+    public void SettingsPageRefusesAPanningThatIsNoNumberWithItsMessage()
+    {
+      Control panning = (Control)Field(Open("Settings-Embedded").Controls[0], "m_TextBoxPanning");
+      m_App.Messages.Clear();
+      m_App.Run(delegate() { panning.Text = ""; Submit(panning); });
+      Assert.Contains(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleSettings_MessageBox2"), m_App.Messages);
+      Assert.Equal(30, Tree.GetValue("Confocal/ScanningParameter/PanePercentage"));
+    }
+
+    [Fact]
+    public void DataContainerPageRefusesAMissingFolderWithItsMessage()
+    {
+      Control path = (Control)Field(Open("DataContainer-Embedded").Controls[0], "m_TextBoxPath");
+      string before = m_App.Run(delegate() { return DataManager.Instance.DataContainer.GetTempDirPath(); });
+      m_App.Messages.Clear();
+      m_App.Run(delegate() { path.Text = "/no/such/folder"; Submit(path); });
+      Assert.Contains(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleDataContainer_MessageBox1"), m_App.Messages);
+      Assert.Equal(before, m_App.Run(delegate() { return DataManager.Instance.DataContainer.GetTempDirPath(); }));
+      Assert.Equal(before, m_App.Run(delegate() { return path.Text; }));
+    }
+  }
+}
