@@ -327,6 +327,11 @@ namespace VelmeTro.SubControls
 			Control owner = parentControl;
 			if (owner == null)
 				owner = Form.ActiveForm;
+			// Without a window manager Mono knows no active form: the enabled form under the menu
+			// owns it (a disabled one, such as a window's shadow, would take no input for it).
+			foreach (Form form in Application.OpenForms)
+				if (owner == null && form.Visible && form.Enabled && form.Bounds.Contains(screenPos))
+					owner = form;
 			if (owner == null && Application.OpenForms.Count > 0)
 				owner = Application.OpenForms[0];
 			if (owner == null || menuCommands == null || menuCommands.Count == 0)
