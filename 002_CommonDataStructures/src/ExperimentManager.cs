@@ -9,7 +9,7 @@ namespace CommonDataStructures
 	/// <summary>
 	/// Keeps one DCNode per data container element that was asked for, and refreshes the nodes of
 	/// the elements each PostMessage_DataContainerChange names; nodes of elements that are gone are
-	/// dropped.
+	/// dropped, and the observers of the nodes are updated.
 	/// </summary>
 	public class ExperimentManager
 	{
@@ -173,6 +173,9 @@ namespace CommonDataStructures
 					}
 				}
 			}
+			// The trees and lists observing the nodes follow at once, as the other receivers of
+			// the change do.
+			SubjectManager.Update();
 		}
 		#endregion
 	}
