@@ -45,7 +45,7 @@ namespace GUISubject
 			// Every entry takes its default value here, so observers read 0 or an empty array
 			// until the first Set.
 			SelectedElementID  = m_Subject.CreateEntry<int>("SelectedElementID", 0);
-			RightButtonSelectedElementID = m_Subject.CreateEntry<int>("SelectedElementID", 0);
+			RightButtonSelectedElementID = m_Subject.CreateEntry<int>("RightButtonSelectedElementID", 0);
 			HighlightedElementID = m_Subject.CreateEntry<int>("HighlightedElementID", 0);
 			FileOperation = m_Subject.CreateEntry<int>("FileOperation", 0);
 			SelectedElementIDs = m_Subject.CreateEntry<int []>("SelectedElementIDs", new int [0]);

@@ -229,6 +229,9 @@ namespace LASLife.Viewer
       }
       else
       {
+        // The closed or deleted image is no longer compared with the next one.
+        m_CurrentImage = null;
+        m_PreviousImageDescr = null;
         this.m_ViewerControlSubject.CurrentImageID.Set(0);
       }
     }
