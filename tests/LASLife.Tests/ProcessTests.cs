@@ -518,6 +518,40 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void DyeSeparationAutomaticManualAndSpectral()
+    {
+      m_App.Run(delegate()
+      {
+        // Dye A (left half) is seen 100 in channel 0 and 50 in channel 1, dye B (right half)
+        // 20 and 100.
+        Func<int, int, int, int, int> Mixed = (x, y, z, c) => (x < 4) ? ((c == 0) ? 100 : 50) : ((c == 0) ? 20 : 100);
+        DMImage Source = ProcessTools.NewImage("P6Dyes", 8, 4, 0, 2, Mixed);
+        ProcessTools.Select(Source.ElementID);
+        ProcessControl Auto = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Automatic");
+        bool bAuto = Auto.Operational;
+        DMImage Separated = ProcessTools.Compute(Auto);
+        ProcessTools.Entry<bool>("ManualMode").Set(true);
+        ManualDyeSeparationFilter.ParameterSet Matrix = ProcessTools.Entry<ManualDyeSeparationFilter.ParameterSet>("ManualDyeSepParameterSet").Get();
+        Matrix.IntensityMatrix = new double[,] { { 100, 50 }, { 20, 100 } };
+        ProcessTools.Entry<ManualDyeSeparationFilter.ParameterSet>("ManualDyeSepParameterSet").Set(Matrix);
+        SubjectManager.Update();
+        DMImage Unmixed = ProcessTools.Compute(Auto);
+        ProcessControl Manual = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Manual");
+        bool bManual = Manual.Operational;
+        ProcessTools.Select(ProcessTools.NewImage("P6Lambda", 8, 4, 4, 1, (x, y, z, c) => 40 * z, EDimIdentifier.eDim_lambda, 50e-9).ElementID);
+        ProcessControl Spectral = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Spectral");
+        bool bSpectral = Spectral.Operational;
+        // All three stop at their licence. Behind it the automatic separation finds the two dyes,
+        // and its matrix mode unmixes them with the dyes' channel intensities: one channel each.
+        Assert.Equal(new[] { false, false, false }, new[] { bAuto, bManual, bSpectral });
+        Func<IImage, int[]> Dyes = i => new[] { ProcessTools.Pixel(i, 0, 0), ProcessTools.Pixel(i, 0, 0, 0, 1), ProcessTools.Pixel(i, 6, 0), ProcessTools.Pixel(i, 6, 0, 0, 1) };
+        Assert.Equal(new[] { 255, 0, 0, 255 }, Dyes(Separated));
+        Assert.Equal(new[] { 255, 0, 0, 255 }, Dyes(Unmixed));
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void EditToolsCombineMergeShadeAndMosaic()
     {
       m_App.Run(delegate()
