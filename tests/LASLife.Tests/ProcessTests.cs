@@ -552,6 +552,31 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void CorrelationAndMotionSpy()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Correlated = ProcessTools.Apply("ID_Process_Correlation", ProcessTools.NewImage("P7Correlation", 8, 4, 0, 1, (x, y, z, c) => (x % 2 == 0) ? 200 : 50), delegate()
+        {
+          CorrelationFilter.ParameterSet Params = ProcessTools.Entry<CorrelationFilter.ParameterSet>("CorrelationFilterParameterSet").Get();
+          Params.ChannelParamsArray[0].shift0 = 1;
+          ProcessTools.Entry<CorrelationFilter.ParameterSet>("CorrelationFilterParameterSet").Set(Params);
+        });
+        // A bright square moving 2 pixels to the right from frame to frame.
+        DMImage Moving = ProcessTools.NewImage("P7Motion", 16, 12, 3, 1, (x, y, z, c) => (x >= 3 + 2 * z && x < 7 + 2 * z && y >= 4 && y < 8) ? 200 : 20, EDimIdentifier.eDim_t);
+        DMImage Overlay = ProcessTools.Apply("ID_Process_MotionSpy", Moving);
+        // Each pixel times its right neighbour, normalised: 200 * 50 / 255.
+        Assert.Equal(new[] { 39, 39 }, new[] { ProcessTools.Pixel(Correlated, 2, 0), ProcessTools.Pixel(Correlated, 3, 0) });
+        // The motion drawn at full intensity, the arrows pointing right along the square's line,
+        // in each frame but the last (which has no next frame).
+        Func<int, int> Drawn = z => Enumerable.Range(0, 16 * 12).Count(i => ProcessTools.Pixel(Overlay, i % 16, i / 16, z) == 255);
+        Assert.Equal(new[] { 14, 10, 0 }, new[] { Drawn(0), Drawn(1), Drawn(2) });
+        Assert.Equal(new[] { 20, 255, 255 }, new[] { ProcessTools.Pixel(Overlay, 1, 6, 0), ProcessTools.Pixel(Overlay, 2, 6, 0), ProcessTools.Pixel(Overlay, 3, 6, 0) });
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void EditToolsCombineMergeShadeAndMosaic()
     {
       m_App.Run(delegate()
