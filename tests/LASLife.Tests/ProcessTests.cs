@@ -577,6 +577,51 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void BatchRunsTheQueuedDeconvolutionsNowAndAtASetTime()
+    {
+      Func<int, int, int, int, int> Spot = (x, y, z, c) => (z != 1) ? 20 : (x == 4 && y == 4) ? 200 : (Math.Abs(x - 4) <= 1 && Math.Abs(y - 4) <= 1) ? 100 : 20;
+      DMImage First = null, Second = null;
+      Button Start = null, StartAt = null;
+      bool bCanStart = true;
+      m_App.Run(delegate()
+      {
+        First = ProcessTools.NewImage("P8First", 9, 9, 3, 1, Spot);
+        Second = ProcessTools.NewImage("P8Second", 9, 9, 3, 1, Spot);
+        // Each 2D deconvolution (behind its licence) is queued with its image, as its Add to
+        // batch button does.
+        foreach (DMImage Image in new[] { First, Second })
+        {
+          ProcessTools.Select(Image.ElementID);
+          ProcessControl Tool = ProcessTools.Open<ProcessControl>("ID_Deconvolution2D");
+          typeof(ProcessControl).GetMethod("AddToBatch", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Tool, null);
+        }
+        Start = (Button)typeof(ModuleBatch).GetField("m_startBatchButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ModuleBatch.Instance);
+        StartAt = (Button)typeof(ModuleBatch).GetField("m_startBatchAtTimeButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ModuleBatch.Instance);
+        bCanStart = Start.CanSelect;
+        // The Lite program has the batch page off; behind it the start button's click.
+        typeof(ModuleBatch).GetMethod("m_startBatchButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ModuleBatch.Instance, new object[] { Start, EventArgs.Empty });
+      });
+      Assert.True(m_App.Pump(() => !ModuleBatch.m_running, 30000));
+      string[] Names = m_App.Run(() => ProcessTools.Results(First).Concat(ProcessTools.Results(Second)).Select(i => i.Name).ToArray());
+      int Centre = m_App.Run(() => ProcessTools.Pixel(ProcessTools.Results(First)[0], 4, 4, 1));
+      Assert.False(bCanStart);
+      Assert.Equal(new[] { "P8FirstBatch_Deconvolution2D", "P8SecondBatch_Deconvolution2D" }, Names);
+      Assert.Equal(255, Centre);
+
+      // Queued again and started at the present minute.
+      m_App.Run(delegate()
+      {
+        ProcessTools.Select(First.ElementID);
+        typeof(ProcessControl).GetMethod("AddToBatch", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ProcessTools.Open<ProcessControl>("ID_Deconvolution2D"), null);
+        foreach (string Field in new[] { "m_NumUpDownHours", "m_NumUpDownMinutes" })
+          ((NumericUpDown)typeof(ModuleBatch).GetField(Field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ModuleBatch.Instance)).Value = (Field == "m_NumUpDownHours") ? DateTime.Now.Hour : DateTime.Now.Minute;
+        typeof(ModuleBatch).GetMethod("m_startBatchAtTimeButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ModuleBatch.Instance, new object[] { StartAt, EventArgs.Empty });
+      });
+      Assert.True(m_App.Pump(() => ProcessTools.Results(First).Count == 2, 30000));
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void EditToolsCombineMergeShadeAndMosaic()
     {
       m_App.Run(delegate()
