@@ -518,6 +518,110 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void DyeSeparationAutomaticManualAndSpectral()
+    {
+      m_App.Run(delegate()
+      {
+        // Dye A (left half) is seen 100 in channel 0 and 50 in channel 1, dye B (right half)
+        // 20 and 100.
+        Func<int, int, int, int, int> Mixed = (x, y, z, c) => (x < 4) ? ((c == 0) ? 100 : 50) : ((c == 0) ? 20 : 100);
+        DMImage Source = ProcessTools.NewImage("P6Dyes", 8, 4, 0, 2, Mixed);
+        ProcessTools.Select(Source.ElementID);
+        ProcessControl Auto = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Automatic");
+        bool bAuto = Auto.Operational;
+        DMImage Separated = ProcessTools.Compute(Auto);
+        ProcessTools.Entry<bool>("ManualMode").Set(true);
+        ManualDyeSeparationFilter.ParameterSet Matrix = ProcessTools.Entry<ManualDyeSeparationFilter.ParameterSet>("ManualDyeSepParameterSet").Get();
+        Matrix.IntensityMatrix = new double[,] { { 100, 50 }, { 20, 100 } };
+        ProcessTools.Entry<ManualDyeSeparationFilter.ParameterSet>("ManualDyeSepParameterSet").Set(Matrix);
+        SubjectManager.Update();
+        DMImage Unmixed = ProcessTools.Compute(Auto);
+        ProcessControl Manual = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Manual");
+        bool bManual = Manual.Operational;
+        ProcessTools.Select(ProcessTools.NewImage("P6Lambda", 8, 4, 4, 1, (x, y, z, c) => 40 * z, EDimIdentifier.eDim_lambda, 50e-9).ElementID);
+        ProcessControl Spectral = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Spectral");
+        bool bSpectral = Spectral.Operational;
+        // All three stop at their licence. Behind it the automatic separation finds the two dyes,
+        // and its matrix mode unmixes them with the dyes' channel intensities: one channel each.
+        Assert.Equal(new[] { false, false, false }, new[] { bAuto, bManual, bSpectral });
+        Func<IImage, int[]> Dyes = i => new[] { ProcessTools.Pixel(i, 0, 0), ProcessTools.Pixel(i, 0, 0, 0, 1), ProcessTools.Pixel(i, 6, 0), ProcessTools.Pixel(i, 6, 0, 0, 1) };
+        Assert.Equal(new[] { 255, 0, 0, 255 }, Dyes(Separated));
+        Assert.Equal(new[] { 255, 0, 0, 255 }, Dyes(Unmixed));
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void CorrelationAndMotionSpy()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Correlated = ProcessTools.Apply("ID_Process_Correlation", ProcessTools.NewImage("P7Correlation", 8, 4, 0, 1, (x, y, z, c) => (x % 2 == 0) ? 200 : 50), delegate()
+        {
+          CorrelationFilter.ParameterSet Params = ProcessTools.Entry<CorrelationFilter.ParameterSet>("CorrelationFilterParameterSet").Get();
+          Params.ChannelParamsArray[0].shift0 = 1;
+          ProcessTools.Entry<CorrelationFilter.ParameterSet>("CorrelationFilterParameterSet").Set(Params);
+        });
+        // A bright square moving 2 pixels to the right from frame to frame.
+        DMImage Moving = ProcessTools.NewImage("P7Motion", 16, 12, 3, 1, (x, y, z, c) => (x >= 3 + 2 * z && x < 7 + 2 * z && y >= 4 && y < 8) ? 200 : 20, EDimIdentifier.eDim_t);
+        DMImage Overlay = ProcessTools.Apply("ID_Process_MotionSpy", Moving);
+        // Each pixel times its right neighbour, normalised: 200 * 50 / 255.
+        Assert.Equal(new[] { 39, 39 }, new[] { ProcessTools.Pixel(Correlated, 2, 0), ProcessTools.Pixel(Correlated, 3, 0) });
+        // The motion drawn at full intensity, the arrows pointing right along the square's line,
+        // in each frame but the last (which has no next frame).
+        Func<int, int> Drawn = z => Enumerable.Range(0, 16 * 12).Count(i => ProcessTools.Pixel(Overlay, i % 16, i / 16, z) == 255);
+        Assert.Equal(new[] { 14, 10, 0 }, new[] { Drawn(0), Drawn(1), Drawn(2) });
+        Assert.Equal(new[] { 20, 255, 255 }, new[] { ProcessTools.Pixel(Overlay, 1, 6, 0), ProcessTools.Pixel(Overlay, 2, 6, 0), ProcessTools.Pixel(Overlay, 3, 6, 0) });
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void BatchRunsTheQueuedDeconvolutionsNowAndAtASetTime()
+    {
+      Func<int, int, int, int, int> Spot = (x, y, z, c) => (z != 1) ? 20 : (x == 4 && y == 4) ? 200 : (Math.Abs(x - 4) <= 1 && Math.Abs(y - 4) <= 1) ? 100 : 20;
+      DMImage First = null, Second = null;
+      Button Start = null, StartAt = null;
+      bool bCanStart = true;
+      m_App.Run(delegate()
+      {
+        First = ProcessTools.NewImage("P8First", 9, 9, 3, 1, Spot);
+        Second = ProcessTools.NewImage("P8Second", 9, 9, 3, 1, Spot);
+        // Each 2D deconvolution (behind its licence) is queued with its image, as its Add to
+        // batch button does.
+        foreach (DMImage Image in new[] { First, Second })
+        {
+          ProcessTools.Select(Image.ElementID);
+          ProcessControl Tool = ProcessTools.Open<ProcessControl>("ID_Deconvolution2D");
+          typeof(ProcessControl).GetMethod("AddToBatch", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Tool, null);
+        }
+        Start = (Button)typeof(ModuleBatch).GetField("m_startBatchButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ModuleBatch.Instance);
+        StartAt = (Button)typeof(ModuleBatch).GetField("m_startBatchAtTimeButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ModuleBatch.Instance);
+        bCanStart = Start.CanSelect;
+        // The Lite program has the batch page off; behind it the start button's click.
+        typeof(ModuleBatch).GetMethod("m_startBatchButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ModuleBatch.Instance, new object[] { Start, EventArgs.Empty });
+      });
+      Assert.True(m_App.Pump(() => !ModuleBatch.m_running, 30000));
+      string[] Names = m_App.Run(() => ProcessTools.Results(First).Concat(ProcessTools.Results(Second)).Select(i => i.Name).ToArray());
+      int Centre = m_App.Run(() => ProcessTools.Pixel(ProcessTools.Results(First)[0], 4, 4, 1));
+      Assert.False(bCanStart);
+      Assert.Equal(new[] { "P8FirstBatch_Deconvolution2D", "P8SecondBatch_Deconvolution2D" }, Names);
+      Assert.Equal(255, Centre);
+
+      // Queued again and started at the present minute.
+      m_App.Run(delegate()
+      {
+        ProcessTools.Select(First.ElementID);
+        typeof(ProcessControl).GetMethod("AddToBatch", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ProcessTools.Open<ProcessControl>("ID_Deconvolution2D"), null);
+        foreach (string Field in new[] { "m_NumUpDownHours", "m_NumUpDownMinutes" })
+          ((NumericUpDown)typeof(ModuleBatch).GetField(Field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ModuleBatch.Instance)).Value = (Field == "m_NumUpDownHours") ? DateTime.Now.Hour : DateTime.Now.Minute;
+        typeof(ModuleBatch).GetMethod("m_startBatchAtTimeButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ModuleBatch.Instance, new object[] { StartAt, EventArgs.Empty });
+      });
+      Assert.True(m_App.Pump(() => ProcessTools.Results(First).Count == 2, 30000));
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void EditToolsCombineMergeShadeAndMosaic()
     {
       m_App.Run(delegate()
