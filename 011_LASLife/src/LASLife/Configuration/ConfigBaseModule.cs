@@ -326,6 +326,10 @@ namespace LASLife.Configuration
 						owner = MainFrame.Instance;
 					}
 					parentForm.Owner = owner;
+					// Under Mono a shown form whose owner changes is moved out of sight; its window
+					// is made anew, as a change of its taskbar style makes it, to show it again.
+					parentForm.ShowInTaskbar = !parentForm.ShowInTaskbar;
+					parentForm.ShowInTaskbar = !parentForm.ShowInTaskbar;
 					parentForm.BringToFront();
 				}
 			}
