@@ -38,11 +38,18 @@ namespace LASLife.Tests
         s_ServerStarted = true;
         m_App.Run(delegate()
         {
-          Assert.NotEqual(EInitServerResult.eISR_Error, ServerInterface.Init());
-          HWServerSyncMessageHandler.Instance.Attach();
+          // Other tests of the run may have started the server already (WizardSteps.StartServer).
+          bool started = ServerInterface.Instance() == null;
+          if (started)
+          {
+            Assert.NotEqual(EInitServerResult.eISR_Error, ServerInterface.Init());
+            HWServerSyncMessageHandler.Instance.Attach();
+          }
           ServerInterface Server = ServerInterface.Instance();
-          ((ITCS)Server.TcsLib).LoadHWConfig((string)Server.GetConfigFileNames()[0], 0, "DMI6000");
-          Assert.True(Server.InitServerTree());
+          if (((HWServer.LCSServer)Server.TcsLib).LoadedConfiguration.Length == 0)
+            ((ITCS)Server.TcsLib).LoadHWConfig((string)Server.GetConfigFileNames()[0], 0, "DMI6000");
+          if (started)
+            Assert.True(Server.InitServerTree());
           SubjectManager.Update();
           // The Lite start built the page of its first icon without a server; in the full start
           // every page is built after the server is connected, so the pages are built anew.
