@@ -140,7 +140,14 @@ namespace LASLife.Tests
       using (Bitmap Picture = new Bitmap(new MemoryStream(System.IO.File.ReadAllBytes(File))))
       {
         Assert.Equal(new Size(64, 48), Picture.Size);
-        Assert.Equal(1 + 2, Picture.GetPixel(1, 2).R);
+        // the image's grey values above, the micron marker (a scale bar on black) below
+        for (int x = 0; x < 64; x += 7)
+          Assert.InRange(Picture.GetPixel(x, 5).G, x + 5 - 2, x + 5 + 2);
+        int Marked = 0;
+        for (int y = 24; y < 48; ++y)
+          for (int x = 0; x < 56; ++x)
+            Marked += Math.Abs(Picture.GetPixel(x, y).R - (x + y)) > 2 ? 1 : 0;
+        Assert.True(Marked > 24 * 56 / 2, "no marker");
       }
     }
 
@@ -199,7 +206,7 @@ namespace LASLife.Tests
     public void DataExporterEntryFollowsTheServersExporter()
     {
       m_App.Run(delegate() { Assert.False(Menu("menuExportDataExporter").Visible); });
-      HWServer.ServerNodeTree Server = WizardSteps.StartServer(m_App);
+      HWServer.ServerNodeTree Server = m_App.StartServer();
       Server.SetValue("Acquire/AutoExporterDLLState", true);
       Assert.True(m_App.Pump(delegate() { SubjectManager.Update(); return Menu("menuExportDataExporter").Visible; }));
       Server.SetValue("Acquire/AutoExporterDLLState", false);
@@ -207,44 +214,44 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// A printer that draws the pages into pictures (no printer is installed on this machine,
-    /// where the program's print and preview say so).
+    /// E4: the print document draws the image the viewer shows, under its caption. No printer is
+    /// installed on this machine (the program's print and preview say so), so the page is drawn
+    /// as a printer's print controller has it drawn: the document's print events on a page of
+    /// US letter size, here a picture.
     /// </summary>
-    private class PicturePrinter : PrintController
-    {
-      public System.Collections.Generic.List<Bitmap> Pages = new System.Collections.Generic.List<Bitmap>();
-
-      public override Graphics OnStartPage(PrintDocument Document, PrintPageEventArgs e)
-      {
-        Bitmap Page = new Bitmap(e.PageBounds.Width, e.PageBounds.Height);
-        Pages.Add(Page);
-        Graphics g = Graphics.FromImage(Page);
-        g.Clear(Color.White);
-        return g;
-      }
-    }
-
-    /// <summary> E4: the print document draws the image the viewer shows, with its caption. </summary>
     [Fact]
     public void PrintDocumentDrawsTheShownImage()
     {
       int ID = MakeImage("Print", 1);
       Assert.True(m_App.Pump(delegate() { return (int)LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get() == ID; }));
-      PicturePrinter Printer = new PicturePrinter();
-      m_App.Run(delegate()
+      Bitmap Page = new Bitmap(850, 1100);
+      bool More = m_App.Run(delegate()
       {
         TextFilePrintDocument Document = new TextFilePrintDocument();
-        Document.DefaultPageSettings = new PageSettings(new PrinterSettings()) { Landscape = false };
-        Document.PrintController = Printer;
-        Document.Print();
+        using (Graphics g = Graphics.FromImage(Page))
+        {
+          g.Clear(Color.White);
+          PrintPageEventArgs Args = new PrintPageEventArgs(g, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), new PageSettings());
+          MethodInfo Begin = typeof(PrintDocument).GetMethod("OnBeginPrint", BindingFlags.NonPublic | BindingFlags.Instance);
+          Begin.Invoke(Document, new object[] { new PrintEventArgs() });
+          typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Document, new object[] { Args });
+          return Args.HasMorePages;
+        }
       });
-      Assert.Single(Printer.Pages);
-      Bitmap Page = Printer.Pages[0];
-      int Dark = 0;
-      for (int y = 0; y < Page.Height; y += 4)
-        for (int x = 0; x < Page.Width; x += 4)
-          Dark += Page.GetPixel(x, y).R < 128 ? 1 : 0;
-      Assert.True(Dark > 100, "the page holds no image");
+      Assert.False(More);
+      // the caption's text above, the image's grey ramp below it
+      Assert.True(Dark(Page, new Rectangle(100, 100, 650, 20)) > 0, "no caption");
+      int Image = Dark(Page, new Rectangle(100, 130, 650, 870));
+      Assert.True(Image > 1000, "no image");
+    }
+
+    private static int Dark(Bitmap Page, Rectangle Area)
+    {
+      int Count = 0;
+      for (int y = Area.Top; y < Area.Bottom; ++y)
+        for (int x = Area.Left; x < Area.Right; ++x)
+          Count += Page.GetPixel(x, y).R < 200 ? 1 : 0;
+      return Count;
     }
 
     private static int IndexOf(byte[] Data, string Tag)

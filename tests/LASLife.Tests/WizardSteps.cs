@@ -9,30 +9,11 @@ using VelmeTro.SubControls;
 namespace LASLife.Tests
 {
   /// <summary>
-  /// What the wizard and export tests do as a user or as the program's start would: the hardware
-  /// server started in this process, the app drop-down's entries chosen, a wizard step clicked.
+  /// What the wizard and export tests do as a user would: the app drop-down's entries chosen, a
+  /// wizard step or its close tab clicked, a dialog found.
   /// </summary>
   internal static class WizardSteps
   {
-    /// <summary>
-    /// The Lite program starts no hardware server; the full start's FormStartUp does, with
-    /// ServerInterface.Init (the stand-in, as no COM server can be made) and InitServerTree. The
-    /// same is done here once, on the program's thread; the server's node tree is given back
-    /// to set what the stand's hardware can do.
-    /// </summary>
-    public static HWServer.ServerNodeTree StartServer(LASLifeApp App)
-    {
-      return App.Run(delegate()
-      {
-        if (ServerInterface.Instance() == null)
-        {
-          ServerInterface.Init();
-          ServerInterface.Instance().InitServerTree();
-        }
-        return (HWServer.ServerNodeTree)((ITCS)ServerInterface.Instance().TcsLib).ServerNodes;
-      });
-    }
-
     /// <summary> The main window's app drop-down entry of the name (m_AppDropDownCommand_...). </summary>
     public static AppDropDownCommand Entry(string Name)
     {

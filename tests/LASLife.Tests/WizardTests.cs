@@ -23,7 +23,7 @@ namespace LASLife.Tests
     public WizardTests(LASLifeApp App)
     {
       m_App = App;
-      m_Server = WizardSteps.StartServer(App);
+      m_Server = App.StartServer();
     }
 
     /// <summary> Every test leaves the server in the normal mode and the main window without a wizard. </summary>
