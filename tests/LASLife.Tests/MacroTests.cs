@@ -47,6 +47,8 @@ namespace LASLife.Tests
     public void TheFCSWizardLendsItsStepAndRunToTheMacroServer()
     {
       HWServer.ServerNodeTree Server = m_App.StartServer();
+      // the server's FCS wizard stands at its imaging setup
+      Server.SetValue("Acquire/FCS/FCS_OblaVio/CurrentFCSStep", (int)EFCS_Step.eFCS_StepImagingSetup);
       m_App.Run(delegate() { new Command_ActivateFCSWizard() { bActivate = true }.Do(); SubjectManager.Update(); });
       Assert.True(m_App.Pump(delegate() { return MacroServer.ChangeFCSWizardStep != null && MacroServer.RunFCS != null; }));
 
