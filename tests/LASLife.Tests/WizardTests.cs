@@ -39,15 +39,20 @@ namespace LASLife.Tests
       m_App.Pump(delegate() { return WizardSteps.Wizard == null; });
     }
 
-    /// <summary> Chooses the entry behind its gate and waits for the wizard panel of type T. </summary>
-    private T Open<T>(string Entry) where T : Control
+    /// <summary>
+    /// Chooses the entry behind its gate (the drop-down and the entry are disabled in the Lite
+    /// program) and waits for the wizard panel of type T with its pages.
+    /// </summary>
+    private T Open<T>(string Entry, int Pages) where T : Control
     {
       m_App.Run(delegate()
       {
+        Assert.False(((VelmeTro.GUI.LMSMainMenu)typeof(MainFrame).GetField("lmsMainMenu1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(MainFrame.Instance)).ApplicationDropDownEnabled);
         Assert.False(WizardSteps.Entry(Entry).Enabled, Entry + " is open in the Lite program");
         WizardSteps.Choose(Entry);
       });
       Assert.True(m_App.Pump(delegate() { return WizardSteps.Wizard is T && MainFrame.Instance.WizardPanel.Visible; }), typeof(T).Name + " did not open");
+      Assert.Equal(Pages, m_App.Run(delegate() { return WizardSteps.Find<VelmeTro.ApplicationWizard.RALVONOWizardControl>(WizardSteps.Wizard).Pages.Count; }));
       return (T)m_App.Run(delegate() { return WizardSteps.Wizard; });
     }
 
@@ -62,7 +67,7 @@ namespace LASLife.Tests
     public void FRAPWizardOpensWithItsPagesAndItsStepsGoToTheServer()
     {
       m_Server.SetValue("Acquire/FRAP/CanDoFRAPStepPrePost", true);
-      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP");
+      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP", 4);
       Step(Wizard, "Setup");
       Assert.Equal((int)EFRAPStep.eFRAPStepPrePost, m_Server.GetValue("Acquire/FRAP/CurrentFRAPStep"));
     }
@@ -71,7 +76,7 @@ namespace LASLife.Tests
     public void FRAPXTWizardSendsItsOwnSteps()
     {
       m_Server.SetValue("Acquire/FRAP_XT/CanDoFRAPStepBleach", true);
-      LASLife.FRAPWizard.FRAPWizardPanelXT Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanelXT>("FRAP_XT");
+      LASLife.FRAPWizard.FRAPWizardPanelXT Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanelXT>("FRAP_XT", 4);
       Step(Wizard, "Bleach");
       Assert.Equal((int)EFRAPStep.eFRAPStepBleach, m_Server.GetValue("Acquire/FRAP_XT/CurrentFRAPStep"));
     }
@@ -80,7 +85,7 @@ namespace LASLife.Tests
     public void FRETABWizardGoesToTheBleachStep()
     {
       m_Server.SetValue("Acquire/FRET_AB/CanDoBleach", true);
-      LASLife.FRETWizard.FRETWizardPanel Wizard = Open<LASLife.FRETWizard.FRETWizardPanel>("FRET_AB");
+      LASLife.FRETWizard.FRETWizardPanel Wizard = Open<LASLife.FRETWizard.FRETWizardPanel>("FRET_AB", 2);
       Step(Wizard, "Bleach");
       Assert.Equal((int)EFRET_ABStep.eFRET_ABStepBleach, m_Server.GetValue("Acquire/FRET_AB/CurrentFRET_AB_Step"));
     }
@@ -109,7 +114,7 @@ namespace LASLife.Tests
     public void AWizardStepTheServerRefusesStaysClosed()
     {
       m_Server.SetValue("Acquire/FRAP/CanDoFRAPStepTime", false);
-      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP");
+      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP", 4);
       string Before = m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); });
       m_App.Run(delegate() { WizardSteps.ClickStep(Wizard, "Time Course"); });
       m_App.Pump(delegate() { return false; }, 500);
@@ -121,7 +126,7 @@ namespace LASLife.Tests
     public void FCSWizardEntersFCSAndSetsItsStep()
     {
       m_Server.SetValue("Acquire/FCS/CanDoFCS", true);
-      LASLife.FCSWizard.FCSWizardPanel Wizard = Open<LASLife.FCSWizard.FCSWizardPanel>("FCS");
+      LASLife.FCSWizard.FCSWizardPanel Wizard = Open<LASLife.FCSWizard.FCSWizardPanel>("FCS", 3);
       Step(Wizard, "Setup FCS");
       Assert.Equal((int)EFCS_Step.eFCS_StepFCSSetup, m_Server.GetValue("Acquire/FCS/CurrentFCSStep"));
     }
@@ -129,7 +134,7 @@ namespace LASLife.Tests
     [Fact]
     public void SMDFCSWizardOpensInItsATLMode()
     {
-      LASLife.NewFCSWizard.FCSWizardPanel Wizard = Open<LASLife.NewFCSWizard.FCSWizardPanel>("FCSPico");
+      LASLife.NewFCSWizard.FCSWizardPanel Wizard = Open<LASLife.NewFCSWizard.FCSWizardPanel>("FCSPico", 4);
       Step(Wizard, "Setup FCS");
       Assert.Equal((int)EFCS_Step.eFCS_StepFCSSetup, m_Server.GetValue("Acquire/FCS/FCS_OblaVio/CurrentFCSStep"));
     }
@@ -137,7 +142,7 @@ namespace LASLife.Tests
     [Fact]
     public void FLIMWizardOpensAndTellsTheServerItsStep()
     {
-      Control Wizard = Open<Control>("FLIM");
+      Control Wizard = Open<Control>("FLIM", 4);
       Assert.Equal("FLIMWizardPanel", Wizard.GetType().Name);
       Step(Wizard, "Setup FLIM");
       Assert.NotEqual(0, m_Server.GetValue("Acquire/FLIM/CurrentFLIMStep"));
@@ -152,17 +157,20 @@ namespace LASLife.Tests
       Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No GSD Objective. Please check your configuration!"); }));
 
       m_Server.SetValue("Camera/GISTAppConditionObjective", true);
-      Control Wizard = Open<Control>("GIST");
+      Control Wizard = Open<Control>("GIST", 3);
       Assert.Equal("GISTWizardPanel", Wizard.GetType().Name);
       Step(Wizard, "GSD");
       Assert.Equal(2, m_Server.GetValue("Acquire/GIST/CurrentGISTStep"));
     }
 
+    /// <summary> The matrix screener's wizard: its server mode, and its jobs set up in its live data page. </summary>
     [Fact]
-    public void MatrixScreenerOpensItsWizard()
+    public void MatrixScreenerOpensItsWizardWithTheJobSetup()
     {
-      LASLife.MatrixScreener.MSWizardPanel Wizard = Open<LASLife.MatrixScreener.MSWizardPanel>("MatrixScreener");
-      Assert.Equal(100, m_Server.GetValue("Acquire/ATL/ATLMode"));
+      LASLife.MatrixScreener.MSWizardPanel Wizard = Open<LASLife.MatrixScreener.MSWizardPanel>("MatrixScreener", 4);
+      Assert.Equal((int)EATLUIMode.eMatrixScreenerMode, m_Server.GetValue("Acquire/ATL/ATLMode"));
+      Step(Wizard, "Setup Jobs");
+      Assert.True(m_App.Run(delegate() { return WizardSteps.Find<LASLife.MatrixScreener.PageLDM>(Wizard) != null; }));
     }
 
     /// <summary>
@@ -205,7 +213,7 @@ namespace LASLife.Tests
         "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
         "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.009\"/></SlideTemplate>");
       m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepAlign", true);
-      Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening");
+      Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening", 5);
       Step(Wizard, "Define Pattern");
       Assert.Equal(1, m_Server.GetValue("Acquire/WellPlateScreening/CurrentStep"));
       m_App.Run(delegate() { WizardSteps.ClickStep(Wizard, "Align"); });

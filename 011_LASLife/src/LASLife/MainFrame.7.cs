@@ -287,8 +287,10 @@ namespace LASLife
                 IsScanEnableReady = false;
             }
 
-            // System and AF6000E depend only on scan readiness. Every other mode also needs a
-            // licence, hardware support and more than one monitor.
+            // The drop-down opens only when a mode can be chosen now. System and AF6000E depend
+            // only on scan readiness. Every other mode also needs a licence, hardware support and
+            // more than one monitor.
+            lmsMainMenu1.ApplicationDropDownEnabled = IsScanEnableReady;
             m_AppDropDownCommand_System.Enabled = IsScanEnableReady;
 			m_AppDropDownCommand_AF6000E.Enabled = IsScanEnableReady;
 
