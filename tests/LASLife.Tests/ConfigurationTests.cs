@@ -13,43 +13,33 @@ using LASLife.Configuration;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace LASLife.Tests
 {
   /// <summary>
-  /// The configuration pages (C1-C5) as the Configuration workflow entry opens them. The hardware
-  /// server is started in this process once, as FormStartUp starts it: Init, the sync handler
-  /// attached, the machine configuration loaded for its active stand, the node tree read.
+  /// The configuration pages (C1-C5) and the Service menu (M2) over the hardware server, started
+  /// in this process once as FormStartUp starts it (LASLifeApp.StartServer): Init, the sync
+  /// handler attached, the machine configuration loaded for its active stand, the node tree read.
   /// </summary>
   [Collection("Application")]
   public class ConfigurationTests
   {
     private LASLifeApp m_App;
-    private ITestOutputHelper m_Out;
     private static bool s_ServerStarted;
 
-    public ConfigurationTests(LASLifeApp App, ITestOutputHelper Out)
+    public ConfigurationTests(LASLifeApp App)
     {
       m_App = App;
-      m_Out = Out;
       if (!s_ServerStarted)
       {
         s_ServerStarted = true;
+        m_App.StartServer();
         m_App.Run(delegate()
         {
-          // Other tests of the run may have started the server already (WizardSteps.StartServer).
-          bool started = ServerInterface.Instance() == null;
-          if (started)
-          {
-            Assert.NotEqual(EInitServerResult.eISR_Error, ServerInterface.Init());
-            HWServerSyncMessageHandler.Instance.Attach();
-          }
+          // A test that started the server without a configuration leaves the stand unloaded.
           ServerInterface Server = ServerInterface.Instance();
           if (((HWServer.LCSServer)Server.TcsLib).LoadedConfiguration.Length == 0)
             ((ITCS)Server.TcsLib).LoadHWConfig((string)Server.GetConfigFileNames()[0], 0, "DMI6000");
-          if (started)
-            Assert.True(Server.InitServerTree());
           SubjectManager.Update();
           // The Lite start built the page of its first icon without a server; in the full start
           // every page is built after the server is connected, so the pages are built anew.
@@ -61,7 +51,6 @@ namespace LASLife.Tests
           GUISubjectNode.Instance.ConfigID.Set("");
           SubjectManager.Update();
         });
-
       }
     }
 
