@@ -195,6 +195,9 @@ namespace LASLife.Viewer
               }
               int elementId = m_ViewerControlSubject.CurrentImageID.Get();
               bool bNewImage = false;
+              // An image shown before that was deleted meanwhile is not compared.
+              if (DataManager.GetElementWithoutException(elementId) == null)
+                m_PreviousImageDescr = null;
               // Compares the current image with the one shown before; when every non-image
               // dimension has the same size and identifier, the slider positions are kept and the
               // first image is not reloaded.
