@@ -305,6 +305,8 @@ namespace RALVONODataContainer
           Each.Changed = false;
         Node.Saved = true;
         Node.Path  = FileName;
+        // Its saved state and path changed: reported, so trees drop its change mark.
+        Touch(Node, CDCStatus.eElement, false);
         return DCError.DC_OK;
       }
       finally { Leave(); }
