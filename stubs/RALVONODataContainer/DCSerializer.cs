@@ -148,7 +148,7 @@ namespace RALVONODataContainer
       for (int i = 0; i < pDesc->m_NumberOfDimensions; ++i)
       {
         CDCDimensionDescription* pDim = &pDesc->m_pDimensions[i];
-        Writer.WriteStartElement("Dimension");
+        Writer.WriteStartElement("DimensionDescription");
         Attribute(Writer, "DimID", pDim->m_DimID);
         Attribute(Writer, "NumberOfElements", pDim->m_NumberOfElements);
         Attribute(Writer, "Origin", pDim->m_Origin);
@@ -158,10 +158,11 @@ namespace RALVONODataContainer
         Attribute(Writer, "BitInc", pDim->m_MemoryIncrement.m_BitInc);
         Writer.WriteEndElement();
       }
+      Writer.WriteStartElement("Channels");
       for (int i = 0; i < pDesc->m_NumberOfChannels; ++i)
       {
         CDCChannelDescription* pChan = &pDesc->m_pChannels[i];
-        Writer.WriteStartElement("Channel");
+        Writer.WriteStartElement("ChannelDescription");
         Attribute(Writer, "DataType", pChan->m_DataType);
         Attribute(Writer, "ChannelTag", pChan->m_ChannelTag);
         Attribute(Writer, "Resolution", pChan->m_Resolution);
@@ -175,6 +176,7 @@ namespace RALVONODataContainer
         Attribute(Writer, "BitInc", pChan->m_MemoryOffset.m_BitInc);
         Writer.WriteEndElement();
       }
+      Writer.WriteEndElement();
       Writer.WriteEndElement();
     }
 
@@ -282,8 +284,11 @@ namespace RALVONODataContainer
 
     private static CDCImageDescription* ReadDescription(XElement Element)
     {
+      // Files written before the descriptions had their names hold Dimension and Channel elements.
       List<XElement> Dims = new List<XElement>(Element.Elements("Dimension"));
+      Dims.AddRange(Element.Elements("DimensionDescription"));
       List<XElement> Chans = new List<XElement>(Element.Elements("Channel"));
+      Chans.AddRange(Element.Elements("Channels").Elements("ChannelDescription"));
       CDCImageDescription* pDesc = CDCImageDescription.Create(Dims.Count, Chans.Count);
       for (int i = 0; i < Dims.Count; ++i)
       {
