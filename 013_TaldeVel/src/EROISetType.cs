@@ -16,18 +16,19 @@ namespace TaldeVel
 			eROISetTarget		 = 0x40,
 			eROISetSimulationBleaching = 0x80,
 			eROISetBleachCoordinatesChannelG = 0x100,
-			// Other spellings of the set types above; each means the same type or mask.
+			// Other spellings of the set types above; each means the same type or mask. A set of any
+			// ROIs, freehand ROIs, bleach regions or targets holds several ROIs: a multiple set.
 			EROISetSingle = eROISetSingle,
 			eInteractiveROI = eROISetSingle,
 			EROISetMultiple = eROISetMultiple,
 			eMultipleROI = eROISetMultiple,
 			E_ROISETTYPE_CHANNEL = eROISetChannel,
-			E_ROISETTYPE_ANY = eROISetSingle | eROISetMultiple,
-			eFreehand = eROISetFreehand,
+			E_ROISETTYPE_ANY = eROISetMultiple,
+			eFreehand = eROISetMultiple,
 			eCrossHair = eROISetCrossHair,
-			eBleaching = eROISetBleaching,
-			TargetSet = eROISetTarget,
-			SimulationBleaching = eROISetSimulationBleaching,
+			eBleaching = eROISetMultiple,
+			TargetSet = eROISetMultiple,
+			SimulationBleaching = eROISetMultiple,
 			BLEACHCOORDINATES_CHANNEL_G = eROISetBleachCoordinatesChannelG
 		} ;
 }

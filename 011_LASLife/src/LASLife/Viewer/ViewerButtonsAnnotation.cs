@@ -168,7 +168,9 @@ namespace LASLife.Viewer
 			BtnAnn.DisabledImage = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ShowAnnotation_Disabled");
 			BtnAnn.MouseHover += new EventHandler(BtnAnn_MouseHover);
 			BtnAnn.Name = "BtnAnn"; 
-            BtnAnn.Style = VelmeTro.SubControls.ToolBarBtnStyle.ToggleButton;
+            // A check button: it keeps its state (on while the annotation set is current), which
+            // OnToolBarClicked reads.
+            BtnAnn.Style = VelmeTro.SubControls.ToolBarBtnStyle.CheckBox;
 			BtnAnn.Click += new EventHandler(OnToolBarClicked);
 			
 			m_ToolBar.Buttons.Add(BtnAnn);
