@@ -194,6 +194,26 @@ namespace LASLife.Viewer.Decorator
 			m_eTransform = EnumTransformType.None;
 			m_VertexIndex = -1;
 		}
+
+		/// <summary>
+		/// A double click on one selected ROI opens its properties (name or length, colour, size);
+		/// the ROI changes when the dialog closes with OK.
+		/// </summary>
+		public override void OnDoubleClick(object sender, EventArgs e)
+		{
+			base.OnDoubleClick(sender, e);
+			ArrayList selected = SelectedItems;
+			if (selected.Count != 1)
+				return;
+			using (LASLife.Forms.FormROIProperties dlg = new LASLife.Forms.FormROIProperties(((GraphicsObjectBase)selected[0]).ROI))
+			{
+				if (dlg.ShowDialog() == DialogResult.OK)
+				{
+					SubjectManager.Update();
+					m_AssociatedControl.Invalidate();
+				}
+			}
+		}
 		#endregion
 
 		#region Private methods
