@@ -265,7 +265,8 @@ namespace BRABETIX {
         
         UIMODE_TIMESTACK = 65,
         
-        UIMODE_SINGLE_GRAB = 66,
+        /// <summary> Single images taken with the time-lapse off: another name of eATLUIModeOff. </summary>
+        UIMODE_SINGLE_GRAB = eATLUIModeOff,
         
         SAVEING_TIMESTACK = 67,
         
