@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -242,6 +243,17 @@ namespace LASLife.Tests
         return Document.DocumentElement;
       }
       public override bool InitializeFromXML(System.Xml.XmlElement Node) { return true; }
+    }
+
+    /// <summary>
+    /// The real-world point (metres, centred on the image as the viewer's ROI decorator places
+    /// them) of the pixel position x, y, counted in pixels from the image's top left edge.
+    /// </summary>
+    public static PointF World(IImage Image, double x, double y)
+    {
+      DMDimensionDescription X = Image.GetImageDescription().GetDimDescription(0), Y = Image.GetImageDescription().GetDimDescription(1);
+      return new PointF((float)(-X.Origin - X.Length / 2 + x * X.Length / (X.NumberOfElements - 1)),
+        (float)(Y.Origin - Y.Length / 2 + y * Y.Length / (Y.NumberOfElements - 1)));
     }
 
     /// <summary> Width, height (and further dimension sizes) of an image. </summary>

@@ -1,0 +1,153 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using CommonDataStructures;
+using CommonDataStructures.ROIs;
+using Quantification;
+using SoftwarePatterns;
+using TaldeVel;
+using Xunit;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// The quantify workflow: the quantification logic of the main window computing over the
+  /// image shown in the viewer and the ROIs drawn into the quantification ROI set, its tools
+  /// chosen as the tool selection chooses them, the licensed ones behind their licence.
+  /// </summary>
+  [Collection("Application")]
+  public class QuantifyTests
+  {
+    private LASLifeApp m_App;
+
+    public QuantifyTests(LASLifeApp App)
+    {
+      m_App = App;
+      ProcessTools.Listen(App);
+    }
+
+    /// <summary>
+    /// Shows a new image in the quantify workflow with the ROIs made of the given pixel
+    /// positions (closed areas of their types, or lines), as the viewer's ROI creators add them.
+    /// </summary>
+    private static DMImage Show(DMImage Image, params SingleROI[] Rois)
+    {
+      ProcessTools.Workflow(EWorkflowBar.eWFB_Quantify);
+      ProcessTools.Select(Image.ElementID);
+      ROISet Set = ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_Quantification);
+      Set.Clear();
+      foreach (SingleROI Roi in Rois)
+        Set.Add(Roi);
+      SubjectManager.Update();
+      return Image;
+    }
+
+    /// <summary> A ROI of the type through the pixel positions (x, y pairs) of the image. </summary>
+    private static SingleROI Roi(DMImage Image, EROIType Type, params double[] Positions)
+    {
+      SingleROI Roi = new SingleROI(Type, EROIAction.Create, ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_Quantification).ROITransformType);
+      PointF[] Vertices = new PointF[Positions.Length / 2];
+      for (int i = 0; i < Vertices.Length; ++i)
+        Vertices[i] = ProcessTools.World(Image, Positions[2 * i], Positions[2 * i + 1]);
+      Roi.Vertices = Vertices;
+      Roi.IsClosed = (Type & EROIType.eROIAllAreaTypes) != 0;
+      return Roi;
+    }
+
+    /// <summary> Chooses an intensity tool, as its button on the tool selection does. </summary>
+    private void Tool(EQuantifyIntensityToolType Tool)
+    {
+      m_App.Run(delegate()
+      {
+        QuanificationLogic.Instance.QuantifyEntries.CurrentIntensityTool.Set(Tool);
+        SubjectManager.Update();
+      });
+    }
+
+    /// <summary> The results of the collection of the given calculator kind and channel, once there. </summary>
+    private List<ResultObject> Results(QuantificationResultsCollection Collection, string Kind, string Channel)
+    {
+      List<ResultObject> Found = new List<ResultObject>();
+      m_App.Pump(delegate()
+      {
+        Found.Clear();
+        foreach (QuantificationResults Results in Collection.GetExistingQuantificationResults())
+          foreach (ResultObject Result in Results.Select(new Hashtable(), Kind))
+            if ((string)Result.SelectorMap["Channels"] == Channel && Result.Object != null)
+              Found.Add(Result);
+        return Found.Count > 0;
+      }, 10000);
+      return Found;
+    }
+
+    private static double[] Values(ResultObject Result)
+    {
+      IGraph Graph = (IGraph)Result.Object;
+      return Enumerable.Range(0, (int)Graph.Count).Select(i => Math.Round(Graph[(uint)i].Value, 2)).ToArray();
+    }
+
+    private static double Entry(ResultObject Table, string Name)
+    {
+      ITable Rows = (ITable)Table.Object;
+      for (int i = 0; i < Rows.Count; ++i)
+        if (Rows[i].Name == Name)
+          return Math.Round(Convert.ToDouble(Rows[i].RealValue), 2);
+      throw new KeyNotFoundException(Name);
+    }
+
+    [Fact]
+    public void IntensityToolsChartTheRoiValues()
+    {
+      // Channel 1 rises with x (and by 1 a slice), channel 2 holds a bead at 5, 4 in slice 1.
+      Func<int, int, int, int, int> Value = (x, y, z, c) => (c == 0) ? 10 * x + z
+        : (int)(20 + 200 * Math.Exp(-((x - 5) * (x - 5) + (y - 4) * (y - 4) + 4 * (z - 1) * (z - 1)) / 2.0));
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q1Intensity", 10, 8, 3, 2, Value);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5), Roi(Image, EROIType.eROILine, 0.5, 1.5, 8.5, 1.5),
+          Roi(Image, EROIType.eROIRectangle, 0, 0, 10, 0, 10, 8, 0, 8));
+      });
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      // The mean of the area (x 2 to 5) in every slice.
+      Assert.Equal(new double[] { 35, 36, 37 }, Values(Results(QuanificationLogic.Instance.StackProfileResults, "Stack Profile", "Channel 1").First(r => r.Object is IGraph)));
+      Tool(EQuantifyIntensityToolType.eLineProfile);
+      // Nine samples along the line's 8 micrometres over the slope of channel 1; channel 2 flat.
+      double[] Line = Values(Results(QuanificationLogic.Instance.LineProfileResults, "Line Profile Graph", "Channel 1")[0]);
+      Assert.Equal(9, Line.Length);
+      Assert.Equal(85, Line[8]);
+      Assert.True(Line.Zip(Line.Skip(1), (a, b) => b - a).All(d => Math.Abs(d - 10.56) < 0.02));
+      Tool(EQuantifyIntensityToolType.eHistogram);
+      // The area's values 20, 30, 40, 50, four pixels each.
+      double[] Counts = Values(Results(QuanificationLogic.Instance.HistogramResults, "Histogram Graph", "Channel 1")[0]);
+      Assert.Equal(new double[] { 4, 4, 4, 4 }, new[] { Counts[20], Counts[30], Counts[40], Counts[50] });
+      Assert.Equal(16, Counts.Sum());
+      Tool(EQuantifyIntensityToolType.ePSF);
+      // Across the rectangle, the bead's profile peaks at x 5.
+      double[] Psf = Values(Results(QuanificationLogic.Instance.PSFResults, "PSF Graph", "Channel 2")[0]);
+      Assert.Equal(5, Array.IndexOf(Psf, Psf.Max()));
+      Assert.Equal(Psf[4], Psf[6]);
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
+    public void RoiStatisticsTabulateTheArea()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q2Statistics", 10, 8, 0, 1, (x, y, z, c) => 10 * x);
+        // A 4 x 3 pixel area, and one outside the image (nothing to measure).
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5), Roi(Image, EROIType.eROIRectangle, 20, 20, 24, 20, 24, 24, 20, 24));
+      });
+      Tool(EQuantifyIntensityToolType.eHistogram);
+      List<ResultObject> Tables = Results(QuanificationLogic.Instance.HistogramResults, "Histogram Table", "Channel 1");
+      ResultObject Area = Tables[0];
+      Assert.Equal(new double[] { 16, 35, 20, 50, 560, 11.55 }, new[] { "Pixel Count", "Mean Value", "Minimum", "Maximum", "Pixel Sum", "Standard Deviation" }.Select(n => Entry(Area, n)).ToArray());
+      // The ROI outside the image is listed with nothing in it.
+      Assert.Equal(2, Tables.Count);
+      Assert.Equal(0, Entry(Tables[1], "Pixel Count"));
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+  }
+}
