@@ -327,6 +327,11 @@ namespace VelmeTro.SubControls
 			Control owner = parentControl;
 			if (owner == null)
 				owner = Form.ActiveForm;
+			// Without a window manager Mono knows no active form: the enabled form under the menu
+			// owns it (a disabled one, such as a window's shadow, would take no input for it).
+			foreach (Form form in Application.OpenForms)
+				if (owner == null && form.Visible && form.Enabled && form.Bounds.Contains(screenPos))
+					owner = form;
 			if (owner == null && Application.OpenForms.Count > 0)
 				owner = Application.OpenForms[0];
 			if (owner == null || menuCommands == null || menuCommands.Count == 0)
@@ -337,7 +342,7 @@ namespace VelmeTro.SubControls
 			try
 			{
 				m_Menu.Show(owner, owner.PointToClient(screenPos));
-				// Show returns once the menu is closed; the chosen entry's Click ran then.
+				// Show returns once the menu is closed; the chosen entry is known then.
 				Application.DoEvents();
 			}
 			finally
@@ -345,6 +350,11 @@ namespace VelmeTro.SubControls
 				m_Menu.Dispose();
 				m_Menu = null;
 			}
+			// The chosen entry's Click is raised once the menu is closed, as Windows sends it: under
+			// Mono the menu's own message loop would run it, and a window that it closes would end
+			// that loop with the program's quit message.
+			if (m_Chosen != null)
+				m_Chosen.PerformClick();
 			return m_Chosen;
 		}
 
@@ -373,11 +383,7 @@ namespace VelmeTro.SubControls
 				if (command.MenuCommands.Count > 0)
 					AddItems(item.MenuItems, command.MenuCommands);
 				else
-					item.Click += delegate(object sender, EventArgs e)
-					{
-						m_Chosen = target;
-						target.PerformClick();
-					};
+					item.Click += delegate(object sender, EventArgs e) { m_Chosen = target; };
 				item.Select += delegate(object sender, EventArgs e) { target.PerformSelect(); };
 				items.Add(item);
 			}
