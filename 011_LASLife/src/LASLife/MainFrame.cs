@@ -360,13 +360,17 @@ namespace LASLife
 			this.Controls.Add(m_WizardPanel);
 			LASLife.GUI.GUIManager.Instance().RegisterGUIElement(panelTools);
 			LASLife.GUI.GUIManager.Instance().RegisterGUIElement(panelBackground);
+			LASLife.GUI.GUIManager.Instance().RegisterGUIElement(panelPatternEditor);
 			ApplicationLogic.InitInstance();
 			// If loading the assembly fails, the macro server is not created and macroServer stays
 			// null.
 			try
 			{
 				string systemRoot = Environment.GetEnvironmentVariable("SystemRoot");
-				string serviceModelPath = systemRoot + "\\Microsoft.NET\\Framework\\v3.0\\Windows Communication Foundation\\System.ServiceModel.dll";
+				// Without a Windows folder (under Mono) the runtime's own folder holds the assembly.
+				string serviceModelPath = (systemRoot == null)
+					? System.IO.Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), "System.ServiceModel.dll")
+					: systemRoot + "\\Microsoft.NET\\Framework\\v3.0\\Windows Communication Foundation\\System.ServiceModel.dll";
 				// The assembly is loaded from the framework directory under SystemRoot before the
 				// macro server is constructed.
 				System.Reflection.Assembly.LoadFile(serviceModelPath);
