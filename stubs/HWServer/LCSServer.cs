@@ -33,6 +33,7 @@ namespace HWServer
         private int m_Visible = 0;
         private string m_LoadedConfiguration = "";
         private string m_LoadedMicroscope = "";
+        private Acquisition m_Acquisition;
         #endregion
 
         #region Construction
@@ -53,6 +54,7 @@ namespace HWServer
                 Description.Load(Resource);
             }
             m_Nodes = new ServerNodeTree(this, Description);
+            m_Acquisition = new Acquisition(m_Nodes);
             m_ConnectionPoint = new ConnectionPoint(this);
             m_Scan = new Scan(this, m_Nodes);
         }
@@ -112,6 +114,10 @@ namespace HWServer
                 return;
             }
             XmlElement Root = Command.DocumentElement;
+            if (m_Acquisition.Command(Root))
+            {
+                return;
+            }
             switch (Root.Name)
             {
                 case "AcquireControl":
@@ -244,6 +250,14 @@ namespace HWServer
             return Value;
         }
         #endregion
+
+        /// <summary>
+        /// A client changed these leaves (paths); the server works out what follows from them.
+        /// </summary>
+        internal void NodesChanged(List<string> Paths)
+        {
+            m_Acquisition.NodesChanged(Paths);
+        }
 
         #region Errors
         internal void SetLastError(string Text)

@@ -25,6 +25,7 @@ namespace HWServer
         public EServerNodeUIAccess Access;
         public object Value;
         public bool Registered;
+        public string Path;
     }
 
     /// <summary>
@@ -75,6 +76,7 @@ namespace HWServer
             // Paths leave out the root's name: "Acquire/AcquisitionState". Of equally named
             // siblings (dynamic children) the first keeps the path.
             string Path = (ParentID == 0) ? "" : (ParentPath.Length == 0 ? Node.Name : ParentPath + "/" + Node.Name);
+            Node.Path = Path;
             if (!m_IDsByPath.ContainsKey(Path))
             {
                 m_IDsByPath.Add(Path, Node.ID);
@@ -157,9 +159,14 @@ namespace HWServer
         /// Takes the values of a batch of UDT_SERVERNODE_CHANGE. NodeID -1 carries the client's
         /// sync cookie. Each value is converted to the node's type; a node that is not a writable
         /// leaf or a value that does not convert refuses the whole batch before anything changes.
+        /// The server holds what its hardware can take (see Limit); the registered nodes of the
+        /// batch are reported back with the values held, as the server's answer, and the server
+        /// then works out what follows from them.
         /// </summary>
         public void ChangeNodes(ref Array ChildIDs)
         {
+            List<UDT_SERVERNODE_CHANGE> Reported = new List<UDT_SERVERNODE_CHANGE>();
+            List<string> Paths = new List<string>();
             lock (this)
             {
                 List<KeyValuePair<ServerNodeEntry, object>> Changes = new List<KeyValuePair<ServerNodeEntry, object>>();
@@ -179,9 +186,87 @@ namespace HWServer
                 }
                 foreach (KeyValuePair<ServerNodeEntry, object> Change in Changes)
                 {
-                    Change.Key.Value = Change.Value;
+                    Change.Key.Value = Limit(Change.Key, Change.Value);
+                    Paths.Add(Change.Key.Path);
+                    if (Change.Key.Registered)
+                    {
+                        UDT_SERVERNODE_CHANGE Answer;
+                        Answer.NodeID = Change.Key.ID;
+                        Answer.Value = Copy(Change.Key.Value);
+                        Reported.Add(Answer);
+                    }
                 }
             }
+            if (Reported.Count > 0)
+            {
+                m_Server.RaiseValueChanges(Reported.ToArray());
+            }
+            m_Server.NodesChanged(Paths);
+        }
+
+        /// <summary>
+        /// The value a leaf takes: a number outside the range that its siblings NameMin and NameMax
+        /// give (when Max is above Min) is clipped into it; a value that its sibling NameList (not
+        /// empty) does not offer is refused, and the leaf keeps its value.
+        /// </summary>
+        private object Limit(ServerNodeEntry Node, object Value)
+        {
+            ServerNodeEntry Min = Sibling(Node, "Min"), Max = Sibling(Node, "Max"), List = Sibling(Node, "List");
+            if (Min != null && Max != null && Value is IComparable && !(Value is string))
+            {
+                double Low = Convert.ToDouble(Min.Value, CultureInfo.InvariantCulture);
+                double High = Convert.ToDouble(Max.Value, CultureInfo.InvariantCulture);
+                double Number = Convert.ToDouble(Value, CultureInfo.InvariantCulture);
+                if (High > Low && (Number < Low || Number > High))
+                {
+                    return Convert.ChangeType(Math.Min(High, Math.Max(Low, Number)), Value.GetType(), CultureInfo.InvariantCulture);
+                }
+            }
+            Array Offered = (List != null) ? List.Value as Array : null;
+            if (Offered != null && Offered.Length > 0 && !Offers(Offered, Value))
+            {
+                return Node.Value;
+            }
+            return Value;
+        }
+
+        /// <summary>
+        /// A list of items that are no values of the leaf's type (names for a number) says nothing
+        /// of the value.
+        /// </summary>
+        private static bool Offers(Array Offered, object Value)
+        {
+            foreach (object Item in Offered)
+            {
+                try
+                {
+                    if (Equals(Convert.ChangeType(Item, Value.GetType(), CultureInfo.InvariantCulture), Value))
+                    {
+                        return true;
+                    }
+                }
+                catch (Exception)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private ServerNodeEntry Sibling(ServerNodeEntry Node, string Suffix)
+        {
+            if (Node.ParentID == 0)
+            {
+                return null;
+            }
+            foreach (int ID in m_Nodes[Node.ParentID].ChildIDs)
+            {
+                if (m_Nodes[ID].Name == Node.Name + Suffix && m_Nodes[ID].Value != null)
+                {
+                    return m_Nodes[ID];
+                }
+            }
+            return null;
         }
 
         /// <summary>

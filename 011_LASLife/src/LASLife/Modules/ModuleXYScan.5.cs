@@ -646,7 +646,7 @@ namespace LASLife.Modules
                 m_TrackBarPinhole.ValueWithoutEvent = nPinholeCurrent;
 
                 // initialize pinhole unit combobox selection with current values
-                m_ComboBoxPinholeUnit.Selected = new VelmeTro.GUI.ComboItem("-", unit);   
+                m_ComboBoxPinholeUnit.Selected = new VelmeTro.GUI.ComboItem("-", (EPinholeUnit)unit);   
 				VelmeTro.GUI.ComboItem selectedUnit = (VelmeTro.GUI.ComboItem) m_ComboBoxPinholeUnit.SelectedItem;
 
 				// display AU or um values

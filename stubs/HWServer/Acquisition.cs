@@ -1,0 +1,70 @@
+// Stands in for the acquisition side of the hardware server: the scanner commands of the
+// acquisition panels (scan mode, data source) and what the server works out from the settings a
+// client changes (the z stack's steps). The server answers each by changing its nodes, which the
+// clients hear as value changes; a command it does not know changes nothing.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
+
+namespace HWServer
+{
+    internal class Acquisition
+    {
+        #region Members
+        private ServerNodeTree m_Nodes;
+        #endregion
+
+        public Acquisition(ServerNodeTree Nodes)
+        {
+            m_Nodes = Nodes;
+        }
+
+        #region Commands
+        /// <summary>
+        /// Takes the commands it knows; false for any other, which the server's other parts take.
+        /// </summary>
+        public bool Command(XmlElement Command)
+        {
+            string Name = Command.GetAttribute("Command");
+            if (Command.Name == "Scanner" && Name == "ScanMode")
+            {
+                // Only a mode of the server's list is taken.
+                string Mode = Command.GetAttribute("ScanMode");
+                if (Array.IndexOf((string[])m_Nodes.GetValue("Acquire/ScanModeList"), Mode) >= 0)
+                {
+                    m_Nodes.SetValue("Acquire/ActiveScanMode", Mode);
+                }
+                return true;
+            }
+            if (Command.Name == "Scanner" && Name == "SwitchActiveDataSource")
+            {
+                // The camera needs a camera, the other sources the confocal scanner.
+                uint Source = (uint)Number(Command, "DataSourceType");
+                if ((bool)m_Nodes.GetValue(Source == 1 ? "Camera/CanDoCamera" : "Confocal/CanDoConfocal"))
+                {
+                    m_Nodes.SetValue("Acquire/ActiveDataSource/CurrentType", Source);
+                }
+                return true;
+            }
+            return false;
+        }
+        #endregion
+
+        #region Settings
+        /// <summary>
+        /// Works out the nodes that follow from the leaves (paths) a client changed.
+        /// </summary>
+        public void NodesChanged(List<string> Paths)
+        {
+        }
+        #endregion
+
+        private static int Number(XmlElement Command, string Attribute)
+        {
+            int Value;
+            int.TryParse(Command.GetAttribute(Attribute), NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out Value);
+            return Value;
+        }
+    }
+}
