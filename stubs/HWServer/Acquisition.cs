@@ -12,6 +12,13 @@ namespace HWServer
     internal class Acquisition
     {
         #region Members
+        /// <summary>
+        /// The scan field at zoom 1 (m) and the pinhole of one Airy unit (m) of the stand-in's
+        /// optics.
+        /// </summary>
+        private const double FIELD = 775e-6;
+        private const double AIRY = 111.5e-6;
+
         private ServerNodeTree m_Nodes;
         #endregion
 
@@ -57,6 +64,23 @@ namespace HWServer
         /// </summary>
         public void NodesChanged(List<string> Paths)
         {
+            const string Scanning = "Confocal/ScanningParameter/";
+            if (Paths.Contains(Scanning + "Zoom") || Paths.Contains(Scanning + "FormatX") || Paths.Contains(Scanning + "FormatY"))
+            {
+                // The scanned field shrinks with the zoom; its height follows the format's aspect.
+                double Width = FIELD / (double)m_Nodes.GetValue(Scanning + "Zoom");
+                double Height = Width * (uint)m_Nodes.GetValue(Scanning + "FormatY") / (uint)m_Nodes.GetValue(Scanning + "FormatX");
+                m_Nodes.SetValues(new string[] { "Acquire/AcquireImageSizeInfo/ImageSizeX", "Acquire/AcquireImageSizeInfo/ImageSizeY" },
+                                  new object[] { Width, Height });
+            }
+            if (Paths.Contains("Confocal/HWParameter/Pinhole"))
+            {
+                m_Nodes.SetValue("Confocal/HWParameter/PinholeAU", (double)m_Nodes.GetValue("Confocal/HWParameter/Pinhole") / AIRY);
+            }
+            else if (Paths.Contains("Confocal/HWParameter/PinholeAU"))
+            {
+                m_Nodes.SetValue("Confocal/HWParameter/Pinhole", (double)m_Nodes.GetValue("Confocal/HWParameter/PinholeAU") * AIRY);
+            }
         }
         #endregion
 

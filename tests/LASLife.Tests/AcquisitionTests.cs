@@ -1,0 +1,116 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using HWServerConnection;
+using LASLife.Modules;
+using LASLife.TabPages;
+using VelmeTro.GUI;
+using Xunit;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// The acquisition jobs (A1-A11) over the hardware-server stand-in, started as the full start
+  /// starts it: each panel of the main window is driven as a user drives it (its control's event
+  /// raised), the value reaches the server's node, and the panel shows what the server holds.
+  /// </summary>
+  [Collection("Application")]
+  public class AcquisitionTests
+  {
+    private LASLifeApp m_App;
+    private HWServer.ServerNodeTree m_Tree;
+
+    public AcquisitionTests(LASLifeApp App)
+    {
+      m_App = App;
+      m_Tree = App.StartServer();
+    }
+
+    #region helpers
+    /// <summary> The private field Name of Owner (of its class or a base class). </summary>
+    private static T Field<T>(object Owner, string Name)
+    {
+      for (Type Class = Owner.GetType(); Class != null; Class = Class.BaseType)
+      {
+        FieldInfo Info = Class.GetField(Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+        if (Info != null)
+          return (T)Info.GetValue(Owner);
+      }
+      throw new MissingFieldException(Owner.GetType().Name, Name);
+    }
+
+    /// <summary> Raises the event Name of Source as the control raises it for a user. </summary>
+    private static void Raise(object Source, string Name)
+    {
+      Delegate Handlers = Field<Delegate>(Source, Name);
+      if (Handlers != null)
+        Handlers.DynamicInvoke(Source, EventArgs.Empty);
+    }
+
+    /// <summary> Chooses the item Text of a combo box as a user does. </summary>
+    private static void Choose(LMSComboBox Combo, string Text)
+    {
+      Combo.SelectedIndex = Combo.Items.IndexOf(Text);
+      Raise(Combo, "SelectionChangeComitted");
+    }
+
+    /// <summary> Types Text into a text box and submits it with Return. </summary>
+    private static void Submit(Control Box, string Text)
+    {
+      Box.Text = Text;
+      Raise(Box, "TextSubmitted");
+    }
+
+    /// <summary>
+    /// Sends what the panels changed to the server and lets its answer (the value changes it
+    /// reports) reach the panels.
+    /// </summary>
+    private void Answered(Func<bool> Done)
+    {
+      Assert.True(ServerInterface.Flush(5000));
+      Assert.True(m_App.Pump(Done));
+    }
+
+    private TabPageAcquisition AcquisitionPage
+    {
+      get { return Field<TabPageAcquisition>(Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"), "m_TabPageAcquisition"); }
+    }
+    #endregion
+
+    /// <summary>
+    /// A4: the XY panel sends the chosen format, speed and zoom; the server narrows the scanned
+    /// field for the zoom, and the panel shows the field the server reports.
+    /// </summary>
+    [Fact]
+    public void XYPanelSetsFormatSpeedAndZoom()
+    {
+      ModuleXYScan XY = m_App.Run(() => Field<ModuleXYScan>(AcquisitionPage, "m_ModuleXYScan"));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Choose(Field<LMSComboBox>(XY, "m_ComboBoxScanFormat"), "256 x 256");
+          Choose(Field<LMSComboBox>(XY, "m_ComboBoxSpeed"), "700 Hz");
+          Submit(Field<Control>(XY, "m_TextBoxZoomFactor"), "2.5");
+        });
+        Answered(() => ServerStateNode_Root.Instance.Acquire.ImageSizeInfo.ImageSizeX.Value == 310e-6);
+
+        Assert.Equal(256u, m_Tree.GetValue("Confocal/ScanningParameter/FormatX"));
+        Assert.Equal(256u, m_Tree.GetValue("Confocal/ScanningParameter/FormatY"));
+        Assert.Equal(700, m_Tree.GetValue("Confocal/ScanningParameter/Speed"));
+        Assert.Equal(2.5, m_Tree.GetValue("Confocal/ScanningParameter/Zoom"));
+        Assert.Contains("310", m_App.Run(() => Field<Control>(XY, "m_LabelImageDimValue").Text));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Choose(Field<LMSComboBox>(XY, "m_ComboBoxScanFormat"), "512 x 512");
+          Choose(Field<LMSComboBox>(XY, "m_ComboBoxSpeed"), "400 Hz");
+          Submit(Field<Control>(XY, "m_TextBoxZoomFactor"), "1");
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+  }
+}
