@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BRABETIX;
 using GUISubject;
@@ -39,6 +41,56 @@ namespace LASLife.Tests
       m_App.Pump(delegate() { return WizardSteps.Wizard == null; });
     }
 
+    private static VelmeTro.GUI.LMSMainMenu MainMenu
+    {
+      get { return (VelmeTro.GUI.LMSMainMenu)typeof(MainFrame).GetField("lmsMainMenu1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MainFrame.Instance); }
+    }
+
+    /// <summary>
+    /// The full program (no /freeversion) on two monitors, over hardware that offers every
+    /// application: the drop-down opens, each licensed entry shows disabled at its module licence
+    /// (the CodeMeter stand-in refuses), well plate screening is left out without its licence, and
+    /// FCS, which has no licence of its own, is offered. While the server scans the drop-down is
+    /// closed again.
+    /// </summary>
+    [Fact]
+    public void InTheFullProgramEachEntryStopsAtItsLicence()
+    {
+      string[] Offers = { "ATL/CanDoEP", "ATL/CanDoLDM", "FCS/CanDoFCS", "FCS/FCS_OblaVio/CanDoFCS", "FLIM/CanDoFLIM", "FRAP/bCanDoFRAP", "FRAP_XT/CanDoFRAP_XT",
+        "FRET_AB/CanDoFRET_AB", "FRET_SE/CanDoFRET_SE", "GIST/CanDoGIST", "MatrixScreener/CanDoMatrixScreener", "WellPlateScreening/CanDoWellPlateScreening" };
+      object[] Before = Array.ConvertAll(Offers, delegate(string Node) { return m_Server.GetValue("Acquire/" + Node); });
+      object Microtome = m_Server.GetValue("Microtome/CanDoMicrotome");
+      MethodInfo Monitors = typeof(MainFrame).GetMethod("menuMonitor_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+      try
+      {
+        foreach (string Node in Offers)
+          m_Server.SetValue("Acquire/" + Node, true);
+        m_Server.SetValue("Microtome/CanDoMicrotome", true);
+        m_App.Run(delegate() { CommonDataStructures.License.LicenseHelper.IsFreeVersion = false; Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty }); });
+        Assert.True(m_App.Pump(delegate() { SubjectManager.Update(); return WizardSteps.Entry("FCS").Enabled; }));
+        m_App.Run(delegate()
+        {
+          Assert.True(MainMenu.ApplicationDropDownEnabled);
+          foreach (string Entry in new string[] { "LDM", "FRAP", "FRAP_XT", "FRET_AB", "FRET_SE", "FCSPico", "FLIM", "GIST", "EFIC", "MatrixScreener", "EP" })
+          {
+            Assert.Contains(WizardSteps.Entry(Entry), MainMenu.Commands.Cast<VelmeTro.SubControls.MenuCommand>());
+            Assert.False(WizardSteps.Entry(Entry).Enabled, Entry + " passed its licence");
+          }
+          Assert.DoesNotContain(WizardSteps.Entry("WellPlateScreening"), MainMenu.Commands.Cast<VelmeTro.SubControls.MenuCommand>());
+        });
+        m_Server.SetValue("Acquire/AcquisitionState", (int)EScanState.eScanContinuous);
+        Assert.True(m_App.Pump(delegate() { SubjectManager.Update(); return !MainMenu.ApplicationDropDownEnabled && !WizardSteps.Entry("FCS").Enabled; }));
+      }
+      finally
+      {
+        m_Server.SetValue("Acquire/AcquisitionState", (int)EScanState.eScanIdle);
+        for (int i = 0; i < Offers.Length; ++i)
+          m_Server.SetValue("Acquire/" + Offers[i], Before[i]);
+        m_Server.SetValue("Microtome/CanDoMicrotome", Microtome);
+        m_App.Run(delegate() { CommonDataStructures.License.LicenseHelper.IsFreeVersion = true; Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty }); SubjectManager.Update(); });
+      }
+    }
+
     /// <summary>
     /// Chooses the entry behind its gate (the drop-down and the entry are disabled in the Lite
     /// program) and waits for the wizard panel of type T with its pages.
@@ -47,7 +99,7 @@ namespace LASLife.Tests
     {
       m_App.Run(delegate()
       {
-        Assert.False(((VelmeTro.GUI.LMSMainMenu)typeof(MainFrame).GetField("lmsMainMenu1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(MainFrame.Instance)).ApplicationDropDownEnabled);
+        Assert.False(MainMenu.ApplicationDropDownEnabled);
         Assert.False(WizardSteps.Entry(Entry).Enabled, Entry + " is open in the Lite program");
         WizardSteps.Choose(Entry);
       });
@@ -220,6 +272,7 @@ namespace LASLife.Tests
       Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No pattern selected"); }));
       Assert.Equal("Define Pattern", m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); }));
       Assert.Equal(1, m_Server.GetValue("Acquire/WellPlateScreening/CurrentStep"));
+      System.IO.File.Delete(System.IO.Path.Combine(Folder, "Slide2x3.xml"));
     }
 
     /// <summary> The 3D (EFIC) wizard is a dialog of its own, opened by the entry's command. </summary>
