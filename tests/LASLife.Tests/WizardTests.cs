@@ -56,16 +56,15 @@ namespace LASLife.Tests
     [Fact]
     public void InTheFullProgramEachEntryStopsAtItsLicence()
     {
-      string[] Offers = { "ATL/CanDoEP", "ATL/CanDoLDM", "FCS/CanDoFCS", "FCS/FCS_OblaVio/CanDoFCS", "FLIM/CanDoFLIM", "FRAP/bCanDoFRAP", "FRAP_XT/CanDoFRAP_XT",
-        "FRET_AB/CanDoFRET_AB", "FRET_SE/CanDoFRET_SE", "GIST/CanDoGIST", "MatrixScreener/CanDoMatrixScreener", "WellPlateScreening/CanDoWellPlateScreening" };
-      object[] Before = Array.ConvertAll(Offers, delegate(string Node) { return m_Server.GetValue("Acquire/" + Node); });
-      object Microtome = m_Server.GetValue("Microtome/CanDoMicrotome");
+      // every application's node, set in one change of the server
+      string[] Offers = { "Acquire/ATL/CanDoEP", "Acquire/ATL/CanDoLDM", "Acquire/FCS/CanDoFCS", "Acquire/FCS/FCS_OblaVio/CanDoFCS", "Acquire/FLIM/CanDoFLIM", "Acquire/FRAP/bCanDoFRAP",
+        "Acquire/FRAP_XT/CanDoFRAP_XT", "Acquire/FRET_AB/CanDoFRET_AB", "Acquire/FRET_SE/CanDoFRET_SE", "Acquire/GIST/CanDoGIST", "Acquire/MatrixScreener/CanDoMatrixScreener",
+        "Acquire/WellPlateScreening/CanDoWellPlateScreening", "Microtome/CanDoMicrotome" };
+      object[] Before = Array.ConvertAll(Offers, delegate(string Node) { return m_Server.GetValue(Node); });
       MethodInfo Monitors = typeof(MainFrame).GetMethod("menuMonitor_Click", BindingFlags.NonPublic | BindingFlags.Instance);
       try
       {
-        foreach (string Node in Offers)
-          m_Server.SetValue("Acquire/" + Node, true);
-        m_Server.SetValue("Microtome/CanDoMicrotome", true);
+        m_Server.SetValues(Offers, Array.ConvertAll(Offers, delegate(string Node) { return (object)true; }));
         m_App.Run(delegate() { CommonDataStructures.License.LicenseHelper.IsFreeVersion = false; Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty }); });
         Assert.True(m_App.Pump(delegate() { SubjectManager.Update(); return WizardSteps.Entry("FCS").Enabled; }));
         m_App.Run(delegate()
@@ -73,7 +72,7 @@ namespace LASLife.Tests
           Assert.True(MainMenu.ApplicationDropDownEnabled);
           foreach (string Entry in new string[] { "LDM", "FRAP", "FRAP_XT", "FRET_AB", "FRET_SE", "FCSPico", "FLIM", "GIST", "EFIC", "MatrixScreener", "EP" })
           {
-            Assert.Contains(WizardSteps.Entry(Entry), MainMenu.Commands.Cast<VelmeTro.SubControls.MenuCommand>());
+            Assert.True(MainMenu.Commands.Contains(WizardSteps.Entry(Entry)), Entry + " is not offered on " + ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get());
             Assert.False(WizardSteps.Entry(Entry).Enabled, Entry + " passed its licence");
           }
           Assert.DoesNotContain(WizardSteps.Entry("WellPlateScreening"), MainMenu.Commands.Cast<VelmeTro.SubControls.MenuCommand>());
@@ -84,9 +83,7 @@ namespace LASLife.Tests
       finally
       {
         m_Server.SetValue("Acquire/AcquisitionState", (int)EScanState.eScanIdle);
-        for (int i = 0; i < Offers.Length; ++i)
-          m_Server.SetValue("Acquire/" + Offers[i], Before[i]);
-        m_Server.SetValue("Microtome/CanDoMicrotome", Microtome);
+        m_Server.SetValues(Offers, Before);
         m_App.Run(delegate() { CommonDataStructures.License.LicenseHelper.IsFreeVersion = true; Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty }); SubjectManager.Update(); });
       }
     }
