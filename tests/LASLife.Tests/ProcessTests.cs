@@ -712,5 +712,70 @@ namespace LASLife.Tests
       });
       Assert.Equal("", ProcessTools.TakeErrors());
     }
+
+    [Fact]
+    public void ShadingRefusesAReferenceOfAnotherSizeWithItsMessage()
+    {
+      DMImage Source = null;
+      int Before = m_App.Messages.Count;
+      m_App.Run(delegate()
+      {
+        Source = ProcessTools.NewImage("P1Unshaded", 4, 3, 0, 1, (x, y, z, c) => 50);
+        DMImage Reference = ProcessTools.NewImage(Source.GetParentElement().ElementID, "P1Wide", 5, 3, 0, 0, 1, (x, y, z, c) => 100, EDimIdentifier.eDim_z, EDimIdentifier.eDim_void);
+        ProcessTools.Select(Source.ElementID);
+        ProcessControl Tool = ProcessTools.Open<ProcessControl>("ID_Process_Shading");
+        ProcessTools.Subject<ProcessControlShading.SubjectNode>().FirstImageID.Set(Source.ElementID);
+        ProcessTools.Subject<ProcessControlShading.SubjectNode>().SecondImageID.Set(Reference.ElementID);
+        SubjectManager.Update();
+        ProcessTools.Click(Tool, "m_ButtonApply");
+      });
+      Assert.Equal(new[] { "Following Images not processed:\n P1Unshaded\n" }, m_App.Messages.Skip(Before).ToArray());
+      Assert.Equal(new[] { "P1Wide" }, m_App.Run(() => ProcessTools.Results(Source).Select(i => i.Name).ToArray()));
+    }
+
+    [Fact]
+    public void ToolsAreOffForImagesTheyCannotTake()
+    {
+      bool[] Operational = m_App.Run(delegate()
+      {
+        // Hue needs a colour image; Motion Spy needs a series of frames.
+        ProcessTools.Select(ProcessTools.NewImage("P2TwoChannels", 4, 3, 0, 2, (x, y, z, c) => 50).ElementID);
+        bool bHSV = ProcessTools.Open<ProcessControl>("ID_Process_HSVColors").Operational;
+        ProcessTools.Select(ProcessTools.NewImage("P7OneFrame", 4, 3, 0, 1, (x, y, z, c) => 50).ElementID);
+        return new[] { bHSV, ProcessTools.Open<ProcessControl>("ID_Process_MotionSpy").Operational };
+      });
+      Assert.Equal(new[] { false, false }, Operational);
+    }
+
+    [Fact]
+    public void FiltersGiveNoImageForParametersTheyReject()
+    {
+      m_App.Run(delegate()
+      {
+        // The PSF generator's width must be a power of two.
+        DMImage Stack = ProcessTools.NewImage("P3Width", 12, 12, 3, 1, (x, y, z, c) => 20);
+        Stack.SetAttachment(new ProcessTools.HardwareSetting(), true);
+        ProcessTools.Select(Stack.ElementID);
+        ProcessControl Generator = ProcessTools.Open<ProcessControl>("ID_Deblur_PSF_Generate");
+        PSFGenerator.ParameterSet Psf = ProcessTools.Subject<ProcessControlPSFGenerator.SubjectNode>().PSFGeneratorParameterSet.Get();
+        Psf.Width = 12;
+        ProcessTools.Subject<ProcessControlPSFGenerator.SubjectNode>().PSFGeneratorParameterSet.Set(Psf);
+        SubjectManager.Update();
+        Assert.Null(ProcessTools.Compute(Generator));
+        // A projection needs a z stack.
+        ProcessTools.Select(ProcessTools.NewImage("P5Flat", 4, 3, 0, 1, (x, y, z, c) => 20).ElementID);
+        Assert.Null(ProcessTools.Compute(ProcessTools.Open<ProcessControl>("ID_Process_3DProjection")));
+        // The dye matrix needs a column per channel.
+        ProcessTools.Select(ProcessTools.NewImage("P6Matrix", 4, 3, 0, 2, (x, y, z, c) => 20).ElementID);
+        ProcessControl Dyes = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Automatic");
+        ProcessTools.Entry<bool>("ManualMode").Set(true);
+        ManualDyeSeparationFilter.ParameterSet Matrix = ProcessTools.Entry<ManualDyeSeparationFilter.ParameterSet>("ManualDyeSepParameterSet").Get();
+        Matrix.IntensityMatrix = new double[,] { { 100, 50, 10 }, { 20, 100, 10 } };
+        ProcessTools.Entry<ManualDyeSeparationFilter.ParameterSet>("ManualDyeSepParameterSet").Set(Matrix);
+        SubjectManager.Update();
+        Assert.Null(ProcessTools.Compute(Dyes));
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
   }
 }
