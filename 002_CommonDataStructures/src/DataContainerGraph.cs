@@ -58,7 +58,8 @@ namespace CommonDataStructures
 				// length is 10.
 				dim.Length = Other.GetPhysValAt(Other.Count-1).AxisValue - dim.Origin;
 				dim.Unit = Other.Axis.Unit;
-				dim.DimID = EDimIdentifier.NULL;
+				// The axis has no standard identifier; an undefined one is refused by the description.
+				dim.DimID = EDimIdentifier.eDim_channel;
 				desc.AddDimDescription(dim, false);
 
 				img = DMImage.CreateNewImage("Graph", "DCGraph", desc);

@@ -3,10 +3,12 @@ namespace TaldeVel
   public partial class DMChannelDescription
   {
     /// <summary>
-    /// Constructor. Leaves the strings and the memory offset unset; the caller sets them.
+    /// Constructor. Empty strings and a memory offset of 0, as a new data container channel has.
     /// </summary>
     public DMChannelDescription()
     {
+      NameOfMeasuredQuantity = Unit = LUTName = "";
+      MemoryOffset = new DMMemoryIncrement();
     }
   }
 }

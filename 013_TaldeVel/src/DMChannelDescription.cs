@@ -71,7 +71,6 @@ namespace TaldeVel
         pDCChannelDescription->m_Min = Min;
         pDCChannelDescription->m_Max = Max;
         pDCChannelDescription->m_bLUTInverted = bLUTInverted;
-        // Throws if MemoryOffset was never set, as with the parameterless constructor.
         MemoryOffset.Create_DCMemoryIncrement( new InternalCPPDCMemoryIncrementRef( &pDCChannelDescription->m_MemoryOffset ) );
       }
       return true;

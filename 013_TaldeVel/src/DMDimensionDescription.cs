@@ -233,6 +233,7 @@ namespace TaldeVel
     /// </summary>
     public DMDimensionDescription()
     {
+      m_MemoryIncrement = new DMMemoryIncrement();
     }
 
 
