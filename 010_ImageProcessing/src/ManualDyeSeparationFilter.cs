@@ -52,39 +52,56 @@ namespace ImageProcessing
 			m_pOutputImage = CreateOutputImage(GetType().ToString());
 			double[,] matrix = m_Parameters.IntensityMatrix;
 			bool bRescale = m_Parameters.RescaleIntensityPerChannel;
-			UpdatePlanes(-1, -1, delegate(CImageBlock[] src, CImageBlock[] dst)
+			UpdatePlanes(GetSpectralIndex(m_pInputImage.GetImageDescription()), -1, delegate(CImageBlock[] src, CImageBlock[] dst)
 			{
 				return Unmix(matrix, src, dst, bRescale);
 			});
 		}
 
 		/// <summary>
-		/// One column of the intensity matrix per input channel.
+		/// One column of the intensity matrix per input channel, or per wavelength of a spectral image.
 		/// </summary>
 		protected override bool VerifyParameters()
 		{
-			return m_pInputImage != null && m_Parameters.IntensityMatrix != null && m_Parameters.IntensityMatrix.GetLength(0) > 0
-				&& m_Parameters.IntensityMatrix.GetLength(1) == m_pInputImage.GetImageDescription().NumberOfChannels;
+			if (m_pInputImage == null || m_Parameters.IntensityMatrix == null || m_Parameters.IntensityMatrix.GetLength(0) == 0)
+				return false;
+			DMImageDescription pDesc = m_pInputImage.GetImageDescription();
+			int spectral = GetSpectralIndex(pDesc);
+			return m_Parameters.IntensityMatrix.GetLength(1) == ((spectral < 0) ? pDesc.NumberOfChannels : (int)pDesc.GetDimDescription(spectral).NumberOfElements);
 		}
 
 		/// <summary>
-		/// The input's dimensions with one channel per dye.
+		/// Index of the emission or excitation wavelength dimension of a single channel image, whose
+		/// wavelengths take the place of channels; -1 for other images.
+		/// </summary>
+		private static int GetSpectralIndex(DMImageDescription pDesc)
+		{
+			if (pDesc.NumberOfChannels != 1)
+				return -1;
+			int index = GetDimIndex(pDesc, EDimIdentifier.eDim_lambda);
+			return (index >= 0) ? index : GetDimIndex(pDesc, EDimIdentifier.eDim_lambda_excitation);
+		}
+
+		/// <summary>
+		/// The input's dimensions (less its wavelengths for a spectral image) with one channel per dye.
 		/// </summary>
 		protected override DMImageDescription CreateOutputImageDescription()
 		{
 			if (m_pInputImage == null || m_Parameters.IntensityMatrix == null)
 				return null;
-			return CreateDyeDescription(m_pInputImage.GetImageDescription(), m_Parameters.IntensityMatrix.GetLength(0));
+			return CreateDyeDescription(m_pInputImage.GetImageDescription(), m_Parameters.IntensityMatrix.GetLength(0), GetSpectralIndex(m_pInputImage.GetImageDescription()));
 		}
 
 		/// <summary>
-		/// The dimensions of pDesc with count channels like its first one.
+		/// The dimensions of pDesc (less the one at skip) with count channels like its first one.
 		/// </summary>
-		internal static DMImageDescription CreateDyeDescription(DMImageDescription pDesc, int count)
+		internal static DMImageDescription CreateDyeDescription(DMImageDescription pDesc, int count, int skip = -1)
 		{
-			DMDimensionDescription[] pDims = new DMDimensionDescription[pDesc.NumberOfDimensions];
-			for (int i = 0; i < pDims.Length; ++i)
-				pDims[i] = pDesc.GetDimDescription(i);
+			System.Collections.ArrayList dims = new System.Collections.ArrayList();
+			for (int i = 0; i < pDesc.NumberOfDimensions; ++i)
+				if (i != skip)
+					dims.Add(pDesc.GetDimDescription(i));
+			DMDimensionDescription[] pDims = (DMDimensionDescription[])dims.ToArray(typeof(DMDimensionDescription));
 			DMChannelDescription[] pChannels = new DMChannelDescription[count];
 			for (int c = 0; c < count; ++c)
 			{
@@ -98,7 +115,8 @@ namespace ImageProcessing
 		/// Least squares dye amounts a of every pixel: (M M^T) a = M s for the channel values s; negative
 		/// amounts are 0. With bRescale every dye channel is stretched to the full range of its plane.
 		/// </summary>
-		/// <param name="matrix">Intensity of each dye (row) in each channel (column).</param>
+		/// <param name="matrix">Intensity of each dye (row) in each channel (column); a single src stack holds the
+		/// columns along its z.</param>
 		internal static bool Unmix(double[,] matrix, CImageBlock[] src, CImageBlock[] dst, bool bRescale)
 		{
 			int dyes = matrix.GetLength(0), channels = matrix.GetLength(1);
@@ -119,7 +137,7 @@ namespace ImageProcessing
 					{
 						projection[i] = 0.0;
 						for (int k = 0; k < channels; ++k)
-							projection[i] += matrix[i, k] * src[k].Get(x, y, 0);
+							projection[i] += matrix[i, k] * ((src.Length == channels) ? src[k].Get(x, y, 0) : src[0].Get(x, y, k));
 					}
 					for (int i = 0; i < dyes; ++i)
 					{
