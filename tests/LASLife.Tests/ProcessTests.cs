@@ -8,12 +8,14 @@ using System.Threading;
 using System.Windows.Forms;
 using CommonDataStructures;
 using CommonDataStructures.License;
+using CommonDataStructures.ROIs;
 using GUISubject;
 using ImageConversion;
 using ImageProcessing;
 using LASLife.GUI;
 using LASLife.Modules;
 using LASLife.Process;
+using Quantification;
 using SoftwarePatterns;
 using TaldeVel;
 using Xunit;
@@ -532,33 +534,91 @@ namespace LASLife.Tests
     [Fact]
     public void DyeSeparationAutomaticManualAndSpectral()
     {
+      // Dye A (left half) is seen 100 in channel 0 and 50 in channel 1, dye B (right half)
+      // 20 and 100.
+      Func<int, int, int, int, int> Mixed = (x, y, z, c) => (x < 4) ? ((c == 0) ? 100 : 50) : ((c == 0) ? 20 : 100);
+      // Their emission (percent) at 500, 550, 600 and 650 nm, and a lambda scan of them.
+      double[][] Emission = { new double[] { 100, 80, 20, 10 }, new double[] { 10, 20, 80, 100 } };
+      DMImage Source = null, Separated = null, Unmixed = null, Referenced = null, Spectrum = null;
+      ProcessControl Auto = null, Manual = null, Spectral = null;
       m_App.Run(delegate()
       {
-        // Dye A (left half) is seen 100 in channel 0 and 50 in channel 1, dye B (right half)
-        // 20 and 100.
-        Func<int, int, int, int, int> Mixed = (x, y, z, c) => (x < 4) ? ((c == 0) ? 100 : 50) : ((c == 0) ? 20 : 100);
-        DMImage Source = ProcessTools.NewImage("P6Dyes", 8, 4, 0, 2, Mixed);
+        Source = ProcessTools.NewImage("P6Dyes", 8, 4, 0, 2, Mixed);
         ProcessTools.Select(Source.ElementID);
-        ProcessControl Auto = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Automatic");
-        bool bAuto = Auto.Operational;
-        DMImage Separated = ProcessTools.Compute(Auto);
+        Auto = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Automatic");
+        Separated = ProcessTools.Compute(Auto);
         ProcessTools.Entry<bool>("ManualMode").Set(true);
         ManualDyeSeparationFilter.ParameterSet Matrix = ProcessTools.Entry<ManualDyeSeparationFilter.ParameterSet>("ManualDyeSepParameterSet").Get();
         Matrix.IntensityMatrix = new double[,] { { 100, 50 }, { 20, 100 } };
         ProcessTools.Entry<ManualDyeSeparationFilter.ParameterSet>("ManualDyeSepParameterSet").Set(Matrix);
         SubjectManager.Update();
-        DMImage Unmixed = ProcessTools.Compute(Auto);
-        ProcessControl Manual = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Manual");
-        bool bManual = Manual.Operational;
-        ProcessTools.Select(ProcessTools.NewImage("P6Lambda", 8, 4, 4, 1, (x, y, z, c) => 40 * z, EDimIdentifier.eDim_lambda, 50e-9).ElementID);
-        ProcessControl Spectral = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Spectral");
-        bool bSpectral = Spectral.Operational;
-        // All three stop at their licence. Behind it the automatic separation finds the two dyes,
-        // and its matrix mode unmixes them with the dyes' channel intensities: one channel each.
-        Assert.Equal(new[] { false, false, false }, new[] { bAuto, bManual, bSpectral });
-        Func<IImage, int[]> Dyes = i => new[] { ProcessTools.Pixel(i, 0, 0), ProcessTools.Pixel(i, 0, 0, 0, 1), ProcessTools.Pixel(i, 6, 0), ProcessTools.Pixel(i, 6, 0, 0, 1) };
-        Assert.Equal(new[] { 255, 0, 0, 255 }, Dyes(Separated));
-        Assert.Equal(new[] { 255, 0, 0, 255 }, Dyes(Unmixed));
+        Unmixed = ProcessTools.Compute(Auto);
+        Source = ProcessTools.NewImage("P6References", 8, 4, 0, 2, Mixed);
+        ProcessTools.Select(Source.ElementID);
+        Manual = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Manual");
+      });
+      // Manual: a reference of each dye measured in the crosshair's area and added, as the Add
+      // button does.
+      QuantifyLambdaChannelProfile Profile = m_App.Run(() => (QuantifyLambdaChannelProfile)typeof(ProcessControlDyeSepWithViewer).GetField("m_StkProfile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Manual));
+      foreach (int x in new[] { 1, 5 })
+      {
+        m_App.Run(delegate()
+        {
+          ROISet Crosshair = ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_Crosshair);
+          Crosshair.Clear();
+          SingleROI Area = new SingleROI(EROIType.eROIRectangle, EROIAction.Create, Crosshair.ROITransformType);
+          Area.Vertices = new[] { ProcessTools.World(Source, x, 1), ProcessTools.World(Source, x + 1, 1), ProcessTools.World(Source, x + 1, 2), ProcessTools.World(Source, x, 2) };
+          Area.IsClosed = true;
+          Crosshair.Add(Area);
+          SubjectManager.Update();
+        });
+        Assert.True(m_App.Pump(() => Profile.ROIChannelResults.Select(new Hashtable(), "Stack Profile").Cast<ResultObject>().Any(r => r.Object is IGraph && ((IGraph)r.Object).Count == 2)));
+        m_App.Run(delegate()
+        {
+          Control Module = ProcessTools.Find(Manual, typeof(ModuleDyeSepChannel));
+          typeof(ModuleDyeSepChannel).GetMethod("lmsButtonAdd_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Module, new object[] { Module, EventArgs.Empty });
+        });
+      }
+      m_App.Run(delegate()
+      {
+        Referenced = ProcessTools.Compute(Manual);
+        // Spectral: the two dyes in the spectral database, chosen for the lambda scan.
+        for (int d = 0; d < 2; ++d)
+        {
+          CommonDataStructures.SpectralDataBase.Spectrum Dye = CommonDataStructures.SpectralDataBase.SpectralDataBase.Instance.Create("User", "P6Dye" + d);
+          Dye.Type = CommonDataStructures.SpectralDataBase.SpecrumType.Dye;
+          Axis Wavelengths = new Axis();
+          Graph Graph = new Graph(Wavelengths);
+          for (int i = 0; i < 4; ++i)
+            Graph.Add(new GraphValue { AxisIndex = Wavelengths.Add(500 + 50 * i), Value = Emission[d][i] });
+          Dye.EmissionGraph = Graph;
+          Dye.Save();
+          Dye.Dispose();
+        }
+        DMImage Scan = ProcessTools.NewImage("P6Lambda", 8, 4, 4, 1, (x, y, z, c) => (int)(2.55 * Emission[(x < 4) ? 0 : 1][z]), EDimIdentifier.eDim_lambda, 50e-9);
+        DMImageDescription Desc = Scan.GetImageDescription();
+        DMDimensionDescription Lambda = Desc.GetDimDescription(EDimIdentifier.eDim_lambda);
+        Lambda.Origin = 500e-9;
+        Desc.AddDimDescription(Lambda, true);
+        Scan.SetImageDescription(Desc);
+        ProcessTools.Select(Scan.ElementID);
+        Spectral = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Spectral");
+        ProcessTools.Entry<string[]>("Dyes").Set(new[] { "User/P6Dye0", "User/P6Dye1" });
+        SubjectManager.Update();
+        Spectrum = ProcessTools.Compute(Spectral);
+        for (int d = 0; d < 2; ++d)
+          CommonDataStructures.SpectralDataBase.SpectralDataBase.Instance.GetDye("User/P6Dye" + d).Destroy();
+      });
+      // All three stop at their licence. Behind it the automatic separation finds the two dyes,
+      // its matrix mode, the references and the dyes' spectra unmix them: one channel each.
+      Assert.Equal(new[] { false, false, false }, new[] { Auto.Operational, Manual.Operational, Spectral.Operational });
+      Func<IImage, int[]> Dyes = i => new[] { ProcessTools.Pixel(i, 0, 0), ProcessTools.Pixel(i, 0, 0, 0, 1), ProcessTools.Pixel(i, 6, 0), ProcessTools.Pixel(i, 6, 0, 0, 1) };
+      m_App.Run(delegate()
+      {
+        foreach (DMImage Result in new[] { Separated, Unmixed, Referenced, Spectrum })
+          Assert.Equal(new[] { 255, 0, 0, 255 }, Dyes(Result));
+        // The lambda scan's wavelengths became the dyes.
+        Assert.Equal("8x4/2", ProcessTools.Size(Spectrum));
       });
       Assert.Equal("", ProcessTools.TakeErrors());
     }
