@@ -35,6 +35,7 @@ namespace HWServer
         private string m_LoadedConfiguration = "";
         private string m_LoadedMicroscope = "";
         private Acquisition m_Acquisition;
+        private Settings m_Settings;
         #endregion
 
         #region Construction
@@ -59,6 +60,7 @@ namespace HWServer
             m_ConnectionPoint = new ConnectionPoint(this);
             m_Scan = new Scan(this, m_Nodes);
             m_Modes = new Modes(m_Nodes);
+            m_Settings = new Settings(m_Nodes, System.IO.Path.Combine(Folder, "HWServer"));
         }
         #endregion
 
@@ -99,7 +101,8 @@ namespace HWServer
 
         /// <summary>
         /// Takes any XML command. AcquireControl drives the scan (and enters or leaves the well plate
-        /// screening), ATL and FCS switch the modes and wizard steps, ForceUIUpdate counts the
+        /// screening), ATL and FCS switch the modes and wizard steps, SettingsManagement and the ATL
+        /// block file commands save and load settings and panel box templates, ForceUIUpdate counts the
         /// root's ForceUIUpdate node up; every other command is taken without effect. Text that is
         /// no XML is refused in LastError only, as the server drops what it cannot read.
         /// </summary>
@@ -117,7 +120,7 @@ namespace HWServer
                 return;
             }
             XmlElement Root = Command.DocumentElement;
-            if (m_Acquisition.Command(Root))
+            if (m_Acquisition.Command(Root) || m_Settings.Command(Root))
             {
                 return;
             }
@@ -269,6 +272,7 @@ namespace HWServer
         internal void NodesChanged(List<string> Paths)
         {
             m_Acquisition.NodesChanged(Paths);
+            m_Settings.NodesChanged(Paths);
         }
 
         #region Errors

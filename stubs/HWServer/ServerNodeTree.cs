@@ -330,6 +330,26 @@ namespace HWServer
         {
             SetValues(new string[] { Path }, new object[] { Value });
         }
+
+        /// <summary>
+        /// The paths of the writable leaves below Branch that hold one value (no list), in the
+        /// order of the tree.
+        /// </summary>
+        public List<string> WritableLeaves(string Branch)
+        {
+            List<string> Paths = new List<string>();
+            lock (this)
+            {
+                foreach (ServerNodeEntry Node in m_Nodes.Values)
+                {
+                    if (Node.Path.StartsWith(Branch + "/", StringComparison.Ordinal) && Node.Value != null && !(Node.Value is Array) && Node.Access == EServerNodeUIAccess.eServerNodeUIReadWrite)
+                    {
+                        Paths.Add(Node.Path);
+                    }
+                }
+            }
+            return Paths;
+        }
         #endregion
 
         #region Helpers

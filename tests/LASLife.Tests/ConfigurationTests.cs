@@ -6,10 +6,12 @@ using System.Windows.Forms;
 using BRABETIX;
 using CommonDataStructures;
 using CommonDataStructures.Dyes;
+using CommonDataStructures.License;
 using GUISubject;
 using HWServerConnection;
 using LASLife;
 using LASLife.Configuration;
+using LASLife.Modules;
 using SoftwarePatterns;
 using VelmeTro.GUI;
 using Xunit;
@@ -110,6 +112,38 @@ namespace LASLife.Tests
     private void Choose(string MenuItem)
     {
       m_App.Run(delegate() { ((VelmeTro.SubControls.MenuCommand)Field(MainFrame.Instance, MenuItem)).PerformClick(); });
+    }
+
+    /// <summary>
+    /// Answers the next dialog of type T the program shows: Fill, then OK, as the user does.
+    /// </summary>
+    private void AnswerDialog<T>(Action<T> Fill) where T : Form
+    {
+      m_App.Run(delegate()
+      {
+        Timer timer = new Timer();
+        timer.Interval = 100;
+        timer.Tick += delegate(object sender, EventArgs e)
+        {
+          foreach (Form open in Application.OpenForms)
+          {
+            if (open is T && open.Visible)
+            {
+              timer.Dispose();
+              Fill((T)open);
+              open.DialogResult = DialogResult.OK;
+              return;
+            }
+          }
+        };
+        timer.Start();
+      });
+    }
+
+    /// <summary> Runs the main window's private method (its start or its closing calls it). </summary>
+    private void CallMainFrame(string Method)
+    {
+      m_App.Run(delegate() { typeof(MainFrame).GetMethod(Method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(MainFrame.Instance, null); });
     }
 
     /// <summary> Lets the program's messages through until the stand-in's node holds Value. </summary>
@@ -341,6 +375,139 @@ namespace LASLife.Tests
       Assert.Contains(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleDataContainer_MessageBox1"), m_App.Messages);
       Assert.Equal(before, m_App.Run(delegate() { return DataManager.Instance.DataContainer.GetTempDirPath(); }));
       Assert.Equal(before, m_App.Run(delegate() { return path.Text; }));
+    }
+  
+    [Fact]
+    public void InstrumentSettingSavedToAFileLoadsTheSameNodesBack()
+    {
+      const string Zoom = "Confocal/ScanningParameter/Zoom", Pinhole = "Confocal/HWParameter/Pinhole";
+      string file = AppEnvironment.GetUserSettingsPath() + @"\A10 Test.ips";
+      ModuleIPSFileHandling module = m_App.Run(delegate()
+      {
+        // The full start lists the settings files; Lite shows none.
+        LicenseHelper.IsFreeVersion = false;
+        return new ModuleIPSFileHandling();
+      });
+      try
+      {
+        Tree.SetValues(new string[] { Zoom, Pinhole }, new object[] { 3.5, 0.0002 });
+        AnswerDialog<LASLife.Forms.FormSaveIPS>(delegate(LASLife.Forms.FormSaveIPS dialog) { dialog.FluoName = "A10 Test"; });
+        m_App.Run(delegate() { Click((Control)Field(module, "m_ButtonSave")); });
+        Assert.True(File.Exists(file));
+
+        Tree.SetValues(new string[] { Zoom, Pinhole }, new object[] { 1.0, 0.0001115 });
+        m_App.Run(delegate()
+        {
+          LMSTreeComboBox settings = (LMSTreeComboBox)Field(module, "m_TreeComboBox");
+          TreeNode user = (TreeNode)Field(module, "m_TreeNodeUserSettings");
+          settings.SelectedNodeWithoutEvent = user;
+          foreach (TreeNode node in user.Nodes)
+            if ((string)node.Tag == "A10 Test")
+              settings.SelectedNode = node;
+        });
+        Assert.True(ServerHas(Zoom, 3.5));
+        Assert.Equal(0.0002, Tree.GetValue(Pinhole));
+        Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom.Value == 3.5; }));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          LicenseHelper.IsFreeVersion = true;
+          module.Dispose();
+          File.Delete(file);
+        });
+        Tree.SetValues(new string[] { Zoom, Pinhole }, new object[] { 1.0, 0.0001115 });
+      }
+    }
+
+    [Fact]
+    public void PanelBoxAssignmentIsKeptInUserConfig()
+    {
+      const string Panel = "Confocal/PanelBoxList/PanelboxPanel/";
+      Control module = Open("PanelBox-Embedded").Controls[0];
+      string file = AppEnvironment.GetUserDataPath() + @"\User.config";
+      string saved = File.Exists(file) ? File.ReadAllText(file) : null;
+      try
+      {
+        m_App.Run(delegate()
+        {
+          LMSListBox functions = (LMSListBox)Field(module, "m_ValueListBox");
+          functions.SelectedIndex = functions.Items.IndexOf("Gain");
+        });
+        Assert.True(ServerHas(Panel + "KeyName", "PB_GAIN"));
+        Assert.True(ServerHas(Panel + "TypeName", "Gain"));
+
+        // The program writes User.config when it ends and reads it when it starts.
+        CallMainFrame("SaveUserConfig");
+        Assert.Contains("Panel0=\"PB_GAIN\"", File.ReadAllText(file));
+        Tree.SetValues(new string[] { Panel + "KeyName", Panel + "TypeName" }, new object[] { "PB_ZOOM", "Zoom" });
+        CallMainFrame("LoadUserConfig");
+        Assert.True(ServerHas(Panel + "KeyName", "PB_GAIN"));
+        Assert.True(ServerHas(Panel + "TypeName", "Gain"));
+      }
+      finally
+      {
+        Tree.SetValues(new string[] { Panel + "KeyName", Panel + "TypeName" }, new object[] { "PB_ZOOM", "Zoom" });
+        if (saved != null)
+          File.WriteAllText(file, saved);
+        else
+          File.Delete(file);
+      }
+    }
+
+    [Fact]
+    public void PanelBoxTemplateSavedAndChosenAgainSetsThePanels()
+    {
+      const string Panel = "Confocal/PanelBoxList/PanelboxPanel/";
+      Control templates = (Control)Field(Open("PanelBox-Embedded").Controls[0], "m_ModulePanelboxTemplate");
+      string file = (string)Tree.GetValue("Confocal/PanelBoxList/ActualUserTemplatePath") + @"\A10 Template.ptt";
+      try
+      {
+        Tree.SetValues(new string[] { Panel + "KeyName", Panel + "TypeName" }, new object[] { "PB_PINHOLE", "Pinhole" });
+        AnswerDialog<LASLife.Forms.FormSavePanelbox>(delegate(LASLife.Forms.FormSavePanelbox dialog) { dialog.PanelName = "A10 Template"; });
+        m_App.Run(delegate() { Click((Control)Field(templates, "m_ButtonSave")); });
+        Assert.True(File.Exists(file));
+
+        Tree.SetValues(new string[] { Panel + "KeyName", Panel + "TypeName" }, new object[] { "PB_ZOOM", "Zoom" });
+        m_App.Run(delegate()
+        {
+          LMSComboBox combo = (LMSComboBox)Field(templates, "m_ComboSettings");
+          combo.SelectedIndex = combo.Items.IndexOf("A10 Template");
+        });
+        Assert.True(ServerHas(Panel + "KeyName", "PB_PINHOLE"));
+        Assert.Equal("Pinhole", Tree.GetValue(Panel + "TypeName"));
+        Assert.Equal("A10 Template", Tree.GetValue("Confocal/PanelBoxList/PanelBoxTemplate"));
+      }
+      finally
+      {
+        Tree.SetValues(new string[] { Panel + "KeyName", Panel + "TypeName" }, new object[] { "PB_ZOOM", "Zoom" });
+        File.Delete(file);
+      }
+    }
+
+    [Fact]
+    public void SettingsWithoutANameAreRefusedWithTheirMessages()
+    {
+      ModuleIPSFileHandling module = m_App.Run(delegate() { return new ModuleIPSFileHandling(); });
+      Control templates = (Control)Field(Open("PanelBox-Embedded").Controls[0], "m_ModulePanelboxTemplate");
+      m_App.Messages.Clear();
+      try
+      {
+        AnswerDialog<LASLife.Forms.FormSaveIPS>(delegate(LASLife.Forms.FormSaveIPS dialog) { dialog.FluoName = ""; });
+        m_App.Run(delegate() { Click((Control)Field(module, "m_ButtonSave")); });
+        Assert.Contains("You cannot save an unnamed file", m_App.Messages);
+
+        AnswerDialog<LASLife.Forms.FormSavePanelbox>(delegate(LASLife.Forms.FormSavePanelbox dialog) { dialog.PanelName = ""; });
+        m_App.Run(delegate() { Click((Control)Field(templates, "m_ButtonSave")); });
+        Assert.Contains(ResLibrary.ResObj.Instance.GetString("ID_ModuleLoadSaveDeleteSettings_SaveUnnamedFile"), m_App.Messages);
+        Assert.Empty(Directory.GetFiles(AppEnvironment.GetUserSettingsPath(), "*.ips"));
+        Assert.Empty(Directory.GetFiles((string)Tree.GetValue("Confocal/PanelBoxList/ActualUserTemplatePath")));
+      }
+      finally
+      {
+        m_App.Run(delegate() { module.Dispose(); });
+      }
     }
   }
 }
