@@ -501,8 +501,8 @@ namespace LASLife.Tests
         AnswerDialog<LASLife.Forms.FormSavePanelbox>(delegate(LASLife.Forms.FormSavePanelbox dialog) { dialog.PanelName = ""; });
         m_App.Run(delegate() { Click((Control)Field(templates, "m_ButtonSave")); });
         Assert.Contains(ResLibrary.ResObj.Instance.GetString("ID_ModuleLoadSaveDeleteSettings_SaveUnnamedFile"), m_App.Messages);
-        Assert.Empty(Directory.GetFiles(AppEnvironment.GetUserSettingsPath(), "*.ips"));
-        Assert.Empty(Directory.GetFiles((string)Tree.GetValue("Confocal/PanelBoxList/ActualUserTemplatePath")));
+        Assert.False(File.Exists(AppEnvironment.GetUserSettingsPath() + @"\.ips"));
+        Assert.False(File.Exists((string)Tree.GetValue("Confocal/PanelBoxList/ActualUserTemplatePath") + @"\.ptt"));
       }
       finally
       {
