@@ -229,7 +229,7 @@ namespace LASLife.Viewer
       }
       else
       {
-        this.m_ViewerControlSubject.CurrentImageID.Set(0);
+        SwitchCurrentImageTo(0, 0);
       }
     }
     virtual protected void SwitchCurrentImageTo(int imageID, int horizFrameIndex)

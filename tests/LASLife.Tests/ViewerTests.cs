@@ -1,0 +1,324 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using CommonDataStructures.ROIs;
+using GUISubject;
+using LASLife.Commands;
+using LASLife.Viewer;
+using SoftwarePatterns;
+using TaldeVel;
+using Xunit;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// The viewer of the running Lite program (V1-V4): images made in the data container are
+  /// selected as the experiment tree selects them, and what the viewer draws is read back from
+  /// its displays' snapshots.
+  /// </summary>
+  [Collection("Application")]
+  public class ViewerTests
+  {
+    private LASLifeApp m_App;
+    private ViewerControlMultiple.SubjectNode m_Viewer = ViewerControlMultiple.SubjectNode.Instance;
+
+    public ViewerTests(LASLifeApp App)
+    {
+      m_App = App;
+    }
+
+    #region Helpers
+    /// <summary>
+    /// An experiment holding one 8 bit image of Width x Height with one plane per channel and z;
+    /// Value(channel, z, x, y) gives its pixels. Returns the image's element ID.
+    /// </summary>
+    private static unsafe int NewImage(int Width, int Height, string[] LUTs, int Planes, Func<int, int, int, int, int> Value)
+    {
+      DMExperiment Experiment = DMExperiment.CreateNewExperiment("ViewerTest");
+      ulong Plane = (ulong)(Width * Height);
+      DMImageDescription Desc = new DMImageDescription();
+      EDimIdentifier[] IDs = { EDimIdentifier.eDim_x, EDimIdentifier.eDim_y, EDimIdentifier.eDim_z };
+      ulong[] Counts = { (ulong)Width, (ulong)Height, (ulong)Planes }, Incs = { 1, (ulong)Width, Plane * (ulong)LUTs.Length };
+      for (int d = 0; d < ((Planes > 1) ? 3 : 2); ++d)
+      {
+        DMDimensionDescription Dim = new DMDimensionDescription();
+        Dim.DimID = IDs[d];
+        Dim.NumberOfElements = Counts[d];
+        Dim.Length = 1e-7 * Counts[d];
+        Dim.Unit = "m";
+        Dim.MemoryIncrement = new DMMemoryIncrement(Incs[d], 0);
+        Desc.AddDimDescription(Dim, true);
+      }
+      for (int c = 0; c < LUTs.Length; ++c)
+      {
+        DMChannelDescription Channel = new DMChannelDescription();
+        Channel.Resolution = 8;
+        Channel.Max = 255;
+        Channel.NameOfMeasuredQuantity = "";
+        Channel.Unit = "";
+        Channel.LUTName = LUTs[c];
+        Channel.MemoryOffset = new DMMemoryIncrement(Plane * (ulong)c, 0);
+        Desc.AddChannelDescription(Channel, true);
+      }
+      DMImage Image = DMImage.CreateNewImage("Image", "", Desc, Desc.RequiredMemorySize, Experiment.ElementID);
+      MemoryAccess Access = Image.GetMemory(true);
+      byte* p = (byte*)Access.GetMemoryPtr();
+      for (int z = 0; z < Planes; ++z)
+        for (int c = 0; c < LUTs.Length; ++c)
+          for (int y = 0; y < Height; ++y)
+            for (int x = 0; x < Width; ++x)
+              p[((ulong)(z * LUTs.Length + c)) * Plane + (ulong)(y * Width + x)] = (byte)Value(c, z, x, y);
+      Access.Dispose();
+      return Image.ElementID;
+    }
+
+    /// <summary> Selects the element as the experiment tree does and lets the viewer draw it. </summary>
+    private void Select(int ElementID)
+    {
+      m_App.Run(delegate()
+      {
+        ExpTreeSubjectNode.Instance.SelectedElementID.Set(ElementID);
+        SubjectManager.Update();
+      });
+      Settle();
+    }
+
+    private void Settle()
+    {
+      m_App.Pump(delegate() { return false; }, 1500);
+    }
+
+    private static void Collect(Control Parent, Type Type, List<Control> Found)
+    {
+      foreach (Control Child in Parent.Controls)
+      {
+        if (Type.IsInstanceOfType(Child) && Child.Visible)
+          Found.Add(Child);
+        Collect(Child, Type, Found);
+      }
+    }
+
+    /// <summary> The visible controls of the given type in the main window, in layout order. </summary>
+    private List<Control> Visible(Type Type)
+    {
+      return m_App.Run(delegate()
+      {
+        List<Control> Found = new List<Control>();
+        Collect(MainFrame.Instance, Type, Found);
+        return Found;
+      });
+    }
+
+    /// <summary> What the display shows now (its snapshot), as counts of reddish, greenish and bright pixels. </summary>
+    private int[] Colours(ViewerDisplayImage Display)
+    {
+      return m_App.Run(delegate()
+      {
+        Display.Refresh();
+        Bitmap Shot = Display.Snapshot();
+        int[] Counts = new int[4];
+        for (int y = 0; y < Shot.Height; y += 2)
+          for (int x = 0; x < Shot.Width; x += 2)
+          {
+            Color c = Shot.GetPixel(x, y);
+            if (c.R > 150 && c.G < 60) Counts[0]++;
+            if (c.G > 150 && c.R < 60) Counts[1]++;
+            if (c.G > 200) Counts[2]++;
+            if (c.B > 150 && c.R < 60 && c.G < 60) Counts[3]++;
+          }
+        return Counts;
+      });
+    }
+
+    private void Delete(int ImageID)
+    {
+      Select(0);
+      // The quantification's stack profile lets go of an image's memory lock when the lock is
+      // collected.
+      GC.Collect();
+      GC.WaitForPendingFinalizers();
+      m_App.Run(delegate() { DMExperiment.GetParentExperiment(DataManager.Instance.Factory.GetElement(ImageID)).Delete(); });
+      Settle();
+    }
+
+    /// <summary> Sends a mouse event to a control as the window system does. </summary>
+    private static void Mouse(Control Target, string Event, MouseButtons Button, int X, int Y)
+    {
+      typeof(Control).GetMethod("On" + Event, BindingFlags.NonPublic | BindingFlags.Instance)
+        .Invoke(Target, new object[] { new MouseEventArgs(Button, 1, X, Y, 0) });
+    }
+
+    /// <summary> Drags with the left button over the first display, as drawing a ROI does. </summary>
+    private void Drag(int X1, int Y1, int X2, int Y2)
+    {
+      m_App.Run(delegate()
+      {
+        Control Display = Visible(typeof(ViewerDisplayImage))[0];
+        Mouse(Display, "MouseDown", MouseButtons.Left, X1, Y1);
+        Mouse(Display, "MouseMove", MouseButtons.Left, (X1 + X2) / 2, (Y1 + Y2) / 2);
+        Mouse(Display, "MouseMove", MouseButtons.Left, X2, Y2);
+        Mouse(Display, "MouseUp", MouseButtons.Left, X2, Y2);
+      });
+      Settle();
+    }
+
+    private void Tool(LASLife.Viewer.Decorator.EViewerROIMode Mode)
+    {
+      m_App.Run(delegate() { m_Viewer.RoiButtons.CurrentRoiAction.Set(Mode); SubjectManager.Update(); });
+    }
+    #endregion
+
+    [Fact]
+    public void V1_SelectedImageIsDrawnAndTheViewerControlsChangeWhatIsDrawn()
+    {
+      // Channel 1 (red) bright on its left half; channel 2 (green) a dim ramp up to 100 of 255.
+      int ImageID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Red", "Green" }, 1, (c, z, x, y) => c == 0 ? (x < 32 ? 220 : 0) : x * 100 / 63); });
+      Select(ImageID);
+      try
+      {
+        Assert.Equal(ImageID, m_App.Run(delegate() { return m_Viewer.CurrentImageID.Get(); }));
+        List<Control> Displays = Visible(typeof(ViewerDisplayImage));
+        Assert.Equal(2, Displays.Count);
+        int[] Red = Colours((ViewerDisplayImage)Displays[0]), Green = Colours((ViewerDisplayImage)Displays[1]);
+        Assert.True(Red[0] > 100, "channel 1 is drawn red");
+        Assert.Equal(0, Green[2]);
+
+        // Auto-contrast spreads the green ramp over the LUT: its bright end becomes bright.
+        Assert.True(m_App.Run(delegate() { return new CommandAutoContrast().Do(); }));
+        Settle();
+        Assert.True(Colours((ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[1])[2] > 10, "auto-contrast brightens the green channel");
+
+        // The quick LUT colours zeros green (under) in the red channel.
+        m_App.Run(delegate() { m_Viewer.CurrentQLUT.Set(ViewerButtonsLUT.QuickLUTName); SubjectManager.Update(); });
+        Settle();
+        Assert.True(Colours((ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[0])[1] > 100, "quick LUT marks the zeros");
+        m_App.Run(delegate() { m_Viewer.CurrentQLUT.Set(""); SubjectManager.Update(); });
+
+        // Channel 1 alone: one display; with the overlay a second one holding both colours.
+        m_App.Run(delegate() { m_Viewer.ActiveChannels.Set(1u); SubjectManager.Update(); });
+        Settle();
+        Assert.Single(Visible(typeof(ViewerDisplayImage)));
+        m_App.Run(delegate() { m_Viewer.ActiveChannels.Set(3u); m_Viewer.Overlay.Set(true); SubjectManager.Update(); });
+        Settle();
+        Assert.Equal(3, Visible(typeof(ViewerDisplayImage)).Count);
+        m_App.Run(delegate() { m_Viewer.Overlay.Set(false); SubjectManager.Update(); });
+        Settle();
+
+        // Zooming in twice as far draws the red half over more of the display.
+        ViewerDisplayImage First = (ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[0];
+        int Before = Colours(First)[0];
+        m_App.Run(delegate() { m_Viewer.Zoom.RelativeFactor.Set(2.0); SubjectManager.Update(); });
+        Settle();
+        Assert.True(Colours((ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[0])[0] > Before, "zoom enlarges the image");
+        m_App.Run(delegate() { m_Viewer.Zoom.RelativeFactor.Set(1.0); SubjectManager.Update(); });
+      }
+      finally
+      {
+        Delete(ImageID);
+      }
+    }
+    [Fact]
+    public void V2_AnnotationsAreDrawnKeptInTheImageAndBackAfterSaveAndReload()
+    {
+      int ImageID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Gray" }, 1, (c, z, x, y) => x + y); });
+      string File = Path.Combine(Path.GetTempPath(), "viewer-annotations-" + Guid.NewGuid().ToString("N") + ".lif");
+      Select(ImageID);
+      try
+      {
+        // The annotation button is a check button: a click switches the annotation set on.
+        m_App.Run(delegate()
+        {
+          Control Button = Visible(typeof(VelmeTro.SubControls.ToolBarBtn)).Find(b => b.Name == "BtnAnn");
+          Mouse(Button, "MouseDown", MouseButtons.Left, 2, 2);
+          Mouse(Button, "MouseUp", MouseButtons.Left, 2, 2);
+          ((Button)Button).PerformClick();
+        });
+        ulong Annotations = ROIRepository.ROISetID_Annotation;
+        Assert.Equal(Annotations, m_App.Run(delegate() { return m_Viewer.CurrentROISetID.Get(); }));
+
+        // A rectangle, then an ellipse: the set keeps both, and the image's attachment holds them.
+        Tool(LASLife.Viewer.Decorator.EViewerROIMode.eCreateRectangle);
+        Drag(20, 20, 80, 60);
+        Tool(LASLife.Viewer.Decorator.EViewerROIMode.eCreateEllipse);
+        Drag(100, 100, 160, 150);
+        Assert.Equal(new EROIType[] { EROIType.eROIRectangle, EROIType.eROIEllipse }, m_App.Run(delegate() { return Types(Annotations); }));
+        Assert.True(Colours((ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[0])[0] > 0, "the annotations are drawn red");
+
+        // Saved, closed and loaded again, the image brings its annotations back.
+        m_App.Run(delegate()
+        {
+          DMExperiment Experiment = DMExperiment.GetParentExperiment(DataManager.Instance.Factory.GetElement(ImageID));
+          Assert.True(DataContainerClient.Instance().SaveElement(Experiment.ElementID, File, null));
+        });
+        Delete(ImageID);
+        int Reloaded = m_App.Run(delegate()
+        {
+          ROIRepository.Instance.GetROISet(Annotations).Clear();
+          int Loaded = 0;
+          Assert.True(DataContainerClient.Instance().LoadElement(1, File, null, ref Loaded));
+          return DataManager.Instance.Factory.GetElement(Loaded).GetChild(0).ElementID;
+        });
+        ImageID = Reloaded;
+        Select(Reloaded);
+        Assert.Equal(new EROIType[] { EROIType.eROIRectangle, EROIType.eROIEllipse }, m_App.Run(delegate() { return Types(Annotations); }));
+      }
+      finally
+      {
+        Tool(LASLife.Viewer.Decorator.EViewerROIMode.eNone);
+        m_App.Run(delegate() { m_Viewer.CurrentROISetID.Set(0UL); SubjectManager.Update(); });
+        Delete(ImageID);
+        System.IO.File.Delete(File);
+      }
+    }
+
+    private static EROIType[] Types(ulong ROISetID)
+    {
+      ROISet Set = ROIRepository.Instance.GetROISet(ROISetID);
+      EROIType[] Result = new EROIType[Set.Count];
+      for (int i = 0; i < Set.Count; ++i)
+        Result[i] = ((ROI)Set[i]).ROIType;
+      return Result;
+    }
+
+    [Fact]
+    public void V2_AddedROISetBecomesTheCurrentSetAndHoldsSeveralPolygons()
+    {
+      int ImageID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Gray" }, 1, (c, z, x, y) => 100); });
+      Select(ImageID);
+      ulong Quantification = ROIRepository.ROISetID_Quantification;
+      try
+      {
+        m_App.Run(delegate() { new Command_AddROISet() { ROISetID = Quantification }.Do(); SubjectManager.Update(); });
+        Assert.Equal(Quantification, m_App.Run(delegate() { return m_Viewer.CurrentROISetID.Get(); }));
+        for (int i = 0; i < 2; ++i)
+        {
+          Tool(LASLife.Viewer.Decorator.EViewerROIMode.eCreatePolygon);
+          m_App.Run(delegate()
+          {
+            Control Display = Visible(typeof(ViewerDisplayImage))[0];
+            foreach (Point Corner in new Point[] { new Point(20 + 60 * i, 20), new Point(60 + 60 * i, 20), new Point(40 + 60 * i, 70) })
+            {
+              Mouse(Display, "MouseDown", MouseButtons.Left, Corner.X, Corner.Y);
+              Mouse(Display, "MouseUp", MouseButtons.Left, Corner.X, Corner.Y);
+            }
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Display, new object[] { EventArgs.Empty });
+          });
+          Settle();
+        }
+        Assert.Equal(new EROIType[] { EROIType.eROIPolygon, EROIType.eROIPolygon }, m_App.Run(delegate() { return Types(Quantification); }));
+
+        m_App.Run(delegate() { new Command_RemoveROISet() { ROISetID = Quantification }.Do(); SubjectManager.Update(); });
+        Assert.NotEqual(Quantification, m_App.Run(delegate() { return m_Viewer.CurrentROISetID.Get(); }));
+      }
+      finally
+      {
+        Tool(LASLife.Viewer.Decorator.EViewerROIMode.eNone);
+        m_App.Run(delegate() { ROIRepository.Instance.GetROISet(Quantification).Clear(); });
+        Delete(ImageID);
+      }
+    }
+  }
+}
