@@ -210,8 +210,10 @@ namespace Quantification
 
         private void ResetTimer()
         {
-            // Dropping the reference releases the lock on the last image. The lock is taken again
-            // at the start of the next batch.
+            // The lock on the last image is released. The lock is taken again at the start of the
+            // next batch.
+            if (m_MemLock != null)
+                m_MemLock.Dispose();
             m_MemLock = null;
             if (m_bTimerStarted)
                 PostMessage_QuantificationTimer.GetHandler().Event -= new PostMessageChangeHandler(OnQunatificationTimer);
@@ -475,7 +477,9 @@ namespace Quantification
                         DMImage Img = Elem as DMImage;
                         if (Img != null)
                         {
-                            //lock memory
+                            //lock memory (the previous image's lock is released)
+                            if (m_MemLock != null)
+                                m_MemLock.Dispose();
                             m_MemLock = Img.LockMemory(false);
 
                             DoNotEvaluateAttachment DNE_Att = new DoNotEvaluateAttachment();

@@ -320,5 +320,122 @@ namespace LASLife.Tests
         Delete(ImageID);
       }
     }
+    /// <summary>
+    /// A z stack of 4 planes: plane z is bright (250) only in its own column band x = 8z..8z+7
+    /// and row band y = 8z..8z+7.
+    /// </summary>
+    private int NewStack()
+    {
+      return m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Gray" }, 4, (c, z, x, y) => x / 8 == z || y / 8 == z ? 250 : 10); });
+    }
+
+    /// <summary> The pixel at x in row 40 (below every row band). </summary>
+    private static unsafe byte Pixel(int ImageID, int X)
+    {
+      DMImage Image = DataManager.RetrieveImage(ImageID);
+      MemoryAccess Access = Image.GetMemory(false);
+      byte Value = ((byte*)Access.GetMemoryPtr())[40 * 64 + X];
+      Access.Dispose();
+      return Value;
+    }
+
+    [Fact]
+    public void V3_MaxProjectionShowsTheProjectedImageAndUndoReturnsToTheStack()
+    {
+      int StackID = NewStack();
+      Select(StackID);
+      int Top = 0;
+      try
+      {
+        int Bright = Colours((ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[0])[2];
+        Assert.True(m_App.Run(delegate() { return new CommandViewerMaxProjection(m_Viewer).Do(); }));
+        Settle();
+        int Projection = m_App.Run(delegate() { return m_Viewer.CurrentImageID.Get(); });
+        Assert.NotEqual(StackID, Projection);
+        // Every band is bright in the projection, and the viewer draws four bands instead of one.
+        Assert.Equal(new byte[] { 250, 250, 250, 250 }, m_App.Run(delegate() { return new byte[] { Pixel(Projection, 4), Pixel(Projection, 12), Pixel(Projection, 20), Pixel(Projection, 28) }; }));
+        Assert.True(Colours((ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[0])[2] > 3 * Bright, "the projection is drawn");
+
+        Assert.True(m_App.Run(delegate() { return new CommandViewerUndoMaxProjection(m_Viewer).Do(); }));
+        Settle();
+        Assert.Equal(StackID, m_App.Run(delegate() { return m_Viewer.CurrentImageID.Get(); }));
+        Assert.Null(m_App.Run(delegate() { return DataManager.GetElementWithoutException(Projection); }));
+
+        // The online projection is the image the acquisition names; its undo returns and deletes it.
+        Top = m_App.Run(delegate()
+        {
+          DMImage Online = DMImage.CreateNewImage("Online", "", DataManager.RetrieveImage(StackID).GetImageDescription());
+          ((ITSubjectEntry<uint>)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentOnlineProjectionDCImageID).Set((uint)Online.ElementID);
+          return Online.ElementID;
+        });
+        Assert.True(m_App.Run(delegate() { return new CommandViewerOnlineMaxProjection(m_Viewer).Do(); }));
+        Settle();
+        Assert.Equal(Top, m_App.Run(delegate() { return m_Viewer.CurrentImageID.Get(); }));
+        Assert.True(m_App.Run(delegate() { return new CommandViewerUndoOnlineMaxProjection(m_Viewer).Do(); }));
+        Settle();
+        Assert.Equal(StackID, m_App.Run(delegate() { return m_Viewer.CurrentImageID.Get(); }));
+        Assert.Null(m_App.Run(delegate() { return DataManager.GetElementWithoutException(Top); }));
+      }
+      finally
+      {
+        m_App.Run(delegate() { ((ITSubjectEntry<uint>)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentOnlineProjectionDCImageID).Set(0u); });
+        Delete(StackID);
+      }
+    }
+
+    [Fact]
+    public void V3_OrthogonalSectionsAndGalleryShowTheStack()
+    {
+      int StackID = NewStack();
+      Select(StackID);
+      try
+      {
+        // The sections: the XZ section holds every plane's band, so it shows bright pixels.
+        m_App.Run(delegate() { m_Viewer.OrthoSectioning.Set(true); SubjectManager.Update(); });
+        Settle();
+        ViewerOrthoSlicer Slicer = (ViewerOrthoSlicer)Assert.Single(Visible(typeof(ViewerOrthoSlicer)));
+        List<Control> Sections = m_App.Run(delegate() { List<Control> Found = new List<Control>(); Collect(Slicer, typeof(ViewerDisplayImage), Found); return Found; });
+        Assert.Equal(3, Sections.Count);
+        foreach (Control Section in Sections)
+          Assert.True(Colours((ViewerDisplayImage)Section)[2] > 0, "each section is drawn");
+        m_App.Run(delegate() { m_Viewer.OrthoSectioning.Set(false); SubjectManager.Update(); });
+        Settle();
+
+        // The gallery button shows one thumbnail a plane, each with its own bright band.
+        m_App.Run(delegate()
+        {
+          List<Control> Buttons = new List<Control>();
+          Collect(Visible(typeof(ViewerButtonsChannel))[0], typeof(VelmeTro.SubControls.ToolBarBtn), Buttons);
+          Control Gallery = Buttons[Buttons.Count - 1];
+          Mouse(Gallery, "MouseDown", MouseButtons.Left, 2, 2);
+          Mouse(Gallery, "MouseUp", MouseButtons.Left, 2, 2);
+          ((Button)Gallery).PerformClick();
+        });
+        Settle();
+        m_App.Run(delegate()
+        {
+          ViewerGallery Gallery = (ViewerGallery)Assert.Single(Visible(typeof(ViewerGallery)));
+          System.Collections.ArrayList Thumbnails = (System.Collections.ArrayList)typeof(ViewerGallery).GetField("m_thumbnails", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Gallery);
+          int Shown = 0;
+          foreach (object Thumbnail in Thumbnails)
+          {
+            if ((int)Thumbnail.GetType().GetProperty("FrameNumber").GetValue(Thumbnail, null) < 0)
+              continue;
+            Shown++;
+            Bitmap Picture = (Bitmap)Thumbnail.GetType().GetMethod("GetBitMap").Invoke(Thumbnail, null);
+            int Bright = 0;
+            for (int x = 0; x < Picture.Width; ++x)
+              if (Picture.GetPixel(x, Picture.Height / 3).G > 200) Bright++;
+            Assert.True(Bright > 0, "each thumbnail shows its plane");
+          }
+          Assert.Equal(4, Shown);
+        });
+      }
+      finally
+      {
+        m_App.Run(delegate() { m_Viewer.GalleryEnabled.Set(false); m_Viewer.OrthoSectioning.Set(false); SubjectManager.Update(); });
+        Delete(StackID);
+      }
+    }
   }
 }
