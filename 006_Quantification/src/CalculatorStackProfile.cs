@@ -477,7 +477,7 @@ namespace Quantification
                         DMImage Img = Elem as DMImage;
                         if (Img != null)
                         {
-                            //lock memory (the previous image's lock is released)
+                            //lock memory (the previous batch's lock is released first)
                             if (m_MemLock != null)
                                 m_MemLock.Dispose();
                             m_MemLock = Img.LockMemory(false);

@@ -28,11 +28,13 @@ namespace HWServer
         private ServerNodeTree m_Nodes;
         private ConnectionPoint m_ConnectionPoint;
         private Scan m_Scan;
+        private Modes m_Modes;
         private string m_Path;
         private string m_LastError = "";
         private int m_Visible = 0;
         private string m_LoadedConfiguration = "";
         private string m_LoadedMicroscope = "";
+        private Acquisition m_Acquisition;
         #endregion
 
         #region Construction
@@ -53,8 +55,10 @@ namespace HWServer
                 Description.Load(Resource);
             }
             m_Nodes = new ServerNodeTree(this, Description);
+            m_Acquisition = new Acquisition(m_Nodes);
             m_ConnectionPoint = new ConnectionPoint(this);
             m_Scan = new Scan(this, m_Nodes);
+            m_Modes = new Modes(m_Nodes);
         }
         #endregion
 
@@ -94,9 +98,10 @@ namespace HWServer
         }
 
         /// <summary>
-        /// Takes any XML command. AcquireControl drives the scan, ForceUIUpdate counts the root's
-        /// ForceUIUpdate node up; every other command is taken without effect. Text that is no XML
-        /// is refused in LastError only, as the server drops what it cannot read.
+        /// Takes any XML command. AcquireControl drives the scan (and enters or leaves the well plate
+        /// screening), ATL and FCS switch the modes and wizard steps, ForceUIUpdate counts the
+        /// root's ForceUIUpdate node up; every other command is taken without effect. Text that is
+        /// no XML is refused in LastError only, as the server drops what it cannot read.
         /// </summary>
         public void SendCommand(string XMLDescription)
         {
@@ -112,12 +117,25 @@ namespace HWServer
                 return;
             }
             XmlElement Root = Command.DocumentElement;
+            if (m_Acquisition.Command(Root))
+            {
+                return;
+            }
             switch (Root.Name)
             {
                 case "AcquireControl":
                     uint ParentID;
                     uint.TryParse(Root.GetAttribute("DCParentElementID"), NumberStyles.None, CultureInfo.InvariantCulture, out ParentID);
-                    m_Scan.Control(Root.GetAttribute("Command"), (int)ParentID);
+                    if (!m_Modes.AcquireControl(Root.GetAttribute("Command")))
+                    {
+                        m_Scan.Control(Root.GetAttribute("Command"), (int)ParentID);
+                    }
+                    break;
+                case "ATL":
+                    m_Modes.ATL(Root);
+                    break;
+                case "FCS":
+                    m_Modes.FCS(Root);
                     break;
                 case "ForceUIUpdate":
                     m_Nodes.SetValue("ForceUIUpdate", (uint)m_Nodes.GetValue("ForceUIUpdate") + 1);
@@ -151,7 +169,8 @@ namespace HWServer
         /// <summary>
         /// Loads a configuration of the calibration folder for one of its stands. Options the
         /// configuration lacks (nFlags 0x01 resonant, 0x02 STED, 0x08 AFC) and unknown stands are
-        /// refused.
+        /// refused. The stand becomes the current one, and the hardware the configuration lists
+        /// (Value elements: node path and value) is set in the node tree.
         /// </summary>
         public void LoadHWConfig(string sConfigFileName, int nFlags, string sMicName)
         {
@@ -179,6 +198,11 @@ namespace HWServer
             }
             m_LoadedConfiguration = System.IO.Path.GetFileName(sConfigFileName);
             m_LoadedMicroscope = sMicName;
+            m_Nodes.SetValue("Microscope/CurrentMicStandName", sMicName);
+            foreach (XmlElement Value in Config.SelectNodes("Value"))
+            {
+                m_Nodes.SetValue(Value.GetAttribute("Path"), Value.InnerText);
+            }
         }
 
         public void Initialize() { throw NotImplemented("Initialize"); }
@@ -238,6 +262,14 @@ namespace HWServer
             return Value;
         }
         #endregion
+
+        /// <summary>
+        /// A client changed these leaves (paths); the server works out what follows from them.
+        /// </summary>
+        internal void NodesChanged(List<string> Paths)
+        {
+            m_Acquisition.NodesChanged(Paths);
+        }
 
         #region Errors
         internal void SetLastError(string Text)

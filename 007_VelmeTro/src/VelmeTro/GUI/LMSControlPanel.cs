@@ -275,13 +275,14 @@ namespace VelmeTro.GUI
 
 		protected override void OnSizeChanged(EventArgs e)
 		{
+			// While expanded, a height set from outside (designer, layout) is the height the
+			// panel returns to when expanded again. It is taken before the base raises Resize,
+			// so a layout that sets AdditionalHeight from its Resize handler keeps this height.
+			if (!m_bDoAnimation && m_PanelState == ControlPanelState.Expanded && this.Height > m_SmallHeight)
+				m_ExtendedHeight = this.Height - m_nAdditionalHeight;
 			base.OnSizeChanged(e);
 			if (m_nReportedHeight < 0)
 				m_nReportedHeight = this.Height;
-			// While expanded, a height set from outside (designer, layout) is the height the
-			// panel returns to when expanded again.
-			if (!m_bDoAnimation && m_PanelState == ControlPanelState.Expanded && this.Height > m_SmallHeight)
-				m_ExtendedHeight = this.Height - m_nAdditionalHeight;
 			if (HeightChanged != null)
 				HeightChanged(this, EventArgs.Empty);
 		}
@@ -302,9 +303,13 @@ namespace VelmeTro.GUI
 
 		/// <summary>
 		/// Shows the panel in a window of its own at the screen location, owned by the owner form.
+		/// When the window is closed, a panel that was taken out of a parent goes back into it.
 		/// </summary>
 		public void FloatPanel(Form owner, bool bModal, Point location)
 		{
+			Control formerParent = this.Parent;
+			Rectangle formerBounds = this.Bounds;
+			DockStyle formerDock = this.Dock;
 			FloatingPanelForm form = new FloatingPanelForm();
 			form.ShowInTaskbar = m_bShowInTaskbar;
 			form.TopMost = m_bTopMost;
@@ -322,9 +327,17 @@ namespace VelmeTro.GUI
 			{
 				m_bIsFloating = false;
 				m_FloatingForm = null;
-				OnFloatingStateChanged(EventArgs.Empty);
 				// StopFloating takes the panel out first: it stays open.
-				if (form.ControlPanel == this && Close != null)
+				bool bClosed = (form.ControlPanel == this);
+				if (bClosed && formerParent != null && !formerParent.IsDisposed)
+				{
+					form.ControlPanel = null;
+					this.Dock = formerDock;
+					this.Bounds = formerBounds;
+					formerParent.Controls.Add(this);
+				}
+				OnFloatingStateChanged(EventArgs.Empty);
+				if (bClosed && Close != null)
 					Close(this, EventArgs.Empty);
 			};
 			OnFloatingStateChanged(EventArgs.Empty);

@@ -57,6 +57,8 @@ namespace VelmeTro.GUI {
         public event EventHandler TextSubmitted;
 
         public RALVONOTextBox() {
+            // The forms' designers give it the transparent back colour of its parent.
+            this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             m_PictureBox = new uPictureBox();
             // The child picture box fills the text box and shows a recoloured capture of the
             // selection on top of the native drawing.
@@ -67,6 +69,8 @@ namespace VelmeTro.GUI {
             this.BorderStyle = BorderStyle.FixedSingle;
             this.Font = new Font("Arial", 8f, FontStyle.Regular);
             this.ForeColor = Color.Black;
+            // The designers of the pages that hold it give it a transparent background.
+            this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             this.BackColor = Color.White;
             // Colour used for the outer border ring so it blends into the parent. It is replaced
             // once a parent is set.

@@ -195,6 +195,9 @@ namespace LASLife.Viewer
               }
               int elementId = m_ViewerControlSubject.CurrentImageID.Get();
               bool bNewImage = false;
+              // An image shown before that was deleted meanwhile is not compared.
+              if (DataManager.GetElementWithoutException(elementId) == null)
+                m_PreviousImageDescr = null;
               // Compares the current image with the one shown before; when every non-image
               // dimension has the same size and identifier, the slider positions are kept and the
               // first image is not reloaded.
@@ -229,7 +232,10 @@ namespace LASLife.Viewer
       }
       else
       {
-        SwitchCurrentImageTo(0, 0);
+        // The closed or deleted image is no longer compared with the next one.
+        m_CurrentImage = null;
+        m_PreviousImageDescr = null;
+        this.m_ViewerControlSubject.CurrentImageID.Set(0);
       }
     }
     virtual protected void SwitchCurrentImageTo(int imageID, int horizFrameIndex)
