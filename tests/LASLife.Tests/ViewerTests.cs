@@ -437,5 +437,60 @@ namespace LASLife.Tests
         Delete(StackID);
       }
     }
+    [Fact]
+    public void V4_ThreeDViewsStopAtTheirLicenceAndTheFallbackDisplayShowsTheProjection()
+    {
+      // A z stack for the 3D projection, a 2D image for the surface (Topo 3D). Both tools stand
+      // behind a licence; the test starts behind that gate as the process panel switches to them.
+      int StackID = NewStack();
+      int SurfaceID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Gray" }, 1, (c, z, x, y) => x < 32 ? 250 : 10); });
+      try
+      {
+        foreach (string Tool in new string[] { "ID_Process_3DProjection", "ID_Process_Topo3D" })
+        {
+          Select(Tool == "ID_Process_Topo3D" ? SurfaceID : StackID);
+          Control Process = m_App.Run(delegate()
+          {
+            GUISubjectNode.Instance.WorkflowBar.Set(CommonDataStructures.EWorkflowBar.eWFB_Process);
+            SubjectManager.Update();
+            Control Panel = Assert.Single(Visible(typeof(LASLife.Process.ProcessPanelMain)));
+            typeof(LASLife.Process.ProcessPanelMain).GetMethod("SwitchToProcessControl", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Panel, new object[] { Tool });
+            return (Control)Assert.Single(Visible(typeof(LASLife.Process.ProcessControl)));
+          });
+          Settle();
+          // The refused licence keeps the 3D window hidden; the viewer shows its 2D display.
+          Control View = Assert.Single(Visible(Tool == "ID_Process_Topo3D" ? typeof(ViewerControlTopo3D) : typeof(ViewerControlSingleOpenGL)));
+          Assert.Empty(m_App.Run(delegate() { List<Control> Found = new List<Control>(); Collect(View, typeof(ViewerTopo3D), Found); Collect(View, typeof(ViewerOpenGL3DPreview), Found); return Found; }));
+          if (Tool == "ID_Process_3DProjection")
+          {
+            // Behind the gate the preview projects the stack (slices one pixel thick); the
+            // fallback display draws the projection.
+            m_App.Run(delegate()
+            {
+              object Subject = Process.GetType().GetField("m_ProcessControl3DProjSubject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Process);
+              ITSubjectEntry<ImageProcessing.ProjectionFilter.ParameterSet> Parameters = (ITSubjectEntry<ImageProcessing.ProjectionFilter.ParameterSet>)Subject.GetType().GetField("ProjectionFilterParameterSet").GetValue(Subject);
+              ImageProcessing.ProjectionFilter.ParameterSet Thick = (ImageProcessing.ProjectionFilter.ParameterSet)Parameters.Get().Clone();
+              Thick.SliceThickness = 1.0;
+              Parameters.Set(Thick);
+              SubjectManager.Update();
+              Process.GetType().GetMethod("Preview", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Process, null);
+            });
+            Settle();
+            List<Control> Displays = m_App.Run(delegate() { List<Control> Found = new List<Control>(); Collect(View, typeof(ViewerDisplayImage), Found); return Found; });
+            Assert.True(Colours((ViewerDisplayImage)Assert.Single(Displays))[2] > 0, "the fallback display shows the projection");
+          }
+        }
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          GUISubjectNode.Instance.WorkflowBar.Set(CommonDataStructures.EWorkflowBar.eWFB_Acquire);
+          SubjectManager.Update();
+        });
+        Delete(SurfaceID);
+        Delete(StackID);
+      }
+    }
   }
 }
