@@ -9,30 +9,11 @@ using VelmeTro.SubControls;
 namespace LASLife.Tests
 {
   /// <summary>
-  /// What the wizard and export tests do as a user or as the program's start would: the hardware
-  /// server started in this process, the app drop-down's entries chosen, a wizard step clicked.
+  /// What the wizard and export tests do as a user would: the app drop-down's entries chosen, a
+  /// wizard step or its close tab clicked, a dialog found.
   /// </summary>
   internal static class WizardSteps
   {
-    /// <summary>
-    /// The Lite program starts no hardware server; the full start's FormStartUp does, with
-    /// ServerInterface.Init (the stand-in, as no COM server can be made) and InitServerTree. The
-    /// same is done here once, on the program's thread; the server's node tree is given back
-    /// to set what the stand's hardware can do.
-    /// </summary>
-    public static HWServer.ServerNodeTree StartServer(LASLifeApp App)
-    {
-      return App.Run(delegate()
-      {
-        if (ServerInterface.Instance() == null)
-        {
-          ServerInterface.Init();
-          ServerInterface.Instance().InitServerTree();
-        }
-        return (HWServer.ServerNodeTree)((ITCS)ServerInterface.Instance().TcsLib).ServerNodes;
-      });
-    }
-
     /// <summary> The main window's app drop-down entry of the name (m_AppDropDownCommand_...). </summary>
     public static AppDropDownCommand Entry(string Name)
     {
@@ -87,6 +68,25 @@ namespace LASLife.Tests
     {
       RALVONOWizardFlowBar Bar = Find<RALVONOWizardFlowBar>(Wizard);
       return Bar.ActiveItem >= 0 ? Bar.Items[Bar.ActiveItem].Text : null;
+    }
+
+    /// <summary> A left click on the close tab at the right end of the wizard's step bar. </summary>
+    public static void ClickClose(Control Wizard)
+    {
+      RALVONOWizardFlowBar Bar = Find<RALVONOWizardFlowBar>(Wizard);
+      typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Bar,
+        new object[] { new MouseEventArgs(MouseButtons.Left, 1, Bar.ClientSize.Width - 10, Bar.ClientSize.Height / 2, 0) });
+    }
+
+    /// <summary> The open form of type T, null when there is none. </summary>
+    public static T OpenForm<T>() where T : Form
+    {
+      foreach (Form Open in Application.OpenForms)
+      {
+        if (Open is T && Open.Visible)
+          return (T)Open;
+      }
+      return null;
     }
   }
 }
