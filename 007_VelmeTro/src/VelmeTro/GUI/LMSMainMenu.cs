@@ -11,10 +11,11 @@ namespace VelmeTro.GUI
 	/// <summary>
 	/// The program's menu bar: the application drop-down at the left (Commands, the running one
 	/// checked), then the menus of MenuCommands; each opens as a popup menu below its title. The
-	/// right end shows Company and Product.
+	/// right end shows Company and Product. A key pressed in the menu's form runs the enabled entry
+	/// whose shortcut it is.
 	/// </summary>
 	[ToolboxItem(true)]
-	public class LMSMainMenu : Control
+	public class LMSMainMenu : Control, IMessageFilter
 	{
 		#region Attributes
 		private const int				m_nItemSpace = 16;
@@ -161,6 +162,62 @@ namespace VelmeTro.GUI
 					command.PerformClick();
 				break;
 			}
+		}
+
+		protected override void OnHandleCreated(EventArgs e)
+		{
+			base.OnHandleCreated(e);
+			Application.AddMessageFilter(this);
+		}
+
+		protected override void OnHandleDestroyed(EventArgs e)
+		{
+			Application.RemoveMessageFilter(this);
+			base.OnHandleDestroyed(e);
+		}
+
+		/// <summary>
+		/// A key press (WM_KEYDOWN, WM_SYSKEYDOWN) in the menu's form runs the entry whose shortcut
+		/// it is, and is consumed then.
+		/// </summary>
+		public bool PreFilterMessage(ref Message m)
+		{
+			if (m.Msg != 0x0100 && m.Msg != 0x0104)
+				return false;
+			// Under X11 without a window manager no control has the focus once a dialog closed: the
+			// keys then go to no window, and the menu's form takes them.
+			Control target = Control.FromHandle(m.HWnd);
+			if (target != null && target.FindForm() != FindForm())
+				return false;
+			MenuCommand command = FindShortcut(m_MenuCommands, (Shortcut)(((int)m.WParam & 0xFFFF) | (int)Control.ModifierKeys));
+			if (command == null)
+				return false;
+			command.PerformClick();
+			return true;
+		}
+
+		/// <summary>
+		/// The visible and enabled entry of Shortcut among Commands and their open-able submenus;
+		/// null for none.
+		/// </summary>
+		private static MenuCommand FindShortcut(MenuCommandCollection Commands, Shortcut Shortcut)
+		{
+			foreach (MenuCommand command in Commands)
+			{
+				if (!command.Visible || !command.Enabled)
+					continue;
+				if (command.MenuCommands.Count > 0)
+				{
+					MenuCommand found = FindShortcut(command.MenuCommands, Shortcut);
+					if (found != null)
+						return found;
+				}
+				else if (command.Shortcut == Shortcut)
+				{
+					return command;
+				}
+			}
+			return null;
 		}
 
 		private PopupMenu CreatePopupMenu()
