@@ -534,7 +534,8 @@ namespace RALVONODataContainer
 
     /// <summary>
     /// Counts a change in the element's status word and reports it; the change flag is set only
-    /// when MarkChanged is set.
+    /// when MarkChanged is set, and then the elements above it, whose recursive change flag
+    /// follows, are reported too.
     /// </summary>
     internal static void Touch(DCNode Node, int Which, bool MarkChanged)
     {
@@ -548,8 +549,9 @@ namespace RALVONODataContainer
       }
       if (MarkChanged)
         Node.Changed = true;
-      if (!s_Pending.Contains(Node.ID))
-        s_Pending.Add(Node.ID);
+      for (DCNode Each = Node; Each != null; Each = MarkChanged ? Each.Parent : null)
+        if (!s_Pending.Contains(Each.ID))
+          s_Pending.Add(Each.ID);
     }
 
     /// <summary>
