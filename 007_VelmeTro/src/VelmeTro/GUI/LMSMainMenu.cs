@@ -184,10 +184,12 @@ namespace VelmeTro.GUI
 		{
 			if (m.Msg != 0x0100 && m.Msg != 0x0104)
 				return false;
-			// Under X11 without a window manager no control has the focus once a dialog closed: the
-			// keys then go to no window, and the menu's form takes them.
+			// Under X11 without a window manager the focus is not handed on when a dialog closes or
+			// the focused control leaves its form: the keys then go to no window or to a control of
+			// no form, and the menu's form takes them.
 			Control target = Control.FromHandle(m.HWnd);
-			if (target != null && target.FindForm() != FindForm())
+			Form form = (target == null) ? null : target.FindForm();
+			if (form != null && form != FindForm())
 				return false;
 			MenuCommand command = FindShortcut(m_MenuCommands, (Shortcut)(((int)m.WParam & 0xFFFF) | (int)Control.ModifierKeys));
 			if (command == null)
