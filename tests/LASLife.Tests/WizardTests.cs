@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using BRABETIX;
 using GUISubject;
@@ -39,15 +41,67 @@ namespace LASLife.Tests
       m_App.Pump(delegate() { return WizardSteps.Wizard == null; });
     }
 
-    /// <summary> Chooses the entry behind its gate and waits for the wizard panel of type T. </summary>
-    private T Open<T>(string Entry) where T : Control
+    private static VelmeTro.GUI.LMSMainMenu MainMenu
+    {
+      get { return (VelmeTro.GUI.LMSMainMenu)typeof(MainFrame).GetField("lmsMainMenu1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MainFrame.Instance); }
+    }
+
+    /// <summary>
+    /// The full program (no /freeversion) on two monitors, over hardware that offers every
+    /// application: the drop-down opens, each licensed entry shows disabled at its module licence
+    /// (the CodeMeter stand-in refuses), well plate screening is left out without its licence, and
+    /// FCS, which has no licence of its own, is offered. While the server scans the drop-down is
+    /// closed again.
+    /// </summary>
+    [Fact]
+    public void InTheFullProgramEachEntryStopsAtItsLicence()
+    {
+      // every application's node, set in one change of the server
+      string[] Offers = { "Acquire/ATL/CanDoEP", "Acquire/ATL/CanDoLDM", "Acquire/FCS/CanDoFCS", "Acquire/FCS/FCS_OblaVio/CanDoFCS", "Acquire/FLIM/CanDoFLIM", "Acquire/FRAP/bCanDoFRAP",
+        "Acquire/FRAP_XT/CanDoFRAP_XT", "Acquire/FRET_AB/CanDoFRET_AB", "Acquire/FRET_SE/CanDoFRET_SE", "Acquire/GIST/CanDoGIST", "Acquire/MatrixScreener/CanDoMatrixScreener",
+        "Acquire/WellPlateScreening/CanDoWellPlateScreening", "Microtome/CanDoMicrotome" };
+      object[] Before = Array.ConvertAll(Offers, delegate(string Node) { return m_Server.GetValue(Node); });
+      MethodInfo Monitors = typeof(MainFrame).GetMethod("menuMonitor_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+      try
+      {
+        m_Server.SetValues(Offers, Array.ConvertAll(Offers, delegate(string Node) { return (object)true; }));
+        m_App.Run(delegate() { CommonDataStructures.License.LicenseHelper.IsFreeVersion = false; Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty }); });
+        Assert.True(m_App.Pump(delegate() { SubjectManager.Update(); return WizardSteps.Entry("FCS").Enabled; }));
+        m_App.Run(delegate()
+        {
+          Assert.True(MainMenu.ApplicationDropDownEnabled);
+          foreach (string Entry in new string[] { "LDM", "FRAP", "FRAP_XT", "FRET_AB", "FRET_SE", "FCSPico", "FLIM", "GIST", "EFIC", "MatrixScreener", "EP" })
+          {
+            Assert.True(MainMenu.Commands.Contains(WizardSteps.Entry(Entry)), Entry + " is not offered on " + ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get());
+            Assert.False(WizardSteps.Entry(Entry).Enabled, Entry + " passed its licence");
+          }
+          Assert.DoesNotContain(WizardSteps.Entry("WellPlateScreening"), MainMenu.Commands.Cast<VelmeTro.SubControls.MenuCommand>());
+        });
+        m_Server.SetValue("Acquire/AcquisitionState", (int)EScanState.eScanContinuous);
+        Assert.True(m_App.Pump(delegate() { SubjectManager.Update(); return !MainMenu.ApplicationDropDownEnabled && !WizardSteps.Entry("FCS").Enabled; }));
+      }
+      finally
+      {
+        m_Server.SetValue("Acquire/AcquisitionState", (int)EScanState.eScanIdle);
+        m_Server.SetValues(Offers, Before);
+        m_App.Run(delegate() { CommonDataStructures.License.LicenseHelper.IsFreeVersion = true; Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty }); SubjectManager.Update(); });
+      }
+    }
+
+    /// <summary>
+    /// Chooses the entry behind its gate (the drop-down and the entry are disabled in the Lite
+    /// program) and waits for the wizard panel of type T with its pages.
+    /// </summary>
+    private T Open<T>(string Entry, int Pages) where T : Control
     {
       m_App.Run(delegate()
       {
+        Assert.False(MainMenu.ApplicationDropDownEnabled);
         Assert.False(WizardSteps.Entry(Entry).Enabled, Entry + " is open in the Lite program");
         WizardSteps.Choose(Entry);
       });
       Assert.True(m_App.Pump(delegate() { return WizardSteps.Wizard is T && MainFrame.Instance.WizardPanel.Visible; }), typeof(T).Name + " did not open");
+      Assert.Equal(Pages, m_App.Run(delegate() { return WizardSteps.Find<VelmeTro.ApplicationWizard.RALVONOWizardControl>(WizardSteps.Wizard).Pages.Count; }));
       return (T)m_App.Run(delegate() { return WizardSteps.Wizard; });
     }
 
@@ -62,7 +116,7 @@ namespace LASLife.Tests
     public void FRAPWizardOpensWithItsPagesAndItsStepsGoToTheServer()
     {
       m_Server.SetValue("Acquire/FRAP/CanDoFRAPStepPrePost", true);
-      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP");
+      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP", 4);
       Step(Wizard, "Setup");
       Assert.Equal((int)EFRAPStep.eFRAPStepPrePost, m_Server.GetValue("Acquire/FRAP/CurrentFRAPStep"));
     }
@@ -71,7 +125,7 @@ namespace LASLife.Tests
     public void FRAPXTWizardSendsItsOwnSteps()
     {
       m_Server.SetValue("Acquire/FRAP_XT/CanDoFRAPStepBleach", true);
-      LASLife.FRAPWizard.FRAPWizardPanelXT Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanelXT>("FRAP_XT");
+      LASLife.FRAPWizard.FRAPWizardPanelXT Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanelXT>("FRAP_XT", 4);
       Step(Wizard, "Bleach");
       Assert.Equal((int)EFRAPStep.eFRAPStepBleach, m_Server.GetValue("Acquire/FRAP_XT/CurrentFRAPStep"));
     }
@@ -80,7 +134,7 @@ namespace LASLife.Tests
     public void FRETABWizardGoesToTheBleachStep()
     {
       m_Server.SetValue("Acquire/FRET_AB/CanDoBleach", true);
-      LASLife.FRETWizard.FRETWizardPanel Wizard = Open<LASLife.FRETWizard.FRETWizardPanel>("FRET_AB");
+      LASLife.FRETWizard.FRETWizardPanel Wizard = Open<LASLife.FRETWizard.FRETWizardPanel>("FRET_AB", 2);
       Step(Wizard, "Bleach");
       Assert.Equal((int)EFRET_ABStep.eFRET_ABStepBleach, m_Server.GetValue("Acquire/FRET_AB/CurrentFRET_AB_Step"));
     }
@@ -109,7 +163,7 @@ namespace LASLife.Tests
     public void AWizardStepTheServerRefusesStaysClosed()
     {
       m_Server.SetValue("Acquire/FRAP/CanDoFRAPStepTime", false);
-      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP");
+      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP", 4);
       string Before = m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); });
       m_App.Run(delegate() { WizardSteps.ClickStep(Wizard, "Time Course"); });
       m_App.Pump(delegate() { return false; }, 500);
@@ -121,7 +175,7 @@ namespace LASLife.Tests
     public void FCSWizardEntersFCSAndSetsItsStep()
     {
       m_Server.SetValue("Acquire/FCS/CanDoFCS", true);
-      LASLife.FCSWizard.FCSWizardPanel Wizard = Open<LASLife.FCSWizard.FCSWizardPanel>("FCS");
+      LASLife.FCSWizard.FCSWizardPanel Wizard = Open<LASLife.FCSWizard.FCSWizardPanel>("FCS", 3);
       Step(Wizard, "Setup FCS");
       Assert.Equal((int)EFCS_Step.eFCS_StepFCSSetup, m_Server.GetValue("Acquire/FCS/CurrentFCSStep"));
     }
@@ -129,7 +183,7 @@ namespace LASLife.Tests
     [Fact]
     public void SMDFCSWizardOpensInItsATLMode()
     {
-      LASLife.NewFCSWizard.FCSWizardPanel Wizard = Open<LASLife.NewFCSWizard.FCSWizardPanel>("FCSPico");
+      LASLife.NewFCSWizard.FCSWizardPanel Wizard = Open<LASLife.NewFCSWizard.FCSWizardPanel>("FCSPico", 4);
       Step(Wizard, "Setup FCS");
       Assert.Equal((int)EFCS_Step.eFCS_StepFCSSetup, m_Server.GetValue("Acquire/FCS/FCS_OblaVio/CurrentFCSStep"));
     }
@@ -137,7 +191,7 @@ namespace LASLife.Tests
     [Fact]
     public void FLIMWizardOpensAndTellsTheServerItsStep()
     {
-      Control Wizard = Open<Control>("FLIM");
+      Control Wizard = Open<Control>("FLIM", 4);
       Assert.Equal("FLIMWizardPanel", Wizard.GetType().Name);
       Step(Wizard, "Setup FLIM");
       Assert.NotEqual(0, m_Server.GetValue("Acquire/FLIM/CurrentFLIMStep"));
@@ -152,17 +206,20 @@ namespace LASLife.Tests
       Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No GSD Objective. Please check your configuration!"); }));
 
       m_Server.SetValue("Camera/GISTAppConditionObjective", true);
-      Control Wizard = Open<Control>("GIST");
+      Control Wizard = Open<Control>("GIST", 3);
       Assert.Equal("GISTWizardPanel", Wizard.GetType().Name);
       Step(Wizard, "GSD");
       Assert.Equal(2, m_Server.GetValue("Acquire/GIST/CurrentGISTStep"));
     }
 
+    /// <summary> The matrix screener's wizard: its server mode, and its jobs set up in its live data page. </summary>
     [Fact]
-    public void MatrixScreenerOpensItsWizard()
+    public void MatrixScreenerOpensItsWizardWithTheJobSetup()
     {
-      LASLife.MatrixScreener.MSWizardPanel Wizard = Open<LASLife.MatrixScreener.MSWizardPanel>("MatrixScreener");
-      Assert.Equal(100, m_Server.GetValue("Acquire/ATL/ATLMode"));
+      LASLife.MatrixScreener.MSWizardPanel Wizard = Open<LASLife.MatrixScreener.MSWizardPanel>("MatrixScreener", 4);
+      Assert.Equal((int)EATLUIMode.eMatrixScreenerMode, m_Server.GetValue("Acquire/ATL/ATLMode"));
+      Step(Wizard, "Setup Jobs");
+      Assert.True(m_App.Run(delegate() { return WizardSteps.Find<LASLife.MatrixScreener.PageLDM>(Wizard) != null; }));
     }
 
     /// <summary>
@@ -205,13 +262,14 @@ namespace LASLife.Tests
         "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
         "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.009\"/></SlideTemplate>");
       m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepAlign", true);
-      Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening");
+      Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening", 5);
       Step(Wizard, "Define Pattern");
       Assert.Equal(1, m_Server.GetValue("Acquire/WellPlateScreening/CurrentStep"));
       m_App.Run(delegate() { WizardSteps.ClickStep(Wizard, "Align"); });
       Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No pattern selected"); }));
       Assert.Equal("Define Pattern", m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); }));
       Assert.Equal(1, m_Server.GetValue("Acquire/WellPlateScreening/CurrentStep"));
+      System.IO.File.Delete(System.IO.Path.Combine(Folder, "Slide2x3.xml"));
     }
 
     /// <summary> The 3D (EFIC) wizard is a dialog of its own, opened by the entry's command. </summary>
