@@ -5,6 +5,7 @@ using HWServerConnection;
 using LASLife.Modules;
 using LASLife.TabPages;
 using VelmeTro.GUI;
+using VelmeTro.SubControls;
 using Xunit;
 
 namespace LASLife.Tests
@@ -47,6 +48,12 @@ namespace LASLife.Tests
         Handlers.DynamicInvoke(Source, EventArgs.Empty);
     }
 
+    /// <summary> Calls the private method Name of Owner as its event calls it. </summary>
+    private static object Call(object Owner, string Name, params object[] Arguments)
+    {
+      return Owner.GetType().GetMethod(Name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(Owner, Arguments);
+    }
+
     /// <summary> Chooses the item Text of a combo box as a user does. </summary>
     private static void Choose(LMSComboBox Combo, string Text)
     {
@@ -76,6 +83,29 @@ namespace LASLife.Tests
       get { return Field<TabPageAcquisition>(Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"), "m_TabPageAcquisition"); }
     }
     #endregion
+
+    /// <summary>
+    /// A1: Service, System, Widefield switches the server to the camera; the acquisition pages
+    /// follow with the camera's pages, and Confocal switches back.
+    /// </summary>
+    [Fact]
+    public void SystemMenuSwitchesTheDataSourceAndThePagesFollow()
+    {
+      TabControlAcquire Tabs = m_App.Run(() => Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"));
+      TabPage AcquirePage = m_App.Run(() => Field<TabPage>(Tabs, "TabPageAquire"));
+      try
+      {
+        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemWidefield"), EventArgs.Empty));
+        Assert.True(m_App.Pump(() => AcquirePage.Controls.Contains(Tabs.TabPageAcquisitionWF)));
+        Assert.Equal(1u, m_Tree.GetValue("Acquire/ActiveDataSource/CurrentType"));
+      }
+      finally
+      {
+        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemConfocal"), EventArgs.Empty));
+        Assert.True(m_App.Pump(() => AcquirePage.Controls.Contains(AcquisitionPage)));
+      }
+      Assert.Equal(0u, m_Tree.GetValue("Acquire/ActiveDataSource/CurrentType"));
+    }
 
     /// <summary>
     /// A4: the XY panel sends the chosen format, speed and zoom; the server narrows the scanned
