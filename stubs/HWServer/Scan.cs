@@ -11,7 +11,7 @@ namespace HWServer
 {
     /// <summary>
     /// One scan at a time, run on its own thread. StartLiveAcquiring scans until StopAcquiring,
-    /// CaptureSingleFrame one frame, StartAcquiring the TStackInfo/RepeatCount frames of a series;
+    /// CaptureSingleFrame one frame, StartAcquiring the AcquireTStackInfo/RepeatCount frames of a series;
     /// a start while a scan runs stops that scan first.
     /// </summary>
     internal class Scan
@@ -78,7 +78,7 @@ namespace HWServer
             int Bits = (int)m_Nodes.GetValue("Confocal/ScanningParameter/Resolution");
             double Zoom = (double)m_Nodes.GetValue("Confocal/ScanningParameter/Zoom");
             int Speed = (int)m_Nodes.GetValue("Confocal/ScanningParameter/Speed");
-            uint Frames = (Mode == EScanState.eScanSeries) ? Math.Max(1u, (uint)m_Nodes.GetValue("Acquire/TStackInfo/RepeatCount")) : 1u;
+            uint Frames = (Mode == EScanState.eScanSeries) ? Math.Max(1u, (uint)m_Nodes.GetValue("Acquire/AcquireTStackInfo/RepeatCount")) : 1u;
 
             m_Nodes.SetValue("Acquire/AcquisitionState", (int)Mode);
             m_Server.RaiseScanState(Mode);

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using HWServerConnection;
 using LASLife.Modules;
 using LASLife.TabPages;
+using LASLife.Viewer;
+using TaldeVel;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using Xunit;
@@ -105,6 +107,30 @@ namespace LASLife.Tests
         Assert.True(m_App.Pump(() => AcquirePage.Controls.Contains(AcquisitionPage)));
       }
       Assert.Equal(0u, m_Tree.GetValue("Acquire/ActiveDataSource/CurrentType"));
+    }
+
+    /// <summary>
+    /// A3: without the acquisition licence Live, Capture and Start stay disabled; behind the gate
+    /// the Start node's click sends the series to the server, whose scan writes an image into a
+    /// new experiment of the data container, and the viewer takes it.
+    /// </summary>
+    [Fact]
+    public void ScanButtonsStopAtTheLicenceAndBehindItTheSeriesWritesAnImage()
+    {
+      ModuleScanButtons Buttons = m_App.Run(() => ModuleScanButtons.Instance);
+      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_ContinuousScan").Enabled));
+      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_SingleScan").Enabled));
+      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_SeriesScan").Enabled));
+
+      uint Finished = m_App.Run(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value);
+      m_App.Run(() => GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance.StartSeries.OnClick());
+      Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value == Finished + 1));
+
+      int ImageID = m_App.Run(() => (int)ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value);
+      DMImage Image = Assert.IsType<DMImage>(m_App.Run(() => DataContainerClient.Instance().GetFactory().GetElement(ImageID)));
+      Assert.NotNull(m_App.Run(() => DMExperiment.GetParentExperiment(Image)));
+      Assert.Equal(512ul, m_App.Run(() => Image.GetImageDescription().GetDimDescription(EDimIdentifier.eDim_x).NumberOfElements));
+      Assert.True(m_App.Pump(() => ViewerControlMultiple.SubjectNode.Instance.InputElementID.Value == ImageID));
     }
 
     /// <summary>

@@ -165,8 +165,9 @@ namespace GUISubject.SubjectNodes
 			bool bLive = scanState == EScanState.eScanContinuous;
 			bool bSingle = scanState == EScanState.eScanSingle;
 			bool bSeries = scanState == EScanState.eScanSeries;
-			// while a start or stop is on its way to the server, no new one is sent
-			bool bFree = !ScanStateChecker.Instance.SendChange.Value;
+			// while a start or stop is on its way to the server, no new one is sent; without the
+			// acquisition licence none is sent at all
+			bool bFree = !ScanStateChecker.Instance.SendChange.Value && CommonDataStructures.License.BaseLicenseHelper.HasAcquisition();
 			EATLUIMode atlMode = (EATLUIMode)acquire.ATL.ATLMode.Value;
 			bool bElectroPhysiology = atlMode == EATLUIMode.eATLUIModeElectroPhysiology;
 			ResObj res = ResObj.Instance;
