@@ -73,6 +73,25 @@ namespace HWServer
                 m_Nodes.SetValues(new string[] { "Acquire/AcquireImageSizeInfo/ImageSizeX", "Acquire/AcquireImageSizeInfo/ImageSizeY" },
                                   new object[] { Width, Height });
             }
+            const string ZStack = "Acquire/AcquireZStackInfo/";
+            if (Paths.Exists(delegate(string Path) { return Path.StartsWith(ZStack); }) && (bool)m_Nodes.GetValue(ZStack + "IsBeginSet") && (bool)m_Nodes.GetValue(ZStack + "IsEndSet"))
+            {
+                // Between a set begin and end the stack keeps its step size (more or fewer
+                // sections) when that is held constant, else its number of sections.
+                double Volume = Math.Abs((double)m_Nodes.GetValue(ZStack + "EndValue") - (double)m_Nodes.GetValue(ZStack + "BeginValue"));
+                double Step = (double)m_Nodes.GetValue(ZStack + "StepSize");
+                uint Sections = (uint)m_Nodes.GetValue(ZStack + "SectionsCount");
+                if ((bool)m_Nodes.GetValue(ZStack + "StepSizeConstant") && Step > 0)
+                {
+                    Sections = (uint)Math.Floor(Volume / Step + 1e-9) + 1;
+                }
+                else
+                {
+                    Sections = Math.Max(2u, Sections);
+                    Step = Volume / (Sections - 1);
+                }
+                m_Nodes.SetValues(new string[] { ZStack + "SectionsCount", ZStack + "StepSize" }, new object[] { Sections, Step });
+            }
             if (Paths.Contains("Confocal/HWParameter/Pinhole"))
             {
                 m_Nodes.SetValue("Confocal/HWParameter/PinholeAU", (double)m_Nodes.GetValue("Confocal/HWParameter/Pinhole") / AIRY);

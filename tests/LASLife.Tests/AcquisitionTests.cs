@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using HWServerConnection;
+using LASLife.Controls;
 using LASLife.Modules;
 using LASLife.TabPages;
 using LASLife.Viewer;
@@ -107,6 +108,54 @@ namespace LASLife.Tests
         Assert.True(m_App.Pump(() => AcquirePage.Controls.Contains(AcquisitionPage)));
       }
       Assert.Equal(0u, m_Tree.GetValue("Acquire/ActiveDataSource/CurrentType"));
+    }
+
+    /// <summary>
+    /// A5: the Z panel drives the focus beyond the stand's travel (the server holds it at its
+    /// end, and the panel shows it there), sets begin and end of the stack and its number of
+    /// steps; the server works out the step size, and the panel shows it.
+    /// </summary>
+    [Fact]
+    public void ZPanelSetsTheStackAndShowsTheServersStepSize()
+    {
+      ModuleZScan Z = m_App.Run(() => Field<ModuleZScan>(AcquisitionPage, "m_ModuleZScan"));
+      ZStackControl Stack = m_App.Run(() => Field<ZStackControl>(Z, "m_ZStackControl"));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Stack.ActuatorPosition = 400;
+          Raise(Stack, "ActuatorPositionChanged");
+        });
+        Answered(() => Stack.ActuatorPosition == 250);
+        Assert.Equal(0.00025, m_Tree.GetValue("Acquire/ZPosition"));
+
+        m_App.Run(delegate()
+        {
+          Call(Stack, "ToggleLeftEdge");
+          Stack.ActuatorPosition = 210;
+          Raise(Stack, "ActuatorPositionChanged");
+          Call(Stack, "ToggleRightEdge");
+          Submit(Field<Control>(Z, "m_TextBoxNoOfSteps"), "5");
+        });
+        Answered(() => Field<Control>(Z, "m_TextBoxZStep").Text == "10");
+
+        Assert.Equal(5u, m_Tree.GetValue("Acquire/AcquireZStackInfo/SectionsCount"));
+        Assert.Equal(0.00025, (double)m_Tree.GetValue("Acquire/AcquireZStackInfo/BeginValue"), 9);
+        Assert.Equal(0.00021, (double)m_Tree.GetValue("Acquire/AcquireZStackInfo/EndValue"), 9);
+        Assert.Equal(10e-6, (double)m_Tree.GetValue("Acquire/AcquireZStackInfo/StepSize"), 9);
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Call(Stack, "ToggleLeftEdge");
+          Call(Stack, "ToggleRightEdge");
+          Stack.ActuatorPosition = 0;
+          Raise(Stack, "ActuatorPositionChanged");
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
     }
 
     /// <summary>
