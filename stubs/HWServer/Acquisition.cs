@@ -1,7 +1,8 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source) and what the server works out from the settings a
-// client changes (the z stack's steps). The server answers each by changing its nodes, which the
-// clients hear as value changes; a command it does not know changes nothing.
+// client changes (the z stack's steps, the time series' interval and duration). The server
+// answers each by changing its nodes, which the clients hear as value changes; a command it does
+// not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -72,6 +73,22 @@ namespace HWServer
                 double Height = Width * (uint)m_Nodes.GetValue(Scanning + "FormatY") / (uint)m_Nodes.GetValue(Scanning + "FormatX");
                 m_Nodes.SetValues(new string[] { "Acquire/AcquireImageSizeInfo/ImageSizeX", "Acquire/AcquireImageSizeInfo/ImageSizeY" },
                                   new object[] { Width, Height });
+            }
+            const string Time = "Acquire/AcquireTStackInfo/";
+            if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Time); }))
+            {
+                // A time point takes at least one frame (its lines at the scan speed); the
+                // duration is the time points times the interval, or, when the duration is set
+                // (eCompleteTimeCalculation), the time points are as many as fit into it.
+                double Frame = (uint)m_Nodes.GetValue(Scanning + "FormatY") / (double)Math.Max(1, (int)m_Nodes.GetValue(Scanning + "Speed"));
+                double Interval = Math.Max(Frame, (double)m_Nodes.GetValue(Time + "DelayTime"));
+                uint Count = (uint)m_Nodes.GetValue(Time + "RepeatCount");
+                if ((uint)m_Nodes.GetValue(Time + "CalculationMode") == 3)
+                {
+                    Count = Math.Max(1u, (uint)Math.Floor((double)m_Nodes.GetValue(Time + "CompleteTime") / Interval + 1e-9));
+                }
+                m_Nodes.SetValues(new string[] { Time + "DelayTime", Time + "RepeatCount", Time + "CompleteTime" },
+                                  new object[] { Interval, Count, Count * Interval });
             }
             const string ZStack = "Acquire/AcquireZStackInfo/";
             if (Paths.Exists(delegate(string Path) { return Path.StartsWith(ZStack); }) && (bool)m_Nodes.GetValue(ZStack + "IsBeginSet") && (bool)m_Nodes.GetValue(ZStack + "IsEndSet"))

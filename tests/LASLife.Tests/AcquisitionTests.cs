@@ -159,6 +159,49 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A6: in the xyt scan mode the time panel sends three time points at half a second; a time
+    /// point takes at least one frame (512 lines at 400 Hz), so the server holds 1.28 s, and the
+    /// panel shows that interval and the duration of the series.
+    /// </summary>
+    [Fact]
+    public void TimePanelSetsTheSeriesAndShowsTheServersInterval()
+    {
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      ModuleTScan T = m_App.Run(() => Field<ModuleTScan>(AcquisitionPage, "m_ModuleTScan"));
+      try
+      {
+        m_App.Run(() => Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyt"));
+        Answered(() => (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get() == "xyt");
+        m_App.Run(delegate()
+        {
+          Field<RadioButton>(T, "m_RadioCycle").Checked = true;
+          Field<NumericUpDown>(T, "m_UpDownCycle").Value = 3;
+          Field<Control>(T, "m_TBIntervalSec").Text = "0";
+          Field<Control>(T, "m_TBIntervalMSec").Text = "500";
+          Call(T, "m_ButtonSubmit_Click", null, EventArgs.Empty);
+        });
+        Answered(() => Field<Control>(T, "m_TBIntervalMSec").Text == "280");
+
+        Assert.Equal("xyt", m_Tree.GetValue("Acquire/ActiveScanMode"));
+        Assert.Equal(3u, m_Tree.GetValue("Acquire/AcquireTStackInfo/RepeatCount"));
+        Assert.Equal(1.28, (double)m_Tree.GetValue("Acquire/AcquireTStackInfo/DelayTime"), 9);
+        Assert.Equal("1", m_App.Run(() => Field<Control>(T, "m_TBIntervalSec").Text));
+        Assert.Equal("3", m_App.Run(() => Field<Control>(T, "m_TBDurationSec").Text));
+        Assert.Equal("840", m_App.Run(() => Field<Control>(T, "m_TBDurationMSec").Text));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Field<NumericUpDown>(T, "m_UpDownCycle").Value = 1;
+          Call(T, "m_ButtonSubmit_Click", null, EventArgs.Empty);
+          Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyz");
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
     /// A3: without the acquisition licence Live, Capture and Start stay disabled; behind the gate
     /// the Start node's click sends the series to the server, whose scan writes an image into a
     /// new experiment of the data container, and the viewer takes it.
