@@ -1,8 +1,8 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source) and what the server works out from the settings a
-// client changes (the z stack's steps, the time series' interval and duration). The server
-// answers each by changing its nodes, which the clients hear as value changes; a command it does
-// not know changes nothing.
+// client changes (the z stack's steps, the time series' interval and duration, the stage's
+// marked points). The server answers each by changing its nodes, which the clients hear as value
+// changes; a command it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -74,6 +74,19 @@ namespace HWServer
                 m_Nodes.SetValues(new string[] { "Acquire/AcquireImageSizeInfo/ImageSizeX", "Acquire/AcquireImageSizeInfo/ImageSizeY" },
                                   new object[] { Width, Height });
             }
+            if (Paths.Contains("Stage/MarkPosition") && (bool)m_Nodes.GetValue("Stage/MarkPosition"))
+            {
+                // The stage's position (x, y, z) is kept as the next point of the list.
+                List<double> Points = new List<double>((double[])m_Nodes.GetValue("Stage/PositionList"));
+                List<string> Names = new List<string>((string[])m_Nodes.GetValue("Stage/PositionNameList"));
+                Points.AddRange(new double[] { (double)m_Nodes.GetValue("Stage/PosDevX"), (double)m_Nodes.GetValue("Stage/PosDevY"), (double)m_Nodes.GetValue("Stage/ZPosition") });
+                Names.Add("Position " + (Names.Count + 1));
+                SetPoints(Points, Names);
+            }
+            if (Paths.Contains("Stage/ClearAllPoints") && (bool)m_Nodes.GetValue("Stage/ClearAllPoints"))
+            {
+                SetPoints(new List<double>(), new List<string>());
+            }
             const string Time = "Acquire/AcquireTStackInfo/";
             if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Time); }))
             {
@@ -117,6 +130,16 @@ namespace HWServer
             {
                 m_Nodes.SetValue("Confocal/HWParameter/Pinhole", (double)m_Nodes.GetValue("Confocal/HWParameter/PinholeAU") * AIRY);
             }
+        }
+
+        /// <summary>
+        /// The stage's point list (x, y, z of each point, and its name); the last point is the
+        /// selected one, and the mark and clear requests are done.
+        /// </summary>
+        private void SetPoints(List<double> Points, List<string> Names)
+        {
+            m_Nodes.SetValues(new string[] { "Stage/PositionList", "Stage/PositionNameList", "Stage/PointListSize", "Stage/SelectedPosition", "Stage/MarkPosition", "Stage/ClearAllPoints" },
+                              new object[] { Points.ToArray(), Names.ToArray(), Names.Count, Names.Count - 1, false, false });
         }
         #endregion
 
