@@ -44,7 +44,7 @@ namespace VelmeTro.BaseControls
 	/// <summary>
 	/// Shows a form as a drop-down popup of an owner form: a mouse button pressed anywhere
 	/// outside the popup, or the popup losing the focus, closes it (a PopupCancel listener may
-	/// keep it open), and PopupClosed reports the close. AssignHandle attaches the helper to the
+	/// keep it open), and PopupClosed reports the close, also when the popup closes itself. AssignHandle attaches the helper to the
 	/// owner window.
 	/// </summary>
 	public class PopupWindowHelper : NativeWindow, IMessageFilter
@@ -78,6 +78,7 @@ namespace VelmeTro.BaseControls
 			popup.Location = location;
 			popup.ShowInTaskbar = false;
 			popup.Deactivate += new EventHandler(Popup_Deactivate);
+			popup.Closed += new EventHandler(Popup_Closed);
 			if (owner != null)
 				popup.Owner = owner;
 			if (!m_bFilterInstalled)
@@ -103,6 +104,7 @@ namespace VelmeTro.BaseControls
 				return;
 			m_Popup = null;
 			popup.Deactivate -= new EventHandler(Popup_Deactivate);
+			popup.Closed -= new EventHandler(Popup_Closed);
 			if (!popup.IsDisposed)
 				popup.Close();
 			if (PopupClosed != null)
@@ -120,6 +122,15 @@ namespace VelmeTro.BaseControls
 			if (PopupCancel != null)
 				PopupCancel(this, e);
 			if (!e.Cancel)
+				ClosePopup();
+		}
+
+		/// <summary>
+		/// The popup closed itself (an item was chosen in it): the close is reported as well.
+		/// </summary>
+		private void Popup_Closed(object sender, EventArgs e)
+		{
+			if (m_Popup == sender)
 				ClosePopup();
 		}
 
