@@ -1,8 +1,8 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source) and what the server works out from the settings a
 // client changes (the z stack's steps, the time series' interval and duration, the stage's
-// marked points). The server answers each by changing its nodes, which the clients hear as value
-// changes; a command it does not know changes nothing.
+// marked points, the camera's exposure). The server answers each by changing its nodes, which
+// the clients hear as value changes; a command it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -86,6 +86,22 @@ namespace HWServer
             if (Paths.Contains("Stage/ClearAllPoints") && (bool)m_Nodes.GetValue("Stage/ClearAllPoints"))
             {
                 SetPoints(new List<double>(), new List<string>());
+            }
+            const string Channel = "Camera/CameraChannelList/CameraChannel/";
+            if (Paths.Contains(Channel + "ExposureTime"))
+            {
+                // The camera exposes in whole steps of its shortest exposure, up to its longest;
+                // the exposure's index is that of the nearest time of the camera's list.
+                float Step = (float)m_Nodes.GetValue("Camera/ExposureTimeMin");
+                double Steps = Math.Max(1, Math.Round((float)m_Nodes.GetValue(Channel + "ExposureTime") / Step));
+                float Exposure = (float)Math.Min((float)m_Nodes.GetValue("Camera/ExposureTimeMax"), Steps * Step);
+                float[] Times = (float[])m_Nodes.GetValue("Camera/ExposureTimeList");
+                uint Index = 0;
+                for (uint i = 1; i < Times.Length; ++i)
+                {
+                    Index = (Math.Abs(Times[i] - Exposure) < Math.Abs(Times[Index] - Exposure)) ? i : Index;
+                }
+                m_Nodes.SetValues(new string[] { Channel + "ExposureTime", Channel + "ExposureTimeIndex" }, new object[] { Exposure, Index });
             }
             const string Time = "Acquire/AcquireTStackInfo/";
             if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Time); }))

@@ -245,6 +245,38 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A11: on the widefield system the camera page's Z and T scan modes stop at their licences
+    /// (the server offers both); the exposure typed into the camera panel (7.4 ms) is held by the
+    /// camera in whole steps of its shortest exposure (1 ms), and the panel shows 7 ms.
+    /// </summary>
+    [Fact]
+    public void CameraPanelShowsTheExposureTheCameraHoldsAndZAndTStopAtTheirLicences()
+    {
+      TabControlAcquire Tabs = m_App.Run(() => Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"));
+      try
+      {
+        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemWidefield"), EventArgs.Empty));
+        Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(Tabs.TabPageAcquisitionWF)));
+        ModuleAcquisitionModeWF Modes = m_App.Run(() => Field<ModuleAcquisitionModeWF>(Tabs.TabPageAcquisitionWF, "m_ModuleAcquisitionModeWF"));
+        foreach (ToolBarBtn Mode in m_App.Run(() => Field<LMSToolBar>(Modes, "m_ToolBarScanModes").Buttons))
+        {
+          if (Mode.DataString == "z" || Mode.DataString == "t")
+            Assert.False(m_App.Run(() => Mode.Enabled), Mode.DataString);
+        }
+
+        ModuleImageWF Camera = m_App.Run(() => Field<ModuleImageWF>(Tabs.TabPageAcquisitionWF, "m_ModuleImageWF"));
+        m_App.Run(() => Submit(Field<Control>(Camera, "m_TextBoxExposure"), "7.4"));
+        Answered(() => Field<Control>(Camera, "m_TextBoxExposure").Text == "7");
+        Assert.Equal(0.007, (float)m_Tree.GetValue("Camera/CameraChannelList/CameraChannel/ExposureTime"), 6);
+      }
+      finally
+      {
+        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemConfocal"), EventArgs.Empty));
+        Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(AcquisitionPage)));
+      }
+    }
+
+    /// <summary>
     /// A3: without the acquisition licence Live, Capture and Start stay disabled; behind the gate
     /// the Start node's click sends the series to the server, whose scan writes an image into a
     /// new experiment of the data container, and the viewer takes it.
