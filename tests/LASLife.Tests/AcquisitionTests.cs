@@ -277,6 +277,38 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A2: the beam path's detection unit of the Machine's detector (PMT 1) switches it on: the
+    /// server's detector is active and the unit shows the server's state; switched off again, the
+    /// server's detector is off.
+    /// </summary>
+    [Fact]
+    public void BeamPathSwitchesTheDetectorOnAndOff()
+    {
+      // The beam path of the running server, made as the main window makes its own (the test's
+      // main window was made before the server was started).
+      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+      ModuleDetectionUnit Unit = m_App.Run(delegate()
+      {
+        ModuleBeamPathSettings Settings = Field<ModuleBeamPathSettings>(Field<object>(BeamPath, "BeamPathSettings"), "m_ModuleBeamPath");
+        return (ModuleDetectionUnit)Field<System.Collections.ArrayList>(Settings, "ListOfDetectionUnits")[0];
+      });
+      CheckBox Active = m_App.Run(() => Field<CheckBox>(Unit, "m_CheckBoxActive"));
+      try
+      {
+        m_App.Run(() => Active.Checked = true);
+        Answered(() => (bool)m_Tree.GetValue("Confocal/DetectorList/Detector/IsActive"));
+        Assert.True(m_App.Run(() => Active.Checked));
+      }
+      finally
+      {
+        m_App.Run(() => Active.Checked = false);
+        Assert.True(ServerInterface.Flush(5000));
+        m_App.Run(() => BeamPath.Dispose());
+      }
+      Assert.False((bool)m_Tree.GetValue("Confocal/DetectorList/Detector/IsActive"));
+    }
+
+    /// <summary>
     /// A3: without the acquisition licence Live, Capture and Start stay disabled; behind the gate
     /// the Start node's click sends the series to the server, whose scan writes an image into a
     /// new experiment of the data container, and the viewer takes it.
