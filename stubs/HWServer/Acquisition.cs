@@ -1,8 +1,9 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source) and what the server works out from the settings a
 // client changes (the z stack's steps, the time series' interval and duration, the stage's
-// marked points, the camera's exposure). The server answers each by changing its nodes, which
-// the clients hear as value changes; a command it does not know changes nothing.
+// marked points, the camera's exposure, the ROI and bleach point scans the hardware can do). The
+// server answers each by changing its nodes, which the clients hear as value changes; a command
+// it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -86,6 +87,16 @@ namespace HWServer
             if (Paths.Contains("Stage/ClearAllPoints") && (bool)m_Nodes.GetValue("Stage/ClearAllPoints"))
             {
                 SetPoints(new List<double>(), new List<string>());
+            }
+            const string ROIScan = "Confocal/ROIScan/";
+            foreach (string Scan in new string[] { "EnableRoiScan", "EnableBleachScan" })
+            {
+                // A ROI or bleach point scan that the hardware cannot do is refused.
+                string CanDo = ROIScan + ((Scan == "EnableRoiScan") ? "CanDoROIScan" : "CanDoBleach");
+                if (Paths.Contains(ROIScan + Scan) && (bool)m_Nodes.GetValue(ROIScan + Scan) && !(bool)m_Nodes.GetValue(CanDo))
+                {
+                    m_Nodes.SetValue(ROIScan + Scan, false);
+                }
             }
             const string Channel = "Camera/CameraChannelList/CameraChannel/";
             if (Paths.Contains(Channel + "ExposureTime"))

@@ -309,6 +309,37 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A9: the beam path's ROI scan is switched on and the Machine's scanner takes it; the bleach
+    /// points of the bleach panel, which this stand cannot scan, are refused by the server, and
+    /// the panel shows them off.
+    /// </summary>
+    [Fact]
+    public void ROIScanIsTakenAndBleachPointsAreRefused()
+    {
+      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+      CheckBox ROIScan = m_App.Run(() => Field<CheckBox>(Field<ModuleROIScan>(Field<ModuleBeamPathSettings>(Field<object>(BeamPath, "BeamPathSettings"), "m_ModuleBeamPath"), "m_ModuleROIScan"), "m_CheckBoxROIScan"));
+      CheckBox BleachPoints = m_App.Run(() => Field<CheckBox>(Field<ModuleBleach>(AcquisitionPage, "m_ModuleBleach"), "m_CheckBoxBleachRoi"));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          ROIScan.Checked = true;
+          BleachPoints.Checked = true;
+        });
+        Answered(() => !BleachPoints.Checked);
+        Assert.True((bool)m_Tree.GetValue("Confocal/ROIScan/EnableRoiScan"));
+        Assert.True(m_App.Run(() => ROIScan.Checked));
+        Assert.False((bool)m_Tree.GetValue("Confocal/ROIScan/EnableBleachScan"));
+      }
+      finally
+      {
+        m_App.Run(() => ROIScan.Checked = false);
+        Assert.True(ServerInterface.Flush(5000));
+        m_App.Run(() => BeamPath.Dispose());
+      }
+    }
+
+    /// <summary>
     /// A3: without the acquisition licence Live, Capture and Start stay disabled; behind the gate
     /// the Start node's click sends the series to the server, whose scan writes an image into a
     /// new experiment of the data container, and the viewer takes it.
