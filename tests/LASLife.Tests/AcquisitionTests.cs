@@ -340,6 +340,26 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A7: the sequential scan panel sets the server's sequential mode, between frames and then
+    /// between lines, and its radio buttons follow the server's mode.
+    /// </summary>
+    [Fact]
+    public void SequentialPanelSetsTheServersSequentialMode()
+    {
+      ModuleSequentialScan Sequential = m_App.Run(() => Field<ModuleSequentialScan>(AcquisitionPage, "m_ModuleSequentialScan"));
+      RadioButton Frames = m_App.Run(() => Field<RadioButton>(Sequential, "m_RButtonFrames"));
+      RadioButton Lines = m_App.Run(() => Field<RadioButton>(Sequential, "m_RButtonLines"));
+      m_App.Run(() => Frames.Checked = true);
+      Answered(() => ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Value == (int)ESequentialMode.eSequentialFrame);
+      Assert.Equal((int)ESequentialMode.eSequentialFrame, m_Tree.GetValue("Confocal/ScanningParameter/SequentialMode"));
+
+      m_App.Run(() => Lines.Checked = true);
+      Answered(() => ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Value == (int)ESequentialMode.eSequentialLine);
+      Assert.Equal((int)ESequentialMode.eSequentialLine, m_Tree.GetValue("Confocal/ScanningParameter/SequentialMode"));
+      Assert.True(m_App.Run(() => Lines.Checked && !Frames.Checked));
+    }
+
+    /// <summary>
     /// A3: without the acquisition licence Live, Capture and Start stay disabled; behind the gate
     /// the Start node's click sends the series to the server, whose scan writes an image into a
     /// new experiment of the data container, and the viewer takes it.
