@@ -1,13 +1,13 @@
 using System;
 using System.Reflection;
 using System.Windows.Forms;
+using BRABETIX;
 using HWServerConnection;
 using LASLife.Controls;
 using LASLife.Modules;
 using LASLife.TabPages;
 using LASLife.Viewer;
 using TaldeVel;
-using BRABETIX;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using Xunit;
@@ -112,6 +112,98 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A2: the beam path's detection unit of the Machine's detector (PMT 1) switches it on: the
+    /// server's detector is active and the unit shows the server's state; switched off again, the
+    /// server's detector is off.
+    /// </summary>
+    [Fact]
+    public void BeamPathSwitchesTheDetectorOnAndOff()
+    {
+      // The beam path of the running server, made as the main window makes its own (the test's
+      // main window was made before the server was started).
+      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+      ModuleDetectionUnit Unit = m_App.Run(delegate()
+      {
+        ModuleBeamPathSettings Settings = Field<ModuleBeamPathSettings>(Field<object>(BeamPath, "BeamPathSettings"), "m_ModuleBeamPath");
+        return (ModuleDetectionUnit)Field<System.Collections.ArrayList>(Settings, "ListOfDetectionUnits")[0];
+      });
+      CheckBox Active = m_App.Run(() => Field<CheckBox>(Unit, "m_CheckBoxActive"));
+      try
+      {
+        m_App.Run(() => Active.Checked = true);
+        Answered(() => (bool)m_Tree.GetValue("Confocal/DetectorList/Detector/IsActive"));
+        Assert.True(m_App.Run(() => Active.Checked));
+      }
+      finally
+      {
+        m_App.Run(() => Active.Checked = false);
+        Assert.True(ServerInterface.Flush(5000));
+        m_App.Run(() => BeamPath.Dispose());
+      }
+      Assert.False((bool)m_Tree.GetValue("Confocal/DetectorList/Detector/IsActive"));
+    }
+
+    /// <summary>
+    /// A3: without the acquisition licence Live, Capture and Start stay disabled; behind the gate
+    /// the Start node's click sends the series to the server, whose scan writes an image into a
+    /// new experiment of the data container, and the viewer takes it.
+    /// </summary>
+    [Fact]
+    public void ScanButtonsStopAtTheLicenceAndBehindItTheSeriesWritesAnImage()
+    {
+      ModuleScanButtons Buttons = m_App.Run(() => ModuleScanButtons.Instance);
+      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_ContinuousScan").Enabled));
+      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_SingleScan").Enabled));
+      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_SeriesScan").Enabled));
+
+      uint Finished = m_App.Run(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value);
+      m_App.Run(() => GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance.StartSeries.OnClick());
+      Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value == Finished + 1));
+
+      int ImageID = m_App.Run(() => (int)ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value);
+      DMImage Image = Assert.IsType<DMImage>(m_App.Run(() => DataContainerClient.Instance().GetFactory().GetElement(ImageID)));
+      Assert.NotNull(m_App.Run(() => DMExperiment.GetParentExperiment(Image)));
+      Assert.Equal(512ul, m_App.Run(() => Image.GetImageDescription().GetDimDescription(EDimIdentifier.eDim_x).NumberOfElements));
+      Assert.True(m_App.Pump(() => ViewerControlMultiple.SubjectNode.Instance.InputElementID.Value == ImageID));
+    }
+
+    /// <summary>
+    /// A4: the XY panel sends the chosen format, speed and zoom; the server narrows the scanned
+    /// field for the zoom, and the panel shows the field the server reports.
+    /// </summary>
+    [Fact]
+    public void XYPanelSetsFormatSpeedAndZoom()
+    {
+      ModuleXYScan XY = m_App.Run(() => Field<ModuleXYScan>(AcquisitionPage, "m_ModuleXYScan"));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Choose(Field<LMSComboBox>(XY, "m_ComboBoxScanFormat"), "256 x 256");
+          Choose(Field<LMSComboBox>(XY, "m_ComboBoxSpeed"), "700 Hz");
+          Submit(Field<Control>(XY, "m_TextBoxZoomFactor"), "2.5");
+        });
+        Answered(() => ServerStateNode_Root.Instance.Acquire.ImageSizeInfo.ImageSizeX.Value == 310e-6);
+
+        Assert.Equal(256u, m_Tree.GetValue("Confocal/ScanningParameter/FormatX"));
+        Assert.Equal(256u, m_Tree.GetValue("Confocal/ScanningParameter/FormatY"));
+        Assert.Equal(700, m_Tree.GetValue("Confocal/ScanningParameter/Speed"));
+        Assert.Equal(2.5, m_Tree.GetValue("Confocal/ScanningParameter/Zoom"));
+        Assert.Contains("310", m_App.Run(() => Field<Control>(XY, "m_LabelImageDimValue").Text));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Choose(Field<LMSComboBox>(XY, "m_ComboBoxScanFormat"), "512 x 512");
+          Choose(Field<LMSComboBox>(XY, "m_ComboBoxSpeed"), "400 Hz");
+          Submit(Field<Control>(XY, "m_TextBoxZoomFactor"), "1");
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
     /// A5: the Z panel drives the focus beyond the stand's travel (the server holds it at its
     /// end, and the panel shows it there), sets begin and end of the stack and its number of
     /// steps; the server works out the step size, and the panel shows it.
@@ -203,6 +295,26 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A7: the sequential scan panel sets the server's sequential mode, between frames and then
+    /// between lines, and its radio buttons follow the server's mode.
+    /// </summary>
+    [Fact]
+    public void SequentialPanelSetsTheServersSequentialMode()
+    {
+      ModuleSequentialScan Sequential = m_App.Run(() => Field<ModuleSequentialScan>(AcquisitionPage, "m_ModuleSequentialScan"));
+      RadioButton Frames = m_App.Run(() => Field<RadioButton>(Sequential, "m_RButtonFrames"));
+      RadioButton Lines = m_App.Run(() => Field<RadioButton>(Sequential, "m_RButtonLines"));
+      m_App.Run(() => Frames.Checked = true);
+      Answered(() => ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Value == (int)ESequentialMode.eSequentialFrame);
+      Assert.Equal((int)ESequentialMode.eSequentialFrame, m_Tree.GetValue("Confocal/ScanningParameter/SequentialMode"));
+
+      m_App.Run(() => Lines.Checked = true);
+      Answered(() => ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Value == (int)ESequentialMode.eSequentialLine);
+      Assert.Equal((int)ESequentialMode.eSequentialLine, m_Tree.GetValue("Confocal/ScanningParameter/SequentialMode"));
+      Assert.True(m_App.Run(() => Lines.Checked && !Frames.Checked));
+    }
+
+    /// <summary>
     /// A8: Mark &amp; Find on the scan mode panel puts the stage in its mark and find use; the
     /// stage is moved (by its joystick) to two positions that are marked: the server keeps them,
     /// and the panel lists them.
@@ -245,70 +357,6 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// A11: on the widefield system the camera page's Z and T scan modes stop at their licences
-    /// (the server offers both); the exposure typed into the camera panel (7.4 ms) is held by the
-    /// camera in whole steps of its shortest exposure (1 ms), and the panel shows 7 ms.
-    /// </summary>
-    [Fact]
-    public void CameraPanelShowsTheExposureTheCameraHoldsAndZAndTStopAtTheirLicences()
-    {
-      TabControlAcquire Tabs = m_App.Run(() => Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"));
-      try
-      {
-        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemWidefield"), EventArgs.Empty));
-        Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(Tabs.TabPageAcquisitionWF)));
-        ModuleAcquisitionModeWF Modes = m_App.Run(() => Field<ModuleAcquisitionModeWF>(Tabs.TabPageAcquisitionWF, "m_ModuleAcquisitionModeWF"));
-        foreach (ToolBarBtn Mode in m_App.Run(() => Field<LMSToolBar>(Modes, "m_ToolBarScanModes").Buttons))
-        {
-          if (Mode.DataString == "z" || Mode.DataString == "t")
-            Assert.False(m_App.Run(() => Mode.Enabled), Mode.DataString);
-        }
-
-        ModuleImageWF Camera = m_App.Run(() => Field<ModuleImageWF>(Tabs.TabPageAcquisitionWF, "m_ModuleImageWF"));
-        m_App.Run(() => Submit(Field<Control>(Camera, "m_TextBoxExposure"), "7.4"));
-        Answered(() => Field<Control>(Camera, "m_TextBoxExposure").Text == "7");
-        Assert.Equal(0.007, (float)m_Tree.GetValue("Camera/CameraChannelList/CameraChannel/ExposureTime"), 6);
-      }
-      finally
-      {
-        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemConfocal"), EventArgs.Empty));
-        Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(AcquisitionPage)));
-      }
-    }
-
-    /// <summary>
-    /// A2: the beam path's detection unit of the Machine's detector (PMT 1) switches it on: the
-    /// server's detector is active and the unit shows the server's state; switched off again, the
-    /// server's detector is off.
-    /// </summary>
-    [Fact]
-    public void BeamPathSwitchesTheDetectorOnAndOff()
-    {
-      // The beam path of the running server, made as the main window makes its own (the test's
-      // main window was made before the server was started).
-      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
-      ModuleDetectionUnit Unit = m_App.Run(delegate()
-      {
-        ModuleBeamPathSettings Settings = Field<ModuleBeamPathSettings>(Field<object>(BeamPath, "BeamPathSettings"), "m_ModuleBeamPath");
-        return (ModuleDetectionUnit)Field<System.Collections.ArrayList>(Settings, "ListOfDetectionUnits")[0];
-      });
-      CheckBox Active = m_App.Run(() => Field<CheckBox>(Unit, "m_CheckBoxActive"));
-      try
-      {
-        m_App.Run(() => Active.Checked = true);
-        Answered(() => (bool)m_Tree.GetValue("Confocal/DetectorList/Detector/IsActive"));
-        Assert.True(m_App.Run(() => Active.Checked));
-      }
-      finally
-      {
-        m_App.Run(() => Active.Checked = false);
-        Assert.True(ServerInterface.Flush(5000));
-        m_App.Run(() => BeamPath.Dispose());
-      }
-      Assert.False((bool)m_Tree.GetValue("Confocal/DetectorList/Detector/IsActive"));
-    }
-
-    /// <summary>
     /// A9: the beam path's ROI scan is switched on and the Machine's scanner takes it; the bleach
     /// points of the bleach panel, which this stand cannot scan, are refused by the server, and
     /// the panel shows them off.
@@ -340,82 +388,34 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// A7: the sequential scan panel sets the server's sequential mode, between frames and then
-    /// between lines, and its radio buttons follow the server's mode.
+    /// A11: on the widefield system the camera page's Z and T scan modes stop at their licences
+    /// (the server offers both); the exposure typed into the camera panel (7.4 ms) is held by the
+    /// camera in whole steps of its shortest exposure (1 ms), and the panel shows 7 ms.
     /// </summary>
     [Fact]
-    public void SequentialPanelSetsTheServersSequentialMode()
+    public void CameraPanelShowsTheExposureTheCameraHoldsAndZAndTStopAtTheirLicences()
     {
-      ModuleSequentialScan Sequential = m_App.Run(() => Field<ModuleSequentialScan>(AcquisitionPage, "m_ModuleSequentialScan"));
-      RadioButton Frames = m_App.Run(() => Field<RadioButton>(Sequential, "m_RButtonFrames"));
-      RadioButton Lines = m_App.Run(() => Field<RadioButton>(Sequential, "m_RButtonLines"));
-      m_App.Run(() => Frames.Checked = true);
-      Answered(() => ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Value == (int)ESequentialMode.eSequentialFrame);
-      Assert.Equal((int)ESequentialMode.eSequentialFrame, m_Tree.GetValue("Confocal/ScanningParameter/SequentialMode"));
-
-      m_App.Run(() => Lines.Checked = true);
-      Answered(() => ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Value == (int)ESequentialMode.eSequentialLine);
-      Assert.Equal((int)ESequentialMode.eSequentialLine, m_Tree.GetValue("Confocal/ScanningParameter/SequentialMode"));
-      Assert.True(m_App.Run(() => Lines.Checked && !Frames.Checked));
-    }
-
-    /// <summary>
-    /// A3: without the acquisition licence Live, Capture and Start stay disabled; behind the gate
-    /// the Start node's click sends the series to the server, whose scan writes an image into a
-    /// new experiment of the data container, and the viewer takes it.
-    /// </summary>
-    [Fact]
-    public void ScanButtonsStopAtTheLicenceAndBehindItTheSeriesWritesAnImage()
-    {
-      ModuleScanButtons Buttons = m_App.Run(() => ModuleScanButtons.Instance);
-      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_ContinuousScan").Enabled));
-      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_SingleScan").Enabled));
-      Assert.False(m_App.Run(() => Field<Control>(Buttons, "m_SeriesScan").Enabled));
-
-      uint Finished = m_App.Run(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value);
-      m_App.Run(() => GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance.StartSeries.OnClick());
-      Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value == Finished + 1));
-
-      int ImageID = m_App.Run(() => (int)ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value);
-      DMImage Image = Assert.IsType<DMImage>(m_App.Run(() => DataContainerClient.Instance().GetFactory().GetElement(ImageID)));
-      Assert.NotNull(m_App.Run(() => DMExperiment.GetParentExperiment(Image)));
-      Assert.Equal(512ul, m_App.Run(() => Image.GetImageDescription().GetDimDescription(EDimIdentifier.eDim_x).NumberOfElements));
-      Assert.True(m_App.Pump(() => ViewerControlMultiple.SubjectNode.Instance.InputElementID.Value == ImageID));
-    }
-
-    /// <summary>
-    /// A4: the XY panel sends the chosen format, speed and zoom; the server narrows the scanned
-    /// field for the zoom, and the panel shows the field the server reports.
-    /// </summary>
-    [Fact]
-    public void XYPanelSetsFormatSpeedAndZoom()
-    {
-      ModuleXYScan XY = m_App.Run(() => Field<ModuleXYScan>(AcquisitionPage, "m_ModuleXYScan"));
+      TabControlAcquire Tabs = m_App.Run(() => Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"));
       try
       {
-        m_App.Run(delegate()
+        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemWidefield"), EventArgs.Empty));
+        Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(Tabs.TabPageAcquisitionWF)));
+        ModuleAcquisitionModeWF Modes = m_App.Run(() => Field<ModuleAcquisitionModeWF>(Tabs.TabPageAcquisitionWF, "m_ModuleAcquisitionModeWF"));
+        foreach (ToolBarBtn Mode in m_App.Run(() => Field<LMSToolBar>(Modes, "m_ToolBarScanModes").Buttons))
         {
-          Choose(Field<LMSComboBox>(XY, "m_ComboBoxScanFormat"), "256 x 256");
-          Choose(Field<LMSComboBox>(XY, "m_ComboBoxSpeed"), "700 Hz");
-          Submit(Field<Control>(XY, "m_TextBoxZoomFactor"), "2.5");
-        });
-        Answered(() => ServerStateNode_Root.Instance.Acquire.ImageSizeInfo.ImageSizeX.Value == 310e-6);
+          if (Mode.DataString == "z" || Mode.DataString == "t")
+            Assert.False(m_App.Run(() => Mode.Enabled), Mode.DataString);
+        }
 
-        Assert.Equal(256u, m_Tree.GetValue("Confocal/ScanningParameter/FormatX"));
-        Assert.Equal(256u, m_Tree.GetValue("Confocal/ScanningParameter/FormatY"));
-        Assert.Equal(700, m_Tree.GetValue("Confocal/ScanningParameter/Speed"));
-        Assert.Equal(2.5, m_Tree.GetValue("Confocal/ScanningParameter/Zoom"));
-        Assert.Contains("310", m_App.Run(() => Field<Control>(XY, "m_LabelImageDimValue").Text));
+        ModuleImageWF Camera = m_App.Run(() => Field<ModuleImageWF>(Tabs.TabPageAcquisitionWF, "m_ModuleImageWF"));
+        m_App.Run(() => Submit(Field<Control>(Camera, "m_TextBoxExposure"), "7.4"));
+        Answered(() => Field<Control>(Camera, "m_TextBoxExposure").Text == "7");
+        Assert.Equal(0.007, (float)m_Tree.GetValue("Camera/CameraChannelList/CameraChannel/ExposureTime"), 6);
       }
       finally
       {
-        m_App.Run(delegate()
-        {
-          Choose(Field<LMSComboBox>(XY, "m_ComboBoxScanFormat"), "512 x 512");
-          Choose(Field<LMSComboBox>(XY, "m_ComboBoxSpeed"), "400 Hz");
-          Submit(Field<Control>(XY, "m_TextBoxZoomFactor"), "1");
-        });
-        Assert.True(ServerInterface.Flush(5000));
+        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemConfocal"), EventArgs.Empty));
+        Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(AcquisitionPage)));
       }
     }
   }
