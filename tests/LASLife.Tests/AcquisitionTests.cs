@@ -295,6 +295,34 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A6 (user events): while the server runs a time-lapse job into a collection of an
+    /// experiment, the user event of Ctrl+Space is stored in that collection's event list.
+    /// </summary>
+    [Fact]
+    public void UserEventIsStoredInTheRunningJob()
+    {
+      DMExperiment Experiment = m_App.Run(() => DMExperiment.CreateNewExperiment("Events"));
+      DMCollection Job = m_App.Run(() => DMCollection.CreateNewCollection("Job", DMObject.EDMObjectChildTypeTest.eDMCTTAcceptAll));
+      Assert.True(m_App.Run(() => Experiment.AddChild(Job)));
+      try
+      {
+        m_Tree.SetValues(new string[] { "Acquire/ATL/ATLMode", "Acquire/ATL/CurrentDCParentID" },
+                         new object[] { (int)EATLUIMode.EATL_UIMode_ATLWithTimelapsePresettings, (uint)Job.ElementID });
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.ATL.CurrentDCParentID.Value == (uint)Job.ElementID));
+        Assert.True(m_App.Run(() => new LASLife.Commands.CommandAddUserEventToCurrentEventList().Do()));
+
+        CommonDataStructures.Attachments.AcquisitionEventsAttachment Events = new CommonDataStructures.Attachments.AcquisitionEventsAttachment();
+        m_App.Run(() => Job.GetAttachment(Events));
+        Assert.Equal("User pressed Key", Assert.Single(Events.EventList).Name);
+      }
+      finally
+      {
+        m_Tree.SetValues(new string[] { "Acquire/ATL/ATLMode", "Acquire/ATL/CurrentDCParentID" }, new object[] { 0, 0u });
+        m_App.Run(() => Experiment.Delete());
+      }
+    }
+
+    /// <summary>
     /// A7: the sequential scan panel sets the server's sequential mode, between frames and then
     /// between lines, and its radio buttons follow the server's mode.
     /// </summary>
