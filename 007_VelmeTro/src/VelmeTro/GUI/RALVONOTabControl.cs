@@ -36,8 +36,8 @@ namespace VelmeTro.GUI
         public event System.EventHandler BeforeSelectedIndexChanged;
 
 		/// <summary>
-		/// Raised before another tab is selected, with a CancelEventArgs; setting Cancel keeps the
-		/// current tab.
+		/// Raised before the user selects another tab with the mouse, with a CancelEventArgs;
+		/// setting Cancel keeps the current tab. A selection made by the program raises nothing.
 		/// </summary>
 		public event EventHandler SelectedIndexChanging;
 
@@ -45,13 +45,13 @@ namespace VelmeTro.GUI
 
 		protected override void OnSelecting(TabControlCancelEventArgs e)
 		{
-			if (SelectedIndexChanging != null)
+			if (SelectedIndexChanging != null && ClickedTab != null)
 				SelectedIndexChanging(this, e);
 			base.OnSelecting(e);
 		}
 
 		/// <summary>
-		/// The tab last pressed with the left mouse button, or null.
+		/// The tab being pressed with the left mouse button, or null.
 		/// </summary>
 		[Browsable(false)]
 		public TabPage ClickedTab
@@ -278,6 +278,7 @@ namespace VelmeTro.GUI
 			// Runs after the hit test above, so m_nMouseOver already holds the pressed tab when
 			// the base class raises its click and selection events.
 			base.OnMouseDown(e);
+			m_nClickedTab = -1;
 
 			// Pressing on the button only marks it pressed and repaints. The click event waits for
 			// the release in OnMouseUp.
