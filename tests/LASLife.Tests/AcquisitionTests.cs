@@ -252,6 +252,22 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A number of z steps that is no number gives the Z panel's own message, and the server's
+    /// stack keeps its sections.
+    /// </summary>
+    [Fact]
+    public void ZPanelRefusesAStepCountThatIsNoNumber()
+    {
+      ModuleZScan Z = m_App.Run(() => Field<ModuleZScan>(AcquisitionPage, "m_ModuleZScan"));
+      object Sections = m_Tree.GetValue("Acquire/AcquireZStackInfo/SectionsCount");
+      m_App.Messages.Clear();
+      m_App.Run(() => Submit(Field<Control>(Z, "m_TextBoxNoOfSteps"), "five"));
+      Assert.Contains("Sorry, this is not a valid number.", m_App.Messages);
+      Assert.True(ServerInterface.Flush(5000));
+      Assert.Equal(Sections, m_Tree.GetValue("Acquire/AcquireZStackInfo/SectionsCount"));
+    }
+
+    /// <summary>
     /// A6: in the xyt scan mode the time panel sends three time points at half a second; a time
     /// point takes at least one frame (512 lines at 400 Hz), so the server holds 1.28 s, and the
     /// panel shows that interval and the duration of the series.
