@@ -1,7 +1,9 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source) and what the server works out from the settings a
-// client changes (the z stack's steps). The server answers each by changing its nodes, which the
-// clients hear as value changes; a command it does not know changes nothing.
+// client changes (the z stack's steps, the time series' interval and duration, the stage's
+// marked points, the camera's exposure, the ROI and bleach point scans the hardware can do). The
+// server answers each by changing its nodes, which the clients hear as value changes; a command
+// it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -73,6 +75,80 @@ namespace HWServer
                 m_Nodes.SetValues(new string[] { "Acquire/AcquireImageSizeInfo/ImageSizeX", "Acquire/AcquireImageSizeInfo/ImageSizeY" },
                                   new object[] { Width, Height });
             }
+            if (Paths.Contains("Stage/MarkPosition") && (bool)m_Nodes.GetValue("Stage/MarkPosition"))
+            {
+                // The stage's position (x, y, z) is kept as the next point of the list.
+                List<double> Points = new List<double>((double[])m_Nodes.GetValue("Stage/PositionList"));
+                List<string> Names = new List<string>((string[])m_Nodes.GetValue("Stage/PositionNameList"));
+                Points.AddRange(new double[] { (double)m_Nodes.GetValue("Stage/PosDevX"), (double)m_Nodes.GetValue("Stage/PosDevY"), (double)m_Nodes.GetValue("Stage/ZPosition") });
+                Names.Add("Position " + (Names.Count + 1));
+                SetPoints(Points, Names);
+            }
+            if (Paths.Contains("Stage/ClearAllPoints") && (bool)m_Nodes.GetValue("Stage/ClearAllPoints"))
+            {
+                SetPoints(new List<double>(), new List<string>());
+            }
+            const string ROIScan = "Confocal/ROIScan/";
+            foreach (string Scan in new string[] { "EnableRoiScan", "EnableBleachScan" })
+            {
+                // A ROI or bleach point scan that the hardware cannot do is refused.
+                string CanDo = ROIScan + ((Scan == "EnableRoiScan") ? "CanDoROIScan" : "CanDoBleach");
+                if (Paths.Contains(ROIScan + Scan) && (bool)m_Nodes.GetValue(ROIScan + Scan) && !(bool)m_Nodes.GetValue(CanDo))
+                {
+                    m_Nodes.SetValue(ROIScan + Scan, false);
+                }
+            }
+            const string Channel = "Camera/CameraChannelList/CameraChannel/";
+            if (Paths.Contains(Channel + "ExposureTime"))
+            {
+                // The camera exposes in whole steps of its shortest exposure, up to its longest;
+                // the exposure's index is that of the nearest time of the camera's list.
+                float Step = (float)m_Nodes.GetValue("Camera/ExposureTimeMin");
+                double Steps = Math.Max(1, Math.Round((float)m_Nodes.GetValue(Channel + "ExposureTime") / Step));
+                float Exposure = (float)Math.Min((float)m_Nodes.GetValue("Camera/ExposureTimeMax"), Steps * Step);
+                float[] Times = (float[])m_Nodes.GetValue("Camera/ExposureTimeList");
+                uint Index = 0;
+                for (uint i = 1; i < Times.Length; ++i)
+                {
+                    Index = (Math.Abs(Times[i] - Exposure) < Math.Abs(Times[Index] - Exposure)) ? i : Index;
+                }
+                m_Nodes.SetValues(new string[] { Channel + "ExposureTime", Channel + "ExposureTimeIndex" }, new object[] { Exposure, Index });
+            }
+            const string Time = "Acquire/AcquireTStackInfo/";
+            if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Time); }))
+            {
+                // A time point takes at least one frame (its lines at the scan speed); the
+                // duration is the time points times the interval, or, when the duration is set
+                // (eCompleteTimeCalculation), the time points are as many as fit into it.
+                double Frame = (uint)m_Nodes.GetValue(Scanning + "FormatY") / (double)Math.Max(1, (int)m_Nodes.GetValue(Scanning + "Speed"));
+                double Interval = Math.Max(Frame, (double)m_Nodes.GetValue(Time + "DelayTime"));
+                uint Count = (uint)m_Nodes.GetValue(Time + "RepeatCount");
+                if ((uint)m_Nodes.GetValue(Time + "CalculationMode") == 3)
+                {
+                    Count = Math.Max(1u, (uint)Math.Floor((double)m_Nodes.GetValue(Time + "CompleteTime") / Interval + 1e-9));
+                }
+                m_Nodes.SetValues(new string[] { Time + "DelayTime", Time + "RepeatCount", Time + "CompleteTime" },
+                                  new object[] { Interval, Count, Count * Interval });
+            }
+            const string ZStack = "Acquire/AcquireZStackInfo/";
+            if (Paths.Exists(delegate(string Path) { return Path.StartsWith(ZStack); }) && (bool)m_Nodes.GetValue(ZStack + "IsBeginSet") && (bool)m_Nodes.GetValue(ZStack + "IsEndSet"))
+            {
+                // Between a set begin and end the stack keeps its step size (more or fewer
+                // sections) when that is held constant, else its number of sections.
+                double Volume = Math.Abs((double)m_Nodes.GetValue(ZStack + "EndValue") - (double)m_Nodes.GetValue(ZStack + "BeginValue"));
+                double Step = (double)m_Nodes.GetValue(ZStack + "StepSize");
+                uint Sections = (uint)m_Nodes.GetValue(ZStack + "SectionsCount");
+                if ((bool)m_Nodes.GetValue(ZStack + "StepSizeConstant") && Step > 0)
+                {
+                    Sections = (uint)Math.Floor(Volume / Step + 1e-9) + 1;
+                }
+                else
+                {
+                    Sections = Math.Max(2u, Sections);
+                    Step = Volume / (Sections - 1);
+                }
+                m_Nodes.SetValues(new string[] { ZStack + "SectionsCount", ZStack + "StepSize" }, new object[] { Sections, Step });
+            }
             if (Paths.Contains("Confocal/HWParameter/Pinhole"))
             {
                 m_Nodes.SetValue("Confocal/HWParameter/PinholeAU", (double)m_Nodes.GetValue("Confocal/HWParameter/Pinhole") / AIRY);
@@ -81,6 +157,16 @@ namespace HWServer
             {
                 m_Nodes.SetValue("Confocal/HWParameter/Pinhole", (double)m_Nodes.GetValue("Confocal/HWParameter/PinholeAU") * AIRY);
             }
+        }
+
+        /// <summary>
+        /// The stage's point list (x, y, z of each point, and its name); the last point is the
+        /// selected one, and the mark and clear requests are done.
+        /// </summary>
+        private void SetPoints(List<double> Points, List<string> Names)
+        {
+            m_Nodes.SetValues(new string[] { "Stage/PositionList", "Stage/PositionNameList", "Stage/PointListSize", "Stage/SelectedPosition", "Stage/MarkPosition", "Stage/ClearAllPoints" },
+                              new object[] { Points.ToArray(), Names.ToArray(), Names.Count, Names.Count - 1, false, false });
         }
         #endregion
 
