@@ -82,6 +82,32 @@ namespace LASLife.Tests
       return Found;
     }
 
+    /// <summary> Chooses the stack profile's dimension, as the tool selection's dimension box does. </summary>
+    private void Dimension(EStackProfileDimIdentifier Dimension)
+    {
+      m_App.Run(delegate()
+      {
+        QuanificationLogic.Instance.QuantifyEntries.WorkingStackDimension.Set(Dimension);
+        SubjectManager.Update();
+      });
+    }
+
+    /// <summary>
+    /// The stack profile graph of channel 1 once it holds Count points. It is computed while
+    /// another tool is shown: with the stack profile tool chosen, in the workflow's calculating
+    /// context, the program pauses it (QuanificationLogic.CheckStackProfile).
+    /// </summary>
+    private ResultObject Profile(int Count)
+    {
+      ResultObject Found = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        Found = Results(QuanificationLogic.Instance.StackProfileResults, "Stack Profile", "Channel 1").FirstOrDefault(r => r.Object is IGraph && ((IGraph)r.Object).Count == Count);
+        return Found != null;
+      }));
+      return Found;
+    }
+
     private static double[] Values(ResultObject Result)
     {
       IGraph Graph = (IGraph)Result.Object;
@@ -103,15 +129,16 @@ namespace LASLife.Tests
       // Channel 1 rises with x (and by 1 a slice), channel 2 holds a bead at 5, 4 in slice 1.
       Func<int, int, int, int, int> Value = (x, y, z, c) => (c == 0) ? 10 * x + z
         : (int)(20 + 200 * Math.Exp(-((x - 5) * (x - 5) + (y - 4) * (y - 4) + 4 * (z - 1) * (z - 1)) / 2.0));
+      Tool(EQuantifyIntensityToolType.eLineProfile);
       m_App.Run(delegate()
       {
         DMImage Image = ProcessTools.NewImage("Q1Intensity", 10, 8, 3, 2, Value);
         Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5), Roi(Image, EROIType.eROILine, 0.5, 1.5, 8.5, 1.5),
           Roi(Image, EROIType.eROIRectangle, 0, 0, 10, 0, 10, 8, 0, 8));
       });
-      Tool(EQuantifyIntensityToolType.eStackProfile);
+      Dimension(EStackProfileDimIdentifier.eDim_z);
       // The mean of the area (x 2 to 5) in every slice.
-      Assert.Equal(new double[] { 35, 36, 37 }, Values(Results(QuanificationLogic.Instance.StackProfileResults, "Stack Profile", "Channel 1").First(r => r.Object is IGraph)));
+      Assert.Equal(new double[] { 35, 36, 37 }, Values(Profile(3)));
       Tool(EQuantifyIntensityToolType.eLineProfile);
       // Nine samples along the line's 8 micrometres over the slope of channel 1; channel 2 flat.
       double[] Line = Values(Results(QuanificationLogic.Instance.LineProfileResults, "Line Profile Graph", "Channel 1")[0]);
@@ -147,6 +174,40 @@ namespace LASLife.Tests
       // The ROI outside the image is listed with nothing in it.
       Assert.Equal(2, Tables.Count);
       Assert.Equal(0, Entry(Tables[1], "Pixel Count"));
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary>
+    /// Q1 curve fit: the stack profile tool shows the fit module of the tools page; the fit of a
+    /// ROI's time course (20 + 200 e^(-t / 3 s)) gives its amplitude, time constant and start.
+    /// </summary>
+    [Fact]
+    public void CurveFitFindsTheDecayOfTheStackProfile()
+    {
+      Tool(EQuantifyIntensityToolType.eHistogram);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q1Fit", 10, 8, 12, 1, (x, y, z, c) => (int)Math.Round(20 + 200 * Math.Exp(-z / 3.0)), EDimIdentifier.eDim_t);
+        // Its frames a second apart, as the scanner stamps them.
+        Image.SetTimeStampList(new ArrayList(Enumerable.Range(0, 12).Select(t => new DateTime(2026, 1, 1).AddSeconds(t)).ToArray()));
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_LogicalT);
+      ResultObject Decay = Profile(12);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      m_App.Run(delegate()
+      {
+        LASLife.Modules.ModuleQuantifyChartDataFit Fit = (LASLife.Modules.ModuleQuantifyChartDataFit)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyChartDataFit));
+        Assert.True(Fit.Visible);
+        LASLife.Modules.PanelChartFit Panel = (LASLife.Modules.PanelChartFit)ProcessTools.Find(Fit, typeof(LASLife.Modules.PanelChartFit));
+        Panel.lmsComboBoxFunctionType.SelectedIndex = 0;
+        Panel.lmsComboBoxResultSelection.SelectedIndex = Panel.lmsComboBoxResultSelection.Items.IndexOf(Decay.Name);
+        SubjectManager.Update();
+      });
+      ResultObject Table = null;
+      Assert.True(m_App.Pump(delegate() { Table = Results(QuanificationLogic.Instance.StackProfileResults, "Fit Table", "Channel 1").FirstOrDefault(r => r.Object is ITable); return Table != null; }));
+      // The fit starts at the first frame: 200 above the final 20.
+      Assert.Equal(new double[] { 200, 3, 220 }, new[] { "Amplitude1", "Tau1", "Final Value" }.Select(n => Math.Round(Entry(Table, n))).ToArray());
       Assert.Equal("", ProcessTools.TakeErrors());
     }
   }

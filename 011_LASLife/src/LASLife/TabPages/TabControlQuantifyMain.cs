@@ -6,13 +6,16 @@ using LASLife.GUI;
 
 using VelmeTro.GUI;
 using GUISubject;
+using LASLife.Modules;
+using Quantification;
+using SoftwarePatterns;
 
 namespace LASLife.TabPages
 {
 	/// <summary>
-	/// The main-area tab control of the quantify workflow: the intensity charts and the
-	/// statistics of the current quantification. The selected page is published as the quantify
-	/// tab type (eCharts, eStatistics).
+	/// The main-area tab control of the quantify workflow: the charts and the statistics of the
+	/// current quantification type, and the ROI calculators. The selected page is published as the
+	/// quantify tab type (eCharts, eStatistics, eCalculators).
 	/// </summary>
 	public class TabControlQuantifyMain : RALVONOPanel
 	{
@@ -23,6 +26,12 @@ namespace LASLife.TabPages
 		private RALVONOTabControl m_LMSTabControl;
 		private TabPage TabPageCharts;
 		private TabPage TabPageStatistics;
+		private TabPage TabPageCalculators;
+
+		// The pages' content follows the quantification type (and the motion tool).
+		private Control m_IntensityCharts, m_Speed, m_Direction, m_TrackView, m_TrackChart;
+		private Control m_IntensityStatistics, m_ColocStatistics, m_MotionStatistics;
+		private IObserver m_Observer;
 
 		#endregion members
 
@@ -33,12 +42,20 @@ namespace LASLife.TabPages
 			m_bRegisterAtGUIManager = bRegister;
 			InitializeComponent();
 
-			ModuleRepositoryQuantifyIntensityCharts charts = new ModuleRepositoryQuantifyIntensityCharts(bRegister);
-			charts.Dock = DockStyle.Fill;
-			TabPageCharts.Controls.Add(charts);
-			ModuleRepositoryQuantifyStatistics statistics = new ModuleRepositoryQuantifyStatistics(bRegister);
-			statistics.Dock = DockStyle.Fill;
-			TabPageStatistics.Controls.Add(statistics);
+			m_IntensityCharts = Add(TabPageCharts, new ModuleRepositoryQuantifyIntensityCharts(bRegister), DockStyle.Fill);
+			m_Speed = Add(TabPageCharts, new ModuleRepositoryQuantifyMotionSpeedVector(bRegister), DockStyle.Fill);
+			m_Direction = Add(TabPageCharts, new ModuleRepositoryQuantifyMotionDirectionVector(bRegister), DockStyle.Bottom);
+			m_TrackView = Add(TabPageCharts, new ModuleQuantifyObjectTrackView(), DockStyle.Fill);
+			m_TrackChart = Add(TabPageCharts, new ModuleQuantifyObjectTrackChart(), DockStyle.Bottom);
+			m_IntensityStatistics = Add(TabPageStatistics, new ModuleRepositoryQuantifyStatistics(bRegister), DockStyle.Fill);
+			m_ColocStatistics = Add(TabPageStatistics, new ModuleRepositoryQuantifyColocStatistics(bRegister), DockStyle.Fill);
+			m_MotionStatistics = Add(TabPageStatistics, new ModuleRepositoryQuantifyMotionStatisticsVector(bRegister), DockStyle.Fill);
+			Add(TabPageCalculators, new ModuleRepositoryQuantifyCalculators(bRegister, QuanificationLogic.Instance.StackProfileResults), DockStyle.Fill);
+			m_Observer = SubjectManager.CreateObserver("TabControlQuantifyMain");
+			m_Observer.Register(QuanificationLogic.Instance.QuantifyEntries.QuantificationType);
+			m_Observer.Register(QuanificationLogic.Instance.QuantifyEntries.CurrentMotionTool);
+			m_Observer.UpdateEvent += delegate { ShowQuantificationType(); };
+			ShowQuantificationType();
 
 			m_LMSTabControl.SelectedIndexChanged += new EventHandler(m_LMSTabControl_SelectedIndexChanged);
 
@@ -50,6 +67,8 @@ namespace LASLife.TabPages
 
 		protected override void Dispose(bool disposing)
 		{
+			if (m_Observer != null)
+				m_Observer.Dispose();
 			if (disposing && m_bRegisterAtGUIManager)
 			{
 				GUIManager.Instance().UnRegisterGUIElement(this);
@@ -62,6 +81,7 @@ namespace LASLife.TabPages
 			this.m_LMSTabControl = new RALVONOTabControl();
 			this.TabPageCharts = new TabPage();
 			this.TabPageStatistics = new TabPage();
+			this.TabPageCalculators = new TabPage();
 			this.m_LMSTabControl.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -70,6 +90,7 @@ namespace LASLife.TabPages
 			this.m_LMSTabControl.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
 			this.m_LMSTabControl.Controls.Add(this.TabPageCharts);
 			this.m_LMSTabControl.Controls.Add(this.TabPageStatistics);
+			this.m_LMSTabControl.Controls.Add(this.TabPageCalculators);
 			this.m_LMSTabControl.Font = new Font("UniversCond", 8f, FontStyle.Bold);
 			this.m_LMSTabControl.ItemSize = new Size(200, 31);
 			this.m_LMSTabControl.LMSContextMenu = null;
@@ -93,6 +114,13 @@ namespace LASLife.TabPages
 			this.TabPageStatistics.TabIndex = 1;
 			this.TabPageStatistics.Text = "Statistics";
 			// 
+			// TabPageCalculators
+			// 
+			this.TabPageCalculators.BackColor = Color.FromArgb(165, 166, 161);
+			this.TabPageCalculators.Name = "TabPageCalculators";
+			this.TabPageCalculators.TabIndex = 2;
+			this.TabPageCalculators.Text = "Calculators";
+			// 
 			// TabControlQuantifyMain
 			// 
 			this.Controls.Add(this.m_LMSTabControl);
@@ -106,9 +134,38 @@ namespace LASLife.TabPages
 
 		#region methods
 
+		/// <summary>
+		/// Docks the module (250 pixels high where it docks at the bottom) into the page.
+		/// </summary>
+		private static Control Add(TabPage Page, Control Module, DockStyle Dock)
+		{
+			Module.Dock = Dock;
+			Module.Height = 250;
+			Page.Controls.Add(Module);
+			return Module;
+		}
+
+		/// <summary>
+		/// Shows the modules of the current quantification type: the intensity charts and
+		/// statistics, the colocalisation statistics, or the motion charts and statistics of the
+		/// vector or object tool.
+		/// </summary>
+		private void ShowQuantificationType()
+		{
+			EQuantification type = QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Value;
+			bool vector = QuanificationLogic.Instance.QuantifyEntries.CurrentMotionTool.Value == EQuantifyMotionToolType.eVector;
+			m_IntensityCharts.Visible = (type != EQuantification.eMotion);
+			m_Speed.Visible = m_Direction.Visible = (type == EQuantification.eMotion && vector);
+			m_TrackView.Visible = m_TrackChart.Visible = (type == EQuantification.eMotion && !vector);
+			m_IntensityStatistics.Visible = (type == EQuantification.eIntensity);
+			m_ColocStatistics.Visible = (type == EQuantification.eColocalization);
+			m_MotionStatistics.Visible = (type == EQuantification.eMotion);
+		}
+
 		private void m_LMSTabControl_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			ETabControlQuantify type = (m_LMSTabControl.SelectedTab == TabPageStatistics) ? ETabControlQuantify.eStatistics : ETabControlQuantify.eCharts;
+			ETabControlQuantify type = (m_LMSTabControl.SelectedTab == TabPageStatistics) ? ETabControlQuantify.eStatistics
+				: (m_LMSTabControl.SelectedTab == TabPageCalculators) ? ETabControlQuantify.eCalculators : ETabControlQuantify.eCharts;
 			GUISubjectNode.Instance.QuantifyTabControlType.Set(type);
 			SoftwarePatterns.SubjectManager.Update();
 		}
