@@ -210,5 +210,62 @@ namespace LASLife.Tests
       Assert.Equal(new double[] { 200, 3, 220 }, new[] { "Amplitude1", "Tau1", "Final Value" }.Select(n => Math.Round(Entry(Table, n))).ToArray());
       Assert.Equal("", ProcessTools.TakeErrors());
     }
+
+    /// <summary>
+    /// Q3: without the VispMorphoPlus licence the tool selection offers colocalisation with
+    /// NO LICENSE and refuses it. Behind the gate, the colocalisation type (shown in the main tab
+    /// control's statistics) puts the scatterplot filter on the two channels and tabulates them.
+    /// </summary>
+    [Fact]
+    public void ColocalisationTabulatesTheTwoChannels()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q3Coloc", 10, 8, 0, 2, (x, y, z, c) => (c == 0) ? 20 * x + 10 : 10 * x + 5);
+        Show(Image);
+        LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
+        VelmeTro.GUI.LMSComboBox Types = (VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ComboBoxQuantifyToolSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection);
+        Assert.Equal(new[] { "Intensity", "Colocalization  NO LICENSE" }, Types.Items.Cast<string>());
+        Types.SelectedIndex = 1;
+      });
+      Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No License for Colocalization!"); }));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Assert.Equal(EQuantification.eIntensity, QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Value);
+          QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eColocalization);
+          SubjectManager.Update();
+          // The statistics page, clicked: it shows the colocalisation statistics.
+          System.Windows.Forms.Control Statistics = ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabControlQuantifyMain"), typeof(LASLife.TabPages.ModuleRepositoryQuantifyColocStatistics));
+          ((System.Windows.Forms.TabControl)Statistics.Parent.Parent).SelectedTab = (System.Windows.Forms.TabPage)Statistics.Parent;
+          Assert.True(Statistics.Visible);
+        });
+        // The channels rise together over the image: fully correlated.
+        ResultObject Overall = Coloc("Colocalization");
+        Assert.Equal(1, Entry(Overall, "Pearson's Correlation"));
+        Assert.Equal(new double[] { 100, 50 }, new[] { "Channel 1", "Channel 2" }.Select(n => Entry(Coloc(n), "Mean Intensity Image")).ToArray());
+      }
+      finally
+      {
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eIntensity); SubjectManager.Update(); });
+      }
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary> The colocalisation table of the name, once there. </summary>
+    private ResultObject Coloc(string Name)
+    {
+      ResultObject Found = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        foreach (QuantificationResults Results in QuanificationLogic.Instance.ColocalizationResults.GetExistingQuantificationResults())
+          foreach (ResultObject Result in Results.Select(new Hashtable(), ""))
+            if (Result.Name == Name && Result.Object is ITable)
+              Found = Result;
+        return Found != null;
+      }));
+      return Found;
+    }
   }
 }
