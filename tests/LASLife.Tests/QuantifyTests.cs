@@ -267,5 +267,73 @@ namespace LASLife.Tests
       }));
       return Found;
     }
+
+    /// <summary>
+    /// Q5: the calculation selection offers the ratio imaging calculator with NO LICENSE
+    /// (HasRatioImgLicense). The ROI channel calculator it offers opens on the main tab control's
+    /// Calculators page and divides one ROI's channel profile by another's; a ROI with no pixels
+    /// in the denominator gives 0, not a division by zero.
+    /// </summary>
+    [Fact]
+    public void RoiChannelCalculatorDividesTheProfiles()
+    {
+      Tool(EQuantifyIntensityToolType.eLineProfile);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q5Calculator", 10, 8, 3, 2, (x, y, z, c) => (c == 0) ? 40 * (z + 1) : 10 * (z + 1) + 10);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5), Roi(Image, EROIType.eROIRectangle, 20, 20, 24, 20, 24, 24, 20, 24));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_z);
+      Profile(3);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      try
+      {
+        double[] Ratio = Calculate("Channel 1/ROI1", "Channel 2/ROI1");
+        // 40, 80, 120 over 20, 30, 40.
+        Assert.Equal(new double[] { 2, 2.67, 3 }, Ratio);
+        Assert.Equal(new double[] { 0, 0, 0 }, Calculate("Channel 1/ROI1", "Channel 2/ROI2"));
+      }
+      finally
+      {
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.CurrentCalculator.Set(EROIChannelCalculatorType.eNone); SubjectManager.Update(); });
+      }
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary>
+    /// Chooses the ROI channel calculator in the calculation selection and has it compute
+    /// Numerator / Denominator (the selections' names), as its boxes and Calculate button do.
+    /// </summary>
+    private double[] Calculate(string Numerator, string Denominator)
+    {
+      m_App.Run(delegate()
+      {
+        LASLife.Modules.ModuleQuantifyCalculationSelection Selection = (LASLife.Modules.ModuleQuantifyCalculationSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyCalculationSelection));
+        VelmeTro.GUI.LMSComboBox Calculators = (VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyCalculationSelection).GetField("m_ComboBoxCalculatorSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection);
+        Assert.EndsWith("  NO LICENSE", (string)Calculators.Items[2]);
+        Calculators.SelectedIndex = 1;
+        SubjectManager.Update();
+        LASLife.Modules.ModuleROIChannelCalculatorDialogControl Dialog = (LASLife.Modules.ModuleROIChannelCalculatorDialogControl)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabControlQuantifyMain"), typeof(LASLife.Modules.ModuleROIChannelCalculatorDialogControl));
+        System.Windows.Forms.Control Page = Dialog;
+        while (!(Page is System.Windows.Forms.TabPage))
+          Page = Page.Parent;
+        ((System.Windows.Forms.TabControl)Page.Parent).SelectedTab = (System.Windows.Forms.TabPage)Page;
+        Dialog.CB_ZA.SelectedIndex = Dialog.CB_ZA.Items.IndexOf(Numerator);
+        Dialog.CB_ZB.SelectedIndex = 0;
+        Dialog.CB_NA.SelectedIndex = Dialog.CB_NA.Items.IndexOf(Denominator);
+        Dialog.CB_NB.SelectedIndex = 0;
+        Dialog.ButtonCalculate.PerformClick();
+      });
+      ResultObject Result = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        foreach (QuantificationResults Results in QuanificationLogic.Instance.StackProfileResults.GetExistingQuantificationResults())
+          foreach (ResultObject Found in Results.Select(new Hashtable(), "ROI_Channel_Calculator"))
+            if (Found.Object is IGraph && ((IGraph)Found.Object).Count > 0)
+              Result = Found;
+        return Result != null;
+      }));
+      return Values(Result);
+    }
   }
 }
