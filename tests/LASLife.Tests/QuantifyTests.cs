@@ -223,8 +223,7 @@ namespace LASLife.Tests
       {
         DMImage Image = ProcessTools.NewImage("Q3Coloc", 10, 8, 0, 2, (x, y, z, c) => (c == 0) ? 20 * x + 10 : 10 * x + 5);
         Show(Image);
-        LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
-        VelmeTro.GUI.LMSComboBox Types = (VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ComboBoxQuantifyToolSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection);
+        VelmeTro.GUI.LMSComboBox Types = ToolTypes();
         Assert.Equal(new[] { "Intensity", "Colocalization  NO LICENSE" }, Types.Items.Cast<string>());
         Types.SelectedIndex = 1;
       });
@@ -236,10 +235,7 @@ namespace LASLife.Tests
           Assert.Equal(EQuantification.eIntensity, QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Value);
           QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eColocalization);
           SubjectManager.Update();
-          // The statistics page, clicked: it shows the colocalisation statistics.
-          System.Windows.Forms.Control Statistics = ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabControlQuantifyMain"), typeof(LASLife.TabPages.ModuleRepositoryQuantifyColocStatistics));
-          ((System.Windows.Forms.TabControl)Statistics.Parent.Parent).SelectedTab = (System.Windows.Forms.TabPage)Statistics.Parent;
-          Assert.True(Statistics.Visible);
+          Assert.True(Shown(typeof(LASLife.TabPages.ModuleRepositoryQuantifyColocStatistics)).Visible);
         });
         // The channels rise together over the image: fully correlated.
         ResultObject Overall = Coloc("Colocalization");
@@ -313,11 +309,7 @@ namespace LASLife.Tests
         Assert.EndsWith("  NO LICENSE", (string)Calculators.Items[2]);
         Calculators.SelectedIndex = 1;
         SubjectManager.Update();
-        LASLife.Modules.ModuleROIChannelCalculatorDialogControl Dialog = (LASLife.Modules.ModuleROIChannelCalculatorDialogControl)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabControlQuantifyMain"), typeof(LASLife.Modules.ModuleROIChannelCalculatorDialogControl));
-        System.Windows.Forms.Control Page = Dialog;
-        while (!(Page is System.Windows.Forms.TabPage))
-          Page = Page.Parent;
-        ((System.Windows.Forms.TabControl)Page.Parent).SelectedTab = (System.Windows.Forms.TabPage)Page;
+        LASLife.Modules.ModuleROIChannelCalculatorDialogControl Dialog = (LASLife.Modules.ModuleROIChannelCalculatorDialogControl)Shown(typeof(LASLife.Modules.ModuleROIChannelCalculatorDialogControl));
         Dialog.CB_ZA.SelectedIndex = Dialog.CB_ZA.Items.IndexOf(Numerator);
         Dialog.CB_ZB.SelectedIndex = 0;
         Dialog.CB_NA.SelectedIndex = Dialog.CB_NA.Items.IndexOf(Denominator);
@@ -334,6 +326,73 @@ namespace LASLife.Tests
         return Result != null;
       }));
       return Values(Result);
+    }
+
+    /// <summary>
+    /// Q4: without the LASAFServerMotionTracking licence the tool selection offers no motion
+    /// type. Behind the gate, the motion type's vector tool (its charts on the main tab control)
+    /// measures how a spot moves between the first two frames: its speed and direction.
+    /// </summary>
+    [Fact]
+    public void MotionVectorsMeasureTheMovingSpot()
+    {
+      m_App.Run(delegate()
+      {
+        // A bright spot 2 pixels (micrometres) to the right in each frame (a microsecond apart);
+        // a 512 pixel image is matched in bins of 2 pixels, within a bin's reach.
+        DMImage Image = ProcessTools.NewImage("Q4Motion", 512, 512, 3, 1, (x, y, z, c) => (int)(200 * Math.Exp(-((x - 100 - 2 * z) * (x - 100 - 2 * z) + (y - 100) * (y - 100)) / 50.0)), EDimIdentifier.eDim_t);
+        Show(Image);
+        Assert.DoesNotContain("Motion", ToolTypes().Items.Cast<string>());
+      });
+      try
+      {
+        m_App.Run(delegate()
+        {
+          QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eMotion);
+          QuanificationLogic.Instance.QuantifyEntries.CurrentMotionTool.Set(EQuantifyMotionToolType.eVector);
+          SubjectManager.Update();
+        });
+        ResultObject Motion = null;
+        Assert.True(m_App.Pump(delegate()
+        {
+          Motion = QuanificationLogic.Instance.MotionVectorFieldResults.Select(new Hashtable(), "").Cast<ResultObject>().FirstOrDefault(r => r.Object is ITable);
+          return Motion != null;
+        }));
+        m_App.Run(delegate()
+        {
+          ITable Table = (ITable)Motion.Object;
+          Dictionary<string, string> Rows = Enumerable.Range(0, Table.Count).ToDictionary(i => Table[i].Name, i => Table[i].ValueAsString);
+          // All moving pixels head right (0 degrees) at 2 m/s: the speed bucket from 1.5 m/s (of
+          // 40 over 30 pixels a frame).
+          Assert.Equal("0.00 °deg", Rows["Main Direction"]);
+          Assert.Equal("1.50e+000 m/s", Rows["Mean Speed"]);
+          Assert.NotEqual("0", Rows["Motion Events"]);
+          Assert.True(Shown(typeof(LASLife.TabPages.ModuleRepositoryQuantifyMotionSpeedVector)).Visible);
+        });
+      }
+      finally
+      {
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eIntensity); SubjectManager.Update(); });
+      }
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary> The module of the type on the main tab control, its page clicked. </summary>
+    private static System.Windows.Forms.Control Shown(Type Module)
+    {
+      System.Windows.Forms.Control Found = ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabControlQuantifyMain"), Module);
+      System.Windows.Forms.Control Page = Found;
+      while (!(Page is System.Windows.Forms.TabPage))
+        Page = Page.Parent;
+      ((System.Windows.Forms.TabControl)Page.Parent).SelectedTab = (System.Windows.Forms.TabPage)Page;
+      return Found;
+    }
+
+    /// <summary> The quantification types the tool selection offers. </summary>
+    private static VelmeTro.GUI.LMSComboBox ToolTypes()
+    {
+      LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
+      return (VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ComboBoxQuantifyToolSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection);
     }
   }
 }
