@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using CommonDataStructures;
 using CommonDataStructures.ROIs;
@@ -393,6 +394,79 @@ namespace LASLife.Tests
     {
       LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
       return (VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ComboBoxQuantifyToolSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection);
+    }
+
+    /// <summary>
+    /// Q6: the stack profile chart's Export menu writes the chart's values as CSV and the chart
+    /// as TIFF and JPEG pictures, to the files chosen in the save dialog.
+    /// </summary>
+    [Fact]
+    public void ChartExportWritesCsvTiffAndJpeg()
+    {
+      string Folder = Path.Combine(Path.GetTempPath(), "QuantExport" + Guid.NewGuid().ToString("N"));
+      Directory.CreateDirectory(Folder);
+      Tool(EQuantifyIntensityToolType.eLineProfile);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q6Export", 10, 8, 3, 1, (x, y, z, c) => 10 * x + z);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_z);
+      Profile(3);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      foreach (string Kind in new[] { "Excel", "Tiff", "Jpeg" })
+      {
+        string File = Path.Combine(Folder, Kind + (Kind == "Excel" ? ".csv" : Kind == "Tiff" ? ".tif" : ".jpg"));
+        m_App.Run(delegate()
+        {
+          System.Windows.Forms.Control Display = Shown(typeof(LASLife.Modules.ModuleQuantifyIntensityChartDisplay));
+          System.Windows.Forms.Control Charts = (System.Windows.Forms.Control)typeof(LASLife.Modules.ModuleQuantifyIntensityChartDisplay).GetField("m_StackProfileCharts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Display);
+          QuantificationSingleChartObserver Chart = (QuantificationSingleChartObserver)ProcessTools.Find(Charts, typeof(QuantificationSingleChartObserver));
+          VelmeTro.SubControls.MenuCommand Command = Find(Chart.RALVONOContextMenu.MenuCommands, Kind);
+          // The menu's click returns at once; the save dialog it opens runs in its own loop.
+          Chart.BeginInvoke(new Action(Command.PerformClick));
+        });
+        SaveAs(File);
+        Assert.True(m_App.Pump(delegate() { return System.IO.File.Exists(File) && new FileInfo(File).Length > 0; }), File);
+      }
+      string Csv = System.IO.File.ReadAllText(Path.Combine(Folder, "Excel.csv"));
+      // The area's mean in each slice, by its z position.
+      Assert.EndsWith("0,35\n1E-06,36\n2E-06,37", Csv.Replace("\r", "").TrimEnd());
+      Assert.Equal(new[] { 600, 400 }, new[] { new Bitmap(Path.Combine(Folder, "Tiff.tif")).Width, new Bitmap(Path.Combine(Folder, "Jpeg.jpg")).Height });
+      Directory.Delete(Folder, true);
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    private static VelmeTro.SubControls.MenuCommand Find(VelmeTro.SubControls.MenuCommandCollection Commands, string Text)
+    {
+      foreach (VelmeTro.SubControls.MenuCommand Command in Commands)
+      {
+        if (Command.Text == Text)
+          return Command;
+        VelmeTro.SubControls.MenuCommand Found = Find(Command.MenuCommands, Text);
+        if (Found != null)
+          return Found;
+      }
+      return null;
+    }
+
+    /// <summary> Chooses File in the save dialog once it is open, as a user types it and saves. </summary>
+    private void SaveAs(string File)
+    {
+      System.Windows.Forms.FileDialog Dialog = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        foreach (System.Windows.Forms.Form Open in System.Windows.Forms.Application.OpenForms)
+          if (Open.GetType().Name == "DialogForm" && Open.Visible)
+            Dialog = (System.Windows.Forms.FileDialog)Open.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Open);
+        return Dialog != null;
+      }), "the save dialog did not open");
+      m_App.Run(delegate()
+      {
+        System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        ((System.Windows.Forms.ComboBox)typeof(System.Windows.Forms.FileDialog).GetField("fileNameComboBox", Private).GetValue(Dialog)).Text = File;
+        ((System.Windows.Forms.Button)typeof(System.Windows.Forms.FileDialog).GetField("openSaveButton", Private).GetValue(Dialog)).PerformClick();
+      });
     }
   }
 }
