@@ -468,5 +468,38 @@ namespace LASLife.Tests
         ((System.Windows.Forms.Button)typeof(System.Windows.Forms.FileDialog).GetField("openSaveButton", Private).GetValue(Dialog)).PerformClick();
       });
     }
+
+    /// <summary>
+    /// Q6 report: the tool selection's Report button writes the report of the stack profile into
+    /// a folder named after the file chosen in the save dialog: its XML and the image's picture.
+    /// </summary>
+    [Fact]
+    public void ReportWritesTheStackProfileReport()
+    {
+      string Folder = Path.Combine(Path.GetTempPath(), "QuantReport" + Guid.NewGuid().ToString("N"));
+      Directory.CreateDirectory(Folder);
+      Tool(EQuantifyIntensityToolType.eLineProfile);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q6Report", 10, 8, 3, 1, (x, y, z, c) => 10 * x + z);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_z);
+      Profile(3);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      m_App.Run(delegate()
+      {
+        LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
+        ((System.Windows.Forms.Button)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ButtonReport", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection)).PerformClick();
+      });
+      SaveAs(Path.Combine(Folder, "Report.xml"));
+      string Xml = Path.Combine(Folder, "Report", "Report.xml");
+      Assert.True(m_App.Pump(delegate() { return File.Exists(Xml); }));
+      // The report names the image's picture, written beside it.
+      Assert.Contains("<Link Name=\"Image.jpg\" Brief=\"Q6Report\"", File.ReadAllText(Xml));
+      Assert.True(m_App.Pump(delegate() { return File.Exists(Path.Combine(Folder, "Report", "Image.jpg")); }));
+      Directory.Delete(Folder, true);
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
   }
 }

@@ -238,7 +238,7 @@ namespace LASLife.Commands
 					sco.Init(GraphList,gi.ColorSelector);
 					Bitmap bmp=sco.CreateChartBitmap();
 					name="Chart_"+Count+".jpg";
-					bmp.Save(Path+"\\"+name,ImageFormat.Jpeg);
+					bmp.Save(System.IO.Path.Combine(Path,name),ImageFormat.Jpeg);
 
 					XmlElement ele = doc.CreateElement("Group");
 					ele.SetAttribute("Category","Images");
@@ -534,7 +534,7 @@ namespace LASLife.Commands
 					grahpicsObjects.RemoveAt(0);
 					obj.Dispose();
 				}
-				b.Save(m_Path+"\\"+ImageFileName,System.Drawing.Imaging.ImageFormat.Jpeg);
+				b.Save(Path.Combine(m_Path,ImageFileName),System.Drawing.Imaging.ImageFormat.Jpeg);
 			}
 		
 
@@ -592,7 +592,7 @@ namespace LASLife.Commands
 							string file =Path.GetFileNameWithoutExtension(fileName);
 							// Every report lives in its own folder named after the chosen file,
 							// e.g. choosing C:\\data\\run1.xml writes C:\\data\\run1\\run1.xml.
-							m_Path=m_Path+"\\"+file;
+							m_Path=Path.Combine(m_Path,file);
 							if(Directory.Exists(m_Path))
 							{
 								DialogResult dr = RALVONOMessageBox.Show("A folder with the same name exists already please choose another name",ResLibrary.ResObj.Instance.GetString("ID_Save_Title"), MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
