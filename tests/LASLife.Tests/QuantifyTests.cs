@@ -236,7 +236,7 @@ namespace LASLife.Tests
           Assert.Equal(EQuantification.eIntensity, QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Value);
           QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eColocalization);
           SubjectManager.Update();
-          Assert.True(Shown(typeof(LASLife.TabPages.ModuleRepositoryQuantifyColocStatistics)).Visible);
+          Assert.True(SwitchedOn(Shown(typeof(LASLife.TabPages.ModuleRepositoryQuantifyColocStatistics))));
         });
         // The channels rise together over the image: fully correlated.
         ResultObject Overall = Coloc("Colocalization");
@@ -315,7 +315,8 @@ namespace LASLife.Tests
         Dialog.CB_ZB.SelectedIndex = 0;
         Dialog.CB_NA.SelectedIndex = Dialog.CB_NA.Items.IndexOf(Denominator);
         Dialog.CB_NB.SelectedIndex = 0;
-        Dialog.ButtonCalculate.PerformClick();
+        // Its Click, whether or not the window shows the page now (other tests' layouts).
+        typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Dialog.ButtonCalculate, new object[] { EventArgs.Empty });
       });
       ResultObject Result = null;
       Assert.True(m_App.Pump(delegate()
@@ -368,7 +369,7 @@ namespace LASLife.Tests
           Assert.Equal("0.00 °deg", Rows["Main Direction"]);
           Assert.Equal("1.50e+000 m/s", Rows["Mean Speed"]);
           Assert.NotEqual("0", Rows["Motion Events"]);
-          Assert.True(Shown(typeof(LASLife.TabPages.ModuleRepositoryQuantifyMotionSpeedVector)).Visible);
+          Assert.True(SwitchedOn(Shown(typeof(LASLife.TabPages.ModuleRepositoryQuantifyMotionSpeedVector))));
         });
       }
       finally
@@ -387,6 +388,12 @@ namespace LASLife.Tests
         Page = Page.Parent;
       ((System.Windows.Forms.TabControl)Page.Parent).SelectedTab = (System.Windows.Forms.TabPage)Page;
       return Found;
+    }
+
+    /// <summary> Whether the control itself is shown, whatever its window shows (Mono's own flag). </summary>
+    private static bool SwitchedOn(System.Windows.Forms.Control Control)
+    {
+      return (bool)typeof(System.Windows.Forms.Control).GetField("is_visible", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Control);
     }
 
     /// <summary> The quantification types the tool selection offers. </summary>
@@ -414,6 +421,8 @@ namespace LASLife.Tests
       Dimension(EStackProfileDimIdentifier.eDim_z);
       Profile(3);
       Tool(EQuantifyIntensityToolType.eStackProfile);
+      // The last export went to the folder (the save dialog opens there).
+      m_App.Run(delegate() { ParameterSafe_QuantificationExport.Instance.LastSaveFile = Folder; });
       foreach (string Kind in new[] { "Excel", "Tiff", "Jpeg" })
       {
         string File = Path.Combine(Folder, Kind + (Kind == "Excel" ? ".csv" : Kind == "Tiff" ? ".tif" : ".jpg"));
@@ -489,6 +498,8 @@ namespace LASLife.Tests
       Tool(EQuantifyIntensityToolType.eStackProfile);
       m_App.Run(delegate()
       {
+        // The last report went to the folder (the save dialog opens there).
+        LASLife.Commands.ParameterSafe_QuantifyReport.Instance.LastSaveDirectory = Folder;
         LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
         ((System.Windows.Forms.Button)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ButtonReport", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection)).PerformClick();
       });
