@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using CommonDataStructures;
 using CommonDataStructures.ROIs;
@@ -82,6 +83,32 @@ namespace LASLife.Tests
       return Found;
     }
 
+    /// <summary> Chooses the stack profile's dimension, as the tool selection's dimension box does. </summary>
+    private void Dimension(EStackProfileDimIdentifier Dimension)
+    {
+      m_App.Run(delegate()
+      {
+        QuanificationLogic.Instance.QuantifyEntries.WorkingStackDimension.Set(Dimension);
+        SubjectManager.Update();
+      });
+    }
+
+    /// <summary>
+    /// The stack profile graph of channel 1 once it holds Count points. It is computed while
+    /// another tool is shown: with the stack profile tool chosen, in the workflow's calculating
+    /// context, the program pauses it (QuanificationLogic.CheckStackProfile).
+    /// </summary>
+    private ResultObject Profile(int Count)
+    {
+      ResultObject Found = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        Found = Results(QuanificationLogic.Instance.StackProfileResults, "Stack Profile", "Channel 1").FirstOrDefault(r => r.Object is IGraph && ((IGraph)r.Object).Count == Count);
+        return Found != null;
+      }));
+      return Found;
+    }
+
     private static double[] Values(ResultObject Result)
     {
       IGraph Graph = (IGraph)Result.Object;
@@ -103,15 +130,16 @@ namespace LASLife.Tests
       // Channel 1 rises with x (and by 1 a slice), channel 2 holds a bead at 5, 4 in slice 1.
       Func<int, int, int, int, int> Value = (x, y, z, c) => (c == 0) ? 10 * x + z
         : (int)(20 + 200 * Math.Exp(-((x - 5) * (x - 5) + (y - 4) * (y - 4) + 4 * (z - 1) * (z - 1)) / 2.0));
+      Tool(EQuantifyIntensityToolType.eLineProfile);
       m_App.Run(delegate()
       {
         DMImage Image = ProcessTools.NewImage("Q1Intensity", 10, 8, 3, 2, Value);
         Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5), Roi(Image, EROIType.eROILine, 0.5, 1.5, 8.5, 1.5),
           Roi(Image, EROIType.eROIRectangle, 0, 0, 10, 0, 10, 8, 0, 8));
       });
-      Tool(EQuantifyIntensityToolType.eStackProfile);
+      Dimension(EStackProfileDimIdentifier.eDim_z);
       // The mean of the area (x 2 to 5) in every slice.
-      Assert.Equal(new double[] { 35, 36, 37 }, Values(Results(QuanificationLogic.Instance.StackProfileResults, "Stack Profile", "Channel 1").First(r => r.Object is IGraph)));
+      Assert.Equal(new double[] { 35, 36, 37 }, Values(Profile(3)));
       Tool(EQuantifyIntensityToolType.eLineProfile);
       // Nine samples along the line's 8 micrometres over the slope of channel 1; channel 2 flat.
       double[] Line = Values(Results(QuanificationLogic.Instance.LineProfileResults, "Line Profile Graph", "Channel 1")[0]);
@@ -147,6 +175,341 @@ namespace LASLife.Tests
       // The ROI outside the image is listed with nothing in it.
       Assert.Equal(2, Tables.Count);
       Assert.Equal(0, Entry(Tables[1], "Pixel Count"));
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary>
+    /// Q1 curve fit: the stack profile tool shows the fit module of the tools page; the fit of a
+    /// ROI's time course (20 + 200 e^(-t / 3 s)) gives its amplitude, time constant and start.
+    /// </summary>
+    [Fact]
+    public void CurveFitFindsTheDecayOfTheStackProfile()
+    {
+      Tool(EQuantifyIntensityToolType.eHistogram);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q1Fit", 10, 8, 12, 1, (x, y, z, c) => (int)Math.Round(20 + 200 * Math.Exp(-z / 3.0)), EDimIdentifier.eDim_t);
+        // Its frames a second apart, as the scanner stamps them.
+        Image.SetTimeStampList(new ArrayList(Enumerable.Range(0, 12).Select(t => new DateTime(2026, 1, 1).AddSeconds(t)).ToArray()));
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_LogicalT);
+      ResultObject Decay = Profile(12);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      m_App.Run(delegate()
+      {
+        LASLife.Modules.ModuleQuantifyChartDataFit Fit = (LASLife.Modules.ModuleQuantifyChartDataFit)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyChartDataFit));
+        Assert.True(Fit.Visible);
+        LASLife.Modules.PanelChartFit Panel = (LASLife.Modules.PanelChartFit)ProcessTools.Find(Fit, typeof(LASLife.Modules.PanelChartFit));
+        Panel.lmsComboBoxFunctionType.SelectedIndex = 0;
+        Panel.lmsComboBoxResultSelection.SelectedIndex = Panel.lmsComboBoxResultSelection.Items.IndexOf(Decay.Name);
+        SubjectManager.Update();
+      });
+      ResultObject Table = null;
+      Assert.True(m_App.Pump(delegate() { Table = Results(QuanificationLogic.Instance.StackProfileResults, "Fit Table", "Channel 1").FirstOrDefault(r => r.Object is ITable); return Table != null; }));
+      // The fit starts at the first frame: 200 above the final 20.
+      Assert.Equal(new double[] { 200, 3, 220 }, new[] { "Amplitude1", "Tau1", "Final Value" }.Select(n => Math.Round(Entry(Table, n))).ToArray());
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary>
+    /// Q3: without the VispMorphoPlus licence the tool selection offers colocalisation with
+    /// NO LICENSE and refuses it. Behind the gate, the colocalisation type (shown in the main tab
+    /// control's statistics) puts the scatterplot filter on the two channels and tabulates them.
+    /// </summary>
+    [Fact]
+    public void ColocalisationTabulatesTheTwoChannels()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q3Coloc", 10, 8, 0, 2, (x, y, z, c) => (c == 0) ? 20 * x + 10 : 10 * x + 5);
+        Show(Image);
+        VelmeTro.GUI.LMSComboBox Types = ToolTypes();
+        Assert.Equal(new[] { "Intensity", "Colocalization  NO LICENSE" }, Types.Items.Cast<string>());
+        Types.SelectedIndex = 1;
+      });
+      Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No License for Colocalization!"); }));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Assert.Equal(EQuantification.eIntensity, QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Value);
+          QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eColocalization);
+          SubjectManager.Update();
+          Assert.True(SwitchedOn(Shown(typeof(LASLife.TabPages.ModuleRepositoryQuantifyColocStatistics))));
+        });
+        // The channels rise together over the image: fully correlated.
+        ResultObject Overall = Coloc("Colocalization");
+        Assert.Equal(1, Entry(Overall, "Pearson's Correlation"));
+        Assert.Equal(new double[] { 100, 50 }, new[] { "Channel 1", "Channel 2" }.Select(n => Entry(Coloc(n), "Mean Intensity Image")).ToArray());
+      }
+      finally
+      {
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eIntensity); SubjectManager.Update(); });
+      }
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary> The colocalisation table of the name, once there. </summary>
+    private ResultObject Coloc(string Name)
+    {
+      ResultObject Found = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        foreach (QuantificationResults Results in QuanificationLogic.Instance.ColocalizationResults.GetExistingQuantificationResults())
+          foreach (ResultObject Result in Results.Select(new Hashtable(), ""))
+            if (Result.Name == Name && Result.Object is ITable)
+              Found = Result;
+        return Found != null;
+      }));
+      return Found;
+    }
+
+    /// <summary>
+    /// Q5: the calculation selection offers the ratio imaging calculator with NO LICENSE
+    /// (HasRatioImgLicense). The ROI channel calculator it offers opens on the main tab control's
+    /// Calculators page and divides one ROI's channel profile by another's; a ROI with no pixels
+    /// in the denominator gives 0, not a division by zero.
+    /// </summary>
+    [Fact]
+    public void RoiChannelCalculatorDividesTheProfiles()
+    {
+      Tool(EQuantifyIntensityToolType.eLineProfile);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q5Calculator", 10, 8, 3, 2, (x, y, z, c) => (c == 0) ? 40 * (z + 1) : 10 * (z + 1) + 10);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5), Roi(Image, EROIType.eROIRectangle, 20, 20, 24, 20, 24, 24, 20, 24));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_z);
+      Profile(3);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      try
+      {
+        double[] Ratio = Calculate("Channel 1/ROI1", "Channel 2/ROI1");
+        // 40, 80, 120 over 20, 30, 40.
+        Assert.Equal(new double[] { 2, 2.67, 3 }, Ratio);
+        Assert.Equal(new double[] { 0, 0, 0 }, Calculate("Channel 1/ROI1", "Channel 2/ROI2"));
+      }
+      finally
+      {
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.CurrentCalculator.Set(EROIChannelCalculatorType.eNone); SubjectManager.Update(); });
+      }
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary>
+    /// Chooses the ROI channel calculator in the calculation selection and has it compute
+    /// Numerator / Denominator (the selections' names), as its boxes and Calculate button do.
+    /// </summary>
+    private double[] Calculate(string Numerator, string Denominator)
+    {
+      m_App.Run(delegate()
+      {
+        LASLife.Modules.ModuleQuantifyCalculationSelection Selection = (LASLife.Modules.ModuleQuantifyCalculationSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyCalculationSelection));
+        VelmeTro.GUI.LMSComboBox Calculators = (VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyCalculationSelection).GetField("m_ComboBoxCalculatorSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection);
+        Assert.EndsWith("  NO LICENSE", (string)Calculators.Items[2]);
+        Calculators.SelectedIndex = 1;
+        SubjectManager.Update();
+        LASLife.Modules.ModuleROIChannelCalculatorDialogControl Dialog = (LASLife.Modules.ModuleROIChannelCalculatorDialogControl)Shown(typeof(LASLife.Modules.ModuleROIChannelCalculatorDialogControl));
+        Dialog.CB_ZA.SelectedIndex = Dialog.CB_ZA.Items.IndexOf(Numerator);
+        Dialog.CB_ZB.SelectedIndex = 0;
+        Dialog.CB_NA.SelectedIndex = Dialog.CB_NA.Items.IndexOf(Denominator);
+        Dialog.CB_NB.SelectedIndex = 0;
+        // Its Click, whether or not the window shows the page now (other tests' layouts).
+        typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Dialog.ButtonCalculate, new object[] { EventArgs.Empty });
+      });
+      ResultObject Result = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        foreach (QuantificationResults Results in QuanificationLogic.Instance.StackProfileResults.GetExistingQuantificationResults())
+          foreach (ResultObject Found in Results.Select(new Hashtable(), "ROI_Channel_Calculator"))
+            if (Found.Object is IGraph && ((IGraph)Found.Object).Count > 0)
+              Result = Found;
+        return Result != null;
+      }));
+      return Values(Result);
+    }
+
+    /// <summary>
+    /// Q4: without the LASAFServerMotionTracking licence the tool selection offers no motion
+    /// type. Behind the gate, the motion type's vector tool (its charts on the main tab control)
+    /// measures how a spot moves between the first two frames: its speed and direction.
+    /// </summary>
+    [Fact]
+    public void MotionVectorsMeasureTheMovingSpot()
+    {
+      m_App.Run(delegate()
+      {
+        // A bright spot 2 pixels (micrometres) to the right in each frame (a microsecond apart);
+        // a 512 pixel image is matched in bins of 2 pixels, within a bin's reach.
+        DMImage Image = ProcessTools.NewImage("Q4Motion", 512, 512, 3, 1, (x, y, z, c) => (int)(200 * Math.Exp(-((x - 100 - 2 * z) * (x - 100 - 2 * z) + (y - 100) * (y - 100)) / 50.0)), EDimIdentifier.eDim_t);
+        Show(Image);
+        Assert.DoesNotContain("Motion", ToolTypes().Items.Cast<string>());
+      });
+      try
+      {
+        m_App.Run(delegate()
+        {
+          QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eMotion);
+          QuanificationLogic.Instance.QuantifyEntries.CurrentMotionTool.Set(EQuantifyMotionToolType.eVector);
+          SubjectManager.Update();
+        });
+        ResultObject Motion = null;
+        Assert.True(m_App.Pump(delegate()
+        {
+          Motion = QuanificationLogic.Instance.MotionVectorFieldResults.Select(new Hashtable(), "").Cast<ResultObject>().FirstOrDefault(r => r.Object is ITable);
+          return Motion != null;
+        }));
+        m_App.Run(delegate()
+        {
+          ITable Table = (ITable)Motion.Object;
+          Dictionary<string, string> Rows = Enumerable.Range(0, Table.Count).ToDictionary(i => Table[i].Name, i => Table[i].ValueAsString);
+          // All moving pixels head right (0 degrees) at 2 m/s: the speed bucket from 1.5 m/s (of
+          // 40 over 30 pixels a frame).
+          Assert.Equal("0.00 °deg", Rows["Main Direction"]);
+          Assert.Equal("1.50e+000 m/s", Rows["Mean Speed"]);
+          Assert.NotEqual("0", Rows["Motion Events"]);
+          Assert.True(SwitchedOn(Shown(typeof(LASLife.TabPages.ModuleRepositoryQuantifyMotionSpeedVector))));
+        });
+      }
+      finally
+      {
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eIntensity); SubjectManager.Update(); });
+      }
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary> The module of the type on the main tab control, its page clicked. </summary>
+    private static System.Windows.Forms.Control Shown(Type Module)
+    {
+      System.Windows.Forms.Control Found = ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabControlQuantifyMain"), Module);
+      System.Windows.Forms.Control Page = Found;
+      while (!(Page is System.Windows.Forms.TabPage))
+        Page = Page.Parent;
+      ((System.Windows.Forms.TabControl)Page.Parent).SelectedTab = (System.Windows.Forms.TabPage)Page;
+      return Found;
+    }
+
+    /// <summary> Whether the control itself is shown, whatever its window shows (Mono's own flag). </summary>
+    private static bool SwitchedOn(System.Windows.Forms.Control Control)
+    {
+      return (bool)typeof(System.Windows.Forms.Control).GetField("is_visible", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Control);
+    }
+
+    /// <summary> The quantification types the tool selection offers. </summary>
+    private static VelmeTro.GUI.LMSComboBox ToolTypes()
+    {
+      LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
+      return (VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ComboBoxQuantifyToolSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection);
+    }
+
+    /// <summary>
+    /// Q6: the stack profile chart's Export menu writes the chart's values as CSV and the chart
+    /// as TIFF and JPEG pictures, to the files chosen in the save dialog.
+    /// </summary>
+    [Fact]
+    public void ChartExportWritesCsvTiffAndJpeg()
+    {
+      string Folder = Path.Combine(Path.GetTempPath(), "QuantExport" + Guid.NewGuid().ToString("N"));
+      Directory.CreateDirectory(Folder);
+      Tool(EQuantifyIntensityToolType.eLineProfile);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q6Export", 10, 8, 3, 1, (x, y, z, c) => 10 * x + z);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_z);
+      Profile(3);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      // The last export went to the folder (the save dialog opens there).
+      m_App.Run(delegate() { ParameterSafe_QuantificationExport.Instance.LastSaveFile = Folder; });
+      foreach (string Kind in new[] { "Excel", "Tiff", "Jpeg" })
+      {
+        string File = Path.Combine(Folder, Kind + (Kind == "Excel" ? ".csv" : Kind == "Tiff" ? ".tif" : ".jpg"));
+        m_App.Run(delegate()
+        {
+          System.Windows.Forms.Control Display = Shown(typeof(LASLife.Modules.ModuleQuantifyIntensityChartDisplay));
+          System.Windows.Forms.Control Charts = (System.Windows.Forms.Control)typeof(LASLife.Modules.ModuleQuantifyIntensityChartDisplay).GetField("m_StackProfileCharts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Display);
+          QuantificationSingleChartObserver Chart = (QuantificationSingleChartObserver)ProcessTools.Find(Charts, typeof(QuantificationSingleChartObserver));
+          VelmeTro.SubControls.MenuCommand Command = Find(Chart.RALVONOContextMenu.MenuCommands, Kind);
+          // The menu's click returns at once; the save dialog it opens runs in its own loop.
+          Chart.BeginInvoke(new Action(Command.PerformClick));
+        });
+        SaveAs(File);
+        Assert.True(m_App.Pump(delegate() { return System.IO.File.Exists(File) && new FileInfo(File).Length > 0; }), File);
+      }
+      string Csv = System.IO.File.ReadAllText(Path.Combine(Folder, "Excel.csv"));
+      // The area's mean in each slice, by its z position.
+      Assert.EndsWith("0,35\n1E-06,36\n2E-06,37", Csv.Replace("\r", "").TrimEnd());
+      Assert.Equal(new[] { 600, 400 }, new[] { new Bitmap(Path.Combine(Folder, "Tiff.tif")).Width, new Bitmap(Path.Combine(Folder, "Jpeg.jpg")).Height });
+      Directory.Delete(Folder, true);
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    private static VelmeTro.SubControls.MenuCommand Find(VelmeTro.SubControls.MenuCommandCollection Commands, string Text)
+    {
+      foreach (VelmeTro.SubControls.MenuCommand Command in Commands)
+      {
+        if (Command.Text == Text)
+          return Command;
+        VelmeTro.SubControls.MenuCommand Found = Find(Command.MenuCommands, Text);
+        if (Found != null)
+          return Found;
+      }
+      return null;
+    }
+
+    /// <summary> Chooses File in the save dialog once it is open, as a user types it and saves. </summary>
+    private void SaveAs(string File)
+    {
+      System.Windows.Forms.FileDialog Dialog = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        foreach (System.Windows.Forms.Form Open in System.Windows.Forms.Application.OpenForms)
+          if (Open.GetType().Name == "DialogForm" && Open.Visible)
+            Dialog = (System.Windows.Forms.FileDialog)Open.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Open);
+        return Dialog != null;
+      }), "the save dialog did not open");
+      m_App.Run(delegate()
+      {
+        System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        ((System.Windows.Forms.ComboBox)typeof(System.Windows.Forms.FileDialog).GetField("fileNameComboBox", Private).GetValue(Dialog)).Text = File;
+        ((System.Windows.Forms.Button)typeof(System.Windows.Forms.FileDialog).GetField("openSaveButton", Private).GetValue(Dialog)).PerformClick();
+      });
+    }
+
+    /// <summary>
+    /// Q6 report: the tool selection's Report button writes the report of the stack profile into
+    /// a folder named after the file chosen in the save dialog: its XML and the image's picture.
+    /// </summary>
+    [Fact]
+    public void ReportWritesTheStackProfileReport()
+    {
+      string Folder = Path.Combine(Path.GetTempPath(), "QuantReport" + Guid.NewGuid().ToString("N"));
+      Directory.CreateDirectory(Folder);
+      Tool(EQuantifyIntensityToolType.eLineProfile);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q6Report", 10, 8, 3, 1, (x, y, z, c) => 10 * x + z);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_z);
+      Profile(3);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      m_App.Run(delegate()
+      {
+        // The last report went to the folder (the save dialog opens there).
+        LASLife.Commands.ParameterSafe_QuantifyReport.Instance.LastSaveDirectory = Folder;
+        LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
+        ((System.Windows.Forms.Button)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ButtonReport", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection)).PerformClick();
+      });
+      SaveAs(Path.Combine(Folder, "Report.xml"));
+      string Xml = Path.Combine(Folder, "Report", "Report.xml");
+      Assert.True(m_App.Pump(delegate() { return File.Exists(Xml); }));
+      // The report names the image's picture, written beside it.
+      Assert.Contains("<Link Name=\"Image.jpg\" Brief=\"Q6Report\"", File.ReadAllText(Xml));
+      Assert.True(m_App.Pump(delegate() { return File.Exists(Path.Combine(Folder, "Report", "Image.jpg")); }));
+      Directory.Delete(Folder, true);
       Assert.Equal("", ProcessTools.TakeErrors());
     }
   }
