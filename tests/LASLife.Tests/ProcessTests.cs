@@ -333,6 +333,28 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void AdjustColourTakesAnExperimentOpenedWhileItIsShown()
+    {
+      string File = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "process-open-" + Guid.NewGuid().ToString("N") + ".lif");
+      int Shown = m_App.Messages.Count;
+      int Entries = m_App.Run(delegate()
+      {
+        DMExperiment Experiment = DMExperiment.GetParentExperiment(ProcessTools.NewImage("P2OpenedRGB", 8, 4, 0, 3, (x, y, z, c) => 60));
+        Assert.True(DataContainerClient.Instance().SaveElement(Experiment.ElementID, File, null));
+        Experiment.Delete();
+        ProcessTools.Select(0);
+        ProcessTools.Workflow(EWorkflowBar.eWFB_Process);
+        // File > Open (and the command line) of an experiment while Adjust Colour is shown.
+        new GUISubject.Commands.Command_LoadDMExperiment() { preLoadFileName = File }.Do();
+        return ((VelmeTro.GUI.LMSComboBox)ProcessTools.Find(ProcessTools.Current, typeof(ModuleAdjustColorsFilterSettings)).Controls.Find("m_ComboChannel", true)[0]).Items.Count;
+      });
+      System.IO.File.Delete(File);
+      Assert.Equal("", ProcessTools.TakeErrors() + string.Join("\n", m_App.Messages.GetRange(Shown, m_App.Messages.Count - Shown)));
+      // All channels, then red, green and blue of the colour image.
+      Assert.Equal(4, Entries);
+    }
+
+    [Fact]
     public void AdjustToolsSharpenPhaseColourBackgroundAndDenoise()
     {
       m_App.Run(delegate()

@@ -916,7 +916,7 @@ namespace LASLife.Modules
                     nChan /= 3;
                 }
 
-                for (int i = 0; i < m_ImageDefn.NumChannels; i++)
+                for (int i = 0; i < nChan; i++)
                 {
                     if ((channelMask & (1 << i)) != 0)
                     {

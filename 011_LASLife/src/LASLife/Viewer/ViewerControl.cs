@@ -328,7 +328,7 @@ namespace LASLife.Viewer
           // The colour buttons are shown only while the colours are split into channels.
           m_ViewerControlSubject.ShowChannelButtons.Set(m_ViewerControlSubject.SplitRGBChannels.Get());
           // Mask 7 sets bits 0 to 2, one per colour component.
-          m_ViewerControlSubject.ActiveChannels.Set(7);
+          m_ViewerControlSubject.ActiveChannels.Set(7u);
           m_ViewerControlSubject.ChannelCount.Set(3);
         }
         else
@@ -356,7 +356,7 @@ namespace LASLife.Viewer
         m_ViewerControlSubject.ShowChannelButtons.Set(false);
         m_ViewerControlSubject.IsRGBImage.Set(false);
         m_ViewerControlSubject.CurrentImageID.Set(imageID);
-        m_ViewerControlSubject.ActiveChannels.Set(0);
+        m_ViewerControlSubject.ActiveChannels.Set(0u);
         m_ViewerControlSubject.ChannelCount.Set(0);
         m_ViewerControlSubject.CurrentImageFrameIndex.Set(0);
         m_ViewerControlSubject.VerticalFrames.Count.Set(0);
