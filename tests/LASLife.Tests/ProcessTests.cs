@@ -343,6 +343,7 @@ namespace LASLife.Tests
         Assert.True(DataContainerClient.Instance().SaveElement(Experiment.ElementID, File, null));
         Experiment.Delete();
         ProcessTools.Select(0);
+        ProcessTools.Workflow(EWorkflowBar.eWFB_Acquire);
         ProcessTools.Workflow(EWorkflowBar.eWFB_Process);
         // File > Open (and the command line) of an experiment while Adjust Colour is shown.
         new GUISubject.Commands.Command_LoadDMExperiment() { preLoadFileName = File }.Do();
