@@ -61,16 +61,24 @@ namespace LASLife.Tests
         "Acquire/FRAP_XT/CanDoFRAP_XT", "Acquire/FRET_AB/CanDoFRET_AB", "Acquire/FRET_SE/CanDoFRET_SE", "Acquire/GIST/CanDoGIST", "Acquire/MatrixScreener/CanDoMatrixScreener",
         "Acquire/WellPlateScreening/CanDoWellPlateScreening", "Microtome/CanDoMicrotome" };
       object[] Before = Array.ConvertAll(Offers, delegate(string Node) { return m_Server.GetValue(Node); });
+      ServerStateNode_Acquire Acquire = ServerStateNode_Root.Instance.Acquire;
+      ITSubjectEntryReadOnly<bool>[] Arrived = { Acquire.ATL.CanDoEP, Acquire.ATL.CanDoLDM, Acquire.FCS.CanDoFCS, Acquire.FCS.FCS_OblaVio.CanDoFCS, Acquire.FLIM.CanDoFLIM, Acquire.FRAP.CanDoFRAP,
+        Acquire.FRAP_XT.CanDoFRAP_XT, Acquire.FRET_AB.CanDoFRET_AB, Acquire.FRET_SE.CanDoFRET_SE, Acquire.GIST.CanDoGIST, Acquire.MatrixScreener.CanDoMatrixScreener,
+        Acquire.WellPlateScreening.CanDoWellPlateScreening, ServerStateNode_Root.Instance.Microtome.CanDoMicrotome };
+      string[] Entries = { "LDM", "FRAP", "FRAP_XT", "FRET_AB", "FRET_SE", "FCSPico", "FLIM", "GIST", "EFIC", "MatrixScreener", "EP" };
       MethodInfo Monitors = typeof(MainFrame).GetMethod("menuMonitor_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+      bool OneMonitor = m_App.Run(delegate() { return GUISubjectNode.Instance.IsOneMonitorSolution.Get(); });
       try
       {
         m_Server.SetValues(Offers, Array.ConvertAll(Offers, delegate(string Node) { return (object)true; }));
         m_App.Run(delegate() { CommonDataStructures.License.LicenseHelper.IsFreeVersion = false; Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty }); });
-        Assert.True(m_App.Pump(delegate() { SubjectManager.Update(); return WizardSteps.Entry("FCS").Enabled; }));
+        // FCS may be enabled already from an earlier test's node: the entries come with the change
+        m_App.Pump(delegate() { SubjectManager.Update(); return WizardSteps.Entry("FCS").Enabled && Array.TrueForAll(Entries, delegate(string Entry) { return MainMenu.Commands.Contains(WizardSteps.Entry(Entry)); }); });
         m_App.Run(delegate()
         {
+          Assert.True(WizardSteps.Entry("FCS").Enabled);
           Assert.True(MainMenu.ApplicationDropDownEnabled);
-          foreach (string Entry in new string[] { "LDM", "FRAP", "FRAP_XT", "FRET_AB", "FRET_SE", "FCSPico", "FLIM", "GIST", "EFIC", "MatrixScreener", "EP" })
+          foreach (string Entry in Entries)
           {
             Assert.True(MainMenu.Commands.Contains(WizardSteps.Entry(Entry)), Entry + " is not offered on " + ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get());
             Assert.False(WizardSteps.Entry(Entry).Enabled, Entry + " passed its licence");
@@ -82,9 +90,24 @@ namespace LASLife.Tests
       }
       finally
       {
+        // the program back as it was, the restored nodes arrived, before the next test begins
         m_Server.SetValue("Acquire/AcquisitionState", (int)EScanState.eScanIdle);
         m_Server.SetValues(Offers, Before);
-        m_App.Run(delegate() { CommonDataStructures.License.LicenseHelper.IsFreeVersion = true; Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty }); SubjectManager.Update(); });
+        m_App.Run(delegate()
+        {
+          CommonDataStructures.License.LicenseHelper.IsFreeVersion = true;
+          if (GUISubjectNode.Instance.IsOneMonitorSolution.Get() != OneMonitor)
+            Monitors.Invoke(MainFrame.Instance, new object[] { null, EventArgs.Empty });
+          SubjectManager.Update();
+        });
+        m_App.Pump(delegate()
+        {
+          SubjectManager.Update();
+          for (int i = 0; i < Arrived.Length; ++i)
+            if (Arrived[i].Value != Convert.ToBoolean(Before[i]))
+              return false;
+          return Acquire.ScanState.Value == (int)EScanState.eScanIdle;
+        });
       }
     }
 
