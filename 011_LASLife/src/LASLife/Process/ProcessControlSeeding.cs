@@ -134,7 +134,7 @@ namespace LASLife.Process
 
       // Force our single channel image to be shown; we are inside a ProcessControl... so we should not care about
       // any (standard) ViewerControl on the right.
-      m_ViewerSubject.ActiveChannels.Set(1);
+      m_ViewerSubject.ActiveChannels.Set(1u);
       m_ViewerSubject.ChannelCount.Set(1);
 
       SubjectManager.Update(m_Observer);
