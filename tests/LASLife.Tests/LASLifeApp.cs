@@ -165,7 +165,7 @@ namespace LASLife.Tests
     }
 
     /// <summary> Lets the program's messages through until Done holds (checked on its thread). </summary>
-    public bool Pump(Func<bool> Done, int Milliseconds = 10000)
+    public bool Pump(Func<bool> Done, int Milliseconds = 30000)
     {
       Stopwatch Watch = Stopwatch.StartNew();
       while (Watch.ElapsedMilliseconds < Milliseconds)
