@@ -20,7 +20,7 @@ namespace LASLife.Tests
   /// raised), the value reaches the server's node, and the panel shows what the server holds.
   /// </summary>
   [Collection("Application")]
-  public class AcquisitionTests
+  public partial class AcquisitionTests
   {
     private LASLifeApp m_App;
     private HWServer.ServerNodeTree m_Tree;
