@@ -1,7 +1,7 @@
 // Stands in for the application modes of the hardware server: the ATL commands that switch the
 // user-interface mode (live data mode, electrophysiology, the wizards, the matrix screener) and
-// the wizards' definition steps, the FCS wizard's FCS commands and the well plate screening's
-// enter and exit. The server answers each by changing its nodes, which the clients hear as value
+// the wizards' definition steps, the settings (sequences) of the current block, the FCS wizard's
+// FCS commands and the well plate screening's enter and exit. The server answers each by changing its nodes, which the clients hear as value
 // changes; a command it does not know changes nothing.
 using System;
 using System.Collections.Generic;
@@ -25,6 +25,11 @@ namespace HWServer
         private static readonly int[] m_FCSStepOfPage = { 0, 4, 1, 2, 3 };
 
         private ServerNodeTree m_Nodes;
+
+        /// <summary>
+        /// The settings of the current block: the folder node of each, by its SettingID.
+        /// </summary>
+        private SortedDictionary<uint, int> m_Settings = new SortedDictionary<uint, int>();
 
         /// <summary>
         /// The step node of each wizard, by the name its ATL_..._ActivateDefinitionStep carries.
@@ -67,6 +72,10 @@ namespace HWServer
             {
                 m_Nodes.SetValue("Acquire/ATL/ATLMode", (Attribute != 0) ? GIST_MODE : 0);
             }
+            else if (Name.StartsWith("ATL_Setting_", StringComparison.Ordinal))
+            {
+                Setting(Name, (uint)Number(Command, "SettingID"));
+            }
             else if (Step.Success && Step.Groups[1].Value == "FCS")
             {
                 SetFCSStep("Acquire/FCS/FCS_OblaVio/CurrentFCSStep", Number(Command, "Step"));
@@ -74,6 +83,41 @@ namespace HWServer
             else if (Step.Success && m_StepNodes.ContainsKey(Step.Groups[1].Value))
             {
                 m_Nodes.SetValue(m_StepNodes[Step.Groups[1].Value], Number(Command, "Step"));
+            }
+        }
+
+        /// <summary>
+        /// A setting command of the current block. Create adds a copy of the current setting's
+        /// nodes under the next SettingID and makes it current; Activate makes a setting current;
+        /// Delete removes a setting but not the last, and the first left becomes current when
+        /// the current one goes.
+        /// </summary>
+        private void Setting(string Name, uint SettingID)
+        {
+            const string CURRENT = "Acquire/ATL/CurrentSetting/SettingID";
+            if (m_Settings.Count == 0)
+            {
+                m_Settings.Add((uint)m_Nodes.GetValue("Acquire/ATL/CurrentBlock/SettingInfo/SettingID"), m_Nodes.NodeID("Acquire/ATL/CurrentBlock/SettingInfo"));
+            }
+            uint Current = (uint)m_Nodes.GetValue(CURRENT);
+            if (Name == "ATL_Setting_Create" && m_Settings.ContainsKey(Current))
+            {
+                uint NewID = new List<uint>(m_Settings.Keys)[m_Settings.Count - 1] + 1;
+                m_Settings.Add(NewID, m_Nodes.CopyFolder(m_Settings[Current], "SettingID", NewID));
+                m_Nodes.SetValue(CURRENT, NewID);
+            }
+            else if (Name == "ATL_Setting_Activate" && m_Settings.ContainsKey(SettingID))
+            {
+                m_Nodes.SetValue(CURRENT, SettingID);
+            }
+            else if (Name == "ATL_Setting_Delete" && m_Settings.ContainsKey(SettingID) && m_Settings.Count > 1)
+            {
+                m_Nodes.RemoveFolder(m_Settings[SettingID]);
+                m_Settings.Remove(SettingID);
+                if (SettingID == Current)
+                {
+                    m_Nodes.SetValue(CURRENT, new List<uint>(m_Settings.Keys)[0]);
+                }
             }
         }
 

@@ -352,6 +352,96 @@ namespace HWServer
         }
         #endregion
 
+        #region Dynamic children
+        /// <summary>
+        /// The ID of the node at Path (of equally named siblings, the first).
+        /// </summary>
+        public int NodeID(string Path)
+        {
+            lock (this)
+            {
+                return m_IDsByPath[Path];
+            }
+        }
+
+        /// <summary>
+        /// Adds a copy of the folder FolderID, with all below it, as the last child of its parent;
+        /// the copy's leaf Leaf takes Value. The clients hear of the new nodes through OnNewNodes.
+        /// Gives the copy's ID.
+        /// </summary>
+        public int CopyFolder(int FolderID, string Leaf, object Value)
+        {
+            List<int> Added = new List<int>();
+            lock (this)
+            {
+                ServerNodeEntry Folder = Find(FolderID);
+                AddCopy(Folder, Folder.ParentID, Added);
+                foreach (int ID in m_Nodes[Added[0]].ChildIDs)
+                {
+                    if (m_Nodes[ID].Name == Leaf)
+                    {
+                        m_Nodes[ID].Value = ConvertTo(m_Nodes[ID], Value);
+                    }
+                }
+            }
+            m_Server.RaiseNodes(Added.ToArray(), true);
+            return Added[0];
+        }
+
+        private void AddCopy(ServerNodeEntry Node, int ParentID, List<int> Added)
+        {
+            ServerNodeEntry NewNode = new ServerNodeEntry();
+            NewNode.ID = 1;
+            foreach (int ID in m_Nodes.Keys)
+            {
+                NewNode.ID = Math.Max(NewNode.ID, ID + 1);
+            }
+            NewNode.Name = Node.Name;
+            NewNode.ParentID = ParentID;
+            NewNode.Access = Node.Access;
+            NewNode.Value = Copy(Node.Value);
+            NewNode.Path = Node.Path;
+            m_Nodes.Add(NewNode.ID, NewNode);
+            m_Nodes[ParentID].ChildIDs.Add(NewNode.ID);
+            Added.Add(NewNode.ID);
+            foreach (int ID in Node.ChildIDs)
+            {
+                AddCopy(m_Nodes[ID], NewNode.ID, Added);
+            }
+        }
+
+        /// <summary>
+        /// Removes the folder FolderID with all below it; the clients hear of it through
+        /// OnRemoveNodes.
+        /// </summary>
+        public void RemoveFolder(int FolderID)
+        {
+            List<int> Removed = new List<int>();
+            lock (this)
+            {
+                ServerNodeEntry Folder = Find(FolderID);
+                m_Nodes[Folder.ParentID].ChildIDs.Remove(FolderID);
+                RemoveNode(Folder, Removed);
+            }
+            m_Server.RaiseNodes(Removed.ToArray(), false);
+        }
+
+        private void RemoveNode(ServerNodeEntry Node, List<int> Removed)
+        {
+            foreach (int ID in Node.ChildIDs)
+            {
+                RemoveNode(m_Nodes[ID], Removed);
+            }
+            m_Nodes.Remove(Node.ID);
+            int PathID;
+            if (m_IDsByPath.TryGetValue(Node.Path, out PathID) && PathID == Node.ID)
+            {
+                m_IDsByPath.Remove(Node.Path);
+            }
+            Removed.Add(Node.ID);
+        }
+        #endregion
+
         #region Helpers
         private ServerNodeEntry Find(int NodeID)
         {
