@@ -223,7 +223,9 @@ namespace HWServer
                 }
             }
             Array Offered = (List != null) ? List.Value as Array : null;
-            if (Offered != null && Offered.Length > 0 && !Offers(Offered, Value))
+            // A scanner that can do free speeds takes any speed of its range, not only those of its list.
+            bool FreeSpeed = (Node.Path == "Confocal/ScanningParameter/Speed") && (bool)FindPath("Confocal/ScanningParameter/CanDoFreeSpeeds").Value;
+            if (Offered != null && Offered.Length > 0 && !FreeSpeed && !Offers(Offered, Value))
             {
                 return Node.Value;
             }
