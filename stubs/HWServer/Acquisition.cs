@@ -1,9 +1,9 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source) and what the server works out from the settings a
-// client changes (the z stack's steps, the time series' interval and duration, the stage's
-// marked points, the camera's exposure, the ROI and bleach point scans the hardware can do). The
-// server answers each by changing its nodes, which the clients hear as value changes; a command
-// it does not know changes nothing.
+// client changes (the z stack's steps, the λ scan's range and steps, the time series' interval
+// and duration, the stage's marked points, the camera's exposure, the ROI and bleach point scans
+// the hardware can do). The server answers each by changing its nodes, which the clients hear as
+// value changes; a command it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -148,6 +148,27 @@ namespace HWServer
                     Step = Volume / (Sections - 1);
                 }
                 m_Nodes.SetValues(new string[] { ZStack + "SectionsCount", ZStack + "StepSize" }, new object[] { Sections, Step });
+            }
+            const string Lambda = "Confocal/LambdaDefinition/";
+            if (Paths.Contains(Lambda + "LeftBegin") || Paths.Contains(Lambda + "RightEnd") || Paths.Contains(Lambda + "StepCount") || Paths.Contains(Lambda + "LambdaStepSize"))
+            {
+                // The λ scan's band moves within the detectors' spectrum; between begin and end
+                // it keeps the step size that was set (more or fewer steps), else its number of
+                // steps (the step size follows).
+                double Begin = Math.Max((double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumBegin"), (double)m_Nodes.GetValue(Lambda + "LeftBegin"));
+                double End = Math.Min((double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumEnd"), (double)m_Nodes.GetValue(Lambda + "RightEnd"));
+                double Step = (double)m_Nodes.GetValue(Lambda + "LambdaStepSize");
+                int Steps = Math.Max(2, (int)m_Nodes.GetValue(Lambda + "StepCount"));
+                if (Paths.Contains(Lambda + "LambdaStepSize") && Step > 0)
+                {
+                    Steps = (int)Math.Floor(Math.Abs(End - Begin) / Step + 1e-9) + 1;
+                }
+                else
+                {
+                    Step = Math.Abs(End - Begin) / (Steps - 1);
+                }
+                m_Nodes.SetValues(new string[] { Lambda + "LeftBegin", Lambda + "RightEnd", Lambda + "StepCount", Lambda + "LambdaStepSize" },
+                                  new object[] { Begin, End, Steps, Step });
             }
             if (Paths.Contains("Confocal/HWParameter/Pinhole"))
             {

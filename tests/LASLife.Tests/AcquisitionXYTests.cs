@@ -116,5 +116,56 @@ namespace LASLife.Tests
       });
       Assert.Equal(new[] { "Sorry, this is not a valid number.", "Sorry, this is not a valid number." }, m_App.Messages);
     }
+
+    /// <summary>
+    /// A4 λ scan: the scan mode xyλ reaches the server; the λ panel's end, begin and number of
+    /// steps reach the server, which holds the end within the detectors' spectrum
+    /// (400-800 nm) and works out the step size; the panel shows both.
+    /// </summary>
+    [Fact]
+    public void LambdaScanSetsItsRangeAndStepsAndShowsTheServersStepSize()
+    {
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      ModuleLambdaScan Lambda = m_App.Run(() => Field<ModuleLambdaScan>(AcquisitionPage, "m_ModuleLambdaScan"));
+      try
+      {
+        m_App.Run(() => Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyλ"));
+        Answered(() => (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get() == "xyλ");
+        m_App.Run(delegate()
+        {
+          Submit(Field<Control>(Lambda, "m_TextBoxEnd"), "900");
+          Submit(Field<Control>(Lambda, "m_TextBoxBegin"), "500");
+          Submit(Field<Control>(Lambda, "m_TextBoxSteps"), "16");
+        });
+        Answered(() => Field<Control>(Lambda, "m_TextBoxLambdaSteps").Text == "20");
+
+        Assert.Equal(500.0, m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin"));
+        Assert.Equal(800.0, m_Tree.GetValue("Confocal/LambdaDefinition/RightEnd"));
+        Assert.Equal(16, m_Tree.GetValue("Confocal/LambdaDefinition/StepCount"));
+        Assert.Equal(20.0, m_Tree.GetValue("Confocal/LambdaDefinition/LambdaStepSize"));
+        Assert.Equal("800", m_App.Run(() => Field<Control>(Lambda, "m_TextBoxEnd").Text));
+      }
+      finally
+      {
+        m_App.Run(() => Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyz"));
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// A λ begin that is not below the end gives the λ panel's message, and the server keeps its
+    /// begin.
+    /// </summary>
+    [Fact]
+    public void LambdaScanRefusesABeginBeyondItsEnd()
+    {
+      ModuleLambdaScan Lambda = m_App.Run(() => Field<ModuleLambdaScan>(AcquisitionPage, "m_ModuleLambdaScan"));
+      object Begin = m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin");
+      m_App.Messages.Clear();
+      m_App.Run(() => Submit(Field<Control>(Lambda, "m_TextBoxBegin"), "850"));
+      Assert.Contains("Begin value must be lower than end value.", m_App.Messages);
+      Assert.True(ServerInterface.Flush(5000));
+      Assert.Equal(Begin, m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin"));
+    }
   }
 }
