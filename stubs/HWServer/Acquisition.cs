@@ -1,9 +1,10 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
-// acquisition panels (scan mode, data source) and what the server works out from the settings a
-// client changes (the z stack's steps, the λ scan's range and steps, the time series' interval
-// and duration, the stage's marked points, the camera's exposure, the ROI and bleach point scans
-// the hardware can do). The server answers each by changing its nodes, which the clients hear as
-// value changes; a command it does not know changes nothing.
+// acquisition panels (scan mode, data source), the beam-park calibration, and what the server
+// works out from the settings a client changes (the z stack's steps, the λ scan's range and
+// steps, the time series' interval and duration, the stage's marked points, the camera's
+// exposure, the ROI and bleach point scans the hardware can do). The server answers each by
+// changing its nodes, which the clients hear as value changes; a command it does not know
+// changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +23,7 @@ namespace HWServer
         private const double AIRY = 111.5e-6;
 
         private ServerNodeTree m_Nodes;
+        private bool m_bBleachPointCalibration = false;
         #endregion
 
         public Acquisition(ServerNodeTree Nodes)
@@ -54,6 +56,18 @@ namespace HWServer
                 {
                     m_Nodes.SetValue("Acquire/ActiveDataSource/CurrentType", Source);
                 }
+                return true;
+            }
+            if (Command.Name == "Scanner" && Name == "ActivateBleachPointCalibration")
+            {
+                m_bBleachPointCalibration = (Number(Command, "Activate") != 0);
+                return true;
+            }
+            if (Command.Name == "FCS" && Name == "StartCalibration")
+            {
+                // The beam is parked on the bleach point and bleaches it; the calibration is done
+                // only while the bleach point calibration is switched on.
+                m_Nodes.SetValue("Acquire/FCS/IsCalibrateFinished", m_bBleachPointCalibration);
                 return true;
             }
             return false;

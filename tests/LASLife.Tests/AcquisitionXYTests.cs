@@ -167,5 +167,71 @@ namespace LASLife.Tests
       Assert.True(ServerInterface.Flush(5000));
       Assert.Equal(Begin, m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin"));
     }
+
+    /// <summary>
+    /// A9 beam-park calibration, opened by the bleach panel's Calibration button: the dialog
+    /// puts its bleach point into the beam-park set and asks the server to prepare; Calibrate
+    /// stays off while the server is idle (in the full start no scan passes the acquisition
+    /// licence) and comes on while it scans; the calibration goes to the server, which bleaches
+    /// the point while the dialog has the bleach point calibration on and reports it finished;
+    /// Set Calibration sends the offset of the crosshair from the point, and the dialog, closed,
+    /// asks the server to restore its settings.
+    /// </summary>
+    [Fact]
+    public void BeamParkCalibrationIsDoneByTheServerAndItsOffsetsStored()
+    {
+      ModuleBleach Bleach = m_App.Run(() => Field<ModuleBleach>(AcquisitionPage, "m_ModuleBleach"));
+      LASLife.FCSWizard.BeamParkCalibrationDialog Dialog = null;
+      CommonDataStructures.ROIs.ROISet Points = m_App.Run(() => CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(CommonDataStructures.ROIs.ROIRepository.ROISetID_FCSBeamparkROIScan));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Call(Bleach, "m_ButtonCalibrate_Click", null, EventArgs.Empty);
+          Dialog = Field<LASLife.FCSWizard.BeamParkCalibrationDialog>(Bleach, "m_CalibrationDialog");
+        });
+        Answered(() => Points.Count == 1 && ServerStateNode_Root.Instance.Acquire.FCS.PrepareSettings.Value);
+        Assert.Equal(TaldeVel.EROIType.eROI_BLPoint, m_App.Run(() => ((CommonDataStructures.ROIs.ROI)Points[0]).ROIType));
+        Assert.True((bool)m_Tree.GetValue("Acquire/FCS/PrepareSettings"));
+        Control Calibrate = m_App.Run(() => Field<Control>(Dialog, "lmsStateInfoControlCalibrate"));
+        Assert.False(m_App.Run(() => Calibrate.Enabled));
+
+        m_Tree.SetValue("Acquire/AcquisitionState", (int)BRABETIX.EScanState.eScanContinuous);
+        Assert.True(m_App.Pump(() => Calibrate.Enabled));
+        m_App.Run(() => Call(Dialog, "lmsStateInfoControlCalibrate_Click", null, EventArgs.Empty));
+        Answered(() => Field<bool>(Dialog, "m_bIsCalibrateDone"));
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.False((bool)m_Tree.GetValue("Acquire/FCS/IsCalibrateFinished"));
+
+        // the dialog's capture of the bleached point has ended; the server scans again, and the
+        // crosshair is put 16 pixels right of the point
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)BRABETIX.EScanState.eScanIdle));
+        m_Tree.SetValue("Acquire/AcquisitionState", (int)BRABETIX.EScanState.eScanContinuous);
+        Control SetCalibration = m_App.Run(() => Field<Control>(Dialog, "lmsButtonSetCalib"));
+        Assert.True(m_App.Pump(() => SetCalibration.Enabled));
+        m_App.Run(delegate()
+        {
+          LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.CrosshairPosition.Set(new System.Drawing.Point(272, 256));
+          Call(Dialog, "lmsButtonSetCalib_Click", null, EventArgs.Empty);
+        });
+        Assert.True(m_App.Pump(() => Dialog.IsDisposed));
+        Assert.True(ServerInterface.Flush(5000));
+        // 16 of the image's 512 pixels
+        Assert.Equal(-0.03125, m_Tree.GetValue("Acquire/FCS/CorrectionOffsetX"));
+        Assert.Equal(0.0, m_Tree.GetValue("Acquire/FCS/CorrectionOffsetY"));
+        Assert.True((bool)m_Tree.GetValue("Acquire/FCS/RestoreSettings"));
+        Assert.False((bool)m_Tree.GetValue("Acquire/FCS/PrepareSettings"));
+      }
+      finally
+      {
+        m_Tree.SetValue("Acquire/AcquisitionState", (int)BRABETIX.EScanState.eScanIdle);
+        m_App.Run(delegate()
+        {
+          if (Dialog != null && !Dialog.IsDisposed)
+            Dialog.Close();
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
   }
 }
