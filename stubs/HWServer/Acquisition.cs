@@ -46,6 +46,11 @@ namespace HWServer
                 }
                 return true;
             }
+            if (Command.Name == "Scanner" && Name.Contains("IntensityCompensation"))
+            {
+                Compensation(Name, Number(Command, "ZPosition"), Number(Command, "WithAotfAndPMTSetting") == 1);
+                return true;
+            }
             if (Command.Name == "Scanner" && Name == "SwitchActiveDataSource")
             {
                 // The camera needs a camera, the other sources the confocal scanner.
@@ -167,6 +172,80 @@ namespace HWServer
         {
             m_Nodes.SetValues(new string[] { "Stage/PositionList", "Stage/PositionNameList", "Stage/PointListSize", "Stage/SelectedPosition", "Stage/MarkPosition", "Stage/ClearAllPoints" },
                               new object[] { Points.ToArray(), Names.ToArray(), Names.Count, Names.Count - 1, false, false });
+        }
+        #endregion
+
+        #region Z compensation
+        /// <summary>
+        /// An interpolation point of the stack intensity compensation: its z (nm) and the AOTF and
+        /// detector settings kept with it (node paths and values).
+        /// </summary>
+        private class CompensationPoint
+        {
+            public int ZPosition;
+            public List<string> Paths;
+            public List<object> Values;
+        }
+
+        /// <summary>
+        /// The points by the ID of their node.
+        /// </summary>
+        private Dictionary<int, CompensationPoint> m_CompensationPoints = new Dictionary<int, CompensationPoint>();
+
+        /// <summary>
+        /// A point is added at the focus position, with the AOTF and detector settings of that
+        /// moment (a point at the same z takes them); the points at ZPosition (nm), or all, are
+        /// removed; the focus is moved to a point's z and, WithSettings, its settings are set
+        /// again. A stand without compensation takes none of these.
+        /// </summary>
+        private void Compensation(string Name, int ZPosition, bool bWithSettings)
+        {
+            const string NODE = "Confocal/StackIntensityCompensation";
+            if (!(bool)m_Nodes.GetValue(NODE + "/CanDo"))
+            {
+                return;
+            }
+            bool bAdd = (Name == "AddIntensityCompensationInterpolationPoint");
+            bool bActivate = (Name == "ActivateIntensityCompensationPositions");
+            if (bAdd)
+            {
+                ZPosition = (int)Math.Round((double)m_Nodes.GetValue("Acquire/ZPosition") * 1e9);
+            }
+            CompensationPoint Added = null;
+            foreach (KeyValuePair<int, CompensationPoint> Point in new Dictionary<int, CompensationPoint>(m_CompensationPoints))
+            {
+                bool bAt = (Point.Value.ZPosition == ZPosition);
+                if (bAt && bAdd)
+                {
+                    Added = Point.Value;
+                }
+                else if (Name == "RemoveAllIntensityCompensationInterpolationPoints" || (bAt && !bActivate))
+                {
+                    m_CompensationPoints.Remove(Point.Key);
+                    m_Nodes.RemoveFolder(Point.Key);
+                }
+                else if (bAt && bActivate)
+                {
+                    m_Nodes.SetValue("Acquire/ZPosition", ZPosition * 1e-9);
+                    if (bWithSettings)
+                    {
+                        m_Nodes.SetValues(Point.Value.Paths.ToArray(), Point.Value.Values.ToArray());
+                    }
+                }
+            }
+            if (bAdd && Added == null)
+            {
+                Added = new CompensationPoint();
+                Added.ZPosition = ZPosition;
+                string PosName = (ZPosition / 1000.0).ToString("0.000", CultureInfo.InvariantCulture) + " µm";
+                m_CompensationPoints.Add(m_Nodes.AddFolder(NODE, "StackIntensityCompensationPoint", new string[] { "PosName", "ZPosition" }, new object[] { PosName, ZPosition }), Added);
+            }
+            if (bAdd)
+            {
+                Added.Paths = m_Nodes.WritableLeaves("Confocal/AOTFList");
+                Added.Paths.AddRange(m_Nodes.WritableLeaves("Confocal/DetectorList"));
+                Added.Values = Added.Paths.ConvertAll(delegate(string Path) { return m_Nodes.GetValue(Path); });
+            }
         }
         #endregion
 

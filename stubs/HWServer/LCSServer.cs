@@ -348,6 +348,34 @@ namespace HWServer
             }
         }
 
+        /// <summary>
+        /// Nodes the server added (bNew) or removed, by ID.
+        /// </summary>
+        internal void RaiseNodes(bool bNew, int[] IDs)
+        {
+            foreach (_ITCSEvents Sink in m_ConnectionPoint.Sinks)
+            {
+                Array SinkIDs = (Array)IDs.Clone();
+                if (bNew)
+                {
+                    Sink.OnNewNodes(ref SinkIDs);
+                }
+                else
+                {
+                    Sink.OnRemoveNodes(ref SinkIDs);
+                }
+            }
+            Array HandlerIDs = (Array)IDs.Clone();
+            if (bNew && OnNewNodes != null)
+            {
+                OnNewNodes(ref HandlerIDs);
+            }
+            else if (!bNew && OnRemoveNodes != null)
+            {
+                OnRemoveNodes(ref HandlerIDs);
+            }
+        }
+
         internal void RaiseScanState(EScanState ScanState)
         {
             foreach (_ITCSEvents Sink in m_ConnectionPoint.Sinks)

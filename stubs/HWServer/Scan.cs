@@ -21,6 +21,7 @@ namespace HWServer
         private ServerNodeTree m_Nodes;
         private Thread m_Thread;
         private volatile bool m_bStop;
+        private volatile bool m_bPause;
         private int m_ImageCount = 0;
         #endregion
 
@@ -48,6 +49,11 @@ namespace HWServer
                     break;
                 case "StopAcquiring":
                     Stop();
+                    break;
+                case "ToggleInSeriesPause":
+                    // A pause is requested only while the series can take one; a requested or
+                    // running pause is ended.
+                    m_bPause = !m_bPause && (bool)m_Nodes.GetValue("Acquire/CanDoActivateInSeriesPause");
                     break;
             }
         }
@@ -92,8 +98,10 @@ namespace HWServer
 
                 // A frame takes as long as its lines at the scan speed (lines per second).
                 int FrameTime = (int)(1000.0 * Height / Math.Max(1, Speed));
+                m_Nodes.SetValue("Acquire/CanDoActivateInSeriesPause", Frames > 1);
                 for (uint Frame = 0; !m_bStop && (Mode == EScanState.eScanContinuous || Frame < Frames); ++Frame)
                 {
+                    InSeriesPause(Mode, Frame, FrameTime);
                     Thread.Sleep(FrameTime);
                     uint Slot = (Mode == EScanState.eScanContinuous) ? 0 : Frame;
                     Fill(Image, Width, Height, Bits, Slot, Frame, Zoom);
@@ -109,9 +117,39 @@ namespace HWServer
                 m_Server.SetLastError(ex.Message);
                 m_Server.RaiseSyncServerEvent("<ServerError Command=\"AcquireControl\" Text=\"" + System.Security.SecurityElement.Escape(ex.Message) + "\"/>");
             }
+            m_bPause = false;
+            m_Nodes.SetValues(new string[] { "Acquire/CanDoActivateInSeriesPause", "Acquire/IsInSeriesPauseActive", "Acquire/IsInSeriesPauseAutoResumeRunning" }, new object[] { false, false, false });
             m_Nodes.SetValues(new string[] { "Acquire/AcquisitionState", "Acquire/AcquisitionFinishedCounter" },
                               new object[] { (int)EScanState.eScanIdle, (uint)m_Nodes.GetValue("Acquire/AcquisitionFinishedCounter") + 1 });
             m_Server.RaiseScanState(EScanState.eScanIdle);
+        }
+
+        /// <summary>
+        /// Before each time point of a series: a pause requested during the time point before
+        /// begins now (IsInSeriesPauseActive) and lasts until the client toggles it off or, when
+        /// the pause resumes by itself (InScanPauseResumeMode 1), until this time point is due
+        /// (IsInSeriesPauseAutoResumeRunning). The time point after this one is due an interval
+        /// (at least a frame) later: NextPointOfTime, as a file time.
+        /// </summary>
+        private void InSeriesPause(EScanState Mode, uint Frame, int FrameTime)
+        {
+            if (Mode != EScanState.eScanSeries)
+            {
+                return;
+            }
+            if (Frame > 0 && m_bPause)
+            {
+                DateTime Due = DateTime.FromFileTime((long)(ulong)m_Nodes.GetValue("Acquire/NextPointOfTime"));
+                m_Nodes.SetValues(new string[] { "Acquire/IsInSeriesPauseActive", "Acquire/IsInSeriesPauseAutoResumeRunning" }, new object[] { true, false });
+                while (m_bPause && !m_bStop && ((int)m_Nodes.GetValue("Acquire/InScanPauseResumeMode") == 0 || DateTime.Now < Due))
+                {
+                    Thread.Sleep(20);
+                }
+                m_Nodes.SetValues(new string[] { "Acquire/IsInSeriesPauseActive", "Acquire/IsInSeriesPauseAutoResumeRunning" }, new object[] { false, m_bPause && !m_bStop });
+                m_bPause = false;
+            }
+            double Interval = Math.Max(FrameTime, 1000 * (double)m_Nodes.GetValue("Acquire/AcquireTStackInfo/DelayTime"));
+            m_Nodes.SetValue("Acquire/NextPointOfTime", (ulong)DateTime.Now.AddMilliseconds(Interval).ToFileTime());
         }
 
         /// <summary>

@@ -42,6 +42,7 @@ namespace HWServer
         private Dictionary<string, int> m_IDsByPath = new Dictionary<string, int>();
         private LCSServer m_Server;
         private int m_SyncCookie = -1;
+        private int m_NextID = 0;
         #endregion
 
         /// <summary>
@@ -349,6 +350,64 @@ namespace HWServer
                 }
             }
             return Paths;
+        }
+        #endregion
+
+        #region Dynamic nodes
+        /// <summary>
+        /// Adds a folder Name below the folder at ParentPath, holding the read-only leaves
+        /// LeafNames with Values, and tells the clients of it (OnNewNodes); gives the folder's ID.
+        /// IDs are never used twice; the new nodes have no path of their own.
+        /// </summary>
+        public int AddFolder(string ParentPath, string Name, string[] LeafNames, object[] Values)
+        {
+            int FolderID;
+            lock (this)
+            {
+                FolderID = NewEntry(m_IDsByPath[ParentPath], Name, null);
+                for (int i = 0; i < LeafNames.Length; ++i)
+                {
+                    NewEntry(FolderID, LeafNames[i], Values[i]);
+                }
+            }
+            m_Server.RaiseNodes(true, new int[] { FolderID });
+            return FolderID;
+        }
+
+        /// <summary>
+        /// Removes a folder that AddFolder added, with its leaves, and tells the clients of it
+        /// (OnRemoveNodes), the leaves first.
+        /// </summary>
+        public void RemoveFolder(int FolderID)
+        {
+            List<int> Removed;
+            lock (this)
+            {
+                ServerNodeEntry Folder = Find(FolderID);
+                Removed = new List<int>(Folder.ChildIDs);
+                Removed.Add(FolderID);
+                m_Nodes[Folder.ParentID].ChildIDs.Remove(FolderID);
+                foreach (int ID in Removed)
+                {
+                    m_Nodes.Remove(ID);
+                }
+            }
+            m_Server.RaiseNodes(false, Removed.ToArray());
+        }
+
+        private int NewEntry(int ParentID, string Name, object Value)
+        {
+            ServerNodeEntry Node = new ServerNodeEntry();
+            Node.ID = m_NextID = Math.Max(m_NextID, m_Nodes.Count + 1);
+            ++m_NextID;
+            Node.Name = Name;
+            Node.ParentID = ParentID;
+            Node.Access = (Value == null) ? EServerNodeUIAccess.eServerNodeUIReadWrite : EServerNodeUIAccess.eServerNodeUIReadOnly;
+            Node.Value = Value;
+            Node.Path = "";
+            m_Nodes.Add(Node.ID, Node);
+            m_Nodes[ParentID].ChildIDs.Add(Node.ID);
+            return Node.ID;
         }
         #endregion
 
