@@ -29,8 +29,8 @@ namespace LASLife.Tests
     /// <summary>
     /// A5 (Z compensation): a point added at the focus position (120 µm) is kept by the server and
     /// listed as the server names it; with the focus moved away, Move To takes it back to the
-    /// point; the method chosen (Linear) is the server's; Remove All empties the server's points
-    /// and the list.
+    /// point; the method chosen (Linear) is the server's, and the panel opened again shows it and
+    /// the point; Remove All empties the server's points and the list.
     /// </summary>
     [Fact]
     public void ZCompensationKeepsItsPointsAndMethodInTheServer()
@@ -67,7 +67,15 @@ namespace LASLife.Tests
 
         m_App.Run(() => Control.ralvonoComboBox1.SelectedIndex = Control.ralvonoComboBox1.Items.IndexOf("Linear"));
         Answered(() => (int)m_Tree.GetValue("Confocal/StackIntensityCompensation/CurrentMode") == 1);
+        m_App.Run(delegate()
+        {
+          GUISubject.GUISubjectNode.Instance.ZCompensationDialogVisible.Value = false;
+          SoftwarePatterns.SubjectManager.Update();
+        });
+        Compensation = OpenZCompensation(Z);
+        Control = m_App.Run(() => Field<ZCompensationControl>(Compensation, "m_Control"));
         Assert.Equal("Linear", m_App.Run(() => Control.ralvonoComboBox1.Text));
+        Assert.Equal("120.000 µm", m_App.Run(() => Control.ralvonoCheckedListBoxPoints.Items[0]));
 
         m_App.Run(() => Call(Compensation, "lmsButtonRemoveAll_Click", null, EventArgs.Empty));
         Answered(() => Control.ralvonoCheckedListBoxPoints.Items.Count == 0);
