@@ -42,6 +42,7 @@ namespace HWServer
         private Dictionary<string, int> m_IDsByPath = new Dictionary<string, int>();
         private LCSServer m_Server;
         private int m_SyncCookie = -1;
+        private int m_NextID = 0;
         #endregion
 
         /// <summary>
@@ -393,11 +394,7 @@ namespace HWServer
         private void AddCopy(ServerNodeEntry Node, int ParentID, List<int> Added)
         {
             ServerNodeEntry NewNode = new ServerNodeEntry();
-            NewNode.ID = 1;
-            foreach (int ID in m_Nodes.Keys)
-            {
-                NewNode.ID = Math.Max(NewNode.ID, ID + 1);
-            }
+            NewNode.ID = NewID();
             NewNode.Name = Node.Name;
             NewNode.ParentID = ParentID;
             NewNode.Access = Node.Access;
@@ -410,6 +407,26 @@ namespace HWServer
             {
                 AddCopy(m_Nodes[ID], NewNode.ID, Added);
             }
+        }
+
+        /// <summary>
+        /// Adds a folder Name below the folder at ParentPath, holding the read-only leaves
+        /// LeafNames with Values, and tells the clients of it (OnNewNodes); gives the folder's ID.
+        /// IDs are never used twice; the new nodes have no path of their own.
+        /// </summary>
+        public int AddFolder(string ParentPath, string Name, string[] LeafNames, object[] Values)
+        {
+            int FolderID;
+            lock (this)
+            {
+                FolderID = NewEntry(m_IDsByPath[ParentPath], Name, null);
+                for (int i = 0; i < LeafNames.Length; ++i)
+                {
+                    NewEntry(FolderID, LeafNames[i], Values[i]);
+                }
+            }
+            m_Server.RaiseNodes(new int[] { FolderID }, true);
+            return FolderID;
         }
 
         /// <summary>
@@ -441,6 +458,32 @@ namespace HWServer
                 m_IDsByPath.Remove(Node.Path);
             }
             Removed.Add(Node.ID);
+        }
+
+        private int NewEntry(int ParentID, string Name, object Value)
+        {
+            ServerNodeEntry Node = new ServerNodeEntry();
+            Node.ID = NewID();
+            Node.Name = Name;
+            Node.ParentID = ParentID;
+            Node.Access = (Value == null) ? EServerNodeUIAccess.eServerNodeUIReadWrite : EServerNodeUIAccess.eServerNodeUIReadOnly;
+            Node.Value = Value;
+            Node.Path = "";
+            m_Nodes.Add(Node.ID, Node);
+            m_Nodes[ParentID].ChildIDs.Add(Node.ID);
+            return Node.ID;
+        }
+
+        /// <summary>
+        /// An ID no node has had.
+        /// </summary>
+        private int NewID()
+        {
+            foreach (int ID in m_Nodes.Keys)
+            {
+                m_NextID = Math.Max(m_NextID, ID + 1);
+            }
+            return m_NextID++;
         }
         #endregion
 
