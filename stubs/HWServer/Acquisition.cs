@@ -1,9 +1,9 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
-// acquisition panels (scan mode, data source) and what the server works out from the settings a
-// client changes (the z stack's steps, the time series' interval and duration, the stage's
-// marked points, the camera's exposure, the ROI and bleach point scans the hardware can do). The
-// server answers each by changing its nodes, which the clients hear as value changes; a command
-// it does not know changes nothing.
+// acquisition panels (scan mode, data source, the shading reference's position) and what the
+// server works out from the settings a client changes (the z stack's steps, the time series'
+// interval and duration, the stage's marked points, the camera's exposure and binning, the ROI
+// and bleach point scans the hardware can do). The server answers each by changing its nodes,
+// which the clients hear as value changes; a command it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -21,7 +21,17 @@ namespace HWServer
         private const double FIELD = 775e-6;
         private const double AIRY = 111.5e-6;
 
+        /// <summary>
+        /// The pixels of the camera's chip, in x and y.
+        /// </summary>
+        private const uint CHIP = 512;
+
         private ServerNodeTree m_Nodes;
+
+        /// <summary>
+        /// The stage's x and y and the focus kept for the shading reference (null before).
+        /// </summary>
+        private object[] m_ShadingPosition;
         #endregion
 
         public Acquisition(ServerNodeTree Nodes)
@@ -53,6 +63,21 @@ namespace HWServer
                 if ((bool)m_Nodes.GetValue(Source == 1 ? "Camera/CanDoCamera" : "Confocal/CanDoConfocal"))
                 {
                     m_Nodes.SetValue("Acquire/ActiveDataSource/CurrentType", Source);
+                }
+                return true;
+            }
+            if (Command.Name == "SettingsManagement" && (Name == "StoreOSCposition" || Name == "RestoreOSCposition"))
+            {
+                // The shading reference is taken beside the sample: the position is kept before
+                // and driven back to after.
+                string[] Position = { "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" };
+                if (Name == "StoreOSCposition")
+                {
+                    m_ShadingPosition = Array.ConvertAll<string, object>(Position, m_Nodes.GetValue);
+                }
+                else if (m_ShadingPosition != null)
+                {
+                    m_Nodes.SetValues(Position, m_ShadingPosition);
                 }
                 return true;
             }
@@ -113,6 +138,13 @@ namespace HWServer
                     Index = (Math.Abs(Times[i] - Exposure) < Math.Abs(Times[Index] - Exposure)) ? i : Index;
                 }
                 m_Nodes.SetValues(new string[] { Channel + "ExposureTime", Channel + "ExposureTimeIndex" }, new object[] { Exposure, Index });
+            }
+            const string Format = "Camera/CameraFormat/";
+            if (Paths.Contains(Format + "Binning"))
+            {
+                // The chip is read out in blocks of the binning's side: the image has fewer pixels.
+                uint Size = CHIP / (uint)Math.Max(1, (int)m_Nodes.GetValue(Format + "Binning"));
+                m_Nodes.SetValues(new string[] { Format + "ImageSizeX", Format + "ImageSizeY" }, new object[] { Size, Size });
             }
             const string Time = "Acquire/AcquireTStackInfo/";
             if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Time); }))

@@ -431,10 +431,10 @@ namespace LASLife.Modules
         private void m_ToolBar_ButtonClick(object sender, System.EventArgs e)
         {
             // The cast assumes the toolbar always raises ToolBarBtnClickEventArgs. Buttons are
-            // told apart only by their position, so reordering the toolbar changes what each index
-            // does.
+            // told apart by their Tag, numbered as CreateToolBarButtons adds them: the tool bar
+            // renumbers its buttons by position once the RFC button is removed.
             LMSToolBar.ToolBarBtnClickEventArgs smpEvent = (LMSToolBar.ToolBarBtnClickEventArgs)e;
-            int nButton = smpEvent.Button.Index;
+            int nButton = Array.IndexOf(new object[] { "AutoExposure", "SameExposure", "Histogram", "RFC", "More", "RGB", "ShadingCorrection" }, smpEvent.Button.Tag);
 
             if (nButton == 0)	// AutoExposure
             {

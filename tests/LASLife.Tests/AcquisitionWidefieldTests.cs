@@ -1,0 +1,186 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using BRABETIX;
+using HWServerConnection;
+using LASAF.Controls.IlluminationWFControls;
+using LASAF.Modules.ShadingCorrectionSetup;
+using LASLife.Modules;
+using LASLife.TabPages;
+using VelmeTro.GUI;
+using VelmeTro.SubControls;
+using Xunit;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// A11: the widefield camera's panels on the camera system (Service, System, Camera), over the
+  /// Machine's camera of the hardware-server stand-in.
+  /// </summary>
+  public partial class AcquisitionTests
+  {
+    private const string CameraChannel = "Camera/CameraChannelList/CameraChannel/";
+
+    /// <summary>
+    /// Runs Test on the camera's acquisition page of the widefield system; the system is
+    /// switched back to the confocal afterwards.
+    /// </summary>
+    private void OnWidefield(Action<TabPageAcquisitionWF> Test)
+    {
+      TabControlAcquire Tabs = m_App.Run(() => Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"));
+      try
+      {
+        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemWidefield"), EventArgs.Empty));
+        Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(Tabs.TabPageAcquisitionWF)));
+        Test(m_App.Run(() => Tabs.TabPageAcquisitionWF));
+      }
+      finally
+      {
+        m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemConfocal"), EventArgs.Empty));
+        Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(AcquisitionPage)));
+      }
+    }
+
+    /// <summary>
+    /// A11 (camera): binning 2 x 2 chosen in the camera panel is taken by the camera, whose image
+    /// then has 256 x 256 pixels, as the panel's title shows; a gain of 12 typed in is held at
+    /// the camera's highest (10), in the server and in the panel; a gain that is no number gives
+    /// the panel's message and leaves the camera's gain.
+    /// </summary>
+    [Fact]
+    public void CameraPanelSetsBinningAndGainAsTheCameraHoldsThem()
+    {
+      OnWidefield(delegate(TabPageAcquisitionWF Page)
+      {
+        ModuleImageWF Camera = m_App.Run(() => Field<ModuleImageWF>(Page, "m_ModuleImageWF"));
+        LMSComboBox Binning = m_App.Run(() => Field<LMSComboBox>(Camera, "m_ComboBoxBinning"));
+        Control Gain = m_App.Run(() => Field<Control>(Camera, "m_TextBoxGain"));
+        try
+        {
+          m_App.Run(delegate()
+          {
+            Binning.SelectedIndex = Binning.Items.IndexOf("2x2");
+            Submit(Gain, "12");
+          });
+          Answered(() => Camera.Text.Contains("2x2 | 256 * 256 px"));
+          Assert.Equal(2, m_Tree.GetValue("Camera/CameraFormat/Binning"));
+          Assert.Equal(256u, m_Tree.GetValue("Camera/CameraFormat/ImageSizeX"));
+          Assert.Equal(10f, m_Tree.GetValue(CameraChannel + "GainValue"));
+          Assert.Equal("10", m_App.Run(() => Gain.Text));
+
+          m_App.Messages.Clear();
+          m_App.Run(() => Submit(Gain, "ten"));
+          Assert.Contains("Sorry, this is not a valid number.", m_App.Messages);
+          Assert.True(ServerInterface.Flush(5000));
+          Assert.Equal(10f, m_Tree.GetValue(CameraChannel + "GainValue"));
+        }
+        finally
+        {
+          m_App.Run(delegate()
+          {
+            Binning.SelectedIndex = 0;
+            Submit(Gain, "1");
+          });
+          Assert.True(ServerInterface.Flush(5000));
+        }
+      });
+    }
+
+    /// <summary>
+    /// A11 (illumination): the illumination panel of the camera page opens the shutter and sets
+    /// the lamp to 40 in the camera channel; a shutter the server closes shows closed; a lamp
+    /// intensity beyond its range (150 of 0 to 100) is not sent, and the box shows the lamp's 40
+    /// again.
+    /// </summary>
+    [Fact]
+    public void IlluminationPanelSetsShutterAndLamp()
+    {
+      OnWidefield(delegate(TabPageAcquisitionWF Page)
+      {
+        ModuleIlluminationWF Illumination = m_App.Run(() => Field<ModuleIlluminationWF>(Page, "m_ModuleIlluminationWF"));
+        Assert.Equal(m_App.Run(() => Field<ModuleImageWF>(Page, "m_ModuleImageWF").Bottom + 8), m_App.Run(() => Illumination.Top));
+        IlluminationWFShutterControl Shutter = m_App.Run(() => Assert.Single(Illumination.Controls.OfType<IlluminationWFShutterControl>()));
+        CheckBox Open = m_App.Run(() => Field<CheckBox>(Shutter, "lmsPushButtonOpen"));
+        Control Lamp = m_App.Run(() => Field<Control>(Assert.Single(Illumination.Controls.OfType<IlluminationWFLightSourceControl>()), "lmsTextBox1"));
+        try
+        {
+          m_App.Run(delegate()
+          {
+            Open.Checked = true;
+            Submit(Lamp, "40");
+          });
+          Assert.True(ServerInterface.Flush(5000));
+          Assert.True((bool)m_Tree.GetValue(CameraChannel + "ShutterList/WFShutter/Open"));
+          Assert.Equal(40, m_Tree.GetValue(CameraChannel + "LightSourceList/WFLightSource/Intensity"));
+
+          m_Tree.SetValue(CameraChannel + "ShutterList/WFShutter/Open", false);
+          Assert.True(m_App.Pump(() => !Open.Checked));
+
+          m_App.Run(() => Submit(Lamp, "150"));
+          Assert.Equal("40", m_App.Run(() => Lamp.Text));
+          Assert.True(ServerInterface.Flush(5000));
+          Assert.Equal(40, m_Tree.GetValue(CameraChannel + "LightSourceList/WFLightSource/Intensity"));
+        }
+        finally
+        {
+          m_App.Run(() => Submit(Lamp, "0"));
+          Assert.True(ServerInterface.Flush(5000));
+        }
+      });
+    }
+
+    /// <summary>
+    /// A11 (shading setup): the online shading correction setup, made as the camera's light path
+    /// makes it, sets the correction for series scans only; the server's change to live image
+    /// and series shows on its first page; its second page keeps the stage's position, the stage
+    /// is moved off the slide, and its last page drives it back.
+    /// </summary>
+    [Fact]
+    public void ShadingSetupSetsTheCorrectionAndRestoresThePosition()
+    {
+      Form Setup = m_App.Run(delegate()
+      {
+        Form Created = (Form)Activator.CreateInstance(typeof(ModuleImageWF).Assembly.GetType("LASAF.Modules.ModuleShadingCorrectionSetup"), true);
+        Created.Show();
+        Call(Created, "UpdateSettings");
+        return Created;
+      });
+      try
+      {
+        ShadingCorrectionSetupPage1 Settings = m_App.Run(() => Field<ShadingCorrectionSetupPage1>(Setup, "m_ShadingCorrectionSetupPage1"));
+        CheckBox Series = m_App.Run(() => Field<CheckBox>(Settings, "ralvonoCheckBox2"));
+        CheckBox Live = m_App.Run(() => Field<CheckBox>(Settings, "ralvonoCheckBox1"));
+        m_App.Run(delegate()
+        {
+          Series.Checked = true;
+          Call(Settings, "ralvonoCheckBox2_Click", Series, EventArgs.Empty);
+        });
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal((int)EOnlineShadingCorrectionActivationState.ONLINE_SHADING_CORRECTION_ACTIVATION_STATE_EXPERIMENT_ONLY, m_Tree.GetValue("Camera/OnlineShadingCorrectionExperimentActivationState"));
+        m_Tree.SetValue("Camera/OnlineShadingCorrectionExperimentActivationState", (int)EOnlineShadingCorrectionActivationState.ONLINE_SHADING_CORRECTION_ACTIVATION_STATE_ON);
+        Assert.True(m_App.Pump(() => Live.Checked && Series.Checked));
+
+        m_Tree.SetValues(new string[] { "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" }, new object[] { 0.03, 0.02, 0.0001 });
+        m_App.Run(delegate()
+        {
+          Call(Setup, "ActivateSetupPage", 1);
+          Call(Field<ShadingCorrectionSetupPage2>(Setup, "m_ShadingCorrectionSetupPage2"), "lmsButton1_Click", null, EventArgs.Empty);
+        });
+        Assert.True(ServerInterface.Flush(5000));
+        m_Tree.SetValues(new string[] { "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" }, new object[] { 0.07, 0.0, 0.00009 });
+        m_App.Run(delegate()
+        {
+          Call(Setup, "ActivateSetupPage", 3);
+          Call(Field<ShadingCorrectionSetupPage4>(Setup, "m_ShadingCorrectionSetupPage4"), "lmsButton1_Click", null, EventArgs.Empty);
+        });
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(new object[] { 0.03, 0.02, 0.0001 }, new object[] { m_Tree.GetValue("Stage/PosDevX"), m_Tree.GetValue("Stage/PosDevY"), m_Tree.GetValue("Acquire/ZPosition") });
+      }
+      finally
+      {
+        m_Tree.SetValues(new string[] { "Camera/OnlineShadingCorrectionExperimentActivationState", "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" }, new object[] { 0, 0.0, 0.0, 0.0 });
+        m_App.Run(() => Setup.Dispose());
+      }
+    }
+  }
+}
