@@ -7,6 +7,7 @@ using LASAF.Controls.IlluminationWFControls;
 using LASAF.Modules.ShadingCorrectionSetup;
 using LASLife.Modules;
 using LASLife.TabPages;
+using SoftwarePatterns;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using Xunit;
@@ -39,6 +40,17 @@ namespace LASLife.Tests
         m_App.Run(() => Call(MainFrame.Instance, "OnSystemMenuClicked", Field<MenuCommand>(MainFrame.Instance, "menuSystemConfocal"), EventArgs.Empty));
         Assert.True(m_App.Pump(() => Field<TabPage>(Tabs, "TabPageAquire").Controls.Contains(AcquisitionPage)));
       }
+    }
+
+    /// <summary>
+    /// Clicks the step Index of the shading setup's workflow bar, as the bar raises it, and gives
+    /// the page the setup shows then.
+    /// </summary>
+    private static Control ShadingStep(Form Setup, int Index)
+    {
+      RALVONOWorkflowBar Bar = Field<RALVONOWorkflowBar>(Setup, "ralvonoWorkflowBar1");
+      Call(Bar, "SendChangeEvent", Bar.WorkflowItems[Index]);
+      return Assert.Single(Field<Control>(Setup, "ralvonoPanelBack").Controls.Cast<Control>());
     }
 
     /// <summary>
@@ -130,14 +142,40 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// A11 (shading setup): the online shading correction setup, made as the camera's light path
-    /// makes it, sets the correction for series scans only; the server's change to live image
-    /// and series shows on its first page; its second page keeps the stage's position, the stage
-    /// is moved off the slide, and its last page drives it back.
+    /// A11 (shading setup): the camera panel's shading button asks the camera's light path for the
+    /// online shading correction setup; the setup, made as the light path makes it, sets the correction for series scans only; the server's change to live image
+    /// and series shows on its first page; its second step keeps the stage's position, the stage
+    /// is moved off the slide, and its last step drives it back.
     /// </summary>
     [Fact]
     public void ShadingSetupSetsTheCorrectionAndRestoresThePosition()
     {
+      OnWidefield(delegate(TabPageAcquisitionWF Page)
+      {
+        LMSToolBar Tools = m_App.Run(() => Field<LMSToolBar>(Field<ModuleImageWF>(Page, "m_ModuleImageWF"), "m_ToolBar"));
+        ITSubjectEntry<bool> Request = GUISubject.GUISubjectNode.Instance.ShowOnlineShadingCorrectionReferenceWizard;
+        bool Asked = false;
+        IObserver LightPath = m_App.Run(() => SubjectManager.CreateObserver("LightPath"));
+        try
+        {
+          m_App.Run(delegate()
+          {
+            LightPath.Register(Request);
+            LightPath.UpdateEvent += delegate(object Sender, EventArgs Args) { Asked |= LightPath.HasEntryChanged(Request); };
+            ToolBarBtn Shading = Tools.Buttons.Cast<ToolBarBtn>().Single(Button => "ShadingCorrection".Equals(Button.Tag));
+            Field<Delegate>(Tools, "ButtonClick").DynamicInvoke(Tools, new LMSToolBar.ToolBarBtnClickEventArgs(Shading));
+          });
+          Assert.True(m_App.Pump(() => Asked));
+        }
+        finally
+        {
+          m_App.Run(delegate()
+          {
+            Request.Value = false;
+            LightPath.Dispose();
+          });
+        }
+      });
       Form Setup = m_App.Run(delegate()
       {
         Form Created = (Form)Activator.CreateInstance(typeof(ModuleImageWF).Assembly.GetType("LASAF.Modules.ModuleShadingCorrectionSetup"), true);
@@ -163,15 +201,17 @@ namespace LASLife.Tests
         m_Tree.SetValues(new string[] { "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" }, new object[] { 0.03, 0.02, 0.0001 });
         m_App.Run(delegate()
         {
-          Call(Setup, "ActivateSetupPage", 1);
-          Call(Field<ShadingCorrectionSetupPage2>(Setup, "m_ShadingCorrectionSetupPage2"), "lmsButton1_Click", null, EventArgs.Empty);
+          ShadingCorrectionSetupPage2 Prepare = Field<ShadingCorrectionSetupPage2>(Setup, "m_ShadingCorrectionSetupPage2");
+          Assert.Same(Prepare, ShadingStep(Setup, 1));
+          Call(Prepare, "lmsButton1_Click", null, EventArgs.Empty);
         });
         Assert.True(ServerInterface.Flush(5000));
         m_Tree.SetValues(new string[] { "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" }, new object[] { 0.07, 0.0, 0.00009 });
         m_App.Run(delegate()
         {
-          Call(Setup, "ActivateSetupPage", 3);
-          Call(Field<ShadingCorrectionSetupPage4>(Setup, "m_ShadingCorrectionSetupPage4"), "lmsButton1_Click", null, EventArgs.Empty);
+          ShadingCorrectionSetupPage4 Restore = Field<ShadingCorrectionSetupPage4>(Setup, "m_ShadingCorrectionSetupPage4");
+          Assert.Same(Restore, ShadingStep(Setup, 3));
+          Call(Restore, "lmsButton1_Click", null, EventArgs.Empty);
         });
         Assert.True(ServerInterface.Flush(5000));
         Assert.Equal(new object[] { 0.03, 0.02, 0.0001 }, new object[] { m_Tree.GetValue("Stage/PosDevX"), m_Tree.GetValue("Stage/PosDevY"), m_Tree.GetValue("Acquire/ZPosition") });

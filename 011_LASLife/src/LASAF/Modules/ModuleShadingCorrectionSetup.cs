@@ -300,9 +300,10 @@ namespace LASAF.Modules
 
 		private void ralvonoWorkflowBar1_WorkflowChanged(object sender, EventArgs e)
 		{
-			// The bar raises this with MessageArgs; the cast throws if other EventArgs arrive.
+			// The bar raises this with MessageArgs; the cast throws if other EventArgs arrive. The
+			// page is the clicked item's place in the bar (the bar numbers only its additional items).
 			RALVONOWorkflowBar.MessageArgs e2 = (RALVONOWorkflowBar.MessageArgs)e;
-			ActivateSetupPage(e2.Index);			
+			ActivateSetupPage(ralvonoWorkflowBar1.WorkflowItems.IndexOf(e2.Item));			
 		}
 
 		#endregion Handler
