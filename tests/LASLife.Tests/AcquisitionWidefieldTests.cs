@@ -222,5 +222,37 @@ namespace LASLife.Tests
         m_App.Run(() => Setup.Dispose());
       }
     }
+
+    /// <summary>
+    /// A11 (camera calibration): the calibration dialog, opened as the camera's light path opens
+    /// it, shows the camera's stored factor (1.25); without a measured calibration line (no camera
+    /// image to measure) Accept gives the dialog's message, and the camera keeps its factor.
+    /// </summary>
+    [Fact]
+    public void CameraCalibrationShowsTheStoredFactorAndRefusesAnUnmeasuredOne()
+    {
+      m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 1.25);
+      Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Camera.Calibration.CalibrationFactor.Value == 1.25));
+      LASLife.Forms.FormCameraCalibrationDialog Dialog = m_App.Run(delegate()
+      {
+        LASLife.Forms.FormCameraCalibrationDialog Created = new LASLife.Forms.FormCameraCalibrationDialog();
+        Created.Show();
+        return Created;
+      });
+      try
+      {
+        Assert.Equal("1.25", m_App.Run(() => Field<Control>(Dialog, "lmsTextBoxStoredCalibrationFactor").Text));
+        m_App.Messages.Clear();
+        m_App.Run(() => Call(Dialog, "lmsAccepButton_Click", null, EventArgs.Empty));
+        Assert.Contains("The calibration factor is not valid", m_App.Messages);
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(1.25, m_Tree.GetValue("Camera/CameraCalibration/CalibrationFactor"));
+      }
+      finally
+      {
+        m_App.Run(() => Call(Dialog, "lmsCancelButton_Click", null, EventArgs.Empty));
+        m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 0.0);
+      }
+    }
   }
 }
