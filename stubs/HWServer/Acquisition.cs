@@ -1,6 +1,6 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
-// acquisition panels (scan mode, data source, the shading reference's position) and what the
-// server works out from the settings a client changes (the z stack's steps, the time series'
+// acquisition panels (scan mode, data source, the shading reference and its position) and what
+// the server works out from the settings a client changes (the z stack's steps, the time series'
 // interval and duration, the stage's marked points, the camera's exposure and binning, the ROI
 // and bleach point scans the hardware can do). The server answers each by changing its nodes,
 // which the clients hear as value changes; a command it does not know changes nothing.
@@ -8,6 +8,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
+using BRABETIX;
+using TaldeVel;
 
 namespace HWServer
 {
@@ -66,6 +68,11 @@ namespace HWServer
                 }
                 return true;
             }
+            if (Command.Name == "AcquireControl" && Name == "StartShadingReferenceRecording")
+            {
+                ShadingReference(Number(Command, "DCParentElementID"), Command.GetAttribute("AdditionalValue") == "1", Number(Command, "AdditionalValue2"));
+                return true;
+            }
             if (Command.Name == "SettingsManagement" && (Name == "StoreOSCposition" || Name == "RestoreOSCposition"))
             {
                 // The shading reference is taken beside the sample: the position is kept before
@@ -82,6 +89,48 @@ namespace HWServer
                 return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// Records (an image of the empty field under the experiment ParentID, darker towards its
+        /// edges) or drops the shading reference of the camera channel of index Channel, or of every
+        /// channel (-1); the Machine's camera has one. A recorded reference is valid, and so is then
+        /// the experiment's definition; a dropped one is not.
+        /// </summary>
+        private unsafe void ShadingReference(int ParentID, bool Record, int Channel)
+        {
+            const string Reference = "Camera/CameraChannelList/CameraChannel/";
+            if (Channel > 0)
+            {
+                return;
+            }
+            int ImageID = 0;
+            if (Record)
+            {
+                uint Width = (uint)m_Nodes.GetValue("Camera/CameraFormat/ImageSizeX");
+                uint Height = (uint)m_Nodes.GetValue("Camera/CameraFormat/ImageSizeY");
+                DMImageDescription Desc = Scan.Description(Width, Height, 8, 1);
+                DMImage Image = DMImage.CreateNewImage("Shading Reference", "", Desc, Desc.RequiredMemorySize, ParentID);
+                MemoryAccess Access = Image.GetMemory(true);
+                try
+                {
+                    byte* pPixel = (byte*)Access.GetMemoryPtr();
+                    for (uint i = 0; i < Width * Height; ++i)
+                    {
+                        double dx = (i % Width) / (Width - 1.0) - 0.5, dy = (i / Width) / (Height - 1.0) - 0.5;
+                        pPixel[i] = (byte)Math.Round(250 * (1 - dx * dx - dy * dy));
+                    }
+                }
+                finally
+                {
+                    Access.Dispose();
+                }
+                ImageID = Image.ElementID;
+            }
+            int State = (int)(Record ? EOnlineShadingCorrectionDefinitionState.SODS_Valid : EOnlineShadingCorrectionDefinitionState.SODS_Invalid);
+            m_Nodes.SetValue("Camera/OnlineShadingReferenceRecordingFinished", false);
+            m_Nodes.SetValues(new string[] { Reference + "OnlineShadingCorrectionReferenceID", Reference + "OnlineShadingCorrectionDefinitionState", "Camera/OnlineShadingCorrectionExperimentDefinitionState", "Camera/OnlineShadingReferenceRecordingFinished" },
+                              new object[] { ImageID, State, State, Record });
         }
         #endregion
 

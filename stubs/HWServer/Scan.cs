@@ -118,7 +118,7 @@ namespace HWServer
         /// One channel of Bits (8 bit in one byte, more in two), x fastest, then y, then the frames
         /// of a series.
         /// </summary>
-        private static DMImageDescription Description(uint Width, uint Height, int Bits, uint Frames)
+        internal static DMImageDescription Description(uint Width, uint Height, int Bits, uint Frames)
         {
             ulong BytesPerPixel = (Bits > 8) ? 2ul : 1ul;
             DMImageDescription Desc = new DMImageDescription();

@@ -145,7 +145,8 @@ namespace LASLife.Tests
     /// A11 (shading setup): the camera panel's shading button asks the camera's light path for the
     /// online shading correction setup; the setup, made as the light path makes it, sets the correction for series scans only; the server's change to live image
     /// and series shows on its first page; its second step keeps the stage's position, the stage
-    /// is moved off the slide, and its last step drives it back.
+    /// is moved off the slide, its third records the channel's shading reference into an
+    /// experiment (valid) and drops it again, and its last step drives the stage back.
     /// </summary>
     [Fact]
     public void ShadingSetupSetsTheCorrectionAndRestoresThePosition()
@@ -207,6 +208,23 @@ namespace LASLife.Tests
         });
         Assert.True(ServerInterface.Flush(5000));
         m_Tree.SetValues(new string[] { "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" }, new object[] { 0.07, 0.0, 0.00009 });
+
+        ShadingCorrectionSetupPage3 Acquire = m_App.Run(() => Field<ShadingCorrectionSetupPage3>(Setup, "m_ShadingCorrectionSetupPage3"));
+        LMSListView Channels = m_App.Run(() => Field<LMSListView>(Acquire, "lmsListView1"));
+        m_App.Run(delegate()
+        {
+          Assert.Same(Acquire, ShadingStep(Setup, 2));
+          Call(Acquire, "lmsButtonAllChannelsStartAcquisition_Click", null, EventArgs.Empty);
+        });
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.True(m_App.Pump(() => Channels.Items.Count == 1 && Channels.Items[0].SubItems[1].Text == "valid"));
+        int Reference = (int)m_Tree.GetValue(CameraChannel + "OnlineShadingCorrectionReferenceID");
+        Assert.Equal("Shading Reference", m_App.Run(() => TaldeVel.DataContainerClient.Instance().GetFactory().GetElement(Reference).Name));
+        Assert.Equal("   FCr 1  -  GFP", m_App.Run(() => Channels.Items[0].SubItems[0].Text));
+        m_App.Run(() => Call(Acquire, "lmsButtonAllChannelsDeleteReferences_Click", null, EventArgs.Empty));
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.True(m_App.Pump(() => Channels.Items[0].SubItems[1].Text == "-"));
+        Assert.Equal(0, m_Tree.GetValue(CameraChannel + "OnlineShadingCorrectionReferenceID"));
         m_App.Run(delegate()
         {
           ShadingCorrectionSetupPage4 Restore = Field<ShadingCorrectionSetupPage4>(Setup, "m_ShadingCorrectionSetupPage4");
