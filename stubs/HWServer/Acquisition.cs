@@ -1,14 +1,16 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
-// acquisition panels (scan mode, data source), the beam-park calibration, and what the server
-// works out from the settings a client changes (the z stack's steps, the λ scan's range and
-// steps, the time series' interval and duration, the stage's marked points, the camera's
-// exposure, the ROI and bleach point scans the hardware can do). The server answers each by
-// changing its nodes, which the clients hear as value changes; a command it does not know
-// changes nothing.
+// acquisition panels (scan mode, data source, the shading reference and its position), the
+// beam-park calibration, and what the server works out from the settings a client changes (the z
+// stack's steps, the λ scan's range and steps, the time series' interval and duration, the stage's
+// marked points, the camera's exposure and binning, the ROI and bleach point scans the hardware
+// can do). The server answers each by changing its nodes, which the clients hear as value changes;
+// a command it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
+using BRABETIX;
+using TaldeVel;
 
 namespace HWServer
 {
@@ -22,8 +24,18 @@ namespace HWServer
         private const double FIELD = 775e-6;
         private const double AIRY = 111.5e-6;
 
+        /// <summary>
+        /// The pixels of the camera's chip, in x and y.
+        /// </summary>
+        private const uint CHIP = 512;
+
         private ServerNodeTree m_Nodes;
         private bool m_bBleachPointCalibration = false;
+
+        /// <summary>
+        /// The stage's x and y and the focus kept for the shading reference (null before).
+        /// </summary>
+        private object[] m_ShadingPosition;
         #endregion
 
         public Acquisition(ServerNodeTree Nodes)
@@ -75,7 +87,69 @@ namespace HWServer
                 m_Nodes.SetValue("Acquire/FCS/IsCalibrateFinished", m_bBleachPointCalibration);
                 return true;
             }
+            if (Command.Name == "AcquireControl" && Name == "StartShadingReferenceRecording")
+            {
+                ShadingReference(Number(Command, "DCParentElementID"), Command.GetAttribute("AdditionalValue") == "1", Number(Command, "AdditionalValue2"));
+                return true;
+            }
+            if (Command.Name == "SettingsManagement" && (Name == "StoreOSCposition" || Name == "RestoreOSCposition"))
+            {
+                // The shading reference is taken beside the sample: the position is kept before
+                // and driven back to after.
+                string[] Position = { "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" };
+                if (Name == "StoreOSCposition")
+                {
+                    m_ShadingPosition = Array.ConvertAll<string, object>(Position, m_Nodes.GetValue);
+                }
+                else if (m_ShadingPosition != null)
+                {
+                    m_Nodes.SetValues(Position, m_ShadingPosition);
+                }
+                return true;
+            }
             return false;
+        }
+
+        /// <summary>
+        /// Records (an image of the empty field under the experiment ParentID, darker towards its
+        /// edges) or drops the shading reference of the camera channel of index Channel, or of every
+        /// channel (-1); the Machine's camera has one. A recorded reference is valid, and so is then
+        /// the experiment's definition; a dropped one is not.
+        /// </summary>
+        private unsafe void ShadingReference(int ParentID, bool Record, int Channel)
+        {
+            const string Reference = "Camera/CameraChannelList/CameraChannel/";
+            if (Channel > 0)
+            {
+                return;
+            }
+            int ImageID = 0;
+            if (Record)
+            {
+                uint Width = (uint)m_Nodes.GetValue("Camera/CameraFormat/ImageSizeX");
+                uint Height = (uint)m_Nodes.GetValue("Camera/CameraFormat/ImageSizeY");
+                DMImageDescription Desc = Scan.Description(Width, Height, 8, 1);
+                DMImage Image = DMImage.CreateNewImage("Shading Reference", "", Desc, Desc.RequiredMemorySize, ParentID);
+                MemoryAccess Access = Image.GetMemory(true);
+                try
+                {
+                    byte* pPixel = (byte*)Access.GetMemoryPtr();
+                    for (uint i = 0; i < Width * Height; ++i)
+                    {
+                        double dx = (i % Width) / (Width - 1.0) - 0.5, dy = (i / Width) / (Height - 1.0) - 0.5;
+                        pPixel[i] = (byte)Math.Round(250 * (1 - dx * dx - dy * dy));
+                    }
+                }
+                finally
+                {
+                    Access.Dispose();
+                }
+                ImageID = Image.ElementID;
+            }
+            int State = (int)(Record ? EOnlineShadingCorrectionDefinitionState.SODS_Valid : EOnlineShadingCorrectionDefinitionState.SODS_Invalid);
+            m_Nodes.SetValue("Camera/OnlineShadingReferenceRecordingFinished", false);
+            m_Nodes.SetValues(new string[] { Reference + "OnlineShadingCorrectionReferenceID", Reference + "OnlineShadingCorrectionDefinitionState", "Camera/OnlineShadingCorrectionExperimentDefinitionState", "Camera/OnlineShadingReferenceRecordingFinished" },
+                              new object[] { ImageID, State, State, Record });
         }
         #endregion
 
@@ -132,6 +206,13 @@ namespace HWServer
                     Index = (Math.Abs(Times[i] - Exposure) < Math.Abs(Times[Index] - Exposure)) ? i : Index;
                 }
                 m_Nodes.SetValues(new string[] { Channel + "ExposureTime", Channel + "ExposureTimeIndex" }, new object[] { Exposure, Index });
+            }
+            const string Format = "Camera/CameraFormat/";
+            if (Paths.Contains(Format + "Binning"))
+            {
+                // The chip is read out in blocks of the binning's side: the image has fewer pixels.
+                uint Size = CHIP / (uint)Math.Max(1, (int)m_Nodes.GetValue(Format + "Binning"));
+                m_Nodes.SetValues(new string[] { Format + "ImageSizeX", Format + "ImageSizeY" }, new object[] { Size, Size });
             }
             const string Time = "Acquire/AcquireTStackInfo/";
             if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Time); }))
