@@ -1,7 +1,7 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source) and what the server works out from the settings a
 // client changes (the z stack's steps, the time series' interval and duration, the stage's
-// marked points, the camera's exposure, the ROI and bleach point scans the hardware can do). The
+// marked points, the tile scan's random sampling, the camera's exposure, the ROI and bleach point scans the hardware can do). The
 // server answers each by changing its nodes, which the clients hear as value changes; a command
 // it does not know changes nothing.
 using System;
@@ -87,6 +87,23 @@ namespace HWServer
             if (Paths.Contains("Stage/ClearAllPoints") && (bool)m_Nodes.GetValue("Stage/ClearAllPoints"))
             {
                 SetPoints(new List<double>(), new List<string>());
+            }
+            const string Tiles = "Stage/StageTileScan/";
+            if (Paths.Contains(Tiles + "ScanFieldX") || Paths.Contains(Tiles + "ScanFieldY")
+                || (Paths.Contains(Tiles + "ResetElementUniformRandomSList") && (int)m_Nodes.GetValue(Tiles + "ResetElementUniformRandomSList") == 1))
+            {
+                // The uniform random sampling list holds a flag for each tile of the grid (column
+                // by column); a new grid or the reset request clears it.
+                int Count = Math.Max(0, (int)m_Nodes.GetValue(Tiles + "ScanFieldX") * (int)m_Nodes.GetValue(Tiles + "ScanFieldY"));
+                m_Nodes.SetValues(new string[] { Tiles + "UniformRandomSamplingList", Tiles + "ResetElementUniformRandomSList" }, new object[] { new int[Count], 0 });
+            }
+            if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Tiles + "RandomValue") || Path.StartsWith(Tiles + "IntervalURS"); }))
+            {
+                // The first sampled field lies the random part of one sampling interval (in
+                // fields) from the grid's origin.
+                m_Nodes.SetValues(new string[] { Tiles + "RandomOffsetColMicrons", Tiles + "RandomOffsetRawMicrons" },
+                                  new object[] { (double)m_Nodes.GetValue(Tiles + "RandomValueCol") * (int)m_Nodes.GetValue(Tiles + "IntervalURSCols") * (double)m_Nodes.GetValue("Acquire/AcquireImageSizeInfo/ImageSizeX"),
+                                                 (double)m_Nodes.GetValue(Tiles + "RandomValueRaw") * (int)m_Nodes.GetValue(Tiles + "IntervalURSRaws") * (double)m_Nodes.GetValue("Acquire/AcquireImageSizeInfo/ImageSizeY") });
             }
             const string ROIScan = "Confocal/ROIScan/";
             foreach (string Scan in new string[] { "EnableRoiScan", "EnableBleachScan" })

@@ -10,8 +10,9 @@ namespace LASLife.Modules
 {
 	/// <summary>
 	/// Settings of the stage tile scan (Stage/StageTileScan): how many scan fields are taken in x
-	/// and y, how much neighbouring tiles overlap, and whether the tiles are merged into one image.
-	/// The controls are locked while a scan runs.
+	/// and y, how much neighbouring tiles overlap, and whether the tiles are merged into one image;
+	/// its button opens the uniform random sampling of the tiles. The controls are locked while a
+	/// scan runs.
 	/// </summary>
 	public class ModuleStageTileScan : LMSControlPanel
 	{
@@ -32,6 +33,7 @@ namespace LASLife.Modules
 
 		private LMSCheckBox				m_CheckBoxMergeImages;
 		private LMSCheckBox				m_CheckBoxKeepImages;
+		private LMSButton				m_ButtonRandomSampling;
 
 		private ScanDependentEnabler	m_Enabler;
 
@@ -83,7 +85,7 @@ namespace LASLife.Modules
 		/// </summary>
 		public Size GetDefaultMinSize()
 		{
-			return new Size(m_LabelOverlapUnitY.Right + 10, m_CheckBoxKeepImages.Bottom + 8);
+			return new Size(m_LabelOverlapUnitY.Right + 10, m_ButtonRandomSampling.Bottom + 8);
 		}
 
 		#region Controls
@@ -113,6 +115,16 @@ namespace LASLife.Modules
 			m_CheckBoxKeepImages = CreateCheckBox("Keep single images", new Point(10, m_CheckBoxMergeImages.Bottom + 2));
 			m_CheckBoxMergeImages.CheckedChanged += new EventHandler(m_CheckBoxMergeImages_CheckedChanged);
 			m_CheckBoxKeepImages.CheckedChanged += new EventHandler(m_CheckBoxKeepImages_CheckedChanged);
+
+			// The uniform random sampling of the tiles is chosen in its own window.
+			m_ButtonRandomSampling = new LMSButton();
+			m_ButtonRandomSampling.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+			m_ButtonRandomSampling.FixButtonSize = ButtonSize.Fix;
+			m_ButtonRandomSampling.Location = new Point(10, m_CheckBoxKeepImages.Bottom + 4);
+			m_ButtonRandomSampling.Size = new Size(160, 25);
+			m_ButtonRandomSampling.Text = "Uniform Random Sampling...";
+			m_ButtonRandomSampling.Click += new EventHandler(m_ButtonRandomSampling_Click);
+			this.Controls.Add(m_ButtonRandomSampling);
 
 			m_Enabler = new ScanDependentEnabler();
 			m_Enabler.Add(m_UpDownFieldsX);
@@ -263,6 +275,14 @@ namespace LASLife.Modules
 		{
 			ServerStateNode_Root.Instance.Stage.TileScan.KeepImages.Set(m_CheckBoxKeepImages.Checked);
 			m_Observer.Update();
+		}
+
+		private void m_ButtonRandomSampling_Click(object sender, EventArgs e)
+		{
+			if (!LASLife.Forms.FormUniformRandomSampling.IsOpen)
+			{
+				new LASLife.Forms.FormUniformRandomSampling().Show();
+			}
 		}
 
 		#endregion

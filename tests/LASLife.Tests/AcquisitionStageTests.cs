@@ -1,0 +1,227 @@
+using System;
+using System.Collections;
+using System.Windows.Forms;
+using GUISubject;
+using HWServerConnection;
+using LASLife.Forms;
+using LASLife.Modules;
+using VelmeTro.GUI;
+using VelmeTro.SubControls;
+using Xunit;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// A8 (stage and focus): the tile scan, the uniform random sampling of its tiles and the
+  /// autofocus, over the hardware-server stand-in.
+  /// </summary>
+  public partial class AcquisitionTests
+  {
+    #region helpers
+    /// <summary> Whether the acquisition page is told to show the module ModuleID. </summary>
+    private static bool Shown(string ModuleID)
+    {
+      foreach (ScanModeParameter Module in (ArrayList)GUISubjectNode.Instance.AquisitionMode.Get())
+      {
+        if (Module.ModuleID == ModuleID && Module.CheckState)
+          return true;
+      }
+      return false;
+    }
+
+    /// <summary> Sets the tile scan panel's number of fields as a user does. </summary>
+    private static void TileFields(ModuleStageTileScan Tiles, int X, int Y)
+    {
+      Field<NumericUpDown>(Tiles, "m_UpDownFieldsX").Value = X;
+      Field<NumericUpDown>(Tiles, "m_UpDownFieldsY").Value = Y;
+    }
+    #endregion
+
+    /// <summary>
+    /// A8 tile scan: the stage button of the scan mode panel shows the tile scan panel; its
+    /// fields, overlaps and merging reach the server, and a grid the server changes shows in the
+    /// panel.
+    /// </summary>
+    [Fact]
+    public void TileScanSendsItsGridAndShowsTheServersGrid()
+    {
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      ModuleStageTileScan Tiles = m_App.Run(() => Field<ModuleStageTileScan>(AcquisitionPage, "m_ModuleStageTileScan"));
+      LMSToolBar StageModes = m_App.Run(() => Field<LMSToolBar>(Mode, "m_ToolBarStageMode"));
+      ToolBarBtn TileScan = m_App.Run(() => StageModes.Buttons[0]);
+      try
+      {
+        m_App.Run(delegate()
+        {
+          TileScan.CheckState = true;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(TileScan));
+        });
+        Assert.True(m_App.Run(() => Shown("ModuleStageTileScan")));
+        m_App.Run(delegate()
+        {
+          TileFields(Tiles, 4, 3);
+          Submit(Field<Control>(Tiles, "m_TextBoxOverlapX"), "15");
+          Submit(Field<Control>(Tiles, "m_TextBoxOverlapY"), "10");
+          Field<CheckBox>(Tiles, "m_CheckBoxMergeImages").Checked = true;
+        });
+        Answered(() => ServerStateNode_Root.Instance.Stage.TileScan.MergeImages.Value);
+
+        Assert.Equal(4, m_Tree.GetValue("Stage/StageTileScan/ScanFieldX"));
+        Assert.Equal(3, m_Tree.GetValue("Stage/StageTileScan/ScanFieldY"));
+        Assert.Equal(0.15, (double)m_Tree.GetValue("Stage/StageTileScan/SetPercentageOverlapX"), 9);
+        Assert.Equal(0.10, (double)m_Tree.GetValue("Stage/StageTileScan/SetPercentageOverlapY"), 9);
+        Assert.True((bool)m_Tree.GetValue("Stage/StageTileScan/MergeImages"));
+
+        m_Tree.SetValue("Stage/StageTileScan/ScanFieldX", 6);
+        Assert.True(m_App.Pump(() => Field<NumericUpDown>(Tiles, "m_UpDownFieldsX").Value == 6));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          TileFields(Tiles, 1, 1);
+          Submit(Field<Control>(Tiles, "m_TextBoxOverlapX"), "0");
+          Submit(Field<Control>(Tiles, "m_TextBoxOverlapY"), "0");
+          Field<CheckBox>(Tiles, "m_CheckBoxMergeImages").Checked = false;
+          TileScan.CheckState = false;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(TileScan));
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// An overlap that is no number gives the tile scan panel's own message and the server keeps
+    /// its overlap; one below the least overlap the stage needs is sent as that least overlap.
+    /// </summary>
+    [Fact]
+    public void TileScanRefusesAnOverlapThatIsNoNumberAndRaisesOneBelowTheStagesLeast()
+    {
+      ModuleStageTileScan Tiles = m_App.Run(() => Field<ModuleStageTileScan>(AcquisitionPage, "m_ModuleStageTileScan"));
+      Control OverlapX = m_App.Run(() => Field<Control>(Tiles, "m_TextBoxOverlapX"));
+      m_App.Messages.Clear();
+      m_App.Run(() => Submit(OverlapX, "ten"));
+      Assert.Contains("Sorry, this is not a valid number.", m_App.Messages);
+      Assert.True(ServerInterface.Flush(5000));
+      Assert.Equal(0.0, m_Tree.GetValue("Stage/StageTileScan/SetPercentageOverlapX"));
+
+      m_Tree.SetValue("Stage/StageTileScan/MinimumPercentageOverlapX", 0.05);
+      try
+      {
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Stage.TileScan.MinimumPercentageOverlapX.Value == 0.05));
+        m_App.Run(() => Submit(OverlapX, "2"));
+        Answered(() => OverlapX.Text == "5");
+        Assert.Equal(0.05, (double)m_Tree.GetValue("Stage/StageTileScan/SetPercentageOverlapX"), 9);
+      }
+      finally
+      {
+        m_Tree.SetValues(new string[] { "Stage/StageTileScan/MinimumPercentageOverlapX", "Stage/StageTileScan/SetPercentageOverlapX" }, new object[] { 0.0, 0.0 });
+      }
+    }
+
+    /// <summary>
+    /// A8 uniform random sampling: opened from the tile scan panel over a grid of 4 x 3 tiles,
+    /// the generator marks every second row and column (column by column in the server's list)
+    /// and sends the random start, whose offset the server reports back into the window; Clear
+    /// All empties the server's list.
+    /// </summary>
+    [Fact]
+    public void RandomSamplingSendsEveryIntervalsTileAndShowsTheServersOffset()
+    {
+      ModuleStageTileScan Tiles = m_App.Run(() => Field<ModuleStageTileScan>(AcquisitionPage, "m_ModuleStageTileScan"));
+      FormUniformRandomSampling Sampling = null;
+      try
+      {
+        m_App.Run(() => TileFields(Tiles, 4, 3));
+        Answered(() => ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Value.Length == 12);
+        Sampling = m_App.Run(delegate()
+        {
+          Call(Tiles, "m_ButtonRandomSampling_Click", null, EventArgs.Empty);
+          foreach (Form Open in Application.OpenForms)
+          {
+            if (Open is FormUniformRandomSampling)
+              return (FormUniformRandomSampling)Open;
+          }
+          return null;
+        });
+        Assert.NotNull(Sampling);
+        m_App.Run(delegate()
+        {
+          Field<NumericUpDown>(Sampling, "lmsNumericUpDownColumn").Value = 2;
+          Call(Sampling, "lmsNumericUpDownColumn_Click", null, EventArgs.Empty);
+          Field<NumericUpDown>(Sampling, "lmsNumericUpDownRow").Value = 2;
+          Call(Sampling, "lmsNumericUpDownRow_Click", null, EventArgs.Empty);
+          Call(Sampling, "lmsButtonGenerator_Click", null, EventArgs.Empty);
+        });
+        Answered(() => Field<Control>(Sampling, "LabelRandomOffsetValues").Text.Contains("m"));
+
+        Assert.Equal(new int[] { 1, 0, 1, 0, 0, 0, 1, 0, 1, 0, 0, 0 }, (int[])m_Tree.GetValue("Stage/StageTileScan/UniformRandomSamplingList"));
+        Assert.Equal(2, m_Tree.GetValue("Stage/StageTileScan/IntervalURSCols"));
+        Assert.Equal(2, m_Tree.GetValue("Stage/StageTileScan/IntervalURSRaws"));
+        double Random = (double)m_Tree.GetValue("Stage/StageTileScan/RandomValueCol");
+        Assert.True(Random >= 0 && Random < 1);
+
+        m_App.Run(() => Call(Sampling, "lmsButtonClearAll_Click", null, EventArgs.Empty));
+        Answered(() => Array.IndexOf(ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Value, 1) < 0);
+        Assert.Equal(new int[12], (int[])m_Tree.GetValue("Stage/StageTileScan/UniformRandomSamplingList"));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          if (Sampling != null)
+            Sampling.Close();
+          TileFields(Tiles, 1, 1);
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// A8 autofocus: on the camera's acquisition mode panel the autofocus button stays disabled
+    /// without the acquisition licence, though the server can focus; behind the gate its click
+    /// switches the series autofocus on in the server. The scan mode panel's best focus button
+    /// shows the autofocus panel with it, and the panel's capture range reaches the server.
+    /// </summary>
+    [Fact]
+    public void AutoFocusStopsAtTheLicenceAndBehindItSendsSeriesAutofocusAndItsRange()
+    {
+      ModuleAcquisitionModeWF Camera = m_App.Run(() => new ModuleAcquisitionModeWF());
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      ModuleAutoFocus Focus = m_App.Run(() => Field<ModuleAutoFocus>(AcquisitionPage, "m_ModuleAutoFocus"));
+      try
+      {
+        ToolBarBtn CameraFocus = m_App.Run(() => Field<LMSToolBar>(Camera, "m_ToolBarFocus").Buttons[0]);
+        Assert.True(m_App.Run(() => ServerStateNode_Root.Instance.Acquire.CanDoAutoFocus.Value));
+        Assert.False(m_App.Run(() => CameraFocus.Enabled));
+
+        m_App.Run(delegate()
+        {
+          CameraFocus.CheckState = true;
+          Call(Camera, "m_ToolBarFocus_ButtonClick", CameraFocus, EventArgs.Empty);
+        });
+        Answered(() => ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.IsSeriesScanAutofocusActive.Value);
+        Assert.True((bool)m_Tree.GetValue("Acquire/AutoFocusInfo/IsSeriesScanAutofocusActive"));
+
+        ToolBarBtn BestFocus = m_App.Run(() => Field<LMSToolBar>(Mode, "m_ToolBarBestFocus").Buttons[0]);
+        m_App.Run(() => Call(Mode, "m_ToolBarBestFocus_ButtonClick", BestFocus, EventArgs.Empty));
+        Assert.True(m_App.Pump(() => BestFocus.CheckState && Shown("ModuleAutoFocus")));
+        m_App.Run(() => Submit(Field<Control>(Focus, "m_TextBoxCaptureRange"), "40"));
+        Answered(() => ServerStateNode_Root.Instance.Acquire.AutoFocusInfo.FocusRange.Value == 40);
+        Assert.Equal(40, m_Tree.GetValue("Acquire/AutoFocusInfo/FocusRange"));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Submit(Field<Control>(Focus, "m_TextBoxCaptureRange"), "0");
+          ToolBarBtn BestFocus = Field<LMSToolBar>(Mode, "m_ToolBarBestFocus").Buttons[0];
+          BestFocus.CheckState = false;
+          Call(Mode, "m_ToolBarBestFocus_ButtonClick", BestFocus, EventArgs.Empty);
+          Camera.Dispose();
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+  }
+}
