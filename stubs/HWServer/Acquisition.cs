@@ -1,9 +1,10 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
-// acquisition panels (scan mode, data source) and what the server works out from the settings a
-// client changes (the z stack's steps, the time series' interval and duration, the stage's
-// marked points, the tile scan's random sampling, the camera's exposure, the ROI and bleach point scans the hardware can do). The
-// server answers each by changing its nodes, which the clients hear as value changes; a command
-// it does not know changes nothing.
+// acquisition panels (scan mode, data source), the focus stabilizer's commands, and what the
+// server works out from the settings a client changes (the z stack's steps, the time series'
+// interval and duration, the stage's marked points, the tile scan's random sampling, the
+// camera's exposure, the ROI and bleach point scans the hardware can do). The server answers
+// each by changing its nodes, which the clients hear as value changes; a command it does not
+// know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,6 +55,19 @@ namespace HWServer
                 {
                     m_Nodes.SetValue("Acquire/ActiveDataSource/CurrentType", Source);
                 }
+                return true;
+            }
+            if (Command.Name == "Microscope" && (Name.StartsWith("FocusStabilizer") || Name == "HoldAFCOffset"))
+            {
+                // The focus stabilizer (AFC) is switched on or off and holds its current offset, or
+                // the offset given, while it is on; its set point is the offset it holds (0 for
+                // none).
+                const string AFC = "Microscope/AFC/";
+                bool Active = (Name == "FocusStabilizerActivate") ? Number(Command, "Activate") == 1 : (bool)m_Nodes.GetValue(AFC + "IsMirrorActive");
+                bool Hold = Active && (Name == "HoldAFCOffset" || ((Name == "FocusStabilizerHoldOptimized") ? Number(Command, "HoldOptimized") == 1 : (bool)m_Nodes.GetValue(AFC + "IsHoldCurrentZPos")));
+                double Offset = (Active && Name == "HoldAFCOffset") ? double.Parse(Command.GetAttribute("Offset"), CultureInfo.InvariantCulture) : (double)m_Nodes.GetValue(AFC + "CurrentOffset");
+                m_Nodes.SetValues(new string[] { AFC + "IsMirrorActive", AFC + "IsHoldCurrentZPos", AFC + "CurrentOffset", AFC + "SetPointOffset" },
+                                  new object[] { Active, Hold, Offset, Hold ? Offset : 0.0 });
                 return true;
             }
             return false;

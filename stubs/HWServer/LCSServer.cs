@@ -173,7 +173,7 @@ namespace HWServer
         /// Loads a configuration of the calibration folder for one of its stands. Options the
         /// configuration lacks (nFlags 0x01 resonant, 0x02 STED, 0x08 AFC) and unknown stands are
         /// refused. The stand becomes the current one, and the hardware the configuration lists
-        /// (Value elements: node path and value) is set in the node tree.
+        /// (Value elements: node path and value, a list as Item elements) is set in the node tree.
         /// </summary>
         public void LoadHWConfig(string sConfigFileName, int nFlags, string sMicName)
         {
@@ -204,7 +204,14 @@ namespace HWServer
             m_Nodes.SetValue("Microscope/CurrentMicStandName", sMicName);
             foreach (XmlElement Value in Config.SelectNodes("Value"))
             {
-                m_Nodes.SetValue(Value.GetAttribute("Path"), Value.InnerText);
+                // A list is given as Item elements, as in the node tree.
+                XmlNodeList Items = Value.SelectNodes("Item");
+                Array List = (Items.Count > 0) ? Array.CreateInstance(((Array)m_Nodes.GetValue(Value.GetAttribute("Path"))).GetType().GetElementType(), Items.Count) : null;
+                for (int i = 0; i < Items.Count; ++i)
+                {
+                    List.SetValue(Convert.ChangeType(Items[i].InnerText, List.GetType().GetElementType(), CultureInfo.InvariantCulture), i);
+                }
+                m_Nodes.SetValue(Value.GetAttribute("Path"), (object)List ?? Value.InnerText);
             }
         }
 

@@ -223,5 +223,63 @@ namespace LASLife.Tests
         Assert.True(ServerInterface.Flush(5000));
       }
     }
+
+    /// <summary>
+    /// A8 focus stabilizer (Machine has one): in the autofocus panel, made as the acquisition
+    /// page makes it, Adaptive Focus Control is chosen and switched on in the server; the offset
+    /// it stands at is stored, and recalled after the focus drifted, the server holds it again.
+    /// Switching it off drops the stored offset: switched on again, a recall sends nothing, and
+    /// the server holds nothing.
+    /// </summary>
+    [Fact]
+    public void FocusStabilizerHoldsTheStoredOffsetAndForgetsItWhenSwitchedOff()
+    {
+      const string AFC = "Microscope/AFC/";
+      ModuleAutoFocus Focus = m_App.Run(() => new ModuleAutoFocus());
+      CheckBox Active = m_App.Run(() => Field<CheckBox>(Focus, "m_chboxFSActivate"));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          LMSComboBox Subsystems = Field<LMSComboBox>(Focus, "m_cbAutoFocusSubsystem");
+          Subsystems.SelectedIndex = Subsystems.Items.IndexOf("Adaptive Focus Control");
+          Active.Checked = true;
+          Call(Focus, "m_chboxFSEnable_Click", Active, EventArgs.Empty);
+        });
+        Answered(() => ServerStateNode_Root.Instance.Microscope.AFC.IsMirrorActive.Value);
+        Assert.NotEqual(0, m_Tree.GetValue("Acquire/AutoFocusInfo/Subsystem"));
+
+        m_App.Run(() => Call(Focus, "m_btnFSStoreAFCPos_Click", null, EventArgs.Empty));
+        m_Tree.SetValue(AFC + "CurrentOffset", 15000.0);
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Microscope.AFC.CurrentOffset.Value == 15000));
+        m_App.Messages.Clear();
+        m_App.Run(() => Call(Focus, "m_btnFSRecallAFCPos_Click", null, EventArgs.Empty));
+        Assert.DoesNotContain("Can't recall AFC Position!", m_App.Messages);
+        Assert.Equal(12500.0, m_Tree.GetValue(AFC + "SetPointOffset"));
+        Assert.True((bool)m_Tree.GetValue(AFC + "IsHoldCurrentZPos"));
+
+        m_App.Run(delegate()
+        {
+          Active.Checked = false;
+          Call(Focus, "m_chboxFSEnable_Click", Active, EventArgs.Empty);
+        });
+        Answered(() => !ServerStateNode_Root.Instance.Microscope.AFC.IsMirrorActive.Value);
+        m_App.Run(delegate()
+        {
+          Active.Checked = true;
+          Call(Focus, "m_chboxFSEnable_Click", Active, EventArgs.Empty);
+        });
+        Answered(() => ServerStateNode_Root.Instance.Microscope.AFC.IsMirrorActive.Value);
+        m_App.Run(() => Call(Focus, "m_btnFSRecallAFCPos_Click", null, EventArgs.Empty));
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(0.0, m_Tree.GetValue(AFC + "SetPointOffset"));
+        Assert.False((bool)m_Tree.GetValue(AFC + "IsHoldCurrentZPos"));
+      }
+      finally
+      {
+        m_App.Run(() => Focus.Dispose());
+        m_Tree.SetValues(new string[] { "Acquire/AutoFocusInfo/Subsystem", AFC + "IsMirrorActive", AFC + "CurrentOffset" }, new object[] { 0, false, 12500.0 });
+      }
+    }
   }
 }
