@@ -121,9 +121,9 @@ namespace LASLife.Tests
 
     /// <summary>
     /// A8 uniform random sampling: opened from the tile scan panel over a grid of 4 x 3 tiles,
-    /// the generator marks every second row and column (column by column in the server's list)
-    /// and sends the random start, whose offset the server reports back into the window; Clear
-    /// All empties the server's list.
+    /// the generator marks every second column in each row (column by column in the server's
+    /// list) and sends the intervals and the random start, whose offset the server reports back
+    /// into the window; Clear All empties the server's list.
     /// </summary>
     [Fact]
     public void RandomSamplingSendsEveryIntervalsTileAndShowsTheServersOffset()
@@ -149,15 +149,15 @@ namespace LASLife.Tests
         {
           Field<NumericUpDown>(Sampling, "lmsNumericUpDownColumn").Value = 2;
           Call(Sampling, "lmsNumericUpDownColumn_Click", null, EventArgs.Empty);
-          Field<NumericUpDown>(Sampling, "lmsNumericUpDownRow").Value = 2;
+          Field<NumericUpDown>(Sampling, "lmsNumericUpDownRow").Value = 1;
           Call(Sampling, "lmsNumericUpDownRow_Click", null, EventArgs.Empty);
           Call(Sampling, "lmsButtonGenerator_Click", null, EventArgs.Empty);
         });
         Answered(() => Field<Control>(Sampling, "LabelRandomOffsetValues").Text.Contains("m"));
 
-        Assert.Equal(new int[] { 1, 0, 1, 0, 0, 0, 1, 0, 1, 0, 0, 0 }, (int[])m_Tree.GetValue("Stage/StageTileScan/UniformRandomSamplingList"));
+        Assert.Equal(new int[] { 1, 1, 1, 0, 0, 0, 1, 1, 1, 0, 0, 0 }, (int[])m_Tree.GetValue("Stage/StageTileScan/UniformRandomSamplingList"));
         Assert.Equal(2, m_Tree.GetValue("Stage/StageTileScan/IntervalURSCols"));
-        Assert.Equal(2, m_Tree.GetValue("Stage/StageTileScan/IntervalURSRaws"));
+        Assert.Equal(1, m_Tree.GetValue("Stage/StageTileScan/IntervalURSRaws"));
         double Random = (double)m_Tree.GetValue("Stage/StageTileScan/RandomValueCol");
         Assert.True(Random >= 0 && Random < 1);
 

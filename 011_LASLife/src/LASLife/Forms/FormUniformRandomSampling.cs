@@ -105,16 +105,16 @@ namespace LASLife.Forms
 				
 				this.lmsNumericUpDownColumn.Minimum = 1;
 				this.lmsNumericUpDownColumn.Maximum = m_tileScanGridControl1.Columns;
-				int row = (int)GUISubjectNode.Instance.UniformRandomIntervalRows.Get();
-				this.lmsNumericUpDownColumn.Value = row;
+				int column = (int)GUISubjectNode.Instance.UniformRandomIntervalColumns.Get();
+				this.lmsNumericUpDownColumn.Value = column;
 				// A stored interval larger than the grid falls back to 1 rather than being clamped
 				// to the maximum.
 				this.lmsNumericUpDownColumn.Value = this.lmsNumericUpDownColumn.Value > this.lmsNumericUpDownColumn.Maximum ? 1 : this.lmsNumericUpDownColumn.Value;
 
                 this.lmsNumericUpDownRow.Minimum = 1;
                 this.lmsNumericUpDownRow.Maximum = m_tileScanGridControl1.Rows;
-				int column = (int)GUISubjectNode.Instance.UniformRandomIntervalColumns.Get();
-				this.lmsNumericUpDownRow.Value = column;
+				int row = (int)GUISubjectNode.Instance.UniformRandomIntervalRows.Get();
+				this.lmsNumericUpDownRow.Value = row;
                 this.lmsNumericUpDownRow.Value = this.lmsNumericUpDownRow.Value > this.lmsNumericUpDownRow.Maximum ? 1 : this.lmsNumericUpDownRow.Value;
 				
 				UpdateInterval();
@@ -291,7 +291,7 @@ namespace LASLife.Forms
 			this.lmsLabelColumns.BorderVisible = false;
 			this.lmsLabelColumns.Font = new System.Drawing.Font("UniversCond", 8F);
 			this.lmsLabelColumns.LMSContextMenu = null;
-			this.lmsLabelColumns.Location = new System.Drawing.Point(12, 53);
+			this.lmsLabelColumns.Location = new System.Drawing.Point(12, 27);
 			this.lmsLabelColumns.Name = "lmsLabelColumns";
 			this.lmsLabelColumns.Size = new System.Drawing.Size(51, 23);
 			this.lmsLabelColumns.TabIndex = 16;
@@ -307,7 +307,7 @@ namespace LASLife.Forms
 			this.labelRows.BorderVisible = false;
 			this.labelRows.Font = new System.Drawing.Font("UniversCond", 8F);
 			this.labelRows.LMSContextMenu = null;
-			this.labelRows.Location = new System.Drawing.Point(12, 27);
+			this.labelRows.Location = new System.Drawing.Point(12, 53);
 			this.labelRows.Name = "labelRows";
 			this.labelRows.Size = new System.Drawing.Size(51, 23);
 			this.labelRows.TabIndex = 15;
@@ -973,8 +973,8 @@ namespace LASLife.Forms
 		/// </summary>
 		protected void UpdateInterval()
 		{
-			ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSCols.Set((int)lmsNumericUpDownRow.Value);
-			ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSRaws.Set((int)lmsNumericUpDownColumn.Value);
+			ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSCols.Set((int)lmsNumericUpDownColumn.Value);
+			ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSRaws.Set((int)lmsNumericUpDownRow.Value);
 			m_Observer.Update();
 		}
 		
