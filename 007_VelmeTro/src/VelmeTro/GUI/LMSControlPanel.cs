@@ -139,7 +139,7 @@ namespace VelmeTro.GUI
 		public event EventHandler StartFloating;
 		/// <summary>Raised when the help icon or a linked caption is clicked.</summary>
 		public event EventHandler HelpClicked;
-		/// <summary>Raised when the height of the panel has changed.</summary>
+		/// <summary>Raised when the height of the panel has changed, but not by its collapsing.</summary>
 		public event EventHandler HeightChanged;
 		/// <summary>Raised when the panel starts or stops floating in a window of its own.</summary>
 		public event EventHandler FloatingStateChanged;
@@ -283,7 +283,7 @@ namespace VelmeTro.GUI
 			base.OnSizeChanged(e);
 			if (m_nReportedHeight < 0)
 				m_nReportedHeight = this.Height;
-			if (HeightChanged != null)
+			if (HeightChanged != null && !(m_bDoAnimation && m_PanelState == ControlPanelState.Collapsed))
 				HeightChanged(this, EventArgs.Empty);
 		}
 		#endregion
