@@ -5,6 +5,7 @@ using GUISubject;
 using HWServerConnection;
 using LASLife.Forms;
 using LASLife.Modules;
+using LASLife.TabPages;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using Xunit;
@@ -87,6 +88,47 @@ namespace LASLife.Tests
           Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(TileScan));
         });
         Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// On an acquisition page too short for all its panels (as in the main window's column),
+    /// the tile scan panel shown by its stage button makes the page collapse the panels above it
+    /// until it fits (the XY panel here), once: a collapsed panel stays collapsed.
+    /// </summary>
+    [Fact]
+    public void TileScanOnAShortPageCollapsesThePanelsAboveIt()
+    {
+      Form Window = m_App.Run(() => new Form());
+      try
+      {
+        TabPageAcquisition Page = m_App.Run(delegate()
+        {
+          Window.ClientSize = new System.Drawing.Size(330, 700);
+          TabPageAcquisition Made = new TabPageAcquisition(false);
+          Window.Controls.Add(Made);
+          Window.Show();
+          return Made;
+        });
+        LMSToolBar StageModes = m_App.Run(() => Field<LMSToolBar>(Field<ModuleScanMode>(Page, "m_ModuleScanMode"), "m_ToolBarStageMode"));
+        m_App.Run(delegate()
+        {
+          StageModes.Buttons[0].CheckState = true;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(StageModes.Buttons[0]));
+        });
+        Assert.True(m_App.Pump(() => Field<Control>(Page, "m_ModuleStageTileScan").Visible));
+        Assert.Equal(ControlPanelState.Collapsed, m_App.Run(() => Field<LMSControlPanel>(Page, "m_ModuleXYScan").PanelState));
+        Assert.True(m_App.Run(() => Field<Control>(Page, "m_ModuleStageTileScan").Bottom <= Page.Height));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          LMSToolBar StageModes = Field<LMSToolBar>(Field<ModuleScanMode>(Window.Controls[0], "m_ModuleScanMode"), "m_ToolBarStageMode");
+          StageModes.Buttons[0].CheckState = false;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(StageModes.Buttons[0]));
+          Window.Close();
+        });
       }
     }
 
