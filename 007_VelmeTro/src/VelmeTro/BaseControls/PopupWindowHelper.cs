@@ -156,5 +156,16 @@ namespace VelmeTro.BaseControls
 			}
 			return false;
 		}
+
+		/// <summary>
+		/// Under Mono a window attached to the owner's handle gets each message after the owner
+		/// has handled it, so the default handling is left to the owner there (run twice, it
+		/// takes the frame off the client area twice when the owner is shown again).
+		/// </summary>
+		protected override void WndProc(ref Message m)
+		{
+			if (Type.GetType("Mono.Runtime") == null)
+				base.WndProc(ref m);
+		}
 	}
 }

@@ -65,6 +65,10 @@ namespace VelmeTro.GUI {
             this.Controls.Add(m_PictureBox);
             m_PictureBox.BackColor = Color.Transparent;
             m_PictureBox.Dock = DockStyle.Fill;
+            // Hidden until there is a selection to show: under X11 a child covering the whole box
+            // keeps its paint messages away, so the first paint would never hide it and the
+            // transparent overlay would show the background without the text.
+            m_PictureBox.Visible = false;
             InitializeComponent();
             this.BorderStyle = BorderStyle.FixedSingle;
             this.Font = new Font("Arial", 8f, FontStyle.Regular);
@@ -202,7 +206,9 @@ namespace VelmeTro.GUI {
                     this.ForeColor = LMSColor.T_01;
                 } else {
                     this.BackColor = LMSColor.B14;
-                    this.ForeColor = LMSColor.T_11;
+                    // Windows draws a disabled box's text in the grey text colour whatever its
+                    // ForeColor; Mono draws it in ForeColor, which is close to the disabled back colour.
+                    this.ForeColor = Type.GetType("Mono.Runtime") == null ? LMSColor.T_11 : SystemColors.GrayText;
                 }
                 this.Invalidate();
                 this.Update();
