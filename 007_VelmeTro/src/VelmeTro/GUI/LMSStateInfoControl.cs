@@ -126,6 +126,17 @@ namespace VelmeTro.GUI
 			}
 		}
 
+		/// <summary>
+		/// A preset size is fixed: the parent's layout (an anchor to the bottom) moves the control
+		/// but leaves its height.
+		/// </summary>
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			if (m_FixSize != StateInfoSize.Extended && specified == BoundsSpecified.None)
+				height = this.Height;
+			base.SetBoundsCore(x, y, width, height, specified);
+		}
+
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
