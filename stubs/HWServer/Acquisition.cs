@@ -56,6 +56,15 @@ namespace HWServer
                 }
                 return true;
             }
+            if (Command.Name == "Scanner" && Name == "ActivateSTED")
+            {
+                // STED is switched on or off only on a system that can do STED.
+                if ((bool)m_Nodes.GetValue("Confocal/STEDDefinition/CanDoSTED"))
+                {
+                    m_Nodes.SetValue("Confocal/STEDDefinition/IsSTEDActive", Number(Command, "Activate") != 0);
+                }
+                return true;
+            }
             return false;
         }
         #endregion

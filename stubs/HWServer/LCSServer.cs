@@ -172,8 +172,9 @@ namespace HWServer
         /// <summary>
         /// Loads a configuration of the calibration folder for one of its stands. Options the
         /// configuration lacks (nFlags 0x01 resonant, 0x02 STED, 0x08 AFC) and unknown stands are
-        /// refused. The stand becomes the current one, and the hardware the configuration lists
-        /// (Value elements: node path and value) is set in the node tree.
+        /// refused. The stand becomes the current one, STED can be done when the configuration has
+        /// it built in or it is switched on, and the hardware the configuration lists (Value
+        /// elements: node path and value) is set in the node tree.
         /// </summary>
         public void LoadHWConfig(string sConfigFileName, int nFlags, string sMicName)
         {
@@ -202,6 +203,7 @@ namespace HWServer
             m_LoadedConfiguration = System.IO.Path.GetFileName(sConfigFileName);
             m_LoadedMicroscope = sMicName;
             m_Nodes.SetValue("Microscope/CurrentMicStandName", sMicName);
+            m_Nodes.SetValue("Confocal/STEDDefinition/CanDoSTED", (Option(Config, "STED") & 1) != 0 || (nFlags & 0x02) != 0);
             foreach (XmlElement Value in Config.SelectNodes("Value"))
             {
                 m_Nodes.SetValue(Value.GetAttribute("Path"), Value.InnerText);

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Reflection;
 using System.Windows.Forms;
+using BRABETIX;
 using CommonDataStructures.SpectralDataBase;
 using HWServerConnection;
 using LASLife.Modules;
@@ -170,6 +172,55 @@ namespace LASLife.Tests
             AOBS.Dispose();
           BeamPath.Dispose();
         });
+      }
+    }
+
+    /// <summary> Clicks the tab Index of the beam path's tabs, as the mouse does. </summary>
+    private static void ClickTab(RALVONOTabControl Tabs, int Index)
+    {
+      FieldInfo Clicked = typeof(RALVONOTabControl).GetField("m_nClickedTab", BindingFlags.NonPublic | BindingFlags.Instance);
+      Clicked.SetValue(Tabs, Index);
+      // The tab control has its window, as on screen: only then a selection raises Selecting.
+      IntPtr Window = Tabs.Handle;
+      Tabs.SelectedIndex = Index;
+      Clicked.SetValue(Tabs, -1);
+    }
+
+    /// <summary>
+    /// A2 (STED): with STED switched on at the server's start (the Machine's configuration may
+    /// switch it on), the beam path has a CONFOCAL and a STED page; a click on STED switches the
+    /// server to STED and the settings move to the STED page; CONFOCAL switches back.
+    /// </summary>
+    [Fact]
+    public void BeamPathSTEDPageSwitchesTheServerToSTEDAndBack()
+    {
+      ITCS Server = m_App.Run(() => (ITCS)ServerInterface.Instance().TcsLib);
+      string Config = m_App.Run(() => (string)ServerInterface.Instance().GetConfigFileNames()[0]);
+      TabControlBeamPath BeamPath = null;
+      try
+      {
+        m_App.Run(() => Server.LoadHWConfig(Config, 0x02, "DMI6000"));
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Confocal.STEDDefinition.CanDoSTED.Value));
+        BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+        RALVONOTabControl Tabs = m_App.Run(() => Field<RALVONOTabControl>(BeamPath, "m_TabControl"));
+        Control Settings = m_App.Run(() => Field<Control>(BeamPath, "BeamPathSettings"));
+        Assert.Equal(new string[] { "CONFOCAL", "STED" }, m_App.Run(() => new string[] { Tabs.TabPages[0].Text, Tabs.TabPages[1].Text }));
+
+        m_App.Run(() => ClickTab(Tabs, 1));
+        Assert.True((bool)m_Tree.GetValue("Confocal/STEDDefinition/IsSTEDActive"));
+        Assert.True(m_App.Pump(() => Tabs.SelectedIndex == 1 && Settings.Parent == Tabs.TabPages[1]));
+
+        m_App.Run(() => ClickTab(Tabs, 0));
+        Assert.False((bool)m_Tree.GetValue("Confocal/STEDDefinition/IsSTEDActive"));
+        Assert.True(m_App.Pump(() => Tabs.SelectedIndex == 0 && Settings.Parent == Tabs.TabPages[0]));
+      }
+      finally
+      {
+        m_App.Run(() => Server.LoadHWConfig(Config, 0, "DMI6000"));
+        m_Tree.SetValue("Confocal/STEDDefinition/IsSTEDActive", false);
+        Assert.True(m_App.Pump(() => !ServerStateNode_Root.Instance.Confocal.STEDDefinition.CanDoSTED.Value && !ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive.Value));
+        if (BeamPath != null)
+          m_App.Run(() => BeamPath.Dispose());
       }
     }
   }

@@ -317,7 +317,11 @@ namespace VelmeTro.GUI
 		protected override void OnControlRemoved(ControlEventArgs e)
 		{
 			base.OnControlRemoved(e);
-			CalculateTabs();
+			// Under Mono the selection still points past a removed last page here (it moves after
+			// this call), and measuring the tabs would read that page; the next page added measures
+			// them.
+			if (SelectedIndex < TabCount)
+				CalculateTabs();
 			Invalidate();
 		}
 

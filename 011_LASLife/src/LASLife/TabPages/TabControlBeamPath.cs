@@ -277,9 +277,10 @@ namespace LASLife.TabPages
                 CommandScanner_ActivateSTED cmd = new CommandScanner_ActivateSTED();
                 uint uActivate = (uint)(bActivate ? 1 : 0);
                 cmd.Activate = uActivate;
-                // Blocks for up to 1000 ms until IsSTEDActive reflects the command. The returned
-                // flag is what the caller compares with the requested state.
-                return LMSCommand.DoSync(cmd, HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive, 1000);
+                // Blocks for up to 1000 ms until IsSTEDActive reflects the command. The STED state
+                // then reported is what the caller compares with the requested state.
+                LMSCommand.DoSync(cmd, HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive, 1000);
+                return HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive.Value;
             }
             // Without STED hardware no command is sent and true is returned.
             return true;
