@@ -223,5 +223,16 @@ namespace LASLife.Tests
           m_App.Run(() => BeamPath.Dispose());
       }
     }
+
+    /// <summary>
+    /// A2 in the one-monitor layout, where the viewer covers the beam path: the main window's
+    /// beam path settings are on the Setup page of the acquire tabs.
+    /// </summary>
+    [Fact]
+    public void BeamPathShowsOnTheSetupPageInTheOneMonitorLayout()
+    {
+      Assert.True(m_App.Run(() => GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Value));
+      Assert.True(m_App.Run(() => LASLife.GUI.GUIManager.Instance().GetRegisteredControl("SrollablePanelBeamPathSettings").Parent == LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageSetup")));
+    }
   }
 }

@@ -343,6 +343,17 @@ namespace LASLife.TabPages
                 if (page  == null)
                     page = m_TabPageBeamPath;
 
+                // In the one-monitor layout the viewer covers this control, and the main window's
+                // confocal settings panel shows on the Setup page of the acquire tabs.
+                Control setup = GUIManager.Instance().GetRegisteredControl("TabPageSetup");
+                if (m_bRegisterAtGUIManager && GUISubjectNode.Instance.IsOneMonitorSolution.Value && setup != null && panel != null && panel == BeamPathSettings)
+                {
+                    panel.Dock = DockStyle.Fill;
+                    setup.Controls.Add(panel);
+                    RALVONOTools.ControlHelper.ResumeDrawing(this);
+                    return;
+                }
+
                 SuspendLayout();
                 // Only the first child is compared. If it already is the wanted panel, layout and
                 // drawing are resumed and nothing is rebuilt.

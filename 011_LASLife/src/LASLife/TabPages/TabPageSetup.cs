@@ -26,10 +26,20 @@ namespace LASLife.TabPages
 		{
 			Name = "TabPageSetup";
 			Dock = DockStyle.Fill;
+			GUIManager.Instance().RegisterGUIElement(this);
 			// CreateModules runs from the constructor, so the module exists before any resize can
 			// call ResizeModules.
 			AutomaticCollapsing = true;
 			CreateModules();
+
+			// In the one-monitor layout the viewer covers the beam path, and this page shows the
+			// main window's confocal settings panel (TabControlBeamPath keeps it here).
+			Control beamPathSettings = GUIManager.Instance().GetRegisteredControl("SrollablePanelBeamPathSettings");
+			if (beamPathSettings != null && GUISubjectNode.Instance.IsOneMonitorSolution.Value)
+			{
+				beamPathSettings.Dock = DockStyle.Fill;
+				Controls.Add(beamPathSettings);
+			}
 		}
 
 		/// <summary>
@@ -39,8 +49,7 @@ namespace LASLife.TabPages
 		{
 			if( disposing )
 			{
-				// Unregistration happens only on managed disposal; the registration itself is not
-				// made on this page.
+				// Unregistration happens only on managed disposal.
 				GUIManager.Instance().UnRegisterGUIElement( this );
 				
 			}	
