@@ -231,8 +231,51 @@ namespace LASLife.Tests
     [Fact]
     public void BeamPathShowsOnTheSetupPageInTheOneMonitorLayout()
     {
-      Assert.True(m_App.Run(() => GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Value));
-      Assert.True(m_App.Run(() => LASLife.GUI.GUIManager.Instance().GetRegisteredControl("SrollablePanelBeamPathSettings").Parent == LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageSetup")));
+      TabControlAcquire Acquire = m_App.Run(() => Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"));
+      TabControl Tabs = m_App.Run(() => Field<TabControl>(Acquire, "m_LMSTabControl"));
+      TabPage Shown = m_App.Run(() => Tabs.SelectedTab);
+      try
+      {
+        Assert.True(m_App.Run(() => GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Value));
+        m_App.Run(() => Tabs.SelectedTab = Field<TabPage>(Acquire, "TabPageSetup"));
+        Assert.True(m_App.Pump(() => LASLife.GUI.GUIManager.Instance().GetRegisteredControl("SrollablePanelBeamPathSettings").Parent == LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageSetup")));
+      }
+      finally
+      {
+        m_App.Run(() => Tabs.SelectedTab = Shown);
+      }
+    }
+
+    /// <summary>
+    /// A2 (notch filter wheel): the analyzer panel of the beam path turns the notch wheel to its
+    /// empty slot and shows the slot the server reports; a slot beyond the wheel's highest one
+    /// (lowered by the server) is not sent.
+    /// </summary>
+    [Fact]
+    public void BeamPathNotchWheelTakesItsSlotsOnly()
+    {
+      const string Wheel = "Confocal/HWParameter/NotchFilterWheel2/";
+      ModulePolarizationFilter Filters = m_App.Run(() => new ModulePolarizationFilter());
+      LMSListBox Notch = m_App.Run(() => Field<LMSListBox>(Filters, "m_ListBoxPolWheelRight"));
+      try
+      {
+        Assert.Equal(new string[] { "NF 488/561/633", "Empty" }, m_App.Run(() => new string[] { Notch.Items[0].ToString(), Notch.Items[1].ToString() }));
+        m_App.Run(() => Notch.SelectedIndex = 1);
+        Answered(() => (int)m_Tree.GetValue(Wheel + "CurrentSlotPosition") == 1);
+        m_Tree.SetValue(Wheel + "CurrentSlotPosition", 0);
+        Assert.True(m_App.Pump(() => Notch.SelectedIndex == 0));
+
+        m_Tree.SetValue(Wheel + "SlotIndexMax", 0);
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Confocal.HWParameter.NotchFilterWheel2.SlotIndexMax.Value == 0));
+        m_App.Run(() => Notch.SelectedIndex = 1);
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(0, m_Tree.GetValue(Wheel + "CurrentSlotPosition"));
+      }
+      finally
+      {
+        m_Tree.SetValues(new string[] { Wheel + "SlotIndexMax", Wheel + "CurrentSlotPosition" }, new object[] { 1, 0 });
+        m_App.Run(() => Filters.Dispose());
+      }
     }
   }
 }

@@ -113,6 +113,8 @@ namespace LASLife.TabPages
 				if (m_TabPageSetup == null)
 				{
 					m_TabPageSetup = new TabPageSetup();
+					if (m_bRegisterAtGUIManager)
+						LASLife.GUI.GUIManager.Instance().RegisterGUIElement(m_TabPageSetup);
 				}
 				setup = m_TabPageSetup;
 			}

@@ -26,20 +26,10 @@ namespace LASLife.TabPages
 		{
 			Name = "TabPageSetup";
 			Dock = DockStyle.Fill;
-			GUIManager.Instance().RegisterGUIElement(this);
 			// CreateModules runs from the constructor, so the module exists before any resize can
 			// call ResizeModules.
 			AutomaticCollapsing = true;
 			CreateModules();
-
-			// In the one-monitor layout the viewer covers the beam path, and this page shows the
-			// main window's confocal settings panel (TabControlBeamPath keeps it here).
-			Control beamPathSettings = GUIManager.Instance().GetRegisteredControl("SrollablePanelBeamPathSettings");
-			if (beamPathSettings != null && GUISubjectNode.Instance.IsOneMonitorSolution.Value)
-			{
-				beamPathSettings.Dock = DockStyle.Fill;
-				Controls.Add(beamPathSettings);
-			}
 		}
 
 		/// <summary>
@@ -49,7 +39,8 @@ namespace LASLife.TabPages
 		{
 			if( disposing )
 			{
-				// Unregistration happens only on managed disposal.
+				// Unregistration happens only on managed disposal; the main window's acquire tabs
+				// register the page.
 				GUIManager.Instance().UnRegisterGUIElement( this );
 				
 			}	
@@ -80,6 +71,15 @@ namespace LASLife.TabPages
 		protected override void OnVisibleChanged( EventArgs e )
 		{
 			base.OnVisibleChanged (e);
+			// The main window's page (registered by its acquire tabs) shows the main window's
+			// confocal beam path settings in the one-monitor layout, where the viewer covers the
+			// beam path; TabControlBeamPath keeps them here.
+			Control beamPathSettings = GUIManager.Instance().GetRegisteredControl("SrollablePanelBeamPathSettings");
+			if (Visible && beamPathSettings != null && GUIManager.Instance().GetRegisteredControl("TabPageSetup") == this && GUISubjectNode.Instance.IsOneMonitorSolution.Value)
+			{
+				beamPathSettings.Dock = DockStyle.Fill;
+				Controls.Add(beamPathSettings);
+			}
 		}	
 		
 		/// <summary>
