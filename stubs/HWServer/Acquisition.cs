@@ -1,13 +1,16 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
-// acquisition panels (scan mode, data source) and what the server works out from the settings a
-// client changes (the z stack's steps, the time series' interval and duration, the stage's
-// marked points, the camera's exposure, the ROI and bleach point scans the hardware can do). The
-// server answers each by changing its nodes, which the clients hear as value changes; a command
-// it does not know changes nothing.
+// acquisition panels (scan mode, data source, the shading reference and its position), the
+// beam-park calibration, and what the server works out from the settings a client changes (the z
+// stack's steps, the λ scan's range and steps, the time series' interval and duration, the stage's
+// marked points, the camera's exposure and binning, the ROI and bleach point scans the hardware
+// can do). The server answers each by changing its nodes, which the clients hear as value changes;
+// a command it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
+using BRABETIX;
+using TaldeVel;
 
 namespace HWServer
 {
@@ -21,7 +24,18 @@ namespace HWServer
         private const double FIELD = 775e-6;
         private const double AIRY = 111.5e-6;
 
+        /// <summary>
+        /// The pixels of the camera's chip, in x and y.
+        /// </summary>
+        private const uint CHIP = 512;
+
         private ServerNodeTree m_Nodes;
+        private bool m_bBleachPointCalibration = false;
+
+        /// <summary>
+        /// The stage's x and y and the focus kept for the shading reference (null before).
+        /// </summary>
+        private object[] m_ShadingPosition;
         #endregion
 
         public Acquisition(ServerNodeTree Nodes)
@@ -46,6 +60,11 @@ namespace HWServer
                 }
                 return true;
             }
+            if (Command.Name == "Scanner" && Name.Contains("IntensityCompensation"))
+            {
+                Compensation(Name, Number(Command, "ZPosition"), Number(Command, "WithAotfAndPMTSetting") == 1);
+                return true;
+            }
             if (Command.Name == "Scanner" && Name == "SwitchActiveDataSource")
             {
                 // The camera needs a camera, the other sources the confocal scanner.
@@ -65,7 +84,81 @@ namespace HWServer
                 }
                 return true;
             }
+            if (Command.Name == "Scanner" && Name == "ActivateBleachPointCalibration")
+            {
+                m_bBleachPointCalibration = (Number(Command, "Activate") != 0);
+                return true;
+            }
+            if (Command.Name == "FCS" && Name == "StartCalibration")
+            {
+                // The beam is parked on the bleach point and bleaches it; the calibration is done
+                // only while the bleach point calibration is switched on.
+                m_Nodes.SetValue("Acquire/FCS/IsCalibrateFinished", m_bBleachPointCalibration);
+                return true;
+            }
+            if (Command.Name == "AcquireControl" && Name == "StartShadingReferenceRecording")
+            {
+                ShadingReference(Number(Command, "DCParentElementID"), Command.GetAttribute("AdditionalValue") == "1", Number(Command, "AdditionalValue2"));
+                return true;
+            }
+            if (Command.Name == "SettingsManagement" && (Name == "StoreOSCposition" || Name == "RestoreOSCposition"))
+            {
+                // The shading reference is taken beside the sample: the position is kept before
+                // and driven back to after.
+                string[] Position = { "Stage/PosDevX", "Stage/PosDevY", "Acquire/ZPosition" };
+                if (Name == "StoreOSCposition")
+                {
+                    m_ShadingPosition = Array.ConvertAll<string, object>(Position, m_Nodes.GetValue);
+                }
+                else if (m_ShadingPosition != null)
+                {
+                    m_Nodes.SetValues(Position, m_ShadingPosition);
+                }
+                return true;
+            }
             return false;
+        }
+
+        /// <summary>
+        /// Records (an image of the empty field under the experiment ParentID, darker towards its
+        /// edges) or drops the shading reference of the camera channel of index Channel, or of every
+        /// channel (-1); the Machine's camera has one. A recorded reference is valid, and so is then
+        /// the experiment's definition; a dropped one is not.
+        /// </summary>
+        private unsafe void ShadingReference(int ParentID, bool Record, int Channel)
+        {
+            const string Reference = "Camera/CameraChannelList/CameraChannel/";
+            if (Channel > 0)
+            {
+                return;
+            }
+            int ImageID = 0;
+            if (Record)
+            {
+                uint Width = (uint)m_Nodes.GetValue("Camera/CameraFormat/ImageSizeX");
+                uint Height = (uint)m_Nodes.GetValue("Camera/CameraFormat/ImageSizeY");
+                DMImageDescription Desc = Scan.Description(Width, Height, 8, 1);
+                DMImage Image = DMImage.CreateNewImage("Shading Reference", "", Desc, Desc.RequiredMemorySize, ParentID);
+                MemoryAccess Access = Image.GetMemory(true);
+                try
+                {
+                    byte* pPixel = (byte*)Access.GetMemoryPtr();
+                    for (uint i = 0; i < Width * Height; ++i)
+                    {
+                        double dx = (i % Width) / (Width - 1.0) - 0.5, dy = (i / Width) / (Height - 1.0) - 0.5;
+                        pPixel[i] = (byte)Math.Round(250 * (1 - dx * dx - dy * dy));
+                    }
+                }
+                finally
+                {
+                    Access.Dispose();
+                }
+                ImageID = Image.ElementID;
+            }
+            int State = (int)(Record ? EOnlineShadingCorrectionDefinitionState.SODS_Valid : EOnlineShadingCorrectionDefinitionState.SODS_Invalid);
+            m_Nodes.SetValue("Camera/OnlineShadingReferenceRecordingFinished", false);
+            m_Nodes.SetValues(new string[] { Reference + "OnlineShadingCorrectionReferenceID", Reference + "OnlineShadingCorrectionDefinitionState", "Camera/OnlineShadingCorrectionExperimentDefinitionState", "Camera/OnlineShadingReferenceRecordingFinished" },
+                              new object[] { ImageID, State, State, Record });
         }
         #endregion
 
@@ -123,6 +216,13 @@ namespace HWServer
                 }
                 m_Nodes.SetValues(new string[] { Channel + "ExposureTime", Channel + "ExposureTimeIndex" }, new object[] { Exposure, Index });
             }
+            const string Format = "Camera/CameraFormat/";
+            if (Paths.Contains(Format + "Binning"))
+            {
+                // The chip is read out in blocks of the binning's side: the image has fewer pixels.
+                uint Size = CHIP / (uint)Math.Max(1, (int)m_Nodes.GetValue(Format + "Binning"));
+                m_Nodes.SetValues(new string[] { Format + "ImageSizeX", Format + "ImageSizeY" }, new object[] { Size, Size });
+            }
             const string Time = "Acquire/AcquireTStackInfo/";
             if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Time); }))
             {
@@ -158,6 +258,27 @@ namespace HWServer
                 }
                 m_Nodes.SetValues(new string[] { ZStack + "SectionsCount", ZStack + "StepSize" }, new object[] { Sections, Step });
             }
+            const string Lambda = "Confocal/LambdaDefinition/";
+            if (Paths.Contains(Lambda + "LeftBegin") || Paths.Contains(Lambda + "RightEnd") || Paths.Contains(Lambda + "StepCount") || Paths.Contains(Lambda + "LambdaStepSize"))
+            {
+                // The λ scan's band moves within the detectors' spectrum; between begin and end
+                // it keeps the step size that was set (more or fewer steps), else its number of
+                // steps (the step size follows).
+                double Begin = Math.Max((double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumBegin"), (double)m_Nodes.GetValue(Lambda + "LeftBegin"));
+                double End = Math.Min((double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumEnd"), (double)m_Nodes.GetValue(Lambda + "RightEnd"));
+                double Step = (double)m_Nodes.GetValue(Lambda + "LambdaStepSize");
+                int Steps = Math.Max(2, (int)m_Nodes.GetValue(Lambda + "StepCount"));
+                if (Paths.Contains(Lambda + "LambdaStepSize") && Step > 0)
+                {
+                    Steps = (int)Math.Floor(Math.Abs(End - Begin) / Step + 1e-9) + 1;
+                }
+                else
+                {
+                    Step = Math.Abs(End - Begin) / (Steps - 1);
+                }
+                m_Nodes.SetValues(new string[] { Lambda + "LeftBegin", Lambda + "RightEnd", Lambda + "StepCount", Lambda + "LambdaStepSize" },
+                                  new object[] { Begin, End, Steps, Step });
+            }
             if (Paths.Contains("Confocal/HWParameter/Pinhole"))
             {
                 m_Nodes.SetValue("Confocal/HWParameter/PinholeAU", (double)m_Nodes.GetValue("Confocal/HWParameter/Pinhole") / AIRY);
@@ -176,6 +297,80 @@ namespace HWServer
         {
             m_Nodes.SetValues(new string[] { "Stage/PositionList", "Stage/PositionNameList", "Stage/PointListSize", "Stage/SelectedPosition", "Stage/MarkPosition", "Stage/ClearAllPoints" },
                               new object[] { Points.ToArray(), Names.ToArray(), Names.Count, Names.Count - 1, false, false });
+        }
+        #endregion
+
+        #region Z compensation
+        /// <summary>
+        /// An interpolation point of the stack intensity compensation: its z (nm) and the AOTF and
+        /// detector settings kept with it (node paths and values).
+        /// </summary>
+        private class CompensationPoint
+        {
+            public int ZPosition;
+            public List<string> Paths;
+            public List<object> Values;
+        }
+
+        /// <summary>
+        /// The points by the ID of their node.
+        /// </summary>
+        private Dictionary<int, CompensationPoint> m_CompensationPoints = new Dictionary<int, CompensationPoint>();
+
+        /// <summary>
+        /// A point is added at the focus position, with the AOTF and detector settings of that
+        /// moment (a point at the same z takes them); the points at ZPosition (nm), or all, are
+        /// removed; the focus is moved to a point's z and, WithSettings, its settings are set
+        /// again. A stand without compensation takes none of these.
+        /// </summary>
+        private void Compensation(string Name, int ZPosition, bool bWithSettings)
+        {
+            const string NODE = "Confocal/StackIntensityCompensation";
+            if (!(bool)m_Nodes.GetValue(NODE + "/CanDo"))
+            {
+                return;
+            }
+            bool bAdd = (Name == "AddIntensityCompensationInterpolationPoint");
+            bool bActivate = (Name == "ActivateIntensityCompensationPositions");
+            if (bAdd)
+            {
+                ZPosition = (int)Math.Round((double)m_Nodes.GetValue("Acquire/ZPosition") * 1e9);
+            }
+            CompensationPoint Added = null;
+            foreach (KeyValuePair<int, CompensationPoint> Point in new Dictionary<int, CompensationPoint>(m_CompensationPoints))
+            {
+                bool bAt = (Point.Value.ZPosition == ZPosition);
+                if (bAt && bAdd)
+                {
+                    Added = Point.Value;
+                }
+                else if (Name == "RemoveAllIntensityCompensationInterpolationPoints" || (bAt && !bActivate))
+                {
+                    m_CompensationPoints.Remove(Point.Key);
+                    m_Nodes.RemoveFolder(Point.Key);
+                }
+                else if (bAt && bActivate)
+                {
+                    m_Nodes.SetValue("Acquire/ZPosition", ZPosition * 1e-9);
+                    if (bWithSettings)
+                    {
+                        m_Nodes.SetValues(Point.Value.Paths.ToArray(), Point.Value.Values.ToArray());
+                    }
+                }
+            }
+            if (bAdd && Added == null)
+            {
+                Added = new CompensationPoint();
+                Added.ZPosition = ZPosition;
+                string PosName = (ZPosition / 1000.0).ToString("0.000", CultureInfo.InvariantCulture) + " µm";
+                m_CompensationPoints.Add(m_Nodes.AddFolder(NODE, "StackIntensityCompensationPoint", new string[] { "PosName", "ZPosition" }, new object[] { PosName, ZPosition }), Added);
+            }
+            if (bAdd)
+            {
+                Added.Paths = m_Nodes.WritableLeaves("Confocal/AOTFList");
+                Added.Paths.AddRange(m_Nodes.WritableLeaves("Confocal/DetectorList"));
+                Added.Values = Added.Paths.ConvertAll(delegate(string Path) { return m_Nodes.GetValue(Path); });
+            }
         }
         #endregion
 

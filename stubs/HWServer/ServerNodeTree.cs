@@ -42,6 +42,7 @@ namespace HWServer
         private Dictionary<string, int> m_IDsByPath = new Dictionary<string, int>();
         private LCSServer m_Server;
         private int m_SyncCookie = -1;
+        private int m_NextID = 0;
         #endregion
 
         /// <summary>
@@ -223,7 +224,9 @@ namespace HWServer
                 }
             }
             Array Offered = (List != null) ? List.Value as Array : null;
-            if (Offered != null && Offered.Length > 0 && !Offers(Offered, Value))
+            // A scanner that can do free speeds takes any speed of its range, not only those of its list.
+            bool FreeSpeed = (Node.Path == "Confocal/ScanningParameter/Speed") && (bool)FindPath("Confocal/ScanningParameter/CanDoFreeSpeeds").Value;
+            if (Offered != null && Offered.Length > 0 && !FreeSpeed && !Offers(Offered, Value))
             {
                 return Node.Value;
             }
@@ -349,6 +352,138 @@ namespace HWServer
                 }
             }
             return Paths;
+        }
+        #endregion
+
+        #region Dynamic children
+        /// <summary>
+        /// The ID of the node at Path (of equally named siblings, the first).
+        /// </summary>
+        public int NodeID(string Path)
+        {
+            lock (this)
+            {
+                return m_IDsByPath[Path];
+            }
+        }
+
+        /// <summary>
+        /// Adds a copy of the folder FolderID, with all below it, as the last child of its parent;
+        /// the copy's leaf Leaf takes Value. The clients hear of the new nodes through OnNewNodes.
+        /// Gives the copy's ID.
+        /// </summary>
+        public int CopyFolder(int FolderID, string Leaf, object Value)
+        {
+            List<int> Added = new List<int>();
+            lock (this)
+            {
+                ServerNodeEntry Folder = Find(FolderID);
+                AddCopy(Folder, Folder.ParentID, Added);
+                foreach (int ID in m_Nodes[Added[0]].ChildIDs)
+                {
+                    if (m_Nodes[ID].Name == Leaf)
+                    {
+                        m_Nodes[ID].Value = ConvertTo(m_Nodes[ID], Value);
+                    }
+                }
+            }
+            m_Server.RaiseNodes(Added.ToArray(), true);
+            return Added[0];
+        }
+
+        private void AddCopy(ServerNodeEntry Node, int ParentID, List<int> Added)
+        {
+            ServerNodeEntry NewNode = new ServerNodeEntry();
+            NewNode.ID = NewID();
+            NewNode.Name = Node.Name;
+            NewNode.ParentID = ParentID;
+            NewNode.Access = Node.Access;
+            NewNode.Value = Copy(Node.Value);
+            NewNode.Path = Node.Path;
+            m_Nodes.Add(NewNode.ID, NewNode);
+            m_Nodes[ParentID].ChildIDs.Add(NewNode.ID);
+            Added.Add(NewNode.ID);
+            foreach (int ID in Node.ChildIDs)
+            {
+                AddCopy(m_Nodes[ID], NewNode.ID, Added);
+            }
+        }
+
+        /// <summary>
+        /// Adds a folder Name below the folder at ParentPath, holding the read-only leaves
+        /// LeafNames with Values, and tells the clients of it (OnNewNodes); gives the folder's ID.
+        /// IDs are never used twice; the new nodes have no path of their own.
+        /// </summary>
+        public int AddFolder(string ParentPath, string Name, string[] LeafNames, object[] Values)
+        {
+            int FolderID;
+            lock (this)
+            {
+                FolderID = NewEntry(m_IDsByPath[ParentPath], Name, null);
+                for (int i = 0; i < LeafNames.Length; ++i)
+                {
+                    NewEntry(FolderID, LeafNames[i], Values[i]);
+                }
+            }
+            m_Server.RaiseNodes(new int[] { FolderID }, true);
+            return FolderID;
+        }
+
+        /// <summary>
+        /// Removes the folder FolderID with all below it; the clients hear of it through
+        /// OnRemoveNodes.
+        /// </summary>
+        public void RemoveFolder(int FolderID)
+        {
+            List<int> Removed = new List<int>();
+            lock (this)
+            {
+                ServerNodeEntry Folder = Find(FolderID);
+                m_Nodes[Folder.ParentID].ChildIDs.Remove(FolderID);
+                RemoveNode(Folder, Removed);
+            }
+            m_Server.RaiseNodes(Removed.ToArray(), false);
+        }
+
+        private void RemoveNode(ServerNodeEntry Node, List<int> Removed)
+        {
+            foreach (int ID in Node.ChildIDs)
+            {
+                RemoveNode(m_Nodes[ID], Removed);
+            }
+            m_Nodes.Remove(Node.ID);
+            int PathID;
+            if (m_IDsByPath.TryGetValue(Node.Path, out PathID) && PathID == Node.ID)
+            {
+                m_IDsByPath.Remove(Node.Path);
+            }
+            Removed.Add(Node.ID);
+        }
+
+        private int NewEntry(int ParentID, string Name, object Value)
+        {
+            ServerNodeEntry Node = new ServerNodeEntry();
+            Node.ID = NewID();
+            Node.Name = Name;
+            Node.ParentID = ParentID;
+            Node.Access = (Value == null) ? EServerNodeUIAccess.eServerNodeUIReadWrite : EServerNodeUIAccess.eServerNodeUIReadOnly;
+            Node.Value = Value;
+            Node.Path = "";
+            m_Nodes.Add(Node.ID, Node);
+            m_Nodes[ParentID].ChildIDs.Add(Node.ID);
+            return Node.ID;
+        }
+
+        /// <summary>
+        /// An ID no node has had.
+        /// </summary>
+        private int NewID()
+        {
+            foreach (int ID in m_Nodes.Keys)
+            {
+                m_NextID = Math.Max(m_NextID, ID + 1);
+            }
+            return m_NextID++;
         }
         #endregion
 
