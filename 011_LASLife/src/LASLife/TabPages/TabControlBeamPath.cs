@@ -277,9 +277,10 @@ namespace LASLife.TabPages
                 CommandScanner_ActivateSTED cmd = new CommandScanner_ActivateSTED();
                 uint uActivate = (uint)(bActivate ? 1 : 0);
                 cmd.Activate = uActivate;
-                // Blocks for up to 1000 ms until IsSTEDActive reflects the command. The returned
-                // flag is what the caller compares with the requested state.
-                return LMSCommand.DoSync(cmd, HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive, 1000);
+                // Blocks for up to 1000 ms until IsSTEDActive reflects the command. The STED state
+                // then reported is what the caller compares with the requested state.
+                LMSCommand.DoSync(cmd, HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive, 1000);
+                return HWServerConnection.ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive.Value;
             }
             // Without STED hardware no command is sent and true is returned.
             return true;
@@ -341,6 +342,17 @@ namespace LASLife.TabPages
                 RALVONOTabPage page = m_TabControl.SelectedTab as RALVONOTabPage;
                 if (page  == null)
                     page = m_TabPageBeamPath;
+
+                // In the one-monitor layout the viewer covers this control, and the main window's
+                // confocal settings panel shows on the Setup page of the acquire tabs.
+                Control setup = GUIManager.Instance().GetRegisteredControl("TabPageSetup");
+                if (m_bRegisterAtGUIManager && GUISubjectNode.Instance.IsOneMonitorSolution.Value && setup != null && panel != null && panel == BeamPathSettings)
+                {
+                    panel.Dock = DockStyle.Fill;
+                    setup.Controls.Add(panel);
+                    RALVONOTools.ControlHelper.ResumeDrawing(this);
+                    return;
+                }
 
                 SuspendLayout();
                 // Only the first child is compared. If it already is the wanted panel, layout and
