@@ -50,6 +50,8 @@ namespace RALVONODataContainer
     private static string                   s_LogFile;
     private static TcpListener              s_Listener;
     private static DCChangeCallback         s_ChangeCallback;
+    private static Thread                   s_CallbackThread;
+    private static SynchronizationContext   s_CallbackContext;
     private static IntPtr                   s_StartUpReserve = IntPtr.Zero;
     private static Dictionary<int, DCMemoryBlock> s_Accesses = new Dictionary<int, DCMemoryBlock>();
     private static int                      s_NextHandle = 1;
@@ -161,10 +163,16 @@ namespace RALVONODataContainer
       finally { Leave(); }
     }
 
-    /// <summary> Sets the function that receives the IDs of changed elements; null stops the reports. </summary>
+    /// <summary>
+    /// Sets the function that receives the IDs of changed elements; null stops the reports. They
+    /// reach it on the thread that set it: changes made on another thread (the hardware server's
+    /// scan) are posted to that thread's message loop.
+    /// </summary>
     public static void SetChangeCallback(DCChangeCallback Callback)
     {
       s_ChangeCallback = Callback;
+      s_CallbackThread = Thread.CurrentThread;
+      s_CallbackContext = SynchronizationContext.Current;
     }
     #endregion
 
@@ -487,10 +495,18 @@ namespace RALVONODataContainer
       Monitor.Exit(s_Lock);
       if (Changed != null && Callback != null)
       {
-        int[] IDs = Changed.ToArray();
-        fixed (int* pIDs = IDs)
-          Callback(pIDs, IDs.Length);
+        if (s_CallbackContext != null && Thread.CurrentThread != s_CallbackThread)
+          s_CallbackContext.Post(delegate(object State) { Report(Callback, Changed); }, null);
+        else
+          Report(Callback, Changed);
       }
+    }
+
+    private static void Report(DCChangeCallback Callback, List<int> Changed)
+    {
+      int[] IDs = Changed.ToArray();
+      fixed (int* pIDs = IDs)
+        Callback(pIDs, IDs.Length);
     }
 
     internal static int Find(int ElementID, out DCNode Node)
