@@ -198,6 +198,7 @@ namespace LASLife.Tests
 
         m_Tree.SetValue("Acquire/AcquisitionState", (int)BRABETIX.EScanState.eScanContinuous);
         Assert.True(m_App.Pump(() => Calibrate.Enabled));
+        uint Finished = m_App.Run(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value);
         m_App.Run(() => Call(Dialog, "lmsStateInfoControlCalibrate_Click", null, EventArgs.Empty));
         Answered(() => Field<bool>(Dialog, "m_bIsCalibrateDone"));
         Assert.True(ServerInterface.Flush(5000));
@@ -215,6 +216,8 @@ namespace LASLife.Tests
           Call(Dialog, "lmsButtonSetCalib_Click", null, EventArgs.Empty);
         });
         Assert.True(m_App.Pump(() => Dialog.IsDisposed));
+        // the closed dialog captures a fresh frame, as it did after the calibration
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value == Finished + 2));
         Assert.True(ServerInterface.Flush(5000));
         // 16 of the image's 512 pixels
         Assert.Equal(-0.03125, m_Tree.GetValue("Acquire/FCS/CorrectionOffsetX"));
