@@ -74,7 +74,7 @@ namespace HWServer
             }
             else if (Name.StartsWith("ATL_Setting_", StringComparison.Ordinal))
             {
-                Setting(Name, (uint)Number(Command, "SettingID"));
+                Setting(Name, (uint)Number(Command, "SettingID"), Number(Command, "OldIndex"), Number(Command, "NewIndex"));
             }
             else if (Step.Success && Step.Groups[1].Value == "FCS")
             {
@@ -90,9 +90,9 @@ namespace HWServer
         /// A setting command of the current block. Create adds a copy of the current setting's
         /// nodes under the next SettingID and makes it current; Activate makes a setting current;
         /// Delete removes a setting but not the last, and the first left becomes current when
-        /// the current one goes.
+        /// the current one goes; MoveSequence moves the setting at OldIndex to NewIndex.
         /// </summary>
-        private void Setting(string Name, uint SettingID)
+        private void Setting(string Name, uint SettingID, int OldIndex, int NewIndex)
         {
             const string CURRENT = "Acquire/ATL/CurrentSetting/SettingID";
             if (m_Settings.Count == 0)
@@ -118,6 +118,10 @@ namespace HWServer
                 {
                     m_Nodes.SetValue(CURRENT, new List<uint>(m_Settings.Keys)[0]);
                 }
+            }
+            else if (Name == "ATL_Setting_MoveSequence" && (uint)OldIndex < m_Settings.Count && (uint)NewIndex < m_Settings.Count)
+            {
+                m_Nodes.MoveFolder(new List<int>(m_Settings.Values)[0], OldIndex, NewIndex);
             }
         }
 

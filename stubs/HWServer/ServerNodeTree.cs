@@ -440,6 +440,45 @@ namespace HWServer
             }
             Removed.Add(Node.ID);
         }
+
+        /// <summary>
+        /// Moves, of the folder FolderID and its equally named siblings, the one at OldIndex to
+        /// NewIndex. The clients keep such children in the order they heard of them, so they hear
+        /// the siblings from the first changed place on removed (OnRemoveNodes) and added again in
+        /// their new order (OnNewNodes).
+        /// </summary>
+        public void MoveFolder(int FolderID, int OldIndex, int NewIndex)
+        {
+            List<int> Moved = new List<int>();
+            lock (this)
+            {
+                ServerNodeEntry Folder = Find(FolderID);
+                List<int> Children = m_Nodes[Folder.ParentID].ChildIDs;
+                List<int> Siblings = Children.FindAll(ID => m_Nodes[ID].Name == Folder.Name);
+                int First = Children.IndexOf(Siblings[0]);
+                Children.RemoveAll(ID => m_Nodes[ID].Name == Folder.Name);
+                int Moving = Siblings[OldIndex];
+                Siblings.RemoveAt(OldIndex);
+                Siblings.Insert(NewIndex, Moving);
+                Children.InsertRange(First, Siblings);
+                Siblings.RemoveRange(0, Math.Min(OldIndex, NewIndex));
+                foreach (int ID in Siblings)
+                {
+                    AddIDs(m_Nodes[ID], Moved);
+                }
+            }
+            m_Server.RaiseNodes(Moved.ToArray(), false);
+            m_Server.RaiseNodes(Moved.ToArray(), true);
+        }
+
+        private void AddIDs(ServerNodeEntry Node, List<int> IDs)
+        {
+            foreach (int ID in Node.ChildIDs)
+            {
+                AddIDs(m_Nodes[ID], IDs);
+            }
+            IDs.Add(Node.ID);
+        }
         #endregion
 
         #region Helpers

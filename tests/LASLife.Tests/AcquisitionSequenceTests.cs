@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using BRABETIX;
 using HWServerConnection;
+using LASLife.Forms;
 using LASLife.Modules;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
@@ -54,6 +55,41 @@ namespace LASLife.Tests
       Assert.Equal(1, SettingsInTheServer());
     }
 
+    /// <summary>
+    /// A7: Move To on the menu of scan 3, answered with place 1, has the server move that setting
+    /// to the first place of its block; the panel hears the new order, and as the moved setting
+    /// stays current, its first scan button is the checked one.
+    /// </summary>
+    [Fact]
+    public void SequentialPanelMovesAScanToTheFirstPlace()
+    {
+      ModuleSequentialScan Sequential = m_App.Run(() => Field<ModuleSequentialScan>(AcquisitionPage, "m_ModuleSequentialScan"));
+      LMSToolBar Settings = m_App.Run(() => Field<LMSToolBar>(Sequential, "m_ToolBarSettings"));
+      m_App.Run(() => Field<RadioButton>(Sequential, "m_RButtonFrames").Checked = true);
+      Answered(() => ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Value == (int)ESequentialMode.eSequentialFrame);
+      PressSequenceButton(Settings, "Plus");
+      Answered(() => ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Count == 2);
+      PressSequenceButton(Settings, "Plus");
+      Answered(() => ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Count == 3 && Settings.Buttons.Count == 5 && Settings.Buttons[3].CheckState);
+      object Moved = m_Tree.GetValue("Acquire/ATL/CurrentSetting/SettingID");
+
+      m_App.Run(() => Settings.BeginInvoke(new Action(Settings.Buttons[3].LMSContextMenu.MenuCommands[0].PerformClick)));
+      FormMoveFluorochrom Move = null;
+      Assert.True(m_App.Pump(() => (Move = (FormMoveFluorochrom)Application.OpenForms["FormMoveFluorochrom"]) != null && Move.Visible));
+      m_App.Run(delegate()
+      {
+        Field<NumericUpDown>(Move, "NumUpDownNewPos").Value = 1;
+        Field<Button>(Move, "lmsButton1").PerformClick();
+      });
+      Answered(() => ((ServerStateNode_ATL_SettingInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock[0]).SettingID.Value.Equals(Moved) && Settings.Buttons[1].CheckState && !Settings.Buttons[3].CheckState);
+      Assert.Equal(Moved, FirstSettingInTheServer());
+
+      PressSequenceButton(Settings, "Minus");
+      Answered(() => ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Count == 2);
+      PressSequenceButton(Settings, "Minus");
+      Answered(() => ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.Count == 1);
+    }
+
     /// <summary> Clicks the sequence tool bar's button of the tag Tag as a user does. </summary>
     private void PressSequenceButton(LMSToolBar Settings, string Tag)
     {
@@ -68,6 +104,31 @@ namespace LASLife.Tests
           }
         }
       });
+    }
+
+    /// <summary> The SettingID of the first setting (SettingInfo node) of the server's current block. </summary>
+    private object FirstSettingInTheServer()
+    {
+      int TypeID, ParentID;
+      string Name;
+      EServerNodeUIAccess Access;
+      Array Children, Leaves, None;
+      object Value = null;
+      m_Tree.GetNode(m_Tree.NodeID("Acquire/ATL/CurrentBlock"), out TypeID, out Name, out Access, out ParentID, out Children);
+      foreach (int ID in Children)
+      {
+        m_Tree.GetNode(ID, out TypeID, out Name, out Access, out ParentID, out Leaves);
+        if (Name != "SettingInfo")
+          continue;
+        foreach (int Leaf in Leaves)
+        {
+          m_Tree.GetNode(Leaf, out TypeID, out Name, out Access, out ParentID, out None);
+          if (Name == "SettingID")
+            m_Tree.RegisterNode(Leaf, out Value);
+        }
+        break;
+      }
+      return Value;
     }
 
     /// <summary> The settings (SettingInfo nodes) of the server's current block. </summary>
