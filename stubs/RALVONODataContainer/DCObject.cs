@@ -509,6 +509,9 @@ namespace RALVONODataContainer
         if (Error != DCError.DC_OK)
           return Error;
         string Value = DCStringFunctions.FromChars(pValue);
+        // A value set again unchanged changes nothing, so nothing is reported.
+        if (Value == ((Field == 1) ? Node.Name : (Field == 2) ? Node.Comment : Node.Path))
+          return DCError.DC_OK;
         if (Field == 1)
           Node.Name = Value;
         else if (Field == 2)
