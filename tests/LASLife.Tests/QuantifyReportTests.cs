@@ -65,7 +65,6 @@ namespace LASLife.Tests
     {
       string Folder = Path.Combine(Path.GetTempPath(), "QuantReport" + Guid.NewGuid().ToString("N"));
       Directory.CreateDirectory(Folder);
-      Tool(EQuantifyIntensityToolType.eLineProfile);
       m_App.Run(delegate()
       {
         ProcessTools.Workflow(EWorkflowBar.eWFB_Quantify);
@@ -80,7 +79,9 @@ namespace LASLife.Tests
         QuanificationLogic.Instance.QuantifyEntries.WorkingStackDimension.Set(EStackProfileDimIdentifier.eDim_z);
         SubjectManager.Update();
       });
-      // The profiles of both channels are computed (while another tool is shown).
+      // The profiles of both channels are computed while another tool is shown (the area ROI
+      // brought the stack profile, which pauses in the calculating context).
+      Tool(EQuantifyIntensityToolType.eLineProfile);
       Assert.True(m_App.Pump(delegate()
       {
         return QuanificationLogic.Instance.StackProfileResults.MainQuantResult.GetAllResultObjects().Cast<ResultObject>().Count(r => r.Object is IGraph && ((IGraph)r.Object).Count == 3) == 2;
