@@ -685,7 +685,10 @@ namespace Quantification
 				// The intensity tools come first in EQuantifyQuantifyToolType, in the same order.
 				m_QuantifyEntries.CurrentQuantifyTool.Value = (EQuantifyQuantifyToolType)(int)intensityTool;
 			}
-			if (m_CurrentROITypeValidator.HasEntryChanged(this.m_QuantifyEntries.CurrentMotionTool))
+			// At the start both tools count as changed; the motion tool is taken only for the motion
+			// type, so the intensity type starts with its line profile.
+			if (m_CurrentROITypeValidator.HasEntryChanged(this.m_QuantifyEntries.CurrentMotionTool)
+				&& (EQuantification)m_QuantifyEntries.QuantificationType.Get() == EQuantification.eMotion)
 			{
 				m_QuantifyEntries.CurrentQuantifyTool.Value =
 					((EQuantifyMotionToolType)m_QuantifyEntries.CurrentMotionTool.Get() == EQuantifyMotionToolType.eObject)
