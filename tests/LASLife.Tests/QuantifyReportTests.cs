@@ -101,6 +101,7 @@ namespace LASLife.Tests
       Assert.Contains("<Link Name=\"Chart_0.jpg\" Brief=\"Channel 1\" Ref=\"Chart_0.csv\" />", Xml);
       Assert.Contains("<Link Name=\"Chart_1.jpg\" Brief=\"Channel 2\" Ref=\"Chart_1.csv\" />", Xml);
       Assert.True(File.Exists(Path.Combine(Report, "Chart_1.jpg")));
+      Assert.True(File.Exists(Path.Combine(Report, "LASAF_Report_StyleSheet.XSL")));
       // The chart's values: the mean of the area of channel 2 in each slice.
       Assert.Contains("2E-06,137", File.ReadAllText(Path.Combine(Report, "Chart_1.csv")));
       Directory.Delete(Folder, true);
