@@ -256,7 +256,7 @@ namespace LASLife.Modules
 
 		private void CreateControls()
 		{
-			Graphics Graph = Graphics.FromHwnd(Handle);
+			Graphics Graph = Graphics.FromHwnd(IntPtr.Zero);
 			Font Font;
 			SizeF Size;
 			Font = FontHelper.GetUnivers57Font(8f, System.Drawing.FontStyle.Regular);
