@@ -113,6 +113,7 @@ namespace VelmeTro.GUI
 		private bool					m_bTransparentBackColorForce = false;
 		private int						m_nAdditionalHeight = 0;
 		private int						m_nReportedHeight = -1;
+		private int						m_nLastHeight = -1;
 		private bool					m_bTopMost = false;
 		private bool					m_bShowInTaskbar = false;
 		private Form					m_MdiParent = null;
@@ -283,7 +284,9 @@ namespace VelmeTro.GUI
 			base.OnSizeChanged(e);
 			if (m_nReportedHeight < 0)
 				m_nReportedHeight = this.Height;
-			if (HeightChanged != null && !(m_bDoAnimation && m_PanelState == ControlPanelState.Collapsed))
+			bool bHeightChanged = this.Height != m_nLastHeight;
+			m_nLastHeight = this.Height;
+			if (HeightChanged != null && bHeightChanged && !(m_bDoAnimation && m_PanelState == ControlPanelState.Collapsed))
 				HeightChanged(this, EventArgs.Empty);
 		}
 		#endregion
