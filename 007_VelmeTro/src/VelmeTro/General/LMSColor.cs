@@ -5,8 +5,8 @@ namespace VelmeTro.General
 {
 	/// <summary>
 	/// The colour scheme of the GUI library. The named colours are the RAL shades of the scheme;
-	/// B01..B15 are the background steps, T_01..T_12 the text steps and L_01..L_13 the line steps,
-	/// each from dark to light.
+	/// B01 is the white field of input boxes, B02..B15 are the background steps, T_01..T_12 the text
+	/// steps and L_01..L_13 the line steps, each from dark to light.
 	/// An instance is made with the Enabled state of the control that paints: its Get... methods
 	/// give the colours for that state, and the constructor also stores the state for the static
 	/// colours read after it, so a disabled control reads greyed colours.
@@ -103,7 +103,8 @@ namespace VelmeTro.General
 		#endregion
 
 		#region Background, text and line steps
-		public static Color B01 { get { return Ramp(1, 15, 20, 230); } }
+		/// <summary>The white field of input boxes.</summary>
+		public static Color B01 { get { return Scheme(255, 255, 255); } }
 		public static Color B02 { get { return Ramp(2, 15, 20, 230); } }
 		public static Color B03 { get { return Ramp(3, 15, 20, 230); } }
 		public static Color B04 { get { return Ramp(4, 15, 20, 230); } }
