@@ -468,5 +468,22 @@ namespace LASAF.Tests
         }
 
         #endregion
+
+        #region Text box
+
+        [Fact]
+        public void TextBoxEnabledAgainShowsDarkTextOnALightField()
+        {
+            using (RALVONOTextBox box = new RALVONOTextBox())
+            {
+                box.Enabled = false;
+                box.Enabled = true;
+
+                Assert.True(box.BackColor.GetBrightness() > 0.8f);
+                Assert.True(box.ForeColor.GetBrightness() < 0.5f);
+            }
+        }
+
+        #endregion
     }
 }
