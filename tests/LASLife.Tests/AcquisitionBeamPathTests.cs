@@ -33,9 +33,6 @@ namespace LASLife.Tests
     [Fact]
     public void BeamPathAOTFSliderSetsTheLineIntensityAndShowsTheServers()
     {
-      // The server reports its AOTF as the visible one once its tree is built (the test's main
-      // window, made before the server, would read the tree half built).
-      m_Tree.SetValue("Confocal/AOTFList/AOTF/AOTFeType", (int)BRABETIX.EAotfQualifier.eVisible);
       TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
       ModuleAOTF_VisibleLaser Visible = m_App.Run(() => Field<ModuleAOTF_VisibleLaser>(Field<ModuleAOTF>(BeamPathSettings(BeamPath), "m_ModuleAOTF"), "m_ModuleVisible"));
       ModuleAOTFSlider Line = m_App.Run(() => (ModuleAOTFSlider)Field<ArrayList>(Visible, "m_ModuleAOTFSliderList")[0]);
@@ -67,7 +64,7 @@ namespace LASLife.Tests
           Shutter.Checked = false;
         });
         Assert.True(ServerInterface.Flush(5000));
-        m_Tree.SetValues(new string[] { "Confocal/LaserList/Laser/PowerState", "Confocal/AOTFList/AOTF/AOTFeType" }, new object[] { false, 0 });
+        m_Tree.SetValue("Confocal/LaserList/Laser/PowerState", false);
         m_App.Run(() => BeamPath.Dispose());
       }
     }

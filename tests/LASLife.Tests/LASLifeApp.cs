@@ -22,8 +22,9 @@ namespace LASLife.Tests
 {
   /// <summary>
   /// The Lite program, started once per test run as MainEntryPoint starts it: user path, licence
-  /// time check, data container, sync message handler, the start-up dialog answered with OK, then
-  /// the main window and its timed start steps. It runs on a thread of its own with a message
+  /// time check, data container, sync message handler, the start-up dialog answered with OK, the
+  /// hardware server (StartServer, as the full start's dialog starts it), then the main window and
+  /// its timed start steps. It runs on a thread of its own with a message
   /// loop, as the program's main thread; every test runs its steps there through Run. Message
   /// boxes the program shows are answered (Answer, OK by default) and their texts kept. The
   /// tests of the collection "Application" share it; its message loop ends with them (Mono's X11
@@ -83,8 +84,11 @@ namespace LASLife.Tests
         StartUp.ShowDialog();
         StartUpResult = StartUp.DialogResult;
         StartUp.Show();
-        MainFrame.CreateInstance().Show();
       });
+      // The hardware server's node tree is read before the main window is made, as in the full
+      // start: the main window's panels are never built on a half-read tree.
+      StartServer();
+      Run(delegate() { MainFrame.CreateInstance().Show(); });
       // The main window's timer builds menus and panels, then removes the start-up dialog.
       Assert.True(Pump(delegate() { return FormStartUp.Instance == null; }, 60000), "the main window's start steps did not end");
     }
