@@ -1,7 +1,7 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source, the shading reference and its position), the
 // beam-park calibration, the focus stabilizer's commands, and what the server works out from the
-// settings a client changes (the z stack's steps, the λ scan's range and steps, the time series'
+// settings a client changes (the z stack's steps, the λ scans' range and steps, the time series'
 // interval and duration, the stage's marked points, the tile scan's random sampling, the camera's
 // exposure and binning, the ROI and bleach point scans the hardware can do). The server answers
 // each by changing its nodes, which the clients hear as value changes; a command it does not know
@@ -310,6 +310,12 @@ namespace HWServer
                 m_Nodes.SetValues(new string[] { Lambda + "LeftBegin", Lambda + "RightEnd", Lambda + "StepCount", Lambda + "LambdaStepSize" },
                                   new object[] { Begin, End, Steps, Step });
             }
+            // The excitation λ scans tune the white-light laser within its range (470-670 nm); the
+            // λλ scan's detection band moves within the detectors' spectrum.
+            const string Excitation = "Confocal/LambdaExcitationDefinition/";
+            Range(Paths, 470, 670, Excitation + "WavelengthBegin", Excitation + "WavelengthEnd", Excitation + "StepCount", Excitation + "LambdaStepSize");
+            Range(Paths, (double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumBegin"), (double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumEnd"),
+                  Excitation + "LambdaLambdaDetectBegin", Excitation + "LambdaLambdaDetectEnd", Excitation + "LambdaLambdaDetectNoOfSteps", Excitation + "LambdaLambdaDetectStepSize");
             if (Paths.Contains("Confocal/HWParameter/Pinhole"))
             {
                 m_Nodes.SetValue("Confocal/HWParameter/PinholeAU", (double)m_Nodes.GetValue("Confocal/HWParameter/Pinhole") / AIRY);
@@ -318,6 +324,38 @@ namespace HWServer
             {
                 m_Nodes.SetValue("Confocal/HWParameter/Pinhole", (double)m_Nodes.GetValue("Confocal/HWParameter/PinholeAU") * AIRY);
             }
+        }
+
+        /// <summary>
+        /// A scan range (begin, end, number of steps, step size) that a client changed: begin and
+        /// end are held within Min and Max; between them the range keeps the step size that was set
+        /// (more or fewer steps), else its number of steps (the step size follows). The values keep
+        /// their nodes' types (whole nm are rounded).
+        /// </summary>
+        private void Range(List<string> Paths, double Min, double Max, params string[] Names)
+        {
+            if (!Array.Exists(Names, Paths.Contains))
+            {
+                return;
+            }
+            double Begin = Math.Max(Min, Convert.ToDouble(m_Nodes.GetValue(Names[0])));
+            double End = Math.Min(Max, Convert.ToDouble(m_Nodes.GetValue(Names[1])));
+            double Step = Convert.ToDouble(m_Nodes.GetValue(Names[3]));
+            int Steps = Math.Max(2, (int)m_Nodes.GetValue(Names[2]));
+            if (Paths.Contains(Names[3]) && Step > 0)
+            {
+                Steps = (int)Math.Floor(Math.Abs(End - Begin) / Step + 1e-9) + 1;
+            }
+            else
+            {
+                Step = Math.Abs(End - Begin) / (Steps - 1);
+            }
+            object[] Values = { Begin, End, Steps, Step };
+            for (int i = 0; i < Values.Length; ++i)
+            {
+                Values[i] = Convert.ChangeType(Values[i], m_Nodes.GetValue(Names[i]).GetType(), CultureInfo.InvariantCulture);
+            }
+            m_Nodes.SetValues(Names, Values);
         }
 
         /// <summary>
