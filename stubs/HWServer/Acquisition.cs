@@ -121,13 +121,13 @@ namespace HWServer
             {
                 // The focus stabilizer (AFC) is switched on or off and holds its current offset, or
                 // the offset given, while it is on; its set point is the offset it holds (0 for
-                // none).
+                // none), and its servo (LED 1) is active while it is on.
                 const string AFC = "Microscope/AFC/";
                 bool Active = (Name == "FocusStabilizerActivate") ? Number(Command, "Activate") == 1 : (bool)m_Nodes.GetValue(AFC + "IsMirrorActive");
                 bool Hold = Active && (Name == "HoldAFCOffset" || ((Name == "FocusStabilizerHoldOptimized") ? Number(Command, "HoldOptimized") == 1 : (bool)m_Nodes.GetValue(AFC + "IsHoldCurrentZPos")));
                 double Offset = (Active && Name == "HoldAFCOffset") ? double.Parse(Command.GetAttribute("Offset"), CultureInfo.InvariantCulture) : (double)m_Nodes.GetValue(AFC + "CurrentOffset");
-                m_Nodes.SetValues(new string[] { AFC + "IsMirrorActive", AFC + "IsHoldCurrentZPos", AFC + "CurrentOffset", AFC + "SetPointOffset" },
-                                  new object[] { Active, Hold, Offset, Hold ? Offset : 0.0 });
+                m_Nodes.SetValues(new string[] { AFC + "IsMirrorActive", AFC + "IsHoldCurrentZPos", AFC + "CurrentOffset", AFC + "SetPointOffset", AFC + "StatusLED1" },
+                                  new object[] { Active, Hold, Offset, Hold ? Offset : 0.0, Active ? 1 : 0 });
                 return true;
             }
             return false;
