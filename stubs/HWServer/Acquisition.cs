@@ -3,9 +3,9 @@
 // beam-park calibration, the focus stabilizer's commands, and what the server works out from the
 // settings a client changes (the z stack's steps, the λ scan's range and steps, the time series'
 // interval and duration, the stage's marked points, the tile scan's random sampling, the camera's
-// exposure and binning, the ROI and bleach point scans the hardware can do). The server answers
-// each by changing its nodes, which the clients hear as value changes; a command it does not know
-// changes nothing.
+// exposure and binning, the ROI and bleach point scans the hardware can do, the bleach points' ROI
+// set in the data container). The server answers each by changing its nodes, which the clients
+// hear as value changes; a command it does not know changes nothing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -230,6 +230,15 @@ namespace HWServer
                 {
                     m_Nodes.SetValue(ROIScan + Scan, false);
                 }
+            }
+            if (Paths.Contains(ROIScan + "EnableBleachScan") && (bool)m_Nodes.GetValue(ROIScan + "EnableBleachScan") && (uint)m_Nodes.GetValue(ROIScan + "CurrentDCBleachPointROISetID") == 0)
+            {
+                // The bleach points taken are kept in a ROI set of the data container (with each
+                // point's duration as its attachment), made when the bleach scan is first taken.
+                DMROISetDescription Points = new DMROISetDescription();
+                Points.PossibleChildROITypes = TaldeVel.EROIType.eROI_BLPoint;
+                Points.ROISetType = EROISetType.eROISetBleaching;
+                m_Nodes.SetValue(ROIScan + "CurrentDCBleachPointROISetID", (uint)DMROISet.CreateNewROISet("Bleach Points", Points).ElementID);
             }
             const string Channel = "Camera/CameraChannelList/CameraChannel/";
             if (Paths.Contains(Channel + "ExposureTime"))
