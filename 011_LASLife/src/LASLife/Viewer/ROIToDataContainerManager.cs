@@ -24,7 +24,7 @@ namespace LASLife.Viewer
 		#region Members
 		private ROISet m_ROISet;
 		private DMROISet m_DMROISet;
-		private IObserver m_Observer;
+		private IValidator m_Observer;
 		private bool m_bReading = false;
 		#endregion
 
@@ -44,7 +44,7 @@ namespace LASLife.Viewer
 				WriteToDataContainer();
 			}
 
-			m_Observer = SubjectManager.CreateObserver("ROIToDataContainerManager");
+			m_Observer = SubjectManager.CreateValidator("ROIToDataContainerManager");
 			m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
 			m_Observer.Register(m_ROISet.SubjectEntry);
 		}
