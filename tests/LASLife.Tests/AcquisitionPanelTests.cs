@@ -10,7 +10,8 @@ namespace LASLife.Tests
   {
     /// <summary>
     /// On the acquisition page the XY panel collapses by its toggle and stays collapsed when the
-    /// page lays its panels out again at another width; its toggle expands it again.
+    /// page lays its panels out again at another width; its toggle expands it again, and the Z
+    /// panel below it is back right under it.
     /// </summary>
     [Fact]
     public void AcquisitionPagePanelCollapsesAndExpands()
@@ -27,6 +28,7 @@ namespace LASLife.Tests
           return Made;
         });
         LMSControlPanel XY = m_App.Run(() => Field<LMSControlPanel>(Page, "m_ModuleXYScan"));
+        LMSControlPanel Z = m_App.Run(() => Field<LMSControlPanel>(Page, "m_ModuleZScan"));
         int Expanded = m_App.Run(() => XY.Height);
         m_App.Run(() => XY.PanelState = ControlPanelState.Collapsed);
         m_App.Run(() => Window.ClientSize = new System.Drawing.Size(360, 950));
@@ -35,6 +37,7 @@ namespace LASLife.Tests
         Assert.True(m_App.Run(() => XY.Height) < Expanded);
         m_App.Run(() => XY.PanelState = ControlPanelState.Expanded);
         Assert.Equal(Expanded, m_App.Run(() => XY.Height));
+        Assert.Equal(m_App.Run(() => XY.Bottom + 8), m_App.Run(() => Z.Top));
       }
       finally
       {

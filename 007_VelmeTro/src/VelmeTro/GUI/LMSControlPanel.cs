@@ -140,7 +140,7 @@ namespace VelmeTro.GUI
 		public event EventHandler StartFloating;
 		/// <summary>Raised when the help icon or a linked caption is clicked.</summary>
 		public event EventHandler HelpClicked;
-		/// <summary>Raised when the height of the panel has changed, but not by its collapsing.</summary>
+		/// <summary>Raised when the height of the panel has changed, but not by its collapsing or expanding.</summary>
 		public event EventHandler HeightChanged;
 		/// <summary>Raised when the panel starts or stops floating in a window of its own.</summary>
 		public event EventHandler FloatingStateChanged;
@@ -286,7 +286,7 @@ namespace VelmeTro.GUI
 				m_nReportedHeight = this.Height;
 			bool bHeightChanged = this.Height != m_nLastHeight;
 			m_nLastHeight = this.Height;
-			if (HeightChanged != null && bHeightChanged && !(m_bDoAnimation && m_PanelState == ControlPanelState.Collapsed))
+			if (HeightChanged != null && bHeightChanged && !m_bDoAnimation)
 				HeightChanged(this, EventArgs.Empty);
 		}
 		#endregion
