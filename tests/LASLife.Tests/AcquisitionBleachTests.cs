@@ -13,11 +13,12 @@ namespace LASLife.Tests
   public partial class AcquisitionTests
   {
     /// <summary>
-    /// A9 over hardware that can bleach: the bleach panel's Enable is taken by the server, which
-    /// keeps the bleach points in a ROI set of the data container. Two points are set in the
-    /// viewer's bleach point set; the panel lists them, the second chosen goes to the server as
-    /// its current point and its duration (2 s) is stored with it; the server choosing the first
-    /// point again shows its own duration (100 ms) in the panel, the second brings back 2 s.
+    /// A9 over the Machine, which can bleach: the bleach panel's Enable, ticked again, is taken by
+    /// the server, which keeps the bleach points in a ROI set of the data container. Two points
+    /// are set in the viewer's bleach point set; the panel lists them, the second chosen goes to
+    /// the server as its current point and its duration (2 s) is stored with it; the server
+    /// choosing the first point again shows its own duration (100 ms) in the panel, the second
+    /// brings back 2 s.
     /// </summary>
     [Fact]
     public void BleachPointsGoToTheServerWithTheirDurations()
@@ -28,9 +29,10 @@ namespace LASLife.Tests
       LMSComboBox Unit = m_App.Run(() => Field<LMSComboBox>(Bleach, "m_ComboBoxUnitDuration"));
       NumericUpDown Duration = m_App.Run(() => Field<NumericUpDown>(Bleach, "m_NumericDuration"));
       ROISet Set = m_App.Run(() => ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_BeamparkROIScan));
-      m_Tree.SetValue("Confocal/ROIScan/CanDoBleach", true);
       try
       {
+        m_App.Run(() => Enable.Checked = false);
+        Answered(() => !(bool)m_Tree.GetValue("Confocal/ROIScan/EnableBleachScan"));
         m_App.Run(() => Enable.Checked = true);
         Answered(() => Set.DataManagerROI != null);
         Assert.True((bool)m_Tree.GetValue("Confocal/ROIScan/EnableBleachScan"));
@@ -62,12 +64,7 @@ namespace LASLife.Tests
       }
       finally
       {
-        m_App.Run(delegate()
-        {
-          Enable.Checked = false;
-          Set.Clear();
-        });
-        m_Tree.SetValue("Confocal/ROIScan/CanDoBleach", false);
+        m_App.Run(() => Set.Clear());
         Assert.True(ServerInterface.Flush(5000));
       }
     }

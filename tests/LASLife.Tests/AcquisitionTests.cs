@@ -402,7 +402,7 @@ namespace LASLife.Tests
 
     /// <summary>
     /// A9: the beam path's ROI scan is switched on and the Machine's scanner takes it; the bleach
-    /// points of the bleach panel, which this stand cannot scan, are refused by the server, and
+    /// points of the bleach panel, on a scanner that cannot bleach, are refused by the server, and
     /// the panel shows them off.
     /// </summary>
     [Fact]
@@ -411,8 +411,10 @@ namespace LASLife.Tests
       TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
       CheckBox ROIScan = m_App.Run(() => Field<CheckBox>(Field<ModuleROIScan>(Field<ModuleBeamPathSettings>(Field<object>(BeamPath, "BeamPathSettings"), "m_ModuleBeamPath"), "m_ModuleROIScan"), "m_CheckBoxROIScan"));
       CheckBox BleachPoints = m_App.Run(() => Field<CheckBox>(Field<ModuleBleach>(AcquisitionPage, "m_ModuleBleach"), "m_CheckBoxBleachRoi"));
+      m_Tree.SetValues(new string[] { "Confocal/ROIScan/CanDoBleach", "Confocal/ROIScan/EnableBleachScan" }, new object[] { false, false });
       try
       {
+        Answered(() => !ServerStateNode_Root.Instance.Confocal.ROIScan.EnableBleachScan.Value);
         m_App.Run(delegate()
         {
           ROIScan.Checked = true;
@@ -426,6 +428,7 @@ namespace LASLife.Tests
       finally
       {
         m_App.Run(() => ROIScan.Checked = false);
+        m_Tree.SetValues(new string[] { "Confocal/ROIScan/CanDoBleach", "Confocal/ROIScan/EnableBleachScan" }, new object[] { true, true });
         Assert.True(ServerInterface.Flush(5000));
         m_App.Run(() => BeamPath.Dispose());
       }
