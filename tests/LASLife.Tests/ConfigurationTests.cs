@@ -509,5 +509,46 @@ namespace LASLife.Tests
         m_App.Run(delegate() { module.Dispose(); });
       }
     }
+
+    [Fact]
+    public void InstrumentSettingChosenInTheDropDownListClosesTheList()
+    {
+      ModuleIPSFileHandling module = null;
+      Form host = null;
+      MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+      try
+      {
+        Form list = m_App.Run(delegate()
+        {
+          LicenseHelper.IsFreeVersion = false;
+          module = new ModuleIPSFileHandling();
+          host = new Form();
+          host.Controls.Add(module);
+          host.Show();
+          // A click on the settings box drops its list down.
+          Control settings = (Control)Field(module, "m_TreeComboBox");
+          mouseDown.Invoke(settings, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+          return (Form)Field(settings, "m_ComboPopUp");
+        });
+        Assert.True(m_App.Run(delegate() { return list.Visible; }));
+
+        // A click on the first entry chooses it, and the list closes once the button is up.
+        m_App.Run(delegate()
+        {
+          TreeView entries = (TreeView)list.Controls[0];
+          entries.SelectedNode = entries.Nodes[0];
+          mouseDown.Invoke(entries, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+        });
+        Assert.True(m_App.Pump(delegate() { return list.IsDisposed; }));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          LicenseHelper.IsFreeVersion = true;
+          host.Dispose();
+        });
+      }
+    }
   }
 }

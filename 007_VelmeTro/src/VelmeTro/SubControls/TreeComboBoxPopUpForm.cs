@@ -75,6 +75,8 @@ namespace VelmeTro.SubControls
 			if ((Control.MouseButtons & MouseButtons.Left) == 0)
 			{
 				m_CloseTimer.Stop();
+				// Mono closes no disabled form.
+				this.Enabled = true;
 				this.Close();
 			}
 		}
