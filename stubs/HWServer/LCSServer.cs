@@ -215,6 +215,9 @@ namespace HWServer
                 }
                 m_Nodes.SetValue(Value.GetAttribute("Path"), (object)List ?? Value.InnerText);
             }
+            // A bleach point scan the configuration starts with has its set of points, as one
+            // taken later.
+            m_Acquisition.NodesChanged(new List<string> { "Confocal/ROIScan/EnableBleachScan" });
         }
 
         public void Initialize() { throw NotImplemented("Initialize"); }

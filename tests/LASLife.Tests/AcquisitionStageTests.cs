@@ -104,7 +104,7 @@ namespace LASLife.Tests
       {
         TabPageAcquisition Page = m_App.Run(delegate()
         {
-          Window.ClientSize = new System.Drawing.Size(330, 700);
+          Window.ClientSize = new System.Drawing.Size(330, 560);
           TabPageAcquisition Made = new TabPageAcquisition(false);
           Window.Controls.Add(Made);
           Window.Show();
