@@ -53,6 +53,16 @@ namespace VelmeTro.GUI
 		{
 			this.Font = FontHelper.GetUnivers57Font(8, FontStyle.Regular);
 			m_TextBox = new NumberEdit(this);
+			// Mono docks the edit field before the spin buttons, so it fills the whole width under
+			// them; in front it is docked last and fills only what the buttons leave.
+			foreach (Control control in this.Controls)
+			{
+				if (control is TextBox)
+				{
+					control.BringToFront();
+					break;
+				}
+			}
 		}
 
 		/// <summary>
