@@ -485,5 +485,25 @@ namespace LASAF.Tests
         }
 
         #endregion
+
+        #region Floating panel
+
+        [Fact]
+        public void FloatingPanelCollapsesWithItsWindow()
+        {
+            LMSControlPanel panel = new LMSControlPanel();
+            panel.PanelStyle = ControlPanelStyle.Collapsible;
+            panel.Size = new Size(200, 150);
+            panel.FloatPanel(null, false, new Point(10, 10));
+            VelmeTro.SubControls.FloatingPanelForm form = panel.FloatingForm;
+
+            panel.Collapse();
+
+            Assert.True(panel.Height < 150);
+            Assert.Equal(panel.Height, form.ClientSize.Height);
+            form.Close();
+        }
+
+        #endregion
     }
 }

@@ -288,6 +288,9 @@ namespace VelmeTro.GUI
 			m_nLastHeight = this.Height;
 			if (HeightChanged != null && bHeightChanged && !m_bDoAnimation)
 				HeightChanged(this, EventArgs.Empty);
+			// The window the panel floats in fills with it, so it follows the panel's size.
+			if (m_FloatingForm != null && m_FloatingForm.ControlPanel == this)
+				m_FloatingForm.ClientSize = this.Size;
 		}
 		#endregion
 
