@@ -272,5 +272,19 @@ namespace LASLife.Tests
         m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 0.0);
       }
     }
+
+    /// <summary>
+    /// A11/C3 (channel dyes): the widefield channel button's right-click menu names each of its
+    /// entries, Properties (the dye editor) among them.
+    /// </summary>
+    [Fact]
+    public void ChannelButtonMenuNamesItsEntries()
+    {
+      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+      ModuleFluorochrome Module = m_App.Run(() => Field<ModuleFluorochrome>(Field<object>(BeamPath, "LightPathSettings"), "m_ModuleLightPath"));
+      string[] Texts = m_App.Run(() => Field<LMSToolBar>(Module, "m_ToolBarChannels").Buttons[1].LMSContextMenu.MenuCommands.Cast<MenuCommand>().Select(Command => Command.Text).ToArray());
+      Assert.Contains("Properties", Texts);
+      Assert.DoesNotContain("", Texts);
+    }
   }
 }
