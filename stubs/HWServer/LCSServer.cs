@@ -60,7 +60,7 @@ namespace HWServer
             m_ConnectionPoint = new ConnectionPoint(this);
             m_Scan = new Scan(this, m_Nodes);
             m_Modes = new Modes(m_Nodes);
-            m_Settings = new Settings(m_Nodes, System.IO.Path.Combine(Folder, "HWServer"));
+            m_Settings = new Settings(this, m_Nodes, System.IO.Path.Combine(Folder, "HWServer"));
         }
         #endregion
 

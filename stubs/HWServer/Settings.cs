@@ -22,6 +22,7 @@ namespace HWServer
         /// </summary>
         private static readonly string[] m_SettingBranches = { "Confocal/ScanningParameter", "Confocal/HWParameter", "Confocal/LaserList", "Confocal/AOTFList", "Confocal/DetectorList" };
 
+        private LCSServer m_Server;
         private ServerNodeTree m_Nodes;
         #endregion
 
@@ -29,8 +30,9 @@ namespace HWServer
         /// The factory settings and the company templates lie in the server's folder, the user's
         /// templates in a folder of their own there.
         /// </summary>
-        public Settings(ServerNodeTree Nodes, string ServerFolder)
+        public Settings(LCSServer Server, ServerNodeTree Nodes, string ServerFolder)
         {
+            m_Server = Server;
             m_Nodes = Nodes;
             string UserTemplates = Path.Combine(Path.Combine(ServerFolder, "PanelBox Templates"), "User");
             Directory.CreateDirectory(UserTemplates);
@@ -100,7 +102,8 @@ namespace HWServer
         }
 
         /// <summary>
-        /// Sets the nodes a file lists, in one change; a missing file changes nothing.
+        /// Sets the nodes a file lists, in one change, and works out what follows from them as from a
+        /// client's change; a missing file changes nothing.
         /// </summary>
         private bool Load(string FileName)
         {
@@ -119,6 +122,7 @@ namespace HWServer
                 Values.Add(Value.InnerText);
             }
             m_Nodes.SetValues(Paths.ToArray(), Values.ToArray());
+            m_Server.NodesChanged(Paths);
             return true;
         }
         #endregion

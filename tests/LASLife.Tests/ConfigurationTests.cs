@@ -408,6 +408,7 @@ namespace LASLife.Tests
         Assert.True(ServerHas(Zoom, 3.5));
         Assert.Equal(0.0002, Tree.GetValue(Pinhole));
         Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom.Value == 3.5; }));
+        Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Acquire.ImageSizeInfo.ImageSizeX.Value == 775e-6 / 3.5; }));
       }
       finally
       {
@@ -417,7 +418,7 @@ namespace LASLife.Tests
           module.Dispose();
           File.Delete(file);
         });
-        Tree.SetValues(new string[] { Zoom, Pinhole }, new object[] { 1.0, 0.0001115 });
+        Tree.SetValues(new string[] { Zoom, Pinhole, "Acquire/AcquireImageSizeInfo/ImageSizeX" }, new object[] { 1.0, 0.0001115, 775e-6 });
       }
     }
 

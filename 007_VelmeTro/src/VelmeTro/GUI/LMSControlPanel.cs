@@ -78,7 +78,7 @@ namespace VelmeTro.GUI
 
 		#region Protected attributes
 		protected IContainer			components = null;
-		/// <summary>Close box of the caption; hidden unless a derived panel shows it.</summary>
+		/// <summary>Close box of the caption; shown while the panel floats, its window having no frame.</summary>
 		protected PictureBox			CloseBtnBox;
 		protected long					m_nID;
 		protected int					m_nRadius = 10;
@@ -165,6 +165,8 @@ namespace VelmeTro.GUI
 
 			CloseBtnBox = new PictureBox();
 			CloseBtnBox.Visible = false;
+			CloseBtnBox.Click += delegate { SendCloseEvent(); };
+			CloseBtnBox.Paint += new PaintEventHandler(CloseBtnBox_Paint);
 			this.Controls.Add(CloseBtnBox);
 			m_SmallHeight = m_CaptionHeight + 4;
 		}
@@ -320,6 +322,10 @@ namespace VelmeTro.GUI
 			m_bIsFloating = true;
 			m_FloatingForm = form;
 			form.Location = location;
+			CloseBtnBox.Bounds = new Rectangle(this.Width - m_nRadius / 2 - 14, (m_CaptionHeight - 12) / 2, 12, 12);
+			CloseBtnBox.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			CloseBtnBox.Visible = true;
+			CloseBtnBox.BringToFront();
 			form.FormClosing += delegate(object sender, FormClosingEventArgs e)
 			{
 				// A panel that cannot be closed now keeps its window open.
@@ -330,6 +336,7 @@ namespace VelmeTro.GUI
 			{
 				m_bIsFloating = false;
 				m_FloatingForm = null;
+				CloseBtnBox.Visible = false;
 				// StopFloating takes the panel out first: it stays open.
 				bool bClosed = (form.ControlPanel == this);
 				if (bClosed && formerParent != null && !formerParent.IsDisposed)
@@ -400,6 +407,19 @@ namespace VelmeTro.GUI
 		{
 			if (m_FloatingForm != null)
 				m_FloatingForm.Location = location;
+		}
+
+		/// <summary>
+		/// Draws the close box as a cross.
+		/// </summary>
+		private void CloseBtnBox_Paint(object sender, PaintEventArgs e)
+		{
+			Rectangle border = new Rectangle(0, 0, CloseBtnBox.Width - 1, CloseBtnBox.Height - 1);
+			using (Pen pen = new Pen(this.ForeColor, 2))
+			{
+				e.Graphics.DrawLine(pen, border.Left, border.Top, border.Right, border.Bottom);
+				e.Graphics.DrawLine(pen, border.Left, border.Bottom, border.Right, border.Top);
+			}
 		}
 
 		protected virtual void OnFloatingStateChanged(EventArgs e)
