@@ -200,7 +200,9 @@ namespace LASLife.Tests
       Assert.True(m_App.Pump(delegate() { return module.Parent is VelmeTro.SubControls.FloatingPanelForm && module.Parent.Visible; }));
       Assert.True(m_App.Run(delegate() { return (bool)GUISubjectNode.Instance.DisableAllFrames.Get(); }));
 
-      m_App.Run(delegate() { ((Form)module.Parent).Close(); });
+      Control close = (Control)Field(module, "CloseBtnBox");
+      Assert.True(m_App.Run(delegate() { return close.Visible; }));
+      m_App.Run(delegate() { Click(close); });
       Assert.True(m_App.Pump(delegate() { return module.Parent == page && !module.IsDisposed; }));
       Assert.Equal("Objective-Embedded", m_App.Run(delegate() { return (string)GUISubjectNode.Instance.ConfigID.Get(); }));
       Assert.False(m_App.Run(delegate() { return (bool)GUISubjectNode.Instance.DisableAllFrames.Get(); }));
