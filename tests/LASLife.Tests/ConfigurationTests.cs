@@ -200,7 +200,9 @@ namespace LASLife.Tests
       Assert.True(m_App.Pump(delegate() { return module.Parent is VelmeTro.SubControls.FloatingPanelForm && module.Parent.Visible; }));
       Assert.True(m_App.Run(delegate() { return (bool)GUISubjectNode.Instance.DisableAllFrames.Get(); }));
 
-      m_App.Run(delegate() { ((Form)module.Parent).Close(); });
+      Control close = (Control)Field(module, "CloseBtnBox");
+      Assert.True(m_App.Run(delegate() { return close.Visible; }));
+      m_App.Run(delegate() { Click(close); });
       Assert.True(m_App.Pump(delegate() { return module.Parent == page && !module.IsDisposed; }));
       Assert.Equal("Objective-Embedded", m_App.Run(delegate() { return (string)GUISubjectNode.Instance.ConfigID.Get(); }));
       Assert.False(m_App.Run(delegate() { return (bool)GUISubjectNode.Instance.DisableAllFrames.Get(); }));
@@ -408,6 +410,7 @@ namespace LASLife.Tests
         Assert.True(ServerHas(Zoom, 3.5));
         Assert.Equal(0.0002, Tree.GetValue(Pinhole));
         Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom.Value == 3.5; }));
+        Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Acquire.ImageSizeInfo.ImageSizeX.Value == 775e-6 / 3.5; }));
       }
       finally
       {
@@ -417,7 +420,7 @@ namespace LASLife.Tests
           module.Dispose();
           File.Delete(file);
         });
-        Tree.SetValues(new string[] { Zoom, Pinhole }, new object[] { 1.0, 0.0001115 });
+        Tree.SetValues(new string[] { Zoom, Pinhole, "Acquire/AcquireImageSizeInfo/ImageSizeX" }, new object[] { 1.0, 0.0001115, 775e-6 });
       }
     }
 
