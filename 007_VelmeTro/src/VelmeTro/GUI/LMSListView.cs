@@ -121,6 +121,16 @@ namespace VelmeTro.GUI
 				m_ToolTip.Dispose();
 			base.Dispose(disposing);
 		}
+
+		/// <summary>
+		/// The text stands out from the field, dark on a light one and light on a dark one, not in
+		/// the colour of the panel around the list.
+		/// </summary>
+		protected override void OnBackColorChanged(EventArgs e)
+		{
+			this.ForeColor = (this.BackColor.GetBrightness() < 0.5f) ? Color.White : Color.Black;
+			base.OnBackColorChanged(e);
+		}
 		#endregion
 
 		#region Changes
