@@ -344,9 +344,10 @@ namespace LASLife.TabPages
                     page = m_TabPageBeamPath;
 
                 // In the one-monitor layout the viewer covers this control, and the main window's
-                // confocal settings panel shows on the Setup page of the acquire tabs.
-                Control setup = GUIManager.Instance().GetRegisteredControl("TabPageSetup");
-                if (m_bRegisterAtGUIManager && GUISubjectNode.Instance.IsOneMonitorSolution.Value && setup != null && panel != null && panel == BeamPathSettings)
+                // confocal settings panel (or widefield light path) shows on the Setup page of the
+                // acquire tabs.
+                Control setup = GUIManager.Instance().GetRegisteredControl(panel != null && panel == LightPathSettings ? "TabPageSetupWF" : "TabPageSetup");
+                if (m_bRegisterAtGUIManager && GUISubjectNode.Instance.IsOneMonitorSolution.Value && setup != null && panel != null && (panel == BeamPathSettings || panel == LightPathSettings))
                 {
                     panel.Dock = DockStyle.Fill;
                     setup.Controls.Add(panel);

@@ -51,6 +51,19 @@ namespace LASLife.TabPages
 			this.ResizeModules();
 		}
 
+		/// <summary>
+		/// In the one-monitor layout the viewer covers the beam path; the main window's widefield
+		/// light path is shown here below the modules (TabControlBeamPath puts it here).
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			// Choosing the shown beam path page again lets the beam path place its panel.
+			TabControlBeamPath beamPath = GUIManager.Instance().GetRegisteredControl("TabControlBeamPath") as TabControlBeamPath;
+			if (Visible && beamPath != null && GUIManager.Instance().GetRegisteredControl("TabPageSetupWF") == this)
+				beamPath.SelectedIndex = beamPath.SelectedIndex;
+		}
+
 		protected void CreateModules()
 		{
 			m_ModuleSetupMicSettingsWF = new ModuleSetupMicSettingsWF();
@@ -104,6 +117,8 @@ namespace LASLife.TabPages
 			// hidden.
 			m_ModuleSetupSettingsWF.Location    = new Point(8, m_ModuleSetupExpSettingsWF.Bottom + 8);
 			m_ModuleSetupSettingsWF.Width       = this.Width - 16;			
+			// A docked light path (one-monitor layout) fills the page below the modules.
+			this.Padding = new Padding(8, m_ModuleSetupSettingsWF.Bottom + 8, 8, 8);
         }
 	}
 }
