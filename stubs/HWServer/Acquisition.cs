@@ -90,6 +90,11 @@ namespace HWServer
                 m_bBleachPointCalibration = (Number(Command, "Activate") != 0);
                 return true;
             }
+            if (Command.Name == "SettingsManagement" && (Name == "SaveBleachPoints" || Name == "LoadBleachPoints"))
+            {
+                BleachPoints(Name == "SaveBleachPoints", Command.GetAttribute("FileName"));
+                return true;
+            }
             if (Command.Name == "FCS" && Name == "StartCalibration")
             {
                 // The beam is parked on the bleach point and bleaches it; the calibration is done
@@ -173,6 +178,25 @@ namespace HWServer
             m_Nodes.SetValue("Camera/OnlineShadingReferenceRecordingFinished", false);
             m_Nodes.SetValues(new string[] { Reference + "OnlineShadingCorrectionReferenceID", Reference + "OnlineShadingCorrectionDefinitionState", "Camera/OnlineShadingCorrectionExperimentDefinitionState", "Camera/OnlineShadingReferenceRecordingFinished" },
                               new object[] { ImageID, State, State, Record });
+        }
+
+        /// <summary>
+        /// Saves the bleach points' ROI set (the points with their durations) to a file of the data
+        /// container, or takes the set of such a file as the bleach points; a file that cannot be
+        /// written or read changes nothing.
+        /// </summary>
+        private void BleachPoints(bool bSave, string FileName)
+        {
+            const string Points = "Confocal/ROIScan/CurrentDCBleachPointROISetID";
+            int ID = (int)(uint)m_Nodes.GetValue(Points);
+            if (bSave && ID != 0)
+            {
+                DataContainerClient.Instance().SaveElement(ID, FileName, null);
+            }
+            else if (!bSave && DataContainerClient.Instance().LoadElement(0, FileName, null, ref ID))
+            {
+                m_Nodes.SetValue(Points, (uint)ID);
+            }
         }
         #endregion
 

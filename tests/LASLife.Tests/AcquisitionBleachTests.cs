@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using CommonDataStructures.Attachments;
 using CommonDataStructures.ROIs;
@@ -67,6 +69,79 @@ namespace LASLife.Tests
         m_App.Run(() => Set.Clear());
         Assert.True(ServerInterface.Flush(5000));
       }
+    }
+
+    /// <summary>
+    /// A9 Save and Load of the bleach panel: two points, the second of 2 s, saved to the file
+    /// chosen in the save dialog; with the points gone, the file chosen in the open dialog brings
+    /// both back into the panel, and the server choosing the second shows its 2 s.
+    /// </summary>
+    [Fact]
+    public void BleachPointsSavedToAFileAreLoadedBack()
+    {
+      ModuleBleach Bleach = m_App.Run(() => Field<ModuleBleach>(AcquisitionPage, "m_ModuleBleach"));
+      LMSComboBox Points = m_App.Run(() => Field<LMSComboBox>(Bleach, "m_ComboBoxBleachPoints"));
+      LMSComboBox Unit = m_App.Run(() => Field<LMSComboBox>(Bleach, "m_ComboBoxUnitDuration"));
+      NumericUpDown Duration = m_App.Run(() => Field<NumericUpDown>(Bleach, "m_NumericDuration"));
+      ROISet Set = m_App.Run(() => ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_BeamparkROIScan));
+      string File = Path.Combine(Path.GetTempPath(), "BleachPoints" + Guid.NewGuid().ToString("N") + ".bpr");
+      try
+      {
+        m_App.Run(delegate()
+        {
+          for (int i = 0; i < 2; ++i)
+            Set.Add(new SingleROI(EROIType.eROI_BLPoint, EROIAction.eROIA_All, EROITransformationType.eTT_MoveResizeRotate));
+          SoftwarePatterns.SubjectManager.Update();
+        });
+        Assert.True(m_App.Pump(() => Points.Items.Count == 2));
+        m_App.Run(delegate()
+        {
+          Points.SelectedIndex = 1;
+          Raise(Points, "SelectionChangeComitted");
+          Duration.Value = 2;
+          Choose(Unit, "s");
+        });
+        Answered(() => ServerStateNode_Root.Instance.Confocal.ROIScan.CurrentBleachPoint.Value == 1);
+        ChooseFile(Bleach, "m_ButtonSave", File);
+        Assert.True(m_App.Pump(() => System.IO.File.Exists(File)));
+
+        m_App.Run(() => Set.Clear());
+        Assert.True(m_App.Pump(() => Points.Items.Count == 0));
+        ChooseFile(Bleach, "m_ButtonLoad", File);
+        Answered(() => Points.Items.Count == 2);
+        m_Tree.SetValue("Confocal/ROIScan/CurrentBleachPoint", 0);
+        Assert.True(m_App.Pump(() => Points.SelectedIndex == 0 && Duration.Value == 100 && Unit.Text == "ms"));
+        m_Tree.SetValue("Confocal/ROIScan/CurrentBleachPoint", 1);
+        Assert.True(m_App.Pump(() => Points.SelectedIndex == 1 && Duration.Value == 2 && Unit.Text == "s"));
+      }
+      finally
+      {
+        m_App.Run(() => Set.Clear());
+        Assert.True(ServerInterface.Flush(5000));
+        System.IO.File.Delete(File);
+      }
+    }
+
+    /// <summary>
+    /// Clicks the panel's button Button (its handler opens the file dialog in the program's loop)
+    /// and chooses File in the dialog, as a user types it and confirms.
+    /// </summary>
+    private void ChooseFile(Control Panel, string Button, string File)
+    {
+      m_App.Run(() => Panel.BeginInvoke(new MethodInvoker(() => Call(Panel, Button + "_Click", Panel, EventArgs.Empty))));
+      FileDialog Dialog = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        foreach (Form Open in Application.OpenForms)
+          if (Open.GetType().Name == "DialogForm" && Open.Visible)
+            Dialog = (FileDialog)Open.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Open);
+        return Dialog != null;
+      }), "the file dialog did not open");
+      m_App.Run(delegate()
+      {
+        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Dialog)).Text = File;
+        ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Dialog)).PerformClick();
+      });
     }
   }
 }

@@ -103,14 +103,12 @@ namespace LASLife.Viewer
 		}
 
 		/// <summary>
-		/// Replaces the ROI elements of the data container set by the single ROIs of the ROI set.
+		/// Replaces the ROI elements of the data container set by the single ROIs of the ROI set;
+		/// a ROI written again keeps the attachments of its element (a bleach point its duration).
 		/// </summary>
 		private void WriteToDataContainer()
 		{
-			foreach (DMObject child in m_DMROISet.GetChildren())
-			{
-				child.Delete();
-			}
+			ArrayList old = m_DMROISet.GetChildren();
 
 			ArrayList singles = new ArrayList();
 			foreach (ROI roi in m_ROISet)
@@ -129,7 +127,16 @@ namespace LASLife.Viewer
 
 				DMROISingle dmROI = DMROISingle.CreateNewROISingle(roi.Name, description);
 				m_DMROISet.AddChild(dmROI);
+				if (roi.DataManagerROI != null)
+				{
+					roi.DataManagerROI.CopyAttachmentsTo(dmROI);
+				}
 				roi.DataManagerROI = dmROI;
+			}
+
+			foreach (DMObject child in old)
+			{
+				child.Delete();
 			}
 		}
 
