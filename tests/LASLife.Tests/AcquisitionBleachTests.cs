@@ -66,7 +66,8 @@ namespace LASLife.Tests
       }
       finally
       {
-        m_App.Run(() => Set.Clear());
+        m_App.Run(delegate() { Set.Clear(); SoftwarePatterns.SubjectManager.Update(); });
+        Assert.True(m_App.Pump(() => Points.Items.Count == 0));
         Assert.True(ServerInterface.Flush(5000));
       }
     }
@@ -105,7 +106,7 @@ namespace LASLife.Tests
         ChooseFile(Bleach, "m_ButtonSave", File);
         Assert.True(m_App.Pump(() => System.IO.File.Exists(File)));
 
-        m_App.Run(() => Set.Clear());
+        m_App.Run(delegate() { Set.Clear(); SoftwarePatterns.SubjectManager.Update(); });
         Assert.True(m_App.Pump(() => Points.Items.Count == 0));
         ChooseFile(Bleach, "m_ButtonLoad", File);
         Answered(() => Points.Items.Count == 2);
@@ -116,7 +117,8 @@ namespace LASLife.Tests
       }
       finally
       {
-        m_App.Run(() => Set.Clear());
+        m_App.Run(delegate() { Set.Clear(); SoftwarePatterns.SubjectManager.Update(); });
+        Assert.True(m_App.Pump(() => Points.Items.Count == 0));
         Assert.True(ServerInterface.Flush(5000));
         System.IO.File.Delete(File);
       }
