@@ -1,6 +1,7 @@
 // Stands in for the acquisition side of the hardware server: the scanner commands of the
 // acquisition panels (scan mode, data source, the shading reference and its position), the
-// beam-park calibration, the focus stabilizer's commands, and what the server works out from the
+// beam-park calibration, the bleach points saved to a file and loaded back, the focus stabilizer's
+// commands, and what the server works out from the
 // settings a client changes (the z stack's steps, the λ scans' range and steps, the time series'
 // interval and duration, the stage's marked points, the tile scan's random sampling, the camera's
 // exposure and binning, the ROI and bleach point scans the hardware can do, the bleach points' ROI
