@@ -319,10 +319,11 @@ namespace HWServer
                 m_Nodes.SetValues(new string[] { Lambda + "LeftBegin", Lambda + "RightEnd", Lambda + "StepCount", Lambda + "LambdaStepSize" },
                                   new object[] { Begin, End, Steps, Step });
             }
-            // The excitation λ scans tune the white-light laser within its range (470-670 nm); the
-            // λλ scan's detection band moves within the detectors' spectrum.
+            // The excitation λ scans tune the white-light laser within the wavelengths its AOTF
+            // passes (the configuration's WavelengthMin/Max); the λλ scan's detection band moves
+            // within the detectors' spectrum.
             const string Excitation = "Confocal/LambdaExcitationDefinition/";
-            Range(Paths, 470, 670, Excitation + "WavelengthBegin", Excitation + "WavelengthEnd", Excitation + "StepCount", Excitation + "LambdaStepSize");
+            Range(Paths, (double)m_Nodes.GetValue("Confocal/AOTFList/AOTF/WavelengthMin"), (double)m_Nodes.GetValue("Confocal/AOTFList/AOTF/WavelengthMax"), Excitation + "WavelengthBegin", Excitation + "WavelengthEnd", Excitation + "StepCount", Excitation + "LambdaStepSize");
             Range(Paths, (double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumBegin"), (double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumEnd"),
                   Excitation + "LambdaLambdaDetectBegin", Excitation + "LambdaLambdaDetectEnd", Excitation + "LambdaLambdaDetectNoOfSteps", Excitation + "LambdaLambdaDetectStepSize");
             if (Paths.Contains("Confocal/HWParameter/Pinhole"))

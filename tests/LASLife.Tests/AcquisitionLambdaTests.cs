@@ -15,7 +15,7 @@ namespace LASLife.Tests
   {
     /// <summary>
     /// The excitation λ scan (xyΛ): the mode reaches the server; end, begin and number of
-    /// steps reach the server, which holds the end within the laser's range (470-670 nm) and works
+    /// steps reach the server, which holds the end within the range its AOTF passes (470-670 nm) and works
     /// out the step size; the panel shows both; a begin not below the end gives the panel's
     /// message.
     /// </summary>
