@@ -468,5 +468,42 @@ namespace LASAF.Tests
         }
 
         #endregion
+
+        #region Text box
+
+        [Fact]
+        public void TextBoxEnabledAgainShowsDarkTextOnALightField()
+        {
+            using (RALVONOTextBox box = new RALVONOTextBox())
+            {
+                box.Enabled = false;
+                box.Enabled = true;
+
+                Assert.True(box.BackColor.GetBrightness() > 0.8f);
+                Assert.True(box.ForeColor.GetBrightness() < 0.5f);
+            }
+        }
+
+        #endregion
+
+        #region Floating panel
+
+        [Fact]
+        public void FloatingPanelCollapsesWithItsWindow()
+        {
+            LMSControlPanel panel = new LMSControlPanel();
+            panel.PanelStyle = ControlPanelStyle.Collapsible;
+            panel.Size = new Size(200, 150);
+            panel.FloatPanel(null, false, new Point(10, 10));
+            VelmeTro.SubControls.FloatingPanelForm form = panel.FloatingForm;
+
+            panel.Collapse();
+
+            Assert.True(panel.Height < 150);
+            Assert.Equal(panel.Height, form.ClientSize.Height);
+            form.Close();
+        }
+
+        #endregion
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Reflection;
 using System.Windows.Forms;
+using BRABETIX;
 using CommonDataStructures.SpectralDataBase;
 using HWServerConnection;
 using LASLife.Modules;
@@ -31,9 +33,6 @@ namespace LASLife.Tests
     [Fact]
     public void BeamPathAOTFSliderSetsTheLineIntensityAndShowsTheServers()
     {
-      // The server reports its AOTF as the visible one once its tree is built (the test's main
-      // window, made before the server, would read the tree half built).
-      m_Tree.SetValue("Confocal/AOTFList/AOTF/AOTFeType", (int)BRABETIX.EAotfQualifier.eVisible);
       TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
       ModuleAOTF_VisibleLaser Visible = m_App.Run(() => Field<ModuleAOTF_VisibleLaser>(Field<ModuleAOTF>(BeamPathSettings(BeamPath), "m_ModuleAOTF"), "m_ModuleVisible"));
       ModuleAOTFSlider Line = m_App.Run(() => (ModuleAOTFSlider)Field<ArrayList>(Visible, "m_ModuleAOTFSliderList")[0]);
@@ -65,7 +64,7 @@ namespace LASLife.Tests
           Shutter.Checked = false;
         });
         Assert.True(ServerInterface.Flush(5000));
-        m_Tree.SetValues(new string[] { "Confocal/LaserList/Laser/PowerState", "Confocal/AOTFList/AOTF/AOTFeType" }, new object[] { false, 0 });
+        m_Tree.SetValue("Confocal/LaserList/Laser/PowerState", false);
         m_App.Run(() => BeamPath.Dispose());
       }
     }
@@ -170,6 +169,109 @@ namespace LASLife.Tests
             AOBS.Dispose();
           BeamPath.Dispose();
         });
+      }
+    }
+
+    /// <summary> Clicks the tab Index of the beam path's tabs, as the mouse does. </summary>
+    private static void ClickTab(RALVONOTabControl Tabs, int Index)
+    {
+      FieldInfo Clicked = typeof(RALVONOTabControl).GetField("m_nClickedTab", BindingFlags.NonPublic | BindingFlags.Instance);
+      Clicked.SetValue(Tabs, Index);
+      // The tab control has its window, as on screen: only then a selection raises Selecting.
+      IntPtr Window = Tabs.Handle;
+      Tabs.SelectedIndex = Index;
+      Clicked.SetValue(Tabs, -1);
+    }
+
+    /// <summary>
+    /// A2 (STED): with STED switched on at the server's start (the Machine's configuration may
+    /// switch it on), the beam path has a CONFOCAL and a STED page; a click on STED switches the
+    /// server to STED and the settings move to the STED page; CONFOCAL switches back.
+    /// </summary>
+    [Fact]
+    public void BeamPathSTEDPageSwitchesTheServerToSTEDAndBack()
+    {
+      ITCS Server = m_App.Run(() => (ITCS)ServerInterface.Instance().TcsLib);
+      string Config = m_App.Run(() => (string)ServerInterface.Instance().GetConfigFileNames()[0]);
+      TabControlBeamPath BeamPath = null;
+      try
+      {
+        m_App.Run(() => Server.LoadHWConfig(Config, 0x02, "DMI6000"));
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Confocal.STEDDefinition.CanDoSTED.Value));
+        BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+        RALVONOTabControl Tabs = m_App.Run(() => Field<RALVONOTabControl>(BeamPath, "m_TabControl"));
+        Control Settings = m_App.Run(() => Field<Control>(BeamPath, "BeamPathSettings"));
+        Assert.Equal(new string[] { "CONFOCAL", "STED" }, m_App.Run(() => new string[] { Tabs.TabPages[0].Text, Tabs.TabPages[1].Text }));
+
+        m_App.Run(() => ClickTab(Tabs, 1));
+        Assert.True((bool)m_Tree.GetValue("Confocal/STEDDefinition/IsSTEDActive"));
+        Assert.True(m_App.Pump(() => Tabs.SelectedIndex == 1 && Settings.Parent == Tabs.TabPages[1]));
+
+        m_App.Run(() => ClickTab(Tabs, 0));
+        Assert.False((bool)m_Tree.GetValue("Confocal/STEDDefinition/IsSTEDActive"));
+        Assert.True(m_App.Pump(() => Tabs.SelectedIndex == 0 && Settings.Parent == Tabs.TabPages[0]));
+      }
+      finally
+      {
+        m_App.Run(() => Server.LoadHWConfig(Config, 0, "DMI6000"));
+        m_Tree.SetValue("Confocal/STEDDefinition/IsSTEDActive", false);
+        Assert.True(m_App.Pump(() => !ServerStateNode_Root.Instance.Confocal.STEDDefinition.CanDoSTED.Value && !ServerStateNode_Root.Instance.Confocal.STEDDefinition.IsSTEDActive.Value));
+        if (BeamPath != null)
+          m_App.Run(() => BeamPath.Dispose());
+      }
+    }
+
+    /// <summary>
+    /// A2 in the one-monitor layout, where the viewer covers the beam path: the main window's
+    /// beam path settings are on the Setup page of the acquire tabs.
+    /// </summary>
+    [Fact]
+    public void BeamPathShowsOnTheSetupPageInTheOneMonitorLayout()
+    {
+      TabControlAcquire Acquire = m_App.Run(() => Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"));
+      TabControl Tabs = m_App.Run(() => Field<TabControl>(Acquire, "m_LMSTabControl"));
+      TabPage Shown = m_App.Run(() => Tabs.SelectedTab);
+      try
+      {
+        Assert.True(m_App.Run(() => GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Value));
+        m_App.Run(() => Tabs.SelectedTab = Field<TabPage>(Acquire, "TabPageSetup"));
+        Assert.True(m_App.Pump(() => LASLife.GUI.GUIManager.Instance().GetRegisteredControl("SrollablePanelBeamPathSettings").Parent == LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageSetup")));
+      }
+      finally
+      {
+        m_App.Run(() => Tabs.SelectedTab = Shown);
+      }
+    }
+
+    /// <summary>
+    /// A2 (notch filter wheel): the analyzer panel of the beam path turns the notch wheel to its
+    /// empty slot and shows the slot the server reports; a slot beyond the wheel's highest one
+    /// (lowered by the server) is not sent.
+    /// </summary>
+    [Fact]
+    public void BeamPathNotchWheelTakesItsSlotsOnly()
+    {
+      const string Wheel = "Confocal/HWParameter/NotchFilterWheel2/";
+      ModulePolarizationFilter Filters = m_App.Run(() => new ModulePolarizationFilter());
+      LMSListBox Notch = m_App.Run(() => Field<LMSListBox>(Filters, "m_ListBoxPolWheelRight"));
+      try
+      {
+        Assert.Equal(new string[] { "NF 488/561/633", "Empty" }, m_App.Run(() => new string[] { Notch.Items[0].ToString(), Notch.Items[1].ToString() }));
+        m_App.Run(() => Notch.SelectedIndex = 1);
+        Answered(() => (int)m_Tree.GetValue(Wheel + "CurrentSlotPosition") == 1);
+        m_Tree.SetValue(Wheel + "CurrentSlotPosition", 0);
+        Assert.True(m_App.Pump(() => Notch.SelectedIndex == 0));
+
+        m_Tree.SetValue(Wheel + "SlotIndexMax", 0);
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Confocal.HWParameter.NotchFilterWheel2.SlotIndexMax.Value == 0));
+        m_App.Run(() => Notch.SelectedIndex = 1);
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(0, m_Tree.GetValue(Wheel + "CurrentSlotPosition"));
+      }
+      finally
+      {
+        m_Tree.SetValues(new string[] { Wheel + "SlotIndexMax", Wheel + "CurrentSlotPosition" }, new object[] { 1, 0 });
+        m_App.Run(() => Filters.Dispose());
       }
     }
   }

@@ -5,6 +5,7 @@ using GUISubject;
 using HWServerConnection;
 using LASLife.Forms;
 using LASLife.Modules;
+using LASLife.TabPages;
 using VelmeTro.GUI;
 using VelmeTro.SubControls;
 using Xunit;
@@ -91,6 +92,47 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// On an acquisition page too short for all its panels (as in the main window's column),
+    /// the tile scan panel shown by its stage button makes the page collapse the panels above it
+    /// until it fits (the XY panel here), once: a collapsed panel stays collapsed.
+    /// </summary>
+    [Fact]
+    public void TileScanOnAShortPageCollapsesThePanelsAboveIt()
+    {
+      Form Window = m_App.Run(() => new Form());
+      try
+      {
+        TabPageAcquisition Page = m_App.Run(delegate()
+        {
+          Window.ClientSize = new System.Drawing.Size(330, 560);
+          TabPageAcquisition Made = new TabPageAcquisition(false);
+          Window.Controls.Add(Made);
+          Window.Show();
+          return Made;
+        });
+        LMSToolBar StageModes = m_App.Run(() => Field<LMSToolBar>(Field<ModuleScanMode>(Page, "m_ModuleScanMode"), "m_ToolBarStageMode"));
+        m_App.Run(delegate()
+        {
+          StageModes.Buttons[0].CheckState = true;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(StageModes.Buttons[0]));
+        });
+        Assert.True(m_App.Pump(() => Field<Control>(Page, "m_ModuleStageTileScan").Visible));
+        Assert.Equal(ControlPanelState.Collapsed, m_App.Run(() => Field<LMSControlPanel>(Page, "m_ModuleXYScan").PanelState));
+        Assert.True(m_App.Run(() => Field<Control>(Page, "m_ModuleStageTileScan").Bottom <= Page.Height));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          LMSToolBar StageModes = Field<LMSToolBar>(Field<ModuleScanMode>(Window.Controls[0], "m_ModuleScanMode"), "m_ToolBarStageMode");
+          StageModes.Buttons[0].CheckState = false;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(StageModes.Buttons[0]));
+          Window.Close();
+        });
+      }
+    }
+
+    /// <summary>
     /// An overlap that is no number gives the tile scan panel's own message and the server keeps
     /// its overlap; one below the least overlap the stage needs is sent as that least overlap.
     /// </summary>
@@ -121,9 +163,9 @@ namespace LASLife.Tests
 
     /// <summary>
     /// A8 uniform random sampling: opened from the tile scan panel over a grid of 4 x 3 tiles,
-    /// the generator marks every second row and column (column by column in the server's list)
-    /// and sends the random start, whose offset the server reports back into the window; Clear
-    /// All empties the server's list.
+    /// the generator marks every second column in each row (column by column in the server's
+    /// list) and sends the intervals and the random start, whose offset the server reports back
+    /// into the window; Clear All empties the server's list.
     /// </summary>
     [Fact]
     public void RandomSamplingSendsEveryIntervalsTileAndShowsTheServersOffset()
@@ -149,15 +191,15 @@ namespace LASLife.Tests
         {
           Field<NumericUpDown>(Sampling, "lmsNumericUpDownColumn").Value = 2;
           Call(Sampling, "lmsNumericUpDownColumn_Click", null, EventArgs.Empty);
-          Field<NumericUpDown>(Sampling, "lmsNumericUpDownRow").Value = 2;
+          Field<NumericUpDown>(Sampling, "lmsNumericUpDownRow").Value = 1;
           Call(Sampling, "lmsNumericUpDownRow_Click", null, EventArgs.Empty);
           Call(Sampling, "lmsButtonGenerator_Click", null, EventArgs.Empty);
         });
         Answered(() => Field<Control>(Sampling, "LabelRandomOffsetValues").Text.Contains("m"));
 
-        Assert.Equal(new int[] { 1, 0, 1, 0, 0, 0, 1, 0, 1, 0, 0, 0 }, (int[])m_Tree.GetValue("Stage/StageTileScan/UniformRandomSamplingList"));
+        Assert.Equal(new int[] { 1, 1, 1, 0, 0, 0, 1, 1, 1, 0, 0, 0 }, (int[])m_Tree.GetValue("Stage/StageTileScan/UniformRandomSamplingList"));
         Assert.Equal(2, m_Tree.GetValue("Stage/StageTileScan/IntervalURSCols"));
-        Assert.Equal(2, m_Tree.GetValue("Stage/StageTileScan/IntervalURSRaws"));
+        Assert.Equal(1, m_Tree.GetValue("Stage/StageTileScan/IntervalURSRaws"));
         double Random = (double)m_Tree.GetValue("Stage/StageTileScan/RandomValueCol");
         Assert.True(Random >= 0 && Random < 1);
 

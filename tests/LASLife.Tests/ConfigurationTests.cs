@@ -200,7 +200,9 @@ namespace LASLife.Tests
       Assert.True(m_App.Pump(delegate() { return module.Parent is VelmeTro.SubControls.FloatingPanelForm && module.Parent.Visible; }));
       Assert.True(m_App.Run(delegate() { return (bool)GUISubjectNode.Instance.DisableAllFrames.Get(); }));
 
-      m_App.Run(delegate() { ((Form)module.Parent).Close(); });
+      Control close = (Control)Field(module, "CloseBtnBox");
+      Assert.True(m_App.Run(delegate() { return close.Visible; }));
+      m_App.Run(delegate() { Click(close); });
       Assert.True(m_App.Pump(delegate() { return module.Parent == page && !module.IsDisposed; }));
       Assert.Equal("Objective-Embedded", m_App.Run(delegate() { return (string)GUISubjectNode.Instance.ConfigID.Get(); }));
       Assert.False(m_App.Run(delegate() { return (bool)GUISubjectNode.Instance.DisableAllFrames.Get(); }));
@@ -408,6 +410,7 @@ namespace LASLife.Tests
         Assert.True(ServerHas(Zoom, 3.5));
         Assert.Equal(0.0002, Tree.GetValue(Pinhole));
         Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom.Value == 3.5; }));
+        Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Acquire.ImageSizeInfo.ImageSizeX.Value == 775e-6 / 3.5; }));
       }
       finally
       {
@@ -417,7 +420,7 @@ namespace LASLife.Tests
           module.Dispose();
           File.Delete(file);
         });
-        Tree.SetValues(new string[] { Zoom, Pinhole }, new object[] { 1.0, 0.0001115 });
+        Tree.SetValues(new string[] { Zoom, Pinhole, "Acquire/AcquireImageSizeInfo/ImageSizeX" }, new object[] { 1.0, 0.0001115, 775e-6 });
       }
     }
 
@@ -507,6 +510,47 @@ namespace LASLife.Tests
       finally
       {
         m_App.Run(delegate() { module.Dispose(); });
+      }
+    }
+
+    [Fact]
+    public void InstrumentSettingChosenInTheDropDownListClosesTheList()
+    {
+      ModuleIPSFileHandling module = null;
+      Form host = null;
+      MethodInfo mouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+      try
+      {
+        Form list = m_App.Run(delegate()
+        {
+          LicenseHelper.IsFreeVersion = false;
+          module = new ModuleIPSFileHandling();
+          host = new Form();
+          host.Controls.Add(module);
+          host.Show();
+          // A click on the settings box drops its list down.
+          Control settings = (Control)Field(module, "m_TreeComboBox");
+          mouseDown.Invoke(settings, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+          return (Form)Field(settings, "m_ComboPopUp");
+        });
+        Assert.True(m_App.Run(delegate() { return list.Visible; }));
+
+        // A click on the first entry chooses it, and the list closes once the button is up.
+        m_App.Run(delegate()
+        {
+          TreeView entries = (TreeView)list.Controls[0];
+          entries.SelectedNode = entries.Nodes[0];
+          mouseDown.Invoke(entries, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+        });
+        Assert.True(m_App.Pump(delegate() { return list.IsDisposed; }));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          LicenseHelper.IsFreeVersion = true;
+          host.Dispose();
+        });
       }
     }
   }

@@ -65,7 +65,6 @@ namespace LASLife.Tests
     {
       string Folder = Path.Combine(Path.GetTempPath(), "QuantReport" + Guid.NewGuid().ToString("N"));
       Directory.CreateDirectory(Folder);
-      Tool(EQuantifyIntensityToolType.eLineProfile);
       m_App.Run(delegate()
       {
         ProcessTools.Workflow(EWorkflowBar.eWFB_Quantify);
@@ -80,7 +79,9 @@ namespace LASLife.Tests
         QuanificationLogic.Instance.QuantifyEntries.WorkingStackDimension.Set(EStackProfileDimIdentifier.eDim_z);
         SubjectManager.Update();
       });
-      // The profiles of both channels are computed (while another tool is shown).
+      // The profiles of both channels are computed while another tool is shown (the area ROI
+      // brought the stack profile, which pauses in the calculating context).
+      Tool(EQuantifyIntensityToolType.eLineProfile);
       Assert.True(m_App.Pump(delegate()
       {
         return QuanificationLogic.Instance.StackProfileResults.MainQuantResult.GetAllResultObjects().Cast<ResultObject>().Count(r => r.Object is IGraph && ((IGraph)r.Object).Count == 3) == 2;
@@ -100,6 +101,7 @@ namespace LASLife.Tests
       Assert.Contains("<Link Name=\"Chart_0.jpg\" Brief=\"Channel 1\" Ref=\"Chart_0.csv\" />", Xml);
       Assert.Contains("<Link Name=\"Chart_1.jpg\" Brief=\"Channel 2\" Ref=\"Chart_1.csv\" />", Xml);
       Assert.True(File.Exists(Path.Combine(Report, "Chart_1.jpg")));
+      Assert.True(File.Exists(Path.Combine(Report, "LASAF_Report_StyleSheet.XSL")));
       // The chart's values: the mean of the area of channel 2 in each slice.
       Assert.Contains("2E-06,137", File.ReadAllText(Path.Combine(Report, "Chart_1.csv")));
       Directory.Delete(Folder, true);

@@ -78,7 +78,7 @@ namespace VelmeTro.GUI
 
 		#region Protected attributes
 		protected IContainer			components = null;
-		/// <summary>Close box of the caption; hidden unless a derived panel shows it.</summary>
+		/// <summary>Close box of the caption; shown while the panel floats, its window having no frame.</summary>
 		protected PictureBox			CloseBtnBox;
 		protected long					m_nID;
 		protected int					m_nRadius = 10;
@@ -113,6 +113,7 @@ namespace VelmeTro.GUI
 		private bool					m_bTransparentBackColorForce = false;
 		private int						m_nAdditionalHeight = 0;
 		private int						m_nReportedHeight = -1;
+		private int						m_nLastHeight = -1;
 		private bool					m_bTopMost = false;
 		private bool					m_bShowInTaskbar = false;
 		private Form					m_MdiParent = null;
@@ -139,7 +140,7 @@ namespace VelmeTro.GUI
 		public event EventHandler StartFloating;
 		/// <summary>Raised when the help icon or a linked caption is clicked.</summary>
 		public event EventHandler HelpClicked;
-		/// <summary>Raised when the height of the panel has changed.</summary>
+		/// <summary>Raised when the height of the panel has changed, but not by its collapsing or expanding.</summary>
 		public event EventHandler HeightChanged;
 		/// <summary>Raised when the panel starts or stops floating in a window of its own.</summary>
 		public event EventHandler FloatingStateChanged;
@@ -164,6 +165,8 @@ namespace VelmeTro.GUI
 
 			CloseBtnBox = new PictureBox();
 			CloseBtnBox.Visible = false;
+			CloseBtnBox.Click += delegate { SendCloseEvent(); };
+			CloseBtnBox.Paint += new PaintEventHandler(CloseBtnBox_Paint);
 			this.Controls.Add(CloseBtnBox);
 			m_SmallHeight = m_CaptionHeight + 4;
 		}
@@ -283,8 +286,13 @@ namespace VelmeTro.GUI
 			base.OnSizeChanged(e);
 			if (m_nReportedHeight < 0)
 				m_nReportedHeight = this.Height;
-			if (HeightChanged != null)
+			bool bHeightChanged = this.Height != m_nLastHeight;
+			m_nLastHeight = this.Height;
+			if (HeightChanged != null && bHeightChanged && !m_bDoAnimation)
 				HeightChanged(this, EventArgs.Empty);
+			// The window the panel floats in fills with it, so it follows the panel's size.
+			if (m_FloatingForm != null && m_FloatingForm.ControlPanel == this)
+				m_FloatingForm.ClientSize = this.Size;
 		}
 		#endregion
 
@@ -317,6 +325,10 @@ namespace VelmeTro.GUI
 			m_bIsFloating = true;
 			m_FloatingForm = form;
 			form.Location = location;
+			CloseBtnBox.Bounds = new Rectangle(this.Width - m_nRadius / 2 - 14, (m_CaptionHeight - 12) / 2, 12, 12);
+			CloseBtnBox.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			CloseBtnBox.Visible = true;
+			CloseBtnBox.BringToFront();
 			form.FormClosing += delegate(object sender, FormClosingEventArgs e)
 			{
 				// A panel that cannot be closed now keeps its window open.
@@ -327,6 +339,7 @@ namespace VelmeTro.GUI
 			{
 				m_bIsFloating = false;
 				m_FloatingForm = null;
+				CloseBtnBox.Visible = false;
 				// StopFloating takes the panel out first: it stays open.
 				bool bClosed = (form.ControlPanel == this);
 				if (bClosed && formerParent != null && !formerParent.IsDisposed)
@@ -397,6 +410,19 @@ namespace VelmeTro.GUI
 		{
 			if (m_FloatingForm != null)
 				m_FloatingForm.Location = location;
+		}
+
+		/// <summary>
+		/// Draws the close box as a cross.
+		/// </summary>
+		private void CloseBtnBox_Paint(object sender, PaintEventArgs e)
+		{
+			Rectangle border = new Rectangle(0, 0, CloseBtnBox.Width - 1, CloseBtnBox.Height - 1);
+			using (Pen pen = new Pen(this.ForeColor, 2))
+			{
+				e.Graphics.DrawLine(pen, border.Left, border.Top, border.Right, border.Bottom);
+				e.Graphics.DrawLine(pen, border.Left, border.Bottom, border.Right, border.Top);
+			}
 		}
 
 		protected virtual void OnFloatingStateChanged(EventArgs e)

@@ -39,8 +39,8 @@ namespace LASLife.TabPages
 		{
 			if( disposing )
 			{
-				// Unregistration happens only on managed disposal; the registration itself is not
-				// made on this page.
+				// Unregistration happens only on managed disposal; the main window's acquire tabs
+				// register the page.
 				GUIManager.Instance().UnRegisterGUIElement( this );
 				
 			}	
@@ -71,6 +71,15 @@ namespace LASLife.TabPages
 		protected override void OnVisibleChanged( EventArgs e )
 		{
 			base.OnVisibleChanged (e);
+			// The main window's page (registered by its acquire tabs) shows the main window's
+			// confocal beam path settings in the one-monitor layout, where the viewer covers the
+			// beam path; TabControlBeamPath keeps them here.
+			Control beamPathSettings = GUIManager.Instance().GetRegisteredControl("SrollablePanelBeamPathSettings");
+			if (Visible && beamPathSettings != null && GUIManager.Instance().GetRegisteredControl("TabPageSetup") == this && GUISubjectNode.Instance.IsOneMonitorSolution.Value)
+			{
+				beamPathSettings.Dock = DockStyle.Fill;
+				Controls.Add(beamPathSettings);
+			}
 		}	
 		
 		/// <summary>

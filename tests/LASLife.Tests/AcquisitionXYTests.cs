@@ -1,0 +1,240 @@
+using System;
+using System.Windows.Forms;
+using HWServerConnection;
+using LASLife.Forms;
+using LASLife.Modules;
+using VelmeTro.GUI;
+using Xunit;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// A4 and A9 beyond the XY panel's lists: the free formats and free speeds of the XY panel, the
+  /// λ scan, and the beam-park calibration of the bleach points.
+  /// </summary>
+  public partial class AcquisitionTests
+  {
+    /// <summary>
+    /// Chooses "More ..." of a combo box of the XY panel (its handler shows the dialog modally,
+    /// so it runs after this call returns) and gives back the dialog of type T once it is shown.
+    /// </summary>
+    private T More<T>(ModuleXYScan XY, string Combo) where T : Form
+    {
+      m_App.Run(() => XY.BeginInvoke(new Action(() => Choose(Field<LMSComboBox>(XY, Combo), "More ... "))));
+      T Dialog = null;
+      Assert.True(m_App.Pump(delegate()
+      {
+        foreach (Form Open in Application.OpenForms)
+          Dialog = (Open is T && Open.Visible) ? (T)Open : Dialog;
+        return Dialog != null;
+      }), typeof(T).Name + " did not open");
+      return Dialog;
+    }
+
+    /// <summary>
+    /// A4 free formats: More ... of the format list opens the free format dialog; the width and
+    /// height typed there reach the server, and the format list shows the new format, chosen.
+    /// </summary>
+    [Fact]
+    public void FreeFormatReachesTheServerAndTheFormatList()
+    {
+      ModuleXYScan XY = m_App.Run(() => Field<ModuleXYScan>(AcquisitionPage, "m_ModuleXYScan"));
+      LMSComboBox Formats = m_App.Run(() => Field<LMSComboBox>(XY, "m_ComboBoxScanFormat"));
+      try
+      {
+        FormFreeFormats Dialog = More<FormFreeFormats>(XY, "m_ComboBoxScanFormat");
+        m_App.Run(delegate()
+        {
+          Submit(Field<Control>(Dialog, "TextBoxFormatX"), "300");
+          Submit(Field<Control>(Dialog, "TextBoxFormatY"), "260");
+          Field<Button>(Dialog, "lmsButton1").PerformClick();
+        });
+        Assert.True(m_App.Pump(() => !Dialog.Visible));
+        Answered(() => (string)Formats.SelectedItem == "300 x 260");
+        Assert.Equal(300u, m_Tree.GetValue("Confocal/ScanningParameter/FormatX"));
+        Assert.Equal(260u, m_Tree.GetValue("Confocal/ScanningParameter/FormatY"));
+      }
+      finally
+      {
+        m_App.Run(() => Choose(Formats, "512 x 512"));
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// A4 free speeds: More ... of the speed list opens the free speed dialog; the speed typed
+    /// there reaches the server, and the speed list shows it, chosen.
+    /// </summary>
+    [Fact]
+    public void FreeSpeedReachesTheServerAndTheSpeedList()
+    {
+      ModuleXYScan XY = m_App.Run(() => Field<ModuleXYScan>(AcquisitionPage, "m_ModuleXYScan"));
+      LMSComboBox Speeds = m_App.Run(() => Field<LMSComboBox>(XY, "m_ComboBoxSpeed"));
+      try
+      {
+        FormFreeSpeeds Dialog = More<FormFreeSpeeds>(XY, "m_ComboBoxSpeed");
+        m_App.Run(delegate()
+        {
+          Submit(Field<Control>(Dialog, "m_TextBoxSpeed"), "555");
+          Field<Button>(Dialog, "ralvonoButton1").PerformClick();
+        });
+        // the dialog's loop ends, and the panel sets the speed
+        Assert.True(m_App.Pump(() => !Dialog.Visible));
+        Answered(() => (string)Speeds.SelectedItem == "555 Hz");
+        Assert.Equal(555, m_Tree.GetValue("Confocal/ScanningParameter/Speed"));
+      }
+      finally
+      {
+        m_App.Run(() => Choose(Speeds, "400 Hz"));
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// The free format and free speed dialogs, as the XY panel makes them: a width or speed that
+    /// is no number gives the dialog's message; one beyond the largest format or the fastest
+    /// speed is held at it.
+    /// </summary>
+    [Fact]
+    public void FreeFormatAndSpeedDialogsCheckWhatIsTyped()
+    {
+      m_App.Messages.Clear();
+      m_App.Run(delegate()
+      {
+        using (FormFreeFormats Formats = new FormFreeFormats())
+        {
+          Submit(Field<Control>(Formats, "TextBoxFormatX"), "");
+          Submit(Field<Control>(Formats, "TextBoxFormatX"), "5000");
+          Assert.Equal(1024, Formats.FormatX);
+        }
+        using (FormFreeSpeeds Speeds = new FormFreeSpeeds())
+        {
+          Submit(Field<Control>(Speeds, "m_TextBoxSpeed"), "fast");
+          Submit(Field<Control>(Speeds, "m_TextBoxSpeed"), "5000");
+          Assert.Equal(1400, Speeds.Speed);
+        }
+      });
+      Assert.Equal(new[] { "Sorry, this is not a valid number.", "Sorry, this is not a valid number." }, m_App.Messages);
+    }
+
+    /// <summary>
+    /// A4 λ scan: the scan mode xyλ reaches the server; the λ panel's end, begin and number of
+    /// steps reach the server, which holds the end within the detectors' spectrum
+    /// (400-800 nm) and works out the step size; the panel shows both.
+    /// </summary>
+    [Fact]
+    public void LambdaScanSetsItsRangeAndStepsAndShowsTheServersStepSize()
+    {
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      ModuleLambdaScan Lambda = m_App.Run(() => Field<ModuleLambdaScan>(AcquisitionPage, "m_ModuleLambdaScan"));
+      try
+      {
+        m_App.Run(() => Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyλ"));
+        Answered(() => (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get() == "xyλ");
+        m_App.Run(delegate()
+        {
+          Submit(Field<Control>(Lambda, "m_TextBoxEnd"), "900");
+          Submit(Field<Control>(Lambda, "m_TextBoxBegin"), "500");
+          Submit(Field<Control>(Lambda, "m_TextBoxSteps"), "16");
+        });
+        Answered(() => Field<Control>(Lambda, "m_TextBoxLambdaSteps").Text == "20");
+
+        Assert.Equal(500.0, m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin"));
+        Assert.Equal(800.0, m_Tree.GetValue("Confocal/LambdaDefinition/RightEnd"));
+        Assert.Equal(16, m_Tree.GetValue("Confocal/LambdaDefinition/StepCount"));
+        Assert.Equal(20.0, m_Tree.GetValue("Confocal/LambdaDefinition/LambdaStepSize"));
+        Assert.Equal("800", m_App.Run(() => Field<Control>(Lambda, "m_TextBoxEnd").Text));
+      }
+      finally
+      {
+        m_App.Run(() => Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyz"));
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// A λ begin that is not below the end gives the λ panel's message, and the server keeps its
+    /// begin.
+    /// </summary>
+    [Fact]
+    public void LambdaScanRefusesABeginBeyondItsEnd()
+    {
+      ModuleLambdaScan Lambda = m_App.Run(() => Field<ModuleLambdaScan>(AcquisitionPage, "m_ModuleLambdaScan"));
+      object Begin = m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin");
+      m_App.Messages.Clear();
+      m_App.Run(() => Submit(Field<Control>(Lambda, "m_TextBoxBegin"), "850"));
+      Assert.Contains("Begin value must be lower than end value.", m_App.Messages);
+      Assert.True(ServerInterface.Flush(5000));
+      Assert.Equal(Begin, m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin"));
+    }
+
+    /// <summary>
+    /// A9 beam-park calibration, opened by the bleach panel's Calibration button: the dialog
+    /// puts its bleach point into the beam-park set and asks the server to prepare; Calibrate
+    /// stays off while the server is idle (in the full start no scan passes the acquisition
+    /// licence) and comes on while it scans; the calibration goes to the server, which bleaches
+    /// the point while the dialog has the bleach point calibration on and reports it finished;
+    /// Set Calibration sends the offset of the crosshair from the point, and the dialog, closed,
+    /// asks the server to restore its settings.
+    /// </summary>
+    [Fact]
+    public void BeamParkCalibrationIsDoneByTheServerAndItsOffsetsStored()
+    {
+      ModuleBleach Bleach = m_App.Run(() => Field<ModuleBleach>(AcquisitionPage, "m_ModuleBleach"));
+      LASLife.FCSWizard.BeamParkCalibrationDialog Dialog = null;
+      CommonDataStructures.ROIs.ROISet Points = m_App.Run(() => CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(CommonDataStructures.ROIs.ROIRepository.ROISetID_FCSBeamparkROIScan));
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Call(Bleach, "m_ButtonCalibrate_Click", null, EventArgs.Empty);
+          Dialog = Field<LASLife.FCSWizard.BeamParkCalibrationDialog>(Bleach, "m_CalibrationDialog");
+        });
+        Answered(() => Points.Count == 1 && ServerStateNode_Root.Instance.Acquire.FCS.PrepareSettings.Value);
+        Assert.Equal(TaldeVel.EROIType.eROI_BLPoint, m_App.Run(() => ((CommonDataStructures.ROIs.ROI)Points[0]).ROIType));
+        Assert.True((bool)m_Tree.GetValue("Acquire/FCS/PrepareSettings"));
+        Control Calibrate = m_App.Run(() => Field<Control>(Dialog, "lmsStateInfoControlCalibrate"));
+        Assert.False(m_App.Run(() => Calibrate.Enabled));
+
+        m_Tree.SetValue("Acquire/AcquisitionState", (int)BRABETIX.EScanState.eScanContinuous);
+        Assert.True(m_App.Pump(() => Calibrate.Enabled));
+        uint Finished = m_App.Run(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value);
+        m_App.Run(() => Call(Dialog, "lmsStateInfoControlCalibrate_Click", null, EventArgs.Empty));
+        Answered(() => Field<bool>(Dialog, "m_bIsCalibrateDone"));
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.False((bool)m_Tree.GetValue("Acquire/FCS/IsCalibrateFinished"));
+
+        // the dialog's capture of the bleached point has ended; the server scans again, and the
+        // crosshair is put 16 pixels right of the point
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)BRABETIX.EScanState.eScanIdle));
+        m_Tree.SetValue("Acquire/AcquisitionState", (int)BRABETIX.EScanState.eScanContinuous);
+        Control SetCalibration = m_App.Run(() => Field<Control>(Dialog, "lmsButtonSetCalib"));
+        Assert.True(m_App.Pump(() => SetCalibration.Enabled));
+        m_App.Run(delegate()
+        {
+          LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.CrosshairPosition.Set(new System.Drawing.Point(272, 256));
+          Call(Dialog, "lmsButtonSetCalib_Click", null, EventArgs.Empty);
+        });
+        Assert.True(m_App.Pump(() => Dialog.IsDisposed));
+        // the closed dialog captures a fresh frame, as it did after the calibration
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.AcquisitionFinishedCounter.Value == Finished + 2));
+        Assert.True(ServerInterface.Flush(5000));
+        // 16 of the image's 512 pixels
+        Assert.Equal(-0.03125, m_Tree.GetValue("Acquire/FCS/CorrectionOffsetX"));
+        Assert.Equal(0.0, m_Tree.GetValue("Acquire/FCS/CorrectionOffsetY"));
+        Assert.True((bool)m_Tree.GetValue("Acquire/FCS/RestoreSettings"));
+        Assert.False((bool)m_Tree.GetValue("Acquire/FCS/PrepareSettings"));
+      }
+      finally
+      {
+        m_Tree.SetValue("Acquire/AcquisitionState", (int)BRABETIX.EScanState.eScanIdle);
+        m_App.Run(delegate()
+        {
+          if (Dialog != null && !Dialog.IsDisposed)
+            Dialog.Close();
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+  }
+}
