@@ -100,12 +100,12 @@ namespace VelmeTro.GUI
 			set { m_bAllowAfterSelectIfSelected = value; }
 		}
 
-		/// <summary>Whether nodes can be collapsed.</summary>
+		/// <summary>Whether nodes can be collapsed; a tree that cannot shows all its nodes.</summary>
 		[Category("Behavior"), DefaultValue(true)]
 		public bool Collapsible
 		{
 			get { return m_bCollapsible; }
-			set { m_bCollapsible = value; }
+			set { m_bCollapsible = value; if (!value) ExpandAll(); }
 		}
 
 		/// <summary>Whether the tree scrolls with a scroll bar.</summary>
