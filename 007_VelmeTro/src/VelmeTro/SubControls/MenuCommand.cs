@@ -353,6 +353,9 @@ namespace VelmeTro.SubControls
 			// The chosen entry's Click is raised once the menu is closed, as Windows sends it: under
 			// Mono the menu's own message loop would run it, and a window that it closes would end
 			// that loop with the program's quit message.
+			// A menu opened from another's click (Mono forwards it to the bar from that menu's
+			// loop) leaves the bar holding the mouse: the dialog of the entry would take no clicks.
+			owner.Capture = false;
 			if (m_Chosen != null)
 				m_Chosen.PerformClick();
 			return m_Chosen;
