@@ -168,6 +168,32 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void FilterPageShowsItsFilterRowsClearOfTheScrollBarsAndRenamesAFilterInTheServer()
+    {
+      const string Wheel = "Camera/CameraChannelList/ASIFilterWheel/";
+      Tree.SetValue(Wheel + "CanDoASIFilterWheel", true);
+      try
+      {
+        Control filter = (Control)Field(Open("Filter-Embedded").Controls[0], "m_ModuleFilter");
+        ModuleGridControl grid = (ModuleGridControl)Field(filter, "m_Grid");
+        m_App.Run(delegate()
+        {
+          Control across = (Control)Field(grid, "m_HScroll");
+          Assert.True(!across.Visible || across.Top >= grid.AllCellsHeight);
+          Assert.False(((Control)Field(grid, "m_VScroll")).Visible);
+        });
+
+        Control name = (Control)Field(filter, "m_TB_FilterName");
+        m_App.Run(delegate() { name.Text = "Config Test Filter"; Submit(name); });
+        Assert.True(ServerHas(Wheel + "ASIFilterPosList/ASIFilterPos/Name", "Config Test Filter"));
+      }
+      finally
+      {
+        Tree.SetValues(new string[] { Wheel + "CanDoASIFilterWheel", Wheel + "ASIFilterPosList/ASIFilterPos/Name" }, new object[] { false, "" });
+      }
+    }
+
+    [Fact]
     public void LaserPageSwitchesTheLaserInTheServerAndShowsItsAnswer()
     {
       Control page = Open("Laser-Embedded");

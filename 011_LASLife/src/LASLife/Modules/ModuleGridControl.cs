@@ -999,15 +999,18 @@ namespace LASLife.Modules
 		}
 
 		/// <summary>
-		/// Sizes the grid to its cells, limited by SizeMax; does nothing while SizeMax is not set.
+		/// Sizes the grid to its cells and the room of the scrollbars, limited by SizeMax; does
+		/// nothing while SizeMax is not set. ResizeControlsPanel shows a bar when the cells come
+		/// within the other bar's thickness of the edge, so a bar needed on one side lies under
+		/// the last row or beside the last column, not over them.
 		/// </summary>
 		private void FitSizeToCells()
 		{
 			if(m_SizeMax.IsEmpty)
 				return;
 
-			Size size = new Size(Math.Min(AllCellsWidth + 1, m_SizeMax.Width),
-				Math.Min(AllCellsHeight + 1, m_SizeMax.Height));
+			Size size = new Size(Math.Min(AllCellsWidth + 1 + m_VScroll.Width, m_SizeMax.Width),
+				Math.Min(AllCellsHeight + 1 + m_HScroll.Height, m_SizeMax.Height));
 			if(Size != size)
 				Size = size;
 		}
