@@ -194,6 +194,20 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void ObjectivesPageShowsTheObjectiveValuesBesideTheirCaptions()
+    {
+      Control module = Open("Objective-Embedded").Controls[0];
+      m_App.Run(delegate()
+      {
+        // The value column starts after the widest caption the page measures, the description's.
+        Control caption = (Control)Field(module, "m_LabelObjectiveDescription");
+        Control value = (Control)Field(module, "m_LabelMagnificationValue");
+        Assert.True(value.Left > caption.Left + caption.PreferredSize.Width);
+        Assert.Equal(((double)Tree.GetValue("Microscope/ObjectiveList/ObjectiveInfo/Magnification")).ToString(), value.Text);
+      });
+    }
+
+    [Fact]
     public void LaserPageSwitchesTheLaserInTheServerAndShowsItsAnswer()
     {
       Control page = Open("Laser-Embedded");

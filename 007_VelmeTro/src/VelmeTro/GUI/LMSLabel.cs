@@ -32,6 +32,37 @@ namespace VelmeTro.GUI
 		}
 		#endregion
 
+		#region Size
+		/// <summary>
+		/// An auto-sized label takes the size of its text at once, as on Windows, when its text,
+		/// font or AutoSize change; Mono sizes it only at its parent's next layout, so a control
+		/// placed from the label's edge right after its text was set lay over the label.
+		/// </summary>
+		private void AdjustSize()
+		{
+			if (this.AutoSize)
+				this.Size = this.PreferredSize;
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			base.OnTextChanged(e);
+			AdjustSize();
+		}
+
+		protected override void OnFontChanged(EventArgs e)
+		{
+			base.OnFontChanged(e);
+			AdjustSize();
+		}
+
+		protected override void OnAutoSizeChanged(EventArgs e)
+		{
+			base.OnAutoSizeChanged(e);
+			AdjustSize();
+		}
+		#endregion
+
 		#region Painting
 		/// <summary>
 		/// Fills the background, then draws image, text and border.
