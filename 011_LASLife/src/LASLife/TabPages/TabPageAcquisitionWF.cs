@@ -205,6 +205,7 @@ namespace LASLife.TabPages
             m_ModuleImageWF                                 = new ModuleImageWF();
             m_ModuleImageWF.Anchor                          = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Top;
             m_ModuleImageWF.Location                        = new Point(8, m_ModuleAcquisitionModeWF.Bottom + 8);
+            m_ModuleImageWF.Width                           = this.Width - 16;
             m_ModuleImageWF.Steps                           = 10;
             m_ModuleImageWF.PanelStyle                      = ControlPanelStyle.Normal;
             m_ModuleImageWF.Floating                        = false;
@@ -224,6 +225,7 @@ namespace LASLife.TabPages
             m_ModuleZScan                                   = new ModuleZScan();
             m_ModuleZScan.Anchor                            = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Top;
             m_ModuleZScan.Location                          = new Point(8, m_ModuleIlluminationWF.Bottom + 8);
+            m_ModuleZScan.Width                             = this.Width - 16;
             m_ModuleZScan.Steps                             = 20;
             m_ModuleZScan.PanelStyle                        = ControlPanelStyle.Normal;
             m_ModuleZScan.Floating                          = false;
@@ -233,6 +235,7 @@ namespace LASLife.TabPages
             m_ModuleTScan                                   = new ModuleTScan();
             m_ModuleTScan.Anchor                            = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Top;
             m_ModuleTScan.Location                          = new Point(8, m_ModuleZScan.Bottom + 8);
+            m_ModuleTScan.Width                             = this.Width - 16;
             m_ModuleTScan.Steps                             = 5;
             m_ModuleTScan.PanelStyle                        = ControlPanelStyle.Normal;
             m_ModuleTScan.Floating                          = false;
