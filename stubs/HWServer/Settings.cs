@@ -1,5 +1,6 @@
 // Stands in for the settings management of the hardware server: the instrument parameter settings
-// (the beam path and scan settings) and the sequential blocks saved to a file and loaded back, and
+// (the beam path and scan settings), the sequential blocks and the camera channel's fluorochrome
+// setting saved to a file and loaded back, and
 // the panel box: the function a panel is given (its key) answered with the function's name, and
 // its templates (each panel's function and sensitivity) saved and loaded. Files hold Value
 // elements (node path and value), as a hardware configuration does; a command it does not know
@@ -16,6 +17,7 @@ namespace HWServer
     {
         #region Members
         private const string PANEL = "Confocal/PanelBoxList/PanelboxPanel";
+        private const string CHANNEL = "Camera/CameraChannelList/CameraChannel";
 
         /// <summary>
         /// The branches whose writable leaves an instrument parameter setting holds.
@@ -56,7 +58,11 @@ namespace HWServer
             {
                 Save(FileName, m_SettingBranches);
             }
-            else if ((Command.Name == "SettingsManagement" && Name == "LoadIPSSetting") || (Command.Name == "ATL" && Name == "ATL_Block_Load_From_XML"))
+            else if (Command.Name == "SettingsManagement" && Name == "SaveFluorochromSetting")
+            {
+                Save(FileName, new string[] { CHANNEL });
+            }
+            else if ((Command.Name == "SettingsManagement" && (Name == "LoadIPSSetting" || Name == "LoadFluorochromSetting")) || (Command.Name == "ATL" && Name == "ATL_Block_Load_From_XML"))
             {
                 Load(FileName);
             }
