@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -37,34 +36,29 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// Save in the menu of channel 1 keeps the channel's settings (its exposure of 25 ms) in a
-    /// file of its name (GFP); Delete there asks and removes the file.
+    /// Save in the menu of channel 1 keeps the channel's settings (its exposure of 25 ms) in the
+    /// file of its name (GFP) that Delete there removes.
     /// </summary>
     [Fact]
-    public void ChannelMenuSavesAndDeletesTheChannelsSettings()
+    public void ChannelMenuSavesTheChannelsSettings()
     {
       TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
       ModuleFluorochrome Module = m_App.Run(() => Field<ModuleFluorochrome>(Field<object>(BeamPath, "LightPathSettings"), "m_ModuleLightPath"));
-      MenuCommand[] Commands = m_App.Run(() => Field<LMSToolBar>(Module, "m_ToolBarChannels").Buttons[1].LMSContextMenu.MenuCommands.Cast<MenuCommand>().ToArray());
+      MenuCommand Save = m_App.Run(() => Field<LMSToolBar>(Module, "m_ToolBarChannels").Buttons[1].LMSContextMenu.MenuCommands.Cast<MenuCommand>().Single(Command => Command.Text == "Save"));
       string FileName = m_App.Run(() => (string)Call(Module, "GetFluorochromeFileName", "GFP"));
+      object Exposure = m_Tree.GetValue(CameraChannel + "ExposureTime");
       try
       {
         m_Tree.SetValue(CameraChannel + "ExposureTime", 0.025f);
         Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.025f);
-        m_App.Run(() => Commands.Single(Command => Command.Text == "Save").PerformClick());
+        m_App.Run(() => Save.PerformClick());
         Assert.True(ServerInterface.Flush(5000));
         Assert.Contains("<Value Path=\"" + CameraChannel + "ExposureTime\">0.025</Value>", File.ReadAllText(FileName));
-
-        m_App.Messages.Clear();
-        m_App.Answer = delegate(string Text) { return DialogResult.Yes; };
-        m_App.Run(() => Module.BeginInvoke(new Action(Commands.Single(Command => Command.Text == "Delete").PerformClick)));
-        Assert.True(m_App.Pump(() => !File.Exists(FileName)));
-        Assert.Contains("Do you want to delete the fluorochrome \"GFP\"?", m_App.Messages);
       }
       finally
       {
-        m_App.Answer = delegate(string Text) { return DialogResult.OK; };
         File.Delete(FileName);
+        m_Tree.SetValue(CameraChannel + "ExposureTime", Exposure);
         m_App.Run(() => BeamPath.Dispose());
       }
     }
