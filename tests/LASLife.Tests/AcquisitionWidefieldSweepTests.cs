@@ -1,0 +1,66 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using HWServerConnection;
+using LASLife.Modules;
+using LASLife.TabPages;
+using VelmeTro.GUI;
+using VelmeTro.SubControls;
+using Xunit;
+
+namespace LASLife.Tests
+{
+  /// <summary>
+  /// A11: the camera page of the widefield system, reached after the main window exists (Service,
+  /// System, Camera).
+  /// </summary>
+  public partial class AcquisitionTests
+  {
+    /// <summary>
+    /// The camera page's panels fit the page with its 8 px margins, so the camera panel's tool
+    /// bar (its shading correction button last) lies inside the page.
+    /// </summary>
+    [Fact]
+    public void WidefieldPanelsFitTheirPage()
+    {
+      OnWidefield(delegate(TabPageAcquisitionWF Page)
+      {
+        m_App.Run(delegate()
+        {
+          foreach (string Module in new string[] { "m_ModuleAcquisitionModeWF", "m_ModuleImageWF", "m_ModuleIlluminationWF", "m_ModuleZScan" })
+            Assert.Equal(Page.ClientSize.Width - 8, Field<Control>(Page, Module).Right);
+          LMSToolBar Tools = Field<LMSToolBar>(Page.ModuleImageWF, "m_ToolBar");
+          Assert.True(Page.RectangleToClient(Tools.RectangleToScreen(Tools.ClientRectangle)).Right <= Page.ClientSize.Width);
+        });
+      });
+    }
+
+    /// <summary>
+    /// Save in the menu of channel 1 keeps the channel's settings (its exposure of 25 ms) in the
+    /// file of its name (GFP) that Delete there removes.
+    /// </summary>
+    [Fact]
+    public void ChannelMenuSavesTheChannelsSettings()
+    {
+      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+      ModuleFluorochrome Module = m_App.Run(() => Field<ModuleFluorochrome>(Field<object>(BeamPath, "LightPathSettings"), "m_ModuleLightPath"));
+      MenuCommand Save = m_App.Run(() => Field<LMSToolBar>(Module, "m_ToolBarChannels").Buttons[1].LMSContextMenu.MenuCommands.Cast<MenuCommand>().Single(Command => Command.Text == "Save"));
+      string FileName = m_App.Run(() => (string)Call(Module, "GetFluorochromeFileName", "GFP"));
+      object Exposure = m_Tree.GetValue(CameraChannel + "ExposureTime");
+      try
+      {
+        m_Tree.SetValue(CameraChannel + "ExposureTime", 0.025f);
+        Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.025f);
+        m_App.Run(() => Save.PerformClick());
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Contains("<Value Path=\"" + CameraChannel + "ExposureTime\">0.025</Value>", File.ReadAllText(FileName));
+      }
+      finally
+      {
+        File.Delete(FileName);
+        m_Tree.SetValue(CameraChannel + "ExposureTime", Exposure);
+        m_App.Run(() => BeamPath.Dispose());
+      }
+    }
+  }
+}
