@@ -1080,7 +1080,7 @@ namespace LASLife.Modules
 			m_LabelLambdaStepsUnit.Size = new System.Drawing.Size(25,20);
 			
 			m_CheckBoxSPAutomatic.Location = new Point(30, m_TextBoxLambdaStepSize.Bottom + 10);
-			m_CheckBoxSPAutomatic.Width = 150;
+			m_CheckBoxSPAutomatic.Size = new System.Drawing.Size(150, 20);
 
 			m_LabelLambdaBandWidthMode.Location = new System.Drawing.Point(30, m_CheckBoxSPAutomatic.Bottom + 5);
 			m_LabelLambdaBandWidthMode.Size = new System.Drawing.Size(nWidth, 20);
