@@ -351,6 +351,11 @@ namespace HWServer
             Range(Paths, (double)m_Nodes.GetValue("Confocal/AOTFList/AOTF/WavelengthMin"), (double)m_Nodes.GetValue("Confocal/AOTFList/AOTF/WavelengthMax"), Excitation + "WavelengthBegin", Excitation + "WavelengthEnd", Excitation + "StepCount", Excitation + "LambdaStepSize");
             Range(Paths, (double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumBegin"), (double)m_Nodes.GetValue("Confocal/DetectorList/DetectionSpectrumEnd"),
                   Excitation + "LambdaLambdaDetectBegin", Excitation + "LambdaLambdaDetectEnd", Excitation + "LambdaLambdaDetectNoOfSteps", Excitation + "LambdaLambdaDetectStepSize");
+            // The λλ scan takes an image for each excitation step at each detection step.
+            if (Paths.Exists(delegate(string Path) { return Path.StartsWith(Excitation); }))
+            {
+                m_Nodes.SetValue(Excitation + "LambdaLambdaImageCounter", (int)m_Nodes.GetValue(Excitation + "StepCount") * (int)m_Nodes.GetValue(Excitation + "LambdaLambdaDetectNoOfSteps"));
+            }
             if (Paths.Contains("Confocal/HWParameter/Pinhole"))
             {
                 m_Nodes.SetValue("Confocal/HWParameter/PinholeAU", (double)m_Nodes.GetValue("Confocal/HWParameter/Pinhole") / AIRY);

@@ -216,8 +216,8 @@ namespace HWServer
                 m_Nodes.SetValue(Value.GetAttribute("Path"), (object)List ?? Value.InnerText);
             }
             // A bleach point scan the configuration starts with has its set of points, as one
-            // taken later.
-            m_Acquisition.NodesChanged(new List<string> { "Confocal/ROIScan/EnableBleachScan" });
+            // taken later; its λλ scan, its number of images.
+            m_Acquisition.NodesChanged(new List<string> { "Confocal/ROIScan/EnableBleachScan", "Confocal/LambdaExcitationDefinition/StepCount" });
         }
 
         public void Initialize() { throw NotImplemented("Initialize"); }

@@ -55,7 +55,8 @@ namespace LASLife.Tests
     /// <summary>
     /// The λλ scan (xyΛλ): the mode reaches the server; the excitation begin is held at the
     /// laser's shortest line, the detection end within the detectors' spectrum (400-800 nm), and
-    /// the server works out the detection step size; the panel shows what the server holds.
+    /// the server works out the detection step size and the number of images; the panel shows
+    /// what the server holds.
     /// </summary>
     [Fact]
     public void LambdaLambdaScanSetsExcitationAndDetectionRanges()
@@ -80,6 +81,8 @@ namespace LASLife.Tests
           .Select(Name => m_Tree.GetValue("Confocal/LambdaExcitationDefinition/LambdaLambdaDetect" + Name)));
         Assert.Equal("470", m_App.Run(() => Field<Control>(Lambda, "m_TextBoxExcitationBegin").Text));
         Assert.Equal("800", m_App.Run(() => Field<Control>(Lambda, "m_TextBoxDetectionEnd").Text));
+        string Images = ((int)m_Tree.GetValue("Confocal/LambdaExcitationDefinition/StepCount") * 6).ToString();
+        Answered(() => Field<Control>(Lambda, "m_LabelImageCounter").Text == Images);
       }
       finally
       {
