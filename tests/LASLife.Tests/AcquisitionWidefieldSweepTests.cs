@@ -62,5 +62,52 @@ namespace LASLife.Tests
         m_App.Run(() => BeamPath.Dispose());
       }
     }
+
+    /// <summary>
+    /// The name saved in the menu of channel 1 (GFP), picked in the list of the channel's name
+    /// box after the channel was renamed (Other), loads that file: the exposure changed after the
+    /// save comes back and the name shown stays GFP.
+    /// </summary>
+    [Fact]
+    public void ChoosingASavedNameLoadsIt()
+    {
+      Form Window = m_App.Run(() => new Form());
+      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+      ModuleFluorochrome Module = m_App.Run(() => Field<ModuleFluorochrome>(Field<object>(BeamPath, "LightPathSettings"), "m_ModuleLightPath"));
+      MenuCommand Save = m_App.Run(() => Field<LMSToolBar>(Module, "m_ToolBarChannels").Buttons[1].LMSContextMenu.MenuCommands.Cast<MenuCommand>().Single(Command => Command.Text == "Save"));
+      string FileName = m_App.Run(() => (string)Call(Module, "GetFluorochromeFileName", "GFP"));
+      object Exposure = m_Tree.GetValue(CameraChannel + "ExposureTime");
+      object Name = m_Tree.GetValue(CameraChannel + "UserDefName");
+      try
+      {
+        m_App.Run(delegate() { BeamPath.Dock = DockStyle.Fill; Window.Controls.Add(BeamPath); Window.Show(); });
+        m_Tree.SetValue(CameraChannel + "ExposureTime", 0.025f);
+        Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.025f);
+        m_App.Run(() => Save.PerformClick());
+        Assert.True(ServerInterface.Flush(5000));
+        m_Tree.SetValue(CameraChannel + "ExposureTime", 0.05f);
+        Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.05f);
+        LMSComboBox Combo = m_App.Run(() => Field<LMSComboBox>(Field<Control>(Module, "m_BackGroundFluoNames").Controls[0], "m_ComboBoxName"));
+        m_App.Run(delegate() { Window.Activate(); Field<Control>(Combo, "textbox").Focus(); Submit(Combo, "Other"); });
+        Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).UserDefName.Value == "Other");
+        m_App.Run(() => Call(Combo, "ShowPopUp"));
+        m_App.Pump(() => false, 500);
+        m_App.Run(delegate()
+        {
+          Form PopUp = Field<Form>(Combo, "m_ComboPopUp");
+          Field<ComboListBox>(PopUp, "m_ListBox").SelectedIndex = Combo.Items.IndexOf("GFP");
+          Call(PopUp, "m_ListBox_MouseUp", null, null);
+        });
+        Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.025f);
+        Assert.Equal("GFP", m_App.Run(() => Combo.Text));
+      }
+      finally
+      {
+        File.Delete(FileName);
+        m_Tree.SetValue(CameraChannel + "ExposureTime", Exposure);
+        m_Tree.SetValue(CameraChannel + "UserDefName", Name);
+        m_App.Run(() => Window.Dispose());
+      }
+    }
   }
 }

@@ -1077,8 +1077,10 @@ namespace VelmeTro.GUI {
 		private void FireTextSubmittedOnFocusLost() {
 			// Focus can move between the textbox, the label and the control itself. Only when none
 			// of the three holds focus has focus really left, and only then is the textbox text
-			// stored and TextSubmitted raised.
-			bool bFocus = this.textbox.Focused || label.Focused || this.Focused;
+			// stored and TextSubmitted raised. The part taking the focus counts as focused under
+			// Mono only after the part losing it was told; ContainsFocus asks the window system,
+			// which already names the new focus then, as Windows does for all three.
+			bool bFocus = this.textbox.Focused || label.Focused || this.Focused || this.ContainsFocus;
 			if( bFocus == false ) {
 				// This copies the textbox text even in read-only mode. In that mode the textbox
 				// was last synced by TextChanged, so it holds the current Text.
