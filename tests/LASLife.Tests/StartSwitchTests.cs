@@ -108,6 +108,7 @@ namespace LASLife.Tests
     {
       object Handler = Activator.CreateInstance(LoadProgram().GetType("LASAFApplication.CustomExceptionHandler", true), true);
       int Shown = m_App.Messages.Count;
+      DateTime Begun = DateTime.Now.AddSeconds(-1);
       m_App.Answer = delegate(string Text) { return Text.StartsWith("An error occurred") ? DialogResult.Ignore : DialogResult.OK; };
       try
       {
@@ -128,8 +129,13 @@ namespace LASLife.Tests
       Assert.Equal(new[] { "An error occurred please contact your adminstrator.\n\nAttempted to divide by zero.\n\n" }, m_App.Messages.GetRange(Shown, m_App.Messages.Count - Shown));
       Assert.False(AppEnvironment.ApplicationAborted);
       DebugSystem.Flush();
-      using (StreamReader Log = new StreamReader(new FileStream(DebugSystem.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-        Assert.Contains("System.DivideByZeroException", Log.ReadToEnd());
+      // A log grown past its size meanwhile was renamed to ...Old.log and begun again.
+      string Logged = "";
+      foreach (string Name in new[] { DebugSystem.FileName, Path.ChangeExtension(DebugSystem.FileName, null) + "Old.log" })
+        if (File.Exists(Name) && File.GetLastWriteTime(Name) >= Begun)
+          using (StreamReader Log = new StreamReader(new FileStream(Name, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            Logged += Log.ReadToEnd();
+      Assert.Contains("System.DivideByZeroException", Logged);
     }
 
     /// <summary> Clicks a menu command of the main window: its handler, with a menu command as sender. </summary>
