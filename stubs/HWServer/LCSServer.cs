@@ -28,6 +28,7 @@ namespace HWServer
         private ServerNodeTree m_Nodes;
         private ConnectionPoint m_ConnectionPoint;
         private Scan m_Scan;
+        private Scanner m_Scanner;
         private Modes m_Modes;
         private string m_Path;
         private string m_LastError = "";
@@ -59,6 +60,7 @@ namespace HWServer
             m_Acquisition = new Acquisition(m_Nodes);
             m_ConnectionPoint = new ConnectionPoint(this);
             m_Scan = new Scan(this, m_Nodes);
+            m_Scanner = new Scanner(this, m_Nodes);
             m_Modes = new Modes(m_Nodes);
             m_Settings = new Settings(this, m_Nodes, System.IO.Path.Combine(Folder, "HWServer"));
         }
@@ -94,9 +96,9 @@ namespace HWServer
             get { return m_Nodes; }
         }
 
-        public Scanner Scanner
+        public BRABETIX.Scanner Scanner
         {
-            get { throw NotImplemented("Scanner"); }
+            get { return m_Scanner; }
         }
 
         /// <summary>
@@ -299,7 +301,7 @@ namespace HWServer
             return new COMException(Text, E_FAIL);
         }
 
-        private COMException NotImplemented(string Member)
+        internal COMException NotImplemented(string Member)
         {
             SetLastError(Member + " is not part of the hardware server stand-in.");
             return new COMException(m_LastError, E_NOTIMPL);

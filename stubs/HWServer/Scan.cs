@@ -83,6 +83,7 @@ namespace HWServer
             uint Height = (uint)m_Nodes.GetValue("Confocal/ScanningParameter/FormatY");
             int Bits = (int)m_Nodes.GetValue("Confocal/ScanningParameter/Resolution");
             double Zoom = (double)m_Nodes.GetValue("Confocal/ScanningParameter/Zoom");
+            Scanner Field = (Scanner)m_Server.Scanner;
             int Speed = (int)m_Nodes.GetValue("Confocal/ScanningParameter/Speed");
             uint Frames = (Mode == EScanState.eScanSeries) ? Math.Max(1u, (uint)m_Nodes.GetValue("Acquire/AcquireTStackInfo/RepeatCount")) : 1u;
 
@@ -104,7 +105,7 @@ namespace HWServer
                     InSeriesPause(Mode, Frame, FrameTime);
                     Thread.Sleep(FrameTime);
                     uint Slot = (Mode == EScanState.eScanContinuous) ? 0 : Frame;
-                    Fill(Image, Width, Height, Bits, Slot, Frame, Zoom);
+                    Fill(Image, Width, Height, Bits, Slot, Frame, Zoom, Field.PanX, Field.PanY);
                     m_Nodes.SetValues(new string[] { "Acquire/ScanUpdate/CurrentFrameNr", "Acquire/FrameNumber" },
                                       new object[] { Frame + 1, (int)(Frame + 1) });
                     m_Server.RaiseFrameReady((int)Frame + 1);
@@ -193,10 +194,12 @@ namespace HWServer
         }
 
         /// <summary>
-        /// Rings around the field's centre: their spacing is an eighth of the width times the zoom,
-        /// so zooming in magnifies them, and each frame shifts them by an eighth of a ring.
+        /// Rings around the specimen's centre: their spacing is an eighth of the width times the
+        /// zoom, so zooming in magnifies them, and each frame shifts them by an eighth of a ring.
+        /// A field panned (PanX, PanY: in widths and heights of the field at zoom 1) shows them
+        /// moved the other way.
         /// </summary>
-        private static unsafe void Fill(DMImage Image, uint Width, uint Height, int Bits, uint Slot, uint Frame, double Zoom)
+        private static unsafe void Fill(DMImage Image, uint Width, uint Height, int Bits, uint Slot, uint Frame, double Zoom, double PanX, double PanY)
         {
             double Max = (1 << Bits) - 1;
             double Period = Width / 8.0 * Zoom;
@@ -208,7 +211,7 @@ namespace HWServer
                 {
                     for (uint x = 0; x < Width; ++x)
                     {
-                        double dx = x - (Width - 1) / 2.0, dy = y - (Height - 1) / 2.0;
+                        double dx = x - (Width - 1) / 2.0 + PanX * Width * Zoom, dy = y - (Height - 1) / 2.0 + PanY * Height * Zoom;
                         double Phase = 2 * Math.PI * (Math.Sqrt(dx * dx + dy * dy) / Period - Frame / 8.0);
                         int Value = (int)Math.Round(Max * (0.5 + 0.5 * Math.Cos(Phase)));
                         if (Bits > 8)
