@@ -36,34 +36,6 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// Save in the menu of channel 1 keeps the channel's settings (its exposure of 25 ms) in the
-    /// file of its name (GFP) that Delete there removes.
-    /// </summary>
-    [Fact]
-    public void ChannelMenuSavesTheChannelsSettings()
-    {
-      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
-      ModuleFluorochrome Module = m_App.Run(() => Field<ModuleFluorochrome>(Field<object>(BeamPath, "LightPathSettings"), "m_ModuleLightPath"));
-      MenuCommand Save = m_App.Run(() => Field<LMSToolBar>(Module, "m_ToolBarChannels").Buttons[1].LMSContextMenu.MenuCommands.Cast<MenuCommand>().Single(Command => Command.Text == "Save"));
-      string FileName = m_App.Run(() => (string)Call(Module, "GetFluorochromeFileName", "GFP"));
-      object Exposure = m_Tree.GetValue(CameraChannel + "ExposureTime");
-      try
-      {
-        m_Tree.SetValue(CameraChannel + "ExposureTime", 0.025f);
-        Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.025f);
-        m_App.Run(() => Save.PerformClick());
-        Assert.True(ServerInterface.Flush(5000));
-        Assert.Contains("<Value Path=\"" + CameraChannel + "ExposureTime\">0.025</Value>", File.ReadAllText(FileName));
-      }
-      finally
-      {
-        File.Delete(FileName);
-        m_Tree.SetValue(CameraChannel + "ExposureTime", Exposure);
-        m_App.Run(() => BeamPath.Dispose());
-      }
-    }
-
-    /// <summary>
     /// The name saved in the menu of channel 1 (GFP), picked in the list of the channel's name
     /// box after the channel was renamed (Other), loads that file: the exposure changed after the
     /// save comes back and the name shown stays GFP.
