@@ -1,6 +1,7 @@
 // Stands in for the settings management of the hardware server: the instrument parameter settings
 // (the beam path and scan settings), the sequential blocks and the camera channel's fluorochrome
-// setting saved to a file and loaded back, and
+// setting saved to a file and loaded back (the channel then named by the file, and marked as
+// changed when a client changes it but its name), and
 // the panel box: the function a panel is given (its key) answered with the function's name, and
 // its templates (each panel's function and sensitivity) saved and loaded. Files hold Value
 // elements (node path and value), as a hardware configuration does; a command it does not know
@@ -60,9 +61,17 @@ namespace HWServer
             }
             else if (Command.Name == "SettingsManagement" && Name == "SaveFluorochromSetting")
             {
+                ChannelSaved(FileName);
                 Save(FileName, new string[] { CHANNEL });
             }
-            else if ((Command.Name == "SettingsManagement" && (Name == "LoadIPSSetting" || Name == "LoadFluorochromSetting")) || (Command.Name == "ATL" && Name == "ATL_Block_Load_From_XML"))
+            else if (Command.Name == "SettingsManagement" && Name == "LoadFluorochromSetting")
+            {
+                if (Load(FileName))
+                {
+                    ChannelSaved(FileName);
+                }
+            }
+            else if ((Command.Name == "SettingsManagement" && Name == "LoadIPSSetting") || (Command.Name == "ATL" && Name == "ATL_Block_Load_From_XML"))
             {
                 Load(FileName);
             }
@@ -131,6 +140,15 @@ namespace HWServer
             m_Server.NodesChanged(Paths);
             return true;
         }
+
+        /// <summary>
+        /// The camera channel holds the fluorochrome setting of the file just saved or loaded, and
+        /// is named by it.
+        /// </summary>
+        private void ChannelSaved(string FileName)
+        {
+            m_Nodes.SetValues(new string[] { CHANNEL + "/UserDefName", CHANNEL + "/ChangeChannelConfFlag" }, new object[] { Path.GetFileNameWithoutExtension(FileName), false });
+        }
         #endregion
 
         #region Panel box
@@ -142,6 +160,11 @@ namespace HWServer
             if (Paths.Contains(PANEL + "/KeyName"))
             {
                 PanelChanged();
+            }
+            if (Paths.Exists(Leaf => Leaf.StartsWith(CHANNEL + "/") && Leaf != CHANNEL + "/UserDefName"))
+            {
+                // The camera channel no longer holds its fluorochrome setting as saved.
+                m_Nodes.SetValue(CHANNEL + "/ChangeChannelConfFlag", true);
             }
         }
 

@@ -37,8 +37,8 @@ namespace LASLife.Tests
 
     /// <summary>
     /// The name saved in the menu of channel 1 (GFP), picked in the list of the channel's name
-    /// box after the channel was renamed (Other), loads that file: the exposure changed after the
-    /// save comes back and the name shown stays GFP.
+    /// box after the channel was changed (marked GFP*) and renamed (Other), loads that file: the
+    /// exposure changed after the save comes back and the name shown is GFP, unmarked.
     /// </summary>
     [Fact]
     public void ChoosingASavedNameLoadsIt()
@@ -56,10 +56,10 @@ namespace LASLife.Tests
         m_Tree.SetValue(CameraChannel + "ExposureTime", 0.025f);
         Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.025f);
         m_App.Run(() => Save.PerformClick());
-        Assert.True(ServerInterface.Flush(5000));
-        m_Tree.SetValue(CameraChannel + "ExposureTime", 0.05f);
-        Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.05f);
+        Answered(() => !((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ChangeChannelConfFlag.Value);
         LMSComboBox Combo = m_App.Run(() => Field<LMSComboBox>(Field<Control>(Module, "m_BackGroundFluoNames").Controls[0], "m_ComboBoxName"));
+        m_App.Run(delegate() { ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Set(0.05f); SoftwarePatterns.SubjectManager.Update(); });
+        Answered(() => Combo.Text == "GFP*");
         m_App.Run(delegate() { Window.Activate(); Field<Control>(Combo, "textbox").Focus(); Submit(Combo, "Other"); });
         Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).UserDefName.Value == "Other");
         m_App.Run(() => Call(Combo, "ShowPopUp"));
@@ -71,13 +71,13 @@ namespace LASLife.Tests
           Call(PopUp, "m_ListBox_MouseUp", null, null);
         });
         Answered(() => ((ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[0]).ExposureTime.Value == 0.025f);
-        Assert.Equal("GFP", m_App.Run(() => Combo.Text));
+        Answered(() => Combo.Text == "GFP");
       }
       finally
       {
         File.Delete(FileName);
         m_Tree.SetValue(CameraChannel + "ExposureTime", Exposure);
-        m_Tree.SetValue(CameraChannel + "UserDefName", Name);
+        m_Tree.SetValues(new string[] { CameraChannel + "UserDefName", CameraChannel + "ChangeChannelConfFlag" }, new object[] { Name, false });
         m_App.Run(() => Window.Dispose());
       }
     }
