@@ -99,6 +99,30 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A11 (setup settings, debug): the widefield setup's settings panel shows the exposure and
+    /// gain the camera's channel holds after the server changes them.
+    /// </summary>
+    [Fact]
+    public void SetupSettingsShowTheChannelsExposureAndGain()
+    {
+      object Exposure = m_Tree.GetValue(CameraChannel + "ExposureTime");
+      object Gain = m_Tree.GetValue(CameraChannel + "GainValue");
+      ModuleSetupSettingsWF Settings = m_App.Run(() => new ModuleSetupSettingsWF());
+      try
+      {
+        m_Tree.SetValue(CameraChannel + "ExposureTime", 0.025f);
+        m_Tree.SetValue(CameraChannel + "GainValue", 4f);
+        Assert.True(m_App.Pump(() => Field<Control>(Settings, "m_TextBoxSettings").Text.Contains("exposure 0.025 s,") && Field<Control>(Settings, "m_TextBoxSettings").Text.Contains("gain 4")));
+      }
+      finally
+      {
+        m_App.Run(() => Settings.Dispose());
+        m_Tree.SetValue(CameraChannel + "ExposureTime", Exposure);
+        m_Tree.SetValue(CameraChannel + "GainValue", Gain);
+      }
+    }
+
+    /// <summary>
     /// A11 (illumination): the illumination panel of the camera page opens the shutter and sets
     /// the lamp to 40 in the camera channel; a shutter the server closes shows closed; a lamp
     /// intensity beyond its range (150 of 0 to 100) is not sent, and the box shows the lamp's 40

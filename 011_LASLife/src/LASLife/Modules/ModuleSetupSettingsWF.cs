@@ -45,6 +45,16 @@ namespace LASLife.Modules
 			m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
 			m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList);
 			m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
+			// The list's registration covers only its own entries; each channel's shown values are
+			// registered themselves.
+			foreach (ServerStateNode_CameraChannel channel in ServerStateNode_Root.Instance.Camera.ChannelList)
+			{
+				m_Observer.Register(channel.UserDefName);
+				m_Observer.Register(channel.IsActive);
+				m_Observer.Register(channel.ExposureTime);
+				m_Observer.Register(channel.Intensity);
+				m_Observer.Register(channel.GainValue);
+			}
 
 			UpdateSettings();
 		}
