@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
+using BRABETIX;
 using GUISubject;
 using HWServerConnection;
 using LASLife.Forms;
@@ -321,6 +322,46 @@ namespace LASLife.Tests
       {
         m_App.Run(() => Focus.Dispose());
         m_Tree.SetValues(new string[] { "Acquire/AutoFocusInfo/Subsystem", AFC + "IsMirrorActive", AFC + "CurrentOffset" }, new object[] { 0, false, 12500.0 });
+      }
+    }
+
+    /// <summary>
+    /// A8 Mark &amp; Find: the panel's mark button, clicked in its tool bar, marks the stage's
+    /// position in the server and lists it; its clear all button, answered OK, clears them.
+    /// </summary>
+    [Fact]
+    public void MarkAndFindButtonsMarkAndClearThePositions()
+    {
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      ModuleStageMarkandFind MarkFind = m_App.Run(() => Field<ModuleStageMarkandFind>(AcquisitionPage, "m_ModulStageMarkFind"));
+      LMSToolBar StageModes = m_App.Run(() => Field<LMSToolBar>(Mode, "m_ToolBarStageMode"));
+      LMSToolBar Positions = m_App.Run(() => Field<LMSToolBar>(MarkFind, "m_ToolBarMF2"));
+      ToolBarBtn MarkAndFind = m_App.Run(() => StageModes.Buttons[1]);
+      try
+      {
+        m_App.Run(delegate()
+        {
+          MarkAndFind.CheckState = true;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
+        });
+        Answered(() => ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)EStageUseMode.E_MARK_AND_FIND_USE);
+        m_Tree.SetValues(new string[] { "Stage/PosDevX", "Stage/PosDevY" }, new object[] { 0.02, 0.01 });
+        m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[0])));
+        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 1);
+        Assert.Equal(new double[] { 0.02, 0.01, 0 }, (double[])m_Tree.GetValue("Stage/PositionList"));
+
+        m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[2])));
+        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 0);
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Call(MarkFind, "ClearAllPoints");
+          MarkAndFind.CheckState = false;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
+        });
+        Assert.True(ServerInterface.Flush(5000));
       }
     }
   }

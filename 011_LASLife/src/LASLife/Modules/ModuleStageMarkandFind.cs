@@ -1381,7 +1381,7 @@ namespace LASLife.Modules {
             string name = dataArgs.Button.DataString;
             switch (name)
             {
-                case "Mark pos.":
+                case "Mark Position":
                 {
                     MarkPosition();
                     // After marking, the current zoom is recorded, so show-all can return to a
@@ -1389,17 +1389,17 @@ namespace LASLife.Modules {
                     m_posScaler.SetMinZoomFactor();
                 }
                     break;
-                case "Exchange pos.":
+                case "Replace Position":
                 {
                     ReplacePosition();
                 }
                     break;
-                case "Clear pos.":
+                case "Clear Position":
                 {
                     ClearPoint();
                 }
                     break;
-                case "Clear all":
+                case "Clear All Positions":
                 {
                     if( m_ComboPositions.Items.Count > 0)
                     {
@@ -1414,12 +1414,12 @@ namespace LASLife.Modules {
                     }
                 }
                     break;
-                case "Load":
+                case "Load Positions":
                 {
                     LoadFile();
                 }
                     break;
-                case "Save":
+                case "Save Positions":
                 {
                     SaveFile();
                 }
@@ -1443,13 +1443,13 @@ namespace LASLife.Modules {
             string name = dataArgs.Button.DataString;
             switch (name)
             {
-                case "Zoom out range":
+                case "Reset Zoom All":
                 {
                     m_posScaler.ZoomStepSize = 1;
                     ZoomDown();
                 }
                     break;
-                case "Show all pos.":
+                case "Show All Positions":
                 {
                     // Entering show-all first returns to the recorded zoom, so all marked points
                     // are visible before the flag constrains later zooms.
@@ -1467,13 +1467,13 @@ namespace LASLife.Modules {
                     m_posScaler.SetShowAll( dataArgs.Button.CheckState);
                 }
                     break;
-                case "Zoom in range":
+                case "Zoom In All":
                 {
                     m_posScaler.ZoomStepSize = 1;
                     ZoomUp();
                 }
                     break;
-                case "Configurations":
+                case "More Options":
                 {
                     GUISubject.GUISubjectNode.Instance.ConfigID.Set("Stage-Floating");
                     m_Observer.Update();
