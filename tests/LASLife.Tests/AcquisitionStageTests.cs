@@ -173,9 +173,18 @@ namespace LASLife.Tests
     {
       ModuleStageTileScan Tiles = m_App.Run(() => Field<ModuleStageTileScan>(AcquisitionPage, "m_ModuleStageTileScan"));
       FormUniformRandomSampling Sampling = null;
+      bool FlipX = m_App.Run(() => GUISubjectNode.Instance.XaxesFlipState.Value);
+      bool FlipY = m_App.Run(() => GUISubjectNode.Instance.YaxesFlipState.Value);
       try
       {
-        m_App.Run(() => TileFields(Tiles, 4, 3));
+        // The stage's axes unflipped (Mark & Find flips both on the confocal when no user data
+        // gives them), so the server's list is in the grid's own order.
+        m_App.Run(delegate()
+        {
+          GUISubjectNode.Instance.XaxesFlipState.Set(false);
+          GUISubjectNode.Instance.YaxesFlipState.Set(false);
+          TileFields(Tiles, 4, 3);
+        });
         Answered(() => ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Value.Length == 12);
         Sampling = m_App.Run(delegate()
         {
@@ -215,6 +224,8 @@ namespace LASLife.Tests
           if (Sampling != null)
             Sampling.Close();
           TileFields(Tiles, 1, 1);
+          GUISubjectNode.Instance.XaxesFlipState.Set(FlipX);
+          GUISubjectNode.Instance.YaxesFlipState.Set(FlipY);
         });
         Assert.True(ServerInterface.Flush(5000));
       }
