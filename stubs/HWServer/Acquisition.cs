@@ -38,11 +38,14 @@ namespace HWServer
         /// The stage's x and y and the focus kept for the shading reference (null before).
         /// </summary>
         private object[] m_ShadingPosition;
+
+        private Stage m_Stage;
         #endregion
 
         public Acquisition(ServerNodeTree Nodes)
         {
             m_Nodes = Nodes;
+            m_Stage = new Stage(Nodes);
         }
 
         #region Commands
@@ -229,6 +232,7 @@ namespace HWServer
             {
                 SetPoints(new List<double>(), new List<string>());
             }
+            m_Stage.NodesChanged(Paths);
             const string Tiles = "Stage/StageTileScan/";
             if (Paths.Contains(Tiles + "ScanFieldX") || Paths.Contains(Tiles + "ScanFieldY")
                 || (Paths.Contains(Tiles + "ResetElementUniformRandomSList") && (int)m_Nodes.GetValue(Tiles + "ResetElementUniformRandomSList") == 1))
