@@ -338,7 +338,8 @@ namespace LASLife.Tests
 
     /// <summary>
     /// A8 Mark &amp; Find: the panel's mark button, clicked in its tool bar, marks the stage's
-    /// position in the server and lists it; its clear all button, answered OK, clears them.
+    /// position in the server and lists it; its clear button removes the position chosen in the
+    /// list, and its clear all button, answered OK, clears them.
     /// </summary>
     [Fact]
     public void MarkAndFindButtonsMarkAndClearThePositions()
@@ -360,6 +361,17 @@ namespace LASLife.Tests
         m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[0])));
         Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 1);
         Assert.Equal(new double[] { 0.02, 0.01, 0 }, (double[])m_Tree.GetValue("Stage/PositionList"));
+        m_Tree.SetValue("Stage/PosDevX", 0.05);
+        m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[0])));
+        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 2);
+
+        m_App.Run(delegate()
+        {
+          Field<LMSComboBox>(MarkFind, "m_ComboPositions").SelectedIndex = 0;
+          Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[1]));
+        });
+        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 1);
+        Assert.Equal(new double[] { 0.05, 0.01, 0 }, (double[])m_Tree.GetValue("Stage/PositionList"));
 
         m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[2])));
         Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 0);
