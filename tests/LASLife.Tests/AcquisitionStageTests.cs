@@ -3,6 +3,7 @@ using System.Collections;
 using System.Windows.Forms;
 using BRABETIX;
 using GUISubject;
+using GUISubject.ParameterSafes;
 using HWServerConnection;
 using LASLife.Forms;
 using LASLife.Modules;
@@ -385,6 +386,26 @@ namespace LASLife.Tests
           Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
         });
         Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// A8 Mark &amp; Find: the folder of the file chosen in the panel's save or load dialog is
+    /// kept for the next dialog, the file's name cut at this system's directory separator.
+    /// </summary>
+    [Fact]
+    public void MarkAndFindKeepsTheFolderOfTheChosenFile()
+    {
+      ModuleStageMarkandFind MarkFind = m_App.Run(() => Field<ModuleStageMarkandFind>(AcquisitionPage, "m_ModulStageMarkFind"));
+      string Folder = ParameterSafe_UserSettings.Instance.MarkAndFindDirectory;
+      try
+      {
+        m_App.Run(() => Call(MarkFind, "PersistDirectory", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Positions.maf")));
+        Assert.Equal(System.IO.Path.GetTempPath().TrimEnd(System.IO.Path.DirectorySeparatorChar), ParameterSafe_UserSettings.Instance.MarkAndFindDirectory);
+      }
+      finally
+      {
+        ParameterSafe_UserSettings.Instance.MarkAndFindDirectory = Folder;
       }
     }
   }

@@ -416,11 +416,11 @@ namespace LASLife.Modules {
         }
         /// <summary>
         /// Stores the folder of the chosen file for the next dialog. It assumes a path containing a
-        /// backslash, which file dialogs always return.
+        /// directory separator (a backslash on Windows), which file dialogs always return.
         /// </summary>
         private void PersistDirectory(string sFileName)
         {
-            ParameterSafe_UserSettings.Instance.MarkAndFindDirectory = sFileName.Substring(0, sFileName.LastIndexOf('\\'));
+            ParameterSafe_UserSettings.Instance.MarkAndFindDirectory = sFileName.Substring(0, sFileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
         }
 
         /// <summary>
