@@ -1,7 +1,8 @@
 // Stands in for the hardware server's Mark & Find point list beyond marking and clearing all
 // (which Acquisition.cs does): a marked point is removed or given the stage's position, and the
-// points are saved to the file a client names and loaded back from it. The server answers each by
-// changing its nodes, which the clients hear as value changes.
+// points are saved to the file a client names and loaded back from it; and for the tile scan's
+// grid (with its uniform random sampling) saved to a file and loaded back. The server answers
+// each by changing its nodes, which the clients hear as value changes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -28,6 +29,7 @@ namespace HWServer
         /// </summary>
         public void NodesChanged(List<string> Paths)
         {
+            TileScan(Paths);
             int Clear = (int)m_Nodes.GetValue("Stage/ClearPoint");
             int Replace = (int)m_Nodes.GetValue("Stage/ReplacePosition");
             bool bSave = (bool)m_Nodes.GetValue("Stage/SavePointsToFile");
@@ -56,6 +58,54 @@ namespace HWServer
             m_Nodes.SetValues(new string[] { "Stage/PositionList", "Stage/PositionNameList", "Stage/PointListSize", "Stage/SelectedPosition",
                                              "Stage/ClearPoint", "Stage/ReplacePosition", "Stage/SavePointsToFile", "Stage/LoadPointsfromFile" },
                               new object[] { Points.ToArray(), Names.ToArray(), Names.Count, Names.Count - 1, -1, -1, false, false });
+        }
+
+        /// <summary>
+        /// The tile scan's SavePointsToFile and LoadPointsfromFile save its grid (columns, rows and
+        /// the uniform random sampling's flag of each tile) to the file its FileNamePoints names,
+        /// or load it from there; a file that cannot be read leaves the grid.
+        /// </summary>
+        private void TileScan(List<string> Paths)
+        {
+            const string Tiles = "Stage/StageTileScan/";
+            bool bSave = (bool)m_Nodes.GetValue(Tiles + "SavePointsToFile");
+            bool bLoad = (bool)m_Nodes.GetValue(Tiles + "LoadPointsfromFile");
+            if (!(Paths.Contains(Tiles + "SavePointsToFile") && bSave) && !(Paths.Contains(Tiles + "LoadPointsfromFile") && bLoad))
+            {
+                return;
+            }
+            string[] Names = { Tiles + "ScanFieldX", Tiles + "ScanFieldY", Tiles + "UniformRandomSamplingList", Tiles + "SavePointsToFile", Tiles + "LoadPointsfromFile" };
+            object[] Values = { m_Nodes.GetValue(Names[0]), m_Nodes.GetValue(Names[1]), m_Nodes.GetValue(Names[2]), false, false };
+            string FileName = (string)m_Nodes.GetValue(Tiles + "FileNamePoints");
+            XmlDocument Document = new XmlDocument();
+            try
+            {
+                if (bSave)
+                {
+                    XmlElement Grid = (XmlElement)Document.AppendChild(Document.CreateElement("TileScan"));
+                    Grid.SetAttribute("Columns", Values[0].ToString());
+                    Grid.SetAttribute("Rows", Values[1].ToString());
+                    Grid.InnerText = string.Join(" ", Array.ConvertAll((int[])Values[2], Flag => Flag.ToString(CultureInfo.InvariantCulture)));
+                    Document.Save(FileName);
+                }
+                else
+                {
+                    Document.Load(FileName);
+                    int Columns = int.Parse(Document.DocumentElement.GetAttribute("Columns"), CultureInfo.InvariantCulture);
+                    int Rows = int.Parse(Document.DocumentElement.GetAttribute("Rows"), CultureInfo.InvariantCulture);
+                    string Text = Document.DocumentElement.InnerText.Trim();
+                    int[] Flags = (Text.Length == 0) ? new int[0] : Array.ConvertAll(Text.Split(' '), Flag => int.Parse(Flag, CultureInfo.InvariantCulture));
+                    if (Flags.Length == Columns * Rows)
+                    {
+                        Values = new object[] { Columns, Rows, Flags, false, false };
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // The grid stays as it is.
+            }
+            m_Nodes.SetValues(Names, Values);
         }
 
         /// <summary>
