@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
+using BRABETIX;
 using GUISubject;
+using GUISubject.ParameterSafes;
 using HWServerConnection;
 using LASLife.Forms;
 using LASLife.Modules;
@@ -172,9 +174,18 @@ namespace LASLife.Tests
     {
       ModuleStageTileScan Tiles = m_App.Run(() => Field<ModuleStageTileScan>(AcquisitionPage, "m_ModuleStageTileScan"));
       FormUniformRandomSampling Sampling = null;
+      bool FlipX = m_App.Run(() => GUISubjectNode.Instance.XaxesFlipState.Value);
+      bool FlipY = m_App.Run(() => GUISubjectNode.Instance.YaxesFlipState.Value);
       try
       {
-        m_App.Run(() => TileFields(Tiles, 4, 3));
+        // The stage's axes unflipped (Mark & Find flips both on the confocal when no user data
+        // gives them), so the server's list is in the grid's own order.
+        m_App.Run(delegate()
+        {
+          GUISubjectNode.Instance.XaxesFlipState.Set(false);
+          GUISubjectNode.Instance.YaxesFlipState.Set(false);
+          TileFields(Tiles, 4, 3);
+        });
         Answered(() => ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Value.Length == 12);
         Sampling = m_App.Run(delegate()
         {
@@ -214,6 +225,8 @@ namespace LASLife.Tests
           if (Sampling != null)
             Sampling.Close();
           TileFields(Tiles, 1, 1);
+          GUISubjectNode.Instance.XaxesFlipState.Set(FlipX);
+          GUISubjectNode.Instance.YaxesFlipState.Set(FlipY);
         });
         Assert.True(ServerInterface.Flush(5000));
       }
@@ -321,6 +334,78 @@ namespace LASLife.Tests
       {
         m_App.Run(() => Focus.Dispose());
         m_Tree.SetValues(new string[] { "Acquire/AutoFocusInfo/Subsystem", AFC + "IsMirrorActive", AFC + "CurrentOffset" }, new object[] { 0, false, 12500.0 });
+      }
+    }
+
+    /// <summary>
+    /// A8 Mark &amp; Find: the panel's mark button, clicked in its tool bar, marks the stage's
+    /// position in the server and lists it; its clear button removes the position chosen in the
+    /// list, and its clear all button, answered OK, clears them.
+    /// </summary>
+    [Fact]
+    public void MarkAndFindButtonsMarkAndClearThePositions()
+    {
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      ModuleStageMarkandFind MarkFind = m_App.Run(() => Field<ModuleStageMarkandFind>(AcquisitionPage, "m_ModulStageMarkFind"));
+      LMSToolBar StageModes = m_App.Run(() => Field<LMSToolBar>(Mode, "m_ToolBarStageMode"));
+      LMSToolBar Positions = m_App.Run(() => Field<LMSToolBar>(MarkFind, "m_ToolBarMF2"));
+      ToolBarBtn MarkAndFind = m_App.Run(() => StageModes.Buttons[1]);
+      try
+      {
+        m_App.Run(delegate()
+        {
+          MarkAndFind.CheckState = true;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
+        });
+        Answered(() => ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)EStageUseMode.E_MARK_AND_FIND_USE);
+        m_Tree.SetValues(new string[] { "Stage/PosDevX", "Stage/PosDevY" }, new object[] { 0.02, 0.01 });
+        m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[0])));
+        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 1);
+        Assert.Equal(new double[] { 0.02, 0.01, 0 }, (double[])m_Tree.GetValue("Stage/PositionList"));
+        m_Tree.SetValue("Stage/PosDevX", 0.05);
+        m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[0])));
+        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 2);
+
+        m_App.Run(delegate()
+        {
+          Field<LMSComboBox>(MarkFind, "m_ComboPositions").SelectedIndex = 0;
+          Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[1]));
+        });
+        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 1);
+        Assert.Equal(new double[] { 0.05, 0.01, 0 }, (double[])m_Tree.GetValue("Stage/PositionList"));
+
+        m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[2])));
+        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 0);
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Call(MarkFind, "ClearAllPoints");
+          MarkAndFind.CheckState = false;
+          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
+        });
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
+    /// A8 Mark &amp; Find: the folder of the file chosen in the panel's save or load dialog is
+    /// kept for the next dialog, the file's name cut at this system's directory separator.
+    /// </summary>
+    [Fact]
+    public void MarkAndFindKeepsTheFolderOfTheChosenFile()
+    {
+      ModuleStageMarkandFind MarkFind = m_App.Run(() => Field<ModuleStageMarkandFind>(AcquisitionPage, "m_ModulStageMarkFind"));
+      string Folder = ParameterSafe_UserSettings.Instance.MarkAndFindDirectory;
+      try
+      {
+        m_App.Run(() => Call(MarkFind, "PersistDirectory", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Positions.maf")));
+        Assert.Equal(System.IO.Path.GetTempPath().TrimEnd(System.IO.Path.DirectorySeparatorChar), ParameterSafe_UserSettings.Instance.MarkAndFindDirectory);
+      }
+      finally
+      {
+        ParameterSafe_UserSettings.Instance.MarkAndFindDirectory = Folder;
       }
     }
   }
