@@ -208,6 +208,24 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void CameraPageOffersTheCameraBitDepthsAndSetsTheChosenOneInTheServer()
+    {
+      Control module = Open("Camera-Embedded").Controls[0];
+      object resolution = Field(module, "m_ComboBoxResolution");
+      // The camera's bit depths are offered, its current one chosen.
+      Assert.Equal("8 Bit", m_App.Run(delegate() { return resolution.GetType().GetProperty("SelectedItem").GetValue(resolution, null); }));
+      try
+      {
+        m_App.Run(delegate() { SetProperty(resolution, "SelectedIndex", 1); });
+        Assert.True(ServerHas("Camera/CameraFormat/Resolution", (uint)12));
+      }
+      finally
+      {
+        Tree.SetValue("Camera/CameraFormat/Resolution", (uint)8);
+      }
+    }
+
+    [Fact]
     public void LaserPageSwitchesTheLaserInTheServerAndShowsItsAnswer()
     {
       Control page = Open("Laser-Embedded");
