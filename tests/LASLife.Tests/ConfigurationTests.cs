@@ -439,6 +439,28 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void STEDPageRefusesAPixelSizeOutOfItsRangeOrNoNumberWithItsMessages()
+    {
+      // The free version's page holds no module, so the page's module is made as its page makes it.
+      Control module = m_App.Run(delegate() { return new ConfigModuleSTED(); });
+      try
+      {
+        Control size = (Control)Field(module, "m_TBPixelSize");
+        m_App.Messages.Clear();
+        m_App.Run(delegate() { size.Text = "500"; Submit(size); });
+        m_App.Run(delegate() { size.Text = "no number"; Submit(size); });
+        Assert.Equal(2, m_App.Messages.Count);
+        // The range message names its bounds in words around them; the other says what is wrong.
+        Assert.Matches("[A-Za-z].*10.*[A-Za-z].*100", m_App.Messages[0]);
+        Assert.Matches("[A-Za-z]", m_App.Messages[1]);
+      }
+      finally
+      {
+        m_App.Run(delegate() { module.Dispose(); });
+      }
+    }
+
+    [Fact]
     public void DataContainerPageRefusesAMissingFolderWithItsMessage()
     {
       Control path = (Control)Field(Open("DataContainer-Embedded").Controls[0], "m_TextBoxPath");
