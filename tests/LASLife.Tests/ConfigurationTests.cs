@@ -331,6 +331,32 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void UserPageTellsOfAChosenUserFolderWithItsMessage()
+    {
+      Control module = Open("User-Embedded").Controls[0];
+      string file = AppEnvironment.GetUserPathDiversionFileName();
+      string saved = File.Exists(file) ? File.ReadAllText(file) : null;
+      try
+      {
+        m_App.Messages.Clear();
+        m_App.Run(delegate() { ((RadioButton)Field(module, "m_RadioDiversionWinNT")).Checked = true; });
+        Assert.Single(m_App.Messages);
+        Assert.Matches("[A-Za-z]", m_App.Messages[0]);
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          ((RadioButton)Field(module, "m_RadioDiversionNone")).Checked = true;
+          if (saved != null)
+            File.WriteAllText(file, saved);
+          else
+            File.Delete(file);
+        });
+      }
+    }
+
+    [Fact]
     public void UserPageExportOptionIsKeptInTheUserDataFile()
     {
       Control module = Open("User-Embedded").Controls[0];
