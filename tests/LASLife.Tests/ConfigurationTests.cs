@@ -208,6 +208,24 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void CameraPageOffersTheCameraBitDepthsAndSetsTheChosenOneInTheServer()
+    {
+      Control module = Open("Camera-Embedded").Controls[0];
+      object resolution = Field(module, "m_ComboBoxResolution");
+      // The camera's bit depths are offered, its current one chosen.
+      Assert.Equal("8 Bit", m_App.Run(delegate() { return resolution.GetType().GetProperty("SelectedItem").GetValue(resolution, null); }));
+      try
+      {
+        m_App.Run(delegate() { SetProperty(resolution, "SelectedIndex", 1); });
+        Assert.True(ServerHas("Camera/CameraFormat/Resolution", (uint)12));
+      }
+      finally
+      {
+        Tree.SetValue("Camera/CameraFormat/Resolution", (uint)8);
+      }
+    }
+
+    [Fact]
     public void LaserPageSwitchesTheLaserInTheServerAndShowsItsAnswer()
     {
       Control page = Open("Laser-Embedded");
@@ -295,6 +313,45 @@ namespace LASLife.Tests
           else
             File.Delete(file);
           DyeRepository.Instance.Reset();
+        });
+      }
+    }
+
+    [Fact]
+    public void UserPageNamesEachOfItsUserFolderChoices()
+    {
+      Control module = Open("User-Embedded").Controls[0];
+      string[] choices = m_App.Run(delegate()
+      {
+        return new string[] { ((Control)Field(module, "m_RadioDiversionNone")).Text, ((Control)Field(module, "m_RadioDiversionFree")).Text,
+          ((Control)Field(module, "m_RadioDiversionUSB")).Text, ((Control)Field(module, "m_RadioDiversionWinNT")).Text };
+      });
+      Assert.DoesNotContain("", choices);
+      Assert.Equal(4, new System.Collections.Generic.HashSet<string>(choices).Count);
+    }
+
+    [Fact]
+    public void UserPageTellsOfAChosenUserFolderWithItsMessage()
+    {
+      Control module = Open("User-Embedded").Controls[0];
+      string file = AppEnvironment.GetUserPathDiversionFileName();
+      string saved = File.Exists(file) ? File.ReadAllText(file) : null;
+      try
+      {
+        m_App.Messages.Clear();
+        m_App.Run(delegate() { ((RadioButton)Field(module, "m_RadioDiversionWinNT")).Checked = true; });
+        Assert.Single(m_App.Messages);
+        Assert.Matches("[A-Za-z]", m_App.Messages[0]);
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          ((RadioButton)Field(module, "m_RadioDiversionNone")).Checked = true;
+          if (saved != null)
+            File.WriteAllText(file, saved);
+          else
+            File.Delete(file);
         });
       }
     }
@@ -405,6 +462,28 @@ namespace LASLife.Tests
       m_App.Run(delegate() { panning.Text = ""; Submit(panning); });
       Assert.Contains(ResLibrary.ResObj.Instance.GetString("ID_ConfigModuleSettings_MessageBox2"), m_App.Messages);
       Assert.Equal(30, Tree.GetValue("Confocal/ScanningParameter/PanePercentage"));
+    }
+
+    [Fact]
+    public void STEDPageRefusesAPixelSizeOutOfItsRangeOrNoNumberWithItsMessages()
+    {
+      // The free version's page holds no module, so the page's module is made as its page makes it.
+      Control module = m_App.Run(delegate() { return new ConfigModuleSTED(); });
+      try
+      {
+        Control size = (Control)Field(module, "m_TBPixelSize");
+        m_App.Messages.Clear();
+        m_App.Run(delegate() { size.Text = "500"; Submit(size); });
+        m_App.Run(delegate() { size.Text = "no number"; Submit(size); });
+        Assert.Equal(2, m_App.Messages.Count);
+        // The range message names its bounds in words around them; the other says what is wrong.
+        Assert.Matches("[A-Za-z].*10.*[A-Za-z].*100", m_App.Messages[0]);
+        Assert.Matches("[A-Za-z]", m_App.Messages[1]);
+      }
+      finally
+      {
+        m_App.Run(delegate() { module.Dispose(); });
+      }
     }
 
     [Fact]
