@@ -268,6 +268,43 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A5: the Z panel's Focus button (a push button of the small size the panel asks for, with
+    /// its text and no image) draws its text.
+    /// </summary>
+    [Fact]
+    public void ZPanelFocusButtonShowsItsText()
+    {
+      ModuleZScan Z = m_App.Run(() => Field<ModuleZScan>(AcquisitionPage, "m_ModuleZScan"));
+      RALVONOPushButton Focus = m_App.Run(() => Field<RALVONOPushButton>(Z, "m_ButtonFocus"));
+      Assert.NotEqual("", m_App.Run(() => Focus.Text));
+      Assert.NotEqual(Shown(Focus, Focus.Text), Shown(Focus, ""));
+    }
+
+    /// <summary> The pixels of the button drawn with the text given, as one string. </summary>
+    private string Shown(RALVONOPushButton Button, string Text)
+    {
+      return m_App.Run(delegate()
+      {
+        string Old = Button.Text;
+        Button.Text = Text;
+        System.Text.StringBuilder Pixels = new System.Text.StringBuilder();
+        using (System.Drawing.Bitmap Picture = new System.Drawing.Bitmap(Button.Width, Button.Height))
+        {
+          Button.DrawToBitmap(Picture, new System.Drawing.Rectangle(0, 0, Button.Width, Button.Height));
+          for (int y = 0; y < Picture.Height; y++)
+          {
+            for (int x = 0; x < Picture.Width; x++)
+            {
+              Pixels.Append(Picture.GetPixel(x, y).ToArgb()).Append(' ');
+            }
+          }
+        }
+        Button.Text = Old;
+        return Pixels.ToString();
+      });
+    }
+
+    /// <summary>
     /// A6: in the xyt scan mode the time panel sends three time points at half a second; a time
     /// point takes at least one frame (512 lines at 400 Hz), so the server holds 1.28 s, and the
     /// panel shows that interval and the duration of the series.
