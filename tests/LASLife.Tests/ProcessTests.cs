@@ -179,11 +179,18 @@ namespace LASLife.Tests
       return (ITSubjectEntry<T>)Subject.GetType().GetField(Field).GetValue(Subject);
     }
 
-    /// <summary> Clicks a button of the tool's change buttons (m_ButtonApply, m_ButtonPreview, ...). </summary>
+    /// <summary> Clicks a button of the tool's change buttons (m_ButtonApply, m_ButtonPreview, ...) once it is enabled. </summary>
     public static void Click(ProcessControl Tool, string Button)
     {
       Control Buttons = Find(Tool, typeof(ModuleChangeButtons));
       Button b = (Button)typeof(ModuleChangeButtons).GetField(Button, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Buttons);
+      // The buttons follow the tool's state through the observers' posted updates.
+      for (int i = 0; i < 100 && !b.Enabled; i++)
+      {
+        Application.DoEvents();
+        SubjectManager.Update();
+        Thread.Sleep(20);
+      }
       Assert.True(b.Enabled, Button + " is not enabled");
       b.PerformClick();
     }
