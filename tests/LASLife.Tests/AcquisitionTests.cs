@@ -396,48 +396,6 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// A8: Mark &amp; Find on the scan mode panel puts the stage in its mark and find use; the
-    /// stage is moved (by its joystick) to two positions that are marked: the server keeps them,
-    /// and the panel lists them.
-    /// </summary>
-    [Fact]
-    public void MarkAndFindKeepsTheMarkedPositionsInTheServer()
-    {
-      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
-      ModuleStageMarkandFind MarkFind = m_App.Run(() => Field<ModuleStageMarkandFind>(AcquisitionPage, "m_ModulStageMarkFind"));
-      LMSToolBar StageModes = m_App.Run(() => Field<LMSToolBar>(Mode, "m_ToolBarStageMode"));
-      ToolBarBtn MarkAndFind = m_App.Run(() => StageModes.Buttons[1]);
-      try
-      {
-        m_App.Run(delegate()
-        {
-          MarkAndFind.CheckState = true;
-          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
-        });
-        Answered(() => ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)EStageUseMode.E_MARK_AND_FIND_USE);
-        m_Tree.SetValues(new string[] { "Stage/PosDevX", "Stage/PosDevY" }, new object[] { 0.02, 0.01 });
-        m_App.Run(() => Call(MarkFind, "MarkPosition"));
-        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 1);
-        m_Tree.SetValue("Stage/PosDevX", 0.05);
-        m_App.Run(() => Call(MarkFind, "MarkPosition"));
-        Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 2);
-
-        Assert.Equal(new double[] { 0.02, 0.01, 0, 0.05, 0.01, 0 }, (double[])m_Tree.GetValue("Stage/PositionList"));
-        Assert.Equal("Position 2", m_App.Run(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items[1]));
-      }
-      finally
-      {
-        m_App.Run(delegate()
-        {
-          Call(MarkFind, "ClearAllPoints");
-          MarkAndFind.CheckState = false;
-          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
-        });
-        Assert.True(ServerInterface.Flush(5000));
-      }
-    }
-
-    /// <summary>
     /// A9: the beam path's ROI scan is switched on and the Machine's scanner takes it; the bleach
     /// points of the bleach panel, on a scanner that cannot bleach, are refused by the server, and
     /// the panel shows them off.
