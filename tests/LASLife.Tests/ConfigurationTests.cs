@@ -564,6 +564,8 @@ namespace LASLife.Tests
         CallMainFrame("SaveUserConfig");
         Assert.Contains("Panel0=\"PB_GAIN\"", File.ReadAllText(file));
         Tree.SetValues(new string[] { Panel + "KeyName", Panel + "TypeName" }, new object[] { "PB_ZOOM", "Zoom" });
+        // The program sets the panel's key only where its own copy differs from the file's.
+        Assert.True(m_App.Pump(delegate() { return ((ServerStateNode_Panel)ServerStateNode_Root.Instance.Confocal.PanelBox[0]).KeyName.Value == "PB_ZOOM"; }));
         CallMainFrame("LoadUserConfig");
         Assert.True(ServerHas(Panel + "KeyName", "PB_GAIN"));
         Assert.True(ServerHas(Panel + "TypeName", "Gain"));
