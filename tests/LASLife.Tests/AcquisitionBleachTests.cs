@@ -131,19 +131,7 @@ namespace LASLife.Tests
     private void ChooseFile(Control Panel, string Button, string File)
     {
       m_App.Run(() => Panel.BeginInvoke(new MethodInvoker(() => Call(Panel, Button + "_Click", Panel, EventArgs.Empty))));
-      FileDialog Dialog = null;
-      Assert.True(m_App.Pump(delegate()
-      {
-        foreach (Form Open in Application.OpenForms)
-          if (Open.GetType().Name == "DialogForm" && Open.Visible)
-            Dialog = (FileDialog)Open.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Open);
-        return Dialog != null;
-      }), "the file dialog did not open");
-      m_App.Run(delegate()
-      {
-        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Dialog)).Text = File;
-        ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Dialog)).PerformClick();
-      });
+      m_App.ChooseInFileDialog(File);
     }
   }
 }

@@ -181,6 +181,25 @@ namespace LASLife.Tests
       return Run(Done);
     }
 
+    /// <summary> Chooses File in the program's file dialog once it is open, as a user types it and confirms. </summary>
+    public void ChooseInFileDialog(string File)
+    {
+      FileDialog Dialog = null;
+      Assert.True(Pump(delegate()
+      {
+        foreach (Form Open in Application.OpenForms)
+          if (Open.GetType().Name == "DialogForm" && Open.Visible)
+            Dialog = (FileDialog)Open.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Open);
+        return Dialog != null;
+      }), "the file dialog did not open");
+      Run(delegate()
+      {
+        BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(Dialog)).Text = File;
+        ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(Dialog)).PerformClick();
+      });
+    }
+
     public void Dispose()
     {
       m_Stop = true;

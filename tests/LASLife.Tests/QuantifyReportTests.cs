@@ -37,25 +37,6 @@ namespace LASLife.Tests
       });
     }
 
-    /// <summary> Chooses File in the save dialog once it is open, as a user types it and saves. </summary>
-    private void SaveAs(string File)
-    {
-      FileDialog Dialog = null;
-      Assert.True(m_App.Pump(delegate()
-      {
-        foreach (Form Open in Application.OpenForms)
-          if (Open.GetType().Name == "DialogForm" && Open.Visible)
-            Dialog = (FileDialog)Open.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Open);
-        return Dialog != null;
-      }), "the save dialog did not open");
-      m_App.Run(delegate()
-      {
-        BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(Dialog)).Text = File;
-        ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(Dialog)).PerformClick();
-      });
-    }
-
     /// <summary>
     /// The report made over the stack profile of a two-channel image lists a chart group for
     /// each channel's chart, with the chart's picture and values beside it.
@@ -94,7 +75,7 @@ namespace LASLife.Tests
         LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
         ((Button)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ButtonReport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Selection)).PerformClick();
       });
-      SaveAs(Path.Combine(Folder, "Report.xml"));
+      m_App.ChooseInFileDialog(Path.Combine(Folder, "Report.xml"));
       string Report = Path.Combine(Folder, "Report");
       Assert.True(m_App.Pump(delegate() { return File.Exists(Path.Combine(Report, "Report.xml")); }));
       string Xml = File.ReadAllText(Path.Combine(Report, "Report.xml"));

@@ -435,7 +435,7 @@ namespace LASLife.Tests
           // The menu's click returns at once; the save dialog it opens runs in its own loop.
           Chart.BeginInvoke(new Action(Command.PerformClick));
         });
-        SaveAs(File);
+        m_App.ChooseInFileDialog(File);
         Assert.True(m_App.Pump(delegate() { return System.IO.File.Exists(File) && new FileInfo(File).Length > 0; }), File);
       }
       string Csv = System.IO.File.ReadAllText(Path.Combine(Folder, "Excel.csv"));
@@ -457,25 +457,6 @@ namespace LASLife.Tests
           return Found;
       }
       return null;
-    }
-
-    /// <summary> Chooses File in the save dialog once it is open, as a user types it and saves. </summary>
-    private void SaveAs(string File)
-    {
-      System.Windows.Forms.FileDialog Dialog = null;
-      Assert.True(m_App.Pump(delegate()
-      {
-        foreach (System.Windows.Forms.Form Open in System.Windows.Forms.Application.OpenForms)
-          if (Open.GetType().Name == "DialogForm" && Open.Visible)
-            Dialog = (System.Windows.Forms.FileDialog)Open.GetType().GetField("owner", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Open);
-        return Dialog != null;
-      }), "the save dialog did not open");
-      m_App.Run(delegate()
-      {
-        System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        ((System.Windows.Forms.ComboBox)typeof(System.Windows.Forms.FileDialog).GetField("fileNameComboBox", Private).GetValue(Dialog)).Text = File;
-        ((System.Windows.Forms.Button)typeof(System.Windows.Forms.FileDialog).GetField("openSaveButton", Private).GetValue(Dialog)).PerformClick();
-      });
     }
 
     /// <summary>
@@ -503,7 +484,7 @@ namespace LASLife.Tests
         LASLife.Modules.ModuleQuantifyToolSelection Selection = (LASLife.Modules.ModuleQuantifyToolSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyToolSelection));
         ((System.Windows.Forms.Button)typeof(LASLife.Modules.ModuleQuantifyToolSelection).GetField("m_ButtonReport", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection)).PerformClick();
       });
-      SaveAs(Path.Combine(Folder, "Report.xml"));
+      m_App.ChooseInFileDialog(Path.Combine(Folder, "Report.xml"));
       string Xml = Path.Combine(Folder, "Report", "Report.xml");
       Assert.True(m_App.Pump(delegate() { return File.Exists(Xml); }));
       // The report names the image's picture, written beside it.
