@@ -200,8 +200,18 @@ namespace LASLife.Tests
       });
     }
 
+    /// <summary>
+    /// Ends the program as its main window's end does: the open windows are disposed on its
+    /// thread (the main window stops the quantification timer and saves the persistent data), so
+    /// that no finalizer does it when the test domain is unloaded; then the message loop ends.
+    /// </summary>
     public void Dispose()
     {
+      Run(delegate()
+      {
+        foreach (Form Open in ToList(Application.OpenForms))
+          Open.Dispose();
+      });
       m_Stop = true;
       m_Thread.Join();
     }

@@ -703,7 +703,10 @@ namespace LASLife.Tests
         // The Lite program has the batch page off; behind it the start button's click.
         typeof(ModuleBatch).GetMethod("m_startBatchButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ModuleBatch.Instance, new object[] { Start, EventArgs.Empty });
       });
-      Assert.True(m_App.Pump(() => !ModuleBatch.m_running, 30000));
+      // The worker clears the run flag before its last calls to the window; a start is refused
+      // while it lives.
+      Thread Worker = m_App.Run(() => (Thread)typeof(ModuleBatch).GetField("m_Thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ModuleBatch.Instance));
+      Assert.True(m_App.Pump(() => !ModuleBatch.m_running && !Worker.IsAlive, 30000));
       string[] Names = m_App.Run(() => ProcessTools.Results(First).Concat(ProcessTools.Results(Second)).Select(i => i.Name).ToArray());
       int Centre = m_App.Run(() => ProcessTools.Pixel(ProcessTools.Results(First)[0], 4, 4, 1));
       Assert.False(bCanStart);
