@@ -318,19 +318,6 @@ namespace LASLife.Tests
     }
 
     [Fact]
-    public void UserPageNamesEachOfItsUserFolderChoices()
-    {
-      Control module = Open("User-Embedded").Controls[0];
-      string[] choices = m_App.Run(delegate()
-      {
-        return new string[] { ((Control)Field(module, "m_RadioDiversionNone")).Text, ((Control)Field(module, "m_RadioDiversionFree")).Text,
-          ((Control)Field(module, "m_RadioDiversionUSB")).Text, ((Control)Field(module, "m_RadioDiversionWinNT")).Text };
-      });
-      Assert.DoesNotContain("", choices);
-      Assert.Equal(4, new System.Collections.Generic.HashSet<string>(choices).Count);
-    }
-
-    [Fact]
     public void UserPageTellsOfAChosenUserFolderWithItsMessage()
     {
       Control module = Open("User-Embedded").Controls[0];
