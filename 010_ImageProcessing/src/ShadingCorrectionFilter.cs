@@ -59,11 +59,12 @@ namespace ImageProcessing
 		}
 
 		/// <summary>
-		/// out = in * mean(matrix) / matrix for pixels where the matrix is above 0.
+		/// out = in * mean(matrix) / matrix for pixels where the matrix is above 0; without a matrix
+		/// the input passes unchanged (the viewer's ratio chain and FRET SE begin with this filter).
 		/// </summary>
 		public override unsafe void GenerateOutputData()
 		{
-			m_pOutputImage = null;
+			m_pOutputImage = (m_pShadingMatrix == null) ? m_pInputImage : null;
 			if (!VerifyParameters())
 				return;
 			IImage pMatrix = m_pShadingMatrix;
