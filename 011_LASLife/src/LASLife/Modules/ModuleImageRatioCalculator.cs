@@ -421,11 +421,10 @@ namespace LASLife.Modules
 						Hashtable hashtable = m_MainSelections[i] as Hashtable;
 						if (hashtable != null)
 						{
-							// Indices 0 and 1 are both shown through their first value rather than
-							// a channel name; entries from 2 on use
-							// QuantifySelectionInfo.CreateName. Combo index equals
-							// m_MainSelections key, which the selection handlers rely on.
-							if (i > 1)  // Channel
+							// Index 0 (the constant "1") is shown through its value; the channel
+							// selections from 1 on use QuantifySelectionInfo.CreateName. Combo
+							// index equals m_MainSelections key, which the selection handlers rely on.
+							if (i > 0)  // Channel
 							{
 								string text = QuantifySelectionInfo.CreateName(hashtable);
 								m_CalculatorControl.lmsComboBoxRatioNumerator.Items.Add(text);
