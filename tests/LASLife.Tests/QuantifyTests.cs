@@ -331,6 +331,75 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// Q5 ratio imaging: without HasRatioImgLicense its Calculate button is off. Behind the gate,
+    /// channel 1 over channel 2 gives the ratio image the viewer shows (0 to 1 over the pixel
+    /// range) and the ROI's ratio through the stack.
+    /// </summary>
+    [Fact]
+    public void RatioImagingDividesTheChannels()
+    {
+      Tool(EQuantifyIntensityToolType.eLineProfile);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q5Ratio", 10, 8, 3, 2, (x, y, z, c) => (c == 0) ? 20 * x + 10 * z : 100);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_z);
+      Profile(3);
+      try
+      {
+        m_App.Run(delegate()
+        {
+          LASLife.Modules.ModuleQuantifyCalculationSelection Selection = (LASLife.Modules.ModuleQuantifyCalculationSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyCalculationSelection));
+          ((VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyCalculationSelection).GetField("m_ComboBoxCalculatorSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection)).SelectedIndex = 2;
+          SubjectManager.Update();
+          System.Windows.Forms.Control Module = Shown(typeof(LASLife.Modules.ModuleImageRatioCalculator));
+          LASLife.Modules.PanelImageRatioCalculator Panel = (LASLife.Modules.PanelImageRatioCalculator)ProcessTools.Find(Module, typeof(LASLife.Modules.PanelImageRatioCalculator));
+          Assert.False(Panel.lmsButtonCalculate.Enabled);
+          Panel.lmsComboBoxRatioNumerator.SelectedIndex = Panel.lmsComboBoxRatioNumerator.Items.IndexOf("Channel 1/ROI1");
+          Panel.lmsComboBoxRatioNominator.SelectedIndex = Panel.lmsComboBoxRatioNominator.Items.IndexOf("Channel 2/ROI1");
+          // Behind the gate: the Calculate button's handler.
+          Module.GetType().GetMethod("OnCalculate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Module, new object[] { null, EventArgs.Empty });
+        });
+        IImage Ratio = null;
+        Assert.True(m_App.Pump(delegate() { Ratio = Filtered(LASLife.MainFrame.Instance); return Ratio != null; }));
+        // 20 x over 100 in the first plane: 0.2 steps of 255, above 1 full.
+        Assert.Equal(new[] { 0, 51, 102, 153, 204, 255, 255 }, m_App.Run(() => new[] { 0, 1, 2, 3, 4, 5, 9 }.Select(x => ProcessTools.Pixel(Ratio, x, 3)).ToArray()));
+        ResultObject Profile = null;
+        Assert.True(m_App.Pump(delegate()
+        {
+          Profile = QuanificationLogic.Instance.StackProfileResults.GetExistingQuantificationResults().Cast<QuantificationResults>().SelectMany(r => r.Select(new Hashtable(), "Image_Ratio_Calculator").Cast<ResultObject>()).FirstOrDefault(r => r.Object is IGraph);
+          return Profile != null;
+        }));
+        // The area's mean (70, 80, 90 through z) over 100.
+        Assert.Equal(new double[] { 0.7, 0.8, 0.9 }, Values(Profile));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.RatioActive.Set(false);
+          QuanificationLogic.Instance.QuantifyEntries.CurrentCalculator.Set(EROIChannelCalculatorType.eNone);
+          SubjectManager.Update();
+        });
+      }
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary> The image of the first viewer display below Parent that shows it through a filter of its own. </summary>
+    private static IImage Filtered(System.Windows.Forms.Control Parent)
+    {
+      foreach (System.Windows.Forms.Control Child in Parent.Controls)
+      {
+        LASLife.Viewer.ViewerDisplayImage Display = Child as LASLife.Viewer.ViewerDisplayImage;
+        IImage Found = (Display != null && Display.ExternalFilter != null) ? Display.OutputImage : Filtered(Child);
+        if (Found != null)
+          return Found;
+      }
+      return null;
+    }
+
+    /// <summary>
     /// Q4: without the LASAFServerMotionTracking licence the tool selection offers no motion
     /// type. Behind the gate, the motion type's vector tool (its charts on the main tab control)
     /// measures how a spot moves between the first two frames: its speed and direction.
