@@ -9,6 +9,7 @@ using GUISubject;
 using GUISubject.Commands;
 using GUISubject.ParameterSafes;
 using LASLife.Forms;
+using LASLife.GUI;
 using LASLife.Modules;
 using TaldeVel;
 using VelmeTro.SubControls;
@@ -368,6 +369,22 @@ namespace LASLife.Tests
       Assert.Equal(new List<string> { "RGB001" }, ChildNames(collection));
       Assert.True(TreesFollow(experiment));
       Close(experiment);
+    }
+
+    /// <summary>
+    /// Lite starts on the Acquire workflow: the Experiments page of its tool panel takes input as
+    /// the Process page's does, while the acquire page, which needs the hardware, stays disabled.
+    /// </summary>
+    [Fact]
+    public void LiteAcquireWorkflowKeepsItsExperimentTreeUsable()
+    {
+      m_App.Run(delegate()
+      {
+        ProcessTools.Workflow(CommonDataStructures.EWorkflowBar.eWFB_Process);
+        ProcessTools.Workflow(CommonDataStructures.EWorkflowBar.eWFB_Acquire);
+        Assert.True(Find<ModuleExperimentTree>(GUIManager.Instance().GetRegisteredControl("TabControlAcquire"))[0].Enabled);
+        Assert.False(GUIManager.Instance().GetRegisteredControl("TabPageAcquisition").Enabled);
+      });
     }
 
     [Fact]
