@@ -75,6 +75,7 @@ namespace LASLife.GUI
 			m_Observer.Register(GUISubjectNode.Instance.IsOneMonitorSolution);
 			m_Observer.Register(ServerStateNode_Root.Instance.Acquire.ATL.ATLMode);
 			m_Observer.Register(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType);
+			m_Observer.Register(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType);
 
 			UpdateDefinitionTables();
 		}
@@ -261,6 +262,7 @@ namespace LASLife.GUI
 			if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar) ||
 				m_Observer.HasEntryChanged(GUISubjectNode.Instance.IsOneMonitorSolution) ||
 				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType) ||
+				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType) ||
 				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.ATLMode))
 			{
 				ApplyWorkflow();
