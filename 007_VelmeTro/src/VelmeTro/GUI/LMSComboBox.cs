@@ -1083,8 +1083,13 @@ namespace VelmeTro.GUI {
 			bool bFocus = this.textbox.Focused || label.Focused || this.Focused || this.ContainsFocus;
 			if( bFocus == false ) {
 				// This copies the textbox text even in read-only mode. In that mode the textbox
-				// was last synced by TextChanged, so it holds the current Text.
+				// was last synced by TextChanged, so it holds the current Text (or the " " it was
+				// made with, while an item "" left Text as it was). As in textbox_TextSubmitted,
+				// the flag keeps TextChanged from focusing the combo again: that undid the click
+				// that took the focus away, and the keys typed next went to the combo.
+				m_bTextBoxChange = true;
 				this.Text = textbox.Text;
+				m_bTextBoxChange = false;
 
 				if(this.TextSubmitted != null) {
 					EventArgs e = new EventArgs();
