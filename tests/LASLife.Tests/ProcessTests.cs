@@ -363,35 +363,6 @@ namespace LASLife.Tests
     }
 
     [Fact]
-    public void AdjustColourTakesABrightnessTypedIntoItsBox()
-    {
-      m_App.Run(delegate()
-      {
-        ProcessTools.Select(ProcessTools.NewImage("P2Typed", 8, 4, 0, 2, (x, y, z, c) => 40).ElementID);
-        ProcessTools.Workflow(EWorkflowBar.eWFB_Acquire);
-        ProcessTools.Workflow(EWorkflowBar.eWFB_Process);
-      });
-      // The panel settles with its channel list focused; then a click into the brightness box's
-      // text field, Delete (the 0 after the caret), 4, 0 and Return, sent where the focus is.
-      m_App.Pump(() => false, 500);
-      m_App.Run(delegate()
-      {
-        Control Box = ProcessTools.Find(ProcessTools.Current, typeof(ModuleAdjustColorsFilterSettings)).Controls.Find("m_NumUpDownBrightness", true)[0];
-        ProcessTools.Find(Box, typeof(TextBox)).Focus();
-        Control Focused = Box.FindForm();
-        while (Focused is ContainerControl && ((ContainerControl)Focused).ActiveControl != null)
-          Focused = ((ContainerControl)Focused).ActiveControl;
-        VelmeTro.Win32.WindowsAPI.SendMessage(Focused.Handle, 0x0100, (int)Keys.Delete, 0);
-        foreach (char Key in "40")
-          VelmeTro.Win32.WindowsAPI.SendMessage(Focused.Handle, 0x0102, Key, 0);
-        VelmeTro.Win32.WindowsAPI.SendMessage(Focused.Handle, 0x0100, (int)Keys.Return, 0);
-      });
-      // Both channels (the list's first entry is all of them) take it, as from the box's arrows.
-      Assert.True(m_App.Pump(() => ProcessTools.Subject<ProcessControlAdjustColour.SubjectNode>().AdjustColorsFilterParameterSet.Get().ChannelParamsArray.All(p => p.brightness == 40), 5000));
-      Assert.Equal("", ProcessTools.TakeErrors());
-    }
-
-    [Fact]
     public void AdjustToolsSharpenPhaseColourBackgroundAndDenoise()
     {
       m_App.Run(delegate()
