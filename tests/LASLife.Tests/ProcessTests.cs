@@ -314,13 +314,14 @@ namespace LASLife.Tests
       {
         Source = ProcessTools.NewImage("P2Colour", 8, 4, 0, 2, (x, y, z, c) => (c == 0) ? 40 + 2 * x : 100);
         ProcessTools.Select(Source.ElementID);
-        // The workflow bar's Process: the Lite program shows Adjust Colour, by its name, whatever is chosen.
+        // The workflow bar's Process: the Lite program shows Adjust Colour, by its name (and the
+        // HSV Colours entry after it by its own), whatever is chosen.
         ProcessTools.Workflow(EWorkflowBar.eWFB_Acquire);
         ProcessTools.Workflow(EWorkflowBar.eWFB_Process);
         foreach (System.Windows.Forms.TreeNode Group in (ArrayList)ProcessSubjectNode.Instance.ProcessTreeNodes.Get())
           foreach (System.Windows.Forms.TreeNode Node in Group.Nodes)
             if (Node.Tag != null)
-              Tags.Add(Node.Tag + " " + Node.Text);
+              Tags.Add(Node.Tag + " " + Node.Text + ", " + Node.NextNode.Text);
         ProcessControlAdjustColour Tool = (ProcessControlAdjustColour)ProcessTools.Current;
         ProcessControlAdjustColour.SubjectNode Subject = ProcessTools.Subject<ProcessControlAdjustColour.SubjectNode>();
         AdjustColorsFilter.ParameterSet Params = Subject.AdjustColorsFilterParameterSet.Get();
@@ -330,7 +331,7 @@ namespace LASLife.Tests
         ProcessTools.Click(Tool, "m_ButtonApply");
       });
 
-      Assert.Equal(new object[] { "ID_Process_AdjustColour Adjust Colour" }, Tags.ToArray());
+      Assert.Equal(new object[] { "ID_Process_AdjustColour Adjust Colour, HSV Colors" }, Tags.ToArray());
       DMImage Result = m_App.Run(() => ProcessTools.Results(Source)[0]);
       // 40 % of 255 added to the green channel, the red one as it was.
       Assert.Equal(142, ProcessTools.Pixel(Result, 0, 0));
