@@ -28,7 +28,10 @@ namespace ImageProcessing
 				FrameDimension pages = new FrameDimension(picture.FrameDimensionsList[0]);
 				int count = picture.GetFrameCount(pages);
 				int width = picture.Width, height = picture.Height;
-				bool bGrey = (picture.PixelFormat & PixelFormat.Indexed) != 0 || picture.PixelFormat == PixelFormat.Format16bppGrayScale;
+				// Mono's GDI+ decodes every TIFF to 24 bpp RGB; the photometric tag (262) tells the grey
+				// (0, 1) and palette (3) pictures that Windows' GDI+ gives as indexed ones.
+				int photometric = Array.IndexOf(picture.PropertyIdList, 262) >= 0 ? BitConverter.ToUInt16(picture.GetPropertyItem(262).Value, 0) : 2;
+				bool bGrey = (picture.PixelFormat & PixelFormat.Indexed) != 0 || picture.PixelFormat == PixelFormat.Format16bppGrayScale || photometric < 2 || photometric == 3;
 				string name = Path.GetFileNameWithoutExtension(fileName);
 				DMImageDescription desc = new DMImageDescription();
 				ulong channels = bGrey ? 1ul : 3ul;

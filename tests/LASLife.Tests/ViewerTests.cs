@@ -320,6 +320,49 @@ namespace LASLife.Tests
         Delete(ImageID);
       }
     }
+    [Fact]
+    public void V2_LineToolDrawsOnAnOpenedGreyTiff()
+    {
+      // A 64 x 64 grey TIFF (8 bit, BlackIsZero, one strip at byte 122), as ImageMagick writes one.
+      string File = Path.Combine(Path.GetTempPath(), "viewer-grey-" + Guid.NewGuid().ToString("N") + ".tif");
+      using (BinaryWriter Writer = new BinaryWriter(System.IO.File.Create(File)))
+      {
+        Writer.Write(new byte[] { 0x49, 0x49, 42, 0, 8, 0, 0, 0, 9, 0 });
+        foreach (int[] Tag in new int[][] { new[] { 256, 64 }, new[] { 257, 64 }, new[] { 258, 8 }, new[] { 259, 1 }, new[] { 262, 1 }, new[] { 273, 122 }, new[] { 277, 1 }, new[] { 278, 64 }, new[] { 279, 4096 } })
+        {
+          Writer.Write((ushort)Tag[0]); Writer.Write((ushort)3); Writer.Write(1); Writer.Write(Tag[1]);
+        }
+        Writer.Write(0);
+        for (int i = 0; i < 4096; ++i)
+          Writer.Write((byte)(i / 16));
+      }
+      m_App.Run(delegate() { Assert.True(new GUISubject.Commands.Command_LoadDMExperiment() { preLoadFileName = File }.Do()); });
+      Settle();
+      int ImageID = m_App.Run(delegate() { return (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get(); });
+      ulong Quantification = ROIRepository.ROISetID_Quantification;
+      try
+      {
+        // The line tool is picked with its button, then dragged down the display.
+        m_App.Run(delegate() { new Command_AddROISet() { ROISetID = Quantification }.Do(); SubjectManager.Update(); });
+        m_App.Run(delegate()
+        {
+          Control Button = Visible(typeof(VelmeTro.SubControls.ToolBarBtn)).Find(b => b.Name == "BtnRoiLine");
+          Mouse(Button, "MouseDown", MouseButtons.Left, 2, 2);
+          Mouse(Button, "MouseUp", MouseButtons.Left, 2, 2);
+          ((Button)Button).PerformClick();
+        });
+        Drag(20, 20, 140, 140);
+        Assert.Equal(new EROIType[] { EROIType.eROILine }, m_App.Run(delegate() { return Types(Quantification); }));
+        Assert.True(Colours((ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[0])[1] > 0, "the line is drawn green");
+      }
+      finally
+      {
+        Tool(LASLife.Viewer.Decorator.EViewerROIMode.eNone);
+        m_App.Run(delegate() { new Command_RemoveROISet() { ROISetID = Quantification }.Do(); ROIRepository.Instance.GetROISet(Quantification).Clear(); SubjectManager.Update(); });
+        Delete(ImageID);
+        System.IO.File.Delete(File);
+      }
+    }
     /// <summary>
     /// A z stack of 4 planes: plane z is bright (250) only in its own column band x = 8z..8z+7
     /// and row band y = 8z..8z+7.
