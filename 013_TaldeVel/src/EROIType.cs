@@ -103,7 +103,7 @@ namespace TaldeVel
 			Osculation = eROIOsculation,
 			eScene = eROIScene,
 			eShapeAnnotationROI = eROIShapeAnnotation,
-			Annotation = eROIAllAnnTypes,
+			Annotation = eROIDate,
 			E_ROITYPE_ANNOTATION = eROIAllAnnTypes,
 			E_ROITYPE_CHANNEL_ABCD = eROIAllAreaTypes,
 			E_ROITYPE_FRAP = eROIAllAreaTypes,

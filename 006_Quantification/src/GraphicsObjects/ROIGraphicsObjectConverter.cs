@@ -39,7 +39,7 @@ namespace Quantification.GraphicsObjects
 					case TaldeVel.EROIType.ePoint:
 						go = new GraphicsObjectPoint(single);
 						break;
-					// Scale bars and scale points share one drawable, and so do text and frames.
+					// Scale bars and scale points share one drawable, and so do text, dates and frames.
 					case TaldeVel.EROIType.eScaleBar:
 					case TaldeVel.EROIType.eScalePoint:
 						go = new GraphicsObjectScaleBar(single);
@@ -48,6 +48,7 @@ namespace Quantification.GraphicsObjects
 						go = new GraphicsObjectArrow(single);
 						break;
 					case TaldeVel.EROIType.eText:
+					case TaldeVel.EROIType.eDate:
 					case TaldeVel.EROIType.eFrame:
 						go = new GraphicsObjectText(single);
 						break;

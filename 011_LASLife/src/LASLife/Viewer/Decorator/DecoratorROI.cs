@@ -488,6 +488,20 @@ namespace LASLife.Viewer.Decorator
           }          
           break;
 
+        case EViewerROIMode.eCreateDate:
+          if (!(this.m_ActiveChildDecorator is CreatorAnnotationDate))
+          {
+            if (this.m_ActiveChildDecorator != null)
+            {
+              this.m_ActiveChildDecorator.Dispose();
+            }
+
+            this.m_ActiveChildDecorator = new CreatorAnnotationDate(this.m_AssociatedControl, this.m_CoordinateTransformation, m_CurrentROISetID, this.m_ViewerSubject.RoiButtons.CurrentRoiAction);
+            ((IViewerDecoratable)this.m_AssociatedControl).EventProxy.LockEvents(EDecoratorEvent.eDoubleClick, this.m_ActiveChildDecorator);
+            ((IViewerDecoratable)this.m_AssociatedControl).EventProxy.RegisterDecoratorWithEventSet(this.m_ActiveChildDecorator, EDecoratorEventSet.eMouse | EDecoratorEventSet.ePainting);
+          }
+          break;
+
         case EViewerROIMode.eCreateCount:
           if (!(this.m_ActiveChildDecorator is CreatorAnnotationCounter))
           {
