@@ -545,6 +545,15 @@ namespace VelmeTro.Drawing
 					path.AddLine(r.Right-s.Width/2,r.Bottom,r.Left,r.Bottom);
 					path.AddLine(r.Left, r.Bottom, r.Left,r.Top);
 					break;
+
+				case RoundedCorner.TopLeftBottomRight:
+					path.AddLine(r.Left + s.Width/2,r.Top, r.Right, r.Top);
+					path.AddLine(r.Right, r.Top, r.Right, r.Bottom - s.Height/2);
+					path.AddArc(r.Right-s.Width, r.Bottom-s.Height, s.Width, s.Height, 0,90);
+					path.AddLine(r.Right-s.Width/2,r.Bottom,r.Left,r.Bottom);
+					path.AddLine(r.Left, r.Bottom, r.Left, r.Top + s.Height/2);
+					path.AddArc(r.Left, r.Top, s.Width, s.Height, 180,90);
+					break;
 			}
 			path.CloseFigure();
 			g.DrawPath(p,path);
@@ -711,6 +720,15 @@ namespace VelmeTro.Drawing
 					path.AddArc(r.Right-s.Width, r.Bottom-s.Height, s.Width, s.Height, 0,90);
 					path.AddLine(r.Right-s.Width/2,r.Bottom,r.Left,r.Bottom);
 					path.AddLine(r.Left, r.Bottom, r.Left,r.Top);
+					break;
+
+				case RoundedCorner.TopLeftBottomRight:
+					path.AddLine(r.Left + s.Width/2,r.Top, r.Right, r.Top);
+					path.AddLine(r.Right, r.Top, r.Right, r.Bottom - s.Height/2);
+					path.AddArc(r.Right-s.Width, r.Bottom-s.Height, s.Width, s.Height, 0,90);
+					path.AddLine(r.Right-s.Width/2,r.Bottom,r.Left,r.Bottom);
+					path.AddLine(r.Left, r.Bottom, r.Left, r.Top + s.Height/2);
+					path.AddArc(r.Left, r.Top, s.Width, s.Height, 180,90);
 					break;
 			}
 
