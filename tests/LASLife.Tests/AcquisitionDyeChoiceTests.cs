@@ -41,6 +41,7 @@ namespace LASLife.Tests
           Field<Button>(Editor, "btnClose").PerformClick();
         });
         Answered(() => !Editor.Visible);
+        Assert.True(ServerInterface.Flush(5000));
         Assert.Equal("YFP", m_Tree.GetValue("Camera/CameraChannelList/CameraChannel/FluoChromeName"));
       }
       finally
