@@ -255,11 +255,12 @@ public abstract class Filter
 	/// <summary>
 	/// Creates a copy of the filter with the same parameters, e.g. for a batch job.
 	/// </summary>
-	/// <returns>The copy; it shares input image, progress handler and native filter (with its settings) until they are set anew.</returns>
+	/// <returns>The copy; it shares input image and native filter (with its settings) until they are set anew, and reports its progress through a handler of its own.</returns>
 	public virtual object Clone()
 	{
 		Filter pCopy = (Filter)MemberwiseClone();
 		pCopy.m_pMutex = new System.Threading.Mutex();
+		pCopy.m_pProgressHandler = new ProgressHandler();
 		return pCopy;
 	}
 

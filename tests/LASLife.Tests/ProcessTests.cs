@@ -685,9 +685,10 @@ namespace LASLife.Tests
       Func<int, int, int, int, int> Spot = (x, y, z, c) => (z != 1) ? 20 : (x == 4 && y == 4) ? 200 : (Math.Abs(x - 4) <= 1 && Math.Abs(y - 4) <= 1) ? 100 : 20;
       DMImage First = null, Second = null;
       Button Start = null, StartAt = null;
-      bool bCanStart = true;
+      bool bCanStart = true, bToolHeardTheWorker = false;
       m_App.Run(delegate()
       {
+        Thread App = Thread.CurrentThread;
         First = ProcessTools.NewImage("P8First", 9, 9, 3, 1, Spot);
         Second = ProcessTools.NewImage("P8Second", 9, 9, 3, 1, Spot);
         // Each 2D deconvolution (behind its licence) is queued with its image, as its Add to
@@ -696,6 +697,8 @@ namespace LASLife.Tests
         {
           ProcessTools.Select(Image.ElementID);
           ProcessControl Tool = ProcessTools.Open<ProcessControl>("ID_Deconvolution2D");
+          // The tool's own progress drives its panel, so the batch's worker must not report to it.
+          ((Filter)typeof(ProcessControlDeblur2D).GetField("m_Decon2DFilter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Tool)).ProgressInterface.Progress += (p, m) => bToolHeardTheWorker |= Thread.CurrentThread != App;
           typeof(ProcessControl).GetMethod("AddToBatch", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Tool, null);
         }
         Start = (Button)typeof(ModuleBatch).GetField("m_startBatchButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ModuleBatch.Instance);
@@ -711,6 +714,7 @@ namespace LASLife.Tests
       string[] Names = m_App.Run(() => ProcessTools.Results(First).Concat(ProcessTools.Results(Second)).Select(i => i.Name).ToArray());
       int Centre = m_App.Run(() => ProcessTools.Pixel(ProcessTools.Results(First)[0], 4, 4, 1));
       Assert.False(bCanStart);
+      Assert.False(bToolHeardTheWorker);
       Assert.Equal(new[] { "P8FirstBatch_Deconvolution2D", "P8SecondBatch_Deconvolution2D" }, Names);
       Assert.Equal(255, Centre);
 
