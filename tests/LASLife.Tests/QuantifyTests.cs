@@ -460,6 +460,27 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// Q1, Q2, Q6 in the one-monitor layout, where the viewer lies over the main panel: on the
+    /// quantify workflow the charts and tables of the main panel are on screen beside the viewer.
+    /// </summary>
+    [Fact]
+    public void ChartsAreBesideTheViewerInTheOneMonitorLayout()
+    {
+      m_App.Run(delegate()
+      {
+        // Quantify chosen from another workflow, as on the workflow bar.
+        ProcessTools.Workflow(EWorkflowBar.eWFB_Acquire);
+        ProcessTools.Workflow(EWorkflowBar.eWFB_Quantify);
+        System.Windows.Forms.Control Charts = LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabControlQuantifyMain");
+        System.Windows.Forms.Control Viewer = LASLife.GUI.GUIManager.Instance().GetRegisteredControl("ViewerWindow");
+        Assert.True(GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Value && Charts.Visible && Viewer.Visible);
+        Rectangle Shown = Charts.RectangleToScreen(Charts.ClientRectangle);
+        Assert.True(Shown.Width > 300 && Shown.Height > 300, Shown.ToString());
+        Assert.False(Shown.IntersectsWith(Viewer.RectangleToScreen(Viewer.ClientRectangle)));
+      });
+    }
+
+    /// <summary>
     /// Q6 report: the tool selection's Report button writes the report of the stack profile into
     /// a folder named after the file chosen in the save dialog: its XML and the image's picture.
     /// </summary>

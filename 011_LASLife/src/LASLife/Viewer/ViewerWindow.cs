@@ -299,6 +299,12 @@ namespace LASLife.ViewerWindow
       {
         MoveToScreen();
       }
+      // Beside the tool panel (the one-monitor layout) the viewer's share of the main panel
+      // follows the workflow.
+      if( m_Observer.HasEntryChanged( m_GUISubject.WorkflowBar ) && Parent == MainFrame.Instance )
+      {
+        MoveToScreen();
+      }
       if( m_Observer.HasEntryChanged( m_GUISubject.WorkflowConnectionPoint ) )
       {
         Point connectionPoint = ( Point ) m_GUISubject.WorkflowConnectionPoint.Get();
@@ -485,11 +491,16 @@ namespace LASLife.ViewerWindow
       bool    isOneMonitorSolution    = ( bool ) m_GUISubject.IsOneMonitorSolution.Get();
 
       Screen[]	allScreens	            = Screen.AllScreens;
+      // The charts and tables of the quantify workflow, which fill the main panel.
+      Control quantifyMain            = GUIManager.Instance().GetRegisteredControl( "TabControlQuantifyMain" );
+      int     quantifyWidth           = 0;
 
       // The viewer goes into its own form only on a second-monitor system that is not run as a
       // one-monitor solution. Everything else docks it beside the main frame's tool panel.
       if( !isOneMonitorSolution && secondMonitorSystem != false )
       {	// Main frame window mustn't be minimized
+        if( quantifyMain != null )
+          quantifyMain.Dock = DockStyle.Fill;
         // With the main frame minimized, nothing is moved, and the layout is refreshed only by the
         // OnResize call at the end.
         if( MainFrame.Instance.WindowState != FormWindowState.Minimized )
@@ -553,7 +564,14 @@ namespace LASLife.ViewerWindow
         // panel. The width is screen 0's width minus the tool panel and the 5 px gap.
         Location	                  = new Point( leftPanel.Right + 5, leftPanel.Location.Y - 10 );
         Rectangle mainDesktop	      = Screen.AllScreens[0].Bounds;
-        Size		                  = new Size( ( mainDesktop.Width - leftPanel.Size.Width - 5 ), ( leftPanel.Size.Height + 10 ) );
+        // In the quantify workflow the charts and tables take the right half of the main panel
+        // and the viewer ends left of them.
+        if( quantifyMain != null && ( EWorkflowBar )m_GUISubject.WorkflowBar.Get() == EWorkflowBar.eWFB_Quantify )
+        {
+          quantifyMain.Dock           = DockStyle.Right;
+          quantifyMain.Width          = quantifyWidth = ( mainDesktop.Width - leftPanel.Size.Width ) / 2;
+        }
+        Size		                  = new Size( ( mainDesktop.Width - leftPanel.Size.Width - 5 - quantifyWidth ), ( leftPanel.Size.Height + 10 ) );
         BringToFront();
       }
 
