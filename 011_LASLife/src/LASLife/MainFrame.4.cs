@@ -519,6 +519,19 @@ namespace LASLife
 
 
 			}
+
+			// The FRAP XT evaluation page borrows the quantify tab controls.
+			if( panelBackground.Controls.Contains( m_TabQuantifyMain ) == false )
+			{
+				m_TabQuantifyMain.Dock = DockStyle.Fill;
+				panelBackground.Controls.Add( m_TabQuantifyMain );
+			}
+
+			if( panelTools.Controls.Contains( m_TabQuantifyTools ) == false )
+			{
+				m_TabQuantifyTools.Dock = DockStyle.Fill;
+				panelTools.Controls.Add( m_TabQuantifyTools );
+			}
 			this.Enabled = true;
 
 		}
