@@ -137,18 +137,22 @@ namespace LASLife.Tests
       });
       Assert.True(m_App.Pump(delegate() { return Directory.GetFiles(m_Folder, "*.tif", SearchOption.AllDirectories).Length > 0; }));
       string File = Directory.GetFiles(m_Folder, "*.tif", SearchOption.AllDirectories)[0];
-      using (Bitmap Picture = new Bitmap(new MemoryStream(System.IO.File.ReadAllBytes(File))))
+      // Pictures are read on the program's thread, as all its drawing is done.
+      m_App.Run(delegate()
       {
-        Assert.Equal(new Size(64, 48), Picture.Size);
-        // the image's grey values above, the micron marker (a scale bar on black) below
-        for (int x = 0; x < 64; x += 7)
-          Assert.InRange(Picture.GetPixel(x, 5).G, x + 5 - 2, x + 5 + 2);
-        int Marked = 0;
-        for (int y = 24; y < 48; ++y)
-          for (int x = 0; x < 56; ++x)
-            Marked += Math.Abs(Picture.GetPixel(x, y).R - (x + y)) > 2 ? 1 : 0;
-        Assert.True(Marked > 24 * 56 / 2, "no marker");
-      }
+        using (Bitmap Picture = new Bitmap(new MemoryStream(System.IO.File.ReadAllBytes(File))))
+        {
+          Assert.Equal(new Size(64, 48), Picture.Size);
+          // the image's grey values above, the micron marker (a scale bar on black) below
+          for (int x = 0; x < 64; x += 7)
+            Assert.InRange(Picture.GetPixel(x, 5).G, x + 5 - 2, x + 5 + 2);
+          int Marked = 0;
+          for (int y = 24; y < 48; ++y)
+            for (int x = 0; x < 56; ++x)
+              Marked += Math.Abs(Picture.GetPixel(x, y).R - (x + y)) > 2 ? 1 : 0;
+          Assert.True(Marked > 24 * 56 / 2, "no marker");
+        }
+      });
     }
 
     /// <summary> The dialog refuses an output folder that does not exist, with its message. </summary>
@@ -224,9 +228,10 @@ namespace LASLife.Tests
     {
       int ID = MakeImage("Print", 1);
       Assert.True(m_App.Pump(delegate() { return (int)LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get() == ID; }));
-      Bitmap Page = new Bitmap(850, 1100);
+      Bitmap Page = null;
       bool More = m_App.Run(delegate()
       {
+        Page = new Bitmap(850, 1100);
         TextFilePrintDocument Document = new TextFilePrintDocument();
         using (Graphics g = Graphics.FromImage(Page))
         {
@@ -240,8 +245,8 @@ namespace LASLife.Tests
       });
       Assert.False(More);
       // the caption's text above, the image's grey ramp below it
-      Assert.True(Dark(Page, new Rectangle(100, 100, 650, 20)) > 0, "no caption");
-      int Image = Dark(Page, new Rectangle(100, 130, 650, 870));
+      Assert.True(m_App.Run(() => Dark(Page, new Rectangle(100, 100, 650, 20))) > 0, "no caption");
+      int Image = m_App.Run(() => Dark(Page, new Rectangle(100, 130, 650, 870)));
       Assert.True(Image > 1000, "no image");
     }
 

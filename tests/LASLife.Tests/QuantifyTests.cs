@@ -510,7 +510,11 @@ namespace LASLife.Tests
       string Csv = System.IO.File.ReadAllText(Path.Combine(Folder, "Excel.csv"));
       // The area's mean in each slice, by its z position.
       Assert.EndsWith("0,35\n1E-06,36\n2E-06,37", Csv.Replace("\r", "").TrimEnd());
-      Assert.Equal(new[] { 600, 400 }, new[] { new Bitmap(Path.Combine(Folder, "Tiff.tif")).Width, new Bitmap(Path.Combine(Folder, "Jpeg.jpg")).Height });
+      Assert.Equal(new[] { 600, 400 }, m_App.Run(delegate()
+      {
+        using (Bitmap Tiff = new Bitmap(Path.Combine(Folder, "Tiff.tif")), Jpeg = new Bitmap(Path.Combine(Folder, "Jpeg.jpg")))
+          return new[] { Tiff.Width, Jpeg.Height };
+      }));
       Directory.Delete(Folder, true);
       Assert.Equal("", ProcessTools.TakeErrors());
     }
