@@ -686,9 +686,15 @@ namespace LASLife.Tests
       DMImage First = null, Second = null;
       Button Start = null, StartAt = null;
       bool bCanStart = true, bToolHeardTheWorker = false;
+      TabPage Previous = null;
       m_App.Run(delegate()
       {
         Thread App = Thread.CurrentThread;
+        // The batch is started from its page, so its window, which the worker's reports go
+        // through, is made.
+        TabControl Pages = (TabControl)ModuleBatch.Instance.Parent.Parent;
+        Previous = Pages.SelectedTab;
+        Pages.SelectedTab = (TabPage)ModuleBatch.Instance.Parent;
         First = ProcessTools.NewImage("P8First", 9, 9, 3, 1, Spot);
         Second = ProcessTools.NewImage("P8Second", 9, 9, 3, 1, Spot);
         // Each 2D deconvolution (behind its licence) is queued with its image, as its Add to
@@ -728,6 +734,7 @@ namespace LASLife.Tests
         typeof(ModuleBatch).GetMethod("m_startBatchAtTimeButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ModuleBatch.Instance, new object[] { StartAt, EventArgs.Empty });
       });
       Assert.True(m_App.Pump(() => ProcessTools.Results(First).Count == 2, 30000));
+      m_App.Run(() => ((TabControl)ModuleBatch.Instance.Parent.Parent).SelectedTab = Previous);
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
