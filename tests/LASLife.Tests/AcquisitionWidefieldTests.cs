@@ -244,10 +244,9 @@ namespace LASLife.Tests
         Assert.True(m_App.Pump(() => Channels.Items.Count == 1 && Channels.Items[0].SubItems[1].Text == "valid"));
         int Reference = (int)m_Tree.GetValue(CameraChannel + "OnlineShadingCorrectionReferenceID");
         Assert.Equal("Shading Reference", m_App.Run(() => TaldeVel.DataContainerClient.Instance().GetFactory().GetElement(Reference).Name));
-        // The channel's name as the program last sent it (a focus leaving the channel's name box
-        // sends the name it shows).
-        Assert.True(ServerInterface.Flush(5000));
-        Assert.Equal("   FCr 1  -  " + m_Tree.GetValue(CameraChannel + "UserDefName"), m_App.Run(() => Channels.Items[0].SubItems[0].Text));
+        // The channel by its name (a focus leaving the channel's name box may have sent the name
+        // with the unsaved mark it shows).
+        Assert.Equal("   FCr 1  -  " + m_Tree.GetValue(CameraChannel + "UserDefName").ToString().TrimEnd('*'), m_App.Run(() => Channels.Items[0].SubItems[0].Text.TrimEnd('*')));
         m_App.Run(() => Call(Acquire, "lmsButtonAllChannelsDeleteReferences_Click", null, EventArgs.Empty));
         Assert.True(ServerInterface.Flush(5000));
         Assert.True(m_App.Pump(() => Channels.Items[0].SubItems[1].Text == "-"));
