@@ -285,6 +285,8 @@ namespace LASLife.Tests
         "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
         "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.009\"/></SlideTemplate>");
       m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepAlign", true);
+      // The entry opens the wizard only once the program has heard that the hardware can screen.
+      Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CanDoWellPlateScreening.Value));
       Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening", 5);
       Step(Wizard, "Define Pattern");
       Assert.Equal(1, m_Server.GetValue("Acquire/WellPlateScreening/CurrentStep"));
