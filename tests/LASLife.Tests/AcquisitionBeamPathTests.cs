@@ -27,8 +27,8 @@ namespace LASLife.Tests
 
     /// <summary>
     /// A2 (lasers/AOTF): the 488 nm slider is locked while the argon laser is off and free once
-    /// it is on; the visible shutter opens, the slider's intensity reaches the line's node, and an
-    /// intensity the server sets is shown by the slider and its label.
+    /// it is on; the visible shutter opens, the slider's intensity reaches the line's node, the
+    /// spectrum draws the 488 nm line, and an intensity the server sets is shown by the slider and its label.
     /// </summary>
     [Fact]
     public void BeamPathAOTFSliderSetsTheLineIntensityAndShowsTheServers()
@@ -51,6 +51,7 @@ namespace LASLife.Tests
         });
         Answered(() => (double)m_Tree.GetValue("Confocal/AOTFList/AOTF/LaserLine/LaserLineValue/Intensity") == 30);
         Assert.True((bool)m_Tree.GetValue("Confocal/ShutterList/Shutter/IsShutterActive"));
+        Assert.True(m_App.Pump(() => Field<LASLife.Controls.SpectrumControl>(Field<ModuleSpectrophotometer>(BeamPathSettings(BeamPath), "m_ModuleSpectrophotometer"), "m_SpectrumControl").LaserLines.Contains(488)));
 
         m_Tree.SetValue("Confocal/AOTFList/AOTF/LaserLine/LaserLineValue/Intensity", 4.3);
         Assert.True(m_App.Pump(() => Slider.Value == 4));

@@ -27,7 +27,7 @@ namespace LASLife.Modules
 			this.Create();
 		}
 
-		public ModuleAOTF_VisibleLaser() : base(BRABETIX.ELightSourceQualifier.LsqUnknown)
+		public ModuleAOTF_VisibleLaser() : base(BRABETIX.ELightSourceQualifier.eLS_Visible)
 		{
 			this.Create();
 		}
