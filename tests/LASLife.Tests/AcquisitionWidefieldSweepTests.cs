@@ -36,6 +36,36 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A6 on the camera page: the time panel, hidden while the page took its width, is shown in
+    /// the xyt scan mode at the page's width less its margins (it kept its first width, and its
+    /// seconds and milliseconds boxes lay beyond its right edge).
+    /// </summary>
+    [Fact]
+    public void WidefieldTimePanelIsShownAtThePagesWidth()
+    {
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      TabControlAcquire Acquire = m_App.Run(() => Field<TabControlAcquire>(MainFrame.Instance, "m_TabAcquire"));
+      TabControl Tabs = m_App.Run(() => Field<TabControl>(Acquire, "m_LMSTabControl"));
+      TabPage Shown = m_App.Run(() => Tabs.SelectedTab);
+      try
+      {
+        m_App.Run(() => Tabs.SelectedTab = Field<TabPage>(Acquire, "TabPageAquire"));
+        OnWidefield(delegate(TabPageAcquisitionWF Page) { });
+        m_App.Run(() => Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyt"));
+        Answered(() => (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get() == "xyt");
+        OnWidefield(delegate(TabPageAcquisitionWF Page)
+        {
+          Control T = m_App.Run(() => Field<Control>(Page, "m_ModuleTScan"));
+          Assert.True(m_App.Pump(() => T.Right == Page.ClientSize.Width - 8), m_App.Run(() => T.Right + " " + Page.ClientSize.Width));
+        });
+      }
+      finally
+      {
+        m_App.Run(delegate() { Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyz"); Tabs.SelectedTab = Shown; });
+      }
+    }
+
+    /// <summary>
     /// The name saved in the menu of channel 1 (GFP), picked in the list of the channel's name
     /// box after the channel was changed (marked GFP*) and renamed (Other), loads that file: the
     /// exposure changed after the save comes back and the name shown is GFP, unmarked.

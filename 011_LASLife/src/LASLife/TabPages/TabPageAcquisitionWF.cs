@@ -577,6 +577,9 @@ namespace LASLife.TabPages
             {
                 panel.Location = new Point(8, top + 8);
                 panel.Visible = true;
+                // A panel hidden while the page grew kept its old width (Mono lays out no hidden
+                // anchored child), so it gets the page's width less the margins as it is shown.
+                panel.Width = this.Width - 16;
                 top = panel.Bottom;
             }
             bool CanDoTIRF = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoTIRF.Get();
