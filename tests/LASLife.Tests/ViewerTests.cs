@@ -441,6 +441,9 @@ namespace LASLife.Tests
         Assert.Equal(3, Sections.Count);
         foreach (Control Section in Sections)
           Assert.True(Colours((ViewerDisplayImage)Section)[2] > 0, "each section is drawn");
+        // The centred section crosshair moves the plane; the Z slider follows the shown plane.
+        Assert.Equal(2, m_App.Run(delegate() { return m_Viewer.CurrentImageFrameIndex.Get(); }));
+        Assert.Equal(2, m_App.Run(delegate() { return m_Viewer.HorizontalFrames.Index.Get(); }));
         m_App.Run(delegate() { m_Viewer.OrthoSectioning.Set(false); SubjectManager.Update(); });
         Settle();
 

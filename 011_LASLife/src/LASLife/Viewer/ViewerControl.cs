@@ -927,6 +927,8 @@ namespace LASLife.Viewer
         if (m_CurrentImage != null && (m_CurrentImage.GetImageDescription().NumberOfDimensions - 2 == newDimPositions.Length))
         {
           this.m_ViewerControlSubject.CurrentImageFrameIndex.Set(CalculateImageFrameIndex(m_CurrentImage, newDimPositions));
+          this.m_ViewerControlSubject.HorizontalFrames.Index.Set(CalculateHorizIndex(m_CurrentImage, newDimPositions));
+          this.m_ViewerControlSubject.VerticalFrames.Index.Set(CalculateVertIndex(m_CurrentImage, newDimPositions));
         }
       }
     }
