@@ -444,6 +444,8 @@ namespace LASLife.Tests
         // The centred section crosshair moves the plane; the Z slider follows the shown plane.
         Assert.Equal(2, m_App.Run(delegate() { return m_Viewer.CurrentImageFrameIndex.Get(); }));
         Assert.Equal(2, m_App.Run(delegate() { return m_Viewer.HorizontalFrames.Index.Get(); }));
+        // The XY section shows that plane: its column band (x 16-23 of 64) below the row bands.
+        Assert.True(m_App.Run(delegate() { Sections[0].Refresh(); Bitmap XY = ((ViewerDisplayImage)Sections[0]).Snapshot(); return XY.GetPixel(XY.Width * 20 / 64, XY.Height * 5 / 8).G > 200; }), "the XY section shows the plane");
         m_App.Run(delegate() { m_Viewer.OrthoSectioning.Set(false); SubjectManager.Update(); });
         Settle();
 

@@ -109,7 +109,7 @@ namespace LASLife.Viewer
                 needsInvalidate = true;
                 UpdateInputImage();
             }
-            else if ((EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get() != EScanState.eScanIdle ||
+            else if ((EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get() == EScanState.eScanIdle ||
                 HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value == 1)
             {
                 if (m_Observer.HasEntryChanged(m_DisplaySubject.FrameIndex) ||
