@@ -144,6 +144,14 @@ namespace ImageProcessing
 	/// </summary>
 	public override void UpdateOutputData()
 	{
+		// An input given after the output was made (the ortho sections share this filter, each
+		// with frames of its own size) first gets an output of its own layout: ProcessFrame reads
+		// the input with the output's layout.
+		if (m_pOutputImage != null && m_pOutputImageDescription == null)
+		{
+			GenerateOutputData();
+			return;
+		}
 		unsafe
 		{
 			UpdateFrames(delegate(byte* pSrc, byte* pDest, long frame, long frameCount)
