@@ -440,6 +440,7 @@ namespace VelmeTro.GUI
 			Graphics g = Graphics.FromHwnd(Handle);
 
 			SizeF size = g.MeasureString(s,f);
+			g.Dispose();
 			float nTextX = rClient.X + (rClient.Width - size.Width) / 2;
 			float nTextY = rClient.Y + (rClient.Height - size.Height) / 2;
 
@@ -465,6 +466,7 @@ namespace VelmeTro.GUI
 			Graphics g = Graphics.FromHwnd(Handle);
 
 			SizeF size = g.MeasureString(s, f);
+			g.Dispose();
 			float nTextX = rClient.X + (rClient.Width - size.Width) / 2;
 			float nTextY = rClient.Y + (rClient.Height - size.Height) / 2;
 

@@ -190,6 +190,7 @@ namespace VelmeTro.GUI
 			// ToSize truncates the measured size to whole pixels, so the positions below are
 			// whole-pixel offsets.
 			SizeF stextSize = g.MeasureString(m_LinkLabel.Text, this.Font).ToSize();
+			g.Dispose();
 
 			// Move top-left point to the center position
 			float fXMiddle = rClient.X + (rClient.Width - stextSize.Width) / 2;

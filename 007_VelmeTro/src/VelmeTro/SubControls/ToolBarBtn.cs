@@ -616,6 +616,7 @@ namespace VelmeTro.SubControls
 			// ToSize truncates the measured text size to whole pixels before the centring
 			// calculation.
 			SizeF sSize = g.MeasureString(this.Text, this.Font).ToSize();
+			g.Dispose();
 
 			float x = rClient.X + (rClient.Width- sSize.Width)/2.0F;
 			float y = rClient.Y + (rClient.Height- sSize.Height)/2.0F;
