@@ -212,6 +212,7 @@ namespace ChartControl
 			// measure text before layout.
 			Graphics  grfx			= CreateGraphics();
 			m_ChartArea = CalculateOptimalChartArea(grfx, ClientRectangle);
+			grfx.Dispose();
 
 			// Raised before the repaint, so listeners see the new area before anything is drawn
 			// with it.
@@ -437,12 +438,12 @@ namespace ChartControl
 			chartGraph.FillRectangle(new SolidBrush(Backround), 0, 0, BitmapSize.Width, BitmapSize.Height);
 
 			m_ChartArea = CalculateOptimalChartArea(chartGraph, new Rectangle(new Point(0, 0), BitmapSize));
-			m_ChartArea = CalculateOptimalChartArea(CreateGraphics(), this.ClientRectangle);
+			using (Graphics grfx = CreateGraphics()) m_ChartArea = CalculateOptimalChartArea(grfx, this.ClientRectangle);
             
 			m_ChartArea = CalculateOptimalChartArea(chartGraph,  new Rectangle(new Point(0, 0), BitmapSize));
 			DrawChart(chartGraph, new Rectangle(new Point(0, 0), BitmapSize));
 
-            m_ChartArea = CalculateOptimalChartArea(CreateGraphics(), this.ClientRectangle);
+            using (Graphics grfx = CreateGraphics()) m_ChartArea = CalculateOptimalChartArea(grfx, this.ClientRectangle);
 			
 			chartGraph.Dispose();
 		
