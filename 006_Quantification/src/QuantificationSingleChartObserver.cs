@@ -321,7 +321,7 @@ namespace Quantification
 			base.OnCreateControl();
 			// Creating a Graphics object here makes m_ChartArea get its proper size before the
 			// view dimensions are computed.
-			CreateGraphics(); // Workaround - m_ChartArea has to have the right size!
+			CreateGraphics().Dispose(); // Workaround - m_ChartArea has to have the right size!
 			UpdateChartViewDimensions();
 		}
 
@@ -1098,7 +1098,8 @@ namespace Quantification
 			Rectangle oldChartRect = new Rectangle( m_ChartArea.Location, m_ChartArea.Size);
 			
 			// set to standard size => Tiff dimensions
-			m_ChartArea = CalculateOptimalChartArea(this.CreateGraphics(), new Rectangle(0,0,600,400));
+			using (Graphics g = this.CreateGraphics())
+				m_ChartArea = CalculateOptimalChartArea(g, new Rectangle(0,0,600,400));
 			UpdateChartViewDimensions();
            
 			QuantificationCommandExportJpeg commandExportJpeg = new QuantificationCommandExportJpeg();
@@ -1122,7 +1123,8 @@ namespace Quantification
 			Rectangle oldChartRect = new Rectangle(m_ChartArea.Location, m_ChartArea.Size);
 			
 			// set to standard size => Tiff dimensions
-			m_ChartArea = CalculateOptimalChartArea(this.CreateGraphics(), new Rectangle(0,0,600,400));
+			using (Graphics g = this.CreateGraphics())
+				m_ChartArea = CalculateOptimalChartArea(g, new Rectangle(0,0,600,400));
 			UpdateChartViewDimensions();
 			
 			QuantificationCommandExportTiff commandExportTiff = new QuantificationCommandExportTiff();

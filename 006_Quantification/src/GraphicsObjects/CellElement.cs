@@ -90,6 +90,7 @@ namespace Quantification.GraphicsObjects
 			m_Value = 0;
 			this.Width = (int)g.DpiX;
 			this.Height = (int)(g.DpiY / 4);
+			g.Dispose();
 			// Text starts as the formatted Value. Setting Value later does not update Text.
 			this.Text = m_Value.ToString();
 			this.rcSize = new Rectangle(0, 0, 10, 10);
@@ -134,6 +135,7 @@ namespace Quantification.GraphicsObjects
 
 			this.Width = (int)g.DpiX;
 			this.Height = (int)(g.DpiY / 4);
+			g.Dispose();
 			this.Text = strValue;
 			this.BackColor = VelmeTro.General.LMSColor.White;
 			this.m_bHighlight = true;
@@ -213,6 +215,7 @@ namespace Quantification.GraphicsObjects
 			SizeF size = new SizeF(m_rectText.Width - CellPaddingSize * 2, m_rectText.Height - CellPaddingSize * 2);
 			Graphics g = Graphics.FromHwnd(Handle);
 			sizeText = g.MeasureString(Text, Font, new PointF(CellPaddingSize, CellPaddingSize), TextFormat);
+			g.Dispose();
 			// The text counts as visible only if it is strictly smaller than the padded area in
 			// both directions. An exact fit still shows the tooltip.
 			if (!(size.Width > sizeText.Width) || !(size.Height > sizeText.Height))

@@ -131,12 +131,12 @@ namespace Quantification.GraphicsObjects
 		{
 			m_bSmooth = false;
 
-			// The Graphics obtained here is never disposed in this method.
 			Graphics g = Graphics.FromHwnd( Handle );
 			// Assigning WidthCell runs its setter, which calls ResizeCells. With no rows yet that
 			// call returns immediately.
 			WidthCell		= (int)( g.DpiX );
 			HeightCell	    = (int)( g.DpiY/4.0f );
+			g.Dispose();
 
 			// The row header is half a cell wide and the column header is one cell high. Both are
 			// derived from the DPI-based size set just above, so the cell size must be assigned
