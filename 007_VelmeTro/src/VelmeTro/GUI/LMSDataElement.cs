@@ -91,6 +91,7 @@ namespace VelmeTro.GUI
 			// DPI this gives 96 by 24 pixels.
 			this.Width = (int)g.DpiX;
 			this.Height = (int) (g.DpiY / 4);
+			g.Dispose();
 			// Text starts as the value 0.0 converted to a string.
 			this.Text = m_Value.ToString();
 			rcSize = new Rectangle(0, 0, 10, 10);
@@ -119,6 +120,7 @@ namespace VelmeTro.GUI
 			m_TextFormat = new StringFormat();
 			Width = (int)g.DpiX;
 			Height = (int) (g.DpiY / 4);
+			g.Dispose();
 			Text = strValue;
 		
 			// This is overwritten when SetColorOptions runs below.
@@ -249,6 +251,7 @@ namespace VelmeTro.GUI
 			Graphics g = Graphics.FromHwnd(this.Handle);
          
 			stringSize = g.MeasureString(this.Text, Font, new Point(this.CellPaddingSize, this.CellPaddingSize), TextFormat);
+			g.Dispose();
 			
 			// Both comparisons are strict, so text that exactly fills the space counts as not
 			// fully visible.

@@ -611,6 +611,7 @@ namespace VelmeTro.GUI
 
 			// Paint it
 			Draw.RoundedRectangle(buttonGraphics, tmpColor.GetWhite(), 1, rcBorder, new Size(4,4));
+			buttonGraphics.Dispose();
 		}
 		
 		
@@ -629,6 +630,7 @@ namespace VelmeTro.GUI
 			Graphics buttonGraphics = Graphics.FromHwnd(Handle);
 
 			Draw.RoundedRectangle(buttonGraphics, tmpColor.GetWhite(), 1, rcBorder, new Size(4,4));
+			buttonGraphics.Dispose();
 		}
 		
 		
@@ -646,6 +648,7 @@ namespace VelmeTro.GUI
 			Graphics buttonGraphics = Graphics.FromHwnd(Handle);
 
 			Draw.RoundedRectangle(buttonGraphics, tmpColor.GetWhite(), 1, rcBorder, new Size(4,4));
+			buttonGraphics.Dispose();
 		}
 
 

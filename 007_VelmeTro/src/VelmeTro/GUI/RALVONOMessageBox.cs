@@ -310,6 +310,7 @@ namespace VelmeTro.GUI
 			// The message is measured within a 500x1000 area, so long text wraps at about 500 px
 			// and the label grows in height instead of width.
 			m_LabelSize = g.MeasureString(m_Message, MessageTextLabel.Font, new SizeF(500, 1000), sf1);
+			g.Dispose();
 
 			// button creation: create all buttons
 			CreateButtons();

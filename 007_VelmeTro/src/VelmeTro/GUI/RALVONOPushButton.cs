@@ -445,6 +445,7 @@ namespace VelmeTro.GUI
 
 			Graphics g = Graphics.FromHwnd(this.Handle);
 			SizeF textSize = g.MeasureString(s, f);
+			g.Dispose();
 
 			float middleX = rClient.X+(rClient.Width-textSize.Width)/2;
 			float middleY = rClient.Y+(rClient.Height-textSize.Height)/2;
@@ -479,6 +480,7 @@ namespace VelmeTro.GUI
 
 			Graphics g = Graphics.FromHwnd(this.Handle);
 			SizeF textSize = g.MeasureString(s, f);
+			g.Dispose();
 
 			float middleX = rClient.X+(rClient.Width-textSize.Width)/2;
 			float middleY = rClient.Y+(rClient.Height-textSize.Height)/2;

@@ -273,6 +273,7 @@ namespace VelmeTro.GUI
             // Measurement is bounded to 500×1000, so long text wraps at about 500 px and the label
             // never grows wider than that.
             m_LabelSize = g.MeasureString(m_Message, MessageTextLabel.Font, new SizeF(500.0F, 1000.0F), sf);
+            g.Dispose();
             // create the buttons for the Messagebox
 
             CreateButtons();
