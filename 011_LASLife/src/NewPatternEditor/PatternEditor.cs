@@ -570,7 +570,8 @@ namespace NewPatternEditor
     {
       LMSColor LMSColor = new LMSColor(Enabled);
       // Drawing goes to an off-screen buffer, and Render copies it to the screen once at the end.
-      BufferedGraphics g = BufferedGraphicsManager.Current.Allocate(this.CreateGraphics(), this.DisplayRectangle);
+      Graphics gr = this.CreateGraphics();
+      BufferedGraphics g = BufferedGraphicsManager.Current.Allocate(gr, this.DisplayRectangle);
       g.Graphics.FillRectangle(new SolidBrush(LMSColor.GetAgateGray()), 0, 0, this.Width, this.Height);
 
       if (this.Enabled)
@@ -691,6 +692,7 @@ namespace NewPatternEditor
 
       g.Render();  //Hier wird gezeichnet...
       g.Dispose();
+      gr.Dispose();
     }
 
   }

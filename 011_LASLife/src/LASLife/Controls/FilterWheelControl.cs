@@ -244,6 +244,7 @@ namespace LASLife.Controls
 		{
 			Graphics g = CreateGraphics();
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+			g.Dispose();
 
 			// Font is reset here because this also runs during construction, before m_PrivateFont
 			// exists.

@@ -755,6 +755,7 @@ namespace LASLife.Controls
                         // for the black outline drawn by DrawRectangle.
                         Graphics g = ctrlR.CreateGraphics();
                         SizeTextLeft = g.MeasureString(m_strLeft, m_Font);
+                        g.Dispose();
                         SizeTextLeft = new SizeF(SizeTextLeft.Width + 1, SizeTextLeft.Height + 1);
 
                         CheckSizeTriggerBanners();
@@ -782,6 +783,7 @@ namespace LASLife.Controls
                     {
                         Graphics g = ctrlR.CreateGraphics();
                         SizeTextRight = g.MeasureString(m_strRight, m_Font);
+                        g.Dispose();
                         SizeTextRight = new SizeF(SizeTextRight.Width + 1, SizeTextRight.Height + 1);
 
                         CheckSizeTriggerBanners();
@@ -812,6 +814,7 @@ namespace LASLife.Controls
                         // keeps the previous value.
                         Graphics g = ctrlR.CreateGraphics();
                         SizeTextMiddle = g.MeasureString(m_strMiddle, m_Font);
+                        g.Dispose();
                         SizeTextMiddle = new SizeF(SizeTextMiddle.Width + 1, SizeTextMiddle.Height + 1);
                         CheckSizeTriggerBanners();
                     }

@@ -229,6 +229,7 @@ namespace LASLife.FRAPWizard
             // Layout is recomputed from scratch on each call. The laser tab is placed below the
             // ROI tab, and the workflow guide fills the left panel.
             Graphics g = Graphics.FromHwnd(Handle);
+            g.Dispose();
 
             // The ROI module is forced visible here, even though its tab page may not be the
             // selected one.

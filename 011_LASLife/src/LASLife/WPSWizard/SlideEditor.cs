@@ -75,7 +75,8 @@ namespace LASLife.WPSWizard
 			try
 			{
 				BufferedGraphicsContext currentContext = BufferedGraphicsManager.Current;
-				BufferedGraphics bg = currentContext.Allocate(this.CreateGraphics(), this.DisplayRectangle);
+				Graphics g = this.CreateGraphics();
+				BufferedGraphics bg = currentContext.Allocate(g, this.DisplayRectangle);
 				bg.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 				bg.Graphics.FillRectangle(Brushes.Gray, this.DisplayRectangle);
 
@@ -99,6 +100,7 @@ namespace LASLife.WPSWizard
 				
 				bg.Render();
 				bg.Dispose();
+				g.Dispose();
 			}
 			catch 
 			{
