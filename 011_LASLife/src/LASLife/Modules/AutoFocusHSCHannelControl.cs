@@ -112,6 +112,7 @@ namespace LASLife.Modules
 
 			Graphics gResult = Graphics.FromHwnd(this.Handle);
 			SizeF size = gResult.MeasureString(s, f);
+			gResult.Dispose();
 
 			float y = ((float)rClient.Y) + ((float)rClient.Height -size.Height)/2.0f;
 			// The x position ignores the measured width and rClient.X: it is the inset height plus

@@ -94,6 +94,7 @@ namespace LASLife.Modules
 			//by setting the size of the control
 			this.Width = (int)grp.DpiX;
 			this.Height = (int)(grp.DpiY / 4);
+			grp.Dispose();
 
 			// The default text is the starting value of 0 as a string.
 			this.Text = this.m_Value.ToString();
@@ -140,6 +141,7 @@ namespace LASLife.Modules
 			//by setting the size of the control
 			this.Width = (int)grp.DpiX;
 			this.Height = (int)(grp.DpiY / 4);
+			grp.Dispose();
 			this.Text = strValue;
 			this.BackColor = LMSColor.White;
 
@@ -215,6 +217,7 @@ namespace LASLife.Modules
 
 			//dimensions of the string in the current font
 			SizeF sizeText = grp.MeasureString(this.Text, this.Font, new Point(CellPaddingSize, CellPaddingSize), this.TextFormat);
+			grp.Dispose();
 
 			// Text counts as visible only if it fits with room to spare on both axes after
 			// padding; an exact fit counts as not visible.

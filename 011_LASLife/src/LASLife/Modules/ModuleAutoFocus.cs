@@ -261,6 +261,7 @@ namespace LASLife.Modules
 			SizeF Size;
 			Font = FontHelper.GetUnivers57Font(8f, System.Drawing.FontStyle.Regular);
 			Size = Graph.MeasureString(ResLibrary.ResObj.Instance.GetString("ID_ModuleAutoFocus_Sequence"), Font);
+			Graph.Dispose();
 
             CreateToolbar();
             CreatePages();

@@ -323,6 +323,7 @@ namespace LASLife.Modules
 
 			// Calculate width of labels
 			SizeF stringLength1 = graphic.MeasureString(m_LabelDuration.Text, m_LabelDuration.Font);
+			graphic.Dispose();
 			int lbl1Width = (int)Convert.ToInt32(stringLength1.Width) + 1;
 
 			m_LabelDuration.Size = new Size(lbl1Width, 25);
@@ -758,6 +759,7 @@ namespace LASLife.Modules
 			// Calculate width of labels
 			SizeF stringLength1 = graphic.MeasureString(m_LabelBleachPoints.Text, m_LabelBleachPoints.Font);
 			SizeF stringLength2 = graphic.MeasureString(m_LabelDuration.Text, m_LabelDuration.Font);
+			graphic.Dispose();
 			int lbl1Width = (int)Convert.ToInt32(stringLength1.Width) + 1;
 			int lbl2Width = (int)Convert.ToInt32(stringLength2.Width) + 1;
 

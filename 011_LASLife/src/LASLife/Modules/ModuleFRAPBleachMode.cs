@@ -127,6 +127,7 @@ namespace LASLife.Modules
             // The Spot caption is measured with the ROI button's font. Both buttons use the same
             // font, so the result is identical.
             RoiBeachtextSize = Graph.MeasureString(m_BleachMode_Spot.Text, m_BleachMode_Roi.Font);
+            Graph.Dispose();
             nSize = Convert.ToInt32(RoiBeachtextSize.Width) * 3;
             m_BleachMode_Spot.Size = new Size(nSize, 25);
             // Both buttons start checked, and InitControls, which runs after this method, sets the

@@ -598,6 +598,7 @@ namespace LASLife.Modules
 			// and 24 high, the row header is 48 wide (half a cell) and the column header row is 24
 			// high (one cell).
 			HeightCell			= (int) (g.DpiY / 4f);// hight has to be 1/4, due to the Y-Scale
+			g.Dispose();
 			m_Xoffset			= WidthCell / 2 ;
 			m_Yoffset			= HeightCell;	
 

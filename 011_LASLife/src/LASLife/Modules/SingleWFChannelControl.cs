@@ -200,6 +200,7 @@ namespace LASLife.Modules
 			Graphics g = Graphics.FromHwnd(base.Handle);
 
 			SizeF size = g.MeasureString(s,f);
+			g.Dispose();
 
 			int nTop = rClient.Y;
 
