@@ -85,7 +85,7 @@ namespace ChartControl
 			{
 				// When the axis is longer than the visible width, more major ticks are allowed in
 				// proportion. For example, 1200 px against 400 px visible gives 3 × 12 = 36.
-				xMul = (int)(dLength / VisibleWidth);
+				xMul = Math.Max(1, (int)(dLength / VisibleWidth));
 
 				nMaxMajorTicks = MaxMajorTicks * xMul;
 			}
