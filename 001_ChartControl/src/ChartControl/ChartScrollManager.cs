@@ -256,6 +256,14 @@ namespace ChartControl
 				m_pCurStart = m_pInitialStart + m_VScrollbar.Value;
 				m_pCurEnd = (float)(m_pCurStart + m_VirtualLength);
 			}
+			else if (m_VScrollbar != null)
+			{
+				CalcNewLength();
+				m_VScrollbar.Visible = false;
+				m_VScrollbar.Value = 0;
+				m_pCurStart = m_pInitialStart;
+				m_pCurEnd = (float)(m_pCurStart + m_VirtualLength);
+			}
 		}
 
 		public float Start
