@@ -713,9 +713,9 @@ namespace ChartControl
 			}
 			
 			ret.Y         = ClientAreaRect.Y;
-			ret.X         = (int)(ClientAreaRect.X + XAxisDrawRectHeight);
-			ret.Width     = (int)(ClientAreaRect.Width - XAxisDrawRectHeight);
-			ret.Height    = (int)(ClientAreaRect.Bottom    - YAxisDrawRectWidth);
+			ret.X         = (int)(ClientAreaRect.X + YAxisDrawRectWidth);
+			ret.Width     = (int)(ClientAreaRect.Width - YAxisDrawRectWidth);
+			ret.Height    = (int)(ClientAreaRect.Bottom    - XAxisDrawRectHeight);
 					
 			return ret;
 		}
@@ -872,7 +872,7 @@ namespace ChartControl
 			double dY = 0;
 			if(YScaling == EScalingType.eNormal)
 			{
-				dY = m_TheTransform.TransScreenToWorld_Y(dYs);
+				dY = m_TheTransform.TransScreenToWorldLenght_DY(dYs);
 			}
 			if(YScaling == EScalingType.eLog)
 			{
