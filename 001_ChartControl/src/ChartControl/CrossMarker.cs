@@ -121,15 +121,18 @@ namespace ChartControl
 		}
 		
 		/// <summary>
-		/// Unlike SetPos, this does no range check and does not move m_CrossRect, so the hit area
-		/// can lag behind the drawn cross.
+		/// Unlike SetPos, this does no range check; m_CrossRect is moved along with the cross.
 		/// </summary>
 		public void SetWorldPos( PointF position )
 		{
 			// given world-xy coords, set the crosshair center
 			if( m_TheTransform != null )
+			{
 				m_PixelPos = new Point( (int)(m_TheTransform.TransWorldToScreen_X( position.X )),
 					(int)(m_TheTransform.TransWorldToScreen_Y( position.Y )) );
+				m_CrossRect.X = m_PixelPos.X - 3;
+				m_CrossRect.Y = m_PixelPos.Y - 3;
+			}
 		}
 
 		private Point m_PixelPos;
