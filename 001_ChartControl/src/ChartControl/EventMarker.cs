@@ -59,7 +59,7 @@ public class EventMarker : ChartItem
 
 				int x = (int)m_TheTransform.TransWorldToScreen_X (m_XPos);
 
-				RectangleF	strRec = new RectangleF (new PointF (x - ((float)strSize.Width) / 2, Rec.Height / 3), strSize);
+				RectangleF	strRec = new RectangleF (new PointF (x - ((float)strSize.Width) / 2, Rec.Top + Rec.Height / 3), strSize);
 
 				bool	bConditionNaN = float.IsNaN ((float)x);
 				bConditionNaN |= float.IsNaN (Rec.Top);
@@ -102,7 +102,7 @@ public class EventMarker : ChartItem
 
 				if (!bConditionRange && !bConditionNaN)
 				{
-				    grfx.DrawLine (new Pen (m_TextColor), new PointF (x, Rec.Top), new PointF (x, Rec.Height / 3 - 5));
+				    grfx.DrawLine (new Pen (m_TextColor), new PointF (x, Rec.Top), new PointF (x, Rec.Top + Rec.Height / 3 - 5));
 				    grfx.DrawLine (new Pen (m_TextColor), new PointF (x, strRec.Bottom + 5), new PointF (x, Rec.Bottom));
 
 				    grfx.DrawString (m_Text, Font, new SolidBrush (m_TextColor), strRec, sf);
