@@ -127,7 +127,7 @@ namespace ChartControl
 			{
 				// The clip is widened by one pixel so the right and bottom edges of the border
 				// rectangle are not cut off.
-				grfx.SetClip(new RectangleF(ChartArea.X,ChartArea.Y,ChartArea.Width+1,ChartArea.Height+1),CombineMode.Union);
+				grfx.SetClip(new RectangleF(ChartArea.X,ChartArea.Y,ChartArea.Width+1,ChartArea.Height+1),CombineMode.Intersect);
 				if (XScaling==EScalingType.eNormal) DrawXGridLines(grfx);
 				else if (XScaling==EScalingType.eLog) DrawXLogGridLines(grfx);
 
@@ -220,15 +220,14 @@ namespace ChartControl
 			{xmax=Xmax;xmin=Xmin;}
 			
 			// Determine how many major steps we have:
+			double xStart = 0;
 			if ((xmax>0)&&(xmin>0))
 			{
 				double xmax10=System.Math.Log10(xmax);
 				double xmin10 = System.Math.Log10(xmin);
-				xmax10 = System.Math.Floor(xmax10);
-				xmin10 = System.Math.Floor(xmin10);
-			
 				m_XMajorSteps = xmax10-xmin10;
-				m_nLargeTickCount_X = (int)m_XMajorSteps + 1;
+				xStart = (System.Math.Floor(xmin10)-xmin10)*(ChartArea.Width/m_XMajorSteps);
+				m_nLargeTickCount_X = (int)(System.Math.Ceiling(xmax10)-System.Math.Floor(xmin10)) + 1;
 			}
 			else 
 			{
@@ -240,9 +239,9 @@ namespace ChartControl
 		
 			for (int x=0;x<m_nLargeTickCount_X;x++)
 			{
-				// Each decade gets an equal share of the width; lines start at StartPoint.X, not
-				// at ChartArea.Left.
-				double x_pickel=StartPoint.X+x*(ChartArea.Width/m_XMajorSteps);
+				// Each decade gets an equal share of the width; lines start at the whole decade at
+				// or below the range start, measured from StartPoint.X, not from ChartArea.Left.
+				double x_pickel=StartPoint.X+xStart+x*(ChartArea.Width/m_XMajorSteps);
 				grfx.DrawLine(LinePen,(float)x_pickel,ChartArea.Bottom,(float)x_pickel,ChartArea.Top);
 				double x_temp;
 				// The last large tick closes the range, so no sub-lines are drawn after it.
@@ -285,18 +284,16 @@ namespace ChartControl
 			double ymax10=System.Math.Log10(ymax);
 			double ymin10 = System.Math.Log10(ymin);
 			
-			ymax10 = System.Math.Floor(ymax10);
-			ymin10 = System.Math.Floor(ymin10);
-			
 			m_YMajorSteps = ymax10-ymin10;
-			m_nLargeTickCount_Y = (int)m_YMajorSteps + 1;
+			double yStart = (System.Math.Floor(ymin10)-ymin10)*(ChartArea.Height/m_YMajorSteps);
+			m_nLargeTickCount_Y = (int)(System.Math.Ceiling(ymax10)-System.Math.Floor(ymin10)) + 1;
 
 			
 			for (int x=0;x<m_nLargeTickCount_Y;x++)
 			{
 				// Screen Y grows downward, so decades are stepped upward by subtracting from
 				// StartPoint.Y.
-				double y_pickel=StartPoint.Y-x*(ChartArea.Height/m_YMajorSteps);
+				double y_pickel=StartPoint.Y-yStart-x*(ChartArea.Height/m_YMajorSteps);
 				grfx.DrawLine(LinePen,ChartArea.Left,(float)y_pickel,ChartArea.Right,(float)y_pickel);
 				double y_temp;
 				if (x<m_nLargeTickCount_Y-1)
