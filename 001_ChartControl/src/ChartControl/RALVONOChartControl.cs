@@ -709,6 +709,14 @@ namespace ChartControl
             double ymin = YAxisMin;
             double ymax = YAxisMax;
 
+            double xminOld = XAxisMin;
+            double xmaxOld = XAxisMax;
+            EChartZoom eZoomOld = m_eZoom;
+            double zoomXMinOld = ZoomXAxisMin;
+            double zoomXMaxOld = ZoomXAxisMax;
+            double zoomYMinOld = ZoomYAxisMin;
+            double zoomYMaxOld = ZoomYAxisMax;
+
             // When x is zoomed, the dialog is given the visible zoom window instead of the full
             // axis bounds.
             if ((m_eZoom & EChartZoom.eZoom_x) != 0)
@@ -775,13 +783,20 @@ namespace ChartControl
                 YScaling = dlg.YScalingType;
             }else
             {
-                XAxisMin = xmin;
-                XAxisMax = xmax;
+                XAxisMin = xminOld;
+                XAxisMax = xmaxOld;
                 YAxisMin = ymin;
                 YAxisMax = ymax;
                 XScaling = xScaleTypeOld;
                 YScaling = yScaleTypeOld;
                 m_eAutoScalingType = eXAutoScalingOld | eYAutoScalingOld;
+                ZoomXAxisMin = zoomXMinOld;
+                ZoomXAxisMax = zoomXMaxOld;
+                ZoomYAxisMin = zoomYMinOld;
+                ZoomYAxisMax = zoomYMaxOld;
+                m_eZoom = eZoomOld;
+                if ((m_eZoom & EChartZoom.eZoom_x) != 0)
+                    InitZoom_X(ZoomXAxisMin, ZoomXAxisMax);
             }
 
             // The timer update handler is not removed here.
@@ -1070,6 +1085,8 @@ namespace ChartControl
             if(e.Button == MouseButtons.Right)
             {
 			   // A user-set context menu takes priority over the built-in chart menu.
+			   if(RALVONOContextMenu == null)
+				   CreateContextMenu();
 			   if(RALVONOContextMenu != null)
 				{
 					RALVONOContextMenu.Show(this, mousePos);
