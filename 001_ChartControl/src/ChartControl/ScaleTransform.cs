@@ -295,11 +295,11 @@ namespace ChartControl
 		// logarithmic scaling of x-axis
 		public double TransLogWorldToScreenLenght_DX(double dXw) 
 		{
-			// Divides the decade count by the linear factor, not by the log factor computed in
+			// Divides the decade count by the log factor computed in
 			// CalculateLogXScalingFactor.
-			if (this.CalculateScalingFactor ()==true) 
+			if (this.CalculateLogXScalingFactor ()==true) 
 			{
-				double dXs = Math.Log10(dXw) / (m_dXScaleFactor);
+				double dXs = Math.Log10(dXw) / (m_dXLogScaleFactor);
 				return dXs;	
 			}
 			else
@@ -319,9 +319,9 @@ namespace ChartControl
 
 		public double TransLogWorldToScreenLenght_DY(double dYw) 
 		{
-			if (this.CalculateScalingFactor ()==true) 
+			if (this.CalculateLogYScalingFactor ()==true) 
 			{
-				double dYs = Math.Log10(dYw) / (m_dYScaleFactor);
+				double dYs = Math.Log10(dYw) / (m_dYLogScaleFactor);
 				return dYs;	
 			}
 			else
@@ -341,9 +341,8 @@ namespace ChartControl
 
 		public double TransLogScreenToWorldLenght_DX(double dXs) 
 		{
-			// Success depends on the linear factors only, so m_dXLogScaleFactor keeps whatever the
-			// last log calculation stored.
-			if (this.CalculateScalingFactor ()==true) 
+			// m_dXLogScaleFactor is recomputed from the current x range before it is used.
+			if (this.CalculateLogXScalingFactor ()==true) 
 			{
 				double dXw = dXs * (m_dXLogScaleFactor);
 				return dXw;	
@@ -365,7 +364,7 @@ namespace ChartControl
 
 		public double TransLogScreenToWorldLenght_DY(double dYs) 
 		{
-			if (this.CalculateScalingFactor ()==true) 
+			if (this.CalculateLogYScalingFactor ()==true) 
 			{
 				double dYw = dYs * (m_dYLogScaleFactor);
 				return dYw;	
@@ -406,9 +405,8 @@ namespace ChartControl
 		public PointF[] TransLogWorldToScreen(PointF[] points)
 		{
 			PointF[] result = new PointF[points.GetLength(0)];
-			// Only the x log factor is checked here; the y log factor keeps whatever the last y
-			// log calculation stored.
-			if (this.CalculateLogXScalingFactor () ==true) 
+			// Both the x and the y log factors are recomputed from the current ranges here.
+			if (this.CalculateLogXScalingFactor () ==true && this.CalculateLogYScalingFactor () ==true) 
 			{
 				for (int i=0; i<points.Length; i++) 
 				{
