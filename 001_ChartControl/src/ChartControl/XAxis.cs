@@ -139,7 +139,7 @@ namespace ChartControl
 				m_Quantity.Value = m_wEnd - m_wBegin; // the width of the currently displayed value range. (e.g. to be 10^exp for the normed value !)
 
 				double		labelValue, dx, dy;
-				int exp = 1; //default value
+				int exp = 0; //default value
 				
 				switch (this.m_eAxisFormat) 
 				{
@@ -147,7 +147,7 @@ namespace ChartControl
 						double worldRatio = (this.EndPoint.X - this.StartPoint.X) / this.ChartArea.Width;
 
 						// Labels are later divided by 10^exp, so the unit text must name the same
-						// power; exp stays 1 in eNormal format.
+						// power; exp stays 0 in eNormal format.
 						exp = m_Quantity.GetNiceExponent (m_wEnd - m_wBegin);
 						if (this.m_Unit.CompareTo ("") == 0) // no unit specified
 						{
@@ -285,6 +285,8 @@ namespace ChartControl
 						maxValue = System.Math.Floor (maxValue);
 						minValue = System.Math.Floor (minValue);
 						m_nLargeSteps = maxValue - minValue;	// Anzahl der Zehnerpotenzen
+						if (m_nLargeSteps < 1)
+							m_nLargeSteps = 1;
 						m_nLargeTickCount = (int) this.m_nLargeSteps + 1;
 					}
 					else // set a default value
