@@ -40,8 +40,9 @@ namespace ChartControl
 		{
 			try
 			{
-				for(int i = 0; i < XYData.GetLength(0); i++)
-					g.FillEllipse(new SolidBrush(m_LineColor), XYData[i].X-1, XYData[i].Y-1, 2, 2); 
+				using(SolidBrush pointBrush = new SolidBrush(m_LineColor))
+					for(int i = 0; i < XYData.GetLength(0); i++)
+						g.FillEllipse(pointBrush, XYData[i].X-1, XYData[i].Y-1, 2, 2); 
 
 				if(ShowDataMarkers)
 					DrawMarkers(g,XYData);
