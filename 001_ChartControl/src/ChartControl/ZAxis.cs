@@ -187,7 +187,7 @@ namespace ChartControl
 						dLogMin = Math.Floor(dLogMin);
 						// Decade count from whole exponents; for example 3 to 2500 gives
 						// floor(3.40) − floor(0.48) = 3 steps and 4 major ticks.
-						m_nLargeSteps = dLogMax - dLogMin;
+						m_nLargeSteps = (dLogMax == dLogMin) ? 1 : dLogMax - dLogMin;
 						m_nLargeTickCount = ((int)m_nLargeSteps) + 1;
 					}
 					else
