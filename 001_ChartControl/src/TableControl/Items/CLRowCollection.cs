@@ -21,10 +21,11 @@ namespace TableControl.Items
 
 		#region Event
 		/// <summary>
-		/// The Parent argument is not stored, so a collection built this way starts with no owner.
+		/// The Parent argument is stored as the owner given to rows added later.
 		/// </summary>
 		public CLRowCollection(object Parent) : this()
 		{
+			m_Parent = Parent;
 		}
 
 		public CLRowCollection() : base()
@@ -174,8 +175,8 @@ namespace TableControl.Items
 			{
 				RowItem.ChangedEvent += new ChangedEventHandler(RowItem_ChangedEvent);
 				RowItem.Parent = Parent;
-				// A negative index appends and returns the real position.
-				if (index < 0)
+				// A negative index, or one at or past the end, appends and returns the real position.
+				if (index < 0 || index >= List.Count)
 					index = List.Add(RowItem);
 				else
 					if (index >=0 && index < List.Count )
