@@ -97,9 +97,9 @@ namespace TableControl.Items
 				if((this.m_Control != value))
 				{
 					this.m_Control = value;
-					// An assigned embedded control starts hidden; assigning null here throws
-					// because Visible is set on the new value.
-					this.m_Control.Visible = false;
+					// An assigned embedded control starts hidden; assigning null clears it.
+					if (this.m_Control != null)
+						this.m_Control.Visible = false;
 				}
 			}
 		}
