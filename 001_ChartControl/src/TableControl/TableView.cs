@@ -730,12 +730,13 @@ namespace TableControl
             item.Height = m_nHeightHeader_X;
 
             // An out-of-range positive iCol adds nothing, and the unattached item is returned.
-            // Because index then stays >= 0, sub items are still inserted into each row at that
-            // index.
+            // Index is then set to -1, so no sub items are inserted into the rows.
             if (index < 0)
                 index = m_Columns.Add(item);
             else if (iCol >= 0 && iCol < m_Columns.Count)
                 index = m_Columns.Insert(iCol, item);
+            else
+                index = -1;
 
             if (index >= 0)
             {
