@@ -93,7 +93,7 @@ namespace CommonDataStructures
             {
                 this.ExtraTimeStamps.Add(ti);
             }
-            return false;
+            return true;
         }
     }
 }
