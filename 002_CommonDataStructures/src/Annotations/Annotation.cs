@@ -116,9 +116,10 @@ namespace CommonDataStructures.Annotations
 		}
 		protected void OnAnnChanged()
 		{
-			// m_ChangeHelper is never assigned in this class, so a Name or AnnColor change throws
-			// here unless it gets set elsewhere.
-			m_ChangeHelper.ChangeSubjectEntry();
+			// m_ChangeHelper is never assigned in this class, so the notification is skipped
+			// while it is unset.
+			if(m_ChangeHelper!=null)
+				m_ChangeHelper.ChangeSubjectEntry();
 		}
 		#endregion
 	}
