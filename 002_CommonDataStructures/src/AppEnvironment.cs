@@ -364,9 +364,9 @@ namespace CommonDataStructures
       {
         //path zur Divesions-Fileless
         string sFileName = GetUserPathDiversionFileName();
-        // A missing diversion file reports the localized "None" string. CheckUserPathDiversion
-        // compares against the literal "None", so these may not match.
-        if (!File.Exists(sFileName)) return ResObj.Instance.GetString("ID_AppEnvironment_None");
+        // A missing diversion file reports the literal "None", which CheckUserPathDiversion
+        // compares against.
+        if (!File.Exists(sFileName)) return "None";
 
         UserPathDiversionFile pUserPathDiversionFile = new UserPathDiversionFile();
         pUserPathDiversionFile.PathAndFileName = sFileName;
