@@ -27,8 +27,8 @@ namespace CommonDataStructures.Attachments
 		}
 
 		/// <summary>
-		/// Always returns false. Any bad child, missing attribute or parse error stops reading and
-		/// keeps the annotations read so far.
+		/// Returns true when all children were read. Any bad child, missing attribute or parse
+		/// error stops reading, keeps the annotations read so far and returns false.
 		/// </summary>
 		public override bool InitializeFromXML(XmlElement AttachmentNode)
 		{
@@ -163,6 +163,7 @@ namespace CommonDataStructures.Attachments
 							m_AnnList.Add(singleROI);
 						}
 					}
+					ret = true;
 				}
 				catch(Exception ex)
 				{
