@@ -60,7 +60,8 @@ namespace CommonDataStructures.Attachments
 				m_ZPosition = double.Parse(xmlBounds.GetAttribute("ZPosition"), DefaultCultureInfo);
 				string tmpLastUnitIndex = xmlBounds.GetAttribute("LastUnitIndex");
 				//IsXY: next FileFormat version, for older versions there this member must be left true
-				m_IsXY = (int.Parse(xmlBounds.GetAttribute("IsXY"), DefaultCultureInfo) != 0);
+				string tmpIsXY = xmlBounds.GetAttribute("IsXY");
+				m_IsXY = (tmpIsXY.Length == 0 || int.Parse(tmpIsXY, DefaultCultureInfo) != 0);
 				// An empty LastUnitIndex attribute leaves the index at 0.
 				if (tmpLastUnitIndex.Length > 0)
 					m_LastUnitIndex = uint.Parse(tmpLastUnitIndex);
