@@ -23,7 +23,7 @@ namespace CommonDataStructures.Attachments
 		}
 
 		/// <summary>
-		/// Always returns false, even when LUTs were read; errors while reading are swallowed and
+		/// Returns true when the LUTs were read; errors while reading are swallowed and
 		/// keep the LUTs loaded before the failure.
 		/// </summary>
 		public override bool InitializeFromXML(XmlElement AttachmentNode)
@@ -47,6 +47,7 @@ namespace CommonDataStructures.Attachments
 								new CommonDataStructures.LUTs.LUT(singleLUT));
 						}
 					}
+					ret = true;
 				}
 				catch
 				{
