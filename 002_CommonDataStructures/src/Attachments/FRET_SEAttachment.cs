@@ -55,6 +55,7 @@ namespace CommonDataStructures.Attachments
                             Beta = double.Parse(XMLChildElement.GetAttribute("Beta"), DefaultCultureInfo);
                             Gamma = double.Parse(XMLChildElement.GetAttribute("Gamma"), DefaultCultureInfo);
                             Delta = double.Parse(XMLChildElement.GetAttribute("Delta"), DefaultCultureInfo);
+                            retVal = true;
                             // Only the first Calibration element is read.
                             break;
                         }
