@@ -24,60 +24,55 @@ namespace CommonDataStructures
 
 		/// <summary>
 		/// Copies any other graph into a new image that interleaves values and axis values as
-		/// doubles, 16 bytes per element. When Other is already a DataContainerGraph, img stays
-		/// null and SetImage fails.
+		/// doubles, 16 bytes per element, also when Other is already a DataContainerGraph, so the
+		/// copy keeps its values and its own image when the source changes or is disposed.
 		/// </summary>
 		public unsafe DataContainerGraph(IGraph Other)
 		{
-			DataContainerGraph g = Other as DataContainerGraph;
-			DMImage img = null;
-			if(g == null)
+			// mir schwant böses ...
+			DMImageDescription desc = new DMImageDescription();
+			DMChannelDescription chan = new DMChannelDescription();
+			chan.DataType = EDataType.FLOAT;
+			chan.Min = chan.Max = 0;
+			chan.MemoryOffset.BitInc = 0;
+			chan.MemoryOffset.BytesInc = 0;
+			// Channel 1 repeats the settings of channel 0 but sits at byte offset 8. GetValue
+			// therefore reads each element's axis value from the same record.
+			chan.Resolution = 64;
+			chan.ChannelTag = EChannelTag.UNKONWN;
+			desc.AddChannelDescription(chan, false);
+			chan.MemoryOffset.BitInc = 0;
+			chan.MemoryOffset.BytesInc = 8;
+			desc.AddChannelDescription(chan, false);
+
+			DMDimensionDescription dim = new DMDimensionDescription();
+			dim.NumberOfElements = Other.Count;
+			dim.MemoryIncrement.BitInc = 0;
+			dim.MemoryIncrement.BytesInc = 16;
+			dim.Origin = Other.GetPhysValAt(0).AxisValue;
+			// The length is the last axis value minus the first. With axis values 2..12, the
+			// length is 10.
+			dim.Length = Other.GetPhysValAt(Other.Count-1).AxisValue - dim.Origin;
+			dim.Unit = Other.Axis.Unit;
+			// The axis has no standard identifier; an undefined one is refused by the description.
+			dim.DimID = EDimIdentifier.eDim_channel;
+			desc.AddDimDescription(dim, false);
+
+			DMImage img = DMImage.CreateNewImage("Graph", "DCGraph", desc);
+			MemoryAccess ma = img.GetMemory(true);
+			byte * ptr = (byte*)ma.GetMemoryPtr();
+			byte * ptr2 = ptr + 8;
+			for(uint i = 0; i < Other.Count; ++i)
 			{
-				// mir schwant böses ...
-				DMImageDescription desc = new DMImageDescription();
-				DMChannelDescription chan = new DMChannelDescription();
-				chan.DataType = EDataType.FLOAT;
-				chan.Min = chan.Max = 0;
-				chan.MemoryOffset.BitInc = 0;
-				chan.MemoryOffset.BytesInc = 0;
-				// Channel 1 repeats the settings of channel 0 but sits at byte offset 8. GetValue
-				// therefore reads each element's axis value from the same record.
-				chan.Resolution = 64;
-				chan.ChannelTag = EChannelTag.UNKONWN;
-				desc.AddChannelDescription(chan, false);
-				chan.MemoryOffset.BitInc = 0;
-				chan.MemoryOffset.BytesInc = 8;
-				desc.AddChannelDescription(chan, false);
-
-				DMDimensionDescription dim = new DMDimensionDescription();
-				dim.NumberOfElements = Other.Count;
-				dim.MemoryIncrement.BitInc = 0;
-				dim.MemoryIncrement.BytesInc = 16;
-				dim.Origin = Other.GetPhysValAt(0).AxisValue;
-				// The length is the last axis value minus the first. With axis values 2..12, the
-				// length is 10.
-				dim.Length = Other.GetPhysValAt(Other.Count-1).AxisValue - dim.Origin;
-				dim.Unit = Other.Axis.Unit;
-				// The axis has no standard identifier; an undefined one is refused by the description.
-				dim.DimID = EDimIdentifier.eDim_channel;
-				desc.AddDimDescription(dim, false);
-
-				img = DMImage.CreateNewImage("Graph", "DCGraph", desc);
-				MemoryAccess ma = img.GetMemory(true);
-				byte * ptr = (byte*)ma.GetMemoryPtr();
-				byte * ptr2 = ptr + 8;
-				for(uint i = 0; i < Other.Count; ++i)
-				{
-					double * d1 = (double*)ptr;
-					double * d2 = (double*)ptr2;
-					PhysicalGraphValue pgv = Other.GetPhysValAt(i);
-					*d1 = pgv.Value;
-					*d2 = pgv.AxisValue;
-					ptr += (int)(dim.MemoryIncrement.BytesInc);
-					ptr2 += (int)(dim.MemoryIncrement.BytesInc);
-				}
-				ma.Dispose();
+				double * d1 = (double*)ptr;
+				double * d2 = (double*)ptr2;
+				PhysicalGraphValue pgv = Other.GetPhysValAt(i);
+				*d1 = pgv.Value;
+				*d2 = pgv.AxisValue;
+				ptr += (int)(dim.MemoryIncrement.BytesInc);
+				ptr2 += (int)(dim.MemoryIncrement.BytesInc);
 			}
+			ma.Dispose();
 
 			SetImage(img);
 		}
