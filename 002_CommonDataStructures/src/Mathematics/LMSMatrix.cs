@@ -158,10 +158,10 @@ namespace CommonDataStructures.Mathematics
 			nColsM = m_nColumns;
 			nRowsM = m_nRows;
 
-			for( i=0; i<nColsM; i++ )
+			for( i=0; i<nRowsM; i++ )
 			{
 				resultVector[i] = 0.0;
-				for( j=0; j<nRowsM; j++ )
+				for( j=0; j<nColsM; j++ )
 				{
 					resultVector[i] += m_MatrixArray[j*nRowsM+i] * vector[j];
 				}
