@@ -246,6 +246,7 @@ namespace CommonDataStructures.ROIs
 					foreach(ROI r in cROI)
 					{
 						roi = (SingleROI)r;
+						runTable = new PixelRun[0];
 						PointF[] transformedVertices = roi.TransformedVertices;
 						RectangleF transformedBoundingRect = roi.TransformedBounds.BoundingRect;
 						// transform from world coordinates to image/screen pixel coordinates
