@@ -162,10 +162,9 @@ namespace CommonDataStructures.ROIs
 						// A reused index is appended to the existing name without stripping
 						// trailing digits.
 						mem.Name += ind.ToString();
-						// The free index is consumed only here; with a data-manager name it stays
-						// in the list.
-						m_IndexList.RemoveAt(0);
 					}
+					// The free index is consumed whichever name the member gets.
+					m_IndexList.RemoveAt(0);
 				}
 				if (DMRSingle != null)
 					mem.ROIColor = System.Drawing.Color.FromArgb((int)DMRSingle.ROISingleDescription.Color);
@@ -225,8 +224,9 @@ namespace CommonDataStructures.ROIs
 				// The old member's index is freed first, so the replacement normally takes that
 				// same index.
 				RemoveMember(m_ROIList[index]);
+				m_ROIList.RemoveAt(index);
 				if (NewMember(value))
-					m_ROIList[index] = value;
+					m_ROIList.Insert(index, value);
 				SortROIList();
 			}
 		}
