@@ -79,11 +79,11 @@ namespace CommonDataStructures.SISystem
 				double pot = m_Value;
 				
 				string ret;
-				// Negative values are below 0.001 too; their Log10 is NaN, so GetNextPotential
-				// returns 0 and no scaling happens.
+				// Negative values are below 0.001 too; like the suffix, the exponent is taken from
+				// the magnitude, so both agree, also with ForceNiceTableOutput.
 				if(pot>999999||pot<0.001)
 				{
-					int i = LMSUnits.GetNextPotential(System.Math.Log10(pot));
+					int i = GetNiceExponent(pot);
 					pot = System.Math.Round(pot/System.Math.Pow(10,i),2);
 					ret = pot.ToString() + " " + this.GetScientificNominator(m_Value);
 				}
@@ -114,7 +114,7 @@ namespace CommonDataStructures.SISystem
 				string ret;
 				if(pot>999999||pot<0.001)
 				{
-					int i = LMSUnits.GetNextPotential(System.Math.Log10(pot));
+					int i = GetNiceExponent(pot);
 					pot = System.Math.Round(pot/System.Math.Pow(10,i),precision);
 					// Unlike ToString, no space is placed before the scientific suffix.
 					ret = pot.ToString() + this.GetScientificNominator(m_Value);
@@ -322,7 +322,7 @@ namespace CommonDataStructures.SISystem
 			if(m_BaseUnit.Length==0)
 			{
 				// scientific notation, get scientific nominator
-				m_Unit = GetScientificNominator(m_Value);
+				m_Unit = (int)eWantedPotenz!=0 ? "10E"+((int)eWantedPotenz).ToString() : "";
 				if(m_Unit.Length>0)
 				{
 					// if we've got units, than check if we need a mal-operator -> get *
