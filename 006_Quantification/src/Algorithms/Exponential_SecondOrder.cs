@@ -100,6 +100,10 @@ namespace Quantification.Algorithms
 				{
 					array[i] = m_TheTransform.TransWorldToScreen(new PointF((float)m_pXVecDataPoints[i], (float)m_YVecFittedData[i]));
 				}
+				if (m_nCount > 1)
+				{
+					grfx.DrawLines(Pens.Black, array);
+				}
 			}
 		}
 	}
