@@ -252,7 +252,8 @@ namespace Quantification.Algorithms
 				{
 					points[i] = m_TheTransform.TransWorldToScreen(new PointF((float)m_pXVecDataPoints[i],(float)m_YVecFittedData[i]));
 				}
-				
+				if (m_nCount > 1)
+					grfx.DrawLines(Pens.Red, points);
 			}
 		}
 		protected override double EvalFunctionValue(double x)
@@ -275,7 +276,7 @@ namespace Quantification.Algorithms
 					returnVal[0] = 0;
 				
 				if(!m_TParameterFixList[1])
-					returnVal[1] =((m_params[0]/(m_params[1]*m_params[1]))*Math.Exp(-x/m_params[1]));
+					returnVal[1] =((m_params[0]*x/(m_params[1]*m_params[1]))*Math.Exp(-x/m_params[1]));
 				else
 					returnVal[1] = 0;
 				
