@@ -125,12 +125,11 @@ namespace Quantification.Algorithms
 				lEnhancement = System.Math.Abs(lEnhancement);
 				lQuotient = System.Math.Abs(newChiSq - oldChiSq);
 
-				// The failed chi-square still replaces oldChiSq, so the next comparison is made
-				// against the rejected step and not against the best one.
+				// The failed chi-square does not replace oldChiSq, so the next comparison is made
+				// against the best step and not against the rejected one.
 				if(newChiSq >= oldChiSq){ //no enhancement => Change the direction
 					bChangeSuccessful = false;
 					alambda *= 10; 
-					oldChiSq = newChiSq;
 					// False makes the next solve restart from m_pVecOldA with a larger damping
 					// value instead of stepping from the rejected parameters.
 					bNewVector = false;	// not for next time...
@@ -148,6 +147,13 @@ namespace Quantification.Algorithms
 					if(bChangeSuccessful) break;
 				}
 			}while(!m_bLocalMin && i < m_nMaxIterationCount);
+
+			if(!bChangeSuccessful && i > 0){
+				for(int j = 0; j < m_ParamCount; j++){
+					m_pVecNewA[j] = m_pVecOldA[j];
+				}
+				m_Function.SetParamVector(m_pVecNewA);
+			}
 
 			m_bLocalMin = false;
 		}
@@ -265,11 +271,11 @@ namespace Quantification.Algorithms
 				//Therefor for a gaussian function the factor is '-2'
 				m_pGrad[ParamNo] *= -2;
 			}
-			// Indices 0 to 2 are checked without regard to ParamCount, so fewer than three
-			// parameters throws IndexOutOfRange here. A component above 1e7 aborts the fit.
-			if(System.Math.Abs(m_pGrad[0]) > 1e+07 
-				|| System.Math.Abs(m_pGrad[1]) > 1e+07
-				|| System.Math.Abs(m_pGrad[2]) > 1e+07)
+			// Indices 0 to 2 are checked where ParamCount provides them. A component above 1e7
+			// aborts the fit.
+			if((m_ParamCount > 0 && System.Math.Abs(m_pGrad[0]) > 1e+07)
+				|| (m_ParamCount > 1 && System.Math.Abs(m_pGrad[1]) > 1e+07)
+				|| (m_ParamCount > 2 && System.Math.Abs(m_pGrad[2]) > 1e+07))
 			{
 				return false;
 			}
