@@ -62,6 +62,11 @@ namespace Quantification
 
 			// Loads the current image and computes once at construction, so the tables are filled
 			// before any change notification arrives.
+			FilterPlugin[] filterPlugins = (FilterPlugin[])m_FilterPluginsEntry.Get();
+			for (int i=0; null != filterPlugins  &&  i < filterPlugins.Length  &&  m_ScatterplotFilter == null; i++)
+			{
+				m_ScatterplotFilter = filterPlugins[i].Filter as ScatterplotFilter;
+			}
 			UpdateCurrentImage();
 			Calculate();
 		}
@@ -242,8 +247,8 @@ namespace Quantification
 								// Float samples are scaled into the ushort range from the
 								// channel's Min and Max before the index is taken from the top
 								// byte.
-								intensity0 = (ushort)(65535.0f * (*( (float*)(dimPntDim0 + memOffset0) ) - channel0.Min) * (channel0.Max - channel0.Min));
-								intensity1 = (ushort)(65535.0f * (*( (float*)(dimPntDim0 + memOffset1) ) - channel1.Min) * (channel1.Max - channel1.Min));
+								intensity0 = (ushort)(65535.0f * (*( (float*)(dimPntDim0 + memOffset0) ) - channel0.Min) / (channel0.Max - channel0.Min));
+								intensity1 = (ushort)(65535.0f * (*( (float*)(dimPntDim0 + memOffset1) ) - channel1.Min) / (channel1.Max - channel1.Min));
 								indexCh0 = (byte)(intensity0 >> 8);														
 								indexCh1 = (byte)(intensity1 >> 8);
 								break;
@@ -403,8 +408,8 @@ namespace Quantification
 							}
 							case 32:
 							{
-								intensity0 = (ushort)(65535.0f * (*( (float*)(dimPntDim0 + memOffset0) ) - channel0.Min) * (channel0.Max - channel0.Min));
-								intensity1 = (ushort)(65535.0f * (*( (float*)(dimPntDim0 + memOffset1) ) - channel1.Min) * (channel1.Max - channel1.Min));
+								intensity0 = (ushort)(65535.0f * (*( (float*)(dimPntDim0 + memOffset0) ) - channel0.Min) / (channel0.Max - channel0.Min));
+								intensity1 = (ushort)(65535.0f * (*( (float*)(dimPntDim0 + memOffset1) ) - channel1.Min) / (channel1.Max - channel1.Min));
 								indexCh0 = (byte)(intensity0 >> 8);														
 								indexCh1 = (byte)(intensity1 >> 8);
 								break;
