@@ -131,10 +131,10 @@ namespace Quantification
 			Table.PixelSum.Set(stat.PixelSum);
 			if (stat.Histogram.Length > 1)
 			{
-				// Raw min/max are scaled by axis.Max/(bins-1); with 256 bins and axis max 510, raw
-				// 255 becomes 510. Needs at least two bins.
-				Table.Minimum.SetDouble((double)stat.Min/(stat.Histogram.Length-1)*m_Axis.Max, m_Axis.Unit);
-				Table.Maximum.SetDouble((double)stat.Max/(stat.Histogram.Length-1)*m_Axis.Max, m_Axis.Unit);
+				// Raw min/max are mapped onto the axis range from its first to its last bin; with 256
+				// bins and axis 0..510, raw 255 becomes 510. Needs at least two bins.
+				Table.Minimum.SetDouble(m_Axis[(uint)0] + (double)stat.Min/(stat.Histogram.Length-1)*(m_Axis.Max - m_Axis[(uint)0]), m_Axis.Unit);
+				Table.Maximum.SetDouble(m_Axis[(uint)0] + (double)stat.Max/(stat.Histogram.Length-1)*(m_Axis.Max - m_Axis[(uint)0]), m_Axis.Unit);
 			}
 			Table.Area.SetDoubleWithSquareUnit(CellArea, DimInfoPixels.Unit); 
 			
@@ -248,8 +248,8 @@ namespace Quantification
 							ChannelColorAnalyser.GetChannelColor( m_CurrentSubImage, ChannelIndex ));
 
 						// Topo results sit in OtherResults, which gets entries only for metre
-						// channels, so its index matches the channel only while all earlier
-						// channels also had one.
+						// channels, so a channel's topo entry is found by counting the earlier
+						// metre channels.
 						Info.OtherResults.Add(TopoResultObj);
 					}
 				}
@@ -258,8 +258,15 @@ namespace Quantification
 				TableResultObj = (ResultObject)Info.ChannelTableResults[ChannelIndex];
 				// Reused channels without a topo entry keep TopoResultObj null, so no topo table
 				// is written.
-				if (Info.OtherResults.Count > ChannelIndex)
-					TopoResultObj = (ResultObject)Info.OtherResults[ChannelIndex];
+				if (TopologicalStat)
+				{
+					int TopoIndex = 0;
+					for (int k = 0; k < ChannelIndex; k++)
+						if (OrigDescr.GetChannelDescription(k).Unit.CompareTo("m") == 0)
+							TopoIndex++;
+					if (Info.OtherResults.Count > TopoIndex)
+						TopoResultObj = (ResultObject)Info.OtherResults[TopoIndex];
+				}
 			   
 				try 
 				{	
