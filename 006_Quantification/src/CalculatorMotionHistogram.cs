@@ -163,9 +163,9 @@ namespace Quantification
 						double dX = *pX;
 						double dY = *pY;
 
-						// Only pixels with a component above 1 count as motion; vectors pointing
-						// only negative or at most one step are skipped.
-						if(dX > 1|| dY > 1)
+						// Only pixels with a component above 1 in magnitude count as motion;
+						// vectors of at most one step in both directions are skipped.
+						if(Math.Abs(dX) > 1|| Math.Abs(dY) > 1)
 						{
 							// Converts the vector from pixel steps to physical length, e.g. dX 4
 							// over 512 elements of length 0.0001 gives about 7.8e-7.
@@ -247,11 +247,11 @@ namespace Quantification
 			foreach( DictionaryEntry de in SpeedList2 )
 			{
 				int key = (int)de.Key;
-				if((int)de.Key < dMinSpeed)
+				if((double)de.Value > 0 && (int)de.Key < dMinSpeed)
 				{
 					dMinSpeed = (int)de.Key;
 				}
-				if((int)de.Key > dMaxSpeed)
+				if((double)de.Value > 0 && (int)de.Key > dMaxSpeed)
 				{
 					dMaxSpeed = (int)de.Key;
 				}
@@ -266,15 +266,14 @@ namespace Quantification
 	
 			}
 			// dMean was summed in bucket units and is scaled back to speed here; a count of zero
-			// gives NaN.
-			dMean = (double)(TickWidth * dMean / dSpeedCount);
+			// leaves it at zero.
+			dMean = dSpeedCount > 0 ? (double)(TickWidth * dMean / dSpeedCount) : 0.0;
 			
-			dStdDev /= dSpeedCount;
+			if( dSpeedCount > 0 ) dStdDev /= dSpeedCount;
 			dStdDev /= SpeedList2.Count;
 			dStdDev = TickWidth * Math.Sqrt(dStdDev);
 
-			// Min and max are bucket indices of the pre-filled list, so the minimum is always 0
-			// when any bucket exists.
+			// Min and max are indices of the occupied buckets, scaled back to speed.
 			dMinSpeed = TickWidth * dMinSpeed;
 			dMaxSpeed = TickWidth * dMaxSpeed;
 
@@ -333,8 +332,8 @@ namespace Quantification
 				dDirectionCount += (int)de.Value;
 			}
 			// The main direction is the count-weighted mean angle; with no motion pixels it
-			// divides by zero.
-			dMaxDirection = dSum / dDirectionCount;
+			// stays zero.
+			dMaxDirection = dDirectionCount > 0 ? dSum / dDirectionCount : 0.0;
 			foreach( DictionaryEntry de in DirectionList2 )
 			{
 				int key = (int)de.Key;
