@@ -1263,13 +1263,14 @@ namespace Quantification
                         else
                         {
                             uint cur_t = 0;
+                            double baseTime = this.m_LastTime;
                             for (uint i = 0; i < ChangingDim.NumberOfElements; i++)
                             {
                                 if (i < startremove || i > stopremove)
                                 {
                                     // Without stamps, times continue from m_LastTime, so
                                     // consecutive images go up rather than starting again at 0.
-                                    m_Axis[XPos + cur_t] = Math.Abs((this.m_LastTime + ChangingDim.GetPhysicalValueOfElement((ulong)i) - ChangingDim.Origin));
+                                    m_Axis[XPos + cur_t] = Math.Abs((baseTime + ChangingDim.GetPhysicalValueOfElement((ulong)i) - ChangingDim.Origin));
                                     this.m_LastTime = m_Axis[XPos + cur_t];
                                     cur_t++;
                                 }
@@ -2034,8 +2035,8 @@ namespace Quantification
                 }
                 else
                 {
-                    A = new PointF(WorldArea.Top, WorldArea.Left);
-                    B = new PointF(WorldArea.Bottom, WorldArea.Right);
+                    A = new PointF(WorldArea.Left, WorldArea.Top);
+                    B = new PointF(WorldArea.Right, WorldArea.Bottom);
                 }
 
 
