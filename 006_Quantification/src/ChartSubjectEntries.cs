@@ -67,20 +67,20 @@ namespace Quantification
 
 		void InitializeEntries()
 		{
-			// This one ArrayList object is the starting value of all five list entries: ROI,
+			// Each of the five list entries starts with its own empty ArrayList: ROI,
 			// channel, other-graph, calculator and range selection.
 			ArrayList AL = new ArrayList();
 			ROISelection				= m_Subject.CreateEntry( "ROISelection",		AL );
-			ChannelSelection			= m_Subject.CreateEntry( "ChannelSelection",	AL );
-			OtherGraphSelection	= m_Subject.CreateEntry( "OtherGraphSelection",	AL );
-			CalculatorSelection	= m_Subject.CreateEntry( "CalculatorSelection",	AL );
+			ChannelSelection			= m_Subject.CreateEntry( "ChannelSelection",	new ArrayList() );
+			OtherGraphSelection	= m_Subject.CreateEntry( "OtherGraphSelection",	new ArrayList() );
+			CalculatorSelection	= m_Subject.CreateEntry( "CalculatorSelection",	new ArrayList() );
 			CalculationSortType	= m_Subject.CreateEntry( "CalculationSortType", ECalculationSort.eFree );
 			CalculatorImageRatioParameterSet	= m_Subject.CreateEntry(	"CalculatorImageRatioParameterSet",	new ParamsImageRatioCalculator() );
 			ChartScaling						= m_Subject.CreateEntry(	"ChartScaling",					new ChartScalingParams() );
 			ChartCommonRangeData			= m_Subject.CreateEntry(	"ChartCommonRangeData",		new TwoValues() );
 			// Starts at three range selections.
 			ChartMaxRangeSelections			= m_Subject.CreateEntry(	"ChartMaxRangeSelections",	(uint) 3);
-			ChartRangeSelection				= m_Subject.CreateEntry(	"ChartRangeSelection",		AL );
+			ChartRangeSelection				= m_Subject.CreateEntry(	"ChartRangeSelection",		new ArrayList() );
 			Sorting						= m_Subject.CreateEntry( "Sorting",						EQuantifyDisplaySort.eChannnels );
 			Sorting_SplitOtherCharts	= m_Subject.CreateEntry( "Sorting_SplitOtherCharts",	false );
 			Show_SplitOtherCharts	= m_Subject.CreateEntry( "Show_SplitOtherCharts",	false );
