@@ -224,13 +224,13 @@ namespace Quantification
 				switch (currentTool) 
 				{
 					case EQuantifyIntensityToolType.eHistogram:
-						cse = QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries;
+						cse = QuanificationLogic.Instance.QuantifyEntries.HistogramEntries;
 						break;
 					case EQuantifyIntensityToolType.eLineProfile:
-						cse = QuanificationLogic.Instance.QuantifyEntries.StackProfileEntries;
+						cse = QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries;
 						break;
 					case EQuantifyIntensityToolType.eStackProfile:
-						cse = QuanificationLogic.Instance.QuantifyEntries.HistogramEntries;
+						cse = QuanificationLogic.Instance.QuantifyEntries.StackProfileEntries;
 						break;
 					default:
 						System.Diagnostics.Debug.Assert(false, "Something go wrong!");
@@ -406,7 +406,11 @@ namespace Quantification
 					switch ( tool )
 					{
 						case EQuantifyIntensityToolType.eHistogram:
-						if (index == 0) 
+						if (row >= columns[index].Count)
+						{
+							writer.Write(index == 0 ? m_fieldSeperator + m_fieldSeperator : m_fieldSeperator);
+						}
+						else if (index == 0) 
 						{
 							// Histogram rows take the axis from the first graph only; the other
 							// graphs add just their value.
