@@ -113,7 +113,7 @@ namespace Quantification
 				return;
 
 			// all axes equal: output the whole axis index range
-			if (bAllEqualAxis)
+			if (bAllEqualAxis && axis != null)
 			{
 				// With a shared axis, one row is written per axis index in the covered range. For
 				// example, indices 5 to 14 give 10 rows even if some graph has fewer entries.
@@ -235,7 +235,7 @@ namespace Quantification
 							// pass stops once the distance to the wanted index grows or the end is
 							// reached. Only an exact AxisIndex match yields a value; otherwise the
 							// cell stays empty.
-							for ( int selectorStage = 0; selectorStage < 2; selectorStage++ ) 
+							for ( int selectorStage = 0; graph.Count > 0 && selectorStage < 2; selectorStage++ ) 
 							{
 								long distanceToFind = 0;
 								long distanceToTest = 0;
@@ -284,11 +284,16 @@ namespace Quantification
 						else 
 						{
 							// Without a shared axis, each graph writes its own axis and value
-							// pair, and graphs that have ended write nothing for the row.
+							// pair, and graphs that have ended write two empty cells.
 							if (currentIndex < (int)graph.Count) 
 							{
 								PhysicalGraphValue val = graph.GetPhysValAt((uint)currentIndex);
-								writer.Write(val.AxisValue.ToString(m_culture.NumberFormat) + m_fieldSeperator + val.Value.ToString(m_culture.NumberFormat));
+								double graphAxisScale = ((graph.Axis.Unit == "m") && graph.Axis[graph.Axis.Count-1] < 1e-6) ? 1E9 : 1.0;
+								writer.Write((val.AxisValue * graphAxisScale).ToString(m_culture.NumberFormat) + m_fieldSeperator + (val.Value / resultScale).ToString(m_culture.NumberFormat));
+							}
+							else
+							{
+								writer.Write(m_fieldSeperator);
 							}
 						}
 
