@@ -127,9 +127,9 @@ namespace Quantification.GraphicsObjects
 			System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(Handle);
 			m_rectText = new Rectangle(0, 0, 0, 0);
 
-			// This constructor leaves TextFormat unset. DrawCellText uses TextFormat, so it must
-			// be assigned before the cell is painted.
+			// DrawCellText uses TextFormat, so it is assigned here before the cell is painted.
 			System.Drawing.StringFormat f = new System.Drawing.StringFormat();
+			this.TextFormat = f;
 
 
 
@@ -449,7 +449,7 @@ namespace Quantification.GraphicsObjects
 			if (IconImage != null)
 			{
 				m_rectText = DrawCellGraphic(g, m_rectText, IconImage,
-					System.Windows.Forms.HorizontalAlignment.Left);
+					ImageAlignment);
 			}
 			if (Text != "")
 			{
@@ -483,7 +483,7 @@ namespace Quantification.GraphicsObjects
 			if (IconImage != null)
 			{
 				m_rectText = DrawCellGraphic(g, m_rectText, IconImage,
-					System.Windows.Forms.HorizontalAlignment.Left);
+					ImageAlignment);
 			}
 			if (Text != "")
 			{
