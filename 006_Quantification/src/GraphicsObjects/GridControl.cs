@@ -102,8 +102,8 @@ namespace Quantification.GraphicsObjects
 			m_SelectedItemList = new ArrayList();
 			m_iCurrentImage = 0;
 
-			m_nRowCount = nRows;
-			m_nColumnCount = nColumns;
+			m_nRowCount = 0;
+			m_nColumnCount = 0;
 
 			TextFormat = new StringFormat();
 			TextFormat.Alignment = StringAlignment.Center;
@@ -113,8 +113,8 @@ namespace Quantification.GraphicsObjects
 			SetDimensions();
 			InstallControls();
 			// This overload returns without building anything when the requested size equals the
-			// current counts. m_nRowCount and m_nColumnCount are assigned just above, before this
-			// call, so with these arguments the check matches and no cells are created here.
+			// current counts. m_nRowCount and m_nColumnCount start at zero above, so the cells are
+			// built here unless both arguments are zero.
 			CreateCells( nRows, nColumns, "" );
 		}
 
@@ -223,10 +223,16 @@ namespace Quantification.GraphicsObjects
 		/// </summary>
 		public void Dispose()
 		{
-			if( SystemImageList != null )
+			base.Dispose();
+		}
+
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing && SystemImageList != null )
 			{
 				SystemImageList.Dispose();
 			}
+			base.Dispose( disposing );
 		}
 		
 		/// <summary>
@@ -428,7 +434,7 @@ namespace Quantification.GraphicsObjects
 				// Without a horizontal bar the content can no longer be scrolled sideways, so the
 				// cell panel goes back to x = 0.
 				m_ClientAreaPanel.Location = new Point( 0, m_ClientAreaPanel.Location.Y );
-				YHeader.Location = new Point( 0, 0 );
+				XHeader.Location = new Point( 0, XHeader.Location.Y );
 			}
 		}
 
@@ -447,7 +453,7 @@ namespace Quantification.GraphicsObjects
 				// Without a vertical bar the content can no longer be scrolled vertically, so the
 				// cell panel goes back to y = 0.
 				m_ClientAreaPanel.Location = new Point( m_ClientAreaPanel.Location.X, 0 );
-				XHeader.Location = new Point( 0, 0 );
+				YHeader.Location = new Point( YHeader.Location.X, 0 );
 			}
 		}
 
@@ -762,6 +768,10 @@ namespace Quantification.GraphicsObjects
 					for( int i = 0; i < cnt; i++ )
 					{
 						AddRow("");
+					}
+					for( int i = m_nColumnCount; i < nColumns; i++ )
+					{
+						AddColumn("");
 					}
 					return;
 				}
@@ -1230,7 +1240,7 @@ namespace Quantification.GraphicsObjects
 					// The vertical scroll is reset to the top because the old offset could point
 					// past the new, smaller content.
 					m_ClientAreaPanel.Location = new Point( m_ClientAreaPanel.Location.X, 0 );
-					YHeader.Location = new Point( XHeader.Location.X, 0 );
+					YHeader.Location = new Point( YHeader.Location.X, 0 );
 					Refresh();
 				}
 			}
@@ -1650,8 +1660,11 @@ namespace Quantification.GraphicsObjects
 				ClearSelectedItemList();
 				if( iRow >= 0 && iRow < YHeader.ElementList.Count )
 				{
-					CellElement eLast = (CellElement)YHeader.ElementList[ m_nSelectedRow ];
-					eLast.Selected = false;
+					if( m_nSelectedRow >= 0 && m_nSelectedRow < YHeader.ElementList.Count )
+					{
+						CellElement eLast = (CellElement)YHeader.ElementList[ m_nSelectedRow ];
+						eLast.Selected = false;
+					}
 					CellElement e = (CellElement)YHeader.ElementList[ iRow ];
 					e.Selected = true;
 				}
@@ -1882,10 +1895,13 @@ namespace Quantification.GraphicsObjects
 
 			if( he.eHeaderType == EnumHeaderType.xHeader )
 			{		
-				// The previously selected row header is deselected by its stored index, which must
-				// still lie within the row header list.
-				CellElement CurrentElement = (CellElement)YHeader.ElementList[ SelectedRowIndex ];
-				CurrentElement.Selected	= false;
+				// The previously selected row header is deselected by its stored index when that
+				// index still lies within the row header list.
+				if( SelectedRowIndex >= 0 && SelectedRowIndex < YHeader.ElementList.Count )
+				{
+					CellElement CurrentElement = (CellElement)YHeader.ElementList[ SelectedRowIndex ];
+					CurrentElement.Selected	= false;
+				}
 				ClearSelectedItemList();
 				SetColumnSelectedState( he.ItemIndex, true );
 				ColumnIndexChanged();
