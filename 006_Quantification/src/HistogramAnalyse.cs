@@ -29,8 +29,8 @@ namespace Quantification
 				// Bin values are truncated to whole counts.
 				uint Value = (uint)PhysVal.Value;
 
-				// Unsigned products; large counts times index may overflow silently.
-				uint WeightedValue = Value*i;
+				// Products are formed in double so large counts times index do not wrap.
+				double WeightedValue = (double)Value*i;
 				NumPix += Value;
 
 				UnscaledMeanAmplitude += WeightedValue;
