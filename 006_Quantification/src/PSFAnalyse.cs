@@ -22,7 +22,9 @@ namespace Quantification
 			// clear the result
 			Result.Clear();
 			// calc Thresholds
-			double Thresh = Theshold;
+			double ThreshMin, ThreshMax;
+			GetMinMax(TheGraph, out ThreshMin, out ThreshMax);
+			double Thresh = ThreshMin + (ThreshMax - ThreshMin) * Theshold / 100.0;
 			// find peaks
 			PSFPeakMap Map = FindPeaks(TheGraph, Thresh, Width);
 			// find only three maximal peaks
