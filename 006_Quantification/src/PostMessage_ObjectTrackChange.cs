@@ -82,7 +82,7 @@ namespace Quantification
 
 		private void ThreadProc()
 		{
-			PostMessageEvent PingEvent = PostMessage_ObjectTrackChange.GetHandler();
+			PostMessageEvent PingEvent = MessageDecoupler.GetHandler(typeof(PostMessage_ObjectTrackChange));
 					
 			while (!m_bShutdown) 
 			{
