@@ -67,9 +67,10 @@ namespace Quantification
 			CreateObserver();
 			GlobalChartDimensions gcd = (GlobalChartDimensions)m_GlobalScrollData.Get();
 			SetRanges(gcd.GlobalXMin,gcd.GlobalXMax,gcd.ViewXMin,gcd.ViewXMax);
-			// Publishes the start position once, so the shared view is set from the stored view
-			// width right away.
-			CheckScroll(0);
+			// Publishes the stored start position once, kept within the absolute range that the
+			// scrollbar spans, so the shared view is set from the stored view width right away.
+			SetPos(Math.Min(Math.Max(gcd.ViewXMin, m_AbsMin), m_AbsMax));
+			CheckScroll(m_HScroll.Value);
 		}
 		/// <summary>
 		/// indicate a scroll value has been changed
