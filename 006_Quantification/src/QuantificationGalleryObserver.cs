@@ -172,7 +172,7 @@ namespace Quantification
 				int zCount = (int)frames.GetFrameCount();
 
 				GlobalChartDimensions gcdims = (GlobalChartDimensions)m_GlobalChartDimensionEntry.Get();
-				int xPos = 0;
+				int xPos = -10;
 				for (int i = 0; i < zCount; ++i)
 				{
  					// Frames are paired with axis entries by position; when the axis runs out, no
@@ -257,7 +257,7 @@ namespace Quantification
 				this.BackColor = LMSColor.GrayWhite;
 				m_DoubleBuffer.GetBufferGraphicsDevice(this.BackColor, bufferSize);
 
-				int xPos = 0;
+				int xPos = -10;
 
 				// Axis entries run on across all images of the collection, so frame i of a later
 				// image uses the next unused axis entry.
