@@ -36,6 +36,7 @@ namespace Quantification
         private ITSubjectEntry<double> m_ProgressEntry;
 
         private List<BinaryObject> m_binObjects;
+        private int mStartFrame;
 
         /// <summary>
         /// The result objects share one selector table (Channels = "Channel 1", ROIs = "Frame"), so
@@ -136,6 +137,7 @@ namespace Quantification
             PointF lastPos = GetNearestNeighbor(blobPos1, new PointF(mSelectPoint.X, mSelectPoint.Y));
 
             m_ProgressEntry.Set(0.0);
+            mStartFrame = viewerDimPos[0];
             try
             {
                 // Tracking advances forward from the displayed time index to the last frame.
@@ -202,20 +204,21 @@ namespace Quantification
             {
                 double vector = Math.Sqrt(drawingPointF.X * drawingPointF.X + drawingPointF.Y * drawingPointF.Y);
                 GraphValue gv;
+                uint frame = (uint)mStartFrame + resultType;
                 if (listLengthDismatch)
                 {
-                    aaxis.Add((double)resultType);
+                    aaxis.Add((double)frame);
                     gv.AxisIndex = resultType;
                     gv.Value = vector;
                     resultGraph.Unit = "pixel/frame";
                 }
                 else
                 {
-                    gv.AxisIndex = resultType;
+                    gv.AxisIndex = frame;
                     // Speed is pixel distance times metres per pixel divided by the time step. For
                     // example, 3 px with 1e-4 m over 100 px and a 0.5 s step gives 3*1e-6/0.5 =
                     // 6e-6 m/s.
-                    gv.Value = vector * xDim.Length / xDim.NumberOfElements / (aaxis[resultType + 1] - aaxis[resultType]);
+                    gv.Value = vector * xDim.Length / xDim.NumberOfElements / (aaxis[frame + 1] - aaxis[frame]);
                     resultGraph.Unit = "m/s";
                 }
                 resultGraph.Add(gv);
@@ -394,8 +397,8 @@ namespace Quantification
         }
 
         /// <summary>
-        /// Returns false when both are already in one set. Otherwise x is attached under y's root,
-        /// and x's own old root is left unattached.
+        /// Returns false when both are already in one set. Otherwise x's root is attached under
+        /// y's root.
         /// </summary>
         private bool Union(BinaryObject x, BinaryObject y)
         {
@@ -403,7 +406,7 @@ namespace Quantification
             ushort yRoot = FindRoot(y);
             if (xRoot == yRoot)
                 return false;
-            x.parent = yRoot;
+            m_binObjects[xRoot - 1].parent = yRoot;
 
             return true;
         }
