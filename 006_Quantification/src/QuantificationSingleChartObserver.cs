@@ -552,8 +552,8 @@ namespace Quantification
 
 						PointF[] bargraph = null;
 						
-                        // Pauses is filled only in the bar branch for non-container graphs, so
-                        // line graphs always get an empty pause array.
+                        // Pauses is filled only for non-container graphs, in both the bar and
+                        // line branches.
                         ArrayList Pauses = new ArrayList();
 
 						DataContainerGraph dcgraph = tempGraph as DataContainerGraph;
@@ -581,6 +581,14 @@ namespace Quantification
 								}
                                 if(bNormalize)
                                     m_dNorm = dMax;
+							}
+							else if (m_eGraphType == EGraphAppearance.eLine)
+							{
+								for(uint j = 0; j < (uint)theGraph.Count; j++)
+								{
+									if (theGraph.GetPhysValAt(j).PauseAfter)
+										Pauses.Add(j);
+								}
 							}
 						}
 						else
