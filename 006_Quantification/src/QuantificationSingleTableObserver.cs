@@ -100,7 +100,7 @@ namespace Quantification
 			{
 				m_Observer.UnRegister(o.SubjectEntry);
 			}
-			m_DataTables.Clear();
+			m_DataTables = new ArrayList();
 			foreach(ResultObject o in DataTables)
 			{
 				this.m_DataTables.Add(o);
