@@ -414,8 +414,8 @@ namespace Quantification
         #region Soring
         /// <summary>
         /// Reorders the list by the text after the first '\' or '/' in each name. Names without a
-        /// separator do not enter the sorted list, and entries whose keys match overwrite each
-        /// other, so once any name splits, those entries are dropped from the list.
+        /// separator are sorted by the whole name, and entries whose keys match keep their
+        /// relative order; the list is only reordered once any name splits.
         /// </summary>
         private void SortTableList(ArrayList list)
         {
@@ -430,18 +430,20 @@ namespace Quantification
                 foreach(ROIChannelInfo ControlInfo in list)
                 {
                     string[] StringArray = ControlInfo.name.Split(SplitChars);
+                    string strSortKey = StringArray.Length > 1 ? StringArray[1] : StringArray[0];
+                    try
+                    {
+                        if (!sortedList.Contains(strSortKey))
+                            sortedList[strSortKey] = new ArrayList();
+                        ((ArrayList)sortedList[strSortKey]).Add(ControlInfo);
+                    }
+                    catch (Exception exc)
+                    {
+                        DebugTracer tr = new DebugTracer();
+                        tr.Write(exc); tr.Trace();
+                    }
                     if(StringArray.Length > 1)
                     {
-                        string strSortKey = StringArray[1];
-                        try
-                        {
-                            sortedList[strSortKey] = ControlInfo;
-                        }
-                        catch (Exception exc)
-                        {
-                            DebugTracer tr = new DebugTracer();
-                            tr.Write(exc); tr.Trace();
-                        }
                         bSplit = true;
                     }
                 }
@@ -450,9 +452,9 @@ namespace Quantification
                 if(bSplit)
                 {
                     list.Clear();
-                    foreach(ROIChannelInfo ControlInfo in sortedList.Values)
+                    foreach(ArrayList Bucket in sortedList.Values)
                     {
-                        list.Add(ControlInfo);
+                        list.AddRange(Bucket);
                     }
                 }
             }
