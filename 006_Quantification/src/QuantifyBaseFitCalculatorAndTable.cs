@@ -824,9 +824,9 @@ namespace Quantification
 			{
 				PointF ptFirst = graph.GetPhysPointFValAt(0);
 				PointF ptLast = graph.GetPhysPointFValAt(graph.Count-1);				
-				// If either end lies outside the data, x1 falls back to the first X; x2 falls back
-				// to the last X only when x2 itself is out of range.
-				if (x1 < ptFirst.X || x2 > ptLast.X)
+				// Each end that lies outside the data falls back on its own: x1 to the first X,
+				// x2 to the last X.
+				if (x1 < ptFirst.X || x1 > ptLast.X)
 				{
 					x1 = ptFirst.X;
 				}
@@ -931,9 +931,9 @@ namespace Quantification
 			{				
 				if (ParamVector.Length == 3)
 				{					
-					// For the single exponential the displayed final value is P0+P2, the model's
-					// value at x = 0 of the range, not its limit P2.
-					final = ParamVector[0] + ParamVector[2];
+					// For the single exponential the displayed final value is P2, the model's
+					// limit for large x.
+					final = ParamVector[2];
 					table.Amplitude1.SetDouble(Math.Round(ParamVector[0] *  normFactor, 4), "");
                     table.Tau1.SetDouble(Math.Round(ParamVector[1], 4), "s");
                     table.InfinityValue.SetDouble(Math.Round(final * normFactor, 4), "");
