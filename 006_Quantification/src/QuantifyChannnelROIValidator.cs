@@ -515,8 +515,8 @@ namespace Quantification
 					}
 				}
 
-				// Other graphs only widen the minimum. Their maximum is never used, so the end is
-				// set only by the selected ROI/channel graphs and the events.
+				// Other graphs widen both the minimum and the maximum, so the end is set by all
+				// graphs and the events.
 				foreach(ResultObject resultObj in m_MinMaxOtherDataGraphs)
 				{
 					IGraph	aGraph = resultObj.Object as IGraph;
@@ -546,6 +546,7 @@ namespace Quantification
 						else
 						{
 							Min = Math.Min(Min, aGraphMin);
+							Max = Math.Max(Max, aGraphMax);
 						}
 					}
 				}
@@ -767,8 +768,10 @@ namespace Quantification
 
 		public void Dispose()
 		{
-			// Only the main validator is disposed here. m_MinMaxValidator stays alive.
+			// Both the main validator and the min/max validator are disposed here.
 			m_Validator.Dispose();
+			m_MinMaxValidator.UpdateEvent -= new ObserverUpdateHandler(MinMaxUpdate);
+			m_MinMaxValidator.Dispose();
 		}
 
 		#region member definition area
