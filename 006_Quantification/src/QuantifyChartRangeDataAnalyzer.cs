@@ -128,10 +128,12 @@ namespace Quantification
 
 		#region cleanup
 		/// <summary>
-		/// Only the observer is disposed here; the marker observers in the list are not disposed.
+		/// The observer and the marker observers in the list are disposed here.
 		/// </summary>
 		public void Dispose()
 		{
+			this.DestroyObservers();
+
 			if ( null != m_Observer )
 			{
 				m_Observer.Dispose();
