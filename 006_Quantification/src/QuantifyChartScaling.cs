@@ -112,6 +112,8 @@ namespace Quantification
             // control's bounds. Setting Value raises ValueChanged, which runs UpdateViewX and
             // writes the entry back.
             XMinNumeric.Minimum = (decimal)(tempDims.GlobalXMin / Math.Pow(10, m_XFactor));
+            XMinNumeric.Maximum = (decimal)(tempDims.GlobalXMax / Math.Pow(10, m_XFactor));
+            XMaxNumeric.Minimum = (decimal)(tempDims.GlobalXMin / Math.Pow(10, m_XFactor));
             XMaxNumeric.Maximum = (decimal)(tempDims.GlobalXMax / Math.Pow(10, m_XFactor));
             XMinNumeric.Value = (decimal)(tempDims.ViewXMin / Math.Pow(10, m_XFactor));
             XMaxNumeric.Value = (decimal)(tempDims.ViewXMax / Math.Pow(10, m_XFactor));
