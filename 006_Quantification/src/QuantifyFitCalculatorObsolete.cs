@@ -67,6 +67,10 @@ namespace Quantification
             {
                 bChanged = true;
             }
+            if (m_Observer.HasEntryChanged(m_TriggerFitEntry))
+            {
+                bChanged = true;
+            }
             if (m_Observer.HasEntryChanged(m_ResultObject.SubjectEntry))
             {
                 bChanged = true;
@@ -263,6 +267,12 @@ namespace Quantification
                 }
 
 
+                // The normalize factor is set before the table is built and before
+                // SubjectManager.Update so that the table and observers see the factor of this fit.
+                if (m_NormalizeFactorEntry != null) {
+                    m_NormalizeFactorEntry.Set(amplitudeNormFactor);
+                }
+
                 //set the new tabular result contents
                 m_TableResult.Object = CreateNewTable(FitParamArray);
 
@@ -270,11 +280,6 @@ namespace Quantification
                 //update the fitting param vector, i.e update the gui
                 SetParamVectorValues(FitParamArray);
                 
-                // The normalize factor is set before SubjectManager.Update so that observers and
-                // the next table see the factor of this fit.
-                if (m_NormalizeFactorEntry != null) {
-                    m_NormalizeFactorEntry.Set(amplitudeNormFactor);
-                }
                 // Any exception in the fit is swallowed, so on failure the previous graph, table
                 // and parameters stay as they were.
                 SubjectManager.Update();
