@@ -111,6 +111,10 @@ namespace Quantification
                     // A clone is stored, so later edits by the caller do not reach this computer
                     // without a new assignment; each ROI calculator gets this shared copy.
                     m_ParameterSet = (ParamsImageRatioCalculator)v.Clone();
+                    if (m_Observer != null)
+                    {
+                        Update();
+                    }
                 }
             }
         }
