@@ -178,7 +178,7 @@ namespace Quantification
 			{
 				totalStat.Histogram[i] += tempStat.Histogram[i];
 			}
-			totalStat.MeanValue = totalStat.PixelSum/totalStat.PixelCount;
+			totalStat.MeanValue = ToGrayValue(totalStat.PixelSum/totalStat.PixelCount);
 			return totalStat;
 		}
 
@@ -196,15 +196,24 @@ namespace Quantification
 
 			for(int i = 0; i < tempStat.Histogram.Length; i++)
 			{
-				if(totalStat.Min == 0.0)
-					if(tempStat.Histogram[i] != 0)
-						totalStat.Min = i;
 				totalStat.Histogram[i] -= tempStat.Histogram[i];
-				if(tempStat.Histogram[i] != 0)
+				if(totalStat.Min == 0.0)
+					if(totalStat.Histogram[i] != 0)
+						totalStat.Min = i;
+				if(totalStat.Histogram[i] != 0)
 					totalStat.Max = i;
 			}
-			totalStat.MeanValue = totalStat.PixelSum/totalStat.PixelCount;
+			totalStat.MeanValue = ToGrayValue(totalStat.PixelSum/totalStat.PixelCount);
 			return totalStat;
+		}
+
+		private double ToGrayValue(double rawMean)
+		{
+			DMChannelDescription chanDescr = m_Image.GetImageDescription().GetChannelDescription((int)m_ChannelNumber);
+			int bitMask		= 1 << (int) chanDescr.Resolution;
+			double offset	= chanDescr.Min;
+			double factor	= (chanDescr.Max - chanDescr.Min) / (bitMask - 1);
+			return offset + factor * rawMean;
 		}
 
 		/// <summary>
