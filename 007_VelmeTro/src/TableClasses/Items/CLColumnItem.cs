@@ -12,7 +12,7 @@ namespace TableClasses.Items
 	/// <summary>
 	/// Summary description for CLColumnItem.
 	/// </summary>
-	[DesignTimeVisible(true), TypeConverter("TableControl.Items.CLColumnItemConverter")]
+	[DesignTimeVisible(true), TypeConverter("TableClasses.Items.CLColumnItemConverter")]
 	public class CLColumnItem: ItemInterface, IDisposable
 	{
 		#region Member Variables
