@@ -17,10 +17,11 @@ namespace TableClasses.Items
 		private TableClasses.Events.ChangedEventHandler fo;
 
 		/// <summary>
-		/// The Parent argument is not stored; Parent stays null until the property is set.
+		/// The Parent argument is stored as the collection's parent.
 		/// </summary>
 		public CLRowCollection ( object Parent ) 
 		{
+			m_Parent = Parent;
 		}
 
 		public CLRowCollection()
@@ -119,10 +120,9 @@ namespace TableClasses.Items
 			RowItem.ChangedEvent +=new ChangedEventHandler(RowItem_ChangedEvent);	
 			RowItem.Parent = Parent;
 
-			// A non-negative index at or beyond Count inserts nothing, yet the handler is
-			// attached, the parent set, the event fired and the index returned.
-			if (index < 0)	index = List.Add(RowItem);
-			else if (index >= 0 && index < List.Count) 
+			// A negative index, or one at or past the end, appends and returns the real position.
+			if (index < 0 || index >= List.Count)	index = List.Add(RowItem);
+			else
 			{
 				List.Insert(index, RowItem);					
 			}
