@@ -103,10 +103,11 @@ namespace TableClasses.Items
 		{
 			get{ return m_Control; }
 			// Each newly assigned control is hidden at once, which makes embedded controls start
-			// invisible until shown elsewhere. Assigning null throws.
+			// invisible until shown elsewhere. Assigning null clears the control.
 			set{ if(m_Control != value){
 											m_Control = value; 
-											m_Control.Visible = false; 
+											if(m_Control != null)
+												m_Control.Visible = false; 
 										   }
 			   }
 		}
