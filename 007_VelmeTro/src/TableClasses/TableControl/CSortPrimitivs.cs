@@ -86,10 +86,21 @@ namespace TableClasses.TableControl
 			CSortCellItem ccX = (CSortCellItem)x;
 			CSortCellItem ccY = (CSortCellItem)y;
 		
-			fTemp1 = (float)Convert.ToDouble(ccX.sValue, _nfi);
-			fTemp2 = (float)Convert.ToDouble(ccY.sValue, _nfi);
+			fTemp1 = ParseValue(ccX.sValue);
+			fTemp2 = ParseValue(ccY.sValue);
 
 			return ((IComparable)fTemp1).CompareTo(fTemp2);
+		}
+
+		// Values that cannot be read as numbers are ordered before all numbers.
+		private float ParseValue(string sValue)
+		{
+			if (sValue == null)
+				return 0f;
+			double dValue;
+			if (double.TryParse(sValue, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, _nfi, out dValue))
+				return (float)dValue;
+			return float.NaN;
 		}
 	}
 
