@@ -107,7 +107,7 @@ namespace VelmeTro.ApplicationWizard
 			// entries 360 wide and (500-40)/4 = 115 high.
 			int entryHeight = (itemSize.Height - 40) / 4; // This will make four rows!
 
-            if (items.Length <= 4)
+            if (items.Length > 0 && items.Length <= 4)
             {
                 entryHeight = (itemSize.Height - 40) / items.Length; // make what had been 4 rows into number of rows we actually need
             }
