@@ -240,6 +240,14 @@ namespace VelmeTro.ApplicationWizard
 
 			// Only one page is ever hosted in the step panel; the previous page is removed before
 			// the new one is added.
+			foreach(Control shown in m_stepPanel.Controls)
+			{
+				BasePage prevPg = shown as BasePage;
+				if(prevPg != null)
+				{
+					StepChanging -= new CancelEventHandler(prevPg.ConfirmStepChange);
+				}
+			}
 			m_stepPanel.Controls.Clear();
 			m_stepPanel.Controls.Add(pg);
 
