@@ -70,6 +70,8 @@ namespace VelmeTro.ApplicationWizard
         public void RemoveAt(int index)
         {
 		    List.RemoveAt(index);
+			m_Owner.CalculateItemRegions();
+			m_Owner.DoInvalidate();
         }
 		/// <summary>
 		/// Remove
