@@ -96,6 +96,11 @@ namespace VelmeTro.Collections
         {
             foreach (ConfigItem item in outList)
             {
+                if (item != null)
+                {
+                    item.Parent = m_Parent;
+                    item.ChangedEvent += new ConfigItemChangedEventHandler(SubItem_Changed);
+                }
                 List.Add(item);
             }
             // One collection-changed notification for the whole list, and no AddedItem per
