@@ -144,6 +144,8 @@ namespace VelmeTro.Drawing
     using (Brush bDark = new SolidBrush(col.GetColor(cDark)))
     {
      // draw light and dark shadow
+     if (m_LightGP == null || m_DarkGP == null)
+      CreateShadowPaths();
      g.FillPath(bLight, m_LightGP);
      g.FillPath(bDark, m_DarkGP);
     }
@@ -200,7 +202,7 @@ namespace VelmeTro.Drawing
   /// <remarks>documented</remarks>
   private void CreateShadowPaths ()
   { 
-   // While disabled no paths are built, so a later change of Enabled alone does not create them.
+   // While disabled no paths are built; Render builds them once the shadow is switched on.
    if (!UseShadow)
    {
     return;
@@ -217,7 +219,7 @@ namespace VelmeTro.Drawing
     case ShadowStyle.TopLeft:
      // Offsets are in path units; with the defaults the light copy moves 2 and the dark copy 1.
      matrixL.Translate (-m_nTransLight, -m_nTransLight);
-     matrixD.Translate (-m_nTransDark, +m_nTransDark);
+     matrixD.Translate (-m_nTransDark, -m_nTransDark);
      break;
     case ShadowStyle.TopRight:
      matrixL.Translate (+m_nTransLight, -m_nTransLight);
