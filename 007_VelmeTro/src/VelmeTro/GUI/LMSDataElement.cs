@@ -661,6 +661,7 @@ namespace VelmeTro.GUI
 					if (m_ToolTip != null)
 					{
 						m_ToolTip.Dispose();
+						m_ToolTip = null;
 					}
 				}
 			}
