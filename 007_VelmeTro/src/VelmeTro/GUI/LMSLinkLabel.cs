@@ -101,6 +101,7 @@ namespace VelmeTro.GUI
 
 			#region ///// Dispose all GDI ressources /////
 			brush.Dispose();
+			font.Dispose();
 			foreBrush.Dispose();
 			bkBrush.Dispose();
 			#endregion
