@@ -48,10 +48,10 @@ namespace VelmeTro.GUI
 
         public LMSPlayerButtons(EnumAppearance appearance)
         {
-            // Buttons are created before the appearance field is set, so SetControlSize inside
-            // Initialize sizes by the field's default value, not by the argument.
-            Initialize(appearance);
+            // The appearance field is set before the buttons are created, so SetControlSize inside
+            // Initialize sizes by the argument.
             this.m_eAppearance = appearance;
+            Initialize(appearance);
             InitTimer();
         }
 
@@ -91,12 +91,12 @@ namespace VelmeTro.GUI
 
         public void StartPlaying()
         {
-            // Only the state and the Play event change; the timer and the pause image are set only
-            // when the button itself is clicked.
+            // The state, the pause image, the Play event and the timer change as on a click.
             this.BtnPlay.CheckState = true;
+            this.BtnPlay.Image = (Bitmap)(VelmeTro.General.ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_PAUSE"));
             if (this.Play != null) 
                 Play(this, null);
-            
+            this.StartTimer();
         }
         #endregion
         #region Properties
@@ -232,7 +232,7 @@ namespace VelmeTro.GUI
                 // up; the next interval counts from when it returns.
                 this.m_PlayTimer.Stop();
                 Forward(this, null);
-                this.m_PlayTimer.Start();
+                if (this.BtnPlay.CheckState) this.m_PlayTimer.Start();
             }
         }
 
