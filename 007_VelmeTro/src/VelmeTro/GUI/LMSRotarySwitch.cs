@@ -102,6 +102,11 @@ namespace VelmeTro.GUI
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                if (this.gOffScreen != null) this.gOffScreen.Dispose();
+                if (this.OffScreenImage != null) this.OffScreenImage.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -176,6 +181,31 @@ namespace VelmeTro.GUI
             // Remove events:
             tmpRotaryItem.MouseUp -= new MouseEventHandler(item_MouseUp);
             tmpRotaryItem.Resize -= new EventHandler(item_Resize);
+            this.Controls.Remove(tmpRotaryItem);
+
+            // The remaining items are placed on the slots for one item less.
+            int count = this.m_Items.Count - 1;
+            int i = 0;
+            foreach (SubControls.RotaryItem item in this.m_Items)
+            {
+                if (item == tmpRotaryItem)
+                {
+                    continue;
+                }
+                double winkel = (360 * i) / count;
+                winkel = winkel * Math.PI / 180;
+                int pX = this.rIconCircle.X + (int)(this.rIconCircle.Width / 2) + (int)(Math.Cos(winkel) * (this.rIconCircle.Width / 2));
+                int pY = this.rIconCircle.Y + (int)(this.rIconCircle.Height / 2) + (int)(Math.Sin(winkel) * (this.rIconCircle.Height / 2));
+                item.Location = new Point(pX - (item.Width / 2), pY - (item.Height / 2));
+                i++;
+            }
+
+            if (this._SelectedIndex > index || this._SelectedIndex >= count)
+            {
+                this._SelectedIndex = Math.Max(0, this._SelectedIndex - 1);
+            }
+
+            this.Invalidate();
         }
 
         // -- Overrides -----------------------------------------------
@@ -491,6 +521,8 @@ namespace VelmeTro.GUI
 
             // The buffer covers the whole control, not only the square, and is replaced on every
             // call.
+            if (this.gOffScreen != null) this.gOffScreen.Dispose();
+            if (this.OffScreenImage != null) this.OffScreenImage.Dispose();
             this.OffScreenImage = new Bitmap(this.Width, this.Height);
             this.gOffScreen = Graphics.FromImage(OffScreenImage);
         }
@@ -607,7 +639,19 @@ namespace VelmeTro.GUI
             }
             set
             {
+                if (this.m_Items != null)
+                {
+                    this.m_Items.Inserted -= new CollectionWithEvents.CollectionChange(m_Items_Inserted);
+                    this.m_Items.Removing -= new CollectionWithEvents.CollectionChange(m_Items_Removing);
+                }
+
                 this.m_Items = value;
+
+                if (this.m_Items != null)
+                {
+                    this.m_Items.Inserted += new CollectionWithEvents.CollectionChange(m_Items_Inserted);
+                    this.m_Items.Removing += new CollectionWithEvents.CollectionChange(m_Items_Removing);
+                }
 
                 this.Invalidate();
                 this.Update();
