@@ -720,8 +720,8 @@ namespace VelmeTro.GUI
 		/// 256 is the Win32 WM_KEYDOWN message. Up and Down step the selection one position in the
 		/// pre-order numbering, whether or not the popup is open. Escape and Return act only while
 		/// dropped down. Tab commits the popup's node and then passes the key on so focus still
-		/// moves. Other keydowns from the textbox go to the base handling. Everything else returns
-		/// true and is swallowed.
+		/// moves. Other keydowns from the textbox go to the base handling. Everything else also
+		/// goes to the base handling.
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
@@ -771,9 +771,9 @@ namespace VelmeTro.GUI
 			}
 
 
-			// Reached for non-keydown messages and for keys not aimed at the textbox; returning
-			// true marks them as handled.
-			return true;
+			// Reached for non-keydown messages and for keys not aimed at the textbox; these are
+			// left to the base handling.
+			return base.ProcessCmdKey(ref msg, keyData);
 			
 		}
 
