@@ -45,13 +45,10 @@ namespace VelmeTro.GUI
                 m_PixelPos2 = m_PixelPos1 + (double)(m_dValue2 - InnerMin) * step;
                 return 1.0;
             }
-            // Only the horizontal layout converts the position; in vertical layout val stays 0 and
-            // the clamp below turns it into InnerMin.
-            if (base.Orientation == Orientation.Horizontal)
-            {
-                if (step != 0)
-                    val = InnerMin + (position - m_PixelPos1) / step;
-            }
+            // Both layouts convert the position; in vertical layout the step is negative, matching
+            // the reversed pixel mapping.
+            if (step != 0)
+                val = InnerMin + (position - m_PixelPos1) / step;
             // Clamping keeps the middle handle between the outer handles, since InnerMin maps to
             // m_PixelPos1 and InnerMax to m_PixelPos3.
             val = Math.Max((double)InnerMin, val);
@@ -124,7 +121,7 @@ namespace VelmeTro.GUI
             }
             // In vertical layout larger values have smaller pixel positions, so this comparison
             // runs the opposite way there.
-            if (pos <= m_PixelPos3)
+            if (base.Orientation == Orientation.Horizontal ? pos <= m_PixelPos3 : pos >= m_PixelPos3)
             {
                 m_PixelPos1 = pos;
                 return true;
@@ -144,7 +141,7 @@ namespace VelmeTro.GUI
                 pos = m_RectRange.Bottom - (val_3 - OuterMin2) * m_Value3Step;
             }
             // Handle 3 may not fall before handle 1.
-            if (pos >= m_PixelPos1)
+            if (base.Orientation == Orientation.Horizontal ? pos >= m_PixelPos1 : pos <= m_PixelPos1)
             {
                 m_PixelPos3 = pos;
                 return true;
