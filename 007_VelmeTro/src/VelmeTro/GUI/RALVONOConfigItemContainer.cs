@@ -158,7 +158,7 @@ namespace VelmeTro.GUI
 
         /// <summary>
         /// Lays icons out in a grid whose cell is the largest item size. Unavailable items are
-        /// hidden and take no cell. For example, with Right 200 and a widest item of 50, items go
+        /// hidden and take no cell. For example, with Width 200 and a widest item of 50, items go
         /// at 16, 74 and 132, and the fourth wraps because 190 + 50 + 16 &gt; 200. A new row starts
         /// 16 below the lowest bottom of the previous row.
         /// </summary>
@@ -188,7 +188,7 @@ namespace VelmeTro.GUI
                     nOwnHeight = nBottomMax;
 
                     // The wrap check runs after placing, so every row holds at least one item.
-                    if(nLeft + sizeMaxItem.Width + m_StartPosLeft > this.Right)
+                    if(nLeft + sizeMaxItem.Width + m_StartPosLeft > this.Width)
                     {
                         nLeft = m_StartPosLeft;
                         nTop = nBottomMax + m_VertSpace;
