@@ -354,9 +354,9 @@ namespace VelmeTro.GUI
    {
     if (c.Visible == true)
     {
-     // Compares child Bottom, in client coordinates, against this container's Bottom in parent
+     // Compares child Bottom against this container's client height, both in client
      // coordinates.
-     if (c.Bottom > this.Bottom)
+     if (c.Bottom > this.ClientSize.Height)
       return false;
     }
    }
