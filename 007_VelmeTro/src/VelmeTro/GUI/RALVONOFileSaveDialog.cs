@@ -36,15 +36,16 @@ namespace VelmeTro.GUI
             m_TheFileDialog = new RALVONOFileSaveDialogForm(CallCreatePreviewImage);
         }
         /// <summary>
-        /// Leaves m_TheFileDialog null. Every property below forwards to it, so they work only once
-        /// ShowDialog or the other constructor has created the form.
+        /// Builds the form at once, so the properties below can be set before ShowDialog.
         /// </summary>
         public RALVONOFileSaveDialog()
         {
+            m_TheFileDialog = new RALVONOFileSaveDialogForm(CallCreatePreviewImage);
         }
         public System.Windows.Forms.DialogResult ShowDialog()
         {
-            m_TheFileDialog = new RALVONOFileSaveDialogForm(CallCreatePreviewImage);
+            if (m_TheFileDialog == null)
+                m_TheFileDialog = new RALVONOFileSaveDialogForm(CallCreatePreviewImage);
             m_TheFileDialog.BringToFront();
             m_TheFileDialog.ShowDialog();
             return m_TheFileDialog.DialogResult;
