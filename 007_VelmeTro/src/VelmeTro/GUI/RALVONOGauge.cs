@@ -61,7 +61,7 @@ namespace VelmeTro.GUI
 
 				// Height / _StripHeight uses integer division. With a height of 100, a value of 50
 				// and a range of 0 to 100, 20 × 50 / 100 gives 10 strips.
-				for (int i = 0; i < (double)(ClientRectangle.Height / _StripHeight * _Value) / (double)(_MaxValue - _MinValue); i++)
+				for (int i = 0; _MaxValue != _MinValue && i < (double)(ClientRectangle.Height / _StripHeight * (_Value - _MinValue)) / (double)(_MaxValue - _MinValue); i++)
 				{
 					recStrip.Y -= _StripHeight;
 					_gr.FillRectangle( Brushes.Brown, recStrip );
