@@ -484,6 +484,7 @@ namespace VelmeTro.GUI {
 
 
 			SizeF		szTextSize;
+			string		szDisplayText = m_szImageDescription;
 			// bWrapText is constant false, so only the no-wrap branch with truncation runs.
 			if (bWrapText) {
                 format.FormatFlags			= 0;
@@ -493,13 +494,12 @@ namespace VelmeTro.GUI {
 			    szTextSize					= g.MeasureString(m_szImageDescription,Font,new Point(iImageOffset,iImageOffset),format);
 				
 				if  (szTextSize.Width > iDestinationWidth) {
-					// This overwrites the stored text, so afterwards the getter returns the
-					// truncated version even if the window later becomes wider.
-					m_szImageDescription = StringHelpers.TruncateString( m_szImageDescription, iDestinationWidth, g, Font );
+					// Only the drawn text is truncated; the stored text stays whole.
+					szDisplayText = StringHelpers.TruncateString( m_szImageDescription, iDestinationWidth, g, Font );
 				}
 			}
 
-			g.DrawString(m_szImageDescription, Font, valueBrush, destinationRect, format);
+			g.DrawString(szDisplayText, Font, valueBrush, destinationRect, format);
 		}
 
 		#endregion
