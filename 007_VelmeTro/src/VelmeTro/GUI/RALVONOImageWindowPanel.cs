@@ -181,6 +181,7 @@ namespace VelmeTro.GUI
 			Font textFont				= new Font(Font.Name, 8, FontStyle.Regular);
 
 			SizeF sizeMeasure;
+			string szText				= m_szImageDescription;
 			// Always false here, so the NoWrap branch is the one that runs.
 			if(bMultiLineText)		// strings wraps correctly in multiple lines on the system..
 			{
@@ -194,12 +195,12 @@ namespace VelmeTro.GUI
 				// clip string to width of available label space
 				if(sizeMeasure.Width > nAvailWidth)
 				{
-					// Writes the truncated text back into the field, so the stored description is
-					// shortened for good and ImageDescriptionText then returns the clipped string.
-					m_szImageDescription	= StringHelpers.TruncateString(m_szImageDescription, nAvailWidth, g, Font);
+					// Truncates only the text drawn here; the stored description keeps its full
+					// text.
+					szText	= StringHelpers.TruncateString(m_szImageDescription, nAvailWidth, g, Font);
 				}
 			}
-			g.DrawString(m_szImageDescription, Font, textBrush, labelRect, fmt);
+			g.DrawString(szText, Font, textBrush, labelRect, fmt);
 		}
 	
 		/// <summary>
