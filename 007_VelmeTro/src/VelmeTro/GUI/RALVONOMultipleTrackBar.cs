@@ -726,8 +726,8 @@ namespace VelmeTro.GUI
 			Rectangle RightRect = new Rectangle(RightMarkerRect.Location, RightMarkerRect.Size);
 			RightRect.Inflate(2,2);
 			// The left marker is tested first, so where the two marks overlap the left one wins.
-			// Only the right marker honors the autopos flag in this test.
-			if (LeftRect.Contains(new Point(e.X, e.Y)) && !m_bHideLeftMarker)
+			// Both markers honor their autopos flags in this test.
+			if (LeftRect.Contains(new Point(e.X, e.Y)) && !m_bHideLeftMarker && !m_bLeftMarkerAutopos)
 			{
 				m_bHitLeftMarker = true;					
 				// The grab offset from the marker center is kept so the marker does not jump to
