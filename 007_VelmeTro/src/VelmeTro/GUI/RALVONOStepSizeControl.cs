@@ -510,14 +510,14 @@ namespace VelmeTro.GUI
 				m_bMoveActuator			= true;
 				Capture					= true;
 			}
-			else if(m_RegionLeft.IsVisible(p))
+			else if(m_bIsLeft && m_RegionLeft.IsVisible(p))
 			{
 				m_StartPoint			= new Point(e.X, e.Y);
 				m_dStartValue			= m_dLeftPosition;
 				m_bMoveLeft				= true;
 				Capture					= true;
 			}
-			else if(m_RegionRight.IsVisible(p))
+			else if(m_bIsRight && m_RegionRight.IsVisible(p))
 			{
 				m_StartPoint			= new Point(e.X, e.Y);
 				m_dStartValue			= m_dRightPosition;
