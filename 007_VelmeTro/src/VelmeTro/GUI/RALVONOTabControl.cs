@@ -240,7 +240,7 @@ namespace VelmeTro.GUI
 			// colour cannot stick.
 			m_bAdditionalButtonMouseDown	= false;
 
-			if(e.Button == MouseButtons.Left && m_rAdditionalButton.Contains(e.X,e.Y) && m_bEnableAdditionalButton)
+			if(e.Button == MouseButtons.Left && m_bAdditionalButton && TabCount > 0 && m_rAdditionalButton.Contains(e.X,e.Y) && m_bEnableAdditionalButton)
 			{
 				Cursor.Current				= Cursors.Hand;
 				SendAdditionalButtonClickedEvent();		
@@ -282,7 +282,7 @@ namespace VelmeTro.GUI
 
 			// Pressing on the button only marks it pressed and repaints. The click event waits for
 			// the release in OnMouseUp.
-			if(e.Button == MouseButtons.Left && m_rAdditionalButton.Contains(e.X,e.Y) && m_bEnableAdditionalButton)
+			if(e.Button == MouseButtons.Left && m_bAdditionalButton && TabCount > 0 && m_rAdditionalButton.Contains(e.X,e.Y) && m_bEnableAdditionalButton)
 			{
 				Cursor.Current				= Cursors.Hand;
 				m_bAdditionalButtonMouseDown= true;
