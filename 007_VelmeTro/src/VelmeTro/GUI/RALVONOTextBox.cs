@@ -171,9 +171,12 @@ namespace VelmeTro.GUI {
         /// </summary>
         protected override void OnLostFocus(EventArgs e) {
             base.OnLostFocus(e);
-            this.BackColor = m_OldBackColor;
+            if (m_bSelectAll) {
+                this.BackColor = m_OldBackColor;
+            }
             m_PictureBox.Visible = false;
             if (m_SubmitTextOnLostFocus) {
+                m_Timer.Stop();
                 SendTextSubmitted();
             }
         }
@@ -510,7 +513,9 @@ namespace VelmeTro.GUI {
                 return;
             case WM_LBUTTONDOWN:
                 base.WndProc(ref m);
-                this.BackColor = m_OldBackColor;
+                if (m_bSelectAll) {
+                    this.BackColor = m_OldBackColor;
+                }
                 m_bSelectAll = false;
                 SendSelectionChangedEvent(m_bSelectAll);
                 return;
@@ -533,7 +538,9 @@ namespace VelmeTro.GUI {
                 return;
             case WM_KEYDOWN:
                 base.WndProc(ref m);
-                this.BackColor = m_OldBackColor;
+                if (m_bSelectAll) {
+                    this.BackColor = m_OldBackColor;
+                }
                 m_bSelectAll = false;
                 // Shift or Ctrl+Shift keys extend the selection, so the overlay is refreshed
                 // instead of hidden.
