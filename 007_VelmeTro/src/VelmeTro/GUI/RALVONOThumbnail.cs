@@ -334,17 +334,18 @@ namespace VelmeTro.GUI
                     double pWidth = 0;
                     double pHeight = 0;
 
-                    // Aspect fit. Wide images fill the width and are centred vertically; tall
-                    // images fill the height and are centred horizontally. Example: 200x100 into
-                    // 100x100 gives 100x50, moved down by 25.
+                    // Aspect fit. Images relatively wider than the box fill the width and are
+                    // centred vertically; the others fill the height and are centred horizontally.
+                    // Example: 200x100 into 100x100 gives 100x50, moved down by 25.
                     double ratio = ( (double)this.m_Image.Width / (double)this.m_Image.Height );
-                    if( ratio >= 1 && ratio > 0)
+                    double boxRatio = ( (double)this.m_nImageWidth / (double)this.m_nImageHeight );
+                    if( ratio >= boxRatio && ratio > 0)
                     {
                         pWidth      = this.m_nImageWidth;
                         pHeight     = this.m_nImageWidth/ratio;
                         yPos        += (this.m_nImageHeight - pHeight) / 2; 
                     }
-                    else if( ratio < 1 && ratio > 0)
+                    else if( ratio < boxRatio && ratio > 0)
                     {
                         pHeight     = this.m_nImageHeight;
                         pWidth      = this.m_nImageHeight*ratio;
@@ -593,13 +594,14 @@ namespace VelmeTro.GUI
                     double pHeight = 0;
 
                     double ratio = ( (double)this.m_Image.Width / (double)this.m_Image.Height );
-                    if( ratio >= 1 && ratio > 0)
+                    double boxRatio = ( (double)this.m_nImageWidth / (double)this.m_nImageHeight );
+                    if( ratio >= boxRatio && ratio > 0)
                     {
                         pWidth      = this.m_nImageWidth;
                         pHeight     = this.m_nImageWidth/ratio;
                         yPos        += (this.m_nImageHeight - pHeight) / 2; 
                     }
-                    else if( ratio < 1 && ratio > 0)
+                    else if( ratio < boxRatio && ratio > 0)
                     {
                         pHeight     = this.m_nImageHeight;
                         pWidth      = this.m_nImageHeight*ratio;
@@ -717,13 +719,14 @@ namespace VelmeTro.GUI
                 double pHeight = 0;
 
                 double ratio = ( (double)this.m_Image.Width / (double)this.m_Image.Height );
-                if( ratio >= 1 && ratio > 0)
+                double boxRatio = ( (double)this.m_nImageWidth / (double)this.m_nImageHeight );
+                if( ratio >= boxRatio && ratio > 0)
                 {
                     pWidth      = this.m_nImageWidth;
                     pHeight     = this.m_nImageWidth/ratio;
                     yPos        += (this.m_nImageHeight - pHeight) / 2; 
                 }
-                else if( ratio < 1 && ratio > 0)
+                else if( ratio < boxRatio && ratio > 0)
                 {
                     pHeight     = this.m_nImageHeight;
                     pWidth      = this.m_nImageHeight*ratio;
