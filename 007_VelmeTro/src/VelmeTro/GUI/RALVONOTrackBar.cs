@@ -737,13 +737,12 @@ namespace VelmeTro.GUI
 				if (Orientation == Orientation.Horizontal)
 				{
 					int cp = m_RectTracker.Left+m_WidthTracker/2;
-					offset = e.X - cp;
+					offset = cp - e.X;
 				}
 				else 
 				{
 					int cp = m_RectTracker.Top+m_WidthTracker/2;
-					// The vertical offset is measured with the opposite sign from the horizontal
-					// one, to match the inverted vertical axis.
+					// The vertical offset is measured the same way as the horizontal one.
 					offset = cp - e.Y;
 				}
 			}
@@ -1007,6 +1006,7 @@ namespace VelmeTro.GUI
 				}				
 				m_TrackerPosition = GetPixelPos(Value);
 			}
+			base.OnResize(e);
 		}
 		
 		/// <summary>
