@@ -1056,11 +1056,14 @@ namespace VelmeTro.GUI
 						// Only a currently inactive item at the given index becomes active, and
 						// then the change event is raised. If nothing changed, no event is raised
 						// and no layout is done.
-						if(i == value && item.Active == false)
+						if(i == value)
 						{
-							item.Active = true;
-							bAdd		= true;
-							clickedItem = item;
+							if(item.Active == false)
+							{
+								item.Active = true;
+								bAdd		= true;
+								clickedItem = item;
+							}
 						}
 						else
 						{
@@ -1104,11 +1107,14 @@ namespace VelmeTro.GUI
 					SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
 					// Same rule as for additional items. The regions are rebuilt before the event,
 					// so handlers already read the new ConnectionPoint.
-					if(i == value && item.Active == false)
+					if(i == value)
 					{
-						item.Active = true;
-						bAdd		= true;
-						clickedItem = item;
+						if(item.Active == false)
+						{
+							item.Active = true;
+							bAdd		= true;
+							clickedItem = item;
+						}
 					}
 					else
 					{
@@ -1119,6 +1125,7 @@ namespace VelmeTro.GUI
 				{
 					CalculateItemRegions();
 					SendChangeEvent(clickedItem);
+					Invalidate();
 				}
 			}
 			get 
