@@ -196,7 +196,7 @@ namespace VelmeTro.SubControls
 					{
 						if(Index == Items.Count - 1)
 						{
-							Draw.OutlinedSpecialRoundedRect(g, m_ListBox.SelectionColor, EnableColor.GetWhite(), rItem, 
+							Draw.OutlinedSpecialRoundedRect(g, m_ListBox.BackColor, EnableColor.GetWhite(), rItem, 
 								new Size(m_nComboRadius, m_nComboRadius),m_CornerType);
 						} //if
 					}
