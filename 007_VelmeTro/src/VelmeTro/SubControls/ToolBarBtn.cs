@@ -890,6 +890,7 @@ namespace VelmeTro.SubControls
 			// The fields are set before Size, so OnResize accepts this size and does not snap it
 			// back to the old one.
 			this.Size = new System.Drawing.Size(m_nWidth, m_nHeight);
+			SetNewRegion();
 			return this.Size;
 		}
 
