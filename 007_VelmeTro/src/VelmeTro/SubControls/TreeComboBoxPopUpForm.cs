@@ -235,6 +235,7 @@ namespace VelmeTro.SubControls
                     int nIndex = -1;
                     GetSelectedNodeIndex(m_TreeView.Nodes, ref nIndex);
 
+                    m_nIndex = 0;
                     SelectIndexBasedNode(m_TreeView.Nodes, ++nIndex);
                     return true;
                 }
@@ -248,6 +249,7 @@ namespace VelmeTro.SubControls
 
                     // On the first node this asks for index -1, which matches nothing, so the
                     // selection stays put.
+                    m_nIndex = 0;
                     SelectIndexBasedNode(m_TreeView.Nodes, --nIndex);
                     return true;
                 }
