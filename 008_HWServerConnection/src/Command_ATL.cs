@@ -726,6 +726,7 @@ namespace HWServerConnection
 			if (m_Definition != null)
 			{
 				m_Root.RemoveChild(m_Definition);
+				m_Definition = null;
 			}
 			if (Definition != null)
 			{
@@ -760,6 +761,7 @@ namespace HWServerConnection
 			if (m_Definition != null)
 			{
 				m_Root.RemoveChild(m_Definition);
+				m_Definition = null;
 			}
 			if (Definition != null)
 			{
