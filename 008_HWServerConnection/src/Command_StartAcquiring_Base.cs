@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 using System.Xml;
 using System.Windows.Forms;
 
@@ -128,9 +129,9 @@ namespace HWServerConnection
             CommandDoc.AppendChild(RootNode);
             RootNode.SetAttribute("Command", Param);
             RootNode.SetAttribute("DCParentElementID", DCParentElementID.ToString());
-            // ToString uses the current culture, so the decimal separator of the double depends on
-            // system settings.
-            RootNode.SetAttribute("AdditionalValue", AdditionalValue.ToString());
+            // ToString uses the invariant culture, so the decimal separator of the double does not
+            // depend on system settings.
+            RootNode.SetAttribute("AdditionalValue", AdditionalValue.ToString(CultureInfo.InvariantCulture));
             RootNode.SetAttribute("AdditionalValue2", AdditionalValue2.ToString());
 
             ServerInterface.SendCommand(CommandDoc.OuterXml);
