@@ -62,7 +62,7 @@ namespace HWServerConnection
                     bOK = false;
                 }
             }
-            return (true);
+            return (bOK);
         }
 
         public new ServerStateNode this[int index]
