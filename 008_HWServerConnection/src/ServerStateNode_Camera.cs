@@ -569,6 +569,7 @@ namespace HWServerConnection
 			TIRFLaserIntensityMax = CreateConnectedEntry<double>( "TIRFLaserIntensityMax", 0 );
 			TIRFCollimatorDev = CreateConnectedEntry<int>( "TIRFCollimatorDev", 0 );
 			TIRFAngle = CreateConnectedEntry<double>( "TIRFAngle", 0 );
+			MicMotorZoom = CreateConnectedEntry<double>( "MicMotorZoom", 0 );
 			// The keys for the three application-condition entries spell out "Applicable", while
 			// the field names shorten it to "App". Keep the key strings exactly as they are
 			// written here.
