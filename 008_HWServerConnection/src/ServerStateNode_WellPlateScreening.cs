@@ -86,6 +86,10 @@ namespace HWServerConnection
             // The default of 1 section means a single plane until the server says otherwise.
             AutofocusStackSectionCount = CreateConnectedEntry<int>("AutofocusStackSectionCount", 1);
             AutofocusTechnique = CreateConnectedEntry<int>("AutofocusTechnique", 0);
+            MatrixDistanceX = CreateConnectedEntry<double>("MatrixDistanceX", 0.0);
+            MatrixDistanceY = CreateConnectedEntry<double>("MatrixDistanceY", 0.0);
+            ElementDistanceX = CreateConnectedEntry<double>("ElementDistanceX", 0.0);
+            ElementDistanceY = CreateConnectedEntry<double>("ElementDistanceY", 0.0);
             CanMoveToNextPosition = CreateConnectedEntry<bool>("CanMoveToNextPosition", false);
         }
     }
