@@ -19,8 +19,7 @@ namespace HWServerConnection
 		// perform command
 		protected override	bool	DoCommand( )
 		{
-			Send( );
-			return true;
+			return Send( );
 		}
     
 		/// <summary>
