@@ -860,8 +860,11 @@ namespace ImageConversion
                     {
                         m_bitmapConverter.InputImage = ff.GetFrame(framecounter);
                         bmp = new Bitmap(m_frameSize.Width, m_frameSize.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-                        m_exportMarkerEntries.DrawToBitmap(m_bitmapConverter.GetBitmap());
-                        BitmapFilter.ResizeBitmap(m_bitmapConverter.GetBitmap(), bmp);
+                        using (Bitmap srcBmp = m_bitmapConverter.GetBitmap())
+                        {
+                            m_exportMarkerEntries.DrawToBitmap(srcBmp);
+                            BitmapFilter.ResizeBitmap(srcBmp, bmp);
+                        }
                     }
                     else
                     {
@@ -970,8 +973,11 @@ namespace ImageConversion
               {
                 m_bitmapConverter.InputImage = ff.GetFrame(framecounter);
                 bmp = new Bitmap(m_frameSize.Width, m_frameSize.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-                m_exportMarkerEntries.DrawToBitmap(m_bitmapConverter.GetBitmap());
-                BitmapFilter.ResizeBitmap(m_bitmapConverter.GetBitmap(), bmp);
+                using (Bitmap srcBmp = m_bitmapConverter.GetBitmap())
+                {
+                  m_exportMarkerEntries.DrawToBitmap(srcBmp);
+                  BitmapFilter.ResizeBitmap(srcBmp, bmp);
+                }
               }
               else
               {
