@@ -203,7 +203,7 @@ namespace ImageConversion
 								// elements gives 1.0, and every 3 gives a step of 3.0. A
 								// single-element input gets spacing 0.
 								smallDist = d.Length / (d.NumberOfElements - 1);
-								dist = smallDist * m_Every[i];
+								dist = smallDist * (m_UseEvery[i] ? m_Every[i] : 1);
 							}
 							newDim.Length = dist * (newDim.NumberOfElements - 1);
 							// A single remaining element would otherwise get length 0, so it keeps
@@ -287,6 +287,8 @@ namespace ImageConversion
 					ConvertAnnotations(ret);
 
 					CreateOutputImage(ret);
+					if (m_StopExecution)
+						ret = null;
 				}
 				catch (Exception ex)
 				{
@@ -608,7 +610,7 @@ namespace ImageConversion
 								// Otherwise only the stamps of selected channels are kept.
 								if (ParamSet.UseChannel[channel] || imageChannelChange == 1)
 								{
-									int temp = m_InputDescription.NumberOfChannels * (int) nFrame + channel;
+									int temp = (int) imageChannelChange * (int) nFrame + channel;
 									if(temp < timeStampList.Count)
 										resultTimeStampList.Add(timeStampList[temp]);
 								}
@@ -629,8 +631,8 @@ namespace ImageConversion
 				}
 				if(m_StopExecution)
 				{
-					// On cancel the partly filled image is deleted. The caller still gets the
-					// reference that GetOutputImage returned.
+					// On cancel the partly filled image is deleted and GetOutputImage
+					// returns null.
 					imOut.Delete();
 					imOut = null;
 				}
@@ -646,6 +648,7 @@ namespace ImageConversion
 			{
 				string exMsg = e.Message;
 				DebugSystem.Trace(exMsg);
+				throw;
 			}
 		}
 		
@@ -825,6 +828,7 @@ namespace ImageConversion
 			catch (Exception ex)
 			{
 				string strLog = ex.Message;
+				throw;
 			}
 			
 			return bSuccess;
