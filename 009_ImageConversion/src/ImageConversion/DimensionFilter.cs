@@ -153,6 +153,7 @@ namespace ImageConversion
 					// Disposed right after the handler returns, so the handler must not keep the
 					// accessor.
 					memAcc.Dispose();
+					offset += current.MemoryIncrement.BytesInc;
 
 					m_ManagedProgress += m_ManagedProgressStep;
 					// Rounded to two decimals, e.g. 0.3333 shows as 0.33.
