@@ -479,6 +479,7 @@ namespace ImageConversion {
 				m_ImageSaver(image, string.Format("{0}\\{1}", this.m_outputFolder, this.m_imageName), (int) procImg.GetFrameCount());
 				m_progressDisplay.Set(1.0);
 				SoftwarePatterns.SubjectManager.Update();
+				m_imageName = oldName;
 				return;
 			}
 			for (long i=0; i< procImg.GetFrameCount(); i++) {
