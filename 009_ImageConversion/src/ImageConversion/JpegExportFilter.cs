@@ -19,7 +19,7 @@ namespace ImageConversion
 		public long Quality
 		{
 			get{return m_quality;}
-			set{m_quality = value;}
+			set{m_quality = value; m_encoderParameter = new EncoderParameter(m_encoder, m_quality); m_encoderParameters.Param[0] = m_encoderParameter;}
 		}
         #endregion properties
 
