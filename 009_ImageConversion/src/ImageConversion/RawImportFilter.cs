@@ -91,7 +91,7 @@ namespace ImageConversion
         }
         public void Load32bitFloat(IImage outputImage, string filename)
         {
-            Load(outputImage, filename, null);
+            Load32bitFloat(outputImage, filename, null);
         }
 
         public void Load32bitFloat(IImage outputImage, string filename, ITSubjectEntry<double> progressDisplay)
@@ -121,7 +121,8 @@ namespace ImageConversion
                 OpenFile(filename);
                 for (ulong index = 0; index < numFrames; index++)
                 {
-                    LoadFrame(outputImage, index * frameOffset, (int)frameOffset);
+                    LoadFrame32bitFloat(outputImage, (int)(index * imageDesc.GetDimDescription(EDimIdentifier.Y).NumberOfElements *
+                        imageDesc.GetDimDescription(EDimIdentifier.Y).MemoryIncrement.BytesInc), (int)frameOffset);
                     // increment progress and update display once per channel
                     if (m_progressDisplay != null)
                     {
@@ -151,7 +152,7 @@ namespace ImageConversion
         {
             // FileMode.Open throws if the file does not exist; the finally block in the caller
             // then has nothing to close, since both fields are still null.
-            m_file = new FileStream(filename, FileMode.Open);
+            m_file = new FileStream(filename, FileMode.Open, FileAccess.Read);
             m_reader = new BinaryReader(m_file);
         }
         /// <summary>
@@ -206,7 +207,7 @@ namespace ImageConversion
                     byte* memory = (byte*)access.GetMemoryPtr() + offset;
                     for (int index = 0; index < length / 4; index++)
                     {
-                        value = Math.Max(m_reader.ReadSingle(), 255);
+                        value = Math.Min(m_reader.ReadSingle(), 255);
                         *memory++ = (byte)value;
                     }
                 }
@@ -218,8 +219,8 @@ namespace ImageConversion
                     short* memory = (short*)((byte*)access.GetMemoryPtr() + offset);
                     for (int index = 0; index < length / 4; index++)
                     {
-                        value = Math.Max(m_reader.ReadSingle(), maxvalue);
-                        *memory++ = (byte)value;
+                        value = Math.Min(m_reader.ReadSingle(), maxvalue);
+                        *memory++ = (short)(ushort)value;
                     }
                 }
             }
