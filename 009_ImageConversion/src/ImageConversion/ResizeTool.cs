@@ -817,6 +817,9 @@ namespace ImageConversion
                         {
                             noError = false;
                         }
+                        srcBmp.Dispose();
+                        if (destBmp != null)
+                            destBmp.Dispose();
                     }
                 }
 
@@ -967,6 +970,13 @@ namespace ImageConversion
                                     *((ushort*) ppdOutMem) = tempVar;
                                     break;
                                 }
+                                case 14:
+                                {
+                                    tempVar = *((ushort*) ppdQ);
+                                    tempVar = (ushort) (tempVar & 0x3fff);
+                                    *((ushort*) ppdOutMem) = tempVar;
+                                    break;
+                                }
                                 case 16:
                                 {
                                     tempVar = *((ushort*) ppdQ);
@@ -1060,7 +1070,7 @@ namespace ImageConversion
             {
                 DMImageDescription desc = pDestFrame.GetImageDescription();
                 ulong sizeOfMem = desc.RequiredMemorySize - memOffset - 1;
-                memoryAccessOut = pDestFrame.GetMemory(memOffset, sizeOfMem, false);
+                memoryAccessOut = pDestFrame.GetMemory(memOffset, sizeOfMem, true);
                 Rectangle rec = new Rectangle(new Point(0,0), new System.Drawing.Size(FrameRectangle.Width, FrameRectangle.Height));
                 int bmStride = 0;
                 int bmDelta = 0;
@@ -1109,6 +1119,11 @@ namespace ImageConversion
                         else if (chanRes == 12)
                         {
                             tempVar = (ushort) ((*((ushort*) ppdInMem)) & 0xfff);
+                            *((ushort*) ppdQ) = tempVar;
+                        }
+                        else if (chanRes == 14)
+                        {
+                            tempVar = (ushort) ((*((ushort*) ppdInMem)) & 0x3fff);
                             *((ushort*) ppdQ) = tempVar;
                         }
                         else if (chanRes == 16)
