@@ -767,14 +767,16 @@ namespace ImageProcessing
                         m_exportMarkerEntries.ImageTime = DateTime.MinValue;
 
                     Bitmap currentFrame;
-                    // In the resize branch the plugin filter is not applied, so frames of a
-                    // different size are written unfiltered.
+                    // In the resize branch the plugin filter is applied before scaling, so frames
+                    // of a different size are written filtered too.
                     if (m_frameSize != frameHandler.GetFrameSize())
                     {
                         // get the next frame of the source image sequence
                         // and resize it,
                         // and turn it into a bitmap compatible with the AVI codec
-                        m_bitmapConverter.InputImage = frameHandler.GetFrame(i);
+                        Plugin.Filter.InputImage = frameHandler.GetFrame(i);
+                        Plugin.Filter.GenerateOutputData();
+                        m_bitmapConverter.InputImage = Plugin.Filter.OutputImage;
                         currentFrame = new Bitmap((int)m_frameSize.Width, (int)m_frameSize.Height);
                         m_exportMarkerEntries.DrawToBitmap(m_bitmapConverter.GetBitmap());
                         BitmapFilter.ResizeBitmap(m_bitmapConverter.GetBitmap(), currentFrame);
@@ -892,6 +894,8 @@ namespace ImageProcessing
                     }
 					// save the frame to the video stream
 					outputStream.AddFrame( currentFrame );
+					// discard the frame
+					currentFrame.Dispose(); 
 					// draw the progress bar - pretty naive
 					m_ManagedProgress = m_ManagedProgress + m_ManagedProgressStep;
 					m_progressDisplay.Set(((int)((m_ManagedProgress*100) +0.5) )/100.0);
