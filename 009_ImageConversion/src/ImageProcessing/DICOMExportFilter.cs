@@ -188,21 +188,22 @@ namespace ImageProcessing
 					uilongVal = 2;                       
 					bw.Write(uilongVal);
 					// Bit depth comes from channel 0 and is applied to every channel file.
-					bw.Write((ushort)(description.GetChannelDescription(0).Resolution)); 
+					bw.Write((ushort)(description.GetChannelDescription(0).Resolution > 8 ? 16 : 8)); 
 
 					bw.Write((short)0x7fe0);         			// Group Number 
 					bw.Write((short)0x0000);         			// Element Number  
 					uilongVal = 4;				
 					bw.Write(uilongVal);			
-					// Pixel count times frames plus 8, e.g. 512x512 over 10 frames gives 2621448;
-					// the product ignores bytes per sample.
-					bw.Write((uint)(description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
+					// Sample bytes times frames plus 8, e.g. 512x512 at 12 bits over 10 frames gives
+					// 5242888.
+					uint bytesPerSample = (uint)(description.GetChannelDescription(0).Resolution > 8 ? 2 : 1);
+					bw.Write((uint)(bytesPerSample * description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
 									description.GetDimDescription(Dimensions.DimY).NumberOfElements * 
 								  	frameNumber + 8)); 	
 					
 					bw.Write((short)0x7fe0);         			// Group Number
 					bw.Write((short)0x0010);         			// Element Number
-					uilongVal = (uint) (description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
+					uilongVal = (uint) (bytesPerSample * description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
 											description.GetDimDescription(Dimensions.DimY).NumberOfElements * 
 											frameNumber);	
 					bw.Write(uilongVal);
@@ -380,7 +381,7 @@ namespace ImageProcessing
 			bw.Write((short)0x0000);        			// Element Number  
 			uilongVal = 4;               				// This is specifically specified. 
 			bw.Write(uilongVal);			
-			bw.Write((uint)(68+frameNumber.ToString().ToCharArray().Length));		// Total Length
+			bw.Write((uint)(60+frameNumber.ToString().ToCharArray().Length));		// Total Length
 							
 			bw.Write((short)0x0028);         			// Group Number 
 			bw.Write((short)0x0002);       				// Element Number  =0000 2004h 
@@ -428,13 +429,13 @@ namespace ImageProcessing
 			bw.Write((short)0x0000);         			// Element Number  
 			uilongVal = 4;				
 			bw.Write(uilongVal);			
-			bw.Write((uint)(description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
+			bw.Write((uint)(3 * description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
 							description.GetDimDescription(Dimensions.DimY).NumberOfElements * 
 							frameNumber + 8)); 	
 					
 			bw.Write((short)0x7fe0);         			// Group Number
 			bw.Write((short)0x0010);         			// Element Number
-			uilongVal = (uint) (description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
+			uilongVal = (uint) (3 * description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
 									description.GetDimDescription(Dimensions.DimY).NumberOfElements * 
 									frameNumber);	
 			bw.Write(uilongVal);
@@ -447,8 +448,14 @@ namespace ImageProcessing
 			{
 				// create bitmap from frame
 				m_bitmapConverter.InputImage = frameFilter.GetFrame(frameNo);
-				// Sets m_bitmap for this frame; the reads below assume it is non-null.
+				// Sets m_bitmap for this frame; it stays null when the image is too large to render.
 				this.CalculateBitmap(frameNo, m_bitmapConverter.InputImage);
+				if(null == m_bitmap)
+				{
+					bw.Flush();
+					fileStream.Close();
+					return;
+				}
 
 				// get the image size
 				uint uiMemorySize  =  (uint)(description.GetDimDescription(Dimensions.DimX).NumberOfElements*
@@ -458,22 +465,24 @@ namespace ImageProcessing
 				uiMemorySize *= 3;	// RGB
 
 				Rectangle srcRect = new Rectangle(0, 0, m_bitmap.Width, m_bitmap.Height);
-				// Pixels are read as if rows were tightly packed, while 24bpp locked rows are
-				// padded to 4 bytes; widths where width*3 is a multiple of 4 give matching
-				// offsets.
+				// 24bpp locked rows are padded to 4 bytes, so each row is read from its stride
+				// offset.
 				System.Drawing.Imaging.BitmapData srcData = m_bitmap.LockBits(srcRect, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
 				// get first byte of graphics object
 				byte *pImageMemory = (byte *)srcData.Scan0;
 
+				uint rowBytes = (uint)srcData.Width * 3;
 				for(uint ui = 0; ui < uiMemorySize; ui+=3)
 				{
-					// GDI+ keeps 24bpp pixels as B,G,R in memory, so writing ui+2, ui+1, ui yields
+					// GDI+ keeps 24bpp pixels as B,G,R in memory, so writing px+2, px+1, px yields
 					// R,G,B order in the file.
-					bw.Write(pImageMemory[ui+2]);	// write B,G,R
-					bw.Write(pImageMemory[ui+1]);
-					bw.Write(pImageMemory[ui]);
+					uint px = (ui / rowBytes) * (uint)srcData.Stride + ui % rowBytes;
+					bw.Write(pImageMemory[px+2]);	// write B,G,R
+					bw.Write(pImageMemory[px+1]);
+					bw.Write(pImageMemory[px]);
 				}
+				m_bitmap.UnlockBits(srcData);
 
 				// update the status bar progress
 				m_ManagedProgress += m_ManagedProgressStep;
@@ -534,7 +543,7 @@ namespace ImageProcessing
 					bw.Write((short)0x0000);        			// Element Number  
 					uilongVal             =  4;               	// This is specifically specified. 
 					bw.Write(uilongVal);			
-					bw.Write((uint)(68+frameNumber.ToString().ToCharArray().Length));		// Total Length
+					bw.Write((uint)(60+frameNumber.ToString().ToCharArray().Length));		// Total Length
 							
 					bw.Write((short)0x0028);         			// Group Number 
 					bw.Write((short)0x0002);       				// Element Number  =0000 2004h 
@@ -579,13 +588,13 @@ namespace ImageProcessing
 					bw.Write((short)0x0000);         			// Element Number  
 					uilongVal             =  4;				
 					bw.Write(uilongVal);			
-					bw.Write((uint)(description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
+					bw.Write((uint)(3 * description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
 									description.GetDimDescription(Dimensions.DimY).NumberOfElements * 
 									frameNumber + 8)); 	
 					
 					bw.Write((short)0x7fe0);         			// Group Number
 					bw.Write((short)0x0010);         			// Element Number
-					uilongVal             = (uint) (description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
+					uilongVal             = (uint) (3 * description.GetDimDescription(Dimensions.DimX).NumberOfElements * 
 											description.GetDimDescription(Dimensions.DimY).NumberOfElements * 
 											frameNumber);	
 					bw.Write(uilongVal);
@@ -620,13 +629,16 @@ namespace ImageProcessing
 						System.Drawing.Imaging.BitmapData srcData = m_bitmap.LockBits(srcRect, System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 						byte *pImageMemory = (byte *)srcData.Scan0;
 
+						uint rowBytes = (uint)srcData.Width * 3;
 						for(uint ui = 0; ui < uiMemorySize; ui+=3)
 						{
-							bw.Write(pImageMemory[ui+2]);	// write B,G,R
-							bw.Write(pImageMemory[ui+1]);
-							bw.Write(pImageMemory[ui]);
+							uint px = (ui / rowBytes) * (uint)srcData.Stride + ui % rowBytes;
+							bw.Write(pImageMemory[px+2]);	// write B,G,R
+							bw.Write(pImageMemory[px+1]);
+							bw.Write(pImageMemory[px]);
 						}
 
+						m_bitmap.UnlockBits(srcData);
 						// update the status bar progress
 						m_ManagedProgress += m_ManagedProgressStep/(double)(numberOfChannels);
 						((ISubjectEntry)m_progressDisplay).Set((int)(m_ManagedProgress * 100 + 0.5) / 100.0);
