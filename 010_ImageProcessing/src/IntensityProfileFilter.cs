@@ -38,9 +38,8 @@ namespace ImageProcessing
 			}
 			set
 			{
-				// Changing only Sum is ignored, and the cached sections are kept. Any position or
-				// height change clears both sections so they are recomputed.
-				if (m_Parameters.XYPosition != value.XYPosition || m_Parameters.Height != value.Height)
+				// Any position, height or Sum change clears both sections so they are recomputed.
+				if (m_Parameters.XYPosition != value.XYPosition || m_Parameters.Height != value.Height || m_Parameters.Sum != value.Sum)
 				{
 					m_pXZSection = null;
 					m_pZYSection = null;
