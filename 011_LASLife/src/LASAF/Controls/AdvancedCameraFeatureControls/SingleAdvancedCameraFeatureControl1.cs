@@ -44,7 +44,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
     public SingleAdvancedCameraFeatureControl1()
     {
       m_Observer = SubjectManager.CreateObserver("SingleAdvancedCameraFeatureControl1");
-      // This handler is attached only here. UnRegisterObserver detaches it again.
+      // This handler is attached here and again by RegisterObserver. UnRegisterObserver detaches it again.
       m_Observer.UpdateEvent+=new ObserverUpdateHandler(OnUpdateObserver);
 
       this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
@@ -115,6 +115,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
     /// </summary>
     public void RegisterObserver()
     {
+      m_Observer.UpdateEvent-=new ObserverUpdateHandler(OnUpdateObserver);
+      m_Observer.UpdateEvent+=new ObserverUpdateHandler(OnUpdateObserver);
       if (m_eScope == ECameraAdvancedFeatureScope.ECameraAdvancedFeatureScope_Separately)
       {
         m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
@@ -162,7 +164,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
           }
         }
       }
-      // This also detaches OnUpdateObserver, which only the constructor attaches.
+      // This also detaches OnUpdateObserver, which RegisterObserver attaches again.
       m_Observer.UpdateEvent-=new ObserverUpdateHandler(OnUpdateObserver);
     }
 
