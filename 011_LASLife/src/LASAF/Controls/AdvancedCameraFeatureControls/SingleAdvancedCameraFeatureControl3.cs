@@ -164,6 +164,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 
 		public void RegisterObserver()
 		{
+			m_Observer.UpdateEvent -= new ObserverUpdateHandler(OnUpdateObserver);
+			m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
 			// Global scope watches only the active channel index, so changes to the node's
 			// IsEnabled or DoubleValue refresh the row only when the index also changes.
 			if(m_eScope == BRABETIX.ECameraAdvancedFeatureScope.ecafsGlobal)
@@ -333,9 +335,9 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 			string sValue = lmsTextBox1.Text;
 			try
 			{
-				// The text is parsed with the current culture. KeyPress accepts both '.' and ','
+				// The text is parsed with the current culture, '.' read as its decimal separator. KeyPress accepts both '.' and ','
 				// and allows '-' anywhere, so text such as "1-2" ends in the catch below.
-				dblTempValue = System.Convert.ToDouble(sValue);
+				dblTempValue = System.Convert.ToDouble(sValue.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
 				// The range is inclusive at both ends. With range 0 to 10, typing 12 shows the
 				// minimum, 0, but the node keeps its old value and m_dblValue is unchanged.
 				if(IsValueInRange(dblTempValue))
