@@ -149,6 +149,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 
         public void RegisterObserver()
         {
+            m_Observer.UpdateEvent -= OnUpdateObserver;
+            m_Observer.UpdateEvent += OnUpdateObserver;
             if (m_eScope == ECameraAdvancedFeatureScope.SINGLECHANNEL)
             {
                 m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
@@ -194,8 +196,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
                     }
                 }
             }
-            // This also detaches the update handler, which is attached only in the constructor.
-            // After this call the control receives no further notifications, even if
+            // This also detaches the update handler, which RegisterObserver attaches again.
+            // After this call the control receives no further notifications until
             // RegisterObserver runs again.
             m_Observer.UpdateEvent -= OnUpdateObserver;
         }
