@@ -64,7 +64,7 @@ namespace LASAF.Controls
             // Grows the parent by the tab width, e.g. a 300-wide parent becomes 320 and the tab
             // sits at x = 300.
             Parent.Width += Width;
-            Location = new Point( Parent.Width - Width, Parent.Location.Y);
+            Location = new Point( Parent.Width - Width, 0);
             BringToFront();
         }
 
@@ -122,7 +122,7 @@ namespace LASAF.Controls
         {
             base.OnResize(e);
             // Keeps the tab pinned to the parent's right edge after any size change.
-            Location = new Point(Parent.Width - Width, Parent.Location.Y);
+            Location = new Point(Parent.Width - Width, 0);
         }
 
         protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
@@ -131,10 +131,12 @@ namespace LASAF.Controls
 
             try
             {
-                // Toggles the shared flag and then notifies observers; the tab's own text follows
-                // on the next repaint.
+                // Toggles the shared flag and then notifies observers; the tab then repaints its
+                // text and renews its tooltip.
                 GUISubjectNode.Instance.IsWhiteLaserActive.Value = !GUISubjectNode.Instance.IsWhiteLaserActive.Value;
                 SubjectManager.Update();
+                Invalidate();
+                UpdateToolTip();
             }
             catch (System.Exception exception)
             {
@@ -217,6 +219,7 @@ namespace LASAF.Controls
                 
                 // Indicate that we have been disposed 
                 _disposed = true;
+                base.Dispose(disposing);
             }
         }
 
