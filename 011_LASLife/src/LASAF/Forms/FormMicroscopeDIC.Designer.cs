@@ -304,7 +304,7 @@ namespace LASAF.Forms
             if (m_nBiasRangeMin < 0)
                 nValue = (-1 * m_nBiasRangeMin) + (nBiasValue);
             else
-                nValue = nBiasValue;
+                nValue = nBiasValue - m_nBiasRangeMin;
 
             int nSliderRange = (m_nSliderTotalRange * (nValue)) / m_nBiasTotalRange;
 
@@ -331,7 +331,7 @@ namespace LASAF.Forms
             if (m_nBiasRangeMin < 0)
                 return (m_nBiasRangeMin + nOffset);
             else
-               return nOffset;
+               return (m_nBiasRangeMin + nOffset);
         }
 
 
@@ -381,7 +381,7 @@ namespace LASAF.Forms
 
 
                     // Bias
-                    m_sliderDICBias.Enabled = true;
+                    m_sliderDICBias.Enabled = m_bCanDoBias;
                     m_tbDICBiasValue.Enabled = true;
                 }
 
