@@ -52,7 +52,7 @@ namespace LASAF.Forms
             ProgressBar.CancelButton = true;
             ProgressBar.Label = false;
             ProgressBar.Location = new Point(8, _Label.Bottom + 1);
-            ProgressBar.Size = new Size(Width - 16, Height - ProgressBar.Top/2);
+            ProgressBar.Size = new Size(Width - 16, (Height - ProgressBar.Top)/2);
             ProgressBar.Maximum = 100;
             ProgressBar.Minimum = 0;
             ProgressBar.Value = 5;
