@@ -202,16 +202,18 @@ namespace LASAF.GISTWizard
             this.m_Observer.Update();
             if (CheckBoxAutoExposureIsActive.Checked)
             {
-                // The text must parse as an integer, otherwise Convert throws before anything is
-                // written.
-                int threshold = Convert.ToInt32(this.TextBoxOverexposuredPixelThreshold.Text);
-                gistNodeProcessing.AutoExposureControlThreshold.Value = threshold;
+                // A value whose text does not parse is not written.
+                int threshold;
+                if (int.TryParse(this.TextBoxOverexposuredPixelThreshold.Text, out threshold))
+                    gistNodeProcessing.AutoExposureControlThreshold.Value = threshold;
 
-                float minExpoTime = (float)Convert.ToDouble(this.TextBoxMinExpoTime.Text);
-                gistNodeProcessing.AutoExposureControlMinRegulatorValue.Value = minExpoTime;
+                double minExpoTime;
+                if (double.TryParse(this.TextBoxMinExpoTime.Text, out minExpoTime))
+                    gistNodeProcessing.AutoExposureControlMinRegulatorValue.Value = (float)minExpoTime;
 
-                float maxExpoTime = (float)Convert.ToDouble(this.TextBoxMaxExpoTime.Text);
-                gistNodeProcessing.AutoExposureControlMaxRegulatorValue.Value = maxExpoTime;
+                double maxExpoTime;
+                if (double.TryParse(this.TextBoxMaxExpoTime.Text, out maxExpoTime))
+                    gistNodeProcessing.AutoExposureControlMaxRegulatorValue.Value = (float)maxExpoTime;
 
              }
             this.m_Observer.Update();
@@ -234,22 +236,25 @@ namespace LASAF.GISTWizard
  
         private void TextBoxOverexposuredPixelThreshold_TextSubmitted(object sender, EventArgs e)
         {
-            int threshold = Convert.ToInt32(this.TextBoxOverexposuredPixelThreshold.Text);
-            gistNodeProcessing.AutoExposureControlThreshold.Value = threshold;
+            int threshold;
+            if (int.TryParse(this.TextBoxOverexposuredPixelThreshold.Text, out threshold))
+                gistNodeProcessing.AutoExposureControlThreshold.Value = threshold;
             m_Observer.Update();
         }
 
         private void TextBoxMinExpoTime_TextSubmitted(object sender, EventArgs e)
         {
-            float minExpoTime = (float)Convert.ToDouble(this.TextBoxMinExpoTime.Text);
-            gistNodeProcessing.AutoExposureControlMinRegulatorValue.Value = minExpoTime;
+            double minExpoTime;
+            if (double.TryParse(this.TextBoxMinExpoTime.Text, out minExpoTime))
+                gistNodeProcessing.AutoExposureControlMinRegulatorValue.Value = (float)minExpoTime;
             m_Observer.Update();
         }
 
         private void TextBoxMaxExpoTime_TextSubmitted(object sender, EventArgs e)
         {
-            float maxExpoTime = (float)Convert.ToDouble(this.TextBoxMaxExpoTime.Text);
-            gistNodeProcessing.AutoExposureControlMaxRegulatorValue.Value = maxExpoTime;
+            double maxExpoTime;
+            if (double.TryParse(this.TextBoxMaxExpoTime.Text, out maxExpoTime))
+                gistNodeProcessing.AutoExposureControlMaxRegulatorValue.Value = (float)maxExpoTime;
             m_Observer.Update();
         }
 
