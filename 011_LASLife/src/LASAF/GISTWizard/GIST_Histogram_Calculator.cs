@@ -91,7 +91,7 @@ namespace GUILogic.Wizard.GIST
 								// above it; otherwise the finished bin is emitted and the border
 								// moves up by binSize. Because binSize > 0, the border always
 								// catches up and the loop ends. With binSize 10 and values 3, 12,
-								// 15, the emitted points are (0,0) and (10,1).
+								// 15, the emitted points are (0,0), (10,1) and (20,2).
 								while (sortedEventIndex < GIST_Logic.Instance.SortedPhotonCountColumn.Count)
 								{
 										if ((double)GIST_Logic.Instance.SortedPhotonCountColumn[sortedEventIndex] < borderIndex)
@@ -111,6 +111,9 @@ namespace GUILogic.Wizard.GIST
 												eventIndex = 0;
 										}
 								}
+
+								// The last bin is still open when the loop ends, so emit it here.
+								m_Histogram.Add(new PointF((float)borderIndex, (float)eventIndex));
 
 								// The X range runs from the starting border to the last border
 								// reached.
