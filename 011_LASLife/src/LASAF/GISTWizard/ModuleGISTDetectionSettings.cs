@@ -230,9 +230,9 @@ namespace LASAF.GISTWizard
             this.TextBoxEventsPerImage.TextSubmitted += TextBoxEventsPerImage_TextSubmitted;
             this.CheckBoxMarkLocalizedEvents.Click+=CheckBoxMarkLocalizedEvents_Click;
             this.textboxDetectionThreshold.TextSubmitted += textboxDetectionThreshold_TextSubmitted;
-            // Pixel size is wired to TextChanged, not TextSubmitted, so every keystroke runs the
-            // handler and writes to the hardware node; typing "12.5" commits 1, 12, 12, then 12.
-            this.TextBoxPixelSize.TextChanged += TextBoxPixelSize_TextSubmitted;           
+            // Pixel size is wired to TextSubmitted, so the value is written to the hardware node
+            // only once the text is submitted.
+            this.TextBoxPixelSize.TextSubmitted += TextBoxPixelSize_TextSubmitted;           
         }
 
         protected void UpdateAutoEventControl()
