@@ -91,7 +91,11 @@ namespace LASAF.GISTWizard
 
 			if( this.observer.HasEntryChanged(gistNode.PixelSizeInImage) == true )
 			{
-				UpdatePixelSize();				
+				double shownValue;
+				if( !double.TryParse(TextBoxPixelSize.Text, out shownValue) || shownValue != gistNode.PixelSizeInImage.Value )
+				{
+					UpdatePixelSize();
+				}
 			}
 		}
 
@@ -113,7 +117,7 @@ namespace LASAF.GISTWizard
 				if(newValue > 0.0)
 				{
 					// observer.Update lets other observers of PixelSizeInImage see the new value;
-					// this panel's own handler then rewrites the text box rounded to one decimal.
+					// this panel's own handler leaves the text box as typed when it shows that value.
 					gistNode.PixelSizeInImage.Value = newValue;
 					observer.Update();
 				}
