@@ -84,7 +84,7 @@ namespace LASAF.GUI {
     protected void UpdateCombo(){
       try{
         ComboBoxNodes node = Tag as ComboBoxNodes;
-        ITSubjectEntry<Array> modeList = node.EntryNode2 as ITSubjectEntry<Array>;
+        ITSubjectEntryReadOnly<Array> modeList = node.EntryNode2 as ITSubjectEntryReadOnly<Array>;
         ITSubjectEntry<Int32> enumValue = node.EntryNode1 as ITSubjectEntry<Int32>;
         Items.Clear();
         // Every element of the list is cast to Int32; a non-integer element throws and is traced.
