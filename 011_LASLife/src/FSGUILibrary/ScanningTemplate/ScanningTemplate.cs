@@ -213,8 +213,8 @@ namespace FSGUILibrary.ScanningTemplate
 		/// <summary>Trigger input of the experiment.</summary>
 		public int TriggerIN { get; set; }
 
-		/// <summary>Trigger output of the experiment.</summary>
-		public int TriggerOUT { get; set; }
+		/// <summary>Trigger output of the experiment; output trigger 1 until one is chosen.</summary>
+		public int TriggerOUT { get; set; } = 4;
 
 		/// <summary>The experiment waits for triggers.</summary>
 		public bool EnableTrigger { get; internal set; }

@@ -1658,7 +1658,7 @@ namespace LASAF.MatrixScreener
 		    
 			if (MainFrame.Instance.InvokeRequired)
 			{
-				MainFrame.Instance.Invoke(new ShowFormDelegate(ShowMessageBox), new object[] { message, caption, msgBoxButtons, msgBoxIcon });
+				dlgResult = (DialogResult)MainFrame.Instance.Invoke(new ShowFormDelegate(ShowMessageBox), new object[] { message, caption, msgBoxButtons, msgBoxIcon });
 			}
 			else
 			{
@@ -2837,8 +2837,8 @@ namespace LASAF.MatrixScreener
 				else if (this.ScanningTemplate.EnableTrigger)
 				{
 					xmePattern.SetAttribute("TriggerRepeateCount", this.ScanningTemplate.TriggerRepeatCycles.ToString());
-					xmePattern.SetAttribute("TriggerOut", "4");
-					xmePattern.SetAttribute("TriggerIn", "0");
+					xmePattern.SetAttribute("TriggerOut", this.ScanningTemplate.TriggerOUT.ToString());
+					xmePattern.SetAttribute("TriggerIn", this.ScanningTemplate.TriggerIN.ToString());
 				}
 
 				for (int u = 0; u < this.ScanningTemplate.CountOfWellsX; u++)
