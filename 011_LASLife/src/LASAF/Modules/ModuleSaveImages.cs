@@ -58,7 +58,7 @@ namespace LASAF.Modules
 			}
 
 			// Force dialog closing when the operation has finished
-			if(Observer.Register(GUISubject.Commands.
+			if(Observer.HasEntryChanged(GUISubject.Commands.
 				Command_ImageIO.IOThreadSubjectNode.IsOperationInProgress))
 			{
 				// Closes the dialog once the image IO thread reports that no operation is running.
