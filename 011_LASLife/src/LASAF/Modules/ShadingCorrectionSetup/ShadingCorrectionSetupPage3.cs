@@ -476,19 +476,23 @@ namespace LASAF.Modules.ShadingCorrectionSetup
         }
 
         /// <summary>
-        /// Returns null for any index outside the channel list, including -1.
+        /// Returns the active channel shown at the given list row, or null if there is none.
         /// </summary>
-        private ServerStateNode_CameraChannel GetChannelFromIndex(int nIndex)
+        private ServerStateNode_CameraChannel GetActiveChannelFromRow(int nRow)
         {
-            ServerStateNode_CameraChannel channel = null;
-
-            if (nIndex < ServerStateNode_Root.Instance.Camera.ChannelList.Count && nIndex > -1)
+            int nActiveRow = 0;
+            foreach(ServerStateNode_CameraChannel candidate in ServerStateNode_Root.Instance.Camera.ChannelList)
             {
-                channel = (ServerStateNode_CameraChannel)(ServerStateNode_Root.Instance.Camera.ChannelList[nIndex]);
+                if (candidate.IsActive.Value)
+                {
+                    if (nActiveRow == nRow)
+                    {
+                        return candidate;
+                    }
+                    nActiveRow++;
+                }
             }
-            
-
-            return channel;
+            return null;
         }
 
         /// <summary>
@@ -673,7 +677,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
                     {
                         EnableSingleChannelRelatedControls(true);
 
-                        ServerStateNode_CameraChannel channel = GetChannelFromIndex(m_nSelectedChannel);
+                        ServerStateNode_CameraChannel channel = GetActiveChannelFromRow(m_nSelectedChannel);
                         if (channel != null)
                         {
                             EOnlineShadingCorrectionDefinitionState definitionState =  ((EOnlineShadingCorrectionDefinitionState)channel.OnlineShadingCorrectionDefinitionState.Value);
@@ -709,7 +713,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 
             if (m_nSelectedChannel > -1)
             {
-                ServerStateNode_CameraChannel channel = GetChannelFromIndex(m_nSelectedChannel);
+                ServerStateNode_CameraChannel channel = GetActiveChannelFromRow(m_nSelectedChannel);
                 if (channel != null)
                 {
                     nShadingReferenceID = ((ServerStateNode_CameraChannel)channel).OnlineShadingCorrectionReferenceID.Value;
