@@ -28,8 +28,8 @@ namespace LASLife.Commands
 
                 int pos = 0;
                 bool hasFound = false;
-                // Stops at the first plugin with the same filter instance; pos then holds that
-                // index.
+                // Stops at the first plugin with the same filter instance or filter type; pos then
+                // holds that index.
                 for (int i = 0; i < currentPlugins.Length && !hasFound; ++i)
                 {
                     hasFound = m_Plugin.Filter == currentPlugins[i].Filter;
@@ -38,13 +38,14 @@ namespace LASLife.Commands
                     if (!hasFound && currentPlugins[i].Filter.GetType() == m_Plugin.Filter.GetType())
                     {
                         currentPlugins[i].Filter = m_Plugin.Filter;
+                        hasFound = true;
                     }
                     pos = i;
                 }
 
                 if (hasFound)
                 {
-                    // On an exact match only the active flag is copied; otherwise the plugin is
+                    // On a match only the active flag is copied; otherwise the plugin is
                     // appended as a new entry.
                     currentPlugins[pos].bActive = m_Plugin.bActive;
                     ViewerControlMultiple.SubjectNode.Instance.FilterPlugins.Set(currentPlugins);
