@@ -91,10 +91,11 @@ namespace GUISubject.Commands
 			}
 			catch( Exception OriginalException )
 			{
-				// Failures here are only traced; unlike the other exports, no message is shown.
+				// Failures here are traced and reported to the user.
 				DebugTracer Tracer = new DebugTracer();
 				Tracer.Write( OriginalException );
 				Tracer.Trace();
+				RALVONOMessageBox.Show( OriginalException.Message, ResObj.Instance.GetString( "ID_Export_File_Error_Title" ), MessageBoxButtons.OK, MessageBoxIcon.Error );
 			}
 
 			return true;
