@@ -1111,11 +1111,11 @@ namespace GUISubject.Commands
 				}
 			}
 
-			// This repeats the per-channel lookup and overwrites the shared exposure again, so
-			// when the channel record exists its own value wins.
+			// This repeats the per-channel lookup, but only applies the channel's own value when
+			// the shared exposure is not in use.
 			query = "//ScannerSettingRecord[@Identifier='fWFC" + channelNum.ToString() + "ExposureTime']";
 			exNode = m_propertyDoc.SelectSingleNode(query);
-			if (null != exNode)
+			if (null != exNode && !useSameExTime)
 			{
 				exTime = exNode.Attributes["Variant"].InnerText;
 				valTest = true;
