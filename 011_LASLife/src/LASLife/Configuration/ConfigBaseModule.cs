@@ -479,7 +479,6 @@ namespace LASLife.Configuration
 		
 		private void ConfigBaseModule_Close(object sender, EventArgs e)
 		{
-			MessageBox.Show("Test");
 		}
 
 
