@@ -51,8 +51,8 @@ namespace LASLife.Configuration
                         // with fewer than three fields throws, which ends loading, and lines read
                         // before it stay loaded.
                         string[] Items = Line.Split(',');
-                        _Compounds.Add(Items);
                         _cboCompounds.Items.Add(Items[2]);
+                        _Compounds.Add(Items);
                     }
                 }
             }
@@ -209,8 +209,13 @@ namespace LASLife.Configuration
         {
             // Restores the stored name, then reloads all fields from the list entry, dropping the
             // edits.
-            _cboCompounds.Text = _Compounds[_cboCompounds.SelectedIndex][2];
-            cboCompounds_SelectedIndexChanged(null, null);
+            if (_cboCompounds.SelectedIndex < 0)
+                btnNew_Click(null, null);
+            else
+            {
+                _cboCompounds.Text = _Compounds[_cboCompounds.SelectedIndex][2];
+                cboCompounds_SelectedIndexChanged(null, null);
+            }
             _btnSave.Enabled = false;
             _btnDiscard.Enabled = false;
         }
