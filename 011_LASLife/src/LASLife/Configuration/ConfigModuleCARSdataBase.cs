@@ -237,10 +237,9 @@ namespace LASLife.Configuration
 						DialogResult result = RALVONOMessageBox.Show("Are you sure you want to delete the current selected item?","Delete compound",MessageBoxButtons.OKCancel,MessageBoxIcon.Question);
 						if (result == DialogResult.OK)
 						{
-							// CurrentItem is set only by an item's ChangedEvent, so it may refer
-							// to a different row than j, or be null if no item has raised that
-							// event yet; any exception is caught below.
-							m_ItemInfo.CurrentItem.Selected = false;
+							// The row at j itself is deselected, since CurrentItem is set only by
+							// an item's ChangedEvent and may refer to another row or be null.
+							m_editTable.Items[j].Selected = false;
 							m_editTable.Items.RemoveAt(j);
 							m_editTable.Invalidate();
 							break;
