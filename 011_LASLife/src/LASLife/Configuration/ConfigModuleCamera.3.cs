@@ -139,7 +139,7 @@ namespace LASLife.Configuration
             {
                 if ( m_bCanDoFanControl && m_bCanDoTemperature)
                 {
-                    m_PanelDualLightMode.Location = new Point(m_PanelDivider.Right + 10, m_PanelSpeedAndPortRoper.Bottom + GAIN_CALIBRATION_ROI);
+                    m_PanelDualLightMode.Location = new Point(m_PanelDivider.Right + 10, (m_bCanDoVSSpeed ? m_PanelSpeedAndPortRoper.Bottom : m_PanelFan.Bottom) + GAIN_CALIBRATION_ROI);
                     // Dual light takes the max-projection slot, and max projection is pushed below
                     // it.
                     m_PanelOnlineMaxProjection.Location = new Point(m_PanelDivider.Right + 10, m_PanelDualLightMode.Bottom + GAIN_CALIBRATION_ROI);
@@ -230,6 +230,7 @@ namespace LASLife.Configuration
                 // This stacks on the advanced features panel's bottom, whether or not that panel
                 // is visible.
                 m_PanelEMGainCalibration.Location = new Point(m_PanelColorMode.Left, m_PanelAdvancedCameraFeatures.Bottom + GAIN_CALIBRATION_ROI);
+                maxy = Math.Max(maxy, m_PanelEMGainCalibration.Bottom);
             }
 
             if (m_bCanDoTemperature)
