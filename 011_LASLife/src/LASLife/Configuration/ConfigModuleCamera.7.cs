@@ -125,7 +125,7 @@ namespace LASLife.Configuration
                 else
                     m_fGammaFactor = 0.1f;
 
-                while (scaledGammaMin < 1 && scaledGammaMin != 0)
+                while (Math.Abs(scaledGammaMin) < 1 && scaledGammaMin != 0)
                 {
                     m_fGammaFactor *= 10;
                     scaledGammaMin = gammaMin_2 * m_fGammaFactor;
