@@ -279,9 +279,17 @@ namespace LASLife.Configuration
 				// Same parsing rules as the temperature box: empty, non-numeric or out-of-Int16
 				// text falls into the catch.
 				int fan = Convert.ToInt16(m_TextBoxFan.Text);
-				ServerStateNode_Root.Instance.Camera.FanControlValue.Set(fan);
+				if(fan >= m_TrackBarFanControl.Minimum && fan <= m_TrackBarFanControl.Maximum)
+				{
+					ServerStateNode_Root.Instance.Camera.FanControlValue.Set(fan);
 					m_TrackBarFanControl.Value = fan;
 					m_Observer.Update();
+				}
+				else
+				{
+					// Out-of-range input is not sent; the text box is clamped to the nearest limit.
+					m_TextBoxFan.Text = Convert.ToString(fan < m_TrackBarFanControl.Minimum ? m_TrackBarFanControl.Minimum : m_TrackBarFanControl.Maximum);
+				}
 			}
 			catch (Exception ex)
 			{
