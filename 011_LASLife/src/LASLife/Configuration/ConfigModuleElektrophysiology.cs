@@ -522,7 +522,7 @@ namespace LASLife.Configuration
 
 		/// <summary>
 		/// Handles text submitted in the box. The text is in kHz in the current culture, so "51"
-		/// becomes 51000. It is clamped to SampleRateMin..SampleRateMax, and both the slider and
+		/// becomes 51000. It is clamped to SampleRateMin..CurrentMaxSampleRate, and both the slider and
 		/// the server rate are set. If the text does not parse, a message is shown and the box is
 		/// reset to the server's current rate, so an invalid entry never reaches the server.
 		/// </summary>
@@ -538,7 +538,7 @@ namespace LASLife.Configuration
 			{
 				double val				= Convert.ToDouble( m_PanelAquisitionBox.TextBoxSampleRate.Text, CultureInfo.CurrentCulture);
 				val *= 1000.0d;
-				val = Math.Min(Math.Max(val, SampleRateMin), SampleRateMax);
+				val = Math.Min(Math.Max(val, SampleRateMin), SampleRateHardwareMax);
 				// Moved without an event, so TrackBarSampleRate_EventValue2Changed does not set
 				// the rate a second time.
 				m_PanelAquisitionBox.TrackBarSampleRate.Value2WithoutEvent = (int) ( (val - SampleRateMin) * (OuterMax-OuterMin) / (SampleRateMax-SampleRateMin) + OuterMin);
@@ -571,7 +571,7 @@ namespace LASLife.Configuration
 			{
 				double val				= Convert.ToDouble( m_PanelAquisitionBox.TextBoxSampleRate.Text, CultureInfo.CurrentCulture);
 				val *= 1000.0d;
-				val = Math.Min(Math.Max(val, SampleRateMin), SampleRateMax);
+				val = Math.Min(Math.Max(val, SampleRateMin), SampleRateHardwareMax);
 				m_PanelAquisitionBox.TrackBarSampleRate.Value2WithoutEvent = (int) ( (val - SampleRateMin) * (OuterMax-OuterMin) / (SampleRateMax-SampleRateMin) + OuterMin);
 				HWServerConnection.ServerStateNode_Root.Instance.DAQConfiguration.CurrentSampleRate.Set(val);
 				m_Observer.Update();
