@@ -37,6 +37,7 @@ namespace LASLife.Configuration
 			m_Observer.Register(GUISubjectNode.Instance.IsAF6000EWithoutLicense);
 			m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.DAQConfiguration.CanDoDAQ);
 			m_Observer.Register(GUISubjectNode.Instance.MPDedicated);
+			m_Observer.UpdateEvent += m_Observer_UpdateEvent;
 		}
 		
 		/// <summary>
