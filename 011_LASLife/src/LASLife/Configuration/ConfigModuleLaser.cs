@@ -156,6 +156,14 @@ namespace LASLife.Configuration
         int laserType = (int)laser.LaserType.Get();
         if (laserType == (int)BRABETIX.ELightSourceQualifier.STEDProtection)
         {
+          if (m_Observer.HasEntryChanged(laser.WarmingUp))
+          {
+            LMSCheckBox stedCheckBox = GetCheckBox(laser);
+            if (stedCheckBox != null)
+            {
+              stedCheckBox.Enabled = !(bool)laser.WarmingUp.Get();
+            }
+          }
           bool bWarmedUpChanged = m_Observer.HasEntryChanged(laser.WarmedUpValue);
           if (bWarmedUpChanged)
           {
@@ -206,8 +214,14 @@ namespace LASLife.Configuration
                     // fire and write the displayed percentage back to TargetOutputPowerDev as if
                     // the user had moved the slider.
                     trackBar.ValueChanged -= Slider_ValueChanged;
-                    trackBar.Value = nPercentVal;
-                    trackBar.ValueChanged += Slider_ValueChanged;
+                    try
+                    {
+                      trackBar.Value = nPercentVal;
+                    }
+                    finally
+                    {
+                      trackBar.ValueChanged += Slider_ValueChanged;
+                    }
                   }
                   catch
                   {  }
