@@ -137,9 +137,9 @@ namespace LASLife.Configuration
 			uint selectValue = (uint) m_ListBoxObjective.SelectedIndex;
 			uint currValue = (uint) ServerStateNode_Root.Instance.Microscope.SlotPosition.Get();
 			
-			// This runs on every observer notification, not only on a slot change, so the list is
-			// pulled back to the lens on the stand after any other update, including a user click.
-			if(selectValue != currValue)
+			// This runs on every observer notification, but the list is pulled back to the lens on
+			// the stand only while nothing is selected, so a user click is kept.
+			if(m_ListBoxObjective.SelectedIndex < 0 && selectValue != currValue)
 				UpdateCurrentObjective();
 			
 
@@ -292,8 +292,10 @@ namespace LASLife.Configuration
 				{
 					int currIndex = (int)ServerStateNode_Root.Instance.Confocal.HWParameter.UVLensWheel.CurrentSlotPosition.Get();							
 
-					// Items are appended without clearing first. Each call adds another full set
-					// of names, and CanDoUVLensWheel changes call this again from the observer.
+					// Items are cleared first, so each call, including repeated ones from the
+					// observer when CanDoUVLensWheel changes, leaves one full set of names.
+					m_ComboBoxUVPinholeOptic.Items.Clear();
+					m_ComboBox405PinholeOptic.Items.Clear();
 					foreach(HWServerConnection.ServerStateNode_UVLens slot in ServerStateNode_Root.Instance.Confocal.HWParameter.UVLensWheel)
 					{
 						m_ComboBoxUVPinholeOptic.Items.Add((string)slot.LensName.Get());
@@ -924,9 +926,11 @@ namespace LASLife.Configuration
 		{
 			try
 			{
-				// Clearing the list sets SelectedIndex to -1 and raises SelectedIndexChanged. That
-				// handler then fails on index -1, and its catch reports the error.
+				// Clearing the list sets SelectedIndex to -1. The handler is detached meanwhile so
+				// it does not run for index -1.
+				m_ListBoxObjective.SelectedIndexChanged -= new System.EventHandler(this.m_ListBoxObjective_SelectedIndexChanged);
 				m_ListBoxObjective.Items.Clear();
+				m_ListBoxObjective.SelectedIndexChanged += new System.EventHandler(this.m_ListBoxObjective_SelectedIndexChanged);
 
 				// List positions follow enumeration order, which UpdateCurrentObjective treats as
 				// slot positions.
