@@ -875,6 +875,7 @@ namespace LASLife.Configuration
         /// </summary>
         private void UpdateEOMBehaviorControls()
         {
+			m_CheckBoxEOMOffsetOptimum.CheckedChanged -= new EventHandler(chkEOMOffsetOptimum_CheckedChanged);
 			if(MP1_AOTF != null)
 			{
 				if(MP1_AOTF.CanDoEOMOptimizedMode.Value)
@@ -891,6 +892,7 @@ namespace LASLife.Configuration
 					this.m_CheckBoxEOMOffsetOptimum.Checked = MP2_AOTF.EOMOptimizedMode.Value;
 				}
 			}
+			m_CheckBoxEOMOffsetOptimum.CheckedChanged += new EventHandler(chkEOMOffsetOptimum_CheckedChanged);
         }
 
 		/// <summary>
