@@ -1184,7 +1184,7 @@ namespace LASLife.Configuration {
 
 			// update slider
 			if (Delay - DelayMin != 0)
-				m_SliderDelay.Value = (int)((Delay - DelayMin) / DelayScale + 0.5);
+				m_SliderDelay.Value = System.Math.Max(SliderDelayMinimum, (int)((Delay - DelayMin) / DelayScale + 0.5));
 			else
 				m_SliderDelay.Value = 1;
 			m_SliderDelay.Update();
