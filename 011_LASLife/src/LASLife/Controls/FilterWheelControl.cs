@@ -192,9 +192,11 @@ namespace LASLife.Controls
 			//draw background
 			Brush backgroundBrush = new SolidBrush(VelmeTro.General.LMSColor.GrayWhite);
 			g.FillPath(backgroundBrush, m_PathWheel);
+			backgroundBrush.Dispose();
 
 			//draw the border
-			g.DrawPath(new Pen(m_cOuterCirleBorder, 2), m_PathWheel);
+			using (Pen borderPen = new Pen(m_cOuterCirleBorder, 2))
+				g.DrawPath(borderPen, m_PathWheel);
 
 			RectangleF wheelBound = m_PathWheel.GetBounds();
 			float wheelCenterX = wheelBound.Left + (wheelBound.Right - wheelBound.Left) / 2;
@@ -204,7 +206,8 @@ namespace LASLife.Controls
 			float r = Convert.ToInt32((wheelBound.Width * 0.075));
 
 			//center of wheel
-			g.FillEllipse(new SolidBrush(VelmeTro.General.LMSColor.AgateGray), wheelCenterX - r / 2, wheelCenterY - r / 2, r, r);
+			using (Brush hubBrush = new SolidBrush(VelmeTro.General.LMSColor.AgateGray))
+				g.FillEllipse(hubBrush, wheelCenterX - r / 2, wheelCenterY - r / 2, r, r);
 
 			//draw all the filters
 			foreach (Filter filter in m_FilterList)
@@ -225,15 +228,20 @@ namespace LASLife.Controls
 
 				Brush b = new SolidBrush(col);
 				g.FillPath(b, filter.Path);
-				g.DrawPath(new Pen(ColorInnerCirleBorder, 1), filter.Path);
+				b.Dispose();
+				using (Pen innerPen = new Pen(ColorInnerCirleBorder, 1))
+					g.DrawPath(innerPen, filter.Path);
 
 				// The font size is 30% of the position circle's width, kept at least 1 so Font
 				// construction does not fail on a tiny circle.
 				Font f = new Font(this.Font.FontFamily, Math.Max(1f,filter.Path.GetBounds().Width * 0.3f)); //filter text
 
 				//colored text
-				g.DrawString(filter.Text, f, new SolidBrush(ColorText), filter.Path.GetBounds(), s);
+				using (Brush textBrush = new SolidBrush(ColorText))
+					g.DrawString(filter.Text, f, textBrush, filter.Path.GetBounds(), s);
+				f.Dispose();
 			}
+			s.Dispose();
 		}
 
 		/// <summary>
