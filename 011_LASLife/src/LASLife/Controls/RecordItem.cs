@@ -82,11 +82,12 @@ namespace LASLife.Controls
         /// <param name="Parent">The parent object.</param>
         public RecordItem(Object Parent)
         {
-            // This constructor never sets the timer's interval or Tick handler, so on an item
-            // built here the hover animation started by the MouseOverTrigger setters never
-            // advances the banner widths.
+            // The timer drives the hover animation started by the MouseOverTrigger setters.
             m_Parent = Parent;
             m_Selected = false;
+
+            m_Timer.Interval = 10;
+            m_Timer.Tick += new EventHandler(m_Timer_Tick);
         }
 
 
@@ -458,9 +459,11 @@ namespace LASLife.Controls
 				if(m_Control != value)
 				{
 					m_Control = value;
-					// Any control that is set is hidden at once. Setting null throws here, because
-					// Visible is then read on a null reference.
-					m_Control.Visible = false;
+					// Any control that is set is hidden at once. Setting null detaches the control.
+					if (m_Control != null)
+					{
+						m_Control.Visible = false;
+					}
 				}
 			}
 		}
