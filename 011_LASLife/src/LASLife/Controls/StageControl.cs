@@ -189,8 +189,9 @@ namespace LASLife.Controls
 			set
 			{
 				// Points are copied, and the redraw happens only when saved positions are visible.
+				ArrayList source = new ArrayList(value);
 				m_PositionList.Clear();
-				foreach(PointF pt in value)
+				foreach(PointF pt in source)
 				{
 					PointF ptNew = new PointF(pt.X, pt.Y);
 					m_PositionList.Add(ptNew);
@@ -1067,9 +1068,8 @@ namespace LASLife.Controls
 				}
 			}
 
-			// Always reports the key as handled, so no key reaches base processing or parent
-			// dialogs while this control has focus.
-			return true;
+			// Keys not used for moving the field go on to base processing and parent dialogs.
+			return bRet || base.ProcessCmdKey(ref msg, keyData);
 		}
 
 
