@@ -413,9 +413,9 @@ namespace LASLife.DesignerControls
             this.FrameLabelTrigInFrames.Controls.Add(this.ComboBoxTriggerInOnFrames);
             this.FrameLabelTrigInFrames.Font = new System.Drawing.Font("UniversCond", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.FrameLabelTrigInFrames.RALVONOContextMenu = null;
-            this.FrameLabelTrigInFrames.Location = new System.Drawing.Point(10, 10);
+            this.FrameLabelTrigInFrames.Location = new System.Drawing.Point(10, 205);
             this.FrameLabelTrigInFrames.Name = "FrameLabelTrigInFrames";
-            this.FrameLabelTrigInFrames.Size = new System.Drawing.Size(200, 509);
+            this.FrameLabelTrigInFrames.Size = new System.Drawing.Size(200, 314);
             this.FrameLabelTrigInFrames.TabIndex = 3;
             this.FrameLabelTrigInFrames.Text = "Trigger IN on Frames";
             // 
