@@ -219,6 +219,7 @@ public class BeamParkCalibrationDialog : LMSForm
 
     protected override void Dispose(bool disposing)
     {
+        m_Timer.Dispose();
         base.Dispose(disposing);
 
         // Dispose can be reached both from Close and from the explicit Dispose call in the
@@ -541,7 +542,7 @@ public class BeamParkCalibrationDialog : LMSForm
         // convert diff to correction value
         // first to screen length
         double x_ScreenValue = m_TheTransform.TransWorldToScreenLenght_DX(diffValue_X);
-        double y_ScreenValue = m_TheTransform.TransWorldToScreenLenght_DX(diffValue_Y);
+        double y_ScreenValue = m_TheTransform.TransWorldToScreenLenght_DY(diffValue_Y);
         
         // then form screen lenght to correction percentage (in ciorrection db)
         float heightViewerImage = m_TheTransform.DrawingArea.Height;
