@@ -156,9 +156,9 @@ namespace LASLife.FCSWizard
 			m_NumericDuration.InterceptArrowKeys = false;
 			m_NumericDuration.LMSContextMenu	= null;
 			m_NumericDuration.Location			= new Point(m_LabelDuration.Right, 31);
-            // Convert.ToInt32 overflows above int.MaxValue, so values this large raise
-            // OverflowException in ConvertDuration.
-            m_NumericDuration.Maximum           = long.MaxValue;
+            // Convert.ToInt32 overflows above int.MaxValue, so the maximum is kept at
+            // int.MaxValue for ConvertDuration.
+            m_NumericDuration.Maximum           = int.MaxValue;
 			m_NumericDuration.Minimum			= 0;
 			m_NumericDuration.Size				= new Size(80, 25);
 			m_NumericDuration.ThousandsSeparator= false;
