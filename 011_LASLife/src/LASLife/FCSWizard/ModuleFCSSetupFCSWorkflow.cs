@@ -194,9 +194,9 @@ namespace LASLife.FCSWizard
 
                             uint formatX = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
                             uint formatY = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
-                            // m_FormatX and m_FormatY are set only in InitModule. After any format
-                            // change, this comparison stays true and the crosshair is re-centred
-                            // on each scan-state change.
+                            // m_FormatX and m_FormatY hold the format last applied by InitModule or
+                            // UpdateCrossHair. The crosshair is re-centred only when the format
+                            // differs from it.
                             if (formatX != m_FormatX || formatY != m_FormatY)
                                 UpdateCrossHair();
                         }
@@ -702,6 +702,8 @@ namespace LASLife.FCSWizard
             uint formatY = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
             m_CrosshairPos.X = (int)formatX / 2;
             m_CrosshairPos.Y = (int)formatY / 2;
+            m_FormatX = formatX;
+            m_FormatY = formatY;
             m_CrosshairDefaultPos = m_CrosshairPos;
             MultipleViewerSubjectNode.Instance.CrosshairPosition.Set(m_CrosshairPos);
             m_Observer.Update();
