@@ -98,6 +98,7 @@ namespace LASLife.FCSWizard
       // The Z positions are read once here and refreshed by the observer whenever the entry
       // changes.
       m_ZPositionROIs = ( ArrayList )FCSRootSubjectNode.Instance.FCSUINode.ZPositionEntry.Get();
+      m_DurationMs = ( uint )FCSRootSubjectNode.Instance.FCSUINode.DurationEntry.Get();
       // This is the starting value for the crosshair restored after an image. It is overwritten
       // whenever a preview scan starts.
       currCrossHairPos = ( Point )MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
