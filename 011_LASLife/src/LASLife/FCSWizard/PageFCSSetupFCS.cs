@@ -306,12 +306,12 @@ namespace LASLife.FCSWizard
             m_ModuleScanButtonSingle.Enabled = ScanAllowed && single && !serie && !live;
             m_ModuleScanButtonSerie.Enabled  = ScanAllowed && !single && serie && !live;
 			
-			// When stopped, all three are enabled, even when IsScanAllowed returns false.
+			// When stopped, all three are enabled only when IsScanAllowed returns true.
 			if (stop)
 			{
-                m_ModuleScanButtonCont.Enabled   = true;
-                m_ModuleScanButtonSingle.Enabled = true;
-                m_ModuleScanButtonSerie.Enabled  = true;
+                m_ModuleScanButtonCont.Enabled   = ScanAllowed;
+                m_ModuleScanButtonSingle.Enabled = ScanAllowed;
+                m_ModuleScanButtonSerie.Enabled  = ScanAllowed;
 			}
 
 			if (live)
