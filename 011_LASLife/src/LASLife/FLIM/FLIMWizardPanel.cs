@@ -72,8 +72,8 @@ namespace LASLife.FLIM
 			wizard.OverviewDescription = text;
 			wizard.Description = text;
 			wizard.StepNumber = 1;
-			// NextStep names must match a StepTitle exactly. Step 2 points to "Measurement", while
-			// the last page's title is "Measurements".
+			// NextStep names must match a StepTitle exactly. Step 2 points to "Measurements", the
+			// last page's title.
 			wizard.NextStep = "Setup Imaging";
 			wizard.Dock = System.Windows.Forms.DockStyle.Fill;
 			wizard.OverviewImage = ResLibrary.ResObj.Instance.GetBitmap("SMDFLIMOverview_Step1");
@@ -103,7 +103,7 @@ namespace LASLife.FLIM
 			wizard.OverviewDescription = text;
 			wizard.Description = text;
 			wizard.StepNumber = 3;
-			wizard.NextStep = "Measurement";
+			wizard.NextStep = "Measurements";
 			wizard.Dock = System.Windows.Forms.DockStyle.Fill;
 			wizard.OverviewImage = ResLibrary.ResObj.Instance.GetBitmap("SMDFLIMOverview_Step2");
 			_Wizard.AddPage(wizard);
@@ -137,9 +137,13 @@ namespace LASLife.FLIM
 			GUISubject.GUISubjectNode.Instance.NotAvailableModules.Set(new ArrayList());
 			// Pushes the main frame and module changes out before the wizard is torn down.
 			SoftwarePatterns.SubjectManager.Update();
-			// The wizard is disposed here, but its handlers are still attached, and it is used
-			// again two lines below.
-			_Wizard.Dispose();
+			// Observer updates stop here; the wizard is disposed once this event has returned.
+			if (null != _Observer)
+			{
+				_Observer.Dispose();
+				_Observer = null;
+			}
+			BeginInvoke(new MethodInvoker(_Wizard.Dispose));
 			// disable main wizard
 			(new HWServerConnection.Command_ActivateFLIMWizard() { bActivate = false } ).Do();
 
