@@ -79,6 +79,8 @@ namespace LASLife.FLIM
 		{
 			if( !IsDisposed )
 			{
+				_Observer.Dispose();
+				
 				_ButtonImaging.Dispose();
 				
 				RemoveContent();
