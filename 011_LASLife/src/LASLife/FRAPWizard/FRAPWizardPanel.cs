@@ -548,11 +548,12 @@ namespace LASLife.FRAPWizard
 
             // Both "Bleach" and "Manipulation" are enabled from CanDoFRAPStepBleach; only one of
             // them exists, depending on the mode the pages were built in.
-            m_Wizard.EnableStep("Setup", (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepPrePost.Get());
-            m_Wizard.EnableStep("Bleach", (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
-            m_Wizard.EnableStep("Manipulation", (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
-            m_Wizard.EnableStep("Time Course", (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepTime.Get());
-            m_Wizard.EnableStep("Evaluation", (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get());
+            bool bIdle = ((EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get() == EScanState.eScanIdle);
+            m_Wizard.EnableStep("Setup", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepPrePost.Get());
+            m_Wizard.EnableStep("Bleach", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
+            m_Wizard.EnableStep("Manipulation", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
+            m_Wizard.EnableStep("Time Course", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepTime.Get());
+            m_Wizard.EnableStep("Evaluation", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get());
 
             // On reaching evaluation, the histogram, line profile and stack profile X scaling are
             // reset to automatic over all data, so the plots follow the new results while the user
