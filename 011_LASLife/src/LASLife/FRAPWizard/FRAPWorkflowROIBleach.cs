@@ -471,6 +471,7 @@ namespace LASLife.FRAPWizard
 				// This numbering is fixed text. The designer layout instead computes it with the
 				// counter that depends on the resonant-scanner check.
 				this.lmsLabel3.Text = "2.1 \"Zoom In\" (for highest intensity; zoom reduces the scan field during the manipulation step, thus more laser intensity is applied to the ROI); can be combined with \"Change Format\"";
+				this.lmsLabel3.Visible = true;
 				this.lmsLabel3.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 				#endregion
 
@@ -499,6 +500,7 @@ namespace LASLife.FRAPWizard
 				this.lmsLabel5.Size = new System.Drawing.Size(381, 53);
 				this.lmsLabel5.TabIndex = 16;
 				this.lmsLabel5.Text = "2.3 Click on \"ROI-Configuration\" to configure multiple ROIs. For each ROI at least one laser line should be activated.";
+				this.lmsLabel5.Visible = true;
 				this.lmsLabel5.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 				#endregion
 
@@ -574,6 +576,10 @@ namespace LASLife.FRAPWizard
 				// The default layout is rebuilt by running the designer method again rather than
 				// by restoring properties one by one. This re-reads the resonant-scanner state and
 				// re-numbers the sub-steps from that state.
+				foreach (Control oldControl in new Control[] { lmsLabel1, lmsLabel2, lmsLabelMethod, lmsLabel3, lmsLabel4, lmsLabel5, lmsLabel6, lmsLabel7, lmsLabel8, arrowControl1, arrowControl2, arrowControl4 })
+				{
+					oldControl.Dispose();
+				}
 				this.InitializeComponent();	
 			}
 		}
