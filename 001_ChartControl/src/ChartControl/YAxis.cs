@@ -289,13 +289,14 @@ namespace ChartControl
 					logMin = Math.Floor(logMin);
 
 					m_nLargeSteps = logMax-logMin;
+					if (m_nLargeSteps < 1)
+						m_nLargeSteps = 1;
 					m_nLargeTickCount = (int)m_nLargeSteps+1;
 					for (index=0;index<m_nLargeTickCount;index++)
 					{
 						y = logMin+index;
 						// Decades are spaced evenly over the chart height upward from StartPoint,
-						// not through the transform. If both ends share a decade, steps is 0 and
-						// the positions come out NaN or infinite.
+						// not through the transform. If both ends share a decade, one decade is drawn.
 						screenPos = StartPoint.Y-index*(ChartArea.Height/m_nLargeSteps);
 						// Major log ticks reach across both sides of the axis line, unlike the
 						// linear ones.
