@@ -33,6 +33,30 @@ namespace LASAF.Tests
 				InitZoom_X(min, max);
 				return true;
 			}
+
+			/// <summary>
+			/// Opens the scaling dialog as the chart menu's Scaling item does and cancels it once
+			/// it shows.
+			/// </summary>
+			public void OpenScalingAndCancel()
+			{
+				using (Timer timer = new Timer())
+				{
+					timer.Interval = 100;
+					timer.Tick += delegate
+					{
+						foreach (Form form in Application.OpenForms)
+							if (form is ChartScalingDialog)
+							{
+								timer.Stop();
+								form.DialogResult = DialogResult.Cancel;
+								return;
+							}
+					};
+					timer.Start();
+					DoScaling();
+				}
+			}
 		}
 
 		/// <summary>
@@ -174,6 +198,29 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void CancellingTheScalingDialogKeepsTheZoomAndTheFullXRange()
+		{
+			using (ZoomChart chart = new ZoomChart())
+			{
+				chart.HScroll = new LMSHScrollBar();
+				NewChart(chart);
+				chart.AutoScalingType = EAutoScalingType.e_all;
+				chart.AddLineGraph(Line(new PointF(0, 1), new PointF(50, 5), new PointF(100, 2)));
+				Paint(chart).Dispose();
+				chart.AutoScalingType = EAutoScalingType.eAuto_y;
+				Assert.True(chart.ZoomX(25, 50));
+				Paint(chart).Dispose();
+
+				chart.OpenScalingAndCancel();
+				Paint(chart).Dispose();
+				Assert.Equal(0, chart.XAxisMin, 9);
+				Assert.Equal(100, chart.XAxisMax, 9);
+				Assert.Equal(25, VisibleXMin(chart), 6);
+				Assert.Equal(50, VisibleXMax(chart), 6);
+			}
+		}
+
+		[Fact]
 		public void TheTableViewKeepsCellsInPlaceWhenRowsAndColumnsComeAndGo()
 		{
 			using (TableView table = new TableView())
@@ -203,6 +250,26 @@ namespace LASAF.Tests
 				Assert.Equal("2/1", table.GetItem(2, 1).Text);
 				Assert.Null(table.GetItem(2, 2));
 				Assert.Null(table.GetItem(3, 0));
+			}
+		}
+
+		[Fact]
+		public void RowsAndColumnsInsertedAtTheEndStayInStep()
+		{
+			using (TableView table = new TableView())
+			{
+				table.Create(3, 2);
+
+				// A row inserted at the row count is appended with a cell for every column.
+				table.InsertRow(3, "last");
+				Assert.Equal(4, table.RowCount);
+				Assert.Equal("last", table.GetHeaderItem_Y(3).Text);
+				Assert.Equal(2, table.GetRow(3).Count);
+
+				// A column index past the columns gives no row a cell more than there are columns.
+				table.InsertColumn(2, "past");
+				for (int r = 0; r < table.RowCount; r++)
+					Assert.Equal(table.ColumnCount, table.GetRow(r).Count);
 			}
 		}
 
@@ -347,6 +414,24 @@ namespace LASAF.Tests
 				Assert.Equal(1000, chart.ChartDisplay.TheTransform.m_ymax, 9);
 				Assert.Equal(area.Bottom, graph.CalcScreenPoints()[0].Y, 2);
 			}
+		}
+
+		[Fact]
+		public void APointArrayOnTwoLogAxesLandsOnItsDecades()
+		{
+			// Log x and log y from 1 to 1000 over 300 pixels each, as a quantify curve on log
+			// axes is transformed, with no single y value transformed before.
+			ScaleTransform transform = new ScaleTransform();
+			transform.Origin = new PointF(10, 310);
+			transform.EndPoint_X = new PointF(310, 310);
+			transform.EndPoint_Y = new PointF(10, 10);
+			transform.SetWorldCoordinates(1, 1000, 1, 1000, 0, 1);
+
+			PointF[] pixels = transform.TransLogWorldToScreen(new PointF[] { new PointF(10, 100), new PointF(1000, 1) });
+			Assert.Equal(110, pixels[0].X, 2);
+			Assert.Equal(110, pixels[0].Y, 2);
+			Assert.Equal(310, pixels[1].X, 2);
+			Assert.Equal(310, pixels[1].Y, 2);
 		}
 
 		[Fact]
