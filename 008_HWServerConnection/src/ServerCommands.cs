@@ -192,10 +192,9 @@ namespace HWServerConnection
 
 			Acnode.SetAttribute("Command", Param);
 			Acnode.SetAttribute("DCParentElementID", DCParentElementID.ToString());
-			// This uses the current thread culture, so under a culture with a decimal comma 0.5 is
-			// sent as "0,5"; the template command later in this assembly formats with the
-			// invariant culture instead.
-			Acnode.SetAttribute("AdditionalValue", AdditionalValue.ToString());
+			// The invariant culture sends 0.5 as "0.5" whatever the thread culture, as the
+			// template command later in this assembly does.
+			Acnode.SetAttribute("AdditionalValue", AdditionalValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			Acnode.SetAttribute("AdditionalValue2", AdditionalValue2.ToString());
 
 			ServerInterface.SendCommand(doc.OuterXml);
