@@ -291,6 +291,28 @@ namespace LASAF.Tests
 			Assert.False(read.InitializeFromXML(broken));
 		}
 
+		/// <summary>
+		/// A bleach point of an older file version has no IsXY: it is read with its last unit
+		/// index and counts as an xy point.
+		/// </summary>
+		[Fact]
+		public void ABleachPointOfAnOlderFileWithoutIsXYIsRead()
+		{
+			BleachPointAttachment saved = new BleachPointAttachment();
+			saved.Duration = 20;
+			saved.ZPosition = 1.5;
+			saved.LastUnitIndex = 7;
+			XmlElement node = saved.ToXML();
+			node.RemoveAttribute("IsXY");
+
+			BleachPointAttachment read = new BleachPointAttachment();
+			read.IsXY = false;
+			Assert.True(read.InitializeFromXML(node));
+			Assert.Equal(20u, read.Duration);
+			Assert.Equal(7u, read.LastUnitIndex);
+			Assert.True(read.IsXY);
+		}
+
 		#endregion
 
 		#region Spectral database
