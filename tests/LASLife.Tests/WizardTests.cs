@@ -297,6 +297,41 @@ namespace LASLife.Tests
       System.IO.File.Delete(System.IO.Path.Combine(Folder, "Slide2x3.xml"));
     }
 
+    /// <summary>
+    /// A template chosen in the list of the well plate screening's first step gives its distances
+    /// to the well plate screening node.
+    /// </summary>
+    [Fact]
+    public void WellPlateScreeningTakesTheChosenTemplatesDistances()
+    {
+      m_Server.SetValue("Acquire/WellPlateScreening/CanDoWellPlateScreening", true);
+      string Folder = LASLife.WPSWizard.PageWPSDefinePattern.TemplateFolder;
+      System.IO.Directory.CreateDirectory(Folder);
+      System.IO.File.WriteAllText(System.IO.Path.Combine(Folder, "Slide2x3.xml"),
+        "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
+        "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.008\"/></SlideTemplate>");
+      try
+      {
+        m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepAlign", true);
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CanDoWellPlateScreening.Value));
+        Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening", 5);
+        Step(Wizard, "Define Pattern");
+        m_App.Run(delegate()
+        {
+          LASLife.WPSWizard.PageWPSDefinePattern Page = WizardSteps.Find<LASLife.WPSWizard.PageWPSDefinePattern>(Wizard);
+          ListBox Templates = (ListBox)typeof(LASLife.WPSWizard.PageWPSDefinePattern).GetField("m_ListTemplates", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page);
+          Templates.SelectedIndex = Templates.Items.IndexOf("Slide2x3");
+        });
+        ServerStateNode_WellPlateScreening WPS = ServerStateNode_Root.Instance.Acquire.WellPlateScreening;
+        Assert.Equal(0.009, m_App.Run(delegate() { return WPS.ElementDistanceX.Value; }));
+        Assert.Equal(0.008, m_App.Run(delegate() { return WPS.ElementDistanceY.Value; }));
+      }
+      finally
+      {
+        System.IO.File.Delete(System.IO.Path.Combine(Folder, "Slide2x3.xml"));
+      }
+    }
+
     /// <summary> The 3D (EFIC) wizard is a dialog of its own, opened by the entry's command. </summary>
     [Fact]
     public void EFICWizardOpensItsDialog()
