@@ -47,7 +47,7 @@ namespace Quantification
 
         private void ThreadProc()
         {
-            PostMessageEvent TimerEvent = PostMessage_QuantificationTimer.GetHandler();
+            PostMessageEvent TimerEvent = MessageDecoupler.GetHandler(typeof(PostMessage_QuantificationTimer));
 
             while (!m_bShutdown)
             {
