@@ -280,12 +280,20 @@ namespace Quantification
 					_tracer.Write(e);
 					_tracer.Trace();
 
-					// On failure this channel's results are removed and disposed, and the
-					// remaining channels are skipped.
-					Info.ChannelGraphResults.RemoveAt( ChannelIndex );
-					Info.ChannelTableResults.RemoveAt( ChannelIndex );
-					GraphResultObj.Dispose();
-					TableResultObj.Dispose();
+					// On failure the results of this and all later channels are removed and
+					// disposed, and the remaining channels are skipped.
+					while (Info.ChannelGraphResults.Count > ChannelIndex)
+					{
+						int LastGraph = Info.ChannelGraphResults.Count - 1;
+						((ResultObject)Info.ChannelGraphResults[LastGraph]).Dispose();
+						Info.ChannelGraphResults.RemoveAt( LastGraph );
+					}
+					while (Info.ChannelTableResults.Count > ChannelIndex)
+					{
+						int LastTable = Info.ChannelTableResults.Count - 1;
+						((ResultObject)Info.ChannelTableResults[LastTable]).Dispose();
+						Info.ChannelTableResults.RemoveAt( LastTable );
+					}
 					break;
 				}
 			}
