@@ -512,14 +512,21 @@ namespace Quantification
 					TheGraph = null;
 					TheTable_LineProfile = null;
 
-					// On failure this channel's results are removed and disposed, and later
-					// channels are skipped. They are created again on the next run, since the
-					// count then falls short.
-					Info.ChannelGraphResults.RemoveAt(Channel);
-					Info.ChannelTableResults.RemoveAt(Channel);
-
-					Graph.Dispose();
-					Table.Dispose();
+					// On failure the results of this and all later channels are removed and
+					// disposed, and later channels are skipped. They are created again in channel
+					// order on the next run, since the count then falls short.
+					while (Info.ChannelGraphResults.Count > Channel)
+					{
+						int LastGraph = Info.ChannelGraphResults.Count - 1;
+						((ResultObject)Info.ChannelGraphResults[LastGraph]).Dispose();
+						Info.ChannelGraphResults.RemoveAt(LastGraph);
+					}
+					while (Info.ChannelTableResults.Count > Channel)
+					{
+						int LastTable = Info.ChannelTableResults.Count - 1;
+						((ResultObject)Info.ChannelTableResults[LastTable]).Dispose();
+						Info.ChannelTableResults.RemoveAt(LastTable);
+					}
 					
 					break;
 				}				
