@@ -208,7 +208,7 @@ namespace LASLife.Tests
       ResultObject Table = null;
       Assert.True(m_App.Pump(delegate() { Table = Results(QuanificationLogic.Instance.StackProfileResults, "Fit Table", "Channel 1").FirstOrDefault(r => r.Object is ITable); return Table != null; }));
       // The fit starts at the first frame: 200 above the final 20.
-      Assert.Equal(new double[] { 200, 3, 220 }, new[] { "Amplitude1", "Tau1", "Final Value" }.Select(n => Math.Round(Entry(Table, n))).ToArray());
+      Assert.Equal(new double[] { 200, 3, 20 }, new[] { "Amplitude1", "Tau1", "Final Value" }.Select(n => Math.Round(Entry(Table, n))).ToArray());
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
