@@ -354,6 +354,58 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void AFitRangeReachingPastTheDataStartsAtItsLeftMarker()
+		{
+			QuantifyDataFitSubjectEntries entries;
+			QuantificationResults results;
+			QuantifyStandardFitCalculator fit = NewFit(4.0, 20.0, true, out entries, out results);
+
+			fit.Fit();
+
+			// The right marker falls back to the last x, 10; the fit covers x = 4, 4.5, ..., 10.
+			IGraph curve = (IGraph)Assert.Single(results.Select(new Hashtable(), "Fit").ToArray().Cast<ResultObject>()).Object;
+			Assert.Equal(13u, curve.Count);
+			Assert.Equal(4.0, curve.GetPhysPointFValAt(0).X, 6);
+			fit.Dispose();
+		}
+
+		[Fact]
+		public void TheCsvExportOfGraphsOnDifferentAxesKeepsTheColumnsOfAnEndedGraph()
+		{
+			QuantificationResults results = new QuantificationResultsCollection().CreateQuantificationResults(new ArrayList { "ROIs" });
+			double[][] axes = { new double[] { 0, 1 }, new double[] { 0, 5, 10 } };
+			for (int g = 0; g < 2; ++g)
+			{
+				Axis axis = new Axis();
+				Graph graph = new Graph(axis);
+				for (uint i = 0; i < axes[g].Length; ++i)
+				{
+					axis.Add(axes[g][i]);
+					GraphValue value;
+					value.AxisIndex = i;
+					value.Value = i + 1;
+					graph.Add(value);
+				}
+				ResultObject result = results.CreateResultObject(new Hashtable { { "ROIs", "ROI" + (g + 1) } }, "Stack Profile");
+				result.Object = graph;
+			}
+			string file = System.IO.Path.GetTempFileName();
+			try
+			{
+				new ExportExcel2(true).Export(results.GetAllResultObjects(), "Head", "", file, false);
+
+				// The first graph has ended at the third row: its axis and value cells stay empty.
+				string[] lines = System.IO.File.ReadAllLines(file);
+				Assert.Equal(5, lines.Length);
+				Assert.Equal(",,10,3", lines[4]);
+			}
+			finally
+			{
+				System.IO.File.Delete(file);
+			}
+		}
+
+		[Fact]
 		public void ColocalizationCountsPixelsInsideTheBackgroundEllipseAsBackground()
 		{
 			// With both background thresholds at 0.5 (128), the pairs (50, 100) and (100, 50)
