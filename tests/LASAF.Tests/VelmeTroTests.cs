@@ -227,6 +227,72 @@ namespace LASAF.Tests
             Assert.Throws<ArgumentException>(() => wizard.AddPage(again));
         }
 
+        /// <summary>A page that refuses to let the wizard leave it while Refuse is set.</summary>
+        private class RefusingPage : StepPage
+        {
+            public bool Refuse;
+
+            public override void ConfirmStepChange(object sender, CancelEventArgs e)
+            {
+                if (Refuse)
+                    e.Cancel = true;
+            }
+        }
+
+        [Fact]
+        public void WizardAsksOnlyTheShownPageBeforeTheUserChangesTheStep()
+        {
+            RALVONOWizardControl wizard = new RALVONOWizardControl();
+            wizard.Size = new Size(800, 600);
+            RefusingPage first = new RefusingPage();
+            first.StepTitle = "First";
+            first.StepNumber = 1;
+            StepPage second = new StepPage();
+            second.StepTitle = "Second";
+            second.StepNumber = 2;
+            wizard.AddPage(first);
+            wizard.AddPage(second);
+            wizard.ShowStep("First");
+            wizard.ShowStep("Second");
+            wizard.EnableStep("First", true);
+            // the first page would refuse to be left, but it is no longer shown
+            first.Refuse = true;
+
+            // the user clicks the tab of the first step
+            RALVONOWizardFlowBar bar = FindFlowBar(wizard);
+            bar.CalculateItemRegions();
+            Rectangle tab = Rectangle.Empty;
+            foreach (IFlowItem item in bar.Items)
+                if (item.Text == "First")
+                    tab = item.LabelRectangle;
+            typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(bar, new object[] { new MouseEventArgs(MouseButtons.Left, 1, tab.X + tab.Width / 2, tab.Y + tab.Height / 2, 0) });
+
+            Assert.NotNull(first.Parent);
+            Assert.Null(second.Parent);
+        }
+
+        [Fact]
+        public void WorkflowBarKeepsTheActiveStepWhenItIsChosenAgain()
+        {
+            RALVONOWorkflowBar bar = new RALVONOWorkflowBar();
+            bar.Size = new Size(600, 40);
+            foreach (string text in new string[] { "Configuration", "Acquire", "Process" })
+            {
+                VelmeTro.SubControls.WorkflowItem item = new VelmeTro.SubControls.WorkflowItem();
+                item.Text = text;
+                bar.WorkflowItems.Add(item);
+            }
+            int nChanges = 0;
+            bar.WorkflowChanged += delegate { nChanges++; };
+
+            bar.ActiveItem = 1;
+            bar.ActiveItem = 1;
+
+            Assert.Equal(1, bar.ActiveItem);
+            Assert.Equal(1, nChanges);
+        }
+
         #endregion
 
         #region Message box
@@ -385,6 +451,55 @@ namespace LASAF.Tests
             Assert.Equal(new[] { "top 670", "bottom 655", "bottom 600", "top 600", "bottom 470" }, events.ToArray());
         }
 
+        /// <summary>Drags the tracker like the user does.</summary>
+        private class DraggedTrackBar : RALVONOTrackBar
+        {
+            public Rectangle Tracker
+            {
+                get { return m_RectTracker; }
+            }
+
+            public void Press(int x, int y)
+            {
+                OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+                Capture = true;
+            }
+
+            public void DragTo(int x, int y)
+            {
+                OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, x, y, 0));
+            }
+        }
+
+        [Fact]
+        public void TrackBarTrackerStaysUnderTheCursorThatGrabbedItOffCentre()
+        {
+            using (Form form = new Form())
+            {
+                DraggedTrackBar bar = new DraggedTrackBar();
+                bar.Width = 220;
+                bar.Minimum = 0;
+                bar.Maximum = 100;
+                bar.Value = 50;
+                form.Controls.Add(bar);
+                form.Show();
+                bar.Refresh();
+                Rectangle tracker = bar.Tracker;
+                int x = tracker.Left + tracker.Width / 2 + 4;   // right of the tracker's centre
+                int y = tracker.Top + tracker.Height / 2;
+
+                bar.Press(x, y);
+                bar.DragTo(x, y);
+                int nHeld = bar.Value;
+                bar.DragTo(x + 20, y);
+                int nMoved = bar.Value;
+                bar.Capture = false;
+
+                Assert.Equal(50, nHeld);
+                Assert.Equal(60, nMoved);   // 200 pixels of range for 100 values: 20 pixels are 10
+            }
+        }
+
         [Fact]
         public void RangeBarKeepsItsRangesInOrderAndAtLeastTheMinimumWidth()
         {
@@ -481,6 +596,44 @@ namespace LASAF.Tests
 
                 Assert.True(box.BackColor.GetBrightness() > 0.8f);
                 Assert.True(box.ForeColor.GetBrightness() < 0.5f);
+            }
+        }
+
+        #endregion
+
+        #region Tree combo box
+
+        /// <summary>Presses keys in the open pop-up like the user does.</summary>
+        private class KeyedTreePopUp : VelmeTro.SubControls.TreeComboBoxPopUpForm
+        {
+            public KeyedTreePopUp(LMSTreeView tree, int nSelectedIndex)
+                : base(null, 4, "", 150, tree, nSelectedIndex, 5)
+            {
+            }
+
+            public void Press(Keys key)
+            {
+                Message msg = Message.Create(Handle, 256, (IntPtr)(int)key, IntPtr.Zero);
+                ProcessCmdKey(ref msg, key);
+            }
+        }
+
+        [Fact]
+        public void TreeComboPopUpMovesTheSelectionWithTheArrowKeys()
+        {
+            LMSTreeView tree = new LMSTreeView();
+            TreeNode objectives = tree.Nodes.Add("Objectives");
+            objectives.Nodes.Add("HCX PL APO 63x");
+            tree.Nodes.Add("Filters");
+            using (KeyedTreePopUp popUp = new KeyedTreePopUp(tree, 0))
+            {
+                popUp.Show();
+                popUp.Press(Keys.Down);
+                Assert.Equal("HCX PL APO 63x", popUp.SelectedNode.Text);
+                popUp.Press(Keys.Down);
+                Assert.Equal("Filters", popUp.SelectedNode.Text);
+                popUp.Press(Keys.Up);
+                Assert.Equal("HCX PL APO 63x", popUp.SelectedNode.Text);
             }
         }
 
