@@ -923,8 +923,7 @@ namespace ImageConversion
 
 
         /// <summary>
-        /// Same walk as SaveOverlayedImages, but frames of the reference size are passed through
-        /// the plugin first.
+        /// Same walk as SaveOverlayedImages, but every frame is passed through the plugin first.
         /// </summary>
         private void SaveFilterImages(DMObject source, ImageProcessing.FilterPlugin Plugin, ref VideoStream outputStream, ref bool skipFirstFrame)
         {
@@ -971,7 +970,9 @@ namespace ImageConversion
 
               if (m_frameSize != ff.GetFrameSize())
               {
-                m_bitmapConverter.InputImage = ff.GetFrame(framecounter);
+                Plugin.Filter.InputImage = ff.GetFrame(framecounter);
+                Plugin.Filter.GenerateOutputData();
+                m_bitmapConverter.InputImage = Plugin.Filter.OutputImage;
                 bmp = new Bitmap(m_frameSize.Width, m_frameSize.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
                 using (Bitmap srcBmp = m_bitmapConverter.GetBitmap())
                 {
