@@ -685,10 +685,11 @@ namespace ImageProcessing
 						currentFrame = new Bitmap( (int)m_frameSize.Width, (int)m_frameSize.Height);
                         // Markers are drawn on the converter bitmap before scaling, so they are
                         // scaled together with the image.
-                        m_exportMarkerEntries.DrawToBitmap(m_bitmapConverter.GetBitmap());
-						// GetBitmap is called twice here. This relies on the converter returning
-						// the bitmap it drew the markers on.
-						BitmapFilter.ResizeBitmap(m_bitmapConverter.GetBitmap(), currentFrame);
+                        using (Bitmap sourceFrame = m_bitmapConverter.GetBitmap())
+                        {
+                            m_exportMarkerEntries.DrawToBitmap(sourceFrame);
+                            BitmapFilter.ResizeBitmap(sourceFrame, currentFrame);
+                        }
 					}
 					else
                     { //m_frameSize == frameHandler.GetFrameSize()
@@ -778,8 +779,11 @@ namespace ImageProcessing
                         Plugin.Filter.GenerateOutputData();
                         m_bitmapConverter.InputImage = Plugin.Filter.OutputImage;
                         currentFrame = new Bitmap((int)m_frameSize.Width, (int)m_frameSize.Height);
-                        m_exportMarkerEntries.DrawToBitmap(m_bitmapConverter.GetBitmap());
-                        BitmapFilter.ResizeBitmap(m_bitmapConverter.GetBitmap(), currentFrame);
+                        using (Bitmap sourceFrame = m_bitmapConverter.GetBitmap())
+                        {
+                            m_exportMarkerEntries.DrawToBitmap(sourceFrame);
+                            BitmapFilter.ResizeBitmap(sourceFrame, currentFrame);
+                        }
                     }
                     else
                     { //m_frameSize == frameHandler.GetFrameSize()
