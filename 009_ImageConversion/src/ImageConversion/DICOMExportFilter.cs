@@ -223,8 +223,8 @@ namespace ImageConversion
                     value_length = 2;           // vl:  [2]
                     outputWriter.Write((UInt32)value_length);
                     // The bit depth comes from channel 0 and is used for every channel in the
-                    // file.
-                    UInt16 bits_allocated = (UInt16)imageDescription.GetChannelDescription(0).Resolution;
+                    // file; above 8 bits each sample takes two bytes.
+                    UInt16 bits_allocated = (UInt16)(imageDescription.GetChannelDescription(0).Resolution > 8 ? 16 : 8);
                     outputWriter.Write((UInt16)bits_allocated);
 
 
@@ -236,13 +236,13 @@ namespace ImageConversion
                     value_length = 4;           // vl:  [4]
                     outputWriter.Write((UInt32)value_length);
                     // now: calculate and write length of the whole data part for all frames
-                    group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
+                    group_length = (UInt32)((ulong)(bits_allocated / 8) * imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
                     outputWriter.Write((UInt32)group_length);
 
                     elementWord = 0x10;
                     outputWriter.Write((Int16)groupWord); // tag:  [7FE0,0010]
                     outputWriter.Write((Int16)elementWord);
-                    value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
+                    value_length = (UInt32)((ulong)(bits_allocated / 8) * imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
                     outputWriter.Write((UInt32)value_length);
 
 
@@ -430,8 +430,8 @@ namespace ImageConversion
             outputWriter.Write((Int16)elementWord);
             value_length = 4;           // vl:  [4]
             outputWriter.Write((UInt32)value_length);
-            // now: calculate and write frame number
-            group_length = (UInt32)(68 + frameNumber.ToString().ToCharArray().Length);
+            // now: calculate and write frame number ("RGB " is 8 bytes shorter than "MONOCHROME2 ")
+            group_length = (UInt32)(60 + frameNumber.ToString().ToCharArray().Length);
             outputWriter.Write((UInt32)group_length);
 
             elementWord = 0x02;
@@ -491,13 +491,13 @@ namespace ImageConversion
             value_length = 4;           // vl:  [4]
             outputWriter.Write((UInt32)value_length);
             // now: calculate and write length of the whole data part for all frames
-            group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
+            group_length = (UInt32)(3 * imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
             outputWriter.Write((UInt32)group_length);
 
             elementWord = 0x10;
             outputWriter.Write((Int16)groupWord); // tag:  [7FE0,0010]
             outputWriter.Write((Int16)elementWord);
-            value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
+            value_length = (UInt32)(3 * imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
             outputWriter.Write((UInt32)value_length);
 
 
@@ -512,26 +512,28 @@ namespace ImageConversion
                 // now: write the data in outputWriter:
                 CalculateBitmap(frame, m_bitmapConverter.InputImage);
 
-                // Counts 3 bytes per pixel and reads them as one continuous block from Scan0,
-                // without allowing for the stride of each row.
+                // Counts 3 bytes per pixel; each row is read from its stride offset, since 24-bit
+                // rows are padded to 4 bytes.
                 uint max = (uint)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements);
                 max *= 3;
 
                 // lock bitmap for faster access:
                 Rectangle rect = new Rectangle(0, 0, m_bitmap.Width, m_bitmap.Height);
-                // The locked bitmap is not unlocked in this loop.
                 BitmapData bmData = m_bitmap.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
 
                 byte* data = (byte*)(void*)bmData.Scan0;
+                uint rowBytes = (uint)bmData.Width * 3;
                 // GDI+ stores 24-bit pixels in B, G, R order, so writing offset 2, then 1, then 0
                 // puts the bytes in R, G, B order.
                 for (uint index = 0; index < max; index += 3)
                 {
+                    uint pixel = (index / rowBytes) * (uint)bmData.Stride + index % rowBytes;
                     // DICOM file format: RGB(reversed/inverse)
-                    outputWriter.Write(*(data + index + 2));
-                    outputWriter.Write(*(data + index + 1));
-                    outputWriter.Write(*(data + index + 0));
+                    outputWriter.Write(*(data + pixel + 2));
+                    outputWriter.Write(*(data + pixel + 1));
+                    outputWriter.Write(*(data + pixel + 0));
                 }
+                m_bitmap.UnlockBits(bmData);
 
                 // update progress bar
                 m_ManagedProgress += m_ManagedProgressStep;
@@ -614,8 +616,8 @@ namespace ImageConversion
                     outputWriter.Write((Int16)elementWord);
                     value_length = 4;           // vl:  [4]
                     outputWriter.Write((UInt32)value_length);
-                    // now: calculate and write frame number
-                    group_length = (UInt32)(68 + frameNumber.ToString().ToCharArray().Length);
+                    // now: calculate and write frame number ("RGB " is 8 bytes shorter than "MONOCHROME2 ")
+                    group_length = (UInt32)(60 + frameNumber.ToString().ToCharArray().Length);
                     outputWriter.Write((UInt32)group_length);
 
                     elementWord = 0x02;
@@ -675,13 +677,13 @@ namespace ImageConversion
                     value_length = 4;           // vl:  [4]
                     outputWriter.Write((UInt32)value_length);
                     // now: calculate and write length of the whole data part for all frames
-                    group_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
+                    group_length = (UInt32)(3 * imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber + 8);
                     outputWriter.Write((UInt32)group_length);
 
                     elementWord = 0x10;
                     outputWriter.Write((Int16)groupWord); // tag:  [7FE0,0010]
                     outputWriter.Write((Int16)elementWord);
-                    value_length = (UInt32)(imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
+                    value_length = (UInt32)(3 * imageDescription.GetDimDescription(0).NumberOfElements * imageDescription.GetDimDescription(1).NumberOfElements * (ulong)frameNumber);
                     outputWriter.Write((UInt32)value_length);
 
 
@@ -711,13 +713,16 @@ namespace ImageConversion
                         BitmapData bmData = m_bitmap.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
 
                         byte* data = (byte*)(void*)bmData.Scan0;
+                        uint rowBytes = (uint)bmData.Width * 3;
                         for (uint index = 0; index < max; index += 3)
                         {
+                            uint pixel = (index / rowBytes) * (uint)bmData.Stride + index % rowBytes;
                             // DICOM file format: RGB(reversed/inverse)
-                            outputWriter.Write(*(data + index + 2));
-                            outputWriter.Write(*(data + index + 1));
-                            outputWriter.Write(*(data + index + 0));
+                            outputWriter.Write(*(data + pixel + 2));
+                            outputWriter.Write(*(data + pixel + 1));
+                            outputWriter.Write(*(data + pixel + 0));
                         }
+                        m_bitmap.UnlockBits(bmData);
 
                         // update progress bar
                         m_ManagedProgress += m_ManagedProgressStep / imageDescription.NumberOfChannels;
