@@ -1679,11 +1679,10 @@ public class MSBasePage : StepPage
     {
         DialogResult dlgRes = DialogResult.None;
         // The message box is shown on the main frame's thread. When called from another thread it
-        // re-enters itself through Invoke, but the result of that Invoke is discarded, so the
-        // caller gets DialogResult.None.
+        // re-enters itself through Invoke and returns that call's result.
         if (LASLife.MainFrame.Instance.InvokeRequired)
         {
-            LASLife.MainFrame.Instance.Invoke (new ShowFormDelegate(ShowMessageBox), new object[] { Message, Caption, MsgBoxButtons, MsgBoxIcon });
+            dlgRes = (DialogResult)LASLife.MainFrame.Instance.Invoke (new ShowFormDelegate(ShowMessageBox), new object[] { Message, Caption, MsgBoxButtons, MsgBoxIcon });
         }
         else
         {
@@ -2851,8 +2850,8 @@ public class MSBasePage : StepPage
                 if (_ScanningTemplate.EnableTrigger)
                 {
                     xmePattern.SetAttribute("TriggerRepeateCount", _ScanningTemplate.TriggerRepeatCycles.ToString());
-                    xmePattern.SetAttribute("TriggerOut", 4.ToString());
-                    xmePattern.SetAttribute("TriggerIn", 0.ToString());
+                    xmePattern.SetAttribute("TriggerOut", _ScanningTemplate.TriggerOUT.ToString());
+                    xmePattern.SetAttribute("TriggerIn", _ScanningTemplate.TriggerIN.ToString());
                 }
                 // target position orientation
                 for (Int32 ix = 0; ix < _ScanningTemplate.CountOfWellsX; ix++)
