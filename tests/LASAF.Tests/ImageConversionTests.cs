@@ -338,6 +338,46 @@ namespace LASAF.Tests
     }
 
     [Fact]
+    public void DicomOfACollectionWritesEachImageUnderItsOwnNameWithTheLengthsItDeclares()
+    {
+      DMCollection Collection = NewCollection("Series");
+      ZStack("First", 6, 4, 2, 1, Collection);
+      ZStack("Second", 6, 4, 2, 1, Collection);
+      using (DICOMExportFilter Filter = new DICOMExportFilter(m_Root, ""))
+      {
+        Filter.ImageSource = Collection;
+        Filter.UseDirectories = false;
+        Filter.Save(s_Progress);
+      }
+
+      Assert.Equal(new[] { "Series_First.dcm", "Series_Second.dcm" }, Files(".dcm"));
+      int Group28 = 0, Declared28 = 0;
+      byte[] Pixels = null;
+      using (BinaryReader r = new BinaryReader(File.OpenRead(Path.Combine(m_Root, "Series_Second.dcm"))))
+        while (Pixels == null)
+        {
+          uint Tag = (uint)r.ReadUInt16() << 16 | r.ReadUInt16();
+          int Length = r.ReadInt32();
+          if (Tag == 0x7FE00010)
+          {
+            Pixels = r.ReadBytes((int)(r.BaseStream.Length - r.BaseStream.Position));
+            Assert.Equal(Pixels.Length, Length);
+          }
+          else if (Tag == 0x00280000)
+            Declared28 = r.ReadInt32();
+          else
+          {
+            Group28 += Tag >> 16 == 0x0028 ? 8 + Length : 0;
+            r.ReadBytes(Length);
+          }
+        }
+      Assert.Equal(Group28, Declared28);
+      Assert.Equal(2 * 6 * 4 * 3, Pixels.Length);
+      int Offset = ((1 * 4 + 3) * 6 + 5) * 3;
+      Assert.Equal(new[] { Value(5, 3, 1, 0), Value(5, 3, 1, 0), Value(5, 3, 1, 0) }, Pixels.Skip(Offset).Take(3).ToArray());
+    }
+
+    [Fact]
     public void CropToolCopiesTheChosenRangeOfEveryDimension()
     {
       DMImage Image = ZStack("Stack", 6, 4, 3, 1, NewCollection("Series"));
@@ -493,6 +533,31 @@ namespace LASAF.Tests
       Assert.Equal(new Size(8, 4), new Size(Avi.Width, Avi.Height));
       Assert.Equal(Value(7, 3, 1, 0), Avi.Grey(1, 7, 3));
       Assert.All(Avi.Frames, f => Assert.Equal(((8 * 3 + 3) & ~3) * 4, f.Length));
+    }
+
+    [Fact]
+    public void AviOfAViewFiltersTheFramesOfEveryImageAlsoThoseScaledToTheFirstImagesSize()
+    {
+      DMCollection Collection = NewCollection("Series");
+      ZStack("Big", 8, 4, 2, 1, Collection);
+      ZStack("Small", 4, 2, 3, 1, Collection);
+      ImageProcessing.ThresholdFilter Threshold = new ImageProcessing.ThresholdFilter();
+      ImageProcessing.ThresholdFilter.ParameterSet Params = new ImageProcessing.ThresholdFilter.ParameterSet();
+      Params.ThresholdArray = new ImageProcessing.ThresholdFilter.Threshold[1];
+      Params.ThresholdArray[0].Upper = 255;
+      Params.ThresholdArray[0].Binary = true;
+      Threshold.Parameters = Params;
+      using (AviExportFilter Filter = new AviExportFilter(Path.Combine(m_Root, "joined.avi")))
+      {
+        Filter.ImageSource = Collection;
+        Filter.FilterPlugins.Add(new ImageProcessing.FilterPlugin(Threshold, true, "_View"));
+        Filter.Save(true, false, 5.0, s_Progress);
+      }
+
+      AviFile Avi = new AviFile(Path.Combine(m_Root, "joined_View.avi"));
+      Assert.Equal(5, Avi.Frames.Count);
+      for (int f = 0; f < 5; ++f)
+        Assert.Equal(255, Avi.Grey(f, 4, 2));
     }
 
     [Fact]
