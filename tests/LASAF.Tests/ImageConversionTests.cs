@@ -403,6 +403,25 @@ namespace LASAF.Tests
     }
 
     [Fact]
+    public void CropToolWithEveryStepSwitchedOffKeepsThePixelSpacing()
+    {
+      DMImage Image = ZStack("Stack", 6, 4, 3, 1, NewCollection("Series"));
+      CropTool Tool = new CropTool(s_Progress);
+      Tool.InputImage = Image;
+      Tool.ParamSet.UseChannel = new[] { true };
+      Tool.ParamSet.StartDim = new ulong[] { 2, 1, 1 };
+      Tool.ParamSet.StopDim = new ulong[] { 4, 4, 3 };
+      Tool.ParamSet.EveryDim = new ulong[] { 2, 1, 1 };
+      Tool.ParamSet.UseEveryDim = new[] { false, false, false };
+
+      Tool.GenerateOutputData();
+
+      DMDimensionDescription X = Tool.OutputImage.GetImageDescription().GetDimDescription(0);
+      Assert.Equal(3UL, X.NumberOfElements);
+      Assert.Equal(2e-6, X.Length, 12);
+    }
+
+    [Fact]
     public void ResizeToolScalesEveryFrameAndKeepsAnImageOfTheAskedSize()
     {
       DMImage Image = ZStack("Stack", 8, 4, 2, 1, NewCollection("Series"));
