@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using BRABETIX;
 using CommonDataStructures;
@@ -205,6 +206,87 @@ namespace LASLife.Tests
         Assert.True(value.Left > caption.Left + caption.PreferredSize.Width);
         Assert.Equal(((double)Tree.GetValue("Microscope/ObjectiveList/ObjectiveInfo/Magnification")).ToString(), value.Text);
       });
+    }
+
+    [Fact]
+    public void CameraPageTakesAGammaRangeThatStartsBelowZero()
+    {
+      Control module = Open("Camera-Embedded").Controls[0];
+      object gamma = Field(module, "m_MultipleTrackBarGamma");
+      try
+      {
+        Tree.SetValues(new string[] { "Camera/GammaMin", "Camera/GammaMax" }, new object[] { -0.5f, 2f });
+        // The range is scaled to whole steps on the program's thread: -0.5..2 becomes -5..20.
+        // A page that never comes back from it leaves the program hanging.
+        Task<bool> shown = Task.Run(delegate() { return m_App.Pump(delegate() { return (int)gamma.GetType().GetProperty("InnerMin").GetValue(gamma, null) == -5; }); });
+        Assert.True(shown.Wait(60000) && shown.Result);
+      }
+      finally
+      {
+        Tree.SetValues(new string[] { "Camera/GammaMin", "Camera/GammaMax" }, new object[] { 1f, 1f });
+      }
+    }
+
+    [Fact]
+    public void CARSPageDiscardsTheTypedCompoundOfAnEmptyList()
+    {
+      string file = AppEnvironment.GetUserDataPath() + @"\CARS Wavenumbers.csv";
+      string saved = File.Exists(file) ? File.ReadAllText(file) : null;
+      ConfigModuleCARS module = null;
+      try
+      {
+        m_App.Run(delegate()
+        {
+          File.Delete(file);
+          module = new ConfigModuleCARS();
+          Click((Control)Field(module, "_btnNew"));
+          ((Control)Field(module, "_txtCompound")).Text = "Lipid";
+          Click((Control)Field(module, "_btnDiscard"));
+        });
+        Assert.Equal("", m_App.Run(delegate() { return ((Control)Field(module, "_txtCompound")).Text; }));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          if (module != null)
+            module.Dispose();
+          if (saved != null)
+            File.WriteAllText(file, saved);
+        });
+      }
+    }
+
+    [Fact]
+    public void ElectrophysiologyPageKeepsATypedSampleRateWithinTheCurrentMaximum()
+    {
+      const string DAQ = "DAQConfiguration/";
+      string[] paths = { DAQ + "CanDoDAQ", DAQ + "SampleRateMin", DAQ + "SampleRateMax", DAQ + "CurrentMaxSampleRate", DAQ + "CurrentSampleRate" };
+      object[] before = Array.ConvertAll(paths, delegate(string Path) { return Tree.GetValue(Path); });
+      ConfigModuleElektrophysiology module = null;
+      try
+      {
+        Tree.SetValues(paths, new object[] { true, 1000.0, 101000.0, 51000.0, 10000.0 });
+        Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.DAQConfiguration.CurrentMaxSampleRate.Value == 51000.0; }));
+        m_App.Run(delegate()
+        {
+          module = new ConfigModuleElektrophysiology();
+          Control rate = (Control)Field(Field(module, "m_PanelAquisitionBox"), "m_TextBoxSampleRate");
+          // 80 kHz lies below what the hardware can do, above what it can do now.
+          rate.Text = "80";
+          Submit(rate);
+        });
+        Assert.True(ServerHas(DAQ + "CurrentSampleRate", 51000.0));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          if (module != null)
+            module.Dispose();
+        });
+        Tree.SetValues(paths, before);
+      }
     }
 
     [Fact]
