@@ -693,9 +693,9 @@ namespace LASLife.Modules
                         m_fGammaFactor = 0.1f;
 
                     // Unlike gain, the loop tests the scaled value, so the factor stops at the
-                    // first power of ten that brings the minimum to 1 or more. Example: min 0.45
-                    // goes from factor 1 to 10, giving 4.5, which rounds to 5 on the slider.
-                    while ((fTemp * m_fGammaFactor) < 1.0f && fTemp != 0.0f)
+                    // first power of ten that brings the size of the minimum to 1 or more. Example:
+                    // min 0.45 goes from factor 1 to 10, giving 4.5, which rounds to 5 on the slider.
+                    while (Math.Abs(fTemp * m_fGammaFactor) < 1.0f && fTemp != 0.0f)
                         m_fGammaFactor *= 10.0f;
 
                     int tempMin = Convert.ToInt32(fMinGammaValue * m_fGammaFactor);
