@@ -52,7 +52,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
     public SingleAdvancedCameraFeatureControl4()
     {
       m_Observer = SubjectManager.CreateObserver("SingleAdvancedCameraFeatureControl4");
-      // This handler is attached only here. UnRegisterObserver detaches it again.
+      // This handler is attached here and again by RegisterObserver. UnRegisterObserver detaches it again.
       m_Observer.UpdateEvent+=new ObserverUpdateHandler(OnUpdateObserver);
 
       this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
@@ -185,6 +185,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
     /// </summary>
     public void RegisterObserver()
     {
+      m_Observer.UpdateEvent-=new ObserverUpdateHandler(OnUpdateObserver);
+      m_Observer.UpdateEvent+=new ObserverUpdateHandler(OnUpdateObserver);
       if (m_eScope == ECameraAdvancedFeatureScope.ECameraAdvancedFeatureScope_Separately)
       {
         m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
@@ -234,7 +236,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
           }
         }
       }
-      // This also detaches OnUpdateObserver, which only the constructor attaches.
+      // This also detaches OnUpdateObserver, which RegisterObserver attaches again.
       m_Observer.UpdateEvent-=new ObserverUpdateHandler(OnUpdateObserver);
     }
 
