@@ -186,6 +186,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 
     public void RegisterObserver()
     {
+      m_Observer.UpdateEvent -= new ObserverUpdateHandler(this.OnUpdateObserver);
+      m_Observer.UpdateEvent += new ObserverUpdateHandler(this.OnUpdateObserver);
       if (m_eScope == ECameraAdvancedFeatureScope.ECameraFeatureScope_CurrentChannel)
       {
         m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
@@ -235,8 +237,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
         }
       }
 
-      // Detaching the handler here means that a later RegisterObserver call on this instance no
-      // longer reaches OnUpdateObserver.
+      // This also detaches OnUpdateObserver, which RegisterObserver attaches again.
       m_Observer.UpdateEvent -= new ObserverUpdateHandler(this.OnUpdateObserver);
     }
     #endregion
