@@ -126,14 +126,15 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 
         public void RegisterObserver()
         {
+            m_Observer.UpdateEvent -= new ObserverUpdateHandler(OnUpdateObserver);
+            m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
             m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
         }
 
         public void UnRegisterObserver()
         {
             m_Observer.UnRegister(ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
-            // This also detaches the update handler, so calling RegisterObserver again alone does
-            // not restore updates.
+            // This also detaches the update handler, which RegisterObserver attaches again.
             m_Observer.UpdateEvent -= new ObserverUpdateHandler(OnUpdateObserver);
         }
 
