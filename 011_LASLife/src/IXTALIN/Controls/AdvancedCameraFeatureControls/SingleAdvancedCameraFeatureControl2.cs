@@ -174,6 +174,8 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
         /// </summary>
         public void RegisterObserver()
         {
+            m_Observer.UpdateEvent -= new SoftwarePatterns.ObserverUpdateHandler(OnUpdateObserver);
+            m_Observer.UpdateEvent += new SoftwarePatterns.ObserverUpdateHandler(OnUpdateObserver);
             if (m_eScope == BRABETIX.ECameraAdvancedFeatureScope.ACFSCOPE_SINGLE)
             {
                 m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
@@ -220,8 +222,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
                     }
                 }
             }
-            // This also detaches the update handler. RegisterObserver does not reattach it, so a
-            // later re-register gets no callbacks.
+            // This also detaches the update handler, which RegisterObserver attaches again.
             m_Observer.UpdateEvent -= new SoftwarePatterns.ObserverUpdateHandler(OnUpdateObserver);
 
         }
