@@ -795,7 +795,11 @@ namespace LASAF.GISTWizard
 			// Pixel size in image has changed
 			if (this.observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.GIST.PixelSizeInImage))
 			{
-				this.UpdateTextBoxPixelSize();
+				double shownValue;
+				if (!double.TryParse(this.TextBoxPixelSize.Text, out shownValue) || shownValue != ServerStateNode_Root.Instance.Acquire.GIST.PixelSizeInImage.Value)
+				{
+					this.UpdateTextBoxPixelSize();
+				}
 			}
 
 			// Frame position for progress has changed
