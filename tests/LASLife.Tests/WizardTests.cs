@@ -342,5 +342,46 @@ namespace LASLife.Tests
       m_App.Run(delegate() { Assert.Equal(2, WizardSteps.Find<VelmeTro.ApplicationWizard.RALVONOWizardControl>(Dialog).Pages.Count); WizardSteps.ClickClose(Dialog); });
       Assert.True(m_App.Pump(delegate() { return WizardSteps.OpenForm<LASLife.EFICWizard.EFICWizardForm>() == null; }));
     }
+
+    /// <summary>
+    /// W7 (GIST particle intensity histogram): photon counts 3, 12 and 15 in bins of 10 are
+    /// charted as the bins up to 0, 10 and 20 with 0, 1 and 2 events; the top bin is charted too.
+    /// </summary>
+    [Fact]
+    public void GISTHistogramChartsEveryEventUpToTheTopBin()
+    {
+      System.Collections.ArrayList Photons = LASAF.GIST.GIST_Logic.Instance.SortedPhotonCountColumn;
+      double BinSize = m_App.Run(delegate() { return GUISubject.SubjectNodes.GISTSubjectNode.Instance.ParticleIntensityBinsize.Value; });
+      try
+      {
+        System.Drawing.PointF[] Bins = m_App.Run(delegate()
+        {
+          Photons.Clear();
+          Photons.AddRange(new object[] { 3.0, 12.0, 15.0 });
+          GUISubject.SubjectNodes.GISTSubjectNode.Instance.ParticleIntensityBinsize.Value = 10;
+          GUILogic.Wizard.GIST.GISTDiagramCalculator Histogram = new GUILogic.Wizard.GIST.GISTDiagramCalculator(true, true, "Particle Intensity GSD", System.Drawing.Color.DarkOliveGreen, "Photons", "Events");
+          try
+          {
+            Quantification.ResultObject Result = Histogram.ResultsCollection.GetExistingQuantificationResultsByName("Particle Intensity GSD").GetAllResultObjects().Cast<Quantification.ResultObject>().Single(Each => Each.CalculatorName == "GIST");
+            CommonDataStructures.Graph Graph = (CommonDataStructures.Graph)Result.Object;
+            return Enumerable.Range(0, (int)Graph.Count).Select(Index => Graph.GetPhysPointFValAt((uint)Index)).ToArray();
+          }
+          finally
+          {
+            Histogram.Dispose();
+          }
+        });
+        Assert.Equal(new System.Drawing.PointF[] { new System.Drawing.PointF(0, 0), new System.Drawing.PointF(10, 1), new System.Drawing.PointF(20, 2) }, Bins);
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          Photons.Clear();
+          GUISubject.SubjectNodes.GISTSubjectNode.Instance.ParticleIntensityBinsize.Value = BinSize;
+          SubjectManager.Update();
+        });
+      }
+    }
   }
 }
