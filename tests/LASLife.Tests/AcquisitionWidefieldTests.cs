@@ -312,5 +312,37 @@ namespace LASLife.Tests
       Assert.Contains("Properties", Texts);
       Assert.DoesNotContain("", Texts);
     }
+
+    /// <summary>
+    /// A11 (GIST camera extension): in the GIST steps the camera panel shows the auto exposure
+    /// settings; a minimum exposure time submitted empty is not sent and the panel goes on, and
+    /// 0.5 then reaches the server.
+    /// </summary>
+    [Fact]
+    public void GISTExtensionSendsOnlyAnExposureTimeThatIsANumber()
+    {
+      const string MinExposure = "Acquire/InScanImageProcessing/GIST/AutoExposureControlMinRegulatorValue";
+      OnWidefield(delegate(TabPageAcquisitionWF Page)
+      {
+        ModuleImageWF Camera = m_App.Run(() => Field<ModuleImageWF>(Page, "m_ModuleImageWF"));
+        try
+        {
+          Control MinTime = m_App.Run(delegate()
+          {
+            Call(Camera, "ShowGISTExtension", true);
+            return Field<Control>(Assert.Single(Camera.Controls.OfType<LASAF.GISTWizard.GISTCameraPanelExtension>()), "TextBoxMinExpoTime");
+          });
+          m_App.Run(() => Submit(MinTime, ""));
+          m_App.Run(() => Submit(MinTime, "0.5"));
+          Assert.True(ServerInterface.Flush(5000));
+          Assert.Equal(0.5, m_Tree.GetValue(MinExposure));
+        }
+        finally
+        {
+          m_App.Run(() => Call(Camera, "ShowGISTExtension", false));
+          m_Tree.SetValue(MinExposure, 0.0);
+        }
+      });
+    }
   }
 }
