@@ -378,9 +378,12 @@ namespace LASLife.FRAPWizard
             }
             else
             {
-                // Rebuilding here restores the bleach texts and positions, but it adds a second
-                // set of controls on top of the first. Code that keeps references to the old
-                // labels will not see the new ones.
+                // Rebuilding here restores the bleach texts and positions; the controls of the
+                // earlier layout are disposed first, so no second set lies on top of them.
+                foreach (Control oldControl in new Control[] { lmsLabel1, lmsLabel2, lmsLabel3, lmsLabelMethod, lmsLabel7, lmsLabel8, arrowControl1, arrowControl2, arrowControl3, arrowControl4 })
+                {
+                    oldControl.Dispose();
+                }
                 InitializeComponent();
             }
         }
