@@ -396,8 +396,8 @@ namespace LASLife.FRAPWizard
         }
 
         /// <summary>
-        /// Unknown enum values fall back to the overview; step enabling here ignores scan state,
-        /// which OnUpdateObserver applies only on ScanState changes.
+        /// Unknown enum values fall back to the overview; while the scanner is not idle the steps
+        /// stay locked, as OnUpdateObserver locks them on ScanState changes.
         /// </summary>
         private void ShowStep(EFRAPStep eStep)
         {
@@ -418,10 +418,11 @@ namespace LASLife.FRAPWizard
                     wizardStepName = "Overview"; break;
             }
             m_Wizard.ShowStep(wizardStepName);
-            m_Wizard.EnableStep("Setup", (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepPrePost.Get());
-			m_Wizard.EnableStep("Bleach", (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepBleach.Get());
-			m_Wizard.EnableStep("Time Course", (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepTime.Get());
-			m_Wizard.EnableStep("Evaluation", (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get());
+            bool idle = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get() == EScanState.eScanIdle;
+            m_Wizard.EnableStep("Setup", idle && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepPrePost.Get());
+			m_Wizard.EnableStep("Bleach", idle && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepBleach.Get());
+			m_Wizard.EnableStep("Time Course", idle && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepTime.Get());
+			m_Wizard.EnableStep("Evaluation", idle && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get());
 
 			// Evaluation turns off X auto scaling for the histogram, line profile and stack
 			// profile, then notifies observers of the change.
