@@ -109,12 +109,16 @@ namespace LASLife.GIST
             // Pushes all the subject changes above at once before the wizard is torn down.
             SubjectManager.Update();
 
-            _Wizard.Dispose();
+            // Observer updates stop here; the wizard is disposed once this event has returned.
+            if (_Observer != null)
+            {
+                _Observer.Dispose();
+                _Observer = null;
+            }
+            BeginInvoke(new MethodInvoker(_Wizard.Dispose));
 
             new Command_ActivateGISTWizard() { bActivate = false }.Do();
 
-            // Called after the wizard was disposed; whether it still has an effect depends on the
-            // wizard control.
             _Wizard.DisableCloseStep(true);
 
             RemoveGistDisplays();
