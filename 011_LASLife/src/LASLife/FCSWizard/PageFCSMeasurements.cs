@@ -738,12 +738,13 @@ namespace LASLife.FCSWizard
 
       m_ModuleRunButton.Enabled = ( isSingle == false && isRunning == false && !isCont ) ? true : false;
 
-      // In the READY state every button is enabled, whatever the combinations above produced.
+      // In the READY state the scan buttons are enabled when a scan is allowed, and the run
+      // button always.
       if ( isEnable == true )
       {
-        m_ModuleScanButtonCont.Enabled = true;
-        m_ModuleScanButtonSingle.Enabled = true;
-        m_ModuleScanButtonSerie.Enabled = true;
+        m_ModuleScanButtonCont.Enabled = allowed;
+        m_ModuleScanButtonSingle.Enabled = allowed;
+        m_ModuleScanButtonSerie.Enabled = allowed;
         m_ModuleRunButton.Enabled = true;
       }
 
