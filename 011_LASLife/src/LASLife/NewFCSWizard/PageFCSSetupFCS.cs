@@ -297,7 +297,7 @@ namespace LASLife.NewFCSWizard
 
       // Only the button of the running mode stays enabled, so it can act as stop. Example: allowed
       // and Continuous gives Live enabled and Capture and Series disabled. Not allowed disables
-      // all three, although Idle then re-enables them below.
+      // all three, and Idle re-enables them below only when allowed.
       m_ModuleScanButtonCont.Enabled = isScanAllowed == false || isSingle || isSerie ? false : isCont;
       m_ModuleScanButtonSingle.Enabled = isScanAllowed == true && isSingle != false && isSerie == false && isCont == false;
       m_ModuleScanButtonSerie.Enabled = isScanAllowed == true && isSingle == false && isSerie != false && isCont == false;
@@ -306,9 +306,9 @@ namespace LASLife.NewFCSWizard
       {
         // Nach Experimenten Suche Wenn warten dazwischen in die andere Ecke Klicken muss man die Scan buttons wieder einschalten wenn man so lange wartet
         // Sieht aus als wurde der Scan gleich wieder beendet sobald man in einen neuen raster wechselt scan state ist so lange noch im idle modus
-        m_ModuleScanButtonCont.Enabled = true;
-        m_ModuleScanButtonSingle.Enabled = true;
-        m_ModuleScanButtonSerie.Enabled = true;
+        m_ModuleScanButtonCont.Enabled = isScanAllowed;
+        m_ModuleScanButtonSingle.Enabled = isScanAllowed;
+        m_ModuleScanButtonSerie.Enabled = isScanAllowed;
       }
 
       // Live and Series switch their text to Stop while their own mode runs. Capture keeps its
