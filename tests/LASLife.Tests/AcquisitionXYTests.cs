@@ -236,5 +236,27 @@ namespace LASLife.Tests
         Assert.True(ServerInterface.Flush(5000));
       }
     }
+
+    /// <summary>
+    /// A9: the beam-park calibration dialog closed at once, before its delayed setup has run:
+    /// nothing of the setup runs after the close, no error reaches the message loop, and the
+    /// server is not asked to prepare again.
+    /// </summary>
+    [Fact]
+    public void BeamParkCalibrationClosedAtOnceRunsNoSetupAfterwards()
+    {
+      ModuleBleach Bleach = m_App.Run(() => Field<ModuleBleach>(AcquisitionPage, "m_ModuleBleach"));
+      ProcessTools.Listen(m_App);
+      ProcessTools.TakeErrors();
+      m_App.Run(delegate()
+      {
+        Call(Bleach, "m_ButtonCalibrate_Click", null, EventArgs.Empty);
+        Field<LASLife.FCSWizard.BeamParkCalibrationDialog>(Bleach, "m_CalibrationDialog").Close();
+      });
+      m_App.Pump(() => false, 1500);
+      Assert.Equal("", ProcessTools.TakeErrors());
+      Assert.True(ServerInterface.Flush(5000));
+      Assert.False((bool)m_Tree.GetValue("Acquire/FCS/PrepareSettings"));
+    }
   }
 }
