@@ -383,5 +383,32 @@ namespace LASLife.Tests
         });
       }
     }
+
+    /// <summary>
+    /// While the scanner acquires the FRAP steps stay locked, also when the server reports a new
+    /// current step meanwhile: the step that step's page would open cannot be chosen.
+    /// </summary>
+    [Fact]
+    public void FRAPStepsStayLockedWhenTheServerChangesStepDuringAScan()
+    {
+      m_Server.SetValue("Acquire/FRAP/CanDoFRAPStepTime", true);
+      LASLife.FRAPWizard.FRAPWizardPanel Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanel>("FRAP", 4);
+      try
+      {
+        m_Server.SetValue("Acquire/AcquisitionState", (int)EScanState.eScanContinuous);
+        Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)EScanState.eScanContinuous; }));
+        m_Server.SetValue("Acquire/FRAP/CurrentFRAPStep", (int)EFRAPStep.eFRAPStepBleach);
+        Assert.True(m_App.Pump(delegate() { return WizardSteps.ShownStep(Wizard) == "Bleach"; }));
+        m_App.Run(delegate() { WizardSteps.ClickStep(Wizard, "Time Course"); });
+        m_App.Pump(delegate() { return false; }, 500);
+        Assert.Equal("Bleach", m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); }));
+        Assert.Equal((int)EFRAPStep.eFRAPStepBleach, m_Server.GetValue("Acquire/FRAP/CurrentFRAPStep"));
+      }
+      finally
+      {
+        m_Server.SetValue("Acquire/AcquisitionState", (int)EScanState.eScanIdle);
+        m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Acquire.ScanState.Value == (int)EScanState.eScanIdle; });
+      }
+    }
   }
 }
