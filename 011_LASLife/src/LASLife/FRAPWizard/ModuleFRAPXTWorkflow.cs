@@ -130,6 +130,7 @@ namespace LASLife.FRAPWizard
 			}
 			if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ActiveScanMode))
 			{
+				m_ScanMode = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
 				SetScanMode();
 			}
 			if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState))
