@@ -326,9 +326,10 @@ namespace LASLife.FRAPWizard
                 EFrapBleachMode eFrapBleachMode = (EFrapBleachMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Get();
 
 
-                // The spot guide needs both the point capability and point mode. In cell mode none
-                // of the three guides is visible.
-                m_WorkflowSpotBleach.Visible = (bCanDoPointBleaching && (eFrapBleachMode == EFrapBleachMode.FrapBleachPoint));
+                // The spot guide needs both the point capability and point mode. In cell mode the
+                // spot guide, with its cell manipulation texts, is shown.
+                m_WorkflowSpotBleach.Visible = (bCanDoPointBleaching && (eFrapBleachMode == EFrapBleachMode.FrapBleachPoint))
+                                            || (eFrapBleachMode == EFrapBleachMode.FrapBleachCell);
 
                 bool bZoomIn = (bool)(HWServerConnection.ServerStateNode_Root.Instance.Confocal.ZoomIn.CanDoZoomIn.Get());
 
