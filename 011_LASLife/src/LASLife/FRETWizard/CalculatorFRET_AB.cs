@@ -105,6 +105,14 @@ namespace LASLife.FRETWizard
 			try
 			{
 				// Clear
+				if (m_CurrentImage_PRE != null)
+				{
+					m_CurrentImage_PRE.Dispose();
+				}
+				if (m_CurrentImage_POST != null && m_CurrentImage_POST != m_CurrentImage_PRE)
+				{
+					m_CurrentImage_POST.Dispose();
+				}
 				m_CurrentImage_PRE = m_CurrentImage_POST = null;
 
 				// Retrieve current image
