@@ -90,8 +90,8 @@ namespace LASLife.FRETWizard
         
             if (m_Observer.HasEntryChanged(GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive))
             {
-                // m_ModuleWhiteLaser is only created when a matching AOTF exists, so this call
-                // needs that module to be present whenever the flag changes.
+                // m_ModuleWhiteLaser is only created when a matching AOTF exists; without it,
+                // this call leaves the conventional module as it is.
                 this.InitModuleWhiteLaser();
             }
         }
@@ -201,6 +201,8 @@ namespace LASLife.FRETWizard
 		/// </summary>
 		protected void InitModuleWhiteLaser()
 		{
+            if (m_ModuleWhiteLaser == null)
+                return;
             bool b = (bool)GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive.Get();
             m_ModuleWhiteLaser.Visible = b;
             m_ModuleAOTF.Visible = !b;
