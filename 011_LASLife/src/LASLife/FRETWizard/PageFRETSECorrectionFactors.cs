@@ -1572,18 +1572,24 @@ namespace LASLife.FRETWizard
 			// The node is looked up at submit time, so the typed mean goes to whichever reference
 			// (donor or acceptor, signal or background) the selected mode points to.
 			FRET_SE_CorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+			if( Node == null )
+				return;
 			On_TextSubmitted(m_TBIntensityChannel1, Node.MeanValueChannel1);
 		}
 
 		private void m_TBIntensityChannel2_TextSubmitted(object sender, System.EventArgs e)
 		{
 			FRET_SE_CorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+			if( Node == null )
+				return;
 			On_TextSubmitted(m_TBIntensityChannel2, Node.MeanValueChannel2);
 		}
 
 		private void m_TBIntensityChannel3_TextSubmitted(object sender, System.EventArgs e)
 		{
 			FRET_SE_CorrectionSubjectNode Node = FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
+			if( Node == null )
+				return;
 			On_TextSubmitted(m_TBIntensityChannel3, Node.MeanValueChannel3);
 		}
 
