@@ -123,8 +123,8 @@ namespace LASLife.FRETWizard
 		private void OnUpdateObserver(object sender, System.EventArgs e)
 		{
             // Each registered entry is tested on its own, because several may change in one
-            // notification. A step change refreshes every button, while a capability change
-            // touches only its own button.
+            // notification. A step change refreshes every button, and a capability change
+            // refreshes them too so that a re-enabled button shows the current step.
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step))
             {
                 UpdateButtons();
@@ -132,11 +132,13 @@ namespace LASLife.FRETWizard
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonorFRET))
             {
+                UpdateButtons();
                 m_ButtonDonorFRET.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonorFRET.Get();
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor))
             {
+                UpdateButtons();
                 // Both acceptor buttons read the same capability, so the hidden one keeps in step
                 // with the visible one.
                 m_ButtonAcceptor.Enabled =  (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor.Get();
@@ -145,11 +147,13 @@ namespace LASLife.FRETWizard
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonor))
             {
+                UpdateButtons();
                 m_ButtonDonor.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonor.Get();  
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepFRET))
             {
+                UpdateButtons();
                 m_ButtonFRET.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepFRET.Get();
             }
 
@@ -893,6 +897,7 @@ namespace LASLife.FRETWizard
                 m_ButtonDonorFRET.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eFRET_SEStepDonorFRET);
 
             m_ButtonAcceptor.Enabled = enableAcceptor;
+            m_ButtonAcceptorConfocal.Enabled = enableAcceptor;
             if (enableAcceptor)
             {
                 m_ButtonAcceptor.Checked = (definitionStep == BRABETIX.EFRET_SEStep.eFRET_SEStepAcceptor);
