@@ -318,7 +318,7 @@ namespace LASLife.Forms
             {
                 path = (string)m_PathList[index];
             }
-            if( System.IO.File.Exists( path + "\\LASAFUser.xml" ) )
+            if( System.IO.File.Exists( path + "LAS AF" + "\\LASAFUser.xml" ) )
             {
                 // Any answer other than Yes leaves the existing user file untouched.
                 if( RALVONOMessageBox.Show ( "Overwrite existing user name?", "Create USB Drive User", MessageBoxButtons.YesNo) != DialogResult.Yes )
