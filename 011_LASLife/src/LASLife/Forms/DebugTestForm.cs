@@ -198,6 +198,8 @@ namespace LASLife.Forms
         {
           components.Dispose();
         }
+        m_MPTimer.Stop();
+        m_MPTimer.Dispose();
         // The observer is nulled after Dispose so a second Dispose call skips it.
         if( m_Observer != null )
         {
