@@ -839,7 +839,7 @@ namespace LASLife.Forms
 			if(DialogResult == DialogResult.OK)
 			{
 				//only save the directory switchted to if we write out a new file
-				string lastDir = Path.GetDirectoryName(m_fileName.Text);
+				string lastDir = String.IsNullOrEmpty(m_fileName.Text) ? null : Path.GetDirectoryName(m_fileName.Text);
 
 				// A typed path whose folder does not exist is not remembered, so the next dialog
 				// still opens in a folder that exists.
