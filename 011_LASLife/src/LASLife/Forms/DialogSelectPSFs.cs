@@ -214,16 +214,17 @@ namespace LASLife.Forms
       set {
             int [] PSFs = value;
             // Loops over m_nChannels, so the incoming array must have at least that many entries.
-            // Entries of zero or less leave the current selection and control unchanged. Each
-            // index needs a row in m_PSFControls, which only exists for channels added by
-            // AddChannels.
+            // Entries of zero or less leave the current selection and control unchanged. A row
+            // of m_PSFControls only exists for channels added by AddChannels; without one, only
+            // the stored element changes.
             for (int i = 0; i < m_nChannels; ++i)
             {
               if (PSFs[i] > 0)
               {
                 m_PSFImageElements[i] = PSFs[i];
                 ModuleSelectPSFChannel selbox = m_PSFControls[i];
-                selbox.DCElement = m_PSFImageElements[i];
+                if (selbox != null)
+                  selbox.DCElement = m_PSFImageElements[i];
               }
             }
           }
@@ -440,7 +441,8 @@ namespace LASLife.Forms
             // the user never touches that row. The event argument is null here, so the handler
             // must not use it.
             this.m_ctlPSF_UserChangeEvent(ctlArray, null);
-            m_PSFControls [i] = ctlArray;
+            if (i < MAX_CHANNELS)
+              m_PSFControls [i] = ctlArray;
             m_PSFs++;
 
             ctlUser.Width = ctlArray.Width ;
@@ -473,9 +475,10 @@ namespace LASLife.Forms
     /// </summary>
     private void ResizeControl()
     {
-      // Relies on m_Panel, which only AddChannels creates. Buttons go 20 pixels below the panel,
-      // and the form ends 40 pixels below the buttons.
-      lmsButtonOK.Top     = m_Panel.Top + m_Panel.Height + 20 ;
+      // Uses m_Panel, which only AddChannels creates, or m_ctlPSF when there is no panel. Buttons go
+      // 20 pixels below it, and the form ends 40 pixels below the buttons.
+      Control ctlAbove = (m_Panel != null) ? (Control) m_Panel : (Control) m_ctlPSF;
+      lmsButtonOK.Top     = ctlAbove.Top + ctlAbove.Height + 20 ;
       lmsButtonCancel.Top = lmsButtonOK.Top ;
       this.Height = lmsButtonOK.Top + 40 ;
       this.Width  = 622 ;
