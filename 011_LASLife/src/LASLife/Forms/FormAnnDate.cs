@@ -762,10 +762,10 @@ namespace LASLife.Forms
 					time = m_DateTime.ToLongTimeString();
 					if (m_Millisecs)
 					{
-						// Milliseconds are appended as a plain integer with no padding: 14:05:09
-						// with 7 ms gives "14:05:09.7", and with 250 ms gives "14:05:09.250".
+						// Milliseconds are appended as three digits: 14:05:09
+						// with 7 ms gives "14:05:09.007", and with 250 ms gives "14:05:09.250".
 						time += ".";
-						time += m_DateTime.Millisecond.ToString();
+						time += m_DateTime.Millisecond.ToString("000");
 					}
 				}
 				else
@@ -882,7 +882,7 @@ namespace LASLife.Forms
 					if (m_Millisecs)
 					{
 						time += ".";
-						time += m_DateTime.Millisecond.ToString();
+						time += m_DateTime.Millisecond.ToString("000");
 					}
 				}
 				else
@@ -966,7 +966,7 @@ namespace LASLife.Forms
 					if (m_Millisecs)
 					{
 						time += ".";
-						time += m_DateTime.Millisecond.ToString();
+						time += m_DateTime.Millisecond.ToString("000");
 					}
 				}
 				else
