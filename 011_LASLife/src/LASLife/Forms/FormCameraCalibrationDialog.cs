@@ -426,7 +426,7 @@ namespace LASLife.Forms
 				lmsTextBoxObjectiveName.Text = (string)m_DataEntries.CalibrationObjectiveName.Get();
 			}
 
-			if (m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Camera.ActiveCameraIndex))
+			if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Camera.ActiveCameraIndex))
 			{
 				UpdateChangedCamera();
 			}
