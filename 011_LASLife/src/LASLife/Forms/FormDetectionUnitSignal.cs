@@ -353,6 +353,10 @@ namespace LASLife.Forms
             m_ButtonCloseHPD.Enabled = true;
             m_ButtonCloseHPD.Visible = false;
             m_ButtonCloseHPD.Click += new EventHandler(m_ButtonCloseHPD_Click);
+
+            this.Controls.Add(m_CheckboxEnableHPD);
+            this.Controls.Add(m_ButtonResetHPD);
+            this.Controls.Add(m_ButtonCloseHPD);
         }
 
         private void m_ButtonCloseHPD_Click(object sender, EventArgs e)
