@@ -339,10 +339,10 @@ namespace LASLife.Forms
                     if (m_nXMax < i)
                         m_nXMax = i;
                 }
-                // Free lines enable the width slider and free columns enable the height slider.
+                // Free columns enable the width slider and free lines enable the height slider.
                 // The text boxes stay enabled in either case.
-                this.TrackBarFormatX.Enabled = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoFreeLines.Get();
-                this.TrackBarFormatY.Enabled = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoFreeColumns.Get();			
+                this.TrackBarFormatX.Enabled = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoFreeColumns.Get();
+                this.TrackBarFormatY.Enabled = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoFreeLines.Get();			
             }
             catch( Exception e)
             {
@@ -367,9 +367,10 @@ namespace LASLife.Forms
 
             this.TextBoxFormatX.Text = m_nXValue.ToString();
             this.TextBoxFormatY.Text = m_nYValue.ToString();
-            // The height slider can go no higher than the current width. When m_nYMax is less than
-            // the width, the slider range can reach heights the format list does not contain.
-            this.TrackBarFormatY.Maximum = m_nXValue;
+            // The height slider can go no higher than the current width, or the current height if
+            // that is larger. When m_nYMax is less than the width, the slider range can reach
+            // heights the format list does not contain.
+            this.TrackBarFormatY.Maximum = System.Math.Max(m_nXValue, m_nYValue);
             this.TrackBarFormatY.Minimum = m_nYMin;
             this.TrackBarFormatX.Maximum = m_nXMax;
             this.TrackBarFormatX.Minimum = m_nXMin;
@@ -444,10 +445,10 @@ namespace LASLife.Forms
 
         
             this.TextBoxFormatY.Text = m_nYValue.ToString();
-            // The height ceiling follows the current width. This overwrites the maximum height
-            // collected from the format list, which the Y text box uses as its limit when vertical
-            // formats are allowed.
-            this.TrackBarFormatY.Maximum = m_nYMax = m_nXValue;
+            // The height ceiling follows the current width, or the current height if that is larger.
+            // This overwrites the maximum height collected from the format list, which the Y text
+            // box uses as its limit when vertical formats are allowed.
+            this.TrackBarFormatY.Maximum = m_nYMax = System.Math.Max(m_nXValue, m_nYValue);
             
             if (m_nYMax >=  m_nYMin)
             {
