@@ -170,9 +170,11 @@ namespace LASLife.Forms
                             }
 
                             //Add names to list
-                            foreach (XmlElement arbres in settingsElem.ChildNodes)
+                            foreach (XmlNode arbres in settingsElem.ChildNodes)
                             {
-                                element = arbres;
+                                element = arbres as XmlElement;
+                                if (element == null)
+                                    continue;
 
                                 string s;
 
