@@ -458,7 +458,7 @@ namespace LASLife.Forms
 				// The comment goes to the data container first, then into the User-Comment node of
 				// the displayed XML. If the file has no such node, only the data container
 				// changes. Any failure is ignored, so closing the dialog is never blocked.
-				m_GEL.Comment = UserComment;
+				m_GEL.Comment = UserComment.Replace("\r\n","\n");
 
 				XmlDocument xmlOut = new XmlDocument();
 				// With no resolver set, loading the report does not fetch external DTDs or
