@@ -389,9 +389,9 @@ namespace LASLife.Forms {
                             LUTSetting[] LUTSettings2 = LUTRepository.Instance.GetLUTSettings(((DMImage)image).GetElementID());
                             // Only the first LUT setting of each filter output image is updated,
                             // and filter outputs that are not DMImage are skipped. An empty
-                            // settings array for a DMImage would throw here and end the loop
-                            // early.
-                            LUTSettings2[0].UseBackgroundLUT = m_cbBackgroundLUT.Checked;
+                            // settings array for a DMImage is skipped.
+                            if (LUTSettings2.Length > 0)
+                                LUTSettings2[0].UseBackgroundLUT = m_cbBackgroundLUT.Checked;
                         }
                     }
                     // Incrementing the status counter, for example from 4 to 5, marks the LUT
