@@ -440,9 +440,12 @@ namespace LASLife.Forms
 
     private void m_ComboBoxFluorochromes_SelectedIndexChanged(object sender, EventArgs e)
     {                  
-      // The combo index is passed straight on as a channel index. The chart is redrawn here as
+      // The combo index is mapped to its channel-list index. The chart is redrawn here as
       // well as through the observer.
-      ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Set((uint)m_ComboBoxFluorochromes.SelectedIndex);
+      int iChannel = GetChannelIndexOfActivePosition(m_ComboBoxFluorochromes.SelectedIndex);
+      if (iChannel < 0)
+        return;
+      ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Set((uint)iChannel);
       m_Observer.Update();      
 
       UpdateChart();
@@ -561,12 +564,14 @@ namespace LASLife.Forms
       // listed.
       if (iActiveChannel < HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count)
       {
+        int iSel = GetActivePosition(iActiveChannel);
         foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
         {
           if ((bool)ch.IsActive.Get())
           {
             this.m_ComboBoxFluorochromes.Items.Add ((string)ch.UserDefName.Get());
-            this.m_ComboBoxFluorochromes.SelectedIndex = iActiveChannel;
+            if (this.m_ComboBoxFluorochromes.Items.Count - 1 == iSel)
+              this.m_ComboBoxFluorochromes.SelectedIndex = iSel;
           }
         }
       }
@@ -673,7 +678,7 @@ namespace LASLife.Forms
       int i = 0;
       bool bAllRFCSet = true;
 
-      int activeIndex = (int)(uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
+      int activeIndex = GetActivePosition((int)(uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get());
       foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
       {        
         if ((bool)ch.IsActive.Get())
@@ -682,8 +687,8 @@ namespace LASLife.Forms
           // Channels are numbered from 1 on the x axis to match XAxisMin = 1. Only active channels
           // count, so with channels 0 and 2 active the points are at x = 1 and x = 2.
           pts[i] = new PointF (i + 1, (float)dZ);
-          // i counts only active channels but is compared with ActiveChannelIndex. Both the
-          // active-point colour and the highlighted label depend on that match.
+          // i counts only active channels and is compared with the active channel's position
+          // among them. Both the active-point colour and the highlighted label depend on that match.
           if (i == activeIndex)
           {
             bAllRFCSet &= (bool)ch.IsRFCSet.Get();
@@ -793,6 +798,41 @@ namespace LASLife.Forms
       }
 
       return res;
+    }
+
+    private int GetActivePosition(int channelIndex)
+    {
+      int pos = 0;
+      int idx = 0;
+      foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
+      {
+        bool active = (bool)ch.IsActive.Get();
+        if (idx == channelIndex)
+          return active ? pos : -1;
+        if (active)
+          pos++;
+        idx++;
+      }
+      return -1;
+    }
+
+    private int GetChannelIndexOfActivePosition(int position)
+    {
+      if (position < 0)
+        return -1;
+      int pos = 0;
+      int idx = 0;
+      foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
+      {
+        if ((bool)ch.IsActive.Get())
+        {
+          if (pos == position)
+            return idx;
+          pos++;
+        }
+        idx++;
+      }
+      return -1;
     }
 
     private void LoadSettings()
