@@ -860,6 +860,7 @@ namespace LASLife.Forms
                 m_LinkLabelMicroscope.Enabled = false;
                 lmsCheckBox_Hawkeye.Enabled = false;
 
+                PrepareFormForInit(false);
                 return false;
             }
 
