@@ -27,7 +27,7 @@ namespace LASLife.Forms
 
 		/// <summary>
 		/// The dialog starts in the small layout with the toolbar hidden. Setting UseStandardLayout
-		/// writes UseSmallLayout directly, so false shows the toolbar.
+		/// writes the inverse into UseSmallLayout, so true shows the toolbar.
 		/// </summary>
 		public FormValueInput()
 		{
@@ -299,11 +299,11 @@ namespace LASLife.Forms
 		{
 			get
 			{
-				return UseSmallLayout;
+				return !UseSmallLayout;
 			}
 			set
 			{
-				UseSmallLayout = value;
+				UseSmallLayout = !value;
 				ReSizeControls();
 			}
 		}
