@@ -389,7 +389,7 @@ namespace LASLife
 			this.moduleScanButtons.BackColor = this.BackColor;
 			this.moduleScanButtons.Visible = true;
 			// The three scan-button modules share panelScanButtons with Fill docking. The normal
-			// and EPhys sets both start visible, and the ATL set starts hidden.
+			// set starts visible, and the EPhys and ATL sets start hidden.
 			moduleScanButtons.IsAtlLiveClockVisible = true;
             moduleScanButtons.ForceResize();
 
@@ -398,7 +398,7 @@ namespace LASLife
 			this.moduleScanButtonsEphys.Parent = this.panelScanButtons;
 			this.moduleScanButtonsEphys.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.moduleScanButtonsEphys.BackColor = this.BackColor;
-			this.moduleScanButtonsEphys.Visible = true;
+			this.moduleScanButtonsEphys.Visible = false;
 			moduleScanButtonsEphys.IsAtlLiveClockVisible = true;
             
 			// more buttons for ATL Blocks
