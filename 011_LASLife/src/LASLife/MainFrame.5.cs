@@ -91,7 +91,7 @@ namespace LASLife
 						FormDisabler fd = new FormDisabler( m_viewerSurroundingForm );
 						fd.ShowInTaskbar = false;
 						fd.Show();
-						this.Hide();
+						m_viewerSurroundingForm.Hide();
 					}
 				}
 
@@ -105,7 +105,7 @@ namespace LASLife
 						FormDisabler fd = new FormDisabler( m_viewerSurroundingForm );
 						fd.ShowInTaskbar = false;
 						fd.Show();
-						this.Hide();
+						m_viewerSurroundingForm.Hide();
 					}
 				}
 
