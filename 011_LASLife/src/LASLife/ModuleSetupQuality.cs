@@ -815,7 +815,7 @@ namespace LASLife
 							// Multiplies by ten until the minimum reaches at least 1 step.
 							// Example: min 2e-5 gives factor 100000 (2e-5 * 1e5 = 2). With max
 							// 6e-4, the slider spans 2..60.
-							while ((dUnit < 1) && (dUnit != 0))
+							while ((System.Math.Abs(dUnit) < 1) && (dUnit != 0))
 							{
 								m_dPinholeFactor *= 10;
 								dUnit = dMin * m_dPinholeFactor;
@@ -859,9 +859,9 @@ namespace LASLife
 							}
 						}
 						m_TrackBarPinhole.TickFrequency = nDiff;
-						// Set through Value, so the slider's ValueChanged handler runs and writes
-						// the same position back to Pinhole.
-						m_TrackBarPinhole.Value = nPinhole;
+						// Set without raising ValueChanged, so the rounded slider position is not
+						// written back to Pinhole.
+						m_TrackBarPinhole.ValueWithoutEvent = nPinhole;
 
 						if (m_ComboBoxPinholeUnit.SelectedIndex == (int)EPinholeUnit.eAU)
 						{
