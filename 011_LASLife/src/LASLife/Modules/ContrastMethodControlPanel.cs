@@ -113,7 +113,7 @@ namespace LASLife.Modules
 
             if (m_pictboxExtensionButton != null)
 			{
-                m_pictboxExtensionButton.Location = new System.Drawing.Point(this.Right - 24, this.Top + 2);
+                m_pictboxExtensionButton.Location = new System.Drawing.Point(this.Width - 24, 2);
 			}
 		}
 
