@@ -166,7 +166,7 @@ namespace LASLife.Modules
             if (m_nBiasRangeMin < 0)
                 return m_nBiasRangeMin + nBiasOffset;
             else
-                return nBiasOffset;
+                return m_nBiasRangeMin + nBiasOffset;
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace LASLife.Modules
             if (m_nBiasRangeMin < 0)
                 nBiasOffset = (-1 * m_nBiasRangeMin) + nBiasValue;
             else
-                nBiasOffset = nBiasValue;
+                nBiasOffset = nBiasValue - m_nBiasRangeMin;
 
             // Integer division truncates the result, and m_nBiasTotalRange must be nonzero here.
             int nSliderPos = (m_nSliderTotalRange * nBiasOffset) / m_nBiasTotalRange;
