@@ -151,6 +151,10 @@ namespace LASLife.Modules
                 element.DoubleClick -= new System.EventHandler(this.OnItemDoubleClickedEventHandler);
                 
                 item = element;
+                if( ItemSelected == element )
+                {
+                    ItemSelected = null;
+                }
                 m_HeaderElementList.Remove(element);
                 // After a removal every later element has moved down one slot, so all indices are
                 // rewritten to keep HeaderIndex equal to the list position that the event args
