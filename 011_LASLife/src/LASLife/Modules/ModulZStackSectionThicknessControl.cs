@@ -122,11 +122,20 @@ namespace LASLife.Modules
         /// </summary>
         private void lmsTextBoxRefractIndex_TextSubmitted(object sender, EventArgs e)
         {
-            double refrectIndex = Convert.ToDouble(m_Control.lmsTextBoxRefractIndex.Text);
-            GUISubject.GUISubjectNode.Instance.SectionThicknessDefraction.Set(refrectIndex);
+            try
+            {
+                double refrectIndex = Convert.ToDouble(m_Control.lmsTextBoxRefractIndex.Text);
+                GUISubject.GUISubjectNode.Instance.SectionThicknessDefraction.Set(refrectIndex);
 
-            // Notifies all observers so the thickness is computed again with the new index.
-            SoftwarePatterns.SubjectManager.Update();
+                // Notifies all observers so the thickness is computed again with the new index.
+                SoftwarePatterns.SubjectManager.Update();
+            }
+            catch (Exception exp)
+            {
+                DebugSystem.Trace(exp.ToString());
+                m_Control.lmsTextBoxRefractIndex.ShowValidationMessage
+                    ("Sorry, this is not a valid number.");
+            }
         }
 
         void m_CheckBox_Refractive_CheckedChanged(object sender, EventArgs e)
