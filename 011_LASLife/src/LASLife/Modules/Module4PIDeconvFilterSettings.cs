@@ -62,6 +62,12 @@ namespace LASLife.Modules
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing && m_SLDList != null)
+			{
+				foreach (SideLoopDescription sld in m_SLDList)
+					sld.Dispose();
+				m_SLDList.Clear();
+			}
 			if (disposing && m_Observer != null)
 			{
 				m_Observer.UpdateEvent -= new ObserverUpdateHandler(OnUpdateObserver);
