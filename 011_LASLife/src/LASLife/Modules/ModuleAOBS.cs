@@ -94,9 +94,7 @@ namespace LASLife.Modules
                     bNeedsUpdate |= m_Observer.HasEntryChanged(AOBSLine.IsUsed);
                     bNeedsUpdate |= m_Observer.HasEntryChanged(AOBSLine.IsReflection);
                     bNeedsUpdate |= m_Observer.HasEntryChanged(AOBSLine.IsDoubleModeEnabled);
-                    // For LaserLine this calls Register rather than HasEntryChanged, so its
-                    // result, not a change check, is ORed into bNeedsUpdate.
-                    bNeedsUpdate |= m_Observer.Register(AOBSLine.LaserLine);
+                    bNeedsUpdate |= m_Observer.HasEntryChanged(AOBSLine.LaserLine);
                 }
                 if (bNeedsUpdate == true) 
                 {
