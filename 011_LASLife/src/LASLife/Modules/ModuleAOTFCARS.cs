@@ -93,8 +93,10 @@ namespace LASLife.Modules
 			if ((m_Observer.HasEntryChanged(ShutterHelper.GetShutterActive(LightSourceQualifier)) ||
 				 m_Observer.HasEntryChanged(ShutterHelper.GetShutterBlocked(LightSourceQualifier))))
 			{
+				m_StateInfo_Shutter.CheckedChanged -= new EventHandler(m_StateInfo_Shutter_CheckedChanged);
 				m_StateInfo_Shutter.Checked = (bool)(ShutterHelper.GetShutterActive(LightSourceQualifier).Get())
 											  && !ShutterHelper.GetShutterBlocked(LightSourceQualifier).Value;
+				m_StateInfo_Shutter.CheckedChanged += new EventHandler(m_StateInfo_Shutter_CheckedChanged);
 			}
 
 			// Enabled follows the same rule with CanDo, so blocking disables the toggle even when
