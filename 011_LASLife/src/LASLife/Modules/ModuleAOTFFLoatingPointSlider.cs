@@ -152,7 +152,7 @@ namespace LASLife.Modules
 
 				// Wavelength and color are refreshed only when the wavelength entry itself
 				// changed, not on every intensity update.
-				if( m_Observer.HasEntryChanged( m_LaserLineNode.WaveLength ) )
+				if( m_LaserLineNode != null && m_Observer.HasEntryChanged( m_LaserLineNode.WaveLength ) )
 				{
 					Wavelength = m_LaserLineNode.WaveLength.Get();
 					LaserColor = Draw.GetColorFromWaveLength( Wavelength );
