@@ -224,7 +224,7 @@ namespace LASLife.Modules
     {
       // The link label is pinned 1 pixel above the bottom edge, so this must run again after the
       // height changes.
-      m_LLabelLaser.Location = new Point(8, Bottom - m_LLabelLaser.Height - 1);
+      m_LLabelLaser.Location = new Point(8, ClientSize.Height - m_LLabelLaser.Height - 1);
     }
 
 
