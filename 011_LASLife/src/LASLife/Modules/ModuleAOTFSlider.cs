@@ -99,12 +99,12 @@ namespace LASLife.Modules
 
 				// Wavelength and colour are only refreshed when the wavelength entry changed, to
 				// avoid recomputing the gradient on every intensity update.
-				if(m_Observer.HasEntryChanged(m_LaserLineNode.WaveLength))
+				if(m_LaserLineNode != null && m_Observer.HasEntryChanged(m_LaserLineNode.WaveLength))
 				{
 					Wavelength    = (int)m_LaserLineNode.WaveLength.Get();
 					LaserColor    = Draw.GetColorFromWaveLength( Wavelength );
 				}
-				if(m_Observer.HasEntryChanged(m_LaserLineNode.IsLineDeactivated))
+				if(m_LaserLineNode != null && m_Observer.HasEntryChanged(m_LaserLineNode.IsLineDeactivated))
 				{
 					this.Enabled  = !(bool)m_LaserLineNode.IsLineDeactivated.Get();
 				}
