@@ -588,7 +588,10 @@ namespace LASLife.Modules
 				m_StateInfo_Shutter.Text = stext;
 				SizeF SizeText = g.MeasureString(stext, m_StateInfo_Shutter.Font);
 				m_StateInfo_Shutter.Size = new Size(Convert.ToInt32(SizeText.Width) + 40, m_StateInfo_Shutter.Size.Height);
-				m_ComboBoxFrequency.Width = m_StateInfo_Shutter.Width;
+				if (m_ComboBoxFrequency != null)
+				{
+					m_ComboBoxFrequency.Width = m_StateInfo_Shutter.Width;
+				}
 			}
 			g.Dispose();
 		}
