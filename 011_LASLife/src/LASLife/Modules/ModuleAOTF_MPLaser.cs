@@ -84,13 +84,14 @@ namespace LASLife.Modules
 			{
 				m_StateInfo_Shutter.Enabled = (bool)GUISubject.Helper.ShutterHelper.GetShutterCanDo(LightSourceQualifier).Get() && GUISubject.Helper.ShutterHelper.GetShutterBlocked(LightSourceQualifier).Value == false;					
 			}
-			// This block can re-enable the shutter when the block above has just disabled it for
-			// CanDo or Blocked. Whichever runs last in this call decides Enabled.
+			// This block only enables the shutter while it can operate and is not blocked, so it
+			// keeps any CanDo or Blocked disable from the block above.
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.CanDoChangeOnIdleOrPrepare) 
 				|| m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.CanDoChangeOnLive))
 			{
 				bool bChangeable	  = (bool)ServerStateNode_Root.Instance.Acquire.CanDoChangeOnIdleOrPrepare.Get();
 				bool bChangeableLive  = (bool)ServerStateNode_Root.Instance.Acquire.CanDoChangeOnLive.Get();
+				bool bShutterUsable   = (bool)GUISubject.Helper.ShutterHelper.GetShutterCanDo(LightSourceQualifier).Get() && GUISubject.Helper.ShutterHelper.GetShutterBlocked(LightSourceQualifier).Value == false;
 				
 				// A SequentialMode value of 0 is treated as sequential acquisition.
 				bool bAccusitionSequential = (int)ServerStateNode_Root.Instance.Confocal.ScanningParameter.SequentialMode.Get() == 0;
@@ -109,12 +110,12 @@ namespace LASLife.Modules
 					}
 					else
 					{
-						m_StateInfo_Shutter.Enabled = true;
+						m_StateInfo_Shutter.Enabled = bShutterUsable;
 					}
 				}
 				else
 				{
-					m_StateInfo_Shutter.Enabled = true;
+					m_StateInfo_Shutter.Enabled = bShutterUsable;
 				}
 			}
 			if(m_Observer.HasEntryChanged(GUISubject.GUISubjectNode.Instance.SequentialState))
