@@ -235,8 +235,9 @@ namespace LASLife.Modules
 				_Slider.Wavelength = 405;
 				this.Controls.Add(_Slider);
 
-				// Width is set to m_NextPos without adding the slider's width.
-				this.Size = new Size(m_NextPos, this.Height);
+				// The next free x follows the slider's right edge; width adds 10 px of margin.
+				m_NextPos = _Slider.Right;
+				this.Size = new Size(m_NextPos + 10, this.Height);
 				return _Slider;
 			}
 			return null;
