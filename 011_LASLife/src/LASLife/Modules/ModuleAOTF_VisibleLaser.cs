@@ -146,11 +146,11 @@ namespace LASLife.Modules
 			{
 				// Both links sit 1 pixel above the module's bottom edge, the power link on the
 				// left and the EPS link 13 pixels in from the right.
-				m_LLabelLaser.Location = new Point(8, this.Bottom - m_LLabelLaser.Height-1);
+				m_LLabelLaser.Location = new Point(8, this.ClientSize.Height - m_LLabelLaser.Height-1);
 			}
 			if (m_LEpsLabelLaser != null)
 			{
-				m_LEpsLabelLaser.Location = new Point(this.Width - m_LEpsLabelLaser.Width - 13, this.Bottom - m_LEpsLabelLaser.Height-1);
+				m_LEpsLabelLaser.Location = new Point(this.Width - m_LEpsLabelLaser.Width - 13, this.ClientSize.Height - m_LEpsLabelLaser.Height-1);
 			}
 		}
 
