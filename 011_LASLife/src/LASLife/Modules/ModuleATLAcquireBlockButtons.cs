@@ -227,9 +227,8 @@ namespace LASLife.Modules
 		protected override void OnResize(System.EventArgs e)
 		{
 			base.OnResize(e);
-			// Right and Bottom are in the parent's coordinates, so the minus button lands at the
-			// lower right only when this control sits at the parent's origin.
-			m_ButtonMinus.Location = new System.Drawing.Point(Right-m_ButtonMinus.Width, Bottom-m_ButtonMinus.Height);
+			// The minus button is placed at the lower right of this control's client area.
+			m_ButtonMinus.Location = new System.Drawing.Point(ClientSize.Width-m_ButtonMinus.Width, ClientSize.Height-m_ButtonMinus.Height);
 		}
 		#endregion
 
@@ -332,7 +331,7 @@ namespace LASLife.Modules
 
 			if(	
 				(bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Get()==true &&
-				HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count>=0
+				HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count>0
 			   )
 				CanDo=true;
 			if(CanDo==false)
