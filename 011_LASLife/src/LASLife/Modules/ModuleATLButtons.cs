@@ -559,6 +559,8 @@ namespace LASLife.Modules
             // offset.
             int X = m_ButtonPause.Right + 10;
             
+            foreach (LMSStateInfoControl oldButton in m_ListOfButtons)
+                oldButton.Dispose();
             m_ListOfButtons.Clear();
             // Clearing the controls also removes the pause button, so it is added back before the
             // block buttons.
