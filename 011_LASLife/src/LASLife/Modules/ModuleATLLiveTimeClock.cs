@@ -78,6 +78,8 @@ namespace LASLife.Modules
 		{
 			// The observer is disposed after the base class so no further server updates reach
 			// this panel once it is torn down.
+			m_SysTimer.Stop();
+			m_SysTimer.Dispose();
 			base.Dispose(disposing);
 
 			if (m_Observer != null)
