@@ -974,7 +974,7 @@ namespace LASLife.Modules
             }
 
             // update numUpDowns contrast etc. if output has changed
-            if (m_Observer.HasEntryChanged(m_EntryAdjustColorsFilterParams))
+            if (m_Observer.HasEntryChanged(m_EntryAdjustColorsFilterParams) && (m_ComboChannel.SelectedIndex >= 0))
             {
                 int channel = m_ComboChannel.SelectedIndex;
                 if (m_bSameAdjustColoursForAllChannels && (m_ComboChannel.SelectedIndex > 0))
@@ -985,10 +985,12 @@ namespace LASLife.Modules
                 int actualChannel = m_ChannelNumbers[channel];
 
                 ParameterSet adjustColorsFilterParams = (ParameterSet)m_EntryAdjustColorsFilterParams.Get();
+                m_bUpdating = true;
                 m_NumUpDownContrast.Value = (decimal)adjustColorsFilterParams.ChannelParamsArray[actualChannel].contrast;
                 m_NumUpDownBrightness.Value = (decimal)adjustColorsFilterParams.ChannelParamsArray[actualChannel].brightness;
                 m_NumUpDownGamma.Value = (decimal)adjustColorsFilterParams.ChannelParamsArray[actualChannel].gamma;
                 m_CheckBoxInvert.Checked = adjustColorsFilterParams.ChannelParamsArray[actualChannel].invert;
+                m_bUpdating = false;
             }
         }
 
@@ -1097,11 +1099,18 @@ namespace LASLife.Modules
                 }
                 int actualChannel = m_ChannelNumbers[cI];
 
-                for (int i = 0; i < adjustColorsFilterParams.ChannelParamsArray.Length; i++)
+                if ((m_ComboChannel.SelectedIndex > 0) || (!m_bSameAdjustColoursForAllChannels))
                 {
-                    if ((m_CorrectedChannelMask & (1 << i)) != 0)
+                    adjustColorsFilterParams.ChannelParamsArray[actualChannel].invert = m_invertChecked;
+                }
+                else
+                {
+                    for (int i = 0; i < adjustColorsFilterParams.ChannelParamsArray.Length; i++)
                     {
-                        adjustColorsFilterParams.ChannelParamsArray[i].invert = m_invertChecked;
+                        if ((m_CorrectedChannelMask & (1 << i)) != 0)
+                        {
+                            adjustColorsFilterParams.ChannelParamsArray[i].invert = m_invertChecked;
+                        }
                     }
                 }
 
