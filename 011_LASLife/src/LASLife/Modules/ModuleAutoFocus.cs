@@ -2229,7 +2229,7 @@ namespace LASLife.Modules
                 if (m_nSelectedSubPageID > 2) {
                     // Pages above 2 are the stabilizer page. It is enabled only when the current
                     // objective supports AFC.
-                    EnableSubPage(m_nSelectedSubPageID, oObjInfo.IsAFCApplicable.Value); // 3 = FocusStabilizerSubpage
+                    EnableSubPage(0, oObjInfo.IsAFCApplicable.Value); // id 0 resolves to 3 = FocusStabilizerSubpage in the stabilizer subsystems
                     m_lblObjective.Text = ("Objective: " + oObjInfo.Magnification.Value.ToString()+ "x");
                     m_FSZPositionDisplayControl.ZoneRangeMin = dZoneRangeMin;
                     m_FSZPositionDisplayControl.ZoneRangeMax = dZoneRangeMax;
