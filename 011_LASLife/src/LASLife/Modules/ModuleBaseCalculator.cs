@@ -89,6 +89,7 @@ namespace LASLife.Modules
 				m_Observer.Dispose ( ) ;
 				m_Observer = null ;
 			}
+			base.Dispose ( disposing ) ;
 		}
 
 		protected void UpdateChannelROICombinations ( )
