@@ -122,7 +122,15 @@ namespace LASLife.Modules
                     m_Observer = null;
                 }
 
-                // Only the job list is cleared here. The worker thread is not stopped by Dispose.
+                // A worker thread started by this panel is asked to stop, and the job list is cleared.
+                if ((m_Thread != null) && m_Thread.IsAlive)
+                {
+                    m_running = false;
+                    if (m_currentFilter != null)
+                    {
+                        m_currentFilter.StopExecution = true;
+                    }
+                }
                 m_filterList.Clear ();
             }
 
