@@ -1450,10 +1450,12 @@ namespace LASLife.Modules
 						btnsArray[i].Tag = iCount;
 						iCount++;
 					}
-					// Every button gets a context menu, including "-" and "+". Their tags are
-					// strings, so Convert.ToInt32 on them in OnSequenceMoveTo or OnSequenceDelete
-					// would throw.
-					this.CreateContextMenu(btnsArray[i]);
+					// Only scan buttons get a context menu. The tags of "-" and "+" are strings,
+					// which OnSequenceMoveTo and OnSequenceDelete cannot convert.
+					if (btnsArray[i].Tag is int)
+					{
+						this.CreateContextMenu(btnsArray[i]);
+					}
 				}
 				this.m_ToolBarSettings.Buttons.AddRange(btnsArray);
 				m_ToolBarSettings.Columns = 1;
