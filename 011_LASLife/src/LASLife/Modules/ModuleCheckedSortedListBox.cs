@@ -42,9 +42,10 @@ namespace LASLife.Modules
 			base.OnVisibleChanged(e);
 			if (this.Visible)
 			{
-				// Sorting is on while the unticked entries are re-added, so Add places them
-				// alphabetically.
-				this.Sorted = true;
+				// Sorting is off while the ticked entries are copied, so they keep their existing
+				// order; it is turned on below while the unticked entries are re-added, so Add
+				// places them alphabetically.
+				this.Sorted = false;
 
 				this.CheckedItems.CopyTo(checkeditems, 0);
 				for (int i = 0; i < iNumItems; i++)
