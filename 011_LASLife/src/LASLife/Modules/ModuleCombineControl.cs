@@ -594,7 +594,7 @@ namespace LASLife.Modules
                 parameter.Rescale = this.RescaleCheckBox.CheckState == CheckState.Checked;
                 parameter.AbsoluteValue = this.AbsValueCheckBox.CheckState == CheckState.Checked;
                 parameter.ConstantMode = this.ConstCheckBox.CheckState == CheckState.Checked;
-                parameter.ConstantValue = Convert.ToInt16 (ConstantUDC.Value);
+                parameter.ConstantValue = Convert.ToInt32 (ConstantUDC.Value);
 
                 m_EntryCombineParams.Set(parameter);
                 SubjectManager.Update();
