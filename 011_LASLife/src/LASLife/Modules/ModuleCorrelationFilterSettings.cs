@@ -95,6 +95,7 @@ namespace LASLife.Modules
             this.m_LabelShift.Location = new System.Drawing.Point(88, 44);
             this.m_LabelShift.Size = new System.Drawing.Size(56, 16);
             this.m_LabelShift.Text = "";
+            this.Controls.Add(this.m_LabelShift);
 
             this.ResumeLayout(false);
         }
