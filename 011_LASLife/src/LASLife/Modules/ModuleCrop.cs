@@ -148,7 +148,7 @@ namespace LASLife.Modules
                     }
                     if (m_ImageDefn.NumDimensions > 2)
                     {
-                        for (int i = 2; i < m_ImageDefn.NumDimensions; i++)
+                        for (int i = 2; i < m_ImageDefn.NumDimensions && i - 2 < m_Control.Length; i++)
                         {
                             // The step is held at 1 while the range is written and set to its real
                             // value afterwards. The new From and To values are therefore never
@@ -459,7 +459,7 @@ namespace LASLife.Modules
                 // between. Checking the first one raises CheckedChanged, which enables control 0.
                 if (numDimensions > 3)
                 {
-                    for (int i = 0; i < numDimensions - 2; i++)
+                    for (int i = 0; i < numDimensions - 2 && i < m_SelectButton.Length; i++)
                     {
                         m_SelectButton[i].Visible = true;
                     }
@@ -470,6 +470,7 @@ namespace LASLife.Modules
                 if (numDimensions == 3)
                 {
                     m_Control[0].Enabled = true;
+                    m_CurrentControl = 0;
                 }
 
                 Visible = true;
@@ -610,7 +611,7 @@ namespace LASLife.Modules
         private void ModuleCrop_CheckedChanged(object sender, EventArgs e)
         {
             LMSRadioButton button = (LMSRadioButton)sender;
-            for (int i = 2; i < m_ImageDefn.NumDimensions; i++)
+            for (int i = 2; i < m_ImageDefn.NumDimensions && i - 2 < m_SelectButton.Length; i++)
             {
                 if (sender == m_SelectButton[i - 2])
                 {
