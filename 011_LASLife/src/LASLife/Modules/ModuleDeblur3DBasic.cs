@@ -322,9 +322,12 @@ namespace LASLife.Modules
             lmsComboMethod.Items.Add(ResLibrary.ResObj.Instance.GetString("ID_Module_Deblur3D_NonBlind2"));
             lmsComboMethod.Items.Add(ResLibrary.ResObj.Instance.GetString("ID_Module_Deblur3D_NonBlind3"));
             // Setting SelectedIndex here fires lmsComboMethod_SelectedIndexChanged, which writes
-            // BlindDeconv = true into the shared set and enables the PSF controls. SetControls
-            // then reselects the method from the shared set.
+            // BlindDeconv = true into the shared set and enables the PSF controls. The stored set
+            // is put back afterwards, so SetControls then reselects the stored method.
+            ParameterSet StoredParams = (ParameterSet)m_EntryDeconFilterParams.Get();
             lmsComboMethod.SelectedIndex = 0;
+            m_EntryDeconFilterParams.Set(StoredParams);
+            SubjectManager.Update(m_Observer);
             lmsCheckBoxGeneratePSF.Text = ResLibrary.ResObj.Instance.GetString("ID_Module_Deblur3D_GeneratePSF");
             //
             // autoquant label
@@ -517,6 +520,9 @@ namespace LASLife.Modules
                 // Setting Checked to true fires lmsCheckBoxGeneratePSF_CheckedChanged when it was
                 // unchecked, and that handler stores its own copy of the set first.
                 lmsCheckBoxGeneratePSF.Checked = true;
+                ParameterSet StoredParams = (ParameterSet)m_EntryDeconFilterParams.Get();
+                CopyParams.PSFArray = StoredParams.PSFArray;
+                CopyParams.PSFNames = StoredParams.PSFNames;
                 lmsCheckBoxGeneratePSF.Enabled = false;
             }
             else
