@@ -166,9 +166,9 @@ namespace LASLife.Modules
         this.m_RadioPhotoBrightRModeActive.Enabled = bEnableDetectorMethods;
       }
 
-      // m_DetectorNode is dereferenced here before the null check below, so this handler relies on
-      // RegisterObserver having run before the first observer update reaches it.
-      if (m_Observer.HasEntryChanged(m_DetectorNode.DyeName))
+      // m_DetectorNode is set only by RegisterObserver, so the dye name is checked only once a
+      // detector node is registered.
+      if (m_DetectorNode != null && m_Observer.HasEntryChanged(m_DetectorNode.DyeName))
       {
         this.DyeName = (string)m_DetectorNode.DyeName.Get();
       }
@@ -855,12 +855,9 @@ namespace LASLife.Modules
                 int nTmpIndx = (int)cstArrMethId.GetValue(i);
                 string sTmp = (string)cstArrMeth.GetValue(i);
 
-                // Null names are skipped here, which would shift the combo box positions away from
+                // A null name is added as an empty entry, so the combo box positions stay equal to
                 // the ID list positions that the selection handler later relies on.
-                if (sTmp != null)
-                {
-                m_ComboBoxCSMethods.Items.Add(sTmp);
-                }
+                m_ComboBoxCSMethods.Items.Add(sTmp != null ? sTmp : "");
 
                 // The ID is compared as uint against an int; both are converted to long, so a
                 // negative ID never equals a non-negative current ID.
