@@ -112,9 +112,9 @@ namespace LASLife.Modules
 
 			lmsNumericUpDownVoxel.Update();
 
-			// Starts with only the crosshair count; CanDoAdd also checks the channel limit, which
-			// is 0 here until ResetControlValues runs.
-			lmsButtonAdd.Enabled = (int)( m_ROISet.Count) > 0;
+			// Uses CanDoAdd, whose channel limit is 0 here until ResetControlValues runs, so Add
+			// starts disabled until then.
+			lmsButtonAdd.Enabled = CanDoAdd();
 			lmsButtonClear.Enabled = (bool)m_StackProfile.CanDoClearEntry.Get();
 			lmsButtonClearAll.Enabled = (bool)m_StackProfile.CanDoClearEntry.Get();
 		}
