@@ -118,6 +118,7 @@ namespace LASLife.Modules
 			// Runs after the handlers are attached, but m_Rescale already holds this value, so no
 			// RescaleEvent fires during construction.
 			lmsRadioPerChannel.Checked = m_Rescale;
+			lmsRadioAllChannels.Checked = !m_Rescale;
 		}
 
 		protected override void Dispose(bool disposing)
