@@ -362,7 +362,12 @@ namespace LASLife.Modules
 								// Cell texts arrive in document order, row by row, so dMatrix
 								// holds the values row-major. For example, in a 2x3 file the value
 								// at row 1, column 0 lands at index 3.
-								dMatrix[intCount] = Convert.ToDouble(xmlrdr.Value);
+								double dCell;
+								if (intCount >= dMatrix.Length || !Double.TryParse(xmlrdr.Value, out dCell))
+								{
+									throw new XmlException(ResObj.Instance.GetString("ID_Form_DialogDyesepMatrix_InvalidFileError"));
+								}
+								dMatrix[intCount] = dCell;
 								intCount++;
 								break;
 							case XmlNodeType.EndElement:
@@ -486,7 +491,16 @@ namespace LASLife.Modules
 					lmsgrdedtMatrix.GetTextAt(intRow, intCol, ref strCellText);
 					// The grid has exactly m_Dyes by m_Channels cells after SetupGrid, so these
 					// indices stay within m_Values.
-					m_Values[intRow, intCol] = Convert.ToDouble(strCellText);
+					double dCellValue;
+					if (Double.TryParse(strCellText, out dCellValue))
+					{
+						m_Values[intRow, intCol] = dCellValue;
+					}
+					else
+					{
+						// A cell that cannot be read keeps its previous value.
+						lmsgrdedtMatrix.SetTextAt(intRow, intCol, Convert.ToString(m_Values[intRow, intCol]));
+					}
 				}
 			}
 
