@@ -812,6 +812,12 @@ namespace LASLife.Modules
             m_NumDyes++;
 
             m_Updating = true;
+            // The rows are rebuilt only for another number of dyes, so a matrix made from the
+            // chosen dyes (Preview, Apply) keeps them.
+            if ((m_Ctl.Controls.Count / 2) != m_NumDyes)
+            {
+                CreateDyeLists();
+            }
             this.m_Updating = false;
             
             if (m_NumLambda > m_NumDyes)
