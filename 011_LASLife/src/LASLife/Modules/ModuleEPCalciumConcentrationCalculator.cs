@@ -436,7 +436,8 @@ namespace LASLife.Modules
                     }
                     m_Observer.Update();
 
-                    InitUI(new ROIChannelCalcParams());
+                    m_ParameterSet = new ROIChannelCalcParams();
+                    InitUI(m_ParameterSet);
                 }
             }
         }
