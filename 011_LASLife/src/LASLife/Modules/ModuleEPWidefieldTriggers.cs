@@ -59,8 +59,8 @@ namespace LASLife.Modules
             }
 
             // The server's trigger or mode lists changed, so every combo box is rebuilt. Clearing
-            // a combo box's items drops its selection. The selection only comes back if one of the
-            // block entries below also changed in the same update.
+            // a combo box's items drops its selection. The selection is then restored from the
+            // block's stored values.
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.CanDoTrigger) ||
                 m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.TriggerInArray) ||
                 m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.TriggerOutArray) ||
@@ -68,12 +68,13 @@ namespace LASLife.Modules
                 m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.TriggerOutModeArray))
             {
                 this.InitTriggerList();
+                this.UpdateTriggerComboBox();
 
             }
 
             // Only the stored trigger values of this block, or a forced update from the sequence
-            // list, move the combo box selections. A change to the available lists alone does not
-            // reselect anything.
+            // list, move the combo box selections here. A change to the available lists reselects
+            // through the block above.
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.ForceTriggerUpdate) ||
                 m_Observer.HasEntryChanged(m_CurrentBlock.OutTriggerOnEnd) ||
                 m_Observer.HasEntryChanged(m_CurrentBlock.OutTriggerOnStart) ||
@@ -585,12 +586,14 @@ namespace LASLife.Modules
         protected void UpdateTriggerControls()
         {
             // Trace any exception raised while updating
+            bool bWasInitializing = m_IsInitializing;
+            m_IsInitializing = true;
             try
             {
                 // trigger In Controls
                 this.m_PanelControls.TextBoxDescriptionTrigIn.Text = (string)m_CurrentBlock.TriggerIn_Description.Get();
-                // Setting Checked here can raise CheckedChanged, which runs the matching
-                // SetTrigger*Values method.
+                // Setting Checked here can raise CheckedChanged, whose SetTrigger*Values method
+                // returns early while m_IsInitializing is set.
                 this.m_PanelControls.CheckBoxShowGraphTrigIn.Checked = (bool)m_CurrentBlock.TriggerIn_ShowInGraph.Get();
                 this.m_PanelControls.CheckBoxRecEventTrigIn.Checked = (bool)m_CurrentBlock.TriggerIn_RecordInEventList.Get();
 
@@ -613,6 +616,10 @@ namespace LASLife.Modules
             {
                 DebugSystem.Trace(e.ToString());
                 Console.WriteLine("Exception :" + e.Message);
+            }
+            finally
+            {
+                m_IsInitializing = bWasInitializing;
             }
         }
 
@@ -678,17 +685,17 @@ namespace LASLife.Modules
                     Index = this.m_PanelControls.ComboBoxTriggerOutOnEnd.Items.IndexOf(strTriggerEnd);
                     this.m_PanelControls.ComboBoxTriggerOutOnEnd.SelectedIndexWithoutEvent = Index;
 
-                    // This runs after the block type check. For a CameraSetting block with a mode
-                    // other than None, the trigger combo box is enabled again.
+                    // This runs after the block type check. For a CameraSetting block the trigger
+                    // combo box stays disabled whatever the mode.
                     if (BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported == InMode)
                         this.m_PanelControls.ComboBoxTriggerIn.Enabled = false;
                     else
-                        this.m_PanelControls.ComboBoxTriggerIn.Enabled = true;
+                        this.m_PanelControls.ComboBoxTriggerIn.Enabled = bEnable;
 
                     if (BRABETIX.EWFTriggerMode.eWFTriggerModeNotSupported == OutMode)
                         this.m_PanelControls.ComboBoxTriggerOut.Enabled = false;
                     else
-                        this.m_PanelControls.ComboBoxTriggerOut.Enabled = true;
+                        this.m_PanelControls.ComboBoxTriggerOut.Enabled = bEnable;
                 }
             }
             catch (System.Exception e)
