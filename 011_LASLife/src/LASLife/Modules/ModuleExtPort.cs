@@ -111,6 +111,7 @@ namespace LASLife.Modules
                 {
                     int slotIndex = (int)ServerStateNode_Root.Instance.Confocal.HWParameter.ExDetFW.CurrentSlotPosition.Get();
 
+                    m_ComboBoxExternalFW.Items.Clear();
                     int index = 0;
                     // If no filter name contains "Mirror" or "mirror", the mirror position
                     // defaults to SlotIndexMax.
@@ -127,12 +128,12 @@ namespace LASLife.Modules
                             m_IndexMirror = index;
                         }
                         index++;
-
-                        // Setting SelectedIndex raises SelectedIndexChanged, whose equality check
-                        // leaves the hardware untouched. A slot outside the item range throws and
-                        // lands in the catch below.
-                        m_ComboBoxExternalFW.SelectedIndex = slotIndex;
                     }
+
+                    // Setting SelectedIndex raises SelectedIndexChanged, whose equality check
+                    // leaves the hardware untouched. A slot outside the item range throws and
+                    // lands in the catch below.
+                    m_ComboBoxExternalFW.SelectedIndex = slotIndex;
                 }
 
             }
