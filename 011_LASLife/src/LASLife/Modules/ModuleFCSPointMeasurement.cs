@@ -480,6 +480,7 @@ namespace LASLife.Modules
             this.TextBoxComment.Size = new System.Drawing.Size(289, 48);
             this.TextBoxComment.SubmitInterval = 2000;
             this.TextBoxComment.TabIndex = 20;
+            this.TextBoxComment.Text = Convert.ToString(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.Comment.Value);
             this.TextBoxComment.TextSubmitted += new System.EventHandler(TextBoxComment_TextSubmitted);
             
             // 
