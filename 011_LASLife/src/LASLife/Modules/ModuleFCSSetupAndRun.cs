@@ -680,8 +680,10 @@ namespace LASLife.Modules
 			uint formatX = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
 			uint formatY = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
 
-			// Recentres on the current format and updates the stored default, but not
-			// m_FormatX/m_FormatY. Those keep the values read at construction.
+			// Recentres on the current format and updates the stored default and the stored
+			// m_FormatX/m_FormatY.
+			m_FormatX = formatX;
+			m_FormatY = formatY;
 			m_CrosshairPos.X = (int)formatX / 2;
 			m_CrosshairPos.Y = (int)formatY / 2;
 
@@ -995,8 +997,8 @@ namespace LASLife.Modules
 							uint currentFormatX = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
 							uint currentFormatY = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
 
-							// Compared with the format read at construction, so once the format
-							// has differed, every idle scan state recentres the crosshair.
+							// Compared with the format stored at the last recentre, so only a
+							// new format recentres the crosshair.
 							if (currentFormatX != m_FormatX || currentFormatY != m_FormatY)
 							{
 								UpdateCrossHair();
