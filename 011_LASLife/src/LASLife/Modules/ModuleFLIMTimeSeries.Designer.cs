@@ -173,7 +173,14 @@ namespace LASLife.Modules
         private void OnFrameRepititionsChanged(object sender, EventArgs e)
         {
 
-            ServerStateNode_Root.Instance.Acquire.FLIM.FrameRepetition.Value = Convert.ToInt32(this.TextBoxRepititions.Text, CultureInfo.CurrentCulture);
+            int repetitions;
+            if (!int.TryParse(this.TextBoxRepititions.Text, NumberStyles.Integer, CultureInfo.CurrentCulture, out repetitions))
+            {
+                this.UpdateFrameRepititions();
+                return;
+            }
+
+            ServerStateNode_Root.Instance.Acquire.FLIM.FrameRepetition.Value = repetitions;
 
             m_Observer.Update();
         }
