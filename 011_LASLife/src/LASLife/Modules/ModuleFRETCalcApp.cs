@@ -535,7 +535,13 @@ namespace LASLife.Modules
     /// </summary>
     protected override void Dispose( bool disposing )
     {
-      // Only m_Observer is detached and disposed here.
+      // Both observers are detached and disposed here.
+      if( disposing && ( null != m_Observer2 ) )
+      {
+        m_Observer2.UpdateEvent -= new ObserverUpdateHandler(OnUpdateObserver);
+        m_Observer2.Dispose();
+        m_Observer2 = null;
+      }
       if( disposing && ( null != m_Observer ) )
       {
         m_Observer.UpdateEvent -= new ObserverUpdateHandler(OnUpdateObserver);
