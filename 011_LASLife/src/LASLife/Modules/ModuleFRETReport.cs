@@ -88,14 +88,13 @@ namespace LASLife.Modules
                         lDMCollection = lDMContainer.GetParentElement() as TaldeVel.DMCollection;
                 }
                 
-                // No collection means no siblings to attach, so the report command is not run at
-                // all.
-                if (lDMCollection == null)
+                // No collection means no siblings to attach, so the report command is run without
+                // extra images.
+                ArrayList lChildren = new ArrayList();
+                if (lDMCollection != null)
 				{
-					return;
+					lChildren = lDMCollection.GetChildrenInfo();
 				}
-
-                ArrayList lChildren = lDMCollection.GetChildrenInfo();
 				// Only the first four children are examined; one of them is normally the current
 				// image and is skipped, which leaves at most three extra images.
 				for (int i = 0; i < lChildren.Count && i<4; i++)
