@@ -409,7 +409,7 @@ namespace LASLife.Modules
       var filterWheel = ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel;
       // Only an index inside the device's filter list is stored in the shared position entry; the
       // settings refresh and the index-changed event still run for any index.
-      if ((m_FilterWheel.SelectedIndex >= 0) && (m_FilterWheel.SelectedIndex < filterWheel.ASIFilterPosList.Count))
+      if ((m_CurrentFilterPos != null) && (m_FilterWheel.SelectedIndex >= 0) && (m_FilterWheel.SelectedIndex < filterWheel.ASIFilterPosList.Count))
       {
         m_CurrentFilterPos.Set(m_FilterWheel.SelectedIndex);
         // Publishes the new position at once, so other observers of m_CurrentFilterPos follow the
