@@ -618,9 +618,9 @@ namespace LASLife.Modules
                             // shows the error box.
                             ModuleFluorochromeSelection fluoSelection = (ModuleFluorochromeSelection)m_BackGroundFluoNames.Controls[iCnt - 1];
                             fluoSelection.Visible = true;
-                            // The handler is added again on every call for a slot that stays
-                            // active, so one LUT change can raise fluo_LUTChanged once per earlier
-                            // call.
+                            // The handler is removed before it is added, so a slot that stays
+                            // active raises fluo_LUTChanged only once per LUT change.
+                            fluoSelection.LUTChanged -= new System.EventHandler(fluo_LUTChanged);
                             fluoSelection.LUTChanged += new System.EventHandler(fluo_LUTChanged);
                             fluoSelection.BackColor = VelmeTro.General.LMSColor.GrayWhite;
                             fluoSelection.RegisterObserver(channel);
