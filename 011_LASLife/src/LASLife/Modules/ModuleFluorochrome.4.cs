@@ -318,6 +318,10 @@ namespace LASLife.Modules
                         gfx.DrawLine(pen, new System.Drawing.Point(nMiddle, m_BackGroundTIRFLaserPanel.Bottom), new System.Drawing.Point(nMiddle, m_BackGroundFilterCubesPanel.Top - 20));
                         gfx.DrawLine(pen, new System.Drawing.Point(nMiddle, m_BackGroundFilterCubesPanel.Top - 20), new System.Drawing.Point(m_PanelSpecimen.Left + 30, m_BackGroundFilterCubesPanel.Top - 20));
                     }
+                    else
+                    {
+                        nStop = m_BackGroundExictationFilter2Panel.Top;
+                    }
 
                     nFilterBottom = m_BackGroundExictationFilter2Panel.Bottom;
                     nMiddle = m_BackGroundExictationFilter2Panel.Left + m_BackGroundExictationFilter2Panel.Width / 2;
