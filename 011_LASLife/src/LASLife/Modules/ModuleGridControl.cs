@@ -129,6 +129,8 @@ namespace LASLife.Modules
 			InstallControls();
 
 			OnInitialUpdate();
+
+			CreateCells(nRows, nColumns, "");
 		}
 
 		~ModuleGridControl()
@@ -1290,7 +1292,7 @@ namespace LASLife.Modules
 				{
 					m_iCurrentImage = 0;
 				}
-				this.SetImageAt(iCol, iRow, m_iCurrentImage);
+				this.SetImageAt(iRow, iCol, m_iCurrentImage);
 			}
 		}
 
@@ -1383,6 +1385,7 @@ namespace LASLife.Modules
 					ldc.ItemSelectedEventHandler    += new EventHandler(OnCell_ItemSelectedEventHandler);
 					ldc.ItemUnSelectedEventHandler  += new EventHandler(OnCell_ItemUnSelectedEventHandler);
 					ldc.ItemSaveLocationEventHandler    += new EventHandler(OnCell_ItemSaveLocationEventHandler);
+					ldc.SizeChanged					  += new EventHandler(OnCell_SizeChanged);
 					ldc.TextChanged					  += new EventHandler(OnCell_TextChanged);
 					ldc.KeyDown						  += new KeyEventHandler(OnCell_KeyDown);
 					ldc.KeyUp						  += new KeyEventHandler(OnCell_KeyUp);
@@ -1488,6 +1491,7 @@ namespace LASLife.Modules
 					ldc.ItemSelectedEventHandler	+= new EventHandler(OnCell_ItemSelectedEventHandler);
 					ldc.ItemUnSelectedEventHandler  += new EventHandler(OnCell_ItemUnSelectedEventHandler);
 					ldc.ItemSaveLocationEventHandler	+= new EventHandler(OnCell_ItemSaveLocationEventHandler);
+					ldc.SizeChanged					+= new EventHandler(OnCell_SizeChanged);
 					ldc.TextChanged					+= new EventHandler(OnCell_TextChanged);
 					ldc.KeyDown						+= new KeyEventHandler(OnCell_KeyDown);
 					ldc.KeyUp						+= new KeyEventHandler(OnCell_KeyUp);
@@ -2398,7 +2402,7 @@ namespace LASLife.Modules
 		private void OnHeaderItemDoubleClickedEventHandler(object sender, EventArgs e)
 		{
 			LMSHeaderControl.HeaderEventArgs c	= (LMSHeaderControl.HeaderEventArgs)e;
-			LMSDataElement lastdoubleclicked	= (LMSDataElement)XHeader.ElementList[c.ItemIndex];
+			LMSDataElement lastdoubleclicked	= (LMSDataElement)(c.eHeaderType == EnumHeaderType.LMSHEADER_X ? XHeader : YHeader).ElementList[c.ItemIndex];
 			
 			switch(c.eHeaderType)
 			{
