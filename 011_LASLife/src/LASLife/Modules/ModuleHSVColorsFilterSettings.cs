@@ -517,7 +517,7 @@ namespace LASLife.Modules
 
 			// The track bar is synced above even while loading. Only the write into the shared
 			// settings is skipped while m_bUpdating is set.
-			if (!m_bUpdating)
+			if (!m_bUpdating && m_ComboChannel.SelectedIndex >= 0)
 			{	ImageProcessing.HSVColorsFilter.ParameterSet colorFilterParams = (ImageProcessing.HSVColorsFilter.ParameterSet)m_EntryHSVColorsFilterParams.Get () ;
 
 				// prepare a new matrix colors settings that are a copy of the old ones
@@ -571,7 +571,7 @@ namespace LASLife.Modules
 				m_TrackbarSaturation.Value = (int)m_NumUpDownSaturation.Value ;
 			}
 
-			if (!m_bUpdating)
+			if (!m_bUpdating && m_ComboChannel.SelectedIndex >= 0)
 			{	ImageProcessing.HSVColorsFilter.ParameterSet filterSettings = (ImageProcessing.HSVColorsFilter.ParameterSet)m_EntryHSVColorsFilterParams.Get () ;
 
 				// prepare a new matrix colors settings that are a copy of the old ones
@@ -630,7 +630,7 @@ namespace LASLife.Modules
 				m_TrackbarValue.Value = (int)m_NumUpDownValue.Value ;
 			}
 
-			if (!m_bUpdating)
+			if (!m_bUpdating && m_ComboChannel.SelectedIndex >= 0)
 			{	ImageProcessing.HSVColorsFilter.ParameterSet colorFilterParams = (ImageProcessing.HSVColorsFilter.ParameterSet)m_EntryHSVColorsFilterParams.Get () ;
 
 				// prepare a new matrix colors settings that are a copy of the old ones
@@ -824,7 +824,7 @@ namespace LASLife.Modules
 
 			// When the shared settings change, the boxes are reloaded to show the values for the
 			// channel now selected in the combo.
-			if (m_Observer.HasEntryChanged(m_EntryHSVColorsFilterParams))
+			if (m_Observer.HasEntryChanged(m_EntryHSVColorsFilterParams) && m_ComboChannel.SelectedIndex >= 0)
 			{
 				int ActiveChannelIndex = m_ComboChannel.SelectedIndex ;
 				if (m_bSameAdjustColoursForAllChannels == true && m_ComboChannel.SelectedIndex>0)
@@ -834,9 +834,11 @@ namespace LASLife.Modules
 
 				ImageProcessing.HSVColorsFilter.ParameterSet filterSettings = (ImageProcessing.HSVColorsFilter.ParameterSet)m_EntryHSVColorsFilterParams.Get () ;
 
+				m_bUpdating = true;
 				m_NumUpDownHue.Value = (decimal)filterSettings.ChannelParamsArray[ActualChannelIndex].Hue;
 				m_NumUpDownSaturation.Value = (decimal)(filterSettings.ChannelParamsArray[ActualChannelIndex].Saturation *100);
 				m_NumUpDownValue.Value = (decimal)(filterSettings.ChannelParamsArray[ActualChannelIndex].Value * 100);
+				m_bUpdating = false;
 
 			}
 		}	
