@@ -298,8 +298,13 @@ namespace LASLife.Modules
 				UpdateChannelData();
 			}
 
+			HWServerConnection.ServerStateNode_CameraChannel activeChannel = GetChannelFromIndex((int)(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Value));
+
 			foreach(HWServerConnection.ServerStateNode_CameraChannel channel in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
 			{
+				if(channel != activeChannel)
+					continue;
+
 				// The flag is reread each time, yet without a stereo control UpdateStereoScenes is
 				// a no-op anyway.
 				if(IsStereoFineTune)
