@@ -128,16 +128,16 @@ namespace LASLife.Modules
             m_ObserverActiveChannels.Register(m_EntryActiveChannels);
             m_ObserverActiveChannels.Register(m_EntryIsRGBImage);
 
-            // create GUI
-            InitControl();
-            FillChannelComboBox();
-            SetPhysicalImageSize();
-
             // create Timer
             m_Timer = new System.Windows.Forms.Timer();
             // Start with the slower interval. A mouse-down entry switches it to the fast one.
             m_Timer.Interval = INTERVAL_WITHOUTMOUSE;
             m_Timer.Tick += m_Timer_Tick;
+
+            // create GUI
+            InitControl();
+            FillChannelComboBox();
+            SetPhysicalImageSize();
         }
 
         /////////////////////////////////////////////////////////////////////////////////////////////////////
@@ -733,6 +733,13 @@ namespace LASLife.Modules
                     m_Observer.UpdateEvent -= OnUpdateObserver;
                     m_Observer.Dispose();
                     m_Observer = null;
+                }
+
+                if (m_Observer2 != null)
+                {
+                    m_Observer2.UpdateEvent -= OnUpdateObserver;
+                    m_Observer2.Dispose();
+                    m_Observer2 = null;
                 }
 
                 if (m_ObserverActiveChannels != null)
