@@ -132,8 +132,10 @@ namespace LASLife.Modules
                         for (int i = 0; i < count; i += 1)
                         {
                             // A count that is not a multiple of 256 makes i / binWidth go past 255
-                            // for the last samples, e.g. 300 samples give width 1 and index 299.
-                            binned[i / binWidth] += (int)g[(uint)i].Value;
+                            // for the last samples, e.g. 300 samples give width 1 and index 299;
+                            // those samples are left out of the bins but still count for min and max.
+                            if (i / binWidth < bins)
+                                binned[i / binWidth] += (int)g[(uint)i].Value;
                             if ((int)g[(uint)i].Value > 0)
                             {
                                 // The loop runs in ascending order, so low keeps the first
