@@ -250,6 +250,7 @@ namespace LASLife.Modules
 					if(oRFCButton == null)
 					{
 						System.Windows.Forms.ToolTip aToolTip = new ToolTip();
+						oRFCButton = new VelmeTro.SubControls.ToolBarBtn();
 						
 						oRFCButton.Style = ToolBarBtnStyle.Toggle;
 						oRFCButton.Text = "RFC";
