@@ -525,17 +525,18 @@ namespace LASLife.Modules
             if (activeChannel < ServerStateNode_Root.Instance.Camera.ChannelList.Count)
             {
                 // create dropdown entries
+                int channelIndex = 0;
                 foreach (HWServerConnection.ServerStateNode_CameraChannel channel in ServerStateNode_Root.Instance.Camera.ChannelList)
                 {
                     if ((bool)channel.IsActive.Get())
                     {
                         m_ComboBoxFluorochromes.Items.Add((string)channel.UserDefName.Get());
-                        // The selection uses the active channel's index in the full list, but only
-                        // active channels are added. If an inactive channel comes earlier, the
-                        // positions differ. Selecting before enough items exist throws outside any
-                        // try block.
-                        m_ComboBoxFluorochromes.SelectedIndex = activeChannel;
+                        // Only active channels are added, so the entry for the active channel is
+                        // selected by its position in the dropdown, not its index in the full list.
+                        if (channelIndex == activeChannel)
+                            m_ComboBoxFluorochromes.SelectedIndex = m_ComboBoxFluorochromes.Items.Count - 1;
                     }
+                    channelIndex++;
                 }
             }
         }
