@@ -223,7 +223,7 @@ namespace LASLife.Modules
         protected virtual void OnUpdateObserver(object sender, EventArgs e)
         {
             // Writing the control values below raises their ValueChanged handlers, which write the
-            // same values back into the entry.
+            // same values back into the entry; the radius handler is detached while its value is written.
             if (m_Observer.HasEntryChanged(m_EntryKernelFilterParams))
             {
                 ImageProcessing.KernelFilter.ParameterSet kernelFilterParamSet = (ImageProcessing.KernelFilter.ParameterSet)m_EntryKernelFilterParams.Get();
@@ -236,10 +236,18 @@ namespace LASLife.Modules
                     m_CheckBox3D.Checked = false;
                 }
 
-                m_NumericUpDownRadius.Value = kernelFilterParamSet.KernelSize3D.Width;
-                // Width is written first and then replaced by height, so the control ends up
-                // showing the height.
-                m_NumericUpDownRadius.Value = kernelFilterParamSet.KernelSize3D.Height;
+                m_NumericUpDownRadius.ValueChanged -= new System.EventHandler(NumericUpDownRadius_ValueChanged);
+                try
+                {
+                    m_NumericUpDownRadius.Value = kernelFilterParamSet.KernelSize3D.Width;
+                    // Width is written first and then replaced by height, so the control ends up
+                    // showing the height.
+                    m_NumericUpDownRadius.Value = kernelFilterParamSet.KernelSize3D.Height;
+                }
+                finally
+                {
+                    m_NumericUpDownRadius.ValueChanged += new System.EventHandler(NumericUpDownRadius_ValueChanged);
+                }
                 m_NumericUpDownIterations.Value = kernelFilterParamSet.Iterations;
             }
         }
