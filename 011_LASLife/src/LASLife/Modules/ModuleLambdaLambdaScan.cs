@@ -318,7 +318,7 @@ namespace LASLife.Modules
 				double dDetectBegin = (double)ServerStateNode_Root.Instance.Confocal.DetectorList.DetectionSpectrumBegin.Get();
 				double dDetectEnd = (double)ServerStateNode_Root.Instance.Confocal.DetectorList.DetectionSpectrumEnd.Get();
 
-                if (dBegin >= dDetectBegin || dBegin <= dDetectBegin)
+                if (dBegin >= dDetectBegin && dBegin <= dDetectEnd)
                 {
                     if (dBegin < dEnd && dBegin > 0)
                     {
@@ -396,7 +396,7 @@ namespace LASLife.Modules
 				double dDetectBegin = (double)ServerStateNode_Root.Instance.Confocal.DetectorList.DetectionSpectrumBegin.Get();
 				double dDetectEnd = (double)ServerStateNode_Root.Instance.Confocal.DetectorList.DetectionSpectrumEnd.Get();
                 
-                if (dEnd >= dDetectBegin || dEnd <= dDetectEnd)
+                if (dEnd >= dDetectBegin && dEnd <= dDetectEnd)
                 {
                     if (dBegin < dEnd)
                     {
