@@ -182,7 +182,7 @@ namespace LASLife.Modules
 				double spectrumMax = (double) ServerStateNode_Root.Instance.Confocal.DetectorList.DetectionSpectrumEnd.Get();
 
 				// validate begin value
-				if (newBegin>=spectrumMin || newBegin<=spectrumMin)
+				if (newBegin>=spectrumMin && newBegin<=spectrumMax)
 				{
 					// Begin must stay strictly below the current end; an equal value is rejected
 					// and the box is reset to the stored begin.
@@ -231,7 +231,7 @@ namespace LASLife.Modules
 				double spectrumMax = (double) ServerStateNode_Root.Instance.Confocal.DetectorList.DetectionSpectrumEnd.Get();
 
 				// validate end value
-				if (newEnd>=spectrumMin || newEnd<=spectrumMax)
+				if (newEnd>=spectrumMin && newEnd<=spectrumMax)
 				{
 					// End must stay strictly above the current begin; an equal value is rejected
 					// and the box is reset to the stored end.
