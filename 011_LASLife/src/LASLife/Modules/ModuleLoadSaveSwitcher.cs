@@ -93,6 +93,7 @@ namespace LASLife.Modules
 
                     UpdateControls();
                 }
+                SetEnableStateOfSwitchButtons();
 
                 // else, do nothing here since we are working with a widefield system        
             }
