@@ -317,18 +317,19 @@ namespace LASLife.Modules
 			if (m_Observer.HasEntryChanged(m_EntryMergeParams)) 
 			{
 				ImageProcessing.MergeFilter.ParameterSet parameters = m_EntryMergeParams.Get();
-
-				// The comparison avoids setting Checked when it already matches, so CheckedChanged
-				// does not fire. Firing it would write the parameters back and trigger another
-				// update.
-				if( this.lmsCheckBox_RealWorldPositions.Checked != parameters.ApplyRealWorldPositions )
-					this.lmsCheckBox_RealWorldPositions.Checked = parameters.ApplyRealWorldPositions;
+				bool applyRealWorld = parameters.ApplyRealWorldPositions;
 
 				// This is the inverse of the mapping in lmsComboBox_MergeDim_SelectedIndexChanged.
 				// If the resulting string is not in the current item list, SelectedItem is not
 				// changed.
 				string dimType = parameters.ChannelMerge? "Channel" : DMDimensionDescription.GetDimensionTagFor(parameters.MergeDimension);
 				this.lmsComboBox_MergeDim.SelectedItem = dimType;
+
+				// The comparison avoids setting Checked when it already matches, so CheckedChanged
+				// does not fire. Firing it would write the parameters back and trigger another
+				// update.
+				if( this.lmsCheckBox_RealWorldPositions.Checked != applyRealWorld )
+					this.lmsCheckBox_RealWorldPositions.Checked = applyRealWorld;
 			}
 		}
 
