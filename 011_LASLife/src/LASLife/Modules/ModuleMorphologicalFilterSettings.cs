@@ -80,7 +80,8 @@ namespace LASLife.Modules
 
       // The index is set before the handler is attached, so this initial selection does not
       // overwrite the required filter entry.
-      m_ComboFilter.SelectedIndex = 0;
+      int nInitialFilter = (int)m_RequiredFilter.Get();
+      m_ComboFilter.SelectedIndex = (nInitialFilter >= 0 && nInitialFilter < m_ComboFilter.Items.Count) ? nInitialFilter : 0;
       m_ComboFilter.SelectedIndexChanged += new EventHandler(m_ComboFilter_SelectedIndexChanged);
       m_ComboFilter.ReadOnly = true;
 
@@ -103,6 +104,8 @@ namespace LASLife.Modules
     {
       if (m_Observer != null)
         ((System.IDisposable)m_Observer).Dispose();
+      if (m_ObserverMorph != null)
+        ((System.IDisposable)m_ObserverMorph).Dispose();
       
       base.Dispose(disposing);
     }
