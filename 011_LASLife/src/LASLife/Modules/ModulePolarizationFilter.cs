@@ -158,8 +158,12 @@ namespace LASLife.Modules
             int nMax = (int)ServerStateNode_Root.Instance.Confocal.HWParameter.NotchFilterWheel2.SlotIndexMax.Get();
             int nMin = (int)ServerStateNode_Root.Instance.Confocal.HWParameter.NotchFilterWheel2.SlotIndexMin.Get();
             // SelectedItem is null when the list has no selection, for example after Items.Clear,
-            // and the ID access then throws.
+            // and there is then nothing to send.
             ComboItem selectedItem = (ComboItem)this.m_ListBoxPolWheelRight.SelectedItem;
+            if (selectedItem == null)
+            {
+                return;
+            }
             // Only a slot that differs from the current one and lies within the hardware slot
             // limits is sent. This stops the list's own reselection in UpdateListBoxSelection from
             // writing the same slot again.
@@ -182,6 +186,10 @@ namespace LASLife.Modules
             int nMax = (int)ServerStateNode_Root.Instance.Confocal.HWParameter.PolFW.SlotIndexMax.Get(); 
             int nMin = (int)ServerStateNode_Root.Instance.Confocal.HWParameter.PolFW.SlotIndexMin.Get();
             ComboItem selectedItem = (ComboItem)this.m_ListBoxPolWheelLeft.SelectedItem;
+            if (selectedItem == null)
+            {
+                return;
+            }
             // The same guard as the notch wheel list: no write for the current slot or for a slot
             // outside the hardware limits.
             if (nIndexSelected != (int)selectedItem.ID &&
