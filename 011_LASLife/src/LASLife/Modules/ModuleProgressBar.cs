@@ -118,10 +118,10 @@ namespace LASLife.Modules
 					}
 					else
 					{
-						m_ProgressBar.Value = current;
 						if(InvokeRequired)
 						{
 							// every operation is done asynchronously, no waiting
+							BeginInvoke(new MethodInvoker(delegate { m_ProgressBar.Value = current; }));
 							BeginInvoke(new MethodInvoker(m_ProgressBar.Show));
 							BeginInvoke(new MethodInvoker(m_StatusMsgLabel.Show));
 							BeginInvoke(new MethodInvoker(m_StatusMsgLabel.Invalidate));
@@ -129,6 +129,7 @@ namespace LASLife.Modules
 						}
 						else
 						{
+							m_ProgressBar.Value = current;
 							m_ProgressBar.Show();
 							m_StatusMsgLabel.Show();
 							m_StatusMsgLabel.Invalidate();
