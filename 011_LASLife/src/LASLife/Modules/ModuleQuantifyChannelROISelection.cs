@@ -281,9 +281,9 @@ namespace LASLife.Modules
                     if (ROIChannInfo.name.CompareTo(InfoName) == 0) // take the one which identifies the ROI or Channel name
                     {
                         int nIdx = FrameListToUse.Items.IndexOf(ROIChannHelper);
-                        // GetItemChecked is read here while handling ItemCheck, so it may still
-                        // return the state from before the click.
-                        bool bSelected = FrameListToUse.GetItemChecked(nIdx);
+                        // GetItemChecked is read here while handling ItemCheck, so it still returns
+                        // the state from before the click; the new state is its inverse.
+                        bool bSelected = !FrameListToUse.GetItemChecked(nIdx);
                         DataSerInfo.Selection = bSelected ? 1 : 0;
                         break;
                     }
@@ -314,6 +314,7 @@ namespace LASLife.Modules
             // The tool entry is registered in addition to the line profile lists the base
             // constructor registered, so a tool switch reaches OnUpdate.
             m_Observer.Register(Quantification.QuanificationLogic.Instance.QuantifyEntries.CurrentIntensityTool); // To set the correct subjects to see
+            UpdateSubjectEntries();
         }
 
 
