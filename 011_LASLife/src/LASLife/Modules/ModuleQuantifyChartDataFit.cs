@@ -497,6 +497,7 @@ namespace LASLife.Modules
 
 			if (m_SelectableResults.Contains(m_CurrentResultName) == true)
 				{
+				resCombo.SelectedIndexWithoutEvent = resCombo.Items.IndexOf(m_CurrentResultName);
 				// A newly listed current name, or one that now maps to a different result object,
 				// gets a new calculator; an unchanged one keeps its calculator.
 				if (OldInfo == null)
