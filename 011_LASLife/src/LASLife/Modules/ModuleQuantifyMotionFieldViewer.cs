@@ -164,9 +164,13 @@ namespace LASLife.Modules
         {
             if( m_Observer.HasEntryChanged(ViewerControlMultiple.SubjectNode.Instance.CurrentImageID))
             {
-                // The frame source changes only when the image ID changes; a change of frame index
-                // alone does not redraw here.
+                // The frame source changes only when the image ID changes.
                 m_FrameFilter.InputImage = GUISubject.DataManager.RetrieveImage((int)ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
+                UpdateMotionImage();
+            }
+            else if( m_Observer.HasEntryChanged(ViewerControlMultiple.SubjectNode.Instance.CurrentImageFrameIndex))
+            {
+                UpdateMotionImage();
             }
 
             // Test if result has changed; update display if so...
