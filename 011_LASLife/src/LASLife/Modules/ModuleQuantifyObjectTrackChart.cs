@@ -102,9 +102,9 @@ namespace LASLife.Modules
 			// Generate Array List of Graphs for X and Y Coordinates
 			ArrayList ObjectList = new ArrayList();
 
-            // Only a graph entry is charted; any other object type leaves the chart empty. m_obj
-            // must not be null at this point.
-            if (m_obj.Object is Graph)   //obviously the different entries are different elements 
+            // Only a graph entry is charted; any other object type, or no object, leaves the
+            // chart empty.
+            if (m_obj != null && m_obj.Object is Graph)   //obviously the different entries are different elements 
             {                            // in the results container!                              
                 ObjectList.Add(m_obj);
             }
@@ -239,7 +239,7 @@ namespace LASLife.Modules
 
 				// Get new object to monitor for change
 				ArrayList Results = m_MotionResults.Select(new Hashtable(),"");
-				m_obj = (ResultObject)Results[3];
+				m_obj = Results.Count > 3 ? (ResultObject)Results[3] : null;
 				if (m_obj != null) 
 				{
 					m_Observer.Register(m_obj.SubjectEntry);
