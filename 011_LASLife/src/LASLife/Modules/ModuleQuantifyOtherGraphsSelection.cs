@@ -184,14 +184,17 @@ namespace LASLife.Modules
 
         private void OnOtherGraphsFrameListSelectedIndexChanged(object sender, EventArgs e)
         {
+            if (m_OtherGraphsFrameList.SelectedItem == null)
+                return;
+
             // The selected list item is matched back to the entry element by name, so two graphs
             // with the same name would both map to the first match.
             ArrayList ls = (ArrayList)m_OtherGraphsListEntry.Get();
             foreach (ROIChannelInfo rci in ls)
             {
                 string key = rci.name;
-                // SelectedItem is read inside the loop; with nothing selected this cast gives null
-                // and the Tag access throws.
+                // SelectedItem is read inside the loop; the handler returns early when nothing
+                // is selected.
                 ROIChannelObject rco = (ROIChannelObject)m_OtherGraphsFrameList.SelectedItem;
                 ROIChannelInfo rciTemp = (ROIChannelInfo)rco.Tag;
                 if (rciTemp.name.CompareTo(key) == 0)
