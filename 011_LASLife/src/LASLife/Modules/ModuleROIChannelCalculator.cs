@@ -160,8 +160,8 @@ namespace LASLife.Modules
         {
             // Zaehler dienen als IndexValues in Combobox mit Qantifizierungsselektionen
             int counterA = 0;
-            // Each counter starts at 0, so any operand whose selection is null ends up on the
-            // constant-zero entry of its combobox.
+            // Each counter starts at 0. An operand whose selection is null is moved below to the
+            // constant entry matching its default value.
             int counterB = 0;
             int counterC = 0;
             int counterD = 0;
@@ -205,6 +205,11 @@ namespace LASLife.Modules
             {
                 VelmeTro.GUI.RALVONOMessageBox.Show( errMessage, ResLibrary.ResObj.Instance.GetString( "ID_QuantificationCalculator_ErrLoadingParameterSet" ) );
             }
+
+            if ( InitialParams.Selection_NA == null && InitialParams.Default_NA_Val == 1.0 ) counterA = 1;
+            if ( InitialParams.Selection_NB == null && InitialParams.Default_NB_Val == 1.0 ) counterB = 1;
+            if ( InitialParams.Selection_ZA == null && InitialParams.Default_ZA_Val == 1.0 ) counterC = 1;
+            if ( InitialParams.Selection_ZB == null && InitialParams.Default_ZB_Val == 1.0 ) counterD = 1;
 
             // On a standard ComboBox, setting SelectedIndex raises SelectedIndexChanged when the
             // index actually changes. The CB_ handlers then write the selection back into
@@ -511,7 +516,8 @@ namespace LASLife.Modules
                         m_NewResults = null;
                     }
                     m_Observer.Update();
-                    InitUI( new ROIChannelCalcParams() );
+                    m_ParameterSet = new ROIChannelCalcParams();
+                    InitUI( m_ParameterSet );
                 }
             }
         }
@@ -603,10 +609,8 @@ namespace LASLife.Modules
                 if ( DialogResult.Yes == VelmeTro.GUI.RALVONOMessageBox.Show( ResLibrary.ResObj.Instance.GetString("ID_Message_FileExists") + "\n" + ResLibrary.ResObj.Instance.GetString("ID_Question_Overwrite"), ResLibrary.ResObj.Instance.GetString("ID_STRING_Question"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2 ) )
                 {
                     performSave = true;
-                    // The old file and its list entry are removed before writing, so the entry is
-                    // added again once at the end of the list.
-                    fi.Delete();
-                    m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove( formFileName.FileName );
+                    // The old file and its list entry are removed only once the new document is
+                    // ready, so the entry is added again once at the end of the list.
                 }
             }
             else
@@ -626,8 +630,13 @@ namespace LASLife.Modules
                     if ( newDoc != null )
                     {
                         // The list entry is added only after the file has been saved. A failed
-                        // save adds nothing and is reported only on the console.
+                        // save adds nothing and is reported to the user.
+                        if ( fi.Exists )
+                        {
+                            fi.Delete();
+                        }
                         newDoc.Save( StoragePathNew );
+                        m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove( formFileName.FileName );
                         // new file is saved and the updates complete so add the entry to the combobox.
                         m_CalculatorControl.ComboBoxCalculationProfiles.Items.Add( formFileName.FileName );
                     }
@@ -635,6 +644,7 @@ namespace LASLife.Modules
                 catch ( Exception ex )
                 {
                     Console.WriteLine( "The process failed: {0}", ex.ToString() );
+                    VelmeTro.GUI.RALVONOMessageBox.Show( ex.Message, ResLibrary.ResObj.Instance.GetString( "ID_QuantificationRoiChannelCalculator_Header" ) );
                 }
             }
         }
