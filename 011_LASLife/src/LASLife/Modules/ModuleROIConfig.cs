@@ -238,6 +238,7 @@ namespace LASLife.Modules
 			{
 				// apply to attachment
 				m_ROI.SetAttachment( m_AOTFAttachment, true );
+				m_ROI.SetAttachment( m_AOBSAttachment, true );
 			}		
 		}
 
@@ -401,7 +402,7 @@ namespace LASLife.Modules
 		
 		private void panel_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Panel panel = (Panel) sender;
+			Control panel = (Control) sender;
 			Graphics graphics = e.Graphics;
 			Pen pen = new Pen( LMSColor.AgateGray );
 			// frame for header panel
