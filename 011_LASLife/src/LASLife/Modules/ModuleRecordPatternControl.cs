@@ -514,7 +514,7 @@ namespace LASLife.Modules {
                     FormValueInput pauseWaitTimeDlg = new FormValueInput();
                     pauseWaitTimeDlg.Unit = "s";
                     pauseWaitTimeDlg.Caption = "Time to wait";
-                    pauseWaitTimeDlg.Value = Convert.ToString(pauseInfo.PauseTime.Get());
+                    pauseWaitTimeDlg.Value = Convert.ToString(pauseInfo.PauseTime.Get(), ParameterSafeArchive.Culture);
                     pauseWaitTimeDlg.StartPosition = FormStartPosition.CenterScreen;
                     if (pauseWaitTimeDlg.ShowDialog() == DialogResult.OK) {
                         HWServerConnection.Command_ATL_Sequence_SetWaitTimeForElement cmd = new HWServerConnection.Command_ATL_Sequence_SetWaitTimeForElement();
