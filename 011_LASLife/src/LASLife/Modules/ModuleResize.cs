@@ -418,6 +418,7 @@ namespace LASLife.Modules {
 			this.ralvonoFrameLabelRequBitDepth.Controls.Add(this.ralvonoRadioButton8Bit);
 			this.ralvonoFrameLabelRequBitDepth.Controls.Add(this.ralvonoRadioButton12Bit);
 			this.ralvonoFrameLabelRequBitDepth.Controls.Add(this.ralvonoRadioButton16Bit);
+			this.ralvonoFrameLabelRequBitDepth.Controls.Add(this.ralvonoCheckBoxBitDepth);
 			this.ralvonoFrameLabelRequBitDepth.Font = new System.Drawing.Font("UniversCond", 8F);
 			this.ralvonoFrameLabelRequBitDepth.RALVONOContextMenu = null;
 			this.ralvonoFrameLabelRequBitDepth.Location = new System.Drawing.Point(384, 32);
@@ -464,6 +465,11 @@ namespace LASLife.Modules {
 			this.ralvonoRadioButton16Bit.TabIndex = 0;
 			this.ralvonoRadioButton16Bit.Text = "16 bit";
 			this.ralvonoRadioButton16Bit.CheckedChanged += new System.EventHandler(this.ralvonoRadioButton16Bit_CheckedChanged);
+			// 
+			// ralvonoCheckBoxBitDepth
+			// 
+			this.ralvonoCheckBoxBitDepth.Location = new System.Drawing.Point(8, 144);
+			this.ralvonoCheckBoxBitDepth.Size = new System.Drawing.Size(72, 20);
 			// 
 			// ModuleResize
 			// 
