@@ -138,8 +138,15 @@ namespace LASLife.Modules
                 UpdateAlignmentState(state);
         }
 
+		delegate void UpdateAlignmentStateCallback(int state);
 		private void UpdateAlignmentState(int state)
 		{
+			if (this.ProgressTextBox.InvokeRequired)
+			{
+				UpdateAlignmentStateCallback d = new UpdateAlignmentStateCallback(UpdateAlignmentState);
+				this.Invoke(d, new object[] { state });
+				return;
+			}
 			switch (state)
 			{
 				//Idle
