@@ -135,6 +135,10 @@ namespace LASLife.Modules
 
             // retrieve slot information for current item
             ComboItem selItem = (ComboItem)m_ListBoxBeamSliderWheelLeft.SelectedItem;
+            if (selItem == null)
+            {
+                return;
+            }
 
             // adjust if new slot is different
             if (currentSlotId != (int)selItem.ID && currentSlotMax >= (int)selItem.ID &&
