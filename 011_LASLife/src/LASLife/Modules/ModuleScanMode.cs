@@ -134,6 +134,7 @@ namespace LASLife.Modules
 			// allowed, so the tile scan toolbar is checked before the modules are published.
 			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ActiveScanMode) )
 			{
+				m_ScanMode = (System.String)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
 				SetScanMode();
 				UpdateTileScanMode();
 				UpdateAllModules();
@@ -917,9 +918,9 @@ namespace LASLife.Modules
 			Boolean CanDoMarkAndFind					= (Boolean) ServerStateNode_Root.Instance.Stage.CanDoMarkAndFind.Get();
 			Boolean CanDoPlate							= (Boolean) ServerStateNode_Root.Instance.Acquire.WellPlateScreening.IsWellPlateScreeningActive.Get();
 
-			// Stage modes are offered only when tile scan and mark-and-find are both available and
+			// Stage modes are offered only when tile scan or mark-and-find is available and
 			// no well plate screening is active. In all other cases the toolbar is hidden.
-			if( CanDoTileScan && CanDoMarkAndFind && !CanDoPlate ) 
+			if( (CanDoTileScan || CanDoMarkAndFind) && !CanDoPlate ) 
 			{
 				// Test the xy modes in the current scanmode
 				string scanMode							= (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
