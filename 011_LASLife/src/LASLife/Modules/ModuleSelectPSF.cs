@@ -41,6 +41,7 @@ namespace LASLife.Modules
         int m_Channel;
         int m_DCElement;
         LASLife.Process.ImageDefinition m_ImageDefn = null;
+        private ArrayList m_ChannelMap = new ArrayList();
 
         /// <summary>
         /// FluoName of the image containing the fluorescent markers.
@@ -117,9 +118,10 @@ namespace LASLife.Modules
         /// </summary>
         private void lmsComboChannel_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The stored channel is the combo position, not the image channel number; when a
+            // The stored channel is the image channel number mapped from the combo position; when a
             // fluorochrome filter drops some channels, the two differ.
-            m_PSFChannel = this.lmsComboChannel.SelectedIndex;
+            int index = this.lmsComboChannel.SelectedIndex;
+            m_PSFChannel = (index >= 0 && index < m_ChannelMap.Count) ? (int)m_ChannelMap[index] : index;
             if (UserChangeEvent != null)
                 UserChangeEvent(this, e);
         }
@@ -290,6 +292,7 @@ namespace LASLife.Modules
         {
             string suffixChannel = ResLibrary.ResObj.Instance.GetString("ID_Module_Threshold_Channel");
             string fluoChrome = "";
+            m_ChannelMap.Clear();
             lmsComboChannel.Items.Clear();
 
             TaldeVel.DMObject imageObj = null;
@@ -312,6 +315,7 @@ namespace LASLife.Modules
 
                         if (m_FluoName.Length == 0 || fluoChrome.Length == 0 || m_FluoName == fluoChrome)
                         {
+                            m_ChannelMap.Add(channel);
                             if (m_ImageDefn.ChannelNames[channel].Length > 0)
                             {
                                 this.lmsComboChannel.Items.Add(m_ImageDefn.ChannelNames[channel]);
