@@ -798,7 +798,8 @@ namespace LASLife.Modules
 						 }
 					}
 					//Add context menu
-					CreateContextMenu(Buttons[i]);
+					if(Buttons[i].Tag.ToString() != "Plus" && Buttons[i].Tag.ToString() != "Minus")
+						CreateContextMenu(Buttons[i]);
 				}
 
 				//ToolBar Add Signal/Plus/Minus Button
