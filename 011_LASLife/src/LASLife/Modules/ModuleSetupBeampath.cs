@@ -89,6 +89,11 @@ namespace LASLife.Modules
 				this.UpdateMultiPort();
 			}
 
+			if(this.m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Microscope.TurretObjectiveList) )
+			{
+				this.InitObjectiveControls();
+			}
+
 			if(this.m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Microscope.SlotPosition) )
 			{
 				this.UpdateCurrentObjective();
