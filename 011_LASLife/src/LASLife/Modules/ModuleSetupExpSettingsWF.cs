@@ -243,11 +243,11 @@ namespace LASLife.Modules
                 UpdateUseSequencerControls();	
                 ResizeControls();
             }
-            if( m_Observer.Register( HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType))
+            if( m_Observer.HasEntryChanged( HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType))
             {
                 UpdateSingleImageControls();
             }
-            if( m_Observer.Register( HWServerConnection.ServerStateNode_Root.Instance.Camera.TIRFManualMode))
+            if( m_Observer.HasEntryChanged( HWServerConnection.ServerStateNode_Root.Instance.Camera.TIRFManualMode))
             {
                 UpdateTIRFMode();
             }
@@ -880,7 +880,10 @@ namespace LASLife.Modules
                         {
                             // in this situation the scanning speed is so high that it must always shutter after the sequence
                             // if the sequence can be controlled
-                            m_nOldShutterMode = (int)HWServerConnection.ServerStateNode_Root.Instance.Microscope.ShutterMode.Get();
+                            if (m_nOldShutterMode == -1)
+                            {
+                                m_nOldShutterMode = (int)HWServerConnection.ServerStateNode_Root.Instance.Microscope.ShutterMode.Get();
+                            }
                             // set shutter AFTER_SEQUENCE
                             HWServerConnection.ServerStateNode_Root.Instance.Microscope.ShutterMode.Set(1);
                             DisplayShutterMode(1);	
@@ -937,7 +940,10 @@ namespace LASLife.Modules
                         // the PGF has to move, therefore my only choice is to measure the full image at once.
 
                         // remember old settings
-                        m_nOldShutterMode = nShuttermode;
+                        if (m_nOldShutterMode == -1)
+                        {
+                            m_nOldShutterMode = nShuttermode;
+                        }
 
                         // force any image setting
                         HWServerConnection.ServerStateNode_Root.Instance.Microscope.ShutterMode.Set(2);
@@ -1167,7 +1173,7 @@ namespace LASLife.Modules
             bool isGistActive = (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value == (int)BRABETIX.EATLUIMode.GIST);
             m_CheckBoxMicManual.Visible = !isGistActive;
             m_CheckBoxSameIntensity.Visible = !isGistActive;
-            m_CheckBoxSameZoom.Visible = !isGistActive;
+            m_CheckBoxSameZoom.Visible = !isGistActive && (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.CanDoZoom.Get();
             m_CheckBoxSingleImageCapture.Visible = !isGistActive;
             
         }
@@ -1191,7 +1197,10 @@ namespace LASLife.Modules
             }
             // The TIRF buttons are enabled only after calibration. The selected mode is shown only
             // when calibrated and TIRF is possible.
-            SetTIRFControlsEnableState(bCanTIRF);
+            if (m_bCanDoTIRF)
+            {
+                SetTIRFControlsEnableState(bCanTIRF);
+            }
         }
 
         private void SetTIRFControlsEnableState(bool bState)
