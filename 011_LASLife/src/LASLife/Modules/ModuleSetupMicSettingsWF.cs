@@ -197,7 +197,7 @@ namespace LASLife.Modules
 			base.OnResize (e);
 
 			// This re-layout repeats the creation layout but with 180-px combos. The optional rows
-			// follow the current capability flags, not the ones used at creation.
+			// follow the current capability flags, and the magnification row also needs its controls.
 			if (m_bDoAnimation == false)
 			{
 				m_LabelObjectives.Location	= new Point(8, 25);
@@ -208,7 +208,7 @@ namespace LASLife.Modules
 				int nBottom = m_ComboObjectives.Bottom;
 
 				bool hasMagnification = (bool) ServerStateNode_Root.Instance.Microscope.TubeOpticList.CanDoTubeOptic.Get();
-				if (hasMagnification == true)
+				if (hasMagnification == true && m_LabelMagnification != null && m_ComboMagnification != null)
 				{
 					m_LabelMagnification.Location	= new Point(8, nBottom + 2);
 					m_LabelMagnification.Size		= new Size(75, 23);
