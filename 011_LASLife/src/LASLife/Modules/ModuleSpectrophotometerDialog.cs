@@ -291,19 +291,18 @@ namespace LASLife.Modules
 			get { return m_Min*Math.Pow(10,m_Magnification); }
 			set
 			{
-				// This compares the incoming unscaled value with the stored scaled m_Min, so the
-				// two are only directly comparable when m_Magnification is 0. When they match, the
-				// text box is not rewritten.
-				if(value!=m_Min)
+				// This compares the incoming value with the current minimum in nanometres. When
+				// they match, the text box is not rewritten.
+				if(value!=Min)
 				{
 					// The setter stores the value divided by 10^m_Magnification and the getter
 					// multiplies it back, so clamping to AbsoluteMin..AbsoluteMax applies to the
-					// scaled value. With m_Magnification 0, entering 900 stores and shows 800;
-					// entering 250 stores and shows 300.
-					value/=Math.Pow(10,(double)m_Magnification);
-					m_Min = Math.Min(AbsoluteMax,value);
-					m_Min = Math.Max(AbsoluteMin,m_Min);
-					this.TBMin.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,m_Min);
+					// value in nanometres before scaling. With m_Magnification 0, entering 900
+					// stores and shows 800; entering 250 stores and shows 300.
+					value = Math.Min(AbsoluteMax,value);
+					value = Math.Max(AbsoluteMin,value);
+					m_Min = value/Math.Pow(10,(double)m_Magnification);
+					this.TBMin.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,value);
 				this.TBMin.Update();
 				}
 			}
@@ -314,13 +313,13 @@ namespace LASLife.Modules
 			get { return m_Max*Math.Pow(10,m_Magnification); }
 			set
 			{
-				if(value!=m_Max)
+				if(value!=Max)
 				{
-					value/=Math.Pow(10,(double)m_Magnification);
-					m_Max = Math.Min(AbsoluteMax,value);
-					m_Max = Math.Max(AbsoluteMin,m_Max);
+					value = Math.Min(AbsoluteMax,value);
+					value = Math.Max(AbsoluteMin,value);
+					m_Max = value/Math.Pow(10,(double)m_Magnification);
 
-					this.TBMax.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,m_Max);
+					this.TBMax.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,value);
 					this.TBMax.Update();
 				}
 			}
@@ -363,9 +362,9 @@ namespace LASLife.Modules
 				DebugSystem.Trace( ex.ToString());
 			
 				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
-				// Restoring from m_Min keeps the box in step with the stored value after a
+				// Restoring from Min keeps the box in step with the stored value after a
 				// rejected entry.
-				this.TBMin.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,m_Min);
+				this.TBMin.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,Min);
 			}
 		}
 		private void SetMaxText()
@@ -381,9 +380,9 @@ namespace LASLife.Modules
 				DebugSystem.Trace( ex.ToString());
 
 				RALVONOMessageBox.Show("Sorry, this is not a valid number.");
-				// Restoring from m_Max keeps the box in step with the stored value after a
+				// Restoring from Max keeps the box in step with the stored value after a
 				// rejected entry.
-				this.TBMax.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,m_Max);
+				this.TBMax.Text=String.Format((IFormatProvider)System.Globalization.CultureInfo.CurrentUICulture,m_TextFormat,Max);
 			}
 		}
 		#endregion
