@@ -192,9 +192,8 @@ namespace LASLife.Modules {
                     {
                         CreatePositionList();
                     }
-                    // Register is used here instead of HasEntryChanged, so this block runs
-                    // whenever Register returns true rather than only when the selection changed.
-                    if( m_Observer.Register( HWServerConnection.ServerStateNode_Root.Instance.Stage.SelectedPosition))
+                    // This block runs only when the selected position changed.
+                    if( m_Observer.HasEntryChanged( HWServerConnection.ServerStateNode_Root.Instance.Stage.SelectedPosition))
                     {
                         int nSelectedIndex = (int)HWServerConnection.ServerStateNode_Root.Instance.Stage.SelectedPosition.Get();
 
@@ -537,7 +536,7 @@ namespace LASLife.Modules {
         }
         /// <summary>
         /// The server is written only when the index differs, to avoid a redundant observer round
-        /// trip. The AFC field shows the index as it was before the change, not the new one.
+        /// trip. The AFC field shows the offset of the newly selected index.
         /// </summary>
         protected void SelectPosition(int index)
         {
@@ -549,7 +548,7 @@ namespace LASLife.Modules {
                     HWServerConnection.ServerStateNode_Root.Instance.Stage.SelectedPosition.Set((int)index);
                     m_Observer.Update();
                 }
-                UpdateStagePosPSDOffsetValue(nSelectedPositionIndex);
+                UpdateStagePosPSDOffsetValue(index);
             }
             catch( Exception exep )
             {
