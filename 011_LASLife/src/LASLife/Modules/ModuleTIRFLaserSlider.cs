@@ -81,6 +81,13 @@ namespace LASLife.Modules
 				{
 					UpdateValues();							
 				}
+				if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Camera.IsTIRFCalibrated)
+					|| m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Camera.TIRFAppConditionContrastMethod)
+					|| m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Camera.TIRFAppConditionObjective)
+					|| m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Camera.TIRFAppConditionFiltercube))
+				{
+					SetEnableState();
+				}
 			}
 		}		
 	
