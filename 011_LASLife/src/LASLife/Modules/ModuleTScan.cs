@@ -678,6 +678,8 @@ namespace LASLife.Modules
 			// the server.
 			m_CheckBoxMinimize.Checked = m_Minimize;
 			m_CheckBoxHighSpeed.Checked = m_HighSpeed;
+			HWServerConnection.ServerStateNode_Root.Instance.Camera.HighSpeedModeActive.Set(m_CheckBoxHighSpeed.Checked);
+			m_Observer.Update();
             m_CheckBoxMaximizeLines.Checked = m_MaximizeLines;
 
 			// well, we can change this again
@@ -1468,10 +1470,10 @@ namespace LASLife.Modules
                 if (System.Int64.MinValue < delayTime && delayTime < System.Int64.MaxValue)
                 {
                     // DelayTime is in seconds. Only hours, minutes, seconds and milliseconds are
-                    // shown, so any whole days in the interval are dropped from the display.
+                    // shown, so any whole days in the interval are counted into the hours.
                     // Example: 3725.25 s shows 1 h, 2 m, 5 s, 250 ms.
                     TimeSpan ts = TimeSpan.FromSeconds(delayTime);
-                    long iHour = ts.Hours;
+                    long iHour = (long)ts.TotalHours;
                     long iMin = ts.Minutes;
                     long iSec = ts.Seconds;
                     long iMSec = ts.Milliseconds;
