@@ -155,6 +155,8 @@ namespace LASLife.Modules
 			lmsCheckBox_invert.Size= new System.Drawing.Size(120,20);
 
 
+			Controls.Add(lmsLabel_Threshold);
+			Controls.Add(lmsTextBox_Threshold);
 			Controls.Add(lmsLabel_method);
 			Controls.Add(lmsComboBox_method);
 			Controls.Add(lmsCheckBox_invert);
@@ -230,10 +232,9 @@ namespace LASLife.Modules
 			ImageProcessing.TopoFilter.ParameterSet tf =
 				( ImageProcessing.TopoFilter.ParameterSet )m_EntryTopoParams.Get();
 			
-			// The combo is forced back to index 0 on every update, which writes MAX through the
-			// change handler whenever the index was 1, so a stored CMS does not survive an
-			// observer update.
-			lmsComboBox_method.SelectedIndex =0;
+			// The combo follows the stored operation, so an update does not overwrite a stored
+			// CMS through the change handler.
+			lmsComboBox_method.SelectedIndex = (tf.Operation == ImageProcessing.TopoFilter.Operations.CMS) ? 1 : 0;
 			
 			// Rescale is not refreshed here, so its box can disagree with the stored resize flag.
 			lmsTextBox_Threshold.Text = tf.Threshold.ToString();
