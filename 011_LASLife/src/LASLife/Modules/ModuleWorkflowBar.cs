@@ -178,10 +178,15 @@ namespace LASLife.Modules
 					nPos++;
 				}
 			}				
-			// eCurActive is worked out here, but UpdateActiveItem takes the active step from the
-			// WorkflowBar entry instead.
+			// eCurActive is worked out here. When the step that was active is no longer shown, the
+			// fallback is written to the WorkflowBar entry, from which UpdateActiveItem takes the
+			// active step; before any step was active the entry keeps the start step.
 			if ( !bFoundCurActive )
 			{
+				if ( eCurActive != EWorkflowBar.eWFB_None )
+				{
+					GUISubjectNode.Instance.WorkflowBar.Set( eFirstActive );
+				}
 				eCurActive = eFirstActive;
 			}
 			UpdateActiveItem();
