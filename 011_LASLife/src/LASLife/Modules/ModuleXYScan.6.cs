@@ -225,7 +225,7 @@ namespace LASLife.Modules
 				bool bShowPhaseSlider = ( bCanDo_SMDPhase && bShowPhaseSMD  && bFromFLIMLayer );
 
 				//STP slider
-				m_LabelPhaseSMD.Visible = m_TextBoxPhaseSMD.Visible = m_TrackBarPhaseSMD.Visible = ( bShowPhaseSlider && m_CheckBoxBiDirX.Checked );
+				m_LabelPhaseSMD.Visible = m_TextBoxPhaseSMD.Visible = m_TrackBarPhaseSMD.Visible = bShowPhaseSlider;
 				if ( bShowPhaseSlider )
 				{
                     // With bidirectional scanning the slider sits under the X phase track bar;
@@ -242,10 +242,7 @@ namespace LASLife.Modules
                     m_TrackBarPhaseSMD.Location = new Point(m_LabelPhaseSMD.Right + 5, m_LabelPhaseSMD.Top);
 					m_TrackBarPhaseSMD.Size = new Size(160, 32);
 
-                    if (m_CheckBoxBiDirX.Checked)
-                        iPrevious = m_LabelPhaseSMD.Bottom + 20;
-                    else
-                        iPrevious = m_ComboBoxSpeed.Bottom + 20;
+                    iPrevious = m_LabelPhaseSMD.Bottom + 20;
 				} // if visible
 
 				//Zoom factor slider
