@@ -294,10 +294,9 @@ namespace LASLife.Modules
 		{
 			try
 			{
-				// Going through Int32 and then uint means a negative entry wraps to a very large
-				// count instead of throwing. Non-numeric text throws and shows the validation
-				// message.
-				uint uiSteps = (uint)Convert.ToInt32(m_TextBoxNoOfSteps.Text);
+				// Parsing straight to uint means a negative entry throws, just like non-numeric
+				// text, and shows the validation message.
+				uint uiSteps = Convert.ToUInt32(m_TextBoxNoOfSteps.Text);
 				ServerStateNode_Root.Instance.Acquire.ZStackInfo.SectionsCount.Set(uiSteps);
 
 				// The control is updated right away, without waiting for the observer echo.
