@@ -136,6 +136,7 @@ namespace LASLife.Modules
 								// if there is no minus sign at the beginning then we have to
 								// insert it at the first index starting position.
 								Text = m_MinusSign + lS;
+								SelectionStart = Text.Length;
 								e.Handled = true;
 							}
 						}
