@@ -81,6 +81,10 @@ namespace LASLife.Modules
 				ControlItem item	= new ControlItem(c);
 				c.EnabledChanged	+= new System.EventHandler(m_Control_EnabledChanged);
 				m_ControlList.Add(item);
+				if(m_Observer == null)
+				{
+					this.Register();
+				}
 			}
 		}
 
