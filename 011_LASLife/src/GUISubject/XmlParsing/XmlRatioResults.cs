@@ -108,61 +108,61 @@ namespace GUISubject.XmlParsing
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("NumeratorDefault");
-                        e.SetAttribute("DoubleValue", parameter.NumeratorDefault.ToString());
+                        e.SetAttribute("DoubleValue", parameter.NumeratorDefault.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("NominatorDefault");
-                        e.SetAttribute("DoubleValue", parameter.NominatorDefault.ToString());
+                        e.SetAttribute("DoubleValue", parameter.NominatorDefault.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
                     {
                         XmlElement e = m_XMLDocument.CreateElement("NumeratorBackground");
-                        e.SetAttribute("DoubleValue", parameter.NumeratorBackground.ToString());
+                        e.SetAttribute("DoubleValue", parameter.NumeratorBackground.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("NominatorBackground");
-                        e.SetAttribute("DoubleValue", parameter.NominatorBackground.ToString());
+                        e.SetAttribute("DoubleValue", parameter.NominatorBackground.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("Fo");
-                        e.SetAttribute("DoubleValue", parameter.Fo.ToString());
+                        e.SetAttribute("DoubleValue", parameter.Fo.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("Fs");
-                        e.SetAttribute("DoubleValue", parameter.Fs.ToString());
+                        e.SetAttribute("DoubleValue", parameter.Fs.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("Rmin");
-                        e.SetAttribute("DoubleValue", parameter.Rmin.ToString());
+                        e.SetAttribute("DoubleValue", parameter.Rmin.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("Rmax");
-                        e.SetAttribute("DoubleValue", parameter.Rmax.ToString());
+                        e.SetAttribute("DoubleValue", parameter.Rmax.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("KD");
-                        e.SetAttribute("DoubleValue", parameter.KD.ToString());
+                        e.SetAttribute("DoubleValue", parameter.KD.ToString("R", Culture));
                         parSet.AppendChild(e);
                     }
 
                     {
                         XmlElement e = m_XMLDocument.CreateElement("Grynciewicz");
                         // The flag is written with the shared Culture and read back with the same
-                        // Culture, unlike the double values above.
+                        // Culture, as are the double values above.
                         e.SetAttribute("BoolValue", parameter.bCalculateAfterGrynkiewiz.ToString(Culture));
                         parSet.AppendChild(e);
                     }
@@ -258,42 +258,42 @@ namespace GUISubject.XmlParsing
                                 // An empty or malformed DoubleValue throws here and stops reading
                                 // the remaining children, though the values already read are still
                                 // returned.
-                                parameter.NumeratorDefault = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.NumeratorDefault = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
 
                             if (child.Name == "NominatorDefault")
                             {
-                                parameter.NominatorDefault = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.NominatorDefault = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
                             if (child.Name == "NumeratorBackground")
                             {
-                                parameter.NumeratorBackground = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.NumeratorBackground = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
                             if (child.Name == "NominatorBackground")
                             {
-                                parameter.NominatorBackground = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.NominatorBackground = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
                             if (child.Name == "Fo")
                             {
-                                parameter.Fo = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.Fo = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
 
                             if (child.Name == "Fs")
                             {
-                                parameter.Fs = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.Fs = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
                             if (child.Name == "Rmin")
                             {
-                                parameter.Rmin = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.Rmin = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
 
                             if (child.Name == "Rmax")
                             {
-                                parameter.Rmax = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.Rmax = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
                             if (child.Name == "KD")
                             {
-                                parameter.KD = Convert.ToDouble(child.GetAttribute("DoubleValue"));
+                                parameter.KD = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
                             if (child.Name == "Grynciewicz")
                             {
