@@ -274,6 +274,7 @@ namespace LASLife.NewFCSWizard
         {
             bool m_isok = false;
             bool pointFault = false;
+            bool roiFault = false;
             bool currentIsXY = IsCurrentXYImage();
 
             string scanMode = (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
@@ -301,8 +302,8 @@ namespace LASLife.NewFCSWizard
                 foreach (ROI roi in m_bleachROISet)
                 {
                     // A count mismatch between ROIs and Z positions skips every ROI, so no
-                    // attachment is written and the result stays false. The index i only advances
-                    // on written ROIs, which keeps it aligned with the Z list only while no ROI is
+                    // attachment is written and the result stays false. The index i advances for
+                    // every ROI, which keeps it aligned with the Z list even when an ROI is
                     // skipped.
                     if (roi != null && roi.DataManagerROI != null && m_bleachROISet.Count == m_ZPositionROIs.Count)
                     {
@@ -317,12 +318,13 @@ namespace LASLife.NewFCSWizard
                             pointFault = true;
                         attachment.ZPosition = (double)m_ZPositionROIs[i++];
                         obj.SetAttachment(attachment, true);
-                        m_isok = true;
+                        m_isok = !roiFault;
                     }
                     else
                     {
-                        // The result reflects only the last ROI visited, so an earlier skipped ROI
-                        // is masked if a later one succeeds.
+                        // A skipped ROI makes the result false, even if a later one succeeds.
+                        roiFault = true;
+                        i++;
                         m_isok = false;
                     }
                 }
