@@ -342,8 +342,8 @@ namespace LASLife.Process
 						DMImageDescription InputImageDesc = inputImage.GetImageDescription();
 						int DimCount = InputImageDesc.NumberOfDimensions;
 						// Only when the image has exactly one stored position per non-default
-						// dimension is a sub-image built. If the counts differ, the filter keeps
-						// whatever InputImage it had from the previous run.
+						// dimension is a sub-image built. If the counts differ, the whole input
+						// image is projected.
 						if (DimCount == CurrentDimPositions.Length + DimensionNaming.DimensionsDefault)
 						{
 							DMImageDescription SubImageDesc = (DMImageDescription) InputImageDesc.Clone();
@@ -375,6 +375,10 @@ namespace LASLife.Process
 
 							IImage InputImage = inputImage.GetSubImage(SubImageOffset, SubImageDesc);
 							m_3DProjFilter.InputImage = InputImage;
+						}
+						else
+						{
+							m_3DProjFilter.InputImage = inputImage;
 						}
 					}
 					else
@@ -486,6 +490,11 @@ namespace LASLife.Process
 				m_ProcessControlSubject.ChangeButtons.ShowCancelOnPreviewBtn.Value = false;
 				m_ProcessControlSubject.ChangeButtons.PreviewEnabled.Set(true);
 
+				SubjectManager.Update();
+			}
+			else
+			{
+				m_ProcessControlSubject.ChangeButtons.ShowCancelOnPreviewBtn.Value = false;
 				SubjectManager.Update();
 			}
 		}
