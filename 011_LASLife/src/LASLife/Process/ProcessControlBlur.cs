@@ -150,7 +150,9 @@ namespace LASLife.Process
         /// </summary>
         protected override void   Reset()
         {
-            m_ProcessControlBlurSubject.KernelFilterParameterSet.Set( new ImageProcessing.KernelFilter.ParameterSet() );
+            ImageProcessing.KernelFilter.ParameterSet resetParameters = new ImageProcessing.KernelFilter.ParameterSet();
+            resetParameters.KernelShape = EKernelShape.Matrix;
+            m_ProcessControlBlurSubject.KernelFilterParameterSet.Set( resetParameters );
             ResetTempResultImage();
         }
         #endregion
