@@ -240,7 +240,8 @@ namespace LASLife.Process
 			if (imageId!=0)
 			{
 				DMImage image = DataManager.RetrieveImage(imageId);
-				mImageName = image.GetName();
+				if (image != null)
+					mImageName = image.GetName();
 
 			}
 				
