@@ -181,9 +181,8 @@ namespace LASLife.Process
                         sw.Write(att.m_Values[em + ex * (int)att.m_Emission.Length].ToString() + " ");
                 }
 
-                // The row label counts excitations from the end of the array, while the values in
-                // the same row use index ex, so the label and the data run in opposite order.
-                sw.Write(att.m_Excitation[att.m_Excitation.Length - 1 - ex].ToString());
+                // The row label uses the same excitation index ex as the values in the row.
+                sw.Write(att.m_Excitation[ex].ToString());
                 sw.Write("\n");
             }
             for (int i = 0; i < att.m_Emission.Length; i++)
@@ -297,6 +296,10 @@ namespace LASLife.Process
             {
                 ROI roi = ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_ContourPlot)[0] as ROI;
                 m_cpf.m_ROI = roi;
+            }
+            else
+            {
+                m_cpf.m_ROI = null;
             }
             DMImage resultImage = m_cpf.GetContourImage(DataManager.GetElement(currentImageID) as DMCollection) as DMImage;
 
