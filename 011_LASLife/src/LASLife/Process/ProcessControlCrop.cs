@@ -407,11 +407,11 @@ namespace LASLife.Process
 							uiHeight = (uint)m_ImageDefn.ImSlices[1];
 						}
 						parameters.StartDim[0] = uiStartX;
-						// Stop is start plus length, so a clamped length can still place stop past
+						// Stop is start plus length minus one, so a clamped length can still place stop past
 						// the image edge when start is above 1.
-						parameters.StopDim[0] = uiStartX + uiLength;
+						parameters.StopDim[0] = uiStartX + uiLength - 1;
 						parameters.StartDim[1] = uiStartY;
-						parameters.StopDim[1] = uiStartY + uiHeight;
+						parameters.StopDim[1] = uiStartY + uiHeight - 1;
 						// The step is reset to 1 when it exceeds the new extent, so at least one
 						// sample lies inside the crop.
 						if (uiLength < parameters.EveryDim[0])
