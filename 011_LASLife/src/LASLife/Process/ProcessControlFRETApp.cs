@@ -185,8 +185,9 @@ namespace LASLife.Process
 							// would apply it twice.
 							newChD.MemoryOffset.BytesInc				= 0;
 
-							// Channels are added on every pass without clearing, so on later
-							// passes the description holds more than one channel entry.
+							// The description is cleared on every pass, so it holds only the
+							// entry for channel ch.
+							newImgDesc.RemoveAllChannelDescriptions();
 							newImgDesc.AddChannelDescription(newChD, true);
 
 							TaldeVel.IImage	subImg										= dmImage.GetSubImage(chD.MemoryOffset.BytesInc, newImgDesc);
