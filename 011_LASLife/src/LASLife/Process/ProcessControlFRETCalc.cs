@@ -164,8 +164,9 @@ namespace LASLife.Process
 							DMChannelDescription cdesc1 = imdesc.GetChannelDescription(i);
 							DMChannelDescription cdescshort = (DMChannelDescription)cdesc1.Clone();
 							cdescshort.MemoryOffset.BytesInc = 0;
-							// The short description keeps a single channel: it is cleared before
-							// the loop and each pass adds one channel.
+							// The short description keeps a single channel: it is cleared on
+							// each pass and then one channel is added.
+							shortImageDescr.RemoveAllChannelDescriptions();
 							shortImageDescr.AddChannelDescription(cdescshort, true);
 
 							IImage oInputImage = dmInputImage.GetSubImage(cdesc1.MemoryOffset.BytesInc, shortImageDescr);
