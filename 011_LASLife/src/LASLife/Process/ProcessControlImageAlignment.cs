@@ -349,6 +349,8 @@ namespace LASLife.Process
 			m_Viewer.RightDisplay.ExternalFilter = null;
 			m_Viewer.LeftDisplay.ExternalFilter = null;
 
+			m_ImageAlignmentFilter.m_bApplyToAllFrames = false;
+
 			// Only stacks and time series are asked; Yes applies the shifts to every frame, No
 			// keeps the current frame only.
 			if(m_ImageDefn.NumDimensions > 2)
@@ -362,7 +364,7 @@ namespace LASLife.Process
 				}
 				if(result == DialogResult.Yes)
 				{
-					// The flag is set here and not cleared again in this class.
+					// The flag is set here and cleared at the start of each Apply.
 					m_ImageAlignmentFilter.m_bApplyToAllFrames = true;
 				}
 			}
