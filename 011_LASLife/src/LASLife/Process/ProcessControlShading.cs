@@ -351,9 +351,18 @@ namespace LASLife.Process
                     // pushed into the subject entry before the call. The collection's ID is
                     // written back after the loop.
                     m_ProcessControlShadingSubject.FirstImageID.Value = DuplImage.ElementID;
-					// If the matrix could not be created, the result can be null, and the
-					// ElementID access on the next line would throw.
+					// If the matrix could not be created or the run was cancelled, the result is
+					// null; such a child is listed as not processed, and a cancel ends the loop.
 					DMImage TempResultImage2 = CreateTempResultImage();
+					if (TempResultImage2 == null)
+					{
+						error += DuplImage.Name + "\n";
+						if (ShadingFilter != null && ShadingFilter.StopExecution)
+						{
+							break;
+						}
+						continue;
+					}
 					// Each result is moved under the collection just created, so the corrected
 					// images are gathered beside the originals and do not replace them.
 					DataManager.Instance.DataContainer.MoveElement(TempResultImage2.ElementID,NewRep.ElementID);
@@ -382,7 +391,7 @@ namespace LASLife.Process
 			
 			ProcessControl.m_ProcessControlSubject.Progress.Value = 1.0;
 			
-			ProcessControl.m_ProcessControlSubject.ChangeButtons.ShowCancelOnPreviewBtn.Value = false;
+			ProcessControl.m_ProcessControlSubject.ChangeButtons.ShowCancelOnApplyBtn.Value = false;
 
             SubjectManager.Update();
         }
