@@ -494,7 +494,7 @@ namespace LASLife.Process
             // Both may still be null while the base Initialize runs, before the viewer exists.
             if (m_Module != null && m_Viewer != null)
             {
-                m_Viewer.Location = new Point(this.Location.X + 4, this.Location.Y + 4);
+                m_Viewer.Location = new Point(4, 4);
                 // The viewer fills the control apart from a small margin and the module's height
                 // below it, e.g. a 600x500 control with a 150 high module gives a 584x326 viewer.
                 m_Viewer.Size = new Size(this.Size.Width - 16, this.Size.Height - 24 - m_Module.Size.Height);
