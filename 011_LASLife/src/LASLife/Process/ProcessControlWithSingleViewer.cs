@@ -247,7 +247,7 @@ namespace LASLife.Process
 			// the base constructor path may call this earlier.
 			if (m_Module != null && m_Viewer != null)
 			{
-				m_Viewer.Location = new Point(8, this.Location.Y + 4);
+				m_Viewer.Location = new Point(8, 4);
 				// Example: a 400x600 panel with a 150-high module gives a 384x426 viewer, leaving
 				// 8 pixels each side and room below for the module.
 				m_Viewer.Size = new Size(this.Size.Width - 16, this.Size.Height - 24 - m_Module.Size.Height);
