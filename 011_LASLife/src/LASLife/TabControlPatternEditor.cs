@@ -345,6 +345,7 @@ namespace LASLife
                     }
                     TabPagePatternEditor tabPagePatternEditor = (TabPagePatternEditor)Controls[nPageCounter++];
                     tabPagePatternEditor._Pattern = Block;
+                    tabPagePatternEditor.Text = Block.Name.Value;
 
                 }
             }
