@@ -154,14 +154,14 @@ namespace LASLife.TabPages
 
             m_ModuleHelpText = new ModuleHelpText();
             // The legend has two formula lines, each written as a resource label, "=", and then a
-            // quotient of two resource labels.
+            // quotient (first line) or a difference (second line) of two resource labels.
             string strHelpText = ResObj.Instance.GetString("ID_ModuleQuantifyColocalizationStatistics_Rate") +
                 "  =  " + ResObj.Instance.GetString("ID_ModuleQuantifyColocalizationStatistics_Area") +
                 " / " + ResObj.Instance.GetString("ID_ModuleQuantifyColocalizationStatistics_AreaForeground");
             strHelpText += "\n\n";
             strHelpText += ResObj.Instance.GetString("ID_ModuleQuantifyColocalizationStatistics_AreaForeground") +
                 "  =  " + ResObj.Instance.GetString("ID_ModuleQuantifyColocalizationStatistics_AreaImage") +
-                " / " + ResObj.Instance.GetString("ID_ModuleQuantifyColocalizationStatistics_AreaBackground");
+                " - " + ResObj.Instance.GetString("ID_ModuleQuantifyColocalizationStatistics_AreaBackground");
             m_ModuleHelpText.HelpText = strHelpText;
             m_ModuleHelpText.Location = new Point(m_StatisticsDisplay.Left, m_StatisticsDisplay.Bottom + 16);
             m_ModuleHelpText.Text = ResObj.Instance.GetString("ID_ModuleQuantifyColocalizationStatistics_Legend");
