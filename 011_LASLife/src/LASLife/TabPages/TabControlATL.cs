@@ -125,16 +125,15 @@ namespace LASLife.TabPages
 		void OnUpdateObserver(object sender, EventArgs e)
 		{
 			// A change in the block count is handled by comparing the server's list length with
-			// the number of block tabs. Growth adds tabs for new blocks; any other change,
-			// including an equal count, prunes tabs whose block is gone.
+			// the number of block tabs. Growth adds tabs for new blocks; every change prunes tabs
+			// whose block is gone.
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.BlockList.CountEntry))
 			{
 				if(ServerStateNode_Root.Instance.Acquire.ATL.BlockList.Count > GetBlockPageCount())
 				{
 					AddTabPage();
-				}else{
-					RemoveTabPage();
 				}
+				RemoveTabPage();
 			}
 			
 			if(m_Observer.HasEntryChanged(m_serverState.Acquire.ATL.ATLMode))
@@ -313,7 +312,7 @@ namespace LASLife.TabPages
 					RenameElement(id);
 					break;
 				case "Save":
-					SaveBlock();
+					SaveBlock(id);
 					break;
 				case "Delete":
 					DeleteSequenceBlock(id);
@@ -381,7 +380,7 @@ namespace LASLife.TabPages
 			return null;
 		}
 
-		void SaveBlock()
+		void SaveBlock(uint BlockID)
 		{
 			System.Windows.Forms.SaveFileDialog	dlg		= new System.Windows.Forms.SaveFileDialog();
 
@@ -398,7 +397,7 @@ namespace LASLife.TabPages
 					if(m_TabControl.SelectedIndex >= 0)
 					{
 						Command_ATL_Block_Save_From_XML cmd = new Command_ATL_Block_Save_From_XML();
-						cmd.ID = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+						cmd.ID = BlockID;
 						cmd.FileName = dlg.FileName;
 						cmd.Do();
 					}
