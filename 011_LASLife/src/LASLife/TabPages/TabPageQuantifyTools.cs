@@ -206,9 +206,10 @@ namespace LASLife.TabPages
                     CreateModuleChartFit();                    
                 }                
 
-				// The new instance is appended at the end of Controls whatever the quantification
-				// mode. SetModules and ResizeModules then set its visibility and position.
-				Controls.Add(m_ModuleChartDataFit);					
+				// The new instance is appended at the end of Controls only in Intensity mode.
+				// SetModules and ResizeModules then set its visibility and position.
+				if (m_eQuantType == EQuantification.Intensity)
+					Controls.Add(m_ModuleChartDataFit);					
 
 				SetModules();
 				ResizeModules();
