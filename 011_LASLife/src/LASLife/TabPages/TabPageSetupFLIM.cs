@@ -117,6 +117,9 @@ namespace LASLife.TabPages
 			// The count-rate module has no Tag and is never hidden, so it appears for every step.
 			m_ModuleCountRate.Visible									= true;
 
+			m_ModuleFlimDetector.HeightChanged							+= new System.EventHandler(OnModuleHeightChanged);
+			m_ModuleFile.HeightChanged									+= new System.EventHandler(OnModuleHeightChanged);
+
 			Controls.Add(m_ModuleFlimDetector);
 			Controls.Add(m_ModuleFile);
 			Controls.Add(m_ModuleCountRate);
