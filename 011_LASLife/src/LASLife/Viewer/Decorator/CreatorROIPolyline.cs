@@ -112,8 +112,8 @@ namespace LASLife.Viewer.Decorator
 		public override void OnDoubleClick(object sender, System.EventArgs e)
 		{
 			// A double-click ends with a point at the start point when no drag took place, so no
-			// ROI is created and the state is kept. This throws on an empty list.
-			if (m_First.Equals(m_ROIPointList[m_ROIPointList.Count-1])) return;
+			// ROI is created and the state is kept. An empty list is skipped the same way.
+			if (m_ROIPointList.Count == 0 || m_First.Equals(m_ROIPointList[m_ROIPointList.Count-1])) return;
 				
 			// If there is no world transformation, the array stays all (0,0) points of the right
 			// length.
