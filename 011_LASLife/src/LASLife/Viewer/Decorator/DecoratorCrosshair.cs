@@ -137,6 +137,8 @@ namespace LASLife.Viewer.Decorator
 					new Point(0,p.Y),
 					new Point(m_AssociatedControl.Width - 1,p.Y));
 			}
+			if(image != null)
+				image.Dispose();
 		}
 
 		public override void OnVirtualRectChanged(object sender, Rectangle virtualRect)
@@ -211,6 +213,7 @@ namespace LASLife.Viewer.Decorator
 				DMImageDescription imageDesc = image.GetImageDescription();
 				point.X = Math.Min(point.X, (int)(imageDesc.GetDimDescription(0).NumberOfElements-1));
 				point.Y = Math.Min(point.Y, (int)(imageDesc.GetDimDescription(1).NumberOfElements-1));
+				image.Dispose();
 			}
 			m_PositionEntry.Set(point);
 			// Notifies the observers, including this one, which then repaints.
