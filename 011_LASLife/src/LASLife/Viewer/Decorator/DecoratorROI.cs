@@ -42,6 +42,7 @@ namespace LASLife.Viewer.Decorator
     private ViewerControl.SubjectNode m_ViewerSubject;
     private ArrayList m_ROISetStatusEntries = new ArrayList();
     private bool m_isDisposed = false;
+    private bool m_CopySucceeded = false;
     private BDecorator m_ActiveChildDecorator = null;
     private BDecorator m_BackgroundCrossHairDecorator = null;
     private ArrayList m_ContextMenuROISizes = new ArrayList();
@@ -1091,6 +1092,8 @@ namespace LASLife.Viewer.Decorator
        
         // After the rebuild a fresh transformation decorator receives the new list, which contains
         // the composite.
+        if (this.m_ActiveChildDecorator != null)
+          this.m_ActiveChildDecorator.Dispose();
         m_ActiveChildDecorator = new DecoratorROITransformation(this.m_ViewerSubject, this.m_AssociatedControl, (ArrayList)(m_GraphicsObjectList.Clone()));
         ((IViewerDecoratable)this.m_AssociatedControl).EventProxy.RegisterDecoratorWithEventSet(this.m_ActiveChildDecorator, EDecoratorEventSet.eMouse | EDecoratorEventSet.eKeyboard | EDecoratorEventSet.ePainting);
         selItems = ((DecoratorROITransformation)this.m_ActiveChildDecorator).SelectedItems;
@@ -1515,6 +1518,7 @@ namespace LASLife.Viewer.Decorator
     /// <param name="e">Parameter</param>
     private void mcROICopy_Click(object sender, EventArgs e)
     {
+      m_CopySucceeded = false;
       try
       {
         ROISet roiset = this.GetCurrentViewerROISet();
@@ -1568,6 +1572,7 @@ namespace LASLife.Viewer.Decorator
         string xmlFile = DataContainerClient.Instance().SaveElementToXML(dmROISet.ElementID);
 
         Clipboard.SetDataObject(xmlFile);
+        m_CopySucceeded = true;
       }
       catch (Exception ex)
       {
@@ -1590,6 +1595,10 @@ namespace LASLife.Viewer.Decorator
         // Cut copies first and deletes only afterwards, so a failed copy does not lose data unless
         // it throws after the clipboard was written.
         this.mcROICopy_Click(sender, e);
+        if (!m_CopySucceeded)
+        {
+          return;
+        }
         this.DeleteSelectedRois();
         SubjectManager.Update();
       }
