@@ -29,6 +29,11 @@ namespace LASLife.Viewer
 			m_HoverMessage = ResLibrary.ResObj.Instance.GetString("ID_Viewer_AnnButton_MouseOver");
 			
 			m_AnnSubject = subjectNode;
+			ulong startSetID = (ulong)m_AnnSubject.CurrentROISetID.Get();
+			if (startSetID != ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_Annotation).ID)
+			{
+				m_OldROISetID = startSetID;
+			}
 
             m_ToolBar = new VelmeTro.GUI.LMSToolBar();
 			// OnToolBarClicked is hooked both to the toolbar's ButtonClick and to the button's
@@ -94,6 +99,7 @@ namespace LASLife.Viewer
                 {
                     // another ROI set is active
                     this.BtnAnn.CheckState = false;
+                    m_OldROISetID = (ulong)m_AnnSubject.CurrentROISetID.Get();
                 }
             }
         }
@@ -103,7 +109,7 @@ namespace LASLife.Viewer
             // set the ROI set state to the annotations and update, or back to the correct ROI set (whichever it was before)
             if (!BtnAnn.CheckState) // in this case the button was switched back
             {
-                // Returns to the set saved at the last switch-on. SubjectManager.Update then
+                // Returns to the set that was active before the annotation set. SubjectManager.Update then
                 // notifies the observers, this panel's OnUpdateObserver included.
                 m_AnnSubject.CurrentROISetID.Set(m_OldROISetID);
                 SubjectManager.Update();
@@ -116,7 +122,7 @@ namespace LASLife.Viewer
                 {
                     // Remembers the previous set only when it is not the annotation set. A second
                     // switch-on while annotations are already active keeps the earlier set to
-                    // return to. Until a first switch-on, m_OldROISetID holds the ulong default 0.
+                    // return to.
                     m_OldROISetID = currentSetID;
                 }
 
