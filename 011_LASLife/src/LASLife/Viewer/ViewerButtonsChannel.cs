@@ -669,9 +669,12 @@ namespace LASLife.Viewer
 								&& image.GetImageDescription().HasDimension(EDimIdentifier.DimIdY)
 								&& image.GetImageDescription().HasDimension(EDimIdentifier.DimIdZ)
 								&& m_ViewerSubject.OrthoSectioning.Get());
-						m_GalleryEnabledEntry.Set(m_CurrentImageDimCount > 2
-									&& m_GalleryEnabledEntry.Get()
-									&& !m_HistogramEnabledEntry.Get());
+						if (m_GalleryEnabledEntry != null && m_HistogramEnabledEntry != null)
+						{
+							m_GalleryEnabledEntry.Set(m_CurrentImageDimCount > 2
+										&& m_GalleryEnabledEntry.Get()
+										&& !m_HistogramEnabledEntry.Get());
+						}
 						bUpdateButtons = true;
 						bUpdateContolSize = true;
 					}//if (image.GetParentElement() != null)
@@ -849,11 +852,12 @@ namespace LASLife.Viewer
 				if (tBtn != m_ButtonOverlay
 						&& tBtn != m_ButtonMaxProj
 						&& tBtn != m_ButtonGallery
-						&& tBtn != m_ButtonOrthoSectioning)
+						&& tBtn != m_ButtonOrthoSectioning
+						&& i < iChannelCount)
 				{
 					// Uses the list position as the channel bit, which holds only for the leading
-					// channel buttons. Filter plugin buttons are not excluded here, so their check
-					// state is also driven from the mask bit at their list position.
+					// channel buttons. Buttons past the channel count, such as filter plugin
+					// buttons, are skipped.
 					tBtn.CheckState = (0 != (activeChannelMask & 1 << i));
 				}
 			}
