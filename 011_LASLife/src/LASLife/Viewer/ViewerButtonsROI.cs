@@ -217,10 +217,10 @@ namespace LASLife.Viewer
             reset |= m_Observer.HasEntryChanged(m_ViewerSubject.ActiveROISets);
             reset |= m_Observer.HasEntryChanged(m_ViewerSubject.CurrentBGROISetID);
 
-            // A reset needs both a relevant change and a different ROI type than the one the
-            // toolbar was last built for; changing to a set of the same type keeps the current
-            // buttons and checked tool.
-            reset &= type != m_LastROISetROIType;
+            // A reset needs a relevant change and either a different ROI type than the one the
+            // toolbar was last built for or a switch to another set; other changes to a set of the
+            // same type keep the current buttons and checked tool.
+            reset &= type != m_LastROISetROIType || m_Observer.HasEntryChanged(m_ViewerSubject.CurrentROISetID);
             
             // reset buttons
             if(reset)
