@@ -135,7 +135,7 @@ namespace LASLife.Viewer
         try
         {
           obj = DataManager.Instance.Factory.GetElement(elementID);
-          CommonDataStructures.DCNode node = CommonDataStructures.ExperimentManager.Instance.GetNode(obj.ElementID);
+          CommonDataStructures.DCNode node = obj != null ? CommonDataStructures.ExperimentManager.Instance.GetNode(obj.ElementID) : null;
           ArrayList DataStatusList = new ArrayList();
           m_ImageIDSequence.Clear();
           m_HorizontalFrameCountCache.Clear();
