@@ -400,8 +400,8 @@ namespace LASLife.Viewer{
 			m_ChildDisplay.VisibleRectangle = visRect;
 
 			// Update scrollbars.
-			m_HScrollbar.Value = (int)(m_HScrollbar.Maximum * zoomOrigin.X + 0.5) - m_HScrollbar.LargeChange/2;
-			m_VScrollbar.Value = (int)(m_VScrollbar.Maximum * zoomOrigin.Y + 0.5) - m_VScrollbar.LargeChange/2;
+			m_HScrollbar.Value = Math.Max( m_HScrollbar.Minimum, (int)(m_HScrollbar.Maximum * zoomOrigin.X + 0.5) - m_HScrollbar.LargeChange/2);
+			m_VScrollbar.Value = Math.Max( m_VScrollbar.Minimum, (int)(m_VScrollbar.Maximum * zoomOrigin.Y + 0.5) - m_VScrollbar.LargeChange/2);
 		}
 	}
 }
