@@ -268,10 +268,13 @@ namespace LASLife.Viewer
 
                 // Update the scatterplot filter for display
                 int[] chs = ViewerControl.ExtractBits((uint)ViewerControlMultiple.SubjectNode.Instance.ActiveChannels.Get());
-                ScatterplotFilter.ParameterSet p = m_ScatterplotFilterForDisplay.Parameters;
-                p.Channel0 = chs[0];
-                p.Channel1 = chs[1];
-                m_ScatterplotFilterForDisplay.Parameters = p;
+                if (chs.Length >= 2)
+                {
+                    ScatterplotFilter.ParameterSet p = m_ScatterplotFilterForDisplay.Parameters;
+                    p.Channel0 = chs[0];
+                    p.Channel1 = chs[1];
+                    m_ScatterplotFilterForDisplay.Parameters = p;
+                }
             }
 
             // Calculate scatterplot again
