@@ -15,6 +15,7 @@ namespace LASLife.Viewer
 
         public ViewerToolBarBottom()
         {
+            this.SizeChanged += new EventHandler(OnControlSizeChanged);
         }
 
         /// <summary>
