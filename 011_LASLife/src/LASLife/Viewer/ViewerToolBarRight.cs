@@ -120,7 +120,8 @@ namespace LASLife.Viewer
 					m_Buttons.Location = new System.Drawing.Point(nX, nY);
 					break;
 			}
-            m_Player.Height = this.Height; // Background
+            m_Player.Location = new System.Drawing.Point(m_Player.Left, m_Buttons.Bottom + m_YOffset);
+            m_Player.Height = Math.Max(0, GetPossibleTrackbarHeight());
         }
 
 
