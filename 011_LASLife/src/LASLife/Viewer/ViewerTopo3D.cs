@@ -31,7 +31,7 @@ namespace LASLife.Viewer {
 		double m_initialZoom;
 
 		void ViewerTopo3D_MouseDown(object sender, MouseEventArgs e) {
-			if (e.Button == MouseButtons.Right) {
+			if (e.Button == MouseButtons.Right && m_InitParams.Zoom != null) {
 				// Drag origin and starting zoom are captured together so MouseMove computes zoom
 				// relative to the press, not cumulatively per move event.
 				m_startPoint = e.Location;
@@ -40,7 +40,7 @@ namespace LASLife.Viewer {
 		}
 
 		void ViewerTopo3D_MouseMove(object sender, MouseEventArgs e) {
-			if (e.Button == MouseButtons.Right) {
+			if (e.Button == MouseButtons.Right && m_InitParams.Zoom != null) {
 				// Each 100 pixels of vertical drag changes zoom by 1 from the value captured on
 				// right-button press; e.g. start zoom 2.0, drag down 150 px gives 3.5, dragging up
 				// lowers it.
