@@ -54,7 +54,8 @@ namespace LASLife.Tests
 
     /// <summary>
     /// The λλ scan (xyΛλ): the mode reaches the server; the excitation begin is held at the
-    /// laser's shortest line, the detection end within the detectors' spectrum (400-800 nm), and
+    /// laser's shortest line, the panel refuses a detection end beyond the detectors' spectrum
+    /// (400-800 nm), and
     /// the server works out the detection step size and the number of images; the panel shows
     /// what the server holds.
     /// </summary>
@@ -67,10 +68,12 @@ namespace LASLife.Tests
       {
         m_App.Run(() => Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyΛλ"));
         Answered(() => (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get() == "xyΛλ");
+        m_App.Messages.Clear();
         m_App.Run(delegate()
         {
           Submit(Field<Control>(Lambda, "m_TextBoxExcitationBegin"), "300");
           Submit(Field<Control>(Lambda, "m_TextBoxDetectionEnd"), "900");
+          Submit(Field<Control>(Lambda, "m_TextBoxDetectionEnd"), "800");
           Submit(Field<Control>(Lambda, "m_TextBoxDetectionBegin"), "550");
           Submit(Field<Control>(Lambda, "m_TextBoxDetectionSteps"), "6");
         });
@@ -81,6 +84,7 @@ namespace LASLife.Tests
           .Select(Name => m_Tree.GetValue("Confocal/LambdaExcitationDefinition/LambdaLambdaDetect" + Name)));
         Assert.Equal("470", m_App.Run(() => Field<Control>(Lambda, "m_TextBoxExcitationBegin").Text));
         Assert.Equal("800", m_App.Run(() => Field<Control>(Lambda, "m_TextBoxDetectionEnd").Text));
+        Assert.Contains("Sorry, this is not a valid number.", m_App.Messages);
         string Images = ((int)m_Tree.GetValue("Confocal/LambdaExcitationDefinition/StepCount") * 6).ToString();
         Answered(() => Field<Control>(Lambda, "m_LabelImageCounter").Text == Images);
       }

@@ -118,9 +118,9 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// A4 λ scan: the scan mode xyλ reaches the server; the λ panel's end, begin and number of
-    /// steps reach the server, which holds the end within the detectors' spectrum
-    /// (400-800 nm) and works out the step size; the panel shows both.
+    /// A4 λ scan: the scan mode xyλ reaches the server; the λ panel refuses an end beyond the
+    /// detectors' spectrum (400-800 nm); its end, begin and number of steps reach the server,
+    /// which works out the step size; the panel shows both.
     /// </summary>
     [Fact]
     public void LambdaScanSetsItsRangeAndStepsAndShowsTheServersStepSize()
@@ -131,9 +131,11 @@ namespace LASLife.Tests
       {
         m_App.Run(() => Choose(Field<LMSComboBox>(Mode, "m_ComboBoxScanModes"), "xyλ"));
         Answered(() => (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get() == "xyλ");
+        m_App.Messages.Clear();
         m_App.Run(delegate()
         {
           Submit(Field<Control>(Lambda, "m_TextBoxEnd"), "900");
+          Submit(Field<Control>(Lambda, "m_TextBoxEnd"), "800");
           Submit(Field<Control>(Lambda, "m_TextBoxBegin"), "500");
           Submit(Field<Control>(Lambda, "m_TextBoxSteps"), "16");
         });
@@ -144,6 +146,7 @@ namespace LASLife.Tests
         Assert.Equal(16, m_Tree.GetValue("Confocal/LambdaDefinition/StepCount"));
         Assert.Equal(20.0, m_Tree.GetValue("Confocal/LambdaDefinition/LambdaStepSize"));
         Assert.Equal("800", m_App.Run(() => Field<Control>(Lambda, "m_TextBoxEnd").Text));
+        Assert.Equal(new[] { "Sorry, this is not a valid number." }, m_App.Messages);
       }
       finally
       {
@@ -160,9 +163,11 @@ namespace LASLife.Tests
     public void LambdaScanRefusesABeginBeyondItsEnd()
     {
       ModuleLambdaScan Lambda = m_App.Run(() => Field<ModuleLambdaScan>(AcquisitionPage, "m_ModuleLambdaScan"));
+      m_App.Run(() => Submit(Field<Control>(Lambda, "m_TextBoxEnd"), "600"));
+      Assert.True(ServerInterface.Flush(5000));
       object Begin = m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin");
       m_App.Messages.Clear();
-      m_App.Run(() => Submit(Field<Control>(Lambda, "m_TextBoxBegin"), "850"));
+      m_App.Run(() => Submit(Field<Control>(Lambda, "m_TextBoxBegin"), "700"));
       Assert.Contains("Begin value must be lower than end value.", m_App.Messages);
       Assert.True(ServerInterface.Flush(5000));
       Assert.Equal(Begin, m_Tree.GetValue("Confocal/LambdaDefinition/LeftBegin"));
