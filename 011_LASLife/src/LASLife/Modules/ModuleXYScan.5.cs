@@ -602,7 +602,7 @@ namespace LASLife.Modules
 					}
 
 				if ( nPinholeValue != 0.0) {
-					while ( (nPinholeValue < 1.0) && (nPinholeValue != 0.0) ) {
+					while ( (Math.Abs(nPinholeValue) < 1.0) && (nPinholeValue != 0.0) ) {
 				
 						m_dPinholeFactor = m_dPinholeFactor * 10;
 						nPinholeValue = nPinholeSmallest * m_dPinholeFactor;
