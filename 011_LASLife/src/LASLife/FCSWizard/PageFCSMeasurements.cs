@@ -227,6 +227,7 @@ namespace LASLife.FCSWizard
     protected bool SetROIAttachment()
     {
       bool ret = false;
+      bool roiFault = false;
 
       if ( m_bleachROISet.Count > 0 )
       {
@@ -235,8 +236,8 @@ namespace LASLife.FCSWizard
         {
           // Every ROI is paired by index with one Z position, so both lists must have the same
           // length. For example, 3 ROIs and 3 Z positions give the indices 0, 1 and 2. If the
-          // counts differ, no attachment is written. The return value is the result for the last
-          // ROI visited.
+          // counts differ, no attachment is written. A skipped ROI makes the result false, even
+          // if a later one succeeds.
           if ( roi != null &&
                roi.DataManagerROI != null &&
                m_bleachROISet.Count == m_ZPositionROIs.Count )
@@ -257,17 +258,19 @@ namespace LASLife.FCSWizard
             {
               attach.IsXY = true;
             }
-            // ROICount only advances for ROIs that passed the check above, so the Z list is read
-            // in step with the written ROIs.
+            // ROICount advances for every ROI, so the Z list is read in step with the ROI set
+            // even when an ROI is skipped.
             attach.ZPosition = ( double )m_ZPositionROIs[ ROICount++ ];
             // The attachment is read from the ROI, its duration, orientation and Z position are
             // overwritten, and it is written back.
             dmobject.SetAttachment( ( TaldeVel.DMAttachment )attach, true );
 
-            ret = true;
+            ret = !roiFault;
           }
           else
           {
+            roiFault = true;
+            ROICount++;
             ret = false;
           }
         }
