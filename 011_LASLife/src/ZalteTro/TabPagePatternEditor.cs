@@ -1180,7 +1180,7 @@ namespace LASLife
       if (sd.ShowDialog() == DialogResult.OK)
       {
         HWServerConnection.Command_ATL_Block_Save_From_XML cmd = new HWServerConnection.Command_ATL_Block_Save_From_XML();
-        cmd.ID = ATL.CurrentSequenceList.CurrentSequenceBlockID.Value;
+        cmd.ID = _Pattern.BlockID.Value;
         cmd.FileName = sd.FileName;
         cmd.Do();
       }
