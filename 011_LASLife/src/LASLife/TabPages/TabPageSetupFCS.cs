@@ -129,6 +129,10 @@ namespace LASLife.TabPages
       m_ModuleCountRate.Floating = false;
       m_ModuleCountRate.Visible = true;
 
+      m_ModuleFCSDetector.HeightChanged += new EventHandler( OnModuleHeightChanged );
+      m_ModuleFCSSetupPinhole.HeightChanged += new EventHandler( OnModuleHeightChanged );
+      m_ModuleFCSTimeSeries.HeightChanged += new EventHandler( OnModuleHeightChanged );
+      m_ModulePointMeasurement.HeightChanged += new EventHandler( OnModuleHeightChanged );
 
       this.Controls.Add( m_ModuleFCSDetector );
       this.Controls.Add( m_ModuleFCSSetupPinhole );
