@@ -153,6 +153,28 @@ namespace LASLife.Tests
       Assert.Equal((int)EFRAPStep.eFRAPStepBleach, m_Server.GetValue("Acquire/FRAP_XT/CurrentFRAPStep"));
     }
 
+    /// <summary> The FRAP XT setup's scan mode toggle shows the mode the scanner changes to. </summary>
+    [Fact]
+    public void FRAPXTScanModeToggleFollowsTheScanner()
+    {
+      LASLife.FRAPWizard.FRAPWizardPanelXT Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanelXT>("FRAP_XT", 4);
+      VelmeTro.GUI.RALVONOPushButton Toggle = m_App.Run(delegate()
+      {
+        LASLife.FRAPWizard.ModuleFRAPXTWorkflow Workflow = WizardSteps.Find<VelmeTro.ApplicationWizard.RALVONOWizardControl>(Wizard).Pages.Values.Cast<Control>().Select(WizardSteps.Find<LASLife.FRAPWizard.ModuleFRAPXTWorkflow>).First(Found => Found != null);
+        return (VelmeTro.GUI.RALVONOPushButton)typeof(LASLife.FRAPWizard.ModuleFRAPXTWorkflow).GetField("lmsPushButtonYLine", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Workflow);
+      });
+      try
+      {
+        m_Server.SetValue("Acquire/ActiveScanMode", "xt");
+        Assert.True(m_App.Pump(delegate() { return Toggle.Checked; }), "the toggle does not show the xt mode");
+      }
+      finally
+      {
+        m_Server.SetValue("Acquire/ActiveScanMode", "xyz");
+        m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Value == "xyz"; });
+      }
+    }
+
     [Fact]
     public void FRETABWizardGoesToTheBleachStep()
     {
