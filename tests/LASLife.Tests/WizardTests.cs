@@ -203,6 +203,21 @@ namespace LASLife.Tests
       Assert.Equal((int)EFRET_SEStep.eFRET_SEStepCorrection, m_Server.GetValue("Acquire/FRET_SE/CurrentFRET_SE_Step"));
     }
 
+    /// <summary> On a confocal system the FRET SE setup offers no acceptor step while the server refuses it. </summary>
+    [Fact]
+    public void FRETSESetupLocksTheAcceptorStepTheServerRefuses()
+    {
+      Assert.False((bool)m_Server.GetValue("Acquire/FRET_SE/CanDoStepAcceptor"));
+      m_App.Run(delegate() { new Command_ActivateFRET_SE_Wizard() { bActivate = true }.Do(); SubjectManager.Update(); });
+      Assert.True(m_App.Pump(delegate() { return WizardSteps.Wizard is LASLife.FRETWizard.FRETWizardPanel; }));
+      m_App.Run(delegate()
+      {
+        LASLife.FRETWizard.TabPageFRETSESetupWorkflow Workflow = WizardSteps.Find<VelmeTro.ApplicationWizard.RALVONOWizardControl>(WizardSteps.Wizard).Pages.Values.Cast<Control>().Select(WizardSteps.Find<LASLife.FRETWizard.TabPageFRETSESetupWorkflow>).First(Found => Found != null);
+        Assert.True(GUISubject.SubjectNodes.FRETSESubjectNode.Instance.IsConfocal.Get());
+        Assert.False(((Control)typeof(LASLife.FRETWizard.TabPageFRETSESetupWorkflow).GetField("m_ButtonAcceptorConfocal", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Workflow)).Enabled);
+      });
+    }
+
     /// <summary> A step the server does not allow now (its CanDo node false) cannot be chosen. </summary>
     [Fact]
     public void AWizardStepTheServerRefusesStaysClosed()
