@@ -218,6 +218,25 @@ namespace LASLife.Tests
       });
     }
 
+    /// <summary> A mean typed on the FRET SE evaluation page before a reference is chosen is refused quietly. </summary>
+    [Fact]
+    public void FRETSEEvaluationTakesATypedMeanBeforeAReferenceIsChosen()
+    {
+      m_Server.SetValue("Acquire/FRET_SE/CanDoStepCorrectionFactors", true);
+      m_App.Run(delegate() { new Command_ActivateFRET_SE_Wizard() { bActivate = true }.Do(); SubjectManager.Update(); });
+      Assert.True(m_App.Pump(delegate() { return WizardSteps.Wizard is LASLife.FRETWizard.FRETWizardPanel; }));
+      Control Wizard = m_App.Run(delegate() { return WizardSteps.Wizard; });
+      Step(Wizard, "Evaluation");
+      m_App.Run(delegate()
+      {
+        Assert.Equal(LASLife.FRETWizard.EFRET_SE_CorrectionMode.None, GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CurrentCorrectionMode.Value);
+        LASLife.FRETWizard.PageFRETSECorrectionFactors Page = WizardSteps.Find<LASLife.FRETWizard.PageFRETSECorrectionFactors>(Wizard);
+        VelmeTro.GUI.RALVONOTextBox Mean = (VelmeTro.GUI.RALVONOTextBox)typeof(LASLife.FRETWizard.PageFRETSECorrectionFactors).GetField("m_TBIntensityChannel1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page);
+        Mean.Text = "1200";
+        typeof(VelmeTro.GUI.RALVONOTextBox).GetMethod("SendTextSubmitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Mean, null);
+      });
+    }
+
     /// <summary> A step the server does not allow now (its CanDo node false) cannot be chosen. </summary>
     [Fact]
     public void AWizardStepTheServerRefusesStaysClosed()
