@@ -250,6 +250,26 @@ namespace LASLife.Tests
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
+    /// <summary> The intensity tools' chart fit panel stays off the colocalisation tools when the FRAP step changes. </summary>
+    [Fact]
+    public void ColocalisationToolsKeepTheChartFitOutOnAFRAPStep()
+    {
+      HWServer.ServerNodeTree Tree = m_App.StartServer();
+      object Before = Tree.GetValue("Acquire/FRAP/CurrentFRAPStep");
+      try
+      {
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eColocalization); SubjectManager.Update(); });
+        Tree.SetValue("Acquire/FRAP/CurrentFRAPStep", (int)BRABETIX.EFRAPStep.eFRAPStepBleach);
+        Assert.True(m_App.Pump(delegate() { return HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Value == (int)BRABETIX.EFRAPStep.eFRAPStepBleach; }));
+        Assert.Null(m_App.Run(delegate() { return ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyChartDataFit)); }));
+      }
+      finally
+      {
+        Tree.SetValue("Acquire/FRAP/CurrentFRAPStep", Before);
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.eIntensity); SubjectManager.Update(); });
+      }
+    }
+
     /// <summary> The colocalisation table of the name, once there. </summary>
     private ResultObject Coloc(string Name)
     {
