@@ -598,7 +598,7 @@ namespace LASLife.Process
 			// Initialize may call it earlier.
 			if (m_Module != null && m_Viewer != null)
 			{
-				m_Viewer.Location = new System.Drawing.Point(Location.X + 4, Location.Y + 4);
+				m_Viewer.Location = new System.Drawing.Point(4, 4);
 				// The viewer fills the area above the module with fixed margins. For example, a
 				// 400x600 panel with a 200 px module gives a 384x376 viewer.
 				m_Viewer.Size = new System.Drawing.Size(Size.Width - 16, Size.Height - 24 - m_Module.Size.Height);
