@@ -153,7 +153,7 @@ namespace LASLife
 
 				if ((m_Module != null) && (m_Viewer != null))
 				{
-					m_Viewer.Location = new System.Drawing.Point(8, this.Location.Y + 4);
+					m_Viewer.Location = new System.Drawing.Point(8, 4);
 					// The viewer fills the width with an 8-pixel margin per side and the height
 					// left above the module, less 24.
 					m_Viewer.Size = new System.Drawing.Size(this.Size.Width - 16, this.Size.Height - 24 - m_Module.Size.Height);
