@@ -147,9 +147,9 @@ namespace LASLife.Viewer.Decorator
 
 		public override void OnDoubleClick(object sender, System.EventArgs e)
 		{
-			// Skips finishing when no vertex was added after the first press; on an empty list
-			// this indexes at -1 and throws.
-			if (m_First.Equals(m_ROIPointList[m_ROIPointList.Count - 1]))
+			// Skips finishing when no vertex was added after the first press, or when no
+			// polygon is in progress and the list is empty.
+			if (m_ROIPointList.Count == 0 || m_First.Equals(m_ROIPointList[m_ROIPointList.Count - 1]))
 				return;
 
 			// Without a transformation the world points stay at the default of (0,0) each.
