@@ -215,7 +215,8 @@ namespace LASLife.Process
         if (firstImageID != 0)
         {
           DMImage FirstImage = DataManager.RetrieveImage(firstImageID);
-          mImageName = FirstImage.GetName();
+          if (FirstImage != null)
+            mImageName = FirstImage.GetName();
         }
     }
     #endregion
