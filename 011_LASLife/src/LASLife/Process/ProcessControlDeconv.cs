@@ -278,7 +278,8 @@ namespace LASLife.Process
             if (iImageID != 0)
             {
                 DMImage Image = GUISubject.DataManager.RetrieveImage(iImageID);
-                mImageName = Image.GetName();
+                if (Image != null)
+                    mImageName = Image.GetName();
             }
         }
 
