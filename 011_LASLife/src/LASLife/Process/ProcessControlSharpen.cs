@@ -125,10 +125,11 @@ namespace LASLife.Process
 
 		protected override void Reset()
 		{
-			// Reset stores a fresh default parameter set, which does not carry the Box_3 kernel
-			// shape set in InitializeEntries, and forces a subject update so the module and
-			// preview refresh.
-			m_ProcessControlSharpenSubject.KernelFilterParameterSet.Set( new KernelFilter.ParameterSet() );
+			// Reset stores a fresh default parameter set with the Box_3 kernel shape set in
+			// InitializeEntries, and forces a subject update so the module and preview refresh.
+			KernelFilter.ParameterSet resetParameters = new KernelFilter.ParameterSet();
+			resetParameters.KernelShape = EKernelShape.Box_3;
+			m_ProcessControlSharpenSubject.KernelFilterParameterSet.Set( resetParameters );
 			SubjectManager.Update();
 		}
 		
