@@ -35,8 +35,7 @@ namespace LASLife.Process
 			{
 				// Settings for filters
 				KernelFilter.ParameterSet parameterSet = new KernelFilter.ParameterSet();
-				// The user kernel shape is the default only at creation; Reset replaces it with a
-				// fresh parameter set carrying that type's own defaults.
+				// The user kernel shape is the default at creation and after Reset.
 				parameterSet.KernelShape = EKernelShape.User;
 				KernelFilterParameterSet = m_Subject.CreateEntry<KernelFilter.ParameterSet>("KernelFilterParameterSet", parameterSet);
 			}
@@ -114,7 +113,9 @@ namespace LASLife.Process
 
 		protected override void Reset()
 		{
-			m_ProcessControlHighPassSubject.KernelFilterParameterSet.Set(new KernelFilter.ParameterSet());
+			KernelFilter.ParameterSet resetParameters = new KernelFilter.ParameterSet();
+			resetParameters.KernelShape = EKernelShape.User;
+			m_ProcessControlHighPassSubject.KernelFilterParameterSet.Set(resetParameters);
 			// Updates all observers, so the settings module and this panel both pick up the reset
 			// parameters.
 			SubjectManager.Update();
