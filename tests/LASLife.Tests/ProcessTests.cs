@@ -563,6 +563,34 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void ContourPlotMeasuresTheWholeFrameOnceItsRegionIsDeleted()
+    {
+      int[] Means = m_App.Run(delegate()
+      {
+        // An excitation-emission scan whose frames are dark on the left half, bright on the right.
+        DMExperiment Experiment = DMExperiment.CreateNewExperiment("P5Region");
+        DMCollection Scan = DMCollection.CreateNewCollection("P5RegionScan", DMObject.EDMObjectChildTypeTest.eDMCTTAcceptAll);
+        Experiment.AddChild(Scan);
+        DMImage Frames = ProcessTools.NewImage(Scan.ElementID, "Ex1", 8, 4, 2, 2, 1, (x, y, z, c) => (x < 4) ? 0 : 200, EDimIdentifier.eDim_lambda, EDimIdentifier.eDim_lambda_excitation, 100e-9);
+        ProcessTools.Select(Scan.ElementID);
+        ProcessControl Contour = ProcessTools.Open<ProcessControl>("ID_Process_ContourPlot");
+        // A region drawn over the bright half, previewed, then deleted and previewed again.
+        ROISet Regions = ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_ContourPlot);
+        SingleROI Bright = new SingleROI(EROIType.eROIRectangle, EROIAction.Create, Regions.ROITransformType);
+        Bright.Vertices = new[] { ProcessTools.World(Frames, 4.5, -1), ProcessTools.World(Frames, 8, -1), ProcessTools.World(Frames, 8, 4), ProcessTools.World(Frames, 4.5, 4) };
+        Bright.IsClosed = true;
+        Regions.Add(Bright);
+        SubjectManager.Update();
+        int Inside = ProcessTools.Pixel(ProcessTools.Compute(Contour), 0, 0);
+        Regions.Clear();
+        SubjectManager.Update();
+        return new[] { Inside, ProcessTools.Pixel(ProcessTools.Compute(Contour), 0, 0) };
+      });
+      Assert.Equal(new[] { 200, 100 }, Means);
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void DyeSeparationAutomaticManualAndSpectral()
     {
       // Dye A (left half) is seen 100 in channel 0 and 50 in channel 1, dye B (right half)
