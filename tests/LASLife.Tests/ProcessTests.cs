@@ -811,6 +811,29 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void CombineMergeAndDeconvolutionOutliveTheDeletionOfTheirFirstImage()
+    {
+      m_App.Run(delegate()
+      {
+        foreach (string ToolID in new[] { "ID_Process_Combine", "ID_Process_Merge", "ID_Process_Deconv" })
+        {
+          DMImage First = ProcessTools.NewImage("P1Deleted", 4, 3, 0, 1, (x, y, z, c) => 50);
+          DMImage Other = ProcessTools.NewImage("P1Kept", 4, 3, 0, 1, (x, y, z, c) => 20);
+          ProcessTools.Select(First.ElementID);
+          ProcessTools.Open<ProcessControl>(ToolID);
+          ProcessTools.Entry<int>("FirstImageID").Set(First.ElementID);
+          SubjectManager.Update();
+          // The image chosen as the first one is deleted, then another image is chosen as the
+          // second one and selected.
+          DMExperiment.GetParentExperiment(First).Delete();
+          ProcessTools.Entry<int>("SecondImageID").Set(Other.ElementID);
+          ProcessTools.Select(Other.ElementID);
+        }
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void EditToolsCropResizeAndAlign()
     {
       m_App.Run(delegate()
