@@ -870,6 +870,39 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void AlignmentAnsweredNoAfterAnApplyToAllShiftsTheCurrentFrameOnly()
+    {
+      DMImage Source = null;
+      try
+      {
+        m_App.Run(delegate()
+        {
+          // Two frames; channel 1 is moved 2 pixels to the right, in every frame (Yes), then
+          // in the current frame only (No).
+          Source = ProcessTools.NewImage("P1Frames", 8, 6, 2, 2, (x, y, z, c) => (c == 0) ? 10 * x + y : 200);
+          ProcessTools.Select(Source.ElementID);
+          ProcessControl Tool = ProcessTools.Open<ProcessControl>("ID_Process_ImageAlignment");
+          ImageAlignmentFilter.ParameterSet Params = ProcessTools.Subject<ProcessControlImageAlignment.SubjectNode>().ImageAlignmentFilterParameterSet.Get();
+          Params.ChannelParamsArray[1].PixelShiftX = 2;
+          ProcessTools.Subject<ProcessControlImageAlignment.SubjectNode>().ImageAlignmentFilterParameterSet.Set(Params);
+          SubjectManager.Update();
+          m_App.Answer = Text => DialogResult.Yes;
+          ProcessTools.Click(Tool, "m_ButtonApply");
+          m_App.Answer = Text => DialogResult.No;
+          ProcessTools.Click(Tool, "m_ButtonApply");
+        });
+      }
+      finally
+      {
+        m_App.Answer = Text => DialogResult.OK;
+      }
+      List<DMImage> Aligned = m_App.Run(() => ProcessTools.Results(Source));
+      // The left edge of channel 1 in the second frame: uncovered by the shift, or as it was.
+      Assert.Equal(new[] { 0, 200 }, Aligned.Select(i => ProcessTools.Pixel(i, 0, 0, 1, 1)).ToArray());
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void ShadingRefusesAReferenceOfAnotherSizeWithItsMessage()
     {
       DMImage Source = null;
