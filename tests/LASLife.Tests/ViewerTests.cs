@@ -321,6 +321,34 @@ namespace LASLife.Tests
       }
     }
     [Fact]
+    public void V2_DoubleClickWithNoLineInProgressAddsNoROI()
+    {
+      int ImageID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Gray" }, 1, (c, z, x, y) => 100); });
+      Select(ImageID);
+      ulong Quantification = ROIRepository.ROISetID_Quantification;
+      try
+      {
+        m_App.Run(delegate() { new Command_AddROISet() { ROISetID = Quantification }.Do(); SubjectManager.Update(); });
+        // A double-click (with the right button, which places no point) before any line or
+        // polygon is begun.
+        foreach (LASLife.Viewer.Decorator.EViewerROIMode Mode in new[] { LASLife.Viewer.Decorator.EViewerROIMode.eCreatePolyline, LASLife.Viewer.Decorator.EViewerROIMode.eCreatePolygon })
+        {
+          Tool(Mode);
+          m_App.Run(delegate()
+          {
+            typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Visible(typeof(ViewerDisplayImage))[0], new object[] { EventArgs.Empty });
+          });
+        }
+        Assert.Empty(m_App.Run(delegate() { return Types(Quantification); }));
+      }
+      finally
+      {
+        Tool(LASLife.Viewer.Decorator.EViewerROIMode.eNone);
+        m_App.Run(delegate() { new Command_RemoveROISet() { ROISetID = Quantification }.Do(); ROIRepository.Instance.GetROISet(Quantification).Clear(); SubjectManager.Update(); });
+        Delete(ImageID);
+      }
+    }
+    [Fact]
     public void V2_LineToolDrawsOnAnOpenedGreyTiff()
     {
       // A 64 x 64 grey TIFF (8 bit, BlackIsZero, one strip at byte 122), as ImageMagick writes one.
