@@ -71,7 +71,9 @@ namespace LASLife.Modules
 				 (m_Observer.HasEntryChanged(GUISubject.Helper.ShutterHelper.GetShutterBlocked(this.LightSourceQualifier)))    )
 			{
 				// Update the Active State of this AOTF
+				this.m_StateInfo_Shutter.CheckedChanged -= new System.EventHandler(m_StateInfo_Shutter_CheckedChanged);
 				this.m_StateInfo_Shutter.Checked = ((bool)(GUISubject.Helper.ShutterHelper.GetShutterActive(this.LightSourceQualifier).Get()) && (GUISubject.Helper.ShutterHelper.GetShutterBlocked(this.LightSourceQualifier).Value == false) ) ;
+				this.m_StateInfo_Shutter.CheckedChanged += new System.EventHandler(m_StateInfo_Shutter_CheckedChanged);
 			}
 
 			if ( (m_Observer.HasEntryChanged(GUISubject.Helper.ShutterHelper.GetShutterCanDo(this.LightSourceQualifier))) ||
