@@ -75,7 +75,9 @@ namespace LASLife.Modules
       {
         // The switch shows as on only while the shutter is active and not blocked, so a blocked
         // shutter always reads as off whatever its active state is.
+        m_StateInfo_Shutter.CheckedChanged -= new System.EventHandler(this.m_StateInfo_Shutter_CheckedChanged);
         m_StateInfo_Shutter.Checked = (bool)ShutterHelper.GetShutterActive(LightSourceQualifier).Get() && !ShutterHelper.GetShutterBlocked(LightSourceQualifier).Value;
+        m_StateInfo_Shutter.CheckedChanged += new System.EventHandler(this.m_StateInfo_Shutter_CheckedChanged);
       }
 
       if (m_Observer.HasEntryChanged(ShutterHelper.GetShutterCanDo(LightSourceQualifier))
