@@ -290,7 +290,9 @@ namespace LASLife.Modules
 			if (m_Observer.HasEntryChanged(ShutterHelper.GetShutterActive(LightSourceQualifier)) || 
 				m_Observer.HasEntryChanged(ShutterHelper.GetShutterBlocked(LightSourceQualifier)))
 			{
+				m_StateInfo_Shutter.CheckedChanged -= new System.EventHandler(this.m_StateInfo_Shutter_CheckedChanged);
 				m_StateInfo_Shutter.Checked = ((bool)ShutterHelper.GetShutterActive(LightSourceQualifier).Get()) && !(ShutterHelper.GetShutterBlocked(LightSourceQualifier).Value);
+				m_StateInfo_Shutter.CheckedChanged += new System.EventHandler(this.m_StateInfo_Shutter_CheckedChanged);
 			}
 
 			if (m_Observer.HasEntryChanged(ShutterHelper.GetShutterCanDo(LightSourceQualifier)) || 
