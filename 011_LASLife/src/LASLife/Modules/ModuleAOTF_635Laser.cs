@@ -57,10 +57,12 @@ namespace LASLife.Modules
                 || m_Observer.HasEntryChanged(ShutterHelper.GetShutterBlocked(LightSourceQualifier)))
             {
                 bActive = ShutterHelper.GetShutterActive(LightSourceQualifier).Get();
+                m_StateInfo_Shutter.CheckedChanged -= new System.EventHandler(this.m_StateInfo_Shutter_CheckedChanged);
                 if (bActive && ShutterHelper.GetShutterBlocked(LightSourceQualifier).Value)
                     m_StateInfo_Shutter.Checked = false;
                 else
                     m_StateInfo_Shutter.Checked = bActive;
+                m_StateInfo_Shutter.CheckedChanged += new System.EventHandler(this.m_StateInfo_Shutter_CheckedChanged);
             }
 
             if (m_Observer.HasEntryChanged(ShutterHelper.GetShutterCanDo(LightSourceQualifier))
