@@ -208,8 +208,10 @@ namespace LASLife.Modules
 			|| m_Observer.HasEntryChanged ( GUISubject.Helper.ShutterHelper.GetShutterBlocked ( LightSourceQualifier ) )
 			   )
 			{
+				m_StateInfo_Shutter.CheckedChanged -= new EventHandler(m_StateInfo_Shutter_CheckedChanged);
 				m_StateInfo_Shutter.Checked = ( (bool) GUISubject.Helper.ShutterHelper.GetShutterActive  ( LightSourceQualifier ).Get () )
 											&& ( ! GUISubject.Helper.ShutterHelper.GetShutterBlocked ( LightSourceQualifier ).Value );
+				m_StateInfo_Shutter.CheckedChanged += new EventHandler(m_StateInfo_Shutter_CheckedChanged);
 			}
 			
 			if ( m_Observer.HasEntryChanged ( GUISubject.Helper.ShutterHelper.GetShutterCanDo  ( LightSourceQualifier ) )
