@@ -71,6 +71,37 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A2 (lasers/AOTF): the visible shutter, open, is shown closed and disabled while the server
+    /// blocks it, and stays open in the server; unblocked, it shows open again.
+    /// </summary>
+    [Fact]
+    public void BeamPathAOTFShutterBlockedByTheServerStaysOpenInTheServer()
+    {
+      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+      ModuleAOTF_VisibleLaser Visible = m_App.Run(() => Field<ModuleAOTF_VisibleLaser>(Field<ModuleAOTF>(BeamPathSettings(BeamPath), "m_ModuleAOTF"), "m_ModuleVisible"));
+      CheckBox Shutter = m_App.Run(() => Field<CheckBox>(Visible, "m_StateInfo_Shutter"));
+      try
+      {
+        m_App.Run(() => Shutter.Checked = true);
+        Answered(() => (bool)m_Tree.GetValue("Confocal/ShutterList/Shutter/IsShutterActive"));
+        m_Tree.SetValue("Confocal/ShutterList/Shutter/IsShutterBlocked", true);
+        Assert.True(m_App.Pump(() => !Shutter.Checked && !Shutter.Enabled));
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.True((bool)m_Tree.GetValue("Confocal/ShutterList/Shutter/IsShutterActive"));
+
+        m_Tree.SetValue("Confocal/ShutterList/Shutter/IsShutterBlocked", false);
+        Assert.True(m_App.Pump(() => Shutter.Checked && Shutter.Enabled));
+      }
+      finally
+      {
+        m_Tree.SetValue("Confocal/ShutterList/Shutter/IsShutterBlocked", false);
+        m_App.Run(() => Shutter.Checked = false);
+        Assert.True(ServerInterface.Flush(5000));
+        m_App.Run(() => BeamPath.Dispose());
+      }
+    }
+
+    /// <summary>
     /// A2 (dyes): a dye chosen in the detector's dye list is the server's dye of PMT 1; a dye the
     /// server sets is shown; "More ..." opens the dye configuration and leaves the detector's dye.
     /// </summary>
