@@ -118,6 +118,24 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// The section thickness panel, as the XY panel's link opens it: a refraction index that is
+    /// no number gives the panel's message, and the index the thickness is worked out with stays.
+    /// </summary>
+    [Fact]
+    public void SectionThicknessRefusesARefractionIndexThatIsNoNumber()
+    {
+      object Index = m_App.Run(() => GUISubject.GUISubjectNode.Instance.SectionThicknessDefraction.Get());
+      m_App.Messages.Clear();
+      m_App.Run(delegate()
+      {
+        using (ModulZStackSectionThicknessControl Thickness = new ModulZStackSectionThicknessControl())
+          Submit(Field<ZStackSectionThicknessControl>(Thickness, "m_Control").lmsTextBoxRefractIndex, "n");
+      });
+      Assert.Equal(new[] { "Sorry, this is not a valid number." }, m_App.Messages);
+      Assert.Equal(Index, m_App.Run(() => GUISubject.GUISubjectNode.Instance.SectionThicknessDefraction.Get()));
+    }
+
+    /// <summary>
     /// A4 λ scan: the scan mode xyλ reaches the server; the λ panel refuses an end beyond the
     /// detectors' spectrum (400-800 nm); its end, begin and number of steps reach the server,
     /// which works out the step size; the panel shows both.
