@@ -745,6 +745,44 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// C1 (DIC), the camera's contrast method panel: with a bias range of 10 to 110 its DIC
+    /// extension shows the bias 60 at the middle of its slider, and the slider at a quarter sets
+    /// the bias 35 in the server.
+    /// </summary>
+    [Fact]
+    public void DICExtensionPanelBiasSliderFollowsTheBiasRange()
+    {
+      string[] nodes = { "Microscope/CanDoDICBias", "Microscope/DIC/BiasRangeMin", "Microscope/DIC/BiasRangeMax", "Microscope/DIC/BiasValue", "Microscope/DICShearingList" };
+      object[] before = Array.ConvertAll(nodes, Tree.GetValue);
+      ContrastMethodExtensionPanel_DIC dic = null;
+      try
+      {
+        Tree.SetValues(nodes, new object[] { true, 10, 110, 60, new string[] { "C1", "D" } });
+        Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Microscope.DIC.BiasRangeMin.Value == 10 && ServerStateNode_Root.Instance.Microscope.DIC.BiasValue.Value == 60; }));
+        RALVONOTrackBar slider = m_App.Run(delegate()
+        {
+          dic = new ContrastMethodExtensionPanel_DIC();
+          // as the camera's contrast method panel, which shows it, passes its changes on
+          dic.ObserverUpdateRequested += delegate(object sender, EventArgs e) { SubjectManager.Update(); };
+          dic.UpdateSettings(null);
+          return (RALVONOTrackBar)Field(dic, "m_sliderDICBias");
+        });
+        Assert.Equal(50, m_App.Run(delegate() { return slider.Value; }));
+        m_App.Run(delegate() { slider.Value = 25; });
+        Assert.True(ServerHas("Microscope/DIC/BiasValue", 35));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          if (dic != null)
+            dic.Dispose();
+        });
+        Tree.SetValues(nodes, before);
+      }
+    }
+
+    /// <summary>
     /// C1 (objectives, DIC): with a bias range of 10 to 110 the DIC panel shows the bias 60 at the
     /// middle of its slider, and the slider at a quarter sets the bias 35 in the server.
     /// </summary>
