@@ -196,9 +196,8 @@ namespace LASLife.Modules
 		{
 			if (m_LLabelLaser != null)
 			{
-				// Keeps the link one pixel above the bottom edge; Bottom is in parent coordinates,
-				// so the result matches the panel only while Top is zero.
-				m_LLabelLaser.Location = new System.Drawing.Point(8, Bottom - m_LLabelLaser.Height - 1);
+				// Keeps the link one pixel above the bottom edge of the client area.
+				m_LLabelLaser.Location = new System.Drawing.Point(8, ClientSize.Height - m_LLabelLaser.Height - 1);
 			}
 
 		}
