@@ -519,7 +519,7 @@ namespace LASLife.Modules
 
 		protected override void RelocateControls()
 		{
-			m_LLabelLaser.Location = new Point(8, Bottom - m_LLabelLaser.Height - 1);
+			m_LLabelLaser.Location = new Point(8, ClientSize.Height - m_LLabelLaser.Height - 1);
 
 			// combobox
 			m_ComboBoxFrequency.Location = new Point(m_NextPos + 3, m_StateInfo_Shutter.Bottom + 10);
