@@ -268,7 +268,7 @@ namespace LASLife.Modules
 		protected override void RelocateControls()
 		{
 			// Keeps the link label at the left, 1 pixel above the panel's bottom edge.
-			m_LLabelLaser.Location			= new Point( 8,Bottom-m_LLabelLaser.Height-1);
+			m_LLabelLaser.Location			= new Point( 8,ClientSize.Height-m_LLabelLaser.Height-1);
 		}
 
 		protected void CreateActiveStateInfoControls()
