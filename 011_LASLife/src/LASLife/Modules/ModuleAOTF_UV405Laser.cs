@@ -147,7 +147,7 @@ namespace LASLife.Modules
         {
             // Keeps the label 1 px above the panel's bottom edge; must run again after the panel
             // height changes.
-            m_LLabelLaser.Location = new System.Drawing.Point(8, (this.Bottom) - m_LLabelLaser.Height - 1);
+            m_LLabelLaser.Location = new System.Drawing.Point(8, this.ClientSize.Height - m_LLabelLaser.Height - 1);
         }
 
 		public override void SetAOTF(
