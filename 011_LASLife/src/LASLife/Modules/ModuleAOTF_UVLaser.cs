@@ -178,7 +178,7 @@ namespace LASLife.Modules
 		{
 			// The label is pinned 1 px above the module's bottom edge, so this must run after the
 			// size is set.
-			m_LLabelLaser.Location = new Point(8, this.Bottom - m_LLabelLaser.Height - 1);
+			m_LLabelLaser.Location = new Point(8, this.ClientSize.Height - m_LLabelLaser.Height - 1);
 		}
 
 		#region Set Qualifier
