@@ -93,7 +93,7 @@ namespace LASLife.Modules
 
         protected override void RelocateControls()
         {
-            m_LLabelLaser.Location = new System.Drawing.Point(8, (this.Bottom) - m_LLabelLaser.Height - 1);
+            m_LLabelLaser.Location = new System.Drawing.Point(8, this.ClientSize.Height - m_LLabelLaser.Height - 1);
             // Width follows the shutter control plus an 8 px margin, so the panel shrinks to fit
             // the toggle alone.
             Width = m_StateInfo_Shutter.Right + 8; // for pulse module
