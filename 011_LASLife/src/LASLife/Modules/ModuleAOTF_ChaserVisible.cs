@@ -360,7 +360,7 @@ namespace LASLife.Modules
 		
 		protected override void RelocateControls()
 		{
-			m_LLabelLaser.Location			= new Point ( 8, base.Bottom - m_LLabelLaser.Height - 1);
+			m_LLabelLaser.Location			= new Point ( 8, base.ClientSize.Height - m_LLabelLaser.Height - 1);
 			m_ComboBoxFrequency.Location	= new Point ( 5, m_StateInfo_Shutter.Bottom + 10 );
 			m_ComboBoxFrequency.Width		= base.Width - 10;
 
