@@ -270,8 +270,8 @@ namespace LASLife.Modules
 		protected override void RelocateControls()
 		{
 			// Keeps the laser link one pixel above the panel's bottom edge; it depends on the
-			// current Bottom, so it runs after sizing.
-			m_LLabelLaser.Location = new System.Drawing.Point(8, (int)Bottom - m_LLabelLaser.Height - 1);
+			// current height, so it runs after sizing.
+			m_LLabelLaser.Location = new System.Drawing.Point(8, ClientSize.Height - m_LLabelLaser.Height - 1);
 		}
 		public override void SetAOTF( ServerStateNode_AOTF NodeAotf, int nAOTFIndex, ref ArrayList LaserLineList )
 		{
