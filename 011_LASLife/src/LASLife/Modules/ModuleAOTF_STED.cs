@@ -271,7 +271,7 @@ namespace LASLife.Modules
 			if (m_LLabelLaser !=null)
 			{
 				// Keeps the link label 1 px above this module's bottom edge.
-				m_LLabelLaser.Location = new System.Drawing.Point(8, Bottom - m_LLabelLaser.Height - 1);
+				m_LLabelLaser.Location = new System.Drawing.Point(8, ClientSize.Height - m_LLabelLaser.Height - 1);
 			}
 
 		}
