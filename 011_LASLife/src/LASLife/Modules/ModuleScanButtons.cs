@@ -514,7 +514,7 @@ namespace LASLife.Modules
 
             if((bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Get()  && dataSrc == EDataSource.eDataSourceCamera)
             {
-                if (((SubjectNodeArray)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList).Count >= 0)
+                if (((SubjectNodeArray)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList).Count > 0)
                 {
                     bScanAllowed = true;
                 }
