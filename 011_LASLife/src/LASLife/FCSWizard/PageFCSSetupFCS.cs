@@ -349,9 +349,9 @@ namespace LASLife.FCSWizard
                 }
             }
 
-            // A Count is never negative, so any camera-capable system allows scanning here.
+            // Camera scanning needs at least one camera channel.
             if ((bool)ServerStateNode_Root.Instance.Camera.CanDoCamera.Get() &&
-                (ServerStateNode_Root.Instance.Camera.ChannelList.Count >= 0))
+                (ServerStateNode_Root.Instance.Camera.ChannelList.Count > 0))
                     ScanAllowed = true;
 
             // The license and a running FCS measurement can still veto a scan allowed above.
