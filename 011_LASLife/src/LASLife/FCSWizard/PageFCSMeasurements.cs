@@ -798,7 +798,7 @@ namespace LASLife.FCSWizard
 
       if ( ( bool )ServerStateNode_Root.Instance.Camera.CanDoCamera.Get() )
       {
-        if ( ServerStateNode_Root.Instance.Camera.ChannelList.Count >= 0 )
+        if ( ServerStateNode_Root.Instance.Camera.ChannelList.Count > 0 )
         {
           res = true;
         }
