@@ -356,7 +356,7 @@ namespace LASLife.NewFCSWizard
       }
 
       if ((bool)(HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Get()) == true &&
-               HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count >= 0)
+               HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count > 0)
       {
         scanAllowed = true;
       }
