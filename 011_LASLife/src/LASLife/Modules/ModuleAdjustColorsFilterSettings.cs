@@ -634,7 +634,7 @@ namespace LASLife.Modules
                 m_TrackbarContrast.Value = (int)m_NumUpDownContrast.Value;
             }
             
-            if (!m_bUpdating)
+            if (!m_bUpdating && (m_ComboChannel.SelectedIndex >= 0))
             {
                 ParameterSet adjustColorsFilterParams = (ParameterSet)m_EntryAdjustColorsFilterParams.Get();
 
@@ -689,7 +689,7 @@ namespace LASLife.Modules
                     m_TrackbarBrightness.Value = (int)m_NumUpDownBrightness.Value;
                 }
 
-                if (!m_bUpdating)
+                if (!m_bUpdating && (m_ComboChannel.SelectedIndex >= 0))
                 {
                     ParameterSet adjustColorsFilterParams = (ParameterSet)m_EntryAdjustColorsFilterParams.Get();
 
@@ -748,7 +748,7 @@ namespace LASLife.Modules
                 m_TrackbarGamma.Value = (int)(m_NumUpDownGamma.Value * 100);
             }
 
-            if (!m_bUpdating)
+            if (!m_bUpdating && (m_ComboChannel.SelectedIndex >= 0))
             {
                 ParameterSet adjustColorsFilterParams = (ParameterSet)m_EntryAdjustColorsFilterParams.Get();
 
@@ -1078,7 +1078,7 @@ namespace LASLife.Modules
 
             m_invertChecked = m_CheckBoxInvert.Checked;
 
-            if (!m_bUpdating)
+            if (!m_bUpdating && (m_ComboChannel.SelectedIndex >= 0))
             {
                 ParameterSet adjustColorsFilterParams = (ParameterSet)m_EntryAdjustColorsFilterParams.Get();
 
