@@ -341,6 +341,28 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void AdjustColourInvertsOnlyTheChosenChannel()
+    {
+      DMImage Source = null;
+      m_App.Run(delegate()
+      {
+        Source = ProcessTools.NewImage("P2Invert", 4, 3, 0, 2, (x, y, z, c) => (c == 0) ? 40 : 100);
+        ProcessTools.Select(Source.ElementID);
+        ProcessControl Tool = ProcessTools.Open<ProcessControl>("ID_Process_AdjustColour");
+        Control Module = ProcessTools.Find(Tool, typeof(ModuleAdjustColorsFilterSettings));
+        // The second channel (after "All") is chosen, then Invert is ticked.
+        ((VelmeTro.GUI.LMSComboBox)Module.Controls.Find("m_ComboChannel", true)[0]).SelectedIndex = 2;
+        ((CheckBox)typeof(ModuleAdjustColorsFilterSettings).GetField("m_CheckBoxInvert", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Module)).Checked = true;
+        SubjectManager.Update();
+        ProcessTools.Click(Tool, "m_ButtonApply");
+      });
+      DMImage Result = m_App.Run(() => ProcessTools.Results(Source)[0]);
+      // The second channel inverted (255 - 100), the first as it was.
+      Assert.Equal(new[] { 40, 155 }, new[] { ProcessTools.Pixel(Result, 1, 1), ProcessTools.Pixel(Result, 1, 1, 0, 1) });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void AdjustColourTakesAnExperimentOpenedWhileItIsShown()
     {
       string File = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "process-open-" + Guid.NewGuid().ToString("N") + ".lif");
