@@ -856,6 +856,27 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void CombineTakesAConstantAbove32767()
+    {
+      DMImage Combined = null;
+      m_App.Run(delegate()
+      {
+        DMImage First = ProcessTools.NewImage("P1Constant", 4, 3, 0, 1, (x, y, z, c) => 50 + x);
+        Combined = ProcessTools.Apply("ID_Process_Combine", First, delegate()
+        {
+          ProcessTools.Subject<ProcessControlCombine.SubjectNode>().FirstImageID.Set(First.ElementID);
+          // The constant as the second operand, typed into its field (up to 65535).
+          Control Module = ProcessTools.Find(ProcessTools.Current, typeof(ModuleCombineControl));
+          ((CheckBox)Module.Controls.Find("ConstCheckBox", true)[0]).Checked = true;
+          ((NumericUpDown)Module.Controls.Find("ConstantUDC", true)[0]).Value = 40000;
+        });
+      });
+      // First minus 40000 is below the 8 bit range everywhere.
+      Assert.Equal(new[] { 0, 0 }, m_App.Run(() => new[] { ProcessTools.Pixel(Combined, 0, 0), ProcessTools.Pixel(Combined, 3, 2) }));
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void EditToolsCropResizeAndAlign()
     {
       m_App.Run(delegate()
