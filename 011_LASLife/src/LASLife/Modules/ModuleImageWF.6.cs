@@ -98,7 +98,7 @@ namespace LASLife.Modules
 					            // at factor 10, then 0.05 < 1 gives factor 100 and 0.05*100 = 5
 					            // stops the loop. A 0.05..5 range then maps to 5..500. A minimum
 					            // of exactly 0 leaves the factor at 10.
-					            while (fTemp < 1.0f && fTemp != 0.0f)
+					            while (Math.Abs(fTemp) < 1.0f && fTemp != 0.0f)
 					            {
 						            m_fGainFactor *= 10.0f;
 						            fTemp = fTempMix * m_fGainFactor;
