@@ -670,7 +670,17 @@ namespace LASLife.Modules
 		
 		private void m_ComboBoxFluorochromes_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Set((uint)m_ComboBoxFluorochromes.SelectedIndex);
+			// The dropdown lists only the active channels, so its position is turned back into the
+			// channel's index in the full channel list.
+			uint uiChannelIndex = 0;
+			int nPosition = -1;
+			foreach (ServerStateNode_CameraChannel channel in ServerStateNode_Root.Instance.Camera.ChannelList)
+			{
+				if ((bool)channel.IsActive.Get() && ++nPosition == m_ComboBoxFluorochromes.SelectedIndex)
+					break;
+				uiChannelIndex++;
+			}
+			ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Set(uiChannelIndex);
 			SubjectManager.Update();
 		}
 		
