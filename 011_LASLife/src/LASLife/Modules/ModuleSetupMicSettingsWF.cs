@@ -197,7 +197,7 @@ namespace LASLife.Modules
 			base.OnResize (e);
 
 			// This re-layout repeats the creation layout but with 180-px combos. The optional rows
-			// follow the current capability flags, and the magnification row also needs its controls.
+			// follow the current capability flags, and the magnification rows also need their controls.
 			if (m_bDoAnimation == false)
 			{
 				m_LabelObjectives.Location	= new Point(8, 25);
@@ -218,7 +218,7 @@ namespace LASLife.Modules
 				}
 
 				bool hasPortMag = (bool) ServerStateNode_Root.Instance.Microscope.TubeOpticListPortMag.CanDoPortMag.Get();
-				if (hasPortMag == true)
+				if (hasPortMag == true && m_LabelPortMagnification != null && m_ComboPortMagnification != null)
 				{
 					m_LabelPortMagnification.Location	= new Point(8, nBottom + 2);
 					m_LabelPortMagnification.Size		= new Size(75, 23);
