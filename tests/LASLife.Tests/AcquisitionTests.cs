@@ -204,6 +204,26 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A4: a scan mode the server sets (as another panel sets it) shows in the scan mode panel's
+    /// caption and list.
+    /// </summary>
+    [Fact]
+    public void ScanModePanelShowsTheModeTheServerSets()
+    {
+      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
+      try
+      {
+        m_Tree.SetValue("Acquire/ActiveScanMode", "xyt");
+        Assert.True(m_App.Pump(() => Mode.Text.EndsWith(": xyt") && Field<LMSComboBox>(Mode, "m_ComboBoxScanModes").Text == "xyt"));
+      }
+      finally
+      {
+        m_Tree.SetValue("Acquire/ActiveScanMode", "xyz");
+        Assert.True(m_App.Pump(() => Mode.Text.EndsWith(": xyz")));
+      }
+    }
+
+    /// <summary>
     /// A5: the Z panel drives the focus beyond the stand's travel (the server holds it at its
     /// end, and the panel shows it there), sets begin and end of the stack and its number of
     /// steps; the server works out the step size, and the panel shows it.
