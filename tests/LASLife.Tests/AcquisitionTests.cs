@@ -368,6 +368,29 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A6: an interval of a day or more that the server holds (25 h 1 min 1 s) shows its whole
+    /// hours in the time panel, and a submit keeps it in the server.
+    /// </summary>
+    [Fact]
+    public void TimePanelKeepsAnIntervalOfADayOrMore()
+    {
+      ModuleTScan T = m_App.Run(() => Field<ModuleTScan>(AcquisitionPage, "m_ModuleTScan"));
+      object Delay = m_Tree.GetValue("Acquire/AcquireTStackInfo/DelayTime");
+      try
+      {
+        m_Tree.SetValue("Acquire/AcquireTStackInfo/DelayTime", 90061.0);
+        Assert.True(m_App.Pump(() => Field<Control>(T, "m_TBIntervalH").Text == "25" && Field<Control>(T, "m_TBIntervalSec").Text == "1"));
+        m_App.Run(() => Call(T, "m_ButtonSubmit_Click", null, EventArgs.Empty));
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(90061.0, (double)m_Tree.GetValue("Acquire/AcquireTStackInfo/DelayTime"), 6);
+      }
+      finally
+      {
+        m_Tree.SetValue("Acquire/AcquireTStackInfo/DelayTime", Delay);
+      }
+    }
+
+    /// <summary>
     /// A6 (user events): while the server runs a time-lapse job into a collection of an
     /// experiment, the user event of Ctrl+Space is stored in that collection's event list.
     /// </summary>
