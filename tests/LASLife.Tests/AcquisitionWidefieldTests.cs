@@ -99,6 +99,31 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A11 (camera): a camera whose gain range starts below zero (-20 to 10, as a dB range does)
+    /// gets its gain slider, scaled to whole steps: -2 to 1.
+    /// </summary>
+    [Fact]
+    public void CameraPanelTakesAGainRangeThatStartsBelowZero()
+    {
+      object Min = m_Tree.GetValue("Camera/GainValueMin");
+      ModuleImageWF Camera = m_App.Run(() => new ModuleImageWF());
+      RALVONOTrackBar Gain = m_App.Run(() => Field<RALVONOTrackBar>(Camera, "m_TrackBarGain"));
+      try
+      {
+        m_Tree.SetValue("Camera/GainValueMin", -20f);
+        // The range is scaled on the program's thread; a panel that never comes back from it
+        // leaves the program hanging.
+        System.Threading.Tasks.Task<bool> Shown = System.Threading.Tasks.Task.Run(() => m_App.Pump(() => Gain.Minimum == -2 && Gain.Maximum == 1));
+        Assert.True(Shown.Wait(60000) && Shown.Result);
+      }
+      finally
+      {
+        m_Tree.SetValue("Camera/GainValueMin", Min);
+      }
+      m_App.Run(() => Camera.Dispose());
+    }
+
+    /// <summary>
     /// A11 (setup settings, debug): the widefield setup's settings panel shows the exposure and
     /// gain the camera's channel holds after the server changes them.
     /// </summary>
