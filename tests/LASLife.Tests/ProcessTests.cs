@@ -788,6 +788,34 @@ namespace LASLife.Tests
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
+    /// <summary>
+    /// P8: a batch panel closed while its batch waits for the time set ends the waiting worker,
+    /// which would otherwise keep the program's process alive.
+    /// </summary>
+    [Fact]
+    public void BatchClosedWhileItWaitsForItsTimeEndsItsWorker()
+    {
+      ModuleBatch Shown = m_App.Run(() => ModuleBatch.Instance);
+      try
+      {
+        Thread Worker = m_App.Run(delegate()
+        {
+          ModuleBatch Batch = new ModuleBatch();
+          ModuleBatch.Instance = Shown;
+          ((NumericUpDown)typeof(ModuleBatch).GetField("m_NumUpDownHours", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Batch)).Value = (DateTime.Now.Hour + 12) % 24;
+          typeof(ModuleBatch).GetMethod("m_startBatchAtTimeButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Batch, new object[] { typeof(ModuleBatch).GetField("m_startBatchAtTimeButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Batch), EventArgs.Empty });
+          Thread Waiting = (Thread)typeof(ModuleBatch).GetField("m_Thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Batch);
+          Batch.Dispose();
+          return Waiting;
+        });
+        Assert.True(Worker.Join(5000));
+      }
+      finally
+      {
+        ModuleBatch.m_running = false;
+      }
+    }
+
     [Fact]
     public void EditToolsCombineMergeShadeAndMosaic()
     {
