@@ -1026,9 +1026,8 @@ namespace Quantification.GraphicsObjects
 		}
 
 		/// <summary>
-		/// The parameters are passed to SetImageAt as (iCol, iRow), but SetImageAt takes (iRow,
-		/// iCol). ImageList must not be null here: Images is read without a check. The image index
-		/// cycles around, for example 0, 1, 2, 0 with three images.
+		/// ImageList must not be null here: Images is read without a check. The image index cycles
+		/// around, for example 0, 1, 2, 0 with three images.
 		/// </summary>
 		public void DisplayNextImageAt( int iCol, int iRow )
 		{
@@ -1042,7 +1041,7 @@ namespace Quantification.GraphicsObjects
 				{
 					m_iCurrentImage = 0;
 				}
-				SetImageAt( iCol, iRow, m_iCurrentImage );
+				SetImageAt( iRow, iCol, m_iCurrentImage );
 			}
 		}
 
@@ -1120,6 +1119,7 @@ namespace Quantification.GraphicsObjects
 					paintElem.ItemUnSelectedEventHandler += new EventHandler(this.OnCell_ItemUnSelectedEventHandler);				
 					paintElem.ItemSaveLocationEventHandler += new EventHandler(this.OnCell_ItemSaveLocationEventHandler);
 					paintElem.TextChanged += new EventHandler(this.OnCell_TextChanged);
+					paintElem.SizeChanged += new EventHandler(this.OnCell_SizeChanged);
 					paintElem.KeyDown += new KeyEventHandler(OnCell_KeyDown);
 					paintElem.KeyUp += new KeyEventHandler(OnCell_KeyUp);
 
@@ -1182,6 +1182,7 @@ namespace Quantification.GraphicsObjects
 					paintElem.ItemUnSelectedEventHandler += new EventHandler(this.OnCell_ItemUnSelectedEventHandler);				
 					paintElem.ItemSaveLocationEventHandler += new EventHandler(this.OnCell_ItemSaveLocationEventHandler);
 					paintElem.TextChanged += new EventHandler(this.OnCell_TextChanged);
+					paintElem.SizeChanged += new EventHandler(this.OnCell_SizeChanged);
 					paintElem.KeyDown += new KeyEventHandler(OnCell_KeyDown);
 					paintElem.KeyUp += new KeyEventHandler(OnCell_KeyUp);
 
@@ -1276,6 +1277,7 @@ namespace Quantification.GraphicsObjects
 					paintElem.ItemUnSelectedEventHandler += new EventHandler(this.OnCell_ItemUnSelectedEventHandler);				
 					paintElem.ItemSaveLocationEventHandler += new EventHandler(this.OnCell_ItemSaveLocationEventHandler);
 					paintElem.TextChanged += new EventHandler(this.OnCell_TextChanged);
+					paintElem.SizeChanged += new EventHandler(this.OnCell_SizeChanged);
 					paintElem.KeyDown += new KeyEventHandler(OnCell_KeyDown);
 					paintElem.KeyUp += new KeyEventHandler(OnCell_KeyUp);
 
