@@ -220,7 +220,7 @@ namespace LASLife.Modules
 
             form.Unit = "s";
             form.Caption = "Time to wait";
-            form.Value   = System.Convert.ToString(seqItem.PauseTime.Get());
+            form.Value   = System.Convert.ToString(seqItem.PauseTime.Get(), ParameterSafeArchive.Culture);
 
             form.StartPosition = FormStartPosition.CenterScreen;
             if (DialogResult.OK == form.ShowDialog())
