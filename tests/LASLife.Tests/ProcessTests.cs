@@ -584,6 +584,36 @@ namespace LASLife.Tests
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
+    /// <summary>
+    /// The topography's settings panel keeps the centre of mass method once it is chosen there,
+    /// and the tool's parameters hold it.
+    /// </summary>
+    [Fact]
+    public void TopographyKeepsTheCentreOfMassMethodChosenInItsPanel()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Source = ProcessTools.NewImage("P5TopoMethod", 4, 4, 2, 1, (x, y, z, c) => 100);
+        ProcessTools.Select(Source.ElementID);
+        ProcessControl Topo = ProcessTools.Open<ProcessControl>("ID_Process_TopoFilter");
+        VelmeTro.GUI.LMSComboBox Method = (VelmeTro.GUI.LMSComboBox)typeof(ModuleTopoControl).GetField("lmsComboBox_method", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ProcessTools.Find(Topo, typeof(ModuleTopoControl)));
+        try
+        {
+          Method.SelectedIndex = 1;
+          SubjectManager.Update();
+          Application.DoEvents();
+          Assert.Equal(1, Method.SelectedIndex);
+          Assert.Equal(TopoFilter.Operations.CMS, ProcessTools.Entry<TopoFilter.ParameterSet>("TopoParameters").Get().Operation);
+        }
+        finally
+        {
+          Method.SelectedIndex = 0;
+          SubjectManager.Update();
+        }
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
     [Fact]
     public void ContourPlotMeasuresTheWholeFrameOnceItsRegionIsDeleted()
     {
