@@ -391,6 +391,21 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A6 (FLIM): a number of frame repetitions that is no number is not taken by the FLIM time
+    /// series panel; its box shows the server's repetitions again, and the server keeps them.
+    /// </summary>
+    [Fact]
+    public void FLIMTimeSeriesPanelKeepsTheRepetitionsForTextThatIsNoNumber()
+    {
+      ModuleFLIMTimeSeries Flim = m_App.Run(() => Field<ModuleFLIMTimeSeries>(AcquisitionPage, "m_ModuleFlimTimeSeries"));
+      object Repetitions = m_Tree.GetValue("Acquire/FLIM/FrameRepetition");
+      m_App.Run(() => Submit(Flim.TextBoxRepititions, "five"));
+      Assert.Equal(Repetitions.ToString(), m_App.Run(() => Flim.TextBoxRepititions.Text));
+      Assert.True(ServerInterface.Flush(5000));
+      Assert.Equal(Repetitions, m_Tree.GetValue("Acquire/FLIM/FrameRepetition"));
+    }
+
+    /// <summary>
     /// A6 (user events): while the server runs a time-lapse job into a collection of an
     /// experiment, the user event of Ctrl+Space is stored in that collection's event list.
     /// </summary>
