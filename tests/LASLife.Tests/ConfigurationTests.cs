@@ -194,6 +194,32 @@ namespace LASLife.Tests
       }
     }
 
+    /// <summary>
+    /// The grid of the filter page, with a row for each filter and three columns: a double click
+    /// on the header of its fourth row leaves the rows as they are.
+    /// </summary>
+    [Fact]
+    public void FilterGridTakesADoubleClickOnTheHeaderOfItsFourthRow()
+    {
+      m_App.Run(delegate()
+      {
+        ModuleGridControl grid = new ModuleGridControl();
+        try
+        {
+          grid.CreateCells(4, 3, "");
+          Control header = (Control)((LMSHeaderControl)Field(grid, "YHeader")).ElementList[3];
+          typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(header, new object[] { EventArgs.Empty });
+          string text = "";
+          Assert.True(grid.GetTextAt(3, 0, ref text));
+          Assert.Equal("(3;0)", text);
+        }
+        finally
+        {
+          ((Control)grid).Dispose();
+        }
+      });
+    }
+
     [Fact]
     public void ObjectivesPageShowsTheObjectiveValuesBesideTheirCaptions()
     {
