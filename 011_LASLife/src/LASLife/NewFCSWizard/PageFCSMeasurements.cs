@@ -890,7 +890,7 @@ namespace LASLife.NewFCSWizard
                 }
             }
             if ((bool)ServerStateNode_Root.Instance.Camera.CanDoCamera.Get() &&
-                ServerStateNode_Root.Instance.Camera.ChannelList.Count >= 0)
+                ServerStateNode_Root.Instance.Camera.ChannelList.Count > 0)
                 scanAllowed = true;
 
             //check license:
