@@ -445,7 +445,7 @@ namespace LASLife.Modules
 						// Scale by powers of ten until the minimum maps to at least 1 on the
 						// integer track bar. Example: min 3e-5 gives a factor of 1e5, so min
 						// becomes 3; a max of 6e-4 becomes 60.
-						while (b < 1.0 && b != 0)
+						while (Math.Abs(b) < 1.0 && b != 0)
 						{
 							m_dPinholeFactor *= 10;
 							b = minsupport * m_dPinholeFactor;
