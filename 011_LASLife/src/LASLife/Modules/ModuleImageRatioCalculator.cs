@@ -922,16 +922,13 @@ namespace LASLife.Modules
 			// check whether file exists
 			FileInfo fileInfo = new FileInfo(text2);
 			// Overwrite asks first with No as default. The old file and its combo entry are
-			// removed before writing, so a failed write leaves neither.
+			// removed only once the new document is ready, so a failed write keeps both.
 			if (fileInfo.Exists)
 			{
 				DialogResult dialogResult = RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_Message_FileExists") + "\n" + ResObj.Instance.GetString("ID_Question_Overwrite"), ResObj.Instance.GetString("ID_STRING_Question"), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 				if (DialogResult.Yes == dialogResult)
 				{
 					bSave = true;
-
-					fileInfo.Delete();
-					m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(formSaveRatio.FileName);
 				}
 			}
 			else
@@ -949,13 +946,19 @@ namespace LASLife.Modules
 					xmlDocument = m_XMLHandler.WriteToXML(text2, ParameterSet);
 					if (xmlDocument != null)
 					{
+						if (fileInfo.Exists)
+						{
+							fileInfo.Delete();
+						}
 						xmlDocument.Save(text2);
+						m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(formSaveRatio.FileName);
 						m_CalculatorControl.ComboBoxCalculationProfiles.Items.Add(formSaveRatio.FileName);
 					}
 				}
 				catch (Exception ex)
 				{
 					System.Console.WriteLine("The process failed: {0}", ex.ToString());
+					RALVONOMessageBox.Show(ex.Message, ResObj.Instance.GetString("ID_QuantificationCalculator_CalciumImaging"));
 				}
 			}
 		}
