@@ -16,6 +16,7 @@ namespace LASLife.Modules
             // Adds the current tool entry to the base registrations so switching tools reaches
             // OnUpdate.
             m_Observer.Register(QuanificationLogic.Instance.QuantifyEntries.CurrentIntensityTool);
+            UpdateSubjectEntries();
         }
 
         /// <summary>
