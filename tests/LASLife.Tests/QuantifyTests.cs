@@ -159,6 +159,31 @@ namespace LASLife.Tests
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
+    /// <summary>
+    /// Q1: a click on a channel's check box in the ROI and channel selection panel selects or
+    /// deselects that channel as the box then shows.
+    /// </summary>
+    [Fact]
+    public void ChannelSelectionTakesTheClickedCheckState()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q1Selection", 10, 8, 0, 2, (x, y, z, c) => 10 * x);
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+        System.Windows.Forms.Control Panel = ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyChannelROISelection_Global));
+        VelmeTro.GUI.LMSCheckedListBox Channels = (VelmeTro.GUI.LMSCheckedListBox)typeof(LASLife.Modules.ModuleQuantifyChannelROISelection).GetField("m_ChannelFrameList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Panel);
+        bool Was = Channels.GetItemChecked(1);
+        string Name = ((ROIChannelInfo)((Quantification.Helpers.ROIChannelObject)Channels.Items[1]).Tag).name;
+        // A click on the second row: it is selected, then its check is toggled.
+        Channels.SelectedIndex = 1;
+        Channels.SetItemChecked(1, !Was);
+        SubjectManager.Update();
+        ITSubjectEntry<ArrayList> Entry = (ITSubjectEntry<ArrayList>)typeof(LASLife.Modules.ModuleQuantifyChannelROISelection).GetField("m_ChannelListEntry", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Panel);
+        Assert.Equal(!Was, ((ArrayList)Entry.Get()).Cast<ROIChannelInfo>().Single(i => i.name == Name).Selected);
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
     [Fact]
     public void RoiStatisticsTabulateTheArea()
     {
