@@ -221,6 +221,26 @@ namespace LASLife.Tests
       }
     }
     [Fact]
+    public void V1_ZoomingOutNearTheImageCornerKeepsTheImageShown()
+    {
+      int ImageID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Red" }, 1, (c, z, x, y) => 220); });
+      Select(ImageID);
+      try
+      {
+        // Zoomed in four times on the top left corner, then out to twice.
+        m_App.Run(delegate() { m_Viewer.Zoom.Coordinates.Set(new PointF(0.125f, 0.125f)); m_Viewer.Zoom.RelativeFactor.Set(4.0); SubjectManager.Update(); });
+        Settle();
+        m_App.Run(delegate() { m_Viewer.Zoom.RelativeFactor.Set(2.0); SubjectManager.Update(); });
+        Settle();
+        Assert.True(Colours((ViewerDisplayImage)Visible(typeof(ViewerDisplayImage))[0])[0] > 100, "the zoomed image is drawn");
+      }
+      finally
+      {
+        m_App.Run(delegate() { m_Viewer.Zoom.Coordinates.Set(new PointF(0.5f, 0.5f)); m_Viewer.Zoom.RelativeFactor.Set(1.0); SubjectManager.Update(); });
+        Delete(ImageID);
+      }
+    }
+    [Fact]
     public void V2_AnnotationsAreDrawnKeptInTheImageAndBackAfterSaveAndReload()
     {
       int ImageID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Gray" }, 1, (c, z, x, y) => x + y); });
