@@ -90,6 +90,10 @@ namespace GUISubject.XmlParsing
             ParSet.AppendChild(e);
         }
 
+        /// <summary>
+        /// The selection of the map; null for an empty map, which is how a constant operand (no
+        /// selection) is written.
+        /// </summary>
         private static Hashtable ReadSelection(XmlElement Map)
         {
             Hashtable selection = new Hashtable();
@@ -101,7 +105,7 @@ namespace GUISubject.XmlParsing
                     selection[entry.GetAttribute("Key")] = entry.GetAttribute("Value");
                 }
             }
-            return selection;
+            return (selection.Count > 0) ? selection : null;
         }
 
         /// <summary>
