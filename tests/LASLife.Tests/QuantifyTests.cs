@@ -376,6 +376,61 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// Q5: a saved ROI channel calculator profile that divides by the constant one gives, when
+    /// loaded, the numerator's profile.
+    /// </summary>
+    [Fact]
+    public void RoiChannelCalculatorProfileKeepsTheConstantOne()
+    {
+      Tool(EQuantifyIntensityToolType.eHistogram);
+      m_App.Run(delegate()
+      {
+        DMImage Image = ProcessTools.NewImage("Q5Profile", 10, 8, 3, 2, (x, y, z, c) => 40 * (z + 1));
+        Show(Image, Roi(Image, EROIType.eROIPolygon, 2, 2, 6, 2, 6, 5, 2, 5));
+      });
+      Dimension(EStackProfileDimIdentifier.eDim_z);
+      Profile(3);
+      Tool(EQuantifyIntensityToolType.eStackProfile);
+      string File = Path.Combine(AppEnvironment.GetROIChannelCalculatorPath(), "Q5ByOne");
+      try
+      {
+        m_App.Run(delegate()
+        {
+          LASLife.Modules.ModuleQuantifyCalculationSelection Selection = (LASLife.Modules.ModuleQuantifyCalculationSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyCalculationSelection));
+          ((VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyCalculationSelection).GetField("m_ComboBoxCalculatorSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection)).SelectedIndex = 1;
+          SubjectManager.Update();
+          LASLife.Modules.ModuleROIChannelCalculator Calculator = (LASLife.Modules.ModuleROIChannelCalculator)Shown(typeof(LASLife.Modules.ModuleROIChannelCalculator));
+          LASLife.Modules.ModuleROIChannelCalculatorDialogControl Dialog = (LASLife.Modules.ModuleROIChannelCalculatorDialogControl)ProcessTools.Find(Calculator, typeof(LASLife.Modules.ModuleROIChannelCalculatorDialogControl));
+          // Channel 1 of ROI 1 over the constant one, saved as a profile as the Save button does.
+          Dialog.CB_ZA.SelectedIndex = Dialog.CB_ZA.Items.IndexOf("Channel 1/ROI1");
+          Dialog.CB_ZB.SelectedIndex = 0;
+          Dialog.CB_NA.SelectedIndex = 1;
+          Dialog.CB_NB.SelectedIndex = 0;
+          new GUISubject.XmlParsing.XmlRoiChannelResults().WriteToXML(File, Calculator.ParameterSet).Save(File);
+          // The profile list read again, as a change of the user path does; then the profile chosen.
+          typeof(LASLife.Modules.ModuleROIChannelCalculator).GetMethod("GetExistingCalculations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Calculator, null);
+          Dialog.ComboBoxCalculationProfiles.SelectedIndex = Dialog.ComboBoxCalculationProfiles.Items.IndexOf("Q5ByOne");
+        });
+        ResultObject Result = null;
+        Assert.True(m_App.Pump(delegate()
+        {
+          foreach (QuantificationResults Results in QuanificationLogic.Instance.StackProfileResults.GetExistingQuantificationResults())
+            foreach (ResultObject Found in Results.Select(new Hashtable(), "ROI_Channel_Calculator"))
+              if (Found.Object is IGraph && ((IGraph)Found.Object).Count > 0)
+                Result = Found;
+          return Result != null;
+        }));
+        Assert.Equal(new double[] { 40, 80, 120 }, Values(Result));
+      }
+      finally
+      {
+        System.IO.File.Delete(File);
+        m_App.Run(delegate() { QuanificationLogic.Instance.QuantifyEntries.CurrentCalculator.Set(EROIChannelCalculatorType.eNone); SubjectManager.Update(); });
+      }
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    /// <summary>
     /// Q5 ratio imaging: without HasRatioImgLicense its Calculate button is off. Behind the gate,
     /// channel 1 over channel 2 gives the ratio image the viewer shows (0 to 1 over the pixel
     /// range) and the ROI's ratio through the stack.
