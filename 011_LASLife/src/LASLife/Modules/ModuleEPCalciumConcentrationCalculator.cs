@@ -501,11 +501,6 @@ namespace LASLife.Modules
                 if (DialogResult.Yes == result)
                 {
                     write = true;
-                    // is an overwrite: delete combovalue from comboBox (the appropriate new value is addded later in this method)
-                    fi.Delete();
-                    // The old entry is removed here because the same name is added again after a
-                    // successful save, which avoids a duplicate.
-                    m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(SaveRatioForm.FileName);
                 }
             }
             else
@@ -521,7 +516,14 @@ namespace LASLife.Modules
                     xmlDoc = m_XMLHandler.WriteToXML(filename, this.ParameterSet);
                     if (null != xmlDoc)
                     {
+                        // is an overwrite: the old file and combo entry go only now that the new
+                        // document is ready; the same name is added again below.
+                        if (fi.Exists)
+                        {
+                            fi.Delete();
+                        }
                         xmlDoc.Save(filename);
+                        m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(SaveRatioForm.FileName);
                         // The entry is added only when an XML document was produced and saved.
                         m_CalculatorControl.ComboBoxCalculationProfiles.Items.Add(SaveRatioForm.FileName);
                     }
@@ -529,6 +531,7 @@ namespace LASLife.Modules
                 catch (Exception writeException)
                 {
                     Console.WriteLine("The process failed: {0}", writeException.ToString());
+                    RALVONOMessageBox.Show(writeException.Message, ResObj.Instance.GetString("ID_QuantificationCalciumConcentrationCalculator_Header"));
                 }
             }
         }
