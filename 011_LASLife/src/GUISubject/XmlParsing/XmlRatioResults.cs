@@ -238,6 +238,9 @@ namespace GUISubject.XmlParsing
                                     }
 
                                 }
+                                // An empty map is how a constant operand (no selection) is written.
+                                if (parameter.NumeratorGraphMap.Count == 0)
+                                    parameter.NumeratorGraphMap = null;
                             }
                             if (child.Name == "NominatorMap")
                             {
@@ -252,6 +255,8 @@ namespace GUISubject.XmlParsing
                                     }
 
                                 }
+                                if (parameter.NominatorGraphMap.Count == 0)
+                                    parameter.NominatorGraphMap = null;
                             }
                             if (child.Name == "NumeratorDefault")
                             {
