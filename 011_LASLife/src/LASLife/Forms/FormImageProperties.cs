@@ -413,7 +413,7 @@ namespace LASLife.Forms
 		{
 			try
 			{
-				m_Image.Comment = UserComment;
+				m_Image.Comment = UserComment.Replace("\r\n", "\n");
 
 				XmlDocument xmlOut = new XmlDocument();
 				xmlOut.XmlResolver = null;
