@@ -37,6 +37,7 @@ namespace LASAF.GISTWizard
             m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CanDoAutoExposureControl);
             m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Camera.TemperatureValue);
             m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Camera.CameraFrameRate);
+            m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex);
 
        
             // Removes every extension already on the parent and resets AdditionalHeight to zero,
@@ -166,9 +167,8 @@ namespace LASAF.GISTWizard
                 if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.GIST.CanDoAutoExposureControl))
                     this.UpdateAutoExposureControls();
 
-                // Registering the active channel index again on every notification makes a channel
-                // switch refresh the auto exposure group too.
-                if (m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex))
+                // A channel switch refreshes the auto exposure group too.
+                if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex))
                     this.UpdateAutoExposureControls();  
             
 
