@@ -484,6 +484,26 @@ namespace LASLife.Tests
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
+    /// <summary>
+    /// The deblur tool's PSF dialog, made and filled as its Set PSF button does it, opens with the
+    /// experiment selected instead of an image, and keeps the PSF chosen before.
+    /// </summary>
+    [Fact]
+    public void PSFDialogOpensForASelectionThatIsNoImage()
+    {
+      m_App.Run(delegate()
+      {
+        DMImage Psf = ProcessTools.NewImage("P3NoImage", 8, 8, 2, 1, (x, y, z, c) => 20);
+        ProcessTools.Select(Psf.GetParentElement().ElementID);
+        using (LASLife.Forms.DialogSelectPSFs Dialog = new LASLife.Forms.DialogSelectPSFs(null))
+        {
+          Dialog.PsfImageElements = new int[] { Psf.ElementID };
+          Assert.Equal(Psf.ElementID, Dialog.PSFImageElement(0));
+        }
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
     [Fact]
     public void SegmentationToolsThresholdMorphologySeedingAndDistance()
     {
