@@ -325,6 +325,34 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A11 (camera calibration): a new factor that reaches the camera while the calibration dialog
+    /// is open shows as the current factor; the previous factor stays the one it opened with.
+    /// </summary>
+    [Fact]
+    public void CameraCalibrationKeepsThePreviousFactorWhenTheFactorChanges()
+    {
+      m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 1.25);
+      Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Camera.Calibration.CalibrationFactor.Value == 1.25));
+      LASLife.Forms.FormCameraCalibrationDialog Dialog = m_App.Run(delegate()
+      {
+        LASLife.Forms.FormCameraCalibrationDialog Created = new LASLife.Forms.FormCameraCalibrationDialog();
+        Created.Show();
+        return Created;
+      });
+      try
+      {
+        m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 1.5);
+        Assert.True(m_App.Pump(() => Field<Control>(Dialog, "lmsTextBoxCalFactor").Text == "1.5"));
+        Assert.Equal("1.25", m_App.Run(() => Field<Control>(Dialog, "lmsTextBoxStoredCalibrationFactor").Text));
+      }
+      finally
+      {
+        m_App.Run(() => Call(Dialog, "lmsCancelButton_Click", null, EventArgs.Empty));
+        m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 0.0);
+      }
+    }
+
+    /// <summary>
     /// A11/C3 (channel dyes): the widefield channel button's right-click menu names each of its
     /// entries, Properties (the dye editor) among them.
     /// </summary>
