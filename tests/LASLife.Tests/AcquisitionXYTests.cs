@@ -118,6 +118,35 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// The free format dialog on a scanner that does formats taller than wide and free columns
+    /// only: on the format 256 x 512 its height slider reaches 512, and only the width slider is
+    /// on.
+    /// </summary>
+    [Fact]
+    public void FreeFormatDialogTakesATallFormatAndFreeColumns()
+    {
+      string[] Nodes = { "Confocal/ScanningParameter/CanDoVerticalFormats", "Confocal/ScanningParameter/CanDoFreeColumns", "Confocal/ScanningParameter/FormatX", "Confocal/ScanningParameter/FormatY" };
+      m_Tree.SetValues(Nodes, new object[] { true, true, 256u, 512u });
+      try
+      {
+        Assert.True(m_App.Pump(() => (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get() == 512u));
+        m_App.Run(delegate()
+        {
+          using (FormFreeFormats Formats = new FormFreeFormats())
+          {
+            Assert.Equal(512, Field<RALVONOTrackBar>(Formats, "TrackBarFormatY").Maximum);
+            Assert.True(Field<Control>(Formats, "TrackBarFormatX").Enabled);
+            Assert.False(Field<Control>(Formats, "TrackBarFormatY").Enabled);
+          }
+        });
+      }
+      finally
+      {
+        m_Tree.SetValues(Nodes, new object[] { false, false, 512u, 512u });
+      }
+    }
+
+    /// <summary>
     /// The section thickness panel, as the XY panel's link opens it: a refraction index that is
     /// no number gives the panel's message, and the index the thickness is worked out with stays.
     /// </summary>
