@@ -294,6 +294,25 @@ namespace LASLife.Tests
       }
     }
 
+    /// <summary>
+    /// V2 (date annotation): a time of 14:05:09 and 7 ms, shown with milliseconds in the date
+    /// annotation's dialog, ends in .007.
+    /// </summary>
+    [Fact]
+    public void V2_DateAnnotationShowsMillisecondsWithThreeDigits()
+    {
+      string Text = m_App.Run(delegate()
+      {
+        using (LASLife.Forms.FormAnnDate Dialog = new LASLife.Forms.FormAnnDate())
+        {
+          Dialog.DateTime = new DateTime(2020, 3, 4, 14, 5, 9, 7);
+          ((RadioButton)typeof(LASLife.Forms.FormAnnDate).GetField("lmsRadioButtonDT", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Dialog)).Checked = true;
+          return Dialog.DateTimeString;
+        }
+      });
+      Assert.EndsWith(".007", Text);
+    }
+
     private static EROIType[] Types(ulong ROISetID)
     {
       ROISet Set = ROIRepository.Instance.GetROISet(ROISetID);
