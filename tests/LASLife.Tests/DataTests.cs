@@ -424,6 +424,30 @@ namespace LASLife.Tests
       Close(experiment);
     }
 
+    /// <summary>
+    /// A comment of two lines typed into an image's properties is kept with plain line breaks, so
+    /// it comes back as the same two lines when the properties are opened again.
+    /// </summary>
+    [Fact]
+    public void PropertiesKeepATwoLineCommentAsTyped()
+    {
+      int experiment = Open(MakeExperimentFile("DataTestsComment"));
+      int image = ChildID(experiment, "Series001");
+      string comment = m_App.Run(delegate()
+      {
+        new Command_ShowDMObjectProperties() { ID = image }.Do();
+        FormImageProperties form = null;
+        foreach (Form open in Application.OpenForms)
+          if (open is FormImageProperties)
+            form = (FormImageProperties)open;
+        form.UserComment = "first\nsecond";
+        typeof(FormImageProperties).GetMethod("btnClose_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+        return DataManager.Instance.Factory.GetElement(image).Comment;
+      });
+      Assert.Equal("first\nsecond", comment);
+      Close(experiment);
+    }
+
     /// <summary> Each node of the properties view as one line: its text and its leaves' texts. </summary>
     private static void Lines(TreeNodeCollection Nodes, List<string> Output)
     {
