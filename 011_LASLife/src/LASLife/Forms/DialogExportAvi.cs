@@ -855,7 +855,7 @@ namespace LASLife.Forms
 		{
 			if (DialogResult == System.Windows.Forms.DialogResult.OK)
 			{
-				string lastDir = System.IO.Path.GetDirectoryName(m_fileName.Text);
+				string lastDir = String.IsNullOrEmpty(m_fileName.Text) ? null : System.IO.Path.GetDirectoryName(m_fileName.Text);
 				if (System.IO.Directory.Exists(lastDir))
 				{
                     GUISubject.ParameterSafes.ParameterSafe_ImageExport.Instance.LastSaveDirectory =
