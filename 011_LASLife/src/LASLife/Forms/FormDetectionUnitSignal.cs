@@ -639,7 +639,7 @@ namespace LASLife.Forms
                         // example, a minimum of 0.05 gives factors 1, 10 and 100, and the loop
                         // stops at 100 (0.05 becomes 5). A maximum of 0.2 then maps to position
                         // 20.
-                        while (workValue < 1.0 && workValue != 0.0)
+                        while (Math.Abs(workValue) < 1.0 && workValue != 0.0)
                         {
                             m_dPinholeFactor *= 10;
                             workValue = Math.Min(dPinholeMin, dPinholeMax) * m_dPinholeFactor;
