@@ -339,8 +339,9 @@ namespace LASLife.Tests
 
     /// <summary>
     /// A8 Mark &amp; Find: the panel's mark button, clicked in its tool bar, marks the stage's
-    /// position in the server and lists it; its clear button removes the position chosen in the
-    /// list, and its clear all button, answered OK, clears them.
+    /// position in the server and lists it; the focus stabiliser's offset field shows the offset
+    /// stored with the position chosen in the list; its clear button removes the position chosen
+    /// in the list, and its clear all button, answered OK, clears them.
     /// </summary>
     [Fact]
     public void MarkAndFindButtonsMarkAndClearThePositions()
@@ -365,10 +366,15 @@ namespace LASLife.Tests
         m_Tree.SetValue("Stage/PosDevX", 0.05);
         m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[0])));
         Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 2);
+        m_Tree.SetValue("Stage/PositionPSDOffsetList", new double[] { 12, 34 });
+        Assert.True(m_App.Pump(() => ((Array)ServerStateNode_Root.Instance.Stage.PositionPSDOffsetList.Get()).Length == 2));
+        m_App.Run(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").SelectedIndex = 1);
+        Assert.Equal("34", m_App.Run(() => Field<Control>(MarkFind, "m_TBPSDOffset").Text));
 
         m_App.Run(delegate()
         {
           Field<LMSComboBox>(MarkFind, "m_ComboPositions").SelectedIndex = 0;
+          Assert.Equal("12", Field<Control>(MarkFind, "m_TBPSDOffset").Text);
           Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[1]));
         });
         Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 1);
@@ -376,51 +382,6 @@ namespace LASLife.Tests
 
         m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[2])));
         Answered(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions").Items.Count == 0);
-      }
-      finally
-      {
-        m_App.Run(delegate()
-        {
-          Call(MarkFind, "ClearAllPoints");
-          MarkAndFind.CheckState = false;
-          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
-        });
-        Assert.True(ServerInterface.Flush(5000));
-      }
-    }
-
-    /// <summary>
-    /// A8 Mark &amp; Find: the focus stabiliser's offset field shows the offset stored with the
-    /// position the user chooses in the list.
-    /// </summary>
-    [Fact]
-    public void MarkAndFindShowsTheOffsetOfTheChosenPosition()
-    {
-      ModuleScanMode Mode = m_App.Run(() => Field<ModuleScanMode>(AcquisitionPage, "m_ModuleScanMode"));
-      ModuleStageMarkandFind MarkFind = m_App.Run(() => Field<ModuleStageMarkandFind>(AcquisitionPage, "m_ModulStageMarkFind"));
-      LMSToolBar StageModes = m_App.Run(() => Field<LMSToolBar>(Mode, "m_ToolBarStageMode"));
-      LMSToolBar Positions = m_App.Run(() => Field<LMSToolBar>(MarkFind, "m_ToolBarMF2"));
-      LMSComboBox Combo = m_App.Run(() => Field<LMSComboBox>(MarkFind, "m_ComboPositions"));
-      ToolBarBtn MarkAndFind = m_App.Run(() => StageModes.Buttons[1]);
-      try
-      {
-        m_App.Run(delegate()
-        {
-          MarkAndFind.CheckState = true;
-          Field<Delegate>(StageModes, "ButtonClick").DynamicInvoke(StageModes, new LMSToolBar.ToolBarBtnClickEventArgs(MarkAndFind));
-        });
-        Answered(() => ServerStateNode_Root.Instance.Stage.UseMode.Value == (int)EStageUseMode.E_MARK_AND_FIND_USE);
-        m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[0])));
-        Answered(() => Combo.Items.Count == 1);
-        m_App.Run(() => Field<Delegate>(Positions, "ButtonClick").DynamicInvoke(Positions, new LMSToolBar.ToolBarBtnClickEventArgs(Positions.Buttons[0])));
-        Answered(() => Combo.Items.Count == 2);
-        m_Tree.SetValue("Stage/PositionPSDOffsetList", new double[] { 12, 34 });
-        Assert.True(m_App.Pump(() => ((Array)ServerStateNode_Root.Instance.Stage.PositionPSDOffsetList.Get()).Length == 2));
-
-        m_App.Run(() => Combo.SelectedIndex = 1);
-        Assert.Equal("34", m_App.Run(() => Field<Control>(MarkFind, "m_TBPSDOffset").Text));
-        m_App.Run(() => Combo.SelectedIndex = 0);
-        Assert.Equal("12", m_App.Run(() => Field<Control>(MarkFind, "m_TBPSDOffset").Text));
       }
       finally
       {

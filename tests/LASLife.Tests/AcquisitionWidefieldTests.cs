@@ -295,7 +295,8 @@ namespace LASLife.Tests
     /// <summary>
     /// A11 (camera calibration): the calibration dialog, opened as the camera's light path opens
     /// it, shows the camera's stored factor (1.25); without a measured calibration line (no camera
-    /// image to measure) Accept gives the dialog's message, and the camera keeps its factor.
+    /// image to measure) Accept gives the dialog's message, and the camera keeps its factor; a new
+    /// factor that reaches the camera then shows as the current one, and the previous factor stays.
     /// </summary>
     [Fact]
     public void CameraCalibrationShowsTheStoredFactorAndRefusesAnUnmeasuredOne()
@@ -316,31 +317,6 @@ namespace LASLife.Tests
         Assert.Contains("The calibration factor is not valid", m_App.Messages);
         Assert.True(ServerInterface.Flush(5000));
         Assert.Equal(1.25, m_Tree.GetValue("Camera/CameraCalibration/CalibrationFactor"));
-      }
-      finally
-      {
-        m_App.Run(() => Call(Dialog, "lmsCancelButton_Click", null, EventArgs.Empty));
-        m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 0.0);
-      }
-    }
-
-    /// <summary>
-    /// A11 (camera calibration): a new factor that reaches the camera while the calibration dialog
-    /// is open shows as the current factor; the previous factor stays the one it opened with.
-    /// </summary>
-    [Fact]
-    public void CameraCalibrationKeepsThePreviousFactorWhenTheFactorChanges()
-    {
-      m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 1.25);
-      Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Camera.Calibration.CalibrationFactor.Value == 1.25));
-      LASLife.Forms.FormCameraCalibrationDialog Dialog = m_App.Run(delegate()
-      {
-        LASLife.Forms.FormCameraCalibrationDialog Created = new LASLife.Forms.FormCameraCalibrationDialog();
-        Created.Show();
-        return Created;
-      });
-      try
-      {
         m_Tree.SetValue("Camera/CameraCalibration/CalibrationFactor", 1.5);
         Assert.True(m_App.Pump(() => Field<Control>(Dialog, "lmsTextBoxCalFactor").Text == "1.5"));
         Assert.Equal("1.25", m_App.Run(() => Field<Control>(Dialog, "lmsTextBoxStoredCalibrationFactor").Text));

@@ -363,6 +363,12 @@ namespace LASLife.Tests
         // Its Click, whether or not the window shows the page now (other tests' layouts).
         typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Dialog.ButtonCalculate, new object[] { EventArgs.Empty });
       });
+      return CalculatorResult();
+    }
+
+    /// <summary> The profile of the ROI channel calculator's result, once there is one. </summary>
+    private double[] CalculatorResult()
+    {
       ResultObject Result = null;
       Assert.True(m_App.Pump(delegate()
       {
@@ -411,16 +417,7 @@ namespace LASLife.Tests
           typeof(LASLife.Modules.ModuleROIChannelCalculator).GetMethod("GetExistingCalculations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Calculator, null);
           Dialog.ComboBoxCalculationProfiles.SelectedIndex = Dialog.ComboBoxCalculationProfiles.Items.IndexOf("Q5ByOne");
         });
-        ResultObject Result = null;
-        Assert.True(m_App.Pump(delegate()
-        {
-          foreach (QuantificationResults Results in QuanificationLogic.Instance.StackProfileResults.GetExistingQuantificationResults())
-            foreach (ResultObject Found in Results.Select(new Hashtable(), "ROI_Channel_Calculator"))
-              if (Found.Object is IGraph && ((IGraph)Found.Object).Count > 0)
-                Result = Found;
-          return Result != null;
-        }));
-        Assert.Equal(new double[] { 40, 80, 120 }, Values(Result));
+        Assert.Equal(new double[] { 40, 80, 120 }, CalculatorResult());
       }
       finally
       {
