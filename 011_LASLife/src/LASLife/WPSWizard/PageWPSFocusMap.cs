@@ -261,6 +261,12 @@ namespace LASLife.WPSWizard
 				// Marks are recomputed before exporting so the definition matches the current
 				// increment fields.
 				this.DisplayFieldsToBeMeasured();
+				int incrementX;
+				int incrementY;
+				if (!int.TryParse(this.m_TextBoxFMIncrementX.Text, out incrementX) || !int.TryParse(this.m_TextBoxFMIncrementY.Text, out incrementY) || incrementX <= 0 || incrementY <= 0)
+				{
+					return;
+				}
 				XmlDocument def = this.XMLFocusMap();
 				new Command_ATL_WellPlateScreening_SetDefinitionMatrix
 				{
