@@ -92,6 +92,8 @@ namespace LASLife.WPSWizard
         /// </summary>
         private int GetFirstActiveRow()
         {
+            if (this.SlideEditor.Matrices == null)
+                return 0;
             Matrix m = this.SlideEditor.Matrices[0, 0];
             int nRows = this.SlideEditor.Matrices.GetLength(0) * m.Elements.GetLength(0);
             for (int row = 0; row < nRows; row++)
@@ -105,6 +107,8 @@ namespace LASLife.WPSWizard
 
         private int GetLastActiveCol()
         {
+            if (this.SlideEditor.Matrices == null)
+                return 0;
             Matrix m = this.SlideEditor.Matrices[0, 0];
             int nCols = this.SlideEditor.Matrices.GetLength(1) * m.Elements.GetLength(1);
             // Searching from the right edge means the first hit is the rightmost active column. It
@@ -119,6 +123,8 @@ namespace LASLife.WPSWizard
 
         private int GetLastActiveRow()
         {
+            if (this.SlideEditor.Matrices == null)
+                return 0;
             Matrix m = this.SlideEditor.Matrices[0, 0];
             int nRows = this.SlideEditor.Matrices.GetLength(0) * m.Elements.GetLength(0);
 
