@@ -280,7 +280,10 @@ namespace NewPatternEditor
         if (value < _Records.Count)
         {
           ClearSelection();
-          _Records[value].Selected = true;
+          if (value >= 0)
+          {
+            _Records[value].Selected = true;
+          }
         }
       }
     }
@@ -328,6 +331,7 @@ namespace NewPatternEditor
             {
               _Records[iFromIndex].Selected = true;
             }
+            _Records[i].Selected = true;
           }
           else
           {
