@@ -21,8 +21,8 @@ namespace SelleZo
       int loByte = Low(keyState);
       int hiByte = High(keyState);
 
-      // Low keeps the lower 16 bits, so isPressed is true only when those bits equal exactly 1.
-      bool isPressed = loByte == 1 ? true : false; ;
+      // Low keeps the lower 16 bits, so isPressed is true when bit 0 of those bits is set.
+      bool isPressed = (loByte & 1) == 1 ? true : false; ;
       bool isToggled = hiByte == 1 ? true : false;
 
       return new KeyStateInfo(key, isToggled,  isPressed);
