@@ -832,7 +832,8 @@ namespace VelmeTro.EficWizard
         }
 
         /// <summary>
-        /// Reading this property has a side effect: it restarts the per-cut clock. It must be read
+        /// Reading this property has a side effect: it restarts the per-cut clock when a new cut is
+        /// seen or before cutting has begun. It must be read
         /// exactly once per update, or the next estimate measures only the time since the extra
         /// read.
         /// </summary>
@@ -845,7 +846,10 @@ namespace VelmeTro.EficWizard
                 if (m_actualCuts == m_lastActualCuts)
                 {
                     remainingDuration = m_intialExpectedDuration;
-                    m_imageAcquisitionStartTime = DateTime.Now;
+                    if (m_seriesAcquisitionStartTime.Ticks == 0)
+                    {
+                        m_imageAcquisitionStartTime = DateTime.Now;
+                    }
                 }
                 else
                 {
