@@ -314,6 +314,7 @@ namespace LASLife.FRAPWizard {
             // Writes the changed transformation back to the region explicitly, instead of relying
             // on the local copy affecting it.
             roi.Transformation = transformation;
+            ServerStateNode_Root.Instance.Confocal.ScanningParameter.Zoom.Set(zoom);
 
             SubjectManager.Update();
           }
