@@ -47,6 +47,7 @@ namespace LASLife.FRAPWizard
             m_Observer = SubjectManager.CreateObserver("PageFRAPXTBleach");
             m_Observer.UpdateEvent += new ObserverUpdateHandler(OnUpdateObserver);
             m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP_XT.UseBleachPointInsteadOfROI);
+            m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode);
             m_Observer.Register(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoUseBleachPointInsteadOfROI);
             m_Observer.Register(GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive);
             //
@@ -109,7 +110,8 @@ namespace LASLife.FRAPWizard
 
         private void OnUpdateObserver(object Sender, EventArgs args)
         {
-            if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP_XT.UseBleachPointInsteadOfROI))
+            if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP_XT.UseBleachPointInsteadOfROI) ||
+                m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode))
             {
                 CheckBleachMode();
             }
@@ -402,11 +404,11 @@ namespace LASLife.FRAPWizard
 		{
 			if(m_TabControlROI.SelectedIndex == 0)
 			{
-                HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Set(EFrapBleachMode.ROI_MODE);
+                HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Set((int)EFrapBleachMode.ROI_MODE);
             }
 			if(m_TabControlROI.SelectedIndex == 1)
 			{
-                HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Set(EFrapBleachMode.SPOT_MODE);
+                HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Set((int)EFrapBleachMode.SPOT_MODE);
             }
             // Pushes the new mode to registered observers, including this page, which then updates
             // the workflow visibility.
