@@ -277,6 +277,9 @@ namespace LASLife.MatrixScreener
             // applications never leaves two pages alive.
             if (PageMatrix != null)
             {
+                RemovePage(PageMatrix, GetPageName(2), 2);
+                RemovePage(PageMatrix, GetPageName(4), 4);
+                RemovePage(PageMatrix, GetPageName(5), 5);
                 PageMatrix.Dispose();
                 PageMatrix = null;
             }
