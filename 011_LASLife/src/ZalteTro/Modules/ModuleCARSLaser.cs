@@ -195,14 +195,18 @@ namespace LASLife.Modules
 
 		private bool ParsePumpTextBox()
 		{
-			if (double.TryParse(lmsTextBoxPump.Text, out m_dPumpWavelength))
+			double dValue;
+			if (double.TryParse(lmsTextBoxPump.Text, out dValue))
 			{
 				// The pump must be shorter than the Stokes wavelength so the Raman shift stays
 				// positive; equal values would give a shift of 0.
-				if (m_dPumpWavelength < m_dStokesWavelength)
+				if (dValue < m_dStokesWavelength)
 				{
-					if (m_dPumpWavelength > 0)
+					if (dValue > 0)
+					{
+						m_dPumpWavelength = dValue;
 						return true;
+					}
 					else
 						lmsTextBoxPump.ShowValidationMessage("Pump wavelength must be greater than 0.", Application.ProductName);
 				}
@@ -489,6 +493,7 @@ namespace LASLife.Modules
 			{
 				m_ButtonShutter.Checked = false;            
 				lmsLabelShutterValue.Text = "closed";
+				m_bTimerRunning = false;
 				if (_Laser != null)
 				{
 					_Laser.ShutterState.Set(false);
