@@ -629,6 +629,7 @@ namespace LASLife.Modules
                 DebugTracer tracer = new DebugTracer();
                 tracer.Write(ex);
                 tracer.Trace();
+                RALVONOMessageBox.Show(ex.Message);
             }
         }
 
