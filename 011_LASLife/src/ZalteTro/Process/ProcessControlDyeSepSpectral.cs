@@ -659,6 +659,7 @@ namespace LASLife.Process
                 }
 
 
+                break;
               } // _Lambda
               else if (dimDesc.DimID == TaldeVel.EDimIdentifier.eDim_lambda_excitation)
               {
@@ -728,6 +729,7 @@ namespace LASLife.Process
                   dataRecord1.Dispose();
                 }
 
+                break;
               } // _Emi_Lambda
             } // n < numberOfDimensions
           } // dmObj is DMImage
