@@ -338,6 +338,7 @@ namespace LASLife.Viewer
             // The current frame number belongs to the running scan rather than to the last
             // finished image, so no frame jump is applied when the last image is shown instead.
             bChangeFrameNr = false;
+            bChangeCurrentImageIDOfViewer = false;
           }
         }
 
