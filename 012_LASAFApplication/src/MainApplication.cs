@@ -164,7 +164,18 @@ namespace LASAFApplication
                 }
                 catch
                 {
-                    // ignore
+                    // the log could not be written; still tell the user, and exit even if the
+                    // message cannot be shown
+                    try
+                    {
+                        MessageBox.Show(e.Message, "LAS AF Critical Error", MessageBoxButtons.OK,
+                            MessageBoxIcon.Error);
+                    }
+                    catch
+                    {
+                        // ignore
+                    }
+                    System.Environment.Exit(0);
                 }
             }
         }
