@@ -28,7 +28,7 @@ namespace PeldaRa.FastFourierTransform
 			// Parse individual numbers out of our string
 			// by searching for consecutive sets of numbers
 			// (no decimals or spaces allowed)
-			for (int i=0;i<charArr.Length-1;i++) {
+			for (int i=0;i<charArr.Length;i++) {
 				tmp="";
 				for (;i<charArr.Length
 					 && (charArr[i]=='0'
