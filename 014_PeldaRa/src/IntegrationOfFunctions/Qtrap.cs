@@ -31,8 +31,8 @@ namespace PeldaRa.IntegrationOfFunctions
 			} catch (Exception) {
 				MessageBox.Show("Too many steps in routine qtrap", "Invalid method", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
-			// Zero is also returned as a valid result, so it does not indicate failure.
-			return 0.0;
+			// NaN is returned so the failure cannot be mistaken for a valid result.
+			return double.NaN;
 		}
 	}
 }
