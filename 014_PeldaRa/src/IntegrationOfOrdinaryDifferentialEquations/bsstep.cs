@@ -116,7 +116,10 @@ namespace PeldaRa.IntegrationOfOrdinaryDifferentialEquations
                     // Evaluate the sequence of modified midpoint integrations.
                     xnew = xx + h;
                     if (xnew == xx)
+                    {
                         MessageBox.Show("step size underflow in bsstep", "Invalid method", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        throw new ArithmeticException("step size underflow in bsstep");
+                    }
                     m_mmid.mmid(s, dydx, nv, xx, h, nseq[k - 1], derivs);
                     // The extrapolation variable is (h/nseq)^2, because the midpoint error is a
                     // series in even powers of the substep.
