@@ -16,11 +16,11 @@ namespace PeldaRa.LessNumericalAlgorithms
 				int shift=1;
 				UInt64 temp=n;
 				UInt64 idiv;
-				// Shifts double each pass (1,2,4,8,16), so the prefix XOR finishes in at most five
+				// Shifts double each pass (1,2,4,8,16,32), so the prefix XOR finishes in at most six
 				// steps.
 				for (;;) {
 					temp ^= (idiv=temp >> shift);
-					if ((idiv <= 1) || (shift == 16)) return temp;
+					if ((idiv <= 1) || (shift == 32)) return temp;
 					shift <<= 1;
 				}
 			}
