@@ -31,7 +31,7 @@ namespace PeldaRa.LessNumericalAlgorithms
             // Entry i holds i with its eight bits reversed, built from the nibble table it.
             // Example: 0x01 maps to 0x80.
             char[] rchr = new char[256];		// bit-reversed chars, index by an 8-bit char
-            ushort i;					// counter
+            ulong i;					// counter
             ushort icrc_val = crc;				// initial answer
             int[] it = new int[] { 0, 8, 4, 12, 2, 10, 6, 14, 1, 9, 5, 13, 3, 11, 7, 15 };
 
