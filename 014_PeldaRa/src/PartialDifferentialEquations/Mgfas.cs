@@ -36,15 +36,16 @@ namespace PeldaRa.PartialDifferentialEquations
 
 			// ng becomes log2(n-1). Example: n = 65 gives ng = 6.
 			nf=(uint) (n-1);
-			while (nf != 1) {
+			while (nf > 1) {
 				nf >>= 1; ng++;
 			}
-			// The dialog does not stop execution; a bad n still continues.
+			// The dialog reports a bad n, and an exception stops the method without solving.
 			if (n != 1+(int) Math.Pow(2.0,ng))
 				try {
 					throw new Exception();
 				} catch (Exception) {
 					System.Windows.Forms.MessageBox.Show("n-1 must be a power of 2 in mglin.", "Invalid method", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
+					throw new ArgumentException("n-1 must be a power of 2 in mglin.", "n");
 				}
 
 			if (ng > NGMAX)
