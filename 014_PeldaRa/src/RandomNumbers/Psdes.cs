@@ -41,9 +41,9 @@ namespace PeldaRa.RandomNumbers
 				itmpl = ia & ((ulong)65535);
 				itmph = ia >> 16;
 				// Only the low 32 bits of each word are consumed by the swap and shift steps.
-				ib = itmpl*itmpl + ~(itmph*itmph);
-				irword = lword ^ (((ia = (ib >> 16) | ((ib & 65535) << 16)) 
-							^ c2[i])+itmpl*itmph);
+				ib = (itmpl*itmpl + ~(itmph*itmph)) & 0xFFFFFFFF;
+				irword = (lword ^ (((ia = (ib >> 16) | ((ib & 65535) << 16)) 
+							^ c2[i])+itmpl*itmph)) & 0xFFFFFFFF;
 				lword = iswap;
 			}
 		}
