@@ -39,6 +39,7 @@ namespace PeldaRa.RootFindingAndNonlinearSetsOfEquations
 						"Invalid method", System.Windows.Forms.MessageBoxButtons.OK,
 						System.Windows.Forms.MessageBoxIcon.Error);
 				}
+				return double.NaN;
 			}
 			
 			if (fl == 0.0) return x1;
