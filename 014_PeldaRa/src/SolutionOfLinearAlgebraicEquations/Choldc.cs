@@ -38,6 +38,7 @@ namespace PeldaRa.SolutionOfLinearAlgebraicEquations
 								"Invalid method", 
 								System.Windows.Forms.MessageBoxButtons.OK, 
 								System.Windows.Forms.MessageBoxIcon.Error);
+								throw new System.ArithmeticException("choldc failed", e);
 							}
 						}
 						p[i] = Math.Sqrt(sum);
