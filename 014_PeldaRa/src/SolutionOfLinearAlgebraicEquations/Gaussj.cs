@@ -69,8 +69,8 @@ namespace PeldaRa.SolutionOfLinearAlgebraicEquations
 				 indxr[i]=irow; //We are now ready to divide the pivot row by the
 				 indxc[i]=icol; //pivot element, located at irow and icol
 				 
-				 // A zero pivot only prints a message, and the division below then yields
-				 // infinities.
+				 // A zero pivot prints a message and stops the elimination with an
+				 // exception.
 				 if (a[icol, icol] == 0.0)
 				 {
 				 	try
@@ -80,6 +80,7 @@ namespace PeldaRa.SolutionOfLinearAlgebraicEquations
 					catch (System.Exception e) 
 					{
 						System.Console.WriteLine("gaussj(): Singular Matrix - Not fitable");
+						throw new System.ArithmeticException("gaussj(): Singular Matrix - Not fitable", e);
 					}
 				 }
 				 
