@@ -30,7 +30,7 @@ namespace PeldaRa.Sorting
 			while(true)
 			{
 				// Subarrays of fewer than M+1 elements finish faster with insertion sort.
-				if ((ir-l) < (ulong)M)	//Insertion sort when subarray is small
+				if (ir < l + (ulong)M)	//Insertion sort when subarray is small
 				{
 					for (j=l+1; j<=ir; j++)
 					{
