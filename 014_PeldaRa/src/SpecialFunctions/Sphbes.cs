@@ -51,6 +51,7 @@ namespace PeldaRa.SpecialFunctions
 					System.Windows.Forms.MessageBox.Show("bad arguments in sphbes",
 						"Invalid method", System.Windows.Forms.MessageBoxButtons.OK,
 						System.Windows.Forms.MessageBoxIcon.Error);
+					throw new ArgumentException("bad arguments in sphbes", e);
 				}
 			}
 			
