@@ -35,6 +35,7 @@ namespace SoftwarePatterns
 				m_OutWriter = m_OutFile.CreateText();
 				
 			m_OutWriter.AutoFlush = true;
+			m_OutFile.Refresh();
 			// Blank lines separate runs appended to the same file.
 			PrivateTrace("\r\n\r\n\r\n");
 		}
@@ -97,6 +98,7 @@ namespace SoftwarePatterns
 				}
 				
 				m_OutWriter = m_OutFile.CreateText();				
+				m_OutWriter.AutoFlush = true;
 			}
 		}
 		
