@@ -450,14 +450,24 @@ namespace SoftwarePatterns
 
 				foreach (IPostMessage Info in t)
 				{
-					var Args = new PostMessageArgs(Info);
-					PostMessageEvent h = GetHandler(Info.GetType());
-					h.Fire(this, Args);
+					try
+					{
+						var Args = new PostMessageArgs(Info);
+						PostMessageEvent h = GetHandler(Info.GetType());
+						h.Fire(this, Args);
 
-					// IPostMessageFireControl is used if there are 
-					// recursive calls in the messaging
-					if (Info is IPostMessageFireControl)
-						((IPostMessageFireControl) Info).OnEventFired();
+						// IPostMessageFireControl is used if there are 
+						// recursive calls in the messaging
+						if (Info is IPostMessageFireControl)
+							((IPostMessageFireControl) Info).OnEventFired();
+					}
+					catch (Exception ex)
+					{
+						// Output to logfile
+						var ItemTracer = new DebugTracer();
+						ItemTracer.Write(ex);
+						ItemTracer.Trace();
+					}
 				}
 				// m_bCallTest is reset on both the normal and the exception path. Otherwise the
 				// watchdog and WndProc would stay blocked.
