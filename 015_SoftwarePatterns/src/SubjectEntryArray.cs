@@ -14,6 +14,7 @@ namespace SoftwarePatterns
 		private		ISubject m_Subject;
 		private		ISubjectEntry	m_CountEntry;
 		private		string		m_Name;
+		private		int		m_NextIndex = 0;
 		
 		protected		ArrayList	m_EntryArray = new ArrayList();
 
@@ -43,7 +44,7 @@ namespace SoftwarePatterns
 		}
 		
 		/// <summary>
-		/// Entries are named name plus the current count, e.g. "Item0", "Item1" for name "Item".
+		/// Entries are named name plus a running number that is never reused, e.g. "Item0", "Item1" for name "Item".
 		/// The count entry is set before Update so observers see the new count. Returns the new
 		/// index.
 		/// </summary>
@@ -52,7 +53,8 @@ namespace SoftwarePatterns
 			ISubjectEntry Entry;
 	
 	
-			Entry = m_Subject.CreateEntry(m_Name+m_EntryArray.Count,initialValue);
+			Entry = m_Subject.CreateEntry(m_Name+m_NextIndex,initialValue);
+			m_NextIndex++;
 			int		retCode = m_EntryArray.Add(Entry);
 			
 			m_CountEntry.Set(m_EntryArray.Count);
