@@ -173,6 +173,30 @@ namespace LASAF.Tests
         }
 
         [Fact]
+        public void SubscriberExceptionLeavesTheRestOfTheQueuedBatchDelivered()
+        {
+            MessageDecoupler.Instance.RenewMessageDecoupler();
+            PostMessageChangeHandler failing = delegate { throw new InvalidOperationException("subscriber failed"); };
+            int delivered = 0;
+            PostMessageChangeHandler counting = delegate { delivered++; };
+            FailingMessage.GetHandler().Event += failing;
+            LaterMessage.GetHandler().Event += counting;
+            try
+            {
+                new FailingMessage().Fire();
+                new LaterMessage().Fire();
+
+                Pump(() => delivered > 0);
+                Assert.Equal(1, delivered);
+            }
+            finally
+            {
+                FailingMessage.GetHandler().Event -= failing;
+                LaterMessage.GetHandler().Event -= counting;
+            }
+        }
+
+        [Fact]
         public void CommandSequenceSkipsUnneededCommandsAndStopsAtTheFirstFailure()
         {
             RecordingCommand unneeded = new RecordingCommand { Needed = false };
@@ -214,6 +238,14 @@ namespace LASAF.Tests
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
+        }
+
+        private class FailingMessage : TPostMessage<FailingMessage>
+        {
+        }
+
+        private class LaterMessage : TPostMessage<LaterMessage>
+        {
         }
 
         private class RecordingCommand : Command
