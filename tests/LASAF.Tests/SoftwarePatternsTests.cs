@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using MacroInterface;
 using SoftwarePatterns;
@@ -193,6 +195,37 @@ namespace LASAF.Tests
             {
                 FailingMessage.GetHandler().Event -= failing;
                 LaterMessage.GetHandler().Event -= counting;
+            }
+        }
+
+        [Fact]
+        public void DebugLogPastItsLimitIsRotatedAndTheNewLogIsWrittenAtOnce()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            FieldInfo instance = typeof(DebugSystem).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static);
+            object before = instance.GetValue(null);
+            try
+            {
+                DebugSystem.Init(Path.Combine(dir, "Debug.txt"));
+                string line = new string('x', 1024);
+                for (int i = 0; i < 4200; i++)
+                {
+                    DebugSystem.Trace(line);
+                }
+                DebugSystem.Trace("after rotation");
+
+                Assert.True(File.Exists(Path.Combine(dir, "DebugOld.log")));
+                using (StreamReader log = new StreamReader(new FileStream(Path.Combine(dir, "Debug.txt"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                {
+                    Assert.EndsWith("after rotation" + Environment.NewLine, log.ReadToEnd());
+                }
+            }
+            finally
+            {
+                ((StreamWriter)typeof(DebugSystem).GetField("m_OutWriter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(instance.GetValue(null))).Close();
+                instance.SetValue(null, before);
+                Directory.Delete(dir, true);
             }
         }
 
