@@ -414,5 +414,95 @@ namespace LASAF.Tests
         }
 
         #endregion
+
+        #region Failures and limits of FFT from a file, integration, multigrid, Gray code and CRC
+
+        /// <summary>
+        /// Closes the next dialog that opens, as a click on its OK button does.
+        /// </summary>
+        private static System.Windows.Forms.Timer CloseNextDialog()
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += delegate
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (form.Visible)
+                    {
+                        timer.Stop();
+                        form.DialogResult = System.Windows.Forms.DialogResult.OK;
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void FourhdReadsASingleDigitAtTheEndOfTheFile()
+        {
+            string input = System.IO.Path.GetTempFileName(), output = System.IO.Path.GetTempFileName();
+            try
+            {
+                System.IO.File.WriteAllText(input, "1 2 3 4");   // 1+2i and 3+4i, nothing after the 4
+                new Fourhd().fourhd(input, new UInt64[] { 2 }, 1, output);
+
+                // x0 + x1 = 4+6i, x0 - x1 = -2-2i
+                double[] result = Array.ConvertAll(System.IO.File.ReadAllLines(output), line => double.Parse(line));
+                Assert.Equal(new double[] { 4.0, 6.0, -2.0, -2.0 }, result);
+            }
+            finally
+            {
+                System.IO.File.Delete(input);
+                System.IO.File.Delete(output);
+            }
+        }
+
+        [Fact]
+        public void QtrapReturnsNaNWhenTheTrapezoidsDoNotConverge()
+        {
+            // 1/sqrt(x) is infinite at 0, so no refinement converges (the integral is 2, not 0).
+            double s;
+            using (CloseNextDialog())
+                s = new Qtrap().qtrap(x => 1.0 / Math.Sqrt(x), 0.0, 1.0);
+            Assert.True(double.IsNaN(s));
+        }
+
+        [Fact]
+        public void MgfasThrowsWhenNMinusOneIsNoPowerOfTwo()
+        {
+            double[,] u = new double[10, 10];
+            using (CloseNextDialog())
+                Assert.Throws<ArgumentException>(() => new Mgfas().mgfas(u, 10, 2));
+        }
+
+        [Fact]
+        public void IgrayInvertsTheGrayCodeOfAValueAbove32Bits()
+        {
+            Igray g = new Igray();
+            UInt64 n = (1UL << 32) + 5;
+            Assert.Equal(n, g.igray(g.igray(n, 1), -1));
+        }
+
+        [Fact]
+        public void IcrcOfMoreThan65535CharsEqualsTheCrcCarriedOverTwoParts()
+        {
+            char[] text = new char[70000], head = new char[40000], tail = new char[30000];
+            for (int i = 0; i < text.Length; i++)
+                text[i] = (char)('a' + i % 26);
+            Array.Copy(text, head, 40000);
+            Array.Copy(text, 40000, tail, 0, 30000);
+            Icrc crc = new Icrc();
+            ushort expected = crc.icrc(crc.icrc(0, head, 40000, 0, 1), tail, 30000, -1, 1);
+
+            // A 16-bit counter never reaches 70000, so the call must end within the time.
+            System.Threading.Tasks.Task<ushort> whole = System.Threading.Tasks.Task.Run(() => crc.icrc(0, text, 70000, 0, 1));
+            Assert.True(whole.Wait(TimeSpan.FromSeconds(30)), "icrc did not finish");
+            Assert.Equal(expected, whole.Result);
+        }
+
+        #endregion
     }
 }
