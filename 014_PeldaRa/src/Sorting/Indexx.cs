@@ -25,7 +25,7 @@ namespace PeldaRa.Sorting
 				indx[j-1] = j;
 			while (true)
 			{
-				if (ir-l < M)
+				if (ir < l+M)
 				{
 					// Straight insertion for small subarrays.
 					for (j=l+1; j<=ir; j++)
