@@ -504,5 +504,36 @@ namespace LASAF.Tests
         }
 
         #endregion
+
+        #region Hash, linear equations and sorting at their edges
+
+        [Fact]
+        public void PsdesGivesThePublishedThirtyTwoBitHash()
+        {
+            Psdes p = new Psdes();
+            p.Lword = 1;
+            p.Rword = 1;
+            p.psdes();
+            Assert.Equal(0x604D1DCEUL, p.Lword);
+            Assert.Equal(0x509C0C23UL, p.Rword);
+        }
+
+        [Fact]
+        public void GaussjRefusesASingularMatrix()
+        {
+            double[,] a = { { 1.0, 2.0 }, { 2.0, 4.0 } };
+            double[,] b = { { 1.0 }, { 2.0 } };
+            Assert.Throws<ArithmeticException>(
+                () => new PeldaRa.SolutionOfLinearAlgebraicEquations.Gaussj().gaussj(a, 2, b, 1));
+        }
+
+        [Fact]
+        public void SortAndSort3AcceptAnEmptyArray()
+        {
+            new Sort().sort(0, new double[0]);
+            new Sort3().sort3(0, new double[0], new double[0], new double[0]);
+        }
+
+        #endregion
     }
 }
