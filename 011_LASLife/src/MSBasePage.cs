@@ -1378,7 +1378,8 @@ public class MSBasePage : StepPage
                                 break;
                         }
                         // no send result or command
-                        if (e.MatrixActionData.OnCAMCommand.ToSend != string.Empty)
+                        if (e.MatrixActionData.OnCAMCommand.ToDo != ECAMCOMMANDTYPE.STRING_TO_CLIENT &&
+                            e.MatrixActionData.OnCAMCommand.ToSend != string.Empty)
                         {
                             MacroInterface.CAM.UpdateClients(e.MatrixActionData.OnCAMCommand.ToSend);
                         }
