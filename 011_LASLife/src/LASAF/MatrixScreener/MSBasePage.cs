@@ -1258,7 +1258,7 @@ namespace LASAF.MatrixScreener
 									}
 									break;
 								case ECAMCOMMANDTYPE.GetStatus:
-									MacroInterface.CAM.UpdateClients(e.MatrixActionData.OnCAMCommand.ToSend);
+									// The status is in ToSend, which goes to the clients below.
 									break;
 								case ECAMCOMMANDTYPE.AddPositionsToList:
 								case ECAMCOMMANDTYPE.AddPositionsToListComplete:
