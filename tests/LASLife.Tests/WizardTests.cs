@@ -388,6 +388,54 @@ namespace LASLife.Tests
       }
     }
 
+    /// <summary>
+    /// On the focus map step a measuring increment of 0 is refused with its message: no focus
+    /// map is recorded, so the Record button does not turn to Stop.
+    /// </summary>
+    [Fact]
+    public void WellPlateScreeningRecordsNoFocusMapWithAZeroIncrement()
+    {
+      m_Server.SetValue("Acquire/WellPlateScreening/CanDoWellPlateScreening", true);
+      string Folder = LASLife.WPSWizard.PageWPSDefinePattern.TemplateFolder;
+      System.IO.Directory.CreateDirectory(Folder);
+      System.IO.File.WriteAllText(System.IO.Path.Combine(Folder, "Slide2x3.xml"),
+        "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
+        "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.009\"/></SlideTemplate>");
+      object ZLevel = m_Server.GetValue("Acquire/WellPlateScreening/CanDoStepIdentifyZLevel");
+      try
+      {
+        m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepIdentifyZLevel", true);
+        ServerStateNode_WellPlateScreening WPS = ServerStateNode_Root.Instance.Acquire.WellPlateScreening;
+        Assert.True(m_App.Pump(() => WPS.CanDoWellPlateScreening.Value && WPS.CanDoStepIdentifyZLevel.Value));
+        Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening", 5);
+        Step(Wizard, "Define Pattern");
+        m_App.Run(delegate()
+        {
+          LASLife.WPSWizard.PageWPSDefinePattern Page = WizardSteps.Find<LASLife.WPSWizard.PageWPSDefinePattern>(Wizard);
+          ListBox Templates = (ListBox)typeof(LASLife.WPSWizard.PageWPSDefinePattern).GetField("m_ListTemplates", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page);
+          Templates.SelectedIndex = Templates.Items.IndexOf("Slide2x3");
+          ((Control)typeof(LASLife.WPSWizard.PageWPSDefinePattern).GetField("m_TextBoxDiameter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page)).Text = "5000";
+        });
+        Step(Wizard, "Focus Map");
+        Control Record = m_App.Run(delegate()
+        {
+          LASLife.WPSWizard.PageWPSFocusMap Page = WizardSteps.Find<LASLife.WPSWizard.PageWPSFocusMap>(Wizard);
+          ((Control)typeof(LASLife.WPSWizard.PageWPSFocusMap).GetField("m_TextBoxFMIncrementX", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page)).Text = "0";
+          Control Button = (Control)typeof(LASLife.WPSWizard.PageWPSFocusMap).GetField("m_ButtonFMRecord", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page);
+          typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Button, new object[] { EventArgs.Empty });
+          return Button;
+        });
+        Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("Invalid x increment value"); }));
+        Assert.Equal("Record", m_App.Run(delegate() { return Record.Text; }));
+      }
+      finally
+      {
+        m_Server.SetValue("Acquire/WellPlateScreening/CurrentStep", (int)EWellPlateScreening_Step.eWellPlateScreening_StepDefineScanPattern);
+        m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepIdentifyZLevel", ZLevel);
+        System.IO.File.Delete(System.IO.Path.Combine(Folder, "Slide2x3.xml"));
+      }
+    }
+
     /// <summary> The 3D (EFIC) wizard is a dialog of its own, opened by the entry's command. </summary>
     [Fact]
     public void EFICWizardOpensItsDialog()
