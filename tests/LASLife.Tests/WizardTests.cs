@@ -436,6 +436,26 @@ namespace LASLife.Tests
       }
     }
 
+    /// <summary> The margins of the well plate screening's active wells are 0 before a pattern is chosen. </summary>
+    [Fact]
+    public void WellPlateScreeningMarginsAreZeroWithoutAPattern()
+    {
+      m_App.Run(delegate()
+      {
+        LASLife.WPSWizard.WPSData WPS = new LASLife.WPSWizard.WPSData();
+        try
+        {
+          WPS.CalculateDisabledMargins();
+          Assert.Equal(0, WPS.LastActiveRow);
+        }
+        finally
+        {
+          WPS.SlideEditor.Dispose();
+          WPS.Dispose();
+        }
+      });
+    }
+
     /// <summary> The 3D (EFIC) wizard is a dialog of its own, opened by the entry's command. </summary>
     [Fact]
     public void EFICWizardOpensItsDialog()
