@@ -302,6 +302,31 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A CAM client's status request (getinfo) to the matrix screener, behind its CAM licence,
+    /// gets one answer: the clients' answers go to the log.
+    /// </summary>
+    [Fact]
+    public void MatrixScreenerAnswersAStatusRequestOnce()
+    {
+      LASLife.MatrixScreener.MSWizardPanel Wizard = Open<LASLife.MatrixScreener.MSWizardPanel>("MatrixScreener", 4);
+      m_App.Run(delegate()
+      {
+        FSGUILibrary.ScanningTemplate.ScanningTemplate Template = WizardSteps.Find<VelmeTro.ApplicationWizard.RALVONOWizardControl>(Wizard).Pages.Values.Cast<Control>().Select(WizardSteps.Find<FSGUILibrary.ScanningTemplate.ScanningTemplate>).First(Found => Found != null);
+        Template.CanDoCAM = true;
+      });
+      int Before = StatusAnswers();
+      m_App.Run(delegate() { MacroInterface.CAM.CamUpdate("/cli:test /app:matrix /cmd:getinfo"); });
+      Assert.Equal(Before + 1, StatusAnswers());
+    }
+
+    /// <summary> The matrix screener's status answers in the log so far. </summary>
+    private static int StatusAnswers()
+    {
+      using (System.IO.StreamReader Log = new System.IO.StreamReader(new System.IO.FileStream(DebugSystem.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)))
+        return Log.ReadToEnd().Split('\n').Count(Line => Line.StartsWith("CAM answer: /app:matrix") && Line.Contains("/inf:status"));
+    }
+
+    /// <summary>
     /// The live data mode is the ATL mode: the drop-down marks it running and the main window
     /// shows the pattern editor of the ATL blocks over the acquisition.
     /// </summary>
