@@ -754,6 +754,63 @@ namespace LASLife.Tests
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
+    /// <summary>
+    /// P6 (spectral): a lambda scan that also records its excitation line (488 nm) as a dimension
+    /// of one element is unmixed by its emission spectra, as the scan without it.
+    /// </summary>
+    [Fact]
+    public void SpectralDyeSeparationOfALambdaScanWithAnExcitationDimension()
+    {
+      double[][] Emission = { new double[] { 100, 80, 20, 10 }, new double[] { 10, 20, 80, 100 } };
+      DMImage Spectrum = m_App.Run(delegate()
+      {
+        for (int d = 0; d < 2; ++d)
+        {
+          CommonDataStructures.SpectralDataBase.Spectrum Dye = CommonDataStructures.SpectralDataBase.SpectralDataBase.Instance.Create("User", "P6ExDye" + d);
+          Dye.Type = CommonDataStructures.SpectralDataBase.SpecrumType.Dye;
+          Axis Emitted = new Axis(), Excited = new Axis();
+          Graph Graph = new Graph(Emitted), Excitation = new Graph(Excited);
+          for (int i = 0; i < 4; ++i)
+          {
+            Graph.Add(new GraphValue { AxisIndex = Emitted.Add(500 + 50 * i), Value = Emission[d][i] });
+            Excitation.Add(new GraphValue { AxisIndex = Excited.Add(450 + 50 * i), Value = Emission[1 - d][i] });
+          }
+          Dye.EmissionGraph = Graph;
+          Dye.ExcitationGraph = Excitation;
+          Dye.Save();
+          Dye.Dispose();
+        }
+        DMImage Scan = ProcessTools.NewImage(DMExperiment.CreateNewExperiment("P6LambdaEx").ElementID, "P6LambdaEx", 8, 4, 4, 1, 1,
+          (x, y, z, c) => (int)(2.55 * Emission[(x < 4) ? 0 : 1][z]), EDimIdentifier.eDim_lambda, EDimIdentifier.eDim_lambda_excitation, 50e-9);
+        DMImageDescription Desc = Scan.GetImageDescription();
+        DMDimensionDescription Lambda = Desc.GetDimDescription(EDimIdentifier.eDim_lambda);
+        Lambda.Origin = 500e-9;
+        Desc.AddDimDescription(Lambda, true);
+        DMDimensionDescription Line = Desc.GetDimDescription(EDimIdentifier.eDim_lambda_excitation);
+        Line.Origin = 488e-9;
+        Desc.AddDimDescription(Line, true);
+        Scan.SetImageDescription(Desc);
+        ProcessTools.Select(Scan.ElementID);
+        ProcessControl Spectral = ProcessTools.Open<ProcessControl>("ID_Process_DyeSep_Spectral");
+        ProcessTools.Entry<string[]>("Dyes").Set(new[] { "User/P6ExDye0", "User/P6ExDye1" });
+        SubjectManager.Update();
+        try
+        {
+          return ProcessTools.Compute(Spectral);
+        }
+        finally
+        {
+          for (int d = 0; d < 2; ++d)
+            CommonDataStructures.SpectralDataBase.SpectralDataBase.Instance.GetDye("User/P6ExDye" + d).Destroy();
+        }
+      });
+      m_App.Run(delegate()
+      {
+        Assert.Equal(new[] { 255, 0, 0, 255 }, new[] { ProcessTools.Pixel(Spectrum, 0, 0), ProcessTools.Pixel(Spectrum, 0, 0, 0, 1), ProcessTools.Pixel(Spectrum, 6, 0), ProcessTools.Pixel(Spectrum, 6, 0, 0, 1) });
+      });
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
     [Fact]
     public void CorrelationAndMotionSpy()
     {
