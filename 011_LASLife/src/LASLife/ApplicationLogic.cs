@@ -497,6 +497,7 @@ namespace LASLife
 							// Select the last DCImageID which is inform !
 							nCurrentDCImageID = (int)(uint) ServerStateNode_Root.Instance.Acquire.ScanUpdate.LastDCImageID.Get();
 							bHasEntryChanged_FrameNr = false;
+							bHasEntryChanged_CurrentDCImageID = false;
 						}
 					}
 				}
