@@ -667,9 +667,9 @@ DecoratorZoom
           {
             imageID = (int)ServerStateNode_Root.Instance.Acquire.ScanUpdate.LastDCImageID.Get();
             // After falling back to LastDCImageID, the frame number may still belong to the
-            // finished scan. Clearing it here leaves only a change of CurrentDCImageID to force
-            // the frame update on the next line.
+            // finished scan, so no frame update is applied to the last image.
             bChanged_CurrentFrameNr = false;
+            bChanged_CurrentDCImageID = false;
           }
         }
 
