@@ -1261,6 +1261,7 @@ namespace LASLife.Modules
 			{
 				m_ButtonShutter.Checked = false;
 				ralvonoLabelShutterValue.Text = "closed";
+				m_bTimerRunning = false;
 				if( m_LaserNode != null ) 
 				{
 					m_LaserNode.ShutterState.Set( false );
