@@ -306,5 +306,82 @@ namespace LASLife.Tests
         m_App.Run(() => Filters.Dispose());
       }
     }
+
+    /// <summary> The CARS laser dialog of the beam path's CARS AOTF, made for the server's laser. </summary>
+    private ModuleCARSLaser CARSLaserDialog()
+    {
+      return m_App.Run(delegate()
+      {
+        foreach (ServerStateNode_Laser Laser in ServerStateNode_Root.Instance.Confocal.LaserList)
+          return new ModuleCARSLaser(Laser);
+        return null;
+      });
+    }
+
+    /// <summary>
+    /// A2 (CARS laser): with the pump at 800 nm and the Stokes laser at 1040 nm, a pump of 1100 nm
+    /// is refused, and Tune sends the pump the laser had, not the refused one.
+    /// </summary>
+    [Fact]
+    public void CARSLaserTuneAfterARefusedPumpSendsTheKeptPump()
+    {
+      const string Laser = "Confocal/LaserList/Laser/";
+      ModuleCARSLaser Dialog = CARSLaserDialog();
+      try
+      {
+        m_Tree.SetValues(new string[] { Laser + "Wavelength", Laser + "PumpWavelength" }, new object[] { 8000, 10400 });
+        Assert.True(m_App.Pump(() => Field<Control>(Dialog, "lmsLabelStokesWaveValue").Text == "1040 nm" && Field<Control>(Dialog, "lmsLabelPumpWaveValue").Text == "800 nm"));
+        m_App.Run(delegate()
+        {
+          Field<Control>(Dialog, "lmsTextBoxPump").Text = "1100";
+          Call(Dialog, "btnApply_Click", Dialog, EventArgs.Empty);
+        });
+        Assert.Contains("Pump wavelength must be smaller than Stokes wavelength.", m_App.Messages);
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(8000, m_Tree.GetValue(Laser + "Wavelength"));
+      }
+      finally
+      {
+        m_Tree.SetValues(new string[] { Laser + "Wavelength", Laser + "PumpWavelength" }, new object[] { 0, 0 });
+        m_App.Run(() => Dialog.Dispose());
+      }
+    }
+
+    /// <summary>
+    /// A2 (CARS laser): after a short press on the closed shutter, and the shutter opened by the
+    /// server, a click on it more than a second later closes it.
+    /// </summary>
+    [Fact]
+    public void CARSLaserShutterOpenedElsewhereClosesOnAClick()
+    {
+      const string Shutter = "Confocal/LaserList/Laser/ShutterState";
+      ModuleCARSLaser Dialog = CARSLaserDialog();
+      Control Button = m_App.Run(() => Field<Control>(Dialog, "m_ButtonShutter"));
+      MouseEventArgs Left = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+      try
+      {
+        m_App.Run(delegate()
+        {
+          Call(Dialog, "ButtonShutter_MouseDown", Button, Left);
+          Call(Dialog, "ButtonShutter_MouseUp", Button, Left);
+        });
+        Assert.True(ServerInterface.Flush(5000));
+        m_Tree.SetValue(Shutter, true);
+        Assert.True(m_App.Pump(() => Field<Control>(Dialog, "lmsLabelShutterValue").Text == "open"));
+        System.Threading.Thread.Sleep(1100);
+        m_App.Run(delegate()
+        {
+          Call(Dialog, "ButtonShutter_MouseDown", Button, Left);
+          Call(Dialog, "ButtonShutter_MouseUp", Button, Left);
+        });
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.False((bool)m_Tree.GetValue(Shutter));
+      }
+      finally
+      {
+        m_Tree.SetValue(Shutter, false);
+        m_App.Run(() => Dialog.Dispose());
+      }
+    }
   }
 }
