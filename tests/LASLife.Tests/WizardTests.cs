@@ -175,6 +175,30 @@ namespace LASLife.Tests
       }
     }
 
+    /// <summary> The FRAP XT bleach page shows the ROI workflow on its ROI tab only, not on its Spot tab. </summary>
+    [Fact]
+    public void FRAPXTBleachPageShowsTheROIWorkflowOnlyInROIMode()
+    {
+      m_Server.SetValues(new string[] { "Acquire/FRAP_XT/CanDoFRAPStepBleach", "Acquire/FRAP/CanDoBleachPointInsteadOfROI" }, new object[] { true, true });
+      try
+      {
+        Assert.True(m_App.Pump(delegate() { return ServerStateNode_Root.Instance.Acquire.FRAP.CanDoBleachPointInsteadOfROI.Value; }));
+        LASLife.FRAPWizard.FRAPWizardPanelXT Wizard = Open<LASLife.FRAPWizard.FRAPWizardPanelXT>("FRAP_XT", 4);
+        Step(Wizard, "Bleach");
+        LASLife.FRAPWizard.PageFRAPBleachXT Page = m_App.Run(delegate() { return WizardSteps.Find<LASLife.FRAPWizard.PageFRAPBleachXT>(Wizard); });
+        TabControl Tabs = m_App.Run(delegate() { return (TabControl)typeof(LASLife.FRAPWizard.PageFRAPBleachXT).GetField("m_TabControlROI", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page); });
+        Control Workflow = m_App.Run(delegate() { return (Control)typeof(LASLife.FRAPWizard.PageFRAPBleachXT).GetField("m_WorkflowRoiBleach", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page); });
+        m_App.Run(delegate() { Tabs.SelectedIndex = 1; });
+        Assert.True(m_App.Pump(delegate() { return !Workflow.Visible; }), "the ROI workflow shows in spot mode");
+        m_App.Run(delegate() { Tabs.SelectedIndex = 0; });
+        Assert.True(m_App.Pump(delegate() { return Workflow.Visible; }), "the ROI workflow is hidden in ROI mode");
+      }
+      finally
+      {
+        m_Server.SetValues(new string[] { "Acquire/FRAP/UseBleachMode", "Acquire/FRAP/CanDoBleachPointInsteadOfROI" }, new object[] { 0, false });
+      }
+    }
+
     [Fact]
     public void FRETABWizardGoesToTheBleachStep()
     {
