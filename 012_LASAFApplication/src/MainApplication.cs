@@ -164,17 +164,9 @@ namespace LASAFApplication
                 }
                 catch
                 {
-                    // the log could not be written; still tell the user, and exit even if the
-                    // message cannot be shown
-                    try
-                    {
-                        MessageBox.Show(e.Message, "LAS AF Critical Error", MessageBoxButtons.OK,
-                            MessageBoxIcon.Error);
-                    }
-                    catch
-                    {
-                        // ignore
-                    }
+                    // the log could not be written; still tell the user
+                    MessageBox.Show(e.Message, "LAS AF Critical Error", MessageBoxButtons.OK,
+                        MessageBoxIcon.Error);
                     System.Environment.Exit(0);
                 }
             }
