@@ -376,6 +376,30 @@ namespace LASLife.Tests
       Assert.True(m_App.Pump(delegate() { return GUISubject.SubjectNodes.CurrentScanButtonsSubjectNode.Instance.Prepare.Visible.Value; }));
     }
 
+    /// <summary> Writes the 2 x 3 slide template "Slide2x3" with the given element distance in y; returns its path. </summary>
+    private static string SlideTemplate(string ElementDistanceY)
+    {
+      string Folder = LASLife.WPSWizard.PageWPSDefinePattern.TemplateFolder;
+      System.IO.Directory.CreateDirectory(Folder);
+      string Template = System.IO.Path.Combine(Folder, "Slide2x3.xml");
+      System.IO.File.WriteAllText(Template,
+        "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
+        "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"" + ElementDistanceY + "\"/></SlideTemplate>");
+      return Template;
+    }
+
+    /// <summary> Chooses the template "Slide2x3" in the list of the well plate screening's Define Pattern step. </summary>
+    private LASLife.WPSWizard.PageWPSDefinePattern ChooseSlide2x3(Control Wizard)
+    {
+      return m_App.Run(delegate()
+      {
+        LASLife.WPSWizard.PageWPSDefinePattern Page = WizardSteps.Find<LASLife.WPSWizard.PageWPSDefinePattern>(Wizard);
+        ListBox Templates = (ListBox)typeof(LASLife.WPSWizard.PageWPSDefinePattern).GetField("m_ListTemplates", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page);
+        Templates.SelectedIndex = Templates.Items.IndexOf("Slide2x3");
+        return Page;
+      });
+    }
+
     /// <summary>
     /// The well plate screening needs slide templates (else the handler refuses); its first
     /// step refuses to go on without a chosen pattern.
@@ -384,11 +408,7 @@ namespace LASLife.Tests
     public void WellPlateScreeningNeedsATemplateAndAPattern()
     {
       m_Server.SetValue("Acquire/WellPlateScreening/CanDoWellPlateScreening", true);
-      string Folder = LASLife.WPSWizard.PageWPSDefinePattern.TemplateFolder;
-      System.IO.Directory.CreateDirectory(Folder);
-      System.IO.File.WriteAllText(System.IO.Path.Combine(Folder, "Slide2x3.xml"),
-        "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
-        "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.009\"/></SlideTemplate>");
+      string Template = SlideTemplate("0.009");
       m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepAlign", true);
       // The entry opens the wizard only once the program has heard that the hardware can screen.
       Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CanDoWellPlateScreening.Value));
@@ -399,7 +419,7 @@ namespace LASLife.Tests
       Assert.True(m_App.Pump(delegate() { return m_App.Messages.Contains("No pattern selected"); }));
       Assert.Equal("Define Pattern", m_App.Run(delegate() { return WizardSteps.ShownStep(Wizard); }));
       Assert.Equal(1, m_Server.GetValue("Acquire/WellPlateScreening/CurrentStep"));
-      System.IO.File.Delete(System.IO.Path.Combine(Folder, "Slide2x3.xml"));
+      System.IO.File.Delete(Template);
     }
 
     /// <summary>
@@ -410,30 +430,21 @@ namespace LASLife.Tests
     public void WellPlateScreeningTakesTheChosenTemplatesDistances()
     {
       m_Server.SetValue("Acquire/WellPlateScreening/CanDoWellPlateScreening", true);
-      string Folder = LASLife.WPSWizard.PageWPSDefinePattern.TemplateFolder;
-      System.IO.Directory.CreateDirectory(Folder);
-      System.IO.File.WriteAllText(System.IO.Path.Combine(Folder, "Slide2x3.xml"),
-        "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
-        "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.008\"/></SlideTemplate>");
+      string Template = SlideTemplate("0.008");
       try
       {
         m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepAlign", true);
         Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CanDoWellPlateScreening.Value));
         Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening", 5);
         Step(Wizard, "Define Pattern");
-        m_App.Run(delegate()
-        {
-          LASLife.WPSWizard.PageWPSDefinePattern Page = WizardSteps.Find<LASLife.WPSWizard.PageWPSDefinePattern>(Wizard);
-          ListBox Templates = (ListBox)typeof(LASLife.WPSWizard.PageWPSDefinePattern).GetField("m_ListTemplates", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page);
-          Templates.SelectedIndex = Templates.Items.IndexOf("Slide2x3");
-        });
+        ChooseSlide2x3(Wizard);
         ServerStateNode_WellPlateScreening WPS = ServerStateNode_Root.Instance.Acquire.WellPlateScreening;
         Assert.Equal(0.009, m_App.Run(delegate() { return WPS.ElementDistanceX.Value; }));
         Assert.Equal(0.008, m_App.Run(delegate() { return WPS.ElementDistanceY.Value; }));
       }
       finally
       {
-        System.IO.File.Delete(System.IO.Path.Combine(Folder, "Slide2x3.xml"));
+        System.IO.File.Delete(Template);
       }
     }
 
@@ -445,11 +456,7 @@ namespace LASLife.Tests
     public void WellPlateScreeningRecordsNoFocusMapWithAZeroIncrement()
     {
       m_Server.SetValue("Acquire/WellPlateScreening/CanDoWellPlateScreening", true);
-      string Folder = LASLife.WPSWizard.PageWPSDefinePattern.TemplateFolder;
-      System.IO.Directory.CreateDirectory(Folder);
-      System.IO.File.WriteAllText(System.IO.Path.Combine(Folder, "Slide2x3.xml"),
-        "<SlideTemplate><Array MatrixRows=\"1\" MatrixCols=\"1\" ElementRows=\"2\" ElementCols=\"3\"/>" +
-        "<Distances MatrixDistanceX=\"0\" MatrixDistanceY=\"0\" ElementDistanceX=\"0.009\" ElementDistanceY=\"0.009\"/></SlideTemplate>");
+      string Template = SlideTemplate("0.009");
       object ZLevel = m_Server.GetValue("Acquire/WellPlateScreening/CanDoStepIdentifyZLevel");
       try
       {
@@ -458,13 +465,8 @@ namespace LASLife.Tests
         Assert.True(m_App.Pump(() => WPS.CanDoWellPlateScreening.Value && WPS.CanDoStepIdentifyZLevel.Value));
         Control Wizard = Open<LASLife.WPSWizard.WPSWizardPanel>("WellPlateScreening", 5);
         Step(Wizard, "Define Pattern");
-        m_App.Run(delegate()
-        {
-          LASLife.WPSWizard.PageWPSDefinePattern Page = WizardSteps.Find<LASLife.WPSWizard.PageWPSDefinePattern>(Wizard);
-          ListBox Templates = (ListBox)typeof(LASLife.WPSWizard.PageWPSDefinePattern).GetField("m_ListTemplates", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page);
-          Templates.SelectedIndex = Templates.Items.IndexOf("Slide2x3");
-          ((Control)typeof(LASLife.WPSWizard.PageWPSDefinePattern).GetField("m_TextBoxDiameter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Page)).Text = "5000";
-        });
+        LASLife.WPSWizard.PageWPSDefinePattern Pattern = ChooseSlide2x3(Wizard);
+        m_App.Run(delegate() { ((Control)typeof(LASLife.WPSWizard.PageWPSDefinePattern).GetField("m_TextBoxDiameter", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Pattern)).Text = "5000"; });
         Step(Wizard, "Focus Map");
         Control Record = m_App.Run(delegate()
         {
@@ -481,7 +483,7 @@ namespace LASLife.Tests
       {
         m_Server.SetValue("Acquire/WellPlateScreening/CurrentStep", (int)EWellPlateScreening_Step.eWellPlateScreening_StepDefineScanPattern);
         m_Server.SetValue("Acquire/WellPlateScreening/CanDoStepIdentifyZLevel", ZLevel);
-        System.IO.File.Delete(System.IO.Path.Combine(Folder, "Slide2x3.xml"));
+        System.IO.File.Delete(Template);
       }
     }
 
