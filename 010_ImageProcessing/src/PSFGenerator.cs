@@ -80,60 +80,60 @@ namespace ImageProcessing
 		[return: MarshalAs(UnmanagedType.U1)]
 		private unsafe bool ProcessFrame_8bit(byte* pSrc, byte* pDest, DMImageDescription pImageDesc, int i, int framecount)
 		{
-			int num = m_Parameters.Width;
-			TaldeVel.DMDimensionDescription dMDimensionDescription = pImageDesc.GetDimDescription(0);
-			TaldeVel.DMDimensionDescription dMDimensionDescription2 = pImageDesc.GetDimDescription(1);
-			int num2 = (int)dMDimensionDescription2.NumberOfElements;
-			int num3 = (int)dMDimensionDescription.NumberOfElements;
-			int memoryIncrement = (int)dMDimensionDescription.MemoryIncrement.BytesInc;
-			int num4 = (int)dMDimensionDescription2.MemoryIncrement.BytesInc;
-			byte* ptr = pDest;
+			int psfWidth = m_Parameters.Width;
+			TaldeVel.DMDimensionDescription xDimension = pImageDesc.GetDimDescription(0);
+			TaldeVel.DMDimensionDescription yDimension = pImageDesc.GetDimDescription(1);
+			int rows = (int)yDimension.NumberOfElements;
+			int columns = (int)xDimension.NumberOfElements;
+			int columnIncrement = (int)xDimension.MemoryIncrement.BytesInc;
+			int rowIncrement = (int)yDimension.MemoryIncrement.BytesInc;
+			byte* frame = pDest;
 			// The Width x Width plane buffer holds 16-bit samples, e.g. Width 64 gives 64*64*2 =
 			// 8192 bytes. It is freed at the end of this call, so nothing may keep Module1.sdata
 			// afterwards.
-			Module1.sdata = (ushort*)Module1.malloc((uint)(num * num * 2));
+			Module1.sdata = (ushort*)Module1.malloc((uint)(psfWidth * psfWidth * 2));
 			for (int j = 0; j < pImageDesc.NumberOfChannels; j++)
 			{
-				byte* ptr2 = ptr + (int)pImageDesc.GetChannelDescription(j).MemoryOffset.BytesInc;
+				byte* channelStart = frame + (int)pImageDesc.GetChannelDescription(j).MemoryOffset.BytesInc;
 				// The plane is regenerated into Module1.sdata for every channel, so every channel
 				// receives the same PSF plane.
-				onePlane(i, framecount, num);
-				if (num2 > num)
+				onePlane(i, framecount, psfWidth);
+				if (rows > psfWidth)
 				{
-					num2 = num;
+					rows = psfWidth;
 				}
-				if (num3 > num)
+				if (columns > psfWidth)
 				{
-					num3 = num;
+					columns = psfWidth;
 				}
-				if (num2 > 0)
+				if (rows > 0)
 				{
-					int num5 = 0;
-					byte* ptr3 = ptr2;
+					int sourceRowOffset = 0;
+					byte* destRow = channelStart;
 					// Row stride in bytes of the square buffer, two bytes per sample.
-					int num6 = num * 2;
-					uint num7 = (uint)num2;
+					int sourceRowStride = psfWidth * 2;
+					uint rowsLeft = (uint)rows;
 					do
 					{
-						pDest = ptr3;
-						if (num3 > 0)
+						pDest = destRow;
+						if (columns > 0)
 						{
-							int num8 = num5;
-							uint num9 = (uint)num3;
+							int sourceOffset = sourceRowOffset;
+							uint columnsLeft = (uint)columns;
 							do
 							{
-								*pDest = *((byte*)Module1.sdata + num8 + 1);
-								pDest += memoryIncrement;
-								num8 += 2;
-								num9--;
+								*pDest = *((byte*)Module1.sdata + sourceOffset + 1);
+								pDest += columnIncrement;
+								sourceOffset += 2;
+								columnsLeft--;
 							}
-							while (num9 != 0);
+							while (columnsLeft != 0);
 						}
-						ptr3 += num4;
-						num5 = num6 + num5;
-						num7--;
+						destRow += rowIncrement;
+						sourceRowOffset = sourceRowStride + sourceRowOffset;
+						rowsLeft--;
 					}
-					while (num7 != 0);
+					while (rowsLeft != 0);
 				}
 			}
 			Module1.free(Module1.sdata);
@@ -143,46 +143,46 @@ namespace ImageProcessing
 		[return: MarshalAs(UnmanagedType.U1)]
 		private unsafe bool ProcessFrame_16bit(ushort* pSrc, ushort* pDest, DMImageDescription pImageDesc, int i, int framecount)
 		{
-			int num = m_Parameters.Width;
-			TaldeVel.DMDimensionDescription dMDimensionDescription = pImageDesc.GetDimDescription(0);
-			TaldeVel.DMDimensionDescription dMDimensionDescription2 = pImageDesc.GetDimDescription(1);
-			int num2 = (int)dMDimensionDescription2.NumberOfElements;
-			int num3 = (int)dMDimensionDescription.NumberOfElements;
+			int psfWidth = m_Parameters.Width;
+			TaldeVel.DMDimensionDescription xDimension = pImageDesc.GetDimDescription(0);
+			TaldeVel.DMDimensionDescription yDimension = pImageDesc.GetDimDescription(1);
+			int rows = (int)yDimension.NumberOfElements;
+			int columns = (int)xDimension.NumberOfElements;
 			DMChannelDescription channelDescription = pImageDesc.GetChannelDescription(0);
-			Module1.sdata = (ushort*)Module1.malloc((uint)(num * num * 2));
+			Module1.sdata = (ushort*)Module1.malloc((uint)(psfWidth * psfWidth * 2));
 			for (int j = 0; j < pImageDesc.NumberOfChannels; j++)
 			{
-				uint num4 = (uint)(pImageDesc.GetChannelDescription(j).MemoryOffset.BytesInc >> 1);
-				onePlane(i, framecount, num);
-				if (num2 > num)
+				uint destOffset = (uint)(pImageDesc.GetChannelDescription(j).MemoryOffset.BytesInc >> 1);
+				onePlane(i, framecount, psfWidth);
+				if (rows > psfWidth)
 				{
-					num2 = num;
+					rows = psfWidth;
 				}
-				if (num3 > num)
+				if (columns > psfWidth)
 				{
-					num3 = num;
+					columns = psfWidth;
 				}
-				if (num2 > 0)
+				if (rows > 0)
 				{
-					int num5 = 0;
-					int num6 = num * 2;
-					uint num7 = (uint)num2;
+					int sourceRowOffset = 0;
+					int sourceRowStride = psfWidth * 2;
+					uint rowsLeft = (uint)rows;
 					do
 					{
-						int num9 = num5;
-						for (int k = 0; k < num3; k++)
+						int sourceOffset = sourceRowOffset;
+						for (int k = 0; k < columns; k++)
 						{
-							ushort num8 = *(ushort*)((byte*)Module1.sdata + num9);
-							*(pDest + num4 + ((long)dMDimensionDescription.MemoryIncrement.BytesInc * k >> 1)) = (ushort)(num8 >> 4);
-							num9 += 2;
+							ushort sample = *(ushort*)((byte*)Module1.sdata + sourceOffset);
+							*(pDest + destOffset + ((long)xDimension.MemoryIncrement.BytesInc * k >> 1)) = (ushort)(sample >> 4);
+							sourceOffset += 2;
 						}
 						// The row step is converted from bytes to elements before it is added to
 						// the running element offset.
-						num4 = (uint)(dMDimensionDescription2.MemoryIncrement.BytesInc >> 1) + num4;
-						num5 = num6 + num5;
-						num7--;
+						destOffset = (uint)(yDimension.MemoryIncrement.BytesInc >> 1) + destOffset;
+						sourceRowOffset = sourceRowStride + sourceRowOffset;
+						rowsLeft--;
 					}
-					while (num7 != 0);
+					while (rowsLeft != 0);
 				}
 			}
 			Module1.free(Module1.sdata);
