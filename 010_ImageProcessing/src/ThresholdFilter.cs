@@ -76,10 +76,10 @@ namespace ImageProcessing
 			
 		    i = 0;
         				
-			Threshold[] ThresholdArray1 = ThresholdArray;
-			for (;i< ThresholdArray1.Length;i++)
+			Threshold[] sourceThresholds = ThresholdArray;
+			for (;i< sourceThresholds.Length;i++)
 			{
-				NewThreshold[i].Lower = ThresholdArray1[i].Lower;
+				NewThreshold[i].Lower = sourceThresholds[i].Lower;
 				NewThreshold[i].Upper = ThresholdArray[i].Upper;
 				NewThreshold[i].Binary = ThresholdArray[i].Binary;
 			} // for (;i<ThresholdArray.Length;i++)
@@ -101,12 +101,12 @@ namespace ImageProcessing
 			{
 				while (i < length)
 				{
-					bool binary = ThresholdArray[i].Lower == b.ThresholdArray[i].Lower;
-					returnValue &= binary;
-					binary = ThresholdArray[i].Upper == b.ThresholdArray[i].Upper;
-					returnValue &= binary;
-					binary = ThresholdArray[i].Binary == b.ThresholdArray[i].Binary;
-					returnValue &= binary;
+					bool equal = ThresholdArray[i].Lower == b.ThresholdArray[i].Lower;
+					returnValue &= equal;
+					equal = ThresholdArray[i].Upper == b.ThresholdArray[i].Upper;
+					returnValue &= equal;
+					equal = ThresholdArray[i].Binary == b.ThresholdArray[i].Binary;
+					returnValue &= equal;
 					i++;
 					if (!returnValue)
 						break;
