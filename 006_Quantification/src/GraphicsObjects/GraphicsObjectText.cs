@@ -152,10 +152,10 @@ namespace Quantification.GraphicsObjects
 		/// </summary>
 		public override GraphicsObjectBase HitTest(PointF MousePos)
 		{
-			float num = m_BorderPoints[0].X;
-			float num2 = m_BorderPoints[1].X;
-			float num3 = m_BorderPoints[0].Y;
-			float num4 = m_BorderPoints[2].Y;
+			float left = m_BorderPoints[0].X;
+			float right = m_BorderPoints[1].X;
+			float top = m_BorderPoints[0].Y;
+			float bottom = m_BorderPoints[2].Y;
 
 			if (m_DataPoints == null)
 			{
@@ -163,7 +163,7 @@ namespace Quantification.GraphicsObjects
 			}
 
 			GraphicsObjectBase result = null;
-			if (MousePos.X >= num && MousePos.X <= num2 && MousePos.Y >= num3 && MousePos.Y <= num4)
+			if (MousePos.X >= left && MousePos.X <= right && MousePos.Y >= top && MousePos.Y <= bottom)
 			{
 				result = this;
 			}
@@ -173,13 +173,13 @@ namespace Quantification.GraphicsObjects
 		private void CalculateRectangleSize(Graphics g)
 		{
 			TaldeVel.ROIBounds transformedBounds = ROI.TransformedBounds;
-			PointF[] array = m_Transformation.TransWorldToScreen(transformedBounds.BoundsRectPointArray);
-			float width = array[1].X - array[0].X;
-			float height = array[2].Y - array[1].Y;
-			SizeF sizeF = new SizeF(width, height);
+			PointF[] screenCorners = m_Transformation.TransWorldToScreen(transformedBounds.BoundsRectPointArray);
+			float width = screenCorners[1].X - screenCorners[0].X;
+			float height = screenCorners[2].Y - screenCorners[1].Y;
+			SizeF boxSize = new SizeF(width, height);
 
-			PointF pointF = new PointF(array[0].X, array[0].Y);
-			m_LabelRect = new RectangleF(pointF, sizeF);
+			PointF labelOrigin = new PointF(screenCorners[0].X, screenCorners[0].Y);
+			m_LabelRect = new RectangleF(labelOrigin, boxSize);
 			Font fontInROI = ((CommonDataStructures.ROIs.AnnotationROI)ROI).AnnFont;
 			Font fontToUse = fontInROI;
 
@@ -195,10 +195,10 @@ namespace Quantification.GraphicsObjects
 
 			m_FontToUse = fontToUse;
 			string text = ((CommonDataStructures.ROIs.AnnotationROI)ROI).AnnText;
-			SizeF sizef = g.MeasureString(text, fontToUse);
+			SizeF textSize = g.MeasureString(text, fontToUse);
 			// The label rectangle takes the measured text size, replacing the box size computed
 			// above.
-			m_LabelRect = new RectangleF(pointF, sizef);
+			m_LabelRect = new RectangleF(labelOrigin, textSize);
 			m_BoundsRect[0] = new PointF(m_LabelRect.Left, m_LabelRect.Top);
 			m_BoundsRect[1] = new PointF(m_LabelRect.Right, m_LabelRect.Top);
 			m_BoundsRect[2] = new PointF(m_LabelRect.Right, m_LabelRect.Bottom);
@@ -227,56 +227,56 @@ namespace Quantification.GraphicsObjects
 				return false;
 			}
 
-			PointF[] array = new PointF[4];
-			PointF[] array2 = new PointF[1];
-			array2[0] = new PointF(0f, 0f);
+			PointF[] vertices = new PointF[4];
+			PointF[] center = new PointF[1];
+			center[0] = new PointF(0f, 0f);
 			m_RotationPoints = new PointF[1];
 			TaldeVel.ROITransformation resultantTransformation = m_ROI.ResultantTransformation;
-			float num = resultantTransformation.Rotation;
+			float rotation = resultantTransformation.Rotation;
 			System.Drawing.Drawing2D.Matrix matrix = resultantTransformation.CreateMatrix();
-			array = (PointF[])((CommonDataStructures.ROIs.SingleROI)m_ROI).Vertices.Clone();
-			m_DataPoints = new PointF[array.GetLength(0)];
-			PointF[] array3 = (PointF[])((CommonDataStructures.ROIs.ROI)(CommonDataStructures.ROIs.SingleROI)m_ROI).InitialBounds.BoundsRectPointArray.Clone();
-			matrix.TransformPoints(array3);
-			matrix.TransformPoints(array);
-			matrix.TransformPoints(array2);
-			m_BorderPoints = new PointF[array3.GetLength(0) * 2];
+			vertices = (PointF[])((CommonDataStructures.ROIs.SingleROI)m_ROI).Vertices.Clone();
+			m_DataPoints = new PointF[vertices.GetLength(0)];
+			PointF[] corners = (PointF[])((CommonDataStructures.ROIs.ROI)(CommonDataStructures.ROIs.SingleROI)m_ROI).InitialBounds.BoundsRectPointArray.Clone();
+			matrix.TransformPoints(corners);
+			matrix.TransformPoints(vertices);
+			matrix.TransformPoints(center);
+			m_BorderPoints = new PointF[corners.GetLength(0) * 2];
 
 			if (m_Transformation == null)
 			{
 				return false;
 			}
 			int i;
-			for (i = 0; i < array.GetLength(0); i++)
+			for (i = 0; i < vertices.GetLength(0); i++)
 			{
-				m_DataPoints[i] = m_Transformation.TransWorldToScreen(array[i]);
+				m_DataPoints[i] = m_Transformation.TransWorldToScreen(vertices[i]);
 			}
 
 			for (i = 0; i < m_BorderPoints.GetLength(0); i++)
 			{
-				if (i < array3.GetLength(0))
+				if (i < corners.GetLength(0))
 				{
-					m_BoundsRect[i] = m_BorderPoints[i] = m_Transformation.TransWorldToScreen(array3[i]);
+					m_BoundsRect[i] = m_BorderPoints[i] = m_Transformation.TransWorldToScreen(corners[i]);
 				}
 				else
 				{
-					// With four corners, i = 4..7 gives num4 = 0,1,2,2, so index 7 is first set to
+					// With four corners, i = 4..7 gives edgeStart = 0,1,2,2, so index 7 is first set to
 					// the 2-3 midpoint and then overwritten by the corner 0/corner 3 midpoint.
-					int num4 = Math.Min(i - array3.GetLength(0), array3.GetLength(0) - 2);
-					m_BorderPoints[i] = new PointF((m_BorderPoints[num4].X + m_BorderPoints[num4 + 1].X) / 2f, (m_BorderPoints[num4].Y + m_BorderPoints[num4 + 1].Y) / 2f);
-					m_BorderPoints[m_BorderPoints.GetLength(0) - 1] = new PointF((m_BorderPoints[0].X + m_BorderPoints[num4 + 1].X) / 2f, (m_BorderPoints[0].Y + m_BorderPoints[num4 + 1].Y) / 2f);
+					int edgeStart = Math.Min(i - corners.GetLength(0), corners.GetLength(0) - 2);
+					m_BorderPoints[i] = new PointF((m_BorderPoints[edgeStart].X + m_BorderPoints[edgeStart + 1].X) / 2f, (m_BorderPoints[edgeStart].Y + m_BorderPoints[edgeStart + 1].Y) / 2f);
+					m_BorderPoints[m_BorderPoints.GetLength(0) - 1] = new PointF((m_BorderPoints[0].X + m_BorderPoints[edgeStart + 1].X) / 2f, (m_BorderPoints[0].Y + m_BorderPoints[edgeStart + 1].Y) / 2f);
 				}
 			}
-			m_CenterPoint = m_Transformation.TransWorldToScreen(array2[0]);
-			float num5 = 16f;
+			m_CenterPoint = m_Transformation.TransWorldToScreen(center[0]);
+			float handleDistance = 16f;
 			// Adding 360 keeps a negative rotation non-negative before the conversion to radians;
 			// sine and cosine give the same result either way.
-			num = (num % 360f + 360f);
-			num = (float)(num / 180f * 3.1415926535897931);
+			rotation = (rotation % 360f + 360f);
+			rotation = (float)(rotation / 180f * 3.1415926535897931);
 			// The rotation handle sits 16px from the right edge midpoint in the direction of the
 			// ROI rotation.
-			m_RotationPoints[0].X = m_BorderPoints[5].X + num5 * (float)Math.Cos(num);
-			m_RotationPoints[0].Y = m_BorderPoints[5].Y + num5 * (float)Math.Sin(num);
+			m_RotationPoints[0].X = m_BorderPoints[5].X + handleDistance * (float)Math.Cos(rotation);
+			m_RotationPoints[0].Y = m_BorderPoints[5].Y + handleDistance * (float)Math.Sin(rotation);
 			return true;
 		}
 	}
