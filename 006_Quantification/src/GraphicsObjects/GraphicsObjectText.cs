@@ -236,7 +236,7 @@ namespace Quantification.GraphicsObjects
 			System.Drawing.Drawing2D.Matrix matrix = resultantTransformation.CreateMatrix();
 			vertices = (PointF[])((CommonDataStructures.ROIs.SingleROI)m_ROI).Vertices.Clone();
 			m_DataPoints = new PointF[vertices.GetLength(0)];
-			PointF[] corners = (PointF[])((CommonDataStructures.ROIs.ROI)(CommonDataStructures.ROIs.SingleROI)m_ROI).InitialBounds.BoundsRectPointArray.Clone();
+			PointF[] corners = (PointF[])((CommonDataStructures.ROIs.SingleROI)m_ROI).InitialBounds.BoundsRectPointArray.Clone();
 			matrix.TransformPoints(corners);
 			matrix.TransformPoints(vertices);
 			matrix.TransformPoints(center);
