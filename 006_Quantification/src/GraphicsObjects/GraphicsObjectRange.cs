@@ -57,29 +57,29 @@ namespace Quantification.GraphicsObjects
 				return false;
 			}
 
-			PointF[] array = new PointF[4];
-			PointF[] array2 = new PointF[1];
-			array2[0] = new PointF(0f, 0f);
+			PointF[] vertices = new PointF[4];
+			PointF[] center = new PointF[1];
+			center[0] = new PointF(0f, 0f);
 			m_RotationPoints = new PointF[1];
 			ROITransformation resultantTransformation = m_ROI.ResultantTransformation;
-			float num = resultantTransformation.Rotation;
+			float rotation = resultantTransformation.Rotation;
 			System.Drawing.Drawing2D.Matrix matrix = resultantTransformation.CreateMatrix();
-			array = (PointF[])((SingleROI)m_ROI).Vertices.Clone();
-			m_DataPoints = new PointF[array.GetLength(0)];
-			PointF[] array3 = (PointF[])((ROI)(SingleROI)m_ROI).InitialBounds.BoundsRectPointArray.Clone();
-			matrix.TransformPoints(array3);
-			matrix.TransformPoints(array);
-			matrix.TransformPoints(array2);
-			m_BorderPoints = new PointF[array3.GetLength(0) * 2];
+			vertices = (PointF[])((SingleROI)m_ROI).Vertices.Clone();
+			m_DataPoints = new PointF[vertices.GetLength(0)];
+			PointF[] corners = (PointF[])((ROI)(SingleROI)m_ROI).InitialBounds.BoundsRectPointArray.Clone();
+			matrix.TransformPoints(corners);
+			matrix.TransformPoints(vertices);
+			matrix.TransformPoints(center);
+			m_BorderPoints = new PointF[corners.GetLength(0) * 2];
 
 			if (m_Transformation == null)
 			{
 				return false;
 			}
 			int i;
-			for (i = 0; i < array.GetLength(0); i++)
+			for (i = 0; i < vertices.GetLength(0); i++)
 			{
-				m_DataPoints[i] = m_Transformation.TransWorldToScreen(array[i]);
+				m_DataPoints[i] = m_Transformation.TransWorldToScreen(vertices[i]);
 			}
 			// Vertical extent is forced to the full visible height, ignoring the ROI's own y
 			// values.
@@ -88,9 +88,9 @@ namespace Quantification.GraphicsObjects
 
 			for (i = 0; i < m_BorderPoints.GetLength(0); i++)
 			{
-				if (i < array3.GetLength(0))
+				if (i < corners.GetLength(0))
 				{
-					m_BoundsRect[i] = m_BorderPoints[i] = m_Transformation.TransWorldToScreen(array3[i]);
+					m_BoundsRect[i] = m_BorderPoints[i] = m_Transformation.TransWorldToScreen(corners[i]);
 
 					// Corners 0 and 1 are pinned to the top edge and corners 2 and 3 to the
 					// bottom, so the bounds cover the full height at the ROI's x positions.
@@ -107,19 +107,19 @@ namespace Quantification.GraphicsObjects
 				}
 				else
 				{
-					int num4 = Math.Min(i - array3.GetLength(0), array3.GetLength(0) - 2);
-					m_BorderPoints[i] = new PointF((m_BorderPoints[num4].X + m_BorderPoints[num4 + 1].X) / 2f, (m_BorderPoints[num4].Y + m_BorderPoints[num4 + 1].Y) / 2f);
-					m_BorderPoints[m_BorderPoints.GetLength(0) - 1] = new PointF((m_BorderPoints[0].X + m_BorderPoints[num4 + 1].X) / 2f, (m_BorderPoints[0].Y + m_BorderPoints[num4 + 1].Y) / 2f);
+					int edgeStart = Math.Min(i - corners.GetLength(0), corners.GetLength(0) - 2);
+					m_BorderPoints[i] = new PointF((m_BorderPoints[edgeStart].X + m_BorderPoints[edgeStart + 1].X) / 2f, (m_BorderPoints[edgeStart].Y + m_BorderPoints[edgeStart + 1].Y) / 2f);
+					m_BorderPoints[m_BorderPoints.GetLength(0) - 1] = new PointF((m_BorderPoints[0].X + m_BorderPoints[edgeStart + 1].X) / 2f, (m_BorderPoints[0].Y + m_BorderPoints[edgeStart + 1].Y) / 2f);
 				}
 			}
-			m_CenterPoint = m_Transformation.TransWorldToScreen(array2[0]);
-			float num5 = 16f;
-			float num6 = m_BorderPoints[5].X - m_BorderPoints[7].X;
-			num = (num % 360f + 360f);
-			num = (float)(num / 180f * 3.1415926535897931);
-			m_CenterPoint = new PointF(m_BorderPoints[5].X + num6 / 2f, m_BorderPoints[5].Y);
-			m_RotationPoints[0].X = m_BorderPoints[5].X + num5 * (float)Math.Cos(num);
-			m_RotationPoints[0].Y = m_BorderPoints[5].Y + num5 * (float)Math.Sin(num);
+			m_CenterPoint = m_Transformation.TransWorldToScreen(center[0]);
+			float handleDistance = 16f;
+			float boundsWidth = m_BorderPoints[5].X - m_BorderPoints[7].X;
+			rotation = (rotation % 360f + 360f);
+			rotation = (float)(rotation / 180f * 3.1415926535897931);
+			m_CenterPoint = new PointF(m_BorderPoints[5].X + boundsWidth / 2f, m_BorderPoints[5].Y);
+			m_RotationPoints[0].X = m_BorderPoints[5].X + handleDistance * (float)Math.Cos(rotation);
+			m_RotationPoints[0].Y = m_BorderPoints[5].Y + handleDistance * (float)Math.Sin(rotation);
 			return true;
 		}
 
@@ -182,18 +182,18 @@ namespace Quantification.GraphicsObjects
 
 			try
 			{
-				SizeF sizef = new SizeF(50f, 15f);
+				SizeF labelSize = new SizeF(50f, 15f);
 				ROIBounds transformedBounds = ROI.TransformedBounds;
-				PointF[] array = m_Transformation.TransWorldToScreen(transformedBounds.BoundsRectPointArray);
+				PointF[] screenCorners = m_Transformation.TransWorldToScreen(transformedBounds.BoundsRectPointArray);
 				// The upper limit is drawn 15px above the top corner, and the lower limit at the
 				// bottom corner.
-				PointF point = new PointF(array[0].X, array[0].Y - sizef.Height);
-				PointF point2 = new PointF(array[0].X, array[3].Y);
+				PointF upperLabelPoint = new PointF(screenCorners[0].X, screenCorners[0].Y - labelSize.Height);
+				PointF lowerLabelPoint = new PointF(screenCorners[0].X, screenCorners[3].Y);
 				m_LabelTextFont = new Font("Arial", 10f, FontStyle.Bold);
 				// The displayed limits are the LUT's fractional range scaled by ScaleMax, e.g.
 				// RangeBegin 0.25 with ScaleMax 400 shows 100.
-				g.DrawString(new LMSQuantity(RoiLut.ScaleMax * RoiLut.RangeBegin, "").ToString(), FontLabelText, new SolidBrush(m_ROI.ROIColor), point2);
-				g.DrawString(new LMSQuantity(RoiLut.ScaleMax * RoiLut.RangeEnd, "").ToString(), FontLabelText, new SolidBrush(m_ROI.ROIColor), point);
+				g.DrawString(new LMSQuantity(RoiLut.ScaleMax * RoiLut.RangeBegin, "").ToString(), FontLabelText, new SolidBrush(m_ROI.ROIColor), lowerLabelPoint);
+				g.DrawString(new LMSQuantity(RoiLut.ScaleMax * RoiLut.RangeEnd, "").ToString(), FontLabelText, new SolidBrush(m_ROI.ROIColor), upperLabelPoint);
 			}
 			catch
 			{
