@@ -66,7 +66,7 @@ namespace Quantification.GraphicsObjects
 			System.Drawing.Drawing2D.Matrix matrix = resultantTransformation.CreateMatrix();
 			vertices = (PointF[])((SingleROI)m_ROI).Vertices.Clone();
 			m_DataPoints = new PointF[vertices.GetLength(0)];
-			PointF[] corners = (PointF[])((ROI)(SingleROI)m_ROI).InitialBounds.BoundsRectPointArray.Clone();
+			PointF[] corners = (PointF[])((SingleROI)m_ROI).InitialBounds.BoundsRectPointArray.Clone();
 			matrix.TransformPoints(corners);
 			matrix.TransformPoints(vertices);
 			matrix.TransformPoints(center);
