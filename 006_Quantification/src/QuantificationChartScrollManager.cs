@@ -117,24 +117,24 @@ namespace Quantification
 					// tiny floating point differences between view and absolute width do not show
 					// the bar. Example: a width of 0.012345 with exponent -2 becomes 1.2345, then
 					// 123, then 0.0123.
-					double num = (AbsMax-AbsMin)*Math.Pow(10,-exp);
-					num = num*Math.Pow(10,2);
-					num = (int)(num+0.5);
-					num*= Math.Pow(10,-2);
-					num *= Math.Pow(10,exp);
+					double absoluteWidth = (AbsMax-AbsMin)*Math.Pow(10,-exp);
+					absoluteWidth = absoluteWidth*Math.Pow(10,2);
+					absoluteWidth = (int)(absoluteWidth+0.5);
+					absoluteWidth*= Math.Pow(10,-2);
+					absoluteWidth *= Math.Pow(10,exp);
 
 
 					exp = m_Quantity.GetNiceExponent(max-min);
-					double num2 = (max-min)*Math.Pow(10,-exp);
-					num2 = num2*Math.Pow(10,2);
-					num2 = (int)(num2+0.5);
-					num2*= Math.Pow(10,-2);
-					num2 *= Math.Pow(10,exp);
+					double visibleWidth = (max-min)*Math.Pow(10,-exp);
+					visibleWidth = visibleWidth*Math.Pow(10,2);
+					visibleWidth = (int)(visibleWidth+0.5);
+					visibleWidth*= Math.Pow(10,-2);
+					visibleWidth *= Math.Pow(10,exp);
 
 
 					// The bar is hidden once the view covers the whole absolute range at that
 					// precision.
-					if(num2>= num)
+					if(visibleWidth>= absoluteWidth)
 					{
 						m_HScroll.Visible = false;
 					}
