@@ -99,17 +99,17 @@ namespace Quantification
 					if(range == 0)
 						range = 1;
 
-					int ns; 
+					int pageSize; 
 					// The thumb size is the fraction of the absolute range that is visible, in
 					// scrollbar units. Example: view 0..25 of 0..100 gives 0.25 * Int32.MaxValue.
-					ns = (int)(((max - min)/range)*m_HScroll.Maximum);
-					if(m_HScroll.SmallChange >= ns)
+					pageSize = (int)(((max - min)/range)*m_HScroll.Maximum);
+					if(m_HScroll.SmallChange >= pageSize)
 					{
 						m_HScroll.SmallChange=1;
 					}
-					m_HScroll.LargeChange = ns;
+					m_HScroll.LargeChange = pageSize;
 					// The arrow step is a twentieth of the page.
-					m_HScroll.SmallChange = (ns/20);
+					m_HScroll.SmallChange = (pageSize/20);
 
 					// if the whole range is scrolled we do not have to show the scrollbar at all
 					double exp = m_Quantity.GetNiceExponent(AbsMax-AbsMin);
