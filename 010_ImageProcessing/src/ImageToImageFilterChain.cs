@@ -14,9 +14,9 @@ namespace ImageProcessing
 		/// </summary>
 		public ImageToImageFilterChain(ImageToImageFilter firstFilter)
 		{
-			ArrayList arrayList = new ArrayList();
-			m_pFilterChain = arrayList;
-			arrayList.Add(firstFilter);
+			ArrayList filterChain = new ArrayList();
+			m_pFilterChain = filterChain;
+			filterChain.Add(firstFilter);
 		}
 
 		public void AddFilter(ImageToImageFilter filter)
@@ -46,47 +46,47 @@ namespace ImageProcessing
 
 		public override void GenerateOutputData()
 		{
-			ImageToImageFilter obj = m_pFilterChain[0] as ImageToImageFilter;
+			ImageToImageFilter stage = m_pFilterChain[0] as ImageToImageFilter;
 			// Order matters: each stage is computed before its output is passed on as the next
 			// stage's input. Index 0 must exist.
 			for (int i = 1; i < m_pFilterChain.Count; i++)
 			{
-				ImageToImageFilter obj2 = m_pFilterChain[i - 1] as ImageToImageFilter;
-				obj = m_pFilterChain[i] as ImageToImageFilter;
-				obj2.GenerateOutputData();
-				obj.InputImage = obj2.OutputImage;
+				ImageToImageFilter previousStage = m_pFilterChain[i - 1] as ImageToImageFilter;
+				stage = m_pFilterChain[i] as ImageToImageFilter;
+				previousStage.GenerateOutputData();
+				stage.InputImage = previousStage.OutputImage;
 			}
-			obj.GenerateOutputData();
+			stage.GenerateOutputData();
 			// The chain exposes the last stage's image object rather than a copy of it.
-			m_pOutputImage = obj.OutputImage;
+			m_pOutputImage = stage.OutputImage;
 		}
 
 		public override void UpdateOutputData()
 		{
-			ImageToImageFilter obj = m_pFilterChain[0] as ImageToImageFilter;
+			ImageToImageFilter stage = m_pFilterChain[0] as ImageToImageFilter;
 			for (int i = 1; i < m_pFilterChain.Count; i++)
 			{
-				ImageToImageFilter obj2 = m_pFilterChain[i - 1] as ImageToImageFilter;
-				obj = m_pFilterChain[i] as ImageToImageFilter;
-				obj2.UpdateOutputData();
-				obj.InputImage = obj2.OutputImage;
+				ImageToImageFilter previousStage = m_pFilterChain[i - 1] as ImageToImageFilter;
+				stage = m_pFilterChain[i] as ImageToImageFilter;
+				previousStage.UpdateOutputData();
+				stage.InputImage = previousStage.OutputImage;
 			}
-			obj.UpdateOutputData();
-			m_pOutputImage = obj.OutputImage;
+			stage.UpdateOutputData();
+			m_pOutputImage = stage.OutputImage;
 		}
 
 		public override void UpdateOutputDataRegion(Rectangle region)
 		{
-			ImageToImageFilter obj = m_pFilterChain[0] as ImageToImageFilter;
+			ImageToImageFilter stage = m_pFilterChain[0] as ImageToImageFilter;
 			for (int i = 1; i < m_pFilterChain.Count; i++)
 			{
-				ImageToImageFilter obj2 = m_pFilterChain[i - 1] as ImageToImageFilter;
-				obj = m_pFilterChain[i] as ImageToImageFilter;
-				obj2.UpdateOutputDataRegion(region);
-				obj.InputImage = obj2.OutputImage;
+				ImageToImageFilter previousStage = m_pFilterChain[i - 1] as ImageToImageFilter;
+				stage = m_pFilterChain[i] as ImageToImageFilter;
+				previousStage.UpdateOutputDataRegion(region);
+				stage.InputImage = previousStage.OutputImage;
 			}
-			obj.UpdateOutputDataRegion(region);
-			m_pOutputImage = obj.OutputImage;
+			stage.UpdateOutputDataRegion(region);
+			m_pOutputImage = stage.OutputImage;
 		}
 
 		/// <summary>
