@@ -32,16 +32,16 @@ namespace ImageProcessing
 				for (int i = 0; i < imageDescription.NumberOfDimensions; i++)
 				{
 					TaldeVel.DMDimensionDescription dimDescription = imageDescription.GetDimDescription(i);
-					bool flag = false;
+					bool selected = false;
 					for (int j = 0; j < m_Parameters.DimensionArray.Length; j++)
 					{
-						flag = (dimDescription.DimID == m_Parameters.DimensionArray[j]);
-						if (flag)
+						selected = (dimDescription.DimID == m_Parameters.DimensionArray[j]);
+						if (selected)
 						{
 							break;
 						}
 					}
-					if (!flag)
+					if (!selected)
 					{
 						m_SubvolumeCount = dimDescription.NumberOfElements * m_SubvolumeCount;
 					}
@@ -108,48 +108,48 @@ namespace ImageProcessing
 				return null;
 			}
 			DMImageDescription imageDescription = m_pInputImage.GetImageDescription();
-			DMImageDescription dMImageDescription = new DMImageDescription();
+			DMImageDescription subvolumeDescription = new DMImageDescription();
 			for (int i = 0; i < m_Parameters.DimensionArray.Length; i++)
 			{
 				TaldeVel.DMDimensionDescription pDimDescription = (TaldeVel.DMDimensionDescription)imageDescription.GetDimDescription(m_Parameters.DimensionArray[i]).Clone();
-				dMImageDescription.AddDimDescription(pDimDescription, true);
+				subvolumeDescription.AddDimDescription(pDimDescription, true);
 			}
 			for (int j = 0; j < imageDescription.NumberOfChannels; j++)
 			{
 				TaldeVel.DMChannelDescription pDescription = (TaldeVel.DMChannelDescription)imageDescription.GetChannelDescription(j).Clone();
-				dMImageDescription.AddChannelDescription(pDescription, true);
+				subvolumeDescription.AddChannelDescription(pDescription, true);
 			}
-			ulong num = 0uL;
+			ulong offset = 0uL;
 			// Only the first non-selected dimension contributes to the offset, index times its
 			// byte stride. Indices that span several outer dimensions therefore map only through
 			// that first one.
 			if (imageDescription.NumberOfDimensions > m_Parameters.DimensionArray.Length)
 			{
-				bool flag = false;
+				bool offsetFound = false;
 				for (int k = 0; k < imageDescription.NumberOfDimensions; k++)
 				{
 					TaldeVel.DMDimensionDescription dimDescription = imageDescription.GetDimDescription(k);
-					bool flag2 = false;
+					bool selected = false;
 					for (int l = 0; l < m_Parameters.DimensionArray.Length; l++)
 					{
-						flag2 = (dimDescription.DimID == m_Parameters.DimensionArray[l]);
-						if (flag2)
+						selected = (dimDescription.DimID == m_Parameters.DimensionArray[l]);
+						if (selected)
 						{
 							break;
 						}
 					}
-					if (!flag2)
+					if (!selected)
 					{
-						num = dimDescription.MemoryIncrement.BytesInc * (ulong)index + num;
-						flag = true;
+						offset = dimDescription.MemoryIncrement.BytesInc * (ulong)index + offset;
+						offsetFound = true;
 					}
-					if (flag)
+					if (offsetFound)
 					{
 						break;
 					}
 				}
 			}
-			return m_pInputImage.GetSubImage(num, dMImageDescription);
+			return m_pInputImage.GetSubImage(offset, subvolumeDescription);
 		}
 	}
 }
