@@ -131,15 +131,15 @@ namespace CommonDataStructures
 			int count = last - first + 1;
 			bool bThin = Width > 0 && count > 2 * Width;
 			double columnWidth = (HighValue - LowValue) / Math.Max(Width, 1);
-			int i0 = first;
-			while (i0 <= last)
+			int index = first;
+			while (index <= last)
 			{
-				PhysicalGraphValue val = Graph.GetPhysValAt((uint)i0);
+				PhysicalGraphValue val = Graph.GetPhysValAt((uint)index);
 				if (!bThin || columnWidth <= 0)
 				{
 					points.Add(val.ToPointF());
 					pauseFlags.Add(val.PauseAfter);
-					i0++;
+					index++;
 					continue;
 				}
 				// One pixel column: its lowest and highest point, in axis order.
@@ -147,10 +147,10 @@ namespace CommonDataStructures
 				PhysicalGraphValue lowest = val;
 				PhysicalGraphValue highest = val;
 				bool bPause = val.PauseAfter;
-				int i1 = i0 + 1;
-				while (i1 <= last)
+				int nextIndex = index + 1;
+				while (nextIndex <= last)
 				{
-					PhysicalGraphValue next = Graph.GetPhysValAt((uint)i1);
+					PhysicalGraphValue next = Graph.GetPhysValAt((uint)nextIndex);
 					if ((long)Math.Floor((next.AxisValue - LowValue) / columnWidth) != column || bPause)
 						break;
 					if (next.Value < lowest.Value)
@@ -158,13 +158,13 @@ namespace CommonDataStructures
 					if (next.Value > highest.Value)
 						highest = next;
 					bPause = next.PauseAfter;
-					i1++;
+					nextIndex++;
 				}
 				if (lowest.AxisValue <= highest.AxisValue)
 				{
 					points.Add(lowest.ToPointF());
 					pauseFlags.Add(false);
-					if (i1 - i0 > 1)
+					if (nextIndex - index > 1)
 					{
 						points.Add(highest.ToPointF());
 						pauseFlags.Add(false);
@@ -178,7 +178,7 @@ namespace CommonDataStructures
 					pauseFlags.Add(false);
 				}
 				pauseFlags[pauseFlags.Count - 1] = bPause;
-				i0 = i1;
+				index = nextIndex;
 			}
 
 			ArrayList pauses = new ArrayList();
