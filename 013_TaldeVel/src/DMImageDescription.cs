@@ -135,13 +135,13 @@ namespace TaldeVel
       DMImageDescription Ret = new DMImageDescription();
 
       int NoD = NumberOfDimensions;
-      int i2;
-      for(i2=0; i2 < NoD; ++i2)
-        Ret.m_DimList.Add( (m_DimList[i2] as DMDimensionDescription).Clone() );
+      int i;
+      for(i=0; i < NoD; ++i)
+        Ret.m_DimList.Add( (m_DimList[i] as DMDimensionDescription).Clone() );
 
       int NoC = NumberOfChannels;
-      for(i2=0; i2 < NoC; ++i2)
-        Ret.m_ChannelList.Add( (m_ChannelList[i2] as DMChannelDescription).Clone() );
+      for(i=0; i < NoC; ++i)
+        Ret.m_ChannelList.Add( (m_ChannelList[i] as DMChannelDescription).Clone() );
 
       return Ret;
     }
@@ -275,9 +275,9 @@ namespace TaldeVel
         UInt64 Stride, NoB, BitInc, NoE, Bytes, BytesInc;
         int i;
 
-        int tmp1 =  NumberOfDimensions;
+        int dimensionCount =  NumberOfDimensions;
         Bytes = 0;
-        for (i=0; i<tmp1; ++i)
+        for (i=0; i<dimensionCount; ++i)
         {
           DMDimensionDescription Dim = GetDimDescription(i);
           if(Dim.NumberOfElements>0)
@@ -296,11 +296,11 @@ namespace TaldeVel
           }
         }
 
-        int tmp2 = NumberOfChannels;
+        int channelCount = NumberOfChannels;
         Stride = 0;
         // With no channels the value size stays 1 byte.
         NoB = 1;
-        for (i=0; i<tmp2; ++i)
+        for (i=0; i<channelCount; ++i)
         {
           DMChannelDescription Chan = GetChannelDescription(i);
           DMMemoryIncrement Offs = Chan.MemoryOffset;
