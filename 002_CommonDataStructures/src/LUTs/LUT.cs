@@ -267,17 +267,17 @@ namespace CommonDataStructures.LUTs
 					// used as the linear blend weight.
 					double	relShift= destIdx - srcSegIndex1;
 					RGBColor	color = srcSegment[srcSegIndex1];
-					RGBColor	color2 = srcSegment[srcSegIndex1];
+					RGBColor	nextColor = srcSegment[srcSegIndex1];
 					// At the last source colour there is no right neighbour, so the colour blends
 					// with itself.
 					if( srcSegIndex1 < (srcSegment.Length-1))
 					{
-						color2 = srcSegment[srcSegIndex1+1];
+						nextColor = srcSegment[srcSegIndex1+1];
 					}
 
-					color.R = (byte)( (1-relShift)*(color.R) + relShift*color2.R);
-					color.G = (byte)( (1-relShift)*(color.G) + relShift*color2.G);
-					color.B = (byte)( (1-relShift)*(color.B) + relShift*color2.B);
+					color.R = (byte)( (1-relShift)*(color.R) + relShift*nextColor.R);
+					color.G = (byte)( (1-relShift)*(color.G) + relShift*nextColor.G);
+					color.B = (byte)( (1-relShift)*(color.B) + relShift*nextColor.B);
 					destSegment[destSegmentIndex] = color;
 
 					destIdx+=interpolation;
