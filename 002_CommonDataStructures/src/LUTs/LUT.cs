@@ -469,11 +469,11 @@ namespace CommonDataStructures.LUTs
 			}
 
 			// This enumerates m_LUTSegments, so it needs a LUT built from segments or XML.
-			foreach( RGBColor[] color in m_LUTSegments)
+			foreach( RGBColor[] segment in m_LUTSegments)
 			{
 				XmlElement	XMLLUTSegment = LUTDoc.CreateElement( "LUTSegment");
 
-				foreach( RGBColor rgbColor in color)
+				foreach( RGBColor rgbColor in segment)
 				{
 					XMLLUTSegment.AppendChild( LUTDoc.ImportNode( rgbColor.ToXML(), true));
 				}
