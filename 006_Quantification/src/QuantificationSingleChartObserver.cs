@@ -645,8 +645,8 @@ namespace Quantification
 							m_Chart.AddObject(bg);
 							// The X axis gets one unit of margin on each side so the first and
 							// last bars are not cut off; with axis 0..9 it shows -1..10.
-							XAxisMin = theGraph.Axis.Min - 1;			// hack for fixing bug 3861
-							XAxisMax = theGraph.Axis.Max + 1;			// hack for fixing bug 3861
+							XAxisMin = theGraph.Axis.Min - 1;
+							XAxisMax = theGraph.Axis.Max + 1;
 							m_XAxis.ShowNiceTicks = true;
 							m_ExistingGraphs.Add(bg);
 						}
