@@ -210,7 +210,7 @@ namespace CommonDataStructures.LUTs
 				}
 			}
 
-			//	15-587 Set under and overmodulated colors:
+			//	Set under and overmodulated colors:
 			//	Index 0 is always undermodulated
 			//	Index max-1	& that maximale Index is always overmodulated
 			if(	!under.IsEmpty)
