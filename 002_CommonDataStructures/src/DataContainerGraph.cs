@@ -60,17 +60,17 @@ namespace CommonDataStructures
 
 			DMImage img = DMImage.CreateNewImage("Graph", "DCGraph", desc);
 			MemoryAccess ma = img.GetMemory(true);
-			byte * ptr = (byte*)ma.GetMemoryPtr();
-			byte * ptr2 = ptr + 8;
+			byte * valuePtr = (byte*)ma.GetMemoryPtr();
+			byte * axisValuePtr = valuePtr + 8;
 			for(uint i = 0; i < Other.Count; ++i)
 			{
-				double * d1 = (double*)ptr;
-				double * d2 = (double*)ptr2;
+				double * valueSlot = (double*)valuePtr;
+				double * axisValueSlot = (double*)axisValuePtr;
 				PhysicalGraphValue pgv = Other.GetPhysValAt(i);
-				*d1 = pgv.Value;
-				*d2 = pgv.AxisValue;
-				ptr += (int)(dim.MemoryIncrement.BytesInc);
-				ptr2 += (int)(dim.MemoryIncrement.BytesInc);
+				*valueSlot = pgv.Value;
+				*axisValueSlot = pgv.AxisValue;
+				valuePtr += (int)(dim.MemoryIncrement.BytesInc);
+				axisValuePtr += (int)(dim.MemoryIncrement.BytesInc);
 			}
 			ma.Dispose();
 
