@@ -87,10 +87,10 @@ namespace Quantification
                 {
                     // A new viewer image invalidates the old trajectory, so positions, vectors and
                     // graph are reset to empty.
-                    List<PointF> list1 = new List<PointF>();
-                    List<PointF> list2 = new List<PointF>();
-                    mBlobPos.Object = list2;
-                    mBlobVec.Object = list1;
+                    List<PointF> vectors = new List<PointF>();
+                    List<PointF> positions = new List<PointF>();
+                    mBlobPos.Object = positions;
+                    mBlobVec.Object = vectors;
                     mBlobGraph.Object = new Graph(new Axis());
                 }
             }
