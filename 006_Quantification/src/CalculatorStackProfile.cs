@@ -1575,23 +1575,23 @@ namespace Quantification
                             sel.Add("Channels", "Exc. Spectrum");
                         else
                             sel.Add("Channels", "Channel " + (i + 1).ToString());
-                ResultObject o1 = m_Results.CreateResultObject(sel, "Stack Profile");
-                o1.Name = QuantifySelectionInfo.CreateName(sel);//unique name
+                ResultObject graphResult = m_Results.CreateResultObject(sel, "Stack Profile");
+                graphResult.Name = QuantifySelectionInfo.CreateName(sel);//unique name
                 Color c = Color.Black;
                 if (roi != null)
                     c = roi.ROIColor;
-                o1.SetSelectorColor("ROIs", c);
-                o1.SetSelectorColor("Channels", ChannelColorAnalyser.GetChannelColor(this.m_MostChannelsImage, i));
+                graphResult.SetSelectorColor("ROIs", c);
+                graphResult.SetSelectorColor("Channels", ChannelColorAnalyser.GetChannelColor(this.m_MostChannelsImage, i));
                 // Cycles through five dash styles so that channels stay distinguishable even where
                 // their colours match.
-                o1.SetSelectorLineStyle("Channels", (System.Drawing.Drawing2D.DashStyle)(i % 5));
+                graphResult.SetSelectorLineStyle("Channels", (System.Drawing.Drawing2D.DashStyle)(i % 5));
 
-                ResultObject o2 = m_Results.CreateResultObject(sel, "Stack Profile");
-                o2.SetSelectorColor("ROIs", c);
-                o2.SetSelectorColor("Channels", ChannelColorAnalyser.GetChannelColor(this.m_MostChannelsImage, i));
-                o2.SetSelectorColor("ROIs", c);
+                ResultObject tableResult = m_Results.CreateResultObject(sel, "Stack Profile");
+                tableResult.SetSelectorColor("ROIs", c);
+                tableResult.SetSelectorColor("Channels", ChannelColorAnalyser.GetChannelColor(this.m_MostChannelsImage, i));
+                tableResult.SetSelectorColor("ROIs", c);
 
-                StackProfileGraphHolder holder = new StackProfileGraphHolder(o1, o2);
+                StackProfileGraphHolder holder = new StackProfileGraphHolder(graphResult, tableResult);
                 holder.ChannelNumber = i;
                 holder.ROIID = id;
                 holder.Graph = new Graph_StackProfile(m_Axis, ID_t);
