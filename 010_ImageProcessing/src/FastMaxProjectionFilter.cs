@@ -29,42 +29,42 @@ namespace ImageProcessing
 		/// </summary>
 		protected override DMImageDescription CreateOutputImageDescription()
 		{
-			DMImageDescription dMImageDescription = null;
+			DMImageDescription outputDescription = null;
 			IImage inputImage = m_pInputImage;
 			if (inputImage != null)
 			{
-				DMImageDescription dMImageDescription2 = inputImage.GetImageDescription() as DMImageDescription;
-				dMImageDescription = new DMImageDescription();
-				for (int i = 0; i < dMImageDescription2.NumberOfDimensions; i++)
+				DMImageDescription inputDescription = inputImage.GetImageDescription() as DMImageDescription;
+				outputDescription = new DMImageDescription();
+				for (int i = 0; i < inputDescription.NumberOfDimensions; i++)
 				{
 					if (i != 2)
 					{
-						TaldeVel.DMDimensionDescription pDimDescription = (TaldeVel.DMDimensionDescription)dMImageDescription2.GetDimDescription(i).Clone();
-						dMImageDescription.AddDimDescription(pDimDescription, true);
+						TaldeVel.DMDimensionDescription pDimDescription = (TaldeVel.DMDimensionDescription)inputDescription.GetDimDescription(i).Clone();
+						outputDescription.AddDimDescription(pDimDescription, true);
 					}
 				}
-				TaldeVel.DMDimensionDescription dMDimensionDescription = dMImageDescription.GetDimDescription(0);
-				TaldeVel.DMDimensionDescription dMDimensionDescription2 = dMImageDescription.GetDimDescription(1);
+				TaldeVel.DMDimensionDescription xDimension = outputDescription.GetDimDescription(0);
+				TaldeVel.DMDimensionDescription yDimension = outputDescription.GetDimDescription(1);
 				// Higher dimensions get a stride of one full multi-channel plane times the removed
 				// dimension's element count. For example, 2 channels, 512x512, 1 byte per pixel
 				// and 10 removed elements gives 2*512*512*10 bytes.
-				for (int j = 2; j < dMImageDescription.NumberOfDimensions; j++)
+				for (int j = 2; j < outputDescription.NumberOfDimensions; j++)
 				{
-					ulong numberOfElements = dMImageDescription2.GetDimDescription(j).NumberOfElements;
-					ulong bytesInc = dMDimensionDescription.MemoryIncrement.BytesInc;
-					ulong bytesInc2 = bytesInc * numberOfElements;
-					ulong bytesInc3 = (ulong)dMImageDescription2.NumberOfChannels * dMDimensionDescription2.NumberOfElements * dMDimensionDescription.NumberOfElements * bytesInc2;
-					dMImageDescription.GetDimDescription(j).MemoryIncrement.BytesInc = bytesInc3;
+					ulong numberOfElements = inputDescription.GetDimDescription(j).NumberOfElements;
+					ulong xBytesInc = xDimension.MemoryIncrement.BytesInc;
+					ulong scaledXBytesInc = xBytesInc * numberOfElements;
+					ulong stride = (ulong)inputDescription.NumberOfChannels * yDimension.NumberOfElements * xDimension.NumberOfElements * scaledXBytesInc;
+					outputDescription.GetDimDescription(j).MemoryIncrement.BytesInc = stride;
 				}
-				for (int k = 0; k < dMImageDescription2.NumberOfChannels; k++)
+				for (int k = 0; k < inputDescription.NumberOfChannels; k++)
 				{
-					TaldeVel.DMChannelDescription pDescription = (TaldeVel.DMChannelDescription)dMImageDescription2.GetChannelDescription(k).Clone();
+					TaldeVel.DMChannelDescription pDescription = (TaldeVel.DMChannelDescription)inputDescription.GetChannelDescription(k).Clone();
 					// Channels are stored plane after plane, so channel k starts k planes in.
-					pDescription.MemoryOffset.BytesInc = dMDimensionDescription.MemoryIncrement.BytesInc * dMDimensionDescription2.NumberOfElements * dMDimensionDescription.NumberOfElements * (ulong)k;
-					dMImageDescription.AddChannelDescription(pDescription, true);
+					pDescription.MemoryOffset.BytesInc = xDimension.MemoryIncrement.BytesInc * yDimension.NumberOfElements * xDimension.NumberOfElements * (ulong)k;
+					outputDescription.AddChannelDescription(pDescription, true);
 				}
 			}
-			return dMImageDescription;
+			return outputDescription;
 		}
 
 		/// <summary>
