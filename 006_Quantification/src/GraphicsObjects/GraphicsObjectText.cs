@@ -136,10 +136,10 @@ namespace Quantification.GraphicsObjects
 
 			try
 			{
-				PointF pointF = new PointF(m_BoundsRect[0].X, m_BoundsRect[0].Y);
+				PointF labelOrigin = new PointF(m_BoundsRect[0].X, m_BoundsRect[0].Y);
 				string label = ((CommonDataStructures.ROIs.AnnotationROI)ROI).AnnText;
-				SizeF sizeF = g.MeasureString(label, m_FontToUse);
-				m_LabelRect = new RectangleF(pointF, sizeF);
+				SizeF labelSize = g.MeasureString(label, m_FontToUse);
+				m_LabelRect = new RectangleF(labelOrigin, labelSize);
 				g.DrawString(label, m_FontToUse, new SolidBrush(((CommonDataStructures.ROIs.AnnotationROI)ROI).AnnTextColour), m_LabelRect);
 			}
 			catch
