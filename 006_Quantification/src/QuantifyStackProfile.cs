@@ -237,7 +237,7 @@ namespace Quantification
 				int viewerInputElementID =(int) m_ResourceInfo.ViewerInputElementID.Get();
 				List<DCNode> inputObjectIDList = ExperimentManager.CreateInputList( viewerInputElementID, typeof(DMImage), false );
 
-				Hashtable hashtable = new Hashtable();
+				Hashtable dimensionSizes = new Hashtable();
 				foreach( DCNode node in inputObjectIDList )
 				{
 					DMImageDescription image = node.ImageDescription;
@@ -257,12 +257,12 @@ namespace Quantification
 							// Add "lines" pseudo dimension and "t" default dimension to ease calculation in calculator modules
 							if( !image.HasDimension(EDimIdentifier.eDim_t) )
 							{
-								hashtable.Add( EDimIdentifier.eDim_t, (ulong) 1 );
+								dimensionSizes.Add( EDimIdentifier.eDim_t, (ulong) 1 );
 							}
 
 							if( image.NumberOfDimensions == 2 && image.HasDimension(EDimIdentifier.eDim_y) && image.HasDimension( EDimIdentifier.eDim_t ) )
 							{
-								hashtable.Add( EDimIdentifier.eDim_lines, (ulong) 1 );
+								dimensionSizes.Add( EDimIdentifier.eDim_lines, (ulong) 1 );
 							}
 
 							break;
@@ -271,13 +271,13 @@ namespace Quantification
 						{
 							// There are multiple images
 							// Do no special treatment
-							hashtable.Clear();
+							dimensionSizes.Clear();
 							break;
 						}
 					}
 					else
 					{
-						if( hashtable.Count == 0 )
+						if( dimensionSizes.Count == 0 )
 						{
 							// There is no dimension configured yet
 							// Configure all image
@@ -286,9 +286,9 @@ namespace Quantification
 								DMDimensionDescription dimDesc = image.GetDimDescription( i );
 								if( ( inputObjectIDList.Count > 1 || dimDesc.DimID != EDimIdentifier.eDim_t ) && ( inputObjectIDList.Count > 1 || dimDesc.DimID != EDimIdentifier.eDim_lines ))
 								{
-									if( !hashtable.Contains( dimDesc.DimID ) )									
+									if( !dimensionSizes.Contains( dimDesc.DimID ) )									
 									{
-										hashtable.Add( dimDesc.DimID, dimDesc.NumberOfElements );
+										dimensionSizes.Add( dimDesc.DimID, dimDesc.NumberOfElements );
 									}
 								}
 							}
@@ -302,16 +302,16 @@ namespace Quantification
 								DMDimensionDescription dimDesc = image.GetDimDescription( i );
 								if( dimDesc.DimID == EDimIdentifier.eDim_t )
 								{
-									if( !hashtable.Contains( dimDesc.DimID ) )
+									if( !dimensionSizes.Contains( dimDesc.DimID ) )
 									{
-										hashtable.Add( dimDesc.DimID, dimDesc.NumberOfElements );
+										dimensionSizes.Add( dimDesc.DimID, dimDesc.NumberOfElements );
 										break;
 									}
 								}
 							}
 						}
 
-						if( hashtable.Count == 0 )
+						if( dimensionSizes.Count == 0 )
 						{
 							// One image we have no well defined expression
 							// Do no special configuration and leave
@@ -325,7 +325,7 @@ namespace Quantification
 					// In case of one image inside the experiment, we should not use dimensions of size 0 or 1
 					// Simple remove them from the selection list
 					ArrayList removeList = new ArrayList();
-					foreach( DictionaryEntry entry in hashtable )
+					foreach( DictionaryEntry entry in dimensionSizes )
 					{
 						UInt64 NumberOfElements = (UInt64) entry.Value;
 						if( NumberOfElements<= 1 )
@@ -336,16 +336,16 @@ namespace Quantification
 
 					foreach( EDimIdentifier dim in removeList )
 					{
-						if( hashtable.Count <= 1 )
+						if( dimensionSizes.Count <= 1 )
 						{
 							break;
 						}
-						hashtable.Remove( dim );
+						dimensionSizes.Remove( dim );
 					}
 				}
 
 				ArrayList tmpList = new ArrayList();
-				foreach( EDimIdentifier key in hashtable.Keys )
+				foreach( EDimIdentifier key in dimensionSizes.Keys )
 				{
 					EStackProfileDimIdentifier dimension = (EStackProfileDimIdentifier) key;
 					if( m_DimFilter.CheckDim(dimension) )
