@@ -46,12 +46,12 @@ namespace CommonDataStructures.Attachments
 				{
 					// With no children the list is not replaced, so earlier content or null
 					// remains.
-					int num = AttachmentNode.ChildNodes.Count;
-					if(num>0)
+					int childCount = AttachmentNode.ChildNodes.Count;
+					if(childCount>0)
 					{
 						m_AnnList = new ArrayList();
 					
-						for(int i=0;i<num;i++)
+						for(int i=0;i<childCount;i++)
 						{
 							// Every child must be an element; a comment or text node throws the
 							// cast.
