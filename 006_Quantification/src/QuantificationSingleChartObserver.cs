@@ -1263,7 +1263,7 @@ namespace Quantification
 		public override void OnGraphicsObjectAdded(ChartGraphicsObjectBase GraphicsObject)
 		{
 			base.OnGraphicsObjectAdded(GraphicsObject);
-			bool o = (bool)m_CanDoRangeMarker.Get();
+			bool canDoRangeMarker = (bool)m_CanDoRangeMarker.Get();
 			
 			if (GraphicsObject is RangeControl)
 			{
@@ -1282,7 +1282,7 @@ namespace Quantification
 		public override void OnGraphicsObjectRemoved(ChartGraphicsObjectBase GraphicsObject)
 		{
 			base.OnGraphicsObjectRemoved(GraphicsObject);
-			bool o = (bool)m_CanDoRangeMarker.Get();
+			bool canDoRangeMarker = (bool)m_CanDoRangeMarker.Get();
 			
 			if (GraphicsObject is RangeControl)
 			{
