@@ -134,8 +134,8 @@ namespace CommonDataStructures.ROIs
 					// "ROI123".
 					for (lastChar = mem.Name.Length-1; lastChar >=0; lastChar--)
 					{
-						char a = mem.Name[lastChar];
-						if(a<'0' || a>'9')
+						char nameChar = mem.Name[lastChar];
+						if(nameChar<'0' || nameChar>'9')
 						{
 							break;
 						}
