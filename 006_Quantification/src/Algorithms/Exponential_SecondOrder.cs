@@ -14,7 +14,7 @@ namespace Quantification.Algorithms
 
 		public override double[] EvalDerivations(double x)
 		{
-			double[] array = new double[m_params.GetLength(0)];
+			double[] derivatives = new double[m_params.GetLength(0)];
 			try
 			{
 				// A zero time constant would divide by zero, so every derivative then stays 0, as
@@ -23,52 +23,52 @@ namespace Quantification.Algorithms
 				{
 					if (!m_TParameterFixList[0])
 					{
-						array[0] = Math.Exp(-(x / m_params[1]));
+						derivatives[0] = Math.Exp(-(x / m_params[1]));
 					}
 					else
 					{
 						// A fixed parameter gets a zero derivative so the fit leaves it unchanged.
-						array[0] = 0.0;
+						derivatives[0] = 0.0;
 					}
 					if (!m_TParameterFixList[1])
 					{
 						// d/dp1 of p0*exp(-x/p1) is p0*x/p1^2*exp(-x/p1).
-						array[1] = m_params[0] * x / (m_params[1] * m_params[1]) * Math.Exp(-(x / m_params[1]));
+						derivatives[1] = m_params[0] * x / (m_params[1] * m_params[1]) * Math.Exp(-(x / m_params[1]));
 					}
 					else
 					{
-						array[1] = 0.0;
+						derivatives[1] = 0.0;
 					}
 					if (!m_TParameterFixList[2])
 					{
-						array[2] = 1.0;
+						derivatives[2] = 1.0;
 					}
 					else
 					{
-						array[2] = 0.0;
+						derivatives[2] = 0.0;
 					}
 					if (!m_TParameterFixList[3])
 					{
-						array[3] = Math.Exp(-(x / m_params[4]));
+						derivatives[3] = Math.Exp(-(x / m_params[4]));
 					}
 					else
 					{
-						array[3] = 0.0;
+						derivatives[3] = 0.0;
 					}
 					if (!m_TParameterFixList[4])
 					{
-						array[4] = m_params[3] * x / (m_params[4] * m_params[4]) * Math.Exp(-(x / m_params[4]));
+						derivatives[4] = m_params[3] * x / (m_params[4] * m_params[4]) * Math.Exp(-(x / m_params[4]));
 					}
 					else
 					{
-						array[4] = 0.0;
+						derivatives[4] = 0.0;
 					}
 				}
 			}
 			catch
 			{
 			}
-			return array;
+			return derivatives;
 		}
 
 		protected override double EvalFunctionValue(double x)
@@ -95,14 +95,14 @@ namespace Quantification.Algorithms
 			}
 			if (m_TheTransform != null)
 			{
-				PointF[] array = new PointF[m_nCount];
+				PointF[] screenPoints = new PointF[m_nCount];
 				for (int i = 0; i < m_nCount; i++)
 				{
-					array[i] = m_TheTransform.TransWorldToScreen(new PointF((float)m_pXVecDataPoints[i], (float)m_YVecFittedData[i]));
+					screenPoints[i] = m_TheTransform.TransWorldToScreen(new PointF((float)m_pXVecDataPoints[i], (float)m_YVecFittedData[i]));
 				}
 				if (m_nCount > 1)
 				{
-					grfx.DrawLines(Pens.Black, array);
+					grfx.DrawLines(Pens.Black, screenPoints);
 				}
 			}
 		}
