@@ -20,10 +20,10 @@ namespace ImageProcessing
 		/// </summary>
 		public unsafe void SetParameters(double Threshold, [MarshalAs(UnmanagedType.U1)] bool bFilter, int FilterMaskSize)
 		{
-			CUnmanagedFilter* ptr = m_pUnmanagedFilter;
-			if (ptr != null)
+			CUnmanagedFilter* pFilter = m_pUnmanagedFilter;
+			if (pFilter != null)
 			{
-				Module1.wv((CFRET_AB_CalcWrapper*)ptr, Threshold, bFilter, FilterMaskSize);
+				Module1.wv((CFRET_AB_CalcWrapper*)pFilter, Threshold, bFilter, FilterMaskSize);
 			}
 		}
 
