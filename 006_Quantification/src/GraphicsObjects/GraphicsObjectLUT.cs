@@ -78,7 +78,7 @@ namespace Quantification.GraphicsObjects
 				Matrix RotationMatrix = TransROI.CreateMatrix();
 				tmpRoiPixel = (PointF[])((SingleROI)m_ROI).Vertices.Clone();
 				m_DataPoints = new PointF[tmpRoiPixel.GetLength(0)];
-				PointF[] tmpRotatedBoundsPixel = (PointF[])(((ROI)(SingleROI)m_ROI).InitialBounds.BoundsRectPointArray).Clone();
+				PointF[] tmpRotatedBoundsPixel = (PointF[])(((SingleROI)m_ROI).InitialBounds.BoundsRectPointArray).Clone();
 				RotationMatrix.TransformPoints(tmpRotatedBoundsPixel);
 				RotationMatrix.TransformPoints(tmpRoiPixel);
 				RotationMatrix.TransformPoints(tmpCenter);
