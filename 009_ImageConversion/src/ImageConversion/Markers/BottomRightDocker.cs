@@ -11,7 +11,7 @@ namespace ImageConversion.Markers
         {
             // If the text is wider than the area, x goes negative and the text is clipped on the
             // left.
-            int x = (int)((double)ClientArea.Width - (double)stringSize.Width) - (int)m_margin;
+            int x = (int)((double)ClientArea.Width - (double)stringSize.Width) - m_margin;
             int y = (int)((double)ClientArea.Height - (double)stringSize.Height - (double)m_margin);
             Point topLeft = new Point(x, y);
             return topLeft;
