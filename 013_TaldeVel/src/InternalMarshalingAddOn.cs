@@ -7,15 +7,15 @@ internal class DMMemoryAccessHelper
 	static public unsafe RALVONODataContainer.CDCMemoryAccess *  GetDCMemoryAccess(TaldeVel.CPPDCMemoryAccessRef pElementRef)
 	{
 
-		TaldeVel.InternalCPPDCMemoryAccessRef ptr = pElementRef as TaldeVel.InternalCPPDCMemoryAccessRef;
+		TaldeVel.InternalCPPDCMemoryAccessRef internalRef = pElementRef as TaldeVel.InternalCPPDCMemoryAccessRef;
 
 		// A null reference or any other subclass fails the cast and yields a null pointer, so
 		// callers must check before dereferencing.
-		if(ptr== null)
+		if(internalRef== null)
 		{
 			return(RALVONODataContainer.CDCMemoryAccess*) 0;
 		}
-		return ptr.Get();
+		return internalRef.Get();
 
 	}
 }
@@ -26,14 +26,14 @@ internal class DMMemoryLockHelper
 {
 	static public unsafe RALVONODataContainer.CDCMemoryLock * GetDCMemoryLock(TaldeVel.CPPDCMemoryLockRef pElementRef)
 	{
-		TaldeVel.InternalCPPDCMemoryLockRef ptr = pElementRef as TaldeVel.InternalCPPDCMemoryLockRef;
+		TaldeVel.InternalCPPDCMemoryLockRef internalRef = pElementRef as TaldeVel.InternalCPPDCMemoryLockRef;
 
-		if(ptr== null)
+		if(internalRef== null)
 		{
 			// A null reference or a non-internal reference gives a null pointer.
 			return(RALVONODataContainer.CDCMemoryLock*) 0;
 		}
-		return ptr.Get();
+		return internalRef.Get();
 	}
 }
 internal class SubImageHelper
