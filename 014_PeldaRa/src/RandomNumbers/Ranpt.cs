@@ -5,10 +5,10 @@ namespace PeldaRa.RandomNumbers
 	/// </summary>
 	public class Ranpt
 	{	
-		private Ran1 obj;
+		private Ran1 uniform;
 		public Ranpt(long idum)
 		{
-			obj = new Ran1(idum);
+			uniform = new Ran1(idum);
 		}
 		
 		/// <summary>
@@ -19,7 +19,7 @@ namespace PeldaRa.RandomNumbers
 			int j;
 			for(j=0; j<n; j++)
 			{
-				pt[j] = regn[j] + (regn[n+j] - regn[j])*obj.ran1();
+				pt[j] = regn[j] + (regn[n+j] - regn[j])*uniform.ran1();
 			}
 		}
 	}
