@@ -7,7 +7,7 @@ namespace PeldaRa.RandomNumbers
 	public class Bnldev
 	{
 		private PeldaRa.SpecialFunctions.Gammln gam = new PeldaRa.SpecialFunctions.Gammln();
-		private Ran1 ob;
+		private Ran1 uniform;
 		
 		private double pc;
 		private double plog;
@@ -23,7 +23,7 @@ namespace PeldaRa.RandomNumbers
 		
 		public Bnldev(long idum)
 		{
-			ob = new Ran1(idum);
+			uniform = new Ran1(idum);
 		}
 		
 		public double bnldev(double pp, int n)
@@ -42,7 +42,7 @@ namespace PeldaRa.RandomNumbers
 				bnl = 0.0;
 				for(j=1; j<=n; j++)
 				{
-					if(ob.ran1() < pr)
+					if(uniform.ran1() < pr)
 						++bnl;
 				}
 			}
@@ -56,7 +56,7 @@ namespace PeldaRa.RandomNumbers
 					t=1.0;
 					for(j=0; j<=n; j++)
 					{
-						t *= ob.ran1();
+						t *= uniform.ran1();
 						if(t < g) break;
 					}
 					bnl = (j <= n ? j : n);
@@ -80,7 +80,7 @@ namespace PeldaRa.RandomNumbers
 					
 					while(true)
 					{
-						angle = Math.PI * ob.ran1();
+						angle = Math.PI * uniform.ran1();
 						y = Math.Tan(angle);
 						// A Lorentzian comparison function, scaled by 1.2, bounds the binomial
 						// distribution for rejection.
@@ -92,7 +92,7 @@ namespace PeldaRa.RandomNumbers
 							tmp = Math.Exp(oldg - gam.gammln(em+1.0) -
 								gam.gammln(en-em+1.0)+em*plog+(en-em)*pclog);
 							t = 1.2 * sq * (1.0+y*y)*tmp;
-							if(!(ob.ran1() > t)) break;
+							if(!(uniform.ran1() > t)) break;
 						}
 					}
 					bnl = em;
