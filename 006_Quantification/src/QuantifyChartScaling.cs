@@ -103,11 +103,11 @@ namespace Quantification
         {
             GlobalChartDimensions tempDims = m_GlobalXScalingEntry.Value;
             // determine exponents for display
-            double c1 = tempDims.ViewXMax - tempDims.ViewXMin;
+            double viewWidth = tempDims.ViewXMax - tempDims.ViewXMin;
             LMSQuantity lmsQa = new LMSQuantity();
             // The exponent comes from the visible span, not the global span. All four numbers
             // share this factor, and UpdateViewX must use the same one.
-            m_XFactor = lmsQa.GetNiceExponent(c1);
+            m_XFactor = lmsQa.GetNiceExponent(viewWidth);
             // Minimum and Maximum are set before Value so that the new values fall inside the
             // control's bounds. Setting Value raises ValueChanged, which runs UpdateViewX and
             // writes the entry back.
@@ -117,8 +117,8 @@ namespace Quantification
             XMaxNumeric.Maximum = (decimal)(tempDims.GlobalXMax / Math.Pow(10, m_XFactor));
             XMinNumeric.Value = (decimal)(tempDims.ViewXMin / Math.Pow(10, m_XFactor));
             XMaxNumeric.Value = (decimal)(tempDims.ViewXMax / Math.Pow(10, m_XFactor));
-            LabelUnitXmin.Text = lmsQa.GetScientificNominator(c1);
-            LabelUnitXmax.Text = lmsQa.GetScientificNominator(c1);
+            LabelUnitXmin.Text = lmsQa.GetScientificNominator(viewWidth);
+            LabelUnitXmax.Text = lmsQa.GetScientificNominator(viewWidth);
         }
         void UpdateViewX()
         {
