@@ -151,10 +151,10 @@ namespace Quantification
 			unsafe 
 			{
 				Byte* pSource = (Byte*)memoryAccess.GetMemoryPtr();
-				Byte* pSource2 = pSource;
+				Byte* pRowStart = pSource;
 				for( uint y = 0; y < DimYDesc.NumberOfElements; y++ )
 				{
-					pSource = pSource2;
+					pSource = pRowStart;
 					for( uint x = 0; x < DimXDesc.NumberOfElements; x++ )
 					{
 						SByte* pX = (SByte*)pSource; 
@@ -196,7 +196,7 @@ namespace Quantification
 
 						pSource = pSource + DimXDesc.MemoryIncrement.BytesInc;
 					}
-					pSource2 = pSource2 + DimYDesc.MemoryIncrement.BytesInc;
+					pRowStart = pRowStart + DimYDesc.MemoryIncrement.BytesInc;
 				}
 			}
 
