@@ -298,24 +298,24 @@ namespace Quantification
                     int chanInc = 0;
                     for (int i = 1; i < Desc.NumberOfChannels; ++i)
                     {
-                        DMChannelDescription dm1 = Desc.GetChannelDescription(i - 1);
-                        DMChannelDescription dm2 = Desc.GetChannelDescription(i);
+                        DMChannelDescription previousChannel = Desc.GetChannelDescription(i - 1);
+                        DMChannelDescription currentChannel = Desc.GetChannelDescription(i);
 
-                        if (dm2.MemoryOffset.BitInc != 0)
+                        if (currentChannel.MemoryOffset.BitInc != 0)
                             blkChannels = false;
 
                         if (i == 1)
                         {
-                            if (dm1.MemoryOffset.BitInc > 0 || dm1.MemoryOffset.BytesInc > 0)
+                            if (previousChannel.MemoryOffset.BitInc > 0 || previousChannel.MemoryOffset.BytesInc > 0)
                                 blkChannels = false;
-                            chanInc = (int)dm2.MemoryOffset.BytesInc - (int)dm1.MemoryOffset.BytesInc;
+                            chanInc = (int)currentChannel.MemoryOffset.BytesInc - (int)previousChannel.MemoryOffset.BytesInc;
                             if (chanInc < 0)
                                 blkChannels = false;
                         }
                         else
                         {
 
-                            int chanIncT = ((int)dm2.MemoryOffset.BytesInc) - ((int)dm1.MemoryOffset.BytesInc);
+                            int chanIncT = ((int)currentChannel.MemoryOffset.BytesInc) - ((int)previousChannel.MemoryOffset.BytesInc);
                             if (chanInc != chanIncT)
                                 blkChannels = false;
                         }
