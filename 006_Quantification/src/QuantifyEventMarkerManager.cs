@@ -83,7 +83,7 @@ namespace Quantification
                     foreach (DCNode node in aList)
                     {
                         DMTriggerOutValues triggerOut = node.TriggerOutValues;
-                        // WARNING ugly 3 - Mantis 1179 (Bug in Register)
+                        // WARNING ugly 3 (Bug in Register)
              
                         // one part of the On Start OUT005 event
                         if (triggerOut.OutTriggerOnSeriesStart > -1)
@@ -146,7 +146,7 @@ namespace Quantification
                                     DateTime fileTime = (DateTime)timeStampList[i];
                                     relativeTime = fileTime.Subtract(m_CurrentColection.GetTimeStamp()).TotalSeconds - triggerOut.SyncOutTriggerDeltaTime;
                                     AcquisitionEvent newEvent = new AcquisitionEvent();
-                                    newEvent.Name = String.Format("OUT {0:D}", triggerOut.OutTrigger - 3);// WARNING ugly 3 - Mantis 1179 (Bug in Register)
+                                    newEvent.Name = String.Format("OUT {0:D}", triggerOut.OutTrigger - 3);// WARNING ugly 3 (Bug in Register)
                                     newEvent.FileTime = m_CurrentColection.GetTimeStamp().AddSeconds(relativeTime).ToFileTime();
                                     newEvent.Type = 99;
                                     newEvent.Description = "";
@@ -174,7 +174,7 @@ namespace Quantification
                                 // own time rather than one rebuilt from the collection timestamp.
                                 double relativeTime = fileTime.Subtract(m_CurrentColection.GetTimeStamp()).TotalSeconds;
                                 AcquisitionEvent newEvent = new AcquisitionEvent();
-                                newEvent.Name = "On End OUT " + (triggerOut.OutTriggerOnSeriesEnd-3);   // WARNING ugly 3 - Mantis 1179 (Bug in Register)
+                                newEvent.Name = "On End OUT " + (triggerOut.OutTriggerOnSeriesEnd-3);   // WARNING ugly 3 (Bug in Register)
                                 newEvent.FileTime = fileTime.ToFileTime();
                                 newEvent.Type = 99;
                                 newEvent.Description = "";
