@@ -676,7 +676,7 @@ namespace Quantification
                                     {
                                         // A channel is evaluated only when it is not masked for
                                         // this frame and has a holder pending for this ROI.
-                                        if (((int)ChannelMask & ((int)1 << (int)ChNo)) == 0 &&
+                                        if (((int)ChannelMask & (1 << (int)ChNo)) == 0 &&
                                           null != m_ChannelList[ChNo] && m_ChannelList[ChNo].Contains(RoiID))
                                         {
 
@@ -1880,7 +1880,7 @@ namespace Quantification
             valueException &= CalculatorEnabled;
 
             double NewValue = 0;
-            int index = (int)0;
+            int index = 0;
             if (valueException)
             {
                 index = (int)m_ImageToAxisIndexList[this.m_CurrentImageIndex];
