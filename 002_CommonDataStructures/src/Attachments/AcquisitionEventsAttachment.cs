@@ -94,7 +94,7 @@ namespace CommonDataStructures.Attachments
                             evt.bShowInEventList = System.Boolean.Parse(xDataTransport.GetAttribute("ShowInEventList"));
 
                         // Optional trigger attributes (defaults: no trigger channel, trigger ID 0)
-                        evt.TrigChannel = (int)-1;          // Channel negative --> no trigger channel
+                        evt.TrigChannel = -1;          // Channel negative --> no trigger channel
                         if (xDataTransport.HasAttribute("TrigChannel"))
                             evt.TrigChannel = int.Parse(xDataTransport.GetAttribute("TrigChannel"),Culture);
 
