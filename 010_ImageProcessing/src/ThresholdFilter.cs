@@ -219,7 +219,7 @@ namespace ImageProcessing
 			returnValue = image.GetImageDescription().Clone() as DMImageDescription;                   
 			DMDimensionDescription xDimension = returnValue.GetDimDescription(0);			
 			DMDimensionDescription yDimension = returnValue.GetDimDescription(1);			
-			DMImageDescription inputDescription = this.m_pInputImage.GetImageDescription() as DMImageDescription;			
+			DMImageDescription inputDescription = this.m_pInputImage.GetImageDescription();			
 			// planeCount is the product of the sizes of the higher dimensions already handled, so
 			// each dimension's stride is the previous stride times the previous size.
 			ulong planeCount = 1uL;                                    
