@@ -113,7 +113,7 @@ public partial class AdjustColorsFilter : ImageProcessing.ImageToImageFilter
 			// Calculate output DMImageDescription
 			DMImageDescription pDest = m_pInputImage.GetImageDescription().Clone() as DMImageDescription;
 			DMDimensionDescription pFirstDim = pDest.GetDimDescription(0), pSecondDim = pDest.GetDimDescription(1);
-			DMImageDescription pSource = m_pInputImage.GetImageDescription() as DMImageDescription;
+			DMImageDescription pSource = m_pInputImage.GetImageDescription();
 			int i;
 			ulong nImageBytes = 1;
 			// The output stores the channels as separate planes. Each higher dimension's stride is
