@@ -33,7 +33,7 @@ namespace ImageProcessing
 			IImage inputImage = m_pInputImage;
 			if (inputImage != null)
 			{
-				DMImageDescription inputDescription = inputImage.GetImageDescription() as DMImageDescription;
+				DMImageDescription inputDescription = inputImage.GetImageDescription();
 				outputDescription = new DMImageDescription();
 				for (int i = 0; i < inputDescription.NumberOfDimensions; i++)
 				{
