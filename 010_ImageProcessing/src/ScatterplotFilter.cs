@@ -143,21 +143,21 @@ namespace ImageProcessing
 			MemoryAccess pInAccess = m_pInputImage.GetMemory(false), pOutAccess = m_pOutputImage.GetMemory(true);
 			try
 			{
-				CImageBlock a = CreateImageBlock((byte*)pInAccess.GetMemoryPtr(), pInDesc, p.Channel0, 0, -1);
-				CImageBlock b = CreateImageBlock((byte*)pInAccess.GetMemoryPtr(), pInDesc, p.Channel1, 0, -1);
+				CImageBlock channel0Block = CreateImageBlock((byte*)pInAccess.GetMemoryPtr(), pInDesc, p.Channel0, 0, -1);
+				CImageBlock channel1Block = CreateImageBlock((byte*)pInAccess.GetMemoryPtr(), pInDesc, p.Channel1, 0, -1);
 				CImageBlock dst = CreateImageBlock((byte*)pOutAccess.GetMemoryPtr(), pOutDesc, 0, 0, -1);
 				long[,] counts = new long[Size, Size];
 				if (p.RunTable != null && p.RunTable.Length > 0)
 				{
 					foreach (PixelRun run in p.RunTable)
 						for (int k = 0; k < run.RunLength; ++k)
-							Count(a, b, run.Start.X + k, run.Start.Y, counts);
+							Count(channel0Block, channel1Block, run.Start.X + k, run.Start.Y, counts);
 				}
 				else
 				{
-					for (int y = 0; y < a.SizeY; ++y)
-						for (int x = 0; x < a.SizeX; ++x)
-							Count(a, b, x, y, counts);
+					for (int y = 0; y < channel0Block.SizeY; ++y)
+						for (int x = 0; x < channel0Block.SizeX; ++x)
+							Count(channel0Block, channel1Block, x, y, counts);
 				}
 				long max = 1;
 				foreach (long count in counts)
@@ -173,12 +173,12 @@ namespace ImageProcessing
 			}
 		}
 
-		private static void Count(CImageBlock a, CImageBlock b, int x, int y, long[,] counts)
+		private static void Count(CImageBlock channel0Block, CImageBlock channel1Block, int x, int y, long[,] counts)
 		{
-			if (x < 0 || y < 0 || x >= a.SizeX || y >= a.SizeY)
+			if (x < 0 || y < 0 || x >= channel0Block.SizeX || y >= channel0Block.SizeY)
 				return;
-			int i = (int)(a.Get(x, y, 0) * (Size - 1) / a.MaxValue + 0.5);
-			int j = (int)(b.Get(x, y, 0) * (Size - 1) / b.MaxValue + 0.5);
+			int i = (int)(channel0Block.Get(x, y, 0) * (Size - 1) / channel0Block.MaxValue + 0.5);
+			int j = (int)(channel1Block.Get(x, y, 0) * (Size - 1) / channel1Block.MaxValue + 0.5);
 			counts[Math.Min(Size - 1, i), Math.Min(Size - 1, j)]++;
 		}
 
