@@ -267,7 +267,7 @@ namespace LASLife
       bool b_camera_support = HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Value;
       b_camera_support &= HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoSwitchToCamera.Value;
       _MenuCommandAddConfocalJob.Visible = b_confocal_support;
-      _MenuCommandAddCameraJob.Visible = (b_camera_support && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (uint)EATLUIMode.eATLUIModeElectroPhysiology || // issue 798
+      _MenuCommandAddCameraJob.Visible = (b_camera_support && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (uint)EATLUIMode.eATLUIModeElectroPhysiology ||
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysStimulationOnly)));
     }
 
@@ -904,7 +904,7 @@ namespace LASLife
         (SelectedBlock.Type.Value != (uint)EATLBlockType.eATLBlockSequence)) &&
         (!invisible_for_mc);
       if ((SelectedBlock.Type.Value == (uint)EATLBlockType.eATLBlockPause) && !(HWServerConnection.ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Value))
-      { // issue 767/774
+      {
         _MenuCommandTrigger.Visible = false;
       }
       if (SelectedBlock.Type.Value == (uint)EATLBlockType.eSTEDAlignment)
@@ -1010,7 +1010,7 @@ namespace LASLife
       bool b_confocal_support = HWServerConnection.ServerStateNode_Root.Instance.Confocal.CanDoConfocal.Value;
       bool b_camera_support = HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoCamera.Value;
       _MenuCommandAddConfocalJob.Visible = b_confocal_support;
-      _MenuCommandAddCameraJob.Visible = (b_camera_support && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (uint)EATLUIMode.eATLUIModeElectroPhysiology || // issue 798
+      _MenuCommandAddCameraJob.Visible = (b_camera_support && (HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Value != (uint)EATLUIMode.eATLUIModeElectroPhysiology ||
         (GUISubjectNode.Instance.ElectroPhysiologyCanDoMode.Value == CommonDataStructures.ECanDoModeEP.eModeEP_ephysStimulationOnly)));
     }
 
