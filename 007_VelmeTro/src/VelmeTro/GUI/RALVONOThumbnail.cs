@@ -244,10 +244,10 @@ namespace VelmeTro.GUI
                 // --- draw the image background ---
 
                 int x_pos, y_pos;
-                // Type value 0 centres the image with the name above and the format below. Every
+                // The Large type centres the image with the name above and the format below. Every
                 // other type puts the image at the left and both texts to its right. Example:
                 // width 146 and image 100 give x = (146-101)/2 = 22.
-                if( (int)this.m_eSizeType == (int)0 )
+                if( this.m_eSizeType == ThumbnailSize.Large )
                 {
                     x_pos =(int)((float)(ClientRectangle.Width - this.m_nImageWidth-1)/2.0);					
                     y_pos =(int)((float)(ClientRectangle.Height - this.m_nImageHeight-1)/2.0);						
@@ -282,7 +282,7 @@ namespace VelmeTro.GUI
 
                 Rectangle textRect=new Rectangle();
                 Rectangle textRect2 = new Rectangle();
-                if( (int)this.m_eSizeType != (int)0 )
+                if( this.m_eSizeType != ThumbnailSize.Large )
                 {
                     // Name and format each take half the image height, beside the image. They are
                     // shifted 3 pixels up and down to leave a gap between them.
@@ -497,9 +497,9 @@ namespace VelmeTro.GUI
                 // --- draw the image background ---
 
                 int x_pos, y_pos;
-                if( (int)this.m_eSizeType != (int)0 )
+                if( this.m_eSizeType != ThumbnailSize.Large )
                 {
-					if((int) eAppearance==(int)EnumAppearance.Horizontal)
+					if(eAppearance==EnumAppearance.Horizontal)
 					{
 						x_pos = (int)((float)(Location.X + 6));
 						y_pos = (int)((float)(ClientRectangle.Height - this.m_nImageHeight-1)/2.0);	
@@ -512,7 +512,7 @@ namespace VelmeTro.GUI
                 }			
                 else
                 {
-					if((int) eAppearance==(int)EnumAppearance.Horizontal)
+					if(eAppearance==EnumAppearance.Horizontal)
 					{
 						x_pos = (int)((float)(ClientRectangle.Width - this.m_nImageWidth-1)/2.0) + Location.X;
 						y_pos = (int)((float)(ClientRectangle.Height - this.m_nImageHeight-1)/2.0);
@@ -543,7 +543,7 @@ namespace VelmeTro.GUI
 
                 Rectangle textRect=new Rectangle();
                 Rectangle textRect2 = new Rectangle();
-				if( (int)this.m_eSizeType != (int)0 )
+				if( this.m_eSizeType != ThumbnailSize.Large )
                 {
 					textRect.Size       = new Size(ClientRectangle.Width-this.m_nImageWidth-8-6, this.m_nImageHeight/2);
 					textRect.Location   = new Point(rectImg.Right+8, rectImg.Y-3);
@@ -654,7 +654,7 @@ namespace VelmeTro.GUI
 
             // --- draw the image background ---
             int x_pos, y_pos;
-            if( (int)eAppearance == (int)EnumAppearance.Horizontal )
+            if( eAppearance == EnumAppearance.Horizontal )
             {
                 // The minus one compensates for rectImg being one pixel larger than the image, so
                 // the image itself starts exactly at the padding.
