@@ -556,7 +556,7 @@ namespace VelmeTro.GUI
 
 				if(m_bAdditionalButton)
 				{
-					nPaddingRight		= (int)30+3;
+					nPaddingRight		= 30+3;
 				}
 				int nWidth				= Convert.ToInt32((ClientRectangle.Width-nPaddingRight)/TabCount);
 				if(TabCount<10)
