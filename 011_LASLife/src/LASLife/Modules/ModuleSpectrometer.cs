@@ -714,7 +714,7 @@ namespace LASLife.Modules
             command.Graph = CreateSpectrumGraph(currentIndex);
             // Emission is set only for stack profile graphs, and is false when the profile runs
             // along the excitation dimension.
-            Graph_StackProfile profile = (object)command.Graph as Graph_StackProfile;
+            Graph_StackProfile profile = command.Graph as Graph_StackProfile;
             if (profile != null)
                 command.Emission = profile.SrcDimension != EStackProfileDimIdentifier.Excitation;
             command.NameSuggestion = ResObj.Instance.GetString("ID_ModuleSpectrometer_DefFileName");
