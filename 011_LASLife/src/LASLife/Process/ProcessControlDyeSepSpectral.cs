@@ -87,7 +87,7 @@ namespace LASLife.Process
       // m_OriginalImageElementID is only taken when the selected image passed validation.
       if (Operational == true)
       {
-        m_OriginalImageElementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        m_OriginalImageElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         ResetTempResultImage();
       }
 
@@ -230,12 +230,12 @@ namespace LASLife.Process
         //
         // Verify Currently selected images
         //
-        int nImageId = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int nImageId = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         DMObject dmObj = null;
 
         try
         {
-          dmObj = DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+          dmObj = DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
         }
         catch (DMException exc)
         {
@@ -304,7 +304,7 @@ namespace LASLife.Process
 
       try
       {
-        refObject = DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+        refObject = DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
       }
       catch (DMException exc)
       {
@@ -463,7 +463,7 @@ namespace LASLife.Process
 
       Apply("ID_ImageSuffix_DyeSepSpectral");
       // After saving, the current selection becomes the original image for later previews.
-      m_OriginalImageElementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+      m_OriginalImageElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
       // Progress goes to 0 and then to 1, with an update after each, so observers see a full run
       // from 0 to 1 even if the value was already 1.
@@ -497,11 +497,11 @@ namespace LASLife.Process
       if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar) == true ||
         m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.ATLMode) == true)
       {
-        EATLUIMode atlMode = (EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
+        EATLUIMode atlMode = (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 
         // The crosshair tool and ROI set are active only in the Process workflow and in LSM mode.
         // Any other combination removes them.
-        if (((EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() ==
+        if ((GUISubjectNode.Instance.WorkflowBar.Get() ==
             EWorkflowBar.eWFB_Process) && (atlMode == EATLUIMode.eATLUIModeOff))
         {
           m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eCreateCrossHair);
@@ -518,7 +518,7 @@ namespace LASLife.Process
 
       if (m_Observer.HasEntryChanged(ExpTreeSubjectNode.Instance.SelectedElementID) == true)
       {
-        m_OriginalImageElementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        m_OriginalImageElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         ValidateImage();
       }
 
@@ -538,7 +538,7 @@ namespace LASLife.Process
 
       if (m_Observer.HasEntryChanged(m_ViewerSubject.MeasurementArea) == true)
       {
-        int nDiameter = (int)m_ViewerSubject.MeasurementArea.Get();
+        int nDiameter = m_ViewerSubject.MeasurementArea.Get();
 
         SetCrosshairDiameter(nDiameter, m_Observer);
       }
@@ -553,12 +553,12 @@ namespace LASLife.Process
       bool isEmiGraphUsed = false;
       try
       {
-        int nImageId = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int nImageId = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         DMObject dmObj = null;
 
         try
         {
-          dmObj = DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+          dmObj = DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
         }
         catch (DMException exc)
         {
