@@ -91,11 +91,11 @@ namespace LASLife.FRAPWizard {
         CheckBleachROISet();
         // The step is read on every update, not only when the step entry changed, because the
         // block branch below also needs it.
-        BRABETIX.EFRAPStep step = (BRABETIX.EFRAPStep)(int)ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Get();
+        BRABETIX.EFRAPStep step = (BRABETIX.EFRAPStep)ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Get();
         if (m_ROIValidator.HasEntryChanged(
           ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID)) {
           uint runningBlock = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
-          bool isSmallVersion = (bool)ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
+          bool isSmallVersion = ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
           // Quantification regions are rebuilt only when block 0 starts during BleachL2. Any other
           // block ID is an intermediate prescan and leaves the set as it is.
           if ((runningBlock == 0) //!< ignore all the intermediate prescans of the main property ATL_data.ThreadPtrs (CurrentRunningBlockID)
@@ -167,7 +167,7 @@ namespace LASLife.FRAPWizard {
         }
         if (m_ROIValidator.HasEntryChanged(
           ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep)) {
-          bool isSmallVersion = (bool)ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
+          bool isSmallVersion = ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
 
           // The scan regions are visible only while the full version is at BleachL1.
           new Command_ChangeROISetVisibility {
@@ -199,7 +199,7 @@ namespace LASLife.FRAPWizard {
           if (step == BRABETIX.EFRAPStep.eFRAPStepEvaluation) {
             QuanificationLogic.Instance.QuantifyEntries.CurrentQuantifyTool.Set(EQuantifyQuantifyToolType.End);
             QuanificationLogic.Instance.QuantifyEntries.QuantificationType.Set(EQuantification.Intensity);
-            int selectedElementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+            int selectedElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
             // Element IDs 0 and 1 are skipped, so no parent lookup is done for them.
             if (selectedElementID != 0 && selectedElementID != 1) {
               DMObject selectedElement = DataManager.GetElement(selectedElementID);
@@ -239,9 +239,9 @@ namespace LASLife.FRAPWizard {
     /// </summary>
     private void AdjustROIForSmallVersion() {
       // Set the ROI size in um and keep the pixel size constant
-      bool isSmallVersion = (bool)ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
+      bool isSmallVersion = ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
       if (isSmallVersion) {
-        DMObject imageObject = GUISubject.DataManager.GetElement((int)ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Value);
+        DMObject imageObject = GUISubject.DataManager.GetElement(ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Value);
         if (imageObject is DMImage
           && m_SmallBleachROISet.Count > 0
           ) {
