@@ -235,7 +235,7 @@ namespace LASLife.FRAPWizard
         /// </summary>
         protected void InitModuleWhiteLaser()
         {
-            bool bWhiteLaserActive = (bool)GUISubjectNode.Instance.IsWhiteLaserActive.Get();
+            bool bWhiteLaserActive = GUISubjectNode.Instance.IsWhiteLaserActive.Get();
             m_ModuleWhiteLaser.Visible = bWhiteLaserActive;
             m_ModuleAOTF.Visible = !bWhiteLaserActive;
         }
