@@ -40,16 +40,16 @@ namespace LASLife.FRETWizard
 			// result invalid.
 			m_Fac_1 = m_Fac_2 = m_Fac_3 = m_Fac_4 = 0;
 			
-			m_Background1 = (double)m_FRETSEData.BKValueChannel1.Get();
-			m_Background2 = (double)m_FRETSEData.BKValueChannel2.Get();
-			m_Background3 = (double)m_FRETSEData.BKValueChannel3.Get();
+			m_Background1 = m_FRETSEData.BKValueChannel1.Get();
+			m_Background2 = m_FRETSEData.BKValueChannel2.Get();
+			m_Background3 = m_FRETSEData.BKValueChannel3.Get();
 			
 			double xa = (double)m_FRETSEData.FactorAlpha.Get();
 			double xb = (double)m_FRETSEData.FactorBeta.Get();
 			double xc = (double)m_FRETSEData.FactorGamma.Get();
 			double xd = (double)m_FRETSEData.FactorDelta.Get();
 			
-			FRETMethod xMethod = (FRETMethod)m_FRETSEData.FRETCalculationMode.Get();
+			FRETMethod xMethod = m_FRETSEData.FRETCalculationMode.Get();
 			switch (xMethod)
 			{
 				case FRETMethod.Acceptor:
