@@ -410,7 +410,7 @@ namespace LASLife.MatrixScreener
         /// </summary>
         private void CloseWizard()
         {
-            tcs.EScanState CurrentScanState = (tcs.EScanState)(int)hwil.ServerStateNode_Root.Instance.Acquire.ScanState.Value;
+            tcs.EScanState CurrentScanState = (tcs.EScanState)hwil.ServerStateNode_Root.Instance.Acquire.ScanState.Value;
             // Only an idle scanner allows the close; any other state, including a prepared one, is
             // refused.
             if (CurrentScanState == tcs.EScanState.eScanIdle)
@@ -463,7 +463,7 @@ namespace LASLife.MatrixScreener
         {
             if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.DisableFormCreated))
             {
-                if ((bool)GUISubjectNode.Instance.DisableFormCreated.Get())
+                if (GUISubjectNode.Instance.DisableFormCreated.Get())
                 {
                     BringToFront();
                 }
