@@ -53,10 +53,10 @@ namespace LASLife.Modules
 			// also non-zero.
 			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.ATLMode))
 			{
-				BRABETIX.EATLUIMode modeATL	= (BRABETIX.EATLUIMode)(int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
+				BRABETIX.EATLUIMode modeATL	= (BRABETIX.EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 				if (modeATL == BRABETIX.EATLUIMode.eATLUIModeATL)
 				{
-					int timeInterval = (int)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
+					int timeInterval = ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 					if (timeInterval != 0)
 					{
 						CreateTabControlAcquire();
