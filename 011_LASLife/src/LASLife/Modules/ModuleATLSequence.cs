@@ -232,7 +232,7 @@ namespace LASLife.Modules
                 {
                     try
                     {
-                        command.ElementID = (uint) seqItem.ElementID.Get();
+                        command.ElementID = seqItem.ElementID.Get();
                         // The input is parsed with ParameterSafeArchive.Culture, not the UI
                         // culture. A parse failure lands in the catch below and shows the message
                         // box.
@@ -291,8 +291,8 @@ namespace LASLife.Modules
                     Command_ATL_Sequence_InsertBlock command = new Command_ATL_Sequence_InsertBlock();
                     command.BlockID = (uint) BlockIDList[m_ListBoxBlocks.SelectedIndex];
                     ServerStateNode_ATL_SequenceBlockInfo seqItem = (ServerStateNode_ATL_SequenceBlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_SequenceControl.SelectedIndex];
-                    string nameAfter = (string)seqItem.Name.Get();
-                    command.ElementAfterID = (uint) seqItem.ElementID.Get();
+                    string nameAfter = seqItem.Name.Get();
+                    command.ElementAfterID = seqItem.ElementID.Get();
                     command.BlockIDOfSequence = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                     command.Do();
                 }
@@ -317,7 +317,7 @@ namespace LASLife.Modules
                 if (nCount > 0)
                 {
                     ServerStateNode_ATL_SequenceBlockInfo seqItem = (ServerStateNode_ATL_SequenceBlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_SequenceControl.SelectedIndex];
-                    command.ElementID = (uint) seqItem.ElementID.Get();
+                    command.ElementID = seqItem.ElementID.Get();
                     command.Do();
                 }
             }
@@ -341,7 +341,7 @@ namespace LASLife.Modules
                 if (nCount > 0)
                 {
                     ServerStateNode_ATL_SequenceBlockInfo seqItem = (ServerStateNode_ATL_SequenceBlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_SequenceControl.SelectedIndex];
-                    command.ElementAfterID = (uint) seqItem.ElementID.Get();
+                    command.ElementAfterID = seqItem.ElementID.Get();
                     command.BlockType = (uint) BRABETIX.EATLBlockType.eATLBlockPause;
                     command.Do();
                 }
@@ -517,7 +517,7 @@ namespace LASLife.Modules
             
             // Just send the Command with the new sequence Position
             command.BlockIDOfSequence = bIDSeq;
-            command.ElementID = (uint) seqItem.ElementID.Get();
+            command.ElementID = seqItem.ElementID.Get();
             command.DoNotActivateBlockFromElement = true;
             
             command.Do();
@@ -757,13 +757,13 @@ namespace LASLife.Modules
 
             foreach (ServerStateNode_ATL_BlockInfo item in ServerStateNode_Root.Instance.Acquire.ATL.BlockList)
             {
-                uint blockID = (uint) item.BlockID.Get();
+                uint blockID = item.BlockID.Get();
                 BRABETIX.EATLBlockType type = (BRABETIX.EATLBlockType)(int)item.Type.Get();
 
                 // do not add the running sequence
-                if ( (seq != blockID) && (type != BRABETIX.EATLBlockType.eATLBlockSequence) && (bool)item.IsVisible.Get() )
+                if ( (seq != blockID) && (type != BRABETIX.EATLBlockType.eATLBlockSequence) && item.IsVisible.Get() )
                 {
-                    string name = (string) item.Name.Get();
+                    string name = item.Name.Get();
 
                     // prepare fpr the listbox
                     m_ListBoxBlocks.Items.Add(name);
@@ -791,16 +791,16 @@ namespace LASLife.Modules
                 int nCountItem = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count; 
                 foreach (ServerStateNode_ATL_SequenceBlockInfo item in ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList)
                 {
-                    uint ElementID = (uint)item.ElementID.Get();
+                    uint ElementID = item.ElementID.Get();
                     double pauseTime =(double)item.PauseTime.Get();
-                    int triggerIn               = (int) item.TriggerIn.Get();
-                    int triggerOut              = (int) item.TriggerOut.Get();
-                    int triggerOutOnStart       = (int) item.OutTriggerOnStart.Get();
-                    int triggerOutOnEnd         = (int) item.OutTriggerOnEnd.Get();
-                    int triggerOutOnDelay       = (int) item.OutTriggerOnDelay.Get();
+                    int triggerIn               = item.TriggerIn.Get();
+                    int triggerOut              = item.TriggerOut.Get();
+                    int triggerOutOnStart       = item.OutTriggerOnStart.Get();
+                    int triggerOutOnEnd         = item.OutTriggerOnEnd.Get();
+                    int triggerOutOnDelay       = item.OutTriggerOnDelay.Get();
 					 if (BRABETIX.EATLBlockType.eATLBlockPause == (BRABETIX.EATLBlockType) item.Type.Get())
                     {
-                        triggerOutOnDelay       = (int) item.OutTriggerOnDelay.Get();
+                        triggerOutOnDelay       = item.OutTriggerOnDelay.Get();
 					}
 
                     // A negative trigger value means no trigger is set. The trigger-in item
@@ -844,12 +844,12 @@ namespace LASLife.Modules
                     }
 
                     SequenceItem seqItem = new SequenceItem();
-                    seqItem.Text = (string) item.Name.Get();
+                    seqItem.Text = item.Name.Get();
                     seqItem.ID = ElementID;
                     seqItem.Identifier = ElementID.ToString();
-                    seqItem.LoopToNextID = (uint) item.LoopToNextElementID.Get();
-                    seqItem.LoopCount = (int) item.LoopCount.Get();
-                    seqItem.RemainingLoopCount = (int) item.RemainingLoopCount.Get();
+                    seqItem.LoopToNextID = item.LoopToNextElementID.Get();
+                    seqItem.LoopCount = item.LoopCount.Get();
+                    seqItem.RemainingLoopCount = item.RemainingLoopCount.Get();
                     seqItem.LoopRunning = item.LoopRunning.Value;
                     seqItem.SequenceType = ESequenceType.eNormal;
                     // Shown with the default ToString of the double, for example 2.5 gives "2.5
