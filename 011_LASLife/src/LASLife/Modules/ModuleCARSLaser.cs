@@ -87,7 +87,7 @@ namespace LASLife.Modules
             
 			Text = "CARS Laser Configuration";
             int nCalculationMethod = (int)GUISubject.GUISubjectNode.Instance.CARSLaserCalculationMethod.Get();
-            m_nTargetWavelength = (int)_Laser.TargetWavelength.Get();
+            m_nTargetWavelength = _Laser.TargetWavelength.Get();
 		
 			InitializeComponent();
 			CalculateWavelength();
@@ -156,7 +156,7 @@ namespace LASLife.Modules
 		{
 			// The enabled picture is shown while the shutter is open and the disabled one while it
 			// is closed; only one is visible at a time.
-			if((bool)_Laser.ShutterState.Get())
+			if(_Laser.ShutterState.Get())
 			{
 				this.pictureBox1.Enabled = false;
 				this.pictureBox1.Hide();
@@ -305,7 +305,7 @@ namespace LASLife.Modules
 			{
 				// The target is refreshed before the tuning text is rebuilt, because that text
 				// includes the target for the tuning state.
-				m_nTargetWavelength = (int)_Laser.TargetWavelength.Get();
+				m_nTargetWavelength = _Laser.TargetWavelength.Get();
 				ELaserTuningStatus nState = (ELaserTuningStatus)_Laser.TuningState.Value;
 				lmsLabelTuningState.Text = TuningStateToString(nState);
 			}
