@@ -164,7 +164,7 @@ namespace LASLife.Modules
             m_BtnStartScan.Text = ResObj.Instance.GetString("ID_ModuleSpectrometer_StartScan");
 
             m_CheckBoxNoise.Location = new Point(30, m_BtnStartScan.Bottom + spacing);
-            m_CheckBoxNoise.Checked = (bool)m_NodeSpectrumAnalyser.UseAutoNoiceReduction.Get();
+            m_CheckBoxNoise.Checked = m_NodeSpectrumAnalyser.UseAutoNoiceReduction.Get();
             m_CheckBoxNoise.CheckedChanged += new EventHandler(OnNoiseSettingChanged);
             m_CheckBoxNoise.Text = ResObj.Instance.GetString("ID_ModuleSpectrometer_NoiseReduction");
 
@@ -397,7 +397,7 @@ namespace LASLife.Modules
         /// </summary>
         public void UpdateSpectrum()
         {
-            uint imageID = (uint)m_NodeSpectrumAnalyser.DCSpectrumImageID.Get();
+            uint imageID = m_NodeSpectrumAnalyser.DCSpectrumImageID.Get();
             m_CurrentGraphImage = DataManager.RetrieveImage((int)imageID);
 
             ulong spectraCount = 0;
@@ -500,11 +500,11 @@ namespace LASLife.Modules
 
             // Setting Checked raises CheckedChanged only when the value differs, so echoing the
             // node's value back does not loop through OnNoiseSettingChanged.
-            m_CheckBoxNoise.Checked = (bool)m_NodeSpectrumAnalyser.UseAutoNoiceReduction.Get();
+            m_CheckBoxNoise.Checked = m_NodeSpectrumAnalyser.UseAutoNoiceReduction.Get();
 
             // When a disabling form is created, this dialog is re-owned by that form, or by the
             // main frame if there is none, so it stays above it and usable.
-            if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.DisableFormCreated) && (bool)GUISubjectNode.Instance.DisableFormCreated.Get())
+            if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.DisableFormCreated) && GUISubjectNode.Instance.DisableFormCreated.Get())
             {
                 Form owner = FormDisabler.Instance;
                 if (owner == null)
@@ -554,7 +554,7 @@ namespace LASLife.Modules
             if (scanState == EScanState.eScanIdle)
             {
                 Command_StartSingleEMSpectrumAnalyser command = new Command_StartSingleEMSpectrumAnalyser();
-                command.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                command.CurrentDCObjectID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 command.Do();
                 return;
             }
@@ -655,7 +655,7 @@ namespace LASLife.Modules
             if (scanState == EScanState.eScanIdle)
             {
                 Command_StartLiveEMSpectrumAnalyser command = new Command_StartLiveEMSpectrumAnalyser();
-                command.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                command.CurrentDCObjectID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 command.Do();
                 return;
             }
@@ -678,7 +678,7 @@ namespace LASLife.Modules
                 m_MaxProjectionGraph = null;
                 m_SpectrumMaximumResult.Object = null;
                 Command_StartEMSpectrumAnalyser command = new Command_StartEMSpectrumAnalyser();
-                command.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                command.CurrentDCObjectID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 command.Do();
                 return;
             }
