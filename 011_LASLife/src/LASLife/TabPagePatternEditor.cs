@@ -508,10 +508,10 @@ namespace LASLife
             lp.FirstRecordIndex = start_idx;
             lp.LastRecordIndex = _pe.Records.Count - 1;
             // ExecutionCount counts the first pass, so a LoopCount of 3 shows 4 executions.
-            lp.ExecutionCount = (int)sbi.LoopCount.Value + 1;
+            lp.ExecutionCount = sbi.LoopCount.Value + 1;
             lp.LoopRunning = sbi.LoopRunning.Value;
-            lp.LoopCount = (int)sbi.LoopCount.Value;
-            lp.RemainingLoopCount = (int)sbi.RemainingLoopCount.Value;
+            lp.LoopCount = sbi.LoopCount.Value;
+            lp.RemainingLoopCount = sbi.RemainingLoopCount.Value;
             _pe.Loops.Add(lp);
           }
         }
