@@ -234,7 +234,7 @@ namespace LASLife.Viewer {
         /// selects channel i, for example mask 0b0110 gives displays for channels 1 and 2.
         /// </summary>
         private System.Collections.ArrayList CreateChannelDisplayPartitions( uint activeChannelMask) {
-            int channelCount = (int)SubjectNode.Instance.ChannelCount.Get();
+            int channelCount = SubjectNode.Instance.ChannelCount.Get();
 
             System.Collections.ArrayList channelPartitionsList = new System.Collections.ArrayList();
             // Only the first channel display created gets true for the y-selection decorator's
@@ -346,7 +346,7 @@ namespace LASLife.Viewer {
             ViewerScatterplot scatterplot = new ViewerScatterplot(displaySubject, currentDisplay, scatterplotFilter);
 
             // create partition
-            uint activeChannelMask = (uint)SubjectNode.Instance.ActiveChannels.Get();
+            uint activeChannelMask = SubjectNode.Instance.ActiveChannels.Get();
             ViewerPartitionAspectRatio partitionAspectRatio = new ViewerPartitionAspectRatio(scatterplot, activeChannelMask);
             partitionAspectRatio.Name = "ScatterplotPartition";
             partitionAspectRatio.Margin = 6;
@@ -421,7 +421,7 @@ namespace LASLife.Viewer {
             
 
             // create partition
-            uint activeChannelMask = (uint)SubjectNode.Instance.ActiveChannels.Get();
+            uint activeChannelMask = SubjectNode.Instance.ActiveChannels.Get();
             ViewerPartition partitionAspectRatio = new ViewerPartition(orthoSectioning, activeChannelMask);
             partitionAspectRatio.Name = "OrthoSectioningPartition";
             partitionAspectRatio.Margin = 6;
@@ -483,7 +483,7 @@ namespace LASLife.Viewer {
             currentOverlayDisplay.Name = "OverlayDisplay";
 
             // create overlay
-            uint activeChannelMask = (uint)SubjectNode.Instance.ActiveChannels.Get();
+            uint activeChannelMask = SubjectNode.Instance.ActiveChannels.Get();
 
             // create zoom decorator
             Decorator.DecoratorZoom zoomDecorator = new DecoratorZoom(currentOverlayDisplay, m_ViewerSubject.Zoom);
@@ -551,7 +551,7 @@ namespace LASLife.Viewer {
                         filterPluginDisplay.RefilterInputImage();
 
                         // create overlay
-                        uint activeChannelMask = (uint)SubjectNode.Instance.ActiveChannels.Get();
+                        uint activeChannelMask = SubjectNode.Instance.ActiveChannels.Get();
 
                         // create zoom decorator
                         Decorator.DecoratorZoom zoomDecorator = new DecoratorZoom(filterPluginDisplay, m_ViewerSubject.Zoom);
@@ -634,10 +634,10 @@ namespace LASLife.Viewer {
                 //remove all display subjects for new partition creation
                 m_ViewerSubject.DisplayArray.Clear();
                 
-                uint activeChannelMask = (uint)SubjectNode.Instance.ActiveChannels.Get();
+                uint activeChannelMask = SubjectNode.Instance.ActiveChannels.Get();
 
                 #region ChannelDisplay
-                int channelCount = (int)SubjectNode.Instance.ChannelCount.Get();
+                int channelCount = SubjectNode.Instance.ChannelCount.Get();
                 // When the stored channel count disagrees with the image, the stored mask may name
                 // channels the image lacks. Only the first channel (mask 0x1) is shown, and the
                 // image's own channel count is used.
@@ -656,7 +656,7 @@ namespace LASLife.Viewer {
                         imageChannelCount++;
                 }
 
-                bool overlay = (bool)SubjectNode.Instance.Overlay.Get();
+                bool overlay = SubjectNode.Instance.Overlay.Get();
 
                 // RGB images get no per-channel views. Grid view is forced and the overlay below
                 // becomes the only image view.
@@ -682,7 +682,7 @@ namespace LASLife.Viewer {
                 #endregion
 
                 #region SlicerDisplay
-                if ((bool)SubjectNode.Instance.OrthoSectioning.Get())
+                if (SubjectNode.Instance.OrthoSectioning.Get())
                 {
                     m_PartitionList.Add(CreateOrthoSectioningPartition());
                 }
@@ -708,7 +708,7 @@ namespace LASLife.Viewer {
             m_bIsArranging = true;
             try {
                 if (m_PartitionList.Count > 0) {
-                    EViewMode viewMode = (EViewMode)m_ViewerSubject.ViewMode.Get();
+                    EViewMode viewMode = m_ViewerSubject.ViewMode.Get();
                     
                     if (viewMode == EViewMode.eChannel) {
                         IViewerPositionable firstPartition = m_PartitionList[0] as IViewerPositionable;
@@ -792,7 +792,7 @@ namespace LASLife.Viewer {
                         // Single view shows only the partition at ActivePartitionIndex. The others
                         // are removed from Controls but stay in m_PartitionList so the grid can
                         // restore them.
-                        int partitionIndex = (int)m_ViewerSubject.ActivePartitionIndex.Get();
+                        int partitionIndex = m_ViewerSubject.ActivePartitionIndex.Get();
                         if (partitionIndex < m_PartitionList.Count) {
                             ViewerPartition partition = (ViewerPartition)m_PartitionList[partitionIndex];
                             foreach (ViewerPartition p in m_PartitionList) {
@@ -858,17 +858,17 @@ namespace LASLife.Viewer {
                 }
                 if (
                     m_ViewerSubject != null &&
-                    (EViewMode)m_ViewerSubject.ViewMode.Get() == EViewMode.eSingle
+                    m_ViewerSubject.ViewMode.Get() == EViewMode.eSingle
                     ) {
                     int channels = 0;
                     m_CurrentImage = DataManager.RetrieveImage(imageID);
                     if (m_CurrentImage != null) {
                         channels = m_CurrentImage.GetImageDescription().NumberOfChannels;
                     }
-                    if ((bool)m_ViewerSubject.Overlay.Get()) {
+                    if (m_ViewerSubject.Overlay.Get()) {
                         ++channels;
                     }
-                    if ((int)m_ViewerSubject.ActivePartitionIndex.Get() < channels) {
+                    if (m_ViewerSubject.ActivePartitionIndex.Get() < channels) {
                         m_ViewerSubject.ShowChannelButtons.Set(false);
                     }
                     else {
@@ -893,7 +893,7 @@ namespace LASLife.Viewer {
             }
             if (m_Validator.HasEntryChanged(m_ViewerSubject.ViewMode))
             {
-                EViewMode viewMode = (EViewMode)m_ViewerSubject.ViewMode.Get();
+                EViewMode viewMode = m_ViewerSubject.ViewMode.Get();
                 if (viewMode == EViewMode.eChannel)
                 {
                     m_ViewerSubject.ShowChannelButtons.Set(true);
@@ -922,7 +922,7 @@ namespace LASLife.Viewer {
 
             if(m_Validator.HasEntryChanged(m_ViewerSubject.CurrentQLUT))
             {
-                string qLUTName = (string)m_ViewerSubject.CurrentQLUT.Get();
+                string qLUTName = m_ViewerSubject.CurrentQLUT.Get();
                 foreach (ViewerDisplay.SubjectNode d in m_ViewerSubject.DisplayArray)
                 {
                     d.QLUT.Set(qLUTName);
@@ -948,7 +948,7 @@ namespace LASLife.Viewer {
             }
 
             if(m_Validator.HasEntryChanged(m_ViewerSubject.ColocDisplayMode)) {
-                EScatterplotLookupMode newValue = (EScatterplotLookupMode)m_ViewerSubject.ColocDisplayMode.Get();
+                EScatterplotLookupMode newValue = m_ViewerSubject.ColocDisplayMode.Get();
                 foreach(ViewerDisplay.SubjectNode d in m_ViewerSubject.DisplayArray) {
                     d.ColocDisplayMode.Set(newValue);
                 }
@@ -956,7 +956,7 @@ namespace LASLife.Viewer {
 
             if(m_Validator.HasEntryChanged(m_ViewerSubject.CurrentImageFrameIndex)) {
                 foreach(ViewerDisplay.SubjectNode d in m_ViewerSubject.DisplayArray) {
-                    d.FrameIndex.Set((int)m_ViewerSubject.CurrentImageFrameIndex.Get());
+                    d.FrameIndex.Set(m_ViewerSubject.CurrentImageFrameIndex.Get());
                 }
             }
 
@@ -964,7 +964,7 @@ namespace LASLife.Viewer {
             {
                 foreach (ViewerDisplay.SubjectNode d in m_ViewerSubject.DisplayArray)
                 {
-                    d.LUTSettingsStatus.Set((int)m_ViewerSubject.LUTSettingsStatus.Get());
+                    d.LUTSettingsStatus.Set(m_ViewerSubject.LUTSettingsStatus.Get());
                 }
             }
 
@@ -972,7 +972,7 @@ namespace LASLife.Viewer {
             if (m_Validator.HasEntryChanged(m_ViewerSubject.FocusedChannelMask)) {
                 bool foundPartition = false;
                 for (int i = 0; i < m_PartitionList.Count; ++i) {
-                    if (((ViewerPartition)m_PartitionList[i]).ChannelMask == (uint)m_ViewerSubject.FocusedChannelMask.Get()) {
+                    if (((ViewerPartition)m_PartitionList[i]).ChannelMask == m_ViewerSubject.FocusedChannelMask.Get()) {
                         m_ViewerSubject.ActivePartitionIndex.Set(i);
                         foundPartition = true;
                         break;
@@ -981,7 +981,7 @@ namespace LASLife.Viewer {
                 if (!foundPartition && m_PartitionList.Count > 0) {
                     // When no partition has that mask, focus moves to the next partition and
                     // wraps, for example index 2 of 3 becomes 0.
-                    int index = ((int)m_ViewerSubject.ActivePartitionIndex.Get() + 1) % m_PartitionList.Count;
+                    int index = (m_ViewerSubject.ActivePartitionIndex.Get() + 1) % m_PartitionList.Count;
                     m_ViewerSubject.ActivePartitionIndex.Set(index);
                     UpdateActivePartition();
                 }
@@ -995,7 +995,7 @@ namespace LASLife.Viewer {
         public void UpdateActivePartition()
         {
             //Update ActivePartitionIndex
-            int index = (int)m_ViewerSubject.ActivePartitionIndex.Get();
+            int index = m_ViewerSubject.ActivePartitionIndex.Get();
             if (m_PartitionList.Count > 0)
             {
                 // A stale index past the end is reset to 0, both locally and in the subject.
@@ -1021,13 +1021,13 @@ namespace LASLife.Viewer {
         public ViewerDisplay.SubjectNode CreateNewDisplaySubject() {
             ViewerDisplay.SubjectNode subject = m_ViewerSubject.DisplayArray.AddNode();
 
-            subject.ActiveChannels.Set((uint)m_ViewerSubject.ActiveChannels.Get());
-            subject.QLUT.Set((string)m_ViewerSubject.CurrentQLUT.Get());
-            subject.LUTSettingsStatus.Set((int)m_ViewerSubject.LUTSettingsStatus.Get());
-            subject.FrameIndex.Set((int)m_ViewerSubject.CurrentImageFrameIndex.Get());
-            subject.InputImageID.Set((int)m_ViewerSubject.CurrentImageID.Get());
+            subject.ActiveChannels.Set(m_ViewerSubject.ActiveChannels.Get());
+            subject.QLUT.Set(m_ViewerSubject.CurrentQLUT.Get());
+            subject.LUTSettingsStatus.Set(m_ViewerSubject.LUTSettingsStatus.Get());
+            subject.FrameIndex.Set(m_ViewerSubject.CurrentImageFrameIndex.Get());
+            subject.InputImageID.Set(m_ViewerSubject.CurrentImageID.Get());
             subject.ScatterplotMatrix.Set((byte[,])m_ViewerSubject.ScatterplotMatrix.Get());
-            subject.ColocDisplayMode.Set((EScatterplotLookupMode)m_ViewerSubject.ColocDisplayMode.Get());
+            subject.ColocDisplayMode.Set(m_ViewerSubject.ColocDisplayMode.Get());
 
             return subject;
         }
@@ -1048,7 +1048,7 @@ namespace LASLife.Viewer {
 
                 // When ratio is inactive, the plugin is removed from the filter chain and nothing
                 // else is done, so the image ID check below is skipped for this update.
-                if (!(bool)m_ViewerSubject.RatioActive.Get())
+                if (!m_ViewerSubject.RatioActive.Get())
                 {
                     commandRemoveRatio = new CommandRemoveFilterPlugin(m_FilterChain);
                     commandRemoveRatio.Do();
@@ -1168,11 +1168,11 @@ namespace LASLife.Viewer {
                 m_RatioFilter.Parameters = para;               
                
                 //a different image is set as input for scaling filter
-                int imageID = (int)ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get();
+                int imageID = ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get();
                 DMImage CurrentImage = DataManager.RetrieveImage(imageID);
                 
 
-                if ((bool)m_ViewerSubject.RatioActive.Get())
+                if (m_ViewerSubject.RatioActive.Get())
                 {
 
                     if (CurrentImage != null)
