@@ -285,7 +285,7 @@ namespace LASLife.Viewer
       {
         // The Display node stores the active channels as an unsigned value, so the value is cast
         // to uint.
-        m_ViewerSubject.Display.ActiveChannels.Set((uint)m_ViewerSubject.ActiveChannels.Get());
+        m_ViewerSubject.Display.ActiveChannels.Set(m_ViewerSubject.ActiveChannels.Get());
       }
 
       if ( m_Validator.HasEntryChanged(m_ViewerSubject.CurrentImageID) )
@@ -293,12 +293,12 @@ namespace LASLife.Viewer
         UpdateDisplayLabel();
 
         // The label is updated before the display receives the new image ID.
-        m_ViewerSubject.Display.InputImageID.Set( (int) m_ViewerSubject.CurrentImageID.Get());
+        m_ViewerSubject.Display.InputImageID.Set( m_ViewerSubject.CurrentImageID.Get());
       }
 
       if ( m_Validator.HasEntryChanged(m_ViewerSubject.CurrentImageFrameIndex) )
       {
-        m_ViewerSubject.Display.FrameIndex.Set( (int)m_ViewerSubject.CurrentImageFrameIndex.Get());
+        m_ViewerSubject.Display.FrameIndex.Set( m_ViewerSubject.CurrentImageFrameIndex.Get());
       }
 
       //Stop playing when the workflow bar is changed.
@@ -619,7 +619,7 @@ namespace LASLife.Viewer
 
     protected virtual void UpdateDisplayLabel()
     {
-      DisplayLabel = RetrieveImageName((int)m_ViewerSubject.CurrentImageID.Get());
+      DisplayLabel = RetrieveImageName(m_ViewerSubject.CurrentImageID.Get());
     }
     #endregion
 
