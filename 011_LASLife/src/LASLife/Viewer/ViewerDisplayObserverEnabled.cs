@@ -41,12 +41,12 @@ namespace LASLife.Viewer
                 m_Observer.Register(m_DisplaySubject.QLUT);
 
             // copy Active channel to bitmap filter
-            ChannelBitMask = (uint)m_DisplaySubject.ActiveChannels.Get();
+            ChannelBitMask = m_DisplaySubject.ActiveChannels.Get();
             if ((m_DisplayFlags & EDisplayFlags.eAllowScatterplotLookup) != 0)
             {
                 ScatterplotChannelBitMask = ChannelBitMask;
                 ScatterplotMatrix = (byte[,])m_DisplaySubject.ScatterplotMatrix.Get();
-                ColocDisplayMode = (EScatterplotLookupMode)m_DisplaySubject.ColocDisplayMode.Get();
+                ColocDisplayMode = m_DisplaySubject.ColocDisplayMode.Get();
             }
 
             PostMessage_DataContainerChange.GetHandler().Event += OnDataManager_Change;
@@ -82,12 +82,12 @@ namespace LASLife.Viewer
             {
                 // The subject's input ID selects the image. If it is not found, both the display
                 // input and the frame source are cleared.
-                int inputID = (int)m_DisplaySubject.InputImageID.Get();
+                int inputID = m_DisplaySubject.InputImageID.Get();
                 DMImage image = DataManager.RetrieveImage(inputID);
                 if (image != null)
                 {
                     m_FrameFilter.InputImage = image;
-                    this.InputImage = m_FrameFilter.GetFrame((int)m_DisplaySubject.FrameIndex.Get());
+                    this.InputImage = m_FrameFilter.GetFrame(m_DisplaySubject.FrameIndex.Get());
                 }
                 else
                 {
@@ -157,11 +157,11 @@ namespace LASLife.Viewer
                         // With active-channel updates the display mask and the scatterplot mask
                         // move together. Otherwise only the scatterplot mask follows the subject,
                         // and only when lookup is allowed.
-                        ChannelBitMask = (uint)m_DisplaySubject.ActiveChannels.Get();
+                        ChannelBitMask = m_DisplaySubject.ActiveChannels.Get();
                         ScatterplotChannelBitMask = ChannelBitMask;
                     }
                     else if ((m_DisplayFlags & EDisplayFlags.eAllowScatterplotLookup) != 0)
-                        ScatterplotChannelBitMask = (uint)m_DisplaySubject.ActiveChannels.Get();
+                        ScatterplotChannelBitMask = m_DisplaySubject.ActiveChannels.Get();
                 }
                 if (m_Observer.HasEntryChanged(m_DisplaySubject.ScatterplotMatrix))
                 {
@@ -176,7 +176,7 @@ namespace LASLife.Viewer
                 {
                     if ((m_DisplayFlags & EDisplayFlags.eAllowScatterplotLookup) != 0)
                     {
-                        ColocDisplayMode = (EScatterplotLookupMode)m_DisplaySubject.ColocDisplayMode.Get();
+                        ColocDisplayMode = m_DisplaySubject.ColocDisplayMode.Get();
                         bValid = true;
                     }
                 }
@@ -193,7 +193,7 @@ namespace LASLife.Viewer
                 {
                     bValid = true;
                     if (m_FrameFilter.InputImage != null)
-                        this.InputImage = m_FrameFilter.GetFrame((int)m_DisplaySubject.FrameIndex.Get());
+                        this.InputImage = m_FrameFilter.GetFrame(m_DisplaySubject.FrameIndex.Get());
                     else
                         this.InputImage = null;
                 }
@@ -203,7 +203,7 @@ namespace LASLife.Viewer
                     if (m_Observer.HasEntryChanged(m_DisplaySubject.QLUT))
                     {
                         bValid = true;
-                        ExternalLUT = LUTRepository.Instance.GetLUT((string)m_DisplaySubject.QLUT.Get());
+                        ExternalLUT = LUTRepository.Instance.GetLUT(m_DisplaySubject.QLUT.Get());
                     }
                 }
 
