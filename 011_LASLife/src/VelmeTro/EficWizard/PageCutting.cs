@@ -946,7 +946,7 @@ namespace VelmeTro.EficWizard
             bool unExpectedChange = false;
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microtome.UnexpectedSetting))
             {
-                unExpectedChange = (bool)ServerStateNode_Root.Instance.Microtome.UnexpectedSetting.Get();
+                unExpectedChange = ServerStateNode_Root.Instance.Microtome.UnexpectedSetting.Get();
             }
 
             // An unexpected parameter change ends the step: the machine is stopped and observation
@@ -961,19 +961,19 @@ namespace VelmeTro.EficWizard
             // The previous values must be saved before they are overwritten. RemainingDuration and
             // ActualDuration detect a new cut by comparing m_actualCuts with m_lastActualCuts.
             m_lastFeedIncrement = m_feedIncrement;
-            m_feedIncrement = (int)ServerStateNode_Root.Instance.Microtome.FeedIncrement.Get();
+            m_feedIncrement = ServerStateNode_Root.Instance.Microtome.FeedIncrement.Get();
 
             m_lastTotalCuts = m_totalCuts;
-            m_totalCuts = (int)ServerStateNode_Root.Instance.Microtome.TotalCuts.Get();
+            m_totalCuts = ServerStateNode_Root.Instance.Microtome.TotalCuts.Get();
 
             m_lastCuttingSpeed = m_cuttingSpeed;
-            m_cuttingSpeed = (float)ServerStateNode_Root.Instance.Microtome.CuttingSpeed.Get();
+            m_cuttingSpeed = ServerStateNode_Root.Instance.Microtome.CuttingSpeed.Get();
 
             m_lastActualCuts = m_actualCuts;
-            m_actualCuts = (int)ServerStateNode_Root.Instance.Microtome.ActualCuts.Get();            
+            m_actualCuts = ServerStateNode_Root.Instance.Microtome.ActualCuts.Get();            
 
             m_lastActualFeed = m_actualFeed;
-            m_actualFeed = (int)ServerStateNode_Root.Instance.Microtome.ActualFeed.Get();
+            m_actualFeed = ServerStateNode_Root.Instance.Microtome.ActualFeed.Get();
 
             if (m_lastActualCuts != m_actualCuts)
             {
