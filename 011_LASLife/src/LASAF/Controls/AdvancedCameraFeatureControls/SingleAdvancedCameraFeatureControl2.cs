@@ -364,7 +364,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
         /// </summary>
         private HWServerConnection.ServerStateNode_CameraChannel GetChannelFromIndex(int nActiveIndex)
         {
-            bool bAutoFocusHSActive = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
+            bool bAutoFocusHSActive = HWServerConnection.ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
             HWServerConnection.ServerStateNode_CameraChannel curChannel = null;
             if (nActiveIndex < HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count && nActiveIndex >= 0)
             {
