@@ -94,7 +94,7 @@ namespace LASLife.FRAPWizard {
         BRABETIX.EFRAPStep step = (BRABETIX.EFRAPStep)ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Get();
         if (m_ROIValidator.HasEntryChanged(
           ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID)) {
-          uint runningBlock = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
+          uint runningBlock = ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
           bool isSmallVersion = ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
           // Quantification regions are rebuilt only when block 0 starts during BleachL2. Any other
           // block ID is an intermediate prescan and leaves the set as it is.
