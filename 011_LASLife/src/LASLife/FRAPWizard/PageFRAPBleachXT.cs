@@ -160,7 +160,7 @@ namespace LASLife.FRAPWizard
 		/// </summary>
 		private void ResizeControls()
 		{
-            bool UseROI = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoBleachPointInsteadOfROI.Get();
+            bool UseROI = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoBleachPointInsteadOfROI.Get();
             EFrapBleachMode eBleachMode = (EFrapBleachMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Get();
 		
 			m_ModuleBleachROIMethods.Visible = true;
@@ -223,7 +223,7 @@ namespace LASLife.FRAPWizard
         {
             if (m_bCreated == true)
             {
-                bool UseROI = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoBleachPointInsteadOfROI.Get();
+                bool UseROI = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoBleachPointInsteadOfROI.Get();
                 EFrapBleachMode eBleachMode = (EFrapBleachMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Get();
                 m_WorkflowRoiBleach.Visible = (eBleachMode == EFrapBleachMode.ROI_MODE);
             }
