@@ -124,7 +124,7 @@ namespace LASLife.FRETWizard
 			{
 				// The server value is unboxed as UInt32 before the int cast, since a direct int
 				// unbox of a boxed UInt32 would throw.
-				int	xCurrentDCImageID = (int)(UInt32)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.LastDCImageID.Get();
+				int	xCurrentDCImageID = (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.LastDCImageID.Get();
 				if (xCurrentDCImageID == 0)
 					return;
 					
@@ -196,10 +196,10 @@ namespace LASLife.FRETWizard
 
 				// The step is read before the block check so it can be stored as the last step
 				// after the check.
-				BRABETIX.EFRET_ABStep xFRETStep = (BRABETIX.EFRET_ABStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
+				BRABETIX.EFRET_ABStep xFRETStep = (BRABETIX.EFRET_ABStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
 				if (m_ROIValidator.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID))
 				{
-					UInt32 xFinished = (UInt32)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
+					UInt32 xFinished = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
 					// Block ID 0 is taken as "no block running"; together with a last step of
 					// pre-bleach it marks the end of pre-bleach. m_Last_FRET_AB_Step must still
 					// hold the previous step here, which is why it is updated only afterwards.
