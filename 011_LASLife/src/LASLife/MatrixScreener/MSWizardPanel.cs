@@ -444,7 +444,7 @@ namespace LASLife.MatrixScreener
             // viewers refresh after the matrix ROI is cleared.
             for (int i = 0; i < MultipleViewerSubjectNode.Instance.DisplayArray.Count; ++i)
             {
-                MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value = (int)MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value + 1;
+                MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value = MultipleViewerSubjectNode.Instance.DisplayArray[i].InputImageStatus.Value + 1;
             }
 
             // A single subject update publishes the ROI reset and all the status changes together.
