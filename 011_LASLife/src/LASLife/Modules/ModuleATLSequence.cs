@@ -226,7 +226,7 @@ namespace LASLife.Modules
             if (DialogResult.OK == form.ShowDialog())
             {
                 Command_ATL_Sequence_SetWaitTimeForElement command = new Command_ATL_Sequence_SetWaitTimeForElement();
-                command.BlockIDOfSequence = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                command.BlockIDOfSequence = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                 int nCount = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count; 
                 if (nCount > 0)
                 {
@@ -263,7 +263,7 @@ namespace LASLife.Modules
                 Command_ATL_Sequence_AddBlock command = new Command_ATL_Sequence_AddBlock();
                 command.BlockID = (uint) BlockIDList[m_ListBoxBlocks.SelectedIndex];
 
-                uint blockIDOfSequence = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                uint blockIDOfSequence = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                 // A sequence block ID of 0 is treated as "no sequence exists".
                 if (0 < blockIDOfSequence)
                 {
@@ -293,7 +293,7 @@ namespace LASLife.Modules
                     ServerStateNode_ATL_SequenceBlockInfo seqItem = (ServerStateNode_ATL_SequenceBlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_SequenceControl.SelectedIndex];
                     string nameAfter = seqItem.Name.Get();
                     command.ElementAfterID = seqItem.ElementID.Get();
-                    command.BlockIDOfSequence = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                    command.BlockIDOfSequence = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                     command.Do();
                 }
             }
@@ -312,7 +312,7 @@ namespace LASLife.Modules
             if (0 <= m_SequenceControl.SelectedIndex)
             {
                 Command_ATL_Sequence_RemoveElement command = new Command_ATL_Sequence_RemoveElement();
-                command.BlockIDOfSequence = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                command.BlockIDOfSequence = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                 int nCount = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count; 
                 if (nCount > 0)
                 {
@@ -336,7 +336,7 @@ namespace LASLife.Modules
             if (0 <= m_SequenceControl.SelectedIndex)
             {
                 Command_ATL_Sequence_InsertAndCreateBlock command = new Command_ATL_Sequence_InsertAndCreateBlock();
-                command.BlockIDOfSequence = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                command.BlockIDOfSequence = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                 int nCount = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count; 
                 if (nCount > 0)
                 {
@@ -370,7 +370,7 @@ namespace LASLife.Modules
                 if (nCount > 0)
                 {
                     ServerStateNode_ATL_SequenceBlockInfo seqItem = (ServerStateNode_ATL_SequenceBlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_SequenceControl.SelectedIndex];
-                    EDataSource dataSource = (EDataSource)(uint)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
+                    EDataSource dataSource = (EDataSource)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
                     if (EDataSource.eDataSourceConfocal == dataSource)
                     {
                         if (EATLBlockType.eATLBlockPause == (EATLBlockType) seqItem.Type.Get())
@@ -418,7 +418,7 @@ namespace LASLife.Modules
                 {
                     Command_ATL_Block_Load_From_XML command = new Command_ATL_Block_Load_From_XML();
 
-                    command.ID = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                    command.ID = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                     command.FileName = dlg.FileName;
                     // Setting 1 adds the loaded content as new instead of replacing, which matches
                     // the button text "Add Loaded Job/Macro".
@@ -452,7 +452,7 @@ namespace LASLife.Modules
                     {
                             Command_ATL_Block_Save_From_XML command = new Command_ATL_Block_Save_From_XML();
                             
-                            command.ID = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+                            command.ID = ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
                             command.FileName = dlg.FileName;
                     
                             command.Do();     
@@ -485,7 +485,7 @@ namespace LASLife.Modules
                 {
                     Command_ATL_Block_Save_From_XML command = new Command_ATL_Block_Save_From_XML();
                             
-                    command.ID = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                    command.ID = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                     command.FileName = dlg.FileName;
                     
                     command.Do();     
@@ -509,7 +509,7 @@ namespace LASLife.Modules
         /// </summary>
         private void m_SequenceControl_SelectedIndexChanged(object sender, EventArgs e)
         {
-            uint bIDSeq = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+            uint bIDSeq = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
             ServerStateNode_ATL_SequenceBlockInfo seqItem = (ServerStateNode_ATL_SequenceBlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[m_SequenceControl.SelectedIndex];
 
             // Prepare the command.
@@ -751,7 +751,7 @@ namespace LASLife.Modules
             BlockIDList.Clear();
 
             // get the id of the sequence that can not be selected
-            uint seq = (uint) ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+            uint seq = ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
 
 
 
