@@ -86,7 +86,7 @@ namespace LASLife.Modules
 			_Observer.Register(GUISubject.GUISubjectNode.Instance.CARSLaserCalculationMethod);
             
 			Text = "CARS Laser Configuration";
-            int nCalculationMethod = (int)GUISubject.GUISubjectNode.Instance.CARSLaserCalculationMethod.Get();
+            int nCalculationMethod = GUISubject.GUISubjectNode.Instance.CARSLaserCalculationMethod.Get();
             m_nTargetWavelength = _Laser.TargetWavelength.Get();
 		
 			InitializeComponent();
