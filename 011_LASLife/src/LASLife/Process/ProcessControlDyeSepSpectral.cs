@@ -334,7 +334,7 @@ namespace LASLife.Process
           {
 
             ManualDyeSeparationFilter.ParameterSet oParameterSet =
-              (ManualDyeSeparationFilter.ParameterSet)m_ControlDyeSepSpectralSubject.SpectralDyeSepParameterSet.Get();
+              m_ControlDyeSepSpectralSubject.SpectralDyeSepParameterSet.Get();
 
             // The matrix goes to the filter and to the subject entry, so the settings module sees
             // the same values that were used.
