@@ -119,7 +119,7 @@ namespace LASLife
     {
       get
       {
-        uint t = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
+        uint t = HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
         return (EDataSource)t;
       }
     }
@@ -960,7 +960,7 @@ namespace LASLife
         SetMenuCommandBestFocusVisibility();
         SetMenuCommandLoopVisibility();
         _MenuCommandRemove.Visible = _MenuCommandDelete.Visible = !SelectedBlockIsDefaultBlock && !invisible_for_mc;
-        _MenuCommandRemove.Enabled = _MenuCommandDelete.Enabled = !SelectedBlockIsDefaultBlock && !(bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsNoneHWMode.Get()
+        _MenuCommandRemove.Enabled = _MenuCommandDelete.Enabled = !SelectedBlockIsDefaultBlock && !HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsNoneHWMode.Get()
           && !invisible_for_mc;
         // This overwrites the visibility set just above, so only the scan state and the pattern
         // test decide whether these entries show.
