@@ -94,7 +94,7 @@ namespace LASLife.Viewer.Decorator
                         m_NewROI.ROIColor = System.Drawing.Color.LightSeaGreen;
                         m_NewROI.PenDashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                         m_NewROI.PenWidth = 1.5f;
-                        m_NewROI.Channel = (int)ViewerControlMultiple.SubjectNode.Instance.ActivePartitionIndex.Get();
+                        m_NewROI.Channel = ViewerControlMultiple.SubjectNode.Instance.ActivePartitionIndex.Get();
                     }
                     else if (m_RoiSet.ID == (UInt64)ROIRepository.ROISetID_ConfocalZoomIn)
                     {
@@ -113,7 +113,7 @@ namespace LASLife.Viewer.Decorator
                 m_AssociatedControl.Update();
 
                 // update subject node
-                ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set((UInt64)ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get() + 1);
+                ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set(ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get() + 1);
                 SubjectManager.Update();
 
                 base.OnMouseUp(sender, e);
