@@ -1043,7 +1043,7 @@ namespace LASLife.Viewer {
             if(m_Observer.HasEntryChanged(m_ViewerSubject.RatioParams) || m_Observer.HasEntryChanged(m_ViewerSubject.RatioActive) )
  
             {
-                Quantification.ParamsImageRatioCalculator param = (Quantification.ParamsImageRatioCalculator)m_ViewerSubject.RatioParams.Get();
+                Quantification.ParamsImageRatioCalculator param = m_ViewerSubject.RatioParams.Get();
                 Command commandRemoveRatio=null;
 
                 // When ratio is inactive, the plugin is removed from the filter chain and nothing
