@@ -715,16 +715,16 @@ namespace VelmeTro.EficWizard
 		{
 			// The other values are read only while connected. Otherwise the previous values stay
 			// on screen and an error box is shown.
-			m_isConnected = (bool)HWServerConnection.ServerStateNode_Root.Instance.Microtome.IsConnected.Get();
+			m_isConnected = HWServerConnection.ServerStateNode_Root.Instance.Microtome.IsConnected.Get();
 			if (m_isConnected)
 			{
-				m_feedIncrement = (int)HWServerConnection.ServerStateNode_Root.Instance.Microtome.FeedIncrement.Get();
-				m_totalCuts = (int)HWServerConnection.ServerStateNode_Root.Instance.Microtome.TotalCuts.Get();
+				m_feedIncrement = HWServerConnection.ServerStateNode_Root.Instance.Microtome.FeedIncrement.Get();
+				m_totalCuts = HWServerConnection.ServerStateNode_Root.Instance.Microtome.TotalCuts.Get();
 				// Read as float, then widened into the double field.
-				m_cuttingSpeed = (float)HWServerConnection.ServerStateNode_Root.Instance.Microtome.CuttingSpeed.Get();
-				m_actualCuts = (int)HWServerConnection.ServerStateNode_Root.Instance.Microtome.ActualCuts.Get();
-				m_actualFeed = (int)HWServerConnection.ServerStateNode_Root.Instance.Microtome.ActualFeed.Get();
-				int recommendedFeedIncrement = (int)HWServerConnection.ServerStateNode_Root.Instance.Microtome.RecommendedFeedIncrement.Get();
+				m_cuttingSpeed = HWServerConnection.ServerStateNode_Root.Instance.Microtome.CuttingSpeed.Get();
+				m_actualCuts = HWServerConnection.ServerStateNode_Root.Instance.Microtome.ActualCuts.Get();
+				m_actualFeed = HWServerConnection.ServerStateNode_Root.Instance.Microtome.ActualFeed.Get();
+				int recommendedFeedIncrement = HWServerConnection.ServerStateNode_Root.Instance.Microtome.RecommendedFeedIncrement.Get();
 				// The server's recommended feed is divided by the total magnification and rounded
 				// up, so it never drops below the true value. For example, 5 / (2.0 × 1.6) =
 				// 1.5625 gives 2.
