@@ -56,8 +56,8 @@ namespace LASLife.Modules
 				BRABETIX.EATLUIMode modeATL	= (BRABETIX.EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
 				if (modeATL == BRABETIX.EATLUIMode.eATLUIModeATL)
 				{
-					int timeInterval = ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
-					if (timeInterval != 0)
+					int atlModeValue = ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get();
+					if (atlModeValue != 0)
 					{
 						CreateTabControlAcquire();
 						CreateTabControlBeamPath();
