@@ -1024,7 +1024,7 @@ namespace VelmeTro.GUI
 				}
 				// For example, a control 200 wide with a tracker width of 10 starts the range at
 				// x=5 with width 190, and the Inflate call then narrows it to x=10 with width 180.
-				m_RectRange = new Rectangle(m_WidthTracker/2, (int)((ClientRectangle.Height - m_HeightRange)/2),
+				m_RectRange = new Rectangle(m_WidthTracker/2, ((ClientRectangle.Height - m_HeightRange)/2),
 					ClientRectangle.Width - m_WidthTracker, m_HeightRange);
 				m_RectRange.Inflate(-m_WidthTracker/2, 0);
 			}
@@ -1034,7 +1034,7 @@ namespace VelmeTro.GUI
 				{
 					this.Size = new Size(m_HeightControlMax, this.Size.Height);
 				}
-				m_RectRange = new Rectangle((int)((ClientRectangle.Width - m_HeightRange)/2), 
+				m_RectRange = new Rectangle(((ClientRectangle.Width - m_HeightRange)/2), 
 					m_WidthTracker/2, m_HeightRange, ClientRectangle.Height - m_WidthTracker);
 				m_RectRange.Inflate(0, -m_WidthTracker/2);
 			}
@@ -1053,7 +1053,7 @@ namespace VelmeTro.GUI
 			{
 				// The size is assigned only when it differs, which prevents an endless resize loop
 				// through OnResize.
-				if (this.Size.Height != controlsHeight || ((int)(m_nRangeLength + m_WidthTracker + 1) != this.Size.Width))
+				if (this.Size.Height != controlsHeight || ((m_nRangeLength + m_WidthTracker + 1) != this.Size.Width))
 				{
 					this.Size = new Size(m_nRangeLength + m_WidthTracker + 1, controlsHeight);
 				}
@@ -1061,7 +1061,7 @@ namespace VelmeTro.GUI
 			}
 			else
 			{
-				if (this.Size.Width != controlsWidth || ((int)(m_nRangeLength + m_HeightTracker + 1) != this.Size.Height))
+				if (this.Size.Width != controlsWidth || ((m_nRangeLength + m_HeightTracker + 1) != this.Size.Height))
 				{
 					this.Size = new Size(controlsWidth, m_nRangeLength + m_HeightTracker + 1);
 				}
