@@ -212,7 +212,7 @@ namespace VelmeTro.GUI
                 // full Text, so a truncated first line is placed as if it were full length.
                 if (rClient.Width < textSize.Width)
                 {
-                    s = StringHelpers.TruncateString(Text, (int)(rClient.Width - 2), g, Font);
+                    s = StringHelpers.TruncateString(Text, (rClient.Width - 2), g, Font);
                 }                
 
                 if (FixAlignment)
