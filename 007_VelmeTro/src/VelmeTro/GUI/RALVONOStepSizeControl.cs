@@ -300,7 +300,7 @@ namespace VelmeTro.GUI
 				// GetPointsFromPosition). Index 0 is the left corner, and its Y is used to compare
 				// plane heights.
 				pts							= GetPointsFromPosition(GetPixelPosition(m_dLeftPosition));
-				nLeftY						= (int)pts[0].Y;
+				nLeftY						= pts[0].Y;
 				GraphicsPath gp				= new GraphicsPath();
 				gp.AddPolygon(pts);
 				m_RegionLeft				= new Region(gp);
@@ -308,7 +308,7 @@ namespace VelmeTro.GUI
 			if(m_bIsRight)
 			{
 				ptsLeft						= GetPointsFromPosition(GetPixelPosition(m_dRightPosition));
-				nRightY						= (int)ptsLeft[0].Y;
+				nRightY						= ptsLeft[0].Y;
 				GraphicsPath gp				= new GraphicsPath();
 				gp.AddPolygon(ptsLeft);
 				m_RegionRight				= new Region(gp);
