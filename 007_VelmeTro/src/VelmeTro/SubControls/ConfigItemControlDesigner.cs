@@ -61,7 +61,7 @@ namespace VelmeTro.SubControls
 					// Walks backwards because items are removed while iterating; each one is also
 					// destroyed so none is left in the designer host.
 					for (int i = MyControl.ConfigItemCollection.Count -1; i >= 0; i--)
-					{ 	RemovedComponent = (ConfigItem) MyControl.ConfigItemCollection[i];
+					{ 	RemovedComponent = MyControl.ConfigItemCollection[i];
 						ccSvc.OnComponentChanging(MyControl, null);
 						MyControl.ConfigItemCollection.Remove(RemovedComponent);
 						host.DestroyComponent(RemovedComponent);
