@@ -93,7 +93,7 @@ namespace VelmeTro.GUI
         {
             // The state, the pause image, the Play event and the timer change as on a click.
             this.BtnPlay.CheckState = true;
-            this.BtnPlay.Image = (Bitmap)(VelmeTro.General.ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_PAUSE"));
+            this.BtnPlay.Image = VelmeTro.General.ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_PAUSE");
             if (this.Play != null) 
                 Play(this, null);
             this.StartTimer();
@@ -277,11 +277,11 @@ namespace VelmeTro.GUI
               this.BtnForward = CreateButton("Forwards",ToolBarBtnBorder.Rectangle , ToolBarBtnStyle.ToggleButton);
               this.BtnLast  = CreateButton("Last",ToolBarBtnBorder.TopRound , ToolBarBtnStyle.ToggleButton);
 
-              this.BtnFirst.Image = (Bitmap)ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_BOTTOM");
-              this.BtnBackwards.Image = (Bitmap)ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_DOWN");
+              this.BtnFirst.Image = ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_BOTTOM");
+              this.BtnBackwards.Image = ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_DOWN");
               this.BtnPlay.Image = (Image)(rm.GetObject("BtnPlay.Image"));
-              this.BtnForward.Image = (Bitmap)ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_UP");
-              this.BtnLast.Image = (Bitmap)ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_TOP");
+              this.BtnForward.Image = ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_UP");
+              this.BtnLast.Image = ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_TOP");
               
               this.Controls.Add(this.BtnLast);
               this.Controls.Add(this.BtnForward);
@@ -392,7 +392,7 @@ namespace VelmeTro.GUI
             if (this.BtnPlay.CheckState )
             {
                 // While playing, the button shows the pause image.
-                this.BtnPlay.Image = (Bitmap)(VelmeTro.General.ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_PAUSE"));
+                this.BtnPlay.Image = VelmeTro.General.ResourceObjects.Instance.GetBitmap("PLAYER_BUTTON_PAUSE");
                 if (this.Play != null) 
                     Play(this, null);
                 this.StartTimer();
