@@ -177,7 +177,7 @@ namespace VelmeTro.GUI
         {
             // Reads the item at index, so this relies on Removing being raised before the item is
             // taken out.
-            SubControls.RotaryItem tmpRotaryItem = (SubControls.RotaryItem)this.m_Items[index];
+            SubControls.RotaryItem tmpRotaryItem = this.m_Items[index];
             // Remove events:
             tmpRotaryItem.MouseUp -= new MouseEventHandler(item_MouseUp);
             tmpRotaryItem.Resize -= new EventHandler(item_Resize);
@@ -194,8 +194,8 @@ namespace VelmeTro.GUI
                 }
                 double winkel = (360 * i) / count;
                 winkel = winkel * Math.PI / 180;
-                int pX = this.rIconCircle.X + (int)(this.rIconCircle.Width / 2) + (int)(Math.Cos(winkel) * (this.rIconCircle.Width / 2));
-                int pY = this.rIconCircle.Y + (int)(this.rIconCircle.Height / 2) + (int)(Math.Sin(winkel) * (this.rIconCircle.Height / 2));
+                int pX = this.rIconCircle.X + (this.rIconCircle.Width / 2) + (int)(Math.Cos(winkel) * (this.rIconCircle.Width / 2));
+                int pY = this.rIconCircle.Y + (this.rIconCircle.Height / 2) + (int)(Math.Sin(winkel) * (this.rIconCircle.Height / 2));
                 item.Location = new Point(pX - (item.Width / 2), pY - (item.Height / 2));
                 i++;
             }
@@ -544,8 +544,8 @@ namespace VelmeTro.GUI
 
             // With rIconCircle at 20,20,160,160, index 1 of 4 (90 degrees) gives 100,180, the
             // bottom centre.
-            p.X = this.rIconCircle.X + (int)(this.rIconCircle.Width / 2) + (int)(Math.Cos(winkel) * (this.rIconCircle.Width / 2));
-            p.Y = this.rIconCircle.Y + (int)(this.rIconCircle.Height / 2) + (int)(Math.Sin(winkel) * (this.rIconCircle.Height / 2));
+            p.X = this.rIconCircle.X + (this.rIconCircle.Width / 2) + (int)(Math.Cos(winkel) * (this.rIconCircle.Width / 2));
+            p.Y = this.rIconCircle.Y + (this.rIconCircle.Height / 2) + (int)(Math.Sin(winkel) * (this.rIconCircle.Height / 2));
 
             return p;
         }
