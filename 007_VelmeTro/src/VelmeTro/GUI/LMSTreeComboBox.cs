@@ -851,9 +851,9 @@ namespace VelmeTro.GUI
 				colourtext = LMSColor.SandYellow;
 			
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-			Draw.OutlinedRoundedRectangle(g, (Color) colourblackblue, (Color) colourwhite, r,
+			Draw.OutlinedRoundedRectangle(g, colourblackblue, colourwhite, r,
 				new Size(m_nRadius, m_nRadius));
-			Draw.SpecialFillRoundedRect(g, (Color) colourtext,
+			Draw.SpecialFillRoundedRect(g, colourtext,
 				new System.Drawing.Rectangle(r.X + 2, r.Y + 2, r.Width - 22, r.Height - 4),
 				new Size (m_nRadius - 4, m_nRadius - 4), RoundedCorner.Left);
 			
@@ -889,7 +889,7 @@ namespace VelmeTro.GUI
 
 
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-			Draw.OutlinedSpecialRoundedRect(g, (Color) colourblackblue, (Color) colourwhite, r,
+			Draw.OutlinedSpecialRoundedRect(g, colourblackblue, colourwhite, r,
 				new Size(m_nRadius, m_nRadius), m_CornerType);
 
 			RoundedCorner lCorner = RoundedCorner.TopLeft;
@@ -901,7 +901,7 @@ namespace VelmeTro.GUI
 				rCorner = RoundedCorner.BottomRight;
 			}
 
-			Draw.SpecialFillRoundedRect(g, (Color) colourtext,
+			Draw.SpecialFillRoundedRect(g, colourtext,
 				new System.Drawing.Rectangle(r.X + 2, r.Y + 2, r.Width - 22, r.Height - 4),
 				new Size (m_nRadius - 4, m_nRadius - 4), lCorner);
 			
