@@ -154,7 +154,7 @@ namespace VelmeTro.GUI
             SizeType            = ThumbnailSize.Large;
             FixedBorder         = false;
             LMSColor ralvonoColor   = new LMSColor(this.Enabled);
-            this.BackColor      = (Color)ralvonoColor.GetGrayWhite();
+            this.BackColor      = ralvonoColor.GetGrayWhite();
             Index               = 0;
             IsVisible           = true;
             TabStop             = false;
@@ -659,7 +659,7 @@ namespace VelmeTro.GUI
                 // The minus one compensates for rectImg being one pixel larger than the image, so
                 // the image itself starts exactly at the padding.
                 x_pos = (this.m_nLeftBorderPadding - 1)+ Location.X;					
-                y_pos = (int)(this.m_nTopBorderPadding-1);						
+                y_pos = (this.m_nTopBorderPadding-1);						
             }			
             else
             {
