@@ -198,7 +198,7 @@ namespace VelmeTro.GUI
 			//Search index of active item
 			for(int i=0; i<m_Items.Count; i++)
 			{
-				SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
+				SubControls.WorkflowItem item = m_Items[i];
 				if(item.Active == true)
 				{
 					nActiveIndex = i;
@@ -240,7 +240,7 @@ namespace VelmeTro.GUI
 			// items.
 			for(int i=0; i<m_Items.Count; i++)
 			{
-				SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
+				SubControls.WorkflowItem item = m_Items[i];
 				// With items A, B, C and B active, starting at 11: A is a rectangle at 11 (next
 				// 119), B an outer arrow at 119 (next 245), C a full arrow at 245 (next 353).
 				if(i == 0 && nActiveIndex == (i+1))
@@ -665,7 +665,7 @@ namespace VelmeTro.GUI
 
 				for(int i=0; i<m_Items.Count; i++)
 				{
-					SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
+					SubControls.WorkflowItem item = m_Items[i];
 					if(item.m_RegionClick.IsVisible(new Point(e.X, e.Y)) && !item.Disabled)
 					{
 						bChange = true;
@@ -677,7 +677,7 @@ namespace VelmeTro.GUI
 					SubControls.WorkflowItem clickedItem = null;
 					for(int i=0; i<m_Items.Count; i++)
 					{
-						SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
+						SubControls.WorkflowItem item = m_Items[i];
 						if(item.m_RegionClick.IsVisible(new Point(e.X, e.Y)))
 						{
 							if(item.Active == false)
@@ -795,7 +795,7 @@ namespace VelmeTro.GUI
 			// Draw groups items.
 			for(int i = 0; i < m_Items.Count; i++)
 			{
-				SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
+				SubControls.WorkflowItem item = m_Items[i];
 				if(item.Active)
 				{
 					graph.FillRegion(bWhite,item.m_RegionActiveTop);
@@ -874,7 +874,7 @@ namespace VelmeTro.GUI
 		{
 			for(int i=0; i<m_Items.Count; i++)
 			{
-				SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
+				SubControls.WorkflowItem item = m_Items[i];
                 if (item.m_RegionClick != null && !item.Disabled)
                 {
                     if (item.m_RegionClick.IsVisible(new Point(e.X, e.Y)))
@@ -916,7 +916,7 @@ namespace VelmeTro.GUI
 			base.OnMouseLeave(e);
 			for(int i=0; i<m_Items.Count; i++)
 			{
-				SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
+				SubControls.WorkflowItem item = m_Items[i];
 				item.m_MouseOver = false;
 			}
 			if(m_AdditionalItems != null)
@@ -1104,7 +1104,7 @@ namespace VelmeTro.GUI
 				SubControls.WorkflowItem clickedItem = null;
 				for(int i=0; i<m_Items.Count; i++)
 				{
-					SubControls.WorkflowItem item = (SubControls.WorkflowItem) m_Items[i];
+					SubControls.WorkflowItem item = m_Items[i];
 					// Same rule as for additional items. The regions are rebuilt before the event,
 					// so handlers already read the new ConnectionPoint.
 					if(i == value)
