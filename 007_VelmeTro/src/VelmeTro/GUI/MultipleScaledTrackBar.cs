@@ -20,7 +20,7 @@ namespace VelmeTro.GUI
         /// handle 1 and handle 3, so both handle positions are recomputed first from Value1 and
         /// Value3.
         /// </summary>
-        protected override double GetInnem_RectRangeValue(int position)
+        protected override double GetInnerRangeValue(int position)
         {
             double val = 0;
             double step = 0;
@@ -64,7 +64,7 @@ namespace VelmeTro.GUI
             return val;
         }
 
-        protected override double GetOutem_RectRangeValue_1(int position)
+        protected override double GetOuterRangeValue_1(int position)
         {
             double val = 0;
             // An empty or reversed outer range pins the value to its maximum and avoids dividing
@@ -85,7 +85,7 @@ namespace VelmeTro.GUI
             return val;
         }
 
-        protected override double GetOutem_RectRangeValue_3(int position)
+        protected override double GetOuterRangeValue_3(int position)
         {
             double val = 0;
             // Same guard as for the first outer scale.

@@ -752,12 +752,12 @@ namespace VelmeTro.GUI
 				if ((int)(this.Orientation) == 0) 
 				{
 					this.Cursor = Cursors.SizeWE;
-					Value2 = (int)GetInnem_RectRangeValue(e.X);
+					Value2 = (int)GetInnerRangeValue(e.X);
 				} 
 				else 
 				{
 					this.Cursor = Cursors.SizeNS;
-					Value2 = (int)GetInnem_RectRangeValue(e.Y);
+					Value2 = (int)GetInnerRangeValue(e.Y);
 				}
 				this.Capture = false;
 				this.Invalidate();
@@ -857,7 +857,7 @@ namespace VelmeTro.GUI
 						}
 						// The value setter clamps the result, so the left marker cannot pass the
 						// right one.
-						Value1 = (int)GetOutem_RectRangeValue_1(e.X + offset);
+						Value1 = (int)GetOuterRangeValue_1(e.X + offset);
 					} 
 					else 
 					{
@@ -869,7 +869,7 @@ namespace VelmeTro.GUI
 						{
 							offset = 0;
 						}
-						Value1 = (int)GetOutem_RectRangeValue_1(e.Y + offset);	
+						Value1 = (int)GetOuterRangeValue_1(e.Y + offset);	
 					}				
 				} 
 				else 
@@ -889,7 +889,7 @@ namespace VelmeTro.GUI
 							}
 							// Value3 clamps itself at Value1, so the right marker stops at the
 							// left one.
-							Value3 = (int)GetOutem_RectRangeValue_3(e.X + offset);			
+							Value3 = (int)GetOuterRangeValue_3(e.X + offset);			
 						} 
 						else 
 						{
@@ -901,7 +901,7 @@ namespace VelmeTro.GUI
 							{
 								offset = 0;
 							}
-							Value3 = (int)GetOutem_RectRangeValue_3(e.Y + offset);		
+							Value3 = (int)GetOuterRangeValue_3(e.Y + offset);		
 						}						
 					} 
 					else 
@@ -955,7 +955,7 @@ namespace VelmeTro.GUI
 					{
 						offset = 0;
 					}
-					Value2 = (int)GetInnem_RectRangeValue(e.X + offset);					
+					Value2 = (int)GetInnerRangeValue(e.X + offset);					
 				} 
 				else 
 				{
@@ -967,7 +967,7 @@ namespace VelmeTro.GUI
 					{
 						offset = 0;
 					}
-					Value2 = (int)GetInnem_RectRangeValue(e.Y + offset);
+					Value2 = (int)GetInnerRangeValue(e.Y + offset);
 				}
 				InvalidateNeeded = true;
 			}
@@ -1152,7 +1152,7 @@ namespace VelmeTro.GUI
 		/// </summary>
 		/// <param name="position">Position in pixel.</param>
 		/// <returns>Value of marker at position.</returns>
-		protected virtual double GetInnem_RectRangeValue(int position)
+		protected virtual double GetInnerRangeValue(int position)
 		{			
 			double value = 0.0;
 			// An empty or inverted outer range returns OuterMax1 before the step is used. The step
@@ -1202,7 +1202,7 @@ namespace VelmeTro.GUI
 		/// </summary>
 		/// <param name="position">Position in pixel.</param>
 		/// <returns>Value of marker at position.</returns>
-		protected virtual double GetOutem_RectRangeValue_1(int position)
+		protected virtual double GetOuterRangeValue_1(int position)
 		{
 			// actual value
 			double value = 0.0;
@@ -1230,7 +1230,7 @@ namespace VelmeTro.GUI
 		/// </summary>
 		/// <param name="position">Position in pixel.</param>
 		/// <returns>Value of marker at position.</returns>
-		protected virtual double GetOutem_RectRangeValue_3(int position)
+		protected virtual double GetOuterRangeValue_3(int position)
 		{
 			// actual value
 			double value = 0.0;
