@@ -302,8 +302,7 @@ namespace VelmeTro.GUI
         [Browsable(true), Category("Behavior")]
         public int InnerMin
         {
-            // The backing fields hold doubles; the getters truncate them to int.
-            get { return (int)m_InnerMin1; }
+            get { return m_InnerMin1; }
             set
             {
                 m_InnerMin1 = value;
@@ -317,7 +316,7 @@ namespace VelmeTro.GUI
         [Browsable(true), Category("Behavior")]
         public int InnerMax
         {
-            get { return (int)m_InnerMax1; }
+            get { return m_InnerMax1; }
             set
             {
                 m_InnerMax1 = value;
@@ -331,7 +330,7 @@ namespace VelmeTro.GUI
         [Browsable(true), Category("Behavior")]
         public int OuterMin1
         {
-            get { return (int)m_OuterMin1; }
+            get { return m_OuterMin1; }
             set
             {
                 m_OuterMin1 = value;
@@ -348,7 +347,7 @@ namespace VelmeTro.GUI
         [Browsable(true), Category("Behavior")]
         public int OuterMax1
         {
-            get { return (int)m_OuterMax1; }
+            get { return m_OuterMax1; }
             set
             {
                 m_OuterMax1 = value;
@@ -363,7 +362,7 @@ namespace VelmeTro.GUI
         [Browsable(true), Category("Behavior")]
         public int OuterMin2
         {
-            get { return (int)m_OuterMin2; }
+            get { return m_OuterMin2; }
             set
             {
                 m_OuterMin2 = value;
@@ -375,7 +374,7 @@ namespace VelmeTro.GUI
         [Browsable(true), Category("Behavior")]
         public int OuterMax2
         {
-            get { return (int)m_OuterMax2; }
+            get { return m_OuterMax2; }
             set
             {
                 m_OuterMax2 = value;
