@@ -431,7 +431,7 @@ namespace VelmeTro.GUI
 				//draw the tracker...
 				if (!MinMaxTracker)
 				{
-					if ((int)(this.Orientation) == 0) 
+					if (this.Orientation == Orientation.Horizontal) 
 					{						
 						DrawHTracker(g, (int)(m_PixelPos2));
 					} 
@@ -749,7 +749,7 @@ namespace VelmeTro.GUI
 			if (!m_RectTracker.Contains(new Point(e.X, e.Y)) && !m_bHitLeftMarker && !m_bHitRightMarker)
 			{
 				//if mouse not over Tracker OR marker - set inner marker to the mouse position				
-				if ((int)(this.Orientation) == 0) 
+				if (this.Orientation == Orientation.Horizontal) 
 				{
 					this.Cursor = Cursors.SizeWE;
 					Value2 = (int)GetInnerRangeValue(e.X);
@@ -768,7 +768,7 @@ namespace VelmeTro.GUI
 				if (!m_bHitLeftMarker && !m_bHitRightMarker) 
 				{
 					m_bMouseDown = true;
-					if ((int)(this.Orientation) == 0) 
+					if (this.Orientation == Orientation.Horizontal) 
 					{
 						this.Cursor = Cursors.SizeWE;
 						int pos = m_RectTracker.Left+m_WidthTracker/2;
@@ -809,7 +809,7 @@ namespace VelmeTro.GUI
 				//change cursor when overmarks
 				if (LeftRect.Contains(new Point(e.X, e.Y)) && !m_bLeftMarkerAutopos)
 				{
-					if ((int)(this.Orientation) == 0) 
+					if (this.Orientation == Orientation.Horizontal) 
 					{
 						this.Cursor = Cursors.SizeWE;
 					} 
@@ -822,7 +822,7 @@ namespace VelmeTro.GUI
 				{
 					if (RightRect.Contains(new Point(e.X, e.Y)) && !m_bRightMarkerAutopos)
 					{					
-						if ((int)(this.Orientation) == 0) 
+						if (this.Orientation == Orientation.Horizontal) 
 						{
 							this.Cursor = Cursors.SizeWE;
 						} 
@@ -843,7 +843,7 @@ namespace VelmeTro.GUI
 				if (m_bHitLeftMarker && !m_bHideLeftMarker) 
 				{
 					//left	
-					if ((int)(this.Orientation) == 0) 
+					if (this.Orientation == Orientation.Horizontal) 
 					{
 						// The grab offset is dropped once the pointer passes the range edge, so
 						// the marker can reach the exact end value.
@@ -877,7 +877,7 @@ namespace VelmeTro.GUI
 					//right	
 					if (m_bHitRightMarker && !m_bHideRightMarker) 
 					{
-						if ((int)(this.Orientation) == 0) 
+						if (this.Orientation == Orientation.Horizontal) 
 						{
 							if (e.X >= m_RectRange.Right)
 							{
@@ -945,7 +945,7 @@ namespace VelmeTro.GUI
 			if	(this.Capture && e.Button == MouseButtons.Left && !m_bHitLeftMarker && !m_bHitRightMarker) 
 			{
 				ClientRect = this.ClientRectangle;
-				if ((int)(this.Orientation) == 0) 
+				if (this.Orientation == Orientation.Horizontal) 
 				{
 					if (e.X <= m_RectRange.Left)
 					{
@@ -1025,7 +1025,7 @@ namespace VelmeTro.GUI
 					}
 				}
 			}
-			if ((int)(this.Orientation) == 0) 
+			if (this.Orientation == Orientation.Horizontal) 
 			{
 				if (e.X <= m_RectRange.Left)
 				{
@@ -1161,7 +1161,7 @@ namespace VelmeTro.GUI
 			{
 				return OuterMax1;
 			}
-			if ((int)this.Orientation == 0) 
+			if (this.Orientation == Orientation.Horizontal) 
 			{
 				// This turns a pixel back into a value. With a step of 2 and a range left edge of
 				// 10, pixel 120 gives OuterMin1 + 55. In vertical orientation the offset is
@@ -1184,7 +1184,7 @@ namespace VelmeTro.GUI
 			// clamped between the two marker pixels, so the tracker is drawn inside the marks even
 			// when rounding disagrees.
 			m_dValue2 = value;			
-			if ((int)this.Orientation == 0) 
+			if (this.Orientation == Orientation.Horizontal) 
 			{
 				m_PixelPos2 = m_RectRange.Left + (m_dValue2 - OuterMin1) * m_Value1Step;
 			} 
@@ -1210,7 +1210,7 @@ namespace VelmeTro.GUI
 			{
 				return OuterMax1;
 			}
-			if ((int)this.Orientation == 0) 
+			if (this.Orientation == Orientation.Horizontal) 
 			{
 				value = OuterMin1 + (position - m_RectRange.Left) / m_Value1Step;
 			} 
@@ -1238,7 +1238,7 @@ namespace VelmeTro.GUI
 			{
 				return OuterMax2;
 			}
-			if ((int)this.Orientation == 0) 
+			if (this.Orientation == Orientation.Horizontal) 
 			{
 				// The right marker uses its own step and OuterMin2. The outer setters keep both
 				// bounds equal, so both markers share one scale.
@@ -1271,7 +1271,7 @@ namespace VelmeTro.GUI
 			// kept. This means the division below never has a zero divisor.
 			if (m_OuterMax1 > m_OuterMin1) 
 			{					
-				if ((int)this.Orientation == 0) 
+				if (this.Orientation == Orientation.Horizontal) 
 				{
 					if (this.ClientRectangle.Width > 0)
 					{					
@@ -1301,7 +1301,7 @@ namespace VelmeTro.GUI
 			// zero width keeps its old vertical step.
 			if (m_OuterMax2 > m_OuterMin2 && this.ClientRectangle.Width > 0) 
 			{					
-				if ((int)this.Orientation == 0) 
+				if (this.Orientation == Orientation.Horizontal) 
 				{
 					if (this.ClientRectangle.Width > 0)
 					{
@@ -1338,7 +1338,7 @@ namespace VelmeTro.GUI
 		protected virtual bool SetValue2PixelPos(double val_2)
 		{			
 			//outer left marker position
-			if ((int)this.Orientation == 0) 
+			if (this.Orientation == Orientation.Horizontal) 
 			{
 				// Both marker pixels are recomputed here from the stored values, not from the
 				// argument. Any caller of this method therefore also refreshes the range marks'
@@ -1357,7 +1357,7 @@ namespace VelmeTro.GUI
 			if (InnerMin >= InnerMax) 
 			{
 				//no range adjustments
-				if ((int)this.Orientation == 0) 
+				if (this.Orientation == Orientation.Horizontal) 
 				{
 					m_PixelPos2 = m_RectRange.Left + (val_2 - OuterMin1) * m_Value1Step;
 				} 
@@ -1371,7 +1371,7 @@ namespace VelmeTro.GUI
 			{
 				//with range adjustments per value
 				//slider ball is moved, also in the range setttings
-				if ((int)this.Orientation == 0) 
+				if (this.Orientation == Orientation.Horizontal) 
 				{
 					m_PixelPos2 = m_RectRange.Left + (val_2 - OuterMin1) * m_Value1Step;
 				} 
