@@ -184,7 +184,7 @@ namespace VelmeTro.SubControls
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			if (msg.Msg == (int)0x0100/*WM_KEYDOWN*/)
+			if (msg.Msg == 0x0100/*WM_KEYDOWN*/)
 			{
 				if (keyData == Keys.Down)
 				{
