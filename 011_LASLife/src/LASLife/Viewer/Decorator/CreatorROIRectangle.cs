@@ -83,12 +83,12 @@ namespace LASLife.Viewer.Decorator
                     }
                     else m_RoiSet.Add(m_NewROI);
 
-                    if (m_RoiSet.ID == (UInt64)ROIRepository.ROISetID_Annotation)
+                    if (m_RoiSet.ID == ROIRepository.ROISetID_Annotation)
                     {
                         m_NewROI.Name = "";
                         m_NewROI.ROIColor = SingleROI.DefaultAnnotationColour;
                     }
-                    else if(m_RoiSet.ID == (UInt64)ROIRepository.ROISetID_ROIScaling)
+                    else if(m_RoiSet.ID == ROIRepository.ROISetID_ROIScaling)
                     {
                         m_NewROI.Name = ResObj.Instance.GetString("ID_ROIName_Scaling");
                         m_NewROI.ROIColor = System.Drawing.Color.LightSeaGreen;
@@ -96,7 +96,7 @@ namespace LASLife.Viewer.Decorator
                         m_NewROI.PenWidth = 1.5f;
                         m_NewROI.Channel = ViewerControlMultiple.SubjectNode.Instance.ActivePartitionIndex.Get();
                     }
-                    else if (m_RoiSet.ID == (UInt64)ROIRepository.ROISetID_ConfocalZoomIn)
+                    else if (m_RoiSet.ID == ROIRepository.ROISetID_ConfocalZoomIn)
                     {
                         // The confocal zoom-in set stays in rectangle creation mode. The
                         // annotation and scaling sets leave the mode unchanged, and every other
