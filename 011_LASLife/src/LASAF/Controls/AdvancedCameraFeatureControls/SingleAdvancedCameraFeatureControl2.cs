@@ -292,7 +292,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
                         // The ValueChanged handler writes back to the server node and calls
                         // Update, so a refresh coming from the server goes through
                         // ValueWithoutEvent.
-                        lmsTrackBar1.ValueWithoutEvent = (int)m_nValue;
+                        lmsTrackBar1.ValueWithoutEvent = m_nValue;
                         lmsTextBox1.Text = m_nValue.ToString();
                     }
                     bIsEnabled = m_CAFData.IsEnabled.Value;
