@@ -61,7 +61,7 @@ namespace LASLife.Viewer.Decorator
 		//-------------------------------------------------------------------------------------
 		private void UpdateRotation()
 		{
-			Rotation3D rot	= (Rotation3D)m_EntryRotation.Get();
+			Rotation3D rot	= m_EntryRotation.Get();
 
 			// X is stored negated here and negated back when read in OnUpdateObserver; both signs
 			// must change together or the volume turns the wrong way.
@@ -148,7 +148,7 @@ namespace LASLife.Viewer.Decorator
 			// instead of a stale local value.
 			if (m_Observer.HasEntryChanged(m_EntryRotation))
 			{
-				Rotation3D rot	= (Rotation3D)m_EntryRotation.Get();
+				Rotation3D rot	= m_EntryRotation.Get();
 				m_CurrentXRot	= (float)(- rot.X);
 				m_CurrentYRot	= (float)rot.Y;
 			}
