@@ -802,9 +802,9 @@ namespace VelmeTro.EficWizard
 				ServerStateNode_CameraFormat format = ServerStateNode_Root.Instance.Camera.Format;
 				// For example, 1024 × 768 gives 786432 pixels. With colour (3 channels) at 2 bytes
 				// each, a frame is 4718592 bytes.
-				UInt32 frameSize = ((UInt32)format.ImageSizeX.Get()) * ((UInt32)format.ImageSizeY.Get());
+				UInt32 frameSize = format.ImageSizeX.Get() * format.ImageSizeY.Get();
 				int colorChannels = format.IsColor.Get() ? 3 : 1;
-				UInt32 bitsPerPixel = ((UInt32)format.Resolution.Get());
+				UInt32 bitsPerPixel = format.Resolution.Get();
 				UInt32 bytesPerPixel = (bitsPerPixel / 8);
 				// Bits are rounded up to whole bytes, so 12 bits per pixel counts as 2 bytes.
 				if ((bitsPerPixel % 8) != 0)
