@@ -323,7 +323,7 @@ namespace LASLife.Process
           // database to get relative intensities at each lambda emission
           // value.
           //
-          string[] sDyeNames = (string[])m_ControlDyeSepSpectralSubject.Dyes.Get();
+          string[] sDyeNames = m_ControlDyeSepSpectralSubject.Dyes.Get();
 
           // One row per selected dye, one column per wavelength of the image.
           double[,] dIntensities = new double[sDyeNames.Length, m_NumLambda];
@@ -572,7 +572,7 @@ namespace LASLife.Process
         {
           if (dmObj is DMImage)
           {
-            string[] sDyeNames = (string[])m_ControlDyeSepSpectralSubject.Dyes.Get();
+            string[] sDyeNames = m_ControlDyeSepSpectralSubject.Dyes.Get();
 
             DMImage image = (DMImage)dmObj;
             DMImageDescription imageDesc = image.GetImageDescription();
@@ -813,7 +813,7 @@ namespace LASLife.Process
     {
       bool bAreDyesSpecified = true;
 
-      string[] sDyeNames = (string[])m_ControlDyeSepSpectralSubject.Dyes.Get();
+      string[] sDyeNames = m_ControlDyeSepSpectralSubject.Dyes.Get();
 
       for (int i = 0; i < sDyeNames.Length; ++i)
       {
