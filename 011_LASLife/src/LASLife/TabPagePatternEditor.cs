@@ -543,7 +543,7 @@ namespace LASLife
 
     private void CheckNoneHWState()
     {
-      _btnNoneHW.CheckState = (bool)(HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsNoneHWMode.Get());
+      _btnNoneHW.CheckState = HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsNoneHWMode.Get();
       _btnNoneHW.Invalidate();
     }
 
