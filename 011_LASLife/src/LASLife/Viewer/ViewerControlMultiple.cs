@@ -691,7 +691,7 @@ namespace LASLife.Viewer {
                 #region FilterPluginDisplays
                 // Filter plugin partitions come last. Their focus index is m_PartitionList.Count +
                 // i, where i counts every plugin in the array, active or not.
-                m_PartitionList.AddRange(CreateFilterPluginDisplayPartitions((FilterPlugin[])SubjectNode.Instance.FilterPlugins.Get()));
+                m_PartitionList.AddRange(CreateFilterPluginDisplayPartitions(SubjectNode.Instance.FilterPlugins.Get()));
                 #endregion
 
                 foreach (ViewerPartition p in m_PartitionList)
@@ -941,7 +941,7 @@ namespace LASLife.Viewer {
             }
 
             if(m_Validator.HasEntryChanged(m_ViewerSubject.ScatterplotMatrix)) {
-                Byte[,] newValue = (Byte[,])m_ViewerSubject.ScatterplotMatrix.Get();
+                Byte[,] newValue = m_ViewerSubject.ScatterplotMatrix.Get();
                 foreach(ViewerDisplay.SubjectNode d in m_ViewerSubject.DisplayArray) {
                     d.ScatterplotMatrix.Set(newValue);
                 }
@@ -1026,7 +1026,7 @@ namespace LASLife.Viewer {
             subject.LUTSettingsStatus.Set(m_ViewerSubject.LUTSettingsStatus.Get());
             subject.FrameIndex.Set(m_ViewerSubject.CurrentImageFrameIndex.Get());
             subject.InputImageID.Set(m_ViewerSubject.CurrentImageID.Get());
-            subject.ScatterplotMatrix.Set((byte[,])m_ViewerSubject.ScatterplotMatrix.Get());
+            subject.ScatterplotMatrix.Set(m_ViewerSubject.ScatterplotMatrix.Get());
             subject.ColocDisplayMode.Set(m_ViewerSubject.ColocDisplayMode.Get());
 
             return subject;
@@ -1152,8 +1152,8 @@ namespace LASLife.Viewer {
                 // A new image keeps the previous ratio settings and scale range. Rescale is turned
                 // off so the range set by the user or by the last auto scale is kept.
                 RatioFilter.ParameterSet para = new RatioFilter.ParameterSet();
-                para.channel1 = (int)m_RatioFilter.Parameters.channel1;
-                para.channel2 = (int)m_RatioFilter.Parameters.channel2;
+                para.channel1 = m_RatioFilter.Parameters.channel1;
+                para.channel2 = m_RatioFilter.Parameters.channel2;
                 para.ChannelBackgroundIntensities[0] = m_RatioFilter.Parameters.ChannelBackgroundIntensities[0];
                 para.ChannelBackgroundIntensities[1] = m_RatioFilter.Parameters.ChannelBackgroundIntensities[1];
                 para.Method = m_RatioFilter.Parameters.Method;
