@@ -45,7 +45,7 @@ namespace LASLife.Viewer
             if ((m_DisplayFlags & EDisplayFlags.eAllowScatterplotLookup) != 0)
             {
                 ScatterplotChannelBitMask = ChannelBitMask;
-                ScatterplotMatrix = (byte[,])m_DisplaySubject.ScatterplotMatrix.Get();
+                ScatterplotMatrix = m_DisplaySubject.ScatterplotMatrix.Get();
                 ColocDisplayMode = m_DisplaySubject.ColocDisplayMode.Get();
             }
 
@@ -167,7 +167,7 @@ namespace LASLife.Viewer
                 {
                     if ((m_DisplayFlags & EDisplayFlags.eAllowScatterplotLookup) != 0)
                     {
-                        ScatterplotMatrix = (byte[,])m_DisplaySubject.ScatterplotMatrix.Get();
+                        ScatterplotMatrix = m_DisplaySubject.ScatterplotMatrix.Get();
                         bValid = true;
                     }
                 }
