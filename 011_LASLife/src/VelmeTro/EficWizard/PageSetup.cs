@@ -728,8 +728,7 @@ namespace VelmeTro.EficWizard
 				// The server's recommended feed is divided by the total magnification and rounded
 				// up, so it never drops below the true value. For example, 5 / (2.0 × 1.6) =
 				// 1.5625 gives 2.
-				double temp = ((double)recommendedFeedIncrement / (m_zoomValue * m_objectiveValue));
-				m_recommendedFeedIncrement = (int)System.Math.Ceiling(temp);
+				m_recommendedFeedIncrement = (int)System.Math.Ceiling((double)recommendedFeedIncrement / (m_zoomValue * m_objectiveValue));
 
 				UpdateControlData();
 			}
