@@ -229,13 +229,13 @@ namespace VelmeTro.GUI
                         Font smalltextFont = FontHelper.GetUnivers57Font(8f, FontStyle.Regular);
                         PointF pFirstLine = GetTextPoint(Text, rClient, smalltextFont);
 
-                        SizeF size1 = g.MeasureString(Text, smalltextFont);
+                        SizeF firstLineSize = g.MeasureString(Text, smalltextFont);
                         // The space left after two text lines is split into thirds: one above the
                         // first line, one between the lines, one below the second line. Each line
                         // is nudged 1 px inward.
-                        float fFreeHeight = rClient.Height - size1.Height * 2;
+                        float fFreeHeight = rClient.Height - firstLineSize.Height * 2;
                         PointF pFirst = new PointF(pFirstLine.X, rClient.Y + fFreeHeight / 3f + 1f);
-                        PointF pSecond = new PointF(pFirstLine.X, rClient.Bottom - fFreeHeight / 3f - size1.Height - 1f);
+                        PointF pSecond = new PointF(pFirstLine.X, rClient.Bottom - fFreeHeight / 3f - firstLineSize.Height - 1f);
 
                         g.DrawString(s, smalltextFont, new SolidBrush(cFontColor), pFirst);
                         g.DrawString(SecondTextLine, smalltextFont, new SolidBrush(cFontColor), pSecond);
@@ -258,8 +258,8 @@ namespace VelmeTro.GUI
                     {
                         // Calculate the first line text
                         Font smalltextFont = FontHelper.GetUnivers57Font(8f, FontStyle.Regular);
-                        SizeF size1 = g.MeasureString(Text, smalltextFont);
-                        float fFreeHeight = rClient.Height - size1.Height * 2;
+                        SizeF firstLineSize = g.MeasureString(Text, smalltextFont);
+                        float fFreeHeight = rClient.Height - firstLineSize.Height * 2;
 
                         // New calculation of the first and second line of text
 
@@ -269,7 +269,7 @@ namespace VelmeTro.GUI
                         PointF pSecondLine = GetTextAlignmentPoint(SecondTextLine, rClient, smalltextFont);
 
                         PointF pFirst = new PointF(pFirstLine.X, rClient.Y + fFreeHeight / 3f + 1f);
-                        PointF pSecond = new PointF(pSecondLine.X, rClient.Bottom - fFreeHeight / 3f - size1.Height - 1f);
+                        PointF pSecond = new PointF(pSecondLine.X, rClient.Bottom - fFreeHeight / 3f - firstLineSize.Height - 1f);
 
                         g.DrawString(s, smalltextFont, new SolidBrush(cFontColor), pFirst);
                         g.DrawString(SecondTextLine, smalltextFont, new SolidBrush(cFontColor), pSecond);
