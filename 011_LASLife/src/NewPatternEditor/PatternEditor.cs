@@ -91,13 +91,13 @@ namespace NewPatternEditor
 
         if (IsLinked)
         {
-          Rectangle r2 = _Rect;
+          Rectangle linkedRect = _Rect;
           // Shifted 18 px so the text clears the focus icon, which spans Left+4 to Left+14.
-          r2.Offset(18, 0);
+          linkedRect.Offset(18, 0);
 
-          using (SolidBrush b2 = new SolidBrush(GUIRender.NewStyle ? LMSColor.TextColor : LMSColor.CoralRed))
+          using (SolidBrush linkedBrush = new SolidBrush(GUIRender.NewStyle ? LMSColor.TextColor : LMSColor.CoralRed))
           {
-            g.Graphics.DrawString("Linked", _FontLinked, b2, r2, _StringFormat);
+            g.Graphics.DrawString("Linked", _FontLinked, linkedBrush, linkedRect, _StringFormat);
           }
         }
       }
