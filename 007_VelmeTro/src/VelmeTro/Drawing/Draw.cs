@@ -1055,8 +1055,7 @@ namespace VelmeTro.Drawing
 			if (c.G > d) g  = (byte)(c.G-d);
 			if (c.B > d) b  = (byte)(c.B-d);
 			
-			Color ret = Color.FromArgb(r, g, b);
-			return ret;
+			return Color.FromArgb(r, g, b);
 		}
 
 		/// <summary>
@@ -1069,8 +1068,7 @@ namespace VelmeTro.Drawing
 			if (c.G+d < 255) g  = (byte)(c.G+d);
 			if (c.B+d < 255) b  = (byte)(c.B+d);
 			
-			Color ret = Color.FromArgb(r, g, b);
-			return ret;
+			return Color.FromArgb(r, g, b);
 		}
 
 		public static bool isPointinRectangle(Point p,Rectangle r)
