@@ -60,8 +60,7 @@ namespace VelmeTro.GUI
             }
             // A supplied loader receives this component, not the form, and can read the chosen
             // path through PathName.
-            Image TheImage = m_DelegateCreateImage(this);
-            return TheImage;
+            return m_DelegateCreateImage(this);
         }
           
         
