@@ -62,8 +62,7 @@ namespace VelmeTro.GUI
                 RALVONOFileSaveDialogForm fileForm = (RALVONOFileSaveDialogForm)Object;
                 return CreateImage(fileForm.PathName);
             }
-            Image img = m_DelegateCreateImage(this);
-            return img;
+            return m_DelegateCreateImage(this);
         }
         /// <summary>
         /// Returns null on any load failure, such as a missing file or an unsupported format, so
