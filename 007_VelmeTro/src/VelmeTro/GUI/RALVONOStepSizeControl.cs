@@ -806,8 +806,7 @@ namespace VelmeTro.GUI
 			Point p1							= new Point(right-middleWidth, p0.Y-middleWidth/4);
 			Point p2							= new Point(right, p0.Y);
 			Point p3							= new Point(left+middleWidth, p0.Y+middleWidth/4);
-			Point[] pts							= new Point[4] {p0, p1, p2, p3};
-			return pts;
+			return new Point[4] {p0, p1, p2, p3};
 		}	// GetPointsFromPosition
 
 		#endregion
