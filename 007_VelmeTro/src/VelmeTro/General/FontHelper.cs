@@ -76,8 +76,7 @@ namespace VelmeTro.General
    // its family's name.
    if (s_bMono)
     return new Font(m_PFC.Families[0].Name, size, style);
-   Font f = new Font(m_PFC.Families[0], size, style);
-   return f;
+   return new Font(m_PFC.Families[0], size, style);
   }
 
   // Returns a Font Univers B67
@@ -87,8 +86,7 @@ namespace VelmeTro.General
     GetFont();
    if (s_bMono)
     return new Font(m_PFC.Families[1].Name, size, style);
-   Font f = new Font(m_PFC.Families[1], size, style);
-   return f;
+   return new Font(m_PFC.Families[1], size, style);
   }
 
   private static void GetFont()
