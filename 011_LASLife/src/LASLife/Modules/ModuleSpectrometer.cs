@@ -305,8 +305,7 @@ namespace LASLife.Modules
             }
 
             IImage subImage = m_CurrentGraphImage.GetSubImage(byteOffset, subDescription);
-            DataContainerGraph graph = new DataContainerGraph(subImage);
-            return graph;
+            return new DataContainerGraph(subImage);
         }
 
         /// <summary>
