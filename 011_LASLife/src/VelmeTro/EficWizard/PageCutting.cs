@@ -1052,8 +1052,7 @@ namespace VelmeTro.EficWizard
                 double a3_5dt = 3.5;
                 double a10_79dt = 10.79;
                 double slope_dt = a3_5dt / a10_79dt;
-                double dtime = 0.5 + slope_dt * (ZoomValue - 0.71);
-                return dtime;
+                return 0.5 + slope_dt * (ZoomValue - 0.71);
             }
         }
 
