@@ -813,8 +813,7 @@ namespace VelmeTro.EficWizard
 				UInt32 bytesPerFrame = (frameSize * ((UInt32)colorChannels) * bytesPerPixel);
 				// The per-frame size is multiplied by the cut count in double, so the stack total
 				// does not wrap as a UInt32 would.
-				double totalSize = ((double)bytesPerFrame) * ((double)m_totalCuts);
-				return totalSize;
+				return ((double)bytesPerFrame) * ((double)m_totalCuts);
 			}
 		}
 		#endregion
