@@ -68,69 +68,69 @@ namespace LASLife.Configuration
             bool bFreeCustomer			= LicenseHelper.IsFreeVersion;
 
             // 10. Parameter
-            ConfigItem item10 = new ConfigItem("Parameters-Embedded");
-            item10.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Parameters_enable");
-            item10.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Parameters_active");
-            item10.Image_Disable	    = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Parameters_disable");
-            item10.ItemText		        = ResObj.Instance.GetString("ID_ConfigModulePersonalSelection_Parameters");
+            ConfigItem parametersItem = new ConfigItem("Parameters-Embedded");
+            parametersItem.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Parameters_enable");
+            parametersItem.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Parameters_active");
+            parametersItem.Image_Disable	    = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Parameters_disable");
+            parametersItem.ItemText		        = ResObj.Instance.GetString("ID_ConfigModulePersonalSelection_Parameters");
             // Disabled items are still listed and use their disable image.
-            item10.Enabled              = false;
-            ConfigItemCollection.Add(item10);
+            parametersItem.Enabled              = false;
+            ConfigItemCollection.Add(parametersItem);
 
             // 9. Short keys
-            ConfigItem item9 = new ConfigItem("Keys-Embedded");
-            item9.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Keys_enable");
-            item9.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Keys_active");
-            item9.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Keys_disable");
-            item9.ItemText		        = ResObj.Instance.GetString("ID_ConfigModulePersonalSelection_Shortcuts");
-            item9.Enabled               = false;
-            ConfigItemCollection.Add(item9);
+            ConfigItem keysItem = new ConfigItem("Keys-Embedded");
+            keysItem.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Keys_enable");
+            keysItem.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Keys_active");
+            keysItem.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Keys_disable");
+            keysItem.ItemText		        = ResObj.Instance.GetString("ID_ConfigModulePersonalSelection_Shortcuts");
+            keysItem.Enabled               = false;
+            ConfigItemCollection.Add(keysItem);
 
             // 8. Display
-            ConfigItem item8 = new ConfigItem("Display-Embedded");
-            item8.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Display_enable");
-            item8.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Display_active");
-            item8.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Display_disable");
-            item8.ItemText		        = ResObj.Instance.GetString("ID_ConfigModulePersonalSelection_Display");
-            item8.Enabled               = false;
-            ConfigItemCollection.Add(item8);
+            ConfigItem displayItem = new ConfigItem("Display-Embedded");
+            displayItem.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Display_enable");
+            displayItem.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Display_active");
+            displayItem.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Display_disable");
+            displayItem.ItemText		        = ResObj.Instance.GetString("ID_ConfigModulePersonalSelection_Display");
+            displayItem.Enabled               = false;
+            ConfigItemCollection.Add(displayItem);
 
             // 7. User
-            ConfigItem item7 = new ConfigItem("User-Embedded");
-            item7.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Account_enable");
-            item7.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Account_active");
-            item7.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Account_disable");
-            item7.ItemText		        = ResObj.Instance.GetString("ID_ConfigModulePersonalSelection_User");
+            ConfigItem userItem = new ConfigItem("User-Embedded");
+            userItem.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Account_enable");
+            userItem.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Account_active");
+            userItem.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Account_disable");
+            userItem.ItemText		        = ResObj.Instance.GetString("ID_ConfigModulePersonalSelection_User");
             // Only User and Memory are enabled in this list.
-            item7.Enabled               = true;
-            ConfigItemCollection.Add(item7);
+            userItem.Enabled               = true;
+            ConfigItemCollection.Add(userItem);
 
             // 5. Printers
-            ConfigItem item5 = new ConfigItem("Printers-Embedded");
-            item5.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Printers_enable");
-            item5.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Printers_active");
-            item5.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Printers_disable");
-            item5.ItemText		        = ResObj.Instance.GetString("ID_ConfigModuleHardwareSelection_Printer");
-            item5.Enabled               = false;
-            ConfigItemCollection.Add(item5);
+            ConfigItem printersItem = new ConfigItem("Printers-Embedded");
+            printersItem.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Printers_enable");
+            printersItem.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Printers_active");
+            printersItem.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Printers_disable");
+            printersItem.ItemText		        = ResObj.Instance.GetString("ID_ConfigModuleHardwareSelection_Printer");
+            printersItem.Enabled               = false;
+            ConfigItemCollection.Add(printersItem);
 
             // 4. Network
-            ConfigItem item4 = new ConfigItem("Network-Embedded");
-            item4.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Network_enable");
-            item4.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Network_active");
-            item4.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Network_disable");
-            item4.ItemText		        = ResObj.Instance.GetString("ID_ConfigModuleHardwareSelection_Network");
-            item4.Enabled               = false;
-            ConfigItemCollection.Add(item4);
+            ConfigItem networkItem = new ConfigItem("Network-Embedded");
+            networkItem.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Network_enable");
+            networkItem.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Network_active");
+            networkItem.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Network_disable");
+            networkItem.ItemText		        = ResObj.Instance.GetString("ID_ConfigModuleHardwareSelection_Network");
+            networkItem.Enabled               = false;
+            ConfigItemCollection.Add(networkItem);
 
             // 3. Memory
-            ConfigItem item3 = new ConfigItem("DataContainer-Embedded");
-            item3.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Memory_enable");
-            item3.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Memory_active");
-            item3.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Memory_disable");
-            item3.ItemText		        = ResObj.Instance.GetString("ID_ConfigModuleHardwareSelection_Memory");
-            item3.Enabled               = true;
-            ConfigItemCollection.Add(item3);
+            ConfigItem memoryItem = new ConfigItem("DataContainer-Embedded");
+            memoryItem.Image_Enable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Memory_enable");
+            memoryItem.Image_Active	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Memory_active");
+            memoryItem.Image_Disable	        = (System.Drawing.Image) ResObj.Instance.GetBitmap("ID_Config_Memory_disable");
+            memoryItem.ItemText		        = ResObj.Instance.GetString("ID_ConfigModuleHardwareSelection_Memory");
+            memoryItem.Enabled               = true;
+            ConfigItemCollection.Add(memoryItem);
 
             // create all Items in CollectionList
             base.CreateIcons();
