@@ -190,7 +190,7 @@ namespace LASLife.Configuration
               {
                 LaserTrackBar trackBar = ctrl as LaserTrackBar;
                 Info info = (Info)trackBar.Tag;
-                if (laser.Equals((HWServerConnection.ServerStateNode_Laser)info.obj1))
+                if (laser.Equals((HWServerConnection.ServerStateNode_Laser)info.Laser))
                 {
                   try
                   {
@@ -202,7 +202,7 @@ namespace LASLife.Configuration
                     // device value of 505 and a slider range of 0..100, this gives 50.5 + 0.5,
                     // which truncates to 51.
                     double ValueTrackbar = (int)(((int)laser.OutputPowerDev.Get() - (int)laser.OutputPowerDevMin.Get()) / OutputPowerDevMax * (trackBar.Maximum - trackBar.Minimum) + trackBar.Minimum + 0.5);
-                    RALVONOTextBox lmsTextBox = (RALVONOTextBox)info.obj2;
+                    RALVONOTextBox lmsTextBox = (RALVONOTextBox)info.LinkedObject;
                     lmsTextBox.Enabled = (bool)trackBar.Enabled;
                     // ActualValue shows the measured power. Value, set below, shows the requested
                     // target, so the two can differ while the laser settles.
@@ -418,8 +418,8 @@ namespace LASLife.Configuration
         lmsPowerControlCheckBox.Click += new System.EventHandler(CheckBoxWLLPowerControl_Click);
         m_AdditionalWLLControls.Add(lmsPowerControlCheckBox);
         m_ModuleAvailableLasers.Controls.Add(lmsPowerControlCheckBox);
-        info.obj1 = LaserNode;
-        info.obj2 = FindAOTFByLaserType((int)LaserNode.LaserType.Get());
+        info.Laser = LaserNode;
+        info.LinkedObject = FindAOTFByLaserType((int)LaserNode.LaserType.Get());
         lmsPowerControlCheckBox.Tag = info;
 
         LASLife.Modules.ScanDependentEnabler ScanDependentEnablerPowerControl = new LASLife.Modules.ScanDependentEnabler(lmsPowerControlCheckBox);
@@ -451,8 +451,8 @@ namespace LASLife.Configuration
         
         m_VIS_EPS_Checkboxes.Add(lmsEpsCheckBox);
         m_ModuleAvailableLasers.Controls.Add(lmsEpsCheckBox);
-        info.obj1 = LaserNode;
-        info.obj2 = FindAOTFByLaserType((int)LaserNode.LaserType.Get());
+        info.Laser = LaserNode;
+        info.LinkedObject = FindAOTFByLaserType((int)LaserNode.LaserType.Get());
         lmsEpsCheckBox.Tag = info;
         LASLife.Modules.ScanDependentEnabler ScanDependentEnablerPowerControl = new LASLife.Modules.ScanDependentEnabler(lmsEpsCheckBox);
       }
@@ -481,8 +481,8 @@ namespace LASLife.Configuration
         foreach (Control control in m_AdditionalWLLControls)
         {
           Info info = control.Tag as Info;
-          HWServerConnection.ServerStateNode_Laser LaserNode = info.obj1 as HWServerConnection.ServerStateNode_Laser;
-          aotf = info.obj2 as HWServerConnection.ServerStateNode_AOTF;
+          HWServerConnection.ServerStateNode_Laser LaserNode = info.Laser as HWServerConnection.ServerStateNode_Laser;
+          aotf = info.LinkedObject as HWServerConnection.ServerStateNode_AOTF;
           // The power-control checkbox is shown only when the AOTF reports it can do power
           // control. Its tick follows the AOTF state, not the user's last click.
           if ((bool)aotf.CanDoPowerControl.Get())
@@ -511,8 +511,8 @@ namespace LASLife.Configuration
         foreach (LMSCheckBox powerCheckBox in m_VIS_EPS_Checkboxes)
         {
           Info info = powerCheckBox.Tag as Info;
-          HWServerConnection.ServerStateNode_Laser LaserNode = info.obj1 as HWServerConnection.ServerStateNode_Laser;
-          aotf = info.obj2 as HWServerConnection.ServerStateNode_AOTF;
+          HWServerConnection.ServerStateNode_Laser LaserNode = info.Laser as HWServerConnection.ServerStateNode_Laser;
+          aotf = info.LinkedObject as HWServerConnection.ServerStateNode_AOTF;
           // Same rule as for the WLL boxes: hidden unless the AOTF can do power control, ticked
           // from its current state.
           if ((bool)aotf.CanDoPowerControl.Get())
@@ -578,8 +578,8 @@ namespace LASLife.Configuration
     #region TrackBar
     internal class Info
     {
-      public Object obj1;
-      public Object obj2;
+      public Object Laser;
+      public Object LinkedObject;
     }
     private LaserTrackBar CreatePowerSlider(HWServerConnection.ServerStateNode_Laser LaserNode, Point location)
     {
@@ -630,8 +630,8 @@ namespace LASLife.Configuration
       lmsLabel_Percentage.Text = "%";
       lmsLabel_Percentage.TextAlign = ContentAlignment.MiddleLeft;
       
-      info.obj1 = LaserNode;
-      info.obj2 = lmsTextBox;
+      info.Laser = LaserNode;
+      info.LinkedObject = lmsTextBox;
       SliderControl.Tag = info;
       
       m_ModuleAvailableLasers.Controls.Add(lmsLabel_StandBy);
@@ -733,7 +733,7 @@ namespace LASLife.Configuration
               {
                 LaserTrackBar trackBar = ctrl as LaserTrackBar;
                 Info info = (Info)trackBar.Tag;
-                if (laser.Equals(info.obj1 as HWServerConnection.ServerStateNode_Laser))
+                if (laser.Equals(info.Laser as HWServerConnection.ServerStateNode_Laser))
                 {
                   // Moving the slider to Minimum fires Slider_ValueChanged, so switching a laser
                   // off also sets its power target to the lowest step.
@@ -817,8 +817,8 @@ namespace LASLife.Configuration
     {
       LaserTrackBar SliderControl = (LaserTrackBar)sender;
       Info info = (Info)SliderControl.Tag;
-      HWServerConnection.ServerStateNode_Laser LaserNode = (HWServerConnection.ServerStateNode_Laser)info.obj1;
-      RALVONOTextBox PowerBox = (RALVONOTextBox)info.obj2;
+      HWServerConnection.ServerStateNode_Laser LaserNode = (HWServerConnection.ServerStateNode_Laser)info.Laser;
+      RALVONOTextBox PowerBox = (RALVONOTextBox)info.LinkedObject;
       double SliderVal = 0;
 
       if (LaserNode != null)
@@ -858,8 +858,8 @@ namespace LASLife.Configuration
           {
             LaserTrackBar trackBar = ctrl as LaserTrackBar;
             Info info = (Info)trackBar.Tag;
-            HWServerConnection.ServerStateNode_Laser LaserNode = (HWServerConnection.ServerStateNode_Laser)info.obj1;
-            RALVONOTextBox lmsTrackBoxValue = (RALVONOTextBox)info.obj2;
+            HWServerConnection.ServerStateNode_Laser LaserNode = (HWServerConnection.ServerStateNode_Laser)info.Laser;
+            RALVONOTextBox lmsTrackBoxValue = (RALVONOTextBox)info.LinkedObject;
             if (lmsTrackBoxValue.Equals(PowerBox))
             {
               // Setting Value fires Slider_ValueChanged, which sends the typed percentage to the
