@@ -583,8 +583,8 @@ namespace LASLife.Configuration
     }
     private LaserTrackBar CreatePowerSlider(HWServerConnection.ServerStateNode_Laser LaserNode, Point location)
     {
-      double slider = (int)LaserNode.OutputPowerDevMax.Get() - (int)LaserNode.OutputPowerDevMin.Get();
-      double textBox = (double)LaserNode.OutputPowerMax.Get() - (double)LaserNode.OutputPowerMin.Get();
+      double deviceRange = (int)LaserNode.OutputPowerDevMax.Get() - (int)LaserNode.OutputPowerDevMin.Get();
+      double powerRange = (double)LaserNode.OutputPowerMax.Get() - (double)LaserNode.OutputPowerMin.Get();
       
       Info info = new Info();
       
@@ -601,7 +601,7 @@ namespace LASLife.Configuration
       // Initial slider position is the device value scaled into OutputPowerMin..OutputPowerMax. It
       // is rounded the same way as in OnUpdateObserver. With a device range of 0..1000, a value of
       // 250 and a power range of 0..100, the slider starts at 25.
-      SliderControl.Value = (int)((((int)LaserNode.OutputPowerDev.Get() - (int)LaserNode.OutputPowerDevMin.Get()) / slider) * textBox + (double)LaserNode.OutputPowerMin.Get() + 0.5);
+      SliderControl.Value = (int)((((int)LaserNode.OutputPowerDev.Get() - (int)LaserNode.OutputPowerDevMin.Get()) / deviceRange) * powerRange + (double)LaserNode.OutputPowerMin.Get() + 0.5);
       SliderControl.ActualValue = SliderControl.Value;
       SliderControl.TickFrequency = 10;
       SliderControl.ValueChanged += new System.EventHandler(Slider_ValueChanged);
