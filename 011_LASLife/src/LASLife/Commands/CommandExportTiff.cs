@@ -64,7 +64,7 @@ namespace GUISubject.Commands
 					{
 						try
 						{
-							foreach ( DMObject obj2 in SelectedObjects )
+							foreach ( DMObject selectedObject in SelectedObjects )
 							{
 								// The wait cursor is set on each pass; the finally block restores
 								// the default even if a Save throws.
@@ -83,7 +83,7 @@ namespace GUISubject.Commands
 									// With more than one element, directories are forced on
 									// whatever the dialog says.
 									TIFFFilter.UseDirectories = ( SettingsDialog.UseDirectories || ( SelectedObjects.Count > 1 ));
-									TIFFFilter.ImageSource = obj2;
+									TIFFFilter.ImageSource = selectedObject;
 									TIFFFilter.RAWImage = SettingsDialog.RAWImage;
 									TIFFFilter.ExportLUT = SettingsDialog.ExportLUT;
 									TIFFFilter.MarkerEntries = SettingsDialog.Annotations;
