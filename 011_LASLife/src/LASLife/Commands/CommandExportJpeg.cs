@@ -67,7 +67,7 @@ namespace GUISubject.Commands
 							// also when a Save throws.
 							MainFrame.Instance.Cursor = Cursors.WaitCursor;
 							string DestDirectory = SettingsDialog.OutputFolder;
-							foreach ( DMObject obj2 in SelectedObjects )
+							foreach ( DMObject selectedObject in SelectedObjects )
 							{
 								// One filter per element, disposed after its Save, all writing
 								// into the same output folder.
@@ -81,7 +81,7 @@ namespace GUISubject.Commands
 									// Directories are forced on when several elements are exported
 									// together.
 									JPEGFilter.UseDirectories = ( SettingsDialog.UseDirectories || ( SelectedObjects.Count > 1 ));
-									JPEGFilter.ImageSource = obj2;
+									JPEGFilter.ImageSource = selectedObject;
 									JPEGFilter.MarkerEntries = SettingsDialog.Annotations;
 									JPEGFilter.UseStoredAnnotations = SettingsDialog.UseStoredAnnotations;
 									JPEGFilter.Save(GUISubjectNode.Instance.Progress);
