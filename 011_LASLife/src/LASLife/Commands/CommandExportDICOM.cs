@@ -62,14 +62,14 @@ namespace GUISubject.Commands
 						{
                             MainFrame.Instance.Cursor = Cursors.WaitCursor;
 							string DestDirectory = SettingsDialog.OutputFolder;
-							foreach ( DMObject obj2 in SelectedObjects )
+							foreach ( DMObject selectedObject in SelectedObjects )
 							{
 								using ( DICOMExportFilter DICOMFilter = new DICOMExportFilter( DestDirectory, "" ) )
 								{
 									DICOMFilter.UseOverlay = SettingsDialog.UseOverlays;
 									// Several elements always export into directories.
 									DICOMFilter.UseDirectories = ( SettingsDialog.UseDirectories || ( SelectedObjects.Count > 1 ));
-									DICOMFilter.ImageSource = obj2;
+									DICOMFilter.ImageSource = selectedObject;
 									DICOMFilter.RAWImage = SettingsDialog.RAWImage;
 									DICOMFilter.MarkerEntries = SettingsDialog.Annotations;
 									DICOMFilter.UseStoredAnnotations = SettingsDialog.UseStoredAnnotations;
