@@ -175,16 +175,16 @@ namespace LASLife
 		{
 			ArrayList workflowItems = new ArrayList();
 
-			WorkflowItem item1 = new WorkflowItem();
-			item1.BitmapActive   = ResLibrary.ResObj.Instance.GetBitmap( "ID_Config_BeamPath_active"  );
-			item1.BitmapDisabled = ResLibrary.ResObj.Instance.GetBitmap( "ID_Config_BeamPath_disable" );
+			WorkflowItem beamPathItem = new WorkflowItem();
+			beamPathItem.BitmapActive   = ResLibrary.ResObj.Instance.GetBitmap( "ID_Config_BeamPath_active"  );
+			beamPathItem.BitmapDisabled = ResLibrary.ResObj.Instance.GetBitmap( "ID_Config_BeamPath_disable" );
 
-			WorkflowItem item2 = new WorkflowItem();
-			item2.BitmapActive   = ResLibrary.ResObj.Instance.GetBitmap( "ID_Config_Camera_active"  );
-			item2.BitmapDisabled = ResLibrary.ResObj.Instance.GetBitmap( "ID_Config_Camera_disable" );
+			WorkflowItem cameraItem = new WorkflowItem();
+			cameraItem.BitmapActive   = ResLibrary.ResObj.Instance.GetBitmap( "ID_Config_Camera_active"  );
+			cameraItem.BitmapDisabled = ResLibrary.ResObj.Instance.GetBitmap( "ID_Config_Camera_disable" );
 
-			workflowItems.Add( item1 );
-			workflowItems.Add( item2 );
+			workflowItems.Add( beamPathItem );
+			workflowItems.Add( cameraItem );
 			
 			return workflowItems;
 		}
