@@ -466,9 +466,9 @@ namespace LASLife
 					if (r == DialogResult.OK)
 						doc.Print();
 				}
-				catch (Exception ex1)
+				catch (Exception ex)
 				{
-					MessageBox.Show("An error occurred printing the file - " + ex1.Message);
+					MessageBox.Show("An error occurred printing the file - " + ex.Message);
 				}
 			}
 			private void menuPrintPreview_Click(object sender, System.EventArgs e)
@@ -483,9 +483,9 @@ namespace LASLife
 					dlg.Document  = doc;
 					dlg.ShowDialog();
 				}
-				catch (Exception ex1)
+				catch (Exception ex)
 				{
-					MessageBox.Show("An error occurred attempting to preview the file to print - " + ex1.Message);
+					MessageBox.Show("An error occurred attempting to preview the file to print - " + ex.Message);
 				}
 			}
    
@@ -502,9 +502,9 @@ namespace LASLife
 					dlg.PageSettings = m_StoredPageSettings;
 					dlg.ShowDialog();
 				}
-				catch (Exception ex1)
+				catch (Exception ex)
 				{
-					MessageBox.Show("An error occurred - " + ex1.Message);
+					MessageBox.Show("An error occurred - " + ex.Message);
 				}
 			}
 
