@@ -300,11 +300,11 @@ namespace LASLife.Controls
 		private Rectangle GetRectForItem(uint ID)
 		{
 			RecordItem item = null;
-			foreach (RecordItem item2 in m_RecordItemList)
+			foreach (RecordItem candidate in m_RecordItemList)
 			{
-				if (ID == item2.ID)
+				if (ID == candidate.ID)
 				{
-					item = item2;
+					item = candidate;
 					break;
 				}
 			}
