@@ -87,9 +87,9 @@ namespace LASLife.Controls
 					System.Drawing.Drawing2D.GraphicsPath pathEllipse = new System.Drawing.Drawing2D.GraphicsPath();
 					pathEllipse.AddEllipse(panel.m_RectKnob);
 
-					Shadow s1 = new Shadow(pathEllipse, Shadow.ShadowStyle.OutBottomRight);
-					s1.Enabled = this.Enabled;
-					s1.Render(g);
+					Shadow knobShadow = new Shadow(pathEllipse, Shadow.ShadowStyle.OutBottomRight);
+					knobShadow.Enabled = this.Enabled;
+					knobShadow.Render(g);
 
 					g.FillEllipse(b, panel.m_RectKnob);
 
