@@ -224,7 +224,7 @@ namespace LASLife.Configuration
 		{
 			try
 			{
-				bool flag = false;
+				bool anySelected = false;
 				int j=0;
 				// Only the first selected row is considered for deletion; after OK the loop
 				// breaks, and after Cancel it moves on and asks again for any further selected
@@ -233,7 +233,7 @@ namespace LASLife.Configuration
 				{
 					if (m_editTable.Items[j].Selected)
 					{
-						flag = true;
+						anySelected = true;
 						DialogResult result = RALVONOMessageBox.Show("Are you sure you want to delete the current selected item?","Delete compound",MessageBoxButtons.OKCancel,MessageBoxIcon.Question);
 						if (result == DialogResult.OK)
 						{
@@ -247,7 +247,7 @@ namespace LASLife.Configuration
 					}
 					j++;
 				}
-				if (!flag)
+				if (!anySelected)
 				{
 					RALVONOMessageBox.Show("There is no item selected!");
 				}
