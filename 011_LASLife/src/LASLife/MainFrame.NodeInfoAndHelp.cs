@@ -63,8 +63,8 @@ namespace LASLife
             else
             {
                 sb.Append(" ");
-                int num =  node.Children.Count;
-                switch (num)
+                int childCount =  node.Children.Count;
+                switch (childCount)
                 {
                     case 0:
                         sb.Append("empty");
@@ -73,7 +73,7 @@ namespace LASLife
                         sb.Append("1 item");
                         break;
                     default:
-                        sb.AppendFormat("{0} items", num.ToString());
+                        sb.AppendFormat("{0} items", childCount.ToString());
                         break;
                 }
 
