@@ -240,15 +240,15 @@ namespace LASLife
 							menuClose.Text += " Experiment " + exp.GetName();
 						}
 
-						string text = "";
+						string nodeInfo = "";
 						// Get Node Info if available
 						if (o != null ) 
-							text = GetNodeInfo( ivalue ); 
+							nodeInfo = GetNodeInfo( ivalue ); 
 
-						this.Text = m_viewerTitle + "   " + text;
+						this.Text = m_viewerTitle + "   " + nodeInfo;
 			
 						if ( m_ViewerWnd != null )
-							m_ViewerWnd.m_ViewerForm.Text = text + "   " + GetInfoCameraROI( );
+							m_ViewerWnd.m_ViewerForm.Text = nodeInfo + "   " + GetInfoCameraROI( );
 					}
 					catch (Exception ex)
 					{
