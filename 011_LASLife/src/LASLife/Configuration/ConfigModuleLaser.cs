@@ -203,7 +203,7 @@ namespace LASLife.Configuration
                     // which truncates to 51.
                     double ValueTrackbar = (int)(((int)laser.OutputPowerDev.Get() - (int)laser.OutputPowerDevMin.Get()) / OutputPowerDevMax * (trackBar.Maximum - trackBar.Minimum) + trackBar.Minimum + 0.5);
                     RALVONOTextBox lmsTextBox = (RALVONOTextBox)info.LinkedObject;
-                    lmsTextBox.Enabled = (bool)trackBar.Enabled;
+                    lmsTextBox.Enabled = trackBar.Enabled;
                     // ActualValue shows the measured power. Value, set below, shows the requested
                     // target, so the two can differ while the laser settles.
                     trackBar.ActualValue = (int)ValueTrackbar;
