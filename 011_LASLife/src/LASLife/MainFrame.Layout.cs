@@ -418,11 +418,11 @@ namespace LASLife
 		private void AddNewSpectrumToDataBase(IGraph TheGraph, string ANameSuggestion, bool Emission)
 		{
 			// add the new spectrum
-			GUISubject.Commands.Command_SpectralDB_AddSpectrum lClass = new GUISubject.Commands.Command_SpectralDB_AddSpectrum();
-			lClass.Graph          = TheGraph;
-			lClass.NameSuggestion = ANameSuggestion;
-			lClass.Emission       = Emission;
-			lClass.PostDo();
+			GUISubject.Commands.Command_SpectralDB_AddSpectrum addSpectrumCommand = new GUISubject.Commands.Command_SpectralDB_AddSpectrum();
+			addSpectrumCommand.Graph          = TheGraph;
+			addSpectrumCommand.NameSuggestion = ANameSuggestion;
+			addSpectrumCommand.Emission       = Emission;
+			addSpectrumCommand.PostDo();
 		}
 		
 		private void CreateViewer()
