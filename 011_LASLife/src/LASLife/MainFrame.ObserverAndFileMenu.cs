@@ -68,12 +68,11 @@ namespace LASLife
 
 				if (m_Observer.HasEntryChanged( GUISubject.GUISubjectNode.Instance.DisableAllFrames ) )
 				{
-					object o = GUISubject.GUISubjectNode.Instance.DisableAllFrames.Get( );
 					// The cast assumes the entry always holds a boxed bool. A null or other type
 					// throws here and aborts the rest of this update pass.
-					bool b = (bool) o;
+					bool disableAllFrames = (bool) GUISubject.GUISubjectNode.Instance.DisableAllFrames.Get( );
 
-					if ( b )
+					if ( disableAllFrames )
 					{
 						// The disabler stands in for this form while it is hidden, so it copies
 						// the title to keep the taskbar entry recognisable.
@@ -86,7 +85,7 @@ namespace LASLife
 					// This is not an else branch. When DisableAllFrames is true, a second disabler
 					// also covers the viewer surrounding form if it is shown. Only the disabler
 					// for this form appears in the taskbar.
-					if ( b && m_viewerSurroundingForm.Visible )
+					if ( disableAllFrames && m_viewerSurroundingForm.Visible )
 					{
 						FormDisabler fd = new FormDisabler( m_viewerSurroundingForm );
 						fd.ShowInTaskbar = false;
@@ -97,10 +96,9 @@ namespace LASLife
 
 				if (m_Observer.HasEntryChanged( GUISubject.GUISubjectNode.Instance.DisableImageWindow ) )
 				{
-					object o = GUISubject.GUISubjectNode.Instance.DisableImageWindow.Get( );
-					bool b = (bool) o;
+					bool disableImageWindow = (bool) GUISubject.GUISubjectNode.Instance.DisableImageWindow.Get( );
 
-					if ( b && m_viewerSurroundingForm.Visible )
+					if ( disableImageWindow && m_viewerSurroundingForm.Visible )
 					{
 						FormDisabler fd = new FormDisabler( m_viewerSurroundingForm );
 						fd.ShowInTaskbar = false;
@@ -111,10 +109,9 @@ namespace LASLife
 
 				if (m_Observer.HasEntryChanged( GUISubject.GUISubjectNode.Instance.DisableMainFrame ) )
 				{
-					object o = GUISubject.GUISubjectNode.Instance.DisableMainFrame.Get( );
-					bool b = (bool) o;
+					bool disableMainFrame = (bool) GUISubject.GUISubjectNode.Instance.DisableMainFrame.Get( );
 
-					if ( b )
+					if ( disableMainFrame )
 					{
 						FormDisabler fd = new FormDisabler( this );
 						fd.Text = this.Text;
