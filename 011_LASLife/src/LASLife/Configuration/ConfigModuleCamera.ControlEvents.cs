@@ -243,8 +243,8 @@ namespace LASLife.Configuration
             try
             {
                 uint val = (uint)m_MultipleTrackBarGamma.Value1;
-                uint w = (uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.WhiteValue.Get();
-                if (val < w)
+                uint whiteValue = (uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.WhiteValue.Get();
+                if (val < whiteValue)
                 {
                     HWServerConnection.ServerStateNode_Root.Instance.Camera.BlackValue.Set(val);
                     m_Observer.Update();
@@ -303,9 +303,8 @@ namespace LASLife.Configuration
             try
             {
                 uint val = (uint)m_MultipleTrackBarGamma.Value3;
-                // Despite its name, w holds the black level here.
-                uint w = (uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.BlackValue.Get();
-                if (val > w)
+                uint blackValue = (uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.BlackValue.Get();
+                if (val > blackValue)
                 {
                     HWServerConnection.ServerStateNode_Root.Instance.Camera.WhiteValue.Set(val);
                     m_Observer.Update();
