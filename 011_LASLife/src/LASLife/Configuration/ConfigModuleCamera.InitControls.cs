@@ -126,8 +126,7 @@ namespace LASLife.Configuration{
 			bool bAllowed = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.CanDoOnlineMaxProjection.Get();
 			m_CheckBoxOnlineMaxProjection.Enabled = bAllowed;
 			new LASLife.Modules.ScanDependentEnabler(m_CheckBoxOnlineMaxProjection);			
-			bool b = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsOnlineMaxProjectionActive.Get();
-			m_CheckBoxOnlineMaxProjection.Checked = b;
+			m_CheckBoxOnlineMaxProjection.Checked = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsOnlineMaxProjectionActive.Get();
 		}
 
 #endregion

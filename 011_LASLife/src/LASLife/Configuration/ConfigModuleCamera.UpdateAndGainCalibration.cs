@@ -460,8 +460,7 @@ namespace LASLife.Configuration
 			m_LabelSpeed.Location = new Point(m_LabelExposureValue.Right+15,m_TabControl.Bottom+35);
 			m_LabelSpeedValue.Location = new Point(m_LabelSpeed.Right+15,m_TabControl.Bottom+33);
 
-			bool b = (bool)ServerStateNode_Root.Instance.Camera.CanDoFactoryDefaultSettings.Get();
-			if ( b )
+			if ( (bool)ServerStateNode_Root.Instance.Camera.CanDoFactoryDefaultSettings.Get() )
 			{
 				// The factory default button takes the same spot as the speed label.
 				m_FactoryDefaultButton.Location = new Point(m_LabelExposureValue.Right+15,m_TabControl.Bottom+33);
