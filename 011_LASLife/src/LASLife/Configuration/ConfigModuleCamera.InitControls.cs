@@ -721,12 +721,12 @@ namespace LASLife.Configuration{
 					expDecPoints=0; // round to integers (e.g. 26ms).
 				}
 				// Convert to ms:
-				double d = expTime*m_ExposureTimeUnitFactor;
+				double scaledExposure = expTime*m_ExposureTimeUnitFactor;
 				// Math.Round uses banker's rounding by default, so 12.5 becomes 12.
-				d=System.Math.Round(d,expDecPoints);
+				scaledExposure=System.Math.Round(scaledExposure,expDecPoints);
 				// Convert.ToString uses the current culture, so the decimal separator follows the
 				// system locale.
-				m_TextBoxExposure.Text = Convert.ToString(d);
+				m_TextBoxExposure.Text = Convert.ToString(scaledExposure);
 			}catch(Exception ex){
 				DebugSystem.Trace(ex.ToString());
 				Console.WriteLine("Exception :" + ex.Message);

@@ -19,10 +19,10 @@ namespace LASLife.Configuration
 				// The index into m_ExposureTimeList picks the stored exposure time in seconds.
 				// Values below 1 s are shown in milliseconds, so 0.025 s becomes 25 ms and 2.5 s
 				// stays 2.5 s.
-				float f = (float)m_ExposureTimeList.GetValue(aValue);
+				float exposureTime = (float)m_ExposureTimeList.GetValue(aValue);
 				int digits = 0;
 				
-				if (f < (float)(1.0)) 
+				if (exposureTime < (float)(1.0)) 
 				{
 					m_ExposureTimeUnitFactor = 1000;
 					m_LabelExposureStart.Text = "Exposure start [ms]";
@@ -35,7 +35,7 @@ namespace LASLife.Configuration
 
 				// One decimal place is kept only while the scaled value is below 10, so 2.54 s
 				// shows as 2.5 and 12.7 ms shows as 13.
-				if (f*m_ExposureTimeUnitFactor < 10)
+				if (exposureTime*m_ExposureTimeUnitFactor < 10)
 				{
 					digits = 1;
 				}
@@ -44,9 +44,9 @@ namespace LASLife.Configuration
 					digits = 0;
 				}
 
-				double d = Convert.ToDouble((float)m_ExposureTimeList.GetValue(aValue) * m_ExposureTimeUnitFactor);
-				d = System.Math.Round(d, digits);
-				m_TextBoxExposure.Text = Convert.ToString(d);
+				double scaledExposure = Convert.ToDouble((float)m_ExposureTimeList.GetValue(aValue) * m_ExposureTimeUnitFactor);
+				scaledExposure = System.Math.Round(scaledExposure, digits);
+				m_TextBoxExposure.Text = Convert.ToString(scaledExposure);
 
 				// ValueWithoutEvent moves the slider without raising its change handler, so
 				// showing a value does not send it back to the server.
