@@ -196,11 +196,11 @@ namespace LASLife
 		//--------------------------------------------------------------------------------------
 		private TimeSpan    RemainingTime()
         {		
-			long t = (long)HWServerConnection.ServerStateNode_Root.Instance.Acquire.NextPointOfTime.Value;
+			long fileTime = (long)HWServerConnection.ServerStateNode_Root.Instance.Acquire.NextPointOfTime.Value;
             // NextPointOfTime is read as a Windows file time and converted to local time; a
             // negative result means the point has passed.
-            DateTime d = DateTime.FromFileTime(t);
-            return d.Subtract(DateTime.Now);			
+            DateTime nextPointOfTime = DateTime.FromFileTime(fileTime);
+            return nextPointOfTime.Subtract(DateTime.Now);			
         }
 
 		//--------------------------------------------------------------------------------------
