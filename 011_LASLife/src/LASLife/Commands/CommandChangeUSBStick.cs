@@ -50,10 +50,10 @@ namespace GUISubject.Commands
 					// owned by this application.
 					for ( int i = numberOfChildren - 1 ; i >= 0 ; --i )
 					{
-						DMObject c = null;
+						DMObject child = null;
 						try
 						{
-							c = data.GetChild(i);
+							child = data.GetChild(i);
 						}
 						catch ( TaldeVel.DMException )
 						{
@@ -62,9 +62,9 @@ namespace GUISubject.Commands
 							continue;
 						}
 
-						string sOwnerName = c.GetOwnerApplicationName();
+						string sOwnerName = child.GetOwnerApplicationName();
 						if ( DataManager.DCApplicationName == sOwnerName 
-							&& c is DMExperiment )
+							&& child is DMExperiment )
 						{
 							bExperimentExists = true;
 							break;
