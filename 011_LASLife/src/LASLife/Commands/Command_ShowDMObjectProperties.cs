@@ -443,12 +443,12 @@ namespace GUISubject.Commands
 
 			DMImageDescription cImgDescr = m_image.GetImageDescription();
 			// Only the first channel's bit depth is checked and assumed to hold for every channel.
-			uint u = cImgDescr.GetChannelDescription(0).Resolution;
-			if (u != 8)
+			uint bitDepth = cImgDescr.GetChannelDescription(0).Resolution;
+			if (bitDepth != 8)
 			{
 				// White and black values stored on an 8-bit scale are stretched to the channel's
 				// range, e.g. 12 bits gives (4096-1)/255 ≈ 16.06, so 255 becomes 4095.
-				uint nMax = 1u << (int)u;
+				uint nMax = 1u << (int)bitDepth;
 				double factor = (nMax - 1) / 255.0;
 				this.ChangeSingleNode("//ScannerSettingRecord[@Identifier='nWhiteValue']", factor, "0", "");
 				this.ChangeSingleNode("//ScannerSettingRecord[@Identifier='nBlackValue']", factor, "0", "");
