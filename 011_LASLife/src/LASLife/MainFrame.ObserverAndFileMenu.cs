@@ -225,12 +225,12 @@ namespace LASLife
 						}
 
 						// Get current Experiment for the Filemenu
-						TaldeVel.DMObject o = GUISubject.DataManager.Instance.Factory.GetElement(ivalue) ;
+						TaldeVel.DMObject element = GUISubject.DataManager.Instance.Factory.GetElement(ivalue) ;
 						DMExperiment exp = null;
 						// An unknown ID gives no object. The title then shows no node info, and
 						// the menu text stays "Close".
-						if (o != null)
-							exp = TaldeVel.DMExperiment.GetParentExperiment( o );
+						if (element != null)
+							exp = TaldeVel.DMExperiment.GetParentExperiment( element );
 
 						if (exp!=null)
 						{
@@ -239,7 +239,7 @@ namespace LASLife
 
 						string nodeInfo = "";
 						// Get Node Info if available
-						if (o != null ) 
+						if (element != null ) 
 							nodeInfo = GetNodeInfo( ivalue ); 
 
 						this.Text = m_viewerTitle + "   " + nodeInfo;
@@ -509,11 +509,11 @@ namespace LASLife
 			{
 				Command_CloseDMExperiment command = new Command_CloseDMExperiment();
 				// Unlike the title update, there is no fallback to the selected element and no
-				// null check on o before GetParentExperiment. If there is no parent experiment,
+				// null check on element before GetParentExperiment. If there is no parent experiment,
 				// nothing happens.
 				int ivalue = ( int ) m_ExpTreeSubject.HighlightedElementID.Get( );
-				TaldeVel.DMObject o = GUISubject.DataManager.Instance.Factory.GetElement(ivalue) ;
-				DMExperiment exp = TaldeVel.DMExperiment.GetParentExperiment( o );
+				TaldeVel.DMObject element = GUISubject.DataManager.Instance.Factory.GetElement(ivalue) ;
+				DMExperiment exp = TaldeVel.DMExperiment.GetParentExperiment( element );
 				if (exp!=null)
 				{
 					command.ID = exp.GetElementID();
