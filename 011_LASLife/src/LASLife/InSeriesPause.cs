@@ -92,11 +92,10 @@ namespace LASLife
 			if(!HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsInSeriesPauseActive.Value && m_PauseStartTime == DateTime.MinValue)
 			{
 				// Pause has been called...not yet active: process scheduled
-				DateTime time = DateTime.Now;
-				TimeSpan d = time.Subtract(m_PauseRequestTime);
+				TimeSpan sinceRequest = DateTime.Now.Subtract(m_PauseRequestTime);
 				// TimeSpan.Milliseconds is only the 0..999 part, not the total, so at 1.2 s
 				// elapsed it is 200 and the form is not shown, while at 0.6 s it is.
-				if (d.Milliseconds > 500) 
+				if (sinceRequest.Milliseconds > 500) 
 				{
 					m_FormWait.Controls[0].Text = "Completing acquisition of current image...";
 					m_FormWait.Visible = true;
@@ -109,11 +108,10 @@ namespace LASLife
 				bool bHidden = false;
 				if (!m_FormPause.PauseEnabled)
 				{
-					DateTime t = DateTime.Now;
-					TimeSpan s = t.Subtract(m_PauseStartTime);
+					TimeSpan sincePauseStart = DateTime.Now.Subtract(m_PauseStartTime);
 					// Seconds is the 0..59 component, so this fires 4 to 59 seconds into each
 					// minute of elapsed time, not once past 3 s total.
-					if (s.Seconds > 3)
+					if (sincePauseStart.Seconds > 3)
 					{
 						// This one vanishes forcedly now...
 						m_FormPause.Visible = false;
