@@ -308,28 +308,28 @@ namespace LASLife.Controls
 		}
 		public bool GetFlag(int Index)
 		{
-			bool b = false;
+			bool isFlagged = false;
 			int nIndex = Index;
 			if(nIndex >= 0 && nIndex < m_lGridItems.Count)
 			{
 				TSGridItem tsgi = (TSGridItem)m_lGridItems[nIndex];				
 				if(tsgi != null)
-					b = tsgi.Flag;
+					isFlagged = tsgi.Flag;
 			}
-			return b;
+			return isFlagged;
 		}
 		/// <summary>
 		/// Returns false for a row/column that is not in the grid.
 		/// </summary>
 		public bool GetFlag(int Row, int Column)
 		{
-			bool b = false;
+			bool isFlagged = false;
 			foreach(TSGridItem tsgi in m_lGridItems)
 			{
 				if(tsgi.RowIndex == Row && tsgi.ColumnIndex == Column)
-					b = tsgi.Flag;
+					isFlagged = tsgi.Flag;
 			}
-			return b;
+			return isFlagged;
 		}
 		public void ClearAllFlags()
 		{
