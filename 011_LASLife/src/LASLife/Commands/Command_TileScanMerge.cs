@@ -356,9 +356,9 @@ namespace LASLife.Commands
 			}
 			for (int d = 0; d < first.NumberOfDimensions; d++)
 			{
-				DMDimensionDescription a = first.GetDimDescription(d);
-				DMDimensionDescription b = tile.GetDimDescription(d);
-				if (a.DimID != b.DimID || a.NumberOfElements != b.NumberOfElements)
+				DMDimensionDescription firstDim = first.GetDimDescription(d);
+				DMDimensionDescription tileDim = tile.GetDimDescription(d);
+				if (firstDim.DimID != tileDim.DimID || firstDim.NumberOfElements != tileDim.NumberOfElements)
 				{
 					return false;
 				}
