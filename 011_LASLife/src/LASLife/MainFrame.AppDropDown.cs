@@ -32,8 +32,8 @@ namespace LASLife
 		{
 			// Flips the single/dual monitor flag. The observer update must come before the
 			// splitter update so the layout is built from the new value.
-			bool var = GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Get();
-			GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Set(!var);
+			bool isOneMonitor = GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Get();
+			GUISubject.GUISubjectNode.Instance.IsOneMonitorSolution.Set(!isOneMonitor);
 			
 			this.m_Observer.Update();
 			UpdateCollapsibleSplitter();
@@ -224,9 +224,9 @@ namespace LASLife
 				#region Start FRAP Wizard
 				if ( Convert.ToInt32(theCmd.Tag)==23 )
 				{
-					Command_ActivateFRAPWizard cmd23 = new Command_ActivateFRAPWizard();
-					cmd23.bActivate = true;
-					cmd23.Do();
+					Command_ActivateFRAPWizard frapWizardCommand = new Command_ActivateFRAPWizard();
+					frapWizardCommand.bActivate = true;
+					frapWizardCommand.Do();
 
 					GUISubject.GUISubjectNode.Instance.IsFRAPwizard.Set(true);
 					SubjectManager.Update();
@@ -236,9 +236,9 @@ namespace LASLife
 				#region Start FRAPXT Wizard
 				if ( Convert.ToInt32(theCmd.Tag)==24 )
 				{
-					Command_ActivateFRAPXTWizard cmd24 = new Command_ActivateFRAPXTWizard();
-					cmd24.bActivate = true;
-					cmd24.Do();
+					Command_ActivateFRAPXTWizard frapXTWizardCommand = new Command_ActivateFRAPXTWizard();
+					frapXTWizardCommand.bActivate = true;
+					frapXTWizardCommand.Do();
 
 					GUISubject.GUISubjectNode.Instance.IsFRAPXTwizard.Set(true);
 					SubjectManager.Update();
