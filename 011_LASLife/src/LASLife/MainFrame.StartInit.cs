@@ -141,7 +141,7 @@ namespace LASLife
 				{
 					dir = CommonDataStructures.AppEnvironment.GetExePath() + @"\..\..\Help\UserHelp ASMDW\";
 				}
-				List<string> liste = new List<string>();
+				List<string> helpFiles = new List<string>();
 				foreach (CommonDataStructures.eHelpLanguage l in System.Enum.GetValues(typeof(CommonDataStructures.eHelpLanguage)))
 				{
 					string languageName = CommonDataStructures.AppEnvironment.GetLanguageName((int)l);
@@ -149,12 +149,12 @@ namespace LASLife
 					// The list follows enum order, and missing languages are left out with no gap.
 					if (File.Exists(dir + @"\" + CommonDataStructures.AppEnvironment.GetUserHelpFileName((int)l)))
 					{
-						liste.Add(dir + @"\" + CommonDataStructures.AppEnvironment.GetUserHelpFileName((int)l));
+						helpFiles.Add(dir + @"\" + CommonDataStructures.AppEnvironment.GetUserHelpFileName((int)l));
 					}
 				}
 				// If no languages match, an empty array is set here rather than the list being
 				// left unchanged.
-				GUISubjectNode.Instance.HelpLanguageList.Set(liste.ToArray());
+				GUISubjectNode.Instance.HelpLanguageList.Set(helpFiles.ToArray());
 			}
 			catch (Exception ex)
 			{
@@ -219,10 +219,10 @@ namespace LASLife
             }
             catch (Exception e)
             {
-                String dummystr = @"Error while reading '" + CommonDataStructures.AppEnvironment.GetUserDataPath() + @"\User.config'";
-                DebugSystem.Trace(dummystr);
+                String errorMessage = @"Error while reading '" + CommonDataStructures.AppEnvironment.GetUserDataPath() + @"\User.config'";
+                DebugSystem.Trace(errorMessage);
                 DebugSystem.Trace(e.ToString());
-                System.Console.WriteLine(dummystr);
+                System.Console.WriteLine(errorMessage);
                 this.m_Observer.Update();
             }
         }
@@ -261,10 +261,10 @@ namespace LASLife
             }
             catch (Exception e)
             {
-                String dummystr = @"Error while writing '" + CommonDataStructures.AppEnvironment.GetUserDataPath() + @"\User.config'";
-                DebugSystem.Trace(dummystr);
+                String errorMessage = @"Error while writing '" + CommonDataStructures.AppEnvironment.GetUserDataPath() + @"\User.config'";
+                DebugSystem.Trace(errorMessage);
                 DebugSystem.Trace(e.ToString());
-                System.Console.WriteLine(dummystr);
+                System.Console.WriteLine(errorMessage);
             } 
         }        
 
