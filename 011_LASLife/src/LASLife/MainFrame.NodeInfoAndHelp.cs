@@ -151,9 +151,9 @@ namespace LASLife
 
         void UpdateUSBDriveMenu()
         {
-            string ret = CommonDataStructures.AppEnvironment.EvalDiversionFile();
+            string searchStrategy = CommonDataStructures.AppEnvironment.EvalDiversionFile();
             // Exact, case-sensitive match against "AutoSearch".
-            bool bAutoSearch = ret.CompareTo("AutoSearch") == 0;
+            bool bAutoSearch = searchStrategy.CompareTo("AutoSearch") == 0;
 
             // On the default path the entry only offers log-on, and its Enabled state is left as
             // it was.
@@ -190,9 +190,9 @@ namespace LASLife
             }
             catch (Exception e)
             {
-                DebugTracer osout1 = new DebugTracer();
-                osout1.Write(e);
-                osout1.Trace();
+                DebugTracer tracer = new DebugTracer();
+                tracer.Write(e);
+                tracer.Trace();
 
             }
             return true;
