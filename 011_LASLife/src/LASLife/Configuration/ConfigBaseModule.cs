@@ -394,7 +394,7 @@ namespace LASLife.Configuration
 			int maxHeight = this.Height = 400;
 
 			int minWidth  = m_TabPageBlank.Width;
-			int maxWidth2 = 0;
+			int maxRight = 0;
 			
 			foreach(Control ctrl in m_TabPageBlank.Controls)
 			{
@@ -402,18 +402,18 @@ namespace LASLife.Configuration
 				{
 					minWidth = ctrl.Left;
 				}
-				if(maxWidth2 < ctrl.Right)
+				if(maxRight < ctrl.Right)
 				{
-					maxWidth2 = ctrl.Right;
+					maxRight = ctrl.Right;
 				}
 			}
 
 
 			  // Width is the horizontal extent of the blank tab page's children plus 120 of
 			  // margin, e.g. children spanning Left 10 to Right 310 give 120 + 300 = 420. With no
-			  // children, minWidth stays the page width and maxWidth2 stays 0, so the span goes
+			  // children, minWidth stays the page width and maxRight stays 0, so the span goes
 			  // negative.
-			  maxWidth = 120 + (maxWidth2-minWidth);
+			  maxWidth = 120 + (maxRight-minWidth);
 
 			
 			foreach(Control ctrl in this.Controls)
