@@ -241,8 +241,7 @@ namespace LASLife.Configuration
 
             // The capability is read again here, so the height check uses the same server value as
             // the placement above.
-            bool CanDoHotSpotCorrection1 = (bool) HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoHotSpotCorrection.Get();
-            if (CanDoHotSpotCorrection1)
+            if ((bool) HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoHotSpotCorrection.Get())
             {
                 maxy = Math.Max(maxy, m_PanelHotSpot.Bottom);
             }
