@@ -116,10 +116,10 @@ namespace LASLife.Configuration
             float gammaMax = Convert.ToSingle(ServerStateNode_Root.Instance.Camera.GammaMax.Get());
             float gamma = Convert.ToSingle(ServerStateNode_Root.Instance.Camera.Gamma.Get());
 
-            float gammaMin_2 = Math.Min(gammaMin, gammaMax);
+            float lowerGamma = Math.Min(gammaMin, gammaMax);
             if (gammaMax > gammaMin)
             {
-                float scaledGammaMin = gammaMin_2;
+                float scaledGammaMin = lowerGamma;
                 if (scaledGammaMin >= 0)
                     m_fGammaFactor = 1;
                 else
@@ -128,7 +128,7 @@ namespace LASLife.Configuration
                 while (Math.Abs(scaledGammaMin) < 1 && scaledGammaMin != 0)
                 {
                     m_fGammaFactor *= 10;
-                    scaledGammaMin = gammaMin_2 * m_fGammaFactor;
+                    scaledGammaMin = lowerGamma * m_fGammaFactor;
                 }
 
                 //set gamma max and min, also trackbar value
