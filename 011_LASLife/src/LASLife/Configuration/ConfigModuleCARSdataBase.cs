@@ -338,15 +338,15 @@ namespace LASLife.Configuration
 		private void FillTable(string sCompound, string sVibrationalMode, string sWavenumber)
 		{
 			GLItem item       = new GLItem(m_editTable);
-			GLSubItem subitem = new GLSubItem();
-			subitem.Text      = sCompound;
-			item.SubItems.Add(subitem);
-			GLSubItem subitem1= new GLSubItem();
-			subitem1.Text      = sVibrationalMode;
-			item.SubItems.Add(subitem1);
-			GLSubItem subitem2= new GLSubItem();
-			subitem2.Text      = sWavenumber;
-			item.SubItems.Add(subitem2);
+			GLSubItem compoundSubItem = new GLSubItem();
+			compoundSubItem.Text      = sCompound;
+			item.SubItems.Add(compoundSubItem);
+			GLSubItem vibrationalModeSubItem= new GLSubItem();
+			vibrationalModeSubItem.Text      = sVibrationalMode;
+			item.SubItems.Add(vibrationalModeSubItem);
+			GLSubItem wavenumberSubItem= new GLSubItem();
+			wavenumberSubItem.Text      = sWavenumber;
+			item.SubItems.Add(wavenumberSubItem);
 			m_editTable.Items.Add(item);
 			// Each added row is left selected; callers that add many rows clear the selection
 			// afterwards.
