@@ -223,7 +223,7 @@ namespace LASLife.Configuration
 				{
 					// IndexOf returns -1 when the stored name is not among the wheel's lens names,
 					// and setting SelectedIndex to -1 clears the selection.
-					int index1 = m_ComboBoxUVPinholeOptic.Items.IndexOf(name);						
+					int opticIndex = m_ComboBoxUVPinholeOptic.Items.IndexOf(name);						
 					// Passing true writes the stored name back to the objective. For a UV
 					// objective this rewrites the same value and calls m_Observer.Update. For a
 					// non-UV objective it only blanks the label.
@@ -231,7 +231,7 @@ namespace LASLife.Configuration
 					// The selection is set after the label update. This raises the combo box
 					// handler, which writes the name to the objective again through the range
 					// check on the wheel slot indices.
-					m_ComboBoxUVPinholeOptic.SelectedIndex = index1;
+					m_ComboBoxUVPinholeOptic.SelectedIndex = opticIndex;
 				}	
 			}
 		}
@@ -261,11 +261,11 @@ namespace LASLife.Configuration
 
 				if(name != null)
 				{
-					int index1 = m_ComboBox405PinholeOptic.Items.IndexOf(name);						
+					int opticIndex = m_ComboBox405PinholeOptic.Items.IndexOf(name);						
 					// This follows the same order as the UV path: update the label and write the
 					// value first, then select the entry, which raises the 405 handler.
 					Update405PinholeOptic(name, index, UVIsVisible);
-					m_ComboBox405PinholeOptic.SelectedIndex = index1;
+					m_ComboBox405PinholeOptic.SelectedIndex = opticIndex;
 				}	
 			}
 		}
