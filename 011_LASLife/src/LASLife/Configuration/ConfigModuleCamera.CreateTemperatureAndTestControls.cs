@@ -204,7 +204,7 @@ namespace LASLife.Configuration
             m_CheckBoxTestControls.Text = "Internal Trigger";
             m_CheckBoxTestControls.CheckedChanged += new System.EventHandler(this.m_CheckBoxTestControls_CheckedChanged);
             // The enabler is given the checkbox and is kept only in this local variable.
-            LASLife.Modules.ScanDependentEnabler ConfiguredStuffEnabler2
+            LASLife.Modules.ScanDependentEnabler testControlsEnabler
             = new LASLife.Modules.ScanDependentEnabler(m_CheckBoxTestControls);
             m_CheckBoxTestControls.Location = new Point(m_LabelTestControls.Left + 25, 30);
             m_CheckBoxTestControls.Size = new Size(180, 25);
