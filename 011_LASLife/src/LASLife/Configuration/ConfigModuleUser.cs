@@ -292,22 +292,22 @@ namespace LASLife.Configuration
 			// This is half of the free width left after both margins and the aligned block. It
 			// shifts the columns so they are centred. Example: Right 700, Left 20, block 500 gives
 			// (700 - 40 - 500) / 2 = 80.
-			int tmp = ( m_TabPageBlank.Right - m_PanelLanguage.Left * 2 - m_AlignWith ) / 2;
+			int centringOffset = ( m_TabPageBlank.Right - m_PanelLanguage.Left * 2 - m_AlignWith ) / 2;
 			m_PanelDiversion.Location = new Point( m_PanelLanguage.Left
 				, m_PanelDiversion.Top );
 			// The language panel is placed 10 px below the diversion panel, so it moves whenever
 			// the diversion panel height changes.
-			m_PanelLanguage.Location = new Point( m_PanelLanguage.Location.X + tmp
+			m_PanelLanguage.Location = new Point( m_PanelLanguage.Location.X + centringOffset
 				, m_PanelDiversion.Bottom + 10 );
-			m_PanelDivider.Location = new Point( m_PanelDivider.Location.X + tmp
+			m_PanelDivider.Location = new Point( m_PanelDivider.Location.X + centringOffset
 				, m_PanelDivider.Location.Y );
-			m_PanelLicense.Location = new Point( m_PanelLicense.Location.X + tmp
+			m_PanelLicense.Location = new Point( m_PanelLicense.Location.X + centringOffset
 				, m_PanelLicense.Location.Y );		
 			// The export and manual-microscope panels are stacked under the license panel with 10
 			// px gaps.
-			m_PanelExcelExportOptions.Location = new Point( m_PanelLicense.Location.X + tmp
+			m_PanelExcelExportOptions.Location = new Point( m_PanelLicense.Location.X + centringOffset
 				, m_PanelLicense.Bottom + 10 );		
-			m_PanelManualMicOptions.Location = new Point( m_PanelLicense.Location.X + tmp
+			m_PanelManualMicOptions.Location = new Point( m_PanelLicense.Location.X + centringOffset
 				, m_PanelExcelExportOptions.Bottom + 10 );		
 
 			// check width of m_LabelOptionalMessageBox
