@@ -6,7 +6,6 @@ using RALVONO = VelmeTro.GUI;
 using VelmeTro.GUI;
 using VelmeTro.General;
 
-using LMSColor = System.Drawing.Color;
 
 using LASLife.Modules;
 
