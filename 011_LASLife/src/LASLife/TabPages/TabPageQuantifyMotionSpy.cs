@@ -12,7 +12,6 @@ using LASLife.GUI;
 
 using Quantification;
 
-using LASSystem = System;
 
 namespace LASLife.TabPages
 {
