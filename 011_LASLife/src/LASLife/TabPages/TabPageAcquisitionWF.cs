@@ -10,8 +10,6 @@ using BRABETIX;
 
 using LASLife.Modules;
 using LASLife.GUI;
-using IBaseControlPanel = VelmeTro.GUI.LMSControlPanel;
-using IBaseControlPanelContainer = VelmeTro.GUI.RALVONOControlPanelContainer;
 using HWServerConnection;
 using GUISubject;
 using SoftwarePatterns;
@@ -133,9 +131,9 @@ namespace LASLife.TabPages
             AutomaticCollapsing = false;
             ResizeModules();
             AutomaticCollapsing = true;
-            if (sender is IBaseControlPanel)
+            if (sender is LMSControlPanel)
             {
-                IBaseControlPanel cp = (IBaseControlPanel)sender;
+                LMSControlPanel cp = (LMSControlPanel)sender;
                 cp.Expand();
                 UpdateAutoCollapsing(cp);
             }
@@ -524,7 +522,7 @@ namespace LASLife.TabPages
             // Each placed control goes 8 px below the bottom of the previous one. Top starts at 0,
             // so the first control sits at y=8.
             int top = 0;
-            IBaseControlPanel lastPanel = null;
+            LMSControlPanel lastPanel = null;
             bool usedAutoCollapsing = false;
             ArrayList HideAbleControlPanels = new ArrayList();
             for (int i = 0; i < visibleControls.Count; i++)
@@ -532,9 +530,9 @@ namespace LASLife.TabPages
                 usedAutoCollapsing = false;
                 Control ctrl = (Control)visibleControls[i];
 
-                if (ctrl is IBaseControlPanel)
+                if (ctrl is LMSControlPanel)
                 {
-                    IBaseControlPanel panel = (IBaseControlPanel)ctrl;
+                    LMSControlPanel panel = (LMSControlPanel)ctrl;
                     if (panel.PanelStyle == ControlPanelStyle.Normal)
                     {
                         // Normal-style panels are reset to showing one step before they are
@@ -573,7 +571,7 @@ namespace LASLife.TabPages
                 ctrl.Visible = true;
             }
 
-            foreach (IBaseControlPanel panel in HideAbleControlPanels)
+            foreach (LMSControlPanel panel in HideAbleControlPanels)
             {
                 panel.Location = new Point(8, top + 8);
                 panel.Visible = true;
