@@ -87,10 +87,10 @@ namespace LASLife
 			
 			
 			#region Image
-			LASLife.Viewer.ViewerControl.SubjectNode s = LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance;
-			UInt32 channels = (UInt32) s.ActiveChannels.Get();
+			LASLife.Viewer.ViewerControl.SubjectNode viewerNode = LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance;
+			UInt32 channels = (UInt32) viewerNode.ActiveChannels.Get();
 
-			DMObject elem = DataManager .Instance.Factory.GetElement( (int) s.CurrentImageID.Get());
+			DMObject elem = DataManager .Instance.Factory.GetElement( (int) viewerNode.CurrentImageID.Get());
 			DMImage img = elem as DMImage;
 			if(img == null) // if no image selected
 			{
@@ -102,12 +102,12 @@ namespace LASLife
 			// Image and dimension description
 			DMImageDescription desc = img.GetImageDescription();
 			// Pos holds the current index of each dimension beyond X and Y.
-			int[] Pos = (int[]) s.CurrentDimPositions.Get();
+			int[] Pos = (int[]) viewerNode.CurrentDimPositions.Get();
 			
 			int nDims = desc.NumberOfDimensions;
 			string ChanString = "- Channels: ";
 			bool bFirstString = true;
-			int channelCount = (int) s.ChannelCount.Get();
+			int channelCount = (int) viewerNode.ChannelCount.Get();
 			for ( int ch = 0 ; ch < channelCount ; ch++ )
 			{
 				// Bit ch of the active-channel mask marks channel ch as selected; the caption
@@ -132,16 +132,16 @@ namespace LASLife
 						ChanString += " ";
 					}
 
-					DMDimensionDescription d = desc.GetDimDescription( i + 2 );
-					double value = d.GetPhysicalValueOfElement( (ulong) Pos[i] );
+					DMDimensionDescription dimension = desc.GetDimDescription( i + 2 );
+					double value = dimension.GetPhysicalValueOfElement( (ulong) Pos[i] );
 					LMSQuantity qty = new LMSQuantity();
-					qty.BaseUnit = d.Unit;
+					qty.BaseUnit = dimension.Unit;
 					qty.Value = value;
 					string valStr = qty.CreateFullSIString(  0, 2 );
 				
 					// Positions are shown 1-based, followed by their physical value.
 					ChanString +=
-						string.Format("{0} = {1} ({2}) ", d.DimensionTag , Pos[i] + 1 , valStr);
+						string.Format("{0} = {1} ({2}) ", dimension.DimensionTag , Pos[i] + 1 , valStr);
 				}
 			}
 			
@@ -152,7 +152,7 @@ namespace LASLife
 			#endregion
 
 			// RGB without split => Combine single channels to one RGB mask
-			if ( desc.IsRGBImage() && !s.SplitRGBChannels.Value )
+			if ( desc.IsRGBImage() && !viewerNode.SplitRGBChannels.Value )
 			{
 				UInt32 newVal = 0;
 				for ( int ch = 0 ; ch < channelCount ; ch++ )
@@ -172,7 +172,7 @@ namespace LASLife
 			
 			FrameFilter ff = new FrameFilter();
 			ff.InputImage = img;
-			IImage frame=ff.GetFrame((int) s.CurrentImageFrameIndex.Get());
+			IImage frame=ff.GetFrame((int) viewerNode.CurrentImageFrameIndex.Get());
 
 			
 			BitmapFilter bmp = new BitmapFilter();
