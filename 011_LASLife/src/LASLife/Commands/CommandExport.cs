@@ -38,11 +38,11 @@ namespace GUISubject.Commands
 
 			int[]		SelectedElementIDs	= (int[]) ExportTreeSubject.SelectedElementIDs.Get();
 			ArrayList	SelectedElements	= new ArrayList();
-			Hashtable	Parentless			= new Hashtable();
+			Hashtable	SelectedIDSet			= new Hashtable();
 
 			// Hashtable.Add throws on a duplicate ID, so each selected ID must appear once.
 			for (int It = 0; It < SelectedElementIDs.Length; ++It)
-				Parentless.Add(SelectedElementIDs[It], 0);
+				SelectedIDSet.Add(SelectedElementIDs[It], 0);
 			 
 			for (int It = 0; It < SelectedElementIDs.Length; ++It)
 			{
@@ -56,15 +56,15 @@ namespace GUISubject.Commands
 				if (Element != null)
 				{
 					DMObject CurrentObject;
-					bool Dependancy = true;
+					bool NoAncestorSelected = true;
 					for( CurrentObject = Element; CurrentObject != null; CurrentObject = CurrentObject.GetParentElement())
 					{
 						if(Element != CurrentObject)
 						{
-							Dependancy = Dependancy && !Parentless.Contains(CurrentObject.ElementID);
+							NoAncestorSelected = NoAncestorSelected && !SelectedIDSet.Contains(CurrentObject.ElementID);
 						}
 					}
-					if(Dependancy)
+					if(NoAncestorSelected)
 					{
 						SelectedElements.Add(Element);
 					}
