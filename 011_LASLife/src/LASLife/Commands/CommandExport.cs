@@ -21,10 +21,10 @@ namespace GUISubject.Commands
 
 		protected CommandExport() : base()
 		{
-			FilterPlugin[] tmpFilterPlugins = (FilterPlugin[])ViewerControlMultiple.SubjectNode.Instance.FilterPlugins.Get();
-			for(int i = 0; i < tmpFilterPlugins.Length; i++)
+			FilterPlugin[] viewerFilterPlugins = (FilterPlugin[])ViewerControlMultiple.SubjectNode.Instance.FilterPlugins.Get();
+			for(int i = 0; i < viewerFilterPlugins.Length; i++)
 			{
-				FilterPlugins.Add(tmpFilterPlugins[i]);
+				FilterPlugins.Add(viewerFilterPlugins[i]);
 			}
 		}
 		
