@@ -132,13 +132,13 @@ namespace LASLife.Configuration
                 }
 
                 //set gamma max and min, also trackbar value
-                int tmpGammaMin = Convert.ToInt32(gammaMin * m_fGammaFactor);
-                int tmpGammaMax = Convert.ToInt32(gammaMax * m_fGammaFactor);
-                int tmpGamma = Convert.ToInt32(gamma * m_fGammaFactor);
+                int sliderGammaMin = Convert.ToInt32(gammaMin * m_fGammaFactor);
+                int sliderGammaMax = Convert.ToInt32(gammaMax * m_fGammaFactor);
+                int sliderGamma = Convert.ToInt32(gamma * m_fGammaFactor);
                 
-                m_MultipleTrackBarGamma.InnerMax = tmpGammaMax;
-                m_MultipleTrackBarGamma.InnerMin = tmpGammaMin;
-                m_MultipleTrackBarGamma.Value2 = tmpGamma;
+                m_MultipleTrackBarGamma.InnerMax = sliderGammaMax;
+                m_MultipleTrackBarGamma.InnerMin = sliderGammaMin;
+                m_MultipleTrackBarGamma.Value2 = sliderGamma;
                 m_MultipleTrackBarGamma.OuterMax1 = (int)(uint)ServerStateNode_Root.Instance.Camera.BlackValueMax.Get();
                 m_MultipleTrackBarGamma.OuterMin1 = (int)(uint)ServerStateNode_Root.Instance.Camera.BlackValueMin.Get();
                 m_MultipleTrackBarGamma.Value1 = (int)(uint)ServerStateNode_Root.Instance.Camera.BlackValue.Get();
