@@ -192,9 +192,9 @@ namespace LASLife.Configuration
 						m_RadioDiversionFree.Checked = false;
 					}
 
-					string tmpS = rb.Tag as string;
+					string diversion = rb.Tag as string;
 					bool showMessageBox = true;
-					if ( tmpS != null )
+					if ( diversion != null )
 					{
 						// change user path
 						if ( m_RadioDiversionFree.Checked )
@@ -202,7 +202,7 @@ namespace LASLife.Configuration
 							showMessageBox = SetFreeUserPath();
 							SetDiversionControls();
 						}
-						else if ( !AppEnvironment.SetDiversion(tmpS, "") )
+						else if ( !AppEnvironment.SetDiversion(diversion, "") )
 						{
 							SetDiversionControls();
 						}
