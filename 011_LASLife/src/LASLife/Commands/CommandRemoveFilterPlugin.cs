@@ -21,18 +21,18 @@ namespace LASLife.Commands
 			if (m_Filter != null) {
 				ImageProcessing.FilterPlugin[] filters = (ImageProcessing.FilterPlugin[]) Viewer.ViewerControlMultiple.SubjectNode.Instance.FilterPlugins.Get() ;
 
-				ArrayList tempFilterPlugins = new ArrayList();
+				ArrayList remainingFilterPlugins = new ArrayList();
 				for (int nFilter = 0; nFilter < filters.Length; nFilter ++) {
 					// Compared by reference, so every plugin that wraps this filter instance is
 					// dropped.
 					if (filters[nFilter].Filter != m_Filter) {
-						tempFilterPlugins.Add(filters[nFilter]);
+						remainingFilterPlugins.Add(filters[nFilter]);
 					}
 				}
-				if (tempFilterPlugins.Count < filters.Length) {	// only update if a filter was removed
+				if (remainingFilterPlugins.Count < filters.Length) {	// only update if a filter was removed
 					// A new array is set instead of editing the old one, and SubjectManager.Update
 					// then notifies observers.
-					Viewer.ViewerControlMultiple.SubjectNode.Instance.FilterPlugins.Set((ImageProcessing.FilterPlugin[])tempFilterPlugins.ToArray(typeof(ImageProcessing.FilterPlugin)));
+					Viewer.ViewerControlMultiple.SubjectNode.Instance.FilterPlugins.Set((ImageProcessing.FilterPlugin[])remainingFilterPlugins.ToArray(typeof(ImageProcessing.FilterPlugin)));
 					SubjectManager.Update ();
 				}
 				return true;
