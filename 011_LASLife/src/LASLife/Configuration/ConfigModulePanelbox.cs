@@ -155,8 +155,8 @@ namespace LASLife.Configuration
 				{						
 					for (int i = 0; i < arrayName.Length; i ++) 
 					{
-						string tmpName = (string)arrayName.GetValue(i);
-                        if (tmpName == selected)
+						string displayName = (string)arrayName.GetValue(i);
+                        if (displayName == selected)
 						{
 							// The panel is switched by writing the type key found at the matching
 							// index, not the display name.
