@@ -65,7 +65,6 @@ namespace LASLife.Modules
     {
       m_formInfoPopupMessage = new LASLife.Forms.InfoMessageForm();
 
-      //LAS-19797_PerformAutoFocusShadingCorrection
       m_formModuleShadingCorrectionSetup = new ModuleShadingCorrectionSetup();
       // Hooked up before any observer is registered, so a visibility change of the setup form is
       // never missed once updates begin.
@@ -83,8 +82,8 @@ namespace LASLife.Modules
         DEBUGSHOWTIRF = false;
         DEBUGSHOWSPINDISK = false;
         DEBUGSHOWFILTERWHEELS = false;
-        DEBUGSHOWMONO = false; //UCBD PHASE 2
-        DEBUGSHOWASI = false; //LAS-11744 ASI FWs, which will not be shown in the GUI yet
+        DEBUGSHOWMONO = false;
+        DEBUGSHOWASI = false; //ASI FWs, which will not be shown in the GUI yet
       }
 
       // Cached once here; CanDoOnlineShadingCorrection is also registered below so a later change
@@ -109,8 +108,8 @@ namespace LASLife.Modules
       m_Observer.Register(GUISubjectNode.Instance.DebugFlagShowFilterWheels);
       m_Observer.Register(GUISubjectNode.Instance.DebugFlagShowTIRF);
       m_Observer.Register(GUISubjectNode.Instance.DebugFlagShowCARV);
-      m_Observer.Register(GUISubjectNode.Instance.DebugFlagShowMono); //UCBD PHASE 2
-      m_Observer.Register(GUISubjectNode.Instance.DebugFlagShowASI); //LAS-11744 ASI FWs, which will not be shown in the GUI yet
+      m_Observer.Register(GUISubjectNode.Instance.DebugFlagShowMono);
+      m_Observer.Register(GUISubjectNode.Instance.DebugFlagShowASI); //ASI FWs, which will not be shown in the GUI yet
 
       // Both the active index and the list itself are registered, so switching channels and
       // changing the set of channels both trigger an update.
@@ -119,7 +118,7 @@ namespace LASLife.Modules
 
       m_Observer.Register(ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.CanDoWaveLength);
-      m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel.CanDoASIFilterWheel); //LAS-11747 ASI FWs
+      m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel.CanDoASIFilterWheel); //ASI FWs
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel.ASIFilterWheelMaxPos);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel.ASIFilterWheelMinPos);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.TIRFLaserWavelengthList);
@@ -147,7 +146,7 @@ namespace LASLife.Modules
       m_Observer.Register(ServerStateNode_Root.Instance.Microscope.ILLEDIllumination.CodedSliderMode); //for coded LEDSlider and IllTLLamp, which is not shown in LAS2.15
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.CameraState);
 
-      //LAS-9507: add dic bias slider
+      //add dic bias slider
       m_Observer.Register(ServerStateNode_Root.Instance.Microscope.DICShearingList);
       m_Observer.Register(ServerStateNode_Root.Instance.Microscope.DIC.BiasValue);
 
@@ -170,7 +169,7 @@ namespace LASLife.Modules
         m_Observer.Register(channelNode.FluoCubePos);
         m_Observer.Register(channelNode.Wavelength);
         m_Observer.Register(channelNode.ContrastingMethod);
-        m_Observer.Register(channelNode.ASIFilterWheelPos); //LAS-11747
+        m_Observer.Register(channelNode.ASIFilterWheelPos);
         m_Observer.Register(channelNode.RelFocusZPosition);
         m_Observer.Register(channelNode.IsRFCSet);
         m_Observer.Register(channelNode.SpinDiskFilterSetPos);
@@ -185,11 +184,11 @@ namespace LASLife.Modules
 
         m_Observer.Register(channelNode.TIRFFastIlluminationSwitchingMode);
 
-        //LAS-11510: add flag for original dye, now it is a channel configuration parameter not a 
+        //add flag for original dye, now it is a channel configuration parameter not a 
         //hardware condition anymore
         m_Observer.Register(channelNode.DyeName);
 
-        //LAS-29451: support of GIST on channel level
+        //support of GIST on channel level
         m_Observer.Register(channelNode.IsGISTBackpumpingEnabled);
 
         // LightPathSettingsChanged is registered in addition to the single properties, so a
@@ -205,7 +204,7 @@ namespace LASLife.Modules
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.FluoCubePos);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.Wavelength);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.ContrastingMethod);
-      m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.ASIFilterWheelPos); //LAS-11747
+      m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.ASIFilterWheelPos);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.RelFocusZPosition);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.IsRFCSet);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.SpinDiskFilterSetPos);
@@ -221,13 +220,13 @@ namespace LASLife.Modules
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.TIRFFastIlluminationSwitchingMode);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.Subsystem);
 
-      //LAS-29451: support of GIST on channel level
+      //support of GIST on channel level
       //registering to the property of the AFWFChannel will be sufficient...
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.IsGISTBackpumpingEnabled);
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel.LightPathSettingsChanged);
 
       // Only filter positions present at construction are observed for name changes.
-      foreach (ServerStateNode_ASIFilterPos ASIFilterPosNode in ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel.ASIFilterPosList)//LAS-11747
+      foreach (ServerStateNode_ASIFilterPos ASIFilterPosNode in ServerStateNode_Root.Instance.Camera.ChannelList.ASIFilterWheel.ASIFilterPosList)
       {
         m_Observer.Register(ASIFilterPosNode.Name); 
       }
@@ -320,8 +319,6 @@ namespace LASLife.Modules
       // Only the BlockID of the block that is current at construction is observed; if CurrentBlock
       // is replaced by another node, this registration stays on the old one.
       m_Observer.Register(((ServerStateNode_ATL_BlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock).BlockID);
-
-      //LAS-25021_Review_and_Create_full_OSC_experimental_setup_(Exploit_dynamic_states)
 
       //register to OSC Properties in Camera node
       m_Observer.Register(ServerStateNode_Root.Instance.Camera.OnlineShadingCorrectionExperimentDefinitionState);
