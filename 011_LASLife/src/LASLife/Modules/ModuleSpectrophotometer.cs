@@ -45,7 +45,7 @@ namespace LASLife.Modules
 
 		ArrayList m_LaserLines = new ArrayList();
 
-		// CR 16144 - Avoid laser line if the according bit value is missing
+		// Avoid laser line if the according bit value is missing
 		System.Collections.ArrayList m_AOTFQualifierList = new System.Collections.ArrayList();
 		
 		ArrayList m_RegisteredLaserLines = new ArrayList();
@@ -125,7 +125,6 @@ namespace LASLife.Modules
 
 			InitModule();
 			CreateControls(); 
-			// / CR: 16144
 			InitAOTFQualifierList();
 			UpdateLaserLines();
 		}
@@ -154,7 +153,6 @@ namespace LASLife.Modules
 			}
 		}
 		
-		// / CR: 16144 
 		private void InitAOTFQualifierList()
 		{
 			m_AOTFQualifierList.Add( EAotfQualifier.LAMP_ON_OFF_10108 );
@@ -628,7 +626,7 @@ namespace LASLife.Modules
 			// The line list is rebuilt from scratch on every call. Any number of calls yields the
 			// same result for the same hardware state.
 			m_LaserLines.Clear();
-			// CR 16144 - Avoid laser line if the according bit value is missing
+			// Avoid laser line if the according bit value is missing
 			System.Collections.ArrayList aotfQualifierList = new System.Collections.ArrayList( m_AOTFQualifierList );
 
 			int nLimitOfWavlength = 350;
@@ -637,7 +635,7 @@ namespace LASLife.Modules
 			{
 				BRABETIX.EAotfQualifier aotfType = ( EAotfQualifier ) ( int ) aotf.AOTFeType.Get();
 
-				// CR 16144 - Avoid laser line if the according bit value is missing
+				// Avoid laser line if the according bit value is missing
 				aotfQualifierList.Remove( aotfType );
 				// A line of an AOTF is listed only while the shutter for its qualifier reports
 				// active. CheckShutter returns false when no shutter is known for the qualifier,
@@ -677,7 +675,7 @@ namespace LASLife.Modules
 								// the lower limit are drawn. Transmitted-light, flash and DMS
 								// qualifiers are excluded here because the laser-list loop below
 								// adds them, gated by their own shutters.
-								if ( Intensity > 0 && wavelength >= nLimitOfWavlength && ( aotfType != EAotfQualifier.MONO_TRANSMITTED_LIGHT_10114 && aotfType != EAotfQualifier.DIA_LIGHT_FLASH_10107 && aotfType != EAotfQualifier.DMS_10209 ) ) // CR: 16143
+								if ( Intensity > 0 && wavelength >= nLimitOfWavlength && ( aotfType != EAotfQualifier.MONO_TRANSMITTED_LIGHT_10114 && aotfType != EAotfQualifier.DIA_LIGHT_FLASH_10107 && aotfType != EAotfQualifier.DMS_10209 ) )
 								{
 									if( aotfType != EAotfQualifier.MONO_MONO_HG_10109)
 									{
@@ -730,7 +728,6 @@ namespace LASLife.Modules
 			{
 				if( EAotfQualifier.MONO_PET_ANA_10122 == ( EAotfQualifier ) laser.LaserType.Get() )
 				{
-					// CR: 16143
 					if ( bPetShutterCanDo && CheckShutter(EAotfQualifier.MONO_PET_ANA_10122) ) 
 					{
 						m_LaserLines.Add((int)laser.Wavelength.Get());
@@ -739,7 +736,6 @@ namespace LASLife.Modules
 				else
 				if( EAotfQualifier.DIA_LIGHT_FLASH_10107 == ( EAotfQualifier ) laser.LaserType.Get() )
 				{						
-					// CR: 16143
 					if ( bFlashShutterCanDo && CheckShutter(EAotfQualifier.DIA_LIGHT_FLASH_10107) )
 					{					
 						m_LaserLines.Add((int)laser.Wavelength.Get());
@@ -748,7 +744,6 @@ namespace LASLife.Modules
 				else
 				if( EAotfQualifier.MONO_TRANSMITTED_LIGHT_10114 == ( EAotfQualifier ) laser.LaserType.Get() )
 				{
-					// CR: 16143
 					if ( bTransmittedShutterCanDo && CheckShutter(EAotfQualifier.MONO_TRANSMITTED_LIGHT_10114) )
 					{
 						m_LaserLines.Add((int)laser.Wavelength.Get());
@@ -757,7 +752,6 @@ namespace LASLife.Modules
 				else
 				if( EAotfQualifier.DMS_10209 == ( EAotfQualifier ) laser.LaserType.Get() )
 				{
-					// CR: 16143
 					if ( bDMSShutterCanDo && CheckShutter(EAotfQualifier.DMS_10209) ) // If Shutter is not Active, dont show Green
 					{
 						// Laser wavelengths of this type use the same tenfold scale. The value is
@@ -795,7 +789,6 @@ namespace LASLife.Modules
 		}
 
 		private bool CheckShutter ( BRABETIX.EAotfQualifier eAOTF )
-		// CR: 16143
 		{
 			bool ShutterActive = false;
 
