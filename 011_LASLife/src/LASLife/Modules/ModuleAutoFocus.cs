@@ -1797,7 +1797,7 @@ namespace LASLife.Modules
 
 			if (nSelectedIndex >= 0 && nSelectedIndex < m_alPanels.Count)
 			{
-				// #354: with a running experiment, the GUI must not be disabled
+				// with a running experiment, the GUI must not be disabled
 				EScanState scanState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
 				bool bRunning = scanState == EScanState.eScanIdle;
 
@@ -2170,7 +2170,7 @@ namespace LASLife.Modules
                     m_ConfigToolbarTooltip.SetToolTip(ToolBarButtonSetup, "Configuration");
                 }
 
-				// Combobox manipulation (experiment with fast lines and frame repeat = 1 wants a special behaviour, see #8)
+				// Combobox manipulation (experiment with fast lines and frame repeat = 1 wants a special behaviour)
 				// Best Focus, Adaptive Focus Control, Adaptive Focus Control + Best Focus
 				if(eSubsystem == EAutoFocusSubsystem.FocusStabilizerExperiment)
 				{
