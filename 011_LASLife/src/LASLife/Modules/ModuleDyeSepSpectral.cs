@@ -139,7 +139,7 @@ namespace LASLife.Modules
             m_ROISet = ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_Crosshair);
             lmsButtonSave.Enabled = m_ROISet.Count > 0;
 
-            // LAS_34233 Translate Language Resources
+            // Translate Language Resources
             this.lmsButtonSave.Text = ResObj.Instance.GetString("ID_Module_DyeSepSpectral_Save");
             this.lmsButtonAdd.Text = ResObj.Instance.GetString("ID_Module_DyeSepSpectral_Add");
             this.lmsButtonRemove.Text = ResObj.Instance.GetString("ID_Module_DyeSepSpectral_Remove");
@@ -730,7 +730,6 @@ namespace LASLife.Modules
 
         /// <summary>
         /// Saves the current ROI crosshair spectrum as custom spectrum
-        /// LAS-8365
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
