@@ -277,7 +277,6 @@ namespace LASLife.Modules
 					roiEvaluator.InputImage = frame;
 					roiEvaluator.ROI = (ROI)m_roiSet[0];
 					roiEvaluator.ROI.ROIColor = Color.Yellow;
-					// fix for #10081
 					roiEvaluator.ROI.Name = "Background";
 					if (m_ParameterSet.NominatorGraphMap != null)
 					{
