@@ -66,7 +66,7 @@ namespace LASLife.Modules
 			{
 				try
 				{
-					// #791 there may be CAN mode restrictions for the scan direction 
+					// there may be CAN mode restrictions for the scan direction 
 					bool TakeCanLimitsIntoAccount = HWServerConnection.ServerStateNode_Root.Instance.Acquire.CanDoChangeOnIdleOrPrepare.Value;
 					bool SeqLineEnable = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoSeqLineByLine.Value;
 					// Line-by-line needs both CAN flags true and an enabled parent; any exception
@@ -220,7 +220,7 @@ namespace LASLife.Modules
 			// starting at 1, so ToString() is used to compare them uniformly.
 			if(ty.Button.Tag.ToString() == "Plus")
 			{
-				// #399 Sporadisch wird bei mehreren Plus-Btn-Klicks nach einander mehrfache Verarbeitung dieses
+				// Sporadisch wird bei mehreren Plus-Btn-Klicks nach einander mehrfache Verarbeitung dieses
 				// Chain-Code - auch mit enabled Plus-Btn trotz Max-Sequenz-Anzahl erreicht.
 				
 				ty.Button.Enabled = false; // Workarround - does not help
