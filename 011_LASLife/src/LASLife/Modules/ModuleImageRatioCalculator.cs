@@ -425,18 +425,18 @@ namespace LASLife.Modules
 							// index equals m_MainSelections key, which the selection handlers rely on.
 							if (i > 0)  // Channel
 							{
-								string text = QuantifySelectionInfo.CreateName(hashtable);
-								m_CalculatorControl.lmsComboBoxRatioNumerator.Items.Add(text);
-								m_CalculatorControl.lmsComboBoxRatioNominator.Items.Add(text);
+								string selectionName = QuantifySelectionInfo.CreateName(hashtable);
+								m_CalculatorControl.lmsComboBoxRatioNumerator.Items.Add(selectionName);
+								m_CalculatorControl.lmsComboBoxRatioNominator.Items.Add(selectionName);
 							}
 							else   // Eins
 							{
 								// Only the first value is added; the break stops after one item.
 								foreach (String txt in hashtable.Keys)
 								{
-									string text = hashtable[txt] as string;
-									m_CalculatorControl.lmsComboBoxRatioNumerator.Items.Add(text);
-									m_CalculatorControl.lmsComboBoxRatioNominator.Items.Add(text);
+									string valueText = hashtable[txt] as string;
+									m_CalculatorControl.lmsComboBoxRatioNumerator.Items.Add(valueText);
+									m_CalculatorControl.lmsComboBoxRatioNominator.Items.Add(valueText);
 									break;
 								}
 							}
@@ -456,10 +456,10 @@ namespace LASLife.Modules
 				}
 				// Keeps the previously chosen ROI selected if it still exists, otherwise falls
 				// back to the first entry; with an empty list index 0 throws.
-				int num = m_CalculatorControl.lmsComboBoxROISelect.Items.IndexOf(m_CurrentROIName);
-				if (num >= 0)
+				int roiIndex = m_CalculatorControl.lmsComboBoxROISelect.Items.IndexOf(m_CurrentROIName);
+				if (roiIndex >= 0)
 				{
-					m_CalculatorControl.lmsComboBoxROISelect.SelectedIndex = num;
+					m_CalculatorControl.lmsComboBoxROISelect.SelectedIndex = roiIndex;
 					return;
 				}
 				m_CalculatorControl.lmsComboBoxROISelect.SelectedIndex = 0;
@@ -611,17 +611,17 @@ namespace LASLife.Modules
 		private void OnParameterTextBoxTextSubmitted(object sender, double dbParam, double dbFactor)
 		{
 			RALVONOTextBox thistextBox = (RALVONOTextBox)sender;
-			string text = (dbParam / dbFactor).ToString();
+			string previousText = (dbParam / dbFactor).ToString();
 			bool bUpdateSettings = true;
 			try
 			{
 				// Only checks that the text parses; the value is read again in
 				// UpdateParamSettings.
-				double num = Convert.ToDouble(thistextBox.Text);
+				double parsedValue = Convert.ToDouble(thistextBox.Text);
 			}
 			catch
 			{
-				thistextBox.Text = text;
+				thistextBox.Text = previousText;
 				RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationImageRatioCalculator_InvalidParam"), ResObj.Instance.GetString("ID_QuantificationCalculator_CalciumImaging"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				bUpdateSettings = false;
 			}
@@ -814,27 +814,27 @@ namespace LASLife.Modules
 			if (m_CalculatorControl.ComboBoxCalculationProfiles.SelectedIndex >= 0 && m_CalculatorControl.ComboBoxCalculationProfiles.SelectedIndex < m_CalculatorControl.ComboBoxCalculationProfiles.Items.Count)
 			{
 				// Profile names map directly to file names in m_DirectoryPath.
-				string text = (string)m_CalculatorControl.ComboBoxCalculationProfiles.Items[m_CalculatorControl.ComboBoxCalculationProfiles.SelectedIndex];
-				if (text.CompareTo(ResObj.Instance.GetString("ID_QuantificationCalculator_None")) != 0)
+				string profileName = (string)m_CalculatorControl.ComboBoxCalculationProfiles.Items[m_CalculatorControl.ComboBoxCalculationProfiles.SelectedIndex];
+				if (profileName.CompareTo(ResObj.Instance.GetString("ID_QuantificationCalculator_None")) != 0)
 				{
 					String path = m_DirectoryPath;
-					string text2 = path + "\\" + text;
+					string profilePath = path + "\\" + profileName;
 					try
 					{
-						FileInfo fileInfo = new FileInfo(text2);
+						FileInfo fileInfo = new FileInfo(profilePath);
 						if (fileInfo.Exists)
 						{
 							// load calculation profile
-							ParamsImageRatioCalculator result = m_XMLHandler.LoadParams(text2);
+							ParamsImageRatioCalculator result = m_XMLHandler.LoadParams(profilePath);
 							if (result != null)
 							{
 								// The loaded object replaces the parameter set; InitUI then copies
 								// it onto itself and refreshes the UI before recalculating under
 								// the profile name.
 								m_ParameterSet = result;
-								this.ResultName = text;
+								this.ResultName = profileName;
 								InitUI(result);
-								Recalculate(text);
+								Recalculate(profileName);
 							}
 						}
 						else
@@ -880,14 +880,14 @@ namespace LASLife.Modules
 			{
 				try
 				{
-					string text = (string)m_CalculatorControl.ComboBoxCalculationProfiles.Items[m_CalculatorControl.ComboBoxCalculationProfiles.SelectedIndex];
+					string profileName = (string)m_CalculatorControl.ComboBoxCalculationProfiles.Items[m_CalculatorControl.ComboBoxCalculationProfiles.SelectedIndex];
 					String path = m_DirectoryPath;
-					string text2 = path + "\\" + text;
-					FileInfo fileInfo = new FileInfo(text2);
+					string profilePath = path + "\\" + profileName;
+					FileInfo fileInfo = new FileInfo(profilePath);
 					if (fileInfo.Exists && DialogResult.Yes == RALVONOMessageBox.Show(ResObj.Instance.GetString("ID_QuantificationCalculator_MsgDeleteParams"), ResObj.Instance.GetString("ID_STRING_Warning"), MessageBoxButtons.YesNo))
 					{
 						fileInfo.Delete();
-						m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(text);
+						m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(profileName);
 						m_CalculatorControl.ComboBoxCalculationProfiles.SelectedIndex = 0;
 					}
 				}
@@ -906,12 +906,12 @@ namespace LASLife.Modules
 			FormSaveRatio formSaveRatio = new FormSaveRatio();
 			String path = m_DirectoryPath;
 			// Default name offered in the dialog; cancelling returns without saving.
-			string text2 = path + "\\NewImageRatio";
+			string profilePath = path + "\\NewImageRatio";
 			formSaveRatio.FileName = "NewImageRatio";
 			if (formSaveRatio.ShowDialog() == DialogResult.OK)
 			{
 				this.ResultName = formSaveRatio.FileName;
-				text2 = path + "\\" + formSaveRatio.FileName;
+				profilePath = path + "\\" + formSaveRatio.FileName;
 			}
 			else
 			{
@@ -919,7 +919,7 @@ namespace LASLife.Modules
 			}
 
 			// check whether file exists
-			FileInfo fileInfo = new FileInfo(text2);
+			FileInfo fileInfo = new FileInfo(profilePath);
 			// Overwrite asks first with No as default. The old file and its combo entry are
 			// removed only once the new document is ready, so a failed write keeps both.
 			if (fileInfo.Exists)
@@ -942,14 +942,14 @@ namespace LASLife.Modules
 				{
 					// WriteToXML builds the document, Save writes it; the combo entry is only
 					// added after a successful save.
-					xmlDocument = m_XMLHandler.WriteToXML(text2, ParameterSet);
+					xmlDocument = m_XMLHandler.WriteToXML(profilePath, ParameterSet);
 					if (xmlDocument != null)
 					{
 						if (fileInfo.Exists)
 						{
 							fileInfo.Delete();
 						}
-						xmlDocument.Save(text2);
+						xmlDocument.Save(profilePath);
 						m_CalculatorControl.ComboBoxCalculationProfiles.Items.Remove(formSaveRatio.FileName);
 						m_CalculatorControl.ComboBoxCalculationProfiles.Items.Add(formSaveRatio.FileName);
 					}
