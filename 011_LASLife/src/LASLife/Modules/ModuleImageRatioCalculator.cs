@@ -531,7 +531,7 @@ namespace LASLife.Modules
 			// update ui settings
 			m_CalculatorControl.lmsTextBoxBGNumerator.Text = m_ParameterSet.NumeratorBackground.ToString();
 			m_CalculatorControl.lmsTextBoxBGNominator.Text = m_ParameterSet.NominatorBackground.ToString();
-			m_CalculatorControl.lmsTextBoxKD.Text = ((double)(m_ParameterSet.KD / KD_Factor)).ToString();
+			m_CalculatorControl.lmsTextBoxKD.Text = (m_ParameterSet.KD / KD_Factor).ToString();
 			m_CalculatorControl.lmsTextBoxFo.Text = m_ParameterSet.Fo.ToString();
 			m_CalculatorControl.lmsTextBoxFs.Text = m_ParameterSet.Fs.ToString();
 			m_CalculatorControl.lmsTextBoxRmax.Text = m_ParameterSet.Rmax.ToString();
@@ -650,8 +650,7 @@ namespace LASLife.Modules
 					m_ParameterSet.Fs = Convert.ToDouble(m_CalculatorControl.lmsTextBoxFs.Text);
 					m_ParameterSet.Rmax = Convert.ToDouble(m_CalculatorControl.lmsTextBoxRmax.Text);
 					m_ParameterSet.Rmin = Convert.ToDouble(m_CalculatorControl.lmsTextBoxRmin.Text);
-					double num = Convert.ToDouble(m_CalculatorControl.lmsTextBoxKD.Text);
-					m_ParameterSet.KD = num * KD_Factor;
+					m_ParameterSet.KD = Convert.ToDouble(m_CalculatorControl.lmsTextBoxKD.Text) * KD_Factor;
 				}
 			}
 			catch (Exception ex)
