@@ -648,12 +648,12 @@ namespace LASLife.Modules
                     channelParamsCopy[j].invert = adjustColorsFilterParams.ChannelParamsArray[j].invert;
                 }
                 adjustColorsFilterParams.ChannelParamsArray = channelParamsCopy;
-                int ci = m_ComboChannel.SelectedIndex;
+                int comboIndex = m_ComboChannel.SelectedIndex;
                 if (m_bSameAdjustColoursForAllChannels && (m_ComboChannel.SelectedIndex > 0))
                 {
-                    ci--;
+                    comboIndex--;
                 }
-                int actualChannel = m_ChannelNumbers[ci];
+                int actualChannel = m_ChannelNumbers[comboIndex];
                 if ((m_ComboChannel.SelectedIndex > 0) || (!m_bSameAdjustColoursForAllChannels))
                 {
                     adjustColorsFilterParams.ChannelParamsArray[actualChannel].contrast = (int)m_NumUpDownContrast.Value;
@@ -703,12 +703,12 @@ namespace LASLife.Modules
                         channelParamsCopy[j].invert = adjustColorsFilterParams.ChannelParamsArray[j].invert;
                     }
                     adjustColorsFilterParams.ChannelParamsArray = channelParamsCopy;
-                    int ci = m_ComboChannel.SelectedIndex;
+                    int comboIndex = m_ComboChannel.SelectedIndex;
                     if (m_bSameAdjustColoursForAllChannels && (m_ComboChannel.SelectedIndex > 0))
                     {
-                        ci--;
+                        comboIndex--;
                     }
-                    int actualChannel = m_ChannelNumbers[ci];
+                    int actualChannel = m_ChannelNumbers[comboIndex];
                     if ((m_ComboChannel.SelectedIndex > 0) || (!m_bSameAdjustColoursForAllChannels))
                     {
                         adjustColorsFilterParams.ChannelParamsArray[actualChannel].brightness = (int)m_NumUpDownBrightness.Value;
@@ -729,10 +729,10 @@ namespace LASLife.Modules
                     SubjectManager.Update(m_Observer);
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                string s2 = e2.Message;
-                throw e2;
+                string message = ex.Message;
+                throw ex;
             }
         }
 
@@ -762,12 +762,12 @@ namespace LASLife.Modules
                     channelParamsCopy[j].invert = adjustColorsFilterParams.ChannelParamsArray[j].invert;
                 }
                 adjustColorsFilterParams.ChannelParamsArray = channelParamsCopy;
-                int ci = m_ComboChannel.SelectedIndex;
+                int comboIndex = m_ComboChannel.SelectedIndex;
                 if (m_bSameAdjustColoursForAllChannels && (m_ComboChannel.SelectedIndex > 0))
                 {
-                    ci--;
+                    comboIndex--;
                 }
-                int actualChannel = m_ChannelNumbers[ci];
+                int actualChannel = m_ChannelNumbers[comboIndex];
                 if ((m_ComboChannel.SelectedIndex > 0) || (!m_bSameAdjustColoursForAllChannels))
                 {
                     adjustColorsFilterParams.ChannelParamsArray[actualChannel].gamma = (double)m_NumUpDownGamma.Value;
@@ -819,14 +819,14 @@ namespace LASLife.Modules
         private void OnChannelSelectedIndexChanged(object sender, System.EventArgs e)
         {
             // get index in combobox
-            int ci = m_ComboChannel.SelectedIndex;
+            int comboIndex = m_ComboChannel.SelectedIndex;
             // adjust index in combobox if all channels are corrected
             if (m_bSameAdjustColoursForAllChannels && (m_ComboChannel.SelectedIndex > 0))
             {
-                ci--;
+                comboIndex--;
             }
             // get actual channel number 
-            int actualChannel = m_ChannelNumbers[ci];
+            int actualChannel = m_ChannelNumbers[comboIndex];
 
             ParameterSet adjustColorsFilterParams = (ParameterSet)m_EntryAdjustColorsFilterParams.Get();
 
@@ -1004,10 +1004,10 @@ namespace LASLife.Modules
                 m_CorrectedChannelMask = GetCorrectedChannelMask();
                 FillChannelComboBox();
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                string s2 = e2.Message;
-                throw e2;
+                string message = ex.Message;
+                throw ex;
             }
         }
 
@@ -1019,14 +1019,14 @@ namespace LASLife.Modules
             try
             {
                 // get index in combobox
-                int ci = m_ComboChannel.SelectedIndex;
+                int comboIndex = m_ComboChannel.SelectedIndex;
                 // adjust index in combobox if all channels are corrected
                 if (m_bSameAdjustColoursForAllChannels && (m_ComboChannel.SelectedIndex > 0))
                 {
-                    ci--;
+                    comboIndex--;
                 }
                 // get actual channel number 
-                int actualChannel = m_ChannelNumbers[ci];
+                int actualChannel = m_ChannelNumbers[comboIndex];
 
                 ImageEvaluator imgEval = new ImageEvaluator();
                 // if one channel is chosen
@@ -1092,12 +1092,12 @@ namespace LASLife.Modules
                     channelParamsCopy[j].invert = adjustColorsFilterParams.ChannelParamsArray[j].invert;
                 }
                 adjustColorsFilterParams.ChannelParamsArray = channelParamsCopy;
-                int cI = m_ComboChannel.SelectedIndex;
+                int comboIndex = m_ComboChannel.SelectedIndex;
                 if (m_bSameAdjustColoursForAllChannels && (m_ComboChannel.SelectedIndex > 0))
                 {
-                    cI--;
+                    comboIndex--;
                 }
-                int actualChannel = m_ChannelNumbers[cI];
+                int actualChannel = m_ChannelNumbers[comboIndex];
 
                 if ((m_ComboChannel.SelectedIndex > 0) || (!m_bSameAdjustColoursForAllChannels))
                 {
