@@ -172,8 +172,8 @@ namespace LASLife.Modules
 					// The button location is relative to the toolbar, so it is mapped through
 					// screen coordinates into this control's client coordinates before the marker
 					// line is drawn.
-					System.Drawing.Point v = PointToClient(m_ToolBarChannels.PointToScreen(toolBarBtn.Location));
-					gfx.DrawLine(System.Drawing.Pens.Black, m_BackGroundFluoNames.Right, v.Y + toolBarBtn.Height / 2, m_BackGroundFluoNames.Right + 19, v.Y + toolBarBtn.Height / 2);
+					System.Drawing.Point buttonLocation = PointToClient(m_ToolBarChannels.PointToScreen(toolBarBtn.Location));
+					gfx.DrawLine(System.Drawing.Pens.Black, m_BackGroundFluoNames.Right, buttonLocation.Y + toolBarBtn.Height / 2, m_BackGroundFluoNames.Right + 19, buttonLocation.Y + toolBarBtn.Height / 2);
 				}
 			}
 			else
