@@ -39,13 +39,13 @@ namespace LASLife.Modules
 
 		bool ExistOnDisk(int nIndex)
 		{
-			bool flag = false;
+			bool bExists = false;
 
 			// An index at or past the end of the list yields false instead of an exception; a
 			// negative index is not guarded here.
 			if (nIndex < ServerStateNode_Root.Instance.Camera.ChannelList.Count)
 			{
-                ServerStateNode_CameraChannel cn = (ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[nIndex];
+                ServerStateNode_CameraChannel channel = (ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[nIndex];
 
                 // Adjusting a Contrasting Method for a channel will not work
                 // while the channel name contains a '*' character (meaning 
@@ -53,14 +53,14 @@ namespace LASLife.Modules
                 // @ CMS enumeration table.
                 // So for such channel names this function checks for file  
                 // existence will always return false by convention.
-				String name = cn.UserDefName.Get() as String;
+				String name = channel.UserDefName.Get() as String;
                 if ( name.IndexOf( "*" ) >= 0 )
                 {
                     // early out:
                     // do not scan for existing fluorochrome config files
                     // for channels that do not support intelligent channel config
                     // return false by convention.
-                    return flag;
+                    return bExists;
                 }
 
                 string path = CommonDataStructures.AppEnvironment.GetUserSettingsPath();
@@ -72,11 +72,11 @@ namespace LASLife.Modules
                 string fullpath = path + "\\" + file;
                 if( File.Exists( fullpath ) )
 				{
-					flag = true;
+					bExists = true;
 				}
 			}
 
-			return flag;
+			return bExists;
 				
 		}	// ExistOnDisk
 
