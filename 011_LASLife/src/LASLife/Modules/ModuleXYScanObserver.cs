@@ -484,16 +484,16 @@ namespace LASLife.Modules
 						m_ComboBoxScanFormat.SelectedIndex = m_nOldFormatIndex;
 					}
 
-					LASLife.Forms.FormFreeFormats f = new LASLife.Forms.FormFreeFormats();
-					f.Shadow = false;
-					f.TopMost = true;
+					LASLife.Forms.FormFreeFormats formFreeFormats = new LASLife.Forms.FormFreeFormats();
+					formFreeFormats.Shadow = false;
+					formFreeFormats.TopMost = true;
 
 					// The format is only written when the dialog returns OK; cancelling keeps the
 					// current hardware format.
-					if (f.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+					if (formFreeFormats.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 					{
-                        HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Set((uint)f.FormatX);
-                        HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Set((uint)f.FormatY);
+                        HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Set((uint)formFreeFormats.FormatX);
+                        HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Set((uint)formFreeFormats.FormatY);
 					}
 					// have to disable frames - windows 98 / me are buggy 
 					// after closing and showing frames (InitScanFormatControls())
@@ -545,14 +545,14 @@ namespace LASLife.Modules
 						m_ComboBoxSpeed.SelectedIndex = m_nOldSpeedIndex;
 					}
 
-					LASLife.Forms.FormFreeSpeeds f = new LASLife.Forms.FormFreeSpeeds();
-					f.Shadow = false;
-					f.TopMost = true;
+					LASLife.Forms.FormFreeSpeeds formFreeSpeeds = new LASLife.Forms.FormFreeSpeeds();
+					formFreeSpeeds.Shadow = false;
+					formFreeSpeeds.TopMost = true;
 
-					if (f.ShowDialog() ==  System.Windows.Forms.DialogResult.OK)
+					if (formFreeSpeeds.ShowDialog() ==  System.Windows.Forms.DialogResult.OK)
 					{
                         // The speed is only set when the dialog returns OK.
-                        HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.Speed.Set(f.Speed);
+                        HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.Speed.Set(formFreeSpeeds.Speed);
 					}
 					// have to disable frames - windows 98 / me are buggy 
 					// after closing and showing frames (InitSpeedControls())
