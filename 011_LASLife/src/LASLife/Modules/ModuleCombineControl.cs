@@ -631,13 +631,13 @@ namespace LASLife.Modules
             uint y1 = 0;
             uint z1 = 0;
             uint t1 = 0;
-            uint b1 = 0;
+            uint channels1 = 0;
             DMImage image2 = element2 as DMImage;
             uint x2 = 0;
             uint y2 = 0;
             uint z2 = 0;
             uint t2 = 0;
-            uint b2 = 0;
+            uint channels2 = 0;
             // The Column dimension is stored in y and the Row dimension in x, for both images
             // alike, so the comparison below is consistent. A missing description or dimension
             // leaves its count at 0, and an image missing a dimension then matches only another
@@ -665,7 +665,7 @@ namespace LASLife.Modules
                     DMDimensionDescription dim = description.GetDimDescription(EDimIdentifier.Time);
                     t1 = (uint)dim.NumberOfElements;
                 }
-                b1 = (uint)description.NumberOfChannels;
+                channels1 = (uint)description.NumberOfChannels;
             }
             description = image2.GetImageDescription();
             if (description != null)
@@ -690,7 +690,7 @@ namespace LASLife.Modules
                     DMDimensionDescription dim = description.GetDimDescription(EDimIdentifier.Time);
                     t2 = (uint)dim.NumberOfElements;
                 }
-                b2 = (uint)description.NumberOfChannels;
+                channels2 = (uint)description.NumberOfChannels;
             }
 
             // The flag is cleared on each path that should show the warning, so the message box
@@ -704,7 +704,7 @@ namespace LASLife.Modules
             {
                 if (z1 == z2
                     && t1 == t2
-                    && b1 == b2)
+                    && channels1 == channels2)
                 {
                     return;
                 }
