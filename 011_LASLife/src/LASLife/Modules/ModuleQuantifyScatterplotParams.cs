@@ -470,10 +470,10 @@ namespace LASLife.Modules
         {
             try
             {
-                int num = m_TrackBarThresholdChannel1.Value;
+                int threshold = m_TrackBarThresholdChannel1.Value;
                 // Writing the text does not raise TextSubmitted, because AutoSubmit is off, so
                 // this does not loop back into the trackbar.
-                m_TextBoxThresholdChannel1.Text = Convert.ToString(num);
+                m_TextBoxThresholdChannel1.Text = Convert.ToString(threshold);
                 // Forces an immediate repaint so the number follows the drag before the filter
                 // update, which may be slow, runs.
                 m_TextBoxThresholdChannel1.Update();
@@ -493,10 +493,10 @@ namespace LASLife.Modules
             {
                 // Empty or non-numeric text throws a FormatException, and values beyond the Int32
                 // range throw an OverflowException. Both are reported in the same way.
-                int num = Convert.ToInt32(m_TextBoxThresholdChannel1.Text);
+                int threshold = Convert.ToInt32(m_TextBoxThresholdChannel1.Text);
                 // Setting Value outside 0..100 throws. This is caught below and shown as a
                 // validation message, and the trackbar keeps its value.
-                m_TrackBarThresholdChannel1.Value = num;
+                m_TrackBarThresholdChannel1.Value = threshold;
             }
             catch (Exception ex)
             {
@@ -510,8 +510,8 @@ namespace LASLife.Modules
         {
             try
             {
-                int num = m_TrackBarThresholdChannel0.Value;
-                m_TextBoxThresholdChannel0.Text = Convert.ToString(num);
+                int threshold = m_TrackBarThresholdChannel0.Value;
+                m_TextBoxThresholdChannel0.Text = Convert.ToString(threshold);
                 m_TextBoxThresholdChannel0.Update();
                 UpdateFilterParams();
             }
@@ -527,8 +527,8 @@ namespace LASLife.Modules
         {
             try
             {
-                int num = Convert.ToInt32(m_TextBoxThresholdChannel0.Text);
-                m_TrackBarThresholdChannel0.Value = num;
+                int threshold = Convert.ToInt32(m_TextBoxThresholdChannel0.Text);
+                m_TrackBarThresholdChannel0.Value = threshold;
             }
             catch (Exception ex)
             {
@@ -542,8 +542,8 @@ namespace LASLife.Modules
         {
             try
             {
-                int num = m_TrackBarBackgroundChannel1.Value;
-                m_TextBoxBackgroundChannel1.Text = Convert.ToString(num);
+                int background = m_TrackBarBackgroundChannel1.Value;
+                m_TextBoxBackgroundChannel1.Text = Convert.ToString(background);
                 m_TextBoxBackgroundChannel1.Update();
 
                 // link background channel 1 to channel 0
@@ -570,9 +570,9 @@ namespace LASLife.Modules
             try
             {
 
-                int num = Convert.ToInt32(m_TextBoxBackgroundChannel1.Text);
+                int background = Convert.ToInt32(m_TextBoxBackgroundChannel1.Text);
 
-                m_TrackBarBackgroundChannel1.Value = num;
+                m_TrackBarBackgroundChannel1.Value = background;
 
             }
             catch (Exception ex)
@@ -589,8 +589,8 @@ namespace LASLife.Modules
             try
             {
 
-                int num = m_TrackBarBackgroundChannel0.Value;
-                m_TextBoxBackgroundChannel0.Text = Convert.ToString(num);
+                int background = m_TrackBarBackgroundChannel0.Value;
+                m_TextBoxBackgroundChannel0.Text = Convert.ToString(background);
                 m_TextBoxBackgroundChannel0.Update();
 
                 // link background channel 0 to channel 1
@@ -614,8 +614,8 @@ namespace LASLife.Modules
         {
             try
             {
-                int num = Convert.ToInt32(m_TextBoxBackgroundChannel0.Text);
-                m_TrackBarBackgroundChannel0.Value = num;
+                int background = Convert.ToInt32(m_TextBoxBackgroundChannel0.Text);
+                m_TrackBarBackgroundChannel0.Value = background;
 
             }
             catch (Exception ex)
