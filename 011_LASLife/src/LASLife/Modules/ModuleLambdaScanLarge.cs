@@ -196,21 +196,21 @@ namespace LASLife.Modules
 		{
 			try
 			{
-				int b = Convert.ToInt32(m_TextBoxBegin.Text);
+				int nBegin = Convert.ToInt32(m_TextBoxBegin.Text);
 				int nEnd = (int) HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthEnd.Get();
 
-				if( b < nEnd )
+				if( nBegin < nEnd )
 					{
-						HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthBegin.Set(b);
+						HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthBegin.Set(nBegin);
 						m_Observer.Update();
 						UpdateRangeProperties();
 					}
 				else
 					{
 						m_TextBoxBegin.ShowValidationMessage("Sorry, this is not a valid number.");
-						b = (int) HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthBegin.Get();
-						if(b < nEnd)
-							m_TextBoxBegin.Text = b.ToString();
+						nBegin = (int) HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthBegin.Get();
+						if(nBegin < nEnd)
+							m_TextBoxBegin.Text = nBegin.ToString();
 						else
 							m_TextBoxBegin.Text = ((int)(nEnd - 1)).ToString();
 					}
@@ -227,24 +227,24 @@ namespace LASLife.Modules
 		{
 			try
 			{
-				int b = Convert.ToInt32(m_TextBoxEnd.Text);
+				int nEnd = Convert.ToInt32(m_TextBoxEnd.Text);
 				int nBegin = (int) HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthBegin.Get();
 
 				// End must stay strictly above the server's current Begin. If it does not, the
 				// value is refused and the box shows the server's End. If that End is itself not
 				// above Begin, the box shows Begin + 1.
-				if(  nBegin < b)
+				if(  nBegin < nEnd)
 					{
-						HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthEnd.Set(b);
+						HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthEnd.Set(nEnd);
 						m_Observer.Update();
 						UpdateRangeProperties();
 					}
 				else
 					{
 						m_TextBoxEnd.ShowValidationMessage("Sorry, this is not a valid number.");
-						b = (int) HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthEnd.Get();
-						if(nBegin < b)
-							m_TextBoxEnd.Text = b.ToString();
+						nEnd = (int) HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.WavelengthEnd.Get();
+						if(nBegin < nEnd)
+							m_TextBoxEnd.Text = nEnd.ToString();
 						else
 							m_TextBoxEnd.Text = ((int)(nBegin + 1)).ToString();
 					}
@@ -265,8 +265,8 @@ namespace LASLife.Modules
 		{
 			try
 			{
-				int b = Convert.ToInt32(m_TextBoxSteps.Text);
-				HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.StepCount.Set(b);
+				int nSteps = Convert.ToInt32(m_TextBoxSteps.Text);
+				HWServerConnection.ServerStateNode_Root.Instance.Confocal.LambdaExcitation.StepCount.Set(nSteps);
 				m_Observer.Update();
 				UpdateRangeProperties();
 			}
