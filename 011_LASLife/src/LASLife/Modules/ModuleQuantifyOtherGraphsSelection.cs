@@ -124,10 +124,10 @@ namespace LASLife.Modules
             // match the order of the ArrayList in the entry.
             m_OtherGraphsFrameList.Items.Clear();
 
-            ArrayList obj = (ArrayList)m_OtherGraphsListEntry.Get();
+            ArrayList otherGraphs = (ArrayList)m_OtherGraphsListEntry.Get();
             int index = 0;
             // Every element is cast to ROIChannelInfo; a list holding any other type throws here.
-            foreach (ROIChannelInfo rci in obj)
+            foreach (ROIChannelInfo rci in otherGraphs)
             {
                 m_OtherGraphsFrameList.Items.Add(new ROIChannelObject(rci.Text, rci));
 
@@ -146,7 +146,7 @@ namespace LASLife.Modules
 
             // An empty list hides the panel through the shared visibility entry; any graph makes
             // it visible again.
-            if (obj.Count == 0)
+            if (otherGraphs.Count == 0)
                 m_IsVisible.Set(false);
             else
                 m_IsVisible.Set(true);
@@ -223,8 +223,8 @@ namespace LASLife.Modules
 
             if (displayIndex >= 0 && displayIndex < m_OtherGraphsFrameList.Items.Count)
             {
-                ROIChannelObject obj = (ROIChannelObject)m_OtherGraphsFrameList.Items[displayIndex];
-                ROIChannelInfo rci = (ROIChannelInfo)obj.Tag;
+                ROIChannelObject hoveredItem = (ROIChannelObject)m_OtherGraphsFrameList.Items[displayIndex];
+                ROIChannelInfo rci = (ROIChannelInfo)hoveredItem.Tag;
                 // The tooltip is only reset when the name differs, so hovering over one item does
                 // not reset it on every mouse move.
                 if (m_OtherGraphsFrameList.GetToolTip(m_ToolTip).CompareTo(rci.name) != 0)
