@@ -668,7 +668,7 @@ namespace LASLife.Modules
 		/// </remarks>
 		protected void UpdateAllModules()
 		{
-			System.Collections.ArrayList o					= new ArrayList();
+			System.Collections.ArrayList scanModeParameters					= new ArrayList();
 			
 			foreach(ScanModeModules module in m_ModuleList)
 			{
@@ -690,8 +690,8 @@ namespace LASLife.Modules
 					_pm.CheckState					= true;
 					// This prevents ModuleXYScan from being added twice when the mode contains
 					// both "x" and "y".
-					if (!ContainsVisibleModules(o, _pm.ModuleID)) 
-						o.Add(_pm);
+					if (!ContainsVisibleModules(scanModeParameters, _pm.ModuleID)) 
+						scanModeParameters.Add(_pm);
 				}
 			}
 
@@ -703,7 +703,7 @@ namespace LASLife.Modules
 					ScanModeParameter _pm			= new ScanModeParameter();
 					_pm.ModuleID					= (string)btn.Tag;
 					_pm.CheckState					= btn.CheckState;
-					o.Add( _pm);
+					scanModeParameters.Add( _pm);
 				}
 
 				if( btn.Index == 0 )
@@ -735,7 +735,7 @@ namespace LASLife.Modules
 						ScanModeParameter _pm		= new ScanModeParameter();
 						_pm.ModuleID				= "ModuleAutoFocus";
 						_pm.CheckState				= true;
-						o.Add(_pm);
+						scanModeParameters.Add(_pm);
 					}
 				}
 			}
@@ -752,7 +752,7 @@ namespace LASLife.Modules
 						ScanModeParameter _pm	= new ScanModeParameter();
 						_pm.ModuleID			= "ModuleSequentialScan";
 						_pm.CheckState			= true;
-						o.Add(_pm);
+						scanModeParameters.Add(_pm);
 
 						GUISubjectNode.Instance.SequentialState.Set(true);
 					}
@@ -765,7 +765,7 @@ namespace LASLife.Modules
 							ScanModeParameter _pm	= new ScanModeParameter();
 							_pm.ModuleID		= "ModuleSequentialScan";
 							_pm.CheckState		= true;
-							o.Add(_pm);
+							scanModeParameters.Add(_pm);
 						
 							GUISubjectNode.Instance.SequentialState.Set(true);
 						}
@@ -783,7 +783,7 @@ namespace LASLife.Modules
 			
 			// The whole list is published at once and replaces the previous acquisition mode. The
 			// SequentialState flag is set before it.
-			GUISubjectNode.Instance.AquisitionMode.Set(o);
+			GUISubjectNode.Instance.AquisitionMode.Set(scanModeParameters);
 			m_Observer.Update();
 			#endregion
 		}
