@@ -512,8 +512,8 @@ namespace LASLife.Modules
                     default: break;
                 }
             }
-            String str3 = ResLibrary.ResObj.Instance.GetString("ID_Module_Deblur3D_NonBlind2");
-            if (lmsComboMethod.Text == str3)
+            String nonBlindMethodText = ResLibrary.ResObj.Instance.GetString("ID_Module_Deblur3D_NonBlind2");
+            if (lmsComboMethod.Text == nonBlindMethodText)
             {
                 lmsNumUpDownIterations.Enabled = false;
                 lmsButtonSetPSF.Enabled = false;
