@@ -352,10 +352,10 @@ namespace LASLife.Modules
 			// disposed after measuring.
 			Graphics gr = Graphics.FromHwnd(this.Handle);
 			m_StateInfo_Shutter.Text = "UV";
-			SizeF text = gr.MeasureString("UV", m_StateInfo_Shutter.Font);
+			SizeF textSize = gr.MeasureString("UV", m_StateInfo_Shutter.Font);
 			// Width is the measured text width plus 40 px, leaving room for the state indicator
 			// beside the text.
-			m_StateInfo_Shutter.Size = new Size(Convert.ToInt32(text.Width)+40, m_StateInfo_Shutter.Size.Height);
+			m_StateInfo_Shutter.Size = new Size(Convert.ToInt32(textSize.Width)+40, m_StateInfo_Shutter.Size.Height);
 			gr.Dispose();
 		}
 		private void UpdateFilterWheelLaserLines()
