@@ -737,11 +737,11 @@ namespace LASLife.Modules
         {
             // The first result whose object is an IGraph is used as the spectrum. Without one,
             // nothing is saved.
-            System.Collections.ArrayList array = m_StackProfile.ROIChannelResults.Select(new Hashtable(), "Stack Profile");
+            System.Collections.ArrayList profileResults = m_StackProfile.ROIChannelResults.Select(new Hashtable(), "Stack Profile");
             IGraph graph = null;
 
             //Finds the graph of the spectral display in the profile.
-            foreach (ResultObject ro in array)
+            foreach (ResultObject ro in profileResults)
             {                
                 graph = ro.Object as IGraph;
                 if (graph != null)
