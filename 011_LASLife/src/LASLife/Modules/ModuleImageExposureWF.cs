@@ -401,14 +401,14 @@ namespace LASLife.Modules
 		{
 			ToolTip toolTip = new ToolTip() ;
 			
-			VelmeTro.SubControls.ToolBarBtn button1 = new VelmeTro.SubControls.ToolBarBtn();
-			VelmeTro.SubControls.ToolBarBtn button2 = new VelmeTro.SubControls.ToolBarBtn();
+			VelmeTro.SubControls.ToolBarBtn autoExposureButton = new VelmeTro.SubControls.ToolBarBtn();
+			VelmeTro.SubControls.ToolBarBtn sameExposureButton = new VelmeTro.SubControls.ToolBarBtn();
 			m_ToolBar = new VelmeTro.GUI.LMSToolBar();
 
 			m_ToolBar.Name = "ralvonoToolBar";
 			m_ToolBar.ButtonSize = VelmeTro.SubControls.ToolBarBtnSize.Small;
-			m_ToolBar.Buttons.AddRange(new VelmeTro.SubControls.ToolBarBtn[] { button1, button2 });
-			m_ToolBar.Controls.AddRange(new VelmeTro.SubControls.ToolBarBtn[] { button1, button2 });
+			m_ToolBar.Buttons.AddRange(new VelmeTro.SubControls.ToolBarBtn[] { autoExposureButton, sameExposureButton });
+			m_ToolBar.Controls.AddRange(new VelmeTro.SubControls.ToolBarBtn[] { autoExposureButton, sameExposureButton });
 			m_ToolBar.Font = VelmeTro.General.FontHelper.GetUnivers57Font(8,FontStyle.Bold);
 			m_ToolBar.Location = new Point(150, 25);
 			m_ToolBar.Size = new Size(100, 22);
@@ -416,24 +416,24 @@ namespace LASLife.Modules
 			m_ToolBar.Rows = 1;
 			m_ToolBar.ButtonClick += new EventHandler(m_ToolBar_ButtonClick);
 
-			button1.Style = VelmeTro.SubControls.ToolBarBtnStyle.DropDownButton;
-			button1.Text = "";
-			button1.Index = 0;
-			button1.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_AUTOEXPOSE_15x15");
-			button1.DisabledImage = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_AUTOEXPOSE_15x15_DISABLED");
-			button1.CheckState = false;
-			button1.Enabled = true;
-			button1.Tag = "AutoExposure";
-			toolTip.SetToolTip(button1, ResLibrary.ResObj.Instance.GetString("ID_ToolTip_AutoExposure"));
-			button2.Style = VelmeTro.SubControls.ToolBarBtnStyle.DropDownButton;
-			button2.Text = "";
-			button2.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_SameExposure_15x15");
-			button2.DisabledImage = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_SameExposure_15x15_disabled");
-			button2.Index = 1;
-			button2.CheckState = false;
-			button2.Enabled = true;
-			button2.Tag = "SameExposure";
-			toolTip.SetToolTip(button2, ResLibrary.ResObj.Instance.GetString("ID_ToolTip_SameExposure"));
+			autoExposureButton.Style = VelmeTro.SubControls.ToolBarBtnStyle.DropDownButton;
+			autoExposureButton.Text = "";
+			autoExposureButton.Index = 0;
+			autoExposureButton.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_AUTOEXPOSE_15x15");
+			autoExposureButton.DisabledImage = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_AUTOEXPOSE_15x15_DISABLED");
+			autoExposureButton.CheckState = false;
+			autoExposureButton.Enabled = true;
+			autoExposureButton.Tag = "AutoExposure";
+			toolTip.SetToolTip(autoExposureButton, ResLibrary.ResObj.Instance.GetString("ID_ToolTip_AutoExposure"));
+			sameExposureButton.Style = VelmeTro.SubControls.ToolBarBtnStyle.DropDownButton;
+			sameExposureButton.Text = "";
+			sameExposureButton.Image = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_SameExposure_15x15");
+			sameExposureButton.DisabledImage = ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_SameExposure_15x15_disabled");
+			sameExposureButton.Index = 1;
+			sameExposureButton.CheckState = false;
+			sameExposureButton.Enabled = true;
+			sameExposureButton.Tag = "SameExposure";
+			toolTip.SetToolTip(sameExposureButton, ResLibrary.ResObj.Instance.GetString("ID_ToolTip_SameExposure"));
 			Controls.Add(m_ToolBar);
 
 		}
