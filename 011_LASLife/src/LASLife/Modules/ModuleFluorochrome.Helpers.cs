@@ -23,9 +23,9 @@ namespace LASLife.Modules
 
             // Counts only channels in the camera channel list; the autofocus channel is never
             // included, even when it is active.
-            foreach( ServerStateNode_CameraChannel cn in ServerStateNode_Root.Instance.Camera.ChannelList )
+            foreach( ServerStateNode_CameraChannel channel in ServerStateNode_Root.Instance.Camera.ChannelList )
             {
-                if( (bool)cn.IsActive.Get() )
+                if( (bool)channel.IsActive.Get() )
                 {
                     count ++;
                 }
@@ -88,14 +88,14 @@ namespace LASLife.Modules
             // a channel while autofocus is active.
             bool AutoFocusActive = ( bool )ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
             
-            ServerStateNode_CameraChannel cn = null;
+            ServerStateNode_CameraChannel channel = null;
 
             if ( nActiveIndex < ServerStateNode_Root.Instance.Camera.ChannelList.Count)
             {
                 // Negative indices fall through and return null, so callers must handle null.
                 if ( nActiveIndex >= 0 )
                 {
-                   cn = (ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[nActiveIndex];
+                   channel = (ServerStateNode_CameraChannel)ServerStateNode_Root.Instance.Camera.ChannelList[nActiveIndex];
                 }
             }
             else 
@@ -108,10 +108,10 @@ namespace LASLife.Modules
                 // the Humanscan channel is a client of the wide field channel:
                 //     the channels parameters must be applied  to the
                 //     WF channel
-                cn = ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel;
+                channel = ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.WFChannel;
             }
 
-            return cn;
+            return channel;
 
         }   // GetChannelFromIndex
 
@@ -125,12 +125,12 @@ namespace LASLife.Modules
             // get the selected channel tables
             int SelectedChIndex = ( int )(uint) ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
 
-            ServerStateNode_CameraChannel cn = GetChannelFromIndex( SelectedChIndex );
+            ServerStateNode_CameraChannel channel = GetChannelFromIndex( SelectedChIndex );
             // With no channel the contrasting method stays 0, so the TIRF text is chosen by
             // default.
-            if ( null != cn )
+            if ( null != channel )
             {
-                ContrastingMethod = ( int )cn.ContrastingMethod.Get();
+                ContrastingMethod = ( int )channel.ContrastingMethod.Get();
             }
 
             // set the gist text if we find a gist channel
@@ -155,12 +155,12 @@ namespace LASLife.Modules
             // get the selected channel tables
             int SelectedChIndex = ( int )(uint) ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
 
-            ServerStateNode_CameraChannel cn = GetChannelFromIndex( SelectedChIndex );
+            ServerStateNode_CameraChannel channel = GetChannelFromIndex( SelectedChIndex );
             // Same lookup as GetLabelTIRFText; change both together so the label and the panel
             // title never disagree.
-            if ( null != cn )
+            if ( null != channel )
             {
-                ContrastingMethod = ( int )cn.ContrastingMethod.Get();
+                ContrastingMethod = ( int )channel.ContrastingMethod.Get();
             }
 
             // set the gist text if we find a gist channel
