@@ -212,7 +212,7 @@ namespace LASLife.Modules
 						if(nBegin < nEnd)
 							m_TextBoxBegin.Text = nBegin.ToString();
 						else
-							m_TextBoxBegin.Text = ((int)(nEnd - 1)).ToString();
+							m_TextBoxBegin.Text = (nEnd - 1).ToString();
 					}
 			}
 			catch (System.Exception ex)
@@ -246,7 +246,7 @@ namespace LASLife.Modules
 						if(nBegin < nEnd)
 							m_TextBoxEnd.Text = nEnd.ToString();
 						else
-							m_TextBoxEnd.Text = ((int)(nBegin + 1)).ToString();
+							m_TextBoxEnd.Text = (nBegin + 1).ToString();
 					}
 			}
 			catch (System.Exception ex)
