@@ -2481,7 +2481,7 @@ namespace LASLife.Modules
 					if(bCanDo)
 					{
 						int nActiveBeamSplitter = (int)ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationBeamSplitterFW.CurrentSlotPosition.Get();
-						int nSlotIndex = (int)0; 
+						int nSlotIndex = 0; 
 						foreach(ServerStateNode_Filter filter in ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationBeamSplitterFW)
 						{
 							MenuCommand mnuCommand  = new MenuCommand();
