@@ -521,7 +521,7 @@ namespace LASLife.Modules
 						buttonAutoExp.CheckState = isAutoExposure;
 					}
 
-					int minTrackbarValue = (int)0;
+					int minTrackbarValue = 0;
 					int maxTrackbarValue = (int)m_ExposureTimeList.Length - 1;
 
 					m_TrackBarExposure.Minimum = 0;
