@@ -287,7 +287,7 @@ namespace LASLife.Modules
 			{
 				if (m_CurrentBlock.SyncTriggerOutPulseCount.Value == -1)
 				{
-					m_CurrentBlock.SyncTriggerOutPulseCount.Set((int)2);
+					m_CurrentBlock.SyncTriggerOutPulseCount.Set(2);
 					bChanged = true;
 				}
 			}
@@ -320,7 +320,7 @@ namespace LASLife.Modules
 			{
 				if (m_CurrentBlock.SyncTriggerOutPulseCount.Value != 1)
 				{
-					m_CurrentBlock.SyncTriggerOutPulseCount.Set((int)1);
+					m_CurrentBlock.SyncTriggerOutPulseCount.Set(1);
 					bChanged = true;
 				}
 			}
@@ -350,7 +350,7 @@ namespace LASLife.Modules
 			{
 				if (m_CurrentBlock.SyncTriggerInPulseCount.Value != 1)
 				{
-					m_CurrentBlock.SyncTriggerInPulseCount.Set((int)1);
+					m_CurrentBlock.SyncTriggerInPulseCount.Set(1);
 					bChanged = true;
 				}
 			}
