@@ -501,7 +501,7 @@ namespace LASLife.Modules {
         {
             try
             {
-                HWServerConnection.ServerStateNode_Root.Instance.Stage.ClearAllPoints.Set((bool)true);
+                HWServerConnection.ServerStateNode_Root.Instance.Stage.ClearAllPoints.Set(true);
                 m_Observer.Update();
             }
             catch( Exception exep )
@@ -560,7 +560,7 @@ namespace LASLife.Modules {
         {
             try
             {
-                HWServerConnection.ServerStateNode_Root.Instance.Stage.MarkPosition.Set((bool)true);
+                HWServerConnection.ServerStateNode_Root.Instance.Stage.MarkPosition.Set(true);
                 m_Observer.Update();
             }
             catch( Exception exep )
@@ -1489,11 +1489,11 @@ namespace LASLife.Modules {
         {
             if( m_CheckBoxSameStack.Checked)
 			{
-				HWServerConnection.ServerStateNode_Root.Instance.Stage.SameZStack.Set((bool) true);
+				HWServerConnection.ServerStateNode_Root.Instance.Stage.SameZStack.Set(true);
 			}
 			else
 			{
-				HWServerConnection.ServerStateNode_Root.Instance.Stage.SameZStack.Set((bool) false);
+				HWServerConnection.ServerStateNode_Root.Instance.Stage.SameZStack.Set(false);
             }
             m_Observer.Update();
             UpdateZStackButton();
