@@ -1,8 +1,0 @@
-using System.Windows.Forms;
-
-
-using ResLibrary;
-using VelmeTro.GUI;
-
-namespace LASLife.Viewer {
-}
