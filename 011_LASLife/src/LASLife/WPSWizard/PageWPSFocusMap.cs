@@ -207,19 +207,19 @@ namespace LASLife.WPSWizard
 		{
 			// The range is stored in metres and shown in micrometres; the old displayed value is
 			// kept to restore the box on a parse failure.
-			double value = ServerStateNode_Root.Instance.Acquire.WellPlateScreening.AutofocusRange.Value * 1000000.0;
+			double previousRange = ServerStateNode_Root.Instance.Acquire.WellPlateScreening.AutofocusRange.Value * 1000000.0;
 			try
 			{
 				// Parsed with the current culture, so the decimal separator follows the user's
 				// locale, the same way ToString formats it for display.
-				double value2 = System.Convert.ToDouble(this.m_TextBoxFMMaxAutofocusRange.Text, System.Globalization.CultureInfo.CurrentCulture);
-				value2 /= 1000000.0;
-				ServerStateNode_Root.Instance.Acquire.WellPlateScreening.AutofocusRange.Value = value2;
+				double newRange = System.Convert.ToDouble(this.m_TextBoxFMMaxAutofocusRange.Text, System.Globalization.CultureInfo.CurrentCulture);
+				newRange /= 1000000.0;
+				ServerStateNode_Root.Instance.Acquire.WellPlateScreening.AutofocusRange.Value = newRange;
 				this.m_Observer.Update();
 			}
 			catch (System.Exception ex)
 			{
-				this.m_TextBoxFMMaxAutofocusRange.Text = value.ToString();
+				this.m_TextBoxFMMaxAutofocusRange.Text = previousRange.ToString();
 				this.m_TextBoxFMMaxAutofocusRange.ShowValidationMessage("Wrong value");
 				DebugTracer debugTracer = new DebugTracer();
 				debugTracer.Write(ex);
@@ -309,29 +309,29 @@ namespace LASLife.WPSWizard
 			// time the step is shown.
 			this.m_WPS.SlideEditor.Parent = this.m_ControlPanelSlideEditor;
 			this.LocateSlideMultiEditor();
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
+			int matrixRow = 0;
+			int matrixCol = 0;
+			int elementRow = 0;
+			int elementCol = 0;
 			this.m_WPS.SlideEditor.ClearSelection();
 			MatrixElement[,] elements = this.m_WPS.SlideEditor.Matrices[0, 0].Elements;
 			// Splits the global first active row into sub-matrix index and row within it, using
 			// the element dimensions of matrix [0,0] for every sub-matrix.
-			num = this.m_WPS.FirstActiveRow / elements.GetLength(0);
-			num3 = this.m_WPS.FirstActiveRow % elements.GetLength(0);
+			matrixRow = this.m_WPS.FirstActiveRow / elements.GetLength(0);
+			elementRow = this.m_WPS.FirstActiveRow % elements.GetLength(0);
 			// Odd first active rows start at the last active column, even rows at the first, so
 			// the preselected field is where a row-alternating meander would begin on that row.
 			if ((double)this.m_WPS.FirstActiveRow / 2.0 == (double)((int)((double)this.m_WPS.FirstActiveRow / 2.0)))
 			{
-				num2 = this.m_WPS.FirstActiveCol / elements.GetLength(1);
-				num4 = this.m_WPS.FirstActiveCol % elements.GetLength(1);
+				matrixCol = this.m_WPS.FirstActiveCol / elements.GetLength(1);
+				elementCol = this.m_WPS.FirstActiveCol % elements.GetLength(1);
 			}
 			else
 			{
-				num2 = this.m_WPS.LastActiveCol / elements.GetLength(1);
-				num4 = this.m_WPS.LastActiveCol % elements.GetLength(1);
+				matrixCol = this.m_WPS.LastActiveCol / elements.GetLength(1);
+				elementCol = this.m_WPS.LastActiveCol % elements.GetLength(1);
 			}
-			MatrixElement matrixElement = this.m_WPS.SlideEditor.Matrices[num, num2].Elements[num3, num4];
+			MatrixElement matrixElement = this.m_WPS.SlideEditor.Matrices[matrixRow, matrixCol].Elements[elementRow, elementCol];
 			matrixElement.Selected = true;
 			// Calling the click handler directly also moves the stage to the preselected field;
 			// the editor must already be parented to this page's panel or the handler does
@@ -349,34 +349,34 @@ namespace LASLife.WPSWizard
 		private XmlDocument XMLFocusMap()
 		{
 			XmlDocument xmlDocument = new XmlDocument();
-			XmlElement xmlElement = xmlDocument.CreateElement("Pattern");
-			xmlDocument.AppendChild(xmlElement);
-			XmlElement xmlElement2 = null;
+			XmlElement xmlPattern = xmlDocument.CreateElement("Pattern");
+			xmlDocument.AppendChild(xmlPattern);
+			XmlElement xmlMatrix = null;
 			Matrix matrix = null;
 			this.m_WPS.MeanderCounter.Reset();
 			do
 			{
 				// A new Matrix element is opened whenever the meander moves into another
 				// sub-matrix, so fields are grouped in meander order; this relies on
-				// SubMatrixChanged being true right after Reset, otherwise xmlElement2 and matrix
+				// SubMatrixChanged being true right after Reset, otherwise xmlMatrix and matrix
 				// are still null.
 				if (this.m_WPS.MeanderCounter.SubMatrixChanged)
 				{
-					xmlElement2 = xmlDocument.CreateElement("Matrix");
-					xmlElement.AppendChild(xmlElement2);
+					xmlMatrix = xmlDocument.CreateElement("Matrix");
+					xmlPattern.AppendChild(xmlMatrix);
 					matrix = this.m_WPS.SlideEditor.Matrices[this.m_WPS.MeanderCounter.MatrixRow, this.m_WPS.MeanderCounter.MatrixCol];
 				}
 				MatrixElement matrixElement = matrix.Elements[this.m_WPS.MeanderCounter.ElementRow, this.m_WPS.MeanderCounter.ElementCol];
 				if (matrixElement.Marked)
 				{
-					XmlElement xmlElement3 = xmlDocument.CreateElement("Field");
+					XmlElement xmlField = xmlDocument.CreateElement("Field");
 					// The field ID packs matrix row, matrix column, element row and element column
 					// into one byte each, high to low. Example: matrix (1,2), element (3,4) gives
 					// 0x01020304 = 16909060. Each part must stay below 256 or it spills into the
 					// next byte.
-					int value = (this.m_WPS.MeanderCounter.MatrixRow << 24) + (this.m_WPS.MeanderCounter.MatrixCol << 16) + (this.m_WPS.MeanderCounter.ElementRow << 8) + this.m_WPS.MeanderCounter.ElementCol;
-					xmlElement3.SetAttribute("ID", value.ToString());
-					xmlElement2.AppendChild(xmlElement3);
+					int fieldId = (this.m_WPS.MeanderCounter.MatrixRow << 24) + (this.m_WPS.MeanderCounter.MatrixCol << 16) + (this.m_WPS.MeanderCounter.ElementRow << 8) + this.m_WPS.MeanderCounter.ElementCol;
+					xmlField.SetAttribute("ID", fieldId.ToString());
+					xmlMatrix.AppendChild(xmlField);
 				}
 			}
 			while (this.m_WPS.MeanderCounter.Increment());
@@ -387,30 +387,30 @@ namespace LASLife.WPSWizard
 			// All marks are cleared first, so on invalid input the editor is left with no fields
 			// marked.
 			this.m_WPS.SlideEditor.UnmarkAll();
-			int num = -1;
-			if (!int.TryParse(this.m_TextBoxFMIncrementX.Text, out num))
+			int increment = -1;
+			if (!int.TryParse(this.m_TextBoxFMIncrementX.Text, out increment))
 			{
 				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid x increment value");
 				this.m_TextBoxFMIncrementX.Focus();
 				return;
 			}
-			if (!int.TryParse(this.m_TextBoxFMIncrementY.Text, out num))
+			if (!int.TryParse(this.m_TextBoxFMIncrementY.Text, out increment))
 			{
 				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid y increment value");
 				this.m_TextBoxFMIncrementY.Focus();
 				return;
 			}
-			int num2 = System.Int32.Parse(this.m_TextBoxFMIncrementX.Text);
-			int num3 = System.Int32.Parse(this.m_TextBoxFMIncrementY.Text);
+			int incrementX = System.Int32.Parse(this.m_TextBoxFMIncrementX.Text);
+			int incrementY = System.Int32.Parse(this.m_TextBoxFMIncrementY.Text);
 			// Zero or negative increments are rejected; zero would also cause a division by zero
 			// in the modulo test below.
-			if (num2 <= 0)
+			if (incrementX <= 0)
 			{
 				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid x increment value");
 				this.m_TextBoxFMIncrementX.Focus();
 				return;
 			}
-			if (num3 <= 0)
+			if (incrementY <= 0)
 			{
 				VelmeTro.GUI.RALVONOMessageBox.Show("Invalid y increment value");
 				this.m_TextBoxFMIncrementY.Focus();
@@ -428,8 +428,8 @@ namespace LASLife.WPSWizard
 						{
 							// Global row and column across all sub-matrices; this assumes every
 							// sub-matrix has the same element dimensions as the one being scanned.
-							int num4 = i * matrix.Elements.GetLength(0) + k;
-							int num5 = j * matrix.Elements.GetLength(1) + l;
+							int globalRow = i * matrix.Elements.GetLength(0) + k;
+							int globalCol = j * matrix.Elements.GetLength(1) + l;
 							// A field is marked when active and it is one of the four corners of
 							// the active range, or it lies on the x/y increment grid counted from
 							// the first active row and column, or it is on the grid along the last
@@ -437,7 +437,7 @@ namespace LASLife.WPSWizard
 							// last 4, increments 2 and 2 mark rows and columns 0, 2 and 4 in a 5x5
 							// block, nine fields; with increment 3 the grid gives 0 and 3, and the
 							// last row and column add 4.
-							if (matrix.Elements[k, l].Active && ((num5 == this.m_WPS.FirstActiveCol && (num4 == this.m_WPS.FirstActiveRow || num4 == this.m_WPS.LastActiveRow)) || (num5 == this.m_WPS.LastActiveCol && (num4 == this.m_WPS.FirstActiveRow || num4 == this.m_WPS.LastActiveRow)) || ((num5 - this.m_WPS.FirstActiveCol) % num2 == 0 && (num4 - this.m_WPS.FirstActiveRow) % num3 == 0) || ((num5 - this.m_WPS.FirstActiveCol) % num2 == 0 && num4 == this.m_WPS.LastActiveRow) || ((num4 - this.m_WPS.FirstActiveRow) % num3 == 0 && num5 == this.m_WPS.LastActiveCol)))
+							if (matrix.Elements[k, l].Active && ((globalCol == this.m_WPS.FirstActiveCol && (globalRow == this.m_WPS.FirstActiveRow || globalRow == this.m_WPS.LastActiveRow)) || (globalCol == this.m_WPS.LastActiveCol && (globalRow == this.m_WPS.FirstActiveRow || globalRow == this.m_WPS.LastActiveRow)) || ((globalCol - this.m_WPS.FirstActiveCol) % incrementX == 0 && (globalRow - this.m_WPS.FirstActiveRow) % incrementY == 0) || ((globalCol - this.m_WPS.FirstActiveCol) % incrementX == 0 && globalRow == this.m_WPS.LastActiveRow) || ((globalRow - this.m_WPS.FirstActiveRow) % incrementY == 0 && globalCol == this.m_WPS.LastActiveCol)))
 							{
 								matrix.Elements[k, l].Marked = true;
 								this.m_nFieldsToBeMeasuredCount++;
@@ -455,7 +455,7 @@ namespace LASLife.WPSWizard
 			if (ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CurrentStep.Value == System.Convert.ToInt32(3) && this.m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Stage.SelectedPosition) && ServerStateNode_Root.Instance.Stage.SelectedPosition.Value > -1)
 			{
 				Matrix matrix = null;
-				int num = 0;
+				int markedFieldIndex = 0;
 				this.m_WPS.MeanderCounter.Reset();
 				do
 				{
@@ -467,7 +467,7 @@ namespace LASLife.WPSWizard
 					// The selected stage position is an index into the marked fields in meander
 					// order, the same order XMLFocusMap writes them. The counter only advances on
 					// marked fields, so both walks must use the same marks.
-					if (matrixElement.Marked && num++ == ServerStateNode_Root.Instance.Stage.SelectedPosition.Value)
+					if (matrixElement.Marked && markedFieldIndex++ == ServerStateNode_Root.Instance.Stage.SelectedPosition.Value)
 					{
 						this.m_WPS.SlideEditor.ClearSelection();
 						matrixElement.Selected = true;
