@@ -263,27 +263,27 @@ namespace LASLife.Forms
 
 				m_TrackBarSpeed.Maximum = max;
 				m_TrackBarSpeed.Minimum = min;
-				int num1;
+				int tickFrequency;
 				if (max >= min)
 				{	// In normal case the max-speed is greater than the min-speed.
 					// Tick spacing aims at about ten ticks across the range, rounded to nearest: a
 					// span of 1000 gives 100, a span of 47 gives 4 remainder 7, so 5.
-					num1 = (max - min) / 10;
-					long num2 = (max - min) % 10;
-					if (num2 >= 5)
-						num1++;
+					tickFrequency = (max - min) / 10;
+					long remainder = (max - min) % 10;
+					if (remainder >= 5)
+						tickFrequency++;
 				}
 				else
 				{	// In resonance case the max-speed is smaller than the min-speed.
 					// Here the span is taken as min minus max so the tick spacing stays positive,
 					// while the track bar still gets Maximum below Minimum.
-					num1 = (min - max) / 10;
-					long num2 = (min - max) % 10;
-					if (num2 >= 5)
-						num1++;
+					tickFrequency = (min - max) / 10;
+					long remainder = (min - max) % 10;
+					if (remainder >= 5)
+						tickFrequency++;
 				}
 				// A span under 5 rounds to a tick frequency of 0.
-				m_TrackBarSpeed.TickFrequency = num1;
+				m_TrackBarSpeed.TickFrequency = tickFrequency;
 				// The current speed is set only after the range, so the bounds just read from the
 				// hardware apply to it.
 				m_TrackBarSpeed.Value = currentSpeed;
