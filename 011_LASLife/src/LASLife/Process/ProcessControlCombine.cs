@@ -107,8 +107,8 @@ namespace LASLife.Process
 		// Create the image
 		protected override DMImage CreateTempResultImage()
 		{	
-			CombineTool.ParameterSet SharpenFilterParam;
-			SharpenFilterParam = (ImageConversion.CombineTool.ParameterSet)m_ProcessControlCombineSubject.CombineParameterSet.Get();
+			CombineTool.ParameterSet combineParam;
+			combineParam = (ImageConversion.CombineTool.ParameterSet)m_ProcessControlCombineSubject.CombineParameterSet.Get();
 
 			DMImage tempImage = null;
 			DMImage image1 = null;
@@ -131,7 +131,7 @@ namespace LASLife.Process
 
 				// at least one image needs to be in any case
 				// (at least one means referencing the same image twice is allowed)
-				if (image1==null || (image2==null && SharpenFilterParam.ConstantMode==false))
+				if (image1==null || (image2==null && combineParam.ConstantMode==false))
 				{
 					return null;
 				}
@@ -140,17 +140,17 @@ namespace LASLife.Process
 				// progress for this instance; Cancel stops whichever instance is current.
 				m_Combine = new Combine();
 
-				m_Combine.SetParameters(SharpenFilterParam.Operation,
-										SharpenFilterParam.AbsoluteValue,
-										SharpenFilterParam.Output12Bit,
-										SharpenFilterParam.Rescale,
-										SharpenFilterParam.ConstantMode,
-										SharpenFilterParam.ConstantValue );
+				m_Combine.SetParameters(combineParam.Operation,
+										combineParam.AbsoluteValue,
+										combineParam.Output12Bit,
+										combineParam.Rescale,
+										combineParam.ConstantMode,
+										combineParam.ConstantValue );
 				
 				m_Combine.InputImage = image1;
 				// In constant mode the second input is image 1 again so the operation always
 				// receives two inputs, with the constant applied by the parameters.
-				if (SharpenFilterParam.ConstantMode)
+				if (combineParam.ConstantMode)
 					m_Combine.InputImage_Post = image1;
 				else
 					m_Combine.InputImage_Post = image2;
@@ -161,7 +161,7 @@ namespace LASLife.Process
 				tempImage    = (DMImage)m_Combine.OutputImage;
 
 				// if rescaling is not checked: set fixed channel minimum and maximum
-				if (!SharpenFilterParam.Rescale)
+				if (!combineParam.Rescale)
 				{
 					DMImageDescription imageDescription = tempImage.GetImageDescription();					
 					for (int num=0;num<imageDescription.NumberOfChannels;num++)
