@@ -283,21 +283,21 @@ namespace LASLife.Process
 					{
 						m_ModuleBackgroundSubFilterSettings.ModuleEnabled(false);
 						RectangleF cropRect = CalculateCroppingRectangle((CommonDataStructures.ROIs.ROI)currROISet[0], (DMImage)dmObject);
-						int Left = (int)cropRect.Left;
-						int Top = (int)cropRect.Top;
-						int Width = (int)cropRect.Width;
-						int Height = (int)cropRect.Height;
+						int cropLeft = (int)cropRect.Left;
+						int cropTop = (int)cropRect.Top;
+						int cropWidth = (int)cropRect.Width;
+						int cropHeight = (int)cropRect.Height;
 
-						int[] size = new int[4];
-						size[0] = Left;
-						size[1] = Left+Width;
-						size[2] = Top;
-						size[3] = Top+Height;
+						int[] roiBounds = new int[4];
+						roiBounds[0] = cropLeft;
+						roiBounds[1] = cropLeft+cropWidth;
+						roiBounds[2] = cropTop;
+						roiBounds[3] = cropTop+cropHeight;
 
 						parameters.ChannelParamsArray = new BackgroundSubFilter.ChannelParams[((DMImage)dmObject).GetImageDescription().NumberOfChannels];
 
 						//find max in ROI
-						FindMax((DMImage)dmObject, size, parameters);
+						FindMax((DMImage)dmObject, roiBounds, parameters);
 					}
 					m_ControlBackgroundSubSubject.BackgroundSubFilterParameterSet.Set(parameters);
 					SubjectManager.Update(m_Observer);
@@ -305,7 +305,7 @@ namespace LASLife.Process
 			}
 		}
 
-        private unsafe bool FindMax(IImage pInputFrame, int[] size, BackgroundSubFilter.ParameterSet oParams)
+        private unsafe bool FindMax(IImage pInputFrame, int[] roiBounds, BackgroundSubFilter.ParameterSet oParams)
         {
             bool success = true;
 
@@ -314,22 +314,22 @@ namespace LASLife.Process
             DMDimensionDescription xdim = inputFrame.GetImageDescription().GetDimDescription(0);
 			DMDimensionDescription zdim = inputFrame.GetImageDescription().GetDimDescription(1);
 
-            uint temp, tempj;
+            uint x, z;
             uint address = 0; //要素番号
-            uint max = 0;
+            uint pixelsInRow = 0;
             int i = 0;
             uint x1, x2, z1, z2;
 
 			//bad numbers check
-			if( size[0] < 1 ){ size[0] = 0;}
-			if( size[1] < 1 ){ size[1] = 0;}
-			if( size[2] < 1 ){ size[2] = 0;}
-			if( size[3] < 1 ){ size[3] = 0;}
+			if( roiBounds[0] < 1 ){ roiBounds[0] = 0;}
+			if( roiBounds[1] < 1 ){ roiBounds[1] = 0;}
+			if( roiBounds[2] < 1 ){ roiBounds[2] = 0;}
+			if( roiBounds[3] < 1 ){ roiBounds[3] = 0;}
 
-            x1 = (uint)size[0];
-            x2 = (uint)size[1];
-            z1 = (uint)size[2];
-            z2 = (uint)size[3];
+            x1 = (uint)roiBounds[0];
+            x2 = (uint)roiBounds[1];
+            z1 = (uint)roiBounds[2];
+            z2 = (uint)roiBounds[3];
 
             if (x2 > xdim.NumberOfElements)
             {
@@ -363,13 +363,13 @@ namespace LASLife.Process
 					//Set address to top of ROI
 					address += (uint)zdim.MemoryIncrement.BytesInc * z1;
 					
-					for (tempj = z1; tempj < z2; tempj++)
+					for (z = z1; z < z2; z++)
                     {
-						max = 0;
-                        for (temp = x1; temp < x2; temp++)
+						pixelsInRow = 0;
+                        for (x = x1; x < x2; x++)
                         {
 							ushort dataVal = 0;
-							byte* ptr = (byte*)(p + address + (temp * xdim.MemoryIncrement.BytesInc));
+							byte* ptr = (byte*)(p + address + (x * xdim.MemoryIncrement.BytesInc));
 							if( Resolution == 8 )
 								dataVal = *ptr;
 							else if( Resolution == 12 )
@@ -381,7 +381,7 @@ namespace LASLife.Process
 							{
 								oParams.ChannelParamsArray[i].threshold = dataVal;
 							}
-							max++;
+							pixelsInRow++;
                         }
 						address += (uint)zdim.MemoryIncrement.BytesInc;
                     }
