@@ -1292,20 +1292,20 @@ namespace LASLife.Viewer.Decorator
         // A reference ROI holds exactly one ROI, so this entry needs a single selection.
         if (selItems.Count == 1)
         {
-          MenuCommand item1 = new MenuCommand();
-          item1.Text = "Save As Reference ROI";
-          item1.Click += new EventHandler(this.mcROISingleSave_Click);
-          contextMenu.MenuCommands.Add(item1);
+          MenuCommand saveAsReferenceItem = new MenuCommand();
+          saveAsReferenceItem.Text = "Save As Reference ROI";
+          saveAsReferenceItem.Click += new EventHandler(this.mcROISingleSave_Click);
+          contextMenu.MenuCommands.Add(saveAsReferenceItem);
         }
-        MenuCommand item2 = new MenuCommand();
-        item2.Text = "Copy Selected ROIs";
-        item2.Click += new EventHandler(this.mcROICopy_Click);
-        contextMenu.MenuCommands.Add(item2);
+        MenuCommand copyItem = new MenuCommand();
+        copyItem.Text = "Copy Selected ROIs";
+        copyItem.Click += new EventHandler(this.mcROICopy_Click);
+        contextMenu.MenuCommands.Add(copyItem);
 
-        MenuCommand item3 = new MenuCommand();
-        item3.Text = "Cut Selected ROIs";
-        item3.Click += new EventHandler(this.mcROICut_Click);
-        contextMenu.MenuCommands.Add(item3);
+        MenuCommand cutItem = new MenuCommand();
+        cutItem.Text = "Cut Selected ROIs";
+        cutItem.Click += new EventHandler(this.mcROICut_Click);
+        contextMenu.MenuCommands.Add(cutItem);
       }
 
       if (this.AreValidROIsOnClipboard())
