@@ -228,23 +228,23 @@ namespace LASLife.WPSWizard
 		}
 		private void m_TextBoxFMAutofocsuStackSectionCount_TextSubmitted(object sender, EventArgs e)
 		{
-			int value = ServerStateNode_Root.Instance.Acquire.WellPlateScreening.AutofocusStackSectionCount.Value;
-			int num;
-			if (!int.TryParse(this.m_TextBoxFMAutofocsuStackSectionCount.Text, out num))
+			int previousCount = ServerStateNode_Root.Instance.Acquire.WellPlateScreening.AutofocusStackSectionCount.Value;
+			int sectionCount;
+			if (!int.TryParse(this.m_TextBoxFMAutofocsuStackSectionCount.Text, out sectionCount))
 			{
-				this.m_TextBoxFMAutofocsuStackSectionCount.Text = value.ToString();
+				this.m_TextBoxFMAutofocsuStackSectionCount.Text = previousCount.ToString();
 				this.m_TextBoxFMAutofocsuStackSectionCount.ShowValidationMessage("Wrong value");
 				return;
 			}
-			num = int.Parse(this.m_TextBoxFMAutofocsuStackSectionCount.Text);
+			sectionCount = int.Parse(this.m_TextBoxFMAutofocsuStackSectionCount.Text);
 			// Fewer than three autofocus steps are rejected and the previous value is restored.
-			if (num < 3)
+			if (sectionCount < 3)
 			{
-				this.m_TextBoxFMAutofocsuStackSectionCount.Text = value.ToString();
+				this.m_TextBoxFMAutofocsuStackSectionCount.Text = previousCount.ToString();
 				this.m_TextBoxFMAutofocsuStackSectionCount.ShowValidationMessage("Value too small");
 				return;
 			}
-			ServerStateNode_Root.Instance.Acquire.WellPlateScreening.AutofocusStackSectionCount.Value = num;
+			ServerStateNode_Root.Instance.Acquire.WellPlateScreening.AutofocusStackSectionCount.Value = sectionCount;
 			this.m_Observer.Update();
 		}
 		private void ButtonFMRecord_Click(object sender, EventArgs e)
