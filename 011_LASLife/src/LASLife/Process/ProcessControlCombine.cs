@@ -164,12 +164,12 @@ namespace LASLife.Process
 				if (!combineParam.Rescale)
 				{
 					DMImageDescription imageDescription = tempImage.GetImageDescription();					
-					for (int num=0;num<imageDescription.NumberOfChannels;num++)
+					for (int channel=0;channel<imageDescription.NumberOfChannels;channel++)
 					{
-						DMChannelDescription channelDescription = imageDescription.GetChannelDescription(num);
+						DMChannelDescription channelDescription = imageDescription.GetChannelDescription(channel);
 						channelDescription.Min = 0;
 						channelDescription.Max = (1<<(int)channelDescription.Resolution)-1;
-						imageDescription.SetChannelDescription( channelDescription, num);
+						imageDescription.SetChannelDescription( channelDescription, channel);
 					
 					}
 					tempImage.SetImageDescription(imageDescription);
