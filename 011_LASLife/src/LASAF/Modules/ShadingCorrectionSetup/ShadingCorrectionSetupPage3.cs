@@ -434,8 +434,8 @@ namespace LASAF.Modules.ShadingCorrectionSetup
             {
                 ShadingMatrixGenerator filter = new ShadingMatrixGenerator();
 
-                int nOriginalRefImgID = ((ServerStateNode_CameraChannel)channel).OnlineShadingCorrectionReferenceID.Value;
-                int nPreFilteredRefImgID = ((ServerStateNode_CameraChannel)channel).FilteredOnlineShadingCorrectionReferenceID.Value;
+                int nOriginalRefImgID = channel.OnlineShadingCorrectionReferenceID.Value;
+                int nPreFilteredRefImgID = channel.FilteredOnlineShadingCorrectionReferenceID.Value;
 
                 if (nOriginalRefImgID > 0)
                 {
@@ -600,7 +600,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
                     // Channel numbering starts at 2000, so channel value 2000 is shown as FCr 1
                     // and 2003 as FCr 4.
                     int nFCrIndex = (int)ch - nChannelModuleToStartNumbering + 1;
-                    int nShadingReferenceID = ((ServerStateNode_CameraChannel)channel).OnlineShadingCorrectionReferenceID.Value;
+                    int nShadingReferenceID = channel.OnlineShadingCorrectionReferenceID.Value;
                     EOnlineShadingCorrectionDefinitionState definitionState = ((EOnlineShadingCorrectionDefinitionState)channel.OnlineShadingCorrectionDefinitionState.Value);
 
 
@@ -716,7 +716,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
                 ServerStateNode_CameraChannel channel = GetActiveChannelFromRow(m_nSelectedChannel);
                 if (channel != null)
                 {
-                    nShadingReferenceID = ((ServerStateNode_CameraChannel)channel).OnlineShadingCorrectionReferenceID.Value;
+                    nShadingReferenceID = channel.OnlineShadingCorrectionReferenceID.Value;
 
                     if (lmsCheckBoxChannelExcludeFromProcessing.Checked)
                     {
