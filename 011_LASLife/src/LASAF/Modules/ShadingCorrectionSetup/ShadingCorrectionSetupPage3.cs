@@ -605,38 +605,38 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 
 
                     // create item for listview and add text for channel
-                    VelmeTro.Collections.GLItem item1 = new VelmeTro.Collections.GLItem(lmsListView1);
-                    VelmeTro.Collections.GLSubItem subItem2 = new VelmeTro.Collections.GLSubItem();
-                    subItem2.Text = "   FCr " + nFCrIndex.ToString() + "  -  " + channel.UserDefName.Value;
-                    item1.SubItems.Add(subItem2);
+                    VelmeTro.Collections.GLItem channelItem = new VelmeTro.Collections.GLItem(lmsListView1);
+                    VelmeTro.Collections.GLSubItem channelNameSubItem = new VelmeTro.Collections.GLSubItem();
+                    channelNameSubItem.Text = "   FCr " + nFCrIndex.ToString() + "  -  " + channel.UserDefName.Value;
+                    channelItem.SubItems.Add(channelNameSubItem);
 
 
                     // add text for reference image identifier
-                    VelmeTro.Collections.GLSubItem subItem3 = new VelmeTro.Collections.GLSubItem();
+                    VelmeTro.Collections.GLSubItem referenceStateSubItem = new VelmeTro.Collections.GLSubItem();
                     // "valid" needs both the valid state and a reference ID > 0. A valid state
                     // without an ID shows "???". Any state other than valid or excluded shows "-".
                     if (definitionState == EOnlineShadingCorrectionDefinitionState.SODS_Valid)
                     {
                         if (nShadingReferenceID > 0)
                         {
-                            subItem3.Text = "valid";
+                            referenceStateSubItem.Text = "valid";
                         }
                         else
                         {
-                            subItem3.Text = "???";
+                            referenceStateSubItem.Text = "???";
                         }
                     }
                     else if (definitionState == EOnlineShadingCorrectionDefinitionState.SODS_Excluded)
                     {
-                        subItem3.Text = "excluded";
+                        referenceStateSubItem.Text = "excluded";
                     }
                     else
                     {
-                        subItem3.Text = "-";
+                        referenceStateSubItem.Text = "-";
                     }
-                    item1.SubItems.Add(subItem3);
+                    channelItem.SubItems.Add(referenceStateSubItem);
 
-                    lmsListView1.Items.Add(item1);
+                    lmsListView1.Items.Add(channelItem);
                 }
 
                 // This runs once per channel in the list, inactive ones included.
