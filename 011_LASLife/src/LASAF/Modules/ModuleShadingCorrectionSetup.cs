@@ -302,8 +302,8 @@ namespace LASAF.Modules
 		{
 			// The bar raises this with MessageArgs; the cast throws if other EventArgs arrive. The
 			// page is the clicked item's place in the bar (the bar numbers only its additional items).
-			RALVONOWorkflowBar.MessageArgs e2 = (RALVONOWorkflowBar.MessageArgs)e;
-			ActivateSetupPage(ralvonoWorkflowBar1.WorkflowItems.IndexOf(e2.Item));			
+			RALVONOWorkflowBar.MessageArgs messageArgs = (RALVONOWorkflowBar.MessageArgs)e;
+			ActivateSetupPage(ralvonoWorkflowBar1.WorkflowItems.IndexOf(messageArgs.Item));			
 		}
 
 		#endregion Handler
