@@ -178,12 +178,11 @@ namespace LASAF.Modules
 			GUISubjectNode.Instance.GraphicalDefinitionActive.Value = true;
 			this.FormClosed += new FormClosedEventHandler(ModuleGraphicalDefinition_FormClosed);
 
-			// workaround for BUG-19711
 			this.Resize += new EventHandler (ModuleGraphicalDefinition_Resize);
 		}
 
 		/// <summary>
-		/// Workaround for BUG-19711 which doesn't seem be be fixes in SP6.
+		/// Workaround for a bug which doesn't seem to be fixed in SP6.
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
