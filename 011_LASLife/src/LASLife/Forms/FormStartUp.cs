@@ -1193,19 +1193,19 @@ namespace LASLife.Forms
                 m_CanDoHawkeye = (CurConfig & 0x0030) != 0;
 
                 // how many available?
-                int num = 0;
+                int availableModeCount = 0;
                 if ( m_CanDoResonant ) {
-                    num++;
+                    availableModeCount++;
                 }
                 if ( m_CanDoSTED ) {
-                    num++;
+                    availableModeCount++;
                 }
                 if ( m_CanDoHawkeye ) {
-                    num++;
+                    availableModeCount++;
                 }
 
                 // enable control
-                int checkboxleft = 105 - num * 75;
+                int checkboxleft = 105 - availableModeCount * 75;
                 int stepleft = 180;
 
                 if (m_CanDoResonant) {
