@@ -478,15 +478,15 @@ namespace LASLife.MatrixScreener
 		/// exist with these names on the running framework; if either is missing, GetField or
 		/// GetProperty returns null and the next line throws.
 		/// </summary>
-		private void RemoveClickEvent(Control b)
+		private void RemoveClickEvent(Control control)
 		{
-			FieldInfo f1 = typeof(Control).GetField("EventClick", BindingFlags.Static | BindingFlags.NonPublic);
-			object obj = f1.GetValue(b);
-			PropertyInfo pi = b.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
-			EventHandlerList list = (EventHandlerList)pi.GetValue(b, null);
-			// list[obj] is the combined delegate for the Click key, so a single RemoveHandler
+			FieldInfo eventClickField = typeof(Control).GetField("EventClick", BindingFlags.Static | BindingFlags.NonPublic);
+			object clickKey = eventClickField.GetValue(control);
+			PropertyInfo eventsProperty = control.GetType().GetProperty("Events", BindingFlags.NonPublic | BindingFlags.Instance);
+			EventHandlerList handlerList = (EventHandlerList)eventsProperty.GetValue(control, null);
+			// handlerList[clickKey] is the combined delegate for the Click key, so a single RemoveHandler
 			// drops all subscribers at once. Handlers that are attached later are not affected.
-			list.RemoveHandler(obj, list[obj]);
+			handlerList.RemoveHandler(clickKey, handlerList[clickKey]);
 		}
 
 		/// <summary>
