@@ -51,28 +51,28 @@ namespace LASAF.Modules
       tlpEpsLasers.Controls.Clear();
       if (laserLines != null)
       {
-        int s = 0;
-        foreach (ServerStateNode_AOTFLaserLine sep in laserLines)
+        int row = 0;
+        foreach (ServerStateNode_AOTFLaserLine laserLine in laserLines)
         {
-          VelmeTro.GUI.LMSLabel l = new VelmeTro.GUI.LMSLabel();
-          l.AutoSize = true;
-          l.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-          l.Text = sep.WaveLength.Value.ToString();
-          tlpEpsLasers.Controls.Add(l);
-          VelmeTro.GUI.RALVONOTextBox tb = new VelmeTro.GUI.RALVONOTextBox();
+          VelmeTro.GUI.LMSLabel wavelengthLabel = new VelmeTro.GUI.LMSLabel();
+          wavelengthLabel.AutoSize = true;
+          wavelengthLabel.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+          wavelengthLabel.Text = laserLine.WaveLength.Value.ToString();
+          tlpEpsLasers.Controls.Add(wavelengthLabel);
+          VelmeTro.GUI.RALVONOTextBox valueBox = new VelmeTro.GUI.RALVONOTextBox();
           // The box keeps its laser line in Tag so SaveEpsLaserValues can map each entry back to
           // its line without relying on row order.
-          tb.Tag = sep;
-          tb.Anchor = AnchorStyles.Top | AnchorStyles.Left;
-          tb.Text = "1234";
-          tlpEpsLasers.Controls.Add(tb);
+          valueBox.Tag = laserLine;
+          valueBox.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+          valueBox.Text = "1234";
+          tlpEpsLasers.Controls.Add(valueBox);
           // Each laser line takes one row: the wavelength label goes in column 0 and its box in
           // column 1. With three lines that gives rows 0, 1 and 2.
-          tlpEpsLasers.SetRow(l, s);
-          tlpEpsLasers.SetColumn(l, 0);
-          tlpEpsLasers.SetRow(tb, s);
-          tlpEpsLasers.SetColumn(tb, 1);
-          s++;
+          tlpEpsLasers.SetRow(wavelengthLabel, row);
+          tlpEpsLasers.SetColumn(wavelengthLabel, 0);
+          tlpEpsLasers.SetRow(valueBox, row);
+          tlpEpsLasers.SetColumn(valueBox, 1);
+          row++;
         }
       }
     }
@@ -84,7 +84,7 @@ namespace LASAF.Modules
         // Labels carry no Tag, so only the entry boxes pass this check.
         if (c is VelmeTro.GUI.RALVONOTextBox && c.Tag is ServerStateNode_AOTFLaserLine)
         {
-          ServerStateNode_AOTFLaserLine sep = (ServerStateNode_AOTFLaserLine)c.Tag;
+          ServerStateNode_AOTFLaserLine laserLine = (ServerStateNode_AOTFLaserLine)c.Tag;
           String value = c.Text;
         }
       }
