@@ -38,13 +38,13 @@ namespace LASAF.Modules
       buttonCancel.Click += new EventHandler(buttonCancel_Click);
       
       // build dynamic table
-      BuildEpsLasterList(this.laserLines);
+      BuildEpsLaserList(this.laserLines);
     }    
 
     #endregion Construction
     #region Public Member Functions
 
-    public void BuildEpsLasterList(ServerStateNode_AOTF laserLines)
+    public void BuildEpsLaserList(ServerStateNode_AOTF laserLines)
     {
       // Clearing first keeps a rebuild from stacking new rows under the old ones, and the row
       // counter below restarts at 0 to match.
@@ -100,7 +100,7 @@ namespace LASAF.Modules
       // text in place.
       if (Observer.HasEntryChanged(laserLines.CountEntry))
       {
-        BuildEpsLasterList(this.laserLines);
+        BuildEpsLaserList(this.laserLines);
       }
     }
 
