@@ -124,7 +124,7 @@ namespace LASLife.FRAPWizard
 			this.lmsLabel3.Text = resources.GetString("lmsLabel3.Text");
 			this.lmsLabel3.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			
-			int c = 2;
+			int subStep = 2;
 			int add = 0;
 			if (HWServerConnection.ServerStateNode_Root.Instance.Confocal.IsResonantConfocalScanner.Value == false) {
 				// 
@@ -141,7 +141,7 @@ namespace LASLife.FRAPWizard
 				this.lmsLabel4.TabIndex = 14;
 				this.lmsLabel4.Text = resources.GetString("lmsLabel4.Text");
 				this.lmsLabel4.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-				c ++;
+				subStep ++;
 			}
 			else  {
 				add = 69;
@@ -159,7 +159,7 @@ namespace LASLife.FRAPWizard
 			this.lmsLabel5.Name = "lmsLabel5";
 			this.lmsLabel5.Size = new System.Drawing.Size(381, 69);
 			this.lmsLabel5.TabIndex = 15;
-			this.lmsLabel5.Text = "2." + c + ": \"Change Bleach Format\" (advantageous when several Bleach-Frames are defined; it reduces the time needed for bleaching by reducing the number of scanned lines according to the size of the ROI)"; 
+			this.lmsLabel5.Text = "2." + subStep + ": \"Change Bleach Format\" (advantageous when several Bleach-Frames are defined; it reduces the time needed for bleaching by reducing the number of scanned lines according to the size of the ROI)"; 
 			this.lmsLabel5.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// lmsLabel6
@@ -173,7 +173,7 @@ namespace LASLife.FRAPWizard
 			this.lmsLabel6.Name = "lmsLabel6";
 			this.lmsLabel6.Size = new System.Drawing.Size(381, 53);
 			this.lmsLabel6.TabIndex = 16;
-			this.lmsLabel6.Text = "2." + ++c + ": Click on \"ROI-Configuration\" to configure multiple ROIs. For each ROI a laser line should be applied.";
+			this.lmsLabel6.Text = "2." + ++subStep + ": Click on \"ROI-Configuration\" to configure multiple ROIs. For each ROI a laser line should be applied.";
 			this.lmsLabel6.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// lmsLabel7
