@@ -203,9 +203,9 @@ namespace LASLife.FRETWizard
 		{
             if (m_ModuleWhiteLaser == null)
                 return;
-            bool b = (bool)GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive.Get();
-            m_ModuleWhiteLaser.Visible = b;
-            m_ModuleAOTF.Visible = !b;
+            bool whiteLaserActive = (bool)GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive.Get();
+            m_ModuleWhiteLaser.Visible = whiteLaserActive;
+            m_ModuleAOTF.Visible = !whiteLaserActive;
 		}
 
 
