@@ -337,8 +337,8 @@ namespace LASLife.Forms
 			// Bleaching ending closes the dialog; while it runs, the progress line is refreshed.
 			if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.MatrixScreener.IsFCSBleachingRunning))
 			{
-				bool b = ServerStateNode_Root.Instance.Acquire.MatrixScreener.IsFCSBleachingRunning.Value;
-				if (!b)
+				bool bleachingRunning = ServerStateNode_Root.Instance.Acquire.MatrixScreener.IsFCSBleachingRunning.Value;
+				if (!bleachingRunning)
 				{
 					// Closing ends the handler at once, so no label update runs on a form that is
 					// closing.
