@@ -87,17 +87,17 @@ namespace LASLife.WPSWizard
             // Only buttons whose Tag holds a correction type are synced; any other Tag is ignored.
             if (Btn.Tag is BRABETIX.EFRET_SE_CorrectionType)
             {
-                BRABETIX.EFRET_SE_CorrectionType t = (BRABETIX.EFRET_SE_CorrectionType)Btn.Tag;
+                BRABETIX.EFRET_SE_CorrectionType buttonType = (BRABETIX.EFRET_SE_CorrectionType)Btn.Tag;
 
                 // A button is checked exactly when its tagged correction type equals the type
                 // currently held on the hardware server state tree.
-                bool c = (t == (BRABETIX.EFRET_SE_CorrectionType)
+                bool isCurrentType = (buttonType == (BRABETIX.EFRET_SE_CorrectionType)
                         HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentCorrectionImageType.Get());
 
                 // Checked is only written on a real change, to avoid raising CheckedChanged for no
                 // reason.
-                if (c != Btn.Checked)
-                    Btn.Checked = c;
+                if (isCurrentType != Btn.Checked)
+                    Btn.Checked = isCurrentType;
             }
         }
 
