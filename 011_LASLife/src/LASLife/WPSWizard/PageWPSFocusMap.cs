@@ -452,7 +452,7 @@ namespace LASLife.WPSWizard
 		{
 			// Only while the wizard is on step 3 is a stage position change mapped to a selection
 			// in the editor; a value of -1 or less means no position.
-			if (ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CurrentStep.Value == System.Convert.ToInt32(3) && this.m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Stage.SelectedPosition) && ServerStateNode_Root.Instance.Stage.SelectedPosition.Value > -1)
+			if (ServerStateNode_Root.Instance.Acquire.WellPlateScreening.CurrentStep.Value == 3 && this.m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Stage.SelectedPosition) && ServerStateNode_Root.Instance.Stage.SelectedPosition.Value > -1)
 			{
 				Matrix matrix = null;
 				int markedFieldIndex = 0;
