@@ -95,7 +95,7 @@ namespace LASLife.Viewer.Decorator
 
 			// Resetting to (-1, -1) collapses the preview rectangle to a single point so nothing
 			// stays drawn.
-			m_First = new PointF((int)-1, (int)-1);
+			m_First = new PointF(-1, -1);
 			CreateRectPoints(m_First, m_First);
 			m_AssociatedControl.Invalidate();
 			m_AssociatedControl.Update();
