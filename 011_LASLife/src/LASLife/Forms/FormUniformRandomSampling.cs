@@ -705,11 +705,11 @@ namespace LASLife.Forms
 						bool _b = m_tileScanGridControl1.GetFlag (_row, _col);
 						if (_b == true)
 						{
-							m_GridList.SetValue((int) 1, _i);
+							m_GridList.SetValue(1, _i);
 						}
 						else
 						{
-							m_GridList.SetValue((int) 0, _i);
+							m_GridList.SetValue(0, _i);
 						}
 
 						_i ++;
@@ -733,11 +733,11 @@ namespace LASLife.Forms
 							_index = all - _i;
 							if (_b == true)
 							{
-								m_GridList.SetValue((int) 1, _index);
+								m_GridList.SetValue(1, _index);
 							}
 							else
 							{
-								m_GridList.SetValue((int) 0, _index);
+								m_GridList.SetValue(0, _index);
 							}
 
 							_i ++;
@@ -756,11 +756,11 @@ namespace LASLife.Forms
 						bool _b = m_tileScanGridControl1.GetFlag (_row, _col);
 						if (_b == true)
 						{
-							m_GridList.SetValue((int) 1, _i);
+							m_GridList.SetValue(1, _i);
 						}
 						else
 						{
-							m_GridList.SetValue((int) 0, _i);
+							m_GridList.SetValue(0, _i);
 						}
 
 						_i ++;
@@ -778,11 +778,11 @@ namespace LASLife.Forms
 							bool _b = m_tileScanGridControl1.GetFlag (_row, _col);
 							if (_b == true)
 							{
-								m_GridList.SetValue((int) 1, _i);
+								m_GridList.SetValue(1, _i);
 							}
 							else
 							{
-								m_GridList.SetValue((int) 0, _i);
+								m_GridList.SetValue(0, _i);
 							}
 
 							_i ++;
