@@ -669,8 +669,8 @@ namespace LASLife.Forms
 		{
 			// Both random values are drawn before the flags are set. They are stored only after
 			// TransferGridList, so the server gets the list and then the offsets.
-			double val1 = Rn.ran2();
-			double val2 = Rn.ran2();
+			double randomCol = Rn.ran2();
+			double randomRow = Rn.ran2();
 			// Only every Nth row and column is marked, counting from 0. For example, with Rows =
 			// 10 and a step of 3, rows 0, 3, 6 and 9 are marked. The loop relies on the spinner
 			// Minimum of 1 set in the constructor, since a step of 0 would never advance.
@@ -679,8 +679,8 @@ namespace LASLife.Forms
 					m_tileScanGridControl1.SetFlag(row, col, true);
 
 			TransferGridList();
-			ServerStateNode_Root.Instance.Stage.TileScan.RandomValueCol.Set(val1);
-			ServerStateNode_Root.Instance.Stage.TileScan.RandomValueRaw.Set(val2);
+			ServerStateNode_Root.Instance.Stage.TileScan.RandomValueCol.Set(randomCol);
+			ServerStateNode_Root.Instance.Stage.TileScan.RandomValueRaw.Set(randomRow);
 			m_Observer.Update();
 
 		}
