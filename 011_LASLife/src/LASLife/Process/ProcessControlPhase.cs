@@ -50,7 +50,7 @@ namespace LASLife.Process
 			{
 				AutoButtonStatus = m_Subject.CreateEntry<int>("AutoButtonStatus", 0);
                 PhaseCorrectionFilterParameterSet = m_Subject.CreateEntry<PhaseCorrectionFilter.ParameterSet>("PhaseCorrectionFilterParameterSet", new PhaseCorrectionFilter.ParameterSet());
-				CurrentImageWidth = m_Subject.CreateEntry<int>("CurrentImageWidth", (int)0);
+				CurrentImageWidth = m_Subject.CreateEntry<int>("CurrentImageWidth", 0);
 			}
         }
         #endregion
