@@ -293,7 +293,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 
     private ServerStateNode_CameraChannel GetChannelFromIndex(int nActiveIndex)
     {
-      bool autoFocusHSActive = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
+      bool autoFocusHSActive = HWServerConnection.ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
       ServerStateNode_CameraChannel ChannelNode = null;
       // An index inside the channel list picks that channel. Any other index gives the AutoFocusHS
       // WF channel only while it is active, and otherwise null.
