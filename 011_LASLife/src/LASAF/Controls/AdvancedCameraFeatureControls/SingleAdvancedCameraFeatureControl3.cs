@@ -64,10 +64,10 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 			switch (m_eScope)
 			{
 				case BRABETIX.ECameraAdvancedFeatureScope.ecafsOneChannel:
-					pictureBox1.Image			= (System.Drawing.Bitmap)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ACFSCOPE_MULTI");
+					pictureBox1.Image			= ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ACFSCOPE_MULTI");
 					break;
 				case BRABETIX.ECameraAdvancedFeatureScope.ecafsGlobal:
-					pictureBox1.Image			= (System.Drawing.Bitmap)ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ACFSCOPE_SINGLE");
+					pictureBox1.Image			= ResLibrary.ResObj.Instance.GetBitmap("ID_ICON_ACFSCOPE_SINGLE");
 					break;
 				default:
 					pictureBox1.Visible = false;
