@@ -370,7 +370,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
     /// <returns>Returns the ServerStateNode_CameraChannel for the logical channel given.</returns>
     private ServerStateNode_CameraChannel GetChannelFromIndex(int nActiveIndex)
     {
-      bool autoFocusHSActive = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
+      bool autoFocusHSActive = HWServerConnection.ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
       ServerStateNode_CameraChannel ChannelNode = null;
       // An index inside the channel list picks that channel. Any other index, including negatives
       // from the cast, gives the AutoFocusHS WF channel only while it is active, and otherwise
