@@ -315,7 +315,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
         /// </summary>
         private ServerStateNode_CameraChannel GetChannelFromIndex(int nActiveIndex)
         {
-            bool bAFisHS = (bool)ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
+            bool bAFisHS = ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
             ServerStateNode_CameraChannel camChannel = null;
 
             if (nActiveIndex < ServerStateNode_Root.Instance.Camera.ChannelList.Count && nActiveIndex >= 0)
