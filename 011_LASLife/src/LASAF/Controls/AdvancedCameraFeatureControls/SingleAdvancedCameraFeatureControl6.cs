@@ -387,7 +387,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
 
     private ServerStateNode_CameraChannel GetChannelFromIndex(int nActiveIndex)
     {
-      bool bAutoFocusHSChannelIsOn = (bool)ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
+      bool bAutoFocusHSChannelIsOn = ServerStateNode_Root.Instance.Camera.AutoFocusHSChannel.IsActive.Get();
       ServerStateNode_CameraChannel Channel = null;
       // The uint index is cast to int before this check, so values above int.MaxValue become
       // negative and fail it. Any out-of-range index falls back to the autofocus WF channel when
@@ -423,7 +423,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
       Command_StartAdvancedCameraFeatureCalibration cmd = new Command_StartAdvancedCameraFeatureCalibration();
       cmd.eFeature = m_eFeature;
 
-      int currentExperimentID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+      int currentExperimentID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
       nCurrentExperimentID = Command_StartAcquiring_Base.GetCurrentExperimentID(currentExperimentID);
 
       cmd.CurrentDCObjectID = nCurrentExperimentID;
