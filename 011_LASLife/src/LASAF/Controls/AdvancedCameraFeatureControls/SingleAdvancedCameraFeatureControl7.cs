@@ -169,7 +169,7 @@ namespace LASAF.Controls.AdvancedCameraFeatureControls
         {
             Command_StartAdvancedCameraFeatureCalibration myCmd = new Command_StartAdvancedCameraFeatureCalibration();
             myCmd.eFeature = m_eFeature;
-            Int32 refID = (Int32)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+            Int32 refID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
             // Calibration targets the experiment that holds the element selected in the experiment
             // tree.
             myCmd.CurrentDCObjectID = Command_StartAcquiring_Base.GetCurrentExperimentID(refID);
