@@ -153,7 +153,7 @@ namespace LASAF.Controls.IlluminationWFControls
 
 			int nTemp;
 
-			nTemp = (int)channel.StereoTLBaseAperture.Value;
+			nTemp = channel.StereoTLBaseAperture.Value;
 			// Sliders run from 0 to (max - min), so the channel value is shifted by the range
 			// minimum. For a -50..50 range, a value of -20 sits at slider position 30.
 			// ValueWithoutEvent keeps the Scroll handler from writing this value back to the
@@ -161,7 +161,7 @@ namespace LASAF.Controls.IlluminationWFControls
 			this.lmsTrackBarAperture.ValueWithoutEvent = nTemp - m_nApertureRangeMin;
 			this.lmsTextBoxAperture.Text = nTemp.ToString();
 
-			nTemp = (int)channel.StereoTLBaseBalance.Value;
+			nTemp = channel.StereoTLBaseBalance.Value;
 			this.lmsTrackBarBalance.ValueWithoutEvent = nTemp - m_nBalanceRangeMin;
 			this.lmsTextBoxBalance.Text = nTemp.ToString();
 
@@ -213,7 +213,7 @@ namespace LASAF.Controls.IlluminationWFControls
 				if (node.SceneType.Value == (int)eStereoTLContrastMode)
 				{
 					// show only valid control sliders
-					Array availableFineTuningControlList = (Array)node.AvailableFineTuningControlList.Value;
+					Array availableFineTuningControlList = node.AvailableFineTuningControlList.Value;
 					for (int i = 0 ; i < availableFineTuningControlList.GetLength(0) ; i++)
 					{
 						EStereoTLFinetuningControl finetuningControl = (EStereoTLFinetuningControl)availableFineTuningControlList.GetValue(i);
@@ -255,7 +255,7 @@ namespace LASAF.Controls.IlluminationWFControls
 				int nMin = finetuningControl.RangeMin.Value;
 				int nMax = finetuningControl.RangeMax.Value;
 
-				switch ((EStereoTLFinetuningControl)(int)finetuningControl.Type.Value)
+				switch ((EStereoTLFinetuningControl)finetuningControl.Type.Value)
 				{
 					case EStereoTLFinetuningControl.EStereoTLFinetuningControl_Aperture:
 						this.m_nApertureRangeMin = nMin;
@@ -335,7 +335,7 @@ namespace LASAF.Controls.IlluminationWFControls
 		private bool IsApertureValueInRange(int nValue)
 		{
 			// The same offset as the slider, so this accepts exactly RangeMin..RangeMax.
-			int nTemp = (int)nValue - this.m_nApertureRangeMin;
+			int nTemp = nValue - this.m_nApertureRangeMin;
 			if (nTemp >= this.lmsTrackBarAperture.Minimum && nTemp <= this.lmsTrackBarAperture.Maximum)
 			{
 				return true;
@@ -356,7 +356,7 @@ namespace LASAF.Controls.IlluminationWFControls
 					nNewValue = Convert.ToInt32(strNewValue);
 					if (IsApertureValueInRange(nNewValue))
 					{
-						int nTemp = (int)nNewValue - this.m_nApertureRangeMin;
+						int nTemp = nNewValue - this.m_nApertureRangeMin;
 						this.lmsTrackBarAperture.ValueWithoutEvent = nTemp;
 						m_channel.StereoTLBaseAperture.Value = nNewValue;
 						// Observers are notified only after the channel value has been written.
@@ -366,14 +366,14 @@ namespace LASAF.Controls.IlluminationWFControls
 					{
 						// Rejected input is replaced by the slider's current value; the channel is
 						// left unchanged.
-						nNewValue = (int)this.lmsTrackBarAperture.Value + this.m_nApertureRangeMin;
+						nNewValue = this.lmsTrackBarAperture.Value + this.m_nApertureRangeMin;
 						this.lmsTextBoxAperture.Text = nNewValue.ToString();
 					}
 				}
 				catch(Exception ex)
 				{
 					string strx = ex.Message;
-					nNewValue = (int)this.lmsTrackBarAperture.Value + this.m_nApertureRangeMin;
+					nNewValue = this.lmsTrackBarAperture.Value + this.m_nApertureRangeMin;
 					this.lmsTextBoxAperture.Text = nNewValue.ToString();
 				}
 			}
@@ -381,7 +381,7 @@ namespace LASAF.Controls.IlluminationWFControls
 
 		private bool IsBalanceValueInRange(int nValue)
 		{
-			int nTemp = (int)nValue - this.m_nBalanceRangeMin;
+			int nTemp = nValue - this.m_nBalanceRangeMin;
 			if (nTemp >= this.lmsTrackBarBalance.Minimum && nTemp <= this.lmsTrackBarBalance.Maximum)
 			{
 				return true;
@@ -400,21 +400,21 @@ namespace LASAF.Controls.IlluminationWFControls
 					nNewValue = Convert.ToInt32(strNewValue);
 					if (IsBalanceValueInRange(nNewValue))
 					{
-						int nTemp = (int)nNewValue - this.m_nBalanceRangeMin;
+						int nTemp = nNewValue - this.m_nBalanceRangeMin;
 						this.lmsTrackBarBalance.ValueWithoutEvent = nTemp;
 						m_channel.StereoTLBaseBalance.Value = nNewValue;
 						this.m_Observer.Update();
 					}
 					else
 					{
-						nNewValue = (int)this.lmsTrackBarBalance.Value + this.m_nBalanceRangeMin;
+						nNewValue = this.lmsTrackBarBalance.Value + this.m_nBalanceRangeMin;
 						this.lmsTextBoxBalance.Text = nNewValue.ToString();
 					}
 				}
 				catch(Exception ex)
 				{
 					string strx = ex.Message;
-					nNewValue = (int)this.lmsTrackBarBalance.Value + this.m_nBalanceRangeMin;
+					nNewValue = this.lmsTrackBarBalance.Value + this.m_nBalanceRangeMin;
 					this.lmsTextBoxBalance.Text = nNewValue.ToString();
 				}
 			}
