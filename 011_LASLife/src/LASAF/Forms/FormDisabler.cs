@@ -162,17 +162,17 @@ namespace LASAF.Forms
 
 			if(m_Observer.HasEntryChanged(GUISubjectNode.Instance.DisableAllFrames))
 			{
-				bVal	= (bool)GUISubjectNode.Instance.DisableAllFrames.Get();
+				bVal	= GUISubjectNode.Instance.DisableAllFrames.Get();
 			}
 
 			if(m_Observer.HasEntryChanged(GUISubjectNode.Instance.DisableImageWindow))
 			{
-				bVal	= (bool)GUISubjectNode.Instance.DisableImageWindow.Get();
+				bVal	= GUISubjectNode.Instance.DisableImageWindow.Get();
 			}
 
 			if(m_Observer.HasEntryChanged(GUISubjectNode.Instance.DisableMainFrame))
 			{
-				bVal	= (bool)GUISubjectNode.Instance.DisableMainFrame.Get();
+				bVal	= GUISubjectNode.Instance.DisableMainFrame.Get();
 			}
 
 			if(!bVal)
