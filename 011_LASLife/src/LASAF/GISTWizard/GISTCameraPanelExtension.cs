@@ -109,7 +109,7 @@ namespace LASAF.GISTWizard
 
         private void UpdateTemperatureControl()
         {
-            int temperature = (int)HWServerConnection.ServerStateNode_Root.Instance.Camera.TemperatureValue.Get();
+            int temperature = HWServerConnection.ServerStateNode_Root.Instance.Camera.TemperatureValue.Get();
             this.LabelTempValue.Text = temperature.ToString();
         }
 
