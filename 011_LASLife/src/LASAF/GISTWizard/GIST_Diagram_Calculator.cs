@@ -177,7 +177,7 @@ namespace GUILogic.Wizard.GIST
 
 						if (m_bHistogram && m_Observer.HasEntryChanged(m_ChartEntries.ChartRangeSelection))
 						{
-								ArrayList ranges = (ArrayList)m_ChartEntries.ChartRangeSelection.Get();
+								ArrayList ranges = m_ChartEntries.ChartRangeSelection.Get();
 								CalculateValuesInRange(ranges);
 						}
 
