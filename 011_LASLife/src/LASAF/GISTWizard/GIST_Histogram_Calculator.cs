@@ -173,7 +173,7 @@ namespace GUILogic.Wizard.GIST
 								{
 										// With no range selected, the "in range" values mirror the
 										// totals from the last histogram calculation.
-										int iRangeEventCount = (int)GISTSubjectNode.Instance.TotalEventCount.Get();
+										int iRangeEventCount = GISTSubjectNode.Instance.TotalEventCount.Get();
 										double dRangePhotonAverage = (double)GISTSubjectNode.Instance.PhotonAverageInTotal.Get();
 										GISTSubjectNode.Instance.RangeEventCount.Set(iRangeEventCount);
 										GISTSubjectNode.Instance.PhotonAverageInRange.Set(dRangePhotonAverage);
