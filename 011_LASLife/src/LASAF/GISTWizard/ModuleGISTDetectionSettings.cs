@@ -102,8 +102,8 @@ namespace LASAF.GISTWizard
 
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID))
             {
-                uint uiCurBlockId = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
-                uint uiReplayBlockId = (uint)ServerStateNode_Root.Instance.Acquire.GIST.AcquireBlockID.Get();
+                uint uiCurBlockId = ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
+                uint uiReplayBlockId = ServerStateNode_Root.Instance.Acquire.GIST.AcquireBlockID.Get();
 
                 // Marking localized events can be toggled only when the running block is not the
                 // block being acquired, or when no block is running (ID 0).
