@@ -168,7 +168,7 @@ namespace LASAF.GISTWizard
 
 				// The selection is read again at click time, so the image is built from whatever
 				// element is selected now.
-				int selectedElementID = (int) ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+				int selectedElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                
 				DMGISTEventList eventList = DataManager.Instance.Factory.GetElement(selectedElementID) as DMGISTEventList;
 				if(eventList != null)
@@ -254,7 +254,7 @@ namespace LASAF.GISTWizard
 
 			try
 			{
-				int selectedElementID = (int) ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+				int selectedElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
 				registeringElement = DataManager.Instance.Factory.GetElement(selectedElementID);
 			}
