@@ -205,7 +205,7 @@ namespace LASAF.GISTWizard
 
 			try
 			{
-				int[] elementIds = (int[])ExpTreeSubjectNode.Instance.SelectedElementIDs.Get();
+				int[] elementIds = ExpTreeSubjectNode.Instance.SelectedElementIDs.Get();
 				for (int i = 0; i < elementIds.Length; i++)
 				{
 					element = GUISubject.DataManager.Instance.Factory.GetElement(elementIds[i]);
