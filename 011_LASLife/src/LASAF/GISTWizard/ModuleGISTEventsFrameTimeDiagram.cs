@@ -44,7 +44,7 @@ namespace LASAF.GISTWizard
         {
             get 
             {
-                ArrayList arrayList = (ArrayList)m_GIST_Diagram.ChartEntries.ChartRangeSelection.Get();
+                ArrayList arrayList = m_GIST_Diagram.ChartEntries.ChartRangeSelection.Get();
                 return arrayList;
             }
         }
@@ -162,7 +162,7 @@ namespace LASAF.GISTWizard
                 else
                 {
                     TextBoxFrameAverage.ShowValidationMessage("Sorry, this is not a valid number.");
-                    frameAverage = (int)GUISubject.SubjectNodes.GISTSubjectNode.Instance.EventsPerFrameAverage.Get();
+                    frameAverage = GUISubject.SubjectNodes.GISTSubjectNode.Instance.EventsPerFrameAverage.Get();
                     // Writing the text back raises TextChanged again; this stops because the
                     // stored value is always at least 1.
                     TextBoxFrameAverage.Text = frameAverage.ToString();
@@ -170,7 +170,7 @@ namespace LASAF.GISTWizard
             }
             catch (Exception ex)
             {
-                frameAverage = (int)GUISubject.SubjectNodes.GISTSubjectNode.Instance.EventsPerFrameAverage.Get();
+                frameAverage = GUISubject.SubjectNodes.GISTSubjectNode.Instance.EventsPerFrameAverage.Get();
                 TextBoxFrameAverage.Text = frameAverage.ToString();
                 SoftwarePatterns.DebugSystem.Trace(ex.ToString());
                 Console.WriteLine("Exception :" + ex.Message);
@@ -181,7 +181,7 @@ namespace LASAF.GISTWizard
 
         protected void UpdateTextBox()
         {
-            int frameAverage = (int)GUISubject.SubjectNodes.GISTSubjectNode.Instance.EventsPerFrameAverage.Get();
+            int frameAverage = GUISubject.SubjectNodes.GISTSubjectNode.Instance.EventsPerFrameAverage.Get();
             TextBoxFrameAverage.Text = frameAverage.ToString();
         }
 
