@@ -305,7 +305,7 @@ namespace LASAF.GISTWizard
 				CropTool truncateTool = new CropTool(GUISubjectNode.Instance.Progress);
 
 				ExpTreeSubjectNode tsn = ExpTreeSubjectNode.Instance;
-				int inputImageID = (int)tsn.HighlightedElementID.Get();
+				int inputImageID = tsn.HighlightedElementID.Get();
 
 				truncateTool.InputImage = GUISubject.DataManager.GetElement(inputImageID) as DMImage;
 
@@ -411,7 +411,7 @@ namespace LASAF.GISTWizard
 		{
 			this.m_tempSingleFrameEvaluateGEL = null;
 			
-			int currentImageID = (int)MultipleViewerSubjectNode.Instance.CurrentImageID.Get();
+			int currentImageID = MultipleViewerSubjectNode.Instance.CurrentImageID.Get();
 			double threshold = ServerStateNode_Root.Instance.Acquire.GIST.DetectionThreshold.Value;
 
 			// A gain of zero or below is the marker for "no gain known";
@@ -527,7 +527,7 @@ namespace LASAF.GISTWizard
 		{
 			try
 			{				
-				int imageIndex = (int)this.TrackBarFrames.Value;
+				int imageIndex = this.TrackBarFrames.Value;
 				this.TextBoxActualFrameValue.Text = imageIndex.ToString();
 
 				this.SetFrameToValue(imageIndex);
@@ -1035,7 +1035,7 @@ namespace LASAF.GISTWizard
 			DMObject element = null;
 			try
 			{
-				imageID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+				imageID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 				element = GUISubject.DataManager.Instance.Factory.GetElement(imageID);
 			}
 			catch (DMException ex)
@@ -1093,12 +1093,12 @@ namespace LASAF.GISTWizard
 		/// </summary>
 		protected void SetFrameToValue(int imIndex)
 		{
-			int imageID = (int)MultipleViewerSubjectNode.Instance.CurrentImageID.Get();
+			int imageID = MultipleViewerSubjectNode.Instance.CurrentImageID.Get();
 
 			// Do only exist active GIST Settings active when data manager is not in clear state (image id is > 0)
 			if (imageID >= 0)
 			{
-				int[] DimPos = (int[])MultipleViewerSubjectNode.Instance.CurrentDimPositions.Get();
+				int[] DimPos = MultipleViewerSubjectNode.Instance.CurrentDimPositions.Get();
 
 				// select element - Id from experiment-tree
 				DMObject element = null;
@@ -1144,7 +1144,7 @@ namespace LASAF.GISTWizard
 		/// <param name="resultImage">Image to add</param>
 		private void AddOutputImage(DMImage resultImage)
 		{
-			DMObject element = GUISubject.DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMObject element = GUISubject.DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
 			DMObject parentObj = element.GetParentElement();
 			if (parentObj == null)
@@ -1211,7 +1211,7 @@ namespace LASAF.GISTWizard
 		{
 			try
 			{
-				int currentImageID = (int)MultipleViewerSubjectNode.Instance.CurrentImageID.Get();
+				int currentImageID = MultipleViewerSubjectNode.Instance.CurrentImageID.Get();
 
 				if (1 < currentImageID)
 				{  
