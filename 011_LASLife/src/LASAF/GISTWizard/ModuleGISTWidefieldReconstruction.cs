@@ -206,7 +206,7 @@ namespace LASAF.GISTWizard
             {
                 // The selected element ID is read as an int; a value of another type throws
                 // InvalidCastException, which the catch below does not handle.
-                int id = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int id = GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 o = GUISubject.DataManager.Instance.Factory.GetElement(id);
             }
             catch (TaldeVel.DMException ex)
