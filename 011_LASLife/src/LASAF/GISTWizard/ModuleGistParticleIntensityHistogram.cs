@@ -36,7 +36,7 @@ namespace LASAF.GISTWizard
             {
                 // Each entry holds the left, center and right values of one marked range as
                 // doubles.
-                System.Collections.ArrayList marks = (System.Collections.ArrayList)m_GIST_Histogram.ChartEntries.ChartRangeSelection.Get();
+                System.Collections.ArrayList marks = m_GIST_Histogram.ChartEntries.ChartRangeSelection.Get();
                 return marks;
 			}
 		}
@@ -140,7 +140,7 @@ namespace LASAF.GISTWizard
         {
             double photonCountInTotal = (double)GISTSubjectNode.Instance.PhotonAverageInTotal.Get();
 
-            int eventCount = (int)GISTSubjectNode.Instance.TotalEventCount.Get();
+            int eventCount = GISTSubjectNode.Instance.TotalEventCount.Get();
             this.LabelTotalEventsValue.Text = eventCount.ToString();
             // These are average photon counts, truncated rather than rounded for display.
             this.LabelTotalPhotonCountValue.Text = ((int)photonCountInTotal).ToString();
@@ -151,7 +151,7 @@ namespace LASAF.GISTWizard
 
             double photonCountInTotal = (double)GISTSubjectNode.Instance.PhotonAverageInRange.Get();
 
-            int eventCountInTotal = (int)GISTSubjectNode.Instance.RangeEventCount.Get();
+            int eventCountInTotal = GISTSubjectNode.Instance.RangeEventCount.Get();
             this.LabelEventsInRangeValue.Text = eventCountInTotal.ToString();
             this.LabelRangePhotonCountValue.Text = ((int)photonCountInTotal).ToString();
         }
