@@ -1542,7 +1542,7 @@ namespace LASAF.MatrixScreener
 			set
 			{
 				Command_ATL_MatrixScreener_SetPositionsDefinition camSet = new Command_ATL_MatrixScreener_SetPositionsDefinition();
-				int i = (int)ServerStateNode_Root.Instance.Acquire.MatrixScreener.RunningCAMLevel.Value;
+				int i = ServerStateNode_Root.Instance.Acquire.MatrixScreener.RunningCAMLevel.Value;
 				switch (i)
 				{
 					default:
@@ -2163,7 +2163,7 @@ namespace LASAF.MatrixScreener
 						blinkerField.WellX, blinkerField.WellY);
 
 					string camJob = ServerStateNode_Root.Instance.Acquire.MatrixScreener.RunningCAMJob.Value;
-					int camlevel = (int)ServerStateNode_Root.Instance.Acquire.MatrixScreener.RunningCAMLevel.Value;
+					int camlevel = ServerStateNode_Root.Instance.Acquire.MatrixScreener.RunningCAMLevel.Value;
 					bool samesize = camlevel > 0 || blinkerField.JobName == camJob;
 
 					this.Monitor.ValueScanJob = samesize ? camJob : camJob + " (" + blinkerField.JobName + ")";
@@ -2435,7 +2435,7 @@ namespace LASAF.MatrixScreener
 			LMSCommand.Do = camSet;
 
 			Command_StartMatrixScreenerAutoFocusMap afmap = new Command_StartMatrixScreenerAutoFocusMap();
-			afmap.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Value;
+			afmap.CurrentDCObjectID = ExpTreeSubjectNode.Instance.SelectedElementID.Value;
 
 			LMSCommand.Do = afmap;
 		}
@@ -2785,7 +2785,7 @@ namespace LASAF.MatrixScreener
 			}
 
 			Command_ATL_Block_StartMatrixScreenerTestAF testAF = new Command_ATL_Block_StartMatrixScreenerTestAF();
-			testAF.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Value;
+			testAF.CurrentDCObjectID = ExpTreeSubjectNode.Instance.SelectedElementID.Value;
 			testAF.ID = (uint)this.ScanningTemplate.AutofocusJobID;
 			testAF.nAFSliceCount = (int)this.NumAFCountSlices.Value;
 			testAF.dblScanRange = (double)this.NumAFScanRange.Value * 1E-06;
@@ -3091,7 +3091,7 @@ namespace LASAF.MatrixScreener
 
 			try
 			{
-				imageObject = DataManager.Instance.Factory.GetElement((int)MultipleViewerSubjectNode.Instance.CurrentImageID.Value);
+				imageObject = DataManager.Instance.Factory.GetElement(MultipleViewerSubjectNode.Instance.CurrentImageID.Value);
 			}
 			catch (DMException e)
 			{
