@@ -101,7 +101,7 @@ namespace LASAF.Modules
 			// at 1 nm. The margin is truncated to int, e.g. 7.9 becomes 7.
 			foreach(ServerStateNode_Detector det in ServerStateNode_Root.Instance.Confocal.DetectorList)
 			{
-			    if ((bool)det.IsActive.Get())
+			    if (det.IsActive.Get())
 			    {
 					minDetectionValue = (double)det.WaveLengthMarginMin.Get();
 			    }
@@ -397,7 +397,7 @@ namespace LASAF.Modules
 				// mode its check box is hidden.
 				this.CheckBoxMaximumGap.Visible = (detectGeometry != ELambdaLambdaRangeGeometry.FLEXIBLE);
 
-				int numberOfImages = (int)ServerStateNode_Root.Instance.Confocal.LambdaExcitation.LambdaLambdaImageCounter.Get();
+				int numberOfImages = ServerStateNode_Root.Instance.Confocal.LambdaExcitation.LambdaLambdaImageCounter.Get();
 				this.LabelNoOfImagesValue.Text = numberOfImages.ToString();
 				// The item list is cleared and rebuilt only when the state holds entries; with
 				// zero entries the preview keeps whatever items it drew before.
