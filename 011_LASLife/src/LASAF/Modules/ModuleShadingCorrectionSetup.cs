@@ -259,7 +259,7 @@ namespace LASAF.Modules
 			//	clear the panel
 			ralvonoPanelBack.Controls.Clear();
 			//	find the correct panel and place it
-			UserControl ctrl = (UserControl)m_listAllShadingCorrectionSetupPages[nPageIndex];
+			UserControl ctrl = m_listAllShadingCorrectionSetupPages[nPageIndex];
 			ctrl.Location = new Point(0,0);
 			// Each page refreshes its settings every time it is shown, so a page shown again
 			// reflects the current state.
@@ -280,7 +280,7 @@ namespace LASAF.Modules
 			// on; other changes leave the dialog alone.
 			if(m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar))
 			{
-				EWorkflowBar value = (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get();
+				EWorkflowBar value = GUISubjectNode.Instance.WorkflowBar.Get();
 				// Moving to any workflow area other than Acquisition hides the dialog; it is
 				// hidden, not closed, so the form and its pages stay alive for the next show.
 				if(EWorkflowBar.eWFB_Acquire  != value)
