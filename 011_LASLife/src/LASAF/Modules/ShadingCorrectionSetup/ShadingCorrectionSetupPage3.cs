@@ -452,7 +452,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
                             // The filtered image goes into the parent folder of the element
                             // selected in the experiment tree. If nothing is selected, the failure
                             // lands in the catch below.
-                            DMObject current_child = DataManager.Instance.Factory.GetElement(((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get()));
+                            DMObject current_child = DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 	                        DMObject current_parent = current_child.GetParentElement();
                             int nTargetFolderID = current_parent.GetElementID();
 
@@ -516,7 +516,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
                 Command_StartShadingReferenceRecording commandStartFlatFieldRecording = new Command_StartShadingReferenceRecording();
                 commandStartFlatFieldRecording.bRecord = true;
                 commandStartFlatFieldRecording.nChannelID = nChannelIndex;
-                commandStartFlatFieldRecording.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                commandStartFlatFieldRecording.CurrentDCObjectID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 commandStartFlatFieldRecording.DoIfScanIdle();
 
             }
@@ -539,7 +539,7 @@ namespace LASAF.Modules.ShadingCorrectionSetup
                 Command_StartShadingReferenceRecording commandDeleteShadingRef = new Command_StartShadingReferenceRecording();
                 commandDeleteShadingRef.bRecord = false;
                 commandDeleteShadingRef.nChannelID = nChannelIndex;
-                commandDeleteShadingRef.CurrentDCObjectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                commandDeleteShadingRef.CurrentDCObjectID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 commandDeleteShadingRef.Do();
 
             }
