@@ -119,7 +119,7 @@ namespace LASLife.ASIFilter
 		/// </summary>
 		void OnUpdateObserver( object sender, EventArgs e ) {
 			if( m_Observer.HasEntryChanged( GUISubjectNode.Instance.DisableFormCreated ) ) {
-				if( (bool)GUISubjectNode.Instance.DisableFormCreated.Get() == true )
+				if( GUISubjectNode.Instance.DisableFormCreated.Get() == true )
 					this.BringToFront();
 			}
 		}
