@@ -134,7 +134,7 @@ public class BeamParkCalibrationDialog : LMSForm
         // Calibrate finished and therefore return to normal state
         if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.IsCalibrateFinished))
         {
- 			bool bIsCalibrateFinished = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsCalibrateFinished.Get();           
+ 			bool bIsCalibrateFinished = ServerStateNode_Root.Instance.Acquire.FCS.IsCalibrateFinished.Get();           
             if(bIsCalibrateFinished)
             {
                 m_bIsCalibrateDone = true;
@@ -151,7 +151,7 @@ public class BeamParkCalibrationDialog : LMSForm
 
                 RunSingleCapture();		
 			
-				bool isEnabledBleachScan = (bool)ServerStateNode_Root.Instance.Confocal.ROIScan.EnableBleachScan.Get();
+				bool isEnabledBleachScan = ServerStateNode_Root.Instance.Confocal.ROIScan.EnableBleachScan.Get();
 				if (!isEnabledBleachScan)
 				{
 					// Bleach scan is forced on after calibration so the captured frame shows the
@@ -180,7 +180,7 @@ public class BeamParkCalibrationDialog : LMSForm
 		{
 			EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
 			bool isNormalScanning = (scanState != EScanState.eScanIdle);
-			bool isFCSRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+			bool isFCSRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
 			
 			// Controls lock while the scanner is busy with anything other than FCS. This includes
 			// the close button, so the user cannot close mid-scan.
@@ -206,13 +206,13 @@ public class BeamParkCalibrationDialog : LMSForm
 
 		if (m_Observer.HasEntryChanged(MultipleViewerSubjectNode.Instance.CrosshairPosition))
 		{
-			EFCS_Step fcsStep = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
+			EFCS_Step fcsStep = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
 			// Crosshair moves are recorded only during the NextPointOffset step. Moves at any
 			// other time are ignored.
 			if (fcsStep == EFCS_Step.NextPointOffset)
 			{
 				currCrossHairPos = 
-					(System.Drawing.Point) MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+					MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 			}
 		}
 	}
@@ -250,10 +250,10 @@ public class BeamParkCalibrationDialog : LMSForm
 			
 			// Bleach scan is switched back off only inside the FCS wizard. Elsewhere the state
 			// left by the calibration stays.
-			bool isFCSWizard = (bool)GUISubjectNode.Instance.IsFCSwizard.Get();
+			bool isFCSWizard = GUISubjectNode.Instance.IsFCSwizard.Get();
 			if (isFCSWizard)
 			{
-				bool isEnabledBleachScan = (bool)ServerStateNode_Root.Instance.Confocal.ROIScan.EnableBleachScan.Get();
+				bool isEnabledBleachScan = ServerStateNode_Root.Instance.Confocal.ROIScan.EnableBleachScan.Get();
 				if (isEnabledBleachScan)
 				{
 					ServerStateNode_Root.Instance.Confocal.ROIScan.EnableBleachScan.Set(false);
@@ -488,7 +488,7 @@ public class BeamParkCalibrationDialog : LMSForm
             Command_FCS_StartCalibration cmdFCSCalib = new Command_FCS_StartCalibration();
             // The command targets the experiment that is currently active, which is derived from
             // the tree selection.
-            int currExpId = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+            int currExpId = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
             int activeExpId = Command_StartAcquiring_Base.GetCurrentExperimentID(currExpId);
             cmdFCSCalib.CurrentDCObjectID = activeExpId;
             cmdFCSCalib.Do();    
@@ -501,7 +501,7 @@ public class BeamParkCalibrationDialog : LMSForm
         }
         else
         {
-            if ((bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get())
+            if (ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get())
             {
                 Command_FCS_Stop cmdStop = new Command_FCS_Stop();
                 cmdStop.Do();
@@ -526,7 +526,7 @@ public class BeamParkCalibrationDialog : LMSForm
 
         // get values from crosshair (screen coordinates)
         currCrossHairPos = 
-            (Point) MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+            MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
         float midX = currCrossHairPos.X;
         float midY = currCrossHairPos.Y;
 
@@ -572,7 +572,7 @@ public class BeamParkCalibrationDialog : LMSForm
         try
         {
             obj = DataManager.Instance.Factory.GetElement(
-                (int)MultipleViewerSubjectNode.Instance.CurrentImageID.Get());
+                MultipleViewerSubjectNode.Instance.CurrentImageID.Get());
         }
         catch (TaldeVel.DMException dme)
         {
@@ -682,7 +682,7 @@ public class BeamParkCalibrationDialog : LMSForm
     {
         // The viewer's ROI mode is reset only if it is still in crosshair mode, so a mode the user
         // picked since is left alone.
-        EViewerROIMode roiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+        EViewerROIMode roiMode = m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
         if (roiMode == EViewerROIMode.eCreateCrossHair)
         {
             m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eNone);
@@ -707,7 +707,7 @@ public class BeamParkCalibrationDialog : LMSForm
     {
         Command_CaptureSingleFrame cmdSingle = new Command_CaptureSingleFrame();
 
-        int currExpId = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int currExpId = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         int activeExpId = Command_StartAcquiring_Base.GetCurrentExperimentID(currExpId);
 
         // set current experiment
