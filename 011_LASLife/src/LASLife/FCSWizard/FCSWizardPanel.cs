@@ -125,8 +125,8 @@ namespace LASLife.FCSWizard
             // Reads the first fields of each AOTF. The type string is read but not used further.
             foreach( ServerStateNode_AOTF aotf in ServerStateNode_Root.Instance.Confocal.AOTFList ) 
             {
-                string strAotfType = (string)aotf.AOTFType.Get();
-                EAotfQualifier type = (EAotfQualifier)(int)aotf.AOTFeType.Get();
+                string strAotfType = aotf.AOTFType.Get();
+                EAotfQualifier type = (EAotfQualifier)aotf.AOTFeType.Get();
 
                 if( type == EAotfQualifier.eTypeTandemAOTF )
                 {
@@ -134,16 +134,16 @@ namespace LASLife.FCSWizard
                     ServerStateNode_AOTFLaserLine expLine = (ServerStateNode_AOTFLaserLine)aotf[ nLaserLines++ ];
 
                     // LaserWavelength
-                    nLaserWavelength = (int)expLine.WaveLength.Get();
+                    nLaserWavelength = expLine.WaveLength.Get();
 
                     // Only a tandem AOTF is searched for the 476 and 496 lines. The index moves on
                     // by one line for each tandem AOTF, so the second such AOTF is read at its
                     // second line.
                     if (nLaserWavelength == 476)
-                        nBlockedLineAOTF476 = (int)expLine.WaveLength.Get();
+                        nBlockedLineAOTF476 = expLine.WaveLength.Get();
 
                     if (nLaserWavelength == 496)
-                        nBlockedLineAOTF496 = (int)expLine.WaveLength.Get();
+                        nBlockedLineAOTF496 = expLine.WaveLength.Get();
                 }
             }   
         }
@@ -260,13 +260,13 @@ namespace LASLife.FCSWizard
             // disabling form was created.
             if( this.m_Observer.HasEntryChanged( GUISubjectNode.Instance.DisableFormCreated ) )
             {
-                if( (bool)GUISubjectNode.Instance.DisableFormCreated.Get() )
+                if( GUISubjectNode.Instance.DisableFormCreated.Get() )
                     this.BringToFront();
             }
 
             if( this.m_Observer.HasEntryChanged( ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep ) )
             {
-                EFCS_Step incomeStep = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
+                EFCS_Step incomeStep = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
                 ShowStep( incomeStep );
             }
             // A new image in the viewer may be RGB, in which case the FCS ROI set is hidden again.
@@ -397,7 +397,7 @@ namespace LASLife.FCSWizard
 
             Command_FCS_SetStep cmdSetStep = new Command_FCS_SetStep();
             
-            bool bIsRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+            bool bIsRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
             EScanState scanstate = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
             bool bEnable = (scanstate == EScanState.eScanIdle);
            
@@ -476,7 +476,7 @@ namespace LASLife.FCSWizard
         {
             try
             {
-                EFCS_Step initStep = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
+                EFCS_Step initStep = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
                 ShowStep(initStep );
                                                 
                 // The ROI set must exist before the crosshair is shown on it. It is removed again
@@ -526,7 +526,7 @@ namespace LASLife.FCSWizard
         {
             // Only resets the ROI mode when the crosshair is active, so any other ROI tool the
             // user picked is left alone.
-            EViewerROIMode eCurrentROIMode = (EViewerROIMode)this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+            EViewerROIMode eCurrentROIMode = this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
             
             //update crosshair
             if (eCurrentROIMode == EViewerROIMode.eCreateCrossHair)
@@ -538,7 +538,7 @@ namespace LASLife.FCSWizard
 
         private void CreateCrosshair()
         {
-            EViewerROIMode eCurrentROIMode = (EViewerROIMode)this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+            EViewerROIMode eCurrentROIMode = this.m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
 
             //update crosshair
             if (eCurrentROIMode != EViewerROIMode.eCreateCrossHair)
@@ -554,7 +554,7 @@ namespace LASLife.FCSWizard
         /// </summary>
         private void CheckRoiSetVisible()
         {
-            DMImage currentImg = DataManager.RetrieveImage((int)this.m_ViewerSubject.CurrentImageID.Get());
+            DMImage currentImg = DataManager.RetrieveImage(this.m_ViewerSubject.CurrentImageID.Get());
 
             if (currentImg != null && currentImg.GetImageDescription().IsRGBImage())
             {
