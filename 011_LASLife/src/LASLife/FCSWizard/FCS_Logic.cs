@@ -59,7 +59,7 @@ namespace LASLife.FCSWizard
 			try
 			{
 				// retrieve current image
-				int elID = (int)(uint)HWServerConnection
+				int elID = (int)HWServerConnection
 					.ServerStateNode_Root.Instance.Acquire.ScanUpdate.LastDCImageID.Get();
 				// Zero means no image has been acquired yet.
 				if (elID == 0)
@@ -119,13 +119,13 @@ namespace LASLife.FCSWizard
 			{
 				// retrieve state
 				BRABETIX.EFRET_ABStep nFRET_ABStep = 
-					(BRABETIX.EFRET_ABStep)(int)HWServerConnection
+					(BRABETIX.EFRET_ABStep)HWServerConnection
 					.ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
 
 				if (m_ROIValidator.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID))
 				{
 					// retrieve running scan id
-					uint nRunningBlockID = (uint)HWServerConnection
+					uint nRunningBlockID = HWServerConnection
 						.ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
 
 					// A block ID of zero while in the FRAP ROI step means the acquisition block
@@ -142,7 +142,7 @@ namespace LASLife.FCSWizard
 
 						new HWServerConnection.Command_ATL_FRET_AB_ActivateDefinitionStep()
 						{
-							BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get(),
+							BlockID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get(),
 							nStep = 6
 						}.Do();
 
