@@ -92,10 +92,10 @@ namespace LASLife.FCSWizard
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.IsRunning))
             {
                 // FCS acquisition is running.
-                Boolean bIsRunning = (Boolean)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+                Boolean bIsRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
 
                 // Check for running acquisition only.
-                EFCS_Step stepCurrent = (EFCS_Step)(int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
+                EFCS_Step stepCurrent = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
                 // Controls are locked only during the acquisition step; in any other step the
                 // running state is ignored.
                 if (stepCurrent == EFCS_Step.eFCS_StepMeasurement)
