@@ -115,7 +115,7 @@ namespace LASLife.FCSWizard
             }
 
             // Stop test scan if during test status switch to another module
-            bool isRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+            bool isRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
             if (isRunning == true)
             {
                 HWServerConnection.Command_FCS_Stop objCmd = new HWServerConnection.Command_FCS_Stop();
@@ -135,7 +135,7 @@ namespace LASLife.FCSWizard
 		{           
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.IsRunning))
             {
-                bool fcsRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+                bool fcsRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
                 if (fcsRunning == true)
                 {
                     m_ButtonFCSTest.Text = "Stop FCS Test";
@@ -154,8 +154,8 @@ namespace LASLife.FCSWizard
             {
                 EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
                 bool isScanIdle = (scanState == EScanState.eScanIdle);
-                bool isRunningTest = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
-                EViewerROIMode activeRoiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+                bool isRunningTest = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+                EViewerROIMode activeRoiMode = m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
 
                 // The button is disabled only while a scan other than the test itself is active.
                 // While the test runs, the button must stay enabled so the user can stop it.
@@ -167,7 +167,7 @@ namespace LASLife.FCSWizard
 
                     if (!isRunningTest)
                     {
-                        EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
+                        EFCS_Step currentStep = (EFCS_Step)(ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
                         if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                         {
                             // Outside measurement-point mode, the viewer is switched into it. The
@@ -181,10 +181,10 @@ namespace LASLife.FCSWizard
                             }
 
                             // Zoom-in is switched off while the measurement step is idle.
-                            bool canZoomIn = (bool)ServerStateNode_Root.Instance.Confocal.ZoomIn.CanDoZoomIn.Get();
+                            bool canZoomIn = ServerStateNode_Root.Instance.Confocal.ZoomIn.CanDoZoomIn.Get();
                             if (canZoomIn)
                             {
-                                bool enableZoomIn = (bool)ServerStateNode_Root.Instance.Confocal.ZoomIn.EnableZoomIn.Get();
+                                bool enableZoomIn = ServerStateNode_Root.Instance.Confocal.ZoomIn.EnableZoomIn.Get();
                                 if (enableZoomIn)
                                 {
                                     ServerStateNode_Root.Instance.Confocal.ZoomIn.EnableZoomIn.Set(false);
@@ -192,8 +192,8 @@ namespace LASLife.FCSWizard
                                 }
                             }
 
-                            uint formatX = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
-                            uint formatY = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
+                            uint formatX = ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
+                            uint formatY = ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
                             // m_FormatX and m_FormatY hold the format last applied by InitModule or
                             // UpdateCrossHair. The crosshair is re-centred only when the format
                             // differs from it.
@@ -208,13 +208,13 @@ namespace LASLife.FCSWizard
             {
                 EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
                 bool isScanIdle = (scanState == EScanState.eScanIdle);
-                EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
+                EFCS_Step currentStep = (EFCS_Step)(ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
                 if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
-                    bool isRunningTest = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+                    bool isRunningTest = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
                     if (!isRunningTest)
                     {
-                        EViewerROIMode activeRoiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+                        EViewerROIMode activeRoiMode = m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
                         if (activeRoiMode == LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair)
                         {
                             // Right after switching into measurement-point mode, the next
@@ -222,12 +222,12 @@ namespace LASLife.FCSWizard
                             // centre. A reset to the centre therefore does not overwrite the
                             // stored point. The flag lasts for one crosshair change only.
                             if (!m_bRoiActionchanged)
-                                m_CrosshairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+                                m_CrosshairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
                             else
                             {
-                                Point currentCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+                                Point currentCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
                                 if(!currentCrossHairPos.Equals(m_CrosshairDefaultPos))
-                                    m_CrosshairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();                             
+                                    m_CrosshairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();                             
                             }
 
                             // The ROI is rebuilt through the delay timer, and only when no scan is
@@ -250,10 +250,10 @@ namespace LASLife.FCSWizard
 
             if (m_Observer.HasEntryChanged(MultipleViewerSubjectNode.Instance.RoiButtons.CurrentRoiAction))
             {
-                EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
+                EFCS_Step currentStep = (EFCS_Step)(ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
                 if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
-                    EViewerROIMode activeRoiMode = (EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+                    EViewerROIMode activeRoiMode = m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
                     if (activeRoiMode == EViewerROIMode.eCreateCrossHair)
                     {
                         // Entering measurement-point mode rebuilds the ROI at once and arms the
@@ -271,7 +271,7 @@ namespace LASLife.FCSWizard
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX) ||
                 m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY))
             {
-                EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
+                EFCS_Step currentStep = (EFCS_Step)(ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());
                 if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
                     // A new format re-centres the point. For a 512 x 384 format, that gives (256,
@@ -282,10 +282,10 @@ namespace LASLife.FCSWizard
 
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep))
             {
-                EFCS_Step currentStep = (EFCS_Step)((int)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());                
+                EFCS_Step currentStep = (EFCS_Step)(ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get());                
                 if (currentStep == EFCS_Step.eFCS_StepMeasurement)
                 {
-                    bool fcsRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+                    bool fcsRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
                     if (!fcsRunning)
                     {
                         // On entering the measurement step, the viewer is forced into point mode
@@ -308,7 +308,7 @@ namespace LASLife.FCSWizard
         /// </summary>
         private void m_ButtonFCSTest_Click(object sender, EventArgs e)
         {
-            bool fcsRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+            bool fcsRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
             if (m_ButtonFCSTest.Checked == false)
             {
                 if (fcsRunning == true)
@@ -352,8 +352,8 @@ namespace LASLife.FCSWizard
             // The point starts at the format centre, using integer division. A 1024 x 1024 format
             // gives (512, 512). This centre is also recorded as the default that the ROI-action
             // filter compares against.
-            m_FormatX = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
-            m_FormatY = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
+            m_FormatX = ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
+            m_FormatY = ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
             m_CrosshairPos.X = (int)m_FormatX / 2;
             m_CrosshairPos.Y = (int)m_FormatY / 2;
             m_CrosshairDefaultPos = m_CrosshairPos;
@@ -521,7 +521,7 @@ namespace LASLife.FCSWizard
             DMObject theImage = null;
             try
             {
-                theImage = DataManager.Instance.Factory.GetElement((int)MultipleViewerSubjectNode.Instance.CurrentImageID.Get());
+                theImage = DataManager.Instance.Factory.GetElement(MultipleViewerSubjectNode.Instance.CurrentImageID.Get());
             }
             catch (DMException e)
             {
@@ -564,8 +564,8 @@ namespace LASLife.FCSWizard
             double devX = 0;
             double devY = 0;
 
-            uint formatX = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
-            uint formatY = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
+            uint formatX = ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
+            uint formatY = ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
 
             devX = (double)ServerStateNode_Root.Instance.Acquire.FCS.CurrentOffsDevX.Get();
             devY = (double)ServerStateNode_Root.Instance.Acquire.FCS.CurrentOffsDevY.Get();
@@ -660,7 +660,7 @@ namespace LASLife.FCSWizard
 
                     // Set the bleach point attachment attributes
                     bleachPointAttachment.Duration = 1000;
-                    string scanMode = (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
+                    string scanMode = ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
                     // Any active scan mode containing "xz" marks the point as not XY.
                     if(scanMode.IndexOf("xz") >= 0)
                         bleachPointAttachment.IsXY = false;
@@ -698,8 +698,8 @@ namespace LASLife.FCSWizard
         /// </summary>
         private void UpdateCrossHair()
         {
-            uint formatX = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
-            uint formatY = (uint)ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
+            uint formatX = ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
+            uint formatY = ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
             m_CrosshairPos.X = (int)formatX / 2;
             m_CrosshairPos.Y = (int)formatY / 2;
             m_FormatX = formatX;
