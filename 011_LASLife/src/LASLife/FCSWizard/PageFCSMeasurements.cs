@@ -97,11 +97,11 @@ namespace LASLife.FCSWizard
       m_bleachROISet = ROIRepository.Instance.GetROISet( ROIRepository.ROISetID_FCSBeamparkROIScan );
       // The Z positions are read once here and refreshed by the observer whenever the entry
       // changes.
-      m_ZPositionROIs = ( ArrayList )FCSRootSubjectNode.Instance.FCSUINode.ZPositionEntry.Get();
-      m_DurationMs = ( uint )FCSRootSubjectNode.Instance.FCSUINode.DurationEntry.Get();
+      m_ZPositionROIs = FCSRootSubjectNode.Instance.FCSUINode.ZPositionEntry.Get();
+      m_DurationMs = FCSRootSubjectNode.Instance.FCSUINode.DurationEntry.Get();
       // This is the starting value for the crosshair restored after an image. It is overwritten
       // whenever a preview scan starts.
-      currCrossHairPos = ( Point )MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+      currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
       // The order of these calls matters. InitComponents creates the workflow panel and the tree
       // container that the later Create calls add into. The AOTF tab is created before the ROI and
@@ -126,7 +126,7 @@ namespace LASLife.FCSWizard
         m_Observer.Dispose();
       }
       // always stop FCS when the page is disposed
-      if ( ( bool )ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get() == true )
+      if ( ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get() == true )
       {
         Command_FCS_Stop fcsStopCommand = new Command_FCS_Stop();
         fcsStopCommand.Do();
@@ -148,18 +148,18 @@ namespace LASLife.FCSWizard
       {
         // The duration is kept in milliseconds and copied into every ROI attachment when a
         // measurement starts.
-        m_DurationMs = ( uint )FCSRootSubjectNode.Instance.FCSUINode.DurationEntry.Get();
+        m_DurationMs = FCSRootSubjectNode.Instance.FCSUINode.DurationEntry.Get();
       }
 
       if ( m_Observer.HasEntryChanged( FCSRootSubjectNode.Instance.FCSUINode.ZPositionEntry ) )
       {
-        m_ZPositionROIs = ( ArrayList )FCSRootSubjectNode.Instance.FCSUINode.ZPositionEntry.Get();
+        m_ZPositionROIs = FCSRootSubjectNode.Instance.FCSUINode.ZPositionEntry.Get();
       }
 
       if ( m_Observer.HasEntryChanged( ServerStateNode_Root.Instance.Acquire.FCS.IsRunning ) )
       {
-        bool isRunning = ( bool )ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
-        EFCS_Step fcsStep = ( EFCS_Step )( int )ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
+        bool isRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+        EFCS_Step fcsStep = ( EFCS_Step )ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
 
         // The run button and the scan buttons are only changed while the FCS step is idle. While a
         // measurement is between steps, the buttons keep their current state even if IsRunning
@@ -190,7 +190,7 @@ namespace LASLife.FCSWizard
 
       if ( m_Observer.HasEntryChanged( ServerStateNode_Root.Instance.Acquire.ScanState ) )
       {
-        EFCS_Step fcsStep = ( EFCS_Step )( int )ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
+        EFCS_Step fcsStep = ( EFCS_Step )ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
 
         if ( fcsStep == EFCS_Step.FCS_IDLE )
         {
@@ -200,7 +200,7 @@ namespace LASLife.FCSWizard
 
       if ( m_Observer.HasEntryChanged( ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady ) )
       {
-        EFCS_Step fcsStep = ( EFCS_Step )( int )ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
+        EFCS_Step fcsStep = ( EFCS_Step )ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
 
         if ( fcsStep == EFCS_Step.FCS_IDLE )
         {
@@ -247,7 +247,7 @@ namespace LASLife.FCSWizard
             dmobject.GetAttachment( ( TaldeVel.DMAttachment )attach );
             attach.Duration = m_DurationMs;
 
-            string scanmode = ( string )ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
+            string scanmode = ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
             // Any active scan mode whose name contains "xz" marks the attachment as not XY. Every
             // other mode counts as XY.
             if ( scanmode.IndexOf( "xz" ) >= 0 )
@@ -490,7 +490,7 @@ namespace LASLife.FCSWizard
              LaserNodeHelper.WhiteLightCheck() )
         {
           m_ModuleWhiteLaser = new ModuleWhiteLaser();
-          m_ModuleWhiteLaser.Visible = ( bool )GUISubjectNode.Instance.IsWhiteLaserActive.Get();
+          m_ModuleWhiteLaser.Visible = GUISubjectNode.Instance.IsWhiteLaserActive.Get();
           m_ModuleWhiteLaser.Anchor = AnchorStyles.Top | AnchorStyles.Left;
           m_ModuleWhiteLaser.Location = new Point( 240, 8 );
           page.Controls.Add( m_ModuleWhiteLaser );
@@ -817,7 +817,7 @@ namespace LASLife.FCSWizard
       if ( m_ModuleScanButtonSingle.CheckState == CheckState.Checked )
       {
         // Speichere Crosshair-Position beim Klicken auf "Capture"
-        currCrossHairPos = ( Point )MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+        currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
         // IsJobImageReady is cleared before the image command, so the next ready notification is
         // seen as a change and restores the crosshair.
@@ -826,7 +826,7 @@ namespace LASLife.FCSWizard
 
         Command_FCS_Image fcsImageCommand = new Command_FCS_Image();
         // The selected tree element is mapped to the experiment the image is stored in.
-        int ExpId = ( int )ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int ExpId = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         ExpId = Command_StartAcquiring_Base.GetCurrentExperimentID( ExpId );
         fcsImageCommand.CurrentDCObjectID = ExpId;
         // The three preview buttons differ only in this scan mode value: Cont uses 1, Single uses
@@ -848,13 +848,13 @@ namespace LASLife.FCSWizard
       if ( m_ModuleScanButtonSerie.CheckState == CheckState.Checked )
       {
         // Speichere Crosshair-Position
-        currCrossHairPos = ( Point )MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+        currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
         ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set( false );
         m_Observer.Update();
 
         Command_FCS_Image fcsImageCommand = new Command_FCS_Image();
-        int ExpId = ( int )ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int ExpId = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         ExpId = Command_StartAcquiring_Base.GetCurrentExperimentID( ExpId );
         fcsImageCommand.CurrentDCObjectID = ExpId;
         fcsImageCommand.SetScanMode = 3;
@@ -872,13 +872,13 @@ namespace LASLife.FCSWizard
       if ( m_ModuleScanButtonCont.CheckState == CheckState.Checked )
       {
         // Speichere Crosshair-Position
-        currCrossHairPos = ( Point )MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+        currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
         ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set( false );
         m_Observer.Update();
 
         Command_FCS_Image fcsImageCommand = new Command_FCS_Image();
-        int ExpId = ( int )ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int ExpId = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         ExpId = Command_StartAcquiring_Base.GetCurrentExperimentID( ExpId );
         fcsImageCommand.CurrentDCObjectID = ExpId;
         fcsImageCommand.SetScanMode = 1;
@@ -893,7 +893,7 @@ namespace LASLife.FCSWizard
 
     private void m_ModuleRunButton_Click( object sender, EventArgs e )
     {
-      bool isRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+      bool isRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
 
       // Checked already reflects the click. A checked button with no running measurement means
       // start. Anything else falls through to stop.
