@@ -58,7 +58,7 @@ namespace LASLife.FCSWizard
 
             // The crosshair is saved now so there is a position to restore if an image becomes
             // ready before any scan button is pressed.
-            currCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+            currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
             // Setup GUI
 			InitializeComponent();
@@ -157,7 +157,7 @@ namespace LASLife.FCSWizard
 
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.IsRunning))
             {
-                bool isRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+                bool isRunning = ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
                 EFCS_Step step = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.CurrentFCSStep.Get();
                 if (step == EFCS_Step.eFCS_StepFCSSetup)
                 {
@@ -399,7 +399,7 @@ namespace LASLife.FCSWizard
             if (m_ModuleScanButtonSingle.CheckState == CheckState.Checked)
             {
                 // Saved so the crosshair can be restored once the job image is ready.
-                this.currCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+                this.currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
                 // The ready flag is cleared first, so its next change tells the observer the new
                 // image has arrived.
@@ -409,7 +409,7 @@ namespace LASLife.FCSWizard
                 m_Observer.Update();
 
                 Command_FCS_Image commSetScanMode = new Command_FCS_Image();
-                int objectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int objectID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
                 // The selected tree element is mapped to its experiment ID before it is given to
                 // the command.
@@ -433,13 +433,13 @@ namespace LASLife.FCSWizard
 
             if (m_ModuleScanButtonSerie.CheckState == CheckState.Checked)
             {
-                this.currCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+                this.currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
                 ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set(false);
                 m_Observer.Update();
 
                 Command_FCS_Image commSetScanMode = new Command_FCS_Image();
-                int objectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int objectID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
                 objectID = Command_StartAcquiring_Base.GetCurrentExperimentID(objectID);
 
@@ -459,13 +459,13 @@ namespace LASLife.FCSWizard
 		{
             if (m_ModuleScanButtonCont.CheckState == CheckState.Checked)
             {
-                this.currCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+                this.currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
                 ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set(false);
                 m_Observer.Update();
 
                 Command_FCS_Image commSetScanMode = new Command_FCS_Image();
-                int objectID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int objectID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
                 objectID = Command_StartAcquiring_Base.GetCurrentExperimentID(objectID);
 
