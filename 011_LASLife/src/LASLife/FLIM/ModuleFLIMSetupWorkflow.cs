@@ -109,7 +109,7 @@ namespace LASLife.FLIM
 
 			// A test still running when the panel closes is stopped, and only then is the ROI set
 			// cleared, so closing never leaves a test running on the hardware.
-			bool	isRunning	= (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+			bool	isRunning	= HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
 			if ( isRunning )
 			{
 				Command_FCS_Stop cmd = new Command_FCS_Stop();
@@ -129,7 +129,7 @@ namespace LASLife.FLIM
 			// is started or stopped outside this panel.
 			if( m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning) )
 			{
-				bool isRunning = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+				bool isRunning = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
 				if (isRunning)
 				{
 					m_ButtonFCSTest.Text = "Stop FCS Test";
@@ -157,7 +157,7 @@ namespace LASLife.FLIM
 		/// </summary>
 		private void m_ButtonFCSTest_Click(object sender, System.EventArgs e)
 		{
-			bool isRunning = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
+			bool isRunning = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get();
 			if (m_ButtonFCSTest.Checked == false)
 			{
 				if (isRunning)
@@ -195,8 +195,8 @@ namespace LASLife.FLIM
 			Text ="Workflow";
 			Name = "ModuleFCSSetupFCSWorkflow";
 
-			m_FormatX = (uint)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
-			m_FormatY = (uint)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
+			m_FormatX = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
+			m_FormatY = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
 
 			// Centre of the scan format, e.g. 512 x 512 gives (256, 256); integer division rounds
 			// an odd format down, 513 gives 256.
@@ -377,7 +377,7 @@ namespace LASLife.FLIM
 
 			try
 			{
-				obj = DataManager.Instance.Factory.GetElement( (int)MultipleViewerSubjectNode.Instance.CurrentImageID.Get() );
+				obj = DataManager.Instance.Factory.GetElement( MultipleViewerSubjectNode.Instance.CurrentImageID.Get() );
 			}
 			catch (DMException excp)
 			{
@@ -416,8 +416,8 @@ namespace LASLife.FLIM
 			bool valid = true;
 			double offsDevX = 0.0;
 			double offsDevY = 0.0;
-			uint formatX = (uint)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
-			uint formatY = (uint)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
+			uint formatX = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
+			uint formatY = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
 
 			offsDevX = (double)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.CurrentOffsDevX.Get();
 			offsDevY = (double)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.CurrentOffsDevY.Get();
