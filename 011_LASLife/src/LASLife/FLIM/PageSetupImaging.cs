@@ -107,7 +107,7 @@ namespace LASLife.FLIM
 			//Imageing state change button
 			if( _Observer.HasEntryChanged( ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID ) )
 			{
-				uint currentBlock = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
+				uint currentBlock = ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
 					
 				// A running block ID of zero means no block is running, so the button offers
 				// Start; any other ID offers Stop.
@@ -161,7 +161,7 @@ namespace LASLife.FLIM
 				uint id = (uint)((ServerStateNode_ATL_BlockInfo)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock).BlockID.Get();
 				Command_ATL_Block_RunBlock command = new Command_ATL_Block_RunBlock()
 				{
-					CurrentDCObjectID = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get(),
+					CurrentDCObjectID = GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get(),
 					ID = id
 				};
 				command.PostDo();
