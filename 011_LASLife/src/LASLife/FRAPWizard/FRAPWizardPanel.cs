@@ -52,8 +52,8 @@ namespace LASLife.FRAPWizard
 
             // Both flags must be read before AddPages, since the page titles, descriptions and
             // next-step links are chosen from them.
-            m_bIsCellManipulation = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();  // remember the setting
-            m_bIsSmallVersion = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
+            m_bIsCellManipulation = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();  // remember the setting
+            m_bIsSmallVersion = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
 
             //Build GUI
             InitializeComponent();
@@ -178,13 +178,13 @@ namespace LASLife.FRAPWizard
             // hack: force it to be shown
             if (m_Observer.HasEntryChanged(GUISubject.GUISubjectNode.Instance.DisableFormCreated))
             {
-                if ((bool)GUISubject.GUISubjectNode.Instance.DisableFormCreated.Get())
+                if (GUISubject.GUISubjectNode.Instance.DisableFormCreated.Get())
                     this.BringToFront();
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep))
             {
-                EFRAPStep eStep = (EFRAPStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Get();
+                EFRAPStep eStep = (EFRAPStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Get();
                 ShowStep(eStep);
             }
 
@@ -196,11 +196,11 @@ namespace LASLife.FRAPWizard
                 EScanState eScanState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
                 bool bEnable = (eScanState == EScanState.eScanIdle);
                 m_Wizard.EnableStep("Overview", bEnable);
-                m_Wizard.EnableStep("Setup", bEnable && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepPrePost.Get());
-                m_Wizard.EnableStep("Bleach", bEnable && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
-                m_Wizard.EnableStep("Manipulation", bEnable && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
-                m_Wizard.EnableStep("Time Course", bEnable && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepTime.Get());
-                m_Wizard.EnableStep("Evaluation", bEnable && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get());
+                m_Wizard.EnableStep("Setup", bEnable && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepPrePost.Get());
+                m_Wizard.EnableStep("Bleach", bEnable && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
+                m_Wizard.EnableStep("Manipulation", bEnable && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
+                m_Wizard.EnableStep("Time Course", bEnable && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepTime.Get());
+                m_Wizard.EnableStep("Evaluation", bEnable && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get());
                 m_Wizard.DisableCloseStep(!bEnable); // cancel during scanning not allowed
             }
 
@@ -209,12 +209,12 @@ namespace LASLife.FRAPWizard
             // Bleach/Manipulation name mapping in ShowStep and which command is sent on close.
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled))
             {
-                m_bIsCellManipulation = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();
+                m_bIsCellManipulation = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion))
             {
-                m_bIsSmallVersion = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
+                m_bIsSmallVersion = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
             }
         }
         #endregion Handle Changes
@@ -456,7 +456,7 @@ namespace LASLife.FRAPWizard
             e.Cancel = true;  // prevent step change
 
             HWServerConnection.Command_ATL_FRAP_ActivateDefinitionStep aCommand = new Command_ATL_FRAP_ActivateDefinitionStep();
-            aCommand.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+            aCommand.BlockID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
             // Wizard page names map to server step numbers: Overview 1, Setup 2, Bleach and
             // Manipulation both 3, Time Course 4, Evaluation 6. A page name not listed here leaves
             // Step at its default and the command is still sent.
@@ -497,7 +497,7 @@ namespace LASLife.FRAPWizard
             {
                 // A failure while reading or showing the server step is only traced, so the panel
                 // still opens on its default page.
-                EFRAPStep eStep = (EFRAPStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Get(); ;
+                EFRAPStep eStep = (EFRAPStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CurrentFRAPStep.Get(); ;
                 ShowStep(eStep);
             }
             catch (System.Exception e)
@@ -549,16 +549,16 @@ namespace LASLife.FRAPWizard
             // Both "Bleach" and "Manipulation" are enabled from CanDoFRAPStepBleach; only one of
             // them exists, depending on the mode the pages were built in.
             bool bIdle = ((EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get() == EScanState.eScanIdle);
-            m_Wizard.EnableStep("Setup", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepPrePost.Get());
-            m_Wizard.EnableStep("Bleach", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
-            m_Wizard.EnableStep("Manipulation", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
-            m_Wizard.EnableStep("Time Course", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepTime.Get());
-            m_Wizard.EnableStep("Evaluation", bIdle && (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get());
+            m_Wizard.EnableStep("Setup", bIdle && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepPrePost.Get());
+            m_Wizard.EnableStep("Bleach", bIdle && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
+            m_Wizard.EnableStep("Manipulation", bIdle && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepBleach.Get());
+            m_Wizard.EnableStep("Time Course", bIdle && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepTime.Get());
+            m_Wizard.EnableStep("Evaluation", bIdle && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get());
 
             // On reaching evaluation, the histogram, line profile and stack profile X scaling are
             // reset to automatic over all data, so the plots follow the new results while the user
             // can still change them afterwards.
-            if (eStep == EFRAPStep.eFRAPStepEvaluation && (bool) HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get())
+            if (eStep == EFRAPStep.eFRAPStepEvaluation && HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoFRAPStepEvaluation.Get())
             {
                 // user can still change settings
                 // set to auto-update
