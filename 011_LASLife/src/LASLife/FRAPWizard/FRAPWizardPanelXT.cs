@@ -157,7 +157,7 @@ namespace LASLife.FRAPWizard
         {
 
             if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.DisableFormCreated))
-                if ((bool)GUISubjectNode.Instance.DisableFormCreated.Get())
+                if (GUISubjectNode.Instance.DisableFormCreated.Get())
                     this.BringToFront();
 
 
@@ -165,7 +165,7 @@ namespace LASLife.FRAPWizard
             {
                 // The stored value is boxed as Int32 and must be unboxed to that type before the
                 // enum cast.
-                EFRAPStep curFRAPStep = (EFRAPStep)(Int32)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CurrentFRAPStep.Get();
+                EFRAPStep curFRAPStep = (EFRAPStep)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CurrentFRAPStep.Get();
                 ShowStep(curFRAPStep);
             }
 
@@ -177,10 +177,10 @@ namespace LASLife.FRAPWizard
                 // enabled only then.
                 bool scanning = scanState == EScanState.eScanIdle;
                 m_Wizard.EnableStep("Overview", scanning);
-                m_Wizard.EnableStep("Setup", scanning && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepPrePost.Get());
-                m_Wizard.EnableStep("Bleach", scanning && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepBleach.Get());
-                m_Wizard.EnableStep("Time Course", scanning && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepTime.Get());
-                m_Wizard.EnableStep("Evaluation", scanning && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get());
+                m_Wizard.EnableStep("Setup", scanning && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepPrePost.Get());
+                m_Wizard.EnableStep("Bleach", scanning && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepBleach.Get());
+                m_Wizard.EnableStep("Time Course", scanning && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepTime.Get());
+                m_Wizard.EnableStep("Evaluation", scanning && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get());
                 // Closing is blocked while a scan runs.
                 m_Wizard.DisableCloseStep(!scanning);
             }
@@ -357,7 +357,7 @@ namespace LASLife.FRAPWizard
             e.Cancel = true;
 
             Command_ATL_FRAP_XT_ActivateDefinitionStep activateStepCommand = new Command_ATL_FRAP_XT_ActivateDefinitionStep();
-            activateStepCommand.BlockID = (UInt32)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+            activateStepCommand.BlockID = ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
 
             // An unknown step name leaves Step at its default, and the command is sent anyway.
             switch (cscma.NextStepName)
@@ -386,7 +386,7 @@ namespace LASLife.FRAPWizard
         {            
             try
             {
-                EFRAPStep curFRAPStep = (EFRAPStep)(Int32)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CurrentFRAPStep.Get();
+                EFRAPStep curFRAPStep = (EFRAPStep)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CurrentFRAPStep.Get();
                 ShowStep(curFRAPStep);
             }
             catch(Exception exp)
@@ -419,14 +419,14 @@ namespace LASLife.FRAPWizard
             }
             m_Wizard.ShowStep(wizardStepName);
             bool idle = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get() == EScanState.eScanIdle;
-            m_Wizard.EnableStep("Setup", idle && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepPrePost.Get());
-			m_Wizard.EnableStep("Bleach", idle && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepBleach.Get());
-			m_Wizard.EnableStep("Time Course", idle && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepTime.Get());
-			m_Wizard.EnableStep("Evaluation", idle && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get());
+            m_Wizard.EnableStep("Setup", idle && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepPrePost.Get());
+			m_Wizard.EnableStep("Bleach", idle && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepBleach.Get());
+			m_Wizard.EnableStep("Time Course", idle && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepTime.Get());
+			m_Wizard.EnableStep("Evaluation", idle && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get());
 
 			// Evaluation turns off X auto scaling for the histogram, line profile and stack
 			// profile, then notifies observers of the change.
-			if(eStep==EFRAPStep.eFRAPStepEvaluation && (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get())
+			if(eStep==EFRAPStep.eFRAPStepEvaluation && ServerStateNode_Root.Instance.Acquire.FRAP_XT.CanDoFRAPStepEvaluation.Get())
 			{
 				Quantification.QuanificationLogic.Instance.QuantifyEntries.HistogramEntries.XAutoScalingTypeEntry.Value=ChartControl.EAutoScalingType.eNone;
 				Quantification.QuanificationLogic.Instance.QuantifyEntries.LineProfileEntries.XAutoScalingTypeEntry.Value=ChartControl.EAutoScalingType.eNone;
