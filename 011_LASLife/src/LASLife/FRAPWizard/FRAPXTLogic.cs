@@ -79,7 +79,7 @@ namespace LASLife.FRAPWizard
 
                 if (m_ROIValidator.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID))
                 {
-                    uint ui = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
+                    uint ui = ServerStateNode_Root.Instance.Acquire.ATL.CurrentRunningBlockID.Get();
                     // The quantification regions are rebuilt only when the block id changes to 0
                     // during the bleach step.
                     if (ui == 0 && (eRoiState == BRABETIX.EFRAPStep.eFRAPStepBleach))
@@ -87,7 +87,7 @@ namespace LASLife.FRAPWizard
                         // The set is cleared first, so each rebuild replaces the earlier regions
                         // instead of adding duplicates.
                         m_QuantyROISet.Clear();
-                        bool bUseBleachPoint = (bool)ServerStateNode_Root.Instance.Acquire.FRAP_XT.UseBleachPointInsteadOfROI.Get();
+                        bool bUseBleachPoint = ServerStateNode_Root.Instance.Acquire.FRAP_XT.UseBleachPointInsteadOfROI.Get();
                         if (!bUseBleachPoint)
                         {
                             foreach (ROI r in m_ScanROISet)
@@ -151,7 +151,7 @@ namespace LASLife.FRAPWizard
 
                         // NOW WE FIND THE AVI TSeries STATISTICS DATA BLOCK IF IT'S SELECTED...
                         // MOVE SELECTION TO PARENT...TO THE EXPERIMENT ROOT !!!
-                        int iSelID = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                        int iSelID = GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                         // Ids 0 and 1 are skipped; otherwise a selected element that is not a
                         // collection gets its parent collection selected.
                         if ((iSelID != 0) && (iSelID != 1))
