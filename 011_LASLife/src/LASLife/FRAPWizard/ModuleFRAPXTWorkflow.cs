@@ -66,8 +66,8 @@ namespace LASLife.FRAPWizard
 
 		protected void CreateScanModeList()
 		{
-			m_ScanModeList = (System.Array)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanModeList.Get();
-			m_ScanMode = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
+			m_ScanModeList = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanModeList.Get();
+			m_ScanMode = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
 		}
 
    
@@ -130,7 +130,7 @@ namespace LASLife.FRAPWizard
 			}
 			if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ActiveScanMode))
 			{
-				m_ScanMode = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
+				m_ScanMode = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
 				SetScanMode();
 			}
 			if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState))
