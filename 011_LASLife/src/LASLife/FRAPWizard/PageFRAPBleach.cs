@@ -322,7 +322,7 @@ namespace LASLife.FRAPWizard
         {
             if (m_bCreated)
             {
-                bool bCanDoPointBleaching = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoBleachPointInsteadOfROI.Get();
+                bool bCanDoPointBleaching = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.CanDoBleachPointInsteadOfROI.Get();
                 EFrapBleachMode eFrapBleachMode = (EFrapBleachMode)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.UseBleachMode.Get();
 
 
@@ -331,7 +331,7 @@ namespace LASLife.FRAPWizard
                 m_WorkflowSpotBleach.Visible = (bCanDoPointBleaching && (eFrapBleachMode == EFrapBleachMode.FrapBleachPoint))
                                             || (eFrapBleachMode == EFrapBleachMode.FrapBleachCell);
 
-                bool bZoomIn = (bool)(HWServerConnection.ServerStateNode_Root.Instance.Confocal.ZoomIn.CanDoZoomIn.Get());
+                bool bZoomIn = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ZoomIn.CanDoZoomIn.Get();
 
                 // In ROI mode, the zoom-in capability picks which of the two ROI guides is shown,
                 // so exactly one of them is visible.
@@ -360,7 +360,7 @@ namespace LASLife.FRAPWizard
         /// </summary>
         protected void InitModuleWhiteLaser()
         {
-            bool bIsWhite = (bool)GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive.Get();
+            bool bIsWhite = GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive.Get();
             if (m_ModuleWhiteLaser != null)
             {
                 m_ModuleWhiteLaser.Visible = bIsWhite;
@@ -564,8 +564,8 @@ namespace LASLife.FRAPWizard
 
             // The small version and cell manipulation flags only change the guide texts. Which
             // guide is visible is decided in CheckBleachMode.
-            bool bSmallVersion  = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
-            bool bCellManip     = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();
+            bool bSmallVersion  = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsSmallVersion.Get();
+            bool bCellManip     = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();
 
             if (bSmallVersion || bCellManip)
             {
@@ -625,7 +625,7 @@ namespace LASLife.FRAPWizard
         private void m_TabControlROI_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             // here change behavior of state depending on which bleaching method is the preferred
-            bool bCellManipulation = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();
+            bool bCellManipulation = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRAP.IsCellManipulationEnabled.Get();
             if (m_TabControlROI.SelectedIndex == m_iTabIndexROI)
             {
                 // The desired method is ROI bleaching
