@@ -116,7 +116,7 @@ namespace LASLife.FRETWizard
 				m_CurrentImage_PRE = m_CurrentImage_POST = null;
 
 				// Retrieve current image
-				int ElementID = (int)m_ResourceInfoData.ViewerInputElementID.Get();
+				int ElementID = m_ResourceInfoData.ViewerInputElementID.Get();
 				DMObject obj = DataManager.Instance.Factory.GetElement(ElementID);
 				if (obj == null)
 				{
@@ -288,7 +288,7 @@ namespace LASLife.FRETWizard
 				ROIEvaluator eval = new ROIEvaluator();
 
 				// Retrieve ROI's enclosing the area to measure 
-				ObjectChangeDescription ocd = (ObjectChangeDescription)m_ResourceInfoData.ROISetEntry.Get();
+				ObjectChangeDescription ocd = m_ResourceInfoData.ROISetEntry.Get();
 				ROISet roiSet = (ROISet)ocd.Object;
 
 				// Reset result
@@ -395,7 +395,7 @@ namespace LASLife.FRETWizard
 			//First of all, check, if calculation is enabled 
 			if (m_ResourceInfoData.CalculationEnabledEntry != null)
 			{
-				bCalculationEnabled = (bool)m_ResourceInfoData.CalculationEnabledEntry.Get();
+				bCalculationEnabled = m_ResourceInfoData.CalculationEnabledEntry.Get();
 			}
 
 			if (!bCalculationEnabled)
