@@ -131,7 +131,7 @@ namespace LASLife.FRETWizard
             reportTable.BKValueChannel2.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.BKValueChannel2.Get(), "");
             reportTable.BKValueChannel3.SetDouble((double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.BKValueChannel3.Get(), "");
 
-            FRETMethod method = (FRETMethod)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FRETCalculationMode.Get();
+            FRETMethod method = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FRETCalculationMode.Get();
 
             // Any method outside the three known ones is reported as "Method 1".
             string strMethod = "Method 1";
@@ -211,7 +211,7 @@ namespace LASLife.FRETWizard
                 GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastFRETImageID.Set(0);
                 GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Set(0);
 
-                int selectedNodeID = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int selectedNodeID = GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 // Element ID 0 means nothing is selected and 1 means the experiment itself.
                 // Neither is searched.
                 if (selectedNodeID == 0 || selectedNodeID == 1) return;  // No elemtent selected or experiment selected
@@ -258,7 +258,7 @@ namespace LASLife.FRETWizard
                         bool bHasAttachment = image.GetAttachment(attachment);
                         if (bHasAttachment)
                         {
-                            bool bIsCurrentImage = selectedNodeID == (int)image.ElementID;
+                            bool bIsCurrentImage = selectedNodeID == image.ElementID;
                             if (attachment.Context.CompareTo("FRET_SE") == 0)
                             {
                                 // FRET SE attachment found.
@@ -274,16 +274,16 @@ namespace LASLife.FRETWizard
                                         // One donor-only image serves both the donor signal slot
                                         // and the donor background slot. The two slots differ only
                                         // in the ROI set used on them.
-                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorSignal.LastImageID.Set((int)image.ElementID);
-                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorBK.LastImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorSignal.LastImageID.Set(image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionDonorBK.LastImageID.Set(image.ElementID);
                                     }
                                 }
                                 else if (attachment.Content.CompareTo("AcceptorOnly") == 0)
                                 {
                                     if (!bCurrentImageFound || GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Value != selectedNodeID)
                                     {   // Acceptor Only
-                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Set((int)image.ElementID);
-                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorBK.LastImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorSignal.LastImageID.Set(image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CorrectionAcceptorBK.LastImageID.Set(image.ElementID);
                                     }
                                 }
                                 else if (attachment.Content.CompareTo("FRET") == 0)
@@ -291,7 +291,7 @@ namespace LASLife.FRETWizard
                                     if (!bCurrentImageFound || GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastFRETImageID.Value != selectedNodeID)
                                     { 
                                         // Save images
-                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastFRETImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastFRETImageID.Set(image.ElementID);
                                     }
                                 }
                                 else if (attachment.Content.CompareTo("ShadingImage") == 0)
@@ -299,7 +299,7 @@ namespace LASLife.FRETWizard
                                     if (!bCurrentImageFound || GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Value != selectedNodeID)
                                     {
                                         // Save images
-                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Set((int)image.ElementID);
+                                        GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Set(image.ElementID);
                                     }
                                 }
                             }
@@ -316,7 +316,7 @@ namespace LASLife.FRETWizard
                 }
 
                 // This result is computed but not used below.
-                int sourceImageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.SourceShadingImageId.Get();
+                int sourceImageID = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.SourceShadingImageId.Get();
 
                 bool bIsPartOfCurrentCollection = false;
 
@@ -348,7 +348,7 @@ namespace LASLife.FRETWizard
         /// </summary>
         private void SetCurrentImage()
         {
-            BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
+            BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
             if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection)
             {
                 EFRET_SE_CorrectionMode correctionMode = (EFRET_SE_CorrectionMode)(int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CurrentCorrectionMode.Get();
@@ -356,14 +356,14 @@ namespace LASLife.FRETWizard
                 if (correctionMode == EFRET_SE_CorrectionMode.DefineShadingImage)
                 {
                     // Retrieve ID of last shading image
-                    currentImageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Get();
+                    currentImageID = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.LastShadingImageID.Get();
                 }
                 else
                 {
                     FRET_SE_CorrectionSubjectNode subjectNode = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.GetCurrentCorrectionSubjectNode();
                     if (subjectNode != null)
                     {
-                        currentImageID = (int)subjectNode.LastImageID.Get();
+                        currentImageID = subjectNode.LastImageID.Get();
                     }
                 }
 
@@ -380,7 +380,7 @@ namespace LASLife.FRETWizard
 
         private void CreateShadingImageMatrix()
         {
-            int sourceImageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.SourceShadingImageId.Get();
+            int sourceImageID = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.SourceShadingImageId.Get();
             int matrixImageID = 0;
 
             // Release previously created image matrix
@@ -402,7 +402,7 @@ namespace LASLife.FRETWizard
                         matrixGenerator.GenerateOutputData();
                         m_ShadingMatrixImage = matrixGenerator.OutputImage as DMImage;
 
-                        matrixImageID = (int)m_ShadingMatrixImage.ElementID;
+                        matrixImageID = m_ShadingMatrixImage.ElementID;
                     }
                 }
             }
@@ -430,7 +430,7 @@ namespace LASLife.FRETWizard
         /// </summary>
         private void CheckCurrentImageShadingMatrix()
         {
-            DMImage currentImage = DataManager.RetrieveImage((int)Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
+            DMImage currentImage = DataManager.RetrieveImage(Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
             bool isRGBImage = false;
             if (currentImage != null)
             {
@@ -442,7 +442,7 @@ namespace LASLife.FRETWizard
             int matrixImageID = 0;
             if (isRGBImage)
             {
-                matrixImageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ShadingImageMatrixId.Get();
+                matrixImageID = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ShadingImageMatrixId.Get();
             }
 
             Quantification.QuanificationLogic.Instance.ShadingMatrixIDEntry.Set(matrixImageID);
@@ -455,7 +455,7 @@ namespace LASLife.FRETWizard
         private void SetCurrentROISet()
         {
             ulong roiSetID = 0;
-            BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
+            BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
             if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection)
             {
                 EFRET_SE_CorrectionMode correctionMode = (EFRET_SE_CorrectionMode)(int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.CurrentCorrectionMode.Get();
@@ -477,7 +477,7 @@ namespace LASLife.FRETWizard
             }
             if (CurrentFRET_SEStep == BRABETIX.EFRET_SEStep.eFRET_SEStepEvaluation)
             {
-                EFRET_SE_EvaluationROISet evaluationROISet = (EFRET_SE_EvaluationROISet)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.EvaluationROISet.Get();
+                EFRET_SE_EvaluationROISet evaluationROISet = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.EvaluationROISet.Get();
                 switch (evaluationROISet)
                 {
                     case EFRET_SE_EvaluationROISet.eBackground:
@@ -533,9 +533,9 @@ namespace LASLife.FRETWizard
             {
                 bool updateCalculation = false;
 
-                DMImage img = DataManager.RetrieveImage((int)Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
+                DMImage img = DataManager.RetrieveImage(Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
                 bool bCurrentViewChanged = m_ROIObserver.HasEntryChanged(Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID);
-                BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
+                BRABETIX.EFRET_SEStep CurrentFRET_SEStep = (BRABETIX.EFRET_SEStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
                 bool bCalcMethodChanged = m_ROIObserver.HasEntryChanged(GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FRETCalculationMode);
 
                 // Step change, view change or method change re-runs the whole setup: the
@@ -577,7 +577,7 @@ namespace LASLife.FRETWizard
                         parameterSet.Beta = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorBeta.Get();
                         parameterSet.Gamma = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorGamma.Get();
                         parameterSet.Delta = (double)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FactorDelta.Get();
-                        parameterSet.Method = (FRETMethod)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FRETCalculationMode.Get();
+                        parameterSet.Method = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.FRETCalculationMode.Get();
 
                         m_FRETFilter.Parameters = parameterSet;
 
@@ -615,7 +615,7 @@ namespace LASLife.FRETWizard
                             parameterSet.ChannelBackgroundIntensities = new double[] { (double)data.BKValueChannel1.Get(), (double)data.BKValueChannel2.Get(), (double)data.BKValueChannel3.Get() };
                             parameterSet.Min = (double)data.Min.Get();
                             parameterSet.Max = (double)data.Max.Get();
-                            parameterSet.Method = (FRETMethod)data.FRETCalculationMode.Get();
+                            parameterSet.Method = data.FRETCalculationMode.Get();
                             m_FRETFilter.Parameters = parameterSet;
                         }
                     }
@@ -686,7 +686,7 @@ namespace LASLife.FRETWizard
         /// </summary>
         private void CheckSystemType()
         {
-            Array availableSteps = (Array)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.AvailableStepsList.Get();
+            Array availableSteps = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.AvailableStepsList.Get();
             bool isConfocalSystem = true;
             for (int i = 0; i < availableSteps.Length; i++)
             {
@@ -703,7 +703,7 @@ namespace LASLife.FRETWizard
 
         private IImage CreateSubImage()
         {
-            DMObject imageObject = DataManager.RetrieveImage((int)Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
+            DMObject imageObject = DataManager.RetrieveImage(Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
             DMImage image = imageObject as DMImage;
             // If the current image cannot be resolved as an image, there is nothing to cut and the
             // result is null.
@@ -715,7 +715,7 @@ namespace LASLife.FRETWizard
 
             IImage result = null;
 
-            int[] dimPositions = (int[])Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentDimPositions.Get();
+            int[] dimPositions = Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentDimPositions.Get();
 
             DMImageDescription imgDescr = image.GetImageDescription();
 
@@ -788,7 +788,7 @@ namespace LASLife.FRETWizard
                     roi = (ROI)m_CurrentROISet[0];
                 }
 
-                int imageID = (int)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ShadingImageMatrixId.Get();
+                int imageID = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.ShadingImageMatrixId.Get();
                 DMImage shadingMatrixImage = null;
                 if (imageID != 0)
                 {
