@@ -161,7 +161,7 @@ namespace LASLife.FRETWizard
 		protected void InitControls()
 		{
 			// m_NumericFrames
-			int tNb = (int) HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_AB.NumberOfBleachFrames.Get();
+			int tNb = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_AB.NumberOfBleachFrames.Get();
 			// When the value differs, setting it raises ValueChanged, which writes the same count
 			// back to the tree.
 			m_NumericFrames.Value = Convert.ToDecimal(tNb);
