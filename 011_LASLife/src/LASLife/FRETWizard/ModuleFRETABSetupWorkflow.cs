@@ -73,12 +73,12 @@ namespace LASLife.FRETWizard
 		    
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoDonor))
 			{
-				m_ButtonDonor.Enabled = (bool)ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoDonor.Get();
+				m_ButtonDonor.Enabled = ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoDonor.Get();
 			}
 		    
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoAcceptor))
 			{
-				m_ButtonAcceptor.Enabled = (bool)ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoAcceptor.Get();
+				m_ButtonAcceptor.Enabled = ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoAcceptor.Get();
 			}
 
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FRET_AB.IsSequentialSetupStepActive))
@@ -91,7 +91,7 @@ namespace LASLife.FRETWizard
 		#region UI Events
 		private void m_ButtonDonor_Click(object sender, System.EventArgs e)
 		{
-			BRABETIX.EFRET_ABStep newStep = (BRABETIX.EFRET_ABStep)(int)ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
+			BRABETIX.EFRET_ABStep newStep = (BRABETIX.EFRET_ABStep)ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
 		    
 			if(newStep != BRABETIX.EFRET_ABStep.eFRET_ABStepDonor)
 			{
@@ -99,7 +99,7 @@ namespace LASLife.FRETWizard
 				// then checks it when CurrentFRET_AB_Step changes.
 				m_ButtonDonor.Checked = false;
 				Command_ATL_FRET_AB_ActivateDefinitionStep changeStepCommand = new Command_ATL_FRET_AB_ActivateDefinitionStep();
-				changeStepCommand.BlockID = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+				changeStepCommand.BlockID = ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
 				changeStepCommand.Step = (int)BRABETIX.EFRET_ABStep.eFRET_ABStepDonor;
 				changeStepCommand.Do();
 			}
@@ -113,7 +113,7 @@ namespace LASLife.FRETWizard
 
 		private void m_ButtonAcceptor_Click(object sender, System.EventArgs e)
 		{
-			BRABETIX.EFRET_ABStep newStep = (BRABETIX.EFRET_ABStep)(int)ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
+			BRABETIX.EFRET_ABStep newStep = (BRABETIX.EFRET_ABStep)ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
 		    
 			if(newStep != BRABETIX.EFRET_ABStep.eFRET_ABStepAcceptor)
 			{
@@ -121,7 +121,7 @@ namespace LASLife.FRETWizard
 				// then checks it when CurrentFRET_AB_Step changes.
 				m_ButtonAcceptor.Checked = false;
 				Command_ATL_FRET_AB_ActivateDefinitionStep changeStepCommand = new Command_ATL_FRET_AB_ActivateDefinitionStep();
-				changeStepCommand.BlockID = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+				changeStepCommand.BlockID = ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
 				changeStepCommand.Step = (int)BRABETIX.EFRET_ABStep.eFRET_ABStepAcceptor;
 				changeStepCommand.Do();
 			}
@@ -379,9 +379,9 @@ namespace LASLife.FRETWizard
 		#region Helper Functions
 		protected void UpdateButtons()
 		{
-			bool canDoDonor		= (bool)ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoDonor.Get();
-			bool canDoAcceptor	= (bool)ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoAcceptor.Get();
-			BRABETIX.EFRET_ABStep currentStep = (BRABETIX.EFRET_ABStep)(int)ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
+			bool canDoDonor		= ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoDonor.Get();
+			bool canDoAcceptor	= ServerStateNode_Root.Instance.Acquire.FRET_AB.CanDoAcceptor.Get();
+			BRABETIX.EFRET_ABStep currentStep = (BRABETIX.EFRET_ABStep)ServerStateNode_Root.Instance.Acquire.FRET_AB.CurrentFRET_AB_Step.Get();
 			m_ButtonDonor.Enabled = canDoDonor;
 			
 			// The checked state is only refreshed while the step is allowed, so a disabled button
@@ -428,7 +428,7 @@ namespace LASLife.FRETWizard
 					Command_ATL_Block_Load_From_XML loadCommand = new Command_ATL_Block_Load_From_XML();
 					// The file is loaded into the current block, replacing its settings; the step
 					// buttons then follow through the observer.
-					loadCommand.ID = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+					loadCommand.ID = ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
 					loadCommand.FileName = dlg.FileName;
 					loadCommand.Do();
 				}
@@ -452,7 +452,7 @@ namespace LASLife.FRETWizard
 				if (dlg.ShowDialog() == DialogResult.OK)
 				{
 					Command_ATL_Block_Save_From_XML saveCommand = new Command_ATL_Block_Save_From_XML();
-					saveCommand.ID = (uint)ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+					saveCommand.ID = ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
 					saveCommand.FileName = dlg.FileName;
 					saveCommand.Do();
 				}
