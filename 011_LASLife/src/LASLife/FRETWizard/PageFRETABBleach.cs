@@ -203,7 +203,7 @@ namespace LASLife.FRETWizard
 		{
             if (m_ModuleWhiteLaser == null)
                 return;
-            bool whiteLaserActive = (bool)GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive.Get();
+            bool whiteLaserActive = GUISubject.GUISubjectNode.Instance.IsWhiteLaserActive.Get();
             m_ModuleWhiteLaser.Visible = whiteLaserActive;
             m_ModuleAOTF.Visible = !whiteLaserActive;
 		}
