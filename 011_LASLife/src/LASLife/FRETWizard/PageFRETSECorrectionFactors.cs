@@ -724,7 +724,7 @@ namespace LASLife.FRETWizard
 			// 
 			// m_RBAcceptorBackground
 			// 
-			bool IsConfocal = (bool)FRETSESubjectNode.Instance.IsConfocal.Get();
+			bool IsConfocal = FRETSESubjectNode.Instance.IsConfocal.Get();
 
 			int offset = 0;
 
@@ -1365,7 +1365,7 @@ namespace LASLife.FRETWizard
 				EFRET_SE_CorrectionMode Mode = (EFRET_SE_CorrectionMode) Btn.Tag;
 				// The stored mode comes from the subject node, so the buttons follow the node.
 				// Otherwise they might show a stale local selection.
-				bool HasToBeChecked = (Mode == (EFRET_SE_CorrectionMode) FRETSESubjectNode.Instance.CurrentCorrectionMode.Get());
+				bool HasToBeChecked = (Mode == FRETSESubjectNode.Instance.CurrentCorrectionMode.Get());
 
 				// the radiobutton does not show the current enum
 				// => the radiobutton has to be updated
@@ -1390,7 +1390,7 @@ namespace LASLife.FRETWizard
 
 		private void UpdateTabControl()
 		{
-			EFRET_SE_CorrectionMode Mode = (EFRET_SE_CorrectionMode) FRETSESubjectNode.Instance.CurrentCorrectionMode.Get();
+			EFRET_SE_CorrectionMode Mode = FRETSESubjectNode.Instance.CurrentCorrectionMode.Get();
 		}
 
 		// updates the text boxes marked with m_TBXXXX
@@ -1439,7 +1439,7 @@ namespace LASLife.FRETWizard
 		{
 			// If no image is found for the ID, the label shows "Not defined". This also covers the
 			// reset value 0 if no image has that ID.
-			int ImageID = (int)FRETSESubjectNode.Instance.SourceShadingImageId.Get();
+			int ImageID = FRETSESubjectNode.Instance.SourceShadingImageId.Get();
 			DMImage image = DataManager.RetrieveImage( ImageID );
 
 			string ImageName = "Not defined";
@@ -1671,7 +1671,7 @@ namespace LASLife.FRETWizard
 		private TaldeVel.DMObject GetCurrentCollection()
 		{
 			// Element IDs below 2 are treated as "no element". The caller gets null in that case.
-			int ExpID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+			int ExpID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
 			// return null, when the element id is no valid experiment element ID
 			if( ExpID < 2 )
