@@ -151,7 +151,7 @@ namespace LASLife.FRETWizard
 			if( m_Observer.HasEntryChanged( HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepSearchPos ) )
 			{
 				// Enablement of the search button is refreshed without a full UpdateButtons.
-				this.m_ButtonSearchSpecimen.Enabled = ( bool )HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepSearchPos.Get();
+				this.m_ButtonSearchSpecimen.Enabled = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepSearchPos.Get();
 			}
 
 			if( m_Observer.HasEntryChanged( HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentCorrectionImageType ) )
@@ -179,7 +179,7 @@ namespace LASLife.FRETWizard
 
 				HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep cmd = new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 				// The step is activated for the block that is current at the moment of the click.
-				cmd.BlockID	= ( uint )HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+				cmd.BlockID	= HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
 				cmd.Step	= (int)BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection;
 				cmd.Do();
 			}
@@ -189,7 +189,7 @@ namespace LASLife.FRETWizard
 				m_ButtonSearchSpecimen.Checked = false;
 
 				HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep cmd = new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
-				cmd.BlockID	= ( uint )HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+				cmd.BlockID	= HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
 				cmd.Step	= (int)BRABETIX.EFRET_SEStep.eFRET_SEStepSearchPos;
 				cmd.Do();
 			}
@@ -587,7 +587,7 @@ namespace LASLife.FRETWizard
 			this.m_lmsRadioFRET.CheckedChanged += new System.EventHandler(this.OnImageTypeChanged);
 			this.m_lmsRadioFRET.Tag = BRABETIX.EFRET_SE_CorrectionType.eFRET_SE_CorrectionType_FRET;
 
-			uint TwoDataObjectSetsInArray = ( uint )HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
+			uint TwoDataObjectSetsInArray = HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
 		}
 
 		protected void CreateExperimentTree()
@@ -618,7 +618,7 @@ namespace LASLife.FRETWizard
 		{
 			// Confocal systems get the XY scan module. Otherwise widefield setup, channel, TIRF
 			// and exposure modules are built, with the last two going into the shading container.
-			bool IsConfocal = ( bool )GUISubject.SubjectNodes.FRETSESubjectNode.Instance.IsConfocal.Get();
+			bool IsConfocal = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.IsConfocal.Get();
 
 			if ( IsConfocal )
 			{
@@ -689,7 +689,7 @@ namespace LASLife.FRETWizard
 				bool HasSpecTab = m_TabControlExperiments.TabPages.Contains( m_TabPageSearchSpecimen );
 				// This must use the same flag as CreateModules. Only the confocal module or only
 				// the widefield modules exist, and the other set's fields are null.
-				bool IsConfocal = ( bool )GUISubject.SubjectNodes.FRETSESubjectNode.Instance.IsConfocal.Get();
+				bool IsConfocal = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.IsConfocal.Get();
 
 				if ( IsConfocal )
 				{
@@ -711,7 +711,7 @@ namespace LASLife.FRETWizard
 
 						// The TIRF module is positioned only when the camera supports it and is
 						// hidden otherwise, so it takes no space below the channel module.
-						bool CanDoTIRF = ( bool )HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoTIRF.Get();
+						bool CanDoTIRF = HWServerConnection.ServerStateNode_Root.Instance.Camera.CanDoTIRF.Get();
 						if ( CanDoTIRF )
 						{
 							this.m_ModuleTIRF.Location = new System.Drawing.Point(8, m_ModuleChannel.Bottom + 8);
@@ -762,8 +762,8 @@ namespace LASLife.FRETWizard
 
 		protected void UpdateButtons()
 		{
-			bool CanDoStepSearchPos = ( bool )HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepSearchPos.Get();
-			BRABETIX.EFRET_SEStep CurrentStep = ( BRABETIX.EFRET_SEStep )( int )HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
+			bool CanDoStepSearchPos = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepSearchPos.Get();
+			BRABETIX.EFRET_SEStep CurrentStep = ( BRABETIX.EFRET_SEStep )HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
 			BRABETIX.EFRET_SE_CorrectionType Correction = ( BRABETIX.EFRET_SE_CorrectionType ) HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentCorrectionImageType.Get();
 
 			m_ButtonSearchSpecimen.Enabled = CanDoStepSearchPos;
