@@ -92,7 +92,7 @@ namespace LASLife.FRETWizard
           // Assigning Checked raises CheckedChanged if the value differs, which writes the same
           // value back to the server. Moving this above InitializeComponent would fail, because
           // the checkbox does not exist yet.
-          m_CheckBoxIsWholeSequenceInSetup.Checked = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.IsWholeSequenceInSetup.Get();
+          m_CheckBoxIsWholeSequenceInSetup.Checked = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.IsWholeSequenceInSetup.Get();
 
 		  #region HelpEvent
 		  m_ControlPanelConfocal.HelpIcon = true;
@@ -133,7 +133,7 @@ namespace LASLife.FRETWizard
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonorFRET))
             {
                 UpdateButtons();
-                m_ButtonDonorFRET.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonorFRET.Get();
+                m_ButtonDonorFRET.Enabled = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonorFRET.Get();
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor))
@@ -141,20 +141,20 @@ namespace LASLife.FRETWizard
                 UpdateButtons();
                 // Both acceptor buttons read the same capability, so the hidden one keeps in step
                 // with the visible one.
-                m_ButtonAcceptor.Enabled =  (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor.Get();
-                m_ButtonAcceptorConfocal.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor.Get();
+                m_ButtonAcceptor.Enabled =  HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor.Get();
+                m_ButtonAcceptorConfocal.Enabled = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor.Get();
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonor))
             {
                 UpdateButtons();
-                m_ButtonDonor.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonor.Get();  
+                m_ButtonDonor.Enabled = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonor.Get();  
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepFRET))
             {
                 UpdateButtons();
-                m_ButtonFRET.Enabled = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepFRET.Get();
+                m_ButtonFRET.Enabled = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepFRET.Get();
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.IsWholeSequenceInSetup))
@@ -162,7 +162,7 @@ namespace LASLife.FRETWizard
                 // Setting Checked here raises CheckedChanged, which writes the value back and
                 // calls Update. The value then matches the server, so the write-back repeats the
                 // server value.
-                m_CheckBoxIsWholeSequenceInSetup.Checked = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.IsWholeSequenceInSetup.Get();
+                m_CheckBoxIsWholeSequenceInSetup.Checked = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.IsWholeSequenceInSetup.Get();
             }
  		}
 
@@ -181,7 +181,7 @@ namespace LASLife.FRETWizard
             // is unchecked at once and stays so until the CurrentFRET_SE_Step change arrives and
             // UpdateButtons checks it. Clicking the step that is already active sends no command
             // and only puts the check mark back.
-            BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();            
+            BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();            
 
             if (defStep != BRABETIX.EFRET_SEStep.eFRET_SEStepDonorFRET)
             {
@@ -192,7 +192,7 @@ namespace LASLife.FRETWizard
                 HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep command =
                     new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 
-                command.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+                command.BlockID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
                 command.Step = (int)BRABETIX.EFRET_SEStep.eFRET_SEStepDonorFRET;
 
                 command.Do();
@@ -205,7 +205,7 @@ namespace LASLife.FRETWizard
 		{
             // Both acceptor buttons share this handler, so both check states are reset together.
             // Only one of them is ever shown, because CheckSystemWorkflow removes the other panel.
-            BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
+            BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
 
             if (defStep != BRABETIX.EFRET_SEStep.eFRET_SEStepAcceptor)
             {
@@ -215,7 +215,7 @@ namespace LASLife.FRETWizard
                 HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep command =
                     new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 
-                command.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+                command.BlockID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
                 command.Step = (int)BRABETIX.EFRET_SEStep.eFRET_SEStepAcceptor;
 
                 command.Do();
@@ -229,7 +229,7 @@ namespace LASLife.FRETWizard
 
 		private void m_ButtonFRET_Click(object sender, System.EventArgs e)
 		{
-            BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
+            BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
 
             if (defStep != BRABETIX.EFRET_SEStep.eFRET_SEStepFRET)
             {
@@ -238,7 +238,7 @@ namespace LASLife.FRETWizard
                 HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep command =
                     new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 
-                command.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+                command.BlockID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
                 command.Step = (int)BRABETIX.EFRET_SEStep.eFRET_SEStepFRET;
 
                 command.Do();
@@ -249,7 +249,7 @@ namespace LASLife.FRETWizard
 
 		private void m_ButtonDonor_Click(object sender, System.EventArgs e)
 		{
-            BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
+            BRABETIX.EFRET_SEStep defStep = (BRABETIX.EFRET_SEStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
 
             if (defStep != BRABETIX.EFRET_SEStep.eFRET_SEStepDonor)
             {
@@ -258,7 +258,7 @@ namespace LASLife.FRETWizard
                 HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep command =
                     new HWServerConnection.Command_ATL_FRET_SE_ActivateDefinitionStep();
 
-                command.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+                command.BlockID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
                 command.Step = (int)BRABETIX.EFRET_SEStep.eFRET_SEStepDonor;
 
                 command.Do();
@@ -862,7 +862,7 @@ namespace LASLife.FRETWizard
         /// </summary>
         protected void CheckSystemWorkflow()
         {
-            bool isConfocal = (bool)GUISubject.SubjectNodes.FRETSESubjectNode.Instance.IsConfocal.Get();
+            bool isConfocal = GUISubject.SubjectNodes.FRETSESubjectNode.Instance.IsConfocal.Get();
 
             
             if (isConfocal)
@@ -884,11 +884,11 @@ namespace LASLife.FRETWizard
             // All values are read before any control is touched, so every button reflects one
             // consistent snapshot. Each Get result is unboxed with a cast, so a null or wrongly
             // typed value throws InvalidCastException or NullReferenceException.
-            bool enableDonorFRET    = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonorFRET.Get();
-            bool enableAcceptor     = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor.Get();           
-            bool enableDonor        = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonor.Get();
-            bool enableFRET         = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepFRET.Get();
-            BRABETIX.EFRET_SEStep definitionStep = (BRABETIX.EFRET_SEStep)(int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
+            bool enableDonorFRET    = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonorFRET.Get();
+            bool enableAcceptor     = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepAcceptor.Get();           
+            bool enableDonor        = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepDonor.Get();
+            bool enableFRET         = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CanDoStepFRET.Get();
+            BRABETIX.EFRET_SEStep definitionStep = (BRABETIX.EFRET_SEStep)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FRET_SE.CurrentFRET_SE_Step.Get();
 
             m_ButtonDonorFRET.Enabled = enableDonorFRET;
             // A disabled button keeps its last check state; the check state is only recomputed
@@ -935,7 +935,7 @@ namespace LASLife.FRETWizard
                     // the dialog.
                     HWServerConnection.Command_ATL_Block_Load_From_XML command =
                     new HWServerConnection.Command_ATL_Block_Load_From_XML();
-                    command.ID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+                    command.ID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
                     command.FileName = sceneDialog.FileName;
                     command.Do();
                 }
@@ -966,7 +966,7 @@ namespace LASLife.FRETWizard
                         new HWServerConnection.Command_ATL_Block_Save_From_XML();
                     // Save targets the same current block that Load writes into, so a save
                     // followed by a load round-trips that block.
-                    command.ID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+                    command.ID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
                     command.FileName = sceneDialog.FileName; 
                     command.Do();
                 }
