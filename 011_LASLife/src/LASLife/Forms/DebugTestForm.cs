@@ -73,7 +73,7 @@ namespace LASLife.Forms
       // built once, so sliders added later are not cycled.
       foreach(ServerStateNode_AOTF AOTFItem in ServerStateNode_Root.Instance.Confocal.AOTFList)
       {
-        string Type = (string)AOTFItem.AOTFType.Get();
+        string Type = AOTFItem.AOTFType.Get();
         EAotfQualifier eQualifier = (EAotfQualifier)AOTFItem.AOTFeType.Get();
 
         if(eQualifier == EAotfQualifier.eMP)
