@@ -1084,7 +1084,7 @@ namespace LASLife.Forms
 			bool hasAnnotations = false;
 
             int selectedElementID =
-                (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
             try
             {
