@@ -1048,7 +1048,7 @@ namespace LASLife.Forms
 		{
 			bool bHasStoredAnnotations = false;
 
-			int idElement = (int) GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+			int idElement = GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 			try
 			{
 				// An element ID of zero or less means there is nothing to inspect, and the method
