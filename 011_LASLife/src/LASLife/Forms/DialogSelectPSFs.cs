@@ -61,7 +61,7 @@ namespace LASLife.Forms
       InitComponent();
       m_EmmWavelengthsArray = emmWavelengthsArray;
       DMImage actImage = null;
-      m_nSelectedElement = (int) ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+      m_nSelectedElement = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
       DMObject selElem = null;
       try
       {
