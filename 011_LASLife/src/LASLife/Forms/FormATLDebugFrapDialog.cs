@@ -201,7 +201,7 @@ namespace LASLife.Forms
 				cmd.Step = iValue+1;
                 // The block ID is read fresh at each selection, so the step applies to whichever
                 // block is current at that moment.
-                cmd.BlockID = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
+                cmd.BlockID = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock.BlockID.Get();
 				cmd.Do();
 
 			}
