@@ -439,16 +439,16 @@ namespace LASLife.Forms
             foreach (ServerStateNode_ATL_SequenceBlockInfo SequenceElement in HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList)
             {
                 // Zero means the element closes no loop, so only nonzero values make an entry.
-                uint elementID = (uint)SequenceElement.LoopToNextElementID.Get();
+                uint elementID = SequenceElement.LoopToNextElementID.Get();
                 if (elementID > 0)
                 {
                     string startName = GetNameForElement(elementID);
-                    string endName = (string)SequenceElement.Name.Get();
-                    int loopCount = (int)SequenceElement.LoopCount.Get();
+                    string endName = SequenceElement.Name.Get();
+                    int loopCount = SequenceElement.LoopCount.Get();
                     // The loop target comes first and the closing element second. For example, a
                     // target "A", closing element "C" and count 3 give "A <-- C ( 3x )".
                     lmsListBox1.Items.Add(startName + " <-- " + endName + " ( " + loopCount.ToString() + "x )");
-                    m_LoopList.Add((uint)SequenceElement.ElementID.Get());
+                    m_LoopList.Add(SequenceElement.ElementID.Get());
                 }
             }
 
@@ -465,10 +465,10 @@ namespace LASLife.Forms
             uint  nElementID;
             foreach (ServerStateNode_ATL_SequenceBlockInfo SequenceElement in HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList)
             {
-                nElementID = (uint)SequenceElement.ElementID.Get();
+                nElementID = SequenceElement.ElementID.Get();
                 if (nElementID == ID)
                 {
-                    retStr = (string)SequenceElement.Name.Get();
+                    retStr = SequenceElement.Name.Get();
                 }
             }
             return retStr;
@@ -485,7 +485,7 @@ namespace LASLife.Forms
             uint  nElementID;
             foreach (ServerStateNode_ATL_SequenceBlockInfo SequenceElement in HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList)
             {
-                nElementID = (uint)SequenceElement.ElementID.Get();
+                nElementID = SequenceElement.ElementID.Get();
                 if (nElementID == ID)
                 {
                     nLocIndex = retIndex;
@@ -508,7 +508,7 @@ namespace LASLife.Forms
             lmsComboBox3.Text = "";
             foreach (ServerStateNode_ATL_SequenceBlockInfo SequenceElement in HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList)
             {
-                string locStr = (string)SequenceElement.Name.Get();
+                string locStr = SequenceElement.Name.Get();
                 lmsComboBox2.Items.Add(locStr);
                 lmsComboBox3.Items.Add(locStr);
             }
@@ -525,12 +525,12 @@ namespace LASLife.Forms
             // A list index maps to m_LoopList only because InitListboxItems fills both in step.
             nLastLoopElementID = (uint)(m_LoopList[lmsListBox1.SelectedIndex]);
             Command_ATL_Sequence_RemoveLoop com1 = new Command_ATL_Sequence_RemoveLoop();
-            int totalcount = (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count;
+            int totalcount = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.Count;
             // No command is sent for an empty sequence or for an element ID of zero, since zero
             // marks "no loop".
             if (totalcount > 0 && nLastLoopElementID > 0)
             {
-                com1.BlockIDOfSequence = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                com1.BlockIDOfSequence = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                 com1.LastLoopElementID = nLastLoopElementID;
                 com1.Do();
                 // Cleared after sending, so a stale ID does not carry into the next action.
@@ -549,14 +549,14 @@ namespace LASLife.Forms
             if ((lmsComboBox2.SelectedItem != null) && (lmsComboBox3.SelectedItem != null))
             {
                 Command_ATL_Sequence_DefineLoopWithLoopCount com = new Command_ATL_Sequence_DefineLoopWithLoopCount();
-                com.BlockIDOfSequence = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
+                com.BlockIDOfSequence = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList.CurrentSequenceBlockID.Get();
                 // SelectedIndex indexes CurrentSequenceList directly, which holds only while the
                 // pickers were filled from that same list.
                 ServerStateNode_ATL_SequenceBlockInfo firstElement = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[lmsComboBox2.SelectedIndex] as ServerStateNode_ATL_SequenceBlockInfo;
-                com.LastLoopElementID = (uint)firstElement.ElementID.Get();
+                com.LastLoopElementID = firstElement.ElementID.Get();
                 nLastLoopElementID = com.LastLoopElementID;
                 ServerStateNode_ATL_SequenceBlockInfo secondElement = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList[lmsComboBox3.SelectedIndex] as ServerStateNode_ATL_SequenceBlockInfo;
-                com.NextElementID = (uint)secondElement.ElementID.Get();
+                com.NextElementID = secondElement.ElementID.Get();
                 int iLoops = (int)lmsNumericUpDownLoop.Value;
                 // Clamped to at least 1, in addition to the control's own Minimum of 1.
                 com.RepeatCount = Math.Max(1, iLoops);
@@ -688,15 +688,15 @@ namespace LASLife.Forms
             uint reqElementID = (uint)(m_LoopList[lmsListBox1.SelectedIndex]);
             foreach (ServerStateNode_ATL_SequenceBlockInfo locSQ in HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentSequenceList)
             {
-                uint loc1ElementID = (uint)locSQ.ElementID.Get();
+                uint loc1ElementID = locSQ.ElementID.Get();
                 if (reqElementID == loc1ElementID)
                 {
-                    uint loc2ElementID = (uint)locSQ.LoopToNextElementID.Get();
+                    uint loc2ElementID = locSQ.LoopToNextElementID.Get();
                     int startIndex = GetIndexForElement(reqElementID);
                     // This is the loop's target element. If it is missing from the sequence,
                     // endIndex is -1, which clears that picker's selection.
                     int endIndex = GetIndexForElement(loc2ElementID); 
-                    int LoopNum = (int)locSQ.LoopCount.Get();
+                    int LoopNum = locSQ.LoopCount.Get();
                     // The closing element goes to lmsComboBox2 ("Start element of Loop") and the
                     // target goes to lmsComboBox3 ("End element of Loop"). This mirrors the way
                     // lmsLoopButton_Click reads the two pickers.
