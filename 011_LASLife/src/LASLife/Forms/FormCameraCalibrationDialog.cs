@@ -123,9 +123,9 @@ namespace LASLife.Forms
             // offsets rows by 32 pixels and hides controls based on them. If the reads moved below
             // InitializeComponent, every optional row would be laid out as if the hardware lacked
             // it.
-            m_bCanDoZoom = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.CanDoZoom.Get();
-            m_bCanDoMagChanger = (bool)HWServerConnection.ServerStateNode_Root.Instance.Microscope.TubeOpticList.CanDoTubeOptic.Get();
-            m_bCanDoPortMagChanger = (bool)HWServerConnection.ServerStateNode_Root.Instance.Microscope.TubeOpticListPortMag.CanDoPortMag.Get();
+            m_bCanDoZoom = HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.CanDoZoom.Get();
+            m_bCanDoMagChanger = HWServerConnection.ServerStateNode_Root.Instance.Microscope.TubeOpticList.CanDoTubeOptic.Get();
+            m_bCanDoPortMagChanger = HWServerConnection.ServerStateNode_Root.Instance.Microscope.TubeOpticListPortMag.CanDoPortMag.Get();
 			//
 			// Required for Windows Form Designer support
 			//
@@ -207,7 +207,7 @@ namespace LASLife.Forms
 			double the_Value14 = (double)m_DataEntries.MagnificationZoom.Get();
 			lmsTextBoxMagZoom.Text = the_Value14.ToString();
 			
-			lmsTextBoxObjectiveName.Text = (string)m_DataEntries.CalibrationObjectiveName.Get();
+			lmsTextBoxObjectiveName.Text = m_DataEntries.CalibrationObjectiveName.Get();
 		}
 
 		/// <summary>
@@ -423,7 +423,7 @@ namespace LASLife.Forms
 			}
 			if (m_Observer.HasEntryChanged(m_DataEntries.CalibrationObjectiveName))
 			{
-				lmsTextBoxObjectiveName.Text = (string)m_DataEntries.CalibrationObjectiveName.Get();
+				lmsTextBoxObjectiveName.Text = m_DataEntries.CalibrationObjectiveName.Get();
 			}
 
 			if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Camera.ActiveCameraIndex))
