@@ -86,7 +86,7 @@ namespace LASLife.Forms
             CreateControlsHPD();
 
             // Save workflowbar status
-            m_eWorkflowCreatedIn = (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get();
+            m_eWorkflowCreatedIn = GUISubjectNode.Instance.WorkflowBar.Get();
 
             InitModuleHelp();
 
@@ -471,7 +471,7 @@ namespace LASLife.Forms
           
             // Closes only on a workflow change in auto-close mode, and only when the bar reads the
             // workflow the panel was created in.
-            if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar) && m_bAutomaticClose && m_eWorkflowCreatedIn == (EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get())
+            if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar) && m_bAutomaticClose && m_eWorkflowCreatedIn == GUISubjectNode.Instance.WorkflowBar.Get())
             {
                 // The fade timer is stopped first, so no tick runs on the disposed form.
                 m_TimerOpacity.Stop();
@@ -491,7 +491,7 @@ namespace LASLife.Forms
                 m_TrackBarOffset.TickFrequency = 50;
 
                 //HV-Module
-                this.m_CheckboxEnableHPD.Checked = (bool)m_DetectorNode.IsEnabled.Get();
+                this.m_CheckboxEnableHPD.Checked = m_DetectorNode.IsEnabled.Get();
                 this.m_CheckboxEnableHPD.CheckedChanged += new EventHandler(this.m_CheckboxEnableHPD_CheckedChanged);
   
                 UpdateModule();
@@ -511,7 +511,7 @@ namespace LASLife.Forms
                 int Factor = 10;            // Factor is necessary for scaling a track bar
 
                 // Get all necessary parameters
-                bool DetActive = (bool)(m_DetectorNode.IsActive.Get());
+                bool DetActive = m_DetectorNode.IsActive.Get();
                 double HVMax = (double)(m_DetectorNode.HighVoltageMax.Get());
                 double HVMin = (double)(m_DetectorNode.HighVoltageMin.Get());
                 double HV = (double)(m_DetectorNode.HighVoltage.Get());
@@ -520,8 +520,8 @@ namespace LASLife.Forms
                 double OffsetMin = (double)(m_DetectorNode.OffsetMin.Get());
                 double Offset = (double)(m_DetectorNode.Offset.Get());
 
-                bool DetHPD = (bool)(m_DetectorNode.IsHPDDetector.Get());
-                bool IsAPD = (bool)(m_DetectorNode.IsAPDDetector.Get());
+                bool DetHPD = m_DetectorNode.IsHPDDetector.Get();
+                bool IsAPD = m_DetectorNode.IsAPDDetector.Get();
 
                 // Variables to enable [HV On] Button when detector is in Flim state
                 bool IsFlimDet = m_DetectorNode.IsFlimDetector.Value;
@@ -616,7 +616,7 @@ namespace LASLife.Forms
             try
             {
                 // Get all necessary parameters
-                bool IsSupported = (bool)HWServerConnection.ServerStateNode_Root.Instance.Confocal.HWParameter.CanDoPinhole.Get(); ;
+                bool IsSupported = HWServerConnection.ServerStateNode_Root.Instance.Confocal.HWParameter.CanDoPinhole.Get(); ;
 
                 double dPinholeAU = (double)HWServerConnection.ServerStateNode_Root.Instance.Confocal.HWParameter.PinholeAU.Get();
                 double dPinhole = (double)HWServerConnection.ServerStateNode_Root.Instance.Confocal.HWParameter.Pinhole.Get();
@@ -769,7 +769,7 @@ namespace LASLife.Forms
             // Without a detector this reports false.
             if (m_DetectorNode != null)
             {
-                result = (bool)(m_DetectorNode.IsSPChannel.Get());
+                result = m_DetectorNode.IsSPChannel.Get();
             }
 
             return result;
