@@ -132,7 +132,7 @@ namespace LASLife.Forms
 
             // Captured after InitializeComponent so the close rule in OnUpdateObserver can compare
             // against the workflow that was active when the form opened.
-            m_eWorkflowCreatedIn = (EWorkflowBar) GUISubjectNode.Instance.WorkflowBar.Get();
+            m_eWorkflowCreatedIn = GUISubjectNode.Instance.WorkflowBar.Get();
 		}
         #endregion
 
@@ -502,7 +502,7 @@ namespace LASLife.Forms
             //Notice: The module "ModulePerformDone" is never set to a new Workflow (Measurement,Preview and so on). Instead it stays at an old Workflow.
 
             if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.WorkflowBar) && m_bAutomaticClose
-                    && m_eWorkflowCreatedIn == (EWorkflowBar) GUISubjectNode.Instance.WorkflowBar.Get())
+                    && m_eWorkflowCreatedIn == GUISubjectNode.Instance.WorkflowBar.Get())
             {
                 // The fade is stopped before Dispose so that no further opacity tick runs against
                 // a disposed form.
