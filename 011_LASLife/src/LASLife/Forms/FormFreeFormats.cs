@@ -301,9 +301,9 @@ namespace LASLife.Forms
             int i,j;
             try
             {
-                Array AvailableScanFormats = (Array) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatList.Get();
-                int nValue_X = (int)(uint) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
-                int nValue_Y = (int)(uint) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
+                Array AvailableScanFormats = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatList.Get();
+                int nValue_X = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatX.Get();
+                int nValue_Y = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.FormatY.Get();
                 
                 m_nXValue = nValue_X;
                 m_nYValue = nValue_Y;
@@ -341,8 +341,8 @@ namespace LASLife.Forms
                 }
                 // Free columns enable the width slider and free lines enable the height slider.
                 // The text boxes stay enabled in either case.
-                this.TrackBarFormatX.Enabled = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoFreeColumns.Get();
-                this.TrackBarFormatY.Enabled = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoFreeLines.Get();			
+                this.TrackBarFormatX.Enabled = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoFreeColumns.Get();
+                this.TrackBarFormatY.Enabled = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoFreeLines.Get();			
             }
             catch( Exception e)
             {
@@ -354,7 +354,7 @@ namespace LASLife.Forms
         protected void UpdateControls()
         {
             double dRatio, dMax;
-            bool bVertical = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoVerticalFormats.Get();
+            bool bVertical = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoVerticalFormats.Get();
             
             // When the scanner cannot produce formats taller than wide, the height is clamped to
             // the width before it reaches the text box and the slider.
@@ -398,7 +398,7 @@ namespace LASLife.Forms
 
             int nColumnAlignment;
             
-            nColumnAlignment = (int) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.ColumnAlignment.Get();
+            nColumnAlignment = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.ColumnAlignment.Get();
             // An alignment of 0 or less becomes 1. The value is used as a divisor and a step size
             // below, and 0 would cause a division by zero.
             nColumnAlignment = System.Math.Max(1, nColumnAlignment);
@@ -434,7 +434,7 @@ namespace LASLife.Forms
         {
             double dRatio, dMax;
             
-            bool bVertical = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoVerticalFormats.Get();
+            bool bVertical = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoVerticalFormats.Get();
             
             if (!bVertical)
             {
@@ -512,7 +512,7 @@ namespace LASLife.Forms
             int nMod;
             
             nValue  = TrackBarFormatX.Value;
-            nAlignment = (int) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.ColumnAlignment.Get();
+            nAlignment = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.ColumnAlignment.Get();
             
             if( nAlignment == 0)
                 nAlignment = 1;
@@ -553,7 +553,7 @@ namespace LASLife.Forms
             try
             {
                 
-                bool bVertical = (bool) HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoVerticalFormats.Get();
+                bool bVertical = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.CanDoVerticalFormats.Get();
                 
                 nValue = Convert.ToInt32( TextBoxFormatY.Text );
                 
@@ -590,7 +590,7 @@ namespace LASLife.Forms
             {
                 int nValue, nAlignment, nMod;
                 nValue = Convert.ToInt32( TextBoxFormatX.Text );
-                nAlignment = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.ColumnAlignment.Get();
+                nAlignment = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.ColumnAlignment.Get();
                 
                 // never greater than X max
                 nValue = System.Math.Min( m_nXMax, nValue );
