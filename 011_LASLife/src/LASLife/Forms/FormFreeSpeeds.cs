@@ -230,8 +230,8 @@ namespace LASLife.Forms
 				// Text that is not an integer, or out of Int32 range, throws here and is answered
 				// with the validation message, leaving the slider unchanged.
 				int iSpeed = System.Convert.ToInt32(m_TextBoxSpeed.Text);
-                int max = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedMax.Get();
-                int min = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedMin.Get();
+                int max = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedMax.Get();
+                int min = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedMin.Get();
 				// Clamping to max first and then to min means that if min exceeds max, as in the
 				// resonance case, the result is always min.
 				iSpeed = System.Math.Min(max, iSpeed);
@@ -256,10 +256,10 @@ namespace LASLife.Forms
 		{
 			try
 			{
-				int currentSpeed = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.Speed.Get();
-                int max = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedMax.Get();
-                int min = (int)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedMin.Get();
-                string unit = (string)HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedUnit.Get();
+				int currentSpeed = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.Speed.Get();
+                int max = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedMax.Get();
+                int min = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedMin.Get();
+                string unit = HWServerConnection.ServerStateNode_Root.Instance.Confocal.ScanningParameter.SpeedUnit.Get();
 
 				m_TrackBarSpeed.Maximum = max;
 				m_TrackBarSpeed.Minimum = min;
