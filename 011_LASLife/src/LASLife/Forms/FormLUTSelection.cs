@@ -48,7 +48,7 @@ namespace LASLife.Forms {
 
             // Set after InitializeComponent, so the shared viewer setting overrides the designer's
             // default Checked state.
-            this.UseBackgroundLUT = (bool)ViewerControlMultiple.SubjectNode.Instance.UseBackgroundLUT.Get();
+            this.UseBackgroundLUT = ViewerControlMultiple.SubjectNode.Instance.UseBackgroundLUT.Get();
 
         }
 
@@ -378,7 +378,7 @@ namespace LASLife.Forms {
 
                     // Only the current image's LUT settings are updated here; the filter outputs
                     // below are handled one by one, since each has its own element ID.
-                    LUTSetting[] LUTSettings = LUTRepository.Instance.GetLUTSettings((int)ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
+                    LUTSetting[] LUTSettings = LUTRepository.Instance.GetLUTSettings(ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
                     foreach (LUTSetting LUTSetting in LUTSettings) {
                         LUTSetting.UseBackgroundLUT = m_cbBackgroundLUT.Checked;
                     }
@@ -397,7 +397,7 @@ namespace LASLife.Forms {
                     // Incrementing the status counter, for example from 4 to 5, marks the LUT
                     // settings as changed, so observers notice even if the background flag ended
                     // up with the same value.
-                    ViewerControlMultiple.SubjectNode.Instance.LUTSettingsStatus.Set(1 + (int)ViewerControlMultiple.SubjectNode.Instance.LUTSettingsStatus.Get());
+                    ViewerControlMultiple.SubjectNode.Instance.LUTSettingsStatus.Set(1 + ViewerControlMultiple.SubjectNode.Instance.LUTSettingsStatus.Get());
 
                     // Runs after all settings and the status counter are written, so observers
                     // read a complete state.
