@@ -112,7 +112,7 @@ namespace LASLife.Forms
 		{
             if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Confocal.PanelBox.PanelBoxExecutionPrevented))
             {
-                bool bPrev = (bool)ServerStateNode_Root.Instance.Confocal.PanelBox.PanelBoxExecutionPrevented.Get();
+                bool bPrev = ServerStateNode_Root.Instance.Confocal.PanelBox.PanelBoxExecutionPrevented.Get();
                 if(bPrev)
                 {
                     ServerStateNode_Root.Instance.Confocal.PanelBox.PanelBoxExecutionPrevented.Set(false);
@@ -149,7 +149,7 @@ namespace LASLife.Forms
 			m_Timer.Start();
             // The server value is an int that is cast to the enum. Its name is the resource key
             // for the text that is shown.
-            EPanelBoxDisableInfo info = (EPanelBoxDisableInfo)(int)ServerStateNode_Root.Instance.Confocal.PanelBox.PanelBoxExecutionPreventedInfo.Get();
+            EPanelBoxDisableInfo info = (EPanelBoxDisableInfo)ServerStateNode_Root.Instance.Confocal.PanelBox.PanelBoxExecutionPreventedInfo.Get();
             m_Label.Text = ResLibrary.ResObj.Instance.GetString(info.ToString());
 		}
 
