@@ -364,8 +364,8 @@ namespace LASLife.Forms
 
       if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Camera.ChannelList.IsLoadingRFCOK))
       {
-        bool isActive = (bool)ServerStateNode_Root.Instance.Camera.ChannelList.IsRelFocusCorrectionActive.Get();
-        bool isOK = (bool)ServerStateNode_Root.Instance.Camera.ChannelList.IsLoadingRFCOK.Get();
+        bool isActive = ServerStateNode_Root.Instance.Camera.ChannelList.IsRelFocusCorrectionActive.Get();
+        bool isOK = ServerStateNode_Root.Instance.Camera.ChannelList.IsLoadingRFCOK.Get();
 
         // The message appears only while correction is on. Setting IsLoadingRFCOK back to true and
         // pushing the change means the next load failure is seen as a new change.
@@ -417,7 +417,7 @@ namespace LASLife.Forms
     {
       // The server node stores the index as a boxed uint. Unboxing needs the exact type, so the
       // value goes through uint before int.
-      int i = (int)(uint)ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
+      int i = (int)ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
       double d = (double)ServerStateNode_Root.Instance.Acquire.ZPosition.Get();
 
       // The position stored is the current stage z for the channel selected on the server.
@@ -487,12 +487,12 @@ namespace LASLife.Forms
       // UpdateChart and UpdateLabelPositions use to index m_ListLabels.
       foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
       {
-        if ((bool)ch.IsActive.Get())
+        if (ch.IsActive.Get())
         {
           LMSLabel lbl = new LMSLabel ();
           lbl.AutoSize = true;
-          lbl.Text = (string)ch.UserDefName.Get ();
-          bool isRFCSet = (bool)ch.IsRFCSet.Get ();          
+          lbl.Text = ch.UserDefName.Get ();
+          bool isRFCSet = ch.IsRFCSet.Get ();          
 
           m_ListLabels.Add (lbl);
           Controls.Add (lbl);          
@@ -515,10 +515,10 @@ namespace LASLife.Forms
 
     protected void UpdateCheckBoxApplyRFC()
     {
-      bool isSequencerUsed = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.IsSequencerUseEnabled.Get();
-      bool isSequencerMaster = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.CanSequencerControlTheWholeSequence.Get();
-      bool canDoRFC = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.CanDoRelFocusCorrection.Get();
-      bool rfcActive = (bool)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.IsRelFocusCorrectionActive.Get();
+      bool isSequencerUsed = HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.IsSequencerUseEnabled.Get();
+      bool isSequencerMaster = HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.CanSequencerControlTheWholeSequence.Get();
+      bool canDoRFC = HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.CanDoRelFocusCorrection.Get();
+      bool rfcActive = HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.IsRelFocusCorrectionActive.Get();
 
       // When correction is not possible, the box is only hidden, and its checked and enabled state
       // is not changed.
@@ -559,7 +559,7 @@ namespace LASLife.Forms
     {
       this.m_ComboBoxFluorochromes.Items.Clear();
 
-      int iActiveChannel = (int)(uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
+      int iActiveChannel = (int)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get();
       // An index at or past the channel count leaves the combo empty. Only active channels are
       // listed.
       if (iActiveChannel < HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.Count)
@@ -567,9 +567,9 @@ namespace LASLife.Forms
         int iSel = GetActivePosition(iActiveChannel);
         foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
         {
-          if ((bool)ch.IsActive.Get())
+          if (ch.IsActive.Get())
           {
-            this.m_ComboBoxFluorochromes.Items.Add ((string)ch.UserDefName.Get());
+            this.m_ComboBoxFluorochromes.Items.Add (ch.UserDefName.Get());
             if (this.m_ComboBoxFluorochromes.Items.Count - 1 == iSel)
               this.m_ComboBoxFluorochromes.SelectedIndex = iSel;
           }
@@ -634,9 +634,9 @@ namespace LASLife.Forms
 
       foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
       {
-        if ((bool)ch.IsActive.Get())
+        if (ch.IsActive.Get())
         {
-          bAllSet &= (bool)ch.IsRFCSet.Get();
+          bAllSet &= ch.IsRFCSet.Get();
         }
       }
 
@@ -654,7 +654,7 @@ namespace LASLife.Forms
       double dMaxZ = (double)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ZPositionMax.Get();
       double dMinZ = (double)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ZPositionMin.Get();
       double dMainZ = (double)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ZPosition.Get();
-      string sZUnit = (string)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ZPositionUnit.Get();
+      string sZUnit = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ZPositionUnit.Get();
 
       // The same LineGraph instance is reused on every update. It is removed before it is added
       // again, so the chart holds it only once.
@@ -678,10 +678,10 @@ namespace LASLife.Forms
       int i = 0;
       bool bAllRFCSet = true;
 
-      int activeIndex = GetActivePosition((int)(uint)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get());
+      int activeIndex = GetActivePosition((int)HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList.ActiveChannelIndex.Get());
       foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
       {        
-        if ((bool)ch.IsActive.Get())
+        if (ch.IsActive.Get())
         {
           double dZ = (double)ch.RelFocusZPosition.Get();
           // Channels are numbered from 1 on the x axis to match XAxisMin = 1. Only active channels
@@ -691,7 +691,7 @@ namespace LASLife.Forms
           // among them. Both the active-point colour and the highlighted label depend on that match.
           if (i == activeIndex)
           {
-            bAllRFCSet &= (bool)ch.IsRFCSet.Get();
+            bAllRFCSet &= ch.IsRFCSet.Get();
           }
 
           // Labels are built from the active channels at the time of InitLabelList, so the list
@@ -791,7 +791,7 @@ namespace LASLife.Forms
 
       foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
       {
-        if ((bool)ch.IsActive.Get())
+        if (ch.IsActive.Get())
         {
           res++;
         }
@@ -806,7 +806,7 @@ namespace LASLife.Forms
       int idx = 0;
       foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
       {
-        bool active = (bool)ch.IsActive.Get();
+        bool active = ch.IsActive.Get();
         if (idx == channelIndex)
           return active ? pos : -1;
         if (active)
@@ -824,7 +824,7 @@ namespace LASLife.Forms
       int idx = 0;
       foreach (HWServerConnection.ServerStateNode_CameraChannel ch in HWServerConnection.ServerStateNode_Root.Instance.Camera.ChannelList)
       {
-        if ((bool)ch.IsActive.Get())
+        if (ch.IsActive.Get())
         {
           if (pos == position)
             return idx;
