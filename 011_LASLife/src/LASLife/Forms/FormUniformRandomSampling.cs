@@ -93,9 +93,9 @@ namespace LASLife.Forms
 			try
 			{
 				// Init Grid, you need the rows / cols for initialization
-				m_tileScanGridControl1.Columns = (int)ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldX.Get();
-				m_tileScanGridControl1.Rows = (int)ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldY.Get();
-				m_GridList = (System.Array)ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Get();
+				m_tileScanGridControl1.Columns = ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldX.Get();
+				m_tileScanGridControl1.Rows = ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldY.Get();
+				m_GridList = ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Get();
 
 				InitGrid();
 				// The list is written back right after loading, so the server and the grid start
@@ -105,7 +105,7 @@ namespace LASLife.Forms
 				
 				this.lmsNumericUpDownColumn.Minimum = 1;
 				this.lmsNumericUpDownColumn.Maximum = m_tileScanGridControl1.Columns;
-				int column = (int)GUISubjectNode.Instance.UniformRandomIntervalColumns.Get();
+				int column = GUISubjectNode.Instance.UniformRandomIntervalColumns.Get();
 				this.lmsNumericUpDownColumn.Value = column;
 				// A stored interval larger than the grid falls back to 1 rather than being clamped
 				// to the maximum.
@@ -113,7 +113,7 @@ namespace LASLife.Forms
 
                 this.lmsNumericUpDownRow.Minimum = 1;
                 this.lmsNumericUpDownRow.Maximum = m_tileScanGridControl1.Rows;
-				int row = (int)GUISubjectNode.Instance.UniformRandomIntervalRows.Get();
+				int row = GUISubjectNode.Instance.UniformRandomIntervalRows.Get();
 				this.lmsNumericUpDownRow.Value = row;
                 this.lmsNumericUpDownRow.Value = this.lmsNumericUpDownRow.Value > this.lmsNumericUpDownRow.Maximum ? 1 : this.lmsNumericUpDownRow.Value;
 				
@@ -167,17 +167,17 @@ namespace LASLife.Forms
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldX) ||
 				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldY) )
 			{
-				if(m_tileScanGridControl1.Columns != (int)ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldX.Get() )
+				if(m_tileScanGridControl1.Columns != ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldX.Get() )
 				{
-					m_tileScanGridControl1.Columns = (int) ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldX.Get();
+					m_tileScanGridControl1.Columns = ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldX.Get();
 					lmsNumericUpDownColumn.Maximum = m_tileScanGridControl1.Columns;
 					// The Generator button follows whichever dimension changed last, so a column
 					// change can re-enable it even when Rows is 0.
 					lmsButtonGenerator.Enabled = ( m_tileScanGridControl1.Columns > 0);
 				}
-				if(m_tileScanGridControl1.Rows != (int)ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldY.Get() )
+				if(m_tileScanGridControl1.Rows != ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldY.Get() )
 				{
-					m_tileScanGridControl1.Rows = (int)ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldY.Get();
+					m_tileScanGridControl1.Rows = ServerStateNode_Root.Instance.Stage.TileScan.ScanFieldY.Get();
 					lmsNumericUpDownRow.Maximum = m_tileScanGridControl1.Rows;
 					lmsButtonGenerator.Enabled =  (m_tileScanGridControl1.Rows > 0);
 				}
@@ -196,8 +196,8 @@ namespace LASLife.Forms
 			if(m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSCols) ||
 				m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSRaws) )
 			{
-				lmsNumericUpDownRow.Value = (int) ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSRaws.Get();
-				lmsNumericUpDownColumn.Value = (int) ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSCols.Get();
+				lmsNumericUpDownRow.Value = ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSRaws.Get();
+				lmsNumericUpDownColumn.Value = ServerStateNode_Root.Instance.Stage.TileScan.IntervalURSCols.Get();
 			}
 		}
 
@@ -693,8 +693,8 @@ namespace LASLife.Forms
 		/// </summary>
 		protected void TransferGridList()
 		{
-			bool bXFlipState = (bool) GUISubjectNode.Instance.XaxesFlipState.Get();
-			bool bYFlipState = (bool) GUISubjectNode.Instance.YaxesFlipState.Get();
+			bool bXFlipState = GUISubjectNode.Instance.XaxesFlipState.Get();
+			bool bYFlipState = GUISubjectNode.Instance.YaxesFlipState.Get();
 			if (bXFlipState == false && bYFlipState == false && 
 				m_GridList.Length == (m_tileScanGridControl1.Columns * m_tileScanGridControl1.Rows) )
 			{
@@ -813,7 +813,7 @@ namespace LASLife.Forms
 				if((strm = loadGridDlg1.OpenFile()) != null)
 				{
 					try{
-						ServerStateNode_Root.Instance.Stage.TileScan.FileNamePoints.Set((string)loadGridDlg1.FileName);
+						ServerStateNode_Root.Instance.Stage.TileScan.FileNamePoints.Set(loadGridDlg1.FileName);
 						m_Observer.Update();
 						ServerStateNode_Root.Instance.Stage.TileScan.LoadPointsfromFile.Set(true);
 						m_Observer.Update();
@@ -852,7 +852,7 @@ namespace LASLife.Forms
 							// The stream is closed before the server is told to save, so the file
 							// created by the dialog is not held open while the server writes it.
 							strm.Close();
-							ServerStateNode_Root.Instance.Stage.TileScan.FileNamePoints.Set((string)saveGridDlg1.FileName);
+							ServerStateNode_Root.Instance.Stage.TileScan.FileNamePoints.Set(saveGridDlg1.FileName);
 							m_Observer.Update();
 							ServerStateNode_Root.Instance.Stage.TileScan.SavePointsToFile.Set(true);
 							m_Observer.Update();
@@ -873,7 +873,7 @@ namespace LASLife.Forms
 		/// </summary>
 		protected void InitGrid()
 		{
-			m_GridList = (System.Array)ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Get();
+			m_GridList = ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Get();
 			if ( m_GridList.Length == (m_tileScanGridControl1.Columns * m_tileScanGridControl1.Rows) )
 			{
 				int _i = 0;
@@ -899,9 +899,9 @@ namespace LASLife.Forms
 		/// </summary>
 		protected void UpdateGrid()
 		{
-			m_GridList = (System.Array)ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Get();
-			bool bXFlipState = (bool) GUISubjectNode.Instance.XaxesFlipState.Get();
-			bool bYFlipState = (bool) GUISubjectNode.Instance.YaxesFlipState.Get();
+			m_GridList = ServerStateNode_Root.Instance.Stage.TileScan.UniformRandomSamplingList.Get();
+			bool bXFlipState = GUISubjectNode.Instance.XaxesFlipState.Get();
+			bool bYFlipState = GUISubjectNode.Instance.YaxesFlipState.Get();
 			if (bXFlipState == false && bYFlipState == false && 
 				m_GridList.Length == (m_tileScanGridControl1.Columns * m_tileScanGridControl1.Rows) )
 			{
@@ -993,10 +993,10 @@ namespace LASLife.Forms
 			LMSQuantity lmsq = new LMSQuantity();
 			// Each value is formatted in the unit of its own image axis, X for columns and Y for
 			// rows.
-			lmsq.BaseUnit = (string) sn.UnitImageSizeX.Get();
+			lmsq.BaseUnit = sn.UnitImageSizeX.Get();
 			lmsq.Value = col;
 			string sCol = lmsq.CreateFullString(col,1);
-			lmsq.BaseUnit = (string) sn.UnitImageSizeY.Get();
+			lmsq.BaseUnit = sn.UnitImageSizeY.Get();
 			lmsq.Value = raw;
 			string sRaw = lmsq.CreateFullString(raw,1);
 			this.LabelRandomOffsetValues.Text = sCol + ", " + sRaw;
