@@ -220,7 +220,7 @@ namespace LASLife.Forms
             try
             {
                 DMImage activeImage = null;
-                int activeElemID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int activeElemID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
                 if (activeElemID != 0)
                 {
@@ -311,7 +311,7 @@ namespace LASLife.Forms
 			{
                 // Only DMException is caught; any other exception from the lookup propagates to
                 // the caller.
-                aObject = DataManager.Instance.Factory.GetElement((int)LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get()); 
+                aObject = DataManager.Instance.Factory.GetElement(LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get()); 
 			}
 			catch( DMException e )
 			{
@@ -346,10 +346,10 @@ namespace LASLife.Forms
         {
 			try 
 			{
-                uint currentTurretObjElement = (uint)ServerStateNode_Root.Instance.Microscope.SlotPosition.Get();
+                uint currentTurretObjElement = ServerStateNode_Root.Instance.Microscope.SlotPosition.Get();
 
-				System.Array turretObjMagnifications = (System.Array) ServerStateNode_Root.Instance.Microscope.TurretObjectiveMagnific.Get();
-                System.Array turretObjMagnificationsNames = (System.Array)ServerStateNode_Root.Instance.Microscope.TurretObjectiveList.Get();
+				System.Array turretObjMagnifications = ServerStateNode_Root.Instance.Microscope.TurretObjectiveMagnific.Get();
+                System.Array turretObjMagnificationsNames = ServerStateNode_Root.Instance.Microscope.TurretObjectiveList.Get();
                 for (int i = 0; i < turretObjMagnifications.Length ; i++)
 				{
 					// The slot position is treated as a zero-based index into the magnification
@@ -371,9 +371,9 @@ namespace LASLife.Forms
         {
 			try 
 			{
-                uint currentTurretObjElement = (uint)ServerStateNode_Root.Instance.Microscope.SlotPosition.Get();
+                uint currentTurretObjElement = ServerStateNode_Root.Instance.Microscope.SlotPosition.Get();
 
-                System.Array objElements = (System.Array)ServerStateNode_Root.Instance.Microscope.TurretObjectiveList.Get();
+                System.Array objElements = ServerStateNode_Root.Instance.Microscope.TurretObjectiveList.Get();
 
                 // The value is unsigned, so only the upper bound can fail; an out-of-range slot
                 // leaves the name unchanged.
@@ -393,11 +393,11 @@ namespace LASLife.Forms
 			double dMagnification = 1.0;
 			try 
 			{
-				Boolean bValue = (Boolean)ServerStateNode_Root.Instance.Microscope.TubeOpticList.CanDoTubeOptic.Get(); 
+				Boolean bValue = ServerStateNode_Root.Instance.Microscope.TubeOpticList.CanDoTubeOptic.Get(); 
 
 				if (bValue)
 				{
-					int nPos = (int)ServerStateNode_Root.Instance.Microscope.TubeOpticList.CurrentPosition.Get(); 
+					int nPos = ServerStateNode_Root.Instance.Microscope.TubeOpticList.CurrentPosition.Get(); 
 
 					ServerStateNode_TubeOpticLens tubeOpticLens = (ServerStateNode_TubeOpticLens) (
 						((ServerStateNode)ServerStateNode_Root.Instance.Microscope.TubeOpticList)[nPos]);
@@ -407,7 +407,7 @@ namespace LASLife.Forms
 					// produce a negative pixel size.
 					dMagnification = dMagnification < 0 ? 1.0 : dMagnification ;	
 
-					String sTubeOpticLens = (String) tubeOpticLens.sName.Get();
+					String sTubeOpticLens = tubeOpticLens.sName.Get();
 
                     // The entry is only set when the tube optic is available; otherwise it keeps
                     // its previous value.
@@ -427,11 +427,11 @@ namespace LASLife.Forms
             double dMagnification = 1.0;
             try
             {
-                Boolean bValue = (Boolean)ServerStateNode_Root.Instance.Microscope.TubeOpticListPortMag.CanDoPortMag.Get();
+                Boolean bValue = ServerStateNode_Root.Instance.Microscope.TubeOpticListPortMag.CanDoPortMag.Get();
 
                 if (bValue)
                 {
-                    int nPos = (int)ServerStateNode_Root.Instance.Microscope.TubeOpticListPortMag.CurrentPositionPortMag.Get();
+                    int nPos = ServerStateNode_Root.Instance.Microscope.TubeOpticListPortMag.CurrentPositionPortMag.Get();
 
                     ServerStateNode_TubeOpticLensPortMag tubeOpticLens = (ServerStateNode_TubeOpticLensPortMag)(
                         ((ServerStateNode)ServerStateNode_Root.Instance.Microscope.TubeOpticListPortMag)[nPos]);
@@ -439,7 +439,7 @@ namespace LASLife.Forms
                     dMagnification = (double)tubeOpticLens.Magnification.Get();
                     dMagnification = dMagnification < 0 ? 1.0 : dMagnification;
 
-                    String sTubeOpticLens = (String)tubeOpticLens.sName.Get();
+                    String sTubeOpticLens = tubeOpticLens.sName.Get();
 
                     m_DataEntries.MagnificationPortMagChanger.Set(dMagnification);
                 }
