@@ -63,7 +63,7 @@ namespace LASLife.GIST
             _Observer.Update();
 
             // Zero means no set was active, and the closing handler then restores nothing.
-            m_RoiSetIDSave = (ulong)MultipleViewerSubjectNode.Instance.CurrentROISetID.Get();
+            m_RoiSetIDSave = MultipleViewerSubjectNode.Instance.CurrentROISetID.Get();
 
             // The previous region set ID is captured before this call, because this call replaces
             // the current set and the saved ID is needed on close.
@@ -257,9 +257,9 @@ namespace LASLife.GIST
                     // A current image ID of 0 means no acquisition image yet, so the selection is
                     // left alone.
                     if (ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value != 0 &&
-                        ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value != (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value)
+                        ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value != GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value)
                     {
-                        GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value;
+                        GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value = GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value;
                         GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter.SetOutputImage(GUISubject.DataManager.RetrieveImage(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value));
 
                         // reset the input image count in the multiple viewer
@@ -284,10 +284,10 @@ namespace LASLife.GIST
 
                     // Outside grabbing, only the tools step (3) loads the selected element as the
                     // preview image.
-                    if(ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value != (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value &&
+                    if(ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID.Value != GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value &&
                         ServerStateNode_Root.Instance.Acquire.GIST.CurrentGISTStep.Value == 3)
                     {
-                        GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value = (int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value;
+                        GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value = GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Value;
                         GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewFilter.SetOutputImage(GUISubject.DataManager.RetrieveImage(GUISubject.SubjectNodes.GISTSubjectNode.Instance.PreviewImageID.Value));
                     }
                 }
