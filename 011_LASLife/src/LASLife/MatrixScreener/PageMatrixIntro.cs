@@ -167,7 +167,7 @@ namespace LASLife.MatrixScreener
             {
                 // The cast assumes the node holds a string. Any other type throws, and the
                 // exception is traced instead of stopping the update.
-                matrixIntro1.btnEnableDataExporterModul.TextDown = (string)ServerStateNode_Root.Instance.Acquire.AutoExporterDLLStatusMsg.Get();
+                matrixIntro1.btnEnableDataExporterModul.TextDown = ServerStateNode_Root.Instance.Acquire.AutoExporterDLLStatusMsg.Get();
             }
             catch (System.Exception ex)
             {
