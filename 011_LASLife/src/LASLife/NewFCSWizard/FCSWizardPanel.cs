@@ -95,7 +95,7 @@ namespace LASLife.NewFCSWizard
 			m_Wizard.OverViewPageTitle = "FCS";
 			m_Wizard.OverViewPageDescription = "Shows the basic principle of the FCS-Wizard. This wizard guides through the experiment in 4 steps:";
 
-			m_Wizard.OverViewPageSize = new System.Drawing.Size( (int) this.Width, (int) this.Height - 110 );
+			m_Wizard.OverViewPageSize = new System.Drawing.Size( this.Width, this.Height - 110 );
 
 			m_FCS_Logic = new FCS_Logic();
 
@@ -122,19 +122,19 @@ namespace LASLife.NewFCSWizard
             int nNum = 0;
             foreach (ServerStateNode_AOTF aot in HWServerConnection.ServerStateNode_Root.Instance.Confocal.AOTFList)
             {
-                string strAOTFType = (string)aot.AOTFType.Get();
-                EAotfQualifier aotfQ = (EAotfQualifier)((int)aot.AOTFeType.Get());
+                string strAOTFType = aot.AOTFType.Get();
+                EAotfQualifier aotfQ = (EAotfQualifier)(aot.AOTFeType.Get());
                 if (aotfQ == EAotfQualifier.eVisible)
                 {
                     ServerStateNode_AOTFLaserLine laserLine = (ServerStateNode_AOTFLaserLine)aot[nPos++];
-                    nNum = (int)laserLine.WaveLength.Get();
+                    nNum = laserLine.WaveLength.Get();
                     if (nNum == 476)
                     {
-                        nBlockedLineAOTF476 = (int)laserLine.WaveLength.Get();
+                        nBlockedLineAOTF476 = laserLine.WaveLength.Get();
                     }
                     if (nNum == 496)
                     {
-                        nBlockedLineAOTF496 = (int)laserLine.WaveLength.Get();
+                        nBlockedLineAOTF496 = laserLine.WaveLength.Get();
                     }
                 }
             }
@@ -282,13 +282,13 @@ namespace LASLife.NewFCSWizard
         {
             if (m_Observer.HasEntryChanged(GUISubject.GUISubjectNode.Instance.DisableFormCreated))
             {
-                if(((bool)GUISubject.GUISubjectNode.Instance.DisableFormCreated.Get())==true)
+                if(GUISubject.GUISubjectNode.Instance.DisableFormCreated.Get()==true)
                     this.BringToFront();
             }
 
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep))
             {
-                EFCS_Step step = (EFCS_Step)((int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get());
+                EFCS_Step step = (EFCS_Step)(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get());
                 ShowStep(step);
             }
 
@@ -298,7 +298,7 @@ namespace LASLife.NewFCSWizard
             }
             if (m_Observer.HasEntryChanged(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning))
             {
-                bool bEnable = (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
+                bool bEnable = HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
                 if (bEnable)
                 {
                     m_Wizard.EnableAllSteps(false);
@@ -580,8 +580,8 @@ namespace LASLife.NewFCSWizard
             Command_ATL_FCS_ActivateDefinitionStep command = new Command_ATL_FCS_ActivateDefinitionStep();
             command.BlockID = (uint)((ServerStateNode_ATL_BlockInfo)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ATL.CurrentBlock).BlockID.Get();
 			
-			bool bFCSBusy =	   (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get()
-								|| (bool)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
+			bool bFCSBusy =	   HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsRunning.Get()
+								|| HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
 
 			EScanState eState = (EScanState)( HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get() );
 			bool bCanChange = eState == EScanState.eScanIdle;
@@ -679,7 +679,7 @@ namespace LASLife.NewFCSWizard
 		{
 			try
 			{
-            EFCS_Step step = (EFCS_Step)((int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get());
+            EFCS_Step step = (EFCS_Step)(HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get());
 
 				ShowStep(step);
 
@@ -737,7 +737,7 @@ namespace LASLife.NewFCSWizard
 		/// </summary>
 		private void DisposeCrossHair()
 		{
-			LASLife.Viewer.Decorator.EViewerROIMode eMode = (LASLife.Viewer.Decorator.EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+			LASLife.Viewer.Decorator.EViewerROIMode eMode = m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
 			if (eMode == LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair)
 			{
 				m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(LASLife.Viewer.Decorator.EViewerROIMode.eNone);
@@ -747,7 +747,7 @@ namespace LASLife.NewFCSWizard
 
 		private void CreateCrosshair()
 		{
-			LASLife.Viewer.Decorator.EViewerROIMode eMode = (LASLife.Viewer.Decorator.EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
+			LASLife.Viewer.Decorator.EViewerROIMode eMode = m_ViewerSubject.RoiButtons.CurrentRoiAction.Get();
 			if (eMode != LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair)
 			{
 				m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(LASLife.Viewer.Decorator.EViewerROIMode.eCreateCrossHair);
@@ -761,7 +761,7 @@ namespace LASLife.NewFCSWizard
 		/// </summary>
 		private void CheckRoiSetVisible()
 		{
-			TaldeVel.DMImage currentImage = GUISubject.DataManager.RetrieveImage((int) m_ViewerSubject.CurrentImageID.Get());
+			TaldeVel.DMImage currentImage = GUISubject.DataManager.RetrieveImage(m_ViewerSubject.CurrentImageID.Get());
 			if (currentImage != null && currentImage.GetImageDescription().IsRGBImage())
 			{
 				m_ViewerSubject.CurrentROISetID.Set((ulong)0);
