@@ -57,7 +57,7 @@ namespace LASLife.NewFCSWizard
 			if ( m_Observer.HasEntryChanged( ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep) )
 			{	
 				// The step value is converted through int to the step enumeration.
-				BRABETIX.EFCS_Step fcsStep = (BRABETIX.EFCS_Step) (int) ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
+				BRABETIX.EFCS_Step fcsStep = (BRABETIX.EFCS_Step) ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
 				
 
 
