@@ -137,7 +137,7 @@ namespace LASLife.NewFCSWizard
 
             // This runs even when the page was already disposed. The observer is released first so
             // the stop does not call back into a half-torn-down page.
-            bool m_FCSrunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
+            bool m_FCSrunning = ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
             if (m_FCSrunning)
             {
                 Command_FCS_Stop stopFCS = new Command_FCS_Stop();
@@ -155,7 +155,7 @@ namespace LASLife.NewFCSWizard
         private void OnUpdateObserver(object sender, EventArgs e)
         {
             if (m_Observer.HasEntryChanged(FCSRootSubjectNode.Instance.FCSUINode.DurationEntry))
-                m_DurationMs = (uint)FCSRootSubjectNode.Instance.FCSUINode.DurationEntry.Get();
+                m_DurationMs = FCSRootSubjectNode.Instance.FCSUINode.DurationEntry.Get();
             if (m_Observer.HasEntryChanged(FCSRootSubjectNode.Instance.FCSUINode.ZPositionEntry))
                 m_ZPositionROIs = FCSRootSubjectNode.Instance.FCSUINode.ZPositionEntry.Get() as ArrayList;
 
@@ -163,7 +163,7 @@ namespace LASLife.NewFCSWizard
             // measurement step, so run changes in other wizard steps leave this page untouched.
             if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning))
             {
-                bool m_FCSrunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
+                bool m_FCSrunning = ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
                 EFCS_Step currStep = (EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
 
                 if (currStep == EFCS_Step.eFCS_StepMeasurement)
@@ -277,7 +277,7 @@ namespace LASLife.NewFCSWizard
             bool roiFault = false;
             bool currentIsXY = IsCurrentXYImage();
 
-            string scanMode = (string)ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
+            string scanMode = ServerStateNode_Root.Instance.Acquire.ActiveScanMode.Get();
             // Modes starting with neither "xy" nor "xz" skip this orientation check entirely.
             if (scanMode.StartsWith("xy"))
             {
@@ -569,7 +569,7 @@ namespace LASLife.NewFCSWizard
                 if (page != null && LaserNodeHelper.WhiteLightCheck())
                 {
                     m_ModuleWhiteLaser = new ModuleWhiteLaser();
-                    m_ModuleWhiteLaser.Visible = (bool)GUISubjectNode.Instance.IsWhiteLaserActive.Get();
+                    m_ModuleWhiteLaser.Visible = GUISubjectNode.Instance.IsWhiteLaserActive.Get();
                     m_ModuleWhiteLaser.Anchor = (AnchorStyles.Top | AnchorStyles.Left);
                     m_ModuleWhiteLaser.Location = new Point(240, 8);
                     page.Controls.Add(m_ModuleWhiteLaser);
@@ -920,7 +920,7 @@ namespace LASLife.NewFCSWizard
                 ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set(false);
                 m_Observer.Update();
                 Command_FCS_Image cmdCapture = new Command_FCS_Image();
-                int currentExperimentID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int currentExperimentID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 currentExperimentID = Command_StartAcquiring_Base.GetCurrentExperimentID(currentExperimentID);
                 cmdCapture.CurrentDCObjectID = currentExperimentID;
                 cmdCapture.SetScanMode = 2;
@@ -944,7 +944,7 @@ namespace LASLife.NewFCSWizard
                 ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set(false);
                 m_Observer.Update();
                 Command_FCS_Image cmdCapture = new Command_FCS_Image();
-                int currentExperimentID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int currentExperimentID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 currentExperimentID = Command_StartAcquiring_Base.GetCurrentExperimentID(currentExperimentID);
                 cmdCapture.CurrentDCObjectID = currentExperimentID;
                 cmdCapture.SetScanMode = 3;
@@ -968,7 +968,7 @@ namespace LASLife.NewFCSWizard
                 ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set(false);
                 m_Observer.Update();
                 Command_FCS_Image cmdCapture = new Command_FCS_Image();
-                int currentExperimentID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int currentExperimentID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 currentExperimentID = Command_StartAcquiring_Base.GetCurrentExperimentID(currentExperimentID);
                 cmdCapture.CurrentDCObjectID = currentExperimentID;
                 cmdCapture.SetScanMode = 1;
@@ -989,7 +989,7 @@ namespace LASLife.NewFCSWizard
         /// </summary>
         private void RunFCS(bool RunButtonChecked)
         {
-            bool m_FCSrunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
+            bool m_FCSrunning = ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
             if (RunButtonChecked && !m_FCSrunning)
             {
                 if (m_bleachROISet.Count > 0)
