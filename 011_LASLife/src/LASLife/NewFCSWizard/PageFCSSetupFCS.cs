@@ -63,7 +63,7 @@ namespace LASLife.NewFCSWizard
 
       // Seeds the saved crosshair so a job-ready event before the first scan click restores the
       // position seen at construction.
-      currCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+      currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
       InitializeComponent();
       InitControl();
@@ -189,7 +189,7 @@ namespace LASLife.NewFCSWizard
 
       if (m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning))
       {
-        bool isRunning = (bool)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
+        bool isRunning = ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IsRunning.Get();
         EFCS_Step currentStep = (BRABETIX.EFCS_Step)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.CurrentFCSStep.Get();
         if (currentStep == EFCS_Step.Scan)
         {
@@ -424,7 +424,7 @@ namespace LASLife.NewFCSWizard
 
         // Saves the crosshair before scanning so the job-ready handler can put it back after the
         // new image arrives.
-        currCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+        currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
         // Resetting the flag to false makes the next true a change that the observer reports.
         HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set(false);
@@ -432,7 +432,7 @@ namespace LASLife.NewFCSWizard
 
         HWServerConnection.Command_FCS_Image cmd_FCSImage = new HWServerConnection.Command_FCS_Image();
 
-        int CurrExpID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int CurrExpID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         // Maps the tree selection to the experiment the acquisition should use.
         CurrExpID = HWServerConnection.Command_StartAcquiring_Base.GetCurrentExperimentID(CurrExpID);
         cmd_FCSImage.CurrentDCObjectID = CurrExpID;
@@ -456,14 +456,14 @@ namespace LASLife.NewFCSWizard
       {
 
         // Same sequence as Capture but in series mode.
-        currCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+        currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
         HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set(false);
         m_Observer.Update();
 
         HWServerConnection.Command_FCS_Image cmd_FCSImage = new HWServerConnection.Command_FCS_Image();
 
-        int CurrExpID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int CurrExpID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         CurrExpID = HWServerConnection.Command_StartAcquiring_Base.GetCurrentExperimentID(CurrExpID);
         cmd_FCSImage.CurrentDCObjectID = CurrExpID;
         cmd_FCSImage.SetScanMode = (int)BRABETIX.EScanState.eScanSeries;
@@ -486,14 +486,14 @@ namespace LASLife.NewFCSWizard
 
         // Same sequence as Capture but in continuous mode. Unchecking Live stops the continuous
         // scan.
-        currCrossHairPos = (Point)MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
+        currCrossHairPos = MultipleViewerSubjectNode.Instance.CrosshairPosition.Get();
 
         HWServerConnection.ServerStateNode_Root.Instance.Acquire.FCS.IsJobImageReady.Set(false);
         m_Observer.Update();
 
         HWServerConnection.Command_FCS_Image cmd_FCSImage = new HWServerConnection.Command_FCS_Image();
 
-        int CurrExpID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int CurrExpID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         CurrExpID = HWServerConnection.Command_StartAcquiring_Base.GetCurrentExperimentID(CurrExpID);
         cmd_FCSImage.CurrentDCObjectID = CurrExpID;
         cmd_FCSImage.SetScanMode = (int)BRABETIX.EScanState.eScanContinuous;
