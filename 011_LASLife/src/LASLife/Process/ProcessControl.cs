@@ -228,7 +228,7 @@ namespace LASLife.Process
 		/// </summary>
 		protected virtual bool VerifyCurrentlySelectedImage(int requiredDimensionCount, int requiredChannelCount)
 		{
-			DMImage image = GUISubject.DataManager.RetrieveImage((int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMImage image = GUISubject.DataManager.RetrieveImage(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			return Filter.VerifyImage(image, requiredDimensionCount, requiredChannelCount);
 		}
 
@@ -245,7 +245,7 @@ namespace LASLife.Process
 		/// none or it was cancelled.</returns>
 		protected DMImage CreateTempResultImage(ImageToImageFilter filter)
 		{
-			DMImage inputImage = GUISubject.DataManager.RetrieveImage((int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMImage inputImage = GUISubject.DataManager.RetrieveImage(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			if (inputImage == null)
 			{
 				return null;
@@ -325,7 +325,7 @@ namespace LASLife.Process
 		/// <param name="suffix">Resource ID of the suffix, or the suffix itself if IsResourceString is false.</param>
 		protected void Apply(string suffix)
 		{
-			DMImage sourceImage = GUISubject.DataManager.RetrieveImage((int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMImage sourceImage = GUISubject.DataManager.RetrieveImage(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			Apply(sourceImage != null ? sourceImage.Name : "", suffix);
 		}
 
@@ -352,7 +352,7 @@ namespace LASLife.Process
 			// The result goes beside its source image; without one (or outside any experiment)
 			// into a new experiment.
 			int parentID = 0;
-			DMImage sourceImage = GUISubject.DataManager.RetrieveImage((int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMImage sourceImage = GUISubject.DataManager.RetrieveImage(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			if (sourceImage != null)
 			{
 				DMObject parent = sourceImage.GetParentElement();
