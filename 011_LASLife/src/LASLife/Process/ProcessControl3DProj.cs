@@ -675,7 +675,7 @@ namespace LASLife.Process
 				m_ViewerSubject.OpenGLPreviewInputImageID.Set(elementID);
 
 				// Check if the selected image is a different channel count
-				DMImage imageToPreview = GUISubject.DataManager.RetrieveImage((int)elementID);
+				DMImage imageToPreview = GUISubject.DataManager.RetrieveImage(elementID);
 				// The channel count is forwarded only when the selected element resolves to an
 				// image.
 				if(imageToPreview != null)
