@@ -116,7 +116,7 @@ namespace LASLife.Process
         protected override bool    VerifyCurrentlySelectedImage( int requiredDimensionCount, int requiredChannelCount )
         {
             bool    returnValue = false;
-            DMImage image = DataManager.RetrieveImage( (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
+            DMImage image = DataManager.RetrieveImage( ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
             if ( image != null )
             {
                 returnValue = Filter.VerifyImage( image, requiredDimensionCount, requiredChannelCount );
@@ -129,7 +129,7 @@ namespace LASLife.Process
         {
             // The filter always takes the current subject parameters before a preview is computed,
             // so stale settings are never used.
-            m_BlurFilter.Parameters = (KernelFilter.ParameterSet)m_ProcessControlBlurSubject.KernelFilterParameterSet.Get();
+            m_BlurFilter.Parameters = m_ProcessControlBlurSubject.KernelFilterParameterSet.Get();
             return CreateTempResultImage( (ImageToImageFilter)m_BlurFilter );
         }
         #endregion
