@@ -96,7 +96,7 @@ namespace LASLife.Process
 			selectedElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 			
 			// Get the currently selected image as a DMImage from the data manager
-			DMImage selectedDMImage = DataManager.RetrieveImage( (int)selectedElementID );
+			DMImage selectedDMImage = DataManager.RetrieveImage( selectedElementID );
 			if ( selectedDMImage != null )
 			{
 				operational = ImageProcessing.Filter.VerifyImage((IImage)selectedDMImage, requiredDimensionCount, requiredChannelCount);
@@ -108,7 +108,7 @@ namespace LASLife.Process
 		protected override DMImage CreateTempResultImage()
 		{	
 			CombineTool.ParameterSet combineParam;
-			combineParam = (ImageConversion.CombineTool.ParameterSet)m_ProcessControlCombineSubject.CombineParameterSet.Get();
+			combineParam = m_ProcessControlCombineSubject.CombineParameterSet.Get();
 
 			DMImage tempImage = null;
 			DMImage image1 = null;
@@ -223,7 +223,7 @@ namespace LASLife.Process
 		{
 			bool change_apply =false;
 			// The reset button keeps its current state; only the apply state is recomputed here.
-			bool change_reset = (bool)m_ProcessControlCombineSubject.ChangeButtons.ResetEnabled.Get();
+			bool change_reset = m_ProcessControlCombineSubject.ChangeButtons.ResetEnabled.Get();
 			
 			if (m_Observer.HasEntryChanged(ExpTreeSubjectNode.Instance.SelectedElementID))
 			{
@@ -247,10 +247,10 @@ namespace LASLife.Process
 				
 			// Apply is enabled when both images are chosen, or when the first is chosen and
 			// constant mode is on. && binds tighter than ||, which gives this grouping.
-			change_apply = (int)m_ProcessControlCombineSubject.FirstImageID.Get()!=0 &&
-				(int)m_ProcessControlCombineSubject.SecondImageID.Get()!=0 ||
-				((int)m_ProcessControlCombineSubject.FirstImageID.Get()!=0 &&
-				((CombineTool.ParameterSet)m_ProcessControlCombineSubject.CombineParameterSet.Get()).ConstantMode);
+			change_apply = m_ProcessControlCombineSubject.FirstImageID.Get()!=0 &&
+				m_ProcessControlCombineSubject.SecondImageID.Get()!=0 ||
+				(m_ProcessControlCombineSubject.FirstImageID.Get()!=0 &&
+				m_ProcessControlCombineSubject.CombineParameterSet.Get().ConstantMode);
 			
 			m_ProcessControlCombineSubject.ChangeButtons.ResetEnabled.Set(change_reset);
 			m_ProcessControlCombineSubject.ChangeButtons.ApplyEnabled.Set(change_apply);
