@@ -175,10 +175,10 @@ namespace LASLife.Process
                 {
                     // Values are stored excitation-major, at em + ex * EmissionCount.
                     // uint.MaxValue marks a cell with no measurement and is written as -1.
-                    if (att.m_Values[em + ex * (int)att.m_Emission.Length] == uint.MaxValue)
+                    if (att.m_Values[em + ex * att.m_Emission.Length] == uint.MaxValue)
                         sw.Write("-1 ");
                     else
-                        sw.Write(att.m_Values[em + ex * (int)att.m_Emission.Length].ToString() + " ");
+                        sw.Write(att.m_Values[em + ex * att.m_Emission.Length].ToString() + " ");
                 }
 
                 // The row label uses the same excitation index ex as the values in the row.
@@ -428,7 +428,7 @@ namespace LASLife.Process
             for (int e = 0; e < att.m_Emission.Length && !found; e++ )
                 for (int ex = att.m_Excitation.Length - 1; ex >= 0; ex-- )
                 {
-                    if (att.m_Values[ex * (int)att.m_Emission.Length + e] != uint.MaxValue)
+                    if (att.m_Values[ex * att.m_Emission.Length + e] != uint.MaxValue)
                     { 
                         // The break only leaves the inner loop; the !found condition in the outer
                         // loop is what ends the search.
