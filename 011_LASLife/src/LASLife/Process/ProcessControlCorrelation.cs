@@ -118,7 +118,7 @@ namespace LASLife.Process
 			m_Observer.Register(ExpTreeSubjectNode.Instance.SelectedElementID);
 
 			// load surrent image settings parameter
-			SwitchToImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			
 			// create filter settings control panel
 			m_ModuleCorrelationFilterSettings = new ModuleCorrelationFilterSettings (m_ControlCorrelationSubject.CorrelationFilterParameterSet, 
@@ -181,7 +181,7 @@ namespace LASLife.Process
 			bool Operational = false;
 			// This one-argument RetrieveImage is used only for the compatibility test. A null
 			// image yields false.
-			DMImage cameraImage = DataManager.RetrieveImage((int) ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMImage cameraImage = DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			if (cameraImage != null)
 			{
 				Operational = ImageProcessing.Filter.VerifyImage(cameraImage, requiredDimensionCount, requiredChannelCount);
@@ -223,13 +223,13 @@ namespace LASLife.Process
 		protected override void Reset()
 		{
 			// switch to the newly selected image with clean ImageDefinition and pipeline
-			this.SwitchToImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			this.SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
 			// update the viewers
 			this.ResetTempResultImage();
 			// Incrementing the status changes the entry, e.g. 4 becomes 5, so the right display
 			// reloads. ProcessControlThreshold.UpdateViewer uses the same step.
-			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set((int) DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
+			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
             // update all nodes
             SoftwarePatterns.SubjectManager.Update();
 			
@@ -256,7 +256,7 @@ namespace LASLife.Process
 				// Parameters are reloaded only for an image that passed verification.
 				if (base.Operational)
 				{
-					SwitchToImage((int) ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+					SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				}
 			}
 			
