@@ -119,7 +119,7 @@ namespace LASLife.Process
             uint uiActiveBitField = m_ViewerSubject.ActiveChannels.Get();
             // Bit i of the active-channel field turns channel i on; the loop also stops at the
             // array length, so a field with more bits than channels is ignored beyond NumChannels.
-            for( int i = 0 ; i < (int)m_ImageDefn.NumChannels && i < oParams.UseChannel.Length ; i++ )
+            for( int i = 0 ; i < m_ImageDefn.NumChannels && i < oParams.UseChannel.Length ; i++ )
             {
                 if( ( uiActiveBitField & ( 1 << i ) ) != 0 )
                 {
@@ -130,7 +130,7 @@ namespace LASLife.Process
                     oParams.UseChannel[i] = false;
                 }
             }
-            for( int i = 0 ; i < (int)m_ImageDefn.NumDimensions ; i++ )
+            for( int i = 0 ; i < m_ImageDefn.NumDimensions ; i++ )
             {
                 // Ranges are 1-based and inclusive of the full extent; for a dimension of 512
                 // slices the default is start 1, stop 512, step 1.
@@ -215,7 +215,7 @@ namespace LASLife.Process
         {
             bool imageIsValid = false;
 
-			DMImage image = (DMImage)GUISubject.DataManager.RetrieveImage( (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMImage image = (DMImage)GUISubject.DataManager.RetrieveImage( ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			if( image != null )
 			{
 				imageIsValid = ImageProcessing.Filter.VerifyImage( image, requiredDimensionCount, requiredChannelCount );
@@ -231,7 +231,7 @@ namespace LASLife.Process
 			DMObject element = null;
 			try
 			{
-				element = GUISubject.DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				element = GUISubject.DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			}
 			catch (DMException e)
 			{
@@ -250,7 +250,7 @@ namespace LASLife.Process
 
 				//generate crop output image
 				m_CropTool.GenerateOutputData();
-				result = (DMImage)m_CropTool.OutputImage;
+				result = m_CropTool.OutputImage;
 			}
 
 			return result;
@@ -272,7 +272,7 @@ namespace LASLife.Process
             // SetUpParameterSet has already filled UseChannel from the same bit field; this pass
             // repeats it after the split-RGB flag has been cleared.
             uint uiActiveBitField = m_ViewerSubject.ActiveChannels.Get();
-            for( int i = 0 ; i < (int)m_ImageDefn.NumChannels && i < parameters.UseChannel.Length ; i++ )
+            for( int i = 0 ; i < m_ImageDefn.NumChannels && i < parameters.UseChannel.Length ; i++ )
             {
                 if( ( uiActiveBitField & ( 1 << i ) ) != 0 )
                 {
@@ -322,7 +322,7 @@ namespace LASLife.Process
 				//check if new selected image is valid
 				Operational = VerifyCurrentlySelectedImage();
 				//switch image
-				SwitchToImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				dataChanged = true;
 			}
 			// A change of selection already forces a reset, so the parameter check is only needed
@@ -359,7 +359,7 @@ namespace LASLife.Process
 				DMObject element = null;
 				try
 				{
-					element = GUISubject.DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
+					element = GUISubject.DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
 				}
 				catch (DMException e1)
 				{
@@ -526,7 +526,7 @@ namespace LASLife.Process
                     uint uiActiveBitField = m_ViewerSubject.ActiveChannels.Get();
                     CropTool.ParameterSet parameters = m_ControlCropSubject.CropParameterSet.Get();
                     parameters.SplitRGB = m_ViewerSubject.SplitRGBChannels.Value;
-                    for (int i = 0; i < (int)m_ImageDefn.NumChannels && i < parameters.UseChannel.Length; i++)
+                    for (int i = 0; i < m_ImageDefn.NumChannels && i < parameters.UseChannel.Length; i++)
                     {
 						if ((uiActiveBitField & (1 << (int)((float)i/(float)iDivider))) != 0)
 						{
