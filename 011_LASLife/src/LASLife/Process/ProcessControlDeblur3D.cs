@@ -33,7 +33,7 @@ namespace LASLife.Process
 
             // This tries to display a picture (diplays is only except the Compare-forms)
 
-                int imageID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int imageID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 SwitchToImage(imageID);
 
             // services
@@ -116,7 +116,7 @@ namespace LASLife.Process
                 // update parameters if image is operational
                 if (Operational)
                 {
-                    int imageID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                    int imageID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                     // Parameters are reloaded only for a usable image. Otherwise the previous
                     // values stay in place.
                     SwitchToImage(imageID);
@@ -218,7 +218,7 @@ namespace LASLife.Process
 				if(status)
 				{
 				    
-					DMImage dMImage = GUISubject.DataManager.RetrieveImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+					DMImage dMImage = GUISubject.DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
                     DMImageDescription imgDesc = dMImage.GetImageDescription();
 
 				    XMLAnalysator_HardwareSettings hwSettings = new XMLAnalysator_HardwareSettings(dMImage);
@@ -298,7 +298,7 @@ namespace LASLife.Process
         /// </summary>
         protected override void Reset()
         {                
-            int imageID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+            int imageID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
             // Reset rereads the optical values from the selected image, overwriting any edits the
             // user made.
             SwitchToImage(imageID);
@@ -533,7 +533,7 @@ namespace LASLife.Process
             // queued. If no image is found, the filter keeps its earlier input.
             m_Decon3DFilter.Parameters = m_ProcessControlDeblur3DSubject.Decon3DFilterParameterSet.Value;
 
-            DMImage inputImage = GUISubject.DataManager.RetrieveImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+            DMImage inputImage = GUISubject.DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
             if (null != inputImage)
             {
                 m_Decon3DFilter.InputImage = inputImage;
@@ -547,7 +547,7 @@ namespace LASLife.Process
             ImageProcessing.Deconvolution3DFilter.ParameterSet applyParam = m_ProcessControlDeblur3DSubject.Decon3DFilterParameterSet.Value;
             if (!applyParam.BlindDeconv && (applyParam.DeconvMethod == EDeconvolutionMethod.eDCMethodInverse))
             {
-                DMImage dMImage = GUISubject.DataManager.RetrieveImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+                DMImage dMImage = GUISubject.DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
                 XMLAnalysator_HardwareSettings hwSettings = new XMLAnalysator_HardwareSettings(dMImage);
                 double NA = hwSettings.GetObjectiveNumAperture();
                 double RI = hwSettings.GetObjectiveRefractiveIndex();
