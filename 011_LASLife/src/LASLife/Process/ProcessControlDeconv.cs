@@ -114,10 +114,10 @@ namespace LASLife.Process
             DMImage PSFImage = null;
 
             ImageProcessing.DeconvFilter.ParameterSet Params =
-                (DeconvFilter.ParameterSet)m_ProcessControlDeconvSubject.DeconvParameters.Get();
+                m_ProcessControlDeconvSubject.DeconvParameters.Get();
 
-            int iGeneralImageID = (int)m_ProcessControlDeconvSubject.FirstImageID.Get();
-            int iPSFImageID = (int)m_ProcessControlDeconvSubject.SecondImageID.Get();
+            int iGeneralImageID = m_ProcessControlDeconvSubject.FirstImageID.Get();
+            int iPSFImageID = m_ProcessControlDeconvSubject.SecondImageID.Get();
 
             try
             {
@@ -224,7 +224,7 @@ namespace LASLife.Process
             this.IsResourceString = false;
 
             // Filter name suffix for result image name
-            DeconvFilter.ParameterSet Params = (DeconvFilter.ParameterSet)m_ProcessControlDeconvSubject.DeconvParameters.Get();
+            DeconvFilter.ParameterSet Params = m_ProcessControlDeconvSubject.DeconvParameters.Get();
             string sResultSuffix = ResLibrary.ResObj.Instance.GetString("ID_ImageSuffix_Deconv");
             // A known method overrides the resource suffix; any other value keeps the resource
             // string.
@@ -266,14 +266,14 @@ namespace LASLife.Process
                 ResetTempResultImage();
 
                 // Apply needs both image IDs non-zero; zero means no image selected.
-                bool bEnabled = ((int)m_ProcessControlDeconvSubject.FirstImageID.Get() != 0
-                                && (int)m_ProcessControlDeconvSubject.SecondImageID.Get() != 0);
+                bool bEnabled = (m_ProcessControlDeconvSubject.FirstImageID.Get() != 0
+                                && m_ProcessControlDeconvSubject.SecondImageID.Get() != 0);
                 m_ProcessControlDeconvSubject.ChangeButtons.ApplyEnabled.Set(bEnabled);
                 m_ProcessControlDeconvSubject.ChangeButtons.ResetEnabled.Set(true);
             }
 
             // Get image name for images
-            int iImageID = (int)m_ProcessControlDeconvSubject.FirstImageID.Get();
+            int iImageID = m_ProcessControlDeconvSubject.FirstImageID.Get();
             // The name is refreshed on every observer update, not only when the first ID changes.
             if (iImageID != 0)
             {
