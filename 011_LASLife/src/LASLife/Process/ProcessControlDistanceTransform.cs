@@ -134,7 +134,7 @@ namespace LASLife.Process
                 m_DistanceTransformFilter.Parameters = distTransfFilterParameterSet;
 
                 // Retrieve the current image for the processing
-                DMObject element = DataManager.Instance.Factory.GetElement((int)m_ViewerSubject.CurrentImageID.Get());
+                DMObject element = DataManager.Instance.Factory.GetElement(m_ViewerSubject.CurrentImageID.Get());
                 // If the element is not an image, no input is set and the filter is run without
                 // one; any resulting exception is caught below.
                 if (element != null && element is DMImage)
@@ -192,7 +192,7 @@ namespace LASLife.Process
         {
             base.ResetTempResultImage();
             m_ViewerSubject.Display.InputImageID.Set(m_ViewerSubject.CurrentImageID.Get());
-            m_ViewerSubject.Display.InputImageStatus.Set((int)m_ViewerSubject.Display.InputImageStatus.Get() + 1);
+            m_ViewerSubject.Display.InputImageStatus.Set(m_ViewerSubject.Display.InputImageStatus.Get() + 1);
             SubjectManager.Update();
         }
 
@@ -235,7 +235,7 @@ namespace LASLife.Process
             }
 
 			// Check if image id is 0, prevent possible exception in DMObject.Query()
-            int iCurrentSelectedNode = (int)m_ViewerSubject.CurrentImageID.Get();
+            int iCurrentSelectedNode = m_ViewerSubject.CurrentImageID.Get();
 			if( iCurrentSelectedNode != 0)
             {                    
                 DMImage image = DataManager.RetrieveImage(iCurrentSelectedNode);
