@@ -78,7 +78,7 @@ namespace LASLife.Process
 
             if (Operational)
             {
-                m_OriginalImageElementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                m_OriginalImageElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 ResetTempResultImage();
             }         
         }
@@ -172,7 +172,7 @@ namespace LASLife.Process
 
             // The image is looked up by the ID selected in the experiment tree; a null result
             // leaves retVal false.
-            DMImage image = (DMImage)GUISubject.DataManager.RetrieveImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+            DMImage image = (DMImage)GUISubject.DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
             if (image != null)
             {
@@ -252,7 +252,7 @@ namespace LASLife.Process
 
             if (ok) // Falls das Bild ok ist muss die Matrix auf den richtigen Wert gebracht werden:
             {
-                ManualDyeSeparationFilter.ParameterSet paraSet = (ManualDyeSeparationFilter.ParameterSet)m_ControlDyeSepAutoSubject.ManualDyeSepParameterSet.Get();
+                ManualDyeSeparationFilter.ParameterSet paraSet = m_ControlDyeSepAutoSubject.ManualDyeSepParameterSet.Get();
                 // The default is the identity matrix, which maps each channel onto itself. It is
                 // sized to the clamped channel count, so the matrix is always square and never
                 // larger than MAX_CHANNELS.
@@ -328,7 +328,7 @@ namespace LASLife.Process
             try
             {
 
-                obj = DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+                obj = DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
             }
             catch (DMException e)
             {
@@ -344,7 +344,7 @@ namespace LASLife.Process
                 if (m_ManualMode)
                 {
                     bool matrixNoTZero = false;
-                    ManualDyeSeparationFilter.ParameterSet paraSet = (ManualDyeSeparationFilter.ParameterSet)m_ControlDyeSepAutoSubject.ManualDyeSepParameterSet.Get();
+                    ManualDyeSeparationFilter.ParameterSet paraSet = m_ControlDyeSepAutoSubject.ManualDyeSepParameterSet.Get();
                     double[,] oldMatrix = paraSet.IntensityMatrix; // k,l 
                     // The manual filter runs only if at least one matrix entry is non-zero. An
                     // all-zero matrix shows a message and returns null, so no preview image is
@@ -381,7 +381,7 @@ namespace LASLife.Process
                 {
                     // Set filter parameters
                     m_DyeSepAutoFilter.InputImage = (DMImage)obj;
-                    m_DyeSepAutoFilter.Parameters = (AutoDyeSeparationFilter.ParameterSet)m_ControlDyeSepAutoSubject.AutoDyeSepParameterSet.Get();
+                    m_DyeSepAutoFilter.Parameters = m_ControlDyeSepAutoSubject.AutoDyeSepParameterSet.Get();
                     // Create temporary image residing in memory
                     m_DyeSepAutoFilter.GenerateOutputData();
                     retVal = (DMImage)m_DyeSepAutoFilter.OutputImage;
@@ -503,7 +503,7 @@ namespace LASLife.Process
             // when expdl selection has changed
             if (m_Observer.HasEntryChanged(ExpTreeSubjectNode.Instance.SelectedElementID))
             {
-                m_OriginalImageElementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();                
+                m_OriginalImageElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();                
                 Operational = VerifyCurrentlySelectedImage();
                 // Switching to a valid image forces auto mode; an invalid image leaves the mode
                 // entry unchanged.
@@ -534,7 +534,7 @@ namespace LASLife.Process
             // Reset sets both directly.
             if (m_Observer.HasEntryChanged(m_ControlDyeSepAutoSubject.ManualMode))
             {
-                m_ManualMode = (bool)m_ControlDyeSepAutoSubject.ManualMode.Get();
+                m_ManualMode = m_ControlDyeSepAutoSubject.ManualMode.Get();
             }
 
         }
