@@ -305,7 +305,7 @@ namespace LASLife.Process
 				// The crosshair ROI set is shown only while the dye separation workflow bar is
 				// active and the ATL mode is the device set mode; in every other state it is
 				// removed again.
-				if ((EWorkflowBar)GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.eWFB_Process
+				if (GUISubjectNode.Instance.WorkflowBar.Get() == EWorkflowBar.eWFB_Process
                     && (EATLUIMode)ServerStateNode_Root.Instance.Acquire.ATL.ATLMode.Get() == EATLUIMode.eATLUIModeOff)
 				{
 					m_ViewerSubject.RoiButtons.CurrentRoiAction.Set(EViewerROIMode.eCreateCrossHair);
@@ -356,7 +356,7 @@ namespace LASLife.Process
 			{
                 // StackContents both enables the buttons and triggers a rebuild of the matrix from
                 // the stored profiles.
-                bool bState = (bool)m_ControlDyeSepManualSubject.StackContents.Get();
+                bool bState = m_ControlDyeSepManualSubject.StackContents.Get();
                 m_ControlDyeSepManualSubject.ChangeButtons.PreviewEnabled.Set(bState);
                 SubjectManager.Update(m_Observer);
                 m_ControlDyeSepManualSubject.ChangeButtons.ApplyEnabled.Set(bState);
@@ -368,7 +368,7 @@ namespace LASLife.Process
 				GetQuantificationResults(IntensityMatrix2);
 
 				// update the ParameterSet
-				ManualDyeSeparationFilter.ParameterSet ps = (ManualDyeSeparationFilter.ParameterSet)m_ControlDyeSepManualSubject.ManualDyeSepParameterSet.Get();
+				ManualDyeSeparationFilter.ParameterSet ps = m_ControlDyeSepManualSubject.ManualDyeSepParameterSet.Get();
 				ps.IntensityMatrix = IntensityMatrix2;
 				m_ControlDyeSepManualSubject.ManualDyeSepParameterSet.Set(ps);
 
@@ -395,7 +395,7 @@ namespace LASLife.Process
             if (m_Observer.HasEntryChanged(m_ViewerSubject.MeasurementArea))
 			{
 				// The measurement area from the viewer becomes the crosshair diameter.
-				int nMeasurementArea = (int)m_ViewerSubject.MeasurementArea.Get();
+				int nMeasurementArea = m_ViewerSubject.MeasurementArea.Get();
 				SetCrosshairDiameter(nMeasurementArea, m_Observer);
 			}
 		}
@@ -589,7 +589,7 @@ namespace LASLife.Process
 				double[,] IntensityMatrix = new double[nNumberObjects, GetNumberOfChannelsInImage(out bool b)];
 				GetQuantificationResults( IntensityMatrix);
 
-				ManualDyeSeparationFilter.ParameterSet ps = (ManualDyeSeparationFilter.ParameterSet)m_ControlDyeSepManualSubject.ManualDyeSepParameterSet.Get();
+				ManualDyeSeparationFilter.ParameterSet ps = m_ControlDyeSepManualSubject.ManualDyeSepParameterSet.Get();
 				ps.IntensityMatrix = IntensityMatrix;
 				// The matrix is rebuilt from the current profiles on every call, so a stale matrix
 				// in the subject entry never reaches the filter.
@@ -626,7 +626,7 @@ namespace LASLife.Process
 			m_ViewerSubject.MeasurementArea.Set(ProcessControlDyeSepManual.SubjectNode.DyeSepDefaultMeasurementArea);
 			SubjectManager.Update(m_Observer);
 			ResetTempResultImage();
-			bool stackContents = (bool)m_ControlDyeSepManualSubject.StackContents.Get();
+			bool stackContents = m_ControlDyeSepManualSubject.StackContents.Get();
 			// After a reset, Preview and Apply depend only on StackContents.
 			m_ControlDyeSepManualSubject.ChangeButtons.PreviewEnabled.Set(stackContents);
 			m_ControlDyeSepManualSubject.ChangeButtons.ApplyEnabled.Set(stackContents);
