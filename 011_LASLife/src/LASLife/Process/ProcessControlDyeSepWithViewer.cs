@@ -60,7 +60,7 @@ namespace LASLife.Process
 
 			// Saved so Dispose can restore the viewer's ROI set after this control used the
 			// crosshair set.
-			m_PreviousROISetID = (ulong) m_ViewerSubject.CurrentROISetID.Get();
+			m_PreviousROISetID = m_ViewerSubject.CurrentROISetID.Get();
 
 			m_ChartSubjectEntries = new ChartSubjectEntries( "Dye Seperation Chart" );
 			m_ChartSubjectEntries.CanDoRangeMarkerEntry.Set( false );
@@ -280,8 +280,8 @@ namespace LASLife.Process
 			// The side viewer is shown unless this is a second-monitor system without the
 			// one-monitor setting; in that case the multiple-viewer node is used and the viewer
 			// stays hidden.
-			bool isOneMonitorSolution = (bool)GUISubjectNode.Instance.IsOneMonitorSolution.Get();
-			bool isSecondMonitorSystem = (bool)GUISubjectNode.Instance.SecondMonitorSystem.Get();
+			bool isOneMonitorSolution = GUISubjectNode.Instance.IsOneMonitorSolution.Get();
+			bool isSecondMonitorSystem = GUISubjectNode.Instance.SecondMonitorSystem.Get();
 
 			m_ViewerSubject = DoubleViewerSubjectNode.Instance;
 			m_ShowViewer = true;
