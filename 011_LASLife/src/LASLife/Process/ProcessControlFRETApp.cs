@@ -90,7 +90,7 @@ namespace LASLife.Process
 			// The same set is fetched again two lines below after the viewer is switched to this
 			// ROI set ID; the second fetch is the one whose SubjectEntry is observed.
 			m_RoiSet												= CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
-			DoubleViewerSubjectNode.Instance.CurrentROISetID.Set((UInt64)CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
+			DoubleViewerSubjectNode.Instance.CurrentROISetID.Set(CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
 			m_RoiSet												= CommonDataStructures.ROIs.ROIRepository.Instance.GetROISet(CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
 			m_EntryROI												= m_RoiSet.SubjectEntry;
 			m_ObserverROI											= SoftwarePatterns.SubjectManager.CreateObserver("ROI");
@@ -119,7 +119,7 @@ namespace LASLife.Process
 
 			// The ROI set ID is set again after InitControl, because creating the viewer and ROI
 			// decorator there runs between the first setting and this one.
-			DoubleViewerSubjectNode.Instance.CurrentROISetID.Set((UInt64)CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
+			DoubleViewerSubjectNode.Instance.CurrentROISetID.Set(CommonDataStructures.ROIs.ROIRepository.ROISetID_FRETApp_Background);
 			SoftwarePatterns.SubjectManager.Update();
 		}
 
@@ -156,7 +156,7 @@ namespace LASLife.Process
 				double[] mean												= new double[3];
 
 				//get data from input image:
-				TaldeVel.DMObject dmObject					= GUISubject.DataManager.Instance.Factory.GetElement((int)DoubleViewerSubjectNode.Instance.CurrentImageID.Get());
+				TaldeVel.DMObject dmObject					= GUISubject.DataManager.Instance.Factory.GetElement(DoubleViewerSubjectNode.Instance.CurrentImageID.Get());
 
 				if(dmObject is TaldeVel.DMImage)
 				{
@@ -202,7 +202,7 @@ namespace LASLife.Process
 
 						// Get, modify and Set again so observers see a change to
 						// FRETFilterParameterSet and discard the stale result.
-						ImageProcessing.FRETFilter.ParameterSet p		= (ImageProcessing.FRETFilter.ParameterSet)m_ControlFRETAppSubject.FRETFilterParameterSet.Get();
+						ImageProcessing.FRETFilter.ParameterSet p		= m_ControlFRETAppSubject.FRETFilterParameterSet.Get();
 						p.ChannelBackgroundIntensities					= mean;
 						m_ControlFRETAppSubject.FRETFilterParameterSet.Set(p);
 					}
@@ -307,7 +307,7 @@ namespace LASLife.Process
 			// get DMObject of element selected in Experiment tree
 			try
 			{
-				dmObject = GUISubject.DataManager.Instance.Factory.GetElement((int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				dmObject = GUISubject.DataManager.Instance.Factory.GetElement(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			}
 			catch(TaldeVel.DMException e)
 			{
@@ -363,7 +363,7 @@ namespace LASLife.Process
 				//set inputImage to filter
 				m_FRETFilter.InputImage						= (TaldeVel.IImage)dmObject;
 
-				ImageProcessing.FRETFilter.ParameterSet p	= (ImageProcessing.FRETFilter.ParameterSet)m_ControlFRETAppSubject.FRETFilterParameterSet.Get();
+				ImageProcessing.FRETFilter.ParameterSet p	= m_ControlFRETAppSubject.FRETFilterParameterSet.Get();
 				
 				//set FRETMethod
 				p.Method									= (ImageProcessing.FRETMethod)m_ControlFRETAppSubject.FRETMethod.Get();
@@ -417,7 +417,7 @@ namespace LASLife.Process
 			// The value itself carries no meaning; only the change of this counter makes observers
 			// of the right display refresh.
 			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(
-				(int)DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
+				DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
 		}
 		
 		private void OnUpdateObserver(object sender, System.EventArgs e)
@@ -431,7 +431,7 @@ namespace LASLife.Process
 				// image selection changed
 				ResetTempResultImage();
 				Operational			= VerifyCurrentlySelectedImage();
-				SwitchToImage((int)GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				SwitchToImage(GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				bRefreshChain		= true;
 			}
 
