@@ -138,7 +138,7 @@ namespace LASLife.Process
 			try
 			{
 				double[] dMeanValues = new double[3];
-				DMObject dmObject = DataManager.Instance.Factory.GetElement((int)DoubleViewerSubjectNode.Instance.CurrentImageID.Get());
+				DMObject dmObject = DataManager.Instance.Factory.GetElement(DoubleViewerSubjectNode.Instance.CurrentImageID.Get());
 
 				if (dmObject is TaldeVel.DMImage)
 				{
@@ -178,7 +178,7 @@ namespace LASLife.Process
 						// The Donor and Background flags at measurement time decide which of the
 						// four slots the three means are written to. The same object is then set
 						// back so that observers see the change.
-						FRETCalcParams oFRETCalcParams = (FRETCalcParams)(m_ControlFRETCalcSubject.FRETCalcParameterSet as ITSubjectEntryReadOnly<FRETCalcParams>).Get();
+						FRETCalcParams oFRETCalcParams = (m_ControlFRETCalcSubject.FRETCalcParameterSet as ITSubjectEntryReadOnly<FRETCalcParams>).Get();
 
 						if (oFRETCalcParams.Donor)
 						{
@@ -224,7 +224,7 @@ namespace LASLife.Process
 
 		private void CalculateFRETCoeffs()
 		{
-			FRETCalcParams oFRETCalcParams = (FRETCalcParams)(m_ControlFRETCalcSubject.FRETCalcParameterSet as ITSubjectEntryReadOnly<FRETCalcParams>).Get();
+			FRETCalcParams oFRETCalcParams = (m_ControlFRETCalcSubject.FRETCalcParameterSet as ITSubjectEntryReadOnly<FRETCalcParams>).Get();
 			// Each value is a signal mean minus its background mean for the same sample and
 			// channel. For example, a signal of 120 over a background of 20 gives 100.
 			double dMeanIntCh1Signal = oFRETCalcParams.MeanIntCh1DonorSignal - oFRETCalcParams.MeanIntCh1DonorBG;
@@ -341,7 +341,7 @@ namespace LASLife.Process
 
 			try
 			{
-				oObject = DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				oObject = DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			}
 			catch (TaldeVel.DMException oEx)
 			{
@@ -357,7 +357,7 @@ namespace LASLife.Process
 				m_ControlFRETCalcSubject.Progress.Set(0);
 				SubjectManager.Update();
          
-				FRETCalcParams oFRETCalcParams = (FRETCalcParams)(
+				FRETCalcParams oFRETCalcParams = (
 					m_ControlFRETCalcSubject.FRETCalcParameterSet as ITSubjectEntryReadOnly<FRETCalcParams>).Get();
 
 				SaveFRETCalcParams(oFRETCalcParams);
@@ -395,12 +395,12 @@ namespace LASLife.Process
 			if (m_Observer.HasEntryChanged(ExpTreeSubjectNode.Instance.SelectedElementID))			// always when user selects a new image in the database
 			{
 				Operational = VerifyCurrentlySelectedImage();
-				SwitchToImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				bSwitch = true;
 			}
 			if (m_Observer.HasEntryChanged(m_ControlFRETCalcSubject.FRETCalcParameterSet)  || bSwitch)	
 			{
-				FRETCalcParams oFRETCalcParams = (FRETCalcParams)(
+				FRETCalcParams oFRETCalcParams = (
 					m_ControlFRETCalcSubject.FRETCalcParameterSet as ITSubjectEntryReadOnly<FRETCalcParams>).Get();
 				// The ROI set is switched only when the Donor or Background selection actually
 				// changes, so edits to other parameters keep the current set. On the first pass
@@ -458,12 +458,12 @@ namespace LASLife.Process
 		{
 			if (m_ObserverAccept.HasEntryChanged(m_ControlFRETCalcSubject.IntensitiesAccepted))
 			{
-				bool bAccept = (bool)m_ControlFRETCalcSubject.IntensitiesAccepted.Get();
+				bool bAccept = m_ControlFRETCalcSubject.IntensitiesAccepted.Get();
 
 				if (bAccept == true)
 				{
 					FRETCalcParams parRoiFRETCoeff =
-						(FRETCalcParams)(m_ControlFRETCalcSubject.FRETCalcParameterSet as ITSubjectEntryReadOnly<FRETCalcParams>).Get();
+						(m_ControlFRETCalcSubject.FRETCalcParameterSet as ITSubjectEntryReadOnly<FRETCalcParams>).Get();
 
 					m_bDonor = parRoiFRETCoeff.Donor;
 					m_bBackground = parRoiFRETCoeff.Background;
@@ -512,10 +512,10 @@ namespace LASLife.Process
 		{
 			// Only the first ROI of the current set is measured; any further ROIs in the set are
 			// ignored.
-			ulong	id = (ulong)DoubleViewerSubjectNode.Instance.CurrentROISetID.Get();
+			ulong	id = DoubleViewerSubjectNode.Instance.CurrentROISetID.Get();
 			if (m_ObserverROI.HasEntryChanged(m_EntryROI))
 			{
-				ulong currentROISetID = (ulong)DoubleViewerSubjectNode.Instance.CurrentROISetID.Get();
+				ulong currentROISetID = DoubleViewerSubjectNode.Instance.CurrentROISetID.Get();
 				ROISet roiset = ROIRepository.Instance.GetROISet(currentROISetID);
 
 				// Clearing a set fires this handler with an empty set; that case is skipped.
