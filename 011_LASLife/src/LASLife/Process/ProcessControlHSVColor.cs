@@ -342,7 +342,7 @@ namespace LASLife.Process
             //this will trigger updating the right hand side of the
             //double viewer through an observer set up in the DoubleViewer class
             DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(
-                (int)DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
+                DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
         }
 
         //subject that centralizes all the data between the viewer(view) and us(controller)
