@@ -111,7 +111,7 @@ namespace LASLife.Process
 	
 			// This runs before the module is built so the parameter set already has one entry per
 			// channel of the selected image.
-			SwitchToImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
 			m_ModuleImageAlignment = new LASLife.Modules.ModuleImageAlignment(m_ControlImageAlignmentSubject.ImageAlignmentFilterParameterSet, 
 				                                                                    m_ControlImageAlignmentSubject.CurrentImageWidth,
@@ -209,7 +209,7 @@ namespace LASLife.Process
 			bool bVerified = false;
 			// Reads the current tree selection rather than a passed ID, so it always checks the
 			// image being shown.
-			DMImage oImage = GUISubject.DataManager.RetrieveImage((int) ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMImage oImage = GUISubject.DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			if(oImage != null)
 			{
 				bVerified = ImageProcessing.Filter.VerifyImage(oImage, requiredDimensionCount, requiredChannelCount);
@@ -240,7 +240,7 @@ namespace LASLife.Process
 				m_CropTool.ParamSet = new CropTool.ParameterSet();
 				SetUpParameterSet(m_CropTool.ParamSet);
 				m_CropTool.GenerateOutputData();
-				preProcessedImage = (DMImage) m_CropTool.OutputImage;
+				preProcessedImage = m_CropTool.OutputImage;
 			}
 
 			return preProcessedImage;
@@ -337,7 +337,7 @@ namespace LASLife.Process
 
 		protected override void Reset()
 		{
-			SwitchToImage((int) ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			UpdateViewer(true);
 			SubjectManager.Update(m_Observer);
 		}
@@ -394,7 +394,7 @@ namespace LASLife.Process
 				Operational = VerifyCurrentlySelectedImage();
 				if (Operational)
 				{
-					SwitchToImage((int) ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+					SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 					bUpdateRightViewer = true;
 				}
 			}
@@ -402,7 +402,7 @@ namespace LASLife.Process
 			if (m_Observer.HasEntryChanged(DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex))
 			{
 				ImageAlignmentFilter.ParameterSet filterPars = m_ControlImageAlignmentSubject.ImageAlignmentFilterParameterSet.Get();
-				filterPars.CurrentFrameIndex = (int) (DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get());
+				filterPars.CurrentFrameIndex = DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get();
 				m_ControlImageAlignmentSubject.ImageAlignmentFilterParameterSet.Set(filterPars);
 				bUpdateRightViewer = true;
 			}
@@ -411,7 +411,7 @@ namespace LASLife.Process
 			// change below sets them again.
 			if (m_Observer.HasEntryChanged(m_ControlImageAlignmentSubject.PixelShiftDecorator.MouseDown))
 			{
-				if(((bool) m_ControlImageAlignmentSubject.PixelShiftDecorator.MouseDown.Get()) != true)
+				if(m_ControlImageAlignmentSubject.PixelShiftDecorator.MouseDown.Get() != true)
 				{
 					bUpdateRightViewer = false;
 					bUpdateLeftViewer = false;
@@ -490,7 +490,7 @@ namespace LASLife.Process
 
 					if(m_ImageDefn.NumDimensions > 2)
 					{
-						filterPars.CurrentFrameIndex = (int) DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get();
+						filterPars.CurrentFrameIndex = DoubleViewerSubjectNode.Instance.CurrentImageFrameIndex.Get();
 					}
 				}
 			}
@@ -508,9 +508,9 @@ namespace LASLife.Process
 			{
 				// Bumping the status counter is what makes a display reload its input; the left
 				// display is skipped while only the frame changes.
-				DoubleViewerSubjectNode.Instance.LeftDisplay.InputImageStatus.Set(((int)DoubleViewerSubjectNode.Instance.LeftDisplay.InputImageStatus.Get()) + 1);
+				DoubleViewerSubjectNode.Instance.LeftDisplay.InputImageStatus.Set(DoubleViewerSubjectNode.Instance.LeftDisplay.InputImageStatus.Get() + 1);
 			}
-			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(((int)DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get()) + 1);
+			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
 		}
 	}
 }
