@@ -203,8 +203,8 @@ namespace LASLife.Process
 
         // Apply is enabled only when both IDs are nonzero. Reset is enabled after any change.
         bool state = (
-                      (int)m_ProcessControlMergeSubject.FirstImageID.Get() != 0 &&
-                       (int)m_ProcessControlMergeSubject.SecondImageID.Get() != 0);
+                      m_ProcessControlMergeSubject.FirstImageID.Get() != 0 &&
+                       m_ProcessControlMergeSubject.SecondImageID.Get() != 0);
 
         m_ProcessControlMergeSubject.ChangeButtons.ApplyEnabled.Set(state);
         m_ProcessControlMergeSubject.ChangeButtons.ResetEnabled.Set(true);
