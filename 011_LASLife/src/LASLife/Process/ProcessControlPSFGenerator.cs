@@ -120,7 +120,7 @@ namespace LASLife.Process
 			{
 				// A lookup failure is only traced; dmSelected then stays null and the method
 				// returns null with no preview.
-				dmSelected = GUISubject.DataManager.Instance.Factory.GetElement( (int) GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
+				dmSelected = GUISubject.DataManager.Instance.Factory.GetElement( GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
 			}
 			catch ( DMException e )
 			{
@@ -133,7 +133,7 @@ namespace LASLife.Process
 				m_PSFGenerator.InputImage = (IImage)((DMImage)dmSelected);  
         
 				CommonDataStructures.XMLAnalysator_HardwareSettings analysator = new CommonDataStructures.XMLAnalysator_HardwareSettings( (DMImage)( dmSelected ) );
-				PSFGenerator.ParameterSet parameterSet = (PSFGenerator.ParameterSet)( m_ProcessControlPSFGeneratorSubject.PSFGeneratorParameterSet.Get() );
+				PSFGenerator.ParameterSet parameterSet = m_ProcessControlPSFGeneratorSubject.PSFGeneratorParameterSet.Get();
 				// Numerical aperture is written into the shared parameter set without calling Set,
 				// so observers are not notified and no preview reset is triggered here.
 				parameterSet.NumericalAperture = analysator.GetObjectiveNumAperture();
@@ -180,7 +180,7 @@ namespace LASLife.Process
 				DMObject dmSelected = null;
 				try
 				{
-					dmSelected = GUISubject.DataManager.Instance.Factory.GetElement( (int) GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
+					dmSelected = GUISubject.DataManager.Instance.Factory.GetElement( GUISubject.ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
 				}
 				catch ( DMException exc )
 				{
@@ -191,7 +191,7 @@ namespace LASLife.Process
 				if ( dmSelected != null && dmSelected is DMImage)
 				{
 					CommonDataStructures.XMLAnalysator_HardwareSettings analysator = new CommonDataStructures.XMLAnalysator_HardwareSettings( (DMImage)( dmSelected ) );
-					PSFGenerator.ParameterSet parameterSet = (PSFGenerator.ParameterSet)( m_ProcessControlPSFGeneratorSubject.PSFGeneratorParameterSet.Get() );
+					PSFGenerator.ParameterSet parameterSet = m_ProcessControlPSFGeneratorSubject.PSFGeneratorParameterSet.Get();
 					parameterSet.RefractiveIndex = analysator.GetObjectiveRefractiveIndex();
 					// Set triggers the parameter-set branch below on the next update, resetting
 					// the preview once more.
