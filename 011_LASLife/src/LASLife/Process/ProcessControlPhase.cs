@@ -91,7 +91,7 @@ namespace LASLife.Process
 			Operational = VerifyCurrentlySelectedImage();
 			if (Operational)
 			{
-				SwitchToImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				UpdateViewer();
 
 				//recalculate displacement get it from displays
@@ -140,7 +140,7 @@ namespace LASLife.Process
         {
             // The filter gets the latest parameters from the subject before the result image is
             // built.
-            m_PhaseCorrectionFilter.Parameters = (PhaseCorrectionFilter.ParameterSet)m_ControlPhaseSubject.PhaseCorrectionFilterParameterSet.Get();
+            m_PhaseCorrectionFilter.Parameters = m_ControlPhaseSubject.PhaseCorrectionFilterParameterSet.Get();
             return CreateTempResultImage(m_PhaseCorrectionFilter);
         }
 
@@ -194,7 +194,7 @@ namespace LASLife.Process
 				Operational = VerifyCurrentlySelectedImage();
                 if (Operational)
                 {
-                    SwitchToImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+                    SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
                 }
 
             }
@@ -248,10 +248,10 @@ namespace LASLife.Process
 		private void UpdateViewer()
 		{
 			// change the displays in the viewer
-            m_PhaseCorrectionFilter.Parameters = (PhaseCorrectionFilter.ParameterSet)m_ControlPhaseSubject.PhaseCorrectionFilterParameterSet.Get();
+            m_PhaseCorrectionFilter.Parameters = m_ControlPhaseSubject.PhaseCorrectionFilterParameterSet.Get();
 			// The status is incremented rather than set to a fixed value so that every call counts
 			// as a change and triggers a re-render of the right display.
-			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set((int)DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
+			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
 		}
 		#endregion
 	}
