@@ -114,7 +114,7 @@ namespace LASLife.Process
         private void    SwitchToImage()
         {
             DMObject dm = null;
-            int imageID = (int) ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+            int imageID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
             
             if ( imageID > 0 )
             {
@@ -254,7 +254,7 @@ namespace LASLife.Process
         protected override bool    VerifyCurrentlySelectedImage( int requiredDimensionCount, int requiredChannelCount )
         {
             bool    returnValue = false;
-            DMImage image = DataManager.RetrieveImage( (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
+            DMImage image = DataManager.RetrieveImage( ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
             if ( image != null )
             {
                 returnValue = Filter.VerifyImage( image, requiredDimensionCount, requiredChannelCount );
@@ -275,7 +275,7 @@ namespace LASLife.Process
             try
             {
                 dmObject = DataManager.Instance.Factory
-                                             .GetElement( (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
+                                             .GetElement( ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
             }
             catch ( DMException exc )
             {
@@ -292,7 +292,7 @@ namespace LASLife.Process
                 UInt32  nHeight     = 0;
                 
                 m_ResizeTool.InputImage = (IImage) dmObject;
-                m_ResizeTool.ParamSet   = (ResizeTool.ParameterSet) m_ControlResizeSubject.ResizeParameterSet.Get();
+                m_ResizeTool.ParamSet   = m_ControlResizeSubject.ResizeParameterSet.Get();
 
                 // bResizeToolRun is forced on for this run and restored at the end, so the stored
                 // parameter set keeps its previous flag.
@@ -389,7 +389,7 @@ namespace LASLife.Process
                 visu = m_Observer.HasEntryChanged( m_ControlResizeSubject.ResizeParameterSet );
                 domi = visu;
                 if ( visu == true && m_SwitchingImages == false) {
-                    ResizeTool.ParameterSet parameter = (ResizeTool.ParameterSet) m_ControlResizeSubject.ResizeParameterSet.Get();
+                    ResizeTool.ParameterSet parameter = m_ControlResizeSubject.ResizeParameterSet.Get();
                     
                     bool bResizingOk = ValidateNewImageSize();
                     
@@ -423,7 +423,7 @@ namespace LASLife.Process
         #region Methods
         private void UpdateViewer()
         {
-            ResizeTool.ParameterSet parameter = (ResizeTool.ParameterSet) m_ControlResizeSubject.ResizeParameterSet.Get();
+            ResizeTool.ParameterSet parameter = m_ControlResizeSubject.ResizeParameterSet.Get();
             // The preview keeps the image's own bit depth, so it shows only the resize. The depth
             // change happens in CreateTempResultImage.
             parameter.NewBitDepth = m_LastBitDepth;
@@ -433,7 +433,7 @@ namespace LASLife.Process
 
             // Incrementing the status is what makes the viewer re-run the external filter with the
             // new parameters.
-            m_ViewerSubject.Display.InputImageStatus.Set( (int)m_ViewerSubject.Display.InputImageStatus.Get() + 1 );
+            m_ViewerSubject.Display.InputImageStatus.Set( m_ViewerSubject.Display.InputImageStatus.Get() + 1 );
             SubjectManager.Update( m_Observer );
         }
 
@@ -443,7 +443,7 @@ namespace LASLife.Process
 
             try
             {
-                ResizeTool.ParameterSet parameter = (ResizeTool.ParameterSet) m_ControlResizeSubject.ResizeParameterSet.Get();
+                ResizeTool.ParameterSet parameter = m_ControlResizeSubject.ResizeParameterSet.Get();
 
                 //Calculate new image size
                 ulong newSize = parameter.NewWidth * parameter.NewHeight;
