@@ -116,7 +116,7 @@ namespace LASLife.Process
 			{
 				// A missing or invalid element id is traced and leaves the input null, so the
 				// method returns null instead of throwing.
-				inputDMImage= DataManager.Instance.Factory.GetElement(((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get()));
+				inputDMImage= DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			}
 			catch(DMException ex)
 			{
@@ -134,8 +134,7 @@ namespace LASLife.Process
 				//get image's hardware settings
 				XMLAnalysator_HardwareSettings inputHardwareSettings = new XMLAnalysator_HardwareSettings((DMImage) inputDMImage);
 				// Parameters are read fresh on every run so the latest module edits are used.
-				STEDPSFGenerator.ParameterSet psfgenParam = (STEDPSFGenerator.ParameterSet)
-					(m_ProcessControlSTEDPSFGeneratorSubject.STEDPSFGeneratorParameterSet.Get());
+				STEDPSFGenerator.ParameterSet psfgenParam = m_ProcessControlSTEDPSFGeneratorSubject.STEDPSFGeneratorParameterSet.Get();
 				// Apply PSFGen settings from module to the internal PSFGenerator object
 				m_STEDPSFGenerator.Parameters = psfgenParam;
 				//do the filtering
@@ -175,8 +174,7 @@ namespace LASLife.Process
 		protected override void Apply()
 		{
 			//evaluate some general settings:
-			STEDPSFGenerator.ParameterSet psfgenParam = (STEDPSFGenerator.ParameterSet)
-				(m_ProcessControlSTEDPSFGeneratorSubject.STEDPSFGeneratorParameterSet.Get());
+			STEDPSFGenerator.ParameterSet psfgenParam = m_ProcessControlSTEDPSFGeneratorSubject.STEDPSFGeneratorParameterSet.Get();
 			//is the wished result to be handled as resource file?
 			IsResourceString = false;
 			// The suffix names kind and width, for example Gauss with FWHM 2.5e-7 gives
@@ -209,7 +207,7 @@ namespace LASLife.Process
 				{
 					// Same lookup as CreateTempResultImage; failures are traced and the block
 					// below is skipped.
-					inputDMImage= DataManager.Instance.Factory.GetElement(((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get()));
+					inputDMImage= DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				}
 				catch(DMException ex)
 				{
@@ -222,8 +220,7 @@ namespace LASLife.Process
 					//get image's hardware settings
 					XMLAnalysator_HardwareSettings inputHardwareSettings = new XMLAnalysator_HardwareSettings((DMImage) inputDMImage);
 					
-					STEDPSFGenerator.ParameterSet psfgenParam = (STEDPSFGenerator.ParameterSet)
-						(m_ProcessControlSTEDPSFGeneratorSubject.STEDPSFGeneratorParameterSet.Get());
+					STEDPSFGenerator.ParameterSet psfgenParam = m_ProcessControlSTEDPSFGeneratorSubject.STEDPSFGeneratorParameterSet.Get();
 					
 					// Writing back the unchanged set marks the entry as changed, so the parameter
 					// branch below and other observers also run.
