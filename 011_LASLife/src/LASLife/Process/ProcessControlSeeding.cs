@@ -149,7 +149,7 @@ namespace LASLife.Process
       m_ViewerSubject.Display.InputImageID.Set(m_ViewerSubject.CurrentImageID.Get());
       // Only the change of this counter matters: bumping it tells the display to reload its input
       // image.
-      m_ViewerSubject.Display.InputImageStatus.Set((int)m_ViewerSubject.Display.InputImageStatus.Get() + 1); // set up new input
+      m_ViewerSubject.Display.InputImageStatus.Set(m_ViewerSubject.Display.InputImageStatus.Get() + 1); // set up new input
 
       DMImage displayImage = DataManager.RetrieveImage(m_ViewerSubject.CurrentImageID.Get());
       if (displayImage != null)
@@ -309,7 +309,7 @@ namespace LASLife.Process
         if (displayDims.Length > 0)
         {
           SeedingFilter.ParameterSet seedParameters = m_Subject.SeedingFilterParameterSet.Get();
-          Point crossHairPosition = (Point)m_ViewerSubject.CrosshairPosition.Get();
+          Point crossHairPosition = m_ViewerSubject.CrosshairPosition.Get();
           seedParameters.SeedingPoint.X = crossHairPosition.X;
           seedParameters.SeedingPoint.Y = crossHairPosition.Y;
           seedParameters.SeedingPoint.Z = displayDims[0];
