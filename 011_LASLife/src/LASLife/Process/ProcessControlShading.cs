@@ -123,14 +123,14 @@ namespace LASLife.Process
         protected override bool VerifyCurrentlySelectedImage(int requiredDimensionCount, int requiredChannelCount)
         {
             bool isValid = false;
-            DMImage selectedImage = DataManager.RetrieveImage( (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
+            DMImage selectedImage = DataManager.RetrieveImage( ExpTreeSubjectNode.Instance.SelectedElementID.Get() );
             if (selectedImage != null)
             {
                 isValid = ImageProcessing.Filter.VerifyImage( selectedImage,
                     requiredDimensionCount, requiredChannelCount );
             }
             // This check runs after the image check and can only turn the result to true.
-            if (DataManager.GetElementWithoutException((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get()) as DMCollection != null)
+            if (DataManager.GetElementWithoutException(ExpTreeSubjectNode.Instance.SelectedElementID.Get()) as DMCollection != null)
             {
                 isValid = true;
             }
@@ -142,7 +142,7 @@ namespace LASLife.Process
         /// </summary>
         private void CreateShadingImageMatrix()
         {
-            Int32 SecondId = (Int32)m_ProcessControlShadingSubject.SecondImageID.Get();
+            Int32 SecondId = m_ProcessControlShadingSubject.SecondImageID.Get();
 
             // The old matrix is released before a new one is built. If generation fails, the field
             // stays null, so a stale matrix is never reused.
@@ -189,8 +189,8 @@ namespace LASLife.Process
 			DMImage InputImage = null;
 			DMImage ShadingImage = null;
 
-            int InputId = (int)m_ProcessControlShadingSubject.FirstImageID.Get();
-            int ShadingId = (int)m_ProcessControlShadingSubject.SecondImageID.Get();
+            int InputId = m_ProcessControlShadingSubject.FirstImageID.Get();
+            int ShadingId = m_ProcessControlShadingSubject.SecondImageID.Get();
             // DoShading is read here but nothing below uses it; whether a matrix is rebuilt
             // depends only on m_createShadingImg, which Apply sets.
             bool createShadingImg = m_ProcessControlShadingSubject.DoShading.Value;
@@ -284,10 +284,10 @@ namespace LASLife.Process
             // Forces the matrix to be regenerated from the current reference image on the next
             // CreateTempResultImage call, so a changed reference is picked up.
             m_createShadingImg = true;
-            int FirstId = (int)m_ProcessControlShadingSubject.FirstImageID.Get();
+            int FirstId = m_ProcessControlShadingSubject.FirstImageID.Get();
             DMObject Rep = DataManager.GetElementWithoutException(FirstId);
                         
-			int SecondId = (int)m_ProcessControlShadingSubject.SecondImageID.Get();
+			int SecondId = m_ProcessControlShadingSubject.SecondImageID.Get();
 			DMObject ShadingRep = DataManager.GetElementWithoutException(SecondId);
 
             string error = "";
@@ -335,7 +335,7 @@ namespace LASLife.Process
 				NewCmd.ID = Rep.GetParentElement().ElementID;
 				NewCmd.Do();
 				
-                DMCollection NewRep = (DMCollection)DataManager.GetElementWithoutException((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+                DMCollection NewRep = (DMCollection)DataManager.GetElementWithoutException(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				NewRep.Name = Rep.Name + "_ShadingCorr";
 
                 // Every child is cast to DMImage. A child of any other type would make the foreach
@@ -433,7 +433,7 @@ namespace LASLife.Process
         {
             bool OkEnabled    = false;
 
-            bool ResetEnabled = (bool)m_ProcessControlShadingSubject.ChangeButtons.ResetEnabled.Get();
+            bool ResetEnabled = m_ProcessControlShadingSubject.ChangeButtons.ResetEnabled.Get();
 
             // When a different tree element is selected, the preview result is discarded and
             // Operational is re-evaluated for the new selection.
@@ -444,7 +444,7 @@ namespace LASLife.Process
             }
             
 			// get first image name, needed to create the correct result image
-            int InputId = (int)m_ProcessControlShadingSubject.FirstImageID.Get();
+            int InputId = m_ProcessControlShadingSubject.FirstImageID.Get();
             if (InputId != 0)
             {
                 DMObject Element = DataManager.GetElementWithoutException(InputId);
