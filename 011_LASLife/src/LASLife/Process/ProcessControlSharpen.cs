@@ -99,7 +99,7 @@ namespace LASLife.Process
 			selectedElementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 			
 			// Get the currently selected image as a DMImage from the data manager
-			DMImage selectedDMImage = DataManager.RetrieveImage( (int)selectedElementID );
+			DMImage selectedDMImage = DataManager.RetrieveImage( selectedElementID );
 			if ( selectedDMImage != null )
 			{
 				operational = ImageProcessing.Filter.VerifyImage((IImage)selectedDMImage, requiredDimensionCount, requiredChannelCount);
