@@ -135,7 +135,7 @@ namespace LASLife.Process
             if (base.Operational)
             {
                 // switch viewers to denoted ID and update related entries
-                SwitchToImage((int) ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+                SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
                 // update the viewers
                 UpdateViewer();
@@ -213,7 +213,7 @@ namespace LASLife.Process
 		protected override void Reset()
 		{
 			// switch to the newly selected image with clean ImageDefinition and pipeline
-			SwitchToImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
 			// update the viewers
 			this.UpdateViewer();
@@ -245,7 +245,7 @@ namespace LASLife.Process
 				{
 					// Parameters are reloaded only for an image that passed verification.
 					// Otherwise the previous parameter set and definition stay in place.
-					SwitchToImage((int) ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+					SwitchToImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				}
 			}
 
@@ -306,8 +306,8 @@ namespace LASLife.Process
 					// Fields are set directly on the array elements, which requires Threshold to
 					// be a value type. The defaults are the channel Min and Max, e.g. Min 0 and
 					// Max 255 give Lower 0 and Upper 255.
-					newParams.ThresholdArray[i].Lower = (int)m_ImageDefn.ChannelLowerThreshold[i];
-					newParams.ThresholdArray[i].Upper = (int)m_ImageDefn.ChannelUpperThreshold[i];
+					newParams.ThresholdArray[i].Lower = m_ImageDefn.ChannelLowerThreshold[i];
+					newParams.ThresholdArray[i].Upper = m_ImageDefn.ChannelUpperThreshold[i];
 				}
 				m_ControlThresholdSubject.ThresholdImageDefn.Set(m_ImageDefn);
 			}			
@@ -327,7 +327,7 @@ namespace LASLife.Process
 			m_ThresholdFilter.Parameters = m_ControlThresholdSubject.ThresholdFilterParameterSet.Get();
 
 			// update the viewer, this causes an updat from threshold settings. to adapt viewer to max image type
-			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set((int) DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
+			DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Set(DoubleViewerSubjectNode.Instance.RightDisplay.InputImageStatus.Get() + 1);
 		}
 
 		/// <summary>
@@ -336,7 +336,7 @@ namespace LASLife.Process
 		/// </summary>
 		public static ImageDefinition SetUpImageDefinition()
 		{
-			int imageID = (int) ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+			int imageID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
 			ImageDefinition imgDefn = ProcessControlThreshold.SetUpImageDefinition(imageID);
 
@@ -591,7 +591,7 @@ namespace LASLife.Process
 		{
 			try
 			{
-				DMObject imageObj = GUISubject.DataManager.Instance.Factory.GetElement((int) ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+				DMObject imageObj = GUISubject.DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 				if (imageObj != null && imageObj is DMImage)
 				{
 					SetUpImageXMLDefinition((DMImage)imageObj);
