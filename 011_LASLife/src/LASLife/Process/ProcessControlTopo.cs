@@ -67,13 +67,13 @@ namespace LASLife.Process
             DMImage outputImage = null;
             // Parameters are read once per run, so edits made while the filter runs take effect
             // only after the reset that follows their change.
-            TopoFilter.ParameterSet parameter = (TopoFilter.ParameterSet)m_ProcessControlTopoSubject.TopoParameters.Get();
+            TopoFilter.ParameterSet parameter = m_ProcessControlTopoSubject.TopoParameters.Get();
             try
             {
                 m_TopoFilter = new TopoFilter();
                 m_TopoFilter.Parameters = parameter;
                 //Use the shortcut to retrieve the selected image.
-                DMObject theDMObject = GUISubject.DataManager.Instance.Factory.GetElement((int)m_ViewerSubject.CurrentImageID.Get());
+                DMObject theDMObject = GUISubject.DataManager.Instance.Factory.GetElement(m_ViewerSubject.CurrentImageID.Get());
                 // If the selection is not an image, the filter runs with no input image; any
                 // exception is caught below and a null result is returned.
                 if (theDMObject != null && theDMObject is DMImage)
@@ -134,7 +134,7 @@ namespace LASLife.Process
             // Bumping the status number, rather than setting a fixed value, makes the entry change
             // even when the input image ID is the same, so the viewer refreshes and drops the
             // stale preview.
-            m_ViewerSubject.Display.InputImageStatus.Set(1 + (int)m_ViewerSubject.Display.InputImageStatus.Get());
+            m_ViewerSubject.Display.InputImageStatus.Set(1 + m_ViewerSubject.Display.InputImageStatus.Get());
             SoftwarePatterns.SubjectManager.Update();
         }
 
@@ -169,7 +169,7 @@ namespace LASLife.Process
                 this.Operational = VerifyCurrentlySelectedImage();
             }
 
-            int selectedImageID = (int)m_ViewerSubject.CurrentImageID.Get();
+            int selectedImageID = m_ViewerSubject.CurrentImageID.Get();
             // An ID of zero means nothing is selected; the last known name is kept in that case.
             if (selectedImageID != 0)
             {
