@@ -100,7 +100,7 @@ namespace LASLife.Process
             // An empty description is used when nothing valid is selected, so the module always
             // receives a non-null description.
             DMImageDescription inputImageDesc = new DMImageDescription();
-            DMImage image = DataManager.RetrieveImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+            DMImage image = DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
             if (image != null)
             {
@@ -400,7 +400,7 @@ namespace LASLife.Process
                 m_ViewerSubject.InputElementID.Set(tempResultImage.ElementID);
                 // Incrementing the status entry makes the viewer notice a new image even if the
                 // element ID were unchanged.
-                m_ViewerSubject.Display.InputImageStatus.Set((int)m_ViewerSubject.Display.InputImageStatus.Get() + 1);
+                m_ViewerSubject.Display.InputImageStatus.Set(m_ViewerSubject.Display.InputImageStatus.Get() + 1);
 
                 // Remove existent temp result image
                 if (m_TempResultImage != null)
@@ -523,7 +523,7 @@ namespace LASLife.Process
             if (m_Observer.HasEntryChanged(ExpTreeSubjectNode.Instance.SelectedElementID))
             {
                 DMImageDescription inputImageDesc = new DMImageDescription();
-                DMImage image = DataManager.RetrieveImage((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+                DMImage image = DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
                 if (image != null)
                 {
@@ -554,7 +554,7 @@ namespace LASLife.Process
         {
             try
             {
-                int id = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+                int id = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
                 m_ViewerSubject.Topo3DInputImageID.Set(id);
 
                 DMImage image = DataManager.RetrieveImage(id);
