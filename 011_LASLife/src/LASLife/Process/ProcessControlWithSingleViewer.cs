@@ -185,7 +185,7 @@ namespace LASLife.Process
 				{
 					// The selected element ID is read as an int; a value outside int range
 					// surfaces in the catch below.
-					int id = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+					int id = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 					m_ViewerSubject.InputElementID.Set(id);
 				}
 			}
@@ -214,7 +214,7 @@ namespace LASLife.Process
 				m_ViewerSubject.Display.InputImageID.Set(tmpResultImage.ElementID);
 				// Bumping the status counter signals that the display input changed even when the
 				// element ID is reused, so observers redraw the preview.
-				m_ViewerSubject.Display.InputImageStatus.Set(1 + (int)m_ViewerSubject.Display.InputImageStatus.Get());
+				m_ViewerSubject.Display.InputImageStatus.Set(1 + m_ViewerSubject.Display.InputImageStatus.Get());
 			
 				// The previous temporary image is deleted only after the viewer points at the new
 				// one, so the display never references a deleted element.
