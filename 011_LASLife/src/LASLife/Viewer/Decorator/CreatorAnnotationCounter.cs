@@ -58,7 +58,7 @@ namespace LASLife.Viewer.Decorator
 				m_AssociatedControl.Invalidate();
 				m_AssociatedControl.Update();
 
-				viewerSubject.AnnotationStatus.Set((ulong)viewerSubject.AnnotationStatus.Get() + 1);
+				viewerSubject.AnnotationStatus.Set(viewerSubject.AnnotationStatus.Get() + 1);
 				SubjectManager.Update();
 
 				base.OnMouseUp(sender, e);
