@@ -101,7 +101,7 @@ namespace LASLife.Viewer.Decorator
 			m_AssociatedControl.Update();
 
 			// Request Settings change
-			ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set((ulong)ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get() + 1);
+			ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set(ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get() + 1);
 			SubjectManager.Update();
 
 			base.OnMouseUp(sender, e);
@@ -199,7 +199,7 @@ namespace LASLife.Viewer.Decorator
 
 			DMObject t_Object = null;
 
-			int nSelectedImageReference = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+			int nSelectedImageReference = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 			if (nSelectedImageReference > 0) 
 			{
 				try
