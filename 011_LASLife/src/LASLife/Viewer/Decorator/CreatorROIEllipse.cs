@@ -146,7 +146,7 @@ namespace LASLife.Viewer.Decorator
                 m_AssociatedControl.Update(); 
 
                 //Tell parent control to update
-                ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set((ulong)ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get()+1); //increment ann. # by one
+                ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set(ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get()+1); //increment ann. # by one
 
                 // The annotation counter is raised by one before this update so listeners see that
                 // the annotations changed.
