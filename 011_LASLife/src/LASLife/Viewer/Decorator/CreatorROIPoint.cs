@@ -83,7 +83,7 @@ namespace LASLife.Viewer.Decorator
 				m_AssociatedControl.Invalidate();
 				m_AssociatedControl.Update();
 
-				ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set((ulong)ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get() + 1);
+				ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set(ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get() + 1);
 				SubjectManager.Update();
 
 				base.OnMouseUp(sender, e);
