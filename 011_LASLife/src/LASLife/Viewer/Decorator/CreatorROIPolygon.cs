@@ -201,7 +201,7 @@ namespace LASLife.Viewer.Decorator
 
 			// Bumps the annotation counter so observers notice a new ROI before the subject update
 			// is broadcast.
-			ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set((ulong)ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get()+1);
+			ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set(ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get()+1);
 			#region update
 			SoftwarePatterns.SubjectManager.Update();
 			#endregion
