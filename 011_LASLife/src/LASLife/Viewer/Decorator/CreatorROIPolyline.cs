@@ -164,7 +164,7 @@ namespace LASLife.Viewer.Decorator
 			m_AssociatedControl.Update();
 
 			// Raise annotation change count
-			ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set((ulong)ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get() + 1);
+			ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Set(ViewerControlMultiple.SubjectNode.Instance.AnnotationStatus.Get() + 1);
 			//inform the observers that the ROIManager has changed
 			SubjectManager.Update();
 
