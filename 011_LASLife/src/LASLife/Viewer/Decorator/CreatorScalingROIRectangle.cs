@@ -67,9 +67,9 @@ namespace LASLife.Viewer.Decorator
                     //decide which channel to set in the channel offset
                     //if a live channel is active then we have to set the live channel
                     int liveChannel = -1;
-                    int channelsInColorO = (int)ViewerControlMultiple.SubjectNode.Instance.ChannelCount.Get();
-                    int activeOffsetPartition = (int)ViewerControlMultiple.SubjectNode.Instance.ActivePartitionIndex.Get();
-                    int liveChannelOffset = (int)(uint)ViewerControlMultiple.SubjectNode.Instance.LiveAcquisitionChannelOffset.Get();
+                    int channelsInColorO = ViewerControlMultiple.SubjectNode.Instance.ChannelCount.Get();
+                    int activeOffsetPartition = ViewerControlMultiple.SubjectNode.Instance.ActivePartitionIndex.Get();
+                    int liveChannelOffset = (int)ViewerControlMultiple.SubjectNode.Instance.LiveAcquisitionChannelOffset.Get();
                     // An offset at or beyond the channel count is treated as a live channel;
                     // otherwise the active partition index is used.
                     if ( liveChannelOffset >= channelsInColorO )
