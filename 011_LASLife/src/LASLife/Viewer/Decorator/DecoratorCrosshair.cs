@@ -67,7 +67,7 @@ namespace LASLife.Viewer.Decorator
 
 		protected virtual void InitializeTransformationWorldCoords()
 		{
-			DMImage image = DataManager.RetrieveImage((int) m_CurrentImageID.Get());
+			DMImage image = DataManager.RetrieveImage(m_CurrentImageID.Get());
 			if(image != null)
 			{
 				m_ImageToScreenTransformation.YStart = EnumYOrigin.Top;
@@ -105,7 +105,7 @@ namespace LASLife.Viewer.Decorator
 
 		public override void OnDecoratorPaint(object sender, Graphics g)
 		{
-			DMImage image = DataManager.RetrieveImage((int) m_CurrentImageID.Get());
+			DMImage image = DataManager.RetrieveImage(m_CurrentImageID.Get());
 			if(m_bShowCrosshair && image != null && !image.GetImageDescription().IsRGBImage())
 			{
 				PointF cursorPos = new PointF(m_PositionEntry.Value.X, m_PositionEntry.Value.Y);
@@ -177,7 +177,7 @@ namespace LASLife.Viewer.Decorator
 				// screen pixels of the crosshair on at least one axis.
 				if(IsBackgroundDecorator)
 				{
-					Point crossHairPosiion = (Point) m_PositionEntry.Get();
+					Point crossHairPosiion = m_PositionEntry.Get();
 					Point crossHairScreenPosition = m_ImageToScreenTransformation.TransWorldToScreen(crossHairPosiion);
 					if(e.X < crossHairScreenPosition.X-2 || e.X > crossHairScreenPosition.X+2)
 					{
@@ -207,7 +207,7 @@ namespace LASLife.Viewer.Decorator
 		private void UpdateImagePos(Point screenPos)
 		{
 			Point point = m_ImageToScreenTransformation.TransScreenToWorld(screenPos);
-			DMImage image = DataManager.RetrieveImage((int) m_CurrentImageID.Get());
+			DMImage image = DataManager.RetrieveImage(m_CurrentImageID.Get());
 			if(image != null)
 			{
 				DMImageDescription imageDesc = image.GetImageDescription();
