@@ -123,7 +123,7 @@ namespace LASLife.Viewer.Decorator
                 // the new values.
                 TaldeVel.ROITransformation currentTransfo = m_ROI.Transformation;
                 
-                Point oldPosition = (Point)m_PositionEntry.Get();
+                Point oldPosition = m_PositionEntry.Get();
                 currentTransfo.Translation = m_WorldToImageTransformation.TransScreenToWorld(oldPosition);
 
                 m_ROI.Transformation = currentTransfo;
