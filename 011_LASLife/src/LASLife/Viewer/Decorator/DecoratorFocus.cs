@@ -58,7 +58,7 @@ namespace LASLife.Viewer.Decorator
 		}
 		public override void OnDecoratorPaint(object sender, Graphics g)
 		{
-			if((int)m_SelectedIDEntry.Get() == m_ID)
+			if(m_SelectedIDEntry.Get() == m_ID)
 			{
 				Pen currentPen = new Pen(System.Drawing.Color.White);
 				currentPen.DashStyle = DashStyle.Dot;
