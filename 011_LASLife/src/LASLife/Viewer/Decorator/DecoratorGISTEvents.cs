@@ -104,7 +104,7 @@ namespace LASLife.Viewer.Decorator
 		/// </summary>
 		private void InitializeTransformationWorldCoords()
 		{
-			DMImage image = DataManager.RetrieveImage((int)m_CurrentImageID.Get());
+			DMImage image = DataManager.RetrieveImage(m_CurrentImageID.Get());
 			if (image != null)
 			{
 				m_ImageToScreenTransformation.WorldCoordinates = new Rectangle(0, 0, image.FrameRectangle.Width, image.FrameRectangle.Height);
