@@ -35,7 +35,7 @@ namespace LASLife.Viewer.Decorator
             ResultObject positions = (ResultObject)al[0];
             ResultObject dimensions = (ResultObject)al[1];
 
-            IImage image = DataManager.RetrieveImage((int)ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
+            IImage image = DataManager.RetrieveImage(ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
 
             if (image != null)
             {
@@ -89,7 +89,7 @@ namespace LASLife.Viewer.Decorator
             base.OnMouseDown(sender, e);
 
             Point loc = new Point(e.X, e.Y);
-            IImage image = DataManager.RetrieveImage((int)ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
+            IImage image = DataManager.RetrieveImage(ViewerControlMultiple.SubjectNode.Instance.CurrentImageID.Get());
 
             if (image != null)
             {
