@@ -29,7 +29,7 @@ namespace LASLife.Viewer.Decorator
         override public void OnDoubleClick(object sender, System.EventArgs e)
         {
             //toggle view mode
-            EViewMode mode = (EViewMode)ViewerControlMultiple.SubjectNode.Instance.ViewMode.Get();
+            EViewMode mode = ViewerControlMultiple.SubjectNode.Instance.ViewMode.Get();
 
             // Double-click toggles between channel view and single view; any mode other than
             // eChannel switches to eChannel.
