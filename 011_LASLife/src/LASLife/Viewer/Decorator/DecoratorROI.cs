@@ -109,8 +109,8 @@ namespace LASLife.Viewer.Decorator
         m_Observer.Register(m_ViewerSubject.CurrentROISetID);
         m_Observer.Register(m_ViewerSubject.CurrentBGROISetID);  
 
-        m_CurrentROISetID = (ulong)m_ViewerSubject.CurrentROISetID.Get();
-        m_CurrentBGROISetID = (ulong)m_ViewerSubject.CurrentBGROISetID.Get();
+        m_CurrentROISetID = m_ViewerSubject.CurrentROISetID.Get();
+        m_CurrentBGROISetID = m_ViewerSubject.CurrentBGROISetID.Get();
 
       }
       // The zoom factor is observed in both modes because it changes the world rectangle of every
@@ -202,7 +202,7 @@ namespace LASLife.Viewer.Decorator
       {
         // Deletion is not done directly. Incrementing the shared erase counter marks the entry as
         // changed, and every observing decorator runs its erase handling on the next update.
-        int counter = (int)ViewerControlMultiple.SubjectNode.Instance.RoiButtons.EraseRoiCommand.Get();
+        int counter = ViewerControlMultiple.SubjectNode.Instance.RoiButtons.EraseRoiCommand.Get();
         counter = counter+1;
         ViewerControlMultiple.SubjectNode.Instance.RoiButtons.EraseRoiCommand.Set(counter) ;
         SubjectManager.Update(); 
@@ -229,7 +229,7 @@ namespace LASLife.Viewer.Decorator
       if (m_bObserveCurrentROISetID)
       {
         // live scan: update call back also from dependent ROI sets
-        ActiveROISetInfo[] roiValues = (ActiveROISetInfo[])m_ViewerSubject.ActiveROISets.Get();
+        ActiveROISetInfo[] roiValues = m_ViewerSubject.ActiveROISets.Get();
 
         ROISet currentShownROI = ROIRepository.Instance.GetROISet(m_CurrentROISetID);
         ROISet currentBackgroundROI = ROIRepository.Instance.GetROISet(m_CurrentBGROISetID);
@@ -280,7 +280,7 @@ namespace LASLife.Viewer.Decorator
     /// </summary>
     private void SwitchActiveChildDecorator()
     {
-      switch ((EViewerROIMode)m_ViewerSubject.RoiButtons.CurrentRoiAction.Get())
+      switch (m_ViewerSubject.RoiButtons.CurrentRoiAction.Get())
       {
         case EViewerROIMode.eEdit:
         case EViewerROIMode.eSelectAll:
@@ -539,7 +539,7 @@ namespace LASLife.Viewer.Decorator
     {
       // The background crosshair is independent of the active tool. It is created once while the
       // flag is on and disposed when the flag goes off.
-      bool bgCrossHairActive = (bool) m_ViewerSubject.RoiButtons.IsBGCrossHairActive.Get();
+      bool bgCrossHairActive = m_ViewerSubject.RoiButtons.IsBGCrossHairActive.Get();
 
       if (bgCrossHairActive)
       {
@@ -581,7 +581,7 @@ namespace LASLife.Viewer.Decorator
       if (m_bObserveCurrentROISetID)
       {
         // live scan: update call back also from dependent ROI sets
-        roiValues = (ActiveROISetInfo[])m_ViewerSubject.ActiveROISets.Get();
+        roiValues = m_ViewerSubject.ActiveROISets.Get();
       }
       else
       {
@@ -672,7 +672,7 @@ namespace LASLife.Viewer.Decorator
             {
               // The LUT settings array is indexed by this decorator's channel. The index must
               // therefore be within the number of LUTs of the displayed image.
-              LUTSetting[] lutSet = LUTRepository.Instance.GetLUTSettings((int)m_DisplaySubject.OutputImageID.Get());
+              LUTSetting[] lutSet = LUTRepository.Instance.GetLUTSettings(m_DisplaySubject.OutputImageID.Get());
               ((GraphicsObjectLUT)goNew).RoiLut = lutSet[m_channelIndex]; 
             }
           }
@@ -807,7 +807,7 @@ namespace LASLife.Viewer.Decorator
 
       try
       {
-        int displayedImageID = (int)m_DisplaySubject.OutputImageID.Get();
+        int displayedImageID = m_DisplaySubject.OutputImageID.Get();
         DMImage displayedImage = DataManager.RetrieveImage( displayedImageID ); test = 1;
         if (displayedImage != null) 
         {
@@ -987,7 +987,7 @@ namespace LASLife.Viewer.Decorator
         {
           // The ID is read first, then subscriptions are updated. World coordinates follow before
           // the rebuild, and scaling comes last, so new objects get the new transformation.
-          m_CurrentROISetID = (ulong)m_ViewerSubject.CurrentROISetID.Get();
+          m_CurrentROISetID = m_ViewerSubject.CurrentROISetID.Get();
           this.UpdateStatusChangeConnections();
           this.InitializeTransformationWorldCoords();
           this.RebuildGraphicsObjectList();
@@ -998,7 +998,7 @@ namespace LASLife.Viewer.Decorator
         // current set.
         if (m_Observer.HasEntryChanged(m_ViewerSubject.CurrentBGROISetID))
         {
-          m_CurrentBGROISetID = (ulong)m_ViewerSubject.CurrentBGROISetID.Get();
+          m_CurrentBGROISetID = m_ViewerSubject.CurrentBGROISetID.Get();
           this.UpdateStatusChangeConnections();
           this.InitializeTransformationWorldCoords();
           this.RebuildGraphicsObjectList();
@@ -1197,11 +1197,11 @@ namespace LASLife.Viewer.Decorator
 
       if (this.m_isDisposed)
         return;
-      EDataSource dataSource = (EDataSource)(uint)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
+      EDataSource dataSource = (EDataSource)ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Get();
       EScanState scanState = (EScanState)ServerStateNode_Root.Instance.Acquire.ScanState.Get();
       PostMessage_DataContainerChange msgObj = (PostMessage_DataContainerChange)Args.Information;
       // Only messages naming the currently shown image matter.
-      if (msgObj.IDTable.Contains((int)m_ViewerSubject.CurrentImageID.Get()))
+      if (msgObj.IDTable.Contains(m_ViewerSubject.CurrentImageID.Get()))
       {
         // During an online scan of live data points, the zoom factor is kept. In every other case
         // it is reset to 1.0 and the world rectangle is recomputed.
@@ -1227,8 +1227,8 @@ namespace LASLife.Viewer.Decorator
       // sensor in both axes.
       if (this.m_CurrentROISetID == ROIRepository.ROISetID_Camera)
       {
-        int cameraFullSizeX = (int)(uint)ServerStateNode_Root.Instance.Camera.Format.ImageSizeX.Get();
-        int cameraFullSizeY = (int)(uint)ServerStateNode_Root.Instance.Camera.Format.ImageSizeY.Get();
+        int cameraFullSizeX = (int)ServerStateNode_Root.Instance.Camera.Format.ImageSizeX.Get();
+        int cameraFullSizeY = (int)ServerStateNode_Root.Instance.Camera.Format.ImageSizeY.Get();
         foreach (Size curSize in m_ContextMenuROISizes)
         {
           if (curSize.Width < cameraFullSizeX && curSize.Height < cameraFullSizeY)
@@ -2124,8 +2124,8 @@ namespace LASLife.Viewer.Decorator
     private void mcROISize_Click(object sender, EventArgs e)
     {
       Size choosenSize = (Size)((MenuCommand)sender).Tag;
-      uint sizeX = (uint)ServerStateNode_Root.Instance.Camera.Format.ImageSizeX.Get();
-      uint sizeY = (uint)ServerStateNode_Root.Instance.Camera.Format.ImageSizeY.Get();
+      uint sizeX = ServerStateNode_Root.Instance.Camera.Format.ImageSizeX.Get();
+      uint sizeY = ServerStateNode_Root.Instance.Camera.Format.ImageSizeY.Get();
 
       ServerStateNode_Root.Instance.Camera.Format.IsRoiEnabled.Set(true);
       // The crop is centred on the sensor. For a 2048x2048 sensor and a 512x512 preset, left/top
@@ -2187,9 +2187,9 @@ namespace LASLife.Viewer.Decorator
           }
           else
           {
-            int nChannelCount = (int)ViewerControlMultiple.SubjectNode.Instance.ChannelCount.Get();
-            int nCurrentPartitionIndex = (int)ViewerControlMultiple.SubjectNode.Instance.ActivePartitionIndex.Get();
-            int nLiveAcquisitionChannel = (int)(uint)ViewerControlMultiple.SubjectNode.Instance.LiveAcquisitionChannelOffset.Get();
+            int nChannelCount = ViewerControlMultiple.SubjectNode.Instance.ChannelCount.Get();
+            int nCurrentPartitionIndex = ViewerControlMultiple.SubjectNode.Instance.ActivePartitionIndex.Get();
+            int nLiveAcquisitionChannel = (int)ViewerControlMultiple.SubjectNode.Instance.LiveAcquisitionChannelOffset.Get();
 
             // A live acquisition channel at or beyond the channel count selects exactly one ROI
             // channel. Otherwise the display's channel bitmask decides.
@@ -2206,7 +2206,7 @@ namespace LASLife.Viewer.Decorator
 
               unchecked
               {
-                if (0 != ((long)bitmask & (1 << (int)item.ROI.Channel)))
+                if (0 != ((long)bitmask & (1 << item.ROI.Channel)))
                 {
                   item.Draw(g);
                 }
