@@ -37,7 +37,7 @@ namespace LASLife.Viewer.Decorator
 
     private void mcSnapshot_Click(object sender, EventArgs e)
     {
-      int ID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+      int ID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
       TaldeVel.DMObject image = DataManager.GetElement(ID);
       if (image != null)
       {
