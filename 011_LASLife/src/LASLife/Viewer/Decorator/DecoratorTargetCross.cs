@@ -38,7 +38,7 @@ namespace LASLife.Viewer.Decorator
 		/// <param name="g"></param>
 		public override void OnDecoratorPaint(object sender, System.Drawing.Graphics g)
 		{
-			if ((bool)ViewerControlMultiple.SubjectNode.Instance.IsCrosshairActive.Get())
+			if (ViewerControlMultiple.SubjectNode.Instance.IsCrosshairActive.Get())
 			{
 
 				// let's draw 
