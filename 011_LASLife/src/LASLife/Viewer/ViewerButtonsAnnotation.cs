@@ -29,7 +29,7 @@ namespace LASLife.Viewer
 			m_HoverMessage = ResLibrary.ResObj.Instance.GetString("ID_Viewer_AnnButton_MouseOver");
 			
 			m_AnnSubject = subjectNode;
-			ulong startSetID = (ulong)m_AnnSubject.CurrentROISetID.Get();
+			ulong startSetID = m_AnnSubject.CurrentROISetID.Get();
 			if (startSetID != ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_Annotation).ID)
 			{
 				m_OldROISetID = startSetID;
@@ -90,7 +90,7 @@ namespace LASLife.Viewer
                 // Runs only when the observed entry changed, so the button mirrors a set switch
                 // made elsewhere as well as one made here. Checked only while the annotation set
                 // is the current one.
-                if ((ulong)m_AnnSubject.CurrentROISetID.Get() == annoROISet.ID)
+                if (m_AnnSubject.CurrentROISetID.Get() == annoROISet.ID)
                 {
                     // the annotation ROI set is active
                     this.BtnAnn.CheckState = true;
@@ -99,7 +99,7 @@ namespace LASLife.Viewer
                 {
                     // another ROI set is active
                     this.BtnAnn.CheckState = false;
-                    m_OldROISetID = (ulong)m_AnnSubject.CurrentROISetID.Get();
+                    m_OldROISetID = m_AnnSubject.CurrentROISetID.Get();
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace LASLife.Viewer
             else
             {
                 ROISet annoSet = ROIRepository.Instance.GetROISet(ROIRepository.ROISetID_Annotation);
-                ulong currentSetID = (ulong)m_AnnSubject.CurrentROISetID.Get();
+                ulong currentSetID = m_AnnSubject.CurrentROISetID.Get();
                 if (currentSetID != annoSet.ID)
                 {
                     // Remembers the previous set only when it is not the annotation set. A second
@@ -203,7 +203,7 @@ namespace LASLife.Viewer
 				{
 					m_ToolTip.Active = true;
 					// Buttons[0] is BtnAnn, the only button added.
-					m_ToolTip.SetToolTip((VelmeTro.SubControls.ToolBarBtn)m_ToolBar.Buttons[0], m_HoverMessage);
+					m_ToolTip.SetToolTip(m_ToolBar.Buttons[0], m_HoverMessage);
 				}
 				else
 				{
