@@ -1008,8 +1008,7 @@ namespace LASLife.Viewer
 
 					//online max projection part
 					if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsOnlineMaxProjectionActive.Get()
-						&& (uint)
-							HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentOnlineProjectionDCImageID.Get() !=
+						&& HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentOnlineProjectionDCImageID.Get() !=
 						0)
 					{
 						// Online projection takes priority over the offline filter while
@@ -1032,8 +1031,7 @@ namespace LASLife.Viewer
 			else if (m_ButtonMaxProj.CheckState == false && m_UndoMaxProjectionCommand != null)
 			{
 				if (HWServerConnection.ServerStateNode_Root.Instance.Acquire.IsOnlineMaxProjectionActive.Get()
-					&& (uint)
-						HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentOnlineProjectionDCImageID.Get() !=
+					&& HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentOnlineProjectionDCImageID.Get() !=
 					0)
 				{
 					// Undo uses the same online/offline test as the do path, so the matching
