@@ -117,7 +117,7 @@ namespace LASLife.Viewer
 
             else if (m_Observer.HasEntryChanged(m_RoiButtonsSubjectNode.CurrentRoiAction))
             {
-                switch ((LASLife.Viewer.Decorator.EViewerROIMode)m_RoiButtonsSubjectNode.CurrentRoiAction.Get())
+                switch (m_RoiButtonsSubjectNode.CurrentRoiAction.Get())
                 {
                     case LASLife.Viewer.Decorator.EViewerROIMode.eEdit:
                         SetButtonChecked(BtnRoiEdit);
@@ -190,7 +190,7 @@ namespace LASLife.Viewer
                     m_Observer.UnRegister(m_CurrentROISet.SubjectEntry);
                 
                 m_CurrentROISet = null;
-                ulong currentID = (ulong)m_ViewerSubject.CurrentROISetID.Get();
+                ulong currentID = m_ViewerSubject.CurrentROISetID.Get();
 
                 
                 // An ID of 0 means no current set; the repository is not queried for it.
@@ -257,7 +257,7 @@ namespace LASLife.Viewer
             // The command entries act as counters: each press increments the value so observers
             // see a change even when the same command is sent twice in a row. Only the change
             // matters, not the number itself.
-            int eraseCommand = (int)m_RoiButtonsSubjectNode.EraseRoiCommand.Get();
+            int eraseCommand = m_RoiButtonsSubjectNode.EraseRoiCommand.Get();
             eraseCommand++;
             m_RoiButtonsSubjectNode.EraseRoiCommand.Set(eraseCommand);
 
@@ -270,7 +270,7 @@ namespace LASLife.Viewer
 
                        
             // Incremented like the erase command so every press counts as a new change.
-            int groupCommand = (int)m_RoiButtonsSubjectNode.GroupRoiCommand.Get();
+            int groupCommand = m_RoiButtonsSubjectNode.GroupRoiCommand.Get();
             groupCommand++;
             m_RoiButtonsSubjectNode.GroupRoiCommand.Set(groupCommand);
 
@@ -283,7 +283,7 @@ namespace LASLife.Viewer
 
 
             // Incremented like the erase command so every press counts as a new change.
-            int selectAllCommand = (int)m_RoiButtonsSubjectNode.SelectAllRoiCommand.Get();
+            int selectAllCommand = m_RoiButtonsSubjectNode.SelectAllRoiCommand.Get();
             selectAllCommand++;
             m_RoiButtonsSubjectNode.SelectAllRoiCommand.Set(selectAllCommand);
 
@@ -294,7 +294,7 @@ namespace LASLife.Viewer
         {
             
             // Incremented like the erase command so every press counts as a new change.
-            int ungroupCommand = (int)m_RoiButtonsSubjectNode.UngroupRoiCommand.Get();
+            int ungroupCommand = m_RoiButtonsSubjectNode.UngroupRoiCommand.Get();
             ungroupCommand++;
             m_RoiButtonsSubjectNode.UngroupRoiCommand.Set(ungroupCommand);
 
@@ -507,7 +507,7 @@ namespace LASLife.Viewer
         bool IsROITypeActive(TaldeVel.EROIType type)
         {
             bool active = false;
-            ulong currentID = (ulong)m_ViewerSubject.CurrentROISetID.Get();
+            ulong currentID = m_ViewerSubject.CurrentROISetID.Get();
             ROISet currentSet = ROIRepository.Instance.GetROISet(currentID);
             if (currentSet != null)
             {
@@ -526,7 +526,7 @@ namespace LASLife.Viewer
         {
             if (BtnAnnAccept.CheckState)
             {
-                ulong id = (ulong)m_ViewerSubject.CurrentROISetID.Get();
+                ulong id = m_ViewerSubject.CurrentROISetID.Get();
                 AnnotationsAttachment annotations = new AnnotationsAttachment();
 
                 // Annotations are saved only when the annotation set is current; with any other
@@ -553,7 +553,7 @@ namespace LASLife.Viewer
                     {
                         // A lookup failure is traced and leaves obj null, so nothing is written to
                         // any element.
-                        obj = DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+                        obj = DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
                     }catch(TaldeVel.DMException ex)
                     {
                         DebugTracer trace = new DebugTracer();
@@ -612,8 +612,8 @@ namespace LASLife.Viewer
         {
             try
             {
-                ulong currentID = (ulong)m_ViewerSubject.CurrentROISetID.Get();
-                ulong bgCurrentID = (ulong)m_ViewerSubject.CurrentBGROISetID.Get();
+                ulong currentID = m_ViewerSubject.CurrentROISetID.Get();
+                ulong bgCurrentID = m_ViewerSubject.CurrentBGROISetID.Get();
 
                 // Hidden during the rebuild so the button list is not redrawn piece by piece.
                 Hide();
@@ -672,7 +672,7 @@ namespace LASLife.Viewer
                 if (!IsROITypeActive(TaldeVel.EROIType.eDistanceLine))
                 {
                     // get current image
-                    var image = DataManager.RetrieveImage((int)m_ViewerSubject.CurrentImageID.Get()); 
+                    var image = DataManager.RetrieveImage(m_ViewerSubject.CurrentImageID.Get()); 
 
                     if (image != null && !image.GetImageDescription().IsRGBImage())
                     {
@@ -730,7 +730,7 @@ namespace LASLife.Viewer
                 
                 if (IsROITypeActive(TaldeVel.EROIType.eDistanceLine))
                 {
-                    var image = DataManager.RetrieveImage((int)m_ViewerSubject.CurrentImageID.Get());
+                    var image = DataManager.RetrieveImage(m_ViewerSubject.CurrentImageID.Get());
 
                     if (image != null && !image.GetImageDescription().IsRGBImage())
                     {
