@@ -101,7 +101,7 @@ namespace LASLife.Viewer
 		private void OnUpdateObserver(object sender, EventArgs e){
 			if ( m_Observer.HasEntryChanged( m_ZoomSubject.OneToOne)){
 				// Keeps the toggle in step when another observer changes 1:1 mode.
-				BtnZoomOneToOne.CheckState = (bool) m_ZoomSubject.OneToOne.Get();
+				BtnZoomOneToOne.CheckState = m_ZoomSubject.OneToOne.Get();
 			}
 		}
 
@@ -178,7 +178,7 @@ namespace LASLife.Viewer
 			double scale = (double)m_ZoomSubject.RelativeFactor.Get();
 			// In 1:1 mode the first zoom click only leaves 1:1 and keeps the previous relative
 			// factor.
-			if ((bool)m_ZoomSubject.OneToOne.Get())
+			if (m_ZoomSubject.OneToOne.Get())
 			{
 				BtnZoomOneToOne.CheckState = false;
 				m_ZoomSubject.OneToOne.Set( false);
@@ -194,7 +194,7 @@ namespace LASLife.Viewer
 		{
 			// if eZoomOneToOne then no zooming
 			double scale = (double) m_ZoomSubject.RelativeFactor.Get();
-			if ((bool)m_ZoomSubject.OneToOne.Get())
+			if (m_ZoomSubject.OneToOne.Get())
 			{
 				BtnZoomOneToOne.CheckState = false;
 				m_ZoomSubject.OneToOne.Set( false);
