@@ -580,9 +580,9 @@ DecoratorZoom
       if( m_Validator.HasEntryChanged(m_ProcessViewerSubject.ActiveChannels) )
       {
         m_ProcessViewerSubject.LeftDisplay.ActiveChannels.Set
-			      ((uint)m_ProcessViewerSubject.ActiveChannels.Get());
+			      (m_ProcessViewerSubject.ActiveChannels.Get());
         m_ProcessViewerSubject.RightDisplay.ActiveChannels.Set
-			      ((uint)m_ProcessViewerSubject.ActiveChannels.Get ());
+			      (m_ProcessViewerSubject.ActiveChannels.Get ());
       }
 
       // The left display input is set only here, after the right side was handled, and only when
@@ -590,12 +590,12 @@ DecoratorZoom
       if (m_Validator.HasEntryChanged(m_ProcessViewerSubject.CurrentImageID))
       {
         m_ProcessViewerSubject.LeftDisplay.InputImageID.Set
-  	      ((int)m_ProcessViewerSubject.CurrentImageID.Get());
+  	      (m_ProcessViewerSubject.CurrentImageID.Get());
       }
       if( m_Validator.HasEntryChanged(m_ProcessViewerSubject.CurrentImageFrameIndex) )
       {
         m_ProcessViewerSubject.LeftDisplay.FrameIndex.Set
-  	      ((int)m_ProcessViewerSubject.CurrentImageFrameIndex.Get());
+  	      (m_ProcessViewerSubject.CurrentImageFrameIndex.Get());
       }
 
 
