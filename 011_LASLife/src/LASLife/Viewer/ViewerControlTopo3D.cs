@@ -156,7 +156,7 @@ namespace LASLife.Viewer
         /// </summary>
         protected override void UpdateDisplayLabel()
         {
-            DisplayLabel = RetrieveImageName((int)(m_ViewerSubject as ViewerControlTopo3D.SubjectNode).Topo3DInputImageID.Get());
+            DisplayLabel = RetrieveImageName((m_ViewerSubject as ViewerControlTopo3D.SubjectNode).Topo3DInputImageID.Get());
         }
 
         /// <summary>
