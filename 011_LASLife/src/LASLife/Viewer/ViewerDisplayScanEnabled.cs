@@ -49,7 +49,7 @@ namespace LASLife.Viewer
             // The quantitative lookup table is only applied when the display flags allow it.
             if ((m_DisplayFlags & EDisplayFlags.eAllowQLUT) != 0)
             {
-                ExternalLUT = LUTRepository.Instance.GetLUT((string)m_DisplaySubject.QLUT.Get());
+                ExternalLUT = LUTRepository.Instance.GetLUT(m_DisplaySubject.QLUT.Get());
             }
         }
 
@@ -84,24 +84,24 @@ namespace LASLife.Viewer
                 needsInvalidate = true;
                 if ((m_DisplayFlags & EDisplayFlags.eAllowActiveChannelUpdates) != 0)
                 {
-                    ChannelBitMask = (uint)m_DisplaySubject.ActiveChannels.Get();
+                    ChannelBitMask = m_DisplaySubject.ActiveChannels.Get();
                     ScatterplotChannelBitMask = ChannelBitMask;
                 }
                 else if ((m_DisplayFlags & EDisplayFlags.eAllowScatterplotLookup) != 0)
                 {
-                    ScatterplotChannelBitMask = (uint)m_DisplaySubject.ActiveChannels.Get();
+                    ScatterplotChannelBitMask = m_DisplaySubject.ActiveChannels.Get();
                 }
             }
             if (m_Observer.HasEntryChanged(m_DisplaySubject.ScatterplotMatrix) &&
                 (m_DisplayFlags & EDisplayFlags.eAllowScatterplotLookup) != 0)
             {
-                ScatterplotMatrix = (byte[,])m_DisplaySubject.ScatterplotMatrix.Get();
+                ScatterplotMatrix = m_DisplaySubject.ScatterplotMatrix.Get();
                 needsInvalidate = true;
             }
             if (m_Observer.HasEntryChanged(m_DisplaySubject.ColocDisplayMode) &&
                 (m_DisplayFlags & EDisplayFlags.eAllowScatterplotLookup) != 0)
             {
-                ColocDisplayMode = (ImageProcessing.EScatterplotLookupMode)m_DisplaySubject.ColocDisplayMode.Get();
+                ColocDisplayMode = m_DisplaySubject.ColocDisplayMode.Get();
                 needsInvalidate = true;
             }
             if (m_Observer.HasEntryChanged(m_DisplaySubject.InputImageID))
@@ -116,14 +116,14 @@ namespace LASLife.Viewer
                     m_Observer.HasEntryChanged(m_DisplaySubject.InputImageStatus))
                 {
                     needsInvalidate = true;
-                    InputImage = m_FrameFilter.GetFrame((int)m_DisplaySubject.FrameIndex.Get());
+                    InputImage = m_FrameFilter.GetFrame(m_DisplaySubject.FrameIndex.Get());
                 }
             }
             if ((m_DisplayFlags & EDisplayFlags.eAllowQLUT) != 0 &&
                 m_Observer.HasEntryChanged(m_DisplaySubject.QLUT))
             {
                 needsInvalidate = true;
-                ExternalLUT = LUTRepository.Instance.GetLUT((string)m_DisplaySubject.QLUT.Get());
+                ExternalLUT = LUTRepository.Instance.GetLUT(m_DisplaySubject.QLUT.Get());
             }
             if (m_Observer.HasEntryChanged(m_DisplaySubject.LUTSettingsStatus))
             {
@@ -166,7 +166,7 @@ namespace LASLife.Viewer
 
                 bool currentInFramePosChanged = m_ScannerObserver.HasEntryChanged(
                     HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentInFramePos);
-                uint currentScanBitMask = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentChannelMask.Get();
+                uint currentScanBitMask = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentChannelMask.Get();
                 // Only reacts while the scanner is delivering at least one channel shown here.
                 if ((currentScanBitMask & m_ChannelBitMask) != 0)
                 {
@@ -198,7 +198,7 @@ namespace LASLife.Viewer
 
                 if (needsBackgroundUpdate)
                 {
-                    uint scanLine = (uint)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentInFramePos.Get();
+                    uint scanLine = HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentInFramePos.Get();
                     // With downscaling the scanner position is in raw lines; factor 2 and position
                     // 301 give line 151 after rounding.
                     if (m_FrameFilter.DownscalingFactor > 0)
@@ -210,7 +210,7 @@ namespace LASLife.Viewer
                     if (!needsInvalidate)
                     { 
                         //No frame or channel switch
-                        if (m_LastFrameIndex != (int)m_DisplaySubject.FrameIndex.Get())
+                        if (m_LastFrameIndex != m_DisplaySubject.FrameIndex.Get())
                         { //Frame switch happened
                             // Finish the previous frame from its last line before switching, so
                             // its lower part is not left stale.
@@ -219,9 +219,9 @@ namespace LASLife.Viewer
                                 RenderOutputImageRegion(m_LastScanLine, 0);
                             }
                             m_LastScanLine = 0;
-                            InputImage = m_FrameFilter.GetFrame((int)m_DisplaySubject.FrameIndex.Get());
+                            InputImage = m_FrameFilter.GetFrame(m_DisplaySubject.FrameIndex.Get());
                         }
-                        m_LastFrameIndex = (int)m_DisplaySubject.FrameIndex.Get();
+                        m_LastFrameIndex = m_DisplaySubject.FrameIndex.Get();
                         // Renders only the band between the previously seen line and the current
                         // one.
                         RenderOutputImageRegion(m_LastScanLine, scanLine);
@@ -249,7 +249,7 @@ namespace LASLife.Viewer
                 }
                 if (usedLineScanner)
                 {
-                    InputImage = m_FrameFilter.GetFrame((int)m_DisplaySubject.FrameIndex.Get()); 
+                    InputImage = m_FrameFilter.GetFrame(m_DisplaySubject.FrameIndex.Get()); 
                 }
 
                 if (needsInvalidate)
