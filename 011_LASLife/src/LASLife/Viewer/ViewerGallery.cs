@@ -286,14 +286,14 @@ namespace LASLife.Viewer
 							FrameFilter thumbNailFilter = new FrameFilter();
 							thumbNailFilter.InputImage = lastDMImage;
 
-							int realStopFrame = (int)HWServerConnection.ServerStateNode_Root.Instance.Acquire.CurrentFrame.Value;
+							int realStopFrame = HWServerConnection.ServerStateNode_Root.Instance.Acquire.CurrentFrame.Value;
 							EScanState scanState = (EScanState)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanState.Get();
 							EDataSource dataSourceType = (EDataSource)HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentType.Value;
 							// During live scanning, frames after the hardware's current frame have
 							// no data yet. Their thumbnails keep only the black background and the
 							// label.
 							if ((dataSourceType == EDataSource.FilesOnHD) || (scanState == EScanState.eScanIdle) || (index <= realStopFrame))
-								thumb.SetBitMap(thumbNailFilter.GetFrame(index), (uint)m_viewerSubject.ActiveChannels.Get());
+								thumb.SetBitMap(thumbNailFilter.GetFrame(index), m_viewerSubject.ActiveChannels.Get());
 							thumb.FrameNumber = (int)index;
 							thumb.ImageID = imgInfo.ID;
 
@@ -783,7 +783,7 @@ namespace LASLife.Viewer
 		/// </summary>
 		private void UpdateCurrentImage(bool experimentTreeUpdate)
 		{
-			int currID = (int)m_viewerSubject.CurrentImageID.Get();
+			int currID = m_viewerSubject.CurrentImageID.Get();
 
 			if (currID > 0)
 			{
@@ -793,7 +793,7 @@ namespace LASLife.Viewer
 
 				if (this.Visible)
 				{
-					int selectedNodeID = (int)m_viewerSubject.InputElementID.Get();
+					int selectedNodeID = m_viewerSubject.InputElementID.Get();
 					if (selectedNodeID != m_selectedElementID)
 					{
 						m_selectedElementID = selectedNodeID;
@@ -865,7 +865,7 @@ namespace LASLife.Viewer
 			{
                 if (m_observer.HasEntryChanged(m_viewerSubject.InputElementID))
 				{
-					int inputElementID = (int)m_viewerSubject.InputElementID.Get();
+					int inputElementID = m_viewerSubject.InputElementID.Get();
 					UpdateFromExperimentTree(inputElementID);
 				}
 
@@ -890,7 +890,7 @@ namespace LASLife.Viewer
 				// change the current exposure in the gallery	
 				if (frameChanged)
 				{
-					m_viewerImageID = (int)m_viewerSubject.CurrentImageID.Get();
+					m_viewerImageID = m_viewerSubject.CurrentImageID.Get();
 					m_selectedFrame = currentFrame;
 
 					if (this.Visible)
@@ -1146,8 +1146,8 @@ namespace LASLife.Viewer
 		// Method computes the correct frame number based on the number of prior images in the gallery
 		private int GetCorrectedViewerFrameIndex()
 		{
-			int frameIndex = (int)m_viewerSubject.CurrentImageFrameIndex.Get();
-			int parentImageID = (int)m_viewerSubject.CurrentImageID.Get();
+			int frameIndex = m_viewerSubject.CurrentImageFrameIndex.Get();
+			int parentImageID = m_viewerSubject.CurrentImageID.Get();
 			int counter = frameIndex;
 			foreach(GalleryImageInfo info in m_imageInfoList)
 			{
@@ -1274,7 +1274,7 @@ namespace LASLife.Viewer
 				for(int i = 0; i < toBeRemoved; i++)
 				{
 					ThumbNailView recycling = (ThumbNailView)m_thumbnails[m_thumbnails.Count - 1];
-					m_thumbnails.RemoveAt((int)m_thumbnails.Count - 1);			
+					m_thumbnails.RemoveAt(m_thumbnails.Count - 1);			
 					recycling.Dispose();
 				}
 			}
