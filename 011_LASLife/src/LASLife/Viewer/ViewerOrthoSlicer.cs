@@ -270,11 +270,11 @@ namespace LASLife.Viewer
             {
                 // Adjust coordinates in XZ and ZY view
 
-                Point newPosition = (Point)m_EntryCrosshairPositionXY.Get();
+                Point newPosition = m_EntryCrosshairPositionXY.Get();
                 // Only the shared axis is copied: XY.X goes to the XZ view's X and XY.Y goes to
                 // the ZY view's Y. Each view keeps its own depth coordinate.
-                Point newePositionXZ = (Point)m_Subject.CrosshairPositionXZ.Get();
-                Point newePositionZY = (Point)m_Subject.CrosshairPositionZY.Get();
+                Point newePositionXZ = m_Subject.CrosshairPositionXZ.Get();
+                Point newePositionZY = m_Subject.CrosshairPositionZY.Get();
 
                 newePositionXZ.X = newPosition.X;
                 newePositionZY.Y = newPosition.Y;
@@ -291,15 +291,15 @@ namespace LASLife.Viewer
 
             if (m_ValidatorCrosshairs.HasEntryChanged(m_Subject.CrosshairPositionXZ))
             {
-                int[] dimPosition = (int[])m_EntryDimPositions.Get();
+                int[] dimPosition = m_EntryDimPositions.Get();
 
                 // An empty dim array means there is no depth dimension, so section crosshair moves
                 // are ignored.
                 if (dimPosition.Length > 0)
                 {
-                    Point newPositionXZ = (Point)m_Subject.CrosshairPositionXZ.Get();
-                    Point newPositionZY = (Point)m_Subject.CrosshairPositionZY.Get();
-                    Point newPositionXY = (Point)m_EntryCrosshairPositionXY.Get();
+                    Point newPositionXZ = m_Subject.CrosshairPositionXZ.Get();
+                    Point newPositionZY = m_Subject.CrosshairPositionZY.Get();
+                    Point newPositionXY = m_EntryCrosshairPositionXY.Get();
                     newPositionXY.X = newPositionXZ.X;
 
                     // The depth is only pushed to the dim positions when the two section
@@ -326,13 +326,13 @@ namespace LASLife.Viewer
 
             if (m_ValidatorCrosshairs.HasEntryChanged(m_Subject.CrosshairPositionZY))
             {
-                int[] dimPosition = (int[])m_EntryDimPositions.Get();
+                int[] dimPosition = m_EntryDimPositions.Get();
 
                 if (dimPosition.Length > 0)
                 {
-                    Point newPositionZY = (Point)m_Subject.CrosshairPositionZY.Get();
-                    Point newPositionXZ = (Point)m_Subject.CrosshairPositionXZ.Get();
-                    Point newPositionXY = (Point)m_EntryCrosshairPositionXY.Get();
+                    Point newPositionZY = m_Subject.CrosshairPositionZY.Get();
+                    Point newPositionXZ = m_Subject.CrosshairPositionXZ.Get();
+                    Point newPositionXY = m_EntryCrosshairPositionXY.Get();
                     newPositionXY.Y = newPositionZY.Y;
 
                     // Same stop condition as in the XZ branch: the depth is only written when ZY.X
@@ -354,15 +354,15 @@ namespace LASLife.Viewer
 
             if (m_ValidatorCrosshairs.HasEntryChanged(m_EntryDimPositions))
             {
-                int[] dimPosition = (int[])m_EntryDimPositions.Get();
+                int[] dimPosition = m_EntryDimPositions.Get();
 
                 // m_lastDimPosition stops the sections from being rebuilt when the dim entry fires
                 // again with an unchanged first position, for example after the crosshair handlers
                 // above wrote the same value back.
                 if (dimPosition.Length > 0 && dimPosition[0] != m_lastDimPosition)
                 {
-                    Point newPositionXZ = (Point)m_Subject.CrosshairPositionXZ.Get();
-                    Point newPositionZY = (Point)m_Subject.CrosshairPositionZY.Get();
+                    Point newPositionXZ = m_Subject.CrosshairPositionXZ.Get();
+                    Point newPositionZY = m_Subject.CrosshairPositionZY.Get();
 
                     // Inverse of the row-to-slice mapping: with a ratio of 0.5, slice 15 becomes
                     // row 30 in both section views. XZ.Y and ZY.X carry the same depth value and
@@ -398,7 +398,7 @@ namespace LASLife.Viewer
 
             if (m_ValidatorZoom.HasEntryChanged(m_ExternalZoomSubject.OneToOne))
             {
-                bool oneToOne = (bool)m_ExternalZoomSubject.OneToOne.Get();
+                bool oneToOne = m_ExternalZoomSubject.OneToOne.Get();
                 m_Subject.ZoomXY.OneToOne.Set(oneToOne);
                 m_Subject.ZoomXZ.OneToOne.Set(oneToOne);
                 m_Subject.ZoomZY.OneToOne.Set(oneToOne);
@@ -408,9 +408,9 @@ namespace LASLife.Viewer
             // XZ.Y with ZY.X (depth). The XY offset is also reported outward.
             if (m_ValidatorZoom.HasEntryChanged(m_Subject.ZoomXY.Coordinates))
             {
-                PointF coordsXY = (PointF)m_Subject.ZoomXY.Coordinates.Get();
-                PointF coordsXZ = (PointF)m_Subject.ZoomXZ.Coordinates.Get();
-                PointF coordsZY = (PointF)m_Subject.ZoomZY.Coordinates.Get();
+                PointF coordsXY = m_Subject.ZoomXY.Coordinates.Get();
+                PointF coordsXZ = m_Subject.ZoomXZ.Coordinates.Get();
+                PointF coordsZY = m_Subject.ZoomZY.Coordinates.Get();
                 coordsXZ.X = coordsXY.X;
                 coordsZY.Y = coordsXY.Y;
                 m_Subject.ZoomXZ.Coordinates.Set(coordsXZ);
@@ -420,9 +420,9 @@ namespace LASLife.Viewer
 
             if (m_ValidatorZoom.HasEntryChanged(m_Subject.ZoomXZ.Coordinates))
             {
-                PointF coordsXY = (PointF)m_Subject.ZoomXY.Coordinates.Get();
-                PointF coordsXZ = (PointF)m_Subject.ZoomXZ.Coordinates.Get();
-                PointF coordsZY = (PointF)m_Subject.ZoomZY.Coordinates.Get();
+                PointF coordsXY = m_Subject.ZoomXY.Coordinates.Get();
+                PointF coordsXZ = m_Subject.ZoomXZ.Coordinates.Get();
+                PointF coordsZY = m_Subject.ZoomZY.Coordinates.Get();
                 coordsXY.X = coordsXZ.X;
                 coordsZY.X = coordsXZ.Y;
                 m_Subject.ZoomXY.Coordinates.Set(coordsXY);
@@ -432,9 +432,9 @@ namespace LASLife.Viewer
 
             if (m_ValidatorZoom.HasEntryChanged(m_Subject.ZoomZY.Coordinates))
             {
-                PointF coordsXY = (PointF)m_Subject.ZoomXY.Coordinates.Get();
-                PointF coordsXZ = (PointF)m_Subject.ZoomXZ.Coordinates.Get();
-                PointF coordsZY = (PointF)m_Subject.ZoomZY.Coordinates.Get();
+                PointF coordsXY = m_Subject.ZoomXY.Coordinates.Get();
+                PointF coordsXZ = m_Subject.ZoomXZ.Coordinates.Get();
+                PointF coordsZY = m_Subject.ZoomZY.Coordinates.Get();
                 coordsXZ.Y = coordsZY.X;
                 coordsXY.Y = coordsZY.Y;
                 m_Subject.ZoomXZ.Coordinates.Set(coordsXZ);
@@ -632,7 +632,7 @@ namespace LASLife.Viewer
         {
             IImage s = DataManager.RetrieveImage(m_DisplayXYSubject.InputImageID.Get());
 
-            int[] dimPosition = (int[])m_EntryDimPositions.Get();
+            int[] dimPosition = m_EntryDimPositions.Get();
             // Both section displays are cleared first. If no new section is produced, they show
             // nothing, unless sections made earlier are still held.
             m_Subject.XZDisplay.InputImageID.Set(0);
@@ -648,7 +648,7 @@ namespace LASLife.Viewer
                     {
                         m_SectioningFilter.InputImage = s;
 
-                        Point actualCrosshairPosition = (Point)m_EntryCrosshairPositionXY.Get();
+                        Point actualCrosshairPosition = m_EntryCrosshairPositionXY.Get();
 
                         SectioningFilter.ParameterSet filterParameters = new SectioningFilter.ParameterSet();
                         filterParameters.XYPosition = actualCrosshairPosition;
