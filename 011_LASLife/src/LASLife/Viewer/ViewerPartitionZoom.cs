@@ -287,7 +287,7 @@ namespace LASLife.Viewer{
 			// aspect-ratio = 1 in natural coord , even if Non-Square Pixels are used.
 			int nWidth = m_ChildDisplay.NaturalSize.Width;
 			int nHeight = m_ChildDisplay.NaturalSize.Height;
-			if ((bool)m_ZoomSubject.OneToOne.Get() == false)
+			if (m_ZoomSubject.OneToOne.Get() == false)
 			{
 				// In 1:1 mode the natural size is kept; otherwise it is scaled and rounded.
 				// Example: 1024 * 0.5 * 2.0 + 0.5 gives 1024.
@@ -380,7 +380,7 @@ namespace LASLife.Viewer{
 		private void ApplyZoomCoordinates()
 		{
 			// Determine top/left corner from zoom coordinates.
-			PointF zoomOrigin = (PointF)m_ZoomSubject.Coordinates.Get();
+			PointF zoomOrigin = m_ZoomSubject.Coordinates.Get();
 
 			Point pos = new Point();
 			// Example: centre 0.5, virtual width 2000, visible 800: (int)(1000.5) - 400 = 600.
