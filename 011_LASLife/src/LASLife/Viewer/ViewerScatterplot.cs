@@ -267,7 +267,7 @@ namespace LASLife.Viewer
                 UpdateLUTs();
 
                 // Update the scatterplot filter for display
-                int[] chs = ViewerControl.ExtractBits((uint)ViewerControlMultiple.SubjectNode.Instance.ActiveChannels.Get());
+                int[] chs = ViewerControl.ExtractBits(ViewerControlMultiple.SubjectNode.Instance.ActiveChannels.Get());
                 if (chs.Length >= 2)
                 {
                     ScatterplotFilter.ParameterSet p = m_ScatterplotFilterForDisplay.Parameters;
@@ -405,17 +405,17 @@ namespace LASLife.Viewer
         private void UpdateLUTs()
         {
             // Get Channel Indices
-            int[] chs = ViewerControl.ExtractBits((uint)m_DisplaySubject.ActiveChannels.Get());
+            int[] chs = ViewerControl.ExtractBits(m_DisplaySubject.ActiveChannels.Get());
 
             // Calculate maximum and minimum of colocalization
-            IImage imageInputData = DataManager.RetrieveImage((int)m_DisplaySubject.InputImageID.Get());
+            IImage imageInputData = DataManager.RetrieveImage(m_DisplaySubject.InputImageID.Get());
             // LUTs and channel descriptions are replaced only when exactly two channels are
             // active; otherwise the previous ones remain and the axes keep their old range.
             if ((imageInputData != null) && (chs.Length == 2))
             {
                 try
                 {
-                    CommonDataStructures.LUTs.LUTSetting[] strDesc = CommonDataStructures.LUTs.LUTRepository.Instance.GetLUTSettings((int)m_DisplaySubject.InputImageID.Get());
+                    CommonDataStructures.LUTs.LUTSetting[] strDesc = CommonDataStructures.LUTs.LUTRepository.Instance.GetLUTSettings(m_DisplaySubject.InputImageID.Get());
                     m_ChannelDesc0 = imageInputData.GetImageDescription().GetChannelDescription((chs[0]));
                     m_LUTChannel0 = LUTRepository.Instance.GetLUT(m_ChannelDesc0.LUTName);
 
