@@ -73,7 +73,7 @@ namespace LASLife.Viewer
 		{
 			if(m_Observer.HasEntryChanged(m_GUISubject.DisableAllFrames))
 			{
-				bool bDisableAllFrames = (bool) m_GUISubject.DisableAllFrames.Get();
+				bool bDisableAllFrames = m_GUISubject.DisableAllFrames.Get();
 				// Only a visible window is swapped for the disabler, so repeated notifications
 				// while hidden do nothing.
 				if(bDisableAllFrames && this.Visible)
@@ -86,7 +86,7 @@ namespace LASLife.Viewer
 			}
 			if(m_Observer.HasEntryChanged(m_GUISubject.DisableImageWindow))
 			{
-				bool bDisableImageWindow = (bool) m_GUISubject.DisableImageWindow.Get();
+				bool bDisableImageWindow = m_GUISubject.DisableImageWindow.Get();
 				if(bDisableImageWindow && this.Visible)
 				{
 					LASAF.Forms.FormDisabler formDisabler = new LASAF.Forms.FormDisabler(this);
