@@ -70,9 +70,9 @@ namespace LASLife.Viewer {
 			if (m_InitParams.Topo3DInputImageID != null) {
 				m_Observer.Register(m_InitParams.Topo3DInputImageID);
 				// An ID of 0 means no image is selected; nothing is loaded in that case.
-				if ((int)m_InitParams.Topo3DInputImageID.Get() != 0) {
+				if (m_InitParams.Topo3DInputImageID.Get() != 0) {
 					try {
-						DMImage image = DataManager.RetrieveImage((int)m_InitParams.Topo3DInputImageID.Get(), 2);
+						DMImage image = DataManager.RetrieveImage(m_InitParams.Topo3DInputImageID.Get(), 2);
 						// Only single-channel images with exactly the X and Y dimensions can be
 						// shown as a height surface.
 						bool isTopoImage = image != null
@@ -144,9 +144,9 @@ namespace LASLife.Viewer {
 		private void OnUpdateObserver(object sender, EventArgs e) {
 			
 			if (m_Observer.HasEntryChanged(m_InitParams.Topo3DInputImageID) == true) {
-				if ((int)m_InitParams.Topo3DInputImageID.Get() != 0) {
+				if (m_InitParams.Topo3DInputImageID.Get() != 0) {
 					try {
-						DMImage image = DataManager.RetrieveImage((int)m_InitParams.Topo3DInputImageID.Get(), 2);
+						DMImage image = DataManager.RetrieveImage(m_InitParams.Topo3DInputImageID.Get(), 2);
 						bool isTopoImage = image != null
 							&& !image.GetImageDescription().IsRGBImage()
 							&& image.GetImageDescription().HasDimension(EDimIdentifier.X)
@@ -169,7 +169,7 @@ namespace LASLife.Viewer {
 			}
 			
 			if (m_Observer.HasEntryChanged(m_InitParams.Rotation) == true) {
-				Rotation3D rotation = (Rotation3D)m_InitParams.Rotation.Get();
+				Rotation3D rotation = m_InitParams.Rotation.Get();
 				// The X rotation is negated before being passed to the renderer, while Y and Z
 				// pass through unchanged.
 				m_Topo3D.SetRotation((float)-rotation.X, (float)rotation.Y, (float)rotation.Z);
