@@ -307,7 +307,7 @@ namespace LASLife.ViewerWindow
       }
       if( m_Observer.HasEntryChanged( m_GUISubject.WorkflowConnectionPoint ) )
       {
-        Point connectionPoint = ( Point ) m_GUISubject.WorkflowConnectionPoint.Get();
+        Point connectionPoint = m_GUISubject.WorkflowConnectionPoint.Get();
         connectionPoint = PointToClient( connectionPoint );
         CheckConnectionPoint( ref connectionPoint ) ;
         ConnectionPoint = connectionPoint;
@@ -338,7 +338,7 @@ namespace LASLife.ViewerWindow
         TaldeVel.DMObject element = null;
 
         // IDs of zero or less are treated as no selection, and the element lookup is skipped.
-        int elementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+        int elementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
         if (elementID > 0)
         {
           try
@@ -414,7 +414,7 @@ namespace LASLife.ViewerWindow
       }
 
       // Check for connection point, e.g. if our SplitFramesForm wasn't handled
-      Point connectionPoint =  (Point) m_GUISubject.WorkflowConnectionPoint.Get();
+      Point connectionPoint =  m_GUISubject.WorkflowConnectionPoint.Get();
       connectionPoint = PointToClient(connectionPoint);
       CheckConnectionPoint(ref connectionPoint);
       ConnectionPoint = connectionPoint;
@@ -487,8 +487,8 @@ namespace LASLife.ViewerWindow
 
     protected void MoveToScreen()
     {
-      bool    secondMonitorSystem     = ( bool ) m_GUISubject.SecondMonitorSystem.Get();
-      bool    isOneMonitorSolution    = ( bool ) m_GUISubject.IsOneMonitorSolution.Get();
+      bool    secondMonitorSystem     = m_GUISubject.SecondMonitorSystem.Get();
+      bool    isOneMonitorSolution    = m_GUISubject.IsOneMonitorSolution.Get();
 
       Screen[]	allScreens	            = Screen.AllScreens;
       // The charts and tables of the quantify workflow, which fill the main panel.
@@ -534,7 +534,7 @@ namespace LASLife.ViewerWindow
             m_ViewerForm.WindowState	  = FormWindowState.Normal;
           }
 
-          BRABETIX.ESystemType systemType   =  ( BRABETIX.ESystemType )( uint ) HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get();
+          BRABETIX.ESystemType systemType   =  ( BRABETIX.ESystemType )HWServerConnection.ServerStateNode_Root.Instance.Acquire.DataSourceType.CurrentSystemType.Get();
           // On S_MS systems the form uses the smaller tool-window border.
           if( systemType == BRABETIX.ESystemType.S_MS )
           {
@@ -566,7 +566,7 @@ namespace LASLife.ViewerWindow
         Rectangle mainDesktop	      = Screen.AllScreens[0].Bounds;
         // In the quantify workflow the charts and tables take the right half of the main panel
         // and the viewer ends left of them.
-        if( quantifyMain != null && ( EWorkflowBar )m_GUISubject.WorkflowBar.Get() == EWorkflowBar.eWFB_Quantify )
+        if( quantifyMain != null && m_GUISubject.WorkflowBar.Get() == EWorkflowBar.eWFB_Quantify )
         {
           quantifyMain.Dock           = DockStyle.Right;
           quantifyMain.Width          = quantifyWidth = ( mainDesktop.Width - leftPanel.Size.Width ) / 2;
@@ -733,7 +733,7 @@ namespace LASLife.ViewerWindow
 
       TaldeVel.DMObject		element = null;
 
-      int elementID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+      int elementID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
       if (elementID > 0)
       {
         try
@@ -780,7 +780,7 @@ namespace LASLife.ViewerWindow
       if (m_LoadingAnnotations)
         return;
 
-      UInt64					    roiSetID		= (UInt64)( m_ViewerSubject.CurrentROISetID.Get() );
+      UInt64					    roiSetID		= m_ViewerSubject.CurrentROISetID.Get();
       AnnotationsAttachment			roiAttach		= new AnnotationsAttachment();
 
       // Only the annotation ROI set is written as an attachment; while another ROI set is current,
@@ -803,7 +803,7 @@ namespace LASLife.ViewerWindow
         TaldeVel.DMObject image = null;
         try
         {
-          image = DataManager.Instance.Factory.GetElement((int)ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+          image = DataManager.Instance.Factory.GetElement(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
         }
         catch (TaldeVel.DMException exception)
         {
