@@ -182,7 +182,7 @@ namespace LASLife.WPSWizard
 		{
 			try
 			{
-				int selID = (int)ExpTreeSubjectNode.Instance.SelectedElementID.Get();
+				int selID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 				TaldeVel.DMObject obj = DataManager.Instance.Factory.GetElement(selID);
 
 				//select collection
