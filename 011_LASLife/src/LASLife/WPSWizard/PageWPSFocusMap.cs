@@ -277,7 +277,7 @@ namespace LASLife.WPSWizard
 
 				ExpTreeSubjectNode instance = GUISubject.ExpTreeSubjectNode.Instance;
 				Command_StartWellPlateAutoFocus command_StartWellPlateAutoFocus = new Command_StartWellPlateAutoFocus();
-				command_StartWellPlateAutoFocus.CurrentDCObjectID = (int)instance.SelectedElementID.Get();
+				command_StartWellPlateAutoFocus.CurrentDCObjectID = instance.SelectedElementID.Get();
 				command_StartWellPlateAutoFocus.Do();
 				this.m_ButtonFMRecord.Text = "Stop";
 				this.m_ButtonFMRecord.Tag = true;
