@@ -296,7 +296,7 @@ namespace LASLife.WPSWizard
 		{	
 			// Bring to front if dialog is opened
 			if (m_Observer.HasEntryChanged(GUISubjectNode.Instance.DisableFormCreated) && 
-				(bool)GUISubjectNode.Instance.DisableFormCreated.Get())
+				GUISubjectNode.Instance.DisableFormCreated.Get())
 			{
 				this.BringToFront();
 			}
@@ -393,7 +393,7 @@ namespace LASLife.WPSWizard
 					// matrix column << 16, element row << 8, element column. For example, matrix
 					// (1,2) and element (3,4) give 16777216 + 131072 + 768 + 4 = 16909060. Each
 					// index must stay within 0..255, or it spills into the byte above it.
-					field.SetAttribute("ID", (((int)m_WPS.MeanderCounter.MatrixRow << 24) + ((int)m_WPS.MeanderCounter.MatrixCol << 16) + ((int)m_WPS.MeanderCounter.ElementRow << 8) + (int)m_WPS.MeanderCounter.ElementCol).ToString());
+					field.SetAttribute("ID", ((m_WPS.MeanderCounter.MatrixRow << 24) + (m_WPS.MeanderCounter.MatrixCol << 16) + (m_WPS.MeanderCounter.ElementRow << 8) + m_WPS.MeanderCounter.ElementCol).ToString());
 					matrix.AppendChild(field);
 				}
 			}
