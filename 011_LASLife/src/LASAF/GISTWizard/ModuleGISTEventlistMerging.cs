@@ -132,7 +132,7 @@ namespace LASAF.GISTWizard
 					this.TextBoxEventlistName.Text = this.m_sEventName;
 				}
 
-				TaldeVel.DMGISTEventList mergeGSDEventList = null;
+				TaldeVel.DMGISTEventList firstEventList = null;
 				// The first list supplies the description, memory size and parent for the new list
 				// and is then merged into it like every other list.
 				foreach (int elementID in this.m_aMergingIDs)
@@ -143,21 +143,21 @@ namespace LASAF.GISTWizard
 						throw (new System.Exception("DMGISTEventList is null for " + elementID));
 					}
 
-					if (mergeGSDEventList == null)
+					if (firstEventList == null)
 					{
-						mergeGSDEventList = gsdEventList;
+						firstEventList = gsdEventList;
 						// The base name is derived from the parent element and the name typed in
 						// the box.
-						string sBaseName = TaldeVel.DMGISTEventList.getNewEventListBaseName(mergeGSDEventList.GetParentElement(), this.TextBoxEventlistName.Text);
-						TaldeVel.DMGISTEventListDescription oGSDEventListDescription = mergeGSDEventList.GetGISTEventListDescription();
+						string sBaseName = TaldeVel.DMGISTEventList.getNewEventListBaseName(firstEventList.GetParentElement(), this.TextBoxEventlistName.Text);
+						TaldeVel.DMGISTEventListDescription oGSDEventListDescription = firstEventList.GetGISTEventListDescription();
 						// The copied description is reset before the new list is created from it.
 						oGSDEventListDescription.resetForMerging();
 
 						new_event_list = TaldeVel.DMGISTEventList.CreateNewGISTEventList(sBaseName, 
 							"",
 							oGSDEventListDescription,
-							mergeGSDEventList.GetMemorySize(),
-							mergeGSDEventList.GetParentElement().GetElementID());
+							firstEventList.GetMemorySize(),
+							firstEventList.GetParentElement().GetElementID());
 					}
 
 					if (new_event_list == null)
