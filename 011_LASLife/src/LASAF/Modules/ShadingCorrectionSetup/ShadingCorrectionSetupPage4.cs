@@ -28,10 +28,10 @@ namespace LASAF.Modules.ShadingCorrectionSetup
 			InitializeComponent();
 
 			//Set Text of Button for Manual or Motorized stage
-			bool MOT = ServerStateNode_Root.Instance.Stage.CanDoStage.Value;
+			bool motorizedStage = ServerStateNode_Root.Instance.Stage.CanDoStage.Value;
 			// The stage capability is read only once, when the page is built, so the label won't
 			// follow a later change in stage type. This replaces the designer text.
-			if(MOT) this.lmsButton1.Text = "Restore XYZ position";
+			if(motorizedStage) this.lmsButton1.Text = "Restore XYZ position";
 				else this.lmsButton1.Text = "Restore Z position";
 
 			//
