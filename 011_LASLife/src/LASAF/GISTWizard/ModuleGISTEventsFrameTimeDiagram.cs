@@ -44,8 +44,7 @@ namespace LASAF.GISTWizard
         {
             get 
             {
-                ArrayList arrayList = m_GIST_Diagram.ChartEntries.ChartRangeSelection.Get();
-                return arrayList;
+                return m_GIST_Diagram.ChartEntries.ChartRangeSelection.Get();
             }
         }
 
