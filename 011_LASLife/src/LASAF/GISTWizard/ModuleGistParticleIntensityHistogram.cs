@@ -36,8 +36,7 @@ namespace LASAF.GISTWizard
             {
                 // Each entry holds the left, center and right values of one marked range as
                 // doubles.
-                System.Collections.ArrayList marks = m_GIST_Histogram.ChartEntries.ChartRangeSelection.Get();
-                return marks;
+                return m_GIST_Histogram.ChartEntries.ChartRangeSelection.Get();
 			}
 		}
 
