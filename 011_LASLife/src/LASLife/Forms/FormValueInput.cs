@@ -43,8 +43,7 @@ namespace LASLife.Forms
 			// Syncs the toggle states with the current text before showing, since Value may be set
 			// before any buttons are added.
 			ActivateButtonsAccordingTextBox();
-			DialogResult res = base.ShowDialog();
-			return res;
+			return base.ShowDialog();
 		}
 		
 		/// <summary>
