@@ -173,9 +173,7 @@ namespace LASLife.Process
 
         protected override bool VerifyCurrentlySelectedImage()
         {
-            bool ImageValid = VerifyCurrentlySelectedImage(2, 1);
-
-            return ImageValid;
+            return VerifyCurrentlySelectedImage(2, 1);
         }
 
         protected override DMImage CreateTempResultImage()
