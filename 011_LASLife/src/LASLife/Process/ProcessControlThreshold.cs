@@ -338,9 +338,7 @@ namespace LASLife.Process
 		{
 			int imageID = ExpTreeSubjectNode.Instance.SelectedElementID.Get();
 
-			ImageDefinition imgDefn = ProcessControlThreshold.SetUpImageDefinition(imageID);
-
-			return imgDefn;
+			return ProcessControlThreshold.SetUpImageDefinition(imageID);
 		}
 
 
