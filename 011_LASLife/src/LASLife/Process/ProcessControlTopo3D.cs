@@ -360,9 +360,7 @@ namespace LASLife.Process
         {
             try
             {
-                DMImage tempResultImage = DMImage.CreateNewImage("", "", m_Viewer.GetBitmap());
-
-                return tempResultImage;
+                return DMImage.CreateNewImage("", "", m_Viewer.GetBitmap());
             }
             catch (Exception e)
             {
