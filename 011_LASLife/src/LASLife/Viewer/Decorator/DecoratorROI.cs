@@ -1330,9 +1330,7 @@ namespace LASLife.Viewer.Decorator
         return null;
       }
 
-      ROISet roiset = ROIRepository.Instance.GetROISet(this.m_CurrentROISetID);
-
-      return roiset;
+      return ROIRepository.Instance.GetROISet(this.m_CurrentROISetID);
     }
 
     /// <summary>
