@@ -215,7 +215,7 @@ namespace LASLife.Process
         {
             bool imageIsValid = false;
 
-			DMImage image = (DMImage)GUISubject.DataManager.RetrieveImage( ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+			DMImage image = GUISubject.DataManager.RetrieveImage( ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 			if( image != null )
 			{
 				imageIsValid = ImageProcessing.Filter.VerifyImage( image, requiredDimensionCount, requiredChannelCount );
