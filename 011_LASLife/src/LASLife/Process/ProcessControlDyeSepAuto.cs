@@ -172,7 +172,7 @@ namespace LASLife.Process
 
             // The image is looked up by the ID selected in the experiment tree; a null result
             // leaves retVal false.
-            DMImage image = (DMImage)GUISubject.DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
+            DMImage image = GUISubject.DataManager.RetrieveImage(ExpTreeSubjectNode.Instance.SelectedElementID.Get());
 
             if (image != null)
             {
