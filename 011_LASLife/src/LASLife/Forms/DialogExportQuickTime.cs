@@ -336,50 +336,50 @@ namespace LASLife.Forms
 			btnAddTimeStamp.Checked = info.Show;
 			if(info.Show)
 			{
-				ExportMarkerDateTime temp = new ExportMarkerDateTime();
-				temp.Color = info.Color;
-			    temp.BackColor = info.BackColor;
-				temp.FontSize = info.FontSize;
-				temp.MarkerEntryDockingLocation = info.Position;
-			    m_annotations.Add(temp);
-			    temp.StartTime = DateTime.MinValue;
+				ExportMarkerDateTime marker = new ExportMarkerDateTime();
+				marker.Color = info.Color;
+			    marker.BackColor = info.BackColor;
+				marker.FontSize = info.FontSize;
+				marker.MarkerEntryDockingLocation = info.Position;
+			    m_annotations.Add(marker);
+			    marker.StartTime = DateTime.MinValue;
 			}
 			
 			info = ParameterSafe_ImageExport.Instance.RelativeTimeStampInfo;
 			btnAddRelativeTimeStamp.Checked = info.Show;
 			if(info.Show)
 			{
-				ExportMarkerDateTime temp = new ExportMarkerDateTime();
-				temp.Color = info.Color;
-			    temp.BackColor = info.BackColor;
-				temp.FontSize = info.FontSize;
-				temp.MarkerEntryDockingLocation = info.Position;
-			    temp.RelativeTime = true;
-			    m_annotations.Add(temp);
+				ExportMarkerDateTime marker = new ExportMarkerDateTime();
+				marker.Color = info.Color;
+			    marker.BackColor = info.BackColor;
+				marker.FontSize = info.FontSize;
+				marker.MarkerEntryDockingLocation = info.Position;
+			    marker.RelativeTime = true;
+			    m_annotations.Add(marker);
 			}
 			
 			info = ParameterSafe_ImageExport.Instance.MicronScaleInfo;
 			btnAddMicronMarker.Checked = info.Show;
 			if(info.Show)
 			{
-				ExportMarkerMicron temp = new ExportMarkerMicron();
-				temp.Color = info.Color;
-			    temp.BackColor = info.BackColor;
-				temp.FontSize = info.FontSize;
-				temp.MarkerEntryDockingLocation = info.Position;
-			    m_annotations.Add(temp);
+				ExportMarkerMicron marker = new ExportMarkerMicron();
+				marker.Color = info.Color;
+			    marker.BackColor = info.BackColor;
+				marker.FontSize = info.FontSize;
+				marker.MarkerEntryDockingLocation = info.Position;
+			    m_annotations.Add(marker);
 			}
 			
 			info = ParameterSafe_ImageExport.Instance.DimensionDataInfo;
 			btnAddDimensionInfo.Checked = info.Show;
 			if(info.Show)
 			{
-				ExportMarkerText temp = new ExportMarkerText();
-				temp.Color = info.Color;
-			    temp.BackColor = info.BackColor;
-				temp.FontSize = info.FontSize;
-				temp.MarkerEntryDockingLocation = info.Position;
-			    m_annotations.Add(temp);
+				ExportMarkerText marker = new ExportMarkerText();
+				marker.Color = info.Color;
+			    marker.BackColor = info.BackColor;
+				marker.FontSize = info.FontSize;
+				marker.MarkerEntryDockingLocation = info.Position;
+			    m_annotations.Add(marker);
 			}
 			
 			this.Closing += new System.ComponentModel.CancelEventHandler(DialogExportQuickTime_Closing);
@@ -872,15 +872,15 @@ namespace LASLife.Forms
 				// closed.
 				configForm.ShowDialog();
 				
-				ExportMarkerDateTime temp = new ExportMarkerDateTime();
-				temp.Color = configForm.AnnotationColor;
-				temp.BackColor = configForm.BackgroundColor;
-				temp.FontSize = configForm.FontSize;
-				temp.MarkerEntryDockingLocation = configForm.AnnotationPosition;
-			    m_annotations.Add(temp);
+				ExportMarkerDateTime marker = new ExportMarkerDateTime();
+				marker.Color = configForm.AnnotationColor;
+				marker.BackColor = configForm.BackgroundColor;
+				marker.FontSize = configForm.FontSize;
+				marker.MarkerEntryDockingLocation = configForm.AnnotationPosition;
+			    m_annotations.Add(marker);
 			    // StartTime is set after the marker is already in the list. The list holds the
 			    // same object, so the list entry sees the change too.
-			    temp.StartTime = DateTime.MinValue;
+			    marker.StartTime = DateTime.MinValue;
 			    ParameterSafe_ImageExport.Instance.TimeStampInfo = configForm.AnnotationInfo;
 			}
 			else
@@ -921,13 +921,13 @@ namespace LASLife.Forms
 				configForm.AnnotationInfo = ParameterSafe_ImageExport.Instance.RelativeTimeStampInfo;
 				configForm.ShowDialog();
 				
-				ExportMarkerDateTime temp = new ExportMarkerDateTime();
-				temp.Color = configForm.AnnotationColor;
-				temp.BackColor = configForm.BackgroundColor;
-				temp.FontSize = configForm.FontSize;
-				temp.MarkerEntryDockingLocation = configForm.AnnotationPosition;
-			    temp.RelativeTime = true;
-			    m_annotations.Add(temp);
+				ExportMarkerDateTime marker = new ExportMarkerDateTime();
+				marker.Color = configForm.AnnotationColor;
+				marker.BackColor = configForm.BackgroundColor;
+				marker.FontSize = configForm.FontSize;
+				marker.MarkerEntryDockingLocation = configForm.AnnotationPosition;
+			    marker.RelativeTime = true;
+			    m_annotations.Add(marker);
 			    ParameterSafe_ImageExport.Instance.RelativeTimeStampInfo = configForm.AnnotationInfo;
 			}
 			else
@@ -963,12 +963,12 @@ namespace LASLife.Forms
 				configForm.AnnotationInfo = ParameterSafe_ImageExport.Instance.MicronScaleInfo;
 				configForm.ShowDialog();
 				
-				ExportMarkerMicron temp = new ExportMarkerMicron();
-				temp.Color = configForm.AnnotationColor;
-				temp.BackColor = configForm.BackgroundColor;
-				temp.FontSize = configForm.FontSize;
-				temp.MarkerEntryDockingLocation = configForm.AnnotationPosition;
-			    m_annotations.Add(temp);
+				ExportMarkerMicron marker = new ExportMarkerMicron();
+				marker.Color = configForm.AnnotationColor;
+				marker.BackColor = configForm.BackgroundColor;
+				marker.FontSize = configForm.FontSize;
+				marker.MarkerEntryDockingLocation = configForm.AnnotationPosition;
+			    m_annotations.Add(marker);
 			    ParameterSafe_ImageExport.Instance.MicronScaleInfo = configForm.AnnotationInfo;
 			}
 			else
@@ -1004,12 +1004,12 @@ namespace LASLife.Forms
 				configForm.AnnotationInfo = ParameterSafe_ImageExport.Instance.DimensionDataInfo;
 				configForm.ShowDialog();
 				
-				ExportMarkerText temp = new ExportMarkerText();
-				temp.Color = configForm.AnnotationColor;
-				temp.BackColor = configForm.BackgroundColor;
-				temp.FontSize = configForm.FontSize;
-				temp.MarkerEntryDockingLocation = configForm.AnnotationPosition;
-			    m_annotations.Add(temp);
+				ExportMarkerText marker = new ExportMarkerText();
+				marker.Color = configForm.AnnotationColor;
+				marker.BackColor = configForm.BackgroundColor;
+				marker.FontSize = configForm.FontSize;
+				marker.MarkerEntryDockingLocation = configForm.AnnotationPosition;
+			    m_annotations.Add(marker);
 
 			    ParameterSafe_ImageExport.Instance.DimensionDataInfo = configForm.AnnotationInfo;
 			}
