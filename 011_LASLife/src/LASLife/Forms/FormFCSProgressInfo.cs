@@ -394,14 +394,14 @@ namespace LASLife.Forms
 		private void FillPointInfo()
 		{
 			this.labelValuePointRepetition.Text = ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.RepetitionsOnPoint.Value.ToString();
-			double dummy = 0;
+			double duration = 0;
 			// The duration entries are rounded to three decimals; 1.23456 shows as "1.235 s".
-			dummy = (double)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.PreBleachDuration.Value;
-			this.labelValuePreBleach.Text = Convert.ToString(Math.Round(dummy,3)) + " s";
-			dummy = (double)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.MesurementDuration.Value;
-			this.labelValueDuration.Text = Convert.ToString(Math.Round(dummy, 3)) + " s";
-			dummy = ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IntervalDuration.Value;
-			this.labelValueIntervalRepetition.Text = Convert.ToString(Math.Round(dummy,3)) + " s";
+			duration = (double)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.PreBleachDuration.Value;
+			this.labelValuePreBleach.Text = Convert.ToString(Math.Round(duration,3)) + " s";
+			duration = (double)ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.MesurementDuration.Value;
+			this.labelValueDuration.Text = Convert.ToString(Math.Round(duration, 3)) + " s";
+			duration = ServerStateNode_Root.Instance.Acquire.FCS.FCS_OblaVio.IntervalDuration.Value;
+			this.labelValueIntervalRepetition.Text = Convert.ToString(Math.Round(duration,3)) + " s";
 		}
 		/// <summary>
 		/// Expects the beam-park ROI set to exist; its Count gives the point total.
