@@ -85,10 +85,8 @@ namespace LASLife.Modules
 		//##ModelId=4553A72C0274
 		protected override void OnResize(EventArgs e)
 		{
-			// !!! WA#0014 start!!!
-			// Prevent the animation from announcing incorrect BottomBorderY!
+			// Workaround: prevent the animation from announcing incorrect BottomBorderY!
 			base.OnResize (e);
-			/// !!! WA#0014 end!!!
 			if (!m_bDoAnimation)
 				SendSizeChangedEvent();
 		}
