@@ -17,7 +17,6 @@ using ImageProcessing;
 using SoftwarePatterns;
 using System.Diagnostics;
 
-using LASSystem = System;
 
 namespace LASLife.Process
 {
