@@ -37,10 +37,10 @@ namespace BRABETIX
             // Interface ID of the outgoing event interface that is looked up on the container. The
             // bytes must stay exactly as they are, or the lookup finds a different connection
             // point or none.
-            Guid gUID = new Guid(new byte[0x10] { 0xb1, 0xfd, 0x6b, 0x51, 0x36, 0xcb, 210, 0x11, 0xbb, 0xba, 0, 0x10, 0x4b, 0x43, 0xe7, 0xc1 });
+            Guid eventInterfaceId = new Guid(new byte[0x10] { 0xb1, 0xfd, 0x6b, 0x51, 0x36, 0xcb, 210, 0x11, 0xbb, 0xba, 0, 0x10, 0x4b, 0x43, 0xe7, 0xc1 });
             // The ComTypes declaration turns a failed HRESULT into an exception. If that happens
             // the field below stays null, and the next add tries the lookup again.
-            m_ConnectionPointContainer.FindConnectionPoint(ref gUID, out point);
+            m_ConnectionPointContainer.FindConnectionPoint(ref eventInterfaceId, out point);
             m_ConnectionPoint = point;
             m_aEventSinkHelpers = new ArrayList();
         }
@@ -62,17 +62,17 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
                 // Advise runs before the helper is put into the list. If it throws, nothing has
                 // been recorded and there is nothing to undo.
-                m_ConnectionPoint.Advise(obj2, out int num);
+                m_ConnectionPoint.Advise(helper, out int cookie);
                 // The cookie is the only handle Unadvise accepts, so it must be stored on the same
                 // helper that a remove will later find.
-                obj2.m_dwCookie = num;
+                helper.m_dwCookie = cookie;
                 // Each helper carries exactly one delegate. The remove methods tell subscriptions
                 // apart by which delegate slot is set.
-                obj2.m_OnActorPosDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                helper.m_OnActorPosDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -93,11 +93,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_On4PIShutterDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_On4PIShutterDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -118,11 +118,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnAsyncServerEventsDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnAsyncServerEventsDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -143,11 +143,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnCheckClientAliveDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnCheckClientAliveDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -168,11 +168,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnDetectorVoltageDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnDetectorVoltageDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -193,11 +193,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnFrameReadyDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnFrameReadyDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -218,11 +218,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnGenericChangeMessageDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnGenericChangeMessageDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -243,11 +243,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnNewNodesDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnNewNodesDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -268,11 +268,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnPanelBoxDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnPanelBoxDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -292,11 +292,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnPhaseDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnPhaseDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -317,11 +317,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnRemoveNodesDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnRemoveNodesDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -342,11 +342,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnScanStateDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnScanStateDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -367,11 +367,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnServerNodes_ValueChangesDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnServerNodes_ValueChangesDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -392,11 +392,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnSyncServerEventDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnSyncServerEventDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -416,11 +416,11 @@ namespace BRABETIX
                 {
                     Init();
                 }
-                _ITCSEvents_SinkHelper obj2 = new _ITCSEvents_SinkHelper();
-                m_ConnectionPoint.Advise(obj2, out int num);
-                obj2.m_dwCookie = num;
-                obj2.m_OnZDriveDelegate = handler;
-                m_aEventSinkHelpers.Add(obj2);
+                _ITCSEvents_SinkHelper helper = new _ITCSEvents_SinkHelper();
+                m_ConnectionPoint.Advise(helper, out int cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_OnZDriveDelegate = handler;
+                m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
