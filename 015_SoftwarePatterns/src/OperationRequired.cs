@@ -28,9 +28,9 @@ namespace SoftwarePatterns
         public OperationRequiredClient CreateClient()
         {
             
-            OperationRequiredClient obj = new OperationRequiredClient(false, new OperationRequiredClient.UpdateFkt(Update));
-            m_ClientList.Add(obj);
-            return obj;
+            OperationRequiredClient client = new OperationRequiredClient(false, new OperationRequiredClient.UpdateFkt(Update));
+            m_ClientList.Add(client);
+            return client;
         }
 
         public void Dispose()
@@ -53,7 +53,7 @@ namespace SoftwarePatterns
         /// A true change sets the flag at once; a false change or a removal rescans all clients,
         /// since another may still require it.
         /// </summary>
-        void Update(OperationRequiredClient obj, OperationRequiredClient.EUpdateReason Reason)
+        void Update(OperationRequiredClient changedClient, OperationRequiredClient.EUpdateReason Reason)
         {
             bool CompleteUpdate = false;
 
@@ -64,13 +64,13 @@ namespace SoftwarePatterns
             if (Reason == OperationRequiredClient.EUpdateReason.eDelete)
             {
                 // client mus be removed
-                m_ClientList.Remove(obj);
+                m_ClientList.Remove(changedClient);
                 CompleteUpdate = true;
             }
             else
             {
                 //Change, Value always "ored"
-                CValue = CValue || obj.Required;
+                CValue = CValue || changedClient.Required;
                 if (!CValue)
                 {
                     // false=>false is reaseon, that no or operation is possible

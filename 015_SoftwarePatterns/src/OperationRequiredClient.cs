@@ -26,7 +26,7 @@ namespace SoftwarePatterns
             eDelete = 0x01,
             eChange = 0x02,
         }
-        public delegate void UpdateFkt(OperationRequiredClient obj, EUpdateReason Reason);
+        public delegate void UpdateFkt(OperationRequiredClient client, EUpdateReason Reason);
 
 
         bool m_bRequired;
