@@ -164,9 +164,9 @@ namespace SoftwarePatterns
 				s_Instance.PrivateTrace(Text);
 		}
 		
-		static public void		Trace(string format, params object[] obj)
+		static public void		Trace(string format, params object[] args)
 		{
-			Trace(string.Format(format,obj));
+			Trace(string.Format(format,args));
 		}
 		
 		static public void Flush()

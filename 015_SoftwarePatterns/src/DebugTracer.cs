@@ -58,9 +58,9 @@ namespace SoftwarePatterns
 			m_TraceString += String;
 		}
 		
-		public void	Write(string format,params object[] obj)
+		public void	Write(string format,params object[] args)
 		{
-			Write(string.Format(format,obj));
+			Write(string.Format(format,args));
 		}
 		
 		/// <summary>
@@ -89,9 +89,9 @@ namespace SoftwarePatterns
 			m_TraceString = m_TraceString+String+"\r\n";
 		}
 		
-		public void WriteLine(string format,params object[] obj)
+		public void WriteLine(string format,params object[] args)
 		{
-			WriteLine(string.Format(format,obj));
+			WriteLine(string.Format(format,args));
 		}
 		
 		public void	Write(Exception Ex)
