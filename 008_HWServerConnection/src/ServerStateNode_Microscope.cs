@@ -74,20 +74,14 @@ namespace HWServerConnection {
 		public ServerStateNode_Microscope() : base(StaticNodeName) {
 			// Each array entry starts as a one-element array of the element type it will carry, so
 			// the value type is already set while the list itself is still empty.
-			Array x = Array.CreateInstance(typeof(string), 1);
-			MicStandNameList = CreateConnectedEntry("MicStandNameList", x);
+			MicStandNameList = CreateConnectedEntry("MicStandNameList", Array.CreateInstance(typeof(string), 1));
 			CurrentMicStandName = CreateConnectedEntry("CurrentMicStandName", "");
 			IsInversMicStand = CreateConnectedEntry("IsInversMicStand", false);
-			Array x3 = Array.CreateInstance(typeof(int), 1);
-			FluoPositionList = CreateConnectedEntry("FluoPositionList", x3);
-			Array x4 = Array.CreateInstance(typeof(string), 1);
-			FluoNameList = CreateConnectedEntry("FluoNameList", x4);
-			Array x5 = Array.CreateInstance(typeof(int), 1);
-			ContrastingMethodList = CreateConnectedEntry("ContrastingMethodList", x5);
-			Array x6 = Array.CreateInstance(typeof(string), 1);
-			ContrastingMethodNameList = CreateConnectedEntry("ContrastingMethodNameList", x6);
-			Array x7 = Array.CreateInstance(typeof(string), 1);
-			ContrastingMethodDescriptionList = CreateConnectedEntry("ContrastingMethodDescriptionList", x7);
+			FluoPositionList = CreateConnectedEntry("FluoPositionList", Array.CreateInstance(typeof(int), 1));
+			FluoNameList = CreateConnectedEntry("FluoNameList", Array.CreateInstance(typeof(string), 1));
+			ContrastingMethodList = CreateConnectedEntry("ContrastingMethodList", Array.CreateInstance(typeof(int), 1));
+			ContrastingMethodNameList = CreateConnectedEntry("ContrastingMethodNameList", Array.CreateInstance(typeof(string), 1));
+			ContrastingMethodDescriptionList = CreateConnectedEntry("ContrastingMethodDescriptionList", Array.CreateInstance(typeof(string), 1));
 			// The objective property row has 18 string slots. Slots not set below stay "" rather
 			// than null.
 			Array x9 = Array.CreateInstance(typeof(string), 18);
@@ -112,8 +106,7 @@ namespace HWServerConnection {
 			x9.SetValue("506031", 15);
 			TurretObjectiveList = CreateConnectedEntry("TurretObjectiveList", x9);
 			// Magnifications are float, unlike the string row above.
-			Array x8 = Array.CreateInstance(typeof(float), 1);
-			TurretObjectiveMagnific = CreateConnectedEntry("TurretObjectiveMagnific", x8);
+			TurretObjectiveMagnific = CreateConnectedEntry("TurretObjectiveMagnific", Array.CreateInstance(typeof(float), 1));
 			// The slot position starts at 1, not 0.
 			SlotPosition = CreateConnectedEntry("SlotPosition", (uint)1);
 			// -1 means no exit index given. CameraPortExitCount starts at 0 until the server
@@ -152,26 +145,18 @@ namespace HWServerConnection {
 			MicConfig_EndRequest = CreateConnectedEntry("MicConfig_EndRequest", false);
 			MicConfig_EndResponse = CreateConnectedEntry("MicConfig_EndResponse", false);
 
-			Array x10 = Array.CreateInstance(typeof(string), 1);
-			PHOpticArrayUV = CreateConnectedEntry("PHOpticArrayUV", x10);
-			Array x11 = Array.CreateInstance(typeof(string), 1);
-			PHOpticArray405 = CreateConnectedEntry("PHOpticArray405", x11);
+			PHOpticArrayUV = CreateConnectedEntry("PHOpticArrayUV", Array.CreateInstance(typeof(string), 1));
+			PHOpticArray405 = CreateConnectedEntry("PHOpticArray405", Array.CreateInstance(typeof(string), 1));
 
 			// Sub-method lists for TLD and RLD run in parallel: ID list, name list and description
 			// list, each with a current ID that starts at 0.
-			Array x12 = Array.CreateInstance(typeof(int), 1);
-			CS_SubMethodForTLD_List = CreateConnectedEntry("CS_SubMethodForTLD_List", x12);
-			Array x13 = Array.CreateInstance(typeof(string), 1);
-			CS_SubMethodForTLD_NameList = CreateConnectedEntry("CS_SubMethodForTLD_NameList", x13);
-			Array x14 = Array.CreateInstance(typeof(string), 1);
-			CS_SubMethodForTLD_DescriptionList = CreateConnectedEntry("CS_SubMethodForTLD_DescriptionList", x14);
+			CS_SubMethodForTLD_List = CreateConnectedEntry("CS_SubMethodForTLD_List", Array.CreateInstance(typeof(int), 1));
+			CS_SubMethodForTLD_NameList = CreateConnectedEntry("CS_SubMethodForTLD_NameList", Array.CreateInstance(typeof(string), 1));
+			CS_SubMethodForTLD_DescriptionList = CreateConnectedEntry("CS_SubMethodForTLD_DescriptionList", Array.CreateInstance(typeof(string), 1));
 			CS_SubMethodCurrIDForTLD = CreateConnectedEntry("CS_SubMethodCurrIDForTLD", (uint)0);
-			Array x15 = Array.CreateInstance(typeof(int), 1);
-			CS_SubMethodForRLD_List = CreateConnectedEntry("CS_SubMethodForRLD_List", x15);
-			Array x16 = Array.CreateInstance(typeof(string), 1);
-			CS_SubMethodForRLD_NameList = CreateConnectedEntry("CS_SubMethodForRLD_NameList", x16);
-			Array x17 = Array.CreateInstance(typeof(string), 1);
-			CS_SubMethodForRLD_DescriptionList = CreateConnectedEntry("CS_SubMethodForRLD_DescriptionList", x17);
+			CS_SubMethodForRLD_List = CreateConnectedEntry("CS_SubMethodForRLD_List", Array.CreateInstance(typeof(int), 1));
+			CS_SubMethodForRLD_NameList = CreateConnectedEntry("CS_SubMethodForRLD_NameList", Array.CreateInstance(typeof(string), 1));
+			CS_SubMethodForRLD_DescriptionList = CreateConnectedEntry("CS_SubMethodForRLD_DescriptionList", Array.CreateInstance(typeof(string), 1));
 			CS_SubMethodCurrIDForRLD = CreateConnectedEntry("CS_SubMethodCurrIDForRLD", (uint)0);
 
 			// Child nodes are attached after the entries. Each list fills its own children from
