@@ -84,27 +84,27 @@ namespace HWServerConnection {
 			ContrastingMethodDescriptionList = CreateConnectedEntry("ContrastingMethodDescriptionList", Array.CreateInstance(typeof(string), 1));
 			// The objective property row has 18 string slots. Slots not set below stay "" rather
 			// than null.
-			Array x9 = Array.CreateInstance(typeof(string), 18);
+			Array objectiveRow = Array.CreateInstance(typeof(string), 18);
 			// ObjectiveProperties carries the slot count (18), not the properties themselves. If
-			// the row size changes, this count follows it because it is read from x9.Length.
-			ObjectiveProperties = CreateConnectedEntry("ObjectiveProperties", x9.Length );
+			// the row size changes, this count follows it because it is read from objectiveRow.Length.
+			ObjectiveProperties = CreateConnectedEntry("ObjectiveProperties", objectiveRow.Length );
 			// Fill every slot with "" first so that slots 4, 7-12, 16 and 17 hold an empty string
 			// rather than null.
-			for (int i = 0; i < x9.Length; i++) {
-				x9.SetValue("", i);
+			for (int i = 0; i < objectiveRow.Length; i++) {
+				objectiveRow.SetValue("", i);
 			}
 			// Sample default for one objective. Slots 0-3 are name, magnification, aperture and
 			// immersion; slots 5, 6, 13, 14 and 15 fill further columns.
-			x9.SetValue("C PLAN", 0);
-			x9.SetValue("10x", 1);
-			x9.SetValue("0.22", 2);
-			x9.SetValue("DRY", 3);
-			x9.SetValue("887.3 nm", 5);
-			x9.SetValue("7800.0 µm", 6);
-			x9.SetValue("POL", 13);
-			x9.SetValue("---", 14);
-			x9.SetValue("506031", 15);
-			TurretObjectiveList = CreateConnectedEntry("TurretObjectiveList", x9);
+			objectiveRow.SetValue("C PLAN", 0);
+			objectiveRow.SetValue("10x", 1);
+			objectiveRow.SetValue("0.22", 2);
+			objectiveRow.SetValue("DRY", 3);
+			objectiveRow.SetValue("887.3 nm", 5);
+			objectiveRow.SetValue("7800.0 µm", 6);
+			objectiveRow.SetValue("POL", 13);
+			objectiveRow.SetValue("---", 14);
+			objectiveRow.SetValue("506031", 15);
+			TurretObjectiveList = CreateConnectedEntry("TurretObjectiveList", objectiveRow);
 			// Magnifications are float, unlike the string row above.
 			TurretObjectiveMagnific = CreateConnectedEntry("TurretObjectiveMagnific", Array.CreateInstance(typeof(float), 1));
 			// The slot position starts at 1, not 0.
