@@ -326,10 +326,10 @@ namespace LASAFApplication
                 bool IsUser = wp.IsInRole(WindowsBuiltInRole.User);
                 bool IsGuest = wp.IsInRole(WindowsBuiltInRole.Guest);
 
-                string msg2 = "";
-                string xxxx = AppEnvironment.GetAppRootPath();
+                string groupMessage = "";
+                string appRootPath = AppEnvironment.GetAppRootPath();
                 string extendedmsg = "\r\nYou must have Read & Write & Change permissions to folder/subfolders of\n "
-                                     + xxxx
+                                     + appRootPath
                                      +
                                      " to run LAS AF successfully.\n Please contact your Administrator to configure the permissions of that folder. ";
 
@@ -337,19 +337,19 @@ namespace LASAFApplication
                 // highest one only.
                 if (IsAdministrator)
                 {
-                    msg2 = " You are logged on as a member of the Administrator group.\r\n";
+                    groupMessage = " You are logged on as a member of the Administrator group.\r\n";
                 }
                 else if (IsUser)
                 {
-                    msg2 = " You are logged on as a member of the User group.\r\n";
+                    groupMessage = " You are logged on as a member of the User group.\r\n";
                 }
                 else if (IsGuest)
                 {
-                    msg2 = " You are logged on as a member of the Guest group.\r\n";
+                    groupMessage = " You are logged on as a member of the Guest group.\r\n";
                 }
 
                 string msg = "Cannot start LAS AF because of insufficient folder permissions!\r\nDetails:\r\n";
-                RALVONOMessageBox.Show(msg + msg2 + extendedmsg);
+                RALVONOMessageBox.Show(msg + groupMessage + extendedmsg);
             }
             catch (Exception e)
             {
