@@ -170,12 +170,12 @@ namespace HWServerConnection
 
                     names[0].GetDisplayName( pbindctx, null, out name );
 
-                    object o;
-                    table.GetObject( names[0], out o );
+                    object runningObject;
+                    table.GetObject( names[0], out runningObject );
 
-                    if( o is TCS )
+                    if( runningObject is TCS )
                     {
-                        m_LCSFromFind = (TCS)o;
+                        m_LCSFromFind = (TCS)runningObject;
                         break;
                     }
                 }
@@ -202,7 +202,7 @@ namespace HWServerConnection
 
                 // Reading Path makes a broken COM server fail here, inside the try, where it is
                 // traced instead of thrown.
-                string p = m_LCSFromCreate.Path;
+                string path = m_LCSFromCreate.Path;
             }
             catch( Exception ex )
             {
@@ -278,25 +278,25 @@ namespace HWServerConnection
         /// </summary>
         public bool InitServerTree()
         {
-            CommandResetForUIInit command1 = new CommandResetForUIInit();
-            command1.Do();
+            CommandResetForUIInit resetForUIInit = new CommandResetForUIInit();
+            resetForUIInit.Do();
 
-            Command_StopAcquiring command2 = new Command_StopAcquiring();
-            command2.Do();
+            Command_StopAcquiring stopAcquiring = new Command_StopAcquiring();
+            stopAcquiring.Do();
 
             Command_ATL_Disable comAtlDisable = new Command_ATL_Disable();
             comAtlDisable.Do();
 
-            CommandSettings_EnablePixelShiftCalibration ccc = new CommandSettings_EnablePixelShiftCalibration();
-            ccc.Enable = false; // This is a default value. The HW-Server needs it during initialization.
-            ccc.Do();
+            CommandSettings_EnablePixelShiftCalibration pixelShiftCalibration = new CommandSettings_EnablePixelShiftCalibration();
+            pixelShiftCalibration.Enable = false; // This is a default value. The HW-Server needs it during initialization.
+            pixelShiftCalibration.Do();
 
-            CommandInitServerNodeTree command3 = new CommandInitServerNodeTree();
-            command3.Do();
+            CommandInitServerNodeTree initServerNodeTree = new CommandInitServerNodeTree();
+            initServerNodeTree.Do();
 
 			// Funktion ist weiter oben auch noch verfügbar
-			CommandResetUserEnvironment command4 = new CommandResetUserEnvironment();
-			command4.Do();
+			CommandResetUserEnvironment resetUserEnvironment = new CommandResetUserEnvironment();
+			resetUserEnvironment.Do();
 
             // Node 1 is handed to the root state node, which connects the UI values from it.
             ServerNode node = Private_GetServerNode( 1 );
@@ -445,12 +445,12 @@ namespace HWServerConnection
             {
                 if ( m_ShowMessageDelegate != null )
                 {
-                    XmlDocument d = new XmlDocument();
+                    XmlDocument document = new XmlDocument();
                     // With a null resolver no DTD or external entity named in server XML is
                     // fetched.
-                    d.XmlResolver = null;
-                    d.LoadXml( XMLString );
-                    XmlNode node = d.DocumentElement;
+                    document.XmlResolver = null;
+                    document.LoadXml( XMLString );
+                    XmlNode node = document.DocumentElement;
                     result = m_ShowMessageDelegate( node );
                 }
 
@@ -482,9 +482,9 @@ namespace HWServerConnection
                 Trace.Trace();
 
                 // Parsed outside the lock, so a bad message throws before shared state is touched.
-                XmlDocument m = new XmlDocument();
-                m.XmlResolver = null;
-                m.LoadXml( XMLString );
+                XmlDocument messageDocument = new XmlDocument();
+                messageDocument.XmlResolver = null;
+                messageDocument.LoadXml( XMLString );
 
                 lock ( this )
                 {
@@ -492,14 +492,14 @@ namespace HWServerConnection
                     // appended under its root.
                     if ( m_AsyncMessages == null )
                     {
-                        m_AsyncMessages = m;
+                        m_AsyncMessages = messageDocument;
                     }
                     else
                     {
-                        foreach ( XmlElement e in m.DocumentElement )
+                        foreach ( XmlElement element in messageDocument.DocumentElement )
                         {
-                            XmlNode n = m_AsyncMessages.ImportNode( e, true );
-                            m_AsyncMessages.DocumentElement.AppendChild( n );
+                            XmlNode importedNode = m_AsyncMessages.ImportNode( element, true );
+                            m_AsyncMessages.DocumentElement.AppendChild( importedNode );
                         }
                     }
 
@@ -508,10 +508,10 @@ namespace HWServerConnection
                     // handler call with all three merged.
                     if ( !m_bAsyncMessageDelivery )
                     {
-                        PostMessage_ServerMessage p =
+                        PostMessage_ServerMessage post =
                             new PostMessage_ServerMessage( PostMessage_ServerMessage.MessageType.AsyncMessage );
 
-                        p.Fire();
+                        post.Fire();
 
                         m_bAsyncMessageDelivery = true;
                     }
@@ -557,10 +557,10 @@ namespace HWServerConnection
                 m_MessageList.Add( Message );
                 if ( !m_bMessageDelivery )
                 {
-                    PostMessage_ServerMessage p =
+                    PostMessage_ServerMessage post =
                         new PostMessage_ServerMessage( PostMessage_ServerMessage.MessageType.ServerTreeMessage );
 
-                    p.Fire();
+                    post.Fire();
 
                     m_bMessageDelivery = true;
                 }
@@ -576,7 +576,7 @@ namespace HWServerConnection
         {
             try
             {
-                HiResTimer t2 = new HiResTimer();
+                HiResTimer timer = new HiResTimer();
 
                 SServerUpdateMessage message = new SServerUpdateMessage();
                 message.Message = EDecoupledMessage.eOnNodeChange;
@@ -584,7 +584,7 @@ namespace HWServerConnection
 
                 SendMessageToMainThread( message );
 
-                t2.CurrentTime();
+                timer.CurrentTime();
             }
             catch ( Exception ex )
             {
@@ -601,7 +601,7 @@ namespace HWServerConnection
         public static void ForceServerUpdateCall()
         {
             // Following to commands force server mechanism to update getter methods
-            uint b = (uint)ServerStateNode_Root.Instance.ForceUIUpdate.Get();
+            uint forceUIUpdateValue = (uint)ServerStateNode_Root.Instance.ForceUIUpdate.Get();
 
             // Force update
             CommandForceUIUpdate commUpdate = new CommandForceUIUpdate();
@@ -609,16 +609,16 @@ namespace HWServerConnection
             ServerInterface.Instance().TransfereServerChangesToSubjectEntries( false );
 
             // Following to commands force server mechanism to update getter methods
-            b = (uint)ServerStateNode_Root.Instance.ForceUIUpdate.Get();
+            forceUIUpdateValue = (uint)ServerStateNode_Root.Instance.ForceUIUpdate.Get();
         }
 
         private void
         OnDecoupledChange( object source, PostMessageArgs Args )
         {
             // Information must be a PostMessage_ServerMessage; the cast throws otherwise.
-            PostMessage_ServerMessage p = (PostMessage_ServerMessage)Args.Information;
+            PostMessage_ServerMessage serverMessage = (PostMessage_ServerMessage)Args.Information;
 
-            switch ( p.Type )
+            switch ( serverMessage.Type )
             {
                 case PostMessage_ServerMessage.MessageType.ServerTreeMessage:
                     TransfereServerChangesToSubjectEntries( true );
@@ -632,50 +632,50 @@ namespace HWServerConnection
         private void
         TransfereServerChangesToSubjectEntries( bool bCallUpdate )
         {
-            HiResTimer t = new HiResTimer();
+            HiResTimer timer = new HiResTimer();
 
 
-            ArrayList l = null;
+            ArrayList messages = null;
 
             // The list is swapped and the flag cleared together, so messages arriving while this
             // list is applied start a new post.
             lock ( this )
             {
-                l = m_MessageList;
+                messages = m_MessageList;
                 m_bMessageDelivery = false;
 
                 m_MessageList = new ArrayList();
             }
             // Messages are applied in arrival order, so a change and a later removal of the same
             // node happen in that order.
-            foreach ( SServerUpdateMessage s in l )
+            foreach ( SServerUpdateMessage updateMessage in messages )
             {
-                switch ( s.Message )
+                switch ( updateMessage.Message )
                 {
                     case EDecoupledMessage.eOnNodeChange:
-                        foreach ( UDT_SERVERNODE_CHANGE o in s.Array )
+                        foreach ( UDT_SERVERNODE_CHANGE nodeChange in updateMessage.Array )
                         {
-                            if ( m_ConnectorByNodeID.Contains( o.NodeID ) )
+                            if ( m_ConnectorByNodeID.Contains( nodeChange.NodeID ) )
                             {
-                                ServerNode_SubjectEntry_Connector Connector = (ServerNode_SubjectEntry_Connector)m_ConnectorByNodeID[ o.NodeID ];
+                                ServerNode_SubjectEntry_Connector Connector = (ServerNode_SubjectEntry_Connector)m_ConnectorByNodeID[ nodeChange.NodeID ];
                                 // Server values are written with the connector disabled and
                                 // enabled again afterwards; changes for node IDs without a
                                 // connector are ignored.
                                 Connector.Disable();
-                                Connector.Entry.Set( o.Value );
+                                Connector.Entry.Set( nodeChange.Value );
                                 Connector.Enable();
                             }
                         }
                         break;
 
                     case EDecoupledMessage.eOnRemoveNodes:
-                        foreach ( int id in s.Array )
+                        foreach ( int id in updateMessage.Array )
                         {
                             Private_Disconnect( id );
                         }
                         break;
                     case EDecoupledMessage.eOnNewNodes:
-                        foreach ( int id in s.Array )
+                        foreach ( int id in updateMessage.Array )
                         {
                             Private_NewNode( id );
                         }
@@ -690,7 +690,7 @@ namespace HWServerConnection
                 SubjectManager.Update();
             }
 
-            t.CurrentTime();
+            timer.CurrentTime();
         }
 
         private void
@@ -750,25 +750,25 @@ namespace HWServerConnection
         {
             // If GetNode throws, the node comes back with only NodeID set and the other fields at
             // their defaults.
-            ServerNode n = new ServerNode();
+            ServerNode node = new ServerNode();
 
-            n.NodeID = NodeID;
+            node.NodeID = NodeID;
 
             try 
             { 
-                m_LCSServerNodes.GetNode( n.NodeID,
-                                          out n.TypeID,
-                                          out n.Name,
-                                          out n.UIAccessRights,
-                                          out n.ParentID,
-                                          out n.ChildIDs );
+                m_LCSServerNodes.GetNode( node.NodeID,
+                                          out node.TypeID,
+                                          out node.Name,
+                                          out node.UIAccessRights,
+                                          out node.ParentID,
+                                          out node.ChildIDs );
             }
             catch (Exception ex)
             {
                 DebugSystem.Trace( "Exception on m_LCSServerNodes.GetNode" + ex.ToString() );
             }
 
-            return n;
+            return node;
         }
 
         public void
@@ -776,22 +776,22 @@ namespace HWServerConnection
         {
             // If RegisterNode throws or yields null, nothing is connected or recorded and the
             // caller is not told.
-            object o = null;
+            object value = null;
 
             try
             {
                 m_LCSServerNodes.RegisterNode( Node.NodeID,
-                                               out o );
+                                               out value );
             }
             catch( System.Exception Ex )
             {
                 DebugSystem.Trace("Exception On RegisterNode: " + Ex.ToString());
 
             }
-            if ( o != null )
+            if ( value != null )
             {
                 // The entry holds the server's current value before the observer watches it.
-                Entry.Set( o );
+                Entry.Set( value );
 
                 m_Observer.Register( Entry );
 
@@ -1231,9 +1231,9 @@ namespace HWServerConnection
                 // Reset before the values are queued so a Flush started now waits for them.
                 m_EventAllDataSend.Reset();
 
-                foreach ( DictionaryEntry d in Nodes )
+                foreach ( DictionaryEntry changedNode in Nodes )
                 {
-                    int NodeID = (int)d.Value;
+                    int NodeID = (int)changedNode.Value;
 
                     // Every registered ID must have a connector; otherwise this throws.
                     ServerNode_SubjectEntry_Connector Connector =
