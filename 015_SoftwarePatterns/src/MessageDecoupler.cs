@@ -319,20 +319,20 @@ namespace SoftwarePatterns
 		/// </summary>
 		private PostMessageEvent PrivateGetHandler(Type MessageType)
 		{
-			PostMessageEvent h = null;
+			PostMessageEvent handler = null;
 			lock (this)
 			{
 				if (this.m_EventTypeTable.Contains(MessageType))
 				{
-					h = (PostMessageEvent) this.m_EventTypeTable[MessageType];
+					handler = (PostMessageEvent) this.m_EventTypeTable[MessageType];
 				}
 				else
 				{
-					h = new PostMessageEvent();
-					this.m_EventTypeTable.Add(MessageType, h);
+					handler = new PostMessageEvent();
+					this.m_EventTypeTable.Add(MessageType, handler);
 				}
 			}
-			return h;
+			return handler;
 		}
 
 		private void PrivatePostMessage(IPostMessage Info)
@@ -402,8 +402,8 @@ namespace SoftwarePatterns
 		private void PrivateSendMessage(IPostMessage Info)
 		{
 			var Args = new PostMessageArgs(Info);
-			PostMessageEvent h = GetHandler(Info.GetType());
-			h.Fire(this, Args);
+			PostMessageEvent handler = GetHandler(Info.GetType());
+			handler.Fire(this, Args);
 			if (Info is IPostMessageFireControl)
 				((IPostMessageFireControl) Info).OnEventFired();
 		}
@@ -438,23 +438,23 @@ namespace SoftwarePatterns
 			{
 				this.m_bCallTest = true;
 
-				ArrayList t = null;
+				ArrayList messages = null;
 				lock (this)
 				{
 					// The table is swapped under the lock, so handlers can post new messages while
 					// this batch is iterated. Those messages start a new batch.
-					t = this.m_MessageTable;
+					messages = this.m_MessageTable;
 					this.m_MessageTable = new ArrayList();
 					this.m_bMessagePosted = false;
 				}
 
-				foreach (IPostMessage Info in t)
+				foreach (IPostMessage Info in messages)
 				{
 					try
 					{
 						var Args = new PostMessageArgs(Info);
-						PostMessageEvent h = GetHandler(Info.GetType());
-						h.Fire(this, Args);
+						PostMessageEvent handler = GetHandler(Info.GetType());
+						handler.Fire(this, Args);
 
 						// IPostMessageFireControl is used if there are 
 						// recursive calls in the messaging
