@@ -102,34 +102,34 @@ namespace SoftwarePatterns
                 return false;
             }
 
-            SubjectEntry e = (SubjectEntry)Entry;
+            SubjectEntry ObserverEntry = (SubjectEntry)Entry;
 
             // Registering twice is harmless and still returns true.
-            if (m_EntryObserverLinks.Contains(e.ID))
+            if (m_EntryObserverLinks.Contains(ObserverEntry.ID))
             {
                 return true;
             }
 
             // Eintrag hinzufuegen
-            SubjectEntryObserverLink l = new SubjectEntryObserverLink(e);
-            l.LastStatus = 0;
-            m_EntryObserverLinks.Add(e.ID, l);
+            SubjectEntryObserverLink Link = new SubjectEntryObserverLink(ObserverEntry);
+            Link.LastStatus = 0;
+            m_EntryObserverLinks.Add(ObserverEntry.ID, Link);
 
 
             // Beobachter fuer Aenderungen am Eintrag markieren
-            e.AddValidator(this as IValidator);
+            ObserverEntry.AddValidator(this as IValidator);
             return true;
         }
 
         public bool Register(SubjectNode Node)
         {
-            foreach (SubjectEntry e in Node.Subject)
+            foreach (SubjectEntry ObserverEntry in Node.Subject)
             {
-                if (!m_EntryObserverLinks.Contains(e.ID))
+                if (!m_EntryObserverLinks.Contains(ObserverEntry.ID))
                 {
-                    SubjectEntryObserverLink l = new SubjectEntryObserverLink(e);
-                    e.AddValidator(this as IValidator);
-                    m_EntryObserverLinks.Add(e.ID, l);
+                    SubjectEntryObserverLink Link = new SubjectEntryObserverLink(ObserverEntry);
+                    ObserverEntry.AddValidator(this as IValidator);
+                    m_EntryObserverLinks.Add(ObserverEntry.ID, Link);
                 }
             }
 
@@ -152,29 +152,29 @@ namespace SoftwarePatterns
                 return false;
             }
 
-            SubjectEntry e = (SubjectEntry)Entry;
+            SubjectEntry ObserverEntry = (SubjectEntry)Entry;
 
-            if (!m_EntryObserverLinks.Contains(e.ID))
+            if (!m_EntryObserverLinks.Contains(ObserverEntry.ID))
             {
                 return false;
             }
 
-            m_EntryObserverLinks.Remove(e.ID);
+            m_EntryObserverLinks.Remove(ObserverEntry.ID);
             if (bRemoveObserverFromSubjectEntry)
             {
-                e.RemoveValidator(this as IValidator);
+                ObserverEntry.RemoveValidator(this as IValidator);
             }
             return true;
         }
 
         public bool UnRegister(SubjectNode Node)
         {
-            foreach (SubjectEntry e in Node.Subject)
+            foreach (SubjectEntry ObserverEntry in Node.Subject)
             {
-                if (m_EntryObserverLinks.Contains(e.ID))
+                if (m_EntryObserverLinks.Contains(ObserverEntry.ID))
                 {
-                    e.RemoveValidator(this as IValidator);
-                    m_EntryObserverLinks.Remove(e.ID);
+                    ObserverEntry.RemoveValidator(this as IValidator);
+                    m_EntryObserverLinks.Remove(ObserverEntry.ID);
                 }
             }
 
@@ -185,9 +185,9 @@ namespace SoftwarePatterns
         public bool UnregisterAll()
         {
             // Validator bei allen Subjektelementen abmelden
-            foreach (SubjectEntryObserverLink l in m_EntryObserverLinks.Values)
+            foreach (SubjectEntryObserverLink Link in m_EntryObserverLinks.Values)
             {
-                l.SubjectEntry.RemoveValidator(this as IValidator);
+                Link.SubjectEntry.RemoveValidator(this as IValidator);
             }
 
             m_EntryObserverLinks.Clear();
@@ -208,8 +208,8 @@ namespace SoftwarePatterns
             m_CallRemoveValidator = null;
             foreach (DictionaryEntry de in m_EntryObserverLinks)
             {
-                SubjectEntryObserverLink l = (SubjectEntryObserverLink)de.Value;
-                l.SubjectEntry.RemoveValidator(this as IValidator);
+                SubjectEntryObserverLink Link = (SubjectEntryObserverLink)de.Value;
+                Link.SubjectEntry.RemoveValidator(this as IValidator);
             }
 
             m_EntryObserverLinks.Clear();
@@ -225,8 +225,8 @@ namespace SoftwarePatterns
             ulong ret = 0;
             try
             {
-                SubjectEntryObserverLink l = (SubjectEntryObserverLink)m_EntryObserverLinks[Entry.ID];
-                ret = l.LastStatus;
+                SubjectEntryObserverLink Link = (SubjectEntryObserverLink)m_EntryObserverLinks[Entry.ID];
+                ret = Link.LastStatus;
             }
             catch (Exception)
             {
@@ -243,8 +243,8 @@ namespace SoftwarePatterns
         {
             foreach (DictionaryEntry de in m_EntryObserverLinks)
             {
-                SubjectEntryObserverLink l = (SubjectEntryObserverLink)de.Value;
-                l.LastStatus = l.SubjectEntry.Status;
+                SubjectEntryObserverLink Link = (SubjectEntryObserverLink)de.Value;
+                Link.LastStatus = Link.SubjectEntry.Status;
             }
         }
 
@@ -258,8 +258,8 @@ namespace SoftwarePatterns
             {
                 if (m_EntryObserverLinks.Contains(Entry.ID))
                 {
-                    SubjectEntryObserverLink l = (SubjectEntryObserverLink)m_EntryObserverLinks[Entry.ID];
-                    ret = l.SubjectEntry.Status != l.LastStatus;
+                    SubjectEntryObserverLink Link = (SubjectEntryObserverLink)m_EntryObserverLinks[Entry.ID];
+                    ret = Link.SubjectEntry.Status != Link.LastStatus;
                 }
             }
             catch (Exception)
