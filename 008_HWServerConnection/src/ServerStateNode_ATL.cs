@@ -58,7 +58,7 @@ namespace HWServerConnection
 		{
 			CanDoLDM = CreateConnectedEntry<bool>("CanDoLDM", false);
 			CanDoEP = CreateConnectedEntry<bool>("CanDoEP", false);
-			ATLMode = CreateConnectedEntry<int>("ATLMode", (int) 0);
+			ATLMode = CreateConnectedEntry<int>("ATLMode", 0);
 			// Only entries that describe the run state of the timeline are traced to the log file;
 			// frequently changing ones such as the live clock frame are left out to keep the log
 			// small.
@@ -76,11 +76,11 @@ namespace HWServerConnection
 			IsPrepare = CreateConnectedEntry<bool>("IsPrepare", false);
 			IsPrepare.TraceChangesInLogFile = true;
 			LiveClockStartCounter = CreateConnectedEntry<long>("LiveClockStartCounter", (long) 0);
-			IsLiveClockRunning = CreateConnectedEntry<bool>("IsLiveClockRunning", (bool) false);
-			LiveClockCurrentFrame = CreateConnectedEntry<double>("LiveClockCurrentFrame", (double) 0.0);
-			FrameCount = CreateConnectedEntry<int>("FrameCount", (int) 0);
-			RemainingFrames = CreateConnectedEntry<int>("RemainingFrames", (int) 0);
-			RemainingTime = CreateConnectedEntry<double>("RemainingTime", (double) 0.0);
+			IsLiveClockRunning = CreateConnectedEntry<bool>("IsLiveClockRunning", false);
+			LiveClockCurrentFrame = CreateConnectedEntry<double>("LiveClockCurrentFrame", 0.0);
+			FrameCount = CreateConnectedEntry<int>("FrameCount", 0);
+			RemainingFrames = CreateConnectedEntry<int>("RemainingFrames", 0);
+			RemainingTime = CreateConnectedEntry<double>("RemainingTime", 0.0);
 			CurrentDCParentID = CreateConnectedEntry<uint>("CurrentDCParentID", (uint) 0);
 			EPMainRecordPatternID = CreateConnectedEntry<uint>("EPMainRecordPatternID", (uint) 0);
 			EPCameraBlockID = CreateConnectedEntry<uint>("EPCameraBlockID", (uint) 0);
