@@ -37,7 +37,7 @@ namespace HWServerConnection
 		
 		public ServerStateNode_Microtome() : base(StaticNodeName)
 		{
-			CanDoMicrotome = CreateConnectedEntry<bool>("CanDoMicrotome", (bool) false);
+			CanDoMicrotome = CreateConnectedEntry<bool>("CanDoMicrotome", false);
 			CuttingSpeed = CreateConnectedEntry<float>("CuttingSpeed", 0.0f);
 			FeedIncrement = CreateConnectedEntry<int>("FeedIncrement", 0);
 			// Created in a different order than the fields are declared; entries are looked up by
