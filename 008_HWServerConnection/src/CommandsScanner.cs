@@ -362,7 +362,7 @@ namespace HWServerConnection
       CurrentFrameCount = CreateConnectedEntry("CurrentFrameCount", (UInt32)0);
       TimeIterations = CreateConnectedEntry("TimeIterations", (UInt32)0);
       CurrentTimeCycle = CreateConnectedEntry("CurrentTimeCycle", (UInt32)0);
-      RemainingScanningTime = CreateConnectedEntry("RemainingScanningTime", (double)0.0);
+      RemainingScanningTime = CreateConnectedEntry("RemainingScanningTime", 0.0);
       IsPreparingMultiPos = CreateConnectedEntry("IsPreparingMultiPos", false);
       PreparedImages = CreateConnectedEntry("PreparedImages", (UInt32)0);
       PrepareImageCount = CreateConnectedEntry("PrepareImageCount", (UInt32)0);
@@ -439,7 +439,7 @@ namespace HWServerConnection
       IsInternFlimDetectorUsed = CreateConnectedEntry("IsInternFlimDetectorUsed", true);
 
       AcquisitionTimeMode = CreateConnectedEntry("AcquisitionTimeMode", 0);
-      ImageDuration = CreateConnectedEntry("ImageDuration", (double)0.0);
+      ImageDuration = CreateConnectedEntry("ImageDuration", 0.0);
       FrameRepetition = CreateConnectedEntry("FrameRepetition", 0);
       MaxPhotonCountPerPixel = CreateConnectedEntry("MaxPhotonCountPerPixel", 0);
 
