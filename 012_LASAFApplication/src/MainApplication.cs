@@ -206,12 +206,12 @@ namespace LASAFApplication
                                     // opening message, one message per character carrying that
                                     // character, then a closing message, each tagged with this
                                     // process id so it can be told apart from other senders.
-                                    WindowsAPI.SendMessage(proc.MainWindowHandle, 1026, thisProc.Id, 0);
+                                    WindowsAPI.SendMessage(proc.MainWindowHandle, MainFrame.WM_USER_FILENAME_START, thisProc.Id, 0);
                                     for (int i = 0; i < argLen; i++)
                                     {
-                                        WindowsAPI.SendMessage(proc.MainWindowHandle, 1027, thisProc.Id, arg[i]);
+                                        WindowsAPI.SendMessage(proc.MainWindowHandle, MainFrame.WM_USER_FILENAME_CHAR, thisProc.Id, arg[i]);
                                     }
-                                    WindowsAPI.SendMessage(proc.MainWindowHandle, 1028, thisProc.Id, 0);
+                                    WindowsAPI.SendMessage(proc.MainWindowHandle, MainFrame.WM_USER_FILENAME_END, thisProc.Id, 0);
                                     bRet = true;
                                 }
                             }                            
