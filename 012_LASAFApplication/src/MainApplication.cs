@@ -195,12 +195,12 @@ namespace LASAFApplication
                             foreach (string arg in cmdLineArgs)
                             {
                                 int argLen = arg.Length;
-                                int numVal = arg.ToLower().LastIndexOf(".");
+                                int dotIndex = arg.ToLower().LastIndexOf(".");
                                 // Treats an argument as a file name only when the last dot sits
                                 // three characters before the end, as in "scan.lif" (length 8, dot
                                 // at 4, 8 - 4 = 4); arguments with no dot give length + 1 and are
                                 // skipped.
-                                if ((argLen - numVal) == 4)
+                                if ((argLen - dotIndex) == 4)
                                 {
                                     // The other copy receives one file name as a sequence: an
                                     // opening message, one message per character carrying that
