@@ -146,17 +146,17 @@ namespace HWServerConnection
                 ServerNode ChildNode = ServerInterface.GetServerNode(ChildID);
                 if (m_Connections.Contains(ChildNode.Name))
                 {
-                    object o = m_Connections[ChildNode.Name];
+                    object Connection = m_Connections[ChildNode.Name];
                     // Removed before binding, so each queued name binds at most once, and
                     // leftovers in the map show up as unconnected below.
                     m_Connections.Remove(ChildNode.Name);
-                    if (o is ISubjectEntry)
+                    if (Connection is ISubjectEntry)
                     {
-                        ServerInterface.Connect(ChildNode, o as ISubjectEntry);
+                        ServerInterface.Connect(ChildNode, Connection as ISubjectEntry);
                     }
-                    else if (o is IServerStateNode)
+                    else if (Connection is IServerStateNode)
                     {
-                        IServerStateNode ChildStateNode = (o as IServerStateNode);
+                        IServerStateNode ChildStateNode = (Connection as IServerStateNode);
                         bOK &= (ChildStateNode.ParseAndConnectNode(ChildNode));
                     }
                 }
