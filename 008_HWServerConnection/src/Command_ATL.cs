@@ -80,8 +80,8 @@ namespace HWServerConnection
 		{
 			// Deactivating sends eATLUIModeOff through the same mode command, so a single command
 			// class both switches the mode on and off.
-			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeSequential : BRABETIX.EATLUIMode.eATLUIModeOff;
-            SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
+			BRABETIX.EATLUIMode AtlUIMode = bActivate ? BRABETIX.EATLUIMode.eATLUIModeSequential : BRABETIX.EATLUIMode.eATLUIModeOff;
+            SendATLServerCmd("ATL_Activate_ATL_Mode", (int) AtlUIMode);
 			return true;
 		}
 
@@ -93,8 +93,8 @@ namespace HWServerConnection
 
 		protected override bool DoCommand()
         {
-            BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRAP : BRABETIX.EATLUIMode.eATLUIModeOff;
-            SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
+            BRABETIX.EATLUIMode AtlUIMode = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRAP : BRABETIX.EATLUIMode.eATLUIModeOff;
+            SendATLServerCmd("ATL_Activate_ATL_Mode", (int) AtlUIMode);
 			return true;
 		}
 
@@ -106,8 +106,8 @@ namespace HWServerConnection
 
 			protected override bool DoCommand()
 			{
-				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRAP_XT : BRABETIX.EATLUIMode.eATLUIModeOff;
-				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
+				BRABETIX.EATLUIMode AtlUIMode = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRAP_XT : BRABETIX.EATLUIMode.eATLUIModeOff;
+				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) AtlUIMode);
 				return true;
 			}
 
@@ -120,8 +120,8 @@ namespace HWServerConnection
 			protected override bool DoCommand()
 			{
 			
-				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRET_AB : BRABETIX.EATLUIMode.eATLUIModeOff;
-				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
+				BRABETIX.EATLUIMode AtlUIMode = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRET_AB : BRABETIX.EATLUIMode.eATLUIModeOff;
+				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) AtlUIMode);
 				return true;
 			}
 
@@ -133,8 +133,8 @@ namespace HWServerConnection
 
 			protected override bool DoCommand()
 			{
-				BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRET_SE : BRABETIX.EATLUIMode.eATLUIModeOff;
-				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
+				BRABETIX.EATLUIMode AtlUIMode = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFRET_SE : BRABETIX.EATLUIMode.eATLUIModeOff;
+				SendATLServerCmd("ATL_Activate_ATL_Mode", (int) AtlUIMode);
 				return true;
 			}
 
@@ -146,8 +146,8 @@ namespace HWServerConnection
 
 		protected override bool DoCommand()
 		{
-			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFCS : BRABETIX.EATLUIMode.eATLUIModeOff;
-			SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
+			BRABETIX.EATLUIMode AtlUIMode = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFCS : BRABETIX.EATLUIMode.eATLUIModeOff;
+			SendATLServerCmd("ATL_Activate_ATL_Mode", (int) AtlUIMode);
 			return true;
 		}
 
@@ -159,8 +159,8 @@ namespace HWServerConnection
 
 		protected override bool DoCommand()
 		{
-			BRABETIX.EATLUIMode nCmd = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFLIM : BRABETIX.EATLUIMode.eATLUIModeOff;
-			SendATLServerCmd("ATL_Activate_ATL_Mode", (int) nCmd);
+			BRABETIX.EATLUIMode AtlUIMode = bActivate ? BRABETIX.EATLUIMode.eATLUIModeWizardFLIM : BRABETIX.EATLUIMode.eATLUIModeOff;
+			SendATLServerCmd("ATL_Activate_ATL_Mode", (int) AtlUIMode);
 			return true;
 		}
 
