@@ -51,38 +51,38 @@ public sealed class _ITCSEvents_SinkHelper : _ITCSEvents
         this.m_OnCheckClientAliveDelegate = null;
     }
 
-    public void OnPhase(out double a)
+    public void OnPhase(out double pdValue)
     {
         // The value is an out parameter, so a registered handler must assign it and its value
         // goes back to the server; with no handler the server receives 0.0.
-        a = 0.0;
+        pdValue = 0.0;
         if (this.m_OnPhaseDelegate != null)
         {
-            this.m_OnPhaseDelegate(out a);
+            this.m_OnPhaseDelegate(out pdValue);
         }
     }
 
-    public void OnDetectorVoltage(EChannel a, double b)
+    public void OnDetectorVoltage(EChannel Channel, double dValue)
     {
         if (this.m_OnDetectorVoltageDelegate != null)
         {
-            this.m_OnDetectorVoltageDelegate(a, b);
+            this.m_OnDetectorVoltageDelegate(Channel, dValue);
         }
     }
 
-    public void OnScanState(EScanState a)
+    public void OnScanState(EScanState ScanState)
     {
         if (this.m_OnScanStateDelegate != null)
         {
-            this.m_OnScanStateDelegate(a);
+            this.m_OnScanStateDelegate(ScanState);
         }
     }
 
-    public void OnPanelBox(int a, int b, EPanel c)
+    public void OnPanelBox(int lIncrement, int lRange, EPanel Panel)
     {
         if (this.m_OnPanelBoxDelegate != null)
         {
-            this.m_OnPanelBoxDelegate(a, b, c);
+            this.m_OnPanelBoxDelegate(lIncrement, lRange, Panel);
         }
     }
 
@@ -94,35 +94,35 @@ public sealed class _ITCSEvents_SinkHelper : _ITCSEvents
         }
     }
 
-    public void OnZDrive(double a)
+    public void OnZDrive(double ZPos)
     {
         if (this.m_OnZDriveDelegate != null)
         {
-            this.m_OnZDriveDelegate(a);
+            this.m_OnZDriveDelegate(ZPos);
         }
     }
 
-    public void OnFrameReady(int a)
+    public void OnFrameReady(int Frame)
     {
         if (this.m_OnFrameReadyDelegate != null)
         {
-            this.m_OnFrameReadyDelegate(a);
+            this.m_OnFrameReadyDelegate(Frame);
         }
     }
 
-    public void On4PIShutter(int a, int b)
+    public void On4PIShutter(int Shutter1, int Shutter2)
     {
         if (this.m_On4PIShutterDelegate != null)
         {
-            this.m_On4PIShutterDelegate(a, b);
+            this.m_On4PIShutterDelegate(Shutter1, Shutter2);
         }
     }
 
-    public void OnGenericChangeMessage(string a)
+    public void OnGenericChangeMessage(string XMLDescription)
     {
         if (this.m_OnGenericChangeMessageDelegate != null)
         {
-            this.m_OnGenericChangeMessageDelegate(a);
+            this.m_OnGenericChangeMessageDelegate(XMLDescription);
         }
     }
 
@@ -130,27 +130,27 @@ public sealed class _ITCSEvents_SinkHelper : _ITCSEvents
     /// The array is passed by ref, so a handler may replace it and the replacement is returned to
     /// the server.
     /// </summary>
-    public void OnServerNodes_ValueChanges(ref Array a)
+    public void OnServerNodes_ValueChanges(ref Array pChangeArray)
     {
         if (this.m_OnServerNodes_ValueChangesDelegate != null)
         {
-            this.m_OnServerNodes_ValueChangesDelegate(ref a);
+            this.m_OnServerNodes_ValueChangesDelegate(ref pChangeArray);
         }
     }
 
-    public void OnRemoveNodes(ref Array a)
+    public void OnRemoveNodes(ref Array IDArray)
     {
         if (this.m_OnRemoveNodesDelegate != null)
         {
-            this.m_OnRemoveNodesDelegate(ref a);
+            this.m_OnRemoveNodesDelegate(ref IDArray);
         }
     }
 
-    public void OnNewNodes(ref Array a)
+    public void OnNewNodes(ref Array IDArray)
     {
         if (this.m_OnNewNodesDelegate != null)
         {
-            this.m_OnNewNodesDelegate(ref a);
+            this.m_OnNewNodesDelegate(ref IDArray);
         }
     }
 
@@ -158,20 +158,20 @@ public sealed class _ITCSEvents_SinkHelper : _ITCSEvents
     /// This is the only notification whose handler result reaches the server; without a handler the
     /// server always receives 0.
     /// </summary>
-    public int OnSyncServerEvent(string a)
+    public int OnSyncServerEvent(string XMLDescription)
     {
         if (this.m_OnSyncServerEventDelegate != null)
         {
-            return this.m_OnSyncServerEventDelegate(a);
+            return this.m_OnSyncServerEventDelegate(XMLDescription);
         }
         return 0;
     }
 
-    public void OnAsyncServerEvents(string a)
+    public void OnAsyncServerEvents(string XMLDescription)
     {
         if (this.m_OnAsyncServerEventsDelegate != null)
         {
-            this.m_OnAsyncServerEventsDelegate(a);
+            this.m_OnAsyncServerEventsDelegate(XMLDescription);
         }
     }
 
