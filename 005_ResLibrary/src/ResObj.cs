@@ -44,14 +44,14 @@ namespace ResLibrary
 			}
 			
 			//Resources_File.
-			ResourceManager resManager1 = new ResourceManager("ResLibrary.Resources_File", Assembly.GetExecutingAssembly());
-			ResourceSet resSet1 = resManager1.GetResourceSet(oCultureInfo, true, true);
-			IDictionaryEnumerator iEnum1 = resSet1.GetEnumerator();
-			while (iEnum1.MoveNext())
+			ResourceManager fileResManager = new ResourceManager("ResLibrary.Resources_File", Assembly.GetExecutingAssembly());
+			ResourceSet fileResSet = fileResManager.GetResourceSet(oCultureInfo, true, true);
+			IDictionaryEnumerator fileEnum = fileResSet.GetEnumerator();
+			while (fileEnum.MoveNext())
 			{
 				// Hashtable.Add throws on a duplicate key, so a key present in both resource files
 				// makes construction of the singleton fail.
-				m_Table.Add(iEnum1.Key, iEnum1.Value);
+				m_Table.Add(fileEnum.Key, fileEnum.Value);
 			}
 			
 		}
