@@ -58,8 +58,7 @@ namespace ResLibrary
 		
 		public object GetObject(string sID)
 		{
-			object oObject = m_Table[sID];
-			return oObject;
+			return m_Table[sID];
 		}
 
 		public Bitmap GetBitmap(string sID)
