@@ -34,16 +34,16 @@ namespace SoftwarePatterns
 		}
 
 		/// <summary>
-		/// When loading, a missing attribute leaves v at 0. A group saved without a version
+		/// When loading, a missing attribute leaves version at 0. A group saved without a version
 		/// therefore reads as version 0.
 		/// </summary>
 		public int SerializeAndCheckVersion(int WantedVersion)
 		{
-			int v = 0;
+			int version = 0;
 			if (IsStoring)
-				v = WantedVersion;
-			SerializeParam("ParameterGroupVersion", ref v);
-			return v;
+				version = WantedVersion;
+			SerializeParam("ParameterGroupVersion", ref version);
+			return version;
 		}
 
 		public void SerializeParam(string Name, ref int Value)
