@@ -272,8 +272,8 @@ namespace SoftwarePatterns
 			// When dealing with threads, the approach requires much less locking
 			foreach (DictionaryEntry entry in this.m_Observers)
 			{
-				var o = (Observer) entry.Value;
-				AL.Add(o);
+				var observer = (Observer) entry.Value;
+				AL.Add(observer);
 			}
 			return AL;
 		}
@@ -286,8 +286,8 @@ namespace SoftwarePatterns
 			// When dealing with threads, the approach requires much less locking
 			foreach (DictionaryEntry entry in this.m_Validators)
 			{
-				var v = (Validator) entry.Value;
-				AL.Add(v);
+				var validator = (Validator) entry.Value;
+				AL.Add(validator);
 			}
 			return AL;
 		}
@@ -301,13 +301,13 @@ namespace SoftwarePatterns
 			// from this list while it is being enumerated.
 			foreach (DictionaryEntry entry in this.m_Observers)
 			{
-				var o = (Observer) entry.Value;
-				o.UnRegister(this, false);
+				var observer = (Observer) entry.Value;
+				observer.UnRegister(this, false);
 			}
 			foreach (DictionaryEntry entry in this.m_Validators)
 			{
-				var v = (Validator) entry.Value;
-				v.UnRegister(this, false);
+				var validator = (Validator) entry.Value;
+				validator.UnRegister(this, false);
 			}
 			this.m_TheValue = null;
 			this.m_Validators.Clear();
