@@ -188,10 +188,10 @@ namespace SoftwarePatterns
 
 		public void UpdateSubjectManagerDecoupled<T>(ISubjectEntry se, T value)
 		{
-			var d = new SubjectUpdateDelegate<T>(DecoupledSubjectManagerUpdate<T>);
+			var updateDelegate = new SubjectUpdateDelegate<T>(DecoupledSubjectManagerUpdate<T>);
 			// Set and SubjectManager.Update run together on the window's thread, never on the
 			// caller's.
-			this.m_MessageDecouplerWnd.BeginInvoke(d, se, value);
+			this.m_MessageDecouplerWnd.BeginInvoke(updateDelegate, se, value);
 		}
 
 		private void DecoupledSubjectManagerUpdate<T>(ISubjectEntry se, T value)
