@@ -33,8 +33,8 @@ namespace HWServerConnection
 			try
 			{
 				IConnectionPointContainer icpc = (IConnectionPointContainer) m_LCS;
-				Guid g = typeof(Tcs._ITCSEvents).GUID;
-				icpc.FindConnectionPoint(ref g, out m_icp);
+				Guid eventInterfaceId = typeof(Tcs._ITCSEvents).GUID;
+				icpc.FindConnectionPoint(ref eventInterfaceId, out m_icp);
 				m_icp.Advise(this, out m_cookie);
 			}
 			catch
