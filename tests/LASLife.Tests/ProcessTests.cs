@@ -634,6 +634,27 @@ namespace LASLife.Tests
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
+    /// <summary>
+    /// The 3D projection's settings panel opened for a z stack with the movie on shows the movie
+    /// layout: the options frame at 344, beside the end rotation frame, and the panel 344 + 370 +
+    /// 16 wide.
+    /// </summary>
+    [Fact]
+    public void ProjectionPanelOpenedWithTheMovieOnShowsTheMovieLayout()
+    {
+      int[] Layout = m_App.Run(delegate()
+      {
+        ProcessControl3DProj.SubjectNode Node = new ProcessControl3DProj.SubjectNode();
+        ProjectionFilter.ParameterSet Movie = new ProjectionFilter.ParameterSet();
+        Movie.CreateMovie = true;
+        Node.ProjectionFilterParameterSet.Set(Movie);
+        Node.CurrentInputImageDesc.Set(ProcessTools.NewImage("P5Movie", 4, 4, 3, 1, (x, y, z, c) => 100).GetImageDescription());
+        Module3DProjection Panel = new Module3DProjection(Node.ProjectionFilterParameterSet, new Viewer.ViewerControlSingleOpenGL.SubjectNode().Rotation, Node.CurrentInputImageDesc);
+        return new[] { ((Control)typeof(Module3DProjection).GetField("lmsFrameLabel3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Panel)).Left, Panel.Width };
+      });
+      Assert.Equal(new[] { 344, 730 }, Layout);
+    }
+
     [Fact]
     public void ContourPlotMeasuresTheWholeFrameOnceItsRegionIsDeleted()
     {

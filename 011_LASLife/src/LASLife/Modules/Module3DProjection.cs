@@ -1171,6 +1171,13 @@ namespace LASLife.Modules
                 (ImageProcessing.ProjectionFilter.ParameterSet)
                 m_EntryProjectionFilterParams.Get();
 
+            // The movie layout is captured from the designer positions before ArrangeControls
+            // first moves frame 3 or changes the width. Setting chkMovie and chkStereo below
+            // already runs ArrangeControls through their handlers, and capturing it afterwards
+            // would store the still layout or zero.
+            m_MovieOptionsPosition = lmsFrameLabel3.Left;
+            m_MovieSize = Width;
+
             chkMovie.Checked = rPar.CreateMovie;
 
             int iPM = (int)rPar.ProjectionMethod;
@@ -1231,12 +1238,6 @@ namespace LASLife.Modules
 				cboHCCChannelIndex.Hide();
 				lblHCCChannelIndex.Hide();
 			}
-
-			// The movie layout is captured from the designer positions before ArrangeControls
-			// first moves frame 3 or changes the width. Capturing it afterwards would store the
-			// still layout.
-			m_MovieOptionsPosition = lmsFrameLabel3.Left;
-			m_MovieSize = Width;
 
 			ArrangeControls();
             // Called directly so that the movie and angle defaults are applied and published when
