@@ -655,6 +655,26 @@ namespace LASLife.Tests
       Assert.Equal(new[] { 344, 730 }, Layout);
     }
 
+    /// <summary>
+    /// The 3D surface's settings panel opened for a plane with the movie on shows the movie
+    /// layout, as the 3D projection's does.
+    /// </summary>
+    [Fact]
+    public void SurfacePanelOpenedWithTheMovieOnShowsTheMovieLayout()
+    {
+      int[] Layout = m_App.Run(delegate()
+      {
+        ProcessControlTopo3D.SubjectNode Node = new ProcessControlTopo3D.SubjectNode();
+        ProjectionFilter.ParameterSet Movie = new ProjectionFilter.ParameterSet();
+        Movie.CreateMovie = true;
+        Node.ProjectionFilterParameterSet.Set(Movie);
+        Node.CurrentInputImageDesc.Set(ProcessTools.NewImage("P5SurfaceMovie", 4, 4, 0, 1, (x, y, z, c) => 100).GetImageDescription());
+        Module3DTopo Panel = new Module3DTopo(Node.ProjectionFilterParameterSet, new Viewer.ViewerControlTopo3D.SubjectNode().Rotation, Node.CurrentInputImageDesc, true);
+        return new[] { ((Control)typeof(Module3DTopo).GetField("lmsFrameLabel3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Panel)).Left, Panel.Width };
+      });
+      Assert.Equal(new[] { 344, 730 }, Layout);
+    }
+
     [Fact]
     public void ContourPlotMeasuresTheWholeFrameOnceItsRegionIsDeleted()
     {

@@ -929,6 +929,13 @@ namespace LASLife.Modules
         {
             ParameterSet NewParams = m_EntryProjectionFilterParams.Get() as ParameterSet;
 
+            // The position and width captured here belong to the full movie layout built in
+            // InitComponent. This must happen before ArrangeControls first runs, which setting
+            // chkMovie below already does through its handler, because ArrangeControls may move
+            // the options frame and shrink the panel.
+            m_MovieOptionsPosition = lmsFrameLabel3.Left;
+            m_MovieSize = this.Width;
+
             chkMovie.Checked = NewParams.CreateMovie;
 
             int nSelectedIndex = (int)NewParams.ProjectionMethod;
@@ -983,12 +990,6 @@ namespace LASLife.Modules
                 lblHCCChannelIndex.Hide();
 
             }
-
-            // The position and width captured here belong to the full movie layout built in
-            // InitComponent. This must happen before ArrangeControls runs, because ArrangeControls
-            // may move the options frame and shrink the panel.
-            m_MovieOptionsPosition = lmsFrameLabel3.Left;
-            m_MovieSize = this.Width;
 
             this.ArrangeControls();
             // Called directly so that the frame count and default angles for the current movie
