@@ -435,6 +435,22 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void ALinearTransformWithoutAZRangeMapsXAndY()
+		{
+			// A plain 2D chart: x 0..100 over 200 pixels and y 0..50 over 100 pixels, with no z
+			// range and no z end point.
+			ScaleTransform transform = new ScaleTransform();
+			transform.Origin = new PointF(10, 110);
+			transform.EndPoint_X = new PointF(210, 110);
+			transform.EndPoint_Y = new PointF(10, 10);
+			transform.SetWorldCoordinates(0, 100, 0, 50, 0, 0);
+
+			Assert.Equal(110, transform.TransWorldToScreen_X(50), 3);
+			Assert.Equal(60, transform.TransWorldToScreen_Y(25), 3);
+			Assert.Equal(50, transform.TransScreenToWorld_X(110), 3);
+		}
+
+		[Fact]
 		public void AZoomMustLieInsideTheDataRangeAndBeNarrowerThanIt()
 		{
 			using (ZoomChart chart = new ZoomChart())

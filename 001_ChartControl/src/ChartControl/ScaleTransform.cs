@@ -87,8 +87,6 @@ namespace ChartControl
 
 			if ((m_zmax-m_zmin)>0 && Length_Z>0)				
 				m_dZScaleFactor = (m_zmax-m_zmin)/Length_Z;
-			else
-				return false;
 
 			return true;
 		}
