@@ -614,6 +614,8 @@ namespace CommonDataStructures
             r.m_xmin = this.m_xmin;
             r.m_ymax = this.m_ymax;
             r.m_ymin = this.m_ymin;
+            r.m_eXOrigin = this.m_eXOrigin;
+            r.m_eYOrigin = this.m_eYOrigin;
 
             return r;
         }

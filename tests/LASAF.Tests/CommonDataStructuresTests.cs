@@ -238,6 +238,20 @@ namespace LASAF.Tests
 			Assert.Throws<Exception>(() => set.Add(ROIRepository.Instance.CreateROISet()));
 		}
 
+		[Fact]
+		public void ACloneOfATransformKeepsItsOriginCorner()
+		{
+			// World 0..100 on 200 x 100 pixels, counted from the right and from the top.
+			ScaleTransform transform = new ScaleTransform();
+			transform.DrawingArea = new RectangleF(0, 0, 200, 100);
+			transform.XStart = EnumXOrigin.Right;
+			transform.YStart = EnumYOrigin.Top;
+
+			ScaleTransform copy = (ScaleTransform)transform.Clone();
+			Assert.Equal(150, copy.TransWorldToScreen_X(25), 3);
+			Assert.Equal(25, copy.TransWorldToScreen_Y(25), 3);
+		}
+
 		#endregion
 
 		#region Units
