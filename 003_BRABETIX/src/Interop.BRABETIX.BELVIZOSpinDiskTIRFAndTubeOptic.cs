@@ -6,8 +6,8 @@ namespace BRABETIX
     using System.Security;
 
     /// <summary>
-    /// ComImport interface: the runtime binds each member to the native object by DispId, not by
-    /// declaration order or name, so DispIds must match the type library exactly. TypeLibType
+    /// ComImport dual interface: late-bound calls reach each member by DispId, early-bound calls
+    /// by its declaration order, so both must match the type library exactly. TypeLibType
     /// 0x1050 is the flag value the type library gives this interface.
     /// </summary>
     [ComImport, Guid("D1F4BAD4-09A5-42E2-9C91-B0CA34A33A02"), TypeLibType((short) 0x1050)]
@@ -110,15 +110,15 @@ namespace BRABETIX
         int Calibrateable { [DispId(0x6a), TypeLibFunc(0x40), MethodImpl(MethodImplOptions.InternalCall)] get; }
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x6b)]
         void DoCalibration();
-        [DispId(0x6c)]
-        int TotalSubNodes { [DispId(0x6c), TypeLibFunc(0x40), MethodImpl(MethodImplOptions.InternalCall)] get; }
         /// <summary>
-        /// DispId 0 marks the default member for late-bound callers. Here it is declared after
-        /// TotalSubNodes, while the spinning-disk interface declares it before; binding goes by
-        /// DispId, so the two stay consistent.
+        /// DispId 0 marks the default member for late-bound callers. It is declared before
+        /// TotalSubNodes, as in the spinning-disk and the other module interfaces, because
+        /// early-bound calls go by declaration order.
         /// </summary>
         [DispId(0)]
         object this[[In, MarshalAs(UnmanagedType.Struct)] object vIndex] { [TypeLibFunc(0x40), MethodImpl(MethodImplOptions.InternalCall), DispId(0)] [return: MarshalAs(UnmanagedType.IDispatch)] get; }
+        [DispId(0x6c)]
+        int TotalSubNodes { [DispId(0x6c), TypeLibFunc(0x40), MethodImpl(MethodImplOptions.InternalCall)] get; }
         [DispId(300)]
         object Microscope { [DispId(300), MethodImpl(MethodImplOptions.InternalCall), TypeLibFunc(0x40)] [return: MarshalAs(UnmanagedType.IDispatch)] get; [DispId(300), TypeLibFunc(0x40), MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.IDispatch)] set; }
         [DispId(0x12d)]

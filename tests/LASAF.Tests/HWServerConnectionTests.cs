@@ -303,6 +303,17 @@ namespace LASAF.Tests
       Assert.True(System.IO.Directory.Exists(ServerInterface.Instance().GetCalibrationDataPath()));
     }
 
+    /// <summary>
+    /// An early-bound call goes to the slot of the member's declaration: TotalSubNodes of the TIRF
+    /// module sits in the slot it has in the spinning-disk module.
+    /// </summary>
+    [Fact]
+    public void TheTIRFModuleKeepsTheSlotsOfTheOtherModules()
+    {
+      Assert.Equal(Marshal.GetComSlotForMethodInfo(typeof(IDrvBELVIZOSpinDiskModule).GetProperty("TotalSubNodes").GetGetMethod()),
+                   Marshal.GetComSlotForMethodInfo(typeof(IDrvOOMICITIRFModule).GetProperty("TotalSubNodes").GetGetMethod()));
+    }
+
     [Fact]
     public void AServerErrorIsTranslatedToTheServersOwnText()
     {
