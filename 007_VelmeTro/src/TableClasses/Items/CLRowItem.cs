@@ -12,7 +12,7 @@ namespace TableClasses.Items
 	/// <summary>
 	/// Summary description for CLRowItem.
 	/// </summary>
-	[DesignTimeVisible(true), TypeConverter("TableControl.Items.CLRowItemConverter")]
+	[DesignTimeVisible(true), TypeConverter("TableClasses.Items.CLRowItemConverter")]
 	public class CLRowItem: ItemInterface, IDisposable
 	{
 		#region Member Variables

@@ -12,7 +12,7 @@ namespace TableClasses.Items
 	/// <summary>
 	/// Summary description for CLSubItem.
 	/// </summary>
-	[DesignTimeVisible(true), TypeConverter("TableControl.Items.CLSubItemConverter")]
+	[DesignTimeVisible(true), TypeConverter("TableClasses.Items.CLSubItemConverter")]
 	public class CLSubItem:ItemInterface, IDisposable
 	{
 		#region Member Variables
