@@ -102,6 +102,29 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A2 (lasers/AOTF): a server with a shutter of the pulsed 635 nm laser, and none of a 405 nm
+    /// laser, gets the 635 nm pulse module in the AOTF panel.
+    /// </summary>
+    [Fact]
+    public void BeamPathAOTFShowsThePulsed635LaserOfItsShutter()
+    {
+      int Shutter635 = m_Tree.CopyFolder(m_Tree.NodeID("Confocal/ShutterList/Shutter"), "LightSourceQualifier", (int)ELightSourceQualifier.eLightSourceQualifierC635AOTF);
+      TabControlBeamPath BeamPath = null;
+      try
+      {
+        Assert.True(m_App.Pump(() => GUISubject.Helper.ShutterHelper.CanDoShutter(ELightSourceQualifier.eLightSourceQualifierC635AOTF)));
+        BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+        Assert.NotNull(m_App.Run(() => Field<ModuleAOTF_635Laser>(Field<ModuleAOTF>(BeamPathSettings(BeamPath), "m_ModuleAOTF"), "m_Module635")));
+      }
+      finally
+      {
+        if (BeamPath != null)
+          m_App.Run(() => BeamPath.Dispose());
+        m_Tree.RemoveFolder(Shutter635);
+      }
+    }
+
+    /// <summary>
     /// A2 (dyes): a dye chosen in the detector's dye list is the server's dye of PMT 1; a dye the
     /// server sets is shown; "More ..." opens the dye configuration and leaves the detector's dye.
     /// </summary>

@@ -444,6 +444,7 @@ namespace LASLife.Modules
 
             bool CanDoLaser_UV = ShutterHelper.CanDoShutter(BRABETIX.ELightSourceQualifier.LSQUAL_LASER_UV);
             bool CanDoLaser_405 = ShutterHelper.CanDoShutter(BRABETIX.ELightSourceQualifier.LSQUAL_LASER_UVL);
+            bool CanDoLaser_635 = ShutterHelper.CanDoShutter(BRABETIX.ELightSourceQualifier.eLightSourceQualifierC635AOTF);
 
             bool CanDoBeamSplitterUV = HWServerConnection.ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationFilterUV.CanDo.Value;
             bool CanDoBeamSplitter405 = HWServerConnection.ServerStateNode_Root.Instance.Confocal.HWParameter.ExcitationFilter405.CanDo.Value;
@@ -482,7 +483,7 @@ namespace LASLife.Modules
                 this.AddModule((int)m_OrderList[MODULE_UV_405], m_Module405UV);
             }
 
-            if (CanDoLaser_405)
+            if (CanDoLaser_635)
             {
                 m_Module635 = new ModuleAOTF_635Laser();
                 m_Module635.SliderHeight = m_nHeightOfSliderModule;
