@@ -363,6 +363,22 @@ namespace LASAF.Tests
         }
 
         [Fact]
+        public void InverseRoundedRectangleWithSmoothedCornersKeepsItsStraightEdges()
+        {
+            using (Bitmap bitmap = new Bitmap(60, 40))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                using (GraphicsPath path = VelmeTro.Drawing.Draw.InversRoundedRectangle(g, Color.Black, new Rectangle(5, 5, 50, 30), new Size(10, 10), true))
+                {
+                    Assert.True(path.PointCount > 0);
+                }
+                // The right edge runs straight from the top to the bottom of the rectangle.
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(55, 20).ToArgb());
+            }
+        }
+
+        [Fact]
         public void TruncateStringCutsLongTextToTheWidth()
         {
             using (Bitmap bitmap = new Bitmap(10, 10))

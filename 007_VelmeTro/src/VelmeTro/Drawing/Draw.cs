@@ -152,7 +152,7 @@ namespace VelmeTro.Drawing
 			
 			// set smoothing mode
 			g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.Default;
-			GraphicsPath path = new GraphicsPath();
+			GraphicsPath path = InversRoundedRectangle(g, color, r, s);
 
 			if ((r.Width >= s.Width)&& (r.Height >= s.Height))
 			{
