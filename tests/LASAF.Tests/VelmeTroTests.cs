@@ -516,6 +516,36 @@ namespace LASAF.Tests
             }
         }
 
+        /// <summary>A frame player whose button strip can be started as the Play button does.</summary>
+        private class FramePlayer : RALVONOPlayerWithTrackbar
+        {
+            public FramePlayer() : base(EnumAppearance.Horizontal) { }
+
+            public LMSPlayerButtons Buttons
+            {
+                get { return ralvonoPlayerButtons; }
+            }
+        }
+
+        [Fact]
+        public void PlayingStepsTheSliderToTheLastFrameAndStopsThere()
+        {
+            using (FramePlayer player = new FramePlayer())
+            {
+                player.TrackbarWithTextbox.ImageSlider.Maximum = 2;
+                player.Buttons.Interval = 10;
+                player.Buttons.StartPlaying();
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+                while (player.Buttons.BtnPlay.CheckState && watch.ElapsedMilliseconds < 5000)
+                {
+                    Application.DoEvents();
+                }
+
+                Assert.Equal(2, player.TrackbarWithTextbox.ImageSlider.Value);
+                Assert.False(player.Buttons.BtnPlay.CheckState);
+            }
+        }
+
         [Fact]
         public void RangeBarKeepsItsRangesInOrderAndAtLeastTheMinimumWidth()
         {

@@ -367,24 +367,21 @@ namespace VelmeTro.GUI
         /// <param name="e">Event arguments</param>
         private void OnPlayerButtonsForward(Object sender, System.EventArgs e)
         {
-            if (!ralvonoPlayerButtons.BtnPlay.CheckState)
+            m_Mutex.WaitOne();
+            // The bound check keeps Value within Maximum, so the increment never assigns an
+            // out-of-range value to the slider.
+            if (ralvonoViewerTrackbarWithTextbox.ImageSlider.Value < ralvonoViewerTrackbarWithTextbox.ImageSlider.Maximum)
             {
-                m_Mutex.WaitOne();
-                // The bound check keeps Value within Maximum, so the increment never assigns an
-                // out-of-range value to the slider.
-                if (ralvonoViewerTrackbarWithTextbox.ImageSlider.Value < ralvonoViewerTrackbarWithTextbox.ImageSlider.Maximum)
-                {
-                    ralvonoViewerTrackbarWithTextbox.ImageSlider.Value++;
-                }
-                else
-                {
-                    // When Value already equals Maximum, playback is stopped instead of stepping.
-                    // The slider never goes past Maximum, and an end-of-sequence Forward ends
-                    // play.
-                    StopPlaying();
-                }
-                m_Mutex.ReleaseMutex();
+                ralvonoViewerTrackbarWithTextbox.ImageSlider.Value++;
             }
+            else
+            {
+                // When Value already equals Maximum, playback is stopped instead of stepping.
+                // The slider never goes past Maximum, and an end-of-sequence Forward ends
+                // play.
+                StopPlaying();
+            }
+            m_Mutex.ReleaseMutex();
         } // OnPlayerButtonsForward
 
         /// <summary>
