@@ -125,6 +125,31 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A2 (lasers/AOTF): with two pulsed lasers the chaser's visible AOTF panel finds them and
+    /// can offer 2-laser PIE.
+    /// </summary>
+    [Fact]
+    public void BeamPathChaserOffersPIEForTwoPulsedLasers()
+    {
+      m_Tree.SetValue("Confocal/LaserList/Laser/CanDoPulseFreq", true);
+      int Second = m_Tree.CopyFolder(m_Tree.NodeID("Confocal/LaserList/Laser"), "LaserName", "Pulsed 2");
+      ModuleAOTF_ChaserVisible Chaser = null;
+      try
+      {
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Confocal.LaserList.Count == 2));
+        Chaser = m_App.Run(() => new ModuleAOTF_ChaserVisible());
+        Assert.True(m_App.Run(() => Chaser.CheckLasers() && Field<bool>(Chaser, "bCanDoPIE")));
+      }
+      finally
+      {
+        if (Chaser != null)
+          m_App.Run(() => Chaser.Dispose());
+        m_Tree.RemoveFolder(Second);
+        m_Tree.SetValue("Confocal/LaserList/Laser/CanDoPulseFreq", false);
+      }
+    }
+
+    /// <summary>
     /// A2 (dyes): a dye chosen in the detector's dye list is the server's dye of PMT 1; a dye the
     /// server sets is shown; "More ..." opens the dye configuration and leaves the detector's dye.
     /// </summary>

@@ -248,6 +248,7 @@ namespace LASLife.Modules
 				if ( bPulsedLaser )
 				{
 					m_bUV405PulsedLaser = true;
+					nCounter++;
 					m_LaserNodePulsFrequency = laser;
                     m_LaserNodePIE = laser;
 					
