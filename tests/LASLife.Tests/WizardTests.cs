@@ -227,6 +227,28 @@ namespace LASLife.Tests
       Assert.Equal((int)EFRET_SEStep.eFRET_SEStepCorrection, m_Server.GetValue("Acquire/FRET_SE/CurrentFRET_SE_Step"));
     }
 
+    /// <summary>
+    /// On the calibration page the search specimen button is released while calibrating; a click
+    /// goes to the search for positions and shows the button pressed, the next click goes back.
+    /// </summary>
+    [Fact]
+    public void FRETSESearchSpecimenButtonGoesToTheSearchStepAndBack()
+    {
+      const string CurrentStep = "Acquire/FRET_SE/CurrentFRET_SE_Step";
+      m_Server.SetValues(new string[] { "Acquire/FRET_SE/CanDoStepCorrection", "Acquire/FRET_SE/CanDoStepSearchPos" }, new object[] { true, true });
+      m_App.Run(delegate() { new Command_ActivateFRET_SE_Wizard() { bActivate = true }.Do(); SubjectManager.Update(); });
+      Assert.True(m_App.Pump(delegate() { return WizardSteps.Wizard is LASLife.FRETWizard.FRETWizardPanel; }));
+      Control Wizard = m_App.Run(delegate() { return WizardSteps.Wizard; });
+      Step(Wizard, "Calibration");
+      CheckBox Search = m_App.Run(delegate() { return (CheckBox)typeof(LASLife.FRETWizard.PageFRETSECorrections).GetField("m_ButtonSearchSpecimen", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(WizardSteps.Find<LASLife.FRETWizard.PageFRETSECorrections>(Wizard)); });
+      Assert.False(m_App.Run(delegate() { return Search.Checked; }));
+      MethodInfo Click = typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+      m_App.Run(delegate() { Click.Invoke(Search, new object[] { EventArgs.Empty }); });
+      Assert.True(m_App.Pump(delegate() { return (int)m_Server.GetValue(CurrentStep) == (int)EFRET_SEStep.eFRET_SEStepSearchPos && Search.Checked; }));
+      m_App.Run(delegate() { Click.Invoke(Search, new object[] { EventArgs.Empty }); });
+      Assert.True(m_App.Pump(delegate() { return (int)m_Server.GetValue(CurrentStep) == (int)EFRET_SEStep.eFRET_SEStepCorrection && !Search.Checked; }));
+    }
+
     /// <summary> On a confocal system the FRET SE setup offers no acceptor step while the server refuses it. </summary>
     [Fact]
     public void FRETSESetupLocksTheAcceptorStepTheServerRefuses()

@@ -169,11 +169,11 @@ namespace LASLife.FRETWizard
 
 		private void m_ButtonSearchSpecimen_Click		( object sender, System.EventArgs e )
 		{
-			// A pressed button means the current step is calibration, so clicking returns to
-			// calibration. Otherwise it requests the search-positions step. Checked is cleared
-			// here in both cases because UpdateButtons sets it again from the step node once the
-			// server reports the new step.
-			if( m_ButtonSearchSpecimen.Checked )
+			// The click has already toggled Checked: a released button means the search step was
+			// active, so clicking returns to calibration. Otherwise it requests the
+			// search-positions step. Checked is cleared here in both cases because UpdateButtons
+			// sets it again from the step node once the server reports the new step.
+			if( !m_ButtonSearchSpecimen.Checked )
 			{
 				m_ButtonSearchSpecimen.Checked = false;
 
@@ -768,13 +768,13 @@ namespace LASLife.FRETWizard
 
 			m_ButtonSearchSpecimen.Enabled = CanDoStepSearchPos;
 
-			bool CheckSearch = CurrentStep == BRABETIX.EFRET_SEStep.eFRET_SEStepCorrection;
+			bool CheckSearch = CurrentStep == BRABETIX.EFRET_SEStep.eFRET_SEStepSearchPos;
 			bool CheckRadios = Correction == BRABETIX.EFRET_SE_CorrectionType.efsctUnknown;
 			// Radio emphasis applies only while no correction type is chosen and the search step
 			// is not active. It only influences whether the tab caption is shown.
 			CheckRadios &= !CheckSearch;
-			// The search button shows as pressed only when the step is calibration and the server
-			// also allows the search step.
+			// The search button shows as pressed only when the step is the search for positions
+			// and the server also allows the search step.
 			CheckSearch &= CanDoStepSearchPos;
 
 			m_ButtonSearchSpecimen.Checked = CheckSearch;
