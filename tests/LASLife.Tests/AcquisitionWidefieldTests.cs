@@ -343,6 +343,32 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A11 (LED illumination): for a channel that can take the LEDs, the coded slider switched
+    /// from LED to lamp by the microscope frees the lamp panel and locks the LED channels' panel.
+    /// </summary>
+    [Fact]
+    public void CodedSliderSwitchedToTheLampFreesTheLampPanel()
+    {
+      const string Mode = "Microscope/ILLEDIllumination/CodedSliderMode";
+      TabControlBeamPath BeamPath = m_App.Run(() => new TabControlBeamPath(false));
+      ModuleFluorochrome Module = m_App.Run(() => Field<ModuleFluorochrome>(Field<object>(BeamPath, "LightPathSettings"), "m_ModuleLightPath"));
+      Control Lamp = m_App.Run(() => Field<Control>(Module, "m_LampPanel"));
+      Control LEDs = m_App.Run(() => Field<Control>(Module, "m_LEDChannelsControlPanel"));
+      try
+      {
+        m_Tree.SetValues(new string[] { CameraChannel + "IsILLEDValid", Mode }, new object[] { true, (int)EMicroscopeILLedLightMode.ILLed_LED });
+        Assert.True(m_App.Pump(() => !Lamp.Enabled && LEDs.Enabled));
+        m_Tree.SetValue(Mode, (int)EMicroscopeILLedLightMode.ILLed_Lamp);
+        Assert.True(m_App.Pump(() => Lamp.Enabled && !LEDs.Enabled));
+      }
+      finally
+      {
+        m_Tree.SetValues(new string[] { CameraChannel + "IsILLEDValid", Mode }, new object[] { false, 0 });
+        m_App.Run(() => BeamPath.Dispose());
+      }
+    }
+
+    /// <summary>
     /// A11 (GIST camera extension): in the GIST steps the camera panel shows the auto exposure
     /// settings; a minimum exposure time submitted empty is not sent and the panel goes on, and
     /// 0.5 then reaches the server.

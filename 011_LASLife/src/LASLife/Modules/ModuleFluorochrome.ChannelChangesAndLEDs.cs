@@ -471,8 +471,8 @@ namespace LASLife.Modules
 		/// </summary>
 		private void EnableLEDCodedSliderDependentPanels(BRABETIX.EMicroscopeILLedLightMode eCodedLEDSliderMode)
 		{
-			// Lamp mode and unknown values leave the enabled state of both panels unchanged from
-			// the previous mode.
+			// Unknown values leave the enabled state of both panels unchanged from the previous
+			// mode.
 			switch (eCodedLEDSliderMode)
 			{
                 case BRABETIX.EMicroscopeILLedLightMode.ILLed_Undefined:
@@ -481,6 +481,8 @@ namespace LASLife.Modules
 					break;
 
 				case BRABETIX.EMicroscopeILLedLightMode.ILLed_Lamp:
+					m_LampPanel.Enabled				= true;
+					m_LEDChannelsControlPanel.Enabled	= false;
 					break;
 
 				case BRABETIX.EMicroscopeILLedLightMode.ILLed_LED:
