@@ -235,6 +235,18 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void StagePageShowsTheTileScanAxesCorrectionWithinThePage()
+    {
+      Control module = Open("Stage-Embedded").Controls[0];
+      m_App.Run(delegate()
+      {
+        Control page = (Control)Field(module, "m_TabPageBlank");
+        Assert.True(((Control)Field(module, "m_TBAxesX")).Visible);
+        Assert.True(((Control)Field(module, "m_PanelTileScanAxes")).Bottom <= page.ClientSize.Height);
+      });
+    }
+
+    [Fact]
     public void CameraPageTakesAGammaRangeThatStartsBelowZero()
     {
       Control module = Open("Camera-Embedded").Controls[0];

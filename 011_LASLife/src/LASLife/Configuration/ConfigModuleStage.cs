@@ -248,9 +248,9 @@ namespace LASLife.Configuration {
 			m_PanelMergeSettings.Size = new System.Drawing.Size(m_PanelFlipXY.Size.Width, m_PanelMergeSettings.Size.Height);
 
 			// relocate panel
-			int wdeltaBottom = m_PanelMergeSettings.Bottom;
+			int wdeltaBottom = m_PanelTileScanAxes.Bottom;
 			m_PanelRestoreZWide.Location = new System.Drawing.Point(m_PanelFlipXY.Left, m_PanelFlipXY.Bottom + 20);
-			// The Mark & Find panel stretches down to the bottom of the merge panel, so both
+			// The Mark & Find panel stretches down to the bottom of the axes panel, so both
 			// columns end level.
 			m_PanelRestoreZWide.Size = new System.Drawing.Size(m_PanelTileScanAxes.Size.Width, wdeltaBottom - m_PanelRestoreZWide.Top);
 
@@ -844,6 +844,7 @@ namespace LASLife.Configuration {
 			m_PanelTileScanAxes.Controls.Add(m_LabelStageAxesYUnit);
 			m_PanelTileScanAxes.Controls.Add(m_LabelStageAxesX);
 			m_PanelTileScanAxes.Controls.Add(m_LabelStageAxesY);		
+			m_TabPageBlank.Controls.Add(m_PanelTileScanAxes);
 		}
 
 		protected void CreateFlipAxes() {
