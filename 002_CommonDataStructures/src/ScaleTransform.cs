@@ -462,10 +462,10 @@ namespace CommonDataStructures
         }
         public double TransLogWorldToScreenLenght_DX(double dXw)
         {
-            if ( CalculateScalingFactor() )
+            if ( CalculateLogXScalingFactor() )
             {
                 double tmp = Math.Log10(dXw);
-                double dXs = tmp / m_dXScaleFactor;
+                double dXs = tmp / m_dXLogScaleFactor;
                 return dXs;
             }
             else
@@ -488,10 +488,10 @@ namespace CommonDataStructures
         }
         public double TransLogWorldToScreenLenght_DY(double dYw)
         {
-            if ( CalculateScalingFactor() )
+            if ( CalculateLogYScalingFactor() )
             {
                 double tmp = Math.Log10(dYw);
-                double dYs = tmp / m_dYScaleFactor;
+                double dYs = tmp / m_dYLogScaleFactor;
                 return dYs;
             }
             else
@@ -518,7 +518,7 @@ namespace CommonDataStructures
 
         public double TransLogScreenToWorldLenght_DX(double dXs)
         {
-            if (CalculateScalingFactor())
+            if (CalculateLogXScalingFactor())
             {
                 double dXw = dXs * m_dXLogScaleFactor;
                 return dXw;
@@ -543,7 +543,7 @@ namespace CommonDataStructures
         }
         public double TransLogScreenToWorldLenght_DY(double dYs)
         {
-            if ( CalculateScalingFactor() )
+            if ( CalculateLogYScalingFactor() )
             {
                 double dYw = dYs * m_dYLogScaleFactor;
                 return dYw;

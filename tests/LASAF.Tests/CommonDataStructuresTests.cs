@@ -252,6 +252,19 @@ namespace LASAF.Tests
 			Assert.Equal(25, copy.TransWorldToScreen_Y(25), 3);
 		}
 
+		[Fact]
+		public void ALogLengthOfATransformIsCountedInDecades()
+		{
+			// x and y 1..1000 on 300 x 300 pixels: a decade is 100 pixels.
+			ScaleTransform transform = new ScaleTransform();
+			transform.DrawingArea = new RectangleF(0, 0, 300, 300);
+			transform.SetWorldCoordinates(1, 1000, 1, 1000);
+
+			Assert.Equal(100, transform.TransLogWorldToScreenLenght_DX(10), 3);
+			Assert.Equal(200, transform.TransLogWorldToScreenLenght_DY(100), 3);
+			Assert.Equal(1, transform.TransLogScreenToWorldLenght_DY(100), 3);
+		}
+
 		#endregion
 
 		#region Units
