@@ -58,5 +58,29 @@ namespace LASLife.Tests
       Assert.Equal(new[] { "Edit Matrix", "Dye2", "Channel2" }, Texts);
       Assert.Equal("", ProcessTools.TakeErrors());
     }
+
+    /// <summary>
+    /// A cell editor submitted after the selection was cleared (the user clicked away from the
+    /// cell) leaves the cells as they are instead of failing.
+    /// </summary>
+    [Fact]
+    public void MatrixCellEditorSubmittedWithoutSelectionChangesNoCell()
+    {
+      string Cell = m_App.Run(delegate()
+      {
+        ModuleGridEdit Grid = new ModuleGridEdit();
+        Grid.CreateCells(1, 1, "5");
+        Grid.SetRowSelectedState(0, true);
+        Control Editor = Field<Control>(Grid, "lmstxtCellData");
+        Grid.SetRowSelectedState(0, false);
+        Editor.Text = "7";
+        typeof(VelmeTro.GUI.RALVONOTextBox).GetMethod("SendTextSubmitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Editor, null);
+        string Text = "";
+        Grid.GetTextAt(0, 0, ref Text);
+        Grid.Dispose();
+        return Text;
+      });
+      Assert.Equal("5", Cell);
+    }
   }
 }

@@ -133,16 +133,12 @@ namespace LASLife.Modules
 		#region GridView Control Events Handlers
 		private void lmstxtCellData_TextSubmitted(object sender, System.EventArgs e)
 		{
-			// This assumes a selection exists; with an empty list, indexing throws before the
-			// count check below.
-			LMSDataElement clickdCell = (LMSDataElement)this.m_SelectedItemList[0];
-
-			
-			clickdCell.Text = this.lmstxtCellData.Text;
-
-
+			// The text goes to the selected cell only while one is selected; with an empty
+			// selection no cell takes it and the editor stays as it is.
 			if(m_SelectedItemList.Count >0)
 			{
+				LMSDataElement clickdCell = (LMSDataElement)this.m_SelectedItemList[0];
+				clickdCell.Text = this.lmstxtCellData.Text;
 				this.lmstxtCellData.Enabled =false;
 				this.lmstxtCellData.Visible = false;
 			}
