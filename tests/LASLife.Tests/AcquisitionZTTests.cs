@@ -97,6 +97,34 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A5 (Z compensation): the method chosen in the list is the server's mode of that row, also
+    /// where the mode's value (3) is not its row (0).
+    /// </summary>
+    [Fact]
+    public void ZCompensationSetsTheModeOfTheChosenRow()
+    {
+      const string Compensation = "Confocal/StackIntensityCompensation/";
+      ModuleZScan Z = m_App.Run(() => Field<ModuleZScan>(AcquisitionPage, "m_ModuleZScan"));
+      m_Tree.SetValues(new[] { Compensation + "StackIntensityCompensationModeList/StackIntensityCompensationMode/Mode", Compensation + "CurrentMode" }, new object[] { 3, 1 });
+      try
+      {
+        ZCompensationControl Control = m_App.Run(() => Field<ZCompensationControl>(OpenZCompensation(Z), "m_Control"));
+        Assert.Equal("Linear", m_App.Run(() => Control.ralvonoComboBox1.Text));
+        m_App.Run(() => Control.ralvonoComboBox1.SelectedIndex = Control.ralvonoComboBox1.Items.IndexOf("No Compensation"));
+        Answered(() => (int)m_Tree.GetValue(Compensation + "CurrentMode") == 3);
+      }
+      finally
+      {
+        m_Tree.SetValues(new[] { Compensation + "StackIntensityCompensationModeList/StackIntensityCompensationMode/Mode", Compensation + "CurrentMode" }, new object[] { 0, 0 });
+        m_App.Run(delegate()
+        {
+          GUISubject.GUISubjectNode.Instance.ZCompensationDialogVisible.Value = false;
+          SoftwarePatterns.SubjectManager.Update();
+        });
+      }
+    }
+
+    /// <summary>
     /// A stand whose compensation is no longer there (CanDo off in the server) closes the
     /// compensation panel.
     /// </summary>

@@ -305,14 +305,14 @@ namespace LASLife.Modules
 			if(m_Control.ralvonoComboBox1 != null)
 			{
 				bool bFound = true;
+				int nList = 0;
 				foreach(ServerStateNode_StackIntensityCompensationMode modeNode in ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.ModeList)
 				{
 					int nThisMode = (int)modeNode.Mode.Get();
-					// The selected row index is compared with the mode value itself, so
-					// CurrentMode is written only when some mode's value equals the selected index
-					// and that index differs from the current mode.
-					bFound = (m_Control.ralvonoComboBox1.SelectedIndex == nThisMode);
-					bFound &= (m_Control.ralvonoComboBox1.SelectedIndex != (int)ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.CurrentMode.Get());
+					// The rows follow the mode list (UpdateModeList), so the mode of the selected
+					// row is written when it differs from the current mode.
+					bFound = (m_Control.ralvonoComboBox1.SelectedIndex == nList++);
+					bFound &= (nThisMode != (int)ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.CurrentMode.Get());
 					if(bFound)
 					{
 						ServerStateNode_Root.Instance.Confocal.StackIntensityCompensation.CurrentMode.Set(nThisMode);
