@@ -635,44 +635,29 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// The 3D projection's settings panel opened for a z stack with the movie on shows the movie
-    /// layout: the options frame at 344, beside the end rotation frame, and the panel 344 + 370 +
-    /// 16 wide.
+    /// The 3D projection's settings panel opened for a z stack with the movie on, and the 3D
+    /// surface's opened for a plane, show the movie layout: the options frame at 344, beside the
+    /// end rotation frame, and the panel 344 + 370 + 16 wide.
     /// </summary>
     [Fact]
-    public void ProjectionPanelOpenedWithTheMovieOnShowsTheMovieLayout()
+    public void ProjectionAndSurfacePanelsOpenedWithTheMovieOnShowTheMovieLayout()
     {
       int[] Layout = m_App.Run(delegate()
       {
-        ProcessControl3DProj.SubjectNode Node = new ProcessControl3DProj.SubjectNode();
         ProjectionFilter.ParameterSet Movie = new ProjectionFilter.ParameterSet();
         Movie.CreateMovie = true;
+        ProcessControl3DProj.SubjectNode Node = new ProcessControl3DProj.SubjectNode();
         Node.ProjectionFilterParameterSet.Set(Movie);
         Node.CurrentInputImageDesc.Set(ProcessTools.NewImage("P5Movie", 4, 4, 3, 1, (x, y, z, c) => 100).GetImageDescription());
-        Module3DProjection Panel = new Module3DProjection(Node.ProjectionFilterParameterSet, new Viewer.ViewerControlSingleOpenGL.SubjectNode().Rotation, Node.CurrentInputImageDesc);
-        return new[] { ((Control)typeof(Module3DProjection).GetField("lmsFrameLabel3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Panel)).Left, Panel.Width };
+        Module3DProjection Projection = new Module3DProjection(Node.ProjectionFilterParameterSet, new Viewer.ViewerControlSingleOpenGL.SubjectNode().Rotation, Node.CurrentInputImageDesc);
+        ProcessControlTopo3D.SubjectNode TopoNode = new ProcessControlTopo3D.SubjectNode();
+        TopoNode.ProjectionFilterParameterSet.Set(Movie);
+        TopoNode.CurrentInputImageDesc.Set(ProcessTools.NewImage("P5SurfaceMovie", 4, 4, 0, 1, (x, y, z, c) => 100).GetImageDescription());
+        Module3DTopo Surface = new Module3DTopo(TopoNode.ProjectionFilterParameterSet, new Viewer.ViewerControlTopo3D.SubjectNode().Rotation, TopoNode.CurrentInputImageDesc, true);
+        return new[] { ((Control)typeof(Module3DProjection).GetField("lmsFrameLabel3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Projection)).Left, Projection.Width,
+          ((Control)typeof(Module3DTopo).GetField("lmsFrameLabel3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Surface)).Left, Surface.Width };
       });
-      Assert.Equal(new[] { 344, 730 }, Layout);
-    }
-
-    /// <summary>
-    /// The 3D surface's settings panel opened for a plane with the movie on shows the movie
-    /// layout, as the 3D projection's does.
-    /// </summary>
-    [Fact]
-    public void SurfacePanelOpenedWithTheMovieOnShowsTheMovieLayout()
-    {
-      int[] Layout = m_App.Run(delegate()
-      {
-        ProcessControlTopo3D.SubjectNode Node = new ProcessControlTopo3D.SubjectNode();
-        ProjectionFilter.ParameterSet Movie = new ProjectionFilter.ParameterSet();
-        Movie.CreateMovie = true;
-        Node.ProjectionFilterParameterSet.Set(Movie);
-        Node.CurrentInputImageDesc.Set(ProcessTools.NewImage("P5SurfaceMovie", 4, 4, 0, 1, (x, y, z, c) => 100).GetImageDescription());
-        Module3DTopo Panel = new Module3DTopo(Node.ProjectionFilterParameterSet, new Viewer.ViewerControlTopo3D.SubjectNode().Rotation, Node.CurrentInputImageDesc, true);
-        return new[] { ((Control)typeof(Module3DTopo).GetField("lmsFrameLabel3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Panel)).Left, Panel.Width };
-      });
-      Assert.Equal(new[] { 344, 730 }, Layout);
+      Assert.Equal(new[] { 344, 730, 344, 730 }, Layout);
     }
 
     [Fact]
