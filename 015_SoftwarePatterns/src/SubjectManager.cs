@@ -183,27 +183,33 @@ namespace SoftwarePatterns
                     break;
                 }
 
-                while (m_ActiveValidators.Count > 0)
+                try
                 {
-                    Validator val = (Validator)m_ActiveValidators[0];
-                    m_ActiveValidators.RemoveAt(0);
-
-                    // Example: queue 5,3 runs both; if a priority-7 checker was queued after a 5
-                    // started, it is skipped but still reset.
-                    if (priority >= val.Priority)
+                    while (m_ActiveValidators.Count > 0)
                     {
-                        val.OnValidate();
-                        val.SetLastStatus();
-                        priority = val.Priority;
-                    }
-                    AggregatedUpdate.Add(val);
-                }
+                        Validator val = (Validator)m_ActiveValidators[0];
+                        m_ActiveValidators.RemoveAt(0);
+                        AggregatedUpdate.Add(val);
 
-                // Flags are reset only after the queue is empty, so a checker re-activated during
-                // this loop is not queued twice.
-                foreach (Validator val in AggregatedUpdate)
+                        // Example: queue 5,3 runs both; if a priority-7 checker was queued after a 5
+                        // started, it is skipped but still reset.
+                        if (priority >= val.Priority)
+                        {
+                            val.OnValidate();
+                            val.SetLastStatus();
+                            priority = val.Priority;
+                        }
+                    }
+                }
+                finally
                 {
-                    val.ResetChangeRegistered();
+                    // Flags are reset only after the loop, so a checker re-activated during this
+                    // loop is not queued twice. If a checker throws, it and those dequeued before
+                    // it are reset too, so they can be queued again.
+                    foreach (Validator val in AggregatedUpdate)
+                    {
+                        val.ResetChangeRegistered();
+                    }
                 }
 
             }

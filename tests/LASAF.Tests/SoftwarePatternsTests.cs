@@ -151,6 +151,39 @@ namespace LASAF.Tests
         }
 
         [Fact]
+        public void ValidatorExceptionLeavesUpdateAndTheNextUpdateValidatesAgain()
+        {
+            ISubject subject = SubjectManager.CreateSubject("FaultyValidatedSubject");
+            ITSubjectEntry<int> entry = subject.CreateEntry<int>("Value", 1);
+            List<string> calls = new List<string>();
+            bool fail = true;
+            IValidator first = SubjectManager.CreateValidator("RunsFirst");
+            first.Priority = 20;
+            first.UpdateEvent += delegate { calls.Add("first"); };
+            IValidator faulty = SubjectManager.CreateValidator("FailsOnce");
+            faulty.Priority = 10;
+            faulty.UpdateEvent += delegate
+            {
+                calls.Add("faulty");
+                if (fail)
+                {
+                    fail = false;
+                    throw new InvalidOperationException("validator failed");
+                }
+            };
+            first.Register(entry);
+            faulty.Register(entry);
+
+            entry.Value = 2;
+            Assert.Throws<InvalidOperationException>(() => SubjectManager.Update());
+            calls.Clear();
+            entry.Value = 3;
+            SubjectManager.Update();
+
+            Assert.Equal(new[] { "first", "faulty" }, calls);
+        }
+
+        [Fact]
         public void PostponedObserverAndPostedCommandRunWhenMessagesArePumped()
         {
             // The decoupler delivers on the thread that owns its hidden window: make it this one.
