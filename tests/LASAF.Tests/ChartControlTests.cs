@@ -198,6 +198,29 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void AYRangeMovedAboveTheOldOneIsTickedFromItsNewMinimum()
+		{
+			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))
+			{
+				chart.AutoScalingType = EAutoScalingType.eNone;
+				chart.YAxisMin = 0;
+				chart.YAxisMax = 1000;
+				Paint(chart).Dispose();
+				chart.YAxisMax = 3000;
+				chart.YAxisMin = 2100;
+
+				using (Bitmap bmp = Paint(chart))
+				{
+					// Major ticks reach 5 pixels left of the chart area, and that strip is not
+					// filled. Taken as 0..3000, the axis would tick 2000, 2200, ... and leave 2100
+					// on the bottom edge without a tick.
+					Rectangle area = chart.ChartArea;
+					Assert.True(bmp.GetPixel(area.Left - 4, area.Bottom).A > 0);
+				}
+			}
+		}
+
+		[Fact]
 		public void CancellingTheScalingDialogKeepsTheZoomAndTheFullXRange()
 		{
 			using (ZoomChart chart = new ZoomChart())

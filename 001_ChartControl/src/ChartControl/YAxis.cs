@@ -146,10 +146,10 @@ namespace ChartControl
 				if(m_TheTransform == null)
 					return;
 				//Get these locally for convenience
-				WBegin = m_TheTransform.m_ymin;
-				// WBegin has already been checked against the old end. Example: old range 0..1000
-				// and new range 2000..3000 set the begin to 0, giving 0..3000.
-				WEnd	 = m_TheTransform.m_ymax;
+				// The range is taken as a pair, not through WBegin and WEnd, which check each end
+				// against the old other end: old 0..1000 and new 2000..3000 would give 0..3000.
+				m_wBegin = m_TheTransform.m_ymin;
+				m_wEnd	 = m_TheTransform.m_ymax;
 				StartPoint = m_TheTransform.Origin;
 				EndPoint   = m_TheTransform.EndPoint_Y;
 				m_MagnificationText ="";
