@@ -265,6 +265,17 @@ namespace LASAF.Tests
 			Assert.Equal(1, transform.TransLogScreenToWorldLenght_DY(100), 3);
 		}
 
+		[Fact]
+		public void AMatrixComparedWithNullIsNotEqualToIt()
+		{
+			CommonDataStructures.Mathematics.LMSMatrix matrix = new CommonDataStructures.Mathematics.LMSMatrix(2, 2);
+			CommonDataStructures.Mathematics.LMSMatrix none = null;
+
+			Assert.False(matrix == null);
+			Assert.True(matrix != none);
+			Assert.True(none == null);
+		}
+
 		#endregion
 
 		#region Units

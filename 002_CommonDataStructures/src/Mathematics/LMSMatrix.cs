@@ -175,7 +175,10 @@ namespace CommonDataStructures.Mathematics
 		public static bool operator == ( LMSMatrix Ma , LMSMatrix Mb )
 		{
 			// Only the flat sizes and values are compared, so a 2x3 and a 3x2 with the same data
-			// are equal. A null operand throws.
+			// are equal. A null operand is equal only to another null.
+			if( (object)Ma == null || (object)Mb == null )
+				return( (object)Ma == (object)Mb );
+
 			bool bCompareTag = ( Ma.m_Size == Mb.m_Size );
 				
 			if( bCompareTag )
