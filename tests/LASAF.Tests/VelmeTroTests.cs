@@ -379,6 +379,27 @@ namespace LASAF.Tests
         }
 
         [Fact]
+        public void SpecialRoundedRectangleWithAllCornersRoundedHasItsOutline()
+        {
+            using (Bitmap bitmap = new Bitmap(60, 80))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                // Outlined with smoothed corners, and the outline alone as the fluorochrome list draws it.
+                using (GraphicsPath path = VelmeTro.Drawing.Draw.OutlinedSpecialRoundedRect(g, Color.Gray, Color.Black, new Rectangle(5, 5, 50, 30), new Size(10, 10), RoundedCorner.All, true))
+                {
+                    Assert.True(path.PointCount > 0);
+                }
+                using (GraphicsPath path = VelmeTro.Drawing.Draw.SpecialRoundedRect(g, Color.Black, new Rectangle(5, 45, 50, 30), new Size(10, 10), RoundedCorner.ALL_CORNERS))
+                {
+                    Assert.True(path.PointCount > 0);
+                }
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(55, 20).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(55, 60).ToArgb());
+            }
+        }
+
+        [Fact]
         public void TruncateStringCutsLongTextToTheWidth()
         {
             using (Bitmap bitmap = new Bitmap(10, 10))

@@ -471,6 +471,10 @@ namespace VelmeTro.Drawing
 		/// </summary>
 		public static GraphicsPath SpecialRoundedRect(Graphics g, Color color, float penWidth, Rectangle r, Size s, RoundedCorner type)
 		{
+			if(type == RoundedCorner.All)
+			{
+				return RoundedRectangle(g,color,penWidth,r,s);
+			}
 
 			Pen p = new Pen(color, penWidth);
 			GraphicsPath path = new GraphicsPath();
@@ -579,6 +583,12 @@ namespace VelmeTro.Drawing
 			if (!bOnlyArcAntiAliasing)
 			{
 					return(SpecialRoundedRect(g,color,r,s,type));
+			}
+			// As in the fill, a fully rounded outline with smoothing goes to the fully rounded
+			// outline with the same flag.
+			if(type == RoundedCorner.All)
+			{
+				return RoundedRectangle(g,color,r,s,bOnlyArcAntiAliasing);
 			}
 
 			Pen p = new Pen(color);
@@ -925,8 +935,7 @@ namespace VelmeTro.Drawing
 		/// </summary>
 		public static GraphicsPath OutlinedSpecialRoundedRect(Graphics g, Color colorBG, Color colorFG, Rectangle r, Size s, RoundedCorner type)
 		{
-			// All is handled here because SpecialRoundedRect has no case for it and would draw
-			// nothing.
+			// All is drawn here by the fully rounded shapes, as SpecialRoundedRect also does.
 			if(type == RoundedCorner.All)
 			{
 				FillRoundedRectangle(g,colorBG,r,s);
