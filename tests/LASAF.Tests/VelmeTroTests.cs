@@ -400,6 +400,23 @@ namespace LASAF.Tests
         }
 
         [Fact]
+        public void DisabledImageKeepsTheTransparencyOfItsPixels()
+        {
+            using (Bitmap image = new Bitmap(1, 1))
+            using (Bitmap bitmap = new Bitmap(10, 10))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                image.SetPixel(0, 0, Color.FromArgb(128, 200, 200, 200));
+                g.Clear(Color.White);
+
+                VelmeTro.Drawing.Draw.DisabledImage(g, image, new Point(0, 0), Color.White);
+
+                // Half covered by a grey of 110, the white below still shows through.
+                Assert.InRange(bitmap.GetPixel(0, 0).R, 170, 195);
+            }
+        }
+
+        [Fact]
         public void TruncateStringCutsLongTextToTheWidth()
         {
             using (Bitmap bitmap = new Bitmap(10, 10))

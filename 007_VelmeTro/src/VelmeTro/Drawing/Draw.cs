@@ -1015,7 +1015,7 @@ namespace VelmeTro.Drawing
 						int r = Math.Max(c.R - GetDisableScale(c.R),0);
 						int gg = Math.Max(c.G - GetDisableScale(c.G),0);
 						int bl = Math.Max(c.B - GetDisableScale(c.B),0);
-						Color newColor = Color.FromArgb(r,gg,bl);
+						Color newColor = Color.FromArgb(c.A,r,gg,bl);
 						bb.SetPixel(x,y,newColor);
 					}
 				}
