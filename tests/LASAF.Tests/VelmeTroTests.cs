@@ -685,6 +685,40 @@ namespace LASAF.Tests
 
         #endregion
 
+        #region Combo box
+
+        /// <summary>Presses keys in the read-only combo like the user does.</summary>
+        private class KeyedComboBox : LMSComboBox
+        {
+            public bool Press(Keys key)
+            {
+                Message msg = Message.Create(Handle, 256, (IntPtr)(int)(key & Keys.KeyCode), IntPtr.Zero);
+                return ProcessCmdKey(ref msg, key);
+            }
+        }
+
+        [Fact]
+        public void ReadOnlyComboBoxLeavesTheMenuShortcutsToItsForm()
+        {
+            using (Form form = new Form())
+            using (KeyedComboBox combo = new KeyedComboBox())
+            {
+                int nOpened = 0;
+                MenuItem menuOpen = new MenuItem("&Open...", delegate(object s, EventArgs e) { nOpened++; });
+                menuOpen.Shortcut = Shortcut.CtrlO;
+                form.Menu = new MainMenu(new MenuItem[] { new MenuItem("&File", new MenuItem[] { menuOpen }) });
+                form.Controls.Add(combo);
+                form.Show();
+                combo.Focus();
+
+                Assert.True(combo.Press(Keys.Control | Keys.O));
+                Assert.Equal(1, nOpened);
+                form.Close();
+            }
+        }
+
+        #endregion
+
         #region Tree combo box
 
         /// <summary>Presses keys in the open pop-up like the user does.</summary>

@@ -825,9 +825,10 @@ namespace VelmeTro.GUI {
 				}
 			}
 
-			// forward keys from text box
+			// forward keys from text box; the others (system keys, keys to the label in read-only
+			// mode) also go on, so the form's shortcuts and accelerators still work
 			if (msg.Msg != 0x100 || msg.HWnd != textbox.Handle)
-				return true;
+				return base.ProcessCmdKey (ref msg, keyData);
 			return base.ProcessCmdKey (ref msg, keyData);
 		}
 
