@@ -166,8 +166,13 @@ namespace LASLife.Controls
 			{					
 				Brush b = new SolidBrush(VelmeTro.General.LMSColor.GrayWhite);
 				g.FillPath(b, path);
-				g.DrawPath(new Pen(Color.White, 2), path);
+				Pen p = new Pen(Color.White, 2);
+				g.DrawPath(p, path);
+				p.Dispose();
+				b.Dispose();
 			}
+			shadow.Dispose();
+			path.Dispose();
 		}
 		#endregion Protected Methods overridden
 
