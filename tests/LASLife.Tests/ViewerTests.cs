@@ -75,6 +75,33 @@ namespace LASLife.Tests
       return Image.ElementID;
     }
 
+    /// <summary> An 8 bit grey image with the given dimensions in the experiment; returns its element ID. </summary>
+    private static int NewImage(int ExperimentID, EDimIdentifier[] IDs, ulong[] Counts)
+    {
+      DMImageDescription Desc = new DMImageDescription();
+      ulong Increment = 1;
+      for (int d = 0; d < IDs.Length; ++d)
+      {
+        DMDimensionDescription Dim = new DMDimensionDescription();
+        Dim.DimID = IDs[d];
+        Dim.NumberOfElements = Counts[d];
+        Dim.Length = 1e-7 * Counts[d];
+        Dim.Unit = "m";
+        Dim.MemoryIncrement = new DMMemoryIncrement(Increment, 0);
+        Desc.AddDimDescription(Dim, true);
+        Increment *= Counts[d];
+      }
+      DMChannelDescription Channel = new DMChannelDescription();
+      Channel.Resolution = 8;
+      Channel.Max = 255;
+      Channel.NameOfMeasuredQuantity = "";
+      Channel.Unit = "";
+      Channel.LUTName = "Gray";
+      Channel.MemoryOffset = new DMMemoryIncrement(0, 0);
+      Desc.AddChannelDescription(Channel, true);
+      return DMImage.CreateNewImage("Image", "", Desc, Desc.RequiredMemorySize, ExperimentID).ElementID;
+    }
+
     /// <summary> Selects the element as the experiment tree does and lets the viewer draw it. </summary>
     private void Select(int ElementID)
     {
@@ -552,6 +579,45 @@ namespace LASLife.Tests
         Delete(StackID);
       }
     }
+    /// <summary>
+    /// A scan-enabled process viewer follows the scan: frame 7 of a stack of 3 planes and 4 time
+    /// points is plane 1 of time point 2.
+    /// </summary>
+    [Fact]
+    public void V3_ScanFrameNumberGivesThePositionsInTheProcessViewer()
+    {
+      int ImageID = m_App.Run(delegate()
+      {
+        return NewImage(DMExperiment.CreateNewExperiment("ViewerTest").ElementID,
+          new EDimIdentifier[] { EDimIdentifier.eDim_x, EDimIdentifier.eDim_y, EDimIdentifier.eDim_z, EDimIdentifier.eDim_t }, new ulong[] { 16, 16, 3, 4 });
+      });
+      ViewerControlDouble Viewer = null;
+      try
+      {
+        int[] Positions = m_App.Run(delegate()
+        {
+          Viewer = new ViewerControlDouble(EProcessViewerFlags.eScanEnabled);
+          ((ITSubjectEntry<uint>)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID).Set((uint)ImageID);
+          ((ITSubjectEntry<uint>)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentFrameNr).Set(7u);
+          SubjectManager.Update();
+          return ViewerControlDouble.SubjectNode.Instance.CurrentDimPositions.Get();
+        });
+        Assert.Equal(new int[] { 1, 2 }, Positions);
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          if (Viewer != null)
+            Viewer.Dispose();
+          ((ITSubjectEntry<uint>)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentDCImageID).Set(0u);
+          ((ITSubjectEntry<uint>)HWServerConnection.ServerStateNode_Root.Instance.Acquire.ScanUpdate.CurrentFrameNr).Set(0u);
+          SubjectManager.Update();
+        });
+        Delete(ImageID);
+      }
+    }
+
     [Fact]
     public void V4_ThreeDViewsStopAtTheirLicenceAndTheFallbackDisplayShowsTheProjection()
     {

@@ -717,10 +717,10 @@ DecoratorZoom
               for (dimCounter = dmImgDescr.NumberOfDimensions - 1; dimCounter >= 2; --dimCounter)
               {
                 DMDimensionDescription dmDimDescr = dmImgDescr.GetDimDescription(dimCounter);
+                multiplier /= (int)dmDimDescr.NumberOfElements;
                 int dimPosition = frameCounter / multiplier;
                 aDimPositions.Add(dimPosition);
                 frameCounter -= dimPosition * multiplier;
-                multiplier /= (int)dmDimDescr.NumberOfElements;
               }
               // Positions were collected from the highest dimension down. Reversing puts dimension
               // 2 first, in the same order as the dimension indices.
