@@ -618,6 +618,50 @@ namespace LASLife.Tests
       }
     }
 
+    /// <summary>
+    /// An experiment holding a line (one dimension, which the viewer leaves out) before a stack of
+    /// 4 planes: its gallery shows one thumbnail a plane of the stack.
+    /// </summary>
+    [Fact]
+    public void V3_GalleryOfAnExperimentWithALineShowsTheStack()
+    {
+      int StackID = m_App.Run(delegate()
+      {
+        int ExperimentID = DMExperiment.CreateNewExperiment("ViewerTest").ElementID;
+        NewImage(ExperimentID, new EDimIdentifier[] { EDimIdentifier.eDim_x }, new ulong[] { 64 });
+        return NewImage(ExperimentID, new EDimIdentifier[] { EDimIdentifier.eDim_x, EDimIdentifier.eDim_y, EDimIdentifier.eDim_z }, new ulong[] { 64, 64, 4 });
+      });
+      Select(StackID);
+      try
+      {
+        m_App.Run(delegate()
+        {
+          List<Control> Buttons = new List<Control>();
+          Collect(Visible(typeof(ViewerButtonsChannel))[0], typeof(VelmeTro.SubControls.ToolBarBtn), Buttons);
+          Control Gallery = Buttons[Buttons.Count - 1];
+          Mouse(Gallery, "MouseDown", MouseButtons.Left, 2, 2);
+          Mouse(Gallery, "MouseUp", MouseButtons.Left, 2, 2);
+          ((Button)Gallery).PerformClick();
+        });
+        Settle();
+        // The experiment is picked in the tree while the gallery is open.
+        Select(m_App.Run(delegate() { return DMExperiment.GetParentExperiment(DataManager.Instance.Factory.GetElement(StackID)).ElementID; }));
+        Assert.Equal(4, m_App.Run(delegate()
+        {
+          ViewerGallery Gallery = (ViewerGallery)Assert.Single(Visible(typeof(ViewerGallery)));
+          int Shown = 0;
+          foreach (object Thumbnail in (System.Collections.ArrayList)typeof(ViewerGallery).GetField("m_thumbnails", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Gallery))
+            if ((int)Thumbnail.GetType().GetProperty("FrameNumber").GetValue(Thumbnail, null) >= 0)
+              Shown++;
+          return Shown;
+        }));
+      }
+      finally
+      {
+        m_App.Run(delegate() { m_Viewer.GalleryEnabled.Set(false); SubjectManager.Update(); });
+        Delete(StackID);
+      }
+    }
     [Fact]
     public void V4_ThreeDViewsStopAtTheirLicenceAndTheFallbackDisplayShowsTheProjection()
     {

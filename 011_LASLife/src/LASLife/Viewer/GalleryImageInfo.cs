@@ -68,15 +68,18 @@ namespace LASLife.Viewer
 		}
 
 		/// <summary>
-		/// The getter recomputes each time, which overwrites any value set earlier, and it requires
-		/// a node with at least two dimensions.
+		/// The getter recomputes each time for a node with at least two dimensions, which
+		/// overwrites any value set earlier; otherwise it returns the stored value.
 		/// </summary>
 		public long DisplayableExposures 
 		{
 			get
 			{
 				DMImageDescription desc = m_DMElement.ImageDescription;
-				m_displayableExposures = FrameFilter.CalculateFrameCount(desc, desc.GetDimDescription(0).DimID, desc.GetDimDescription(1).DimID);
+				if (null != desc && desc.NumberOfDimensions >= 2)
+				{
+					m_displayableExposures = FrameFilter.CalculateFrameCount(desc, desc.GetDimDescription(0).DimID, desc.GetDimDescription(1).DimID);
+				}
 				return m_displayableExposures;
 			}
 			set { m_displayableExposures = value; }
