@@ -580,6 +580,64 @@ namespace LASLife.Tests
       }
     }
     /// <summary>
+    /// A click on each view of a two channel image with filter plugins makes that view the active
+    /// one: with a switched off scatterplot before a view filter, and with the scatterplot after it.
+    /// </summary>
+    [Fact]
+    public void V1_AClickOnEachFilterPluginViewMakesItTheActiveView()
+    {
+      int ImageID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Red", "Green" }, 1, (c, z, x, y) => 100); });
+      Select(ImageID);
+      ImageProcessing.ScatterplotFilter Scatterplot = new ImageProcessing.ScatterplotFilter();
+      ImageProcessing.ImageViewFilter View = new ImageProcessing.ImageViewFilter();
+      try
+      {
+        m_App.Run(delegate()
+        {
+          new CommandActivateOrAddFilterPlugin(new ImageProcessing.FilterPlugin(Scatterplot, true, "SCAT")).Do();
+          new CommandActivateOrAddFilterPlugin(new ImageProcessing.FilterPlugin(View, true, "View")).Do();
+          new CommandActivateOrAddFilterPlugin(new ImageProcessing.FilterPlugin(Scatterplot, false, "SCAT")).Do();
+        });
+        Settle();
+        ClickEachPartition(3);
+        m_App.Run(delegate()
+        {
+          new CommandRemoveFilterPlugin(Scatterplot).Do();
+          new CommandActivateOrAddFilterPlugin(new ImageProcessing.FilterPlugin(Scatterplot, true, "SCAT")).Do();
+        });
+        Settle();
+        ClickEachPartition(4);
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          new CommandRemoveFilterPlugin(Scatterplot).Do();
+          new CommandRemoveFilterPlugin(View).Do();
+          m_Viewer.ActivePartitionIndex.Set(0);
+          SubjectManager.Update();
+        });
+        Delete(ImageID);
+      }
+    }
+
+    /// <summary> Clicks the viewer's partitions in turn; each click makes the clicked one active. </summary>
+    private void ClickEachPartition(int Count)
+    {
+      System.Collections.ArrayList Partitions = m_App.Run(delegate()
+      {
+        return (System.Collections.ArrayList)typeof(ViewerControlMultiple).GetField("m_PartitionList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Visible(typeof(ViewerControlMultiple))[0]);
+      });
+      Assert.Equal(Count, Partitions.Count);
+      for (int i = 0; i < Count; ++i)
+      {
+        m_App.Run(delegate() { typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Partitions[i], new object[] { EventArgs.Empty }); });
+        Settle();
+        Assert.Equal(i, m_App.Run(delegate() { return m_Viewer.ActivePartitionIndex.Get(); }));
+      }
+    }
+
+    /// <summary>
     /// A scan-enabled process viewer follows the scan: frame 7 of a stack of 3 planes and 4 time
     /// points is plane 1 of time point 2.
     /// </summary>

@@ -333,7 +333,7 @@ namespace LASLife.Viewer {
         /// Builds the scatterplot view. The display keeps following active-channel changes, and the
         /// partition keeps the scatterplot's aspect ratio.
         /// </summary>
-        private ViewerPartition CreateScatterplotPartition(ScatterplotFilter scatterplotFilter) {
+        private ViewerPartition CreateScatterplotPartition(ScatterplotFilter scatterplotFilter, int partitionIndex) {
             ViewerDisplay.SubjectNode displaySubject = CreateNewDisplaySubject();
             ViewerDisplayObserverEnabled currentDisplay = new ViewerDisplayObserverEnabled(displaySubject,
                 EDisplayFlags.eAllowActiveChannelUpdates
@@ -362,7 +362,7 @@ namespace LASLife.Viewer {
 
 
             // create focus decorator
-            DecoratorFocus partitionFocus = new DecoratorFocus(partitionAspectRatio, m_PartitionList.Count, m_ViewerSubject.ActivePartitionIndex);
+            DecoratorFocus partitionFocus = new DecoratorFocus(partitionAspectRatio, partitionIndex, m_ViewerSubject.ActivePartitionIndex);
 
             // add decorator
             currentDisplay.EventProxy.RegisterDecoratorWithEventSet(bigDisplayROIDecorator,
@@ -539,7 +539,7 @@ namespace LASLife.Viewer {
                 if (filterPluginList[i].bActive) {
                     if (filterPluginList[i].Filter is ScatterplotFilter) {
                         if (!m_CurrentImage.GetImageDescription().IsRGBImage() && m_CurrentImage.GetImageDescription().NumberOfChannels > 1) {
-                            partitionList.Add(CreateScatterplotPartition(filterPluginList[i].Filter as ScatterplotFilter));
+                            partitionList.Add(CreateScatterplotPartition(filterPluginList[i].Filter as ScatterplotFilter, m_PartitionList.Count + partitionList.Count));
                         }
                     } else {
                         ViewerDisplay.SubjectNode displaySubject = CreateNewDisplaySubject();
@@ -568,7 +568,7 @@ namespace LASLife.Viewer {
                         filterPluginDisplay.EventProxy.AssumeOwnershipOf(filterPluginDisplayROIDecorator);
 
                         // create focus decorator
-                        DecoratorFocus filterPluginPartitionFocus = new DecoratorFocus(filterPluginPartition, m_PartitionList.Count + i, m_ViewerSubject.ActivePartitionIndex);
+                        DecoratorFocus filterPluginPartitionFocus = new DecoratorFocus(filterPluginPartition, m_PartitionList.Count + partitionList.Count, m_ViewerSubject.ActivePartitionIndex);
                         filterPluginDisplay.EventProxy.RegisterDecoratorWithEventSet(filterPluginPartitionFocus,
                             EDecoratorEventSet.eMouse | EDecoratorEventSet.eFocus);
                         filterPluginPartition.EventProxy.RegisterDecoratorWithEventSet(filterPluginPartitionFocus,
@@ -689,8 +689,8 @@ namespace LASLife.Viewer {
                 #endregion
 
                 #region FilterPluginDisplays
-                // Filter plugin partitions come last. Their focus index is m_PartitionList.Count +
-                // i, where i counts every plugin in the array, active or not.
+                // Filter plugin partitions come last. Their focus index is m_PartitionList.Count
+                // plus the number of plugin partitions created before them.
                 m_PartitionList.AddRange(CreateFilterPluginDisplayPartitions(SubjectNode.Instance.FilterPlugins.Get()));
                 #endregion
 
