@@ -546,6 +546,27 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void ThresholdAllKeepsTheThresholdOfEachChannel()
+    {
+      int[] Lower = m_App.Run(delegate()
+      {
+        DMImage Source = ProcessTools.NewImage("P4ThresholdAll", 4, 3, 0, 2, (x, y, z, c) => 100);
+        ProcessTools.Select(Source.ElementID);
+        Control Module = ProcessTools.Find(ProcessTools.Open<ProcessControl>("ID_Process_Thresholding"), typeof(ModuleThresholdFilterSettings));
+        VelmeTro.GUI.LMSComboBox Channels = (VelmeTro.GUI.LMSComboBox)Module.Controls.Find("m_ComboChannel", true)[0];
+        // The second channel (after "All") gets a lower threshold of its own, then All is chosen.
+        Channels.SelectedIndex = 2;
+        ((NumericUpDown)Module.Controls.Find("m_NumUpDownLower", true)[0]).Value = 50;
+        Channels.SelectedIndex = 0;
+        SubjectManager.Update();
+        return ProcessTools.Subject<ProcessControlThreshold.SubjectNode>().ThresholdFilterParameterSet.Get().ThresholdArray.Select(t => t.Lower).ToArray();
+      });
+      // Showing All changes no channel.
+      Assert.Equal(new[] { 0, 50 }, Lower);
+      Assert.Equal("", ProcessTools.TakeErrors());
+    }
+
+    [Fact]
     public void VisualizationToolsProjectionTopographyAndContourPlot()
     {
       m_App.Run(delegate()

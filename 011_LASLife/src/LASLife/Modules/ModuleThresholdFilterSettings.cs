@@ -37,6 +37,8 @@ namespace LASLife.Modules
 		private ITSubjectEntry< ImageDefinition > m_EntryImageDefn;
 		private LASLife.Process.ImageDefinition m_ImageDefn;
 		private bool m_bSameThresholdsForAllChannels;
+		// True only while the controls are loaded from the stored set.
+		private bool m_bUpdating;
 
 		protected Bitmap m_Bitmap_Chain = null;		
 
@@ -254,6 +256,8 @@ namespace LASLife.Modules
 
         private void m_BinaryCheckBox_CheckStateChanged(object sender, EventArgs e)
         {
+            if (m_bUpdating)
+                return;
             ParameterSet parameterSet = (ParameterSet) m_EntryThresholdFilterParams.Get();
 
             // The thresholds are copied into a new array, and that array is assigned back. The set
@@ -328,6 +332,8 @@ namespace LASLife.Modules
 			m_NumUpDownLower.Update();
 			if (m_TrackbarLower.Value != (Int32)m_NumUpDownLower.Value)
 				m_TrackbarLower.Value = (Int32)m_NumUpDownLower.Value;
+			if (m_bUpdating)
+				return;
 
 			ParameterSet parameterSet = (ParameterSet) m_EntryThresholdFilterParams.Get();
 
@@ -372,6 +378,8 @@ namespace LASLife.Modules
 			m_NumUpDownUpper.Update();
 			if (m_TrackbarUpper.Value != (Int32)m_NumUpDownUpper.Value)
 				m_TrackbarUpper.Value = (Int32)m_NumUpDownUpper.Value;
+			if (m_bUpdating)
+				return;
 
 			ParameterSet parameterSet = (ParameterSet) m_EntryThresholdFilterParams.Get();
 
@@ -439,6 +447,7 @@ namespace LASLife.Modules
 			}
 
 			ParameterSet paramSet = (ParameterSet) m_EntryThresholdFilterParams.Get();
+			m_bUpdating = true;
 			
 			// The ranges come from the image definition, and the current values come from the
 			// parameter set. Both arrays are indexed by the same channel number.
@@ -456,11 +465,13 @@ namespace LASLife.Modules
 			m_NumUpDownUpper.Minimum = m_ImageDefn.ChannelLowerThreshold[channelIndex];
 			m_NumUpDownUpper.Maximum = m_ImageDefn.ChannelUpperThreshold[channelIndex];
 
-			// Setting these values raises ValueChanged. The stored set is then written back
-			// through the value handlers.
+			// Setting these values raises ValueChanged. The handlers move the trackbars but,
+			// while m_bUpdating is set, write nothing back, so "All" does not copy channel 0
+			// over the other channels.
 			m_NumUpDownLower.Value = (int)paramSet.ThresholdArray[channelIndex].Lower;
 			m_NumUpDownUpper.Value = (int)paramSet.ThresholdArray[channelIndex].Upper;
             m_BinaryCheckBox.Checked = paramSet.ThresholdArray[channelIndex].Binary;
+			m_bUpdating = false;
 		}
 
 		/// <summary>
@@ -565,9 +576,11 @@ namespace LASLife.Modules
 				}
 
 				ParameterSet paramSet = (ParameterSet) m_EntryThresholdFilterParams.Get();
+				m_bUpdating = true;
 				m_NumUpDownLower.Value = paramSet.ThresholdArray[channelIndex].Lower;
 				m_NumUpDownUpper.Value = paramSet.ThresholdArray[channelIndex].Upper;
                 m_BinaryCheckBox.Checked = paramSet.ThresholdArray[channelIndex].Binary;
+				m_bUpdating = false;
 			}
 		}
 	}
