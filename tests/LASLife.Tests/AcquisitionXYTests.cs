@@ -290,6 +290,49 @@ namespace LASLife.Tests
     }
 
     /// <summary>
+    /// A4 correction ring of an objective whose ring turns from -1 to 1: the reference set while
+    /// the ring is at -0.5 is stored with the objective, and Go to turns the ring back to it.
+    /// </summary>
+    [Fact]
+    public void CorrectionRingGoesBackToANegativeReference()
+    {
+      ModuleXYScan XY = m_App.Run(() => Field<ModuleXYScan>(AcquisitionPage, "m_ModuleXYScan"));
+      string Objective = "Microscope/ObjectiveList/ObjectiveInfo/";
+      object Slot = m_Tree.GetValue("Microscope/SlotPosition");
+      try
+      {
+        // the objective's ring is known while another objective is in, then it is turned in and
+        // its ring turned to -0.5
+        m_Tree.SetValues(new string[] { Objective + "IsMotCorrApplicable", Objective + "MotCorrMin", Objective + "MotCorrMax", "Microscope/SlotPosition" }, new object[] { true, -1.0, 1.0, 1u });
+        Assert.True(m_App.Pump(() => ((ServerStateNode_ObjectiveInfo)(object)ServerStateNode_Root.Instance.Microscope.ObjectiveList[0]).MotCorrMin.Value == -1 && ServerStateNode_Root.Instance.Microscope.SlotPosition.Value == 1));
+        m_Tree.SetValue("Microscope/SlotPosition", 0u);
+        Assert.True(m_App.Pump(() => Field<NumericUpDown>(XY, "m_NumUpDownMotCorrRing").Minimum == -1));
+        Assert.True(ServerInterface.Flush(5000));
+        m_Tree.SetValue("Microscope/CurrentMotCorrPos", -0.5);
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Microscope.CurrentMotCorrPos.Value == -0.5));
+        m_App.Run(delegate()
+        {
+          Field<CheckBox>(XY, "m_ButtonMotCorrSet").Checked = true;
+          Call(XY, "m_ButtonMotCorrSet_Click", null, EventArgs.Empty);
+        });
+        Answered(() => (double)m_Tree.GetValue(Objective + "MotCorrRefPos") == -0.5);
+
+        m_Tree.SetValue("Microscope/CurrentMotCorrPos", 0.3);
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Microscope.CurrentMotCorrPos.Value == 0.3));
+        m_App.Run(() => Call(XY, "m_ButtonMotCorrGoTo_Click", null, EventArgs.Empty));
+        Assert.True(ServerInterface.Flush(5000));
+        Assert.Equal(-0.5, m_Tree.GetValue("Microscope/CurrentMotCorrPos"));
+      }
+      finally
+      {
+        m_Tree.SetValues(new string[] { Objective + "IsMotCorrApplicable", Objective + "MotCorrMin", Objective + "MotCorrMax", Objective + "MotCorrRefPos", "Microscope/CurrentMotCorrPos", "Microscope/SlotPosition" }, new object[] { false, 0.0, 0.0, 0.0, 0.0, 1u });
+        Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Microscope.SlotPosition.Value == 1));
+        m_Tree.SetValue("Microscope/SlotPosition", Slot);
+        Assert.True(ServerInterface.Flush(5000));
+      }
+    }
+
+    /// <summary>
     /// A9: the beam-park calibration dialog closed at once, before its delayed setup has run:
     /// nothing of the setup runs after the close, no error reaches the message loop, and the
     /// server is not asked to prepare again.

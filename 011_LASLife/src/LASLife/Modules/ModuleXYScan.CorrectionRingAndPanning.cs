@@ -271,8 +271,7 @@ namespace LASLife.Modules
 				else
 				{
 					// The value -1 serves as the "no reference" marker. m_ButtonMotCorrGoTo_Click
-					// moves only when the reference is at least 0, so a negative reference
-					// position can never be moved to.
+					// moves only when another reference is stored, negative ones included.
 					m_dMotCorrRefPos = -1;
 					m_ButtonMotCorrSet.Text = ResLibrary.ResObj.Instance.GetString("ID_ModuleXYScan_MotCorrSet"); ;
 				}
@@ -339,7 +338,7 @@ namespace LASLife.Modules
 				//
 				// actually do a move
 				//
-				if (m_dMotCorrRefPos >= 0)
+				if (m_dMotCorrRefPos != -1)
 				{
 					HWServerConnection.ServerStateNode_Root.Instance.Microscope.CurrentMotCorrPos.Set(m_dMotCorrRefPos);
 					m_Observer.Update();
