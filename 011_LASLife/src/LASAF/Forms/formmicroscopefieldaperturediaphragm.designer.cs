@@ -390,22 +390,22 @@ namespace LASAF.Forms
 			// aperture IL
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.LightControl.ILApertureValue) )
 			{
-				UpdateApertureValue(EMicroscopeLightModes.eIL);
+				UpdateApertureValue(m_eLightMode);
 			}
 			// aperture TL
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.LightControl.TLApertureValue) )
 			{
-				UpdateApertureValue(EMicroscopeLightModes.eTL);
+				UpdateApertureValue(m_eLightMode);
 			}
 			// field IL
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.LightControl.ILFieldValue) )
 			{
-				UpdateFieldValue(EMicroscopeLightModes.eIL);
+				UpdateFieldValue(m_eLightMode);
 			}
 			// field TL
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.LightControl.TLFieldValue) )
 			{
-				UpdateFieldValue(EMicroscopeLightModes.eTL);
+				UpdateFieldValue(m_eLightMode);
 			}
 			// light mode -> action changed
 			if( m_Observer.HasEntryChanged(ServerStateNode_Root.Instance.Microscope.SlotPosition) )
