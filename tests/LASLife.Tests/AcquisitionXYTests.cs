@@ -290,8 +290,9 @@ namespace LASLife.Tests
     }
 
     /// <summary>
-    /// A4 correction ring of an objective whose ring turns from -1 to 1: the reference set while
-    /// the ring is at -0.5 is stored with the objective, and Go to turns the ring back to it.
+    /// A4 correction ring of an objective whose ring turns from -1 to 1: the slider shows the ring
+    /// at -0.5, the reference set there is stored with the objective and stays set while the ring
+    /// moves, and Go to turns the ring back to it.
     /// </summary>
     [Fact]
     public void CorrectionRingGoesBackToANegativeReference()
@@ -316,9 +317,11 @@ namespace LASLife.Tests
           Call(XY, "m_ButtonMotCorrSet_Click", null, EventArgs.Empty);
         });
         Answered(() => (double)m_Tree.GetValue(Objective + "MotCorrRefPos") == -0.5);
+        Assert.Equal(-50, m_App.Run(() => Field<VelmeTro.GUI.RALVONOTrackBar>(XY, "m_TrackBarMotCorrRing").ValueWithoutEvent));
 
         m_Tree.SetValue("Microscope/CurrentMotCorrPos", 0.3);
         Assert.True(m_App.Pump(() => ServerStateNode_Root.Instance.Microscope.CurrentMotCorrPos.Value == 0.3));
+        Assert.True(m_App.Run(() => Field<CheckBox>(XY, "m_ButtonMotCorrSet").Checked));
         m_App.Run(() => Call(XY, "m_ButtonMotCorrGoTo_Click", null, EventArgs.Empty));
         Assert.True(ServerInterface.Flush(5000));
         Assert.Equal(-0.5, m_Tree.GetValue("Microscope/CurrentMotCorrPos"));

@@ -336,10 +336,10 @@ namespace LASLife.Modules
         protected void UpdateMotCorrRingValue()
         {
             double dNewPos = (double)HWServerConnection.ServerStateNode_Root.Instance.Microscope.CurrentMotCorrPos.Value;
-            // The hardware position is scaled to the track bar's integer units. A negative result
-            // is pinned to the bar's Minimum instead of being passed on.
+            // The hardware position is scaled to the track bar's integer units. A result below
+            // the bar's Minimum is pinned to it instead of being passed on.
             int nIntPos = (int)(dNewPos * m_nMotCorrScaleFactor);
-            if (nIntPos < 0)
+            if (nIntPos < m_TrackBarMotCorrRing.Minimum)
             {
                 nIntPos = m_TrackBarMotCorrRing.Minimum;
             }
@@ -350,10 +350,10 @@ namespace LASLife.Modules
             m_NumUpDownMotCorrRing.ValueWithoutEvent = (decimal)(Math.Round(dNewPos, 2));
             m_TextBoxMotCorrRing.Text = Math.Round(dNewPos, 2).ToString();
 
-            // A negative reference position means none has been saved. In that case the button
+            // A reference position of -1 means none has been saved. In that case the button
             // offers "set" and Go To is disabled; otherwise it offers "reset" and shows the saved
             // value rounded to two decimals.
-            if (m_dMotCorrRefPos >= 0)
+            if (m_dMotCorrRefPos != -1)
             {
                 m_LabelMotCorrSavedPos.Text = Math.Round(m_dMotCorrRefPos, 2).ToString();
                 m_ButtonMotCorrSet.Checked = true;
