@@ -177,11 +177,11 @@ namespace GUISubject.Commands
                     prot = LicenseHelper.GetActiveProtection();
                     bool ret = prot.CheckPermissionSecurePath(
                         Path.GetDirectoryName(cstrfilename), false);
+                    unsecaped = ret;
                     if(!ret)
                     {
                         ret = LifPasswordStore.Instance.CheckPassword(cstrfilename);
                     }
-                    unsecaped = ret;
                     protectSuccess = ret;
                 }
 
@@ -240,7 +240,7 @@ namespace GUISubject.Commands
                             MessageBoxIcon.Error);
                         // if the experiment was not unprotected the 
                         // wrong password should be deleted again
-                        if(unsecaped)
+                        if(!unsecaped)
                         {
                             LifPasswordStore.Instance.Remove(cstrfilename);
                         }
