@@ -483,6 +483,57 @@ namespace LASLife.Tests
       Assert.Equal("", ProcessTools.TakeErrors());
     }
 
+    /// <summary>
+    /// The calcium ratio screen (Q5, behind HasRatioImgLicense): a profile with a number that
+    /// cannot be read is not loaded; the calculator keeps the values of the profile chosen before.
+    /// </summary>
+    [Fact]
+    public void RatioProfileWithAnUnreadableNumberIsNotLoaded()
+    {
+      string Folder = m_App.Run(() => CommonDataStructures.AppEnvironment.GetGrynkiewizCalculationsPath());
+      string Good = System.IO.Path.Combine(Folder, "Q5Good"), Broken = System.IO.Path.Combine(Folder, "Q5Broken");
+      LASLife.Modules.ModuleImageRatioCalculator Module = null;
+      try
+      {
+        VelmeTro.GUI.RALVONOTextBox Fo = m_App.Run(delegate()
+        {
+          ProcessTools.Workflow(CommonDataStructures.EWorkflowBar.eWFB_Quantify);
+          ProcessTools.Select(ProcessTools.NewImage("Q5Ratio", 4, 4, 1, 2, (x, y, z, c) => 100).ElementID);
+          LASLife.Modules.ModuleQuantifyCalculationSelection Selection = (LASLife.Modules.ModuleQuantifyCalculationSelection)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabPageQuantifyTools"), typeof(LASLife.Modules.ModuleQuantifyCalculationSelection));
+          ((VelmeTro.GUI.LMSComboBox)typeof(LASLife.Modules.ModuleQuantifyCalculationSelection).GetField("m_ComboBoxCalculatorSelection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Selection)).SelectedIndex = 2;
+          SubjectManager.Update();
+          Module = (LASLife.Modules.ModuleImageRatioCalculator)ProcessTools.Find(LASLife.GUI.GUIManager.Instance().GetRegisteredControl("TabControlQuantifyMain"), typeof(LASLife.Modules.ModuleImageRatioCalculator));
+          LASLife.Modules.PanelImageRatioCalculator Panel = (LASLife.Modules.PanelImageRatioCalculator)ProcessTools.Find(Module, typeof(LASLife.Modules.PanelImageRatioCalculator));
+          // Two profiles as the Save button writes them; in the second one the numerator's default cannot be read.
+          ParamsImageRatioCalculator Params = new ParamsImageRatioCalculator() { Fo = 5 };
+          new GUISubject.XmlParsing.XmlRatioResults().WriteToXML(Good, Params).Save(Good);
+          System.Xml.XmlDocument Document = new GUISubject.XmlParsing.XmlRatioResults().WriteToXML(Broken, Params);
+          ((System.Xml.XmlElement)Document.SelectSingleNode("//NumeratorDefault")).SetAttribute("DoubleValue", "1.5.0");
+          Document.Save(Broken);
+          // The profile list read again, as a change of the user path does; then the profiles chosen.
+          typeof(LASLife.Modules.ModuleImageRatioCalculator).GetMethod("GetExistingCalculations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Module, null);
+          Panel.ComboBoxCalculationProfiles.SelectedIndex = Panel.ComboBoxCalculationProfiles.Items.IndexOf("Q5Good");
+          Assert.Equal("5", Panel.lmsTextBoxFo.Text);
+          Panel.ComboBoxCalculationProfiles.SelectedIndex = Panel.ComboBoxCalculationProfiles.Items.IndexOf("Q5Broken");
+          return Panel.lmsTextBoxFo;
+        });
+        Assert.Equal("5", m_App.Run(() => Fo.Text));
+      }
+      finally
+      {
+        System.IO.File.Delete(Good);
+        System.IO.File.Delete(Broken);
+        m_App.Run(delegate()
+        {
+          if (Module != null)
+            typeof(LASLife.Modules.ModuleImageRatioCalculator).GetMethod("GetExistingCalculations", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Module, null);
+          LASLife.Viewer.ViewerControlMultiple.SubjectNode.Instance.RatioActive.Set(false);
+          QuanificationLogic.Instance.QuantifyEntries.CurrentCalculator.Set(EROIChannelCalculatorType.eNone);
+          SubjectManager.Update();
+        });
+      }
+    }
+
     /// <summary> The image of the first viewer display below Parent that shows it through a filter of its own. </summary>
     private static IImage Filtered(System.Windows.Forms.Control Parent)
     {

@@ -232,8 +232,7 @@ namespace GUISubject.XmlParsing
                                         string key = keyEntry.GetAttribute("Key");
                                         string value = keyEntry.GetAttribute("Value");
                                         // Hashtable.Add throws on a duplicate Key; the outer catch
-                                        // then ends reading, so every field after this point keeps
-                                        // its default.
+                                        // then ends reading, and the load gives back null.
                                         parameter.NumeratorGraphMap.Add(key, value);
                                     }
 
@@ -261,8 +260,7 @@ namespace GUISubject.XmlParsing
                             if (child.Name == "NumeratorDefault")
                             {
                                 // An empty or malformed DoubleValue throws here and stops reading
-                                // the remaining children, though the values already read are still
-                                // returned.
+                                // the remaining children; the load then gives back null.
                                 parameter.NumeratorDefault = Convert.ToDouble(child.GetAttribute("DoubleValue"), Culture);
                             }
 
@@ -320,9 +318,10 @@ namespace GUISubject.XmlParsing
             }
             catch (Exception e)
             {
-                // Errors are only logged; the caller always gets a parameter object, which may be
-                // partly filled, and never null from this method.
+                // A file that cannot be read whole is not loaded: the caller gets null, as for a
+                // file that is no XML, and keeps its parameter set.
                 System.Console.WriteLine(e.Message);
+                return null;
             }
             return parameter;
         }
