@@ -400,6 +400,23 @@ namespace LASAF.Tests
         }
 
         [Fact]
+        public void SpecialRoundedRectangleWithNoCornerRoundedIsFilledAndOutlined()
+        {
+            using (Bitmap bitmap = new Bitmap(60, 40))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                // As a button with square corners draws itself.
+                using (GraphicsPath path = VelmeTro.Drawing.Draw.OutlinedSpecialRoundedRect(g, Color.Gray, Color.Black, 1f, new Rectangle(5, 5, 50, 30), new Size(10, 10), RoundedCorner.None))
+                {
+                    Assert.True(path.PointCount > 0);
+                }
+                Assert.Equal(Color.Gray.ToArgb(), bitmap.GetPixel(30, 20).ToArgb());
+                Assert.Equal(Color.Black.ToArgb(), bitmap.GetPixel(5, 5).ToArgb());
+            }
+        }
+
+        [Fact]
         public void DisabledImageKeepsTheTransparencyOfItsPixels()
         {
             using (Bitmap image = new Bitmap(1, 1))

@@ -558,6 +558,10 @@ namespace VelmeTro.Drawing
 					path.AddLine(r.Left, r.Bottom, r.Left, r.Top + s.Height/2);
 					path.AddArc(r.Left, r.Top, s.Width, s.Height, 180,90);
 					break;
+				// A plain rectangle ignores s.
+				case RoundedCorner.None:
+					path.AddRectangle(r);
+					break;
 			}
 			path.CloseFigure();
 			g.DrawPath(p,path);
@@ -739,6 +743,10 @@ namespace VelmeTro.Drawing
 					path.AddLine(r.Right-s.Width/2,r.Bottom,r.Left,r.Bottom);
 					path.AddLine(r.Left, r.Bottom, r.Left, r.Top + s.Height/2);
 					path.AddArc(r.Left, r.Top, s.Width, s.Height, 180,90);
+					break;
+				// A plain rectangle ignores s.
+				case RoundedCorner.None:
+					path.AddRectangle(r);
 					break;
 			}
 
