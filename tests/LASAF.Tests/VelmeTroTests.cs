@@ -293,6 +293,26 @@ namespace LASAF.Tests
             Assert.Equal(1, nChanges);
         }
 
+        [Fact]
+        public void WorkflowBarLaysItsStepsOutAgainWhenOneIsRemoved()
+        {
+            RALVONOWorkflowBar bar = new RALVONOWorkflowBar();
+            bar.Size = new Size(600, 40);
+            VelmeTro.SubControls.WorkflowItem[] items = new VelmeTro.SubControls.WorkflowItem[3];
+            for (int i = 0; i < items.Length; i++)
+            {
+                items[i] = new VelmeTro.SubControls.WorkflowItem();
+                items[i].Text = "Step " + i;
+                bar.WorkflowItems.Add(items[i]);
+            }
+            Point threeSteps = bar.ConnectionPoint;
+
+            bar.WorkflowItems.Remove(items[2]);
+
+            // One full arrow step (108) less.
+            Assert.Equal(threeSteps.X - 108, bar.ConnectionPoint.X);
+        }
+
         #endregion
 
         #region Message box

@@ -78,7 +78,7 @@ namespace VelmeTro.GUI
 			m_Items = new Collections.WorkflowItemCollection(this);
 			m_Items.Inserted +=new Collections.CollectionWithEvents.CollectionChange(this.OnInsertedItem);
 			m_Items.Inserting +=new Collections.CollectionWithEvents.CollectionChange(this.OnInsertingItem);
-			m_Items.Removing +=new Collections.CollectionWithEvents.CollectionChange(this.OnRemovingItem);
+			m_Items.Removed +=new Collections.CollectionWithEvents.CollectionChange(this.OnRemovingItem);
 			m_Items.Cleared +=new Collections.CollectionWithEvents.CollectionClear(this.OnClearedItems);
 			
 			this.BackColor = General.LMSColor.GrayWhite;
