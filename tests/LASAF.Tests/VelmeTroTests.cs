@@ -754,6 +754,25 @@ namespace LASAF.Tests
             }
         }
 
+        [Fact]
+        public void ComboBoxShowsTheDisplayMemberOfTheChosenItem()
+        {
+            using (Form form = new Form())
+            using (LMSComboBox combo = new LMSComboBox())
+            {
+                form.Controls.Add(combo);
+                combo.Items.Add(new KeyValuePair<string, int>("Red", 1));
+                combo.Items.Add(new KeyValuePair<string, int>("Green", 2));
+                combo.DisplayMember = "Key";
+                form.Show();
+
+                combo.SelectedIndex = 1;
+
+                Assert.Equal("Green", combo.Text);
+                form.Close();
+            }
+        }
+
         #endregion
 
         #region Tree combo box

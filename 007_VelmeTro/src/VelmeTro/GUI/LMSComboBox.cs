@@ -1147,19 +1147,11 @@ namespace VelmeTro.GUI {
 					if(o != null && o is System.String) {
 						s = o.ToString();
 					} else if (DisplayMember != String.Empty) {
-						IList data = (IList)DataSource;
-						object element = data[nSel];
-						
-						// When the item is not a string and DisplayMember is set, the text is read
-						// by reflection from DataSource at the same index, so DataSource must be
-						// an IList whose order matches Items. The member may be a field or a
-						// property; a null member value makes ToString throw.
-						object item = element.GetType().InvokeMember(DisplayMember, 
-							BindingFlags.GetField | BindingFlags.GetProperty,
-							null,
-							data[nSel],
-							new object[0]);
-						s = item.ToString();
+						// When the item is not a string and DisplayMember is set, the text is the
+						// selected item's member as the list shows it, read from the item itself:
+						// an object added to Items, an element of an IList DataSource or a row of
+						// a table. A null member value gives "".
+						s = ListBox.Text;
 					} else {
 						s = o.ToString();
 					}
@@ -1207,15 +1199,7 @@ namespace VelmeTro.GUI {
 					if(o != null && o is System.String) {
 						s = o.ToString();
 					} else if (this.DisplayMember != String.Empty) {
-						IList data = (IList)this.DataSource;
-						object element = data[nSel];
-						
-						object item = element.GetType().InvokeMember(this.DisplayMember, 
-							BindingFlags.GetField | BindingFlags.GetProperty,
-							null,
-							data[nSel],
-							new object[0]);
-						s = item.ToString();
+						s = this.ListBox.Text;
 					} else {
 						s = o.ToString();
 					}
