@@ -773,6 +773,29 @@ namespace LASAF.Tests
             }
         }
 
+        [Fact]
+        public void ComboBoxListsTheRowsOfItsDataSource()
+        {
+            using (Form form = new Form())
+            using (LMSComboBox combo = new LMSComboBox())
+            using (System.Data.DataTable table = new System.Data.DataTable())
+            {
+                form.Controls.Add(combo);
+                table.Columns.Add("Name");
+                table.Rows.Add("Red");
+                table.Rows.Add("Green");
+                combo.DataSource = table;
+                combo.DisplayMember = "Name";
+                form.Show();
+
+                combo.SelectedIndex = 1;
+
+                Assert.Equal(2, combo.Items.Count);
+                Assert.Equal("Green", combo.Text);
+                form.Close();
+            }
+        }
+
         #endregion
 
         #region Tree combo box

@@ -153,6 +153,9 @@ namespace VelmeTro.GUI {
 			
 			//init listbox
 			this.ListBox.Font = this.Font;
+			// The list box has no parent to take a binding context from; without one of its own it
+			// never fills its items from DataSource.
+			this.ListBox.BindingContext = new BindingContext();
 			this.m_ItemHeight = this.ListBox.ItemHeight;
 			// The textbox height decides the combo height and the corner radius. For example, a 15
 			// pixel textbox gives m_ComboHeight 20, so the radius is 20 and the control height is
