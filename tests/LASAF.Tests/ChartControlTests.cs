@@ -221,6 +221,36 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void ANormalFormatYAxisLabelsItsValuesUnscaled()
+		{
+			// A y axis of 0..5000 on its own transform, as the scatter plot joins its LUT scale.
+			// Without a unit, the scientific format shows this span unscaled (0, 500, ...); the
+			// normal format shows no magnitude text and must draw the same labels.
+			ScaleTransform transform = new ScaleTransform();
+			transform.Origin = new PointF(100, 210);
+			transform.EndPoint_X = new PointF(300, 210);
+			transform.EndPoint_Y = new PointF(100, 10);
+			transform.SetWorldCoordinates(0, 1, 0, 5000, 0, 1);
+			Bitmap[] bmps = new Bitmap[2];
+			EAxisFormat[] formats = { EAxisFormat.eScientific, EAxisFormat.eNormal };
+			for (int i = 0; i < 2; i++)
+			{
+				YAxis axis = new YAxis();
+				axis.TheTransform = transform;
+				axis.ChartArea = new RectangleF(100, 10, 200, 200);
+				axis.AxisFormat = formats[i];
+				bmps[i] = new Bitmap(320, 230);
+				using (Graphics g = Graphics.FromImage(bmps[i]))
+					axis.Draw(g);
+			}
+			for (int x = 0; x < 100; x++)
+				for (int y = 0; y < 230; y++)
+					Assert.Equal(bmps[0].GetPixel(x, y), bmps[1].GetPixel(x, y));
+			bmps[0].Dispose();
+			bmps[1].Dispose();
+		}
+
+		[Fact]
 		public void CancellingTheScalingDialogKeepsTheZoomAndTheFullXRange()
 		{
 			using (ZoomChart chart = new ZoomChart())

@@ -154,7 +154,7 @@ namespace ChartControl
 				EndPoint   = m_TheTransform.EndPoint_Y;
 				m_MagnificationText ="";
 				double screenPos, minorPos, tempWorld;
-				int nExponent = m_Quantity.GetNiceExponent(m_wEnd - m_wBegin);
+				int nExponent = 0;
 				double wSpan= m_Quantity.Value = m_wEnd - m_wBegin;
 
 				//Just some locally used variables
@@ -182,8 +182,8 @@ namespace ChartControl
 							}
 						}
 						break;
-					// The exponent from the span is kept and still scales the labels, and DescText
-					// is left unchanged.
+					// The exponent stays 0, so the labels show their values, and DescText is left
+					// unchanged.
 					case EAxisFormat.eNormal:
 						break;					
 				}
