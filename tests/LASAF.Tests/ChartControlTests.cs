@@ -470,6 +470,31 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void LogYAxisLabelsEndAtTheTickStripAsLinearOnesDo()
+		{
+			using (RALVONOChartControl chart = NewChart(new RALVONOChartControl()))
+			{
+				chart.AutoScalingType = EAutoScalingType.eNone;
+				chart.YScaling = EScalingType.eLog;
+				chart.YAxisMin = 1;
+				chart.YAxisMax = 1000;
+
+				using (Bitmap bmp = Paint(chart))
+				{
+					// The tick strip is 9 pixels wide left of the chart area; the label "100"
+					// two thirds up must end just left of it, not a label column further left.
+					Rectangle area = chart.ChartArea;
+					int row = area.Bottom - 2 * area.Height / 3;
+					bool drawn = false;
+					for (int x = area.Left - 19; x < area.Left - 9; x++)
+						for (int y = row - 3; y <= row + 3; y++)
+							drawn |= bmp.GetPixel(x, y).A > 0;
+					Assert.True(drawn);
+				}
+			}
+		}
+
+		[Fact]
 		public void APointArrayOnTwoLogAxesLandsOnItsDecades()
 		{
 			// Log x and log y from 1 to 1000 over 300 pixels each, as a quantify curve on log

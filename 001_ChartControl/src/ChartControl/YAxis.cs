@@ -306,9 +306,9 @@ namespace ChartControl
 						if(m_normalize)
 							tempWorld = tempWorld/this.m_TheTransform.m_ymax;
 						
-						// With far alignment, the label text ends at the left edge of the label
-						// column.
-						DrawLabel(grfx, (float)(tempWorld),m_DrawLabelRect.Left,(float)(screenPos));
+						// With far alignment, the label text ends at the right edge of the label
+						// column, as the linear labels do.
+						DrawLabel(grfx, (float)(tempWorld),m_DrawLabelRect.Right,(float)(screenPos));
 						if(m_bDrawMinorTicks && index<m_nLargeTickCount-1)
 						{
 							for(index2=2;index2<=9;index2++)
