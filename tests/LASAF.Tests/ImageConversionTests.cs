@@ -338,6 +338,38 @@ namespace LASAF.Tests
     }
 
     [Fact]
+    public void DicomFilesDeclareTheImplicitVRTransferSyntaxTheyAreWrittenIn()
+    {
+      // Every element is written as tag, 4-byte length and value, with no VR: the transfer
+      // syntax must be implicit VR little endian, its UID padded to an even length with a NUL.
+      DMImage Image = ZStack("Stack", 6, 4, 2, 1, NewCollection("Series"));
+      foreach (string Mode in new[] { "overlay", "raw", "rendered" })
+      {
+        string Folder = Path.Combine(m_Root, Mode);
+        Directory.CreateDirectory(Folder);
+        using (DICOMExportFilter Filter = new DICOMExportFilter(Folder, ""))
+        {
+          Filter.ImageSource = Image;
+          Filter.UseOverlay = Mode == "overlay";
+          Filter.RAWImage = Mode == "raw";
+          Filter.Save(s_Progress);
+        }
+        string File0 = Files(".dcm").First(f => f.StartsWith(Mode));
+        using (BinaryReader r = new BinaryReader(File.OpenRead(Path.Combine(m_Root, File0))))
+        {
+          Assert.Equal(0x00020000u, (uint)r.ReadUInt16() << 16 | r.ReadUInt16());
+          Assert.Equal(4, r.ReadInt32());
+          int Group2 = r.ReadInt32();
+          Assert.Equal(0x00020010u, (uint)r.ReadUInt16() << 16 | r.ReadUInt16());
+          int Length = r.ReadInt32();
+          Assert.Equal("1.2.840.10008.1.2\0", Encoding.ASCII.GetString(r.ReadBytes(Length)));
+          Assert.Equal(8 + Length, Group2);
+          Assert.Equal(0x00280000u, (uint)r.ReadUInt16() << 16 | r.ReadUInt16());
+        }
+      }
+    }
+
+    [Fact]
     public void DicomOfACollectionWritesEachImageUnderItsOwnNameWithTheLengthsItDeclares()
     {
       DMCollection Collection = NewCollection("Series");

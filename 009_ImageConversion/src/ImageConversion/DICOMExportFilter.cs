@@ -138,18 +138,18 @@ namespace ImageConversion
                     // follow it, or a reader will lose its place in the stream.
                     UInt32 value_length = 4;           // vl:  [4]
                     outputWriter.Write((UInt32)value_length);
-                    UInt32 group_length = 28;          // value: [28]
+                    UInt32 group_length = 26;          // value: [26]
                     outputWriter.Write((UInt32)group_length);
 
                     elementWord = 0x10;
                     outputWriter.Write((Int16)groupWord); // tag:  [0002,0010]
                     outputWriter.Write((Int16)elementWord);
-                    value_length = 20;           // vl:  [20]
+                    value_length = 18;           // vl:  [18]
                     outputWriter.Write((UInt32)value_length);
                     // The char array is written as single bytes because BinaryWriter uses UTF-8 by
-                    // default and the text is ASCII; the 20 characters match the length of 20, and
-                    // the extra '.' makes the length even.
-                    outputWriter.Write("1.2.840.10008.1.2.1.".ToCharArray());
+                    // default and the text is ASCII; the 18 characters match the length of 18, and
+                    // the NUL makes the length even.
+                    outputWriter.Write("1.2.840.10008.1.2\0".ToCharArray());
 
 
                     // example: (0028,0000) UL 68 1 ImagePixelGroup
@@ -403,15 +403,15 @@ namespace ImageConversion
             outputWriter.Write((Int16)elementWord);
             UInt32 value_length = 4;           // vl:  [4]
             outputWriter.Write((UInt32)value_length);
-            UInt32 group_length = 28;          // value: [28]
+            UInt32 group_length = 26;          // value: [26]
             outputWriter.Write((UInt32)group_length);
 
             elementWord = 0x10;
             outputWriter.Write((Int16)groupWord); // tag:  [0002,0010]
             outputWriter.Write((Int16)elementWord);
-            value_length = 20;           // vl:  [20]
+            value_length = 18;           // vl:  [18]
             outputWriter.Write((UInt32)value_length);
-            outputWriter.Write("1.2.840.10008.1.2.1.".ToCharArray());
+            outputWriter.Write("1.2.840.10008.1.2\0".ToCharArray());
 
 
             // example: (0028,0000) UL 68 1 ImagePixelGroup
@@ -589,15 +589,15 @@ namespace ImageConversion
                     outputWriter.Write((Int16)elementWord);
                     UInt32 value_length = 4;           // vl:  [4]
                     outputWriter.Write((UInt32)value_length);
-                    UInt32 group_length = 28;          // value: [28]
+                    UInt32 group_length = 26;          // value: [26]
                     outputWriter.Write((UInt32)group_length);
 
                     elementWord = 0x10;
                     outputWriter.Write((Int16)groupWord); // tag:  [0002,0010]
                     outputWriter.Write((Int16)elementWord);
-                    value_length = 20;           // vl:  [20]
+                    value_length = 18;           // vl:  [18]
                     outputWriter.Write((UInt32)value_length);
-                    outputWriter.Write("1.2.840.10008.1.2.1.".ToCharArray());
+                    outputWriter.Write("1.2.840.10008.1.2\0".ToCharArray());
 
 
                     // example: (0028,0000) UL 68 1 ImagePixelGroup

@@ -123,16 +123,16 @@ namespace ImageProcessing
 					// length must match the byte count written after it or readers lose their
 					// place.
 					bw.Write(uilongVal); 				
-					uilongVal = 28;  
+					uilongVal = 26;  
 					bw.Write(uilongVal);             			// Lengthofgrouplength, 16
 					
 					bw.Write((short)0x0002);         			// Correct groupnumber, = 0000 0211h
 					bw.Write((short)0x0010);         			// Correct groupnumber  
-					uilongVal = 20;				
+					uilongVal = 18;				
 					bw.Write(uilongVal);             			// Lengthofvalue
-					// BinaryWriter writes these 20 chars as 20 single bytes, matching the length
-					// of 20 written just before.
-					bw.Write("1.2.840.10008.1.2.1.".ToCharArray());	// TransferSyntax
+					// BinaryWriter writes these 18 chars as 18 single bytes, matching the length
+					// of 18 written just before.
+					bw.Write("1.2.840.10008.1.2\0".ToCharArray());	// TransferSyntax
 					
 					//Actualcontent
 					//Photometric Interpretation; [Monochrome2].null-terminatedstring, padded with null to match the even-length
@@ -366,14 +366,14 @@ namespace ImageProcessing
 			bw.Write((short)0x0000);         			// Element Number, = 0000 3210h
 			uint    uilongVal   =  4;            		// This is specifically specified. 
 			bw.Write(uilongVal); 				
-			uilongVal   =  28;  
+			uilongVal   =  26;  
 			bw.Write(uilongVal);             			// Lengthofgrouplength, 16
 					
 			bw.Write((short)0x0002);         			// Correct groupnumber, = 0000 0211h
 			bw.Write((short)0x0010);         			// Correct groupnumber  
-			uilongVal   = 20;				
+			uilongVal   = 18;				
 			bw.Write(uilongVal);             			// Lengthofvalue
-			bw.Write("1.2.840.10008.1.2.1.".ToCharArray());	// TransferSyntax
+			bw.Write("1.2.840.10008.1.2\0".ToCharArray());	// TransferSyntax
 					
 			//Actualcontent
 			//Photometric Interpretation; [Monochrome2].null-terminatedstring, padded with null to match the even-length
@@ -528,14 +528,14 @@ namespace ImageProcessing
 					bw.Write((short)0x0000);         			// Element Number, = 0000 3210h
 					uint uilongVal        =  4;            		// This is specifically specified. 
 					bw.Write(uilongVal); 				
-					uilongVal             =  28;  
+					uilongVal             =  26;  
 					bw.Write(uilongVal);             			// Lengthofgrouplength, 16
 					
 					bw.Write((short)0x0002);         			// Correct groupnumber, = 0000 0211h
 					bw.Write((short)0x0010);         			// Correct groupnumber  
-					uilongVal             = 20;				
+					uilongVal             = 18;				
 					bw.Write(uilongVal);             			// Lengthofvalue
-					bw.Write("1.2.840.10008.1.2.1.".ToCharArray());	// TransferSyntax
+					bw.Write("1.2.840.10008.1.2\0".ToCharArray());	// TransferSyntax
 					
 					// Actualcontent
 					// Photometric Interpretation; [Monochrome2].null-terminatedstring, padded with null to match the even-length
