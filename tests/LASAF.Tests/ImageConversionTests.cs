@@ -370,6 +370,28 @@ namespace LASAF.Tests
     }
 
     [Fact]
+    public void RawDicomOfTwoChannelsWritesEachChannelsOwnSamples()
+    {
+      // The channels lie interleaved per pixel; each file must hold its channel's grey values only.
+      DMImage Image = ZStack("Two", 6, 4, 2, 2, NewCollection("Series"));
+      using (DICOMExportFilter Filter = new DICOMExportFilter(m_Root, ""))
+      {
+        Filter.ImageSource = Image;
+        Filter.UseOverlay = false;
+        Filter.RAWImage = true;
+        Filter.Save(s_Progress);
+      }
+
+      string[] Files = this.Files(".dcm");
+      Assert.Equal(2, Files.Length);
+      Assert.EndsWith("_ch01.dcm", Files[1]);
+      byte[] Bytes = File.ReadAllBytes(Path.Combine(m_Root, Files[1]));
+      byte[] Pixels = Bytes.Skip(Bytes.Length - 2 * 6 * 4).ToArray();
+      Assert.Equal(Value(3, 2, 0, 1), Pixels[2 * 6 + 3]);
+      Assert.Equal(Value(3, 2, 1, 1), Pixels[(4 + 2) * 6 + 3]);
+    }
+
+    [Fact]
     public void DicomOfACollectionWritesEachImageUnderItsOwnNameWithTheLengthsItDeclares()
     {
       DMCollection Collection = NewCollection("Series");

@@ -284,9 +284,16 @@ namespace ImageConversion
                         if (localImageDescription.GetChannelDescription(0).Resolution > 8) max *= 2;
 
                         byte* data = (byte*)memoryAccessSubImage.GetMemoryPtr();
+                        // Each sample is read through the x and y memory increments, as the
+                        // channels may lie interleaved per pixel.
+                        ulong incX = localImageDescription.GetDimDescription(0).MemoryIncrement.BytesInc;
+                        ulong incY = localImageDescription.GetDimDescription(1).MemoryIncrement.BytesInc;
+                        uint width = (uint)localImageDescription.GetDimDescription(0).NumberOfElements;
+                        uint sampleBytes = (uint)(bits_allocated / 8);
                         for (uint index = 0; index < max; ++index)
                         {
-                            outputWriter.Write(data[index]);
+                            uint pixel = index / sampleBytes;
+                            outputWriter.Write(data[(pixel / width) * incY + (pixel % width) * incX + index % sampleBytes]);
                         }
 
                         // update progress bar

@@ -249,12 +249,17 @@ namespace ImageProcessing
 						}
 
 						byte* pImageMemory = (byte *)imageMemory.GetMemoryPtr();
+						ulong incX = imageDescriptionCopy.GetDimDescription(Dimensions.DimX).MemoryIncrement.BytesInc;
+						ulong incY = imageDescriptionCopy.GetDimDescription(Dimensions.DimY).MemoryIncrement.BytesInc;
+						uint width = (uint)imageDescriptionCopy.GetDimDescription(Dimensions.DimX).NumberOfElements;
 
 						for(uint ui = 0; ui < uiMemorySize; ++ui)
 						{
-							// Copied byte by byte in memory order, so multi-byte samples keep the
+							// Copied byte by byte through the x and y memory increments, as the
+							// channels may lie interleaved per pixel; multi-byte samples keep the
 							// host byte order.
-							bw.Write(pImageMemory[ui]);
+							uint px = ui / bytesPerSample;
+							bw.Write(pImageMemory[(px / width) * incY + (px % width) * incX + ui % bytesPerSample]);
 						}
 
 						// update the status bar progress
