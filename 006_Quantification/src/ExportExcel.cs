@@ -459,8 +459,8 @@ namespace Quantification
 		 */
 		private void ExportGraphsAllInOne(ArrayList results, int roiCount, int chanCount,  StreamWriter writer) 
 		{
-			// Any exception, including a division by zero when chanCount is 0, is swallowed and
-			// leaves a partially written file.
+			// Any exception, including a division by zero when chanCount is 0, is passed on to the
+			// caller like in the other export paths, and leaves a partially written file.
 			try 
 			{
 				uint size = 0;
@@ -525,9 +525,9 @@ namespace Quantification
 					writer.WriteLine();
 				}
 			} 
-			catch (System.Exception ex) 
+			catch (System.Exception) 
 			{
-				ex.Message.ToString();
+				throw;
 			}
 		}
 

@@ -406,6 +406,35 @@ namespace LASAF.Tests
 		}
 
 		[Fact]
+		public void TheAllInOneCsvExportWithNoChannelSelectedFailsInsteadOfReportingSuccess()
+		{
+			ChartSubjectEntries entries = Logic().QuantifyEntries.StackProfileEntries;
+			ArrayList channels = entries.ChannelSelection.Value;
+			QuantificationResults results = new QuantificationResultsCollection().CreateQuantificationResults(new ArrayList { "ROIs", "Channels" });
+			Axis axis = new Axis();
+			Graph graph = new Graph(axis);
+			axis.Add(0.0);
+			GraphValue value;
+			value.AxisIndex = 0;
+			value.Value = 1;
+			graph.Add(value);
+			results.CreateResultObject(new Hashtable { { "ROIs", "seq\\ROI1" }, { "Channels", "Ch1" } }, "Stack Profile").Object = graph;
+			string file = System.IO.Path.GetTempFileName();
+			entries.ChannelSelection.Value = new ArrayList();
+			try
+			{
+				// Like the other export paths, a failure reaches the caller as an exception.
+				Assert.Throws<DivideByZeroException>(() => new ExportExcel(true).Export(results.GetAllResultObjects(),
+					EQuantifyDisplaySort.eAll, EQuantifyIntensityToolType.eStackProfile, file));
+			}
+			finally
+			{
+				entries.ChannelSelection.Value = channels;
+				System.IO.File.Delete(file);
+			}
+		}
+
+		[Fact]
 		public void ColocalizationCountsPixelsInsideTheBackgroundEllipseAsBackground()
 		{
 			// With both background thresholds at 0.5 (128), the pairs (50, 100) and (100, 50)
