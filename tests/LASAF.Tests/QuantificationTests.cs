@@ -6,6 +6,7 @@ using CommonDataStructures;
 using CommonDataStructures.ROIs;
 using ImageProcessing;
 using Quantification;
+using Quantification.GraphicsObjects;
 using SoftwarePatterns;
 using TaldeVel;
 using Xunit;
@@ -432,6 +433,33 @@ namespace LASAF.Tests
 				entries.ChannelSelection.Value = channels;
 				System.IO.File.Delete(file);
 			}
+		}
+
+		[Fact]
+		public void APolygonGrownPastTheMarkerLimitKeepsNoMarkersAtItsOldVertices()
+		{
+			Client();
+			SingleROI roi = NewROI(EROIType.eROIPolygon, new PointF(10, 10), new PointF(40, 10), new PointF(35, 40));
+			ScaleTransform transform = new ScaleTransform();
+			transform.DrawingArea = new RectangleF(0, 0, 100, 100);
+			GraphicsObjectBase polygon = ROIGraphicsObjectConverter.ROIToGraphicsObject(roi);
+			polygon.Transformation = transform;
+			polygon.Selected = true;
+			PointF oldVertex = transform.TransWorldToScreen(new PointF(35, 40));
+			using (Bitmap bitmap = new Bitmap(100, 100))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				polygon.Draw(g);
+				Assert.Equal(EnumTransformType.TranslateDataPoints, polygon.CheckTransformType(oldVertex));
+
+				// 60 vertices on a circle far from the old ones: more than the 50 that get markers.
+				roi.Vertices = Enumerable.Range(0, 60).Select(i => new PointF(
+					70 + 10 * (float)Math.Cos(i * Math.PI / 30), 70 + 10 * (float)Math.Sin(i * Math.PI / 30))).ToArray();
+				polygon.Draw(g);
+			}
+
+			Assert.Equal(EnumTransformType.None, polygon.CheckTransformType(oldVertex));
+			polygon.Dispose();
 		}
 
 		[Fact]

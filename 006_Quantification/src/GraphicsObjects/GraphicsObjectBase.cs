@@ -97,12 +97,12 @@ namespace Quantification.GraphicsObjects
         protected virtual void CreateDataPointsMarkers()
         {
             // Markers are built only for shapes with at most nMaxPoints vertices. For larger
-            // shapes the old markers are kept rather than rebuilt.
+            // shapes the old markers are freed and none are built.
+			DestroyDataMarkers();//free the old markers
             if (m_DataPoints == null || m_DataPoints.GetLength(0) > nMaxPoints)
             {
                 return;
             }
-			DestroyDataMarkers();//free, we will make new markers
 
             GraphicsPath path;
             
