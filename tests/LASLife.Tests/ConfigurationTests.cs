@@ -296,6 +296,42 @@ namespace LASLife.Tests
     }
 
     [Fact]
+    public void CARSPageKeepsACompoundNameWithACommaWhenOpenedAgain()
+    {
+      string file = AppEnvironment.GetUserDataPath() + @"\CARS Wavenumbers.csv";
+      string saved = File.Exists(file) ? File.ReadAllText(file) : null;
+      ConfigModuleCARS module = null;
+      try
+      {
+        m_App.Run(delegate()
+        {
+          File.Delete(file);
+          module = new ConfigModuleCARS();
+          Click((Control)Field(module, "_btnNew"));
+          ((Control)Field(module, "_txtWavenumber")).Text = "2850";
+          ((Control)Field(module, "_txtVibrationalMode")).Text = "CH2 stretch";
+          ((Control)Field(module, "_txtCompound")).Text = "Lipid, saturated";
+          Click((Control)Field(module, "_btnSave"));
+          module.Dispose();
+          module = new ConfigModuleCARS();
+        });
+        Assert.Equal("Lipid, saturated", m_App.Run(delegate() { return ((Control)Field(module, "_txtCompound")).Text; }));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          if (module != null)
+            module.Dispose();
+          if (saved != null)
+            File.WriteAllText(file, saved);
+          else
+            File.Delete(file);
+        });
+      }
+    }
+
+    [Fact]
     public void ElectrophysiologyPageKeepsATypedSampleRateWithinTheCurrentMaximum()
     {
       const string DAQ = "DAQConfiguration/";

@@ -46,11 +46,11 @@ namespace LASLife.Configuration
                     string Line = null;
                     while ((Line = sr.ReadLine()) != null)
                     {
-                        // Plain comma split with no quoting. A compound name that contains a comma
-                        // shifts the fields. Only the first three fields are kept on save. A line
-                        // with fewer than three fields throws, which ends loading, and lines read
-                        // before it stay loaded.
-                        string[] Items = Line.Split(',');
+                        // Plain comma split with no quoting, into three fields at most: the name
+                        // comes last, so a comma in it stays in the name. A line with fewer than
+                        // three fields throws, which ends loading, and lines read before it stay
+                        // loaded.
+                        string[] Items = Line.Split(new char[] { ',' }, 3);
                         _cboCompounds.Items.Add(Items[2]);
                         _Compounds.Add(Items);
                     }
