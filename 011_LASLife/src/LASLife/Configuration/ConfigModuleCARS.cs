@@ -144,6 +144,9 @@ namespace LASLife.Configuration
         }
         private void btnDelete_Click(object sender, EventArgs e)
         {
+            // A new entry (empty combo text, after New) or no selection has no stored entry to delete.
+            if (_cboCompounds.Text.Length == 0 || _cboCompounds.SelectedIndex < 0)
+                return;
             if (RALVONOMessageBox.Show("Delete compound '" + _txtCompound.Text + "'?",
                Application.ProductName, MessageBoxButtons.YesNo) == DialogResult.No)
                 return;
