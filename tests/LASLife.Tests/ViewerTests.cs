@@ -720,6 +720,66 @@ namespace LASLife.Tests
         Delete(StackID);
       }
     }
+
+    /// <summary> Opens the gallery with the last button of the channel buttons, as a click does. </summary>
+    private ViewerGallery OpenGallery()
+    {
+      m_App.Run(delegate()
+      {
+        List<Control> Buttons = new List<Control>();
+        Collect(Visible(typeof(ViewerButtonsChannel))[0], typeof(VelmeTro.SubControls.ToolBarBtn), Buttons);
+        Control Gallery = Buttons[Buttons.Count - 1];
+        Mouse(Gallery, "MouseDown", MouseButtons.Left, 2, 2);
+        Mouse(Gallery, "MouseUp", MouseButtons.Left, 2, 2);
+        ((Button)Gallery).PerformClick();
+      });
+      Settle();
+      return (ViewerGallery)Assert.Single(Visible(typeof(ViewerGallery)));
+    }
+
+    /// <summary> The frame numbers of the gallery's filled thumbnails, in layout order. </summary>
+    private List<int> Thumbnails(ViewerGallery Gallery)
+    {
+      return m_App.Run(delegate()
+      {
+        List<int> Frames = new List<int>();
+        foreach (object Thumbnail in (System.Collections.ArrayList)typeof(ViewerGallery).GetField("m_thumbnails", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Gallery))
+          if ((int)Thumbnail.GetType().GetProperty("FrameNumber").GetValue(Thumbnail, null) >= 0)
+            Frames.Add((int)Thumbnail.GetType().GetProperty("FrameNumber").GetValue(Thumbnail, null));
+        return Frames;
+      });
+    }
+
+    /// <summary>
+    /// The gallery of a stack of 4 planes, collapsed over the viewer with its splitter's grip, lays
+    /// out every plane in its grid.
+    /// </summary>
+    [Fact]
+    public void V3_CollapsedGalleryShowsTheStack()
+    {
+      int StackID = NewStack();
+      Select(StackID);
+      ViewerGallery Gallery = null;
+      try
+      {
+        Gallery = OpenGallery();
+        m_App.Run(delegate() { Gallery.GallerySplitter.ToggleState(); });
+        Settle();
+        Assert.Equal(new List<int> { 0, 1, 2, 3 }, Thumbnails(Gallery));
+      }
+      finally
+      {
+        m_App.Run(delegate()
+        {
+          if (Gallery != null && Gallery.GallerySplitter.State == VelmeTro.GUI.SplitterState.Collapsed)
+            Gallery.GallerySplitter.ToggleState();
+          m_Viewer.GalleryEnabled.Set(false);
+          SubjectManager.Update();
+        });
+        Delete(StackID);
+      }
+    }
+
     [Fact]
     public void V4_ThreeDViewsStopAtTheirLicenceAndTheFallbackDisplayShowsTheProjection()
     {

@@ -964,8 +964,9 @@ namespace LASLife.Viewer
 				}
 
 				// Setting the scrollbar value can raise ValueChanged, which loads the vertical
-				// range when idle.
-				SetScrollBars(-1, scroll);
+				// range when idle. The value is set one above the pixel offset to match the
+				// scrollbar's Minimum of 1.
+				SetScrollBars(-1, scroll+1);
 			}
 			
 			this.UpdateSelectedExposure(m_viewerImageID,m_selectedFrame);
@@ -1093,7 +1094,7 @@ namespace LASLife.Viewer
 					}
 					else
 					{
-						newHValue = 0;
+						newHValue = 1;
 						SetScrollBars(newHValue,newVValue);
 						UpdateThumbnailDisplay(0, ScrollDirection.Beginning);
 					}
@@ -1109,7 +1110,7 @@ namespace LASLife.Viewer
 					}
 					else
 					{
-						newVValue = 0;
+						newVValue = 1;
 						SetScrollBars(newHValue,newVValue);
 						UpdateThumbnailDisplayVertical(0, ScrollDirection.Beginning);					
 					}
