@@ -752,12 +752,13 @@ namespace LASLife.Tests
 
     /// <summary>
     /// The gallery of a stack of 4 planes, collapsed over the viewer with its splitter's grip, lays
-    /// out every plane in its grid.
+    /// out every plane in its grid, and so it does for another stack selected in the tree.
     /// </summary>
     [Fact]
     public void V3_CollapsedGalleryShowsTheStack()
     {
       int StackID = NewStack();
+      int OtherID = NewStack();
       Select(StackID);
       ViewerGallery Gallery = null;
       try
@@ -765,6 +766,8 @@ namespace LASLife.Tests
         Gallery = OpenGallery();
         m_App.Run(delegate() { Gallery.GallerySplitter.ToggleState(); });
         Settle();
+        Assert.Equal(new List<int> { 0, 1, 2, 3 }, Thumbnails(Gallery));
+        Select(OtherID);
         Assert.Equal(new List<int> { 0, 1, 2, 3 }, Thumbnails(Gallery));
       }
       finally
@@ -776,6 +779,7 @@ namespace LASLife.Tests
           m_Viewer.GalleryEnabled.Set(false);
           SubjectManager.Update();
         });
+        Delete(OtherID);
         Delete(StackID);
       }
     }

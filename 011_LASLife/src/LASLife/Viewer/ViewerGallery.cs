@@ -949,6 +949,7 @@ namespace LASLife.Viewer
 					selectedRow = Math.Max(selectedRow - displayRows + 1, 0);
 	
 					scroll = (int)((double)selectedRow / (double)rows * (double)m_VScrollbar.Maximum);
+					UpdateThumbnailDisplayVertical(scroll, scrollDir);
 				}
 				else
 				{
@@ -963,9 +964,9 @@ namespace LASLife.Viewer
 					UpdateThumbnailDisplayVertical(scroll, scrollDir);
 				}
 
-				// Setting the scrollbar value can raise ValueChanged, which loads the vertical
-				// range when idle. The value is set one above the pixel offset to match the
-				// scrollbar's Minimum of 1.
+				// Both branches have loaded the range, so a ValueChanged raised here finds it
+				// unchanged unless the value is clamped. The value is set one above the pixel
+				// offset to match the scrollbar's Minimum of 1.
 				SetScrollBars(-1, scroll+1);
 			}
 			
