@@ -784,6 +784,32 @@ namespace LASLife.Tests
       }
     }
 
+    /// <summary>
+    /// With the current frame deep in a stack of 20 planes, switching a channel off keeps that
+    /// frame in the gallery's strip.
+    /// </summary>
+    [Fact]
+    public void V3_GalleryKeepsTheCurrentFrameInViewWhenTheChannelsChange()
+    {
+      int StackID = m_App.Run(delegate() { return NewImage(64, 64, new string[] { "Red", "Green" }, 20, (c, z, x, y) => 100); });
+      Select(StackID);
+      try
+      {
+        ViewerGallery Gallery = OpenGallery();
+        m_App.Run(delegate() { m_Viewer.CurrentImageFrameIndex.Set(15); SubjectManager.Update(); });
+        Settle();
+        Assert.Contains(15, Thumbnails(Gallery));
+        m_App.Run(delegate() { m_Viewer.ActiveChannels.Set(1u); SubjectManager.Update(); });
+        Settle();
+        Assert.Contains(15, Thumbnails(Gallery));
+      }
+      finally
+      {
+        m_App.Run(delegate() { m_Viewer.GalleryEnabled.Set(false); SubjectManager.Update(); });
+        Delete(StackID);
+      }
+    }
+
     [Fact]
     public void V4_ThreeDViewsStopAtTheirLicenceAndTheFallbackDisplayShowsTheProjection()
     {

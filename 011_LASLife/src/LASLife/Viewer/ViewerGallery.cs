@@ -981,6 +981,7 @@ namespace LASLife.Viewer
 			if (m_thumbnails.Count > 0)
 			{		
 				ResetThumbnailList();
+				ResetChangedPositions();
 				ResizeImageCollection();
 				UpdateChildList();
 				SetScrollBarVisibility();
@@ -990,21 +991,28 @@ namespace LASLife.Viewer
 				{
 					UpdateThumbnailDisplay(m_HScrollbar.Value - 1, ScrollDirection.Beginning);
 					UpdateSelectedExposure(m_viewerImageID,m_selectedFrame);
-					SetScrollBars(1+currentFrame, -1);
+					// The strip starts at the current frame, but not so far on that it ends in
+					// empty slots, so a strip whose frames all fit stays at frame 0.
+					int firstFrame = Math.Min(currentFrame, Math.Max((int)TotalExposures - DisplayableThumbnails, 0));
+					SetScrollBars(1 + firstFrame * m_imageSize.Width, -1);
                     if (m_forceOverlayMode)
                     {
-                        SetScrollBars(1 + currentFrame, -1);
+                        SetScrollBars(1 + firstFrame * m_imageSize.Width, -1);
                     }
 
 				}
 				else
 				{
-					UpdateThumbnailDisplayVertical(m_VScrollbar.Value + 1, ScrollDirection.Beginning);
+					UpdateThumbnailDisplayVertical(m_VScrollbar.Value - 1, ScrollDirection.Beginning);
 					UpdateSelectedExposure(m_viewerImageID, m_selectedFrame);
-					SetScrollBars(-1 , 1 + currentFrame);
+					// Likewise the grid starts at the current frame's row, but not past the last
+					// full screen of rows.
+					int totalRows = ((int)TotalExposures + m_displayedCols - 1) / m_displayedCols;
+					int firstRow = Math.Min(currentFrame / m_displayedCols, Math.Max(totalRows - m_displayedRows, 0));
+					SetScrollBars(-1 , 1 + firstRow * m_imageSize.Height);
                     if (m_forceOverlayMode)
                     {
-                        SetScrollBars(-1, 1 + currentFrame);
+                        SetScrollBars(-1, 1 + firstRow * m_imageSize.Height);
                     }
 
 				}
@@ -1034,8 +1042,9 @@ namespace LASLife.Viewer
 			// when the control is activated, the gallery should be updated
 			if (benable)
 			{
-				int currentFrame = GetCorrectedViewerFrameIndex();
 				UpdateCurrentImage(false);
+				// Read after UpdateCurrentImage, which may reload the image list and its offsets.
+				int currentFrame = GetCorrectedViewerFrameIndex();
                 UpdateOverlayOrChannels(currentFrame);
 			}
 		}
