@@ -810,6 +810,27 @@ namespace LASLife.Tests
       }
     }
 
+    /// <summary>
+    /// A decorator registered for the mouse and painting sets and unregistered again is no longer
+    /// tied to the proxy: disposing it after the proxy is disposed reaches nothing.
+    /// </summary>
+    [Fact]
+    public void V2_AnUnregisteredDecoratorIsDisposedAfterItsProxy()
+    {
+      m_App.Run(delegate()
+      {
+        using (Panel Display = new Panel())
+        {
+          ViewerEventProxy Proxy = new ViewerEventProxy(Display);
+          LASLife.Viewer.Decorator.BDecorator Decorator = new LASLife.Viewer.Decorator.BDecorator(Display);
+          Proxy.RegisterDecoratorWithEventSet(Decorator, EDecoratorEventSet.eMouse | EDecoratorEventSet.ePainting);
+          Proxy.Unregister(Decorator);
+          Proxy.Dispose();
+          Decorator.Dispose();
+        }
+      });
+    }
+
     [Fact]
     public void V4_ThreeDViewsStopAtTheirLicenceAndTheFallbackDisplayShowsTheProjection()
     {

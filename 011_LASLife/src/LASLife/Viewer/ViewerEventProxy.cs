@@ -140,10 +140,10 @@ namespace LASLife.Viewer {
     public void Unregister(BDecorator decorator) {
       foreach (EDecoratorEventSet iEventSetID in m_AllEventSetIDs) {
         ((ArrayList)m_EventSetListeners[iEventSetID]).Remove(decorator);
+        // Registration may attach one Disposed handler per set, so one is detached per set;
+        // detaching one that is not attached does nothing.
+        decorator.Disposed -= new System.EventHandler(this.OnDecoratorDisposed);
       }
-      // Removing a delegate takes off only one subscription, while registration may have attached
-      // one per set.
-      decorator.Disposed -= new System.EventHandler(this.OnDecoratorDisposed);
       // The exclusive table is keyed by event ID, so removing by decorator finds no key; locks are
       // cleared by UnlockEvents.
       m_ExclusiveEventListeners.Remove(decorator);
