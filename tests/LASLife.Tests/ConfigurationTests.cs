@@ -296,7 +296,7 @@ namespace LASLife.Tests
     }
 
     [Fact]
-    public void CARSPageKeepsACompoundNameWithACommaWhenOpenedAgain()
+    public void CARSPageKeepsACompoundNameWithACommaAndDeletesNoneForANewEntry()
     {
       string file = AppEnvironment.GetUserDataPath() + @"\CARS Wavenumbers.csv";
       string saved = File.Exists(file) ? File.ReadAllText(file) : null;
@@ -316,39 +316,14 @@ namespace LASLife.Tests
           module = new ConfigModuleCARS();
         });
         Assert.Equal("Lipid, saturated", m_App.Run(delegate() { return ((Control)Field(module, "_txtCompound")).Text; }));
-      }
-      finally
-      {
         m_App.Run(delegate()
         {
-          if (module != null)
-            module.Dispose();
-          if (saved != null)
-            File.WriteAllText(file, saved);
-          else
-            File.Delete(file);
-        });
-      }
-    }
-
-    [Fact]
-    public void CARSPageDeletesNoStoredCompoundForANewEntry()
-    {
-      string file = AppEnvironment.GetUserDataPath() + @"\CARS Wavenumbers.csv";
-      string saved = File.Exists(file) ? File.ReadAllText(file) : null;
-      ConfigModuleCARS module = null;
-      try
-      {
-        m_App.Run(delegate()
-        {
-          File.WriteAllText(file, "1650,Amide I,Protein\r\n");
-          module = new ConfigModuleCARS();
           // The user starts a new entry, then drops it with Delete.
           Click((Control)Field(module, "_btnNew"));
           ((Control)Field(module, "_txtCompound")).Text = "Lipid";
           Click((Control)Field(module, "_btnDelete"));
         });
-        Assert.Contains("Protein", File.ReadAllText(file));
+        Assert.Contains("Lipid, saturated", File.ReadAllText(file));
       }
       finally
       {
