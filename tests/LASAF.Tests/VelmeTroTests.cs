@@ -755,32 +755,22 @@ namespace LASAF.Tests
         }
 
         [Fact]
-        public void ComboBoxShowsTheDisplayMemberOfTheChosenItem()
-        {
-            using (Form form = new Form())
-            using (LMSComboBox combo = new LMSComboBox())
-            {
-                form.Controls.Add(combo);
-                combo.Items.Add(new KeyValuePair<string, int>("Red", 1));
-                combo.Items.Add(new KeyValuePair<string, int>("Green", 2));
-                combo.DisplayMember = "Key";
-                form.Show();
-
-                combo.SelectedIndex = 1;
-
-                Assert.Equal("Green", combo.Text);
-                form.Close();
-            }
-        }
-
-        [Fact]
-        public void ComboBoxListsTheRowsOfItsDataSource()
+        public void ComboBoxShowsTheDisplayMemberOfTheChosenItemOrRow()
         {
             using (Form form = new Form())
             using (LMSComboBox combo = new LMSComboBox())
             using (System.Data.DataTable table = new System.Data.DataTable())
             {
                 form.Controls.Add(combo);
+                combo.Items.Add(new KeyValuePair<string, int>("Red", 1));
+                combo.Items.Add(new KeyValuePair<string, int>("Green", 2));
+                combo.DisplayMember = "Key";
+                form.Show();
+                combo.SelectedIndex = 1;
+                Assert.Equal("Green", combo.Text);
+
+                // The same choice from the rows of a bound table.
+                combo.Items.Clear();
                 table.Columns.Add("Name");
                 table.Rows.Add("Red");
                 table.Rows.Add("Green");

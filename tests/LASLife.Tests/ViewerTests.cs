@@ -692,27 +692,10 @@ namespace LASLife.Tests
       Select(StackID);
       try
       {
-        m_App.Run(delegate()
-        {
-          List<Control> Buttons = new List<Control>();
-          Collect(Visible(typeof(ViewerButtonsChannel))[0], typeof(VelmeTro.SubControls.ToolBarBtn), Buttons);
-          Control Gallery = Buttons[Buttons.Count - 1];
-          Mouse(Gallery, "MouseDown", MouseButtons.Left, 2, 2);
-          Mouse(Gallery, "MouseUp", MouseButtons.Left, 2, 2);
-          ((Button)Gallery).PerformClick();
-        });
-        Settle();
+        ViewerGallery Gallery = OpenGallery();
         // The experiment is picked in the tree while the gallery is open.
         Select(m_App.Run(delegate() { return DMExperiment.GetParentExperiment(DataManager.Instance.Factory.GetElement(StackID)).ElementID; }));
-        Assert.Equal(4, m_App.Run(delegate()
-        {
-          ViewerGallery Gallery = (ViewerGallery)Assert.Single(Visible(typeof(ViewerGallery)));
-          int Shown = 0;
-          foreach (object Thumbnail in (System.Collections.ArrayList)typeof(ViewerGallery).GetField("m_thumbnails", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Gallery))
-            if ((int)Thumbnail.GetType().GetProperty("FrameNumber").GetValue(Thumbnail, null) >= 0)
-              Shown++;
-          return Shown;
-        }));
+        Assert.Equal(4, Thumbnails(Gallery).Count);
       }
       finally
       {
